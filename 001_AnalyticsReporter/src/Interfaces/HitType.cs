@@ -1,0 +1,11 @@
+namespace AnalyticsReporter.Interfaces
+{
+    /// <summary>
+    /// Book Keeping.
+    /// </summary>
+    public enum HitType
+    {
+        PageView,
+        Event
+    }
+}

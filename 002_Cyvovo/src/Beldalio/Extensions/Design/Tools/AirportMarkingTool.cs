@@ -1,0 +1,35 @@
+using Cyvovo.Core;
+using Cyvovo.Core.Extensions;
+using Cyvovo.Core.Graph;
+using Cyvovo.Core.Model;
+using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Beldalio.Core.IO.ConversionFileDomain;
+using Cyvovo.Beldalio.Core.Tools.FeatureQueryTool;
+using Cyvovo.Beldalio.Core.Tools.TaskManagement;
+
+namespace Cyvovo.Beldalio.Extensions.Design.Tools
+{
+    public class AirportMarkingTool : MarkingToolBase
+    {
+        /// <summary>
+        /// The static property builds a new serializer on every read, so the base class and
+        /// CreateTaskSerializer each get their own instance.
+        /// </summary>
+        public AirportMarkingTool() : base(TaskSerializer)
+        {
+        }
+
+        protected override TaskSerializerBase CreateTaskSerializer()
+        {
+            return TaskSerializer;
+        }
+
+        /// <summary>
+        /// Returns a new AirportMarkingTaskSerializer each time it is read; it never caches.
+        /// </summary>
+        private static MarkingTaskSerializerBase TaskSerializer
+        {
+            get { return new AirportMarkingTaskSerializer(); }
+        }
+    }
+}

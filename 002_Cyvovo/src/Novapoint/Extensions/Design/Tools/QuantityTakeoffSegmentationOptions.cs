@@ -1,0 +1,21 @@
+namespace Cyvovo.Novapoint.Extensions.Design.Tools
+{
+    /// <summary>
+    /// The constructor calls Reset, so the defaults are kept in one place.
+    /// </summary>
+    public class QuantityTakeoffSegmentationOptions
+    {
+        public QuantityTakeoffSegmentationOptions()
+        {
+            Reset();
+        }
+
+        public void Reset()
+        {
+        }
+
+        public void Assign(LandUsePlanIdOptions other)
+        {
+        }
+    }
+}

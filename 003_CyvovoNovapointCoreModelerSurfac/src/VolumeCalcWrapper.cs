@@ -1,0 +1,9 @@
+namespace Cyvovo.Novapoint.Core.Modeler.SurfacePatch
+{
+    /// <summary>
+    /// Class VolumeCalcWrapper
+    /// </summary>
+    public sealed class VolumeCalcWrapper
+    {
+    }
+}

@@ -1,0 +1,78 @@
+#region Includes
+
+using Cyvovo.Novapoint.Core.IO.Properties;
+
+#endregion Includes
+
+namespace Cyvovo.Novapoint.Core.IO
+{
+    /// <summary>
+    /// Serializer for the importer task, holding a gen file name and a selection used as
+    /// calculation basis.
+    /// </summary>
+    public class ImporterTaskSerializer : TaskSerializerBase
+    {
+        #region Public Fields
+
+        /// <summary>
+        /// Stored task type tag; it must stay stable for saved tasks to load as this type.
+        /// </summary>
+        public const string TAG = "ImporterDesign";
+
+        #endregion Public Fields
+
+        #region Private Fields
+        private readonly string NAME = Cyvovo.Novapoint.Core.IO.Properties.Resources.ImporterTaskSerializer_NAME;
+
+        private readonly string DESCRIPTION = Cyvovo.Novapoint.Core.IO.Properties.Resources.ImporterTaskSerializer_DESCRIPTION;
+
+        private const string CALCBASIS_PROPERTY = "CALCBASIS";
+
+        private const string GEN_PROPERTY = "GEN";
+
+        private TaskPropertyDefinition m_CalculationBasisPropertyDefinition;
+
+        private TaskPropertyDefinition m_GenPropertyDefinition;
+
+        #endregion Private Fields
+
+        #region Public Constructors
+
+        public ImporterTaskSerializer() { }
+
+        #endregion Public Constructors
+
+        #region Protected Methods
+
+        /// <summary>
+        /// Assigns the definition fields that CalcBasis and GenFile read, so it must run before
+        /// either accessor is used.
+        /// </summary>
+        protected override TaskTypeDefinition InitializeDefinition()
+        {
+            m_GenPropertyDefinition = new TaskPropertyDefinition(GEN_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_DESCRIPTION, TaskPropertyType.GenFileName);
+            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+            // The array order sets the order of the properties in the task type definition.
+            return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, new TaskPropertyDefinition[] { m_GenPropertyDefinition, m_CalculationBasisPropertyDefinition });
+        }
+
+        #endregion Protected Methods
+
+        #region Public Properties
+
+        public QuadriFeatureQuery CalcBasis
+        {
+            get { return GetSelectionProperty(m_CalculationBasisPropertyDefinition); }
+            set { SetSelectionProperty(m_CalculationBasisPropertyDefinition, value); }
+        }
+
+        public string GenFile
+        {
+            get { return GetStringProperty(m_GenPropertyDefinition); }
+            set { SetStringProperty(m_GenPropertyDefinition, value); }
+        }
+
+        #endregion Public Properties
+    }
+
+}

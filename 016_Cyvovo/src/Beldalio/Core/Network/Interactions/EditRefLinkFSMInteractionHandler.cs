@@ -1,0 +1,63 @@
+using System;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Cyvovo.Core.Appearance;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Geometry;
+using Cyvovo.Core.Logging;
+using Cyvovo.Core.Model;
+using Cyvovo.Beldalio.Core.Modeler.NvdbTools;
+using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork.SnappingFilter;
+using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Beldalio.Modeler.Network.Objects;
+using Cyvovo.Beldalio.Modeler.Network.Editing;
+
+namespace Cyvovo.Beldalio.Core.Network.Interactions
+{
+  /// <summary>
+  /// Summary description for EditRefLinkFSMInteractionHandler.
+  /// </summary>
+  public class EditRefLinkFSMInteractionHandler : RefLinkEditingFSMInteractionHandlerBase
+  {
+    #region Constructor/destructor
+    #endregion
+
+    #region Properties
+    /// <summary>
+    /// Gets the (expected) type of the controller
+    /// </summary>
+    public override Type ControllerType
+    {
+      get
+      {
+        // The base handler uses this type to pair this handler with its controller.
+        return typeof (EditRefLinkInteractionController);
+      }
+    }
+    #endregion
+
+    #region Protected member methods
+    /// <summary>
+    /// Creates a new FSM.
+    /// </summary>
+    /// <returns>A FSM object.</returns>
+    protected override Cyvovo.Core.FSM.FiniteStateMachine CreateFSM(Cyvovo.Core.Model.IModel currentModel, Cyvovo.Core.Model.IObjectItem currentItem, QuadriDateTime modifyDate)
+    {
+      // ActiveController must be an EditRefLinkInteractionController, or the property reads below
+      // throw.
+      EditRefLinkInteractionController controller = ActiveController as EditRefLinkInteractionController;
+
+      // The last argument is always false, unlike the road network handler, which sets it from
+      // ReferenceFeatureTypeId.
+      return new Cyvovo.Beldalio.Core.Network.EditRefLinkFSM.FSM(
+        currentModel,
+        currentItem,
+        modifyDate,
+        controller.MinGeometricLength,
+        controller.AllowRingCurve,
+        false);
+    }
+    #endregion
+  }
+}

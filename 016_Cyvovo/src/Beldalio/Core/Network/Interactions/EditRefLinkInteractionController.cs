@@ -1,0 +1,34 @@
+using System.Windows.Forms;
+using Cyvovo.Core.Appearance;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Geometry;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.Selection;
+using Cyvovo.Beldalio.Core.Modeler.NvdbTools;
+using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Beldalio.Core.UI;
+using Cyvovo.Beldalio.Modeler.Network.Objects;
+using Cyvovo.Beldalio.Modeler.Network.Editing;
+
+namespace Cyvovo.Beldalio.Core.Network.Interactions
+{
+  /// <summary>
+  /// Summary description for EditRefLinkInteractionController.
+  /// </summary>
+  /// <remarks>
+  /// Controller for refLink and curve editing
+  /// </remarks>
+  public class EditRefLinkInteractionController : RefLinkEditingInteractionControllerBase
+  {
+    #region Constructor/destructor
+    /// <summary>
+    /// Constructor
+    /// </summary>
+    public EditRefLinkInteractionController()
+      : base(true)
+    {
+    }  // Constructor
+    #endregion
+  }
+}

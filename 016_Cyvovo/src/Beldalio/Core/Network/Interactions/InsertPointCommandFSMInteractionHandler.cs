@@ -1,0 +1,49 @@
+using System;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Cyvovo.Core.Application;
+using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Beldalio.Core.Network.InsertPointCommandFSM;
+using Cyvovo.Core.FSM;
+
+namespace Cyvovo.Beldalio.Core.Network.Interactions
+{
+    #region FSMInteractionHandler
+
+    /// <summary>
+    /// Summary description for InsertPointCommandFSMInteractionHandler.
+    /// </summary>
+    public class InsertPointCommandFSMInteractionHandler : RefLinkEditingFSMInteractionHandlerBase
+    {
+        #region Properties
+        /// <summary>
+        /// Gets the (expected) type of the controller
+        /// </summary>
+        public override Type ControllerType
+        {
+            get
+            {
+                // The base handler uses this type to pair this handler with its controller.
+                return typeof(InsertPointCommandInteractionController);
+            }
+        }
+        #endregion
+
+        #region Protected member methods
+        /// <summary>
+        /// Creates a new FSM.
+        /// </summary>
+        /// <returns>A FSM object.</returns>
+        protected override FiniteStateMachine CreateFSM(Cyvovo.Core.Model.IModel currentModel, Cyvovo.Core.Model.IObjectItem currentItem, QuadriDateTime modifyDate)
+        {
+            // Current item and date come from the base handler, which reads them from the active
+            // controller.
+            return new Cyvovo.Beldalio.Core.Network.InsertPointCommandFSM.FSM(
+            currentModel,
+            currentItem,
+            modifyDate);
+        }
+        #endregion
+    }
+    #endregion
+}

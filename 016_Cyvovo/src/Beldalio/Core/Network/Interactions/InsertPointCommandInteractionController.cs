@@ -1,0 +1,28 @@
+using System.Windows.Forms;
+using Cyvovo.Core.Appearance;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Execution;
+using Cyvovo.Core.Logging;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.Selection;
+using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Beldalio.Core.UI;
+using Cyvovo.Beldalio.Modeler.Network.Commands;
+using Cyvovo.Beldalio.Modeler.Network.Objects;
+
+namespace Cyvovo.Beldalio.Core.Network.Interactions
+{
+  /// <summary>
+  /// Summary description for InsertPointCommandInteractionController.
+  /// </summary>
+  public class InsertPointCommandInteractionController : RefLinkEditingInteractionControllerBase
+  {
+    /// <summary>
+    /// Constructor
+    /// </summary>
+    public InsertPointCommandInteractionController()
+      : base(true)
+    {
+    }
+  }
+}

@@ -1,0 +1,28 @@
+using System.Windows.Forms;
+using Cyvovo.Core.Appearance;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.Selection;
+using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Beldalio.Core.UI;
+using Cyvovo.Beldalio.Modeler.Network.Commands;
+using Cyvovo.Beldalio.Modeler.Network.Objects;
+using Cyvovo.Beldalio.Core.Network.NetworkContextMenuFSM;
+
+namespace Cyvovo.Beldalio.Core.Network.Interactions
+{
+  /// <summary>
+  /// Summary description for ReverseRefLinkDirectionCommandInteractionController.
+  /// </summary>
+  public class ReverseRefLinkDirectionCommandInteractionController : RefLinkEditingInteractionControllerBase
+  {
+    /// <summary>
+    /// Constructor
+    /// </summary>
+    public ReverseRefLinkDirectionCommandInteractionController()
+      : base(true)
+    {
+    }
+  }
+}

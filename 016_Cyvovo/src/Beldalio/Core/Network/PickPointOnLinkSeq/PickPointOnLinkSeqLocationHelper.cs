@@ -1,0 +1,29 @@
+using System;
+using Cyvovo.Core.Interaction;
+namespace Cyvovo.Beldalio.Core.Network.PickPointOnLinkSeq
+{
+    /// <summary>
+    /// Locational Helper for Pick Point On Link Command
+    /// </summary>
+    public class PickPointOnLinkSeqLocationHelper : LocationalHelper
+    {
+        /// <summary>
+        /// Locational Extent Type
+        /// </summary>
+        protected override LocationalHelper.Extent.ExtentType ExtentType
+        {
+            // Picks are matched against line extents, so the result is a position along a link
+            // rather than a single node or point.
+            get { return LocationalHelper.Extent.ExtentType.LINE; }
+        }
+        /// <summary>
+        /// Checks wether the locational helper is active or not
+        /// </summary>
+        /// <returns>Always true</returns>
+        public override bool isActive()
+        {
+            // The helper never switches itself off, so it applies for the whole pick sequence.
+            return true;
+        }
+    }
+}

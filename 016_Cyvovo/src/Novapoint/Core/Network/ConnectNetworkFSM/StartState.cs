@@ -1,0 +1,12 @@
+using Cyvovo.Core.FSM;
+
+namespace Cyvovo.Novapoint.Core.Network.ConnectNetworkFSM
+{
+	internal class StartState : FSMStartState
+	{
+		public StartState()
+			: base("ConnectNetwork StartState")
+		{
+        }
+	}
+}

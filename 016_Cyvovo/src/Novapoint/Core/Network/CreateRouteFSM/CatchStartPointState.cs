@@ -1,0 +1,12 @@
+namespace Cyvovo.Novapoint.Core.Network.CreateRouteFSM
+{
+    /// <summary>
+    /// Inherits all behaviour; it exists so the route machine has its own state type.
+    /// </summary>
+    public class CatchStartPointState : Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.CatchStartPointState
+    {
+        public CatchStartPointState()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Cyvovo.Novapoint.Core.Network.CreateRouteFSM
+{
+    /// <summary>
+    /// Inherits all behaviour; it exists so the route machine has its own state type.
+    /// </summary>
+    public class CatchWholeLineState : Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.CatchWholeLineState
+    {
+        public CatchWholeLineState()
+        {
+        }
+    }
+}

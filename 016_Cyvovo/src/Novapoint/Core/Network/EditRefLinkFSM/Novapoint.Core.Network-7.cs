@@ -1,0 +1,124 @@
+namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
+{
+	using System.Windows.Forms;
+	using System.Resources;
+	using System.Xml.Serialization;
+	using Cyvovo.Core.Application;
+	using Cyvovo.Core.Model;
+	using IfcNviOsm;
+	using Cyvovo.Core.Selection;
+	using Cyvovo.Core.FSM;
+	using Cyvovo.Core.UI.DataWindows;
+	using Cyvovo.Core.UI.ObjectRenderSystem;
+	using Cyvovo.Core.UI.ObjectEditSystem;
+	using Cyvovo.Novapoint.Core.UI.OSG;
+	using Cyvovo.Novapoint.Core.UI.OSGData;
+	using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+	using Cyvovo.Novapoint.Core.Modeler.RoadObject;
+	using Cyvovo.Novapoint.Core.ModelUtilities.Ifc;
+	using Cyvovo.Novapoint.Core.Modeler.E39SchemaSpace;
+	using Cyvovo.Novapoint.Core.Model;
+	using Cyvovo.Novapoint.Core.Network.Commands;
+	using Cyvovo.Novapoint.Core.Compute.NvdbType;
+	using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
+	using Cyvovo.Novapoint.Core.Network.BookMark;
+	using Cyvovo.Core.GraphicsWindow;
+	using Cyvovo.Core.CommandRepository;
+	using Cyvovo.Core.Math;
+	using Cyvovo.Core.GraphicsPlatform.Controls;
+	using Cyvovo.Core.GraphicsPlatform;
+	using Cyvovo.Core.Model.Configuration;
+	using Cyvovo.Core.UI.DataWindows.OSG;
+	using Cyvovo.Core.UI.OSGWindows.OSGRenderSystem;
+	using Cyvovo.Core.UI.OSGWindows.UI;
+	using Cyvovo.Novapoint.Core.Network.OsgEditFSM;
+	using Cyvovo.Core.Model.Configuration.Rules;
+	using Cyvovo.Novapoint.Core.Compute;
+	using Cyvovo.Novapoint.Core.Network;
+	using Cyvovo.Core.Nvdb;
+	using Cyvovo.Core.Nvdb.Config;
+	using Cyvovo.Core.Nvdb.StyleSheet;
+	using Cyvovo.Core.Model.Changes;
+	using Cyvovo.Core.CommandsFramework;
+	using Cyvovo.Core.LinearReferenceSystem;
+	using Cyvovo.Core.Nvdb.UI.FilterWindow;
+	using Cyvovo.Novapoint.Core.Network.Commands.NetworkCreation;
+	using Cyvovo.Novapoint.Core.Common;
+	using Cyvovo.Novapoint.Core.ModelUtilities;
+	using Cyvovo.Novapoint.Core.Network.NetworkCreationFSM;
+	using Cyvovo.Novapoint.Core.UI.NavigatorWindow;
+	using Cyvovo.Novapoint.Core.UI.ReferenceSystem;
+	using Cyvovo.Core.UI.DataWindows.Pick;
+	using Cyvovo.Core.Model.Editing;
+	using Cyvovo.Core.Exceptions;
+	using System.Windows;
+	using QuadriModel;
+	using Novapoint.Core.QuadriModel;
+	
+	#region	Generated code
+
+#region	Contract Header for class: RefLinkPartPointInfo
+	
+/// <summary>
+/// Maps a point back to its reference link part and to its index in the original point list, not in
+/// the scaled list.
+/// </summary>
+internal
+	class RefLinkPartPointInfo 
+	{
+		#region Variables
+		
+		/// <summary>
+		/// Index of the reference link part that owns the point.
+		/// </summary>
+		public int RefLinkPartIndex;
+
+		/// <summary>
+		/// Index into the original, unscaled point list of that part.
+		/// </summary>
+		public int PointIndex;
+
+		
+		#endregion
+		#region Constructor
+		
+
+	 
+	/// <summary>
+	/// Store indexes for each RefLinkPart and indexes for orignal Points instad of scaled points
+	/// </summary>
+	public RefLinkPartPointInfo(int _RefLinkPartIndex,int _PointIndex) :base()
+	{
+		RefLinkPartIndex = _RefLinkPartIndex;
+		PointIndex = _PointIndex;
+	}
+		#endregion
+		#region Properties
+
+	
+		#endregion
+		#region External Methods
+		
+		#endregion
+		#region Method Overrides
+		
+	
+		#endregion
+		#region Internal Methods
+		
+		#endregion
+		#region Private Methods
+		
+		#endregion
+#region Contract Filler for State Factory class
+#endregion
+#region Contract Filler for FSM class
+#endregion
+#region Contract Filler for Class: RefLinkPartPointInfo
+        #region Public Members (properties and methods only, no variables)
+#endregion
+#endregion
+	}//class RefLinkPartPointInfo
+#endregion
+#endregion
+}//namespace

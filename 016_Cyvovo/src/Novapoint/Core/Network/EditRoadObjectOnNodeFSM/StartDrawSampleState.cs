@@ -1,0 +1,32 @@
+using Cyvovo.Core.Libraries.Database;
+using Cyvovo.Core.UI;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.FSM;
+using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Core.UI.DataWindows;
+using Cyvovo.Core.UI.ObjectEditSystem;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
+using Cyvovo.Novapoint.Core.Modeler;
+using Cyvovo.Novapoint.Core.LinearReferenceSystem;
+
+namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM
+{
+    /// <summary>
+    /// The starting state of FSM.
+    /// </summary>
+    internal class StartDrawSampleState : FSMStartState
+    {
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public StartDrawSampleState()
+            : base("StartDrawSampleState")
+        {
+        }
+
+       
+    }
+}

@@ -1,0 +1,32 @@
+using Cyvovo.Core;
+using Cyvovo.Core.FSM;
+using Cyvovo.Core.Properties;
+using Cyvovo.Core.Selection;
+using Cyvovo.Core.UI;
+using Cyvovo.Core.CTMLights;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.CmdAction;
+using Cyvovo.Core.Api;
+using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core.QuadriModel;
+using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.Core.CmdAction;
+using Cyvovo.Novapoint.Core.Network.InsertPointCommandFSM;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork; 
+
+namespace Cyvovo.Novapoint.Core.Network.InsertPointCommandFSM
+{
+  /// <summary>
+  /// Redoes the committed insert through the shared application edit history.
+  /// </summary>
+  internal class RedoCommandState : FSMRegularState
+  {
+    public RedoCommandState()
+      : base("RedoCommandState" ){}
+
+    protected override void ExecuteAction(FSMStateArgs args)
+    {
+      Binder.Current.EditManager.Redo();
+    }
+  }
+}

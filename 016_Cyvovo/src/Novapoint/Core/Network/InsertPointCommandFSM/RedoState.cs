@@ -1,0 +1,33 @@
+using Cyvovo.Core.FSM;
+using Cyvovo.Core.Selection;
+using Cyvovo.Core.UI;
+using Cyvovo.Core.CTMLights;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.CmdAction;
+using Cyvovo.Core.Api;
+using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core.QuadriModel;
+using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.Core.CmdAction;
+using Cyvovo.Novapoint.Core.Network.InsertPointCommandFSM;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+
+namespace Cyvovo.Novapoint.Core.Network.InsertPointCommandFSM
+{
+  /// <summary>
+  /// Steps the preview drawing forward again; the model is not touched.
+  /// </summary>
+  internal class RedoState : FSMRegularState
+  {
+    public RedoState() : base("RedoState"){}
+
+    protected override void ExecuteAction(FSMStateArgs args)
+    {
+    FSM theFSM = FSM as FSM;
+      if(null != theFSM) {
+      // Uses the last valid view arguments, because redo is not triggered by a view event.
+      theFSM.DrawingTool.redo(theFSM.LastValidOsgArgs); 
+      }
+    }
+  }
+}

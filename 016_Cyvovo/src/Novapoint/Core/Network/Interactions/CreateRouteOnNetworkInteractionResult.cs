@@ -1,0 +1,48 @@
+using Cyvovo.Core.Interaction;
+
+namespace Cyvovo.Novapoint.Core.Network.Interactions
+{
+    public partial class CreateRouteOnNetworkInteractionResult : Cyvovo.Core.Interaction.InteractionResult
+    {
+        /// <summary>
+        /// The query may be null; counts then report zero.
+        /// </summary>
+        public CreateRouteOnNetworkInteractionResult(QuadriNetElementQuery query)
+        {
+            RefLinkSections = query;
+        }
+
+        public int NumRefLinkSection
+        {
+            get
+            {
+                // One location shape is counted per reference link section.
+                return (null == RefLinkSections) ? 0 : RefLinkSections.LocationShapes.Count;
+            }
+        }
+
+        /// <summary>
+        /// Passes the other result's sections on; the other result itself must not be null.
+        /// </summary>
+        public void Append(Cyvovo.Novapoint.Core.Network.Interactions.CreateRouteOnNetworkInteractionResult other)
+        {
+            Append(other.RefLinkSections);
+        }
+
+        public QuadriNetElementQuery RefLinkSections { get; set; }
+
+        /// <summary>
+        /// Section of a reference link; defaults cover the whole link, 0.0 to 1.0, as an included
+        /// part.
+        /// </summary>
+        public class Section
+        {
+            #region Data
+            public int RefLinkId = 0;
+            public double Start = 0.0;
+            public double End = 1.0;
+            public bool IsExclude = false;
+            #endregion
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Cyvovo.Core;
+using Cyvovo.Core.FSM;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.CmdAction;
+using Cyvovo.Novapoint.Core.UI;
+
+namespace Cyvovo.Novapoint.Core.Network.RemovePointCommandFSM
+{
+  /// <summary>
+  /// Final state: clears the link and the vertex index when leaving.
+  /// </summary>
+  internal class ExitState : FSMFinalState
+  {
+    public ExitState() : base("ExitState"){}
+
+    protected override void ExecuteAction(FSMStateArgs args)
+    {
+      FSM theFSM = FSM as FSM;
+      if(null != theFSM) 
+        theFSM.clearEditing();
+    }
+  }
+}

@@ -1,0 +1,30 @@
+using Cyvovo.Core;
+using Cyvovo.Core.Properties;
+using Cyvovo.Core.FSM;
+using Cyvovo.Core.Selection;
+using Cyvovo.Core.UI;
+using Cyvovo.Core.CTMLights;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.CmdAction;
+using Cyvovo.Core.Api;
+using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core.QuadriModel;
+using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.Core.CmdAction;
+using Cyvovo.Novapoint.Core.Network.RemovePointCommandFSM;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+
+namespace Cyvovo.Novapoint.Core.Network.RemovePointCommandFSM
+{
+  /// <summary>
+  /// Undoes the committed removal through the shared application edit history.
+  /// </summary>
+  internal class UndoCommandState : FSMRegularState
+  {
+    public UndoCommandState() : base("UndoCommandState") {}
+    protected override void ExecuteAction(FSMStateArgs args)
+    { 
+      Binder.Current.EditManager.Undo();
+    }
+  }
+}

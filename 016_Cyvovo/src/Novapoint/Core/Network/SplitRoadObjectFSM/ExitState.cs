@@ -1,0 +1,37 @@
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.FSM;
+using Cyvovo.Core.UI;
+using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Core.UI.ObjectEditSystem;
+using Cyvovo.Core.UI.ObjectEditSystem.TransactionSystem;
+using Cyvovo.Core.UI.DataWindows;
+using Cyvovo.Novapoint.Core.LinearReferenceSystem;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+
+namespace Cyvovo.Novapoint.Core.Network.SplitRoadObjectFSM
+{
+    /// <summary>
+    /// Final state of the split road-object machine; entering it ends editing on the owning
+    /// machine.
+    /// </summary>
+    class ExitState : FSMFinalState
+    {
+        public ExitState()
+            :
+            base("ExitState")
+        {
+        }
+
+        protected override void ExecuteAction(FSMStateArgs args)
+        {
+            FSM fsm = FSM as FSM;
+            if (null != fsm)
+            {
+                // Runs only when the owner is this namespace's FSM; any other owner leaves editing
+                // state untouched.
+                fsm.clearEditing();
+            }
+        }
+    }
+}

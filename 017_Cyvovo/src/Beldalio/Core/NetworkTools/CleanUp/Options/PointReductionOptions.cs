@@ -1,0 +1,14 @@
+namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp.Options
+{
+    /// <summary>
+    /// Parameters for the point reduction cleanup method.
+    /// </summary>
+    internal class PointReductionOptions : ICleanupParameters
+    {
+        public double Tolerance
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace Cyvovo.Beldalio.Core
+{
+  public class QuadriFeatureComparison : QuadriFeatureComparisonBase
+  {
+    private int m_attributeTypeId;
+
+    /// <summary>
+    /// Operator defaults to Equal, the first valid operator. An attribute whose value type is not
+    /// mapped makes this throw ArgumentException, so check IsSupportedAttributeType first.
+    /// </summary>
+    public QuadriFeatureComparison(QuadriAttributeType attType)
+    {
+      AttributeTypeId = attType.Id;
+      QuadriValueType = toValueType(attType.ValueType);
+      List<QuadriFeatureComparisonOperators> validOperators = GetValidOperatorsForValueType(QuadriValueType);
+      Operator = validOperators[0];
+      Value = null;      
+    }
+
+    /// <summary>
+    /// Leaves AttributeTypeId at -1, with the base defaults of an Undefined operator and
+    /// VALUE_NULL_T.
+    /// </summary>
+    public QuadriFeatureComparison()
+    {
+      AttributeTypeId = -1;
+    }
+
+    /// <summary>AttributeTypeId</summary>
+    public int AttributeTypeId
+    {
+      get { return m_attributeTypeId; }
+      set { m_attributeTypeId = value; }
+    }
+
+    /// <summary>
+    /// Gets the filter element type of this comparison
+    /// </summary>
+    public override FilterElementTypes FilterElementType
+    {
+      get { return FilterElementTypes.FeatureComparison; }
+    }
+
+    public override string GetAttributeTypeIdAsString()
+    {
+      return AttributeTypeId.ToString();
+    }
+
+    /// <summary>
+    /// Marshals the result as one byte for native callers. Rejects null, names starting with "-",
+    /// and any value type that toValueType does not map.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public static bool IsSupportedAttributeType(QuadriAttributeType attributeType)
+    {
+      if (null == attributeType)
+      {
+        return false;
+      }
+      else if (attributeType.Name.StartsWith("-"))
+      {
+        return false;
+      }
+
+      switch (attributeType.ValueType)
+      {
+        case QuadriAttributeValueType.vInt:
+        case QuadriAttributeValueType.vFloat:
+        case QuadriAttributeValueType.vBool:
+        case QuadriAttributeValueType.vDate:
+        case QuadriAttributeValueType.vTime:
+        case QuadriAttributeValueType.vChar:
+        case QuadriAttributeValueType.vString:
+        case QuadriAttributeValueType.vWString:
+        case QuadriAttributeValueType.vCode:
+        case QuadriAttributeValueType.vShortDate:
+        case QuadriAttributeValueType.vDateTime:
+          return true;
+
+        default:
+          return false;
+      }
+    }
+  }
+}

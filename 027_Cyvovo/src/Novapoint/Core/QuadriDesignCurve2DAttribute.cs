@@ -1,0 +1,28 @@
+using System;
+using nvdb;
+using Cyvovo.Core.UI.Progress;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// Spatial attribute for a 2D design curve. It is read-only through the generic setter, so the
+    /// native geometry is changed by other means.
+    /// </summary>
+    public class QuadriDesignCurve2DAttribute : QuadriBaseSpatialAttribute
+    {
+        private QuadriDesignCurve m_designCurve;
+
+        /// <summary>
+        /// Always throws, so callers must not use the generic SetValue path for this geometry.
+        /// </summary>
+        public override void SetValue(object value)
+        {
+            throw new InvalidOperationException();
+        }
+
+        unsafe internal QuadriDesignCurve2DAttribute(QuadriModel quadriModel, QuadriProjectBase project, nvdb.SpatialAttributeSet* spatialAttributeSet, QuadriBaseSpatialAttribute.EnsureAttributeCurrent ensureAttributeCurrent)
+            : base(quadriModel, project, spatialAttributeSet, ensureAttributeCurrent)
+        {
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using Cyvovo.Core.Tools;
+
+namespace Cyvovo.Novapoint.Core.Server.UI.Tools
+{
+    public abstract class ShareSubToolBase : Tool
+    {
+        protected ShareSubToolBase(bool isSubTool, ToolOptions options) : base(isSubTool, options)
+        {
+        }
+
+        public QuadriBIMClientAPI.QuadriModel CurrentModel
+        {
+            get
+            {
+                QuadriBIMClientAPI.QuadriModel model = null;
+                ShareToolOptions shareOptions = Options as ShareToolOptions;
+                if (shareOptions != null)
+                {
+                    model = shareOptions.CurrentModel;
+                }
+                return model;
+            }
+            set
+            {
+                ShareToolOptions shareOptions = Options as ShareToolOptions;
+                if (shareOptions != null)
+                {
+                    shareOptions.CurrentModel = value;
+                }
+            }
+        }
+    }
+}

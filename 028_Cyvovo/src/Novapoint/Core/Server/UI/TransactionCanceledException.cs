@@ -1,0 +1,11 @@
+using System;
+
+namespace Cyvovo.Novapoint.Core.Server.UI
+{
+    class TransactionCanceledException: Exception
+    {
+        public TransactionCanceledException()
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Eight-byte native value whose static method passes its address to a native routine.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+[NativeCppClass]
+internal struct NativeCallRecord
+{
+    private long m_ptr;
+
+    [SpecialName]
+    public static unsafe void InvokeRecord(NativeCallRecord* instance)
+    {
+        Module1.aoj(instance);
+    }
+}

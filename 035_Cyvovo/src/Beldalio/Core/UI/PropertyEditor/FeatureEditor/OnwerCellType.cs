@@ -1,0 +1,12 @@
+namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
+{
+    public enum OnwerCellType
+    {
+        /// <summary>
+        /// Zero is the default, so an unassigned value means the cell has no owning feature.
+        /// </summary>
+        CellBelongToNoFeature = 0,
+        CellBelongToFeatue = 1,
+        CellBelongToExternalFeature = 2,
+    }
+}

@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+using Cyvovo.Beldalio.Core;
+
+namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
+{
+    /// <summary>
+    /// Receives the new feature together with the grid cell it was created from.
+    /// </summary>
+    public delegate void FeatureCreatedHandler(QuadriFeatureItem feature, DataGridViewCell cell);
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+
+namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog
+{
+    public class ObjectCatalog
+    {
+        public Cyvovo.Beldalio.Core.QuadriAttributeType GetGlobalAttrType(int atId)
+        {
+            Cyvovo.Beldalio.Core.QuadriAttributeType ret;
+            // Returns null for an id not in the index; callers must handle a missing attribute
+            // type.
+            if (GlobalAttrIndexer.TryGetValue(atId, out ret))
+                return ret;
+            else
+                return null;
+        }
+
+        /// <summary>
+        /// Keyed by attribute type id across all groups of the project.
+        /// </summary>
+        public Dictionary<int, Cyvovo.Beldalio.Core.QuadriAttributeType> GlobalAttrIndexer = new Dictionary<int, Cyvovo.Beldalio.Core.QuadriAttributeType>();
+
+        /// <summary>
+        /// Catalogue version the index was built from; a mismatch triggers a rebuild.
+        /// </summary>
+        public string FcVersion = null;
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+
+namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller
+{
+    /// <summary>
+    /// Adds no behaviour of its own; all cell handling is inherited.
+    /// </summary>
+    public class TimeRefLinkPartAttributeCellController : RefLinkPartAttributeCellController
+    {
+        public TimeRefLinkPartAttributeCellController(QuadriRefLinkPart refLinkPart, QuadriBaseAttribute attr) : base(refLinkPart, attr)
+        {
+
+        }
+    }
+}

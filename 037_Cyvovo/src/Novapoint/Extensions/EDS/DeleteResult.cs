@@ -1,0 +1,35 @@
+using System.Diagnostics.Eventing.Reader;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Divetools.Render.PhotoexplorerControl;
+using log4net;
+using Microsoft.SqlServer.Server;
+using Novapoint.Core.Configuration;
+using Novapoint.Core.QuadriModel;
+using Quadri.Model.Surface;
+using Cyvovo.Core.Actions;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Controls;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Render;
+using Cyvovo.Core.Tools;
+using Cyvovo.Core.Utilities;
+using Cyvovo.Novapoint.Extensions.EDS.Model;
+using Cyvovo.Novapoint.Extensions.EDS.Properties;
+using File = System.IO.File;
+using FileInfo = System.IO.FileInfo;
+
+namespace Cyvovo.Novapoint.Extensions.EDS
+{
+    /// <summary>
+    /// Totals gathered while deleting files. HasAccessProblems marks a failure caused by lacking
+    /// access.
+    /// </summary>
+    public struct DeleteResult
+    {
+        public int DeletedSize;
+        public bool HasAccessProblems;
+        public int NumDeletedFiles;
+    }
+}

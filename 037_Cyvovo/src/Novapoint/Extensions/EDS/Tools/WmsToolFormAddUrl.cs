@@ -1,0 +1,5 @@
+using System.Windows.Forms;
+
+namespace Cyvovo.Novapoint.Extensions.EDS.Tools
+{
+}

@@ -1,0 +1,33 @@
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Tools;
+
+
+namespace Cyvovo.Novapoint.ImportExport.IFC.Interaction
+{
+    /// <summary>
+    /// Summary for PickInsertionPointTool.
+    /// </summary>
+    class PickInsertionPointTool : InteractionTool
+    {
+        #region Constructors
+        /// <summary>
+        /// Initializes a new instance of the class. 
+        /// </summary>
+        /// 
+        public PickInsertionPointTool()
+            : base("PickInsertionPointTool", "PickInsertionPointTool", new PickInsertionPointController())
+        {
+            // Binds to the active model when it is a QuadriModel. Otherwise CurrentModel keeps the
+            // base default.
+            QuadriModel model = Cyvovo.Core.Application.ApplicationBase.DataManager.ActiveModel as QuadriModel;
+            if (model != null)
+            {
+                CurrentModel = model;
+            }
+        }
+        #endregion
+
+        /// <inheritdoc />
+        public override bool IsAsyncEnabled { get { return true; } }
+    }
+}

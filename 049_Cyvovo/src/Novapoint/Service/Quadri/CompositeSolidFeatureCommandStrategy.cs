@@ -1,0 +1,40 @@
+using Cyvovo.Core.Application;
+using Cyvovo.Novapoint.Core;
+using log4net;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Core;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.SpatialIndexModel;
+using Cyvovo.Core.IO.Quadri.XmlExport;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Modeler;
+using Cyvovo.Novapoint.Utility.CoordinateTransformation;
+using Cyvovo.Novapoint.Core.Toolkits;
+
+using Cyvovo.Core.UI.ObjectEditSystem;
+
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+    using Point = Cyvovo.Novapoint.Service.Point;
+
+	/// <summary>
+	/// Summary description for CompositeSolidFeatureCommandStrategy.
+	/// </summary>
+	public class CompositeSolidFeatureCommandStrategy: SpatialAttributeReader
+	{
+        /// <summary>
+        /// new hides SpatialAttributeReader's m_log, so base class code logs through its own field
+        /// and not this one.
+        /// </summary>
+        protected new log4net.ILog m_log;
+
+		public CompositeSolidFeatureCommandStrategy()
+        {
+            // Assigns only the hiding field. The base logger stays as the base constructor left
+            // it.
+            m_log = log4net.LogManager.GetLogger(typeof(CompositeSolidFeatureCommandStrategy));
+        }
+    }
+}

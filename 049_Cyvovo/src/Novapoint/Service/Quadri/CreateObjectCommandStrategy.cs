@@ -1,0 +1,23 @@
+using log4net;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+  /// <summary>
+  /// Implements a create object command.
+  /// </summary>
+  public class CreateObjectCommandStrategy : ServerCommandInvokerStrategy
+  {
+    protected ILog m_log;
+
+    public CreateObjectCommandStrategy()
+    {
+      // Each instance gets its own logger, named after this strategy type, so its output can be
+      // filtered by class.
+      m_log = LogManager.GetLogger(typeof(CreateObjectCommandStrategy));
+    }
+  }
+}

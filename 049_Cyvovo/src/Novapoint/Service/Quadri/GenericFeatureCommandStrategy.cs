@@ -1,0 +1,29 @@
+using Cyvovo.Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Novapoint;
+using Novapoint.Core.QuadriModel;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Math.SpatialProcessor;
+using Cyvovo.Core.Math3D;
+using Cyvovo.Core.Model;
+using Cyvovo.Core;
+using log4net;
+using Cyvovo.Core.Sql;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+    public class GenericFeatureCommandStrategy : SpatialAttributeReader
+    {
+        protected ILog m_log;
+
+        public GenericFeatureCommandStrategy()
+            : base()
+        {
+            // Unlike most strategies here, this one derives from SpatialAttributeReader; its
+            // logger is still keyed to this type alone.
+            m_log = LogManager.GetLogger(typeof(GenericFeatureCommandStrategy));
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Cyvovo.Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Novapoint;
+using log4net;
+using ULogger = Cyvovo.Novapoint.Service.Utility.Logger;
+using Cyvovo.Core.Exceptions;
+using Cyvovo.Core;
+using Cyvovo.Core.Sql;
+using Cyvovo.Novapoint.Qms;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+    public class GenericFeatureToTempQuadriCommandStrategy : SpatialAttributeReader
+    {
+        protected ILog m_log;
+
+        public GenericFeatureToTempQuadriCommandStrategy()
+            : base()
+        {
+            // Derives from SpatialAttributeReader. The logger is created once per instance rather
+            // than per command and carries this type's name.
+            m_log = LogManager.GetLogger(typeof(GenericFeatureToTempQuadriCommandStrategy));
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Novapoint;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Math.SpatialClipper;
+using Novapoint.Core.QuadriModel;
+using Cyvovo.Core;
+using Cyvovo.Core.Exceptions;
+using Cyvovo.Core.Sql;
+using log4net;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+    public class GetBoundaryFromTempQuadriCommandStrategy : ServerCommandInvokerStrategy
+    {
+        protected ILog m_log;
+
+        public GetBoundaryFromTempQuadriCommandStrategy()
+            : base()
+        {
+            // The logger is assigned after base() returns and takes this class's name. Configure
+            // it separately to trace boundary requests.
+            m_log = LogManager.GetLogger(typeof(GetBoundaryFromTempQuadriCommandStrategy));
+        }
+}
+}

@@ -1,0 +1,38 @@
+using INovapointQuadri = Cyvovo.Novapoint.Service.Quadri.INovapointQuadri;
+using Cyvovo.Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Novapoint;
+using Cyvovo.Core;
+using Cyvovo.Core.Exceptions;
+using Novapoint.Core.QuadriModel;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
+using System.CodeDom;
+using Cyvovo.Core.Math3D;
+using Cyvovo.Core.Math.SpatialProcessor;
+using Cyvovo.Core.Sql;
+using log4net;
+using Cyvovo.Core.Runtime;
+using OutputInformation = Cyvovo.Novapoint.Service.Commands.GetFeatureIdFromGuidCommand.OutputInformation;
+using NovapointUI = Cyvovo.Novapoint.Service.Quadri.NovapointUI;
+using IGetFeatureIdFromGuidCommandResult = Cyvovo.Novapoint.Service.Quadri.IGetFeatureIdFromGuidCommandResult;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+    /// <summary>
+    /// The aliases above pin INovapointQuadri, NovapointUI and IGetFeatureIdFromGuidCommandResult
+    /// to the Quadri namespace. Aliases take precedence over imported namespaces, so same-named
+    /// types there cannot clash.
+    /// </summary>
+    public class GetFeatureIdFromGuidCommandStrategy : SpatialAttributeReader
+    {
+        protected ILog m_log;
+        public GetFeatureIdFromGuidCommandStrategy()
+            : base()
+        {
+            m_log = LogManager.GetLogger(typeof(GetFeatureIdFromGuidCommandStrategy));
+        }
+    }
+}

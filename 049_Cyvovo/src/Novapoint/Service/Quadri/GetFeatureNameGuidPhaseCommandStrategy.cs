@@ -1,0 +1,26 @@
+using Cyvovo.Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Novapoint;
+using Novapoint.Core.QuadriModel;
+using Cyvovo.Core.Model;
+using Cyvovo.Core;
+using Cyvovo.Core.Sql;
+using log4net;
+using Cyvovo.Core.Runtime;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+    public class GetFeatureNameGuidPhaseCommandStrategy : SpatialAttributeReader
+    {
+        protected ILog m_log;
+        public GetFeatureNameGuidPhaseCommandStrategy()
+            : base()
+        {
+            // Derives from SpatialAttributeReader. The protected logger lets subclasses write
+            // under this type's name.
+            m_log = LogManager.GetLogger(typeof(GetFeatureNameGuidPhaseCommandStrategy));
+        }
+    }
+}

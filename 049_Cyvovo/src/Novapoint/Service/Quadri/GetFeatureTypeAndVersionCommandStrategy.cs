@@ -1,0 +1,30 @@
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Novapoint;
+using Cyvovo.Novapoint.Core;
+using Novapoint.Core.QuadriModel;
+using Cyvovo.Core.Model;
+using Cyvovo.Core;
+using Cyvovo.Core.Sql;
+using Cyvovo.Novapoint.Qms;
+using log4net;
+using Cyvovo.Core.Runtime;
+using Cyvovo.Core.UI.DataWindows;
+using Cyvovo.Core.UI.ViewDrawSystem.Objects;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+    public class GetFeatureTypeAndVersionCommandStrategy : ServerCommandInvokerStrategy
+    {
+        protected ILog m_log;
+
+        public GetFeatureTypeAndVersionCommandStrategy()
+            : base()
+        {
+            // m_log is protected and set once here, so derived classes share this type's logger
+            // instead of getting one named after themselves.
+            m_log = LogManager.GetLogger(typeof(GetFeatureTypeAndVersionCommandStrategy));
+        }
+    }
+}

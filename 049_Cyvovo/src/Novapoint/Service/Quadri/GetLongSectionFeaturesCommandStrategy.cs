@@ -1,0 +1,27 @@
+using log4net;
+using Cyvovo.Core;
+using Cyvovo.Core.Exceptions;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.IO.TaskSerializers;
+using Cyvovo.Core.IO.TaskSerializers.Definitions;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Plugin;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Service.Communication;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+    public class GetLongSectionFeaturesCommandStrategy : ServerCommandInvokerStrategy
+    {
+        protected ILog m_log;
+
+        public GetLongSectionFeaturesCommandStrategy()
+        {
+            m_log = LogManager.GetLogger(typeof(GetLongSectionFeaturesCommandStrategy));
+        }
+
+
+    }
+}

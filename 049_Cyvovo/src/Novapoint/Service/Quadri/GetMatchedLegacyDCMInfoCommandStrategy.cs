@@ -1,0 +1,29 @@
+using log4net;
+using Cyvovo.Core.Exceptions;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.IO.Quadri;
+using Cyvovo.Core.IO.TaskSerializers;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Exceptions;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Plugin;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Service.Communication;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+
+    // -----------------------------------------------------------------------------------------
+    public class GetMatchedLegacyDCMInfoCommandStrategy : ServerCommandInvokerStrategy
+    {
+        protected ILog m_log;
+
+        public GetMatchedLegacyDCMInfoCommandStrategy()
+        {
+            m_log = LogManager.GetLogger(typeof(GetMatchedLegacyDCMInfoCommandStrategy));
+        }
+
+
+    }
+}

@@ -1,0 +1,25 @@
+using log4net;
+using Novapoint.Core.QuadriModel;
+
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Service.ServerExceptions;
+using Cyvovo.Novapoint.Service;
+using Cyvovo.Novapoint.Device;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+    /// <summary>
+    /// Holds only a logger named after this class. It overrides nothing, so commands reach the base
+    /// behaviour.
+    /// </summary>
+    public class GetSectionCommandStrategy : ServerCommandInvokerStrategy
+    {
+        protected ILog m_log;
+
+        public GetSectionCommandStrategy() : base()
+        {
+            m_log = LogManager.GetLogger(typeof(GetSectionCommandStrategy));
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Cyvovo.Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Interfaces;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Math.Curves;
+using Cyvovo.Core;
+using log4net;
+using Cyvovo.Core.Math.SpatialSearching;
+
+namespace Cyvovo.Novapoint.Service.Quadri
+{
+	public class TessellateExtrusionCommandStrategy : Server.CommandStrategies.ServerCommandInvokerStrategy
+	{
+		/// <summary>
+		/// Log4Net logger.
+		/// </summary>
+		protected static log4net.ILog m_log = log4net.LogManager.GetLogger(typeof(TessellateExtrusionCommandStrategy));
+
+		/// <summary>
+		/// Chord height attribute.
+		/// </summary>
+		protected double m_chordHeight;
+
+		/// <summary>
+		/// Constructor.
+		/// </summary>
+		public TessellateExtrusionCommandStrategy() : base()
+		{
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using System.Windows.Forms;
+using Cyvovo.Beldalio.Core.UI;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Diagnostics;
+using Cyvovo.Beldalio;
+using Cyvovo.Beldalio.Extensions.SketchUp.Windows;
+
+namespace Cyvovo.Beldalio.Extensions.SketchUp
+{
+  public class SketchUpActions
+  {
+  }
+
+}

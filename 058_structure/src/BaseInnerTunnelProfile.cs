@@ -1,0 +1,90 @@
+namespace structure {
+    using System;
+    using System.Runtime.ExceptionServices;
+    using System.Runtime.InteropServices;
+    using SciaCoreWrapperForItfs.Model;
+
+    /// <summary>
+    /// Base for inner tunnel profiles; Type is 0, CrucialParameters and Description ignore
+    /// assignments, and only Name is forwarded to the base.
+    /// </summary>
+    public class BaseInnerTunnelProfile : CAbstractProfileWrapper, IBaseInnerTunnelProfileWrapper, IRefLineEditorObject
+    {
+
+        private void met()
+        {
+            WDispose(false);
+            GC.SuppressFinalize(this);
+        }
+
+        #region IBaseInnerTunnelProfileWrapper implementation
+
+        public virtual int Type
+        {
+            get
+            {
+                int num = 0;
+                return (num);
+            }
+        }
+
+        public virtual String DetailedImplementationName
+        {
+            get
+            {
+                string text = ImplementationName;
+                return (text);
+            }
+        }
+
+        public virtual String CrucialParameters
+        {
+            set
+            {
+            }
+        }
+
+        public virtual String Description
+        {
+            set
+            {
+            }
+        }
+
+
+        public override string Name
+        {
+            set
+            {
+                base.Name = value;
+            }
+        }
+
+        /// <summary>
+        /// With off true, met runs WDispose(false) and suppresses finalization, and the finally
+        /// block still calls base.Dispose(true) if met throws.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool off)
+        {
+            if (off)
+            {
+                try
+                {
+                    met();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                // Finalizer path: only the base releases its resources here, and met is skipped.
+                base.Dispose(false);
+            }
+        }
+
+        #endregion
+    }
+}

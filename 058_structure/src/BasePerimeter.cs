@@ -1,0 +1,91 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using SciaCoreWrapperForItfs.Model;
+using SCCoreWrapper;
+
+namespace structure
+{
+    /// <summary>
+    /// Same layout as BaseInnerTunnelProfile but internal; Type is 0 and the two string setters
+    /// discard their values.
+    /// </summary>
+    class BasePerimeter : CAbstractProfileWrapper, IBasePerimeterWrapper, IRefLineEditorObject
+    {
+
+        private void mev()
+        {
+            this.WDispose(false);
+            GC.SuppressFinalize(this);
+        }
+
+        #region PerimeterWrapper implementation
+
+        public virtual int Type
+        {
+            get
+            {
+                int num = 0;
+                return (num);
+            }
+        }
+
+        public virtual String DetailedImplementationName
+        {
+            get
+            {
+                string text = ImplementationName;
+                return (text);
+            }
+        }
+
+        public virtual String CrucialParameters
+        {
+            set
+            {
+            }
+        }
+
+        public virtual String Description
+        {
+            set
+            {
+            }
+        }
+        public override String Name
+        {
+            set
+            {
+                base.Name = value;
+            }
+        }
+
+        /// <summary>
+        /// With off true, mev runs first and base.Dispose(true) follows in finally, so the base is
+        /// disposed even if mev fails.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool off)
+        {
+            if (off)
+            {
+                try
+                {
+                    mev();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                // Finalizer path skips mev and leaves cleanup to the base.
+                base.Dispose(false);
+            }
+
+        }
+
+        #endregion
+    }
+}

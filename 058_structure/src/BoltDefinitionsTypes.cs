@@ -1,0 +1,97 @@
+using System;
+using System.Linq;
+using SciaCoreWrapperForItfs.Model;
+
+
+namespace structure
+{
+    /// <summary>
+    /// Holds only nested enums for bolt settings; the numeric values follow the enumerations named
+    /// in each summary, so renumbering breaks that mapping.
+    /// </summary>
+    public class BoltDefinitionsTypes
+    {
+        public BoltDefinitionsTypes()
+        {
+        }
+
+        /// <summary>
+        /// Type of localization point (perimeter/tunnel)
+        /// Map to enumerate CLocalizationColumn::Type
+        /// </summary>
+        public enum BoltLocalizationType_e
+        {
+            /// <summary>
+            /// Every enum here uses 0 for NONE and ends with a MAX_VALUE one past the last real
+            /// member, so a valid setting lies strictly between them.
+            /// </summary>
+            BOLT_LOCALIZATION_TYPE_NONE = 0,
+            BOLT_LOCALIZATION_TYPE_HOR_OFFSET_VERT_AXIS_ROAD_REF = 1,                       //to Horizontal offset of the bolt localisation measured from the Vertical axis of road reference point
+            BOLT_LOCALIZATION_TYPE_OFFSET_NORM_AXIS_ROAD_REF = 2,                           //to Offset of the bolt localisation measured from the normal axis of road reference point
+            BOLT_LOCALIZATION_TYPE_OFFSET_TUNNEL_SYMMETRY_AXIS = 3,                         //to Offset of the bolt localisation measured from the vertical axis of the tunnel profile
+            BOLT_LOCALIZATION_TYPE_ANGLE_VERT_AXIS_ROAD_REF = 4,                            //to Angular offset of the bolt localisation measured by the theta angle from the vertical axis of road reference point
+            BOLT_LOCALIZATION_TYPE_ANGLE_VERT_AXIS_ARC_CENTER_POINT = 5,                    //to Angular offset of the bolt localisation measured by the theta angle from the vertical axis of the arc center point
+            /// <summary>
+            /// Sentinel, not a real localization type; adding a type means raising this value to
+            /// keep the range check true.
+            /// </summary>
+            BOLT_LOCALIZATION_TYPE_MAX_VALUE = 6
+        };
+
+        /// <summary>
+        /// The type of the bolthead end
+        /// Map to enumerate CBoltDefinitions::EndType
+        /// </summary>
+        public enum BoltEndType_e
+        {
+            BOLT_END_TYPE_NONE = 0,
+            BOLT_END_TYPE_ROCKEND = 1,                      // Rockend of the bolt that is stuck in the rock fall
+            BOLT_END_TYPE_FREEEND = 2,                      // Free end of the bolt
+            /// <summary>
+            /// Sentinel after FREEEND; real end types are only 1 and 2.
+            /// </summary>
+            BOLT_END_TYPE_MAX_VALUE = 3
+        };
+
+        /// <summary>
+        /// Type of the reference surface used for the calculation of bolt end reference position
+        /// Map to enumerate CBoltDefinitions::EndReferenceSurfaceType
+        /// </summary>
+        public enum BoltEndReferenceSurfaceType_e
+        {
+            BOLTEND_REFERENCE_SURFACE_NONE = 0,
+            BOLTEND_REFERENCE_SURFACE_INNER = 1,                                                             // Inner surface of tunnel
+            BOLTEND_REFERENCE_SURFACE_PERIMETER = 2,                                                        // Perimeter surface of tunnel (including excavation overbreak)
+            BOLTEND_REFERENCE_SURFACE_AS_BUILT_PERIMETER = 3,                                               //<< Surface of tunnel as built (including overbreak + shotcrete lining)
+            /// <summary>
+            /// Unlike the other surfaces, this one measures the core distance as a length from the
+            /// road surface.
+            /// </summary>
+            BOLTEND_REFERENCE_SURFACE_FROM_ROADSURFACE = 4,                                                 // The core distance of the bolt is used as a length after road surface
+            /// <summary>
+            /// Sentinel; valid reference surfaces are 1 to 4.
+            /// </summary>
+            BOLTEND_REFERENCE_SURFACE_MAX_VALUE = 5
+        };
+
+        /// <summary>
+        /// Possible setting of the bolt direction
+        /// </summary>
+        public enum BoltDirectionType_e
+        {
+            BOLT_DIRECTION_NONE = 0,
+            BOLT_DIRECTION_VERTICAL = 1,                                                                    //< The bolt direction is defined to vertical
+            BOLT_DIRECTION_HORIZONTAL = 2,                                                                  //< The bolt direction is defined to horizontal
+            BOLT_DIRECTION_FOLLOWS_TUNNEL_ROTATION = 3,                                           //< The bolt direction is rotated as for a revolute tunnel (used for circular profiles)
+            /// <summary>
+            /// Direction comes from the 2D perimeter, so it depends on the perimeter shape at the
+            /// bolt position.
+            /// </summary>
+            BOLT_DIRECTION_NORMAL_TO_TUNNEL_SURFACE = 4,                                        //< The bolt direction is defined by a function related to the 2 dimensional perimeter
+            /// <summary>
+            /// Sentinel; valid directions are 1 to 4.
+            /// </summary>
+            BOLT_DIRECTION_MAX_VALUE = 5
+        };
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Runtime.InteropServices;
+using CyvoVo.Novapoint.DomainSupport.Structure;
+namespace structure
+{
+   public partial class DataManager : IDisposable, IDataManager
+   {
+      protected bool m_Disposed;
+      protected unsafe CDataManager* m_Native;
+      /// <summary>
+      /// Takes the pointer as given and marks the wrapper as not yet disposed.
+      /// </summary>
+      public unsafe DataManager(CDataManager* native)
+      {
+         this.m_Native = native;
+         this.m_Disposed = false;
+      }
+      public void Dispose(){
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+      }
+      protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+      {
+            if (disposing)
+            {
+                this.ReleaseResources();
+            }
+      }
+      /// <summary>
+      /// Passes false, whereas the public WDispose passes true and suppresses finalization.
+      /// </summary>
+      private void ReleaseResources()
+      {
+         this.WDispose(false);
+      }
+      public void WDispose()
+      {
+         this.WDispose(true);
+         GC.SuppressFinalize(this);
+      }
+      /// <summary>
+      /// Hands out the raw pointer; do not keep it beyond this wrapper's disposal.
+      /// </summary>
+      public unsafe CDataManager* Native
+      {
+         get
+         {
+            CDataManager* native = this.m_Native;
+            return native;
+         }
+      }
+   }
+}

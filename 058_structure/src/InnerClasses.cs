@@ -1,0 +1,1011 @@
+using System;
+using System.Collections;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Structure = CyvoVo.Novapoint.DomainSupport.Structure;
+
+namespace structure
+{
+	/// <summary>
+	/// Wraps a native rock burst. If constructed with deleteNative true, it frees that object when
+	/// disposed.
+	/// </summary>
+	public class RockBurst : IDisposable
+	{
+		private unsafe Structure.CRockBurst* m_native;
+
+		private bool m_deleteNative;
+
+		/// <summary>
+		/// The caller decides ownership. With false, the native object must be freed elsewhere.
+		/// </summary>
+		public unsafe RockBurst(Structure.CRockBurst* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_deleteNative = deleteNative;
+		}
+
+		private void FinalDispose()
+		{
+			WDispose();
+		}
+
+		public unsafe void WDispose()
+		{
+			// Only the owning wrapper frees the native object. A borrowed pointer is just
+			// forgotten.
+			if (m_deleteNative)
+			{
+				Structure.CRockBurst* native = m_native;
+				if (native != null)
+				{
+					NativeMethods.CRockBurst_Delete(native, 1u);
+				}
+			}
+			// The pointer is cleared even when this wrapper does not own the object, so a repeated
+			// call finds null and frees nothing.
+			m_native = null;
+		}
+
+		public unsafe Structure.CRockBurst* GetNative()
+		{
+			Structure.CRockBurst* result = m_native;
+			return result;
+		}
+
+		public unsafe int GetType()
+		{
+			int result = NativeMethods.CRockBurst_GetType(m_native);
+			return result;
+		}
+
+		public unsafe void SetType(int type)
+		{
+			NativeMethods.CRockBurst_SetType(m_native, type);
+		}
+
+		/// <summary>
+		/// Whether a type is set at all. GetType alone cannot show that the value is absent.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool HasType()
+		{
+			bool result = NativeMethods.CRockBurst_HasType(m_native);
+			return result;
+		}
+
+		/// <summary>
+		/// Makes HasType report false until SetType is called again.
+		/// </summary>
+		public unsafe void ClearType()
+		{
+			NativeMethods.CRockBurst_ClearType(m_native);
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			// Only an explicit Dispose frees anything. A call with false does nothing.
+			if (disposing)
+			{
+				FinalDispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			// Runs after the native object has been released, so finalization adds nothing for
+			// this instance.
+			GC.SuppressFinalize(this);
+		}
+	}
+	public partial class GeologyRegistration : BaseSupportWrapper, IDisposable
+	{
+		/// <summary>
+		/// Values are positional, 0 to 4. The native result is cast straight to this enum, so
+		/// reordering or inserting members changes what every returned value means.
+		/// </summary>
+		public enum eGeoLocationType
+		{
+			eUndefined,
+			eGeoPoint,
+			eGeoLine,
+			eGeoArea,
+			eGeoInterval
+		}
+
+		/// <summary>
+		/// Protected so that the other parts of this partial class can reach the native object.
+		/// </summary>
+		protected unsafe Structure.CGeologyRegistration* m_native;
+
+		protected bool m_deleteNative;
+
+		public unsafe GeologyRegistration(Structure.CGeologyRegistration* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_deleteNative = deleteNative;
+		}
+
+		private void FinalDispose()
+		{
+			WDispose();
+		}
+
+		public virtual void SetGeoPoints(ArrayList geoPoints, eGeoLocationType eGeoType)
+		{
+			// The enum is narrowed to short for the short overload. All members, 0 to 4, fit
+			// without loss.
+			SetGeoPoints(geoPoints, (short)eGeoType);
+		}
+
+		public static eGeoLocationType GetGeometryRepresentationFromType(int Type)
+		{
+			// The int is cast without a range check, so any value reaches the native lookup
+			// unchanged.
+			return GetGeometryRepresentationFromType((GeologyEntity)Type);
+		}
+
+		public static eGeoLocationType GetGeometryRepresentationFromType(GeologyEntity Type)
+		{
+			return (eGeoLocationType)NativeMethods.CGeologyRegistration_GetGeometryRepresentationFromType((Structure.GeologyEntity)Type);
+		}
+
+		public unsafe Structure.CGeologyRegistration* GetNative()
+		{
+			Structure.CGeologyRegistration* result = m_native;
+			return result;
+		}
+
+		/// <summary>
+		/// Moves responsibility for freeing the native object. Set it to false once native code
+		/// takes ownership, and to true to make this wrapper free it on dispose.
+		/// </summary>
+		public virtual void SetDeleteNative([MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_deleteNative = deleteNative;
+		}
+
+		protected override unsafe Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
+		{
+			// The cast reinterprets the same address as the plan-drawing base. No offset is
+			// applied.
+			Structure.CBasePlanDrawingElement* result = (Structure.CBasePlanDrawingElement*)m_native;
+			return result;
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FinalDispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	public partial class DocumentRegistration : BaseSupportWrapper, IDisposable
+	{
+		protected unsafe Structure.CDocumentRegistration* m_native;
+
+		protected bool m_deleteNative;
+
+		public unsafe DocumentRegistration(Structure.CDocumentRegistration* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_deleteNative = deleteNative;
+		}
+
+		private void FinalDispose()
+		{
+			WDispose();
+		}
+
+		public unsafe int GetDocumentRegType()
+		{
+			int result = (int)NativeMethods.CDocumentRegistration_GetDocumentRegType(m_native);
+			return result;
+		}
+
+		public virtual unsafe void SetGeoPoint(GeoPoint geoPoint)
+		{
+			// A null geoPoint is ignored, and the stored point stays as it was.
+			if (null != geoPoint)
+			{
+				NativeMethods.CDocumentRegistration_SetGeoPoint(m_native, geoPoint.GetNative());
+			}
+		}
+
+		public unsafe Structure.CDocumentRegistration* GetNative()
+		{
+			Structure.CDocumentRegistration* result = m_native;
+			return result;
+		}
+
+		public virtual void SetDeleteNative([MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_deleteNative = deleteNative;
+		}
+
+		public unsafe int GetNumberOfDocuments()
+		{
+			int result = NativeMethods.CDocumentRegistration_GetNumberOfDocuments(m_native);
+			return result;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool Transact()
+		{
+			bool result = NativeMethods.CDocumentRegistration_Transact(m_native);
+			return result;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool Commit()
+		{
+			bool result = NativeMethods.CDocumentRegistration_Commit(m_native);
+			return result;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool Rollback()
+		{
+			bool result = NativeMethods.CDocumentRegistration_Rollback(m_native);
+			return result;
+		}
+
+		protected override unsafe Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
+		{
+			Structure.CBasePlanDrawingElement* result = (Structure.CBasePlanDrawingElement*)m_native;
+			return result;
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FinalDispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	public partial class BackgroundImage : BaseSupportWrapper, IDisposable
+	{
+		protected unsafe Structure.CBackgroundImage* m_native;
+
+		protected bool m_deleteNative;
+
+		public unsafe BackgroundImage(Structure.CBackgroundImage* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_deleteNative = deleteNative;
+		}
+
+		private void FinalDispose()
+		{
+			WDispose();
+		}
+
+		/// <summary>
+		/// The native type code is cast straight to BackgroundImageEntity, so both sides must
+		/// number their values alike.
+		/// </summary>
+		public unsafe BackgroundImageEntity GetType()
+		{
+			return (BackgroundImageEntity)NativeMethods.CBackgroundImage_GetType(m_native);
+		}
+
+		public unsafe Structure.CBackgroundImage* GetNative()
+		{
+			Structure.CBackgroundImage* result = m_native;
+			return result;
+		}
+
+		public virtual void SetDeleteNative([MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_deleteNative = deleteNative;
+		}
+
+		public unsafe int GetNumberOfBackgroundImages()
+		{
+			int result = NativeMethods.CBackgroundImage_GetNumberOfBackgroundImages(m_native);
+			return result;
+		}
+
+		public unsafe double GetImageWidth()
+		{
+			double result = NativeMethods.CBackgroundImage_GetImageWidth(m_native);
+			return result;
+		}
+
+		public unsafe void SetImageWidth(double dInWidth)
+		{
+			NativeMethods.CBackgroundImage_SetImageWidth(m_native, dInWidth);
+		}
+
+		public unsafe double GetImageOffset()
+		{
+			double result = NativeMethods.CBackgroundImage_GetImageOffset(m_native);
+			return result;
+		}
+
+		public unsafe void SetImageOffset(double dInOffset)
+		{
+			NativeMethods.CBackgroundImage_SetImageOffset(m_native, dInOffset);
+		}
+
+		/// <summary>
+		/// This reports whether the transparent colour is to be used at all, apart from the colour
+		/// value itself.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool GetTransparentColorValid()
+		{
+			bool result = NativeMethods.CBackgroundImage_GetTransparentColorValid(m_native);
+			return result;
+		}
+
+		public unsafe void SetTransparentColorValid([MarshalAs(UnmanagedType.U1)] bool bValue)
+		{
+			NativeMethods.CBackgroundImage_SetTransparentColorValid(m_native, bValue);
+		}
+
+		public unsafe int GetTransparentColor()
+		{
+			int result = NativeMethods.CBackgroundImage_GetTransparentColor(m_native);
+			return result;
+		}
+
+		public unsafe void SetTransparentColor(int iValue)
+		{
+			NativeMethods.CBackgroundImage_SetTransparentColor(m_native, iValue);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool Transact()
+		{
+			bool result = NativeMethods.CBackgroundImage_Transact(m_native);
+			return result;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool Commit()
+		{
+			bool result = NativeMethods.CBackgroundImage_Commit(m_native);
+			return result;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool Rollback()
+		{
+			bool result = NativeMethods.CBackgroundImage_Rollback(m_native);
+			return result;
+		}
+
+		protected override unsafe Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
+		{
+			Structure.CBasePlanDrawingElement* result = (Structure.CBasePlanDrawingElement*)m_native;
+			return result;
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FinalDispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	public partial class LeakageInterval : BaseSupportWrapper, IDisposable
+	{
+		/// <summary>
+		/// This is a separate type from GeologyRegistration.eGeoLocationType with the same
+		/// numbering, so converting between the two needs an explicit cast.
+		/// </summary>
+		public enum eGeoLocationType
+		{
+			eUndefined,
+			eGeoPoint,
+			eGeoLine,
+			eGeoArea,
+			eGeoInterval
+		}
+
+		protected unsafe Structure.CLeakageInterval* m_native;
+
+		protected bool m_deleteNative;
+
+		public unsafe LeakageInterval(Structure.CLeakageInterval* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_deleteNative = deleteNative;
+		}
+
+		private void FinalDispose()
+		{
+			WDispose();
+		}
+
+		public unsafe void SetLeakage(double dLeakage)
+		{
+			NativeMethods.CLeakageInterval_SetLeakage(m_native, dLeakage);
+		}
+
+		public unsafe double GetLeakage()
+		{
+			double result = NativeMethods.CLeakageInterval_GetLeakage(m_native);
+			return result;
+		}
+
+		public unsafe void SetLeakageDescriptionIndex(int iDescIndex)
+		{
+			NativeMethods.CLeakageInterval_SetLeakageDescriptionIndex(m_native, iDescIndex);
+		}
+
+		public unsafe int GetLeakageDescriptionIndex()
+		{
+			int result = NativeMethods.CLeakageInterval_GetLeakageDescriptionIndex(m_native);
+			return result;
+		}
+
+		public unsafe Structure.CLeakageInterval* GetNative()
+		{
+			Structure.CLeakageInterval* result = m_native;
+			return result;
+		}
+
+		public virtual void SetDeleteNative([MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_deleteNative = deleteNative;
+		}
+
+		protected override unsafe Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
+		{
+			Structure.CBasePlanDrawingElement* result = (Structure.CBasePlanDrawingElement*)m_native;
+			return result;
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FinalDispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	/// <summary>
+	/// Wraps a native Q interval. Apart from the plan-drawing base it exposes only the raw pointer
+	/// and the ownership flag.
+	/// </summary>
+	public class QInterval : BaseSupportWrapper, IDisposable
+	{
+		protected unsafe Structure.CQInterval* m_native;
+
+		protected bool m_deleteNative;
+
+		public unsafe QInterval(Structure.CQInterval* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_deleteNative = deleteNative;
+		}
+
+		private void FinalDispose()
+		{
+		}
+
+		public unsafe Structure.CQInterval* GetNative()
+		{
+			Structure.CQInterval* result = m_native;
+			return result;
+		}
+
+		public virtual void SetDeleteNative([MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_deleteNative = deleteNative;
+		}
+
+		protected override unsafe Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
+		{
+			Structure.CBasePlanDrawingElement* result = (Structure.CBasePlanDrawingElement*)m_native;
+			return result;
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FinalDispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	/// <summary>
+	/// Wraps a native tunnel face. Identity and names are read-only here; only the blast direction
+	/// can be changed.
+	/// </summary>
+	public class Face : IDisposable
+	{
+		private unsafe Structure.CFace* m_native;
+
+		private bool m_deleteNative;
+
+		public unsafe Face(Structure.CFace* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_deleteNative = deleteNative;
+		}
+
+		private void FinalDispose()
+		{
+		}
+
+		/// <summary>
+		/// Callers get IntPtr.Zero, not an exception, when no native face is held.
+		/// </summary>
+		public unsafe nint GetNativeIntPtr()
+		{
+			nint result;
+			if (m_native == null)
+			{
+				result = IntPtr.Zero;
+			}
+			else
+			{
+				result = (nint)m_native;
+			}
+			return result;
+		}
+
+		public unsafe Structure.CFace* GetNative()
+		{
+			Structure.CFace* result = m_native;
+			return result;
+		}
+
+		public unsafe long GetFaceId()
+		{
+			// The native getter yields a pointer, and the id is copied out at the moment of the
+			// call.
+			long result = *NativeMethods.CFace_GetFaceId(m_native);
+			return result;
+		}
+
+		/// <summary>
+		/// Returns an empty string when no native face is held. The other string getters call into
+		/// native code without this check.
+		/// </summary>
+		public unsafe string GetRoadModelPath()
+		{
+			string result;
+			if (m_native == null)
+			{
+				result = string.Empty;
+			}
+			else
+			{
+				result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CFace_GetRoadModel(m_native)));
+			}
+			return result;
+		}
+
+		public unsafe string GetTubeName()
+		{
+			string result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CFace_GetTubeName(m_native)));
+			return result;
+		}
+
+		public unsafe string GetFaceName()
+		{
+			string result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CFace_GetFaceName(m_native)));
+			return result;
+		}
+
+		public unsafe BlastDirection GetBlastDirection()
+		{
+			BlastDirection result = (BlastDirection)NativeMethods.CFace_GetBlastDirection(m_native);
+			return result;
+		}
+
+		public unsafe void SetBlastDirection(BlastDirection value)
+		{
+			// The managed and native BlastDirection enums are cast by number, so their members
+			// must stay aligned.
+			NativeMethods.CFace_SetBlastDirection(m_native, (Structure.BlastDirection)value);
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FinalDispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	/// <summary>
+	/// Wraps a native work shift. The comment, names and date presence are read from native code on
+	/// every call.
+	/// </summary>
+	public class Shift : IDisposable
+	{
+		private unsafe Structure.CShift* m_native;
+
+		private bool m_deleteNative;
+
+		public unsafe Shift(Structure.CShift* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_deleteNative = true;
+		}
+
+		private void FinalDispose()
+		{
+		}
+
+		public unsafe Structure.CShift* GetNative()
+		{
+			Structure.CShift* result = m_native;
+			return result;
+		}
+
+		public unsafe string GetComment()
+		{
+			string result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CShift_GetComment(m_native)));
+			return result;
+		}
+
+		public unsafe string GetParentTaskName()
+		{
+			string result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CShift_GetParentTaskName(m_native)));
+			return result;
+		}
+
+		public unsafe string GetName()
+		{
+			string result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CShift_GetName(m_native)));
+			return result;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool HasFromDateTime()
+		{
+			bool result = NativeMethods.CShift_HasFromDateTime(m_native);
+			return result;
+		}
+
+		/// <summary>
+		/// Makes HasFromDateTime report false afterwards.
+		/// </summary>
+		public unsafe void ClearFromDateTime()
+		{
+			NativeMethods.CShift_ClearFromDateTime(m_native);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool HasToDateTime()
+		{
+			bool result = NativeMethods.CShift_HasToDateTime(m_native);
+			return result;
+		}
+
+		/// <summary>
+		/// Makes HasToDateTime report false afterwards.
+		/// </summary>
+		public unsafe void ClearToDateTime()
+		{
+			NativeMethods.CShift_ClearToDateTime(m_native);
+		}
+
+		/// <summary>
+		/// Reads and writes go straight to the native shift, with no managed copy kept.
+		/// </summary>
+		public unsafe bool Foreign
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				bool result = NativeMethods.CShift_GetForeign(m_native);
+				return result;
+			}
+			[param: MarshalAs(UnmanagedType.U1)]
+			set
+			{
+				NativeMethods.CShift_SetForeign(m_native, value);
+			}
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FinalDispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	/// <summary>
+	/// Wraps a native diary and tracks a managed-only import flag beside it.
+	/// </summary>
+	public class Diary : IDisposable
+	{
+		public delegate int DCMDiaryProgressCallbackDelegate(int current, int total);
+
+		private unsafe Structure.CDiary* m_native;
+
+		private bool m_deleteNative;
+
+		private bool m_Importing;
+
+		public unsafe Diary(Structure.CDiary* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_deleteNative = deleteNative;
+			m_Importing = false;
+		}
+
+		private void FinalDispose()
+		{
+			WDispose();
+		}
+
+		public unsafe Diary CloneElement()
+		{
+			// The copy is wrapped with ownership, so disposing the returned Diary frees only the
+			// copy and leaves this diary's native object alone.
+			Diary result = new Diary(NativeMethods.CDiary_CloneElement(m_native), true);
+			return result;
+		}
+
+		/// <summary>
+		/// pRefLine must not be null, because GetNative is called on it unconditionally. Its native
+		/// pointer is passed on as the base reference-line type.
+		/// </summary>
+		public unsafe void SetRefLine(RefLine pRefLine)
+		{
+			NativeMethods.CDiary_SetRefLine(m_native, (Structure.CBaseRefLine*)pRefLine.GetNative());
+		}
+
+		public unsafe void WDispose()
+		{
+			if (m_deleteNative)
+			{
+				Structure.CDiary* native = m_native;
+				if (native != null)
+				{
+					NativeMethods.CDiary_Delete(native, 1u);
+				}
+			}
+			m_native = null;
+			// Clearing the flag as well as the pointer means a second WDispose, or a Dispose after
+			// an explicit WDispose, never frees the same native diary twice.
+			m_deleteNative = false;
+		}
+
+		public unsafe Structure.CDiary* GetNative()
+		{
+			Structure.CDiary* result = m_native;
+			return result;
+		}
+
+		public unsafe void Clone(Diary iDiary)
+		{
+			Structure.CDiary* native = m_native;
+			if (native != null)
+			{
+				NativeMethods.CDiary_Delete(native, 1u);
+			}
+			m_native = NativeMethods.CDiary_CloneElement(iDiary.m_native);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool ValidateFaces()
+		{
+			bool result = NativeMethods.CDiary_ValidateFaces(m_native);
+			return result;
+		}
+
+		public unsafe void ClearFaces()
+		{
+			NativeMethods.CDiary_ClearFaces(m_native);
+		}
+
+		public unsafe int FaceCount()
+		{
+			int result = NativeMethods.CDiary_FaceCount(m_native);
+			return result;
+		}
+
+		public unsafe int DiaryItemCount()
+		{
+			int result = NativeMethods.CDiary_DiaryItemCount(m_native);
+			return result;
+		}
+
+		/// <summary>
+		/// The item to delete is chosen by the lDate value passed to native code.
+		/// </summary>
+		public unsafe void DCMDeleteDiaryItem(int lDate)
+		{
+			NativeMethods.CDiary_DCMDeleteDiaryItem(m_native, lDate);
+		}
+
+		/// <summary>
+		/// A managed-only flag. It is never passed to native code and starts false for every new
+		/// wrapper, clones included.
+		/// </summary>
+		public bool Importing
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				bool importing = m_Importing;
+				return importing;
+			}
+			[param: MarshalAs(UnmanagedType.U1)]
+			set
+			{
+				m_Importing = value;
+			}
+		}
+
+		/// <summary>
+		/// Re-queries the native diary on every access, so the value is never cached.
+		/// </summary>
+		public int PFaceCount => FaceCount();
+
+		public unsafe void PrintDump()
+		{
+			NativeMethods.CDiary_PrintDump(m_native);
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FinalDispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	/// <summary>
+	/// Wraps a native diary item. Each call casts the held pointer to the diary-item type first.
+	/// </summary>
+	public class DiaryItem : IDisposable
+	{
+		private unsafe Structure.CDiaryItem* m_native;
+
+		private bool m_deleteNative;
+
+		public unsafe DiaryItem(Structure.CDiaryItem* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_deleteNative = deleteNative;
+		}
+
+		private void FinalDispose()
+		{
+		}
+
+		public unsafe Structure.CDiaryItem* GetNative()
+		{
+			Structure.CDiaryItem* result = m_native;
+			return result;
+		}
+
+		public unsafe Diary GetParent()
+		{
+			// The parent is wrapped without ownership, so disposing the returned Diary never frees
+			// the parent. Its Importing flag starts false whatever this item's diary had set.
+			Diary result = new Diary(NativeMethods.CDiaryItem_GetParent((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1)), false);
+			return result;
+		}
+
+		public unsafe void SetParent(Diary diary)
+		{
+			// A null diary is ignored, and the current parent stays as it was.
+			if (null != diary)
+			{
+				// Every native call on the item goes through this dynamic cast to the diary-item
+				// type rather than passing m_native directly.
+				NativeMethods.CDiaryItem_SetParent((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1), diary.GetNative());
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool HasDateTime()
+		{
+			// True when the cast of the held pointer yields a non-null result.
+			byte b = (byte)((NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1) != null) ? 1u : 0u);
+			bool result = b != 0;
+			return result;
+		}
+
+		public unsafe void ClearDateTime()
+		{
+			NativeMethods.CDiaryItem_ClearDateTime((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
+		}
+
+		public unsafe void SetShiftCount(int n)
+		{
+			NativeMethods.CDiaryItem_SetShiftCount((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1), n);
+		}
+
+		public unsafe void DCMRemoveMe()
+		{
+			NativeMethods.CDiaryItem_RemoveMe((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
+		}
+
+		public unsafe int CountShifts()
+		{
+			int result = NativeMethods.CDiaryItem_CountShifts((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
+			return result;
+		}
+
+		public unsafe void ClearRounds()
+		{
+			NativeMethods.CDiaryItem_ClearRounds((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
+		}
+
+		public unsafe int CountRounds()
+		{
+			int result = NativeMethods.CDiaryItem_CountRounds((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
+			return result;
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FinalDispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using structure;
+
+namespace structure
+{
+
+    /// <summary>
+    /// Values run 0 to 4 in declaration order, so DEBUG_INFO is the default; the order is not by
+    /// severity.
+    /// </summary>
+    public enum ProcessInfoType { DEBUG_INFO, ERROR_INFO, FATAL_INFO, INF_INFO, WARN_INFO };
+}

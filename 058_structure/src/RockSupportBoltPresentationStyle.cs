@@ -1,0 +1,11 @@
+namespace structure
+{
+    /// <summary>
+    /// Two ways of placing bolt marks; Corners has the value 0 and is the default.
+    /// </summary>
+    public enum RockSupportBoltPresentationStyle
+    {
+        Corners,
+        Distributed
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+
+namespace Cyvovo.Core.Actions
+{
+    /// <summary>
+    /// Specifies which aspects of an action have changed.
+    /// </summary>
+    [Flags]
+    public enum ActionChangeType
+    {
+        /// <summary>
+        /// Single bit flags that can be combined; All is 16383, the sum of every flag from Text to
+        /// Other.
+        /// </summary>
+        None = 0,
+        Text = 1,
+        ToolTipText = 2,
+        Image = 4,
+        LargeImage = 8,
+        Shortcut = 16,
+        Enabled = 32,
+        Visible = 64,
+        Checked = 128,
+        ItemImportance = 256,
+        MergePriority = 512,
+        SubActions = 1024,
+        Active = 2048,
+        SuperToolTip = 4096,
+        Other = 8192,
+        All = 16383,
+    }
+}

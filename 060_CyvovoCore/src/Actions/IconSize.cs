@@ -1,0 +1,18 @@
+namespace Cyvovo.Core.Actions
+{
+    /// <summary>
+    /// Defines the available icon sizes.
+    /// </summary>
+    public enum IconSize
+    {
+        Px16 = 0,
+        Px32 = 1,
+        Px48 = 2,
+        Px64 = 3,
+        /// <summary>
+        /// Smallest and Largest are aliases for Px16 and Px64; update them when you add a size.
+        /// </summary>
+        Smallest = 0,
+        Largest = 3,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Cyvovo.Core.IO
+{
+    /// <summary>
+    /// Carries no data. It is used only as the Args value of connections.
+    /// </summary>
+    public class ConnectionArgs : EventArgs
+    {
+    }
+}

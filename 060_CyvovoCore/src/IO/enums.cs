@@ -1,0 +1,60 @@
+namespace Cyvovo.Core.IO
+{
+	/// <summary>
+	/// Import and export either go through a file or through a remote source.
+	/// </summary>
+	public enum ImExType
+	{
+		File,
+		Remote
+	}
+
+	/// <summary>
+	/// Unknown is zero, so an unset status is neither Ok nor Error.
+	/// </summary>
+	public enum ImExProcessStatus
+	{
+		Unknown, 
+		Ok,
+		Error,
+		UserCanceled,
+		Fatal
+	}
+
+	/// <summary>
+	/// Specifying how a preprocessor should be used.
+	/// </summary>
+	public enum PreprocessFormState
+	{
+		Modal,			// Example for Import & ParameterEditor. // No interaction allowed in the ISDK environment.
+		Modeless,		// Used by all FormatManagers.
+		NotImplemented  // Specifying that a specific preprocessor has not been implemented.
+	}
+
+	/// <summary>
+	/// Separator character type for Comma-separated value files
+	/// </summary>
+	public enum SeparatorType
+	{
+		Comma,
+		Space,
+		Tab,
+		Semicolon,
+		Colon,
+		Other
+	}
+
+
+	/// <summary>
+	/// The level of logging of the infolog, distribute according to log4net
+	/// </summary>
+	public enum InfoLogLevel
+	{
+		/// <summary>
+		/// Info is fixed at zero, so an unset level is Info; Warning is 1 and Error is 2.
+		/// </summary>
+		Info = 0,
+		Warning,
+		Error
+	};	
+}

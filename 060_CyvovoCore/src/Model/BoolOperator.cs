@@ -1,0 +1,14 @@
+namespace Cyvovo.Core.Model
+{
+	/// <summary>
+	/// Enum. describing how the results from the Inspector is to be combined with its children.
+	/// </summary>
+	public enum BoolOperator
+	{
+		/// <summary>
+		/// And is zero, so it is the combination used when none is set.
+		/// </summary>
+		And,
+		Or
+	}
+}

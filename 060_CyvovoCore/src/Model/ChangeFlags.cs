@@ -1,0 +1,35 @@
+using System;
+
+namespace Cyvovo.Core.Model
+{
+	/// <summary>
+	/// The values are powers of two so changes can combine, e.g. Added | Removed = 3.
+	/// </summary>
+	[Flags]
+	public enum ChangeFlags : short
+	{
+		None = 0,
+		Added = 1,
+		Removed = 2,
+		Replaced = 4,
+		Cleared = 8,
+	}
+
+	internal enum ChangeType
+	{
+		Added,
+		Removed,
+		Replaced,
+		Cleared
+	}
+
+	[Flags]
+	public enum RuleChangeFlags : short
+	{
+		None = 0,
+		Condition = 1,
+		ConditionPremise = 2,
+		RuleNode = 4,
+		RuleTree = 8
+	}
+}

@@ -1,0 +1,12 @@
+namespace Cyvovo.Core.UI
+{
+    /// <summary>
+    /// None is zero and is the default value.
+    /// </summary>
+    public enum TopicsTypeEnum
+    {
+        None,
+        BCFTopics,
+        OldTopics
+    }
+}

@@ -1,0 +1,14 @@
+namespace Cyvovo.Core.UI
+{
+    /// <summary>
+    /// Ordered from lowest to highest, so comparisons on the underlying value follow importance.
+    /// </summary>
+    public enum UiItemImportance
+    {
+        Lowest,
+        Low,
+        Medium,
+        High,
+        Highest
+    }
+}

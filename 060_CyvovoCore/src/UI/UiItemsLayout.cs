@@ -1,0 +1,13 @@
+namespace Cyvovo.Core.UI
+{
+    /// <summary>
+    /// Default is zero and leaves the row count to the layout.
+    /// </summary>
+    public enum UiItemsLayout
+    {
+        Default,
+        OneRow,
+        TwoRows, 
+        ThreeRows
+    }
+}

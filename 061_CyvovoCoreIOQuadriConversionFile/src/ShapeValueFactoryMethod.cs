@@ -1,0 +1,9 @@
+using System.Xml;
+
+namespace Cyvovo.Core.IO.Quadri.ConversionFileHandler
+{
+    /// <summary>
+    /// Builds a ShapeValue from its XML element.
+    /// </summary>
+    internal delegate ShapeValue ShapeValueFactoryMethod(XmlElement xmlMode);
+}

@@ -1,0 +1,48 @@
+namespace Cyvovo.Beldalio.Forms
+{
+    using System.ComponentModel;
+    using Cyvovo.Beldalio.Properties;
+    using Cyvovo.Core;
+    /// <summary>
+    /// Defines the different status
+    /// </summary>
+    [TypeConverter(typeof(EnumDescriptionTypeConverter))]
+    public enum UpdateStatus
+    {
+        /// <summary>
+        /// Indicating require update
+        /// </summary>
+        [LocalizedDescription("UpgradeTaskUI_Status_NoUpdated", typeof(ConfigurationResources))]
+        RequireUpdate,
+
+        /// <summary>
+        /// Indicating updating in progress
+        /// </summary>
+        [LocalizedDescription("UpgradeTaskUI_Status_Inprogress", typeof(ConfigurationResources))]
+        InProgress,
+
+        /// <summary>
+        /// Indicating waiting to be updated
+        /// </summary>
+        [LocalizedDescription("UpgradeTaskUI_Status_Waiting", typeof(ConfigurationResources))]
+        Waiting,
+
+        /// <summary>
+        /// Indicating successfully updated
+        /// </summary>
+        [LocalizedDescription("UpgradeTaskUI_Status_Updated", typeof(ConfigurationResources))]
+        Updated,
+
+        /// <summary>
+        /// Indicating updating failed
+        /// </summary>
+        [LocalizedDescription("UpgradeTaskUI_Status_Failed", typeof(ConfigurationResources))]
+        Failed,
+
+        /// <summary>
+        /// Indicating read only with no update needed
+        /// </summary>
+        [LocalizedDescription("UpgradeTaskUI_Status_ReadOnly", typeof(ConfigurationResources))]
+        ReadOnly
+    }
+}

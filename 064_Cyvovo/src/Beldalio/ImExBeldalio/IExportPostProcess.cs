@@ -1,0 +1,13 @@
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Core.Modeler.TinSurfaceService;
+
+namespace Cyvovo.Beldalio.ImExBeldalio
+{
+    public interface IExportPostProcess
+    {
+        /// <summary>
+        /// Runs after export with the feature set and the TIN surface produced by PreProcessExport.
+        /// </summary>
+        bool PostProcessExport(QuadriFeatureSet set, TinSurfaceWrapper tinSurface);
+    }
+}

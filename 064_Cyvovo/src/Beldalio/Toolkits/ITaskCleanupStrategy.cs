@@ -1,0 +1,13 @@
+using Cyvovo.Beldalio.Core;
+
+namespace Cyvovo.Beldalio.Toolkits
+{
+    public interface ITaskCleanupStrategy
+    {
+        /// <summary>
+        /// Clears up the tasks of the given task type.
+        /// </summary>
+        void CleanupTasks(ITaskType taskType);
+
+    }
+}

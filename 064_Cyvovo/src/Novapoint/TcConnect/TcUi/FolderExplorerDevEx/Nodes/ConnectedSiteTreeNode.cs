@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using Cyvovo.Core.IO.ConnectionModel;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Properties;
+
+namespace Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.Nodes
+{
+    /// <summary>
+    /// Tree entry for a connected site; its children are its projects and the folders directly
+    /// under it.
+    /// </summary>
+    public class ConnectedSiteTreeNode : TreeNodeBase
+    {
+        #region member
+
+        public const string ImageProject = "Project_16";
+
+        #endregion
+
+        #region constructor
+
+        /// <summary>
+        /// Initializes a new instance of the ConnectedSiteTreeNode class.
+        /// </summary>
+        /// <param name="tag">The object associated with this node in the TreeView</param>
+        public ConnectedSiteTreeNode(object tag)
+            : base(tag)
+        {
+            // Subscribing here keeps the node referenced by the site object for as long as that
+            // object lives.
+            RegisterEvents();
+        }
+
+        #endregion
+
+        #region method
+
+        /// <summary>
+        /// Registers the project icon once per type, before the first instance is created.
+        /// </summary>
+        static ConnectedSiteTreeNode()
+        {
+            InitImages();
+
+            RegisterImages();
+        }
+
+        private void RegisterEvents()
+        {
+            ConnectedSite.PropertyChanged += RemoteSite_PropertyChanged;
+        }
+
+        private void UnRegisterEvents()
+        {
+            ConnectedSite.PropertyChanged -= RemoteSite_PropertyChanged;
+        }
+
+        private void RemoteSite_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // Children are rebuilt before notifying, so the refreshed entry shows the current
+            // list.
+            RefreshChildren();
+
+            NotifyChanged();
+        }
+
+        /// <summary>
+        /// No lazy loading, all children are loaded when the model is loaded
+        /// </summary>
+        /// <returns></returns>
+        public override BindingList<TreeNodeBase> GetChildren()
+        {
+            // The list is created on first use, so callers never receive null.
+            if (m_children == null)
+            {
+                m_children = new BindingList<TreeNodeBase>();
+            }
+
+            // Children are built only while the list is empty, and a filled list is returned as it
+            // stands.
+            if (!m_children.Any())
+            {
+                // A site with a null or empty child list gives an empty list.
+                if (ConnectedSite.Children == null || !ConnectedSite.Children.Any())
+                    return m_children;
+
+                // first get all the projects
+                IEnumerable<ConnectedObject> projects = ConnectedSite.Children.Where(obj => obj.ObjectTypeIdentifier == "Project");
+                if (projects != null && projects.Any())
+                {
+                    foreach (var obj in projects)
+                    {
+                        TreeNodeBase siteNode = null;
+                        siteNode = new ConnectedProjectTreeNode(obj);
+                        m_children.Add(siteNode);
+                    }
+                }
+
+
+                // add also directly site folders
+                IEnumerable<ConnectedObject> folders = ConnectedSite.Children.Where(obj => obj.ObjectTypeIdentifier == "Folder");
+                if (folders != null && folders.Any())
+                {
+                    foreach (var obj in folders)
+                    {
+                        ConnectedFolderTreeNode remoteFolderTreeNode = new ConnectedFolderTreeNode(obj);
+                        m_children.Add(remoteFolderTreeNode);
+                    }
+
+                }
+
+            }
+            return m_children;
+        }
+
+        #endregion
+
+        #region properties
+
+        public ConnectedSite ConnectedSite
+        {
+            get { return (ConnectedSite)Tag; }
+        }
+
+        /// <summary>
+        /// Always expands automatically, showing projects and folders without a click.
+        /// </summary>
+        public override bool AutoExpand
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// Gets the text that is shown within the node.
+        /// </summary>
+        public override string DisplayText
+        {
+            get
+            {
+                if (ConnectedSite == null)
+                    return string.Empty;
+                return ConnectedSite.Name;
+            }
+        }
+
+        public override string ToolTip
+        {
+            get
+            {
+                string tooltip = Resources.RemoteProjectRootNodeToolTipNode + System.Environment.NewLine;
+                tooltip += Resources.RemoteProjectRootNodeToolTip;
+                return tooltip;
+            }
+        }
+
+        public override ChildSortType ChildrenSortType
+        {
+            get { return ChildSortType.Text; }
+        }
+
+        #endregion
+
+        #region Image
+
+        protected static void RegisterImages()
+        {
+            // The key is shared with enterprise and project entries, so the check stops a second
+            // registration.
+            if (!Images.Keys.Contains(ImageProject))
+            {
+                RegisterImageKey(ImageProject, ConfigurationResources.Project_16);
+                NotifyImageAdded();
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Reports children from the data model, so the expand button matches the data before
+        /// anything is loaded.
+        /// </summary>
+        public override bool HasChildren()
+        {
+            if (ConnectedSite == null)
+                return false;
+            if (ConnectedSite.Children != null && ConnectedSite.Children.Count > 0)
+                return true;
+            return false;
+        }
+
+        public override string ImageKey => ImageProject;
+    }
+}

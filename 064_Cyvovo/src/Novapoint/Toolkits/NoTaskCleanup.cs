@@ -1,0 +1,16 @@
+using log4net;
+using Cyvovo.Core.Application;
+using Cyvovo.Novapoint.Core;
+
+namespace Cyvovo.Novapoint.Toolkits
+{
+    /// <summary>
+    /// Used when tasks are not matched by name. No tasks are removed.
+    /// </summary>
+    public class NoTaskCleanup : ITaskCleanupStrategy
+    {
+        public void CleanupTasks(ITaskType taskType)
+        {
+        }
+    }
+}
