@@ -9,7 +9,7 @@ namespace Cyvovo.Core
     /// Gives access to services by Type or by class id; a missing service gives null, not an
     /// exception.
     /// </summary>
-    public interface IServiceSupplier
+    public interface IServiceSupplier : IService
     {
         /// <summary>
         /// Returns the instance of a service for the given type.

@@ -28,5 +28,9 @@ namespace Cyvovo.Core.Actions
         SuperToolTip = 4096,
         Other = 8192,
         All = 16383,
+        /// <summary>
+        /// Data the action carries for its users (e.g. the documents of a recent-files list).
+        /// </summary>
+        UserData = 16384,
     }
 }
