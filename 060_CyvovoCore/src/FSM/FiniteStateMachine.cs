@@ -786,6 +786,9 @@ namespace Cyvovo.Core.FSM
         /// <summary>Occurs when the state is executed.</summary>
         private void OnStateExecuted(StateExecutedEventArgs e)
         {
+            EventHandler<StateExecutedEventArgs> handler = StateExecuted;
+            if (handler != null)
+                handler(this, e);
         }
 
         public event EventHandler<InteractionResultEventArgs> ResultReady;
