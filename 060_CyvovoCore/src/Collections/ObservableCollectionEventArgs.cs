@@ -1,20 +1,4 @@
 namespace Cyvovo.Core.Collections {
-  #region CollectionChangeType
-
-  /// <summary>
-  /// A enum contains all sort of changes on <see cref="ObservableCollection{T}"/>.
-  /// </summary>
-  public enum CollectionChangeType {
-    Undefined = 0,
-    Add,
-    Insert,
-    Replace,
-    Remove,
-    Clear,
-  }
-
-  #endregion CollectionChangeType
-
   /// <summary>
   /// EventArgs for <see cref="ObservableCollection{T}"/>.
   /// </summary>
