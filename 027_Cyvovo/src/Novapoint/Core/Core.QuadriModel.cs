@@ -928,6 +928,13 @@ namespace Cyvovo.Novapoint.Core
     public class QuadriConfigurationParams
     {
         /// <summary>
+        /// For an object initializer: the values are set one by one and not checked.
+        /// </summary>
+        public QuadriConfigurationParams()
+        {
+        }
+
+        /// <summary>
         /// Every field is assigned before validation. A null logger provider is replaced with an
         /// empty one rather than rejected.
         /// </summary>
@@ -989,6 +996,10 @@ namespace Cyvovo.Novapoint.Core
             {
                 return m_DataManager;
             }
+            set
+            {
+                m_DataManager = value;
+            }
         }
 
         public Version ApplicationVersion
@@ -996,6 +1007,10 @@ namespace Cyvovo.Novapoint.Core
             get
             {
                 return m_ApplicationVersion;
+            }
+            set
+            {
+                m_ApplicationVersion = value;
             }
         }
 
@@ -1005,6 +1020,10 @@ namespace Cyvovo.Novapoint.Core
             {
                 return m_ApplicationName;
             }
+            set
+            {
+                m_ApplicationName = value;
+            }
         }
 
         public ITaskPerformerRegistry TaskPerformerRegistry
@@ -1012,6 +1031,10 @@ namespace Cyvovo.Novapoint.Core
             get
             {
                 return m_TaskPerformerRegistry;
+            }
+            set
+            {
+                m_TaskPerformerRegistry = value;
             }
         }
 
@@ -1021,6 +1044,10 @@ namespace Cyvovo.Novapoint.Core
             {
                 return m_ReadOnlyAccess;
             }
+            set
+            {
+                m_ReadOnlyAccess = value;
+            }
         }
 
         public bool PurgeDatabaseOnLoad
@@ -1028,6 +1055,10 @@ namespace Cyvovo.Novapoint.Core
             get
             {
                 return m_PurgeDatabaseOnLoad;
+            }
+            set
+            {
+                m_PurgeDatabaseOnLoad = value;
             }
         }
 
@@ -1037,6 +1068,10 @@ namespace Cyvovo.Novapoint.Core
             {
                 return m_UserLoggerProvider;
             }
+            set
+            {
+                m_UserLoggerProvider = value;
+            }
         }
 
         public Thread MainThread
@@ -1045,7 +1080,20 @@ namespace Cyvovo.Novapoint.Core
             {
                 return m_MainThread;
             }
+            set
+            {
+                m_MainThread = value;
+            }
         }
+
+        /// <summary>Keep tasks in the SQLite task storage.</summary>
+        public bool UseSqliteTaskStorage { get; set; }
+
+        /// <summary>Keep the model itself in SQLite.</summary>
+        public bool StoreQuadriModelInSqlite { get; set; }
+
+        /// <summary>When task snapshots are made and let go.</summary>
+        public QuadriTaskLoadingMethod TaskLoadingMethod { get; set; }
 
         IDataManager m_DataManager;
         Version m_ApplicationVersion;

@@ -5,23 +5,23 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Cyvovo.Core.Application;
-using Cyvovo.Beldalio.Core.Licensing;
+using Cyvovo.Novapoint.Core.Licensing;
 
-namespace Cyvovo.Beldalio
+namespace Cyvovo.Novapoint
 {
-    public class BeldalioEnvironment : EnvironmentBase
+    public class NovapointEnvironment : EnvironmentBase
     {
         static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        public BeldalioEnvironment(BeldalioLicenseModeEnum license, string acadVersion, BeldalioCommandLineInterpreter args)
+        public NovapointEnvironment(NovapointLicenseModeEnum license, string acadVersion, NovapointCommandLineInterpreter args)
             : this(license, acadVersion, args.Language, args.CurrentConfig)
         {
         }
 
-        public BeldalioEnvironment(BeldalioLicenseModeEnum license, string acadVersion, string lang, string currentConfig)
-            : base(new BeldalioEnvironmentIO(lang, currentConfig))
+        public NovapointEnvironment(NovapointLicenseModeEnum license, string acadVersion, string lang, string currentConfig)
+            : base(new NovapointEnvironmentIO(lang, currentConfig))
         {
-            BeldalioLicenseMode = license;
+            NovapointLicenseMode = license;
             AcadVersion = acadVersion;
 
             m_Log.InfoFormat("License: {0}, ACAD version:{1}, language: {2}, config: {3}", license, acadVersion, lang, currentConfig);
@@ -32,7 +32,7 @@ namespace Cyvovo.Beldalio
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Beldalio"); }
         }
 
-        public BeldalioLicenseModeEnum BeldalioLicenseMode { get; set; }
+        public NovapointLicenseModeEnum NovapointLicenseMode { get; set; }
         public string AcadVersion { get; set; }
         public bool StandAlone { get; set; }
 
