@@ -19,7 +19,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Progress;
-using Cyvovo.Core.UnitTransformation.Quadri;
 using Cyvovo.Novapoint.Annotations;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.DuplicateObjectsController;

@@ -12,8 +12,6 @@ using Cyvovo.Novapoint.Core.IO.FeatureConverter;
 using Cyvovo.Novapoint.Core.IO.Import;
 using Cyvovo.Novapoint.Core.Selection;
 using Cyvovo.Novapoint.Toolkits;
-using Cyvovo.Novapoint.UnitConfiguration;
-using Cyvovo.Novapoint.UnitTransformation;
 
 namespace Cyvovo.Novapoint.Tools
 {

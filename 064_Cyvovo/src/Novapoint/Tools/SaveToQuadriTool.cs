@@ -25,7 +25,6 @@ using Cyvovo.Core.UI.ProgressDialogs;
 using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.UnitConfiguration;
 using Cyvovo.Core.Utility.IO;
-using Cyvovo.Core.WinFormsUnitConfiguration;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Log;

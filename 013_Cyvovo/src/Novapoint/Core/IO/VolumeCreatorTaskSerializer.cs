@@ -5,7 +5,6 @@ using Cyvovo.Core;
 using Cyvovo.Core.IO.Output.TaskSerializers.Designs;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core.UnitTransformationWrapper;
-using Cyvovo.Core.UnitTransformationWrapper.MeasurementTypes;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO.Properties;
 using Cyvovo.Novapoint.Core.QuadriModel.Enums;

@@ -29,7 +29,6 @@ using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core.UI.HierarchyTree;
 using Cyvovo.Novapoint.Core.UI.ODA;
-using Cyvovo.Novapoint.Core.UnitTransformer;
 using Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.TcConnect.TcService;
 using Cyvovo.Novapoint.Toolkits;

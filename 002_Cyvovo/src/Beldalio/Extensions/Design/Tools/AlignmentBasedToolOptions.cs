@@ -2,7 +2,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.ReportSystem;
 using Cyvovo.Core;
 using Cyvovo.Beldalio;
-using Cyvovo.Core.Units;
 using Cyvovo.Core.Utils;
 using Cyvovo.Beldalio.Core.Tools.FeatureQueryTool;
 using Cyvovo.Core.UI.UserControls;

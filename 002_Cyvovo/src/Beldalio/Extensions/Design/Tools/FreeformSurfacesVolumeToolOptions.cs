@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cyvovo.Core.Units;
 using Cyvovo.Core.Utils;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;

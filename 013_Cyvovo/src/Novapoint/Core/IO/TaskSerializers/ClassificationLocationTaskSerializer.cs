@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.Units;
-using Cyvovo.Core.Units;
 using System.Globalization;
 
 namespace Cyvovo.Novapoint.Core.IO.TaskSerializers

@@ -1,13 +1,11 @@
 using System;
 using System.Linq;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.Units;
 using Cyvovo.Core.IO.Serializers;
 using Cyvovo.Core.TaskToolBox.ActionChains;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.Model;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.Units;
 using Cyvovo.Core.Math;
 
 namespace Cyvovo.Novapoint.Core.IO.TaskSerializers

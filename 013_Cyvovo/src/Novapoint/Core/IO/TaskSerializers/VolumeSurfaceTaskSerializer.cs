@@ -2,7 +2,6 @@ using System.Drawing;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.Units;
 
 namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
 {
