@@ -1,0 +1,34 @@
+// Stand-in for the Syncfusion Windows Forms grid: GridCellButtonClickedEventArgs (Syncfusion.Windows.Forms.Grid), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+
+namespace Syncfusion.Windows.Forms.Grid
+{
+    /// <summary>
+    /// Tells that a button inside a cell was clicked.
+    /// </summary>
+    public class GridCellButtonClickedEventArgs : EventArgs
+    {
+        public GridCellButtonClickedEventArgs(int rowIndex, int colIndex, int buttonIndex, GridCellButton button)
+        {
+            RowIndex = rowIndex;
+            ColIndex = colIndex;
+            ButtonIndex = buttonIndex;
+            Button = button;
+        }
+
+        public int RowIndex { get; private set; }
+
+        public int ColIndex { get; private set; }
+
+        public int ButtonIndex { get; private set; }
+
+        public GridCellButton Button { get; private set; }
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for the Syncfusion Windows Forms grid: GridCellTypeName (Syncfusion.Windows.Forms.Grid), written from what our callers use.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Globalization;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Syncfusion.Drawing;
+
+namespace Syncfusion.Windows.Forms.Grid
+{
+    /// <summary>
+    /// The names of the cell models every grid has.
+    /// </summary>
+    public static class GridCellTypeName
+    {
+        public const string TextBox = "TextBox";
+        public const string OriginalTextBox = "OriginalTextBox";
+        public const string ComboBox = "ComboBox";
+        public const string CheckBox = "CheckBox";
+        public const string Header = "Header";
+        public const string Static = "Static";
+        public const string MaskEdit = "MaskEdit";
+        public const string MonthCalendar = "MonthCalendar";
+    }
+}

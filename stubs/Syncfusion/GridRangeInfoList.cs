@@ -1,0 +1,33 @@
+// Stand-in for the Syncfusion Windows Forms grid: GridRangeInfoList (Syncfusion.Windows.Forms.Grid), written from what our callers use.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Globalization;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Syncfusion.Drawing;
+
+namespace Syncfusion.Windows.Forms.Grid
+{
+    /// <summary>
+    /// A list of cell ranges.
+    /// </summary>
+    public class GridRangeInfoList : List<GridRangeInfo>
+    {
+        private GridRangeInfo m_ActiveRange;
+
+        /// <summary>
+        /// The range that holds the current cell, else the first range.
+        /// </summary>
+        public GridRangeInfo ActiveRange
+        {
+            get { return m_ActiveRange != null && Contains(m_ActiveRange) ? m_ActiveRange : Count > 0 ? this[0] : null; }
+            internal set { m_ActiveRange = value; }
+        }
+    }
+}

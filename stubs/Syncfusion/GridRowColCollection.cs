@@ -1,0 +1,29 @@
+// Stand-in for the Syncfusion Windows Forms grid: GridRowColCollection (Syncfusion.Windows.Forms.Grid), written from what our callers use.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Globalization;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Syncfusion.Drawing;
+
+namespace Syncfusion.Windows.Forms.Grid
+{
+    /// <summary>
+    /// The rows or the columns of a grid, as far as hiding them goes.
+    /// </summary>
+    public class GridRowColCollection
+    {
+        internal GridRowColCollection(GridModel model)
+        {
+            Hidden = new GridHiddenCollection(model);
+        }
+
+        public GridHiddenCollection Hidden { get; private set; }
+    }
+}

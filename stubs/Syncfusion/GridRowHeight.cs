@@ -1,0 +1,28 @@
+// Stand-in for the Syncfusion Windows Forms grid: GridRowHeight (Syncfusion.Windows.Forms.Grid), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+
+namespace Syncfusion.Windows.Forms.Grid
+{
+    /// <summary>
+    /// A row height the designer sets.
+    /// </summary>
+    public class GridRowHeight
+    {
+        public GridRowHeight(int index, int size)
+        {
+            Index = index;
+            Size = size;
+        }
+
+        public int Index { get; private set; }
+
+        public int Size { get; private set; }
+    }
+}

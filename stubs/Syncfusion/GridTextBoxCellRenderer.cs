@@ -1,0 +1,23 @@
+// Stand-in for the Syncfusion Windows Forms grid: GridTextBoxCellRenderer (Syncfusion.Windows.Forms.Grid), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+
+namespace Syncfusion.Windows.Forms.Grid
+{
+    /// <summary>
+    /// Draws text box cells.
+    /// </summary>
+    public class GridTextBoxCellRenderer : GridCellRendererBase
+    {
+        public GridTextBoxCellRenderer(GridControlBase grid, GridTextBoxCellModel cellModel)
+            : base(grid, cellModel)
+        {
+        }
+    }
+}
