@@ -150,7 +150,7 @@ namespace Cyvovo.Core.IO.Quadri.ConversionFileHandler
 				// The existing Name elements are updated first, new elements are then appended for
 				// any extra values, and surplus elements are removed last. For example, going from
 				// 4 old names to 2 new values updates 2 elements and removes 2.
-				int index = Math.Min(oldCount, newLen);
+				int index = System.Math.Min(oldCount, newLen);
 				for(int i = 0; i < index; ++i)
 				{
 					KeyValueInfo valueI = value[i];

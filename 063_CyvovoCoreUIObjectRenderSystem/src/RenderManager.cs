@@ -569,7 +569,7 @@ namespace Cyvovo.Core.UI.ObjectRenderSystem
 
                     count++;
                     totalEvalCount += RuleNodeBase.EvaluationCount;
-                    maxEvalCount = Math.Max(maxEvalCount, RuleNodeBase.EvaluationCount);
+                    maxEvalCount = System.Math.Max(maxEvalCount, RuleNodeBase.EvaluationCount);
                 }
             }
 

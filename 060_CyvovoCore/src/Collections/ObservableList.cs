@@ -101,7 +101,7 @@ namespace Cyvovo.Core.Collections {
 
     public new void RemoveRange(int index, int count) {
       int firstIndex = index;
-      int lastIndex = Math.Min(index + count, Count);
+      int lastIndex = System.Math.Min(index + count, Count);
       for (int i = firstIndex; i < lastIndex; i++) {
         T item = base[i];
         FireBeforeRemoved(item);

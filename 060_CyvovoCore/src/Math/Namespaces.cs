@@ -26,10 +26,3 @@ namespace Cyvovo.Core.Math.SpatialSearching { }
 namespace Cyvovo.Core.Math.Topology { }
 namespace Cyvovo.Core.Math.Transaction { }
 namespace Cyvovo.Core.Math.TriangleNetCalculator { }
-namespace Cyvovo.Beldalio.Core.Math { }
-namespace Cyvovo.Novapoint.Core.Math { }
-namespace Cyvovo.Novapoint.Core.Math.Geometry { }
-namespace Cyvovo.Novapoint.Core.Math.ParameterCloud { }
-namespace Cyvovo.Novapoint.Core.Math.QuadriProcessing { }
-namespace Cyvovo.Novapoint.Core.Math.QuadriProcessing.Serialize { }
-namespace Cyvovo.Novapoint.Core.Math.SpatialClipper { }

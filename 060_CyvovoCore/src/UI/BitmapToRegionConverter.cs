@@ -80,13 +80,13 @@ namespace Cyvovo.Core.UI
             if (tolerance < 0)
                 tolerance = 0;
 
-            if (Math.Abs(c1.R - c2.R) > tolerance)
+            if (System.Math.Abs(c1.R - c2.R) > tolerance)
                 return false;
 
-            if (Math.Abs(c1.G - c2.G) > tolerance)
+            if (System.Math.Abs(c1.G - c2.G) > tolerance)
                 return false;
 
-            if (Math.Abs(c1.B - c2.B) > tolerance)
+            if (System.Math.Abs(c1.B - c2.B) > tolerance)
                 return false;
 
             return true;

@@ -114,7 +114,7 @@ namespace Cyvovo.Core.UnitTransformationWrapper
         {
             DistanceType display = Configuration.GetDisplayUnitForDistance();
             double displayValue = Convert(DistanceType.Meter, value, display);
-            string text = displayValue.ToString("F" + Math.Max(0, formatProperties.Precision), CultureInfo.CurrentCulture);
+            string text = displayValue.ToString("F" + System.Math.Max(0, formatProperties.Precision), CultureInfo.CurrentCulture);
             if (formatProperties.AddUnitText)
                 text += " " + GetUnitText(display);
             return text;

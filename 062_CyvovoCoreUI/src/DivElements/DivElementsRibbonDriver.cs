@@ -948,7 +948,7 @@ namespace Cyvovo.Core.UI.DivElements
                     // narrower than the combo box itself.
                     int itemWidth = (int)graphics.MeasureString(itemText, combo.Font).Width + scrollBarWidth + 10;   // 10 = extra margin
 
-                    maxWidth = Math.Max(maxWidth, itemWidth);
+                    maxWidth = System.Math.Max(maxWidth, itemWidth);
                 }
             }
 

@@ -256,7 +256,7 @@ namespace Cyvovo.Core.UI.DivElements
                     // example, with an inner width of 98 at Value 50, the width is 3 + round(0.5 *
                     // 95) = 51.
                     drawBounds.Width = 3 +
-                         (int)Math.Round(0.01f * this.Value *
+                         (int)System.Math.Round(0.01f * this.Value *
                         (drawBounds.Width - 3));
 
                     // Value / 2 is integer division, so odd values round down. At Value 100, the
@@ -281,7 +281,7 @@ namespace Cyvovo.Core.UI.DivElements
                 // The opacity peaks when the block position is 50 and falls to half at either
                 // edge. For example, at position 0 it is MaxOpacity * 0.5, and at 50 it is
                 // MaxOpacity * 0.75.
-                double opacity = m_lerpOpacity ? this.MaxOpacity * (0.5f + ((50 - Math.Abs(50 - m_marqueePos)) / 100f * 0.5f)) : this.MaxOpacity;
+                double opacity = m_lerpOpacity ? this.MaxOpacity * (0.5f + ((50 - System.Math.Abs(50 - m_marqueePos)) / 100f * 0.5f)) : this.MaxOpacity;
 
                 context.Renderer.DrawStandaloneHighlight(
                     context, drawBounds, opacity, 0, DrawState.Lit);

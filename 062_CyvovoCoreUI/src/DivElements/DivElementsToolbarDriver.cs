@@ -194,7 +194,7 @@ namespace Cyvovo.Core.UI.DivElements
                 // The smaller side of the toolbar is taken as the height of one dock row, whatever
                 // the orientation. For example, with Location.Y 50 on a top dock and a
                 // 25-pixel-thick bar, the toolbar goes to DockLine 2 at offset Location.X.
-                int minht = Math.Min(datastrip.Height, datastrip.Width);
+                int minht = System.Math.Min(datastrip.Height, datastrip.Width);
                 int line = 0;
                 switch (e.Dock)
                 {

@@ -50,7 +50,7 @@ namespace Cyvovo.Core.UI.Progress
 			get
 			{
 				// maybe only steps 0 are given. Dividing by 0 is not as good as dividing by 1.
-				long maxSteps = Math.Max(1, MaxSteps);
+				long maxSteps = System.Math.Max(1, MaxSteps);
 				// Steps are interpolated between MinStepsPercentage and MaxStepsPercentage.
 				// Example: min 10, max 30, steps 3 of 4 gives 10 + 3 * 20 / 4 = 25.
 				long percent = MinStepsPercentage + (Steps * (MaxStepsPercentage - MinStepsPercentage) / maxSteps);
@@ -79,7 +79,7 @@ namespace Cyvovo.Core.UI.Progress
 			{
 				// Steps are clamped to MaxSteps, so PerformStep beyond the end stays at the final
 				// percentage. Set MaxSteps before Steps.
-				m_Steps = Math.Min(value, MaxSteps);
+				m_Steps = System.Math.Min(value, MaxSteps);
 			}
 		}
 

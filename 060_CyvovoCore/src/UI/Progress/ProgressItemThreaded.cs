@@ -163,7 +163,7 @@ namespace Cyvovo.Core.UI.Progress
 			Scope.Steps = 0;
 
 			// step the percentage up (if the process begins with a 0 step count, we directly take the final percentage)
-			Percentage = (steps == 0 ) ? endPercentage : Math.Min(Scope.MaxStepsPercentage, endPercentage);
+			Percentage = (steps == 0 ) ? endPercentage : System.Math.Min(Scope.MaxStepsPercentage, endPercentage);
 			// This is set after Percentage so the Min above still sees the old end.
 			Scope.MaxStepsPercentage = endPercentage;
 		}
@@ -182,7 +182,7 @@ namespace Cyvovo.Core.UI.Progress
 			endPercentage = Scope.GetAbsolutePercentage(endPercentage);
 
 			// Adjust current level and create a new scope
-			Percentage = Math.Min(Scope.MaxStepsPercentage, endPercentage);
+			Percentage = System.Math.Min(Scope.MaxStepsPercentage, endPercentage);
 			// The parent scope's target is moved to the subprocess end. Its next StartProcess then
 			// continues from there.
 			Scope.MaxStepsPercentage = endPercentage;

@@ -145,8 +145,8 @@ namespace Cyvovo.Core.UI.DivElements.Adapters
                     Size displaySize = uibox.DisplaySize;
                     // Scales the logical size by the text size factor, e.g. 200x20 with factor
                     // 1.25 becomes 250x25.
-                    displaySize.Height = (int)(Math.Round(displaySize.Height * UiItem.TextSizeFactor));
-                    displaySize.Width = (int)(Math.Round(displaySize.Width * UiItem.TextSizeFactor));
+                    displaySize.Height = (int)(System.Math.Round(displaySize.Height * UiItem.TextSizeFactor));
+                    displaySize.Width = (int)(System.Math.Round(displaySize.Width * UiItem.TextSizeFactor));
                     DevExItem.EditHeight = displaySize.Height;
                     DevExItem.EditWidth = displaySize.Width;
                     DevExItem.Edit.ReadOnly = !uibox.Editable;

@@ -104,8 +104,8 @@ namespace Cyvovo.Core.UI.DivElements.Adapters
                 // DisplaySize is scaled by TextSizeFactor and rounded to whole pixels; e.g. 150×22
                 // with factor 1.25 gives 188×28 (187.5 rounds to the even 188).
                 var newImageSize = q.DisplaySize;
-                newImageSize.Height = (int)Math.Round(newImageSize.Height * UiItem.TextSizeFactor);
-                newImageSize.Width = (int)Math.Round(newImageSize.Width * UiItem.TextSizeFactor);
+                newImageSize.Height = (int)System.Math.Round(newImageSize.Height * UiItem.TextSizeFactor);
+                newImageSize.Width = (int)System.Math.Round(newImageSize.Width * UiItem.TextSizeFactor);
                 DevExItem.EditHeight = newImageSize.Height;
                 DevExItem.EditWidth = newImageSize.Width;
                 repositoryItemPopupContainerEdit1.AllowDropDownWhenReadOnly = DefaultBoolean.True;

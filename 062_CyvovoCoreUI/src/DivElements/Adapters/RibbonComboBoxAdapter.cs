@@ -92,8 +92,8 @@ namespace Cyvovo.Core.UI.DivElements.Adapters
                     // The display size is scaled by the text size factor. For example, 100x20 with
                     // a factor of 1.25 gives 125x25 after rounding.
                     Size newSize = fromItem.DisplaySize;
-                    newSize.Height = (int)Math.Round(newSize.Height*UiItem.TextSizeFactor);
-                    newSize.Width = (int)Math.Round(newSize.Width*UiItem.TextSizeFactor);
+                    newSize.Height = (int)System.Math.Round(newSize.Height*UiItem.TextSizeFactor);
+                    newSize.Width = (int)System.Math.Round(newSize.Width*UiItem.TextSizeFactor);
                     sandItem.DisplaySize = newSize;
 
                     sandItem.DropDownSize = fromItem.DropDownSize;

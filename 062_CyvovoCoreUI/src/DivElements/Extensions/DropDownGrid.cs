@@ -312,7 +312,7 @@ namespace Cyvovo.Core.UI.DivElements.Extensions {
                 // at the opposite edge. Down puts its top one pixel above the view (Top 420 gives
                 // offset 419), up puts its bottom at the view's bottom (Bottom 441, view 210 gives
                 // 231, never below 0).
-                scrollOffset = up ? Math.Max(0, focusedRow.Bounds.Bottom - viewHeight) : focusedRow.Bounds.Top - 1;
+                scrollOffset = up ? System.Math.Max(0, focusedRow.Bounds.Bottom - viewHeight) : focusedRow.Bounds.Top - 1;
                 DropDownGridRow elementToFocus = (up ? GetFirstViewableElement(scrollOffset) : GetLastViewableElement(scrollOffset)) as DropDownGridRow;
 
                 if (elementToFocus != null) {

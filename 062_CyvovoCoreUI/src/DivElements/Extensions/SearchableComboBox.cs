@@ -58,8 +58,8 @@ namespace Cyvovo.Core.UI.DivElements.Extensions
                 // Each dimension is clamped to at least 10, so a 0x0 request becomes 10x10; the
                 // equality check runs after clamping so a clamped repeat does not trigger a
                 // remeasure.
-                value.Width  = Math.Max(value.Width,  10);
-                value.Height = Math.Max(value.Height, 10);
+                value.Width  = System.Math.Max(value.Width,  10);
+                value.Height = System.Math.Max(value.Height, 10);
                 if (value == m_DisplaySize) return;
                 m_DisplaySize = value;
                 InvalidateMeasure();
@@ -312,7 +312,7 @@ namespace Cyvovo.Core.UI.DivElements.Extensions
             // 240 gives 480.
             double suggestedHeight = (Screen.PrimaryScreen.WorkingArea.Height - popupLocation.Y) * 0.6;
             m_DropDownForm.RefreshItems(DropDownItems,
-                                        Math.Max((int)suggestedHeight, size.Height));
+                                        System.Math.Max((int)suggestedHeight, size.Height));
 
             if (HostControl is RibbonTab)
             {
