@@ -18,7 +18,6 @@ using Cyvovo.Novapoint.Core.IO;
 // System.Drawing.LineStyle. At the moment, dcm::LineStyle is use everywhere, we keep using it.
 using dcm = Cyvovo.Novapoint.Core.UI.CadStyles;
 
-using Cyvovo.Core.UI.ObjectEditSystem;
 
 namespace Cyvovo.Novapoint.Core.PresentAs.Dgn
 {

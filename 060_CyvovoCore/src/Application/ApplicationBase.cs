@@ -29,7 +29,6 @@ using Microsoft.Win32;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Cyvovo.Core.Model.Versioning;
 
 namespace Cyvovo.Core.Application
 {

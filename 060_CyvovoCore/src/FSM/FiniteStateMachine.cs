@@ -397,6 +397,17 @@ namespace Cyvovo.Core.FSM
         }
 
         /// <summary>
+        /// Consumes the specified FSM event with the arguments of the event consumed last, as a
+        /// state does when it moves the machine on by itself.
+        /// </summary>
+        /// <param name="fsmEvent">The FSM event.</param>
+        /// <returns>Returns true when the supplied signal has been interpreted; otherwise false.</returns>
+        public bool Consume(string fsmEvent)
+        {
+            return Consume(fsmEvent, CurrentArgs);
+        }
+
+        /// <summary>
         /// Activates the sub FSM.
         /// </summary>
         /// <param name="subFsm">The SUB FSM.</param>

@@ -50,6 +50,9 @@ namespace Cyvovo.Core.Model
             get { return m_Modified; }
         }
 
+        /// <summary>Gets the metadata the model carries.</summary>
+        public MetaDataCollection MetaData { get; } = new MetaDataCollection();
+
         /// <summary>Gets the name of the model.</summary>
         public abstract string Name { get; }
 

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using log4net;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Model.Selection;
 using Environment = System.Environment;
 
 namespace Cyvovo.Novapoint.Actions

@@ -7,7 +7,6 @@ using Cyvovo.Core.Application.Paths;
 using Cyvovo.Core.CommonTools;
 using Cyvovo.Core.Core;
 using Cyvovo.Core.Graphics;
-using Cyvovo.Core.Interaction.Setups;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Licensing;
 using Cyvovo.Core.Log;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cyvovo.Core;
 using Cyvovo.Core.Resources;
-using Cyvovo.Core.Model.Common;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.Modeler.ChangeSetResolvers;
 using Cyvovo.Novapoint.Core.Modeler.Location;

@@ -3,8 +3,6 @@ using System.Reflection;
 using log4net;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Model.Command;
-using Cyvovo.Core.Model.Spatial;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;

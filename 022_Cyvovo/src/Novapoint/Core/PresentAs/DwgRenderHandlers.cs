@@ -16,7 +16,6 @@ namespace Cyvovo.Novapoint.Core.PresentAs
     using Cyvovo.Core.Localization;
     using Cyvovo.Core.Math;
     using Cyvovo.Core.UI.GraphicsSystem;
-    using Cyvovo.Core.UI.ObjectEditSystem;
     using Cyvovo.Core.UI.ObjectRenderSystem;
     using Cyvovo.Core.UI.UserControls;
     using Cyvovo.Novapoint;

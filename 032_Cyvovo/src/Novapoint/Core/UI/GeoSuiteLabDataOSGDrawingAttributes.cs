@@ -4,8 +4,6 @@ using System.Drawing.Imaging;
 using System.Linq;
 using System.Xml;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.OSGWindows;
-using Cyvovo.Core.UI.OSGWindows.PropertyGridBrowsers;
 using Cyvovo.Novapoint.Core.UI.OSG;
 
 namespace Cyvovo.Novapoint.Core.UI

@@ -1,7 +1,6 @@
 using log4net;
 using System;
 using System.Reflection;
-using Cyvovo.Core.UI.OSGWindows;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI.OSG;
 

@@ -4,7 +4,6 @@ using System.Xml;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.OSGWindows.PropertyGridBrowsers;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

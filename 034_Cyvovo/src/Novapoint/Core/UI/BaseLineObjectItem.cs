@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.DataWindows;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Math;
 

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.UI.ObjectEditSystem;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

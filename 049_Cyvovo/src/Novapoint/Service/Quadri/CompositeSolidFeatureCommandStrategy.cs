@@ -12,7 +12,6 @@ using Cyvovo.Core.Modeler;
 using Cyvovo.Novapoint.Utility.CoordinateTransformation;
 using Cyvovo.Novapoint.Core.Toolkits;
 
-using Cyvovo.Core.UI.ObjectEditSystem;
 
 
 namespace Cyvovo.Novapoint.Service.Quadri

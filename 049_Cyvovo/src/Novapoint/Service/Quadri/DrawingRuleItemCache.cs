@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Model.Memory;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;

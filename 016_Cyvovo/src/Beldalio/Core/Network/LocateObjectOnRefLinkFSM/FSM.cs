@@ -3,7 +3,6 @@ using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math.DataTypes;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Templates;
-using Cyvovo.Core.UI.ObjectEditSystem.OSGEditing;
 using Cyvovo.Core.UI.ObjectRenderSystem.OSG;
 using Cyvovo.Core.UI.ObjectRenderSystem.OSG.osg;
 using Cyvovo.Beldalio.Core.LinkInterface;

@@ -17,7 +17,6 @@ using System.Linq;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.UI.ObjectRenderSystem.Graphics;
-using Cyvovo.Core.UI.ObjectEditSystem;
 
 namespace Cyvovo.Novapoint.Core.Network.ConnectDetailedRefLinkToRefLinkFSM
 {

@@ -9,8 +9,6 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Quadri.DataExchange;
 using Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM;
-using Cyvovo.Core.UI.ObjectEditSystem;
-using Cyvovo.Core.Model.Meta;
 
 namespace Cyvovo.Novapoint.Core.Network.ConnectDetailedRefLinkToRefLinkFSM
 {

@@ -10,7 +10,6 @@ namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 	using Cyvovo.Core.FSM;
 	using Cyvovo.Core.UI.DataWindows;
 	using Cyvovo.Core.UI.ObjectRenderSystem;
-	using Cyvovo.Core.UI.ObjectEditSystem;
 	using Cyvovo.Novapoint.Core.UI.OSG;
 	using Cyvovo.Novapoint.Core.UI.OSGData;
 	using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
@@ -27,18 +26,13 @@ namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 	using Cyvovo.Core.Math;
 	using Cyvovo.Core.GraphicsPlatform.Controls;
 	using Cyvovo.Core.GraphicsPlatform;
-	using Cyvovo.Core.Model.Configuration;
 	using Cyvovo.Core.UI.DataWindows.OSG;
-	using Cyvovo.Core.UI.OSGWindows.OSGRenderSystem;
-	using Cyvovo.Core.UI.OSGWindows.UI;
 	using Cyvovo.Novapoint.Core.Network.OsgEditFSM;
-	using Cyvovo.Core.Model.Configuration.Rules;
 	using Cyvovo.Novapoint.Core.Compute;
 	using Cyvovo.Novapoint.Core.Network;
 	using Cyvovo.Core.Nvdb;
 	using Cyvovo.Core.Nvdb.Config;
 	using Cyvovo.Core.Nvdb.StyleSheet;
-	using Cyvovo.Core.Model.Changes;
 	using Cyvovo.Core.CommandsFramework;
 	using Cyvovo.Core.LinearReferenceSystem;
 	using Cyvovo.Core.Nvdb.UI.FilterWindow;
@@ -49,7 +43,6 @@ namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 	using Cyvovo.Novapoint.Core.UI.NavigatorWindow;
 	using Cyvovo.Novapoint.Core.UI.ReferenceSystem;
 	using Cyvovo.Core.UI.DataWindows.Pick;
-	using Cyvovo.Core.Model.Editing;
 	using Cyvovo.Core.Exceptions;
 	using System.Windows;
 	using QuadriModel;

@@ -10,8 +10,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.ObjectEditSystem;
-using Cyvovo.Core.UI.ObjectEditSystem.TransactionSystem;
 using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.NvdbTools;

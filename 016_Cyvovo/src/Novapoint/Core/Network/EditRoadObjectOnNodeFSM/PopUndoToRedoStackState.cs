@@ -1,6 +1,5 @@
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.UI.ObjectEditSystem.TransactionSystem;
 using System.Windows.Forms;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM

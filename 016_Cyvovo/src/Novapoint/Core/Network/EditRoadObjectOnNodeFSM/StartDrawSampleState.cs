@@ -6,7 +6,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.UI.DataWindows;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.Modeler;

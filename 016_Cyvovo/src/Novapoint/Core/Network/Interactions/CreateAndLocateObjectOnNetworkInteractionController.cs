@@ -14,8 +14,6 @@ using Cyvovo.Core.Interfaces.Model.UI;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Modeler;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Model.Edit;
-using Cyvovo.Core.Model.Query;
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.UI.States.FileSystem;

@@ -9,7 +9,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.UI.DataWindows.Text;
 using Cyvovo.Core.FSM;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Novapoint.Core.LinearReferenceSystem;
 using Novapoint.Core.Network.PickPointOnLinkSeq;

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Controls.Selection;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Model.Configurations;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.Windows;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

@@ -2,8 +2,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.FSM;
-using Cyvovo.Core.UI.ObjectEditSystem;
-using Cyvovo.Core.UI.ObjectEditSystem.TransactionSystem;
 using Cyvovo.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.LinearReferenceSystem;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

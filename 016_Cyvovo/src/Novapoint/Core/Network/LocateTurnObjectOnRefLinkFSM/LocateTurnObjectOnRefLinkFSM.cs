@@ -13,7 +13,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.LocationalHighLight;
 using Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSMBase;
 using Cyvovo.Novapoint.Core.Project;
-using Cyvovo.Core.Model.Edit;
 
 namespace Cyvovo.Novapoint.Core.Network.LocateTurnObjectOnRefLinkFSM
 {

@@ -15,8 +15,6 @@ using Cyvovo.Core.Editing;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Model.Edit;
-using Cyvovo.Core.Model.Query;
 using Cyvovo.Core.UI.LocationalHighLight;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

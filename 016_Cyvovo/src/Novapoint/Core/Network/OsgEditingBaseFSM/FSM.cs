@@ -10,7 +10,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.FSM;

@@ -4,7 +4,6 @@ using Cyvovo.Core;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Model.Common;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Actions;
 using Cyvovo.Core.UI.Forms;

@@ -10,7 +10,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.MSp;
 using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.CmdAction;
 using Cyvovo.Novapoint.Core.QuadriModel;

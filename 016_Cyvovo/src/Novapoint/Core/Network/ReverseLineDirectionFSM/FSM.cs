@@ -7,7 +7,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.Model;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using OsgWindow = Cyvovo.Novapoint.Core.UI.OSG.OsgWindow;
 using System.Windows.Forms;
 using Cyvovo.Core.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Cyvovo.Core.FSM;
 using System.Windows.Forms;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Math;

@@ -5,7 +5,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.DataWindows;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.LocateSystem;
 using Cyvovo.Core.UI.ObjectCommands;

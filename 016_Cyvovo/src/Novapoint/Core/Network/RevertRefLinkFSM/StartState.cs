@@ -4,7 +4,6 @@ using Cyvovo.Core.FSM;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.DataWindows;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using Cyvovo.Core.UI.ObjectCommands;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core.Selection;

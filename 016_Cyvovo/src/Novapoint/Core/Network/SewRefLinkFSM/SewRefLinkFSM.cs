@@ -8,7 +8,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.Model;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using Cyvovo.Core.Data;
 using OsgWindow = Cyvovo.Novapoint.Core.UI.OSG.OsgWindow;
 using System.Windows.Forms;

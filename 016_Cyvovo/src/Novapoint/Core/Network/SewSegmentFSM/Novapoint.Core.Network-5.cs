@@ -11,9 +11,7 @@ namespace Cyvovo.Novapoint.Core.Network.SewSegmentFSM
 	using Cyvovo.Core.UI.ObjectRenderSystem;
 	using Cyvovo.Core.Utilities;
 	using Cyvovo.Core.FSM;
-	using Cyvovo.Core.UI.ObjectEditSystem;
 	using Cyvovo.Core.UI.DataWindows.OSG;
-	using Cyvovo.Core.Model.Configuration;
 	using Cyvovo.Novapoint.Core.UI.OSG;
 	using Cyvovo.Novapoint.Core.Model;
 	using Cyvovo.Novapoint.Core.Compute;
@@ -25,13 +23,10 @@ namespace Cyvovo.Novapoint.Core.Network.SewSegmentFSM
 	using Cyvovo.Novapoint.Core.Network.Commands.NetworkCreation;
 	using Cyvovo.Core.CommandRepository;
 	using Cyvovo.Core.Math;
-	using Cyvovo.Core.UI.OSGWindows.OSGRenderSystem;
 	using Cyvovo.Novapoint.Core.UI.OSGData;
 	using Cyvovo.Novapoint.Core.Modeler.RoadObject;
 	using Cyvovo.Novapoint.Core.Compute.NvdbType;
-	using Cyvovo.Core.Model.Configuration.Rules;
 	using Cyvovo.Core.Nvdb;
-	using Cyvovo.Core.Model.Changes;
 	using Cyvovo.Core.LinearReferenceSystem;
 	using Cyvovo.Core.Nvdb.UI.FilterWindow;
 	using Cyvovo.Novapoint.Core.Network.BookMark;

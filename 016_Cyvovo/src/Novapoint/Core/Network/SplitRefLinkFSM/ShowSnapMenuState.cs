@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.UI.OSGWindows;
 
 namespace Cyvovo.Novapoint.Core.Network.SplitRefLinkFSM
 {

@@ -6,7 +6,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.OSGEditing;
-using Cyvovo.Core.UI.OSGWindows;
 using Cyvovo.Core.UI.Helpers;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using color = System.Drawing.Color;

@@ -4,7 +4,6 @@ using System.Runtime.ExceptionServices;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.UI.ObjectEditSystem;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Beldalio.Core.CommonTools;
 using Cyvovo.Beldalio.Core.Configuration.CommonMetaData;

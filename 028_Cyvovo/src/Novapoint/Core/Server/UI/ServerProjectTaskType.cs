@@ -8,7 +8,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.DataWindows;
-using Cyvovo.Core.UI.OSGWindows;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.UI.Windows;

@@ -3,7 +3,6 @@ using QuadriBIMClientAPI;
 using Cyvovo.Core;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.OSGWindows;
 using Cyvovo.Novapoint.Core.Resources;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.FeatureQueryControl;
