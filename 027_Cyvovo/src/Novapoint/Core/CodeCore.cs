@@ -5,6 +5,7 @@ namespace Cyvovo.Novapoint.Core
     using System.Runtime.ExceptionServices;
     using log4net;
     using Cyvovo.Core.Model;
+    using Cyvovo.Core.CoordinateOperations;
 
     /// <summary>
     /// A Quadri selection

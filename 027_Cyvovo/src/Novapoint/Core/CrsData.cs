@@ -2,6 +2,7 @@ namespace Cyvovo.Novapoint.Core
 {
     using System;
     using System.Collections.Generic;
+    using Cyvovo.Core.CoordinateOperations;
 
     /// <summary>
     /// The class represents CrsData
@@ -46,6 +47,15 @@ namespace Cyvovo.Novapoint.Core
             this.m_Library = "";
             this.m_ProjectedListOfValues = new Dictionary<int, string>();
             this.m_VerticalListOfValues = new Dictionary<int, string>();
+        }
+
+        /// <summary>
+        /// Copy of another CRS: its ids, library and packages.
+        /// </summary>
+        public CrsData(ICrsData other)
+            : this(other.ProjectedCrsId, other.VerticalCrsId, other.CompoundCrsId, other.Library)
+        {
+            this.CrsPackages = other.CrsPackages;
         }
 
         /// <summary>
@@ -119,7 +129,11 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
-        
+        /// <summary>
+        /// Packages that define the CRS where no ids do
+        /// </summary>
+        public List<CrsPackage> CrsPackages { get; set; }
+
         /// <summary>
         /// Gets or sets the vertical list of valid values
         /// </summary>

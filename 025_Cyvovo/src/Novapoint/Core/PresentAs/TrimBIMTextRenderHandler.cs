@@ -7,7 +7,6 @@ using Cyvovo.Novapoint.Core.UI;
 using Tekla.Common.Geometry;
 using Brimeto.Technology.TrimBim.Builder;
 using Brimeto.Technology.TrimBim;
-using Quadri.GeodeticParameters.Coordinates;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {

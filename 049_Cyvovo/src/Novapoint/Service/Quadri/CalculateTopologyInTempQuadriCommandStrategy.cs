@@ -10,7 +10,6 @@ using Cyvovo.Novapoint.Core.Mosaic;
 using Cyvovo.Core.Math.Topology;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Utility.CoordinateTransformation;
 using Cyvovo.Core.SpatialIndexModel;
 
 namespace Cyvovo.Novapoint.Service.Quadri

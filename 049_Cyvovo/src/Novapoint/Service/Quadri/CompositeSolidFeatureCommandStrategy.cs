@@ -9,7 +9,6 @@ using Cyvovo.Core.SpatialIndexModel;
 using Cyvovo.Core.IO.Quadri.XmlExport;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Modeler;
-using Cyvovo.Novapoint.Utility.CoordinateTransformation;
 using Cyvovo.Novapoint.Core.Toolkits;
 
 using Cyvovo.Core.UI.ObjectEditSystem;

@@ -14,7 +14,6 @@ using Cyvovo.Novapoint.Core.LinearReference;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Novapoint.Utility.CoordinateTransformation;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

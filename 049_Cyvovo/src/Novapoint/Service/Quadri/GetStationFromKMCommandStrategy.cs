@@ -9,7 +9,6 @@ using Cyvovo.Novapoint.Service;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Core;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Utility.CoordinateTransformation;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -5,7 +5,6 @@ using log4net;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Core;
-using Cyvovo.Novapoint.Utility.CoordinateTransformation;
 using Cyvovo.Novapoint.Core.Toolkits;
 
 namespace Cyvovo.Novapoint.Service.Quadri

@@ -7,7 +7,6 @@ using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Core;
 using Cyvovo.Novapoint.Core.LinearReference;
-using Cyvovo.Novapoint.Utility.CoordinateTransformation;
 using Cyvovo.Novapoint.Core.Toolkits;
 
 

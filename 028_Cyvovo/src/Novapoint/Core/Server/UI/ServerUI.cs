@@ -1387,7 +1387,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
                     double x = 0.0;
                     double y = 0.0;
                     double z = 0.0;
-                    operation.Adapter.PerformCoordinateOperation(operation.FromEpsg, gp.X, gp.Y, 0, operation, ref x, ref y, ref z);
+                    operation.Adapter.PerformCoordinateOperation(operation.FromEpsg, gp.X, gp.Y, 0, operation, out x, out y, out z);
                     gp.X = x;
                     gp.Y = y;
                 }
