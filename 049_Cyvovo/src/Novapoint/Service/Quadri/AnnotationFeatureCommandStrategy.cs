@@ -11,7 +11,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Modeler;
 using Cyvovo.Novapoint.Core.Toolkits;
 
-using Cyvovo.Core.UI.ObjectEditSystem;
 
 
 namespace Cyvovo.Novapoint.Service.Quadri
