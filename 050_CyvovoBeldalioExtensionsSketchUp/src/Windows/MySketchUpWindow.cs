@@ -83,7 +83,7 @@ namespace Cyvovo.Beldalio.Extensions.SketchUp.Windows
       {
         var cachePath = Path.Combine(BeldalioConfiguration.TempFolder, "cefcache");
         var logPath = Path.Combine(ApplicationBase.Instance.Configuration.ApplicationLogPath, "Beldalio.CEF.log");
-        Cef.Initialize(new CefSharp.CefSettings
+        Cef.Initialize(new CefSharp.WinForms.CefSettings
         {
           CachePath = cachePath,
           LogFile = logPath,

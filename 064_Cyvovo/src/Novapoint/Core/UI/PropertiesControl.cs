@@ -2,6 +2,7 @@ using System.Text;
 using System.Windows.Forms;
 using VisualHint.SmartPropertyGrid;
 using VisualHint.SmartPropertyGrid.PropertyGridView;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

@@ -1,0 +1,18 @@
+// Stand-in for CefSharp, the Chromium browser engine: DownloadItem (CefSharp), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
+
+namespace CefSharp
+{
+    /// <summary>
+    /// A download a page starts.
+    /// </summary>
+    public class DownloadItem
+    {
+        public string Url { get; set; }
+
+        public string SuggestedFileName { get; set; }
+    }
+}

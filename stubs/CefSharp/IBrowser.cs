@@ -1,0 +1,18 @@
+// Stand-in for CefSharp, the Chromium browser engine: IBrowser (CefSharp), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
+
+namespace CefSharp
+{
+    /// <summary>
+    /// The browser behind a browser control.
+    /// </summary>
+    public interface IBrowser
+    {
+        IFrame MainFrame { get; }
+
+        IFrame FocusedFrame { get; }
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for CefSharp, the Chromium browser engine: IWebBrowser (CefSharp), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
+
+namespace CefSharp
+{
+    /// <summary>
+    /// A browser: its address, its script bindings, its frames.
+    /// </summary>
+    public interface IWebBrowser
+    {
+        string Address { get; }
+
+        bool IsBrowserInitialized { get; }
+
+        IJavascriptObjectRepository JavascriptObjectRepository { get; }
+
+        void Load(string url);
+
+        IBrowser GetBrowser();
+
+        IFrame GetMainFrame();
+    }
+}
