@@ -23,6 +23,10 @@ namespace Cyvovo.Core.Model
 		Cleared
 	}
 
+	/// <summary>
+	/// What changed in a rule tree. The conditions and the render system name some of the kinds
+	/// by other names: those stand for the same flag.
+	/// </summary>
 	[Flags]
 	public enum RuleChangeFlags : short
 	{
@@ -30,6 +34,18 @@ namespace Cyvovo.Core.Model
 		Condition = 1,
 		ConditionPremise = 2,
 		RuleNode = 4,
-		RuleTree = 8
+		RuleTree = 8,
+		Drawing = 16,
+
+		AttributeValue = Condition,
+		ChangeData = Condition,
+		ChangeFlag1 = Condition,
+		ConditionModified = Condition,
+		Criteria = Condition,
+		KeySensitive = Condition,
+		RuleTuned = Condition,
+		RuleDataChanged = Condition,
+		HandlerAdded = Drawing,
+		RuleAdded = RuleTree
 	}
 }
