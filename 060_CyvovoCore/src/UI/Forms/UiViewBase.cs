@@ -1,0 +1,34 @@
+namespace Cyvovo.Core.UI.Forms
+{
+    /// <summary>
+    /// A view: a panel docked at a side of the main window (or floating), one of each kind.
+    /// </summary>
+    public class UiViewBase : UiFormBase
+    {
+        public UiViewBase()
+        {
+            TopLevel = false;
+        }
+
+        /// <summary>
+        /// Whether the layout puts the view on the screen.
+        /// </summary>
+        public bool OnScreen { get; set; }
+
+        /// <summary>
+        /// Whether the view is folded to a tab at the side of the main window (auto hide).
+        /// </summary>
+        public bool IsCollapsed { get; set; }
+
+        /// <summary>
+        /// Whether the view is only meant for testing (the TestView attribute of its configuration).
+        /// </summary>
+        public bool IsTestView { get; private set; }
+
+        public void TestView(string testView)
+        {
+            bool isTestView;
+            IsTestView = bool.TryParse(testView, out isTestView) && isTestView;
+        }
+    }
+}

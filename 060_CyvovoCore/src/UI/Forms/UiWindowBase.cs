@@ -1,0 +1,14 @@
+namespace Cyvovo.Core.UI.Forms
+{
+    /// <summary>
+    /// A window: a document of the main window's client area, made from its window definition;
+    /// several of one kind may be open.
+    /// </summary>
+    public class UiWindowBase : UiFormBase
+    {
+        public UiWindowBase()
+        {
+            TopLevel = false;
+        }
+    }
+}

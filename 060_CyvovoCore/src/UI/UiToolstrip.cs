@@ -1,0 +1,64 @@
+using System;
+using Cyvovo.Core.Actions;
+
+namespace Cyvovo.Core.UI
+{
+    /// <summary>
+    /// A strip of items: a menu bar, a toolbar, a ribbon or a status bar, docked at a side of the
+    /// main window.
+    /// </summary>
+    public class UiToolstrip : UiItem
+    {
+        private string m_Tooltip;
+        private UiDockStyle m_Dock = UiDockStyle.None;
+
+        public UiToolstrip(string text, string id)
+            : base(text, id)
+        {
+            Items = new UiToolstripItemCollection(this);
+            Items.Changed += (sender, e) => ItemsChanged?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// The items of the strip.
+        /// </summary>
+        public UiToolstripItemCollection Items { get; }
+
+        /// <summary>
+        /// Raised when an item is added to or removed from <see cref="Items"/>.
+        /// </summary>
+        public event EventHandler<UiToolstripItemCollectionChangedArgs> ItemsChanged;
+
+        public string Tooltip
+        {
+            get { return m_Tooltip; }
+            set
+            {
+                if (m_Tooltip != value)
+                {
+                    m_Tooltip = value;
+                    NotifyChange(ActionChangeType.ToolTipText);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The side of the main window the strip is docked at.
+        /// </summary>
+        public UiDockStyle Dock
+        {
+            get { return m_Dock; }
+            set
+            {
+                if (m_Dock != value)
+                {
+                    UiDockStyle old = m_Dock;
+                    m_Dock = value;
+                    DockingChanged?.Invoke(this, new DockingChangedEventArgs(old, value));
+                }
+            }
+        }
+
+        public event EventHandler<DockingChangedEventArgs> DockingChanged;
+    }
+}
