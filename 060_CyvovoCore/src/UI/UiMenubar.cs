@@ -2,7 +2,7 @@ namespace Cyvovo.Core.UI
 {
     using Cyvovo.Core.Actions;
     using Cyvovo.Core.UI;
-    using Cyvovo.Core.UI.ThemeSupport;
+
     using System;
 
     /// <summary>

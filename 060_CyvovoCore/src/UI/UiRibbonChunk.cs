@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
-using Cyvovo.Core.Delegates;
 using Cyvovo.Core.Exceptions;
 
 namespace Cyvovo.Core.UI

@@ -7,9 +7,6 @@ using System.Xml;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.Configuration.Feature;
-using Cyvovo.Core.Resources;
-using Cyvovo.Core.Application.UI;
 using Cyvovo.Core.Exceptions;
 using Image = System.Drawing.Image;
 

@@ -1,4 +1,3 @@
-using Cyvovo.Core.States;
 
 namespace Cyvovo.Core.UI.Driver
 {

@@ -1,4 +1,5 @@
 using System;
+using JetBrains.Annotations;
 using System.Drawing;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Annotations;

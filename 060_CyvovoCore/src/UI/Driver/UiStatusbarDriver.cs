@@ -3,8 +3,6 @@ using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.UI.Forms;
 using System.Windows.Forms;
 using Cyvovo.Core.Collections;
-using Cyvovo.Core.UI.Monitor;
-using Cyvovo.Core.UI.Monitor.Events;
 
 namespace Cyvovo.Core.UI.Driver
 {
