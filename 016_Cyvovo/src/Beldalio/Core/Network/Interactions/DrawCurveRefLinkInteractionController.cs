@@ -1,7 +1,7 @@
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
-using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.FSM;
 
 namespace Cyvovo.Beldalio.Core.Network.Interactions

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Cyvovo.Core.Appearance;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Selection;
-using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Novapoint.Core.Tools.Interactions;
 
 
 namespace Cyvovo.Beldalio.Core.Network.Interactions

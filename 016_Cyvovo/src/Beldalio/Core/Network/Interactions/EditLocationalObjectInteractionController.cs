@@ -4,7 +4,7 @@ using Cyvovo.Core.Appearance;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio.Core.Selection;
-using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;

@@ -9,7 +9,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Core.Modeler.NvdbTools;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork.SnappingFilter;
-using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Modeler.Network.Objects;
 using Cyvovo.Beldalio.Modeler.Network.Editing;
 

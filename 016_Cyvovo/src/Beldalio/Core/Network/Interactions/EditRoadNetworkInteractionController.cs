@@ -5,7 +5,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork.SnappingFilter;
-using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Model;
 

@@ -5,7 +5,7 @@ using Cyvovo.Core.Execution;
 using Cyvovo.Core.Logging;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
-using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Modeler.Network.Commands;
 using Cyvovo.Beldalio.Modeler.Network.Objects;

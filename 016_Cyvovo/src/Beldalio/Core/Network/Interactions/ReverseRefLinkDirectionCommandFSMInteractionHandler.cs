@@ -2,7 +2,7 @@ using System;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
-using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Core.Network.ReverseLineDirectionFSM;
 using Cyvovo.Core.FSM;
 

@@ -21,7 +21,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Interactions;
+using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.UI.ApplicationOptions;
 using Cyvovo.Core.IO;
 
