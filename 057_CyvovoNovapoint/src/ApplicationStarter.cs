@@ -7,6 +7,7 @@ using Cyvovo.Novapoint.AccessManagement;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Licensing;
 using Cyvovo.Novapoint.Forms.ErrorReport;
+using Cyvovo.Beldalio.Forms.ErrorReport;
 
 using log4net;
 using System.IO;

@@ -249,8 +249,15 @@ namespace Cyvovo.Core.UI.DivElements
             }
         }
 
+        /// <summary>
+        /// Raised each time the backstage is shown.
+        /// </summary>
+        public event EventHandler<BackstageShowingEventArgs> BackstageShowing;
+
         private void M_BackstageViewControl_Shown(object sender, EventArgs e)
         {
+            BackstageShowing?.Invoke(this, new BackstageShowingEventArgs());
+
             // The tab is chosen only the first time the backstage is shown. On later openings the
             // user's last tab is kept, and tabs picked by code are not overridden.
             if (m_backstageHasBeenShown) {

@@ -44,12 +44,14 @@ using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Forms;
 using Cyvovo.Novapoint.Forms.ErrorReport;
+using Cyvovo.Beldalio.Forms.ErrorReport;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Toolkits;
 using AppSettings = System.Configuration.ConfigurationManager;
 using Binder = Cyvovo.Novapoint.Core.Binder;
 using UnitConfiguration = Cyvovo.Core.UnitConfiguration;
+using NovapointSupportFlags = Cyvovo.Beldalio.Forms.BeldalioSupportFlags;
 
 #endregion
 

@@ -26,6 +26,7 @@ using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Tools.FeatureConverter;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Brimeto.DataOceanAccountManager.Forms;
+using NovapointSupportFlags = Cyvovo.Beldalio.Forms.BeldalioSupportFlags;
 
 namespace Cyvovo.Novapoint
 {
