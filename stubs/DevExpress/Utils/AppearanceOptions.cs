@@ -1,0 +1,14 @@
+// Stands in for DevExpress: which settings of an appearance are in use.
+namespace DevExpress.Utils
+{
+    public class AppearanceOptions
+    {
+        public bool UseBackColor { get; set; }
+
+        public bool UseForeColor { get; set; }
+
+        public bool UseFont { get; set; }
+
+        public bool UseTextOptions { get; set; }
+    }
+}

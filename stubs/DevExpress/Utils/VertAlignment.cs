@@ -1,0 +1,13 @@
+// Stands in for DevExpress (DevExpress.Utils.VertAlignment): written from the calls our parts make.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+    public enum VertAlignment
+    {
+        Default, Top, Center, Bottom
+    }
+}

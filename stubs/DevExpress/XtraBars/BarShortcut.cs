@@ -1,0 +1,29 @@
+// Stands in for DevExpress: the key that runs a bar item.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars
+{
+    public class BarShortcut
+    {
+        public BarShortcut(Keys key)
+        {
+            Key = key;
+        }
+
+        public BarShortcut(Shortcut shortcut) : this((Keys)shortcut)
+        {
+        }
+
+        public Keys Key { get; private set; }
+
+        public bool IsExist
+        {
+            get { return Key != Keys.None; }
+        }
+
+        public override string ToString()
+        {
+            return IsExist ? new KeysConverter().ConvertToString(Key) : string.Empty;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stands in for DevExpress (DevExpress.XtraBars.Docking.Controller.IDockController): written from the calls our parts make.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars.Docking.Controller
+{
+    public interface IDockController
+    {
+    }
+}

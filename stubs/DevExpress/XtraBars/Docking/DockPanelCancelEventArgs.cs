@@ -1,0 +1,14 @@
+// Stands in for DevExpress (DevExpress.XtraBars.Docking.DockPanelCancelEventArgs): written from the calls our parts make.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars.Docking
+{
+    public class DockPanelCancelEventArgs : CancelEventArgs
+    {
+    }
+
+    public delegate void DockPanelCancelEventHandler(object sender, DockPanelCancelEventArgs e);
+}

@@ -1,0 +1,14 @@
+// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.BackstageViewItemEventArgs): written from the calls our parts make.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars.Ribbon
+{
+    public class BackstageViewItemEventArgs : EventArgs
+    {
+    }
+
+    public delegate void BackstageViewItemEventHandler(object sender, BackstageViewItemEventArgs e);
+}

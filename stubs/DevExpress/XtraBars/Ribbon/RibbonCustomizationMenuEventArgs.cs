@@ -1,0 +1,14 @@
+// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.RibbonCustomizationMenuEventArgs): written from the calls our parts make.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars.Ribbon
+{
+    public class RibbonCustomizationMenuEventArgs : EventArgs
+    {
+    }
+
+    public delegate void RibbonCustomizationMenuEventHandler(object sender, RibbonCustomizationMenuEventArgs e);
+}

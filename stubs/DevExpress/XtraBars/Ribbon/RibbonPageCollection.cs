@@ -1,0 +1,12 @@
+// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.RibbonPageCollection): written from the calls our parts make.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars.Ribbon
+{
+    public class RibbonPageCollection
+    {
+    }
+}

@@ -1,0 +1,12 @@
+// Stands in for DevExpress (DevExpress.XtraGrid.Views.Base.ColumnView): written from the calls our parts make.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public class ColumnView : BaseView
+    {
+    }
+}

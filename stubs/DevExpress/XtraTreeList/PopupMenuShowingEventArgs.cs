@@ -1,0 +1,14 @@
+// Stands in for DevExpress (DevExpress.XtraTreeList.PopupMenuShowingEventArgs): written from the calls our parts make.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraTreeList
+{
+    public class PopupMenuShowingEventArgs : EventArgs
+    {
+    }
+
+    public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
+}
