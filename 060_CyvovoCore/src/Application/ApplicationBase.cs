@@ -1,8 +1,8 @@
 using System;
+using JetBrains.Annotations;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Annotations;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.Configuration.Categories;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Log;
