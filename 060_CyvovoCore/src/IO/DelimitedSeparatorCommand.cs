@@ -3,16 +3,6 @@ using System.Collections.Generic;
 
 namespace Cyvovo.Core.IO
 {
-    public enum SeparatorType
-    {
-        Space,
-        Comma,
-        Tab,
-        Semicolon,
-        Colon,
-        Other
-    }
-
     /// <summary>
     /// A value separator command.
     /// Handle how values in the file are separated
