@@ -6,6 +6,7 @@ namespace Cyvovo.Core.IO
     using Model;
     using log4net;
     using System;
+    using JetBrains.Annotations;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Diagnostics;
