@@ -15,7 +15,7 @@ namespace Cyvovo.Core.Actions
     {
         private string m_Text;
         private string m_ToolTip;
-        private Keys m_Shortcut = Keys.None;
+        private Shortcut m_Shortcut = Shortcut.None;
         private IconHandler m_Icons;
         private SuperToolTip m_SuperToolTip;
         private bool m_Enabled = true;
@@ -88,7 +88,7 @@ namespace Cyvovo.Core.Actions
             }
         }
 
-        public Keys Shortcut
+        public Shortcut Shortcut
         {
             get { return m_Shortcut; }
             set

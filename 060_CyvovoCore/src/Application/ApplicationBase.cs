@@ -13,6 +13,7 @@ using Cyvovo.Core.UI.Progress;
 using Cyvovo.Core.Tools;
 using System.Diagnostics;
 using System.Configuration;
+using ConfigurationManager = System.Configuration.ConfigurationManager;
 using System.Globalization;
 using System.IO;
 using System.Reflection;

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using Cyvovo.Core.Actions;
 
 namespace Cyvovo.Core.UI
@@ -60,5 +61,19 @@ namespace Cyvovo.Core.UI
         }
 
         public event EventHandler<DockingChangedEventArgs> DockingChanged;
+
+        /// <summary>
+        /// The position of the strip on its dock side, or on the screen when floating.
+        /// </summary>
+        public Point Location { get; set; }
+
+        /// <summary>
+        /// Docks the strip at the given side and position.
+        /// </summary>
+        public void SetDocking(UiDockStyle dock, int x, int y)
+        {
+            Location = new Point(x, y);
+            Dock = dock;
+        }
     }
 }

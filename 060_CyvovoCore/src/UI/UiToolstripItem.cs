@@ -16,7 +16,7 @@ namespace Cyvovo.Core.UI
     {
         private ActionBase m_Action;
         private string m_Tooltip;
-        private Keys m_Shortcut = Keys.None;
+        private Shortcut m_Shortcut = Shortcut.None;
         private bool m_Checked;
         private byte[] m_SvgImage;
         private byte[] m_SvgDisabledImage;
@@ -79,7 +79,7 @@ namespace Cyvovo.Core.UI
             }
         }
 
-        public Keys Shortcut
+        public Shortcut Shortcut
         {
             get { return m_Shortcut; }
             set
@@ -170,6 +170,17 @@ namespace Cyvovo.Core.UI
         public event EventHandler MergePriorityChanged;
 
         /// <summary>
+        /// The key tip shown for the item when the user presses Alt; empty for none.
+        /// </summary>
+        public string QuickAccessKey { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The toolstrip an item that is not in its item collection belongs to (e.g. the ribbon of
+        /// its application menu or quick access toolbar).
+        /// </summary>
+        public UiItem Owner { get; set; }
+
+        /// <summary>
         /// The toolstrip or item that holds this item; set by the collection it is added to.
         /// </summary>
         public UiItem Parent { get; internal set; }
@@ -183,6 +194,39 @@ namespace Cyvovo.Core.UI
         /// Raised when an item is added to or removed from <see cref="Items"/>.
         /// </summary>
         public event EventHandler<UiToolstripItemCollectionChangedArgs> ItemsChanged;
+
+        /// <summary>
+        /// Whether the item is this item or one of its sub items, at any depth.
+        /// </summary>
+        public bool Contains(UiToolstripItem item)
+        {
+            return item != null && (item == this || FindItem(i => i == item) != null);
+        }
+
+        /// <summary>
+        /// This item or the first of its sub items (depth first) with the given id, or null.
+        /// </summary>
+        public UiToolstripItem FindItem(string id)
+        {
+            return id == null ? null : (ID == id ? this : FindItem(i => i.ID == id));
+        }
+
+        private UiToolstripItem FindItem(Predicate<UiToolstripItem> match)
+        {
+            foreach (UiToolstripItem child in Items)
+            {
+                if (match(child))
+                {
+                    return child;
+                }
+                UiToolstripItem found = child.FindItem(match);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
 
         /// <summary>
         /// Raised when the item is clicked, before its action runs.
