@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Tekla.Common.Geometry;
+using Angle = Tekla.Common.Geometry.Angle;
 using Brimeto.Technology.TrimBim;
 using Brimeto.Technology.TrimBim.Alignment;
 using Brimeto.Technology.TrimBim.Builder;

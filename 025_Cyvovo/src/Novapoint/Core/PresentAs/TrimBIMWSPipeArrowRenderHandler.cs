@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using Tekla.Common.Geometry;
+using Angle = Tekla.Common.Geometry.Angle;
 using Brimeto.Technology.TrimBim;
 using Brimeto.Technology.TrimBim.Builder;
 using Cyvovo.Core.Math;

@@ -1,0 +1,18 @@
+// Stand-in for Brimeto TrimBim: IVerticalSegment (Brimeto.Technology.TrimBim.Alignment), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Tekla.Common.Geometry;
+using Brimeto.Technology.TrimBim;
+
+namespace Brimeto.Technology.TrimBim.Alignment
+{
+    /// <summary>
+    /// A piece of an alignment's vertical curve (its profile).
+    /// </summary>
+    public interface IVerticalSegment
+    {
+        string ToText();
+    }
+}

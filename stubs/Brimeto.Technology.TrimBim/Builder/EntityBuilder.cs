@@ -1,0 +1,24 @@
+// Stand-in for Brimeto TrimBim: EntityBuilder (Brimeto.Technology.TrimBim.Builder), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Tekla.Common.Geometry;
+using Brimeto.Technology.TrimBim;
+
+namespace Brimeto.Technology.TrimBim.Builder
+{
+    public class EntityBuilder
+    {
+        internal readonly List<EntityInformation> Entities = new List<EntityInformation>();
+
+        public EntityHandle Add(EntityInformation entity)
+        {
+            Entities.Add(entity);
+            return new EntityHandle((uint)(Entities.Count - 1));
+        }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for Brimeto TrimBim: GeometryInstanceBuilder (Brimeto.Technology.TrimBim.Builder), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Tekla.Common.Geometry;
+using Brimeto.Technology.TrimBim;
+
+namespace Brimeto.Technology.TrimBim.Builder
+{
+    public class GeometryInstanceBuilder
+    {
+        internal readonly List<GeometryInstance> Instances = new List<GeometryInstance>();
+
+        public void Add(EntityHandle entity, AffineTransform3 placement, GeometryDefinitionHandle definition, SurfaceMaterialHandle material, LayerHandle layer)
+        {
+            Instances.Add(new GeometryInstance { Entity = entity, Placement = placement, Definition = definition, Material = material, Layer = layer });
+        }
+    }
+}

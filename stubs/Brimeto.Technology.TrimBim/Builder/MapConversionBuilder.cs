@@ -1,0 +1,23 @@
+// Stand-in for Brimeto TrimBim: MapConversionBuilder (Brimeto.Technology.TrimBim.Builder), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Tekla.Common.Geometry;
+using Brimeto.Technology.TrimBim;
+
+namespace Brimeto.Technology.TrimBim.Builder
+{
+    public class MapConversionBuilder
+    {
+        internal readonly List<MapConversion> Conversions = new List<MapConversion>();
+
+        public void Add(MapConversion conversion)
+        {
+            Conversions.Add(conversion);
+        }
+    }
+}

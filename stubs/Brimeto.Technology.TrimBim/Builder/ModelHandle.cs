@@ -1,0 +1,26 @@
+// Stand-in for Brimeto TrimBim: ModelHandle (Brimeto.Technology.TrimBim.Builder), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Tekla.Common.Geometry;
+using Brimeto.Technology.TrimBim;
+
+namespace Brimeto.Technology.TrimBim.Builder
+{
+    /// <summary>
+    /// Points at something added to a model builder, by its index in its list.
+    /// </summary>
+    public abstract class ModelHandle
+    {
+        protected ModelHandle(uint index)
+        {
+            Index = index;
+        }
+
+        public uint Index { get; private set; }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for Brimeto TrimBim: PropertySet (Brimeto.Technology.TrimBim.Builder), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Tekla.Common.Geometry;
+using Brimeto.Technology.TrimBim;
+
+namespace Brimeto.Technology.TrimBim.Builder
+{
+    /// <summary>
+    /// A named set of values and the entities bound to it.
+    /// </summary>
+    internal class PropertySet
+    {
+        public string Name;
+        public readonly List<KeyValuePair<string, string>> Values = new List<KeyValuePair<string, string>>();
+        public readonly List<EntityHandle> Entities = new List<EntityHandle>();
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for Brimeto TrimBim: OwnerHistoryState (Brimeto.Technology.TrimBim), written from what our callers use.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using Tekla.Common.Geometry;
+
+namespace Brimeto.Technology.TrimBim
+{
+    public enum OwnerHistoryState
+    {
+        READWRITE,
+        READONLY,
+        LOCKED
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for Teigha (Open Design Alliance): OdDbDictionary (global namespace), written from what our callers use.
+
+/// <summary>
+/// A native OdDbDictionary, reached through pointers.
+/// </summary>
+public struct OdDbDictionary
+{
+    /// <summary>
+    /// Releases the object. The stand-in allocates nothing native behind it, so there is nothing to free.
+    /// </summary>
+    public void delete(int flags)
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Teigha (Open Design Alliance): OdDgPatternLinkage (global namespace), written from what our callers use.
+
+/// <summary>
+/// A native OdDgPatternLinkage, reached through pointers.
+/// </summary>
+public struct OdDgPatternLinkage
+{
+}
