@@ -705,5 +705,33 @@ namespace Cyvovo.Novapoint.Properties {
                 return ResourceManager.GetString("ZoomVisibleZoomToAoiInsteadMessage", resourceCulture);
             }
         }
+            
+        /// <summary>
+        ///   Looks up a localized string similar to The download folder path &apos;{0}&apos; is longer than {1} characters. Files in deep folders of downloaded worksets may get paths that are too long. Choose a shorter download folder in the options..
+        /// </summary>
+        public static string FolderLengthTooLongMsg {
+            get {
+                return ResourceManager.GetString("FolderLengthTooLongMsg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Updating the model from the server....
+        /// </summary>
+        public static string ExternalUpdateMarqueeText {
+            get {
+                return ResourceManager.GetString("ExternalUpdateMarqueeText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap embarrassed_100_error {
+            get {
+                object obj = ResourceManager.GetObject("embarrassed_100_error", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }
