@@ -1,8 +1,5 @@
 // Stand-in for Brimeto TrimBim: TexturedTriangleMesh (Brimeto.Technology.TrimBim), written from what our callers use.
-using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Globalization;
 using System.Linq;
 using Tekla.Common.Geometry;
 

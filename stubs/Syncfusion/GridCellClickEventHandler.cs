@@ -1,12 +1,4 @@
 // Stand-in for the Syncfusion Windows Forms grid: GridCellClickEventHandler (Syncfusion.Windows.Forms.Grid), written from what our callers use.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Drawing.Imaging;
-using System.Reflection;
-using System.Runtime.Serialization;
-using System.Windows.Forms;
 
 namespace Syncfusion.Windows.Forms.Grid
 {

@@ -1,10 +1,6 @@
 // Stand-in for the Syncfusion Windows Forms grid: GridCellModelBase (Syncfusion.Windows.Forms.Grid), written from what our callers use.
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Imaging;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 

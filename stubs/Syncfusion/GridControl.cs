@@ -1,10 +1,5 @@
 // Stand-in for the Syncfusion Windows Forms grid: GridControl (Syncfusion.Windows.Forms.Grid), written from what our callers use.
-using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-using Syncfusion.Drawing;
 
 namespace Syncfusion.Windows.Forms.Grid
 {

@@ -1,6 +1,4 @@
 // Stand-in for Tekla.Common.Geometry: AffineTransform3 (Tekla.Common.Geometry), written from what our callers use.
-using System;
-using System.Globalization;
 
 namespace Tekla.Common.Geometry
 {

@@ -1,6 +1,5 @@
 // Stand-in for Tekla.Common.Geometry: UnitVector3 (Tekla.Common.Geometry), written from what our callers use.
 using System;
-using System.Globalization;
 
 namespace Tekla.Common.Geometry
 {

@@ -1,10 +1,5 @@
 // Stand-in for VisualHint Smart PropertyGrid: PropertyCreatedEventArgs (VisualHint.SmartPropertyGrid), written from what our callers use.
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-using VisualHint.SmartPropertyGrid.PropertyGridView;
 
 namespace VisualHint.SmartPropertyGrid
 {

@@ -1,13 +1,7 @@
 // Stand-in for Brimeto TrimBim: TriMeshBuilder (Brimeto.Technology.TrimBim.Tools), written from what our callers use.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Globalization;
-using System.IO;
-using System.Linq;
-using System.Text;
 using Tekla.Common.Geometry;
-using Brimeto.Technology.TrimBim;
 
 namespace Brimeto.Technology.TrimBim.Tools
 {

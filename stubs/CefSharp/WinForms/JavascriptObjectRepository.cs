@@ -1,10 +1,6 @@
 // Stand-in for CefSharp, the Chromium browser engine: JavascriptObjectRepository (CefSharp.WinForms), written from what our callers use.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Threading.Tasks;
-using System.Windows.Forms;
-using CefSharp;
 
 namespace CefSharp.WinForms
 {

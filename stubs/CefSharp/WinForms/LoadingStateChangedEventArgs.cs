@@ -1,10 +1,5 @@
 // Stand-in for CefSharp, the Chromium browser engine: LoadingStateChangedEventArgs (CefSharp.WinForms), written from what our callers use.
 using System;
-using System.Collections.Generic;
-using System.Drawing;
-using System.Threading.Tasks;
-using System.Windows.Forms;
-using CefSharp;
 
 namespace CefSharp.WinForms
 {

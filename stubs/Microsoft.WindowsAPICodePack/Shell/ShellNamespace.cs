@@ -1,5 +1,4 @@
 // Stand-in for the Windows API Code Pack: ShellNamespace (Microsoft.WindowsAPICodePack.Shell), written from what our callers use.
-using System;
 
 namespace Microsoft.WindowsAPICodePack.Shell
 {

@@ -1,5 +1,4 @@
 // Stand-in for the Windows API Code Pack: TaskbarProgressBarState (Microsoft.WindowsAPICodePack.Taskbar), written from what our callers use.
-using System;
 
 namespace Microsoft.WindowsAPICodePack.Taskbar
 {

@@ -2,9 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-using VisualHint.SmartPropertyGrid.PropertyGridView;
 
 namespace VisualHint.SmartPropertyGrid.PropertyGridView
 {

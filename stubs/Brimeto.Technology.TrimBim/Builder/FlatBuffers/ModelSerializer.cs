@@ -6,9 +6,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Tekla.Common.Geometry;
-using Brimeto.Technology.TrimBim;
-using Brimeto.Technology.TrimBim.Builder;
 
 namespace Brimeto.Technology.TrimBim.Builder.FlatBuffers
 {
