@@ -33,14 +33,6 @@ namespace Syncfusion.Windows.Forms.Grid
 
         public abstract GridCellRendererBase CreateRenderer(GridControlBase control);
 
-        /// <summary>
-        /// The size a cell's text needs.
-        /// </summary>
-        public Size QueryPrefferedClientSize(Graphics g, int rowIndex, int colIndex, GridStyleInfo style, GridQueryBounds queryBounds)
-        {
-            return OnQueryPrefferedClientSize(g, rowIndex, colIndex, style, queryBounds);
-        }
-
         protected virtual Size OnQueryPrefferedClientSize(Graphics g, int rowIndex, int colIndex, GridStyleInfo style, GridQueryBounds queryBounds)
         {
             Font baseFont = Grid != null && Grid.Owner != null ? Grid.Owner.Font : Control.DefaultFont;

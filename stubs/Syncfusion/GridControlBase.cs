@@ -113,8 +113,6 @@ namespace Syncfusion.Windows.Forms.Grid
 
         public ScrollBar VScrollBar { get { return m_VScroll; } }
 
-        public ScrollBar HScrollBar { get { return m_HScroll; } }
-
         #endregion
 
         #region Behaviour settings
@@ -135,8 +133,6 @@ namespace Syncfusion.Windows.Forms.Grid
         public GridDirectionType EnterKeyBehavior { get; set; }
 
         public GridResizeCellsBehavior ResizeRowsBehavior { get; set; }
-
-        public GridResizeCellsBehavior ResizeColsBehavior { get; set; }
 
         public GridRefreshCurrentCellBehavior RefreshCurrentCellBehavior { get; set; }
 

@@ -29,8 +29,6 @@ namespace Syncfusion.Windows.Forms.Grid
 
         public static GridRangeInfo Cell(int row, int col) { return new GridRangeInfo(GridRangeInfoType.Cells, row, col, row, col); }
 
-        public static GridRangeInfo Cells(int top, int left, int bottom, int right) { return new GridRangeInfo(GridRangeInfoType.Cells, top, left, bottom, right); }
-
         public static GridRangeInfo Row(int row) { return Rows(row, row); }
 
         public static GridRangeInfo Rows(int top, int bottom) { return new GridRangeInfo(GridRangeInfoType.Rows, Math.Min(top, bottom), 0, Math.Max(top, bottom), int.MaxValue); }

@@ -16,8 +16,6 @@ namespace Tekla.Common.Geometry
 
         public double Radians { get; private set; }
 
-        public double Degrees { get { return Radians * 180.0 / Math.PI; } }
-
         public static Angle FromRadians(double radians)
         {
             return new Angle(radians);

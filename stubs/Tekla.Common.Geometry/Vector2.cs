@@ -19,14 +19,6 @@ namespace Tekla.Common.Geometry
 
         public double Y { get; private set; }
 
-        public double Length { get { return Math.Sqrt(X * X + Y * Y); } }
-
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.X + b.X, a.Y + b.Y); }
-
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.X - b.X, a.Y - b.Y); }
-
-        public static Vector2 operator *(Vector2 a, double s) { return new Vector2(a.X * s, a.Y * s); }
-
         public static Vector2 operator /(Vector2 a, double s) { return new Vector2(a.X / s, a.Y / s); }
 
         public override string ToString()

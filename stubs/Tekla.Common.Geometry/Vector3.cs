@@ -28,11 +28,6 @@ namespace Tekla.Common.Geometry
 
         public double Length { get { return Math.Sqrt(SquaredLength); } }
 
-        public double Dot(Vector3 other)
-        {
-            return X * other.X + Y * other.Y + Z * other.Z;
-        }
-
         public Vector3 Cross(Vector3 other)
         {
             return new Vector3(Y * other.Z - Z * other.Y, Z * other.X - X * other.Z, X * other.Y - Y * other.X);
@@ -50,13 +45,7 @@ namespace Tekla.Common.Geometry
 
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.X - b.X, a.Y - b.Y, a.Z - b.Z); }
 
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.X, -a.Y, -a.Z); }
-
         public static Vector3 operator *(Vector3 a, double s) { return new Vector3(a.X * s, a.Y * s, a.Z * s); }
-
-        public static Vector3 operator *(double s, Vector3 a) { return a * s; }
-
-        public static Vector3 operator /(Vector3 a, double s) { return new Vector3(a.X / s, a.Y / s, a.Z / s); }
 
         public override string ToString()
         {
