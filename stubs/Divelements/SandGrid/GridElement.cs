@@ -1,0 +1,34 @@
+// Stands in for Divelements SandGrid: the base of everything a grid lays out (rows, groups).
+using System.Drawing;
+
+namespace Divelements.SandGrid
+{
+    /// <summary>
+    /// An element of a grid: it knows its grid and the bounds it was last laid out at.
+    /// </summary>
+    public abstract class GridElement
+    {
+        /// <summary>The object the caller keeps with the element.</summary>
+        public object Tag { get; set; }
+
+        /// <summary>The bounds of the element in the control's client area at the last layout.</summary>
+        public Rectangle Bounds { get; internal set; }
+
+        /// <summary>The inner grid that holds the element.</summary>
+        internal InnerGrid OwnerGrid { get; set; }
+
+        /// <summary>The grid control that shows the element, or null while it is in none.</summary>
+        public SandGridBase Grid
+        {
+            get { return OwnerGrid == null ? null : OwnerGrid.Grid; }
+        }
+
+        /// <summary>Asks the grid to draw the element again.</summary>
+        public void Invalidate()
+        {
+            var grid = Grid;
+            if (grid != null)
+                grid.Invalidate();
+        }
+    }
+}

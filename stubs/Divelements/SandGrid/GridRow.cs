@@ -1,0 +1,364 @@
+// Stands in for Divelements SandGrid: a row of a grid, with its cells and nested rows.
+using System.Drawing;
+using System.Windows.Forms;
+using Divelements.SandGrid.Rendering;
+
+namespace Divelements.SandGrid
+{
+    /// <summary>
+    /// A row: the cells it shows, its check box, and the rows nested under it that show when it
+    /// is expanded. A row draws itself; subclasses change what is drawn by overriding the
+    /// drawing steps.
+    /// </summary>
+    public class GridRow : GridElement
+    {
+        private bool m_Checked;
+        private bool m_Expanded;
+        private bool m_FilteredOut;
+        private Font m_Font;
+
+        public GridRow()
+        {
+            Cells = new GridCellCollection(this);
+            NestedRows = new GridRowCollection(null, this);
+        }
+
+        public GridRow(params GridCell[] cells)
+            : this()
+        {
+            Cells.AddRange(cells);
+        }
+
+        public GridRow(string text)
+            : this(new GridCell(text))
+        {
+        }
+
+        public GridCellCollection Cells { get; }
+
+        /// <summary>The rows shown under this row when it is expanded.</summary>
+        public GridRowCollection NestedRows { get; }
+
+        /// <summary>The row this row is nested under, or null at the top of its grid.</summary>
+        public GridRow ParentRow { get; internal set; }
+
+        /// <summary>True when the row has nested rows, or says it has rows not yet made.</summary>
+        public bool HasRows
+        {
+            get { return NestedRows.Count > 0 || ContentsUnknown; }
+        }
+
+        /// <summary>Set while the nested rows are not made yet; the row still shows an expand button.</summary>
+        public bool ContentsUnknown { get; set; }
+
+        /// <summary>The position of the row among its siblings.</summary>
+        public int Index
+        {
+            get
+            {
+                var siblings = ParentRow != null ? ParentRow.NestedRows : OwnerGrid?.Rows;
+                return siblings == null ? -1 : siblings.IndexOf(this);
+            }
+        }
+
+        /// <summary>The font of the row: its own, else the grid's.</summary>
+        public Font Font
+        {
+            get { return m_Font ?? Grid?.Font ?? Control.DefaultFont; }
+            set { m_Font = value; Invalidate(); }
+        }
+
+        public Color BackColor { get; set; } = Color.Empty;
+
+        public Color ForeColor { get; set; } = Color.Empty;
+
+        /// <summary>The state of the row's check box. Changing it raises the grid's check events.</summary>
+        public bool Checked
+        {
+            get { return m_Checked; }
+            set
+            {
+                if (m_Checked == value)
+                    return;
+                var grid = Grid;
+                if (grid != null && !grid.RaiseBeforeCheck(this))
+                    return;
+                m_Checked = value;
+                OnCheckedChanged();
+                grid?.RaiseAfterCheck(this);
+                Invalidate();
+            }
+        }
+
+        /// <summary>True when the nested rows are shown. Changing it raises the grid's expand events.</summary>
+        public bool Expanded
+        {
+            get { return m_Expanded; }
+            set
+            {
+                if (m_Expanded == value)
+                    return;
+                var grid = Grid;
+                var args = new GridRowExpandCollapseEventArgs(this);
+                if (grid != null)
+                {
+                    if (value) grid.RaiseBeforeExpand(args); else grid.RaiseBeforeCollapse(args);
+                    if (args.Cancel)
+                        return;
+                }
+                m_Expanded = value;
+                if (grid != null)
+                {
+                    if (value) grid.RaiseAfterExpand(args); else grid.RaiseAfterCollapse(args);
+                    grid.RowsChanged();
+                }
+            }
+        }
+
+        /// <summary>True when the row is among the grid's selected elements.</summary>
+        public bool Selected
+        {
+            get { return Grid != null && Grid.SelectedElements.Contains(this); }
+            set
+            {
+                var grid = Grid;
+                if (grid == null || value == Selected)
+                    return;
+                if (value) grid.SelectedElements.Add(this); else grid.SelectedElements.Remove(this);
+            }
+        }
+
+        /// <summary>True when the row is hidden by a filter.</summary>
+        public bool GetFilteredOut()
+        {
+            return m_FilteredOut;
+        }
+
+        /// <summary>Hides the row (and what is nested under it) or shows it again.</summary>
+        public void SetFilteredOut(bool filteredOut)
+        {
+            if (m_FilteredOut == filteredOut)
+                return;
+            m_FilteredOut = filteredOut;
+            if (filteredOut && Grid != null)
+                Grid.SelectedElements.Remove(this);
+            Grid?.RowsChanged();
+        }
+
+        /// <summary>The next row shown below this one, or null.</summary>
+        public GridRow NextVisibleRow
+        {
+            get { return Grid?.GetAdjacentVisibleRow(this, 1); }
+        }
+
+        /// <summary>The row shown above this one, or null.</summary>
+        public GridRow PreviousVisibleRow
+        {
+            get { return Grid?.GetAdjacentVisibleRow(this, -1); }
+        }
+
+        /// <summary>Moves the focus and selection to the next (true) or previous (false) shown row.</summary>
+        public void AdvanceFocus(bool forward)
+        {
+            var next = forward ? NextVisibleRow : PreviousVisibleRow;
+            var grid = Grid;
+            if (next == null || grid == null)
+                return;
+            grid.SelectElement(next);
+            grid.FocusedElement = next;
+            grid.ScrollElementIntoView(next);
+        }
+
+        /// <summary>The value the row shows in a column: the text of the cell at the column's position.</summary>
+        public virtual object GetCellValue(GridColumn column)
+        {
+            var index = column == null ? -1 : column.Index;
+            return index >= 0 && index < Cells.Count ? Cells[index].Value : null;
+        }
+
+        /// <summary>The image the row shows in a column.</summary>
+        protected virtual Image GetCellImage(GridColumn column)
+        {
+            var index = column == null ? -1 : column.Index;
+            return index >= 0 && index < Cells.Count ? Cells[index].Image : null;
+        }
+
+        /// <summary>Called after the check box has changed.</summary>
+        protected virtual void OnCheckedChanged()
+        {
+        }
+
+        /// <summary>Called when the row is pressed with a mouse button.</summary>
+        protected internal virtual void OnMouseDown(MouseEventArgs e)
+        {
+        }
+
+        /// <summary>Called when a mouse button is let go over the row.</summary>
+        protected internal virtual void OnMouseUp(MouseEventArgs e)
+        {
+        }
+
+        /// <summary>Called when the row is double-clicked; a parent row expands or collapses as the grid says.</summary>
+        protected internal virtual void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            var grid = Grid;
+            if (grid != null && HasRows && (grid.ParentRowDoubleClick == ParentRowDoubleClickBehavior.ExpandCollapse || grid.ParentRowDoubleClick == ParentRowDoubleClickBehavior.ToggleExpand))
+                Expanded = !Expanded;
+        }
+
+        /// <summary>The height the row needs.</summary>
+        protected virtual Size MeasureCore(Graphics graphics, TextFormattingInformation textFormat, bool rtl)
+        {
+            var height = TextRenderer.MeasureText(graphics, "Ag", Font).Height + 4;
+            foreach (var cell in Cells)
+            {
+                if (cell.Image != null)
+                    height = System.Math.Max(height, cell.Image.Height + 2);
+                if (cell.Font != null)
+                    height = System.Math.Max(height, TextRenderer.MeasureText(graphics, "Ag", cell.Font).Height + 4);
+            }
+            return new Size(0, System.Math.Max(height, Options.GridMetrics.MinimumRowHeight));
+        }
+
+        internal int Measure(Graphics graphics)
+        {
+            return MeasureCore(graphics, TextFormattingInformation.Default, false).Height;
+        }
+
+        /// <summary>Draws the whole row: background, then content.</summary>
+        internal void Draw(RenderingContext context, GridColumn[] columns)
+        {
+            DrawRowBackground(context);
+            var formats = new TextFormattingInformation[columns.Length];
+            for (var i = 0; i < formats.Length; i++)
+                formats[i] = TextFormattingInformation.Default;
+            DrawRowForeground(context, Bounds, columns, formats);
+        }
+
+        /// <summary>Fills the row with its back color, or the selection color when selected.</summary>
+        protected virtual void DrawRowBackground(RenderingContext context)
+        {
+            var grid = Grid;
+            var color = BackColor;
+            if (grid != null && Selected && (grid.Focused || !grid.HideSelection))
+                color = grid.Focused ? SystemColors.Highlight : SystemColors.ControlLight;
+            if (!color.IsEmpty)
+            {
+                using (var brush = new SolidBrush(color))
+                    context.Graphics.FillRectangle(brush, Bounds);
+            }
+        }
+
+        /// <summary>Draws the cells, tree lines, expand button, check box and grid lines.</summary>
+        protected virtual void DrawRowForeground(RenderingContext context, Rectangle bounds, GridColumn[] columns, TextFormattingInformation[] textFormats)
+        {
+            DrawCells(context, bounds, columns, textFormats);
+            var grid = Grid;
+            if (grid == null)
+                return;
+            var primary = OwnerGrid.PrimaryColumn;
+            if (OwnerGrid.ShowTreeLines && OwnerGrid.ShowTreeButtons && primary != null && primary.Visible)
+                DrawHierarchyLines(context);
+            if (OwnerGrid.ShowTreeButtons && primary != null && primary.Visible)
+                DrawExpandButton(context);
+            if (grid.CheckBoxes)
+                DrawCheckBox(context);
+            if (grid.GridLines != GridLinesDisplayType.None)
+                DrawGridLines(context, columns);
+        }
+
+        /// <summary>Draws each column's value and image in the column's part of the row.</summary>
+        protected void DrawCells(RenderingContext context, Rectangle bounds, GridColumn[] columns, TextFormattingInformation[] textFormats)
+        {
+            var grid = Grid;
+            var selected = grid != null && Selected && grid.Focused;
+            for (var i = 0; i < columns.Length; i++)
+            {
+                var column = columns[i];
+                var cellBounds = grid == null ? bounds : grid.GetCellBounds(this, column);
+                if (cellBounds.Width <= 0)
+                    continue;
+                var index = column.Index;
+                var cell = index >= 0 && index < Cells.Count ? Cells[index] : null;
+                if (cell != null && !cell.BackColor.IsEmpty && !selected)
+                {
+                    using (var brush = new SolidBrush(cell.BackColor))
+                        context.Graphics.FillRectangle(brush, cellBounds);
+                }
+                var foreColor = selected ? SystemColors.HighlightText
+                    : cell != null && !cell.ForeColor.IsEmpty ? cell.ForeColor
+                    : !column.ForeColor.IsEmpty && column.ForeColorSource == CellForeColorSource.Explicit ? column.ForeColor
+                    : !ForeColor.IsEmpty ? ForeColor : SystemColors.WindowText;
+                if (cell != null && cell.Draw(context, cellBounds, foreColor))
+                    continue;
+                var value = GetCellValue(column);
+                var image = GetCellImage(column) ?? value as Image;
+                var x = cellBounds.X + 2;
+                if (image != null)
+                {
+                    context.Graphics.DrawImage(image, x, cellBounds.Y + (cellBounds.Height - image.Height) / 2, image.Width, image.Height);
+                    x += image.Width + (grid == null ? 2 : grid.ImageTextSeparation);
+                }
+                var text = column.FormatValue(value, grid?.NullRepresentation);
+                var font = cell?.Font ?? Font;
+                var format = i < textFormats.Length ? textFormats[i] : TextFormattingInformation.Default;
+                IndependentText.DrawText(context.Graphics, text, font, new Rectangle(x, cellBounds.Y, cellBounds.Right - x, cellBounds.Height), format, foreColor);
+            }
+        }
+
+        /// <summary>Draws the dotted lines that join the row to its parent.</summary>
+        protected void DrawHierarchyLines(RenderingContext context)
+        {
+            if (ParentRow == null && !OwnerGrid.ShowRootLines)
+                return;
+            var box = Grid.GetExpandButtonBounds(this);
+            using (var pen = new Pen(SystemColors.GrayText) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dot })
+            {
+                var midY = Bounds.Y + Bounds.Height / 2;
+                var midX = box.X + box.Width / 2;
+                context.Graphics.DrawLine(pen, midX, Bounds.Y, midX, midY);
+                context.Graphics.DrawLine(pen, midX, midY, box.Right + 2, midY);
+            }
+        }
+
+        /// <summary>Draws the plus or minus box of a row with nested rows.</summary>
+        protected void DrawExpandButton(RenderingContext context)
+        {
+            if (!HasRows)
+                return;
+            var box = Grid.GetExpandButtonBounds(this);
+            context.Graphics.FillRectangle(SystemBrushes.Window, box);
+            context.Graphics.DrawRectangle(SystemPens.GrayText, box);
+            var midY = box.Y + box.Height / 2;
+            context.Graphics.DrawLine(SystemPens.WindowText, box.X + 2, midY, box.Right - 2, midY);
+            if (!Expanded)
+            {
+                var midX = box.X + box.Width / 2;
+                context.Graphics.DrawLine(SystemPens.WindowText, midX, box.Y + 2, midX, box.Bottom - 2);
+            }
+        }
+
+        /// <summary>Draws the row's check box.</summary>
+        protected void DrawCheckBox(RenderingContext context)
+        {
+            var box = Grid.GetCheckBoxBounds(this);
+            ControlPaint.DrawCheckBox(context.Graphics, box, Checked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Normal | ButtonState.Flat);
+        }
+
+        /// <summary>Draws the lines between the cells as the grid's setting asks.</summary>
+        protected void DrawGridLines(RenderingContext context, GridColumn[] columns)
+        {
+            var mode = Grid.GridLines;
+            if (mode == GridLinesDisplayType.Horizontal || mode == GridLinesDisplayType.Both)
+                context.Graphics.DrawLine(SystemPens.ControlLight, Bounds.Left, Bounds.Bottom - 1, Bounds.Right, Bounds.Bottom - 1);
+            if (mode == GridLinesDisplayType.Vertical || mode == GridLinesDisplayType.Both)
+            {
+                foreach (var column in columns)
+                {
+                    var cell = Grid.GetCellBounds(this, column);
+                    context.Graphics.DrawLine(SystemPens.ControlLight, cell.Right - 1, Bounds.Top, cell.Right - 1, Bounds.Bottom);
+                }
+            }
+        }
+    }
+}
