@@ -79,6 +79,19 @@ namespace Divelements.SandGrid
             get { return OwnerGrid == null ? -1 : OwnerGrid.Columns.IndexOf(this); }
         }
 
+        /// <summary>The column's bounds in the grid's client area at the last layout (its header, when shown).</summary>
+        public Rectangle Bounds
+        {
+            get
+            {
+                OwnerGrid?.Host?.EnsureLayout();
+                if (OwnerGrid == null || !OwnerGrid.ColumnBounds.TryGetValue(this, out var bounds))
+                    return Rectangle.Empty;
+                var top = OwnerGrid.Bounds.Top;
+                return new Rectangle(bounds.X, top, bounds.Width, OwnerGrid.ShowColumnHeaders ? Options.GridMetrics.HeaderHeight : 0);
+            }
+        }
+
         /// <summary>Shows a cell value as text.</summary>
         protected internal virtual string FormatValue(object value, string nullRepresentation)
         {
@@ -107,7 +120,7 @@ namespace Divelements.SandGrid
 
         private void Invalidate()
         {
-            OwnerGrid?.Grid?.Invalidate();
+            OwnerGrid?.Host?.Invalidate();
         }
     }
 }

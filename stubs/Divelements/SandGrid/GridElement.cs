@@ -17,16 +17,22 @@ namespace Divelements.SandGrid
         /// <summary>The inner grid that holds the element.</summary>
         internal InnerGrid OwnerGrid { get; set; }
 
-        /// <summary>The grid control that shows the element, or null while it is in none.</summary>
-        public SandGridBase Grid
+        /// <summary>The inner grid (the primary grid or a nested one) that holds the element.</summary>
+        public InnerGrid Grid
         {
-            get { return OwnerGrid == null ? null : OwnerGrid.Grid; }
+            get { return OwnerGrid; }
+        }
+
+        /// <summary>The grid control that shows the element, or null while it is in none.</summary>
+        internal SandGridBase Host
+        {
+            get { return OwnerGrid == null ? null : OwnerGrid.Host; }
         }
 
         /// <summary>Asks the grid to draw the element again.</summary>
         public void Invalidate()
         {
-            var grid = Grid;
+            var grid = Host;
             if (grid != null)
                 grid.Invalidate();
         }

@@ -44,7 +44,7 @@ namespace Divelements.SandGrid
                     return;
                 m_Expanded = value;
                 OwnerGrid.RememberGroupState(this);
-                Grid?.RowsChanged();
+                Host?.RowsChanged();
             }
         }
     }

@@ -64,7 +64,7 @@ namespace Divelements.SandGrid
         /// <summary>The font of the row: its own, else the grid's.</summary>
         public Font Font
         {
-            get { return m_Font ?? Grid?.Font ?? Control.DefaultFont; }
+            get { return m_Font ?? Host?.Font ?? Control.DefaultFont; }
             set { m_Font = value; Invalidate(); }
         }
 
@@ -80,7 +80,7 @@ namespace Divelements.SandGrid
             {
                 if (m_Checked == value)
                     return;
-                var grid = Grid;
+                var grid = Host;
                 if (grid != null && !grid.RaiseBeforeCheck(this))
                     return;
                 m_Checked = value;
@@ -98,7 +98,7 @@ namespace Divelements.SandGrid
             {
                 if (m_Expanded == value)
                     return;
-                var grid = Grid;
+                var grid = Host;
                 var args = new GridRowExpandCollapseEventArgs(this);
                 if (grid != null)
                 {
@@ -118,13 +118,12 @@ namespace Divelements.SandGrid
         /// <summary>True when the row is among the grid's selected elements.</summary>
         public bool Selected
         {
-            get { return Grid != null && Grid.SelectedElements.Contains(this); }
+            get { return OwnerGrid != null && OwnerGrid.SelectedElements.Contains(this); }
             set
             {
-                var grid = Grid;
-                if (grid == null || value == Selected)
+                if (OwnerGrid == null || value == Selected)
                     return;
-                if (value) grid.SelectedElements.Add(this); else grid.SelectedElements.Remove(this);
+                if (value) OwnerGrid.SelectedElements.Add(this); else OwnerGrid.SelectedElements.Remove(this);
             }
         }
 
@@ -140,28 +139,28 @@ namespace Divelements.SandGrid
             if (m_FilteredOut == filteredOut)
                 return;
             m_FilteredOut = filteredOut;
-            if (filteredOut && Grid != null)
-                Grid.SelectedElements.Remove(this);
-            Grid?.RowsChanged();
+            if (filteredOut && OwnerGrid != null)
+                OwnerGrid.SelectedElements.Remove(this);
+            Host?.RowsChanged();
         }
 
         /// <summary>The next row shown below this one, or null.</summary>
         public GridRow NextVisibleRow
         {
-            get { return Grid?.GetAdjacentVisibleRow(this, 1); }
+            get { return Host?.GetAdjacentVisibleRow(this, 1); }
         }
 
         /// <summary>The row shown above this one, or null.</summary>
         public GridRow PreviousVisibleRow
         {
-            get { return Grid?.GetAdjacentVisibleRow(this, -1); }
+            get { return Host?.GetAdjacentVisibleRow(this, -1); }
         }
 
         /// <summary>Moves the focus and selection to the next (true) or previous (false) shown row.</summary>
         public void AdvanceFocus(bool forward)
         {
             var next = forward ? NextVisibleRow : PreviousVisibleRow;
-            var grid = Grid;
+            var grid = Host;
             if (next == null || grid == null)
                 return;
             grid.SelectElement(next);
@@ -201,7 +200,7 @@ namespace Divelements.SandGrid
         /// <summary>Called when the row is double-clicked; a parent row expands or collapses as the grid says.</summary>
         protected internal virtual void OnMouseDoubleClick(MouseEventArgs e)
         {
-            var grid = Grid;
+            var grid = Host;
             if (grid != null && HasRows && (grid.ParentRowDoubleClick == ParentRowDoubleClickBehavior.ExpandCollapse || grid.ParentRowDoubleClick == ParentRowDoubleClickBehavior.ToggleExpand))
                 Expanded = !Expanded;
         }
@@ -238,7 +237,7 @@ namespace Divelements.SandGrid
         /// <summary>Fills the row with its back color, or the selection color when selected.</summary>
         protected virtual void DrawRowBackground(RenderingContext context)
         {
-            var grid = Grid;
+            var grid = Host;
             var color = BackColor;
             if (grid != null && Selected && (grid.Focused || !grid.HideSelection))
                 color = grid.Focused ? SystemColors.Highlight : SystemColors.ControlLight;
@@ -249,11 +248,21 @@ namespace Divelements.SandGrid
             }
         }
 
+        /// <summary>Draws the row header, when the grid level shows row headers.</summary>
+        protected virtual void DrawHeader(RenderingContext context, TextFormattingInformation textFormat)
+        {
+            if (OwnerGrid == null || !OwnerGrid.ShowRowHeaders)
+                return;
+            var header = new Rectangle(Bounds.X, Bounds.Y, OwnerGrid.RowHeaderSize, Bounds.Height);
+            ControlPaint.DrawButton(context.Graphics, header, ButtonState.Flat);
+        }
+
         /// <summary>Draws the cells, tree lines, expand button, check box and grid lines.</summary>
         protected virtual void DrawRowForeground(RenderingContext context, Rectangle bounds, GridColumn[] columns, TextFormattingInformation[] textFormats)
         {
+            DrawHeader(context, TextFormattingInformation.Default);
             DrawCells(context, bounds, columns, textFormats);
-            var grid = Grid;
+            var grid = Host;
             if (grid == null)
                 return;
             var primary = OwnerGrid.PrimaryColumn;
@@ -261,16 +270,16 @@ namespace Divelements.SandGrid
                 DrawHierarchyLines(context);
             if (OwnerGrid.ShowTreeButtons && primary != null && primary.Visible)
                 DrawExpandButton(context);
-            if (grid.CheckBoxes)
+            if (OwnerGrid.CheckBoxes)
                 DrawCheckBox(context);
-            if (grid.GridLines != GridLinesDisplayType.None)
+            if (OwnerGrid.GridLines != GridLinesDisplayType.None)
                 DrawGridLines(context, columns);
         }
 
         /// <summary>Draws each column's value and image in the column's part of the row.</summary>
         protected void DrawCells(RenderingContext context, Rectangle bounds, GridColumn[] columns, TextFormattingInformation[] textFormats)
         {
-            var grid = Grid;
+            var grid = Host;
             var selected = grid != null && Selected && grid.Focused;
             for (var i = 0; i < columns.Length; i++)
             {
@@ -311,7 +320,7 @@ namespace Divelements.SandGrid
         {
             if (ParentRow == null && !OwnerGrid.ShowRootLines)
                 return;
-            var box = Grid.GetExpandButtonBounds(this);
+            var box = Host.GetExpandButtonBounds(this);
             using (var pen = new Pen(SystemColors.GrayText) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dot })
             {
                 var midY = Bounds.Y + Bounds.Height / 2;
@@ -326,7 +335,7 @@ namespace Divelements.SandGrid
         {
             if (!HasRows)
                 return;
-            var box = Grid.GetExpandButtonBounds(this);
+            var box = Host.GetExpandButtonBounds(this);
             context.Graphics.FillRectangle(SystemBrushes.Window, box);
             context.Graphics.DrawRectangle(SystemPens.GrayText, box);
             var midY = box.Y + box.Height / 2;
@@ -341,21 +350,21 @@ namespace Divelements.SandGrid
         /// <summary>Draws the row's check box.</summary>
         protected void DrawCheckBox(RenderingContext context)
         {
-            var box = Grid.GetCheckBoxBounds(this);
+            var box = Host.GetCheckBoxBounds(this);
             ControlPaint.DrawCheckBox(context.Graphics, box, Checked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Normal | ButtonState.Flat);
         }
 
         /// <summary>Draws the lines between the cells as the grid's setting asks.</summary>
         protected void DrawGridLines(RenderingContext context, GridColumn[] columns)
         {
-            var mode = Grid.GridLines;
+            var mode = OwnerGrid.GridLines;
             if (mode == GridLinesDisplayType.Horizontal || mode == GridLinesDisplayType.Both)
                 context.Graphics.DrawLine(SystemPens.ControlLight, Bounds.Left, Bounds.Bottom - 1, Bounds.Right, Bounds.Bottom - 1);
             if (mode == GridLinesDisplayType.Vertical || mode == GridLinesDisplayType.Both)
             {
                 foreach (var column in columns)
                 {
-                    var cell = Grid.GetCellBounds(this, column);
+                    var cell = Host.GetCellBounds(this, column);
                     context.Graphics.DrawLine(SystemPens.ControlLight, cell.Right - 1, Bounds.Top, cell.Right - 1, Bounds.Bottom);
                 }
             }

@@ -49,7 +49,7 @@ namespace Divelements.SandGrid
         {
             var row = this[index];
             var grid = Grid;
-            grid?.Grid?.ForgetElement(row);
+            grid?.Host?.ForgetElement(row);
             row.ParentRow = null;
             row.OwnerGrid = null;
             base.RemoveItem(index);
@@ -61,7 +61,7 @@ namespace Divelements.SandGrid
             var grid = Grid;
             foreach (var row in this)
             {
-                grid?.Grid?.ForgetElement(row);
+                grid?.Host?.ForgetElement(row);
                 row.ParentRow = null;
                 row.OwnerGrid = null;
             }

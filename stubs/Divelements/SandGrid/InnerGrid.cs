@@ -23,6 +23,7 @@ namespace Divelements.SandGrid
             m_Control = control;
             Rows = new GridRowCollection(this, null);
             Columns = new GridColumnCollection(this);
+            SelectedElements = new SelectedElementCollection(this);
         }
 
         internal InnerGrid(NestedGridRow parent)
@@ -45,10 +46,27 @@ namespace Divelements.SandGrid
         }
 
         /// <summary>The grid control this level is shown in.</summary>
-        public SandGridBase Grid
+        internal SandGridBase Host
         {
-            get { return m_Control ?? ParentElement?.Grid; }
+            get { return m_Control ?? ParentElement?.Host; }
         }
+
+        /// <summary>The selected rows of this level.</summary>
+        public SelectedElementCollection SelectedElements { get; }
+
+        /// <summary>The area this level took at the last layout, in the control's client area.</summary>
+        public System.Drawing.Rectangle Bounds { get; internal set; }
+
+        /// <summary>True to show a check box on each row of this level.</summary>
+        public bool CheckBoxes { get; set; }
+
+        public GridLinesDisplayType GridLines { get; set; }
+
+        /// <summary>The width of the row headers, when shown.</summary>
+        public int RowHeaderSize { get; set; } = 16;
+
+        /// <summary>How far this level is indented within its parent.</summary>
+        public int IndentationSize { get; set; } = Options.GridMetrics.LevelIndent;
 
         /// <summary>The column that holds the tree buttons and check boxes: the first visible one unless set.</summary>
         public GridColumn PrimaryColumn
@@ -76,7 +94,7 @@ namespace Divelements.SandGrid
         /// <summary>The groups at the last layout, in display order.</summary>
         public IList<GridGroup> Groups
         {
-            get { Grid?.EnsureLayout(); return m_Groups; }
+            get { Host?.EnsureLayout(); return m_Groups; }
         }
 
         public int GroupHeadingHeight { get; set; } = 20;
@@ -102,7 +120,7 @@ namespace Divelements.SandGrid
         /// <summary>The first row shown at this level, or null.</summary>
         public GridRow GetFirstVisibleRow()
         {
-            return Grid?.VisibleRows().FirstOrDefault(r => r.OwnerGrid == this);
+            return Host?.VisibleRows().FirstOrDefault(r => r.OwnerGrid == this);
         }
 
         /// <summary>Expands every row and group at this level and below.</summary>
@@ -182,7 +200,7 @@ namespace Divelements.SandGrid
         /// <summary>Tells the control that rows or columns changed.</summary>
         internal void Changed()
         {
-            Grid?.RowsChanged();
+            Host?.RowsChanged();
         }
 
         /// <summary>Column positions at the last layout.</summary>

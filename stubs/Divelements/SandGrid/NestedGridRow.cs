@@ -24,7 +24,7 @@ namespace Divelements.SandGrid
         public string Heading
         {
             get { return m_Heading; }
-            set { m_Heading = value ?? string.Empty; Grid?.RowsChanged(); }
+            set { m_Heading = value ?? string.Empty; Host?.RowsChanged(); }
         }
 
         /// <summary>The row this nested grid is shown under.</summary>
@@ -48,7 +48,7 @@ namespace Divelements.SandGrid
         }
 
         /// <summary>Draws the heading text in bold.</summary>
-        protected virtual void DrawHeader(RenderingContext context, TextFormattingInformation textFormat)
+        protected override void DrawHeader(RenderingContext context, TextFormattingInformation textFormat)
         {
             if (string.IsNullOrEmpty(Heading))
                 return;

@@ -42,7 +42,6 @@ namespace Divelements.SandGrid
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint | ControlStyles.Selectable, true);
             BackColor = SystemColors.Window;
             PrimaryGrid = new InnerGrid(this);
-            SelectedElements = new SelectedElementCollection(this);
             m_ScrollBar.Dock = DockStyle.Right;
             m_ScrollBar.Visible = false;
             m_ScrollBar.ValueChanged += (s, e) => { m_LayoutDirty = true; Invalidate(); };
@@ -158,21 +157,17 @@ namespace Divelements.SandGrid
             set { PrimaryGrid.AutoGenerateBoundColumns = value; }
         }
 
-        private bool m_CheckBoxes;
-
-        /// <summary>True to show a check box on each row.</summary>
+        /// <summary>True to show a check box on each row of the primary grid.</summary>
         public bool CheckBoxes
         {
-            get { return m_CheckBoxes; }
-            set { m_CheckBoxes = value; RowsChanged(); }
+            get { return PrimaryGrid.CheckBoxes; }
+            set { PrimaryGrid.CheckBoxes = value; RowsChanged(); }
         }
-
-        private GridLinesDisplayType m_GridLines;
 
         public GridLinesDisplayType GridLines
         {
-            get { return m_GridLines; }
-            set { m_GridLines = value; Invalidate(); }
+            get { return PrimaryGrid.GridLines; }
+            set { PrimaryGrid.GridLines = value; Invalidate(); }
         }
 
         public bool AllowMultipleSelection { get; set; } = true;
@@ -214,8 +209,12 @@ namespace Divelements.SandGrid
 
         #region Selection and focus
 
+        /// <summary>The selected rows of the primary grid.</summary>
         [Browsable(false)]
-        public SelectedElementCollection SelectedElements { get; }
+        public SelectedElementCollection SelectedElements
+        {
+            get { return PrimaryGrid.SelectedElements; }
+        }
 
         /// <summary>The element the keyboard acts on.</summary>
         [Browsable(false)]
@@ -228,9 +227,51 @@ namespace Divelements.SandGrid
         /// <summary>Makes the element the only selected one, and the focused one.</summary>
         public void SelectElement(GridElement element)
         {
-            SelectedElements.Set(element == null ? new GridElement[0] : new[] { element }, null, false);
+            Select(element, null, false);
             m_FocusedElement = element;
             Invalidate();
+        }
+
+        /// <summary>Makes a cell (and its row) the only selected one.</summary>
+        public void SelectElement(GridCell cell)
+        {
+            var row = cell?.ParentRow;
+            Select(row, cell, false);
+            m_FocusedElement = row;
+            Invalidate();
+        }
+
+        /// <summary>Selects an element in its grid level; without add, every other level's selection is cleared.</summary>
+        private void Select(GridElement element, GridCell cell, bool add)
+        {
+            var target = element?.Grid ?? PrimaryGrid;
+            if (!add)
+            {
+                foreach (var grid in AllGrids().Where(g => g != target))
+                    grid.SelectedElements.Clear();
+            }
+            target.SelectedElements.Set(element == null ? new GridElement[0] : new[] { element }, cell, add);
+        }
+
+        /// <summary>The primary grid and every nested grid in it.</summary>
+        private IEnumerable<InnerGrid> AllGrids()
+        {
+            var pending = new Stack<InnerGrid>();
+            pending.Push(PrimaryGrid);
+            while (pending.Count > 0)
+            {
+                var grid = pending.Pop();
+                yield return grid;
+                var rows = new Stack<GridRow>(grid.Rows);
+                while (rows.Count > 0)
+                {
+                    var row = rows.Pop();
+                    if (row is NestedGridRow nested)
+                        pending.Push(nested.NestedGrid);
+                    foreach (var child in row.NestedRows)
+                        rows.Push(child);
+                }
+            }
         }
 
         /// <summary>Scrolls so that the element is in view.</summary>
@@ -269,10 +310,10 @@ namespace Divelements.SandGrid
             }
         }
 
-        internal void RaiseSelectionChanged()
+        internal void RaiseSelectionChanged(InnerGrid grid)
         {
             Invalidate();
-            OnSelectionChanged(new SelectionChangedEventArgs(this));
+            OnSelectionChanged(new SelectionChangedEventArgs(grid));
         }
 
         protected virtual void OnSelectionChanged(SelectionChangedEventArgs e)
@@ -287,7 +328,7 @@ namespace Divelements.SandGrid
                 EndEdit(false, false);
             if (m_FocusedElement == row)
                 m_FocusedElement = null;
-            SelectedElements.Forget(row);
+            row.OwnerGrid?.SelectedElements.Forget(row);
             foreach (var child in row.NestedRows)
                 ForgetElement(child);
             if (row is NestedGridRow nested)
@@ -334,7 +375,7 @@ namespace Divelements.SandGrid
         /// <summary>Starts editing a cell: picks the editor, raises BeforeEdit and shows the editor over the cell.</summary>
         public bool BeginEdit(GridRow row, GridColumn column)
         {
-            if (ReadOnly || row == null || column == null || !column.AllowEditing || row.Grid != this)
+            if (ReadOnly || row == null || column == null || !column.AllowEditing || row.Host != this)
                 return false;
             EndEdit(true, false);
             var choose = new GridChooseEditorEventArgs(row, column, typeof(GridTextEditor));
@@ -434,6 +475,7 @@ namespace Divelements.SandGrid
                 var width = ClientSize.Width - (m_ScrollBar.Visible ? m_ScrollBar.Width : 0);
                 var y = 0;
                 LayoutGrid(graphics, PrimaryGrid, 0, width, ref y);
+                PrimaryGrid.Bounds = new Rectangle(0, 0, width, y);
                 m_ContentHeight = y;
                 var needScroll = y > ClientSize.Height && ClientSize.Height > 0;
                 if (needScroll != m_ScrollBar.Visible)
@@ -468,7 +510,7 @@ namespace Divelements.SandGrid
         private void LayoutGrid(Graphics graphics, InnerGrid grid, int left, int width, ref int y)
         {
             grid.Left = left;
-            LayoutColumns(grid, left, width);
+            LayoutColumns(grid, left + (grid.ShowRowHeaders ? grid.RowHeaderSize : 0), width);
             if (grid.ShowColumnHeaders && grid.Columns.Count > 0)
             {
                 m_Layout.Add(new LayoutItem { Grid = grid, IsHeader = true, Bounds = new Rectangle(left, y, width - left, HeaderHeight) });
@@ -502,7 +544,9 @@ namespace Divelements.SandGrid
             y += height;
             if (row is NestedGridRow nested)
             {
-                LayoutGrid(graphics, nested.NestedGrid, left + LevelIndent, width, ref y);
+                var top = y;
+                LayoutGrid(graphics, nested.NestedGrid, left + nested.NestedGrid.IndentationSize, width, ref y);
+                nested.NestedGrid.Bounds = new Rectangle(left + nested.NestedGrid.IndentationSize, top, width - left - nested.NestedGrid.IndentationSize, y - top);
                 return;
             }
             if (!row.Expanded)
@@ -583,7 +627,7 @@ namespace Divelements.SandGrid
             var w = columnBounds.Width;
             if (column == grid.PrimaryColumn)
             {
-                var inset = LevelOf(row) * LevelIndent + (grid.ShowTreeButtons ? LevelIndent : 0) + (CheckBoxes ? LevelIndent : 0);
+                var inset = LevelOf(row) * LevelIndent + (grid.ShowTreeButtons ? LevelIndent : 0) + (grid.CheckBoxes ? LevelIndent : 0);
                 x += inset;
                 w -= inset;
             }
@@ -691,7 +735,8 @@ namespace Divelements.SandGrid
             if (item == null)
             {
                 if (WhitespaceClickBehavior == WhitespaceClickBehavior.ClearSelection)
-                    SelectedElements.Clear();
+                    foreach (var grid in AllGrids())
+                        grid.SelectedElements.Clear();
                 return;
             }
             if (item.IsHeader)
@@ -713,7 +758,7 @@ namespace Divelements.SandGrid
                 row.Expanded = !row.Expanded;
                 return;
             }
-            if (e.Button == MouseButtons.Left && CheckBoxes && GetCheckBoxBounds(row).Contains(e.Location))
+            if (e.Button == MouseButtons.Left && row.OwnerGrid.CheckBoxes && GetCheckBoxBounds(row).Contains(e.Location))
             {
                 row.Checked = !row.Checked;
                 return;
@@ -725,9 +770,9 @@ namespace Divelements.SandGrid
             {
                 var add = AllowMultipleSelection && (ModifierKeys & Keys.Control) == Keys.Control;
                 if (add && row.Selected)
-                    SelectedElements.Remove(row);
+                    row.Selected = false;
                 else
-                    SelectedElements.Set(new[] { row }, cell, add);
+                    Select(row, cell, add);
             }
             m_FocusedElement = row;
             if (e.Button == MouseButtons.Left && cell != null)
@@ -783,7 +828,7 @@ namespace Divelements.SandGrid
             base.OnKeyDown(e);
             if (e.Handled)
                 return;
-            var row = m_FocusedElement as GridRow ?? SelectedElements.OfType<GridRow>().FirstOrDefault();
+            var row = m_FocusedElement as GridRow ?? AllGrids().SelectMany(g => g.SelectedElements).OfType<GridRow>().FirstOrDefault();
             switch (e.KeyCode)
             {
                 case Keys.Down:
@@ -802,7 +847,7 @@ namespace Divelements.SandGrid
                     if (row != null && row.Expanded) row.Expanded = false;
                     break;
                 case Keys.Space:
-                    if (row != null && CheckBoxes) row.Checked = !row.Checked;
+                    if (row != null && row.OwnerGrid.CheckBoxes) row.Checked = !row.Checked;
                     break;
                 case Keys.F2:
                     if (row != null) BeginEdit(row, row.OwnerGrid.Columns.FirstOrDefault(c => c.Visible && c.AllowEditing));

@@ -6,15 +6,15 @@ using System.Linq;
 namespace Divelements.SandGrid
 {
     /// <summary>
-    /// The selected rows (and, when the grid selects cells, the selected cells). Every change
-    /// raises the grid's SelectionChanged event.
+    /// The selected rows of a grid level (and, when the grid selects cells, the selected cells).
+    /// Every change raises the grid control's SelectionChanged event.
     /// </summary>
     public class SelectedElementCollection : Collection<GridElement>
     {
-        private readonly SandGridBase m_Grid;
+        private readonly InnerGrid m_Grid;
         private readonly List<GridCell> m_Cells = new List<GridCell>();
 
-        internal SelectedElementCollection(SandGridBase grid)
+        internal SelectedElementCollection(InnerGrid grid)
         {
             m_Grid = grid;
         }
@@ -23,7 +23,8 @@ namespace Divelements.SandGrid
         public GridCell[] GetCells()
         {
             var rows = this.OfType<GridRow>().ToList();
-            if (m_Grid.SelectionGranularity == SelectionGranularity.Cell || m_Grid.SelectionGranularity == SelectionGranularity.Cells)
+            var host = m_Grid.Host;
+            if (host != null && (host.SelectionGranularity == SelectionGranularity.Cell || host.SelectionGranularity == SelectionGranularity.Cells))
                 return m_Cells.Where(c => c.ParentRow != null && rows.Contains(c.ParentRow)).ToArray();
             return rows.SelectMany(r => r.Cells).ToArray();
         }
@@ -43,7 +44,7 @@ namespace Divelements.SandGrid
             }
             if (cell != null && !m_Cells.Contains(cell))
                 m_Cells.Add(cell);
-            m_Grid.RaiseSelectionChanged();
+            m_Grid.Host?.RaiseSelectionChanged(m_Grid);
         }
 
         protected override void InsertItem(int index, GridElement item)
@@ -51,19 +52,19 @@ namespace Divelements.SandGrid
             if (Items.Contains(item))
                 return;
             base.InsertItem(index, item);
-            m_Grid.RaiseSelectionChanged();
+            m_Grid.Host?.RaiseSelectionChanged(m_Grid);
         }
 
         protected override void RemoveItem(int index)
         {
             base.RemoveItem(index);
-            m_Grid.RaiseSelectionChanged();
+            m_Grid.Host?.RaiseSelectionChanged(m_Grid);
         }
 
         protected override void SetItem(int index, GridElement item)
         {
             base.SetItem(index, item);
-            m_Grid.RaiseSelectionChanged();
+            m_Grid.Host?.RaiseSelectionChanged(m_Grid);
         }
 
         protected override void ClearItems()
@@ -72,13 +73,13 @@ namespace Divelements.SandGrid
             base.ClearItems();
             m_Cells.Clear();
             if (had)
-                m_Grid.RaiseSelectionChanged();
+                m_Grid.Host?.RaiseSelectionChanged(m_Grid);
         }
 
         internal void Forget(GridElement element)
         {
             if (Items.Remove(element))
-                m_Grid.RaiseSelectionChanged();
+                m_Grid.Host?.RaiseSelectionChanged(m_Grid);
         }
     }
 }

@@ -5,14 +5,15 @@ namespace Divelements.SandGrid
 {
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 
-    /// <summary>The grid whose selection changed.</summary>
+    /// <summary>The grid level whose selection changed.</summary>
     public class SelectionChangedEventArgs : EventArgs
     {
-        public SelectionChangedEventArgs(SandGridBase grid)
+        public SelectionChangedEventArgs(InnerGrid grid)
         {
             Grid = grid;
         }
 
-        public SandGridBase Grid { get; }
+        /// <summary>The inner grid (primary or nested) whose selection changed.</summary>
+        public InnerGrid Grid { get; }
     }
 }
