@@ -7,7 +7,7 @@ namespace Divelements.SandGrid
     /// The rows of an inner grid that share one value of its group column, under a heading that
     /// can be collapsed.
     /// </summary>
-    public class GridGroup : GridElement
+    public class GridGroup : FocusableGridElement
     {
         private bool m_Expanded = true;
 

@@ -10,7 +10,7 @@ namespace Divelements.SandGrid
     /// is expanded. A row draws itself; subclasses change what is drawn by overriding the
     /// drawing steps.
     /// </summary>
-    public class GridRow : GridElement
+    public class GridRow : FocusableGridElement
     {
         private bool m_Checked;
         private bool m_Expanded;
@@ -154,18 +154,6 @@ namespace Divelements.SandGrid
         public GridRow PreviousVisibleRow
         {
             get { return Host?.GetAdjacentVisibleRow(this, -1); }
-        }
-
-        /// <summary>Moves the focus and selection to the next (true) or previous (false) shown row.</summary>
-        public void AdvanceFocus(bool forward)
-        {
-            var next = forward ? NextVisibleRow : PreviousVisibleRow;
-            var grid = Host;
-            if (next == null || grid == null)
-                return;
-            grid.SelectElement(next);
-            grid.FocusedElement = next;
-            grid.ScrollElementIntoView(next);
         }
 
         /// <summary>The value the row shows in a column: the text of the cell at the column's position.</summary>

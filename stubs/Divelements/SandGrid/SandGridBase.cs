@@ -281,18 +281,53 @@ namespace Divelements.SandGrid
             var item = m_Layout.FirstOrDefault(i => i.Element == element);
             if (item == null)
                 return;
-            var top = item.Bounds.Y + VScrollOffset;
-            if (top < VScrollOffset + HeaderSpace)
-                VScrollOffset = Math.Max(0, top - HeaderSpace);
-            else if (top + item.Bounds.Height > VScrollOffset + ClientSize.Height)
-                VScrollOffset = top + item.Bounds.Height - ClientSize.Height;
+            var top = item.Bounds.Y;
+            var height = ScrollableViewportBounds.Height;
+            if (top < VScrollOffset)
+                VScrollOffset = top;
+            else if (top + item.Bounds.Height > VScrollOffset + height)
+                VScrollOffset = top + item.Bounds.Height - height;
         }
 
-        /// <summary>The element at a point of the client area: a row, a group, or null.</summary>
+        /// <summary>The element at a point in grid coordinates (see <see cref="PointToGrid"/>): a row, a group, or null.</summary>
         public GridElement GetElementAt(Point location)
         {
-            var item = HitTest(location);
+            EnsureLayout();
+            var item = m_Layout.FirstOrDefault(i => !i.IsHeader && i.Bounds.Contains(location));
             return item == null ? null : item.Element;
+        }
+
+        /// <summary>The part of the client area the rows scroll in: below the column headers, left of the scroll bar.</summary>
+        [Browsable(false)]
+        public Rectangle ScrollableViewportBounds
+        {
+            get
+            {
+                var top = HeaderSpace;
+                var width = ClientSize.Width - (m_ScrollBar.Visible ? m_ScrollBar.Width : 0);
+                return new Rectangle(0, top, Math.Max(0, width), Math.Max(0, ClientSize.Height - top));
+            }
+        }
+
+        /// <summary>Turns a point of the client area into grid coordinates, where the first row starts at 0 and scrolling is undone.</summary>
+        public Point PointToGrid(Point clientPoint)
+        {
+            return new Point(clientPoint.X, clientPoint.Y - HeaderSpace + VScrollOffset);
+        }
+
+        /// <summary>Turns grid coordinates into a point of the client area.</summary>
+        internal Rectangle GridToClient(Rectangle gridBounds)
+        {
+            gridBounds.Offset(0, HeaderSpace - VScrollOffset);
+            return gridBounds;
+        }
+
+        /// <summary>The row the keyboard acts on.</summary>
+        [Browsable(false)]
+        public GridRow FocusedRow
+        {
+            get { return m_FocusedElement as GridRow; }
+            set { FocusedElement = value; }
         }
 
         /// <summary>The vertical scroll position in pixels.</summary>
@@ -394,7 +429,7 @@ namespace Divelements.SandGrid
             var bounds = GetCellBounds(row, column);
             if (editor.FixedHeight > 0)
                 bounds.Height = editor.FixedHeight;
-            control.Bounds = bounds;
+            control.Bounds = GridToClient(bounds);
             m_EditRow = row;
             m_EditColumn = column;
             m_EditorControl = control;
@@ -477,7 +512,8 @@ namespace Divelements.SandGrid
                 LayoutGrid(graphics, PrimaryGrid, 0, width, ref y);
                 PrimaryGrid.Bounds = new Rectangle(0, 0, width, y);
                 m_ContentHeight = y;
-                var needScroll = y > ClientSize.Height && ClientSize.Height > 0;
+                var viewport = ClientSize.Height - HeaderSpace;
+                var needScroll = y > viewport && viewport > 0;
                 if (needScroll != m_ScrollBar.Visible)
                 {
                     m_ScrollBar.Visible = needScroll;
@@ -488,21 +524,10 @@ namespace Divelements.SandGrid
                 if (needScroll)
                 {
                     m_ScrollBar.Maximum = y;
-                    m_ScrollBar.LargeChange = Math.Max(1, ClientSize.Height);
+                    m_ScrollBar.LargeChange = Math.Max(1, viewport);
                     m_ScrollBar.SmallChange = 18;
-                    if (m_ScrollBar.Value > y - ClientSize.Height + 1)
-                        m_ScrollBar.Value = Math.Max(0, y - ClientSize.Height + 1);
-                }
-                var offset = VScrollOffset;
-                foreach (var item in m_Layout)
-                {
-                    var b = item.Bounds;
-                    if (item.IsHeader && item.Grid == PrimaryGrid)
-                        continue;
-                    b.Offset(0, -offset);
-                    item.Bounds = b;
-                    if (item.Element != null)
-                        item.Element.Bounds = b;
+                    if (m_ScrollBar.Value > y - viewport + 1)
+                        m_ScrollBar.Value = Math.Max(0, y - viewport + 1);
                 }
             }
         }
@@ -511,7 +536,7 @@ namespace Divelements.SandGrid
         {
             grid.Left = left;
             LayoutColumns(grid, left + (grid.ShowRowHeaders ? grid.RowHeaderSize : 0), width);
-            if (grid.ShowColumnHeaders && grid.Columns.Count > 0)
+            if (grid.ShowColumnHeaders && grid.Columns.Count > 0 && grid != PrimaryGrid)
             {
                 m_Layout.Add(new LayoutItem { Grid = grid, IsHeader = true, Bounds = new Rectangle(left, y, width - left, HeaderHeight) });
                 y += HeaderHeight;
@@ -637,8 +662,10 @@ namespace Divelements.SandGrid
         private LayoutItem HitTest(Point location)
         {
             EnsureLayout();
-            return m_Layout.FirstOrDefault(i => i.Bounds.Contains(location) && (!i.IsHeader || i.Grid != PrimaryGrid || location.Y < HeaderHeight))
-                ?? m_Layout.FirstOrDefault(i => i.Bounds.Contains(location));
+            if (location.Y < HeaderSpace)
+                return new LayoutItem { Grid = PrimaryGrid, IsHeader = true, Bounds = new Rectangle(0, 0, ClientSize.Width, HeaderSpace) };
+            var point = PointToGrid(location);
+            return m_Layout.FirstOrDefault(i => i.Bounds.Contains(point));
         }
 
         /// <summary>The shown rows in display order.</summary>
@@ -646,6 +673,17 @@ namespace Divelements.SandGrid
         {
             EnsureLayout();
             return m_Layout.Select(i => i.Element).OfType<GridRow>().Where(r => !(r is NestedGridRow));
+        }
+
+        internal FocusableGridElement GetAdjacentElement(FocusableGridElement element, int step)
+        {
+            EnsureLayout();
+            var elements = m_Layout.Select(i => i.Element).OfType<FocusableGridElement>().Where(e => !(e is NestedGridRow)).ToList();
+            var index = elements.IndexOf(element);
+            if (index < 0)
+                return null;
+            index += step;
+            return index >= 0 && index < elements.Count ? elements[index] : null;
         }
 
         internal GridRow GetAdjacentVisibleRow(GridRow row, int step)
@@ -672,15 +710,18 @@ namespace Divelements.SandGrid
         {
             base.OnPaint(e);
             EnsureLayout();
+            var viewport = ScrollableViewportBounds;
+            var offset = VScrollOffset;
+            var state = e.Graphics.Save();
+            e.Graphics.SetClip(viewport);
+            e.Graphics.TranslateTransform(0, viewport.Top - offset);
             var context = new RenderingContext(e.Graphics, Font, m_Renderer, RightToLeft == RightToLeft.Yes);
             foreach (var item in m_Layout)
             {
-                if (item.Bounds.Bottom < 0 || item.Bounds.Top > ClientSize.Height)
+                if (item.Bounds.Bottom < offset || item.Bounds.Top > offset + viewport.Height)
                     continue;
                 if (item.IsHeader)
                 {
-                    if (item.Grid == PrimaryGrid)
-                        continue;
                     DrawHeaders(e.Graphics, item.Grid, item.Bounds);
                 }
                 else if (item.Element is GridGroup group)
@@ -697,6 +738,7 @@ namespace Divelements.SandGrid
                         DrawNestedBorder(e.Graphics, nested);
                 }
             }
+            e.Graphics.Restore(state);
             if (PrimaryGrid.ShowColumnHeaders && PrimaryGrid.Columns.Count > 0)
                 DrawHeaders(e.Graphics, PrimaryGrid, new Rectangle(0, 0, ClientSize.Width, HeaderHeight));
         }
@@ -744,6 +786,7 @@ namespace Divelements.SandGrid
                 ClickHeader(item.Grid, e.Location);
                 return;
             }
+            var gridPoint = PointToGrid(e.Location);
             if (item.Element is GridGroup group)
             {
                 if (AllowGroupCollapse)
@@ -753,12 +796,12 @@ namespace Divelements.SandGrid
             var row = (GridRow)item.Element;
             if (row is NestedGridRow)
                 return;
-            if (row.HasRows && row.OwnerGrid.ShowTreeButtons && GetExpandButtonBounds(row).Contains(e.Location))
+            if (row.HasRows && row.OwnerGrid.ShowTreeButtons && GetExpandButtonBounds(row).Contains(gridPoint))
             {
                 row.Expanded = !row.Expanded;
                 return;
             }
-            if (e.Button == MouseButtons.Left && row.OwnerGrid.CheckBoxes && GetCheckBoxBounds(row).Contains(e.Location))
+            if (e.Button == MouseButtons.Left && row.OwnerGrid.CheckBoxes && GetCheckBoxBounds(row).Contains(gridPoint))
             {
                 row.Checked = !row.Checked;
                 return;
@@ -786,14 +829,14 @@ namespace Divelements.SandGrid
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            if (GetElementAt(e.Location) is GridRow row && !(row is NestedGridRow))
+            if (GetElementAt(PointToGrid(e.Location)) is GridRow row && !(row is NestedGridRow))
                 row.OnMouseUp(e);
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
             base.OnMouseDoubleClick(e);
-            if (!(GetElementAt(e.Location) is GridRow row) || row is NestedGridRow)
+            if (!(GetElementAt(PointToGrid(e.Location)) is GridRow row) || row is NestedGridRow)
                 return;
             var column = ColumnAt(row, e.Location);
             if (MouseEditMode == MouseEditMode.DoubleClick && column != null && column.AllowEditing && !ReadOnly)
@@ -828,16 +871,17 @@ namespace Divelements.SandGrid
             base.OnKeyDown(e);
             if (e.Handled)
                 return;
+            var focused = m_FocusedElement as FocusableGridElement;
             var row = m_FocusedElement as GridRow ?? AllGrids().SelectMany(g => g.SelectedElements).OfType<GridRow>().FirstOrDefault();
             switch (e.KeyCode)
             {
                 case Keys.Down:
-                    if (row == null) { var first = VisibleRows().FirstOrDefault(); if (first != null) SelectElement(first); }
-                    else row.AdvanceFocus(true);
+                    if (focused == null) { var first = VisibleRows().FirstOrDefault(); if (first != null) SelectElement(first); }
+                    else focused.AdvanceFocus(FocusAdvanceDirection.Next);
                     e.Handled = true;
                     break;
                 case Keys.Up:
-                    row?.AdvanceFocus(false);
+                    focused?.AdvanceFocus(FocusAdvanceDirection.Previous);
                     e.Handled = true;
                     break;
                 case Keys.Right:
