@@ -19,6 +19,7 @@ using AutoCompleteMode = System.Windows.Forms.AutoCompleteMode;
 using AutoCompleteSource = System.Windows.Forms.AutoCompleteSource;
 using Control = System.Windows.Forms.Control;
 using MenuItem = Divelements.SandRibbon.MenuItem;
+using SuperToolTip = Divelements.SandRibbon.SuperToolTip;
 using Timer = System.Windows.Forms.Timer;
 
 namespace Cyvovo.Core.UI.DivElements

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using TD.SandBar;
+using ToolBar = TD.SandBar.ToolBar;
 
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.UI.Driver;
