@@ -381,7 +381,7 @@ namespace Cyvovo.Novapoint.Core.UI
             // values line up in one column. For example, caption right edges of 132, 141 and 148
             // put all three value labels at x = 148. Captions that were emptied or hidden still
             // count in this maximum.
-            int labelRight = Math.Max(m_licenseStatusLabel.Right, Math.Max(m_licenseSystemLabel.Right, m_licenseDaysRemainingLabel.Right));
+            int labelRight = System.Math.Max(m_licenseStatusLabel.Right, System.Math.Max(m_licenseSystemLabel.Right, m_licenseDaysRemainingLabel.Right));
             m_licenseStatusValueLabel.Left = labelRight;
             m_licenseSystemValueLabel.Left = labelRight;
             m_licenseDaysRemainingValueLabel.Left = labelRight;

@@ -45,6 +45,16 @@ namespace Cyvovo.Core.Math
             }
         }
 
+        /// <summary>
+        /// True when the two boxes share at least one point, or come closer than
+        /// <paramref name="tolerance"/>.
+        /// </summary>
+        public bool Intersects(BoundingBox2D other, double tolerance)
+        {
+            return other.MinPoint.X <= MaxPoint.X + tolerance && other.MaxPoint.X >= MinPoint.X - tolerance
+                && other.MinPoint.Y <= MaxPoint.Y + tolerance && other.MaxPoint.Y >= MinPoint.Y - tolerance;
+        }
+
         public override string ToString() => $"{MinPoint} - {MaxPoint}";
     }
 }

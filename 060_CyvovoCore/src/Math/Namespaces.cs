@@ -26,3 +26,13 @@ namespace Cyvovo.Core.Math.SpatialSearching { }
 namespace Cyvovo.Core.Math.Topology { }
 namespace Cyvovo.Core.Math.Transaction { }
 namespace Cyvovo.Core.Math.TriangleNetCalculator { }
+namespace Cyvovo.Beldalio.Core.Math { }
+namespace Cyvovo.Novapoint.Core.Math { }
+namespace Cyvovo.Novapoint.Core.Math.Geometry { }
+namespace Cyvovo.Novapoint.Core.Math.ParameterCloud { }
+namespace Cyvovo.Novapoint.Core.Math.QuadriProcessing { }
+namespace Cyvovo.Novapoint.Core.Math.QuadriProcessing.Serialize { }
+namespace Cyvovo.Novapoint.Core.Math.SpatialClipper { }
+namespace Cyvovo.Core.Math3D { }
+namespace Cyvovo.Core.Mathematics { }
+namespace Cyvovo.Core.Mathematics.LinearAlgebra { }

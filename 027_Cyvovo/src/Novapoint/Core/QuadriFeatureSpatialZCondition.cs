@@ -141,7 +141,7 @@ namespace Cyvovo.Novapoint.Core
 					double num = zValue.Value % m_Value;
 					if ( double.IsNaN ( num ) )
 						return false;
-					return ( Math.Abs ( num ) < 0.005 );
+					return ( System.Math.Abs ( num ) < 0.005 );
 			}
 			return false;
 		}

@@ -124,7 +124,7 @@ namespace Cyvovo.Novapoint.Core
                         double diffSecond = diffTime.TotalSeconds;
                         // The 3 second tolerance absorbs zip timestamp rounding; for example, a
                         // 1.8 s difference still counts as in sync.
-                        if (Math.Abs(diffSecond) < 3D) // less than 3 second diff, therefore we say the backup is in sync.
+                        if (System.Math.Abs(diffSecond) < 3D) // less than 3 second diff, therefore we say the backup is in sync.
                         {
                             retVal = SYNCRES_OK;
                         }

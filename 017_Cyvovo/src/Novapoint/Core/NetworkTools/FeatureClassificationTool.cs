@@ -737,7 +737,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools
 			if (linkSeq.CalculateCoordinatesForRelativePosition(0, ref x1, ref y1, ref z1) &&
 				linkSeq.CalculateCoordinatesForRelativePosition(1, ref x2, ref y2, ref z2))
 			{
-				if (Math.Abs(y2 - y1) < 0.0001)
+				if (System.Math.Abs(y2 - y1) < 0.0001)
 				{
 					return x2 > x1;
 				}

@@ -144,7 +144,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Line
                             currentStation = quadriAlignment.EndStation;
                         // The tolerance keeps floating-point drift from missing the end station
                         // and looping one step too far.
-                        if (Math.Abs(currentStation - quadriAlignment.EndStation) < 0.00001)
+                        if (System.Math.Abs(currentStation - quadriAlignment.EndStation) < 0.00001)
                             isEnd = true;
                     }
                 }

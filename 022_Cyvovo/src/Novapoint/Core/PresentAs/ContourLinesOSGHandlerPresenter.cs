@@ -32,18 +32,18 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         protected double roundUp(double zValue, double dinterval)
         {
             if (1.0 == dinterval)
-                return Math.Ceiling(zValue);
+                return System.Math.Ceiling(zValue);
 
             // value ends as the power of ten that makes dinterval whole. Example: 0.25 gives 25
             // with value 100.
             int value = 1;
-            if (Math.Ceiling(dinterval) != dinterval)
+            if (System.Math.Ceiling(dinterval) != dinterval)
             {
                 do
                 {
                     value *= 10;
                     dinterval = dinterval * 10;
-                } while (Math.Ceiling(dinterval) != dinterval);
+                } while (System.Math.Ceiling(dinterval) != dinterval);
             }
 
             // Only the last digit of the scaled interval is kept, so it lies between 0 and 9.
@@ -61,9 +61,9 @@ namespace Cyvovo.Novapoint.Core.PresentAs
             zValue *= factor;
 
             if (1.0 == interval)
-                return Math.Ceiling(zValue) / factor;
+                return System.Math.Ceiling(zValue) / factor;
 
-            int newValue = (int)Math.Ceiling(zValue);
+            int newValue = (int)System.Math.Ceiling(zValue);
             int newValueDigit = newValue - (newValue / 10) * 10;
 
             if (0 != newValueDigit)
@@ -71,7 +71,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                 if (0 == interval)
                     newValue = (int)(dinterval - newValueDigit + newValue);
                 else if (0 != newValueDigit % interval)
-                    newValue = newValue + Math.Abs(interval - newValueDigit);
+                    newValue = newValue + System.Math.Abs(interval - newValueDigit);
             }
 
             return newValue / factor;

@@ -115,7 +115,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                             colName = colName.Substring(0, colName.IndexOf(rowName));
                             colIndexInt = ColAddr2Index(colName);
 
-                            this.m_maxColIndex = Math.Max(this.m_maxColIndex, colIndexInt);
+                            this.m_maxColIndex = System.Math.Max(this.m_maxColIndex, colIndexInt);
 
                             // "s" cells hold a shared-string index directly. Any other cell stores
                             // its raw "v" text through the shared-string table, so every cell ends
@@ -229,7 +229,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         public void AppendRow(List<string> row)
         {
             // An empty list gives -1 here and leaves the width unchanged.
-            this.m_maxColIndex = Math.Max(this.m_maxColIndex, row.Count - 1);
+            this.m_maxColIndex = System.Math.Max(this.m_maxColIndex, row.Count - 1);
 
             XlsxRow rowData = new XlsxRow();
             this.m_sheetData.Add(rowData);

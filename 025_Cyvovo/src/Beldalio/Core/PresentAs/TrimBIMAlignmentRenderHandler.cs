@@ -175,10 +175,10 @@ namespace Cyvovo.Beldalio.Core.PresentAs
 			double y2 = p2.Y;
 
 			double r2 = radius * radius;
-			double dist = Math.Sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1));
+			double dist = System.Math.Sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1));
 
-			double x = (x1 + x2) / 2 + Math.Sqrt(r2 - dist / 2 * (dist / 2)) * ((y1 - y2) / dist);
-			double y = (y1 + y2) / 2 + Math.Sqrt(r2 - dist / 2 * (dist / 2)) * ((x2 - x1) / dist);
+			double x = (x1 + x2) / 2 + System.Math.Sqrt(r2 - dist / 2 * (dist / 2)) * ((y1 - y2) / dist);
+			double y = (y1 + y2) / 2 + System.Math.Sqrt(r2 - dist / 2 * (dist / 2)) * ((x2 - x1) / dist);
 
 			return new Point2D(x, y);
 		}
@@ -200,7 +200,7 @@ namespace Cyvovo.Beldalio.Core.PresentAs
 			// The sequence number is used as both name and identifier. Radius is passed as its
 			// absolute value because the turn direction is carried by isCCW.
 			m_HorizontalSegments.Add(new HorizontalCircularArcSegment(prop, prop, startPoint,
-				Angle.FromRadians(bearingAngle), length, Math.Abs(radius), isCCW));
+				Angle.FromRadians(bearingAngle), length, System.Math.Abs(radius), isCCW));
 		}
 
 		public override void HorizontalCircleSegment(int sequenceNumber, Point2D start, Point2D end, double startMeasure, double endMeasure, double length, int date, bool isTangentialToNextSegment, double radius, bool isCCW)
@@ -228,7 +228,7 @@ namespace Cyvovo.Beldalio.Core.PresentAs
 			// Sign of each end radius is dropped; direction is given separately by isStartCCW and
 			// isEndCCW.
 			m_HorizontalSegments.Add(new HorizontalTransitionArcSegment(prop, prop, startPoint, Angle.FromRadians(bearingAngle),
-				length, Math.Abs(radiusAtStartPoint),Math.Abs(radiusAtEndPoint), isStartCCW, isEndCCW, HorizontalTransitionCurveType.AsymTransitionCurve));
+				length, System.Math.Abs(radiusAtStartPoint),System.Math.Abs(radiusAtEndPoint), isStartCCW, isEndCCW, HorizontalTransitionCurveType.AsymTransitionCurve));
 		}
 
 		public override void HorizontalDerivedSegment(int sequenceNumber, Point2D start, Point2D end, double startMeasure, double endMeasure, double length, int date, bool isTangentialToNextSegment, double offset, bool isOffsetInput)
@@ -252,17 +252,17 @@ namespace Cyvovo.Beldalio.Core.PresentAs
 		public override void VerticalArcSegment(int sequenceNumber, double startMeasure, double endMeasure, double startElevation, double endElevation, double length, double bearingAngle, double radius, bool isConvex)
 		{
 			var prop = "{0}".InvariantFormat(sequenceNumber);
-			m_VerticalSegments.Add(new VerticalCircularArcSegment(prop, prop, startMeasure, length, startElevation, bearingAngle, Math.Abs(radius), isConvex));
+			m_VerticalSegments.Add(new VerticalCircularArcSegment(prop, prop, startMeasure, length, startElevation, bearingAngle, System.Math.Abs(radius), isConvex));
 		}
 
 		public override void VerticalCircleSegment(int sequenceNumber, double startMeasure, double endMeasure, double startElevation, double endElevation, double length, double radius, bool isConvex)
 		{
 			// Start grade angle is derived from the chord: a rise of 2 over a length of 100 gives
 			// atan2(2, 100), about 0.02 rad.
-			var bearingAngle = Math.Atan2(endElevation - startElevation, length);
+			var bearingAngle = System.Math.Atan2(endElevation - startElevation, length);
 			var prop = "{0}".InvariantFormat(sequenceNumber);
 
-			m_VerticalSegments.Add(new VerticalCircularArcSegment(prop, prop, startMeasure, length, startElevation, bearingAngle, Math.Abs(radius), isConvex));
+			m_VerticalSegments.Add(new VerticalCircularArcSegment(prop, prop, startMeasure, length, startElevation, bearingAngle, System.Math.Abs(radius), isConvex));
 		}
 
 		public override void VerticalLineSegment(int sequenceNumber, double startMeasure, double endMeasure, double startElevation,

@@ -60,7 +60,7 @@ namespace Cyvovo.Beldalio.Core.PresentAs
 				// Segment i uses the colour at index i, clamped to the last colour. This means
 				// colour 0 is never used and a shorter colour list repeats its last entry. An
 				// empty colour list gives index -1 and throws.
-				bh.DrawAttrs.Color = boreholeLineColors[Math.Min(i, boreholeLineColors.Count - 1)];
+				bh.DrawAttrs.Color = boreholeLineColors[System.Math.Min(i, boreholeLineColors.Count - 1)];
 				bh.BeginRendering(m_RenderTarget);
 				if (bh.BeginRenderObject(m_ObjectItem, m_Args, m_TraversalType))
 				{

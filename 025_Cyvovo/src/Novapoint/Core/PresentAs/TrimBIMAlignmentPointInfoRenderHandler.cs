@@ -203,7 +203,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         {
             // The font size is half the requested height, with a floor of 20. For example, height
             // 30 gives 20 and height 100 gives 50.
-            return new Font(new FontFamily(fontName), (float)Math.Max(20, height / 2));
+            return new Font(new FontFamily(fontName), (float)System.Math.Max(20, height / 2));
         }
 
         /// <summary>
@@ -299,7 +299,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
             // The point size grows to fit the alignment padding. For example, width 2 with
             // horizontal align 0.5 gives 2 + 1 = 3. With vertical align set to 0 just above,
             // height adds nothing.
-            renderHandler.DrawAttrs.PointSize = Math.Max(width + Math.Abs(width * renderHandler.SymbolAttrs.HorizontalAlign), height + Math.Abs(height * renderHandler.SymbolAttrs.VerticalAlign));
+            renderHandler.DrawAttrs.PointSize = System.Math.Max(width + System.Math.Abs(width * renderHandler.SymbolAttrs.HorizontalAlign), height + System.Math.Abs(height * renderHandler.SymbolAttrs.VerticalAlign));
 
             RenderAtPoints(renderHandler, traversalType, featureItem, offset, shift, stationType, interval, includedOriginalStartAndEnd, keyPointsType);
         }
@@ -427,7 +427,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                             // The vertical start is a quarter of the larger side, minus half the
                             // text height, plus a fifth of it. For example, a 200×40 text gives 50
                             // - 20 + 8 = 38.
-                            height = (int)(Math.Max(sz.Width, sz.Height) * 0.5 * 0.5);
+                            height = (int)(System.Math.Max(sz.Width, sz.Height) * 0.5 * 0.5);
                             height -= (int)(sz.Height * 0.5);
                             height += (int)(sz.Height * 0.2);
                             gr.DrawString(TextInfo.text, GetFont(), brush, new Point(0, height));
@@ -462,7 +462,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                         w = (int)size.Width;
                         h = (int)size.Height;
                     }
-                    return Math.Max(w, h);
+                    return System.Math.Max(w, h);
                 }
             }
 
@@ -498,7 +498,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
 
             public Font GetFont()
             {
-                return new Font(new FontFamily(TextInfo.font), (float)Math.Max(20, TextInfo.height / 2));
+                return new Font(new FontFamily(TextInfo.font), (float)System.Math.Max(20, TextInfo.height / 2));
             }
 
             Cyvovo.Novapoint.Core.UI.TraversalType m_TraversalType;
@@ -563,14 +563,14 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                     // and the code relies on the align being positive or zero.
                     int nT = (int)(bitmap.Height * SymbolAttrs.VerticalAlign);
                     nT *= 2;
-                    nHeight = bitmap.Height + Math.Abs(nT);
+                    nHeight = bitmap.Height + System.Math.Abs(nT);
                     top = SymbolAttrs.VerticalAlign > 0 ? 0 : nT;
                 }
                 if (0 != SymbolAttrs.HorizontalAlign)
                 {
                     int nL = (int)(bitmap.Width * SymbolAttrs.HorizontalAlign);
                     nL *= 2;
-                    nWidth = bitmap.Width + Math.Abs(nL);
+                    nWidth = bitmap.Width + System.Math.Abs(nL);
                     left = SymbolAttrs.HorizontalAlign > 0 ? nL : 0;
                 }
                 if (nHeight != bitmap.Height || nWidth != bitmap.Width)
@@ -591,7 +591,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                 float s = (float)bitmap.Width / (float)bitmap.Height;
                 if (s != 1)
                 {
-                    int maxSize = Math.Max(bitmap.Width, bitmap.Height);
+                    int maxSize = System.Math.Max(bitmap.Width, bitmap.Height);
                     Bitmap ret = new Bitmap(maxSize, maxSize);
                     ret.MakeTransparent();
                     int xOff = 0;

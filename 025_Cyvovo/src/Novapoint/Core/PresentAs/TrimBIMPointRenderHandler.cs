@@ -19,7 +19,6 @@ using Cyvovo.Novapoint.Core.UI.Filters;
 using Cyvovo.Novapoint.Core.UI.Markup;
 using Cyvovo.Novapoint.Core.Utilities;
 using Cyvovo.Novapoint.Geometry;
-using Matrix = Cyvovo.Core.Mathematics.LinearAlgebra.Matrix;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {

@@ -76,7 +76,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                 // sides. For example, 150 by 100 becomes 150 by 150 with 25 rows above the image.
                 if (ratio != 1.0f)
                 {
-                    int d = Math.Max(inputImage.Width, inputImage.Height);
+                    int d = System.Math.Max(inputImage.Width, inputImage.Height);
                     Bitmap squarePic = new Bitmap(d, d);
                     squarePic.MakeTransparent();
                     int iStart = 0, jStart = 0;
@@ -127,7 +127,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
             handler.SymbolAttrs = DrawAttrs;
             // The point size grows with the alignment padding so the symbol keeps its scale. For
             // example, width 2 and HorizontalAlign 0.5 gives 3.
-            handler.DrawAttrs.PointSize = Math.Max(DrawAttrs.AbsoluteWidth + Math.Abs(DrawAttrs.AbsoluteWidth * DrawAttrs.HorizontalAlign), DrawAttrs.AbsoluteHeight + Math.Abs(DrawAttrs.AbsoluteHeight * DrawAttrs.VerticalAlign)); ;
+            handler.DrawAttrs.PointSize = System.Math.Max(DrawAttrs.AbsoluteWidth + System.Math.Abs(DrawAttrs.AbsoluteWidth * DrawAttrs.HorizontalAlign), DrawAttrs.AbsoluteHeight + System.Math.Abs(DrawAttrs.AbsoluteHeight * DrawAttrs.VerticalAlign)); ;
             handler.RenderTarget = trimBIMRenderTarget;
             m_PointHandler = handler;
             m_PointHandler.BeginRendering(renderTarget);

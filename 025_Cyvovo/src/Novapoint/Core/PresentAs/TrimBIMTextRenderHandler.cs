@@ -64,7 +64,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                         // The texture is square, with its side equal to the larger measured
                         // dimension. For example, 180 by 40 gives a 180 by 180 bitmap with the
                         // text drawn from the top-left corner.
-                        int imageSize = (int)Math.Max(size.Width, size.Height);
+                        int imageSize = (int)System.Math.Max(size.Width, size.Height);
                         Bitmap textImage = new Bitmap(imageSize, imageSize, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                         using (Graphics graphics = Graphics.FromImage(textImage))
                         {
@@ -109,7 +109,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
             {
                 // Font size is half the text height but never below 20, for example height 10
                 // gives 20 and height 60 gives 30.
-                return new System.Drawing.Font(new FontFamily(TextInfo.font), (float)Math.Max(20, TextInfo.height / 2));
+                return new System.Drawing.Font(new FontFamily(TextInfo.font), (float)System.Math.Max(20, TextInfo.height / 2));
             }
 
             #endregion
@@ -241,7 +241,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                     else
                     {
                         var textureSize = m_PointRenderHandler.ComputeTextureSize();
-                        m_PointRenderHandler.DrawAttrs.PointSize = Math.Max(textureSize.Height, textureSize.Width);
+                        m_PointRenderHandler.DrawAttrs.PointSize = System.Math.Max(textureSize.Height, textureSize.Width);
                     }
                     m_PointRenderHandler.BeginRenderObject(m_ObjectItem, m_Args, m_TraversalType);
                 }

@@ -374,7 +374,7 @@ namespace Cyvovo.Novapoint.Core.UI
                     FocusedElement = row;
                     return;
                 }
-                scrollOffset = (up ? Math.Max(0, row.Bounds.Bottom - height) : row.Bounds.Top - 1);
+                scrollOffset = (up ? System.Math.Max(0, row.Bounds.Bottom - height) : row.Bounds.Top - 1);
                 AttributeTypeGridRow newRow = (up ? GetFirstViewableElement(scrollOffset) : GetLastViewableElement(scrollOffset)) as AttributeTypeGridRow;
                 if (newRow != null)
                 {

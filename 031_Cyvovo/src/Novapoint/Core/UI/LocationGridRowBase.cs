@@ -193,10 +193,10 @@ namespace Cyvovo.Novapoint.Core.UI
         // The unzoomed picture uses the union of the shape box and the model box, so the area is
         // drawn in the context of the whole model.
         boundingBox = new BoundingBox2D(
-          Math.Min(boundingBox.MinPoint.X, boundingBox3D.MinPoint.X),
-          Math.Min(boundingBox.MinPoint.Y, boundingBox3D.MinPoint.Y),
-          Math.Max(boundingBox.MaxPoint.X, boundingBox3D.MaxPoint.X),
-          Math.Max(boundingBox.MaxPoint.Y, boundingBox3D.MaxPoint.Y)
+          System.Math.Min(boundingBox.MinPoint.X, boundingBox3D.MinPoint.X),
+          System.Math.Min(boundingBox.MinPoint.Y, boundingBox3D.MinPoint.Y),
+          System.Math.Max(boundingBox.MaxPoint.X, boundingBox3D.MaxPoint.X),
+          System.Math.Max(boundingBox.MaxPoint.Y, boundingBox3D.MaxPoint.Y)
           );
       }
 
@@ -210,7 +210,7 @@ namespace Cyvovo.Novapoint.Core.UI
         graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
         // Scaling and translation transform for the geometry ...
-        Single max = Math.Max((Single)boundingBox.Size.X, (Single)boundingBox.Size.Y);
+        Single max = System.Math.Max((Single)boundingBox.Size.X, (Single)boundingBox.Size.Y);
         // The scale fits the longer side of the box to the image. Example: a 200 by 50 box gives
         // 64 / 200 = 0.32. Below 1e-08 the scale stays 1, so a point-like shape does not cause a
         // division by zero.

@@ -871,9 +871,9 @@ namespace Cyvovo.Novapoint.Core.UI
             // The host width is split between the two columns: the filter column gets what is left
             // after the buttons column (85), the row header (0 while row headers are hidden), the
             // indentation and 3 more pixels. For a host 600 wide with indentation 16, that is 600
-            // - 85 - 0 - 16 - 3 = 496. Math.Max keeps the width at zero when the grid is narrower
+            // - 85 - 0 - 16 - 3 = 496. System.Math.Max keeps the width at zero when the grid is narrower
             // than the fixed parts.
-            int newWidth = Math.Max(0, hostWidth - ButtonsColumn.Width - rowHeaderWidth - NestedGrid.IndentationSize - 3); // The rest weird, but empirical subtraction to avoid horizontal scrolling.
+            int newWidth = System.Math.Max(0, hostWidth - ButtonsColumn.Width - rowHeaderWidth - NestedGrid.IndentationSize - 3); // The rest weird, but empirical subtraction to avoid horizontal scrolling.
             FilterControlColumn.Width = newWidth;
 
             var codeRight = new System.Diagnostics.StackTrace();

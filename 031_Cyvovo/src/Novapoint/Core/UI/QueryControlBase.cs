@@ -949,9 +949,9 @@ namespace Cyvovo.Novapoint.Core.UI
         internal static void EnsureRectInside(ref Rectangle rect, Rectangle target)
         {
             // Shift the rectangle left or up only when it sticks out past the target's right or
-            // bottom edge; Math.Min(0, ...) never moves it right or down. Example: a rect at X=90
+            // bottom edge; System.Math.Min(0, ...) never moves it right or down. Example: a rect at X=90
             // with Width=30 in a target spanning 0..100 moves by -20 to X=70.
-            rect.Offset(Math.Min(0, target.Right - rect.Right), Math.Min(0, target.Bottom - rect.Bottom));
+            rect.Offset(System.Math.Min(0, target.Right - rect.Right), System.Math.Min(0, target.Bottom - rect.Bottom));
 
             // Clamp the left and top edges after the shift, so a rect larger than the target ends
             // up aligned to its top-left corner and overflows right/bottom instead.

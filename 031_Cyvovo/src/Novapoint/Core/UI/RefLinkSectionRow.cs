@@ -296,7 +296,7 @@ namespace Cyvovo.Novapoint.Core.UI
 				double netElementLength = RefLinkSection.NetElementLength;
 				// A near-zero element length would make the division blow up, so both positions
 				// collapse to 0.
-				if (Math.Abs (netElementLength) < 0.000001)
+				if (System.Math.Abs (netElementLength) < 0.000001)
 				{
 					newStartPos = newEndPos = 0;
 				}
@@ -305,8 +305,8 @@ namespace Cyvovo.Novapoint.Core.UI
 					// Min and Max keep start at or below end; the order the user entered is kept
 					// in the direction instead. For example, on a 200 m element, from 150 and to
 					// 50 give start 0.25, end 0.75 and Backward.
-					newStartPos = Math.Min (value.FromPosition, value.ToPosition) / netElementLength;
-					newEndPos = Math.Max (value.FromPosition, value.ToPosition) / netElementLength;
+					newStartPos = System.Math.Min (value.FromPosition, value.ToPosition) / netElementLength;
+					newEndPos = System.Math.Max (value.FromPosition, value.ToPosition) / netElementLength;
 				}
 				newDirection = value.FromPosition <= value.ToPosition
 					               ? QuadriDirection.Forward

@@ -353,9 +353,9 @@ namespace Cyvovo.Novapoint.Core.UI
                     else
                     {
                         double tFactor = 30;
-                        double mPixelWidth = Math.Abs(m_TerrainModel.GetPixelWidth());
-                        double mPixelHeight = Math.Abs(m_TerrainModel.GetPixelHeight());
-                        double mPixelValue = Math.Min(mPixelWidth, mPixelHeight);
+                        double mPixelWidth = System.Math.Abs(m_TerrainModel.GetPixelWidth());
+                        double mPixelHeight = System.Math.Abs(m_TerrainModel.GetPixelHeight());
+                        double mPixelValue = System.Math.Min(mPixelWidth, mPixelHeight);
                         // Blends the model pixel size toward 30 by the factor m_PixelSize.
                         // Example: model pixel 1 and factor 0.1 give 0.1 × (30 − 1) + 1 = 3.9
                         // metres per pixel.

@@ -103,7 +103,7 @@ namespace Cyvovo.Novapoint.Core.UI
             // buffer of its full length up front; the builder still grows when needed.
             const int MaxCapacity = 0x1000;
             var resultStringBuilder =
-                new StringBuilder(Math.Min(MaxCapacity, s.Length));
+                new StringBuilder(System.Math.Min(MaxCapacity, s.Length));
 
             int matchIndex, searchIndex = 0;
             while (true)

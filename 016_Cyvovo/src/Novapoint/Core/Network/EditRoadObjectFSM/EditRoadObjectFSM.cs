@@ -338,7 +338,7 @@ namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM
       {
         // The distance is measured along the link, by comparing relative lengths, and not in
         // space. When two nodes tie, the earlier one wins. With an empty list the result is null.
-        double tmpMinDistance = Math.Abs(position - Helper.GetNodeRelativeLength(connectedNodes[nodeIndex], refLink.NetElementId));
+        double tmpMinDistance = System.Math.Abs(position - Helper.GetNodeRelativeLength(connectedNodes[nodeIndex], refLink.NetElementId));
         if (minDistance > tmpMinDistance)
         {
           minDistance = tmpMinDistance;

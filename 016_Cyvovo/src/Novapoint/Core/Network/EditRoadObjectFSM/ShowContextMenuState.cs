@@ -43,10 +43,10 @@ namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM
                 // example, with positions 0.2 and 0.6 and current 0.4, the result is 0.6.
                 int num = appendItemTag.RelativePositions.Count - 1;
                 double position = appendItemTag.RelativePositions[num];
-                double distance = Math.Abs(currentPosition - position);
+                double distance = System.Math.Abs(currentPosition - position);
                 for (int i = num - 1; i >= 0; i--)
                 {
-                    double d = Math.Abs(currentPosition - appendItemTag.RelativePositions[i]);
+                    double d = System.Math.Abs(currentPosition - appendItemTag.RelativePositions[i]);
                     if (distance > d)
                     {
                         position = appendItemTag.RelativePositions[i];

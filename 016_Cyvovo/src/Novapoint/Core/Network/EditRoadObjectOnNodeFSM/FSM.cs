@@ -462,7 +462,7 @@ namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM
             for (int i = 0; i < connectedNodes.Count; ++i)
             {
 
-                relativeLength = Math.Abs(position - Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetNodeRelativeLength(connectedNodes[i], refLink.NetElementId));
+                relativeLength = System.Math.Abs(position - Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetNodeRelativeLength(connectedNodes[i], refLink.NetElementId));
                 // The comparison is strict, so the first node wins a tie.
                 if (minRelativeLength > relativeLength)
                 {

@@ -567,10 +567,10 @@ namespace Cyvovo.Novapoint.Core.UI.Grid
             {
                 if (!(cell is MergedCell))
                     numSelectedCell++;
-                startRow = Math.Min(startRow, cell.RowIndex);
-                endRow = Math.Max(endRow, cell.RowIndex);
-                startCol = Math.Min(startCol, cell.ColumnIndex);
-                endCol = Math.Max(endCol, cell.ColumnIndex);
+                startRow = System.Math.Min(startRow, cell.RowIndex);
+                endRow = System.Math.Max(endRow, cell.RowIndex);
+                startCol = System.Math.Min(startCol, cell.ColumnIndex);
+                endCol = System.Math.Max(endCol, cell.ColumnIndex);
             }
             return startRow <= endRow;
         }

@@ -467,8 +467,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                             {
                                 // Adjoining parts on one link are merged into one range, e.g.
                                 // 0.2–0.4 and 0.4–0.7 give 0.2–0.7.
-                                from = Math.Min(from, seg.RelFrom);
-                                to = Math.Max(to, seg.RelTo);
+                                from = System.Math.Min(from, seg.RelFrom);
+                                to = System.Math.Max(to, seg.RelTo);
                             }
 
                             // The open range is written out at a full segment, the last segment, a

@@ -374,8 +374,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor {
                     for (++i; i < end; ++i) {
                         row = m_grid.Rows[i];
                         segInfor = row.Tag as SegmentInfor;
-                        min = Math.Min(min, segInfor.RelFrom);
-                        max = Math.Max(max, segInfor.RelTo);
+                        min = System.Math.Min(min, segInfor.RelFrom);
+                        max = System.Math.Max(max, segInfor.RelTo);
                     }
                     FindNeighbors(portOwner, min, max, results, addedRefLinks);
                 }

@@ -126,7 +126,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 				// Near-gray colours, with all three channels within 1 of each other, are rejected,
 				// likely so they cannot be confused with the gray used for read-only cells; these
 				// rejections never add to the retry count.
-				if( Math.Abs(color.R-color.B)<2 && Math.Abs(color.B-color.G) < 2)
+				if( System.Math.Abs(color.R-color.B)<2 && System.Math.Abs(color.B-color.G) < 2)
 				{
 					continue;
 				}

@@ -452,7 +452,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 						currentList = listAttr.List;
 					}
 
-					// Start begins at 1.0 and end at 0.0 so that Math.Min/Math.Max take the first
+					// Start begins at 1.0 and end at 0.0 so that System.Math.Min/System.Math.Max take the first
 					// row's RelFrom/RelTo, as long as these lie in 0..1.
 					double start = 1.0;
 					double end = 0.0;
@@ -471,8 +471,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 							int endRowIndex = rowInfo.Key - 1;
 							if (i == lastIndex)
 							{ 	//  last rowInfo
-								start = Math.Min(rowInfo.Value.RelFrom, start);
-								end = Math.Max(rowInfo.Value.RelTo, end);
+								start = System.Math.Min(rowInfo.Value.RelFrom, start);
+								end = System.Math.Max(rowInfo.Value.RelTo, end);
 								if (startRowIndex < 0)
 									startRowIndex = rowInfo.Key;
 								++endRowIndex;
@@ -511,8 +511,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 							startRowIndex = rowInfo.Key;
 						}
 
-						start = Math.Min(rowInfo.Value.RelFrom, start);
-						end = Math.Max(rowInfo.Value.RelTo, end);
+						start = System.Math.Min(rowInfo.Value.RelFrom, start);
+						end = System.Math.Max(rowInfo.Value.RelTo, end);
 						currentRowIndex = rowInfo.Key;
 						if (startRowIndex < 0)
 							startRowIndex = currentRowIndex;
@@ -632,8 +632,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 							int endRowIndex = rowInfo.Key - 1;
 							if (i == lastIndex)
 							{ 	//  last rowInfo
-								start = Math.Min(rowInfo.Value.RelFrom, start);
-								end = Math.Max(rowInfo.Value.RelTo, end);
+								start = System.Math.Min(rowInfo.Value.RelFrom, start);
+								end = System.Math.Max(rowInfo.Value.RelTo, end);
 								if (startRowIndex < 0)
 									startRowIndex = rowInfo.Key;
 								++endRowIndex;
@@ -669,8 +669,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 							startRowIndex = rowInfo.Key;
 						}
 
-						start = Math.Min(rowInfo.Value.RelFrom, start);
-						end = Math.Max(rowInfo.Value.RelTo, end);
+						start = System.Math.Min(rowInfo.Value.RelFrom, start);
+						end = System.Math.Max(rowInfo.Value.RelTo, end);
 						currentRowIndex = rowInfo.Key;
 						if (startRowIndex < 0)
 							startRowIndex = currentRowIndex;

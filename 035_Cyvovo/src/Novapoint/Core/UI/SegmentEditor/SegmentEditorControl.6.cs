@@ -164,7 +164,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 				{
 					var link = item.Key;
 					
-					// Start at 1 and end at 0 so the first Math.Min/Math.Max takes the row's own
+					// Start at 1 and end at 0 so the first System.Math.Min/System.Math.Max takes the row's own
 					// relative range. For rows covering 0.2–0.5 and 0.5–0.8 the extent becomes
 					// 0.2–0.8.
 					double start = 1;
@@ -189,8 +189,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 							// rows 5 to 7.
 							if (j == x)
 							{
-								start = Math.Min(r.Value.RelFrom, start);
-								end = Math.Max(r.Value.RelTo, end);
+								start = System.Math.Min(r.Value.RelFrom, start);
+								end = System.Math.Max(r.Value.RelTo, end);
 								if (beginRow < 0) beginRow = r.Key;
 								endRow++;
 							}
@@ -216,8 +216,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 							// just below, after the reset.
 							beginRow = r.Key;
 						}
-						start = Math.Min(r.Value.RelFrom, start);
-						end = Math.Max(r.Value.RelTo, end);
+						start = System.Math.Min(r.Value.RelFrom, start);
+						end = System.Math.Max(r.Value.RelTo, end);
 						rowCount = r.Key;
 						if (beginRow < 0) beginRow = rowCount;
 					}

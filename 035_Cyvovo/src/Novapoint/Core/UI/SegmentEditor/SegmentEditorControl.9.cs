@@ -44,8 +44,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
             /* OUT */    out Cyvovo.Novapoint.Core.QuadriLocationalAttributeType locMemberType)
         {
 
-            // The selection bounds start as inverted sentinels so that the first Math.Min and
-            // Math.Max below replace them with real row indexes.
+            // The selection bounds start as inverted sentinels so that the first System.Math.Min and
+            // System.Math.Max below replace them with real row indexes.
             startRow = Int32.MaxValue;
             endRow = Int32.MinValue;
             startCol = Int32.MaxValue;
@@ -114,8 +114,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                     }
 
                     // Setup the value of the start of row and end of row
-                    startRow = Math.Min(startRow, cell.RowIndex);
-                    endRow = Math.Max(endRow, cell.RowIndex);
+                    startRow = System.Math.Min(startRow, cell.RowIndex);
+                    endRow = System.Math.Max(endRow, cell.RowIndex);
                 }
             }
 
@@ -199,7 +199,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 
                 Cyvovo.Novapoint.Core.QuadriRefLink currRefLink = null;
                 int currRefLinkRowIndex = -1;
-                // The extent starts inverted (start 1, end 0) so Math.Min and Math.Max collect the
+                // The extent starts inverted (start 1, end 0) so System.Math.Min and System.Math.Max collect the
                 // covered part of a link. For example, rows spanning 0.2 to 0.5 and 0.5 to 0.8
                 // give an extent from 0.2 to 0.8.
                 double locStartExt = 1;
@@ -271,8 +271,8 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                         }
                     }
 
-                    locStartExt = Math.Min(segInfo.RelFrom, locStartExt);
-                    locEndExt = Math.Max(segInfo.RelTo, locEndExt);
+                    locStartExt = System.Math.Min(segInfo.RelFrom, locStartExt);
+                    locEndExt = System.Math.Max(segInfo.RelTo, locEndExt);
                     // The last selected row closes the final range, because no later link change
                     // will trigger the block above.
                     if (rowNum == endRow)
@@ -370,7 +370,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
             SegmentInfor sInfo = contentRow.Tag as SegmentInfor;
 
             // Segments shorter than 0.00001 in relative length cannot carry a feature.
-            if (sInfo == null || Math.Abs(sInfo.RelTo - sInfo.RelFrom) <= 0.00001)
+            if (sInfo == null || System.Math.Abs(sInfo.RelTo - sInfo.RelFrom) <= 0.00001)
             {
                 return null;
             }

@@ -249,7 +249,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                         int index;
                         if (featureId2Index.TryGetValue(feature.FeatureId, out index))
                         {
-                            maxIdx = Math.Max(maxIdx, index);
+                            maxIdx = System.Math.Max(maxIdx, index);
                             correspondFeatures[index] = feature;
                         }
                         else

@@ -46,7 +46,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                 // A part is treated as zero length when it is at most 0.001 long once scaled by
                 // the link length. Example: a span of 0.00001 on a 50-long link is 0.0005, so it
                 // counts as zero length.
-                if (Math.Abs(curTo - curFrom) * lenRef <= 0.001)
+                if (System.Math.Abs(curTo - curFrom) * lenRef <= 0.001)
                 {
                     IUserLogItem err = new UserLogItem(int.MaxValue, String.Format(Resources.ZeroLengthRefLinkPart, part, m_refLink))
                     {
@@ -99,7 +99,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                         continue;
                     double curFrom = part.StartPort.Location;
                     double curTo = part.EndPort.Location;
-                    if (Math.Abs(curTo - curFrom) * lenRef <= 0.001)
+                    if (System.Math.Abs(curTo - curFrom) * lenRef <= 0.001)
                     {
                         continue;
                     }

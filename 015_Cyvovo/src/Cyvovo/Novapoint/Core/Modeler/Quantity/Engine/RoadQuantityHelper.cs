@@ -429,7 +429,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
             lFrom = start % fixedInterval;
             if (lFrom < 0)
             {
-                lFrom = Math.Abs(lFrom);
+                lFrom = System.Math.Abs(lFrom);
             }
             else
             {
@@ -487,7 +487,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
         protected bool IsEqual(double value1, double value2, double delta)
         {
             // Strict comparison, so a difference of exactly delta is not equal.
-            return Math.Abs(value1 - value2) < delta ? true : false;
+            return System.Math.Abs(value1 - value2) < delta ? true : false;
         }
 
         /// <summary>
