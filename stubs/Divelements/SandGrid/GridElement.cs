@@ -14,8 +14,19 @@ namespace Divelements.SandGrid
         /// <summary>The bounds of the element in the control's client area at the last layout.</summary>
         public Rectangle Bounds { get; internal set; }
 
+        private InnerGrid m_OwnerGrid;
+
         /// <summary>The inner grid that holds the element.</summary>
-        internal InnerGrid OwnerGrid { get; set; }
+        internal InnerGrid OwnerGrid
+        {
+            get { return m_OwnerGrid; }
+            set { m_OwnerGrid = value; OnOwnerGridChanged(); }
+        }
+
+        /// <summary>Called when the element moves into or out of an inner grid.</summary>
+        internal virtual void OnOwnerGridChanged()
+        {
+        }
 
         /// <summary>The inner grid (the primary grid or a nested one) that holds the element.</summary>
         public InnerGrid Grid

@@ -39,6 +39,13 @@ namespace Divelements.SandGrid
         /// <summary>The rows shown under this row when it is expanded.</summary>
         public GridRowCollection NestedRows { get; }
 
+        /// <summary>Rows nested under this one belong to the same inner grid.</summary>
+        internal override void OnOwnerGridChanged()
+        {
+            foreach (var child in NestedRows)
+                child.OwnerGrid = OwnerGrid;
+        }
+
         /// <summary>The row this row is nested under, or null at the top of its grid.</summary>
         public GridRow ParentRow { get; internal set; }
 

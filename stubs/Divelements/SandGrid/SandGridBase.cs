@@ -24,6 +24,7 @@ namespace Divelements.SandGrid
         private readonly List<LayoutItem> m_Layout = new List<LayoutItem>();
         private readonly VScrollBar m_ScrollBar = new VScrollBar();
         private bool m_LayoutDirty = true;
+        private bool m_Scrolling;
         private int m_ContentHeight;
         private GridElement m_FocusedElement;
         private RendererBase m_Renderer = new WindowsXPRenderer();
@@ -44,7 +45,7 @@ namespace Divelements.SandGrid
             PrimaryGrid = new InnerGrid(this);
             m_ScrollBar.Dock = DockStyle.Right;
             m_ScrollBar.Visible = false;
-            m_ScrollBar.ValueChanged += (s, e) => { m_LayoutDirty = true; Invalidate(); };
+            m_ScrollBar.ValueChanged += (s, e) => Invalidate();
             Controls.Add(m_ScrollBar);
         }
 
@@ -304,7 +305,7 @@ namespace Divelements.SandGrid
             get
             {
                 var top = HeaderSpace;
-                var width = ClientSize.Width - (m_ScrollBar.Visible ? m_ScrollBar.Width : 0);
+                var width = ClientSize.Width - (m_Scrolling ? m_ScrollBar.Width : 0);
                 return new Rectangle(0, top, Math.Max(0, width), Math.Max(0, ClientSize.Height - top));
             }
         }
@@ -334,11 +335,11 @@ namespace Divelements.SandGrid
         [Browsable(false)]
         public int VScrollOffset
         {
-            get { return m_ScrollBar.Visible ? m_ScrollBar.Value : 0; }
+            get { return m_Scrolling ? m_ScrollBar.Value : 0; }
             set
             {
                 EnsureLayout();
-                if (!m_ScrollBar.Visible)
+                if (!m_Scrolling)
                     return;
                 var max = Math.Max(0, m_ScrollBar.Maximum - m_ScrollBar.LargeChange + 1);
                 m_ScrollBar.Value = Math.Max(0, Math.Min(max, value));
@@ -507,15 +508,18 @@ namespace Divelements.SandGrid
             m_Layout.Clear();
             using (var graphics = CreateGraphics())
             {
-                var width = ClientSize.Width - (m_ScrollBar.Visible ? m_ScrollBar.Width : 0);
+                var width = ClientSize.Width - (m_Scrolling ? m_ScrollBar.Width : 0);
                 var y = 0;
                 LayoutGrid(graphics, PrimaryGrid, 0, width, ref y);
                 PrimaryGrid.Bounds = new Rectangle(0, 0, width, y);
                 m_ContentHeight = y;
                 var viewport = ClientSize.Height - HeaderSpace;
                 var needScroll = y > viewport && viewport > 0;
-                if (needScroll != m_ScrollBar.Visible)
+                if (needScroll != m_Scrolling)
                 {
+                    // With the bar the rows get narrower (never shorter), without it wider (never
+                    // taller), so one more layout settles it.
+                    m_Scrolling = needScroll;
                     m_ScrollBar.Visible = needScroll;
                     m_LayoutDirty = true;
                     EnsureLayout();
@@ -762,7 +766,7 @@ namespace Divelements.SandGrid
             var top = items.Min(i => i.Bounds.Top);
             var bottom = items.Max(i => i.Bounds.Bottom);
             var left = nested.NestedGrid.Left;
-            m_Renderer.DrawNestedGridBorder(graphics, nested.NestedGrid, new Rectangle(left, top, ClientSize.Width - left - (m_ScrollBar.Visible ? m_ScrollBar.Width : 0) - 1, bottom - top - 1));
+            m_Renderer.DrawNestedGridBorder(graphics, nested.NestedGrid, new Rectangle(left, top, ClientSize.Width - left - (m_Scrolling ? m_ScrollBar.Width : 0) - 1, bottom - top - 1));
         }
 
         #endregion
