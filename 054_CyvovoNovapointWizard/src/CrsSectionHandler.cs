@@ -1,6 +1,7 @@
 namespace Cyvovo.Novapoint.Wizard
 {
     using System;
+    using Cyvovo.Novapoint.Core;
     using System.Collections.Generic;
     using System.Data;
     using System.Linq;

@@ -54,6 +54,22 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void CrsInUsSurveyFeetIsTheMetreCrsScaled()
+        {
+            // The same Long Island system in US survey feet, and its NAVD88 heights in feet.
+            ICrsData metres = new CrsData(32118, 5703, 0, "EPSG");
+            ICrsData feet = metres.ChangeUnits(Unit.USSurveyFoot, Unit.USSurveyFoot);
+            Assert.Equal(2263, feet.ProjectedCrsId);
+            Assert.Equal(6360, feet.VerticalCrsId);
+
+            double x = 0, y = 0, z = 0;
+            FindOperation(metres, feet).Transform(300000.0 + 1200.0, 2400.0, 1200.0, ref x, ref y, ref z);
+            Assert.Equal(984250.0 + 3937.0, x, 3);
+            Assert.Equal(7874.0, y, 3);
+            Assert.Equal(3937.0, z, 6);
+        }
+
+        [Fact]
         public void CompoundCrsIsKnownByItsParts()
         {
             ICrsDataInfo info = new CrsData(0, 0, 5972, "EPSG").GetInfo();

@@ -1,5 +1,7 @@
 namespace Cyvovo.Core.CoordinateOperations
 {
+    using System;
+    using System.Runtime.InteropServices;
     using ProjNet.CoordinateSystems.Transformations;
 
     /// <summary>
@@ -68,6 +70,27 @@ namespace Cyvovo.Core.CoordinateOperations
         /// Heights in the target are heights in the source times this factor.
         /// </summary>
         internal double VerticalFactor { get; }
+
+        private GCHandle m_Handle;
+
+        /// <summary>
+        /// A handle to the operation that native code holds and hands back to get the operation.
+        /// </summary>
+        public IntPtr GetNativePtr()
+        {
+            lock (this)
+            {
+                if (!m_Handle.IsAllocated)
+                    m_Handle = GCHandle.Alloc(this, GCHandleType.Weak);
+                return GCHandle.ToIntPtr(m_Handle);
+            }
+        }
+
+        ~CoordinateOperation()
+        {
+            if (m_Handle.IsAllocated)
+                m_Handle.Free();
+        }
 
         /// <summary>
         /// Transforms a point from the source system to the target system.

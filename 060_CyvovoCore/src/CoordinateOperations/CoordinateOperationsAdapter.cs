@@ -15,12 +15,17 @@ namespace Cyvovo.Core.CoordinateOperations
     /// coordinate reference systems of one geodetic parameter library (e.g. EPSG), from their
     /// well-known texts, with ProjNET doing the projections and datum shifts.
     /// </summary>
-    public class CoordinateOperationsAdapter
+    public class CoordinateOperationsAdapter : IDisposable
     {
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private readonly CoordinateSystemFactory m_SystemFactory = new CoordinateSystemFactory();
         private readonly CoordinateTransformationFactory m_TransformationFactory = new CoordinateTransformationFactory();
+
+        /// <summary>
+        /// The coordinate systems read from their well-known texts, by EPSG id.
+        /// </summary>
+        private readonly Dictionary<int, CoordinateSystem> m_Systems = new Dictionary<int, CoordinateSystem>();
 
         public CoordinateOperationsAdapter(string name)
         {
@@ -110,6 +115,21 @@ namespace Cyvovo.Core.CoordinateOperations
 
         private CoordinateSystem CreateSystem(GeodeticParameterManager manager, int epsgId)
         {
+            lock (m_Systems)
+            {
+                CoordinateSystem system;
+                if (!m_Systems.TryGetValue(epsgId, out system))
+                {
+                    system = ReadSystem(manager, epsgId);
+                    if (system != null)
+                        m_Systems[epsgId] = system;
+                }
+                return system;
+            }
+        }
+
+        private CoordinateSystem ReadSystem(GeodeticParameterManager manager, int epsgId)
+        {
             GeodeticParameter_Projected projected = manager.AllProjectedGeodeticParameters
                 .FirstOrDefault(p => IsOwn(p) && p.EpsgId == epsgId && !string.IsNullOrEmpty(p.Wkt));
             string wkt = projected?.Wkt
@@ -143,6 +163,17 @@ namespace Cyvovo.Core.CoordinateOperations
 
             factor = from.Unit.MetresPerUnit() / to.Unit.MetresPerUnit();
             return true;
+        }
+
+        /// <summary>
+        /// Releases the coordinate systems read so far; they are read again when next needed.
+        /// </summary>
+        public void Dispose()
+        {
+            lock (m_Systems)
+            {
+                m_Systems.Clear();
+            }
         }
 
         private static ICrsData Copy(ICrsData crs)

@@ -115,6 +115,59 @@ namespace Cyvovo.Core.CoordinateOperations
         }
 
         /// <summary>
+        /// The same system with its coordinates in other units: the registry's system of the same
+        /// name (the unit suffix, e.g. " (ftUS)", aside) in the horizontal unit, and the vertical
+        /// system of the same datum in the vertical unit. A part the registry has in no such unit
+        /// stays as it was.
+        /// </summary>
+        public static ICrsData ChangeUnits(this ICrsData crs, Unit horizontalUnit, Unit verticalUnit)
+        {
+            GeodeticParameterManager manager = GeodeticParameterManager.Instance;
+            string library = LibraryOf(crs);
+            int projectedId, verticalId;
+            GeodeticParameter_Compound compound;
+            ResolveParts(crs, manager, out projectedId, out verticalId, out compound);
+
+            var changed = new CrsData(crs) { CompoundCrsId = 0 };
+            GeodeticParameter_Projected projected = manager.AllProjectedGeodeticParameters.FirstOrDefault(p => p.Id == projectedId && InLibrary(p, library));
+            if (projected != null)
+            {
+                GeodeticParameter_Projected inUnit = manager.AllProjectedGeodeticParameters.FirstOrDefault(p => InLibrary(p, library)
+                    && p.Unit == horizontalUnit && BaseName(p.Name) == BaseName(projected.Name));
+                changed.ProjectedCrsId = (inUnit ?? projected).Id;
+            }
+            else
+            {
+                changed.ProjectedCrsId = projectedId;
+            }
+
+            GeodeticParameter_Vertical vertical = manager.AllVerticalGeodeticParameters.FirstOrDefault(v => v.Id == verticalId && InLibrary(v, library));
+            if (vertical != null)
+            {
+                GeodeticParameter_Vertical inUnit = manager.AllVerticalGeodeticParameters.FirstOrDefault(v => InLibrary(v, library)
+                    && v.Unit == verticalUnit && string.Equals(v.Datum, vertical.Datum, StringComparison.OrdinalIgnoreCase));
+                changed.VerticalCrsId = (inUnit ?? vertical).Id;
+            }
+            else
+            {
+                changed.VerticalCrsId = verticalId;
+            }
+            return changed;
+        }
+
+        /// <summary>
+        /// A system's name without its unit suffix, e.g. "NAD83 / New York Long Island" for
+        /// "NAD83 / New York Long Island (ftUS)".
+        /// </summary>
+        private static string BaseName(string name)
+        {
+            name = name ?? string.Empty;
+            int suffix = name.LastIndexOf(" (", StringComparison.Ordinal);
+            return suffix > 0 && name.EndsWith(")", StringComparison.Ordinal) && !name.EndsWith("(N-E)", StringComparison.Ordinal)
+                ? name.Substring(0, suffix) : name;
+        }
+
+        /// <summary>
         /// The coordinate system information blob (CSIB) among the packages of the system, as
         /// base64, or null when it has none.
         /// </summary>

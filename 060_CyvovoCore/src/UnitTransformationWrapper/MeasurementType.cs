@@ -25,6 +25,8 @@ namespace Cyvovo.Core.UnitTransformationWrapper
         SingleMeasurement,
 
         LENGTH = Length,
+        /// <summary>A length in the display distance unit of the unit system, US or SI.</summary>
+        USL = Length,
         Angle = Angular,
     }
 }

@@ -1,6 +1,7 @@
 #region
 
 using System;
+using UnitTransformationWrapper = Cyvovo.Core.UnitTransformationWrapper;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -1,4 +1,5 @@
 using System;
+using UnitTransformationWrapper = Cyvovo.Core.UnitTransformationWrapper;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

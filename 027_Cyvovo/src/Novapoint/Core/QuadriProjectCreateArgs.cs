@@ -1,4 +1,5 @@
 using System;
+using Cyvovo.Core.CoordinateOperations;
 using System.Collections.Generic;
 
 namespace Cyvovo.Novapoint.Core
@@ -43,6 +44,11 @@ namespace Cyvovo.Novapoint.Core
         /// Coordinate reference system
         /// </summary>
         public ICrsData CRS { get; set; }
+
+        /// <summary>
+        /// Unit system the model is shown in
+        /// </summary>
+        public Cyvovo.Core.UnitConfiguration.UnitSystem ModelUnitSystem { get; set; }
 
         /// <summary>
         /// ID for the type registry (feature types), zero will be converted to a hardcoded undocumented value

@@ -8,7 +8,6 @@ using Novapoint.Core.IO.ConversionFileInfo;
 using Novapoint.Core.IO.ConversionFileUI;
 using Novapoint.Core.IO.ImExProcessTasks;
 using Novapoint.Core.IO.ObjectCodeIndex;
-using Novapoint.Core.IO.SwapCoordinates;
 using BrimetoCloud.Authentication.Desktop.Services;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;

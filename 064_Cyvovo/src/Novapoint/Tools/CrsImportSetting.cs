@@ -1,4 +1,5 @@
 using System;
+using Cyvovo.Beldalio.Tools;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -1,4 +1,5 @@
 using System;
+using Cyvovo.Beldalio.Tools;
 using System.Collections.ObjectModel;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.Model;

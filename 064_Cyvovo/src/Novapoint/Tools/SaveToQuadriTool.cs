@@ -9,7 +9,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Commands;
 using Cyvovo.Core.Commands.Materialnintakt.Core.Policies;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.IO.CoordinateSystems;
 using Cyvovo.Core.IO.ImExProcessTasks;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
@@ -36,7 +35,6 @@ using Cyvovo.Novapoint.UI.Commands;
 using Cyvovo.Novapoint.UI.Toolkits;
 using Cyvovo.Novapoint.UI.WinForms.UserControls;
 using Cyvovo.Novapoint.Utility;
-using CoordinateSystem = Cyvovo.Novapoint.Core.Toolkits.CoordinateSystem;
 using IFile = Cyvovo.Novapoint.Core.Toolkits.IFile;
 using Novapoint = Cyvovo.Novapoint.Novapoint;
 

@@ -1,4 +1,5 @@
 using System;
+using UnitTransformationWrapper = Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Core;
 using Cyvovo.Novapoint.Core.IO.Properties;
 

@@ -3,8 +3,6 @@ using System.IO;
 
 using Cyvovo.Core;
 using Cyvovo.Novapoint.Core.Abstractions.IO;
-using Cyvovo.Novapoint.Core.Geometry.CoordinateSystems.CadSupport;
-using Cyvovo.Novapoint.Core.CoordinateSystems;
 using QM = Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
 using Cyvovo.Novapoint.Core.IO.DbMetaData;

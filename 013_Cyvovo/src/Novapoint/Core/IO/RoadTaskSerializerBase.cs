@@ -1,6 +1,5 @@
-using Cyvovo.Novapoint.Core.Geometry.CoordinateSystems.CadSupport;
-using Cyvovo.Novapoint.Core.CoordinateSystems;
 using System;
+using UnitTransformationWrapper = Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Core;
 using Cyvovo.Novapoint.Core.Abstractions.IO;
 using QM = Novapoint.Core.QuadriModel;

@@ -5,7 +5,6 @@ using Cyvovo.Core.Geometry;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.Abstractions.IO;
-using Cyvovo.Novapoint.Core.CoordinateSystems;
 using Cyvovo.Novapoint.Core.EdmHelper;
 using Cyvovo.Novapoint.Core.Sections;
 using QM = Novapoint.Core.QuadriModel;

@@ -12,7 +12,6 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 
-using Cyvovo.Beldalio.Coordinates;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.UI;
 

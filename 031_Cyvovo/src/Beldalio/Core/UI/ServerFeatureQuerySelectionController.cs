@@ -1,4 +1,5 @@
 using System;
+using Cyvovo.Core.CoordinateOperations;
 using System.Windows.Forms;
 using Divelements.SandGrid;
 using Cyvovo.Core.Selection;

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Cyvovo.Novapoint.Core.UI;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;

@@ -14,7 +14,6 @@ using Cyvovo.Novapoint.Core.Convert;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.QuadriQuery;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Novapoint.Core.Modeler.CoordinateSystems;
 using Cyvovo.Novapoint.Tools.Query;
 using log4net;
 using Cyvovo.Core.Log.Misc;

@@ -1,4 +1,5 @@
 using log4net;
+using Cyvovo.Core.CoordinateOperations;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -22,7 +22,6 @@ using Cyvovo.Core.UI.Icon;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UnitTransformation;
-using Cyvovo.CoordinateOperations;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Core.Interfaces;

@@ -1,4 +1,5 @@
 using System;
+using Cyvovo.Novapoint.Core;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
