@@ -24,7 +24,22 @@ namespace Cyvovo.Core.Configuration
         /// <summary>
         /// Load or open project but ask what to open/import.
         /// </summary>
-        Load
+        Load,
+
+        /// <summary>
+        /// The name the viewer's command line gives <see cref="CreateNewProject"/>.
+        /// </summary>
+        NewEngine = CreateNewProject,
+
+        /// <summary>
+        /// The name the viewer's command line gives <see cref="LoadPrevious"/>.
+        /// </summary>
+        LoadPreviousConfig = LoadPrevious,
+
+        /// <summary>
+        /// The name the viewer's command line gives <see cref="Load"/>.
+        /// </summary>
+        LoadConfig = Load
     }
 }
 #pragma warning restore 1591
