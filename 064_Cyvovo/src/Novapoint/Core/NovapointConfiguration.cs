@@ -121,6 +121,37 @@ namespace Cyvovo.Novapoint.Core
 
         public static string ProcessTemplateFolder => Path.Combine(CurrentConfigFolder, "ProcessTemplates");
 
+        /// <summary>The server's configuration, installed with the program.</summary>
+        public static string GetServerConfigFile() => FindConfigurationFile("Server.xml");
+
+        /// <summary>The installed conversion rules every configuration uses.</summary>
+        public static string GetConversionFolder() => Path.Combine(DefaultConfigFolder, "Conversion");
+
+        /// <summary>The installed conversion rules of the current configuration.</summary>
+        public static string GetCurrentConfigConversionRuleFolder() => Path.Combine(CurrentConfigFolder, "Conversion");
+
+        /// <summary>The revision of the program: the version of its assembly.</summary>
+        public static string GetNovapointRevision() => AssemblyVersion();
+
+        /// <summary>The release of the program, e.g. "QuadriViewer 24.00"; empty before the configuration is made.</summary>
+        public static string GetNovapointReleaseName() =>
+            s_Instance == null ? string.Empty : $"{s_Instance.CurrentVersion.Product} {s_Instance.CurrentVersion.Version}";
+
+        /// <summary>The day the program was built, e.g. "2024-05-31".</summary>
+        public static string GetNovapointReleaseDate() => ApplicationBase.ApplicationBuildDateTime.ToString("yyyy-MM-dd");
+
+        private static string AssemblyVersion()
+        {
+            var assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
+            return assembly.GetName().Version.ToString();
+        }
+
+        /// <summary>The programs the tools start, installed beside the program.</summary>
+        public static class ExternalPrograms
+        {
+            public static string IntersectionExe => Path.Combine(EnvironmentBase.AppPath, "Intersection.exe");
+        }
+
         /// <summary>The feature catalogue folders of the installed configurations, joined by ';'.</summary>
         public static string GetInstalledFeatureCatalogsFolders()
         {
@@ -150,6 +181,12 @@ namespace Cyvovo.Novapoint.Core
         public static string GetFeatureCatalogCacheFolder() => Path.Combine(UserConfigurationFolder, "FeatureCatalogCache");
 
         public static string GetUserVdfFolder() => Path.Combine(UserConfigurationFolder, "VDF");
+
+        /// <summary>The user's own conversion rules.</summary>
+        public static string GetUserConversionFolder() => Path.Combine(UserConfigurationFolder, "Conversion");
+
+        /// <summary>Where a drawing rule theme the user saves is written, named after its alias.</summary>
+        public static string GetThemeFileNameAndPathUserSave(string alias) => Path.Combine(UserConfigurationFolder, "DrawingRules", "Themes", alias + ".xml");
 
         public override string SettingsFilename => Path.Combine(UserConfigurationFolder, "UserSettings.xml");
 

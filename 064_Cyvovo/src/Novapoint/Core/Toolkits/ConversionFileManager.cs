@@ -31,7 +31,7 @@ namespace Cyvovo.Novapoint.Core.Toolkits
             }
             names.Add($"{sourceFormat}_{destinationFormat}.xml");
 
-            var folders = new[] { MyConfigFilesFolder, Path.Combine(NovapointConfiguration.CurrentConfigFolder, "Conversion"), Path.Combine(NovapointConfiguration.DefaultConfigFolder, "Conversion") }
+            var folders = new[] { MyConfigFilesFolder, NovapointConfiguration.GetCurrentConfigConversionRuleFolder(), NovapointConfiguration.GetConversionFolder() }
                 .Where(f => !string.IsNullOrEmpty(f) && Directory.Exists(f));
 
             return folders.SelectMany(f => names.Select(n => Path.Combine(f, n))).FirstOrDefault(File.Exists);
