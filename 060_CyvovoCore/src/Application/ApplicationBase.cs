@@ -1,6 +1,7 @@
 using System;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Configuration.Categories;
 using Cyvovo.Core.Exceptions;
