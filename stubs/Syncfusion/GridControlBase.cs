@@ -1,7 +1,6 @@
 // Stand-in for the Syncfusion Windows Forms grid: GridControlBase (Syncfusion.Windows.Forms.Grid), written from what our callers use.
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Syncfusion.Drawing;
@@ -114,8 +113,6 @@ namespace Syncfusion.Windows.Forms.Grid
 
         public ScrollBar VScrollBar { get { return m_VScroll; } }
 
-        public ScrollBar HScrollBar { get { return m_HScroll; } }
-
         #endregion
 
         #region Behaviour settings
@@ -136,8 +133,6 @@ namespace Syncfusion.Windows.Forms.Grid
         public GridDirectionType EnterKeyBehavior { get; set; }
 
         public GridResizeCellsBehavior ResizeRowsBehavior { get; set; }
-
-        public GridResizeCellsBehavior ResizeColsBehavior { get; set; }
 
         public GridRefreshCurrentCellBehavior RefreshCurrentCellBehavior { get; set; }
 

@@ -2,6 +2,7 @@ using System;
 using JetBrains.Annotations;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Interaction;
