@@ -38,6 +38,17 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void UtmPointIsGivenInLatitudeAndLongitude()
+        {
+            double latitude, longitude, height;
+            // On the central meridian of zone 32 (9 degrees east), 6651411.19 m north is 60 degrees north.
+            UTMTransformationWrapper.UtmToGeo3D(out latitude, out longitude, out height, 6651411.19, 500000.0, 12.0, 32);
+            Assert.Equal(60.0, latitude, 6);
+            Assert.Equal(9.0, longitude, 6);
+            Assert.Equal(12.0, height, 9);
+        }
+
+        [Fact]
         public void HeightsFollowTheVerticalUnitAndStopBetweenDatums()
         {
             // NAVD88 in metres and in US survey feet are one datum: 1200 m is 3937 ftUS.

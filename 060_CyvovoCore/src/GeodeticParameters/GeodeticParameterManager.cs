@@ -42,11 +42,12 @@ namespace Quadri.GeodeticParameters
         }
 
         /// <summary>
-        /// The folder the registries are read from: GeodeticParameters beside the program.
+        /// The folder the registries are read from: the installed registries of the configuration
+        /// beside the program, Configuration\Default\GeodeticParameterRegistries.
         /// </summary>
         public static string RegistriesFolder
         {
-            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GeodeticParameters"); }
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "GeodeticParameterRegistries"); }
         }
 
         /// <summary>
