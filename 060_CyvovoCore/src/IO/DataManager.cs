@@ -1,6 +1,7 @@
 namespace Cyvovo.Core.IO
 {
     using Annotations;
+    using JetBrains.Annotations;
     using Application;
     using ConnectionService;
     using Model;
