@@ -1,13 +1,21 @@
-// Stands in for DevExpress (DevExpress.Data.SelectionChangedEventArgs): written from the calls our parts make.
+// Stands in for DevExpress: the arguments of a change of the selected rows or cells.
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Windows.Forms;
 
 namespace DevExpress.Data
 {
     public class SelectionChangedEventArgs : EventArgs
     {
+        public SelectionChangedEventArgs(CollectionChangeAction action, int controllerRow)
+        {
+            Action = action;
+            ControllerRow = controllerRow;
+        }
+
+        public CollectionChangeAction Action { get; private set; }
+
+        public int ControllerRow { get; private set; }
     }
 
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);

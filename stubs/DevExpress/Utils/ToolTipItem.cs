@@ -5,6 +5,14 @@ namespace DevExpress.Utils
 {
     public class ToolTipItem : BaseToolTipItem
     {
-        public Image Image { get; set; }
+        public Image Image
+        {
+            get { return ImageOptions.Image; }
+            set { ImageOptions.Image = value; }
+        }
+
+        public DevExpress.XtraBars.BarItemImageOptions ImageOptions { get; } = new DevExpress.XtraBars.BarItemImageOptions();
+
+        public DefaultBoolean AllowHtmlText { get; set; }
     }
 }

@@ -5,6 +5,14 @@ namespace DevExpress.Utils
 {
     public class ToolTipItemCollection : Collection<BaseToolTipItem>
     {
+        /// <summary>Adds a title item.</summary>
+        public ToolTipTitleItem AddTitle(string text)
+        {
+            var item = new ToolTipTitleItem { Text = text };
+            Add(item);
+            return item;
+        }
+
         /// <summary>Adds a plain text item.</summary>
         public ToolTipItem Add(string text)
         {

@@ -19,6 +19,8 @@ namespace DevExpress.XtraBars
 
         public BarButtonStyle ButtonStyle { get; set; }
 
+        public string Description { get; set; }
+
         public bool ActAsDropDown { get; set; }
 
         public bool DropDownEnabled { get; set; } = true;

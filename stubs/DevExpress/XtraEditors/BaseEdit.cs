@@ -88,6 +88,7 @@ namespace DevExpress.XtraEditors
         {
             inner.Dock = DockStyle.Fill;
             inner.KeyDown += (s, e) => { OnKeyDown(e); Properties.RaiseKeyDown(this, e); };
+            inner.KeyPress += (s, e) => { OnKeyPress(e); Properties.RaiseKeyPress(this, e); };
             inner.Enter += (s, e) => Properties.RaiseEnter(this);
             inner.Leave += (s, e) => Properties.RaiseLeave(this);
             inner.Click += (s, e) => { OnClick(e); Properties.RaiseClick(this); };

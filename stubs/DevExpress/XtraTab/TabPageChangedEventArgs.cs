@@ -1,13 +1,19 @@
-// Stands in for DevExpress (DevExpress.XtraTab.TabPageChangedEventArgs): written from the calls our parts make.
+// Stands in for DevExpress: the arguments of a tab control showing another page.
 using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraTab
 {
     public class TabPageChangedEventArgs : EventArgs
     {
+        public TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page)
+        {
+            PrevPage = prevPage;
+            Page = page;
+        }
+
+        public XtraTabPage PrevPage { get; private set; }
+
+        public XtraTabPage Page { get; private set; }
     }
 
     public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);

@@ -1,12 +1,16 @@
-// Stands in for DevExpress (DevExpress.XtraTab.XtraTabPage): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
+// Stands in for DevExpress: a page of a tab control.
 using System.Windows.Forms;
+using DevExpress.XtraBars;
 
 namespace DevExpress.XtraTab
 {
-    public class XtraTabPage : Panel
+    public class XtraTabPage : TabPage
     {
+        public XtraTabPage()
+        {
+            ImageOptions = new BarItemImageOptions();
+        }
+
+        public BarItemImageOptions ImageOptions { get; private set; }
     }
 }

@@ -1,12 +1,14 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.BackstageViewClientControl): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
+// Stands in for DevExpress: the content of a backstage tab.
 using System.Windows.Forms;
 
 namespace DevExpress.XtraBars.Ribbon
 {
     public class BackstageViewClientControl : Panel
     {
+        public BackstageViewClientControl()
+        {
+            Dock = DockStyle.Fill;
+            Visible = false;
+        }
     }
 }

@@ -1,13 +1,16 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.BackstageViewItemEventArgs): written from the calls our parts make.
+// Stands in for DevExpress: the arguments of a backstage item being pressed.
 using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraBars.Ribbon
 {
     public class BackstageViewItemEventArgs : EventArgs
     {
+        public BackstageViewItemEventArgs(BackstageViewItemBase item)
+        {
+            Item = item;
+        }
+
+        public BackstageViewItemBase Item { get; private set; }
     }
 
     public delegate void BackstageViewItemEventHandler(object sender, BackstageViewItemEventArgs e);

@@ -1,12 +1,18 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.GalleryControlClient): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
+// Stands in for DevExpress: the area of a GalleryControl that shows its items.
 using System.Windows.Forms;
 
 namespace DevExpress.XtraBars.Ribbon
 {
-    public class GalleryControlClient : Control
+    public class GalleryControlClient : FlowLayoutPanel
     {
+        public GalleryControlClient()
+        {
+            AutoScroll = true;
+        }
+
+        internal void Show(BaseGallery gallery)
+        {
+            gallery.Fill(this);
+        }
     }
 }

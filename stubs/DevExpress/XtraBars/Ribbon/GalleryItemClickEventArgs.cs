@@ -1,13 +1,19 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.GalleryItemClickEventArgs): written from the calls our parts make.
+// Stands in for DevExpress: the arguments of a click on a gallery item.
 using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraBars.Ribbon
 {
     public class GalleryItemClickEventArgs : EventArgs
     {
+        public GalleryItemClickEventArgs(BaseGallery gallery, GalleryItem item)
+        {
+            Gallery = gallery;
+            Item = item;
+        }
+
+        public BaseGallery Gallery { get; private set; }
+
+        public GalleryItem Item { get; private set; }
     }
 
     public delegate void GalleryItemClickEventHandler(object sender, GalleryItemClickEventArgs e);

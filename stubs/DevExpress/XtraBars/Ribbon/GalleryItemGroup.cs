@@ -1,12 +1,23 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.GalleryItemGroup): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
+// Stands in for DevExpress: a captioned group of gallery items.
 namespace DevExpress.XtraBars.Ribbon
 {
     public class GalleryItemGroup
     {
+        public GalleryItemGroup()
+        {
+            Items = new GalleryItemCollection(this);
+            Visible = true;
+        }
+
+        public string Caption { get; set; }
+
+        public object Tag { get; set; }
+
+        public bool Visible { get; set; }
+
+        public GalleryItemCollection Items { get; private set; }
+
+        /// <summary>The gallery that holds the group.</summary>
+        public BaseGallery Gallery { get; internal set; }
     }
 }

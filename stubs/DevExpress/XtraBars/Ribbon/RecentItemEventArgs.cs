@@ -1,13 +1,16 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.RecentItemEventArgs): written from the calls our parts make.
+// Stands in for DevExpress: the arguments of a recent item being clicked.
 using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraBars.Ribbon
 {
     public class RecentItemEventArgs : EventArgs
     {
+        public RecentItemEventArgs(RecentItemBase item)
+        {
+            Item = item;
+        }
+
+        public RecentItemBase Item { get; private set; }
     }
 
     public delegate void RecentItemEventHandler(object sender, RecentItemEventArgs e);

@@ -1,12 +1,12 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.RecentTabItem): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
+// Stands in for DevExpress: a tab of a recent-items control: clicking it shows its panel in the content area.
 namespace DevExpress.XtraBars.Ribbon
 {
     public class RecentTabItem : RecentItemBase
     {
+        public RecentStackPanel TabPanel { get; set; }
+
+        public bool Selected { get; internal set; }
+
+        internal bool ItemClickHooked { get; set; }
     }
 }

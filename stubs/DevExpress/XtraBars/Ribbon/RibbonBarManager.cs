@@ -1,12 +1,13 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.RibbonBarManager): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
+// Stands in for DevExpress: the bar manager of a ribbon: it owns the ribbon's items.
 namespace DevExpress.XtraBars.Ribbon
 {
     public class RibbonBarManager : BarManager
     {
+        public RibbonBarManager(RibbonControl ribbon)
+        {
+            Ribbon = ribbon;
+        }
+
+        public RibbonControl Ribbon { get; private set; }
     }
 }

@@ -1,13 +1,19 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.RibbonCustomizationMenuEventArgs): written from the calls our parts make.
+// Stands in for DevExpress: the arguments of a ribbon about to show its right-click customization menu.
 using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraBars.Ribbon
 {
     public class RibbonCustomizationMenuEventArgs : EventArgs
     {
+        public RibbonCustomizationMenuEventArgs(PopupMenu menu, BarItemLink link)
+        {
+            CustomizationMenu = menu;
+            Link = link;
+        }
+
+        public PopupMenu CustomizationMenu { get; private set; }
+
+        public BarItemLink Link { get; private set; }
     }
 
     public delegate void RibbonCustomizationMenuEventHandler(object sender, RibbonCustomizationMenuEventArgs e);

@@ -1,13 +1,16 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.RibbonPageChangingEventArgs): written from the calls our parts make.
-using System;
+// Stands in for DevExpress: the arguments of a ribbon about to show another page; Cancel keeps the current one.
 using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraBars.Ribbon
 {
     public class RibbonPageChangingEventArgs : CancelEventArgs
     {
+        public RibbonPageChangingEventArgs(RibbonPage page)
+        {
+            Page = page;
+        }
+
+        public RibbonPage Page { get; private set; }
     }
 
     public delegate void RibbonPageChangingEventHandler(object sender, RibbonPageChangingEventArgs e);

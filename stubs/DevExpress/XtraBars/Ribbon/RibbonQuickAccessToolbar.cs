@@ -1,12 +1,18 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Ribbon.RibbonQuickAccessToolbar): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
+// Stands in for DevExpress: the small toolbar of a ribbon's header.
 namespace DevExpress.XtraBars.Ribbon
 {
     public class RibbonQuickAccessToolbar
     {
+        public RibbonQuickAccessToolbar(RibbonControl ribbon)
+        {
+            Ribbon = ribbon;
+            ItemLinks = new BarItemLinkCollection(() => Ribbon?.LayoutChanged());
+        }
+
+        public RibbonControl Ribbon { get; private set; }
+
+        public object Tag { get; set; }
+
+        public BarItemLinkCollection ItemLinks { get; private set; }
     }
 }

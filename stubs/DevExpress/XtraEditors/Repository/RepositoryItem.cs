@@ -35,6 +35,8 @@ namespace DevExpress.XtraEditors.Repository
 
         public AppearanceObject Appearance { get; private set; }
 
+        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
+
         public BorderStyles BorderStyle { get; set; }
 
         /// <summary>The editor that is using these settings now, if any.</summary>
@@ -45,6 +47,8 @@ namespace DevExpress.XtraEditors.Repository
         public event ChangingEventHandler EditValueChanging;
 
         public event KeyEventHandler KeyDown;
+
+        public event KeyPressEventHandler KeyPress;
 
         public event EventHandler Enter;
 
@@ -96,6 +100,11 @@ namespace DevExpress.XtraEditors.Repository
         internal void RaiseKeyDown(BaseEdit editor, KeyEventArgs e)
         {
             KeyDown?.Invoke(editor, e);
+        }
+
+        internal void RaiseKeyPress(BaseEdit editor, KeyPressEventArgs e)
+        {
+            KeyPress?.Invoke(editor, e);
         }
 
         internal void RaiseEnter(BaseEdit editor)

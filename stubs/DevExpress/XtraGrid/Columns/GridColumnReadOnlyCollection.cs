@@ -1,12 +1,13 @@
-// Stands in for DevExpress (DevExpress.XtraGrid.Columns.GridColumnReadOnlyCollection): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
+// Stands in for DevExpress: a read-only list of grid columns (the shown ones, or the sorted ones).
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public class GridColumnReadOnlyCollection
+    public class GridColumnReadOnlyCollection : ReadOnlyCollection<GridColumn>
     {
+        public GridColumnReadOnlyCollection(IList<GridColumn> columns) : base(columns)
+        {
+        }
     }
 }

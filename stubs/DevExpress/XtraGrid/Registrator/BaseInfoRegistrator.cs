@@ -1,12 +1,13 @@
-// Stands in for DevExpress (DevExpress.XtraGrid.Registrator.BaseInfoRegistrator): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
+// Stands in for DevExpress: makes the views of one kind for a grid control.
+using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.XtraGrid.Registrator
 {
-    public class BaseInfoRegistrator
+    public abstract class BaseInfoRegistrator
     {
+        /// <summary>The name of the kind of view made.</summary>
+        public abstract string ViewName { get; }
+
+        public abstract BaseView CreateView(GridControl grid);
     }
 }

@@ -1,12 +1,19 @@
-// Stands in for DevExpress (DevExpress.XtraGrid.Registrator.GridInfoRegistrator): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
+// Stands in for DevExpress: makes grid views.
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
 
 namespace DevExpress.XtraGrid.Registrator
 {
     public class GridInfoRegistrator : BaseInfoRegistrator
     {
+        public override string ViewName
+        {
+            get { return "GridView"; }
+        }
+
+        public override BaseView CreateView(GridControl grid)
+        {
+            return new GridView(grid);
+        }
     }
 }

@@ -1,12 +1,14 @@
-// Stands in for DevExpress (DevExpress.XtraGrid.Registrator.InfoCollection): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
+// Stands in for DevExpress: the kinds of view a grid control can make.
+using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace DevExpress.XtraGrid.Registrator
 {
-    public class InfoCollection
+    public class InfoCollection : Collection<BaseInfoRegistrator>
     {
+        public BaseInfoRegistrator this[string viewName]
+        {
+            get { return this.FirstOrDefault(r => r.ViewName == viewName); }
+        }
     }
 }

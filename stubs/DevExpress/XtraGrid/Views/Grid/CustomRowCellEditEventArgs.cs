@@ -1,13 +1,26 @@
-// Stands in for DevExpress (DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventArgs): written from the calls our parts make.
+// Stands in for DevExpress: asks for the editor of a cell.
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
     public class CustomRowCellEditEventArgs : EventArgs
     {
+        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem)
+        {
+            RowHandle = rowHandle;
+            Column = column;
+            RepositoryItem = repositoryItem;
+        }
+
+        public int RowHandle { get; private set; }
+
+        public GridColumn Column { get; private set; }
+
+        public RepositoryItem RepositoryItem { get; set; }
     }
 
     public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);

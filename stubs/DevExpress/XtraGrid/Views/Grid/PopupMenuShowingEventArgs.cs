@@ -1,13 +1,32 @@
-// Stands in for DevExpress (DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs): written from the calls our parts make.
+// Stands in for DevExpress: the arguments of a grid about to show its context menu; items added to Menu are shown.
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Windows.Forms;
+using DevExpress.XtraGrid.Menu;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
     public class PopupMenuShowingEventArgs : EventArgs
     {
+        public PopupMenuShowingEventArgs(GridMenuType menuType, GridViewMenu menu, GridHitInfo hitInfo, Point point)
+        {
+            MenuType = menuType;
+            Menu = menu;
+            HitInfo = hitInfo;
+            Point = point;
+            Allow = true;
+        }
+
+        public GridMenuType MenuType { get; private set; }
+
+        public GridViewMenu Menu { get; set; }
+
+        public GridHitInfo HitInfo { get; private set; }
+
+        public Point Point { get; private set; }
+
+        public bool Allow { get; set; }
     }
 
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
