@@ -10,7 +10,7 @@ namespace DevExpress.Utils
     {
         public ImageCollection()
         {
-            Images = new List<Image>();
+            Images = new ImageCollectionImages();
             ImageSize = new Size(16, 16);
         }
 
@@ -19,7 +19,7 @@ namespace DevExpress.Utils
             container?.Add(this);
         }
 
-        public List<Image> Images { get; private set; }
+        public ImageCollectionImages Images { get; private set; }
 
         public Size ImageSize { get; set; }
 
@@ -36,6 +36,12 @@ namespace DevExpress.Utils
         public void AddImage(Image image)
         {
             Images.Add(image);
+        }
+
+        public void AddImage(Image image, string key)
+        {
+            Images.Add(image);
+            Images.SetKeyName(Images.Count - 1, key);
         }
 
         /// <summary>The same images as a Windows Forms list, for controls that take one.</summary>

@@ -232,7 +232,7 @@ namespace DevExpress.XtraGrid
             m_grid.ColumnHeadersVisible = view.OptionsView.ShowColumnHeaders;
             m_grid.CellBorderStyle = view.OptionsView.ShowVerticalLines == DefaultBoolean.False ? DataGridViewCellBorderStyle.SingleHorizontal : DataGridViewCellBorderStyle.Single;
             m_grid.MultiSelect = view.OptionsSelection.MultiSelect;
-            m_grid.SelectionMode = view.OptionsSelection.MultiSelect && view.OptionsSelection.MultiSelectMode == GridMultiSelectMode.CellSelect
+            m_grid.SelectionMode = view.OptionsSelection.MultiSelect && view.OptionsSelection.MultiSelectMode == DevExpress.XtraGrid.Views.Grid.GridMultiSelectMode.CellSelect
                 ? DataGridViewSelectionMode.CellSelect : DataGridViewSelectionMode.FullRowSelect;
             if (view is GridView gv && gv.RowHeight > 0) m_grid.RowTemplate.Height = gv.RowHeight;
             bool bands = view is BandedGridView bv && bv.OptionsView.ShowBands && bv.Bands.Count > 0;

@@ -1,13 +1,20 @@
-// Stands in for DevExpress (DevExpress.XtraTreeList.BeforeExpandEventArgs): written from the calls our parts make.
+// Stands in for DevExpress: asks whether a node may expand.
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraTreeList.Columns;
 
 namespace DevExpress.XtraTreeList
 {
     public class BeforeExpandEventArgs : NodeEventArgs
     {
+        public BeforeExpandEventArgs(TreeListNode node) : base(node)
+        {
+        }
+
+        public bool CanExpand { get; set; }
     }
 
     public delegate void BeforeExpandEventHandler(object sender, BeforeExpandEventArgs e);

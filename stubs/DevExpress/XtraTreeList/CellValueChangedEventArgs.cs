@@ -1,13 +1,26 @@
-// Stands in for DevExpress (DevExpress.XtraTreeList.CellValueChangedEventArgs): written from the calls our parts make.
+// Stands in for DevExpress: the arguments of a node cell's value having changed.
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraTreeList.Columns;
 
 namespace DevExpress.XtraTreeList
 {
     public class CellValueChangedEventArgs : NodeEventArgs
     {
+        public CellValueChangedEventArgs(TreeListNode node, TreeListColumn column, object value) : base(node)
+        {
+            Column = column;
+            Value = value;
+        }
+
+        public TreeListColumn Column { get; private set; }
+
+        public object Value { get; private set; }
+
+        public bool ChangedByUser { get; set; }
     }
 
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);

@@ -1,12 +1,22 @@
-// Stands in for DevExpress (DevExpress.XtraTreeList.VirtualTreeGetChildNodesInfo): written from the calls our parts make.
+// Stands in for DevExpress: asks for the child objects of a node's object (virtual mode).
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraTreeList.Columns;
 
 namespace DevExpress.XtraTreeList
 {
-    public class VirtualTreeGetChildNodesInfo
+    public class VirtualTreeGetChildNodesInfo : EventArgs
     {
+        public VirtualTreeGetChildNodesInfo(object node)
+        {
+            Node = node;
+        }
+
+        public object Node { get; private set; }
+
+        public System.Collections.IList Children { get; set; }
     }
 }

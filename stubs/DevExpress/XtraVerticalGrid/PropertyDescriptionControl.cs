@@ -1,12 +1,33 @@
-// Stands in for DevExpress (DevExpress.XtraVerticalGrid.PropertyDescriptionControl): written from the calls our parts make.
+// Stands in for DevExpress: shows the description of a property grid's focused row.
 using System;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraVerticalGrid
 {
-    public class PropertyDescriptionControl : Control
+    public class PropertyDescriptionControl : Label
     {
+        private PropertyGridControl m_grid;
+
+        public PropertyDescriptionControl()
+        {
+            AutoSize = false;
+            Height = 40;
+        }
+
+        public PropertyGridControl PropertyGrid
+        {
+            get { return m_grid; }
+            set
+            {
+                if (m_grid != null) m_grid.FocusedRowChanged -= OnFocusedRowChanged;
+                m_grid = value;
+                if (m_grid != null) m_grid.FocusedRowChanged += OnFocusedRowChanged;
+            }
+        }
+
+        private void OnFocusedRowChanged(object sender, EventArgs e)
+        {
+            Text = m_grid.FocusedRowDescription ?? string.Empty;
+        }
     }
 }

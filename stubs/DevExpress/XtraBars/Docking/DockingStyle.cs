@@ -1,13 +1,13 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Docking.DockingStyle): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
+// Stands in for DevExpress: where a dock panel stands.
 namespace DevExpress.XtraBars.Docking
 {
     public enum DockingStyle
     {
-        Float, Top, Bottom, Left, Right, Fill
+        Float,
+        Top,
+        Bottom,
+        Left,
+        Right,
+        Fill
     }
 }

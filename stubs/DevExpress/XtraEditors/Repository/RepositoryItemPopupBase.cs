@@ -22,13 +22,13 @@ namespace DevExpress.XtraEditors.Repository
 
         public event ClosedEventHandler Closed;
 
-        public event QueryPopUpEventHandler QueryPopUp;
+        public event System.ComponentModel.CancelEventHandler QueryPopUp;
 
         public event System.ComponentModel.CancelEventHandler BeforePopup;
 
         internal bool RaiseQueryPopUp(BaseEdit editor)
         {
-            var e = new QueryPopUpEventArgs();
+            var e = new System.ComponentModel.CancelEventArgs();
             BeforePopup?.Invoke(editor, e);
             QueryPopUp?.Invoke(editor, e);
             return !e.Cancel;

@@ -1,12 +1,10 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Docking.Controller.IDockController): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
+// Stands in for DevExpress: the controller the commands of a dock panel's menu act through.
 namespace DevExpress.XtraBars.Docking.Controller
 {
     public interface IDockController
     {
+        DockManager DockManager { get; }
+
+        DockPanel Panel { get; }
     }
 }

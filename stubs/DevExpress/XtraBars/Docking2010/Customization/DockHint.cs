@@ -1,13 +1,18 @@
-// Stands in for DevExpress (DevExpress.XtraBars.Docking2010.Customization.DockHint): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
+// Stands in for DevExpress: the dock guides a panel drag may offer.
 namespace DevExpress.XtraBars.Docking2010.Customization
 {
     public enum DockHint
     {
-        None
+        None,
+        SideLeft,
+        SideTop,
+        SideRight,
+        SideBottom,
+        Center,
+        CenterLeft,
+        CenterTop,
+        CenterRight,
+        CenterBottom,
+        TabbedAndAutoHide
     }
 }

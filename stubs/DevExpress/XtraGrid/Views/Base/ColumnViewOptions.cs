@@ -75,18 +75,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public DefaultBoolean UseAdvancedCustomizationForm { get; set; }
     }
 
-    public enum GridMultiSelectMode
-    {
-        RowSelect,
-        CellSelect,
-        CheckBoxRowSelect
-    }
-
     public class ColumnViewOptionsSelection
     {
         public bool MultiSelect { get; set; }
 
-        public GridMultiSelectMode MultiSelectMode { get; set; }
+        public DevExpress.XtraGrid.Views.Grid.GridMultiSelectMode MultiSelectMode { get; set; }
 
         public bool EnableAppearanceFocusedCell { get; set; } = true;
 

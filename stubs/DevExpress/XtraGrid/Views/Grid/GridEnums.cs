@@ -8,6 +8,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         VisibleAlways
     }
 
+    public enum GridMultiSelectMode
+    {
+        RowSelect,
+        CellSelect,
+        CheckBoxRowSelect
+    }
+
     public enum DrawFocusRectStyle
     {
         None,
