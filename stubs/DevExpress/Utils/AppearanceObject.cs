@@ -38,6 +38,12 @@ namespace DevExpress.Utils
             set { m_font = new Font(Font, Font.Style | value); }
         }
 
+        /// <summary>True when the appearance sets its own font.</summary>
+        public bool HasFont
+        {
+            get { return m_font != null; }
+        }
+
         public AppearanceOptions Options { get; private set; }
 
         public TextOptions TextOptions { get; private set; }

@@ -6,16 +6,18 @@ namespace DevExpress.Utils
 {
     public class ImageCollectionImages : List<Image>
     {
-        private readonly Dictionary<string, int> m_keys = new Dictionary<string, int>();
+        /// <summary>The key of each image, by the image's index (null where none is set).</summary>
+        public List<string> Keys { get; } = new List<string>();
 
         public void SetKeyName(int index, string key)
         {
-            m_keys[key] = index;
+            while (Keys.Count <= index) Keys.Add(null);
+            Keys[index] = key;
         }
 
         public Image this[string key]
         {
-            get { return m_keys.TryGetValue(key, out var i) && i < Count ? this[i] : null; }
+            get { int i = Keys.IndexOf(key); return i >= 0 && i < Count ? this[i] : null; }
         }
     }
 }

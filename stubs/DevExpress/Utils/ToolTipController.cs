@@ -33,6 +33,11 @@ namespace DevExpress.Utils
                 m_toolTip.SetToolTip(control, e.ToolTip);
         }
 
+        public void HideHint()
+        {
+            m_toolTip.RemoveAll();
+        }
+
         /// <summary>Follows a link of a tooltip: raises HyperlinkClick.</summary>
         public void OnHyperlinkClick(string link)
         {

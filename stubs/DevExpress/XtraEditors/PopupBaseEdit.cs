@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public abstract class PopupBaseEdit : BaseEdit
+    public abstract class PopupBaseEdit : BaseEdit, DevExpress.Utils.Win.IPopupControl
     {
         private ToolStripDropDown m_dropDown;
         private PopupCloseMode m_closeMode;
@@ -19,6 +19,11 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemPopupBase Properties
         {
             get { return (RepositoryItemPopupBase)base.Properties; }
+        }
+
+        public Control PopupWindow
+        {
+            get { return m_dropDown; }
         }
 
         public bool IsPopupOpen

@@ -18,6 +18,13 @@ using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+using DevExpress.XtraGrid.Views.Grid.Drawing;
+using DevExpress.XtraGrid.Views.Grid.Handler;
+using DevExpress.XtraGrid.Drawing;
+using DevExpress.XtraGrid.Dragging;
+using DevExpress.XtraEditors.Container;
+using DevExpress.Utils.Drawing;
+using DevExpress.LookAndFeel;
 
 namespace DevExpress.XtraGrid
 {
@@ -31,8 +38,6 @@ namespace DevExpress.XtraGrid
         private bool m_showing;
         private int m_updateCount;
         private BaseEdit m_editor;
-        private int m_editRow;
-        private GridColumn m_editColumn;
 
         public GridControl()
         {
@@ -64,6 +69,9 @@ namespace DevExpress.XtraGrid
             m_grid.Click += (s, e) => MainView?.RaiseClick();
             m_grid.DoubleClick += (s, e) => MainView?.RaiseDoubleClick();
             m_grid.Scroll += (s, e) => CloseEditor();
+            m_grid.AllowDrop = true;
+            m_grid.DragOver += OnGridDragOver;
+            m_grid.DragDrop += OnGridDragDrop;
             Controls.Add(m_grid);
         }
 
@@ -115,6 +123,8 @@ namespace DevExpress.XtraGrid
         {
             get { return m_editor; }
         }
+
+        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
 
         /// <summary>Makes a view of a registered kind.</summary>
         public BaseView CreateView(string viewName)
@@ -337,6 +347,23 @@ namespace DevExpress.XtraGrid
         /// <summary>In a banded view the column captions take the lower half of the header; the bands the upper.</summary>
         private void OnCellPainting(object sender, DataGridViewCellPaintingEventArgs e)
         {
+            if (e.RowIndex == -1 && e.ColumnIndex >= 0 && e.ColumnIndex < m_columns.Count && View is GridView gridView)
+            {
+                var column = m_columns[e.ColumnIndex];
+                var bounds = e.CellBounds;
+                if (gridView is BandedGridView bv && bv.OptionsView.ShowBands && bv.Bands.Count > 0) bounds = new Rectangle(bounds.X, bounds.Y + bounds.Height / 2, bounds.Width, bounds.Height / 2);
+                var info = new HeaderObjectInfoArgs(bounds, column.Caption, new Rectangle(bounds.X + 4, bounds.Y, Math.Max(0, bounds.Width - 20), bounds.Height));
+                if (column.SortOrder != ColumnSortOrder.None)
+                    info.InnerElements.Add(new DrawElementInfo(new SortGlyphPainter(column.SortOrder == ColumnSortOrder.Ascending), new ObjectInfoArgs(new Rectangle(bounds.Right - 14, bounds.Y + bounds.Height / 2 - 3, 8, 6))));
+                var appearance = new AppearanceObject();
+                appearance.Assign(column.AppearanceHeader);
+                e.PaintBackground(e.CellBounds, false);
+                if (gridView.RaiseCustomDrawColumnHeader(new ColumnHeaderCustomDrawEventArgs(new GraphicsCache(e.Graphics), column, info, appearance)))
+                {
+                    e.Handled = true;
+                    return;
+                }
+            }
             if (e.RowIndex != -1 || e.ColumnIndex < 0 || !(View is BandedGridView view) || !view.OptionsView.ShowBands || view.Bands.Count == 0) return;
             e.PaintBackground(e.CellBounds, false);
             var lower = new Rectangle(e.CellBounds.X, e.CellBounds.Y + e.CellBounds.Height / 2, e.CellBounds.Width, e.CellBounds.Height / 2);
@@ -492,16 +519,43 @@ namespace DevExpress.XtraGrid
         /// <summary>Opens the editor of the focused cell, unless the column is read-only or ShowingEditor cancels it.</summary>
         internal void ShowEditor()
         {
-            var view = View;
-            if (m_editor != null || view == null || m_grid.CurrentCell == null) return;
+            if (m_editor != null || !(View is GridView view) || m_grid.CurrentCell == null) return;
             int row = m_grid.CurrentCell.RowIndex, index = m_grid.CurrentCell.ColumnIndex;
             if (index >= m_columns.Count || m_grid.Columns[index] is DataGridViewCheckBoxColumn) return;
             var column = m_columns[index];
             if (!view.CanEdit(column) || !view.RaiseShowingEditor()) return;
-            var repository = (view as GridView)?.GetCellEditor(row, column, true) ?? column.ColumnEdit ?? new RepositoryItemTextEdit();
+            view.ActivateEditorInternal(CellInfo(view, row, index));
+        }
+
+        /// <summary>The shown cell at a row and column, with the cells it is merged with.</summary>
+        private GridCellInfo CellInfo(GridView view, int row, int index)
+        {
+            var column = m_columns[index];
+            var columnInfo = new GridColumnInfoArgs(column, m_grid.GetCellDisplayRectangle(index, -1, false));
+            Func<int, GridCellInfo> make = r => new GridCellInfo(columnInfo, r, m_grid.GetCellDisplayRectangle(index, r, false)) { CellValue = view.GetRowCellValue(r, column) };
+            int first = row, last = row;
+            while (first > 0 && view.MergesWithPrevious(first, column)) first--;
+            while (last + 1 < view.RowCount && view.MergesWithPrevious(last + 1, column)) last++;
+            if (first == last) return make(row);
+            var merged = new GridMergedCellInfo();
+            for (int r = first; r <= last; r++)
+            {
+                var cell = make(r);
+                cell.MergedCell = merged;
+                merged.MergedCells.Add(cell);
+            }
+            return merged.MergedCells[row - first];
+        }
+
+        /// <summary>Opens an editor made from the settings at the bounds, with the value.</summary>
+        internal void OpenEditor(GridView view, RepositoryItem repository, UpdateEditorInfoArgs args)
+        {
+            if (m_editor != null || view != m_mainView) return;
             var editor = repository.CreateEditor();
-            editor.EditValue = view.GetRowCellValue(row, column);
-            editor.Bounds = m_grid.GetCellDisplayRectangle(index, row, false);
+            editor.EditValue = args.EditValue;
+            editor.Bounds = args.Bounds;
+            if (args.MakeReadOnly) editor.ReadOnly = true;
+            if (args.Appearance != null && !args.Appearance.BackColor.IsEmpty) editor.BackColor = args.Appearance.BackColor;
             editor.KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Enter) { CloseEditor(); e.Handled = true; }
@@ -509,8 +563,6 @@ namespace DevExpress.XtraGrid
             };
             editor.Leave += (s, e) => CloseEditor();
             m_editor = editor;
-            m_editRow = row;
-            m_editColumn = column;
             m_grid.Controls.Add(editor);
             editor.Focus();
             if (editor.Controls.Count > 0) editor.Controls[0].Focus();
@@ -525,40 +577,84 @@ namespace DevExpress.XtraGrid
             m_editor = null;
             m_grid.Controls.Remove(editor);
             editor.Dispose();
+            (View as GridView)?.EditorClosed();
             View?.RaiseHiddenEditor();
             m_grid.Focus();
         }
 
-        /// <summary>Takes the editor's value into its cell once it passes ValidatingEditor; false when it does not.</summary>
+        /// <summary>Takes the editor's value into its cell; false when it does not pass validation.</summary>
         internal bool PostEditor()
         {
-            var view = View;
-            if (m_editor == null || view == null) return true;
-            var e = new BaseContainerValidateEditorEventArgs(m_editor.EditValue);
-            if (view.RaiseValidatingEditor(e))
-            {
-                try
-                {
-                    view.SetRowCellValue(m_editRow, m_editColumn, e.Value);
-                    m_editor.BackColor = SystemColors.Window;
-                    return true;
-                }
-                catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is ArgumentException || ex is OverflowException || ex is NotSupportedException)
-                {
-                    e.ErrorText = ex.Message;
-                }
-            }
-            var invalid = new InvalidValueExceptionEventArgs(e.ErrorText ?? "Invalid value", e.Value);
-            view.RaiseInvalidValue(invalid);
-            if (invalid.ExceptionMode == ExceptionMode.Ignore) return true;
+            return m_editor == null || !(View is GridView view) || view.PostEditorInternal();
+        }
+
+        /// <summary>Marks the open editor's value as refused, with the reason where one is to be shown.</summary>
+        internal void MarkEditorInvalid(string errorText)
+        {
+            if (m_editor == null) return;
             m_editor.BackColor = Color.MistyRose;
-            if (invalid.ExceptionMode == ExceptionMode.DisplayError) new ToolTip().Show(invalid.ErrorText, m_editor, 0, m_editor.Height, 3000);
-            return false;
+            if (!string.IsNullOrEmpty(errorText)) new ToolTip().Show(errorText, m_editor, 0, m_editor.Height, 3000);
         }
 
         private void CloseEditor()
         {
             if (m_editor != null && PostEditor()) HideEditor();
+        }
+
+        // ---- layout figures ----
+
+        internal GridViewRects GetViewRects(GridView view)
+        {
+            var rects = new GridViewRects { Client = ClientRectangle };
+            int header = m_grid.ColumnHeadersVisible ? m_grid.ColumnHeadersHeight : 0;
+            bool bands = view is BandedGridView bv && bv.OptionsView.ShowBands && bv.Bands.Count > 0;
+            rects.BandPanel = bands ? new Rectangle(0, 0, m_grid.Width, header / 2) : new Rectangle(0, 0, m_grid.Width, 0);
+            rects.ColumnPanel = new Rectangle(0, rects.BandPanel.Bottom, m_grid.Width, header - rects.BandPanel.Height);
+            rects.Rows = new Rectangle(0, header, m_grid.Width, Math.Max(0, m_grid.Height - header));
+            return rects;
+        }
+
+        internal IEnumerable<GridColumnInfoArgs> GetColumnInfos(GridView view)
+        {
+            if (view != m_mainView) yield break;
+            for (int i = 0; i < m_columns.Count; i++)
+            {
+                var r = m_grid.GetCellDisplayRectangle(i, -1, false);
+                if (r.Width > 0) yield return new GridColumnInfoArgs(m_columns[i], r);
+            }
+        }
+
+        // ---- dragging columns and bands in from a customization form ----
+
+        private GridDragManager DragManager
+        {
+            get { return ((View as GridView)?.Handler as GridHandler)?.DragManager; }
+        }
+
+        private void OnGridDragOver(object sender, DragEventArgs e)
+        {
+            var manager = DragManager;
+            var point = m_grid.PointToClient(new Point(e.X, e.Y));
+            e.Effect = DragDropEffects.None;
+            if (manager == null) return;
+            if (e.Data.GetData(typeof(BandedGridColumn)) is GridColumn column || (column = e.Data.GetData(typeof(GridColumn)) as GridColumn) != null)
+            {
+                if (manager.DragColumn(column, point, !column.Visible).Valid) e.Effect = DragDropEffects.Move;
+            }
+            else if (e.Data.GetData(typeof(GridBand)) is GridBand band && manager is BandedGridDragManager banded)
+            {
+                if (banded.DragBand(band, point).Valid) e.Effect = DragDropEffects.Move;
+            }
+        }
+
+        private void OnGridDragDrop(object sender, DragEventArgs e)
+        {
+            var manager = DragManager;
+            if (manager == null) return;
+            if (e.Data.GetData(typeof(BandedGridColumn)) is GridColumn column || (column = e.Data.GetData(typeof(GridColumn)) as GridColumn) != null)
+                manager.DropColumn(column);
+            else if (e.Data.GetData(typeof(GridBand)) is GridBand band && manager is BandedGridDragManager banded)
+                banded.DropBand(band);
         }
 
         /// <summary>A data grid that paints without flicker.</summary>

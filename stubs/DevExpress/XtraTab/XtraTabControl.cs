@@ -19,6 +19,8 @@ namespace DevExpress.XtraTab
             };
         }
 
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+
         public XtraTabPage SelectedTabPage
         {
             get { return SelectedPage; }
@@ -51,5 +53,11 @@ namespace DevExpress.XtraTab
         }
 
         public event TabPageChangedEventHandler SelectedPageChanged;
+
+        /// <summary>The pages, each added by its text.</summary>
+        public new XtraTabPageCollection TabPages
+        {
+            get { return new XtraTabPageCollection(this); }
+        }
     }
 }

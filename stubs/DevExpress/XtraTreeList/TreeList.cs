@@ -95,6 +95,9 @@ namespace DevExpress.XtraTreeList
 
         public ScrollVisibility VertScrollVisibility { get; set; }
 
+        /// <summary>The least width a column may take.</summary>
+        public int MinWidth { get; set; } = 20;
+
         public bool EnableDynamicLoading { get; set; } = true;
 
         public string FindFilterText { get; set; }
@@ -261,6 +264,13 @@ namespace DevExpress.XtraTreeList
         public void SetFocusedNode(TreeListNode node)
         {
             FocusedNode = node;
+        }
+
+        public void ClearSelection()
+        {
+            m_showing = true;
+            try { m_view.SelectedNode = null; }
+            finally { m_showing = false; }
         }
 
         public void ClearFocusedColumn()

@@ -1,6 +1,9 @@
-// Stands in for DevExpress: a list of a view's hidden items; double-clicking (or dragging out) one shows it.
+// Stands in for DevExpress: a list of a view's hidden items; double-clicking one shows it, dragging one out drops it on the grid.
+using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.LookAndFeel;
+using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors.Customization
 {
@@ -9,13 +12,22 @@ namespace DevExpress.XtraEditors.Customization
         protected CustomizationListBoxBase()
         {
             IntegralHeight = false;
+            Items = new CustomizationItems(this);
+            LookAndFeel = new UserLookAndFeel();
             DoubleClick += (s, e) => { if (SelectedItem != null) DoShowItem(SelectedItem); };
             MouseDown += (s, e) =>
             {
                 int index = IndexFromPoint(e.Location);
-                if (index >= 0 && e.Button == MouseButtons.Left && e.Clicks == 1) DoDragDrop(Items[index], e.Location);
+                if (index >= 0 && e.Button == MouseButtons.Left && e.Clicks == 1) DoDragDrop(base.Items[index], e.Location);
             };
         }
+
+        /// <summary>The items, with update blocks.</summary>
+        public new CustomizationItems Items { get; private set; }
+
+        public UserLookAndFeel LookAndFeel { get; private set; }
+
+        public ToolTipController ToolTipController { get; set; }
 
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
         {
@@ -29,10 +41,90 @@ namespace DevExpress.XtraEditors.Customization
         /// <summary>Shows a hidden item in its view.</summary>
         protected abstract void DoShowItem(object item);
 
-        /// <summary>Starts dragging an item out of the list.</summary>
+        /// <summary>Starts dragging an item out of the list (onto the grid).</summary>
         protected virtual void DoDragDrop(object dragItem, Point p)
         {
             base.DoDragDrop(dragItem, DragDropEffects.Move);
+            Populate();
+        }
+
+        /// <summary>The order of the items: by their text.</summary>
+        protected virtual IComparer CreateComparer()
+        {
+            return new CaptionComparer();
+        }
+
+        private class CaptionComparer : IComparer
+        {
+            public int Compare(object x, object y)
+            {
+                return string.Compare(x?.ToString(), y?.ToString(), System.StringComparison.CurrentCultureIgnoreCase);
+            }
+        }
+
+        internal ListBox.ObjectCollection BaseItems
+        {
+            get { return base.Items; }
+        }
+    }
+
+    public class CustomizationItems : IEnumerable
+    {
+        private readonly CustomizationListBoxBase m_list;
+
+        internal CustomizationItems(CustomizationListBoxBase list)
+        {
+            m_list = list;
+        }
+
+        public int Count
+        {
+            get { return m_list.BaseItems.Count; }
+        }
+
+        public object this[int index]
+        {
+            get { return m_list.BaseItems[index]; }
+        }
+
+        public int Add(object item)
+        {
+            return m_list.BaseItems.Add(item);
+        }
+
+        public void AddRange(object[] items)
+        {
+            m_list.BaseItems.AddRange(items);
+        }
+
+        public void Remove(object item)
+        {
+            m_list.BaseItems.Remove(item);
+        }
+
+        public void Clear()
+        {
+            m_list.BaseItems.Clear();
+        }
+
+        public bool Contains(object item)
+        {
+            return m_list.BaseItems.Contains(item);
+        }
+
+        public void BeginUpdate()
+        {
+            m_list.BeginUpdate();
+        }
+
+        public void EndUpdate()
+        {
+            m_list.EndUpdate();
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return m_list.BaseItems.GetEnumerator();
         }
     }
 }

@@ -72,6 +72,7 @@ namespace DevExpress.XtraGrid.Columns
 
         internal void ColumnVisibleChanged(GridColumn column)
         {
+            m_view.ColumnMoved(column);
             var shown = this.Where(c => c.Visible && c != column).OrderBy(c => c.VisibleIndexCore).ToList();
             if (column.Visible)
             {

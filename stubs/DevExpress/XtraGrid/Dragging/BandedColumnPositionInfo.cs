@@ -1,12 +1,25 @@
-// Stands in for DevExpress (DevExpress.XtraGrid.Dragging.BandedColumnPositionInfo): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
+// Stands in for DevExpress: where a dragged column of a banded view would drop: its band and place in it.
+using DevExpress.XtraGrid.Views.BandedGrid;
 
 namespace DevExpress.XtraGrid.Dragging
 {
     public class BandedColumnPositionInfo : ColumnPositionInfo
     {
+        protected GridBand fBand;
+
+        public GridBand Band
+        {
+            get { return fBand; }
+        }
+
+        internal void SetBand(GridBand band)
+        {
+            fBand = band;
+        }
+
+        public override bool IsEquals(PositionInfo pi)
+        {
+            return base.IsEquals(pi) && ((BandedColumnPositionInfo)pi).fBand == fBand;
+        }
     }
 }

@@ -1,9 +1,4 @@
-// Stands in for DevExpress (DevExpress.XtraGrid.Dragging.ColumnPositionInfo): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-
+// Stands in for DevExpress: where a dragged column would drop.
 namespace DevExpress.XtraGrid.Dragging
 {
     public class ColumnPositionInfo : PositionInfo

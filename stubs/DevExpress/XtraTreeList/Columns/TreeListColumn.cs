@@ -85,6 +85,10 @@ namespace DevExpress.XtraTreeList.Columns
 
         public bool AllowSort { get; set; } = true;
 
+        public bool AllowFocus { get; set; } = true;
+
+        public bool FixedWidth { get; set; }
+
         public bool ReadOnly { get; set; }
     }
 

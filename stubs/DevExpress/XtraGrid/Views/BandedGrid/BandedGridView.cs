@@ -51,6 +51,21 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             return shown;
         }
 
+        public new DevExpress.XtraGrid.Views.BandedGrid.ViewInfo.BandedGridViewInfo ViewInfo
+        {
+            get { return (DevExpress.XtraGrid.Views.BandedGrid.ViewInfo.BandedGridViewInfo)ViewInfoCore; }
+        }
+
+        internal override DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo CreateViewInfo()
+        {
+            return new DevExpress.XtraGrid.Views.BandedGrid.ViewInfo.BandedGridViewInfo(this);
+        }
+
+        protected override DevExpress.XtraGrid.Views.Base.Handler.BaseViewHandler CreateHandler()
+        {
+            return new DevExpress.XtraGrid.Views.BandedGrid.Handler.BandedGridHandler(this);
+        }
+
         protected override CustomizationForm CreateCustomizationForm()
         {
             return new BandedCustomizationForm(this);

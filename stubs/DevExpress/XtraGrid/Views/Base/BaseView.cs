@@ -79,6 +79,18 @@ namespace DevExpress.XtraGrid.Views.Base
             return GridControl == null || GridControl.PostEditor();
         }
 
+        /// <summary>The look of the view's parts (its editors take it).</summary>
+        protected DevExpress.LookAndFeel.UserLookAndFeel ElementsLookAndFeel
+        {
+            get { return GridControl?.LookAndFeel ?? DevExpress.LookAndFeel.UserLookAndFeel.Default; }
+        }
+
+        /// <summary>Draws a row again.</summary>
+        public void InvalidateRow(int rowHandle)
+        {
+            if (this is ColumnView view) GridControl?.RefreshRow(view, rowHandle);
+        }
+
         public void CloseEditor()
         {
             if (PostEditor()) HideEditor();

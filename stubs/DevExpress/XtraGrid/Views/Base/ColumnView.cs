@@ -110,6 +110,26 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public event EventHandler RowCountChanged;
 
+        /// <summary>Raised when a column moves (while not held back).</summary>
+        public event EventHandler ColumnPositionChanged;
+
+        private int m_columnPositionLock;
+
+        private void LockRaiseColumnPositionChanged()
+        {
+            m_columnPositionLock++;
+        }
+
+        private void UnlockRaiseColumnPositionChanged()
+        {
+            if (m_columnPositionLock > 0) m_columnPositionLock--;
+        }
+
+        private void RaiseColumnPositionChanged(GridColumn column)
+        {
+            if (m_columnPositionLock == 0) ColumnPositionChanged?.Invoke(column, EventArgs.Empty);
+        }
+
         public event EventHandler ColumnFilterChanged;
 
         // ---- filter ----
@@ -308,6 +328,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual GridColumn CreateColumn()
         {
             return new GridColumn();
+        }
+
+        internal void ColumnMoved(GridColumn column)
+        {
+            RaiseColumnPositionChanged(column);
         }
 
         // ---- focus ----

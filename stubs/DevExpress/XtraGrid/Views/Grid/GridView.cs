@@ -10,6 +10,11 @@ using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid.Customization;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+using DevExpress.XtraGrid.Views.Base.Handler;
+using DevExpress.XtraGrid.Views.Grid.Handler;
+using DevExpress.XtraEditors.Container;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
@@ -54,6 +59,137 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event EventHandler HideCustomizationForm;
 
         public event CustomColumnSortEventHandler CustomColumnGroup;
+
+        public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
+
+        /// <summary>The cell whose editor is open.</summary>
+        protected GridCellInfo fEditingCell;
+
+        private BaseViewHandler m_handler;
+        private GridViewInfo m_viewInfo;
+
+        /// <summary>The layout of the shown view.</summary>
+        public GridViewInfo ViewInfo
+        {
+            get { return ViewInfoCore; }
+        }
+
+        internal virtual GridViewInfo ViewInfoCore
+        {
+            get { return m_viewInfo ?? (m_viewInfo = CreateViewInfo()); }
+        }
+
+        internal virtual GridViewInfo CreateViewInfo()
+        {
+            return new GridViewInfo(this);
+        }
+
+        internal BaseViewHandler Handler
+        {
+            get { return m_handler ?? (m_handler = CreateHandler()); }
+        }
+
+        protected virtual BaseViewHandler CreateHandler()
+        {
+            return new GridHandler(this);
+        }
+
+        // ---- editing ----
+
+        internal void ActivateEditorInternal(GridCellInfo cell)
+        {
+            ActivateEditor(cell);
+        }
+
+        /// <summary>Opens the editor of a cell.</summary>
+        protected virtual void ActivateEditor(GridCellInfo cell)
+        {
+            if (cell == null) return;
+            fEditingCell = cell;
+            var editor = RequestCellEditor(cell);
+            ViewInfo.UpdateCellAppearance(cell);
+            ViewInfo.RequestCellEditViewInfo(cell);
+            UpdateEditor(editor, new UpdateEditorInfoArgs(GetColumnReadOnly(cell.Column), cell.CellValueRect, cell.Appearance, cell.CellValue, ElementsLookAndFeel, cell.ViewInfo.ErrorIconText, cell.ViewInfo.ErrorIcon));
+        }
+
+        /// <summary>The editor of a cell: the column's, a CustomRowCellEdit handler's, else a text editor.</summary>
+        protected RepositoryItem RequestCellEditor(GridCellInfo cell)
+        {
+            cell.Editor = GetCellEditor(cell.RowHandle, cell.Column, true) ?? new RepositoryItemTextEdit();
+            return cell.Editor;
+        }
+
+        /// <summary>Opens an editor where the arguments say.</summary>
+        protected void UpdateEditor(RepositoryItem editor, UpdateEditorInfoArgs args)
+        {
+            GridControl?.OpenEditor(this, editor, args);
+        }
+
+        protected AppearanceObject GetEditorAppearance()
+        {
+            var appearance = new AppearanceObject();
+            appearance.Assign(Appearance.FocusedCell);
+            return appearance;
+        }
+
+        protected bool GetColumnReadOnly(GridColumn column)
+        {
+            return !CanEdit(column);
+        }
+
+        /// <summary>The value in the open editor.</summary>
+        protected object EditingValue
+        {
+            get { return ActiveEditor?.EditValue; }
+        }
+
+        /// <summary>The editor's value as the column takes it.</summary>
+        protected object ExtractEditingValue(GridColumn column, object value)
+        {
+            return value is string s && s.Length == 0 && column.UnboundType != DevExpress.Data.UnboundColumnType.String ? null : value;
+        }
+
+        internal bool PostEditorInternal()
+        {
+            return PostEditor(true);
+        }
+
+        /// <summary>Takes the open editor's value into its cell once it passes ValidatingEditor.</summary>
+        protected virtual bool PostEditor(bool causeValidation)
+        {
+            if (!IsEditing || fEditingCell == null) return true;
+            var e = new BaseContainerValidateEditorEventArgs(EditingValue);
+            if (!causeValidation || RaiseValidatingEditor(e))
+            {
+                try
+                {
+                    SetRowCellValue(fEditingCell.RowHandle, fEditingCell.Column, ExtractEditingValue(fEditingCell.Column, e.Value));
+                    return true;
+                }
+                catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is ArgumentException || ex is OverflowException || ex is NotSupportedException)
+                {
+                    e.ErrorText = ex.Message;
+                }
+            }
+            var invalid = new InvalidValueExceptionEventArgs(e.ErrorText ?? "Invalid value", e.Value);
+            RaiseInvalidValue(invalid);
+            if (invalid.ExceptionMode == ExceptionMode.Ignore) return true;
+            GridControl?.MarkEditorInvalid(invalid.ExceptionMode == ExceptionMode.DisplayError ? invalid.ErrorText : null);
+            return false;
+        }
+
+        internal void EditorClosed()
+        {
+            fEditingCell = null;
+        }
+
+        /// <summary>Lets a CustomDrawColumnHeader handler draw a header; true when it did.</summary>
+        internal bool RaiseCustomDrawColumnHeader(ColumnHeaderCustomDrawEventArgs e)
+        {
+            if (CustomDrawColumnHeader == null) return false;
+            CustomDrawColumnHeader(this, e);
+            return e.Handled;
+        }
 
         /// <summary>What lies at a point of the grid control.</summary>
         public GridHitInfo CalcHitInfo(Point point)

@@ -1,7 +1,6 @@
-// Stands in for DevExpress: the customization form of a banded view: tabs listing the hidden columns and the hidden bands.
-using System;
+// Stands in for DevExpress: the customization form of a banded view: a tab of hidden bands and a tab of hidden columns.
 using System.Windows.Forms;
-using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraEditors.Customization;
 using DevExpress.XtraGrid.Views.Grid.Customization;
 using DevExpress.XtraTab;
 
@@ -9,20 +8,15 @@ namespace DevExpress.XtraGrid.Views.BandedGrid.Customization
 {
     public class BandedCustomizationForm : CustomizationForm
     {
+        private ColumnCustomizationListBox _columns;
+        private BandCustomizationListBox _bands;
+        private XtraTabControl tabControl;
+        private XtraTabPage columnsPage;
+        private XtraTabPage bandsPage;
+        private Control searchBox;
+
         public BandedCustomizationForm(BandedGridView view) : base(view)
         {
-            Controls.Remove(Columns);
-            TabControl = new XtraTabControl { Dock = DockStyle.Fill };
-            ColumnsPage = new XtraTabPage { Text = "Columns" };
-            BandsPage = new XtraTabPage { Text = "Bands" };
-            Bands = new BandCustomizationListBox(this) { Dock = DockStyle.Fill };
-            ColumnsPage.Controls.Add(CreateColumnsPageContent());
-            BandsPage.Controls.Add(Bands);
-            TabControl.TabPages.Add(ColumnsPage);
-            TabControl.TabPages.Add(BandsPage);
-            TabControl.SelectedPageChanged += OnTabSelectedPageChanged;
-            Controls.Add(TabControl);
-            Bands.Populate();
         }
 
         public new BandedGridView View
@@ -30,32 +24,52 @@ namespace DevExpress.XtraGrid.Views.BandedGrid.Customization
             get { return (BandedGridView)base.View; }
         }
 
-        protected XtraTabControl TabControl { get; private set; }
-
-        protected XtraTabPage ColumnsPage { get; private set; }
-
-        protected XtraTabPage BandsPage { get; private set; }
-
-        /// <summary>The list of hidden bands.</summary>
-        public BandCustomizationListBox Bands { get; private set; }
-
-        /// <summary>The content of the columns tab: the list of hidden columns.</summary>
-        protected virtual Control CreateColumnsPageContent()
+        public override ColumnCustomizationListBox Columns
         {
-            Columns.Dock = DockStyle.Fill;
-            return Columns;
+            get { return _columns; }
+        }
+
+        public BandCustomizationListBox Bands
+        {
+            get { return _bands; }
+        }
+
+        protected XtraTabControl TabControl
+        {
+            get { return tabControl; }
+        }
+
+        /// <summary>The search box over the lists, where one is shown.</summary>
+        protected Control SearchBox
+        {
+            get { return searchBox; }
+        }
+
+        protected override void CreateListBox()
+        {
+            tabControl = new XtraTabControl { Dock = DockStyle.Fill };
+            bandsPage = new XtraTabPage { Text = "Bands" };
+            columnsPage = new XtraTabPage { Text = "Columns" };
+            _bands = new BandCustomizationListBox(this) { Dock = DockStyle.Fill };
+            _columns = new ColumnCustomizationListBox(this) { Dock = DockStyle.Fill };
+            bandsPage.Controls.Add(_bands);
+            columnsPage.Controls.Add(_columns);
+            tabControl.TabPages.Add(bandsPage);
+            tabControl.TabPages.Add(columnsPage);
+            tabControl.SelectedPageChanged += OnTabSelectedPageChanged;
+            Controls.Add(tabControl);
+            SetActiveListBox(_bands);
         }
 
         protected virtual void OnTabSelectedPageChanged(object sender, TabPageChangedEventArgs e)
         {
-            UpdateListBox();
+            SetActiveListBox(e.Page != null && e.Page == bandsPage ? (CustomizationListBoxBase)_bands : _columns);
         }
 
-        /// <summary>Fills both lists again.</summary>
-        protected virtual void UpdateListBox()
+        public override void UpdateListBox()
         {
-            Columns.Populate();
-            Bands.Populate();
+            _columns?.Populate();
+            _bands?.Populate();
         }
     }
 }

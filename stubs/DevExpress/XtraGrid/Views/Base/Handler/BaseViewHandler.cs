@@ -1,12 +1,15 @@
-// Stands in for DevExpress (DevExpress.XtraGrid.Views.Base.Handler.BaseViewHandler): written from the calls our parts make.
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
+// Stands in for DevExpress: handles the mouse and drag-and-drop work of a view.
+using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.XtraGrid.Views.Base.Handler
 {
     public class BaseViewHandler
     {
+        public BaseViewHandler(BaseView view)
+        {
+            View = view;
+        }
+
+        public BaseView View { get; private set; }
     }
 }

@@ -1,6 +1,7 @@
-// Stands in for DevExpress: the form that lists a view's hidden columns; checking one shows it again.
+// Stands in for DevExpress: the form that lists a view's hidden columns; double-clicking or dragging one onto the grid shows it.
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Customization;
 using DevExpress.XtraGrid.Views.Grid;
 
 namespace DevExpress.XtraGrid.Views.Grid.Customization
@@ -16,24 +17,38 @@ namespace DevExpress.XtraGrid.Views.Grid.Customization
             FormBorderStyle = FormBorderStyle.SizableToolWindow;
             ShowInTaskbar = false;
             SetDefaultFormSize();
-            m_columns = CreateColumnsListBox();
-            m_columns.Dock = DockStyle.Fill;
-            Controls.Add(m_columns);
-            m_columns.Populate();
+            CreateListBox();
+            UpdateListBox();
         }
 
         public GridView View { get; private set; }
 
         /// <summary>The list of hidden columns.</summary>
-        public ColumnCustomizationListBox Columns
+        public virtual ColumnCustomizationListBox Columns
         {
             get { return m_columns; }
-            protected set { m_columns = value; }
         }
 
-        protected virtual ColumnCustomizationListBox CreateColumnsListBox()
+        /// <summary>The list the form shows now.</summary>
+        public CustomizationListBoxBase ActiveListBox { get; private set; }
+
+        protected void SetActiveListBox(CustomizationListBoxBase listBox)
         {
-            return new ColumnCustomizationListBox(this);
+            ActiveListBox = listBox;
+        }
+
+        /// <summary>Makes the form's lists.</summary>
+        protected virtual void CreateListBox()
+        {
+            m_columns = new ColumnCustomizationListBox(this) { Dock = DockStyle.Fill };
+            Controls.Add(m_columns);
+            SetActiveListBox(m_columns);
+        }
+
+        /// <summary>Fills the lists again.</summary>
+        public virtual void UpdateListBox()
+        {
+            Columns?.Populate();
         }
 
         protected virtual void SetDefaultFormSize()

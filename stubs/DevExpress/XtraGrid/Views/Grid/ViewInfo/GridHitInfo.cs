@@ -14,6 +14,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         ColumnEdge,
         Band,
         GroupPanel,
+        CustomizationForm,
         EmptyRow
     }
 
@@ -52,6 +53,12 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public bool InColumnPanel
         {
             get { return HitTest == GridHitTest.Column || HitTest == GridHitTest.ColumnEdge; }
+        }
+
+        /// <summary>True when the point is on a column header that is grouped.</summary>
+        public bool InGroupColumn
+        {
+            get { return InColumn && Column != null && Column.GroupIndex >= 0; }
         }
 
         public bool InGroupPanel
