@@ -169,6 +169,15 @@ namespace DevExpress.XtraTreeList
             return node;
         }
 
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, CheckState checkState, object tag)
+        {
+            BeginUpdate();
+            var node = AppendNode(nodeData, parentNode, tag);
+            node.CheckState = checkState;
+            EndUpdate();
+            return node;
+        }
+
         public TreeListNode AppendNode(object nodeData, int parentNodeId)
         {
             return AppendNode(nodeData, FindNodeByID(parentNodeId));

@@ -3,6 +3,8 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraTreeList
 {
+    public enum FilterPopupMode { Default, List, CheckedList }
+
     public enum ScrollVisibility { Auto, Always, Never }
 
     public enum TreeListEditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused, DoubleClick }

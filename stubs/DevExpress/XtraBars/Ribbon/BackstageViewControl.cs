@@ -12,6 +12,7 @@ namespace DevExpress.XtraBars.Ribbon
     {
         private readonly FlowLayoutPanel m_itemsPane = new FlowLayoutPanel { Dock = DockStyle.Left, Width = 200, FlowDirection = FlowDirection.TopDown, WrapContents = false };
         private readonly Panel m_contentPane = new Panel { Dock = DockStyle.Fill };
+        private readonly Button m_backButton = new Button { Text = "\u2190", Width = 190, FlatStyle = FlatStyle.Flat };
         private BackstageViewTabItem m_selectedTab;
         private RibbonControl m_ownerControl;
 
@@ -20,14 +21,20 @@ namespace DevExpress.XtraBars.Ribbon
             Items = new BackstageViewItemCollection(this);
             Visible = false;
             Dock = DockStyle.Fill;
-            var back = new Button { Text = "\u2190", Width = 190, FlatStyle = FlatStyle.Flat };
-            back.Click += (s, e) => Close();
-            m_itemsPane.Controls.Add(back);
+            m_backButton.Click += (s, e) => Close();
+            m_itemsPane.Controls.Add(m_backButton);
             base.Controls.Add(m_contentPane);
             base.Controls.Add(m_itemsPane);
         }
 
         public BackstageViewItemCollection Items { get; private set; }
+
+        /// <summary>Whether the button that closes the view may be used.</summary>
+        public bool BackButtonEnabled
+        {
+            get { return m_backButton.Enabled; }
+            set { m_backButton.Enabled = value; }
+        }
 
         public BackstageViewPaintStyle PaintStyle { get; set; }
 

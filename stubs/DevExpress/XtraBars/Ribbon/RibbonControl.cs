@@ -74,7 +74,7 @@ namespace DevExpress.XtraBars.Ribbon
 
         public BarItemLinkCollection PageHeaderItemLinks { get; private set; }
 
-        public RibbonStatusBar StatusBar { get; private set; }
+        public RibbonStatusBar StatusBar { get; set; }
 
         public BarButtonItem ExpandCollapseItem { get; private set; }
 
@@ -158,7 +158,7 @@ namespace DevExpress.XtraBars.Ribbon
             else if (ApplicationButtonDropDownControl is PopupMenu menu) menu.ShowPopup(PointToScreen(new Point(0, m_header.Height)));
         }
 
-        public void HideApplicationButtonContentControl()
+        public virtual void HideApplicationButtonContentControl()
         {
             if (ApplicationButtonDropDownControl is BackstageViewControl backstage) backstage.Close();
             else if (ApplicationButtonDropDownControl is PopupMenu menu) menu.HidePopup();

@@ -7,7 +7,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors.Customization
 {
-    public abstract class CustomizationListBoxBase : ListBox
+    public abstract class CustomizationListBoxBase : ListBoxControl
     {
         protected CustomizationListBoxBase()
         {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
+using DevExpress.XtraTreeList;
 
 namespace DevExpress.XtraTreeList.Columns
 {
@@ -90,13 +91,6 @@ namespace DevExpress.XtraTreeList.Columns
         public bool FixedWidth { get; set; }
 
         public bool ReadOnly { get; set; }
-    }
-
-    public enum FilterPopupMode
-    {
-        Default,
-        List,
-        CheckedList
     }
 
     public enum AutoFilterCondition

@@ -41,10 +41,14 @@ namespace DevExpress.XtraTreeList.Nodes
             get { return ParentNode == null ? 0 : ParentNode.Level + 1; }
         }
 
+        /// <summary>True when the node has (or is marked to get, on expanding) child nodes.</summary>
         public bool HasChildren
         {
-            get { return Nodes.Count > 0 || (Data != null && !ChildrenLoaded && TreeList.HasVirtualChildren(this)); }
+            get { return Nodes.Count > 0 || m_hasChildren || (Data != null && !ChildrenLoaded && TreeList.HasVirtualChildren(this)); }
+            set { m_hasChildren = value; TreeList.NodeChanged(this, true); }
         }
+
+        private bool m_hasChildren;
 
         public int StateImageIndex { get; set; } = -1;
 
