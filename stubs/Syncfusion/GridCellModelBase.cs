@@ -1,10 +1,6 @@
 // Stand-in for the Syncfusion Windows Forms grid: GridCellModelBase (Syncfusion.Windows.Forms.Grid), written from what our callers use.
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Imaging;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 
@@ -36,14 +32,6 @@ namespace Syncfusion.Windows.Forms.Grid
         public Size ButtonBarSize { get; set; }
 
         public abstract GridCellRendererBase CreateRenderer(GridControlBase control);
-
-        /// <summary>
-        /// The size a cell's text needs.
-        /// </summary>
-        public Size QueryPrefferedClientSize(Graphics g, int rowIndex, int colIndex, GridStyleInfo style, GridQueryBounds queryBounds)
-        {
-            return OnQueryPrefferedClientSize(g, rowIndex, colIndex, style, queryBounds);
-        }
 
         protected virtual Size OnQueryPrefferedClientSize(Graphics g, int rowIndex, int colIndex, GridStyleInfo style, GridQueryBounds queryBounds)
         {
