@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 using Cyvovo.Core.Model;
+using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.PresentAs.Dgn

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Core.Math;
 using Quadri.Math;
 
 namespace Cyvovo.Novapoint.Core.PresentAs.Dgn

@@ -102,6 +102,25 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void OverlappingPolygonsShareTheirCommonAreaButTouchingOnesDoNot()
+        {
+            var square = new Polygon2D { new Point2D(0, 0), new Point2D(4, 0), new Point2D(4, 4), new Point2D(0, 4) };
+            var overlap = new List<Polygon2D>();
+            Assert.Equal(1, Intersection.PolygonPolygon(square,
+                new Polygon2D { new Point2D(6, 6), new Point2D(2, 6), new Point2D(2, 2), new Point2D(6, 2) }, overlap));
+            Assert.Single(overlap);
+            Assert.Equal(4.0, overlap[0].GetArea(), 9);
+            Assert.True(overlap[0].IsPointInside(new Point2D(3, 3)));
+
+            var none = new List<Polygon2D>();
+            Assert.Equal(0, Intersection.PolygonPolygon(square,
+                new Polygon2D { new Point2D(4, 0), new Point2D(8, 0), new Point2D(8, 4), new Point2D(4, 4) }, none));
+            Assert.Equal(0, Intersection.PolygonPolygon(square,
+                new Polygon2D { new Point2D(10, 0), new Point2D(14, 0), new Point2D(14, 4) }, none));
+            Assert.Empty(none);
+        }
+
+        [Fact]
         public void TriangulatedSurfaceCoversTheRingLessItsHole()
         {
             // A tilted 10 x 10 square (rising 1 in 2 towards north) with a 2 x 2 hole.

@@ -48,6 +48,16 @@ namespace Cyvovo.Core.Math
             }
         }
 
+        /// <summary>
+        /// The smallest box holding both boxes.
+        /// </summary>
+        public static BoundingBox3D operator +(BoundingBox3D a, BoundingBox3D b)
+        {
+            return new BoundingBox3D(
+                new Point3D(System.Math.Min(a.MinPoint.X, b.MinPoint.X), System.Math.Min(a.MinPoint.Y, b.MinPoint.Y), System.Math.Min(a.MinPoint.Z, b.MinPoint.Z)),
+                new Point3D(System.Math.Max(a.MaxPoint.X, b.MaxPoint.X), System.Math.Max(a.MaxPoint.Y, b.MaxPoint.Y), System.Math.Max(a.MaxPoint.Z, b.MaxPoint.Z)));
+        }
+
         public override string ToString() => $"{MinPoint} - {MaxPoint}";
     }
 }

@@ -27,6 +27,14 @@ namespace Cyvovo.Core.Math
         {
         }
 
+        /// <summary>
+        /// The plane point <paramref name="point"/> at height 0.
+        /// </summary>
+        public Point3D(Point2D point)
+            : this(point.X, point.Y, 0.0)
+        {
+        }
+
         public Point3D(Point3D point)
             : this(point.X, point.Y, point.Z)
         {

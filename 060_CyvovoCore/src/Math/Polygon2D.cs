@@ -38,7 +38,7 @@ namespace Cyvovo.Core.Math
         /// <summary>
         /// The enclosed area, positive for a counter-clockwise ring and negative for a clockwise one.
         /// </summary>
-        private double GetSignedArea()
+        internal double GetSignedArea()
         {
             double twice = 0.0;
             for (int i = 0; i < Count; i++)

@@ -13,7 +13,7 @@ namespace Cyvovo.Novapoint.Core
 	/// </summary>
 	public class ApplyPointGeometryCommand : ApplySpatialToFeatureCommandBase
 	{
-		Point3D m_NewPointValue = null;
+		Point3D m_NewPointValue;
 
 		public ApplyPointGeometryCommand ( Future<QuadriFeatureItem> futureFeatureItem, QuadriSpatialAttributeType spatialAttributeType, Point3D newPointValue )
 			: base ( futureFeatureItem, spatialAttributeType )

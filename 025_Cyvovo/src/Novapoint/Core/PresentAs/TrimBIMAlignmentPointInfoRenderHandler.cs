@@ -501,7 +501,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                 return new Font(new FontFamily(TextInfo.font), (float)System.Math.Max(20, TextInfo.height / 2));
             }
 
-            Cyvovo.Novapoint.Core.UI.TraversalType m_TraversalType;
+            Cyvovo.Core.UI.ObjectRenderSystem.TraversalType m_TraversalType;
             IObjectItem m_Item;
             public override bool BeginRenderObject(IObjectItem objectItem, RenderArgs args, TraversalType traversalType)
             {

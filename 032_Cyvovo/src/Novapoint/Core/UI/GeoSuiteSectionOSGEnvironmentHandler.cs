@@ -11,6 +11,7 @@ using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSG;
 
+using Cyvovo.Core.Math;
 using Quadri.Math;
 
 namespace Cyvovo.Novapoint.Core.UI

@@ -328,7 +328,7 @@ namespace Cyvovo.Beldalio.ImportExport
             Matrix3D trans3 = new Matrix3D(Matrix3D.TranslateType.Move, globalCRS.DeltaX, globalCRS.DeltaY, globalCRS.DeltaZ);
 
             // matrix 4
-            Cyvovo.Core.Math.Angle angle = new Core.Math.Angle();
+            Cyvovo.Core.Math.Angle angle = new Cyvovo.Core.Math.Angle();
             // A true north of 30 degrees gives a rotation of 330 degrees about Z, so turning by
             // minus true north is expressed as a positive angle below 360.
             angle.Degrees = 360 - globalCRS.TrueNorth; // rotate clock wise 
