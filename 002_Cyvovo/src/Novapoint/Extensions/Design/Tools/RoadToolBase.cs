@@ -31,7 +31,6 @@ using Cyvovo.Novapoint.Extensions.Design.Controls;
 using Cyvovo.Novapoint.Extensions.Design.Handlers;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Extensions.Design.TaskPerformers;
-using SurfaceDescriptionWrapper = Cyvovo.Novapoint.Core.Math.SurfaceDescriptionWrapper;
 
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Extensions.Design.Gis;
