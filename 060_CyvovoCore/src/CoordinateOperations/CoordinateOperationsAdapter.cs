@@ -23,9 +23,9 @@ namespace Cyvovo.Core.CoordinateOperations
         private readonly CoordinateTransformationFactory m_TransformationFactory = new CoordinateTransformationFactory();
 
         /// <summary>
-        /// The coordinate systems read from their well-known texts, by EPSG id.
+        /// The coordinate systems read so far, by their well-known text.
         /// </summary>
-        private readonly Dictionary<int, CoordinateSystem> m_Systems = new Dictionary<int, CoordinateSystem>();
+        private readonly Dictionary<string, CoordinateSystem> m_Systems = new Dictionary<string, CoordinateSystem>();
 
         public CoordinateOperationsAdapter(string name)
         {
@@ -115,35 +115,29 @@ namespace Cyvovo.Core.CoordinateOperations
 
         private CoordinateSystem CreateSystem(GeodeticParameterManager manager, int epsgId)
         {
-            lock (m_Systems)
-            {
-                CoordinateSystem system;
-                if (!m_Systems.TryGetValue(epsgId, out system))
-                {
-                    system = ReadSystem(manager, epsgId);
-                    if (system != null)
-                        m_Systems[epsgId] = system;
-                }
-                return system;
-            }
-        }
-
-        private CoordinateSystem ReadSystem(GeodeticParameterManager manager, int epsgId)
-        {
             GeodeticParameter_Projected projected = manager.AllProjectedGeodeticParameters
                 .FirstOrDefault(p => IsOwn(p) && p.EpsgId == epsgId && !string.IsNullOrEmpty(p.Wkt));
             string wkt = projected?.Wkt
                 ?? manager.AllGeodeticGeodeticParameters.FirstOrDefault(g => IsOwn(g) && g.Id == epsgId && !string.IsNullOrEmpty(g.Wkt))?.Wkt;
             if (wkt == null)
                 return null;
-            try
+
+            lock (m_Systems)
             {
-                return m_SystemFactory.CreateFromWkt(wkt);
-            }
-            catch (Exception ex)
-            {
-                m_Log.Error("Invalid well-known text of EPSG " + epsgId, ex);
-                return null;
+                CoordinateSystem system;
+                if (m_Systems.TryGetValue(wkt, out system))
+                    return system;
+                try
+                {
+                    system = m_SystemFactory.CreateFromWkt(wkt);
+                }
+                catch (Exception ex)
+                {
+                    m_Log.Error("Invalid well-known text of EPSG " + epsgId, ex);
+                    return null;
+                }
+                m_Systems[wkt] = system;
+                return system;
             }
         }
 
