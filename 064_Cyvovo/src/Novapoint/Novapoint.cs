@@ -698,6 +698,10 @@ namespace Cyvovo.Novapoint
 
             InitializeConfigurationHandlers();
 
+            // With the file handlers registered, the installed configuration files the user has
+            // no copy of are copied to the user's folder (after a reset, all of them again).
+            UpdateConfiguration(commandLine);
+
             // Turning off the developer appender depends on DebugSettings, which
             // OnInitConfiguration creates. That method must therefore run before OnStart.
             if (!DebugSettings.ShowDeveloperInfo)
