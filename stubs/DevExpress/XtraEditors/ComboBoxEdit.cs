@@ -85,7 +85,7 @@ namespace DevExpress.XtraEditors
             m_box.DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
             m_box.Enabled = !Properties.ReadOnly;
             m_box.MaxDropDownItems = System.Math.Max(1, Properties.DropDownRows);
-            int index = m_box.Items.IndexOf(EditValue);
+            int index = EditValue == null ? -1 : m_box.Items.IndexOf(EditValue);
             m_box.SelectedIndex = index;
             if (index < 0 && m_box.DropDownStyle == ComboBoxStyle.DropDown) m_box.Text = Properties.GetDisplayText(EditValue);
         }

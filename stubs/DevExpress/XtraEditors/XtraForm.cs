@@ -6,6 +6,13 @@ namespace DevExpress.XtraEditors
 {
     public class XtraForm : Form
     {
+        public XtraForm()
+        {
+            IconOptions = new FormIconOptions(this);
+        }
+
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+
+        public FormIconOptions IconOptions { get; private set; }
     }
 }

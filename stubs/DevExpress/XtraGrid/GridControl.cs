@@ -70,6 +70,7 @@ namespace DevExpress.XtraGrid
             m_grid.DoubleClick += (s, e) => MainView?.RaiseDoubleClick();
             m_grid.Scroll += (s, e) => CloseEditor();
             m_grid.AllowDrop = true;
+            m_grid.HandleCreated += (s, e) => { if (View != null) ShowFocus(View); };
             m_grid.DragOver += OnGridDragOver;
             m_grid.DragDrop += OnGridDragDrop;
             Controls.Add(m_grid);
@@ -195,8 +196,12 @@ namespace DevExpress.XtraGrid
             m_showing = true;
             try
             {
-                if (layout || m_grid.ColumnCount != ShownColumns(cv).Count) ShowColumns(cv);
-                m_grid.RowCount = cv.RowCount;
+                if (layout || m_grid.ColumnCount != ShownColumns(cv).Count)
+                {
+                    m_grid.RowCount = 0;
+                    ShowColumns(cv);
+                }
+                if (m_grid.ColumnCount > 0) m_grid.RowCount = cv.RowCount;
                 ShowSelection(cv);
                 m_grid.Invalidate();
             }
@@ -265,10 +270,10 @@ namespace DevExpress.XtraGrid
 
         internal void ShowFocus(ColumnView view)
         {
-            if (view != m_mainView || m_showing) return;
+            if (view != m_mainView || m_showing || !m_grid.IsHandleCreated) return;
             int row = view.FocusedRowHandle;
             int column = view.FocusedColumn != null ? m_columns.IndexOf(view.FocusedColumn) : -1;
-            if (row < 0 || row >= m_grid.RowCount || m_grid.ColumnCount == 0) return;
+            if (row < 0 || row >= m_grid.Rows.Count || m_grid.ColumnCount == 0) return;
             if (column < 0) column = m_grid.CurrentCell != null ? m_grid.CurrentCell.ColumnIndex : 0;
             if (m_grid.CurrentCell != null && m_grid.CurrentCell.RowIndex == row && m_grid.CurrentCell.ColumnIndex == column) return;
             m_showing = true;
@@ -276,7 +281,7 @@ namespace DevExpress.XtraGrid
             {
                 if (m_grid.Columns[column].Visible) m_grid.CurrentCell = m_grid[column, row];
             }
-            catch (InvalidOperationException)
+            catch (Exception ex) when (ex is InvalidOperationException || ex is ArgumentOutOfRangeException)
             {
                 // the grid refuses to move its current cell while it is busy; the focus stays in the view
             }

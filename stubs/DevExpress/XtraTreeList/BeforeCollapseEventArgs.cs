@@ -12,6 +12,7 @@ namespace DevExpress.XtraTreeList
     {
         public BeforeCollapseEventArgs(TreeListNode node) : base(node)
         {
+            CanCollapse = true;
         }
 
         public bool CanCollapse { get; set; }

@@ -12,6 +12,7 @@ namespace DevExpress.XtraTreeList
     {
         public BeforeExpandEventArgs(TreeListNode node) : base(node)
         {
+            CanExpand = true;
         }
 
         public bool CanExpand { get; set; }

@@ -12,6 +12,7 @@ namespace DevExpress.XtraTreeList
     {
         public BeforeFocusNodeEventArgs(TreeListNode node) : base(node)
         {
+            CanFocus = true;
         }
 
         public bool CanFocus { get; set; }

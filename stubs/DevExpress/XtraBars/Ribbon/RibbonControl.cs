@@ -184,10 +184,6 @@ namespace DevExpress.XtraBars.Ribbon
                 m_layoutPending = true;
                 BeginInvoke((Action)(() => { m_layoutPending = false; ShowLayout(); }));
             }
-            else
-            {
-                ShowLayout();
-            }
         }
 
         protected override void OnHandleCreated(EventArgs e)
