@@ -70,6 +70,12 @@ namespace Divelements.SandGrid
 
         public object Tag { get; set; }
 
+        /// <summary>Where the heading text sits in the header.</summary>
+        public StringAlignment HeaderHorizontalAlignment { get; set; } = StringAlignment.Near;
+
+        /// <summary>Where the cell texts sit in their cells.</summary>
+        public StringAlignment CellHorizontalAlignment { get; set; } = StringAlignment.Near;
+
         /// <summary>The inner grid whose columns hold this one.</summary>
         public InnerGrid OwnerGrid { get; internal set; }
 

@@ -225,7 +225,7 @@ namespace Divelements.SandGrid
             DrawRowBackground(context);
             var formats = new TextFormattingInformation[columns.Length];
             for (var i = 0; i < formats.Length; i++)
-                formats[i] = TextFormattingInformation.Default;
+                formats[i] = TextFormattingInformation.CreateFormattingInformation(context.RightToLeft, false, columns[i].CellHorizontalAlignment, StringAlignment.Center, false);
             DrawRowForeground(context, Bounds, columns, formats);
         }
 

@@ -22,7 +22,7 @@ namespace Divelements.SandGrid.Rendering
             graphics.DrawLine(SystemPens.ControlDark, bounds.Left, bounds.Bottom - 1, bounds.Right, bounds.Bottom - 1);
             graphics.DrawLine(SystemPens.ControlDark, bounds.Right - 1, bounds.Top + 3, bounds.Right - 1, bounds.Bottom - 3);
             var textBounds = new Rectangle(bounds.X + 3, bounds.Y, bounds.Width - (sorted ? 16 : 6), bounds.Height);
-            IndependentText.DrawText(graphics, column.HeaderText, font, textBounds, TextFormattingInformation.Default, SystemColors.ControlText);
+            IndependentText.DrawText(graphics, column.HeaderText, font, textBounds, TextFormattingInformation.CreateFormattingInformation(false, false, column.HeaderHorizontalAlignment, StringAlignment.Center, false), SystemColors.ControlText);
             if (sorted)
             {
                 var x = bounds.Right - 12;
