@@ -23,7 +23,7 @@ namespace Divelements.SandGrid
         public object Value
         {
             get { return m_Value; }
-            set { m_Value = value; ParentRow?.Invalidate(); }
+            set { m_Value = value; ParentRow?.RedrawNeeded(); }
         }
 
         /// <summary>The value as text.</summary>

@@ -26,21 +26,21 @@ namespace Divelements.SandGrid
         {
             item.ParentRow = m_Row;
             base.InsertItem(index, item);
-            m_Row.Invalidate();
+            m_Row.RedrawNeeded();
         }
 
         protected override void SetItem(int index, GridCell item)
         {
             item.ParentRow = m_Row;
             base.SetItem(index, item);
-            m_Row.Invalidate();
+            m_Row.RedrawNeeded();
         }
 
         protected override void RemoveItem(int index)
         {
             this[index].ParentRow = null;
             base.RemoveItem(index);
-            m_Row.Invalidate();
+            m_Row.RedrawNeeded();
         }
     }
 }

@@ -104,6 +104,12 @@ namespace Divelements.SandGrid
             return value == null ? (nullRepresentation ?? string.Empty) : value.ToString();
         }
 
+        /// <summary>The heading of the group a value falls in when the rows are grouped by this column.</summary>
+        protected internal virtual string GetGroupText(object value)
+        {
+            return value == null ? string.Empty : value.ToString();
+        }
+
         /// <summary>The key the rows of a group sort by.</summary>
         protected virtual IComparable GetGroupedValueForSorting(IComparable rawValue)
         {
@@ -126,7 +132,7 @@ namespace Divelements.SandGrid
 
         private void Invalidate()
         {
-            OwnerGrid?.Host?.Invalidate();
+            OwnerGrid?.Host?.RowsChanged();
         }
     }
 }

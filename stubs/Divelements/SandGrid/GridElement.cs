@@ -41,7 +41,7 @@ namespace Divelements.SandGrid
         }
 
         /// <summary>Asks the grid to draw the element again.</summary>
-        public void Invalidate()
+        public void RedrawNeeded()
         {
             var grid = Host;
             if (grid != null)

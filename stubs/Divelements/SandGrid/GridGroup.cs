@@ -11,20 +11,18 @@ namespace Divelements.SandGrid
     {
         private bool m_Expanded = true;
 
-        internal GridGroup(InnerGrid grid, object value)
+        internal GridGroup(InnerGrid grid, object value, string text)
         {
             OwnerGrid = grid;
             Value = value;
+            Text = text;
         }
 
         /// <summary>The value the rows share.</summary>
         public object Value { get; }
 
         /// <summary>The heading text.</summary>
-        public string Text
-        {
-            get { return Value == null ? string.Empty : Value.ToString(); }
-        }
+        public string Text { get; }
 
         /// <summary>The rows of the group, in display order.</summary>
         public List<GridRow> Rows { get; } = new List<GridRow>();

@@ -1,5 +1,6 @@
 // Stands in for Divelements SandGrid: a row of a grid, with its cells and nested rows.
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Divelements.SandGrid.Rendering;
 
@@ -16,6 +17,8 @@ namespace Divelements.SandGrid
         private bool m_Expanded;
         private bool m_FilteredOut;
         private Font m_Font;
+        private int m_Height;
+        private bool m_Hot;
 
         public GridRow()
         {
@@ -72,7 +75,7 @@ namespace Divelements.SandGrid
         public Font Font
         {
             get { return m_Font ?? Host?.Font ?? Control.DefaultFont; }
-            set { m_Font = value; Invalidate(); }
+            set { m_Font = value; RedrawNeeded(); }
         }
 
         public Color BackColor { get; set; } = Color.Empty;
@@ -87,14 +90,133 @@ namespace Divelements.SandGrid
             {
                 if (m_Checked == value)
                     return;
-                var grid = Host;
-                if (grid != null && !grid.RaiseBeforeCheck(this))
-                    return;
+                var e = new GridRowCheckEventArgs(this);
+                Host?.RaiseBeforeCheck(e);
+                if (!e.Cancel)
+                    ApplyChecked(value);
+            }
+        }
+
+        /// <summary>Sets the check box after BeforeCheck let it, then tells the row and the grid.</summary>
+        private void ApplyChecked(bool value)
+        {
+            var grid = Host;
+            grid?.BeginCheck();
+            try
+            {
                 m_Checked = value;
                 OnCheckedChanged();
-                grid?.RaiseAfterCheck(this);
-                Invalidate();
+                grid?.RaiseAfterCheck(new GridRowCheckEventArgs(this));
             }
+            finally
+            {
+                grid?.EndCheck();
+            }
+            RedrawNeeded();
+        }
+
+        /// <summary>
+        /// Called when the user clicks the check box: raises BeforeCheck into the arguments and,
+        /// unless that cancels, toggles the check box.
+        /// </summary>
+        protected virtual void OnCheckBoxClick(GridRowCheckEventArgs e)
+        {
+            Host?.RaiseBeforeCheck(e);
+            if (!e.Cancel)
+                ApplyChecked(!m_Checked);
+        }
+
+        internal void ClickCheckBox()
+        {
+            OnCheckBoxClick(new GridRowCheckEventArgs(this));
+        }
+
+        /// <summary>True when the row's cells may be edited (each column must allow it too).</summary>
+        public virtual bool AllowEditing { get; set; } = true;
+
+        /// <summary>The height of the row; 0 lets the row measure itself.</summary>
+        public int Height
+        {
+            get { return m_Height > 0 ? m_Height : Bounds.Height; }
+            set { m_Height = System.Math.Max(0, value); Host?.RowsChanged(); }
+        }
+
+        /// <summary>True while the mouse is over the row.</summary>
+        public bool Hot
+        {
+            get { return m_Hot; }
+            internal set
+            {
+                if (m_Hot == value)
+                    return;
+                m_Hot = value;
+                OnHotChanged();
+            }
+        }
+
+        /// <summary>Called when the mouse comes onto or leaves the row.</summary>
+        protected virtual void OnHotChanged()
+        {
+            RedrawNeeded();
+        }
+
+        /// <summary>True to draw the selection gray while the grid has no focus.</summary>
+        protected virtual bool SelectionGrayWhenUnfocused
+        {
+            get { return true; }
+        }
+
+        /// <summary>Starts editing the first editable column of the row.</summary>
+        public void BeginEdit()
+        {
+            var column = OwnerGrid?.Columns.FirstOrDefault(c => c.Visible && c.AllowEditing);
+            if (column != null)
+                Host?.BeginEdit(this, column);
+        }
+
+        /// <summary>Starts editing a cell of the row.</summary>
+        public void BeginEdit(GridColumn column)
+        {
+            Host?.BeginEdit(this, column);
+        }
+
+        /// <summary>Expands the rows above this one and scrolls it into view.</summary>
+        public void EnsureVisible()
+        {
+            for (var parent = ParentRow; parent != null; parent = parent.ParentRow)
+                parent.Expanded = true;
+            Host?.ScrollElementIntoView(this);
+        }
+
+        /// <summary>Takes the row out of the rows that hold it.</summary>
+        public void Remove()
+        {
+            var siblings = ParentRow != null ? ParentRow.NestedRows : OwnerGrid?.Rows;
+            siblings?.Remove(this);
+        }
+
+        /// <summary>The tooltip at a point of the row (grid coordinates): the cell's text when it does not fit, else null.</summary>
+        protected virtual string GetTooltipText(Point position)
+        {
+            var grid = Host;
+            if (grid == null || OwnerGrid == null)
+                return null;
+            foreach (var column in OwnerGrid.Columns.Where(c => c.Visible))
+            {
+                var bounds = grid.GetCellBounds(this, column);
+                if (position.X < bounds.X || position.X >= bounds.Right)
+                    continue;
+                var text = column.FormatValue(GetCellValue(column), grid.NullRepresentation);
+                var index = column.Index;
+                var font = index >= 0 && index < Cells.Count && Cells[index].Font != null ? Cells[index].Font : Font;
+                return TextRenderer.MeasureText(text, font).Width + 4 > bounds.Width ? text : null;
+            }
+            return null;
+        }
+
+        internal string TooltipAt(Point position)
+        {
+            return GetTooltipText(position);
         }
 
         /// <summary>True when the nested rows are shown. Changing it raises the grid's expand events.</summary>
@@ -216,7 +338,7 @@ namespace Divelements.SandGrid
 
         internal int Measure(Graphics graphics)
         {
-            return MeasureCore(graphics, TextFormattingInformation.Default, false).Height;
+            return m_Height > 0 ? m_Height : MeasureCore(graphics, TextFormattingInformation.Default, false).Height;
         }
 
         /// <summary>Draws the whole row: background, then content.</summary>
@@ -235,7 +357,7 @@ namespace Divelements.SandGrid
             var grid = Host;
             var color = BackColor;
             if (grid != null && Selected && (grid.Focused || !grid.HideSelection))
-                color = grid.Focused ? SystemColors.Highlight : SystemColors.ControlLight;
+                color = grid.Focused || !SelectionGrayWhenUnfocused ? SystemColors.Highlight : SystemColors.ControlLight;
             if (!color.IsEmpty)
             {
                 using (var brush = new SolidBrush(color))
@@ -275,7 +397,7 @@ namespace Divelements.SandGrid
         protected void DrawCells(RenderingContext context, Rectangle bounds, GridColumn[] columns, TextFormattingInformation[] textFormats)
         {
             var grid = Host;
-            var selected = grid != null && Selected && grid.Focused;
+            var selected = grid != null && Selected && (grid.Focused || !grid.HideSelection && !SelectionGrayWhenUnfocused);
             for (var i = 0; i < columns.Length; i++)
             {
                 var column = columns[i];
@@ -331,6 +453,15 @@ namespace Divelements.SandGrid
             if (!HasRows)
                 return;
             var box = Host.GetExpandButtonBounds(this);
+            if (Host.ArrowAsExpandButton)
+            {
+                var mid = new Point(box.X + box.Width / 2, box.Y + box.Height / 2);
+                var arrow = Expanded
+                    ? new[] { new Point(mid.X - 4, mid.Y - 2), new Point(mid.X + 4, mid.Y - 2), new Point(mid.X, mid.Y + 3) }
+                    : new[] { new Point(mid.X - 2, mid.Y - 4), new Point(mid.X - 2, mid.Y + 4), new Point(mid.X + 3, mid.Y) };
+                context.Graphics.FillPolygon(SystemBrushes.ControlDarkDark, arrow);
+                return;
+            }
             context.Graphics.FillRectangle(SystemBrushes.Window, box);
             context.Graphics.DrawRectangle(SystemPens.GrayText, box);
             var midY = box.Y + box.Height / 2;

@@ -51,6 +51,12 @@ namespace Divelements.SandGrid
             get { return m_Control ?? ParentElement?.Host; }
         }
 
+        /// <summary>The grid control this level is shown in.</summary>
+        public SandGridBase SandGrid
+        {
+            get { return Host; }
+        }
+
         /// <summary>The selected rows of this level.</summary>
         public SelectedElementCollection SelectedElements { get; }
 
@@ -176,10 +182,10 @@ namespace Divelements.SandGrid
             foreach (var row in ordered)
             {
                 var value = row.GetCellValue(m_GroupColumn);
-                var key = value == null ? string.Empty : value.ToString();
+                var key = m_GroupColumn.GetGroupText(value);
                 if (!byValue.TryGetValue(key, out var group))
                 {
-                    group = new GridGroup(this, value);
+                    group = new GridGroup(this, value, key);
                     if (m_GroupStates.TryGetValue(key, out var expanded))
                         group.SetExpandedQuietly(expanded);
                     byValue.Add(key, group);

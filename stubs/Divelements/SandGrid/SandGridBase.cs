@@ -173,6 +173,44 @@ namespace Divelements.SandGrid
 
         public bool AllowMultipleSelection { get; set; } = true;
 
+        /// <summary>True to draw the tree buttons as arrows instead of plus and minus boxes.</summary>
+        public bool ArrowAsExpandButton { get; set; }
+
+        /// <summary>How far the nested grids of the primary grid are indented.</summary>
+        public int IndentationSize
+        {
+            get { return PrimaryGrid.IndentationSize; }
+            set { PrimaryGrid.IndentationSize = value; RowsChanged(); }
+        }
+
+        private BorderStyle m_BorderStyle = BorderStyle.None;
+
+        /// <summary>The border drawn around the grid.</summary>
+        public BorderStyle BorderStyle
+        {
+            get { return m_BorderStyle; }
+            set { m_BorderStyle = value; UpdateStyles(); RecreateHandleIfCreated(); }
+        }
+
+        private void RecreateHandleIfCreated()
+        {
+            if (IsHandleCreated)
+                RecreateHandle();
+        }
+
+        protected override CreateParams CreateParams
+        {
+            get
+            {
+                var parameters = base.CreateParams;
+                if (m_BorderStyle == BorderStyle.FixedSingle)
+                    parameters.Style |= 0x00800000;
+                else if (m_BorderStyle == BorderStyle.Fixed3D)
+                    parameters.ExStyle |= 0x00000200;
+                return parameters;
+            }
+        }
+
         public bool AllowGroupCollapse { get; set; } = true;
 
         public bool ReadOnly { get; set; }
@@ -376,16 +414,38 @@ namespace Divelements.SandGrid
 
         #region Check and expand events
 
-        internal bool RaiseBeforeCheck(GridRow row)
+        private int m_CheckDepth;
+
+        internal void RaiseBeforeCheck(GridRowCheckEventArgs e)
         {
-            var e = new GridRowCheckEventArgs(row);
             BeforeCheck?.Invoke(this, e);
-            return !e.Cancel;
         }
 
-        internal void RaiseAfterCheck(GridRow row)
+        internal void RaiseAfterCheck(GridRowCheckEventArgs e)
         {
-            AfterCheck?.Invoke(this, new GridRowCheckEventArgs(row));
+            AfterCheck?.Invoke(this, e);
+        }
+
+        internal void BeginCheck()
+        {
+            if (m_CheckDepth++ == 0)
+                BeginCheckedChanged();
+        }
+
+        internal void EndCheck()
+        {
+            if (--m_CheckDepth == 0)
+                EndCheckedChanged();
+        }
+
+        /// <summary>Called before one or more check boxes change together.</summary>
+        protected virtual void BeginCheckedChanged()
+        {
+        }
+
+        /// <summary>Called after the check boxes changed together.</summary>
+        protected virtual void EndCheckedChanged()
+        {
         }
 
         internal void RaiseBeforeExpand(GridRowExpandCollapseEventArgs e) { BeforeExpand?.Invoke(this, e); }
@@ -411,7 +471,7 @@ namespace Divelements.SandGrid
         /// <summary>Starts editing a cell: picks the editor, raises BeforeEdit and shows the editor over the cell.</summary>
         public bool BeginEdit(GridRow row, GridColumn column)
         {
-            if (ReadOnly || row == null || column == null || !column.AllowEditing || row.Host != this)
+            if (ReadOnly || row == null || column == null || !column.AllowEditing || !row.AllowEditing || row.Host != this)
                 return false;
             EndEdit(true, false);
             var choose = new GridChooseEditorEventArgs(row, column, typeof(GridTextEditor));
@@ -574,8 +634,9 @@ namespace Divelements.SandGrid
             if (row is NestedGridRow nested)
             {
                 var top = y;
-                LayoutGrid(graphics, nested.NestedGrid, left + nested.NestedGrid.IndentationSize, width, ref y);
-                nested.NestedGrid.Bounds = new Rectangle(left + nested.NestedGrid.IndentationSize, top, width - left - nested.NestedGrid.IndentationSize, y - top);
+                var indent = nested.OwnerGrid.IndentationSize;
+                LayoutGrid(graphics, nested.NestedGrid, left + indent, width, ref y);
+                nested.NestedGrid.Bounds = new Rectangle(left + indent, top, width - left - indent, y - top);
                 return;
             }
             if (!row.Expanded)
@@ -583,7 +644,7 @@ namespace Divelements.SandGrid
             foreach (var child in row.OwnerGrid.Ordered(row.NestedRows))
             {
                 if (child is NestedGridRow)
-                    LayoutRow(graphics, child, level + 1, left + LevelIndent * (level + 1), width, ref y);
+                    LayoutRow(graphics, child, level + 1, left + row.OwnerGrid.IndentationSize * (level + 1), width, ref y);
                 else
                     LayoutRow(graphics, child, level + 1, left, width, ref y);
             }
@@ -635,14 +696,14 @@ namespace Divelements.SandGrid
         /// <summary>Where the tree button of a row is drawn.</summary>
         internal Rectangle GetExpandButtonBounds(GridRow row)
         {
-            var x = row.OwnerGrid.Left + LevelOf(row) * LevelIndent + 4;
+            var x = row.OwnerGrid.Left + LevelOf(row) * row.OwnerGrid.IndentationSize + 4;
             return new Rectangle(x, row.Bounds.Y + (row.Bounds.Height - 9) / 2, 8, 8);
         }
 
         /// <summary>Where the check box of a row is drawn.</summary>
         internal Rectangle GetCheckBoxBounds(GridRow row)
         {
-            var x = row.OwnerGrid.Left + LevelOf(row) * LevelIndent + (row.OwnerGrid.ShowTreeButtons ? LevelIndent : 0) + 1;
+            var x = row.OwnerGrid.Left + LevelOf(row) * row.OwnerGrid.IndentationSize + (row.OwnerGrid.ShowTreeButtons ? LevelIndent : 0) + 1;
             return new Rectangle(x, row.Bounds.Y + (row.Bounds.Height - 13) / 2, 13, 13);
         }
 
@@ -656,7 +717,7 @@ namespace Divelements.SandGrid
             var w = columnBounds.Width;
             if (column == grid.PrimaryColumn)
             {
-                var inset = LevelOf(row) * LevelIndent + (grid.ShowTreeButtons ? LevelIndent : 0) + (grid.CheckBoxes ? LevelIndent : 0);
+                var inset = LevelOf(row) * grid.IndentationSize + (grid.ShowTreeButtons ? LevelIndent : 0) + (grid.CheckBoxes ? LevelIndent : 0);
                 x += inset;
                 w -= inset;
             }
@@ -807,7 +868,7 @@ namespace Divelements.SandGrid
             }
             if (e.Button == MouseButtons.Left && row.OwnerGrid.CheckBoxes && GetCheckBoxBounds(row).Contains(gridPoint))
             {
-                row.Checked = !row.Checked;
+                row.ClickCheckBox();
                 return;
             }
             var column = ColumnAt(row, e.Location);
@@ -843,12 +904,47 @@ namespace Divelements.SandGrid
             if (!(GetElementAt(PointToGrid(e.Location)) is GridRow row) || row is NestedGridRow)
                 return;
             var column = ColumnAt(row, e.Location);
-            if (MouseEditMode == MouseEditMode.DoubleClick && column != null && column.AllowEditing && !ReadOnly)
+            if (MouseEditMode == MouseEditMode.DoubleClick && column != null && column.AllowEditing && row.AllowEditing && !ReadOnly)
             {
                 BeginEdit(row, column);
                 return;
             }
             row.OnMouseDoubleClick(e);
+        }
+
+        private readonly ToolTip m_ToolTip = new ToolTip();
+        private GridRow m_HotRow;
+        private string m_ToolTipText;
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            var point = PointToGrid(e.Location);
+            var row = e.Location.Y < HeaderSpace ? null : GetElementAt(point) as GridRow;
+            if (row is NestedGridRow)
+                row = null;
+            if (row != m_HotRow)
+            {
+                if (m_HotRow != null)
+                    m_HotRow.Hot = false;
+                m_HotRow = row;
+                if (row != null)
+                    row.Hot = true;
+            }
+            var text = row?.TooltipAt(point);
+            if (text != m_ToolTipText)
+            {
+                m_ToolTipText = text;
+                m_ToolTip.SetToolTip(this, text);
+            }
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            if (m_HotRow != null)
+                m_HotRow.Hot = false;
+            m_HotRow = null;
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)
@@ -895,7 +991,7 @@ namespace Divelements.SandGrid
                     if (row != null && row.Expanded) row.Expanded = false;
                     break;
                 case Keys.Space:
-                    if (row != null && row.OwnerGrid.CheckBoxes) row.Checked = !row.Checked;
+                    if (row != null && row.OwnerGrid.CheckBoxes) row.ClickCheckBox();
                     break;
                 case Keys.F2:
                     if (row != null) BeginEdit(row, row.OwnerGrid.Columns.FirstOrDefault(c => c.Visible && c.AllowEditing));

@@ -21,7 +21,13 @@ namespace Divelements.SandRibbon
             m_Content = content;
             Manager = manager;
             m_DropDown = new ToolStripDropDown { Padding = System.Windows.Forms.Padding.Empty, AutoClose = true };
-            m_DropDown.Items.Add(new ToolStripControlHost(this) { Padding = System.Windows.Forms.Padding.Empty, Margin = System.Windows.Forms.Padding.Empty, AutoSize = false });
+            var item = new ToolStripControlHost(this) { Padding = System.Windows.Forms.Padding.Empty, Margin = System.Windows.Forms.Padding.Empty, AutoSize = false };
+            m_DropDown.Items.Add(item);
+            // Disposed when closed; a drop-down still open when the program ends must not be
+            // disposed later by the finalizer, after the display is gone.
+            GC.SuppressFinalize(item);
+            GC.SuppressFinalize(m_DropDown);
+            GC.SuppressFinalize(this);
             m_DropDown.Closed += (s, e) =>
             {
                 m_Content.Host = null;

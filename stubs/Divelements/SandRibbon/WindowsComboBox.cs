@@ -10,7 +10,7 @@ namespace Divelements.SandRibbon
     /// <summary>A label with a standard combo box beside it.</summary>
     public class WindowsComboBox : Label
     {
-        private readonly System.Windows.Forms.ComboBox m_ComboBox = new System.Windows.Forms.ComboBox();
+        private readonly FlatComboBox m_ComboBox = new FlatComboBox();
         private int m_ControlWidth = 100;
 
         public WindowsComboBox()
@@ -22,7 +22,7 @@ namespace Divelements.SandRibbon
 
         /// <summary>The combo box shown.</summary>
         [Browsable(false)]
-        public System.Windows.Forms.ComboBox ComboBox
+        public FlatComboBox ComboBox
         {
             get { return m_ComboBox; }
         }

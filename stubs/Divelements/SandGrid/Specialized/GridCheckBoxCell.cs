@@ -22,7 +22,7 @@ namespace Divelements.SandGrid.Specialized
         public bool Checked
         {
             get { return m_Checked; }
-            set { m_Checked = value; ParentRow?.Invalidate(); }
+            set { m_Checked = value; ParentRow?.RedrawNeeded(); }
         }
 
         /// <summary>Toggles the check box.</summary>
