@@ -70,6 +70,12 @@ namespace Divelements.SandGrid
 
         public object Tag { get; set; }
 
+        /// <summary>Where the heading text sits in the header.</summary>
+        public StringAlignment HeaderHorizontalAlignment { get; set; } = StringAlignment.Near;
+
+        /// <summary>Where the cell texts sit in their cells.</summary>
+        public StringAlignment CellHorizontalAlignment { get; set; } = StringAlignment.Near;
+
         /// <summary>The inner grid whose columns hold this one.</summary>
         public InnerGrid OwnerGrid { get; internal set; }
 
@@ -98,6 +104,12 @@ namespace Divelements.SandGrid
             return value == null ? (nullRepresentation ?? string.Empty) : value.ToString();
         }
 
+        /// <summary>The heading of the group a value falls in when the rows are grouped by this column.</summary>
+        protected internal virtual string GetGroupText(object value)
+        {
+            return value == null ? string.Empty : value.ToString();
+        }
+
         /// <summary>The key the rows of a group sort by.</summary>
         protected virtual IComparable GetGroupedValueForSorting(IComparable rawValue)
         {
@@ -120,7 +132,7 @@ namespace Divelements.SandGrid
 
         private void Invalidate()
         {
-            OwnerGrid?.Host?.Invalidate();
+            OwnerGrid?.Host?.RowsChanged();
         }
     }
 }
