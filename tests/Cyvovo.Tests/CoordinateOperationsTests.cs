@@ -102,6 +102,23 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void RegistryTheUserDoesNotUseIsNotRead()
+        {
+            try
+            {
+                GeodeticParameterManager.GeodeticParameterRegistriesToIgnore = "EPSG.xml";
+                Assert.Contains("EPSG.xml", GeodeticParameterManager.GeodeticParameterRegistriesOnDiscExceptPreSelections);
+                Assert.Empty(GeodeticParameterManager.GeodeticParameterRegistries);
+                Assert.Null(new CrsData(25832, 0, 0, "EPSG").GetInfo());
+            }
+            finally
+            {
+                GeodeticParameterManager.GeodeticParameterRegistriesToIgnore = null;
+            }
+            Assert.Equal(new[] { "EPSG.xml" }, GeodeticParameterManager.GeodeticParameterRegistries);
+        }
+
+        [Fact]
         public void FactoryDefaultsHideTheSystemsTheyDoNotList()
         {
             PreSelectedParametersDefinition sweden = GeodeticParameterManager.FactoryDefaultsDefinitions.Single(d => d.Name == "Sweden");

@@ -25,6 +25,8 @@ namespace Quadri.GeodeticParameters
         private static readonly object m_Lock = new object();
         private static GeodeticParameterManager m_Instance;
 
+        private static string[] m_RegistriesToIgnore = new string[0];
+
         private static List<int> m_ProjectedToHide = new List<int>();
         private static List<int> m_VerticalToHide = new List<int>();
         private static List<int> m_CompoundToHide = new List<int>();
@@ -93,6 +95,20 @@ namespace Quadri.GeodeticParameters
                     .Select(Path.GetFileName)
                     .OrderBy(name => name, StringComparer.OrdinalIgnoreCase)
                     .ToArray();
+            }
+        }
+
+        /// <summary>
+        /// File names of the registries the user chose not to use, separated by ';'. Setting it
+        /// reads the registries again.
+        /// </summary>
+        public static string GeodeticParameterRegistriesToIgnore
+        {
+            get { return string.Join(";", m_RegistriesToIgnore); }
+            set
+            {
+                m_RegistriesToIgnore = (value ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                Reload();
             }
         }
 
@@ -250,6 +266,8 @@ namespace Quadri.GeodeticParameters
                         continue;
                     if (root.Name.LocalName == RegistryElement)
                     {
+                        if (m_RegistriesToIgnore.Contains(Path.GetFileName(file), StringComparer.OrdinalIgnoreCase))
+                            continue;
                         manager.ReadRegistry(root, Path.GetFileName(file));
                         manager.m_Registries.Add(Path.GetFileName(file));
                     }

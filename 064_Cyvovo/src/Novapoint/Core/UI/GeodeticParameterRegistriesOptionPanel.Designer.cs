@@ -71,6 +71,7 @@ namespace Cyvovo.Novapoint.Core.UI
 
         private void InitPanel()
         {
+            GeodeticParameterManager.GeodeticParameterRegistriesToIgnore = Settings.Default.GeodeticParameterRegistriesToIgnore;
             this.textBoxInstalledPath.Text = Cyvovo.Novapoint.Core.NovapointConfiguration.GeodeticParameterRegistriesFolder;
             this.textBoxUserPath.Text = Cyvovo.Novapoint.Core.NovapointConfiguration.GeodeticParameterRegistriesCurrentConfigFolder;
             textBoxInstalledPath.BackColor = this.BackColor;
@@ -177,6 +178,7 @@ namespace Cyvovo.Novapoint.Core.UI
             }
             if (string.Compare(Settings.Default.GeodeticParameterRegistriesToIgnore, StrFilesToIgnore) != 0)
                 Settings.Default.GeodeticParameterRegistriesToIgnore = StrFilesToIgnore;
+            GeodeticParameterManager.GeodeticParameterRegistriesToIgnore = StrFilesToIgnore;
         }
 
         /// <summary>
