@@ -1,7 +1,13 @@
+using System.Configuration;
+using Cyvovo.Core.Settings;
 using Cyvovo.Novapoint.Toolkits;
 
 namespace Cyvovo.Novapoint.Properties
 {
+    /// <summary>
+    /// The user's settings of the program, kept in the user settings file of its configuration.
+    /// </summary>
+    [SettingsProvider(typeof(XmlSettingsProvider))]
     public sealed partial class Settings
     {
         private LastUsedTaskTemplateDictionary m_LastUsedTaskTemplates;
