@@ -34,6 +34,7 @@ namespace DevExpress.Data.Filtering
             if (a == null || b == null) return a == null ? (b == null ? 0 : -1) : 1;
             if (IsNumber(a) && IsNumber(b))
                 return Convert.ToDouble(a, CultureInfo.InvariantCulture).CompareTo(Convert.ToDouble(b, CultureInfo.InvariantCulture));
+            if (a is string || b is string) return string.Compare(Convert.ToString(a, CultureInfo.InvariantCulture), Convert.ToString(b, CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase);
             if (a is IComparable ca && a.GetType() == b.GetType()) return ca.CompareTo(b);
             return string.Compare(Convert.ToString(a, CultureInfo.InvariantCulture), Convert.ToString(b, CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase);
         }
