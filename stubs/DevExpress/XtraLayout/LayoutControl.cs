@@ -83,9 +83,4 @@ namespace DevExpress.XtraLayout
             }
         }
     }
-
-    public class LayoutControlOptionsView
-    {
-        public bool DrawItemBorders { get; set; } = true;
-    }
 }

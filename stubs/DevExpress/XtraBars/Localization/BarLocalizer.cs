@@ -18,10 +18,4 @@ namespace DevExpress.XtraBars.Localization
             return m_strings.TryGetValue(id, out var text) ? text : id.ToString();
         }
     }
-
-    public enum BarString
-    {
-        CustomizeButton,
-        AddOrRemove
-    }
 }

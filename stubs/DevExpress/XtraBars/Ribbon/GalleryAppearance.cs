@@ -11,14 +11,4 @@ namespace DevExpress.XtraBars.Ribbon
 
         public AppearanceObject GroupCaption { get; } = new AppearanceObject();
     }
-
-    /// <summary>The appearances of a part in its normal, hovered and pressed states.</summary>
-    public class StateAppearances
-    {
-        public AppearanceObject Normal { get; } = new AppearanceObject();
-
-        public AppearanceObject Hovered { get; } = new AppearanceObject();
-
-        public AppearanceObject Pressed { get; } = new AppearanceObject();
-    }
 }

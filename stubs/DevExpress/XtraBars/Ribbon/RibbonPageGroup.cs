@@ -75,16 +75,4 @@ namespace DevExpress.XtraBars.Ribbon
             CaptionButtonClick?.Invoke(this, new RibbonPageGroupEventArgs(this));
         }
     }
-
-    public class RibbonPageGroupEventArgs : EventArgs
-    {
-        public RibbonPageGroupEventArgs(RibbonPageGroup group)
-        {
-            PageGroup = group;
-        }
-
-        public RibbonPageGroup PageGroup { get; private set; }
-    }
-
-    public delegate void RibbonPageGroupEventHandler(object sender, RibbonPageGroupEventArgs e);
 }

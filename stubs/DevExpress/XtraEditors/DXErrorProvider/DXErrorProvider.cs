@@ -4,15 +4,6 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
-    public enum ErrorType
-    {
-        None,
-        Default,
-        Information,
-        Warning,
-        Critical
-    }
-
     public class DXErrorProvider : ErrorProvider
     {
         public DXErrorProvider()

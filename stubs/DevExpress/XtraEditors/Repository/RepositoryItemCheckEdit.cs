@@ -23,9 +23,4 @@ namespace DevExpress.XtraEditors.Repository
             return new CheckEdit(this);
         }
     }
-
-    public class CheckBoxOptions
-    {
-        public CheckBoxStyle Style { get; set; }
-    }
 }

@@ -35,12 +35,4 @@ namespace DevExpress.XtraEditors.Repository
             return editor;
         }
     }
-
-    public class ImageComboBoxItemCollection : Collection<ImageComboBoxItem>
-    {
-        public void AddRange(IEnumerable<ImageComboBoxItem> items)
-        {
-            foreach (var item in items) Add(item);
-        }
-    }
 }

@@ -51,25 +51,4 @@ namespace DevExpress.XtraEditors.Repository
             return new LookUpEdit(this);
         }
     }
-
-    public class LookUpColumnInfo
-    {
-        public LookUpColumnInfo(string fieldName)
-        {
-            FieldName = fieldName;
-        }
-
-        public LookUpColumnInfo(string fieldName, string caption) : this(fieldName)
-        {
-            Caption = caption;
-        }
-
-        public string FieldName { get; set; }
-
-        public string Caption { get; set; }
-    }
-
-    public class LookUpColumnInfoCollection : Collection<LookUpColumnInfo>
-    {
-    }
 }

@@ -73,40 +73,4 @@ namespace DevExpress.XtraTreeList.Columns
             return Caption ?? FieldName ?? string.Empty;
         }
     }
-
-    public class TreeListOptionsColumn
-    {
-        public bool AllowEdit { get; set; } = true;
-
-        public bool AllowMove { get; set; } = true;
-
-        public bool AllowMoveToCustomizationForm { get; set; } = true;
-
-        public bool AllowSize { get; set; } = true;
-
-        public bool AllowSort { get; set; } = true;
-
-        public bool AllowFocus { get; set; } = true;
-
-        public bool FixedWidth { get; set; }
-
-        public bool ReadOnly { get; set; }
-    }
-
-    public enum AutoFilterCondition
-    {
-        Default,
-        Like,
-        Equals,
-        Contains
-    }
-
-    public class TreeListOptionsColumnFilter
-    {
-        public bool AllowFilter { get; set; } = true;
-
-        public FilterPopupMode FilterPopupMode { get; set; }
-
-        public AutoFilterCondition AutoFilterCondition { get; set; }
-    }
 }

@@ -76,15 +76,4 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             return Caption;
         }
     }
-
-    public class OptionsBand
-    {
-        public bool AllowMove { get; set; } = true;
-
-        public bool AllowHotTrack { get; set; } = true;
-
-        public bool ShowInCustomizationForm { get; set; } = true;
-
-        public bool AllowSize { get; set; } = true;
-    }
 }

@@ -5,19 +5,6 @@ using DevExpress.XtraGrid.Views.BandedGrid;
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-    public enum GridHitTest
-    {
-        None,
-        RowCell,
-        RowIndicator,
-        Column,
-        ColumnEdge,
-        Band,
-        GroupPanel,
-        CustomizationForm,
-        EmptyRow
-    }
-
     public class GridHitInfo
     {
         public GridHitInfo()

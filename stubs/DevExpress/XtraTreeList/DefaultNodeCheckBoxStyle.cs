@@ -1,0 +1,7 @@
+// Stands in for DevExpress: the default node check box style.
+using DevExpress.Utils;
+
+namespace DevExpress.XtraTreeList
+{
+    public enum DefaultNodeCheckBoxStyle { Default, Check, Radio }
+}
