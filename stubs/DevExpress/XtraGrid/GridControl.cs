@@ -662,12 +662,24 @@ namespace DevExpress.XtraGrid
                 banded.DropBand(band);
         }
 
-        /// <summary>A data grid that paints without flicker.</summary>
+        /// <summary>Lets the control (and controls made from it) see the grid's key messages first.</summary>
+        private bool PreviewKey(ref Message m)
+        {
+            return ProcessKeyEventArgs(ref m);
+        }
+
+        /// <summary>A data grid that paints without flicker and passes its key messages to its grid control first.</summary>
         private class ViewGrid : DataGridView
         {
             public ViewGrid()
             {
                 DoubleBuffered = true;
+            }
+
+            protected override bool ProcessKeyEventArgs(ref Message m)
+            {
+                if (Parent is GridControl owner && owner.PreviewKey(ref m)) return true;
+                return base.ProcessKeyEventArgs(ref m);
             }
         }
     }
