@@ -12,5 +12,13 @@ namespace Cyvovo.Core.FSM
         protected FSMFinalState(string name) : base(name, StateType.FinalState)
         {
         }
+
+        /// <summary>
+        /// A state without an action of its own does nothing when the machine moves into it; it
+        /// only waits for the next event.
+        /// </summary>
+        protected override void ExecuteAction(FSMStateArgs args)
+        {
+        }
     }
 }

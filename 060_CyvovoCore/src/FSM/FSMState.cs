@@ -93,6 +93,15 @@ namespace Cyvovo.Core.FSM
         // ReSharper disable UnusedParameter.Global
         // ReSharper disable UnusedMethodReturnValue.Global
                 
-        protected internal abstract void ExecuteAction(FSMStateArgs args);
+        protected abstract void ExecuteAction(FSMStateArgs args);
+
+        /// <summary>
+        /// Lets the FSM run the action of the state; the states override the protected action,
+        /// as they do in the assemblies of their own tools.
+        /// </summary>
+        internal void Execute(FSMStateArgs args)
+        {
+            ExecuteAction(args);
+        }
     }
 }

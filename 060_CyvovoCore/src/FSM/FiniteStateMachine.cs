@@ -28,7 +28,7 @@ namespace Cyvovo.Core.FSM
     /// 
     /// The FSM can be interrupted by other FSMs through ActivateSubFSM(), leaving the parent to continue when the sub FSM has finished.
     /// </summary>
-    public abstract class FiniteStateMachine
+    public abstract class FiniteStateMachine : IDisposable
     {
         /// <summary>
         /// The tooltip is static, so every machine shows and hides the same window; hiding it in
@@ -144,7 +144,7 @@ namespace Cyvovo.Core.FSM
 
             // The initial action runs before the current state is set; if it throws, the machine
             // keeps its previous current state.
-            m_InitialState.ExecuteAction(envArgs);
+            m_InitialState.Execute(envArgs);
             m_CurrentState = m_InitialState;
         }
 
@@ -310,7 +310,7 @@ namespace Cyvovo.Core.FSM
                 if(args!= null && m_Memento != null)
                     m_Memento.RememberState(this, args.Source);
 
-                nextState.ExecuteAction(args);
+                nextState.Execute(args);
             }
             catch (System.Exception ex)
             {
@@ -781,6 +781,14 @@ namespace Cyvovo.Core.FSM
 
         /// <summary>Called when the state machine is aborted.</summary>
         protected virtual void OnAbort()
+        {
+        }
+
+        /// <summary>
+        /// Releases what the machine registered while it ran; called when its interaction ends.
+        /// The base machine registers nothing.
+        /// </summary>
+        public virtual void Dispose()
         {
         }
 

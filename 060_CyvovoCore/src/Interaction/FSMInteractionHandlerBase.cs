@@ -42,7 +42,7 @@ namespace Cyvovo.Core.Interaction
             FsmManager.AddFSM(m_Fsm);
         }
 
-        /// <summary>Stops handling the interaction: its state machine is aborted and removed.</summary>
+        /// <summary>Stops handling the interaction: its state machine is aborted, removed and disposed.</summary>
         public virtual void Deactivate()
         {
             FiniteStateMachine fsm = m_Fsm;
@@ -54,6 +54,7 @@ namespace Cyvovo.Core.Interaction
             fsm.ResultReady -= Fsm_ResultReady;
             FsmManager.RemoveFSM(fsm);
             fsm.Abort();
+            fsm.Dispose();
         }
 
         private void Fsm_ResultReady(object sender, InteractionResultEventArgs e)

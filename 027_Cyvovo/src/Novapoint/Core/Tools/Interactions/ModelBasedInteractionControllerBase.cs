@@ -25,6 +25,22 @@ namespace Cyvovo.Novapoint.Core.Tools.Interactions
         public IModel CurrentModel { get; set; }
 
         /// <summary>
+        /// Checks that the controller can run its interaction: it needs a model.
+        /// </summary>
+        /// <exception cref="System.InvalidOperationException">If no model is set.</exception>
+        public virtual void Validate()
+        {
+            if (CurrentModel == null)
+                throw new System.InvalidOperationException("No model set");
+        }
+
+        /// <summary>Tells whether the interaction can start now: a model is set.</summary>
+        public virtual bool CanActivate()
+        {
+            return CurrentModel != null;
+        }
+
+        /// <summary>
         /// Gives no result of its own: the state machine that handles the interaction makes the
         /// results and sends them through <see cref="InteractionController.SendResult"/>.
         /// </summary>
