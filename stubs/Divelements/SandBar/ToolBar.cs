@@ -109,6 +109,7 @@ namespace TD.SandBar
             var container = Parent as ToolBarContainer;
             Parent?.Controls.Remove(this);
             container?.PerformLayout();
+            SetVertical(false);
             var size = m_Strip.PreferredSize;
             m_FloatingForm = new Form
             {
@@ -175,9 +176,10 @@ namespace TD.SandBar
             get { return m_Strip.PreferredSize; }
         }
 
-        internal ToolStrip Strip
+        /// <summary>Lays the items out in a column (docked at the left or right) or a row.</summary>
+        internal void SetVertical(bool vertical)
         {
-            get { return m_Strip; }
+            m_Strip.LayoutStyle = vertical ? ToolStripLayoutStyle.VerticalStackWithOverflow : ToolStripLayoutStyle.HorizontalStackWithOverflow;
         }
     }
 }

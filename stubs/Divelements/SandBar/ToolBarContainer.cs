@@ -35,7 +35,10 @@ namespace TD.SandBar
         {
             base.OnControlAdded(e);
             if (e.Control is ToolBar bar)
+            {
                 bar.UseRenderer(m_Manager);
+                bar.SetVertical(Vertical);
+            }
             PerformLayout();
         }
 

@@ -18,6 +18,7 @@ namespace Divelements.SandRibbon
 
         private readonly RibbonHeader m_Header;
         private RibbonTab m_SelectedTab;
+        private RibbonTab m_RemovedSelection;
         private string m_EditingContext;
         private RibbonManager m_Manager;
         private ApplicationMenu m_ApplicationMenu;
@@ -151,8 +152,10 @@ namespace Divelements.SandRibbon
             tab.Visible = false;
             Controls.Add(tab);
             m_Header.BringToFront();
-            if (m_SelectedTab == null && IsShown(tab))
+            if (tab == m_RemovedSelection && IsShown(tab) || m_SelectedTab == null && IsShown(tab))
                 SelectedTab = tab;
+            if (tab == m_RemovedSelection)
+                m_RemovedSelection = null;
             m_Header.Invalidate();
         }
 
@@ -161,6 +164,8 @@ namespace Divelements.SandRibbon
             Controls.Remove(tab);
             if (m_SelectedTab == tab)
             {
+                // A tab taken out and put back (as when the tabs are sorted) is selected again.
+                m_RemovedSelection = tab;
                 m_SelectedTab = null;
                 SelectedTab = ShownTabs.FirstOrDefault();
             }
