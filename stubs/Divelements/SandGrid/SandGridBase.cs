@@ -476,9 +476,15 @@ namespace Divelements.SandGrid
             EndEdit(true, false);
             var choose = new GridChooseEditorEventArgs(row, column, typeof(GridTextEditor));
             ChooseEditor?.Invoke(this, choose);
-            var editor = choose.EditorType == null ? null : Activator.CreateInstance(choose.EditorType) as IGridCellEditor;
+            var editor = choose.EditorType == null ? null : Activator.CreateInstance(choose.EditorType, true) as IGridCellEditor;
             if (!(editor is Control control))
                 return false;
+            editor.InitializeContext(this, row, column);
+            var value = row.GetCellValue(column);
+            if (value != null && (editor.DesiredType == null || editor.DesiredType.IsInstanceOfType(value)))
+                editor.EditorValue = value;
+            else if (value != null && editor.DesiredType == typeof(string))
+                editor.EditorValue = column.FormatValue(value, NullRepresentation);
             var before = new GridBeforeEditEventArgs(row, column, editor);
             BeforeEdit?.Invoke(this, before);
             if (before.Cancel)
@@ -490,13 +496,13 @@ namespace Divelements.SandGrid
             var bounds = GetCellBounds(row, column);
             if (editor.FixedHeight > 0)
                 bounds.Height = editor.FixedHeight;
+            if (control is UserControl userControl)
+                userControl.BorderStyle = editor.HostBorderStyle;
             control.Bounds = GridToClient(bounds);
             m_EditRow = row;
             m_EditColumn = column;
             m_EditorControl = control;
             EditorDirty = false;
-            editor.InitializeContext(this, row, column);
-            editor.EditorValue = row.GetCellValue(column);
             Controls.Add(control);
             control.BringToFront();
             control.Focus();
@@ -837,6 +843,8 @@ namespace Divelements.SandGrid
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
+            // A click in the grid outside the editor ends the edit and keeps its value.
+            EndEdit(true, false);
             Focus();
             var item = HitTest(e.Location);
             if (item == null)
