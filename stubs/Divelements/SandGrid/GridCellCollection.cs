@@ -1,12 +1,10 @@
 // Stands in for Divelements SandGrid: the cells of a row.
-using System.Collections.ObjectModel;
-
 namespace Divelements.SandGrid
 {
     /// <summary>
     /// The cells of a row, in column order; each added cell learns its row.
     /// </summary>
-    public class GridCellCollection : Collection<GridCell>
+    public class GridCellCollection : OwnedCollection<GridCell>
     {
         private readonly GridRow m_Row;
 
@@ -15,31 +13,18 @@ namespace Divelements.SandGrid
             m_Row = row;
         }
 
-        /// <summary>Adds the cells in order.</summary>
-        public void AddRange(GridCell[] cells)
-        {
-            foreach (var cell in cells)
-                Add(cell);
-        }
-
-        protected override void InsertItem(int index, GridCell item)
+        internal override void Attach(GridCell item)
         {
             item.ParentRow = m_Row;
-            base.InsertItem(index, item);
-            m_Row.RedrawNeeded();
         }
 
-        protected override void SetItem(int index, GridCell item)
+        internal override void Detach(GridCell item)
         {
-            item.ParentRow = m_Row;
-            base.SetItem(index, item);
-            m_Row.RedrawNeeded();
+            item.ParentRow = null;
         }
 
-        protected override void RemoveItem(int index)
+        internal override void Changed()
         {
-            this[index].ParentRow = null;
-            base.RemoveItem(index);
             m_Row.RedrawNeeded();
         }
     }

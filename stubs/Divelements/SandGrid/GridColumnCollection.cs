@@ -1,12 +1,10 @@
 // Stands in for Divelements SandGrid: the columns of an inner grid.
-using System.Collections.ObjectModel;
-
 namespace Divelements.SandGrid
 {
     /// <summary>
     /// The columns of an inner grid, in display order; each added column learns its grid.
     /// </summary>
-    public class GridColumnCollection : Collection<GridColumn>
+    public class GridColumnCollection : OwnedCollection<GridColumn>
     {
         private readonly InnerGrid m_Grid;
 
@@ -15,41 +13,20 @@ namespace Divelements.SandGrid
             m_Grid = grid;
         }
 
-        public void AddRange(GridColumn[] columns)
-        {
-            foreach (var column in columns)
-                Add(column);
-        }
-
-        protected override void InsertItem(int index, GridColumn item)
+        internal override void Attach(GridColumn item)
         {
             item.OwnerGrid = m_Grid;
-            base.InsertItem(index, item);
-            m_Grid.Changed();
         }
 
-        protected override void SetItem(int index, GridColumn item)
+        internal override void Detach(GridColumn item)
         {
-            item.OwnerGrid = m_Grid;
-            base.SetItem(index, item);
-            m_Grid.Changed();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            if (m_Grid.SortColumn == this[index])
+            if (m_Grid.SortColumn == item)
                 m_Grid.SortColumn = null;
-            this[index].OwnerGrid = null;
-            base.RemoveItem(index);
-            m_Grid.Changed();
+            item.OwnerGrid = null;
         }
 
-        protected override void ClearItems()
+        internal override void Changed()
         {
-            foreach (var column in this)
-                column.OwnerGrid = null;
-            m_Grid.SortColumn = null;
-            base.ClearItems();
             m_Grid.Changed();
         }
     }
