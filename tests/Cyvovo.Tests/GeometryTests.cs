@@ -121,6 +121,17 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void NumbersWithinTheToleranceCompareEqualAndOnlyFartherOnesOrdered()
+        {
+            // A curve vertex with a bulge of 0.004 counts as straight at the tolerance of 0.005.
+            Assert.True(Quadri.Math.Numbers.compare(0.004, Quadri.Math.Numbers.CompareOperator.Equal, 0.0, 0.005));
+            Assert.False(Quadri.Math.Numbers.compare(0.006, Quadri.Math.Numbers.CompareOperator.Equal, 0.0, 0.005));
+            Assert.False(Quadri.Math.Numbers.compare(0.004, Quadri.Math.Numbers.CompareOperator.Greater, 0.0, 0.005));
+            Assert.True(Quadri.Math.Numbers.compare(0.004, Quadri.Math.Numbers.CompareOperator.GreaterOrEqual, 0.0, 0.005));
+            Assert.True(Quadri.Math.Numbers.compare(-0.006, Quadri.Math.Numbers.CompareOperator.Less, 0.0, 0.005));
+        }
+
+        [Fact]
         public void TriangulatedSurfaceCoversTheRingLessItsHole()
         {
             // A tilted 10 x 10 square (rising 1 in 2 towards north) with a 2 x 2 hole.
