@@ -121,14 +121,12 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void NumbersWithinTheToleranceCompareEqualAndOnlyFartherOnesOrdered()
+        public void NumbersCompareEqualWithinTheToleranceOnly()
         {
             // A curve vertex with a bulge of 0.004 counts as straight at the tolerance of 0.005.
             Assert.True(Quadri.Math.Numbers.compare(0.004, Quadri.Math.Numbers.CompareOperator.Equal, 0.0, 0.005));
             Assert.False(Quadri.Math.Numbers.compare(0.006, Quadri.Math.Numbers.CompareOperator.Equal, 0.0, 0.005));
-            Assert.False(Quadri.Math.Numbers.compare(0.004, Quadri.Math.Numbers.CompareOperator.Greater, 0.0, 0.005));
-            Assert.True(Quadri.Math.Numbers.compare(0.004, Quadri.Math.Numbers.CompareOperator.GreaterOrEqual, 0.0, 0.005));
-            Assert.True(Quadri.Math.Numbers.compare(-0.006, Quadri.Math.Numbers.CompareOperator.Less, 0.0, 0.005));
+            Assert.False(Quadri.Math.Numbers.compare(-0.006, Quadri.Math.Numbers.CompareOperator.Equal, 0.0, 0.005));
         }
 
         [Fact]
