@@ -20,8 +20,6 @@ namespace Cyvovo.Core.Math
 
         public static Angle FromRadians(double radians) => new Angle { Radians = radians };
 
-        public static Angle FromDegrees(double degrees) => new Angle { Degrees = degrees };
-
         public override string ToString() => $"{Degrees}°";
     }
 }

@@ -80,13 +80,6 @@ namespace Cyvovo.Core.Math
             m_m[2, 0] = t * x * z + s * y; m_m[2, 1] = t * y * z - s * x; m_m[2, 2] = t * z * z + c;
         }
 
-        /// <summary>The element in row <paramref name="row"/> and column <paramref name="column"/> (0 to 3).</summary>
-        public double this[int row, int column]
-        {
-            get { return m_m[row, column]; }
-            set { m_m[row, column] = value; }
-        }
-
         /// <summary>The point moved by this transform.</summary>
         public Point3D Transform(Point3D p)
         {

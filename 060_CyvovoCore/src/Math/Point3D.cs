@@ -35,11 +35,6 @@ namespace Cyvovo.Core.Math
         {
         }
 
-        public Point3D(Point3D point)
-            : this(point.X, point.Y, point.Z)
-        {
-        }
-
         /// <summary>
         /// Moves the point to the given coordinates.
         /// </summary>
@@ -85,8 +80,6 @@ namespace Cyvovo.Core.Math
         public static Point3D operator -(Point3D p, Vec3D v) => new Point3D(p.X - v.X, p.Y - v.Y, p.Z - v.Z);
         public static bool operator ==(Point3D a, Point3D b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Point3D a, Point3D b) => !(a == b);
-        public static explicit operator Vec3D(Point3D p) => new Vec3D(p.X, p.Y, p.Z);
-        public static explicit operator Point3D(Vec3D v) => new Point3D(v.X, v.Y, v.Z);
 
         public bool Equals(Point3D other) => this == other;
         public override bool Equals(object obj) => obj is Point3D p && this == p;

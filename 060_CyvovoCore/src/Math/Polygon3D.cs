@@ -15,12 +15,12 @@ namespace Cyvovo.Core.Math
         }
 
         /// <summary>The rings of the holes, in the order they were appended.</summary>
-        public List<LineString3D> HoleBoundaries { get; } = new List<LineString3D>();
+        private readonly List<LineString3D> m_holeBoundaries = new List<LineString3D>();
 
         /// <summary>Adds the ring of a hole.</summary>
         public void AppendHoleBoundary(LineString3D hole)
         {
-            HoleBoundaries.Add(hole);
+            m_holeBoundaries.Add(hole);
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Cyvovo.Core.Math
                 ring.Add(i);
             }
             var holes = new List<List<int>>();
-            foreach (LineString3D hole in HoleBoundaries)
+            foreach (LineString3D hole in m_holeBoundaries)
             {
                 List<Point3D> open = Open(hole);
                 if (open.Count < 3)

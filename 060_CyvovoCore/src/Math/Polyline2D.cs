@@ -58,7 +58,7 @@ namespace Cyvovo.Core.Math
         /// The point and tangent at <paramref name="chainage"/>; false when the polyline has no
         /// elements. Chainages before the start or past the end give the first or last point.
         /// </summary>
-        public bool GetPointAndTangent(double chainage, out PolylinePoint result)
+        private bool GetPointAndTangent(double chainage, out PolylinePoint result)
         {
             result = default(PolylinePoint);
             if (m_elements.Count == 0)

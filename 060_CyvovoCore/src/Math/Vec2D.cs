@@ -27,17 +27,12 @@ namespace Cyvovo.Core.Math
             return length == 0.0 ? this : new Vec2D(X / length, Y / length);
         }
 
-        public double DotProduct(Vec2D other) => X * other.X + Y * other.Y;
-
         /// <summary>Z of the cross product: positive when <paramref name="other"/> turns left.</summary>
         public double CrossProduct(Vec2D other) => X * other.Y - Y * other.X;
 
         public static Vec2D operator +(Vec2D a, Vec2D b) => new Vec2D(a.X + b.X, a.Y + b.Y);
         public static Vec2D operator -(Vec2D a, Vec2D b) => new Vec2D(a.X - b.X, a.Y - b.Y);
-        public static Vec2D operator -(Vec2D a) => new Vec2D(-a.X, -a.Y);
         public static Vec2D operator *(Vec2D a, double f) => new Vec2D(a.X * f, a.Y * f);
-        public static Vec2D operator *(double f, Vec2D a) => new Vec2D(a.X * f, a.Y * f);
-        public static Vec2D operator /(Vec2D a, double f) => new Vec2D(a.X / f, a.Y / f);
         public static bool operator ==(Vec2D a, Vec2D b) => a.X == b.X && a.Y == b.Y;
         public static bool operator !=(Vec2D a, Vec2D b) => !(a == b);
 

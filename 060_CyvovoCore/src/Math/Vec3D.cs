@@ -12,10 +12,6 @@ namespace Cyvovo.Core.Math
         public double Y;
         public double Z;
 
-        public Vec3D()
-        {
-        }
-
         public Vec3D(double x, double y, double z)
         {
             X = x;
@@ -28,11 +24,6 @@ namespace Cyvovo.Core.Math
         /// </summary>
         public Vec3D(Vec2D v, double z)
             : this(v.X, v.Y, z)
-        {
-        }
-
-        public Vec3D(Vec3D v)
-            : this(v.X, v.Y, v.Z)
         {
         }
 
@@ -77,9 +68,7 @@ namespace Cyvovo.Core.Math
 
         public static Vec3D operator +(Vec3D a, Vec3D b) => new Vec3D(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Vec3D operator -(Vec3D a, Vec3D b) => new Vec3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Vec3D operator -(Vec3D a) => new Vec3D(-a.X, -a.Y, -a.Z);
         public static Vec3D operator *(Vec3D a, double f) => new Vec3D(a.X * f, a.Y * f, a.Z * f);
-        public static Vec3D operator *(double f, Vec3D a) => new Vec3D(a.X * f, a.Y * f, a.Z * f);
         public static Vec3D operator /(Vec3D a, double f) => new Vec3D(a.X / f, a.Y / f, a.Z / f);
         public override string ToString() => $"[{X}, {Y}, {Z}]";
     }
