@@ -85,20 +85,24 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void UnionMergesOverlappingPolygonsAndLeavesApartOnesAlone()
+        public void UnionMergesOverlappingAndBorderingPolygonsButNotOnesMeetingAtACorner()
         {
             var polygons = new List<Polygon2D>
             {
                 new Polygon2D { new Point2D(0, 0), new Point2D(4, 0), new Point2D(4, 4), new Point2D(0, 4) },
                 new Polygon2D { new Point2D(2, 2), new Point2D(6, 2), new Point2D(6, 6), new Point2D(2, 6), new Point2D(2, 2) },
-                new Polygon2D { new Point2D(10, 10), new Point2D(11, 10), new Point2D(11, 11) }
+                new Polygon2D { new Point2D(10, 10), new Point2D(11, 10), new Point2D(11, 11) },
+                // Shares a stretch of border with the second square, and only a corner with the first.
+                new Polygon2D { new Point2D(6, 2), new Point2D(8, 2), new Point2D(8, 4), new Point2D(6, 4) },
+                new Polygon2D { new Point2D(-2, -2), new Point2D(0, -2), new Point2D(0, 0), new Point2D(-2, 0) }
             };
-            Assert.Equal(2, GeometryClipper.PolygonUnion(polygons, 1e-10, GeometryClipper.PolygonOperationMethod.POLY_UNION));
-            Assert.Equal(28.0, polygons[0].GetArea(), 9);
+            Assert.Equal(3, GeometryClipper.PolygonUnion(polygons, 1e-10, GeometryClipper.PolygonOperationMethod.POLY_UNION));
+            Assert.Equal(32.0, polygons[0].GetArea(), 9);
             Assert.True(polygons[0].IsClosed());
             Assert.False(polygons[0].IsPointInside(new Point2D(5, 1)));
-            Assert.True(polygons[0].IsPointInside(new Point2D(5, 5)));
+            Assert.True(polygons[0].IsPointInside(new Point2D(7, 3)));
             Assert.Equal(0.5, polygons[1].GetArea(), 9);
+            Assert.Equal(4.0, polygons[2].GetArea(), 9);
         }
 
         [Fact]

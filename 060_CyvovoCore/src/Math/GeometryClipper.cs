@@ -16,7 +16,7 @@ namespace Cyvovo.Core.Math
 
         /// <summary>
         /// Applies <paramref name="method"/> to the polygons in place: every group of polygons
-        /// that overlap is replaced by the outer ring of their union (holes the union encloses
+        /// that overlap or share a stretch of border is replaced by the outer ring of their union (holes the union encloses
         /// are not kept; rings come back closed, counter-clockwise). Points closer than
         /// <paramref name="epsilon"/> count as one. Returns the number of polygons left.
         /// </summary>
@@ -43,21 +43,28 @@ namespace Cyvovo.Core.Math
             return polygons.Count;
         }
 
-        /// <summary>The ring of largest area, or null when there is none.</summary>
+        /// <summary>
+        /// The one counter-clockwise ring of a union, or null when the union falls apart into
+        /// several (polygons that only meet at a point) or there is none.
+        /// </summary>
         private static Polygon2D OuterRing(List<Polygon2D> rings)
         {
-            Polygon2D best = null;
+            Polygon2D outer = null;
             if (rings != null)
             {
                 foreach (Polygon2D ring in rings)
                 {
-                    if (best == null || ring.GetArea() > best.GetArea())
+                    if (ring.GetSignedArea() > 0.0)
                     {
-                        best = ring;
+                        if (outer != null)
+                        {
+                            return null;
+                        }
+                        outer = ring;
                     }
                 }
             }
-            return best;
+            return outer;
         }
     }
 }
