@@ -42,6 +42,17 @@ namespace Divelements.SandRibbon
             get { yield return m_ToolBar; }
         }
 
+        /// <summary>The tool bar's and the application menu's shortcuts.</summary>
+        internal override IEnumerable<WidgetBase> ShortcutRoots
+        {
+            get
+            {
+                yield return m_ToolBar;
+                if (m_Ribbon.ApplicationMenu != null)
+                    yield return m_Ribbon.ApplicationMenu;
+            }
+        }
+
         internal override void ArrangeWidgets(RenderingContext context, Rectangle client)
         {
             var x = HasApplicationButton ? ApplicationButtonWidth + 6 : 2;

@@ -1,6 +1,7 @@
 // Stands in for Divelements SandRibbon: a tab of the ribbon, showing its chunks.
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using Divelements.SandRibbon.Rendering;
 
 namespace Divelements.SandRibbon
@@ -31,6 +32,16 @@ namespace Divelements.SandRibbon
         internal override IEnumerable<WidgetBase> RootWidgets
         {
             get { yield return m_Chunks; }
+        }
+
+        /// <summary>A tab's shortcuts work while its ribbon shows it among its tabs, selected or not.</summary>
+        internal override IEnumerable<WidgetBase> ShortcutRoots
+        {
+            get
+            {
+                if (Parent is Ribbon ribbon && ribbon.ShownTabs.Contains(this))
+                    yield return m_Chunks;
+            }
         }
 
         internal override void ArrangeWidgets(RenderingContext context, Rectangle client)

@@ -33,7 +33,19 @@ namespace Divelements.SandRibbon
         public RibbonManager Manager
         {
             get { return m_Manager; }
-            set { m_Manager = value; InvalidateLayout(); }
+            set
+            {
+                m_Manager?.Unregister(this);
+                m_Manager = value;
+                m_Manager?.Register(this);
+                InvalidateLayout();
+            }
+        }
+
+        /// <summary>The widgets whose shortcut keys work while this control is shown.</summary>
+        internal virtual IEnumerable<WidgetBase> ShortcutRoots
+        {
+            get { return Visible ? RootWidgets : Enumerable.Empty<WidgetBase>(); }
         }
 
         /// <summary>The renderer in use: the manager's, else a default one.</summary>
@@ -219,7 +231,10 @@ namespace Divelements.SandRibbon
         protected override void Dispose(bool disposing)
         {
             if (disposing)
+            {
                 m_ToolTip.Dispose();
+                m_Manager?.Unregister(this);
+            }
             base.Dispose(disposing);
         }
     }
