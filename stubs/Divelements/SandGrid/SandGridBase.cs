@@ -605,7 +605,7 @@ namespace Divelements.SandGrid
         private void LayoutGrid(Graphics graphics, InnerGrid grid, int left, int width, ref int y)
         {
             grid.Left = left;
-            LayoutColumns(grid, left + (grid.ShowRowHeaders ? grid.RowHeaderSize : 0), width);
+            LayoutColumns(graphics, grid, left + (grid.ShowRowHeaders ? grid.RowHeaderSize : 0), width);
             if (grid.ShowColumnHeaders && grid.Columns.Count > 0 && grid != PrimaryGrid)
             {
                 m_Layout.Add(new LayoutItem { Grid = grid, IsHeader = true, Bounds = new Rectangle(left, y, width - left, HeaderHeight) });
@@ -656,24 +656,68 @@ namespace Divelements.SandGrid
             }
         }
 
-        private void LayoutColumns(InnerGrid grid, int left, int width)
+        private void LayoutColumns(Graphics graphics, InnerGrid grid, int left, int width)
         {
             grid.ColumnBounds.Clear();
             var visible = grid.Columns.Where(c => c.Visible).ToList();
             if (visible.Count == 0)
                 return;
-            var fixedWidth = visible.Where(c => !IsFill(c)).Sum(c => c.Width);
+            var widths = visible.ToDictionary(c => c, c => IsFitToContent(c) ? ContentWidth(graphics, grid, c) : c.Width);
+            var fixedWidth = visible.Where(c => !IsFill(c)).Sum(c => widths[c]);
             var fills = visible.Where(IsFill).ToList();
             var remaining = Math.Max(0, width - left - fixedWidth);
             var x = left;
             foreach (var column in visible)
             {
-                var w = column.Width;
+                var w = widths[column];
                 if (IsFill(column))
                     w = Math.Max(column.MinimumWidth, remaining / fills.Count);
                 grid.ColumnBounds[column] = new Rectangle(x, 0, w, 0);
                 x += w;
             }
+        }
+
+        private static bool IsFitToContent(GridColumn column)
+        {
+            switch (column.AutoSize)
+            {
+                case ColumnAutoSizeMode.AllCells:
+                case ColumnAutoSizeMode.Contents:
+                case ColumnAutoSizeMode.DataCells:
+                case ColumnAutoSizeMode.FitToContent:
+                case ColumnAutoSizeMode.Grow:
+                case ColumnAutoSizeMode.UseHeaderText:
+                    return true;
+                default:
+                    return column.ResizeBehavior == ElementResizeBehavior.AutoSize;
+            }
+        }
+
+        /// <summary>The width a column's header and/or cells need, as its auto-size mode says.</summary>
+        private int ContentWidth(Graphics graphics, InnerGrid grid, GridColumn column)
+        {
+            var width = 0;
+            var mode = column.AutoSize;
+            if (mode != ColumnAutoSizeMode.DataCells && mode != ColumnAutoSizeMode.Contents)
+                width = TextRenderer.MeasureText(graphics, column.HeaderText, Font).Width + 12;
+            if (mode != ColumnAutoSizeMode.UseHeaderText)
+            {
+                var extra = column == grid.PrimaryColumn ? (grid.ShowTreeButtons ? LevelIndent : 0) + (grid.CheckBoxes ? LevelIndent : 0) : 0;
+                var rows = new Stack<GridRow>(grid.Rows);
+                while (rows.Count > 0)
+                {
+                    var row = rows.Pop();
+                    if (row is NestedGridRow || row.GetFilteredOut())
+                        continue;
+                    var text = column.FormatValue(row.GetCellValue(column), NullRepresentation);
+                    width = Math.Max(width, TextRenderer.MeasureText(graphics, text, row.Font).Width + 8 + extra);
+                    foreach (var child in row.NestedRows)
+                        rows.Push(child);
+                }
+            }
+            if (mode == ColumnAutoSizeMode.Grow)
+                width = Math.Max(width, column.Width);
+            return Math.Max(column.MinimumWidth, width);
         }
 
         private static bool IsFill(GridColumn column)
