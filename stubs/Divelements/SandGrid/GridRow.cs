@@ -32,9 +32,12 @@ namespace Divelements.SandGrid
             Cells.AddRange(cells);
         }
 
-        public GridRow(string text)
-            : this(new GridCell(text))
+        /// <summary>A row with one text cell for each text.</summary>
+        public GridRow(params string[] texts)
+            : this()
         {
+            foreach (var text in texts)
+                Cells.Add(new GridCell(text));
         }
 
         public GridCellCollection Cells { get; }
