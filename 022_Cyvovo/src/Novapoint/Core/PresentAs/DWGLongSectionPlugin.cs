@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 
 using log4net;
-using QuadriBase = Cyvovo.Core.Model.Quadri;
 using Cyvovo.Core.IO;
 using Cyvovo.Novapoint.Core.UI;
 

@@ -12,7 +12,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Core;
 using Cyvovo.Core.UI;
-using Item = Cyvovo.Core.Selection.Item;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.UI.UserControls.EditMemo;

@@ -21,8 +21,6 @@ using QuadriFeatureColumn = Cyvovo.Novapoint.Core.QuadriFeatureColumn;
 using QuadriFeatureItem = Cyvovo.Novapoint.Core.QuadriFeatureItem;
 using QuadriFeatureSet = Cyvovo.Novapoint.Core.QuadriFeatureSet;
 using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
-using QuadriProjectStorage = Cyvovo.Core.Model.ProjectStorage;
-using QuadriProjectType = Cyvovo.Core.Model.ProjectType;
 using SMOL = Cyvovo.Novapoint.Service.SMOL;
 
 namespace Cyvovo.Novapoint.Service.Quadri

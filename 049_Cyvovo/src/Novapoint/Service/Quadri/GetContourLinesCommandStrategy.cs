@@ -10,8 +10,6 @@ using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Services.Query;
 
 using QuadriContourLineMetaData = Cyvovo.Novapoint.Core.QuadriContourLineMetaData;
-using QuadriProjectStorage = Cyvovo.Core.Model.ProjectStorage;
-using QuadriProjectType = Cyvovo.Core.Model.ProjectType;
 using QuadriFeatureSet = Cyvovo.Novapoint.Core.QuadriFeatureSet;
 using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 

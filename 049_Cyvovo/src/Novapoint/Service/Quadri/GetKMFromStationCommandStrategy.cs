@@ -5,8 +5,6 @@ using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Services.Query;
 
-using QuadriProjectStorage = Cyvovo.Core.Model.ProjectStorage;
-using QuadriProjectType = Cyvovo.Core.Model.ProjectType;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

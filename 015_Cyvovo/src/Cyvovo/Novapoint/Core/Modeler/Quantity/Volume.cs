@@ -8,7 +8,6 @@ using Cyvovo.Core.DelegateToOnsite;
 using Novapoint.Core.QuadriCommon;
 
 
-using TaskInterface = Cyvovo.Core.Model.Task.ITask;
 
 using Cyvovo.Core.XmlDataObject;
 using Novapoint.Core.QuantityEngine.QmeMgr;
