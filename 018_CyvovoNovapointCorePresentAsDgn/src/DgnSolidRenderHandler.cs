@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Core.Math;
 using Quadri.Math;
 
 namespace Cyvovo.Novapoint.Core.PresentAs.Dgn

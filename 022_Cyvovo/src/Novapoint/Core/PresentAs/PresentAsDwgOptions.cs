@@ -7,7 +7,6 @@ using System.Xml;
 using System.IO;
 using System.Drawing;
 using Novapoint;
-using Cyvovo.Core.Math;
 using Quadri.Math;
 using Cyvovo.Novapoint.UserControls;
 
@@ -15,7 +14,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
 {
 	/// <summary>
 	/// It is a option container for present as Dwg tool. Most of its properties are extension for their corresponding properties in presentAs tools.
-	/// There are some special properties which concert those properties in presentAs tools to others form. For instance, BoundaryPtr converts Boundary <see cref="Cyvovo.Core.Math.Polygon2D"/> to nint.
+	/// There are some special properties which concert those properties in presentAs tools to others form. For instance, BoundaryPtr converts Boundary <see cref="Quadri.Math.Polygon2D"/> to nint.
 	/// </summary>
 	public partial class PresentAsDwgOptions : IDisposable
 	{

@@ -146,9 +146,9 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         protected LongSectionRenderTarget m_renderTarget;
         protected unsafe NativeLayer* m_layer;
        
-        protected unsafe Cyvovo.Core.Math.Polygon3D* m_polygon;
-        protected unsafe Cyvovo.Core.Math.LineString3D* m_curHole;
-        protected unsafe Cyvovo.Core.Math.IndexedTriangleSet3D* m_tin;
+        protected unsafe Quadri.Math.Polygon3D* m_polygon;
+        protected unsafe Quadri.Math.LineString3D* m_curHole;
+        protected unsafe Quadri.Math.IndexedTriangleSet3D* m_tin;
         protected unsafe SizedBlock24I* m_boundaries;
         protected unsafe SizedBlock24D* m_patchs;
         #endregion

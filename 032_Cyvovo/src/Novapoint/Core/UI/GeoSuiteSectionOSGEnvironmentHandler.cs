@@ -11,7 +11,6 @@ using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSG;
 
-using Cyvovo.Core.Math;
 using Quadri.Math;
 
 namespace Cyvovo.Novapoint.Core.UI

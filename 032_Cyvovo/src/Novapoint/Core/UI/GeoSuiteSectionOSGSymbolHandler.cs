@@ -6,7 +6,6 @@ namespace Cyvovo.Novapoint.Core.UI
     using Cyvovo.Core.Model;
     using Cyvovo.Core.UI.ObjectRenderSystem;
     using Cyvovo.Novapoint.Core.UI.OSG;
-    using Cyvovo.Core.Math;
     using Quadri.Math;
     using log4net;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using Cyvovo.Novapoint;
-using Cyvovo.Core.Math;
 using Quadri.Math;
 using Drawing = System.Drawing;
 using nvdb;

@@ -104,7 +104,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
             }
         }
 
-        protected unsafe double GetShallowCutArea(CalculationParamSet @params, Cyvovo.Core.Math.Polygon2D* boundary, bool is3DMethod)
+        protected unsafe double GetShallowCutArea(CalculationParamSet @params, Quadri.Math.Polygon2D* boundary, bool is3DMethod)
         {
             double totalArea = 0.0;
 
@@ -129,7 +129,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
             return totalArea;
         }
 
-        protected unsafe double GetDeepCutVolume(CalculationParamSet @params, Cyvovo.Core.Math.Polygon2D* boundary)
+        protected unsafe double GetDeepCutVolume(CalculationParamSet @params, Quadri.Math.Polygon2D* boundary)
         {
             double totalVolume = 0.0;
             foreach (var feature in @params.Features)
