@@ -1,0 +1,137 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cyvovo.Core.Actions;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Configuration;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.UI;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The application configuration: a ribbon read from the XML of the configuration gives the
+    /// tabs, chunks and buttons it names, bound to the actions of the action classes it lists.
+    /// </summary>
+    public class RibbonConfigurationTests
+    {
+        public static class Commands
+        {
+            public static int Saved;
+
+            [ActionMethod("Save", "Saves the model")]
+            public static void Save()
+            {
+                Saved++;
+            }
+        }
+
+        private class TestCommandLine : CommandLineInterpreter
+        {
+            public override bool InterpretArguments(string type, string arg)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The smallest application the configuration can be read into.
+        /// </summary>
+        private class TestApplication : ApplicationBase
+        {
+            public override void OnStart(CommandLineInterpreter commandLine)
+            {
+            }
+
+            public override CommandLineInterpreter OnInterpretArgs(string[] args)
+            {
+                return new TestCommandLine();
+            }
+
+            public override bool OnInitConfiguration()
+            {
+                return true;
+            }
+
+            public override IDataManager OnCreateDataManager()
+            {
+                return new DataManager();
+            }
+
+            public override ConfigurationBase Configuration
+            {
+                get { return null; }
+            }
+
+            protected override Form OnCreateMainForm()
+            {
+                return new Form();
+            }
+        }
+
+        private const string Configuration = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<Application xmlns=""Cyvovo.Core.Application"">
+  <SectionHandlers>
+    <SectionHandler SectionName=""ActionClasses"" ClassID=""Cyvovo.Core.Actions.Configuration.ActionClassesSectionHandler, Cyvovo.Novapoint"" />
+    <SectionHandler SectionName=""Ribbons"" ClassID=""Cyvovo.Core.UI.Configuration.RibbonSectionHandler, Cyvovo.Novapoint"" />
+  </SectionHandlers>
+  <ActionClasses>
+    <ActionClass ClassID=""Cyvovo.Tests.RibbonConfigurationTests+Commands, Cyvovo.Tests"" />
+  </ActionClasses>
+  <UI xmlns=""Cyvovo.Core.UI.Config"">
+    <Ribbons>
+      <Ribbon ID=""MainRibbon"" Text=""Main"">
+        <RibbonTab ID=""HomeTab"" Text=""Home"">
+          <RibbonChunk ID=""FileChunk"" Text=""File"">
+            <RibbonButton ID=""SaveButton"" ActionID=""Cyvovo.Tests.RibbonConfigurationTests+Commands.Save"" ToolTip=""Save the model"" />
+            <RibbonButton ID=""HelpButton"" Text=""Help"" />
+          </RibbonChunk>
+        </RibbonTab>
+        <RibbonTab ID=""ViewTab"" Text=""View"" />
+      </Ribbon>
+    </Ribbons>
+  </UI>
+</Application>";
+
+        [Fact]
+        public void RibbonReadFromConfigurationHasTheTabsChunksAndButtonsItNames()
+        {
+            ApplicationBase application = ApplicationBase.Instance ?? new TestApplication();
+            if (application.UI == null)
+            {
+                Assert.True(application.Start(new string[0]));
+            }
+            string path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path, Configuration);
+                Assert.True(application.LoadConfiguration(path));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+
+            UiRibbon ribbon = application.UI.RibbonManager.FindRibbon("MainRibbon");
+            Assert.NotNull(ribbon);
+            Assert.Equal(new[] { "HomeTab", "ViewTab" }, ribbon.RibbonTabs.Select(t => t.ID));
+            UiRibbonTab home = ribbon.FindRibbonTab("HomeTab");
+            Assert.Equal("Home", home.Text);
+            UiRibbonChunk chunk = Assert.Single(home.RibbonChunks);
+            Assert.Equal("FileChunk", chunk.ID);
+            Assert.Equal(new[] { "SaveButton", "HelpButton" }, chunk.RibbonChunkItems.Select(i => i.ID));
+
+            // The save button shows its action and runs it; the configured tool tip wins.
+            UiRibbonChunkItem save = chunk.RibbonChunkItems[0];
+            Assert.NotNull(save.Action);
+            Assert.Equal("Save", save.Text);
+            Assert.Equal("Save the model", save.Tooltip);
+            int saved = Commands.Saved;
+            save.PerformClick();
+            Assert.Equal(saved + 1, Commands.Saved);
+            Assert.Equal("Help", chunk.RibbonChunkItems[1].Text);
+        }
+    }
+}
