@@ -48,6 +48,7 @@ namespace Cyvovo.Core.IO.Quadri.ConversionFileHandler
         shapeAttributeFirstCaptureDateDate,
         shapeAttributeFirstCaptureDateTime,
         shapeAttributeReferenceGeometryValue,
+        lineShape,
         curveDate,
         curveLength,
         computedCurveLength2D,

@@ -1,4 +1,5 @@
 using System.Xml;
+using ShapeValue = Cyvovo.Core.IO.Quadri.ConversionFileHandler.ShapeValueNavigator;
 
 namespace Cyvovo.Core.IO.Quadri.ConversionFileHandler
 {
