@@ -83,11 +83,14 @@ namespace Cyvovo.Core.Model
                 SuspendNotifications();
         }
 
-        /// <summary>Ends an update; the outermost one resumes the notifications.</summary>
+        /// <summary>
+        /// Ends an update; the outermost one resumes the notifications. A model added to the data
+        /// manager during an update gets its end without the begin, which is passed over.
+        /// </summary>
         public void EndUpdate()
         {
             if (m_UpdateCount == 0)
-                throw new InvalidOperationException("EndUpdate called without a prior corresponding call to BeginUpdate");
+                return;
 
             m_UpdateCount--;
             if (m_UpdateCount == 0)
