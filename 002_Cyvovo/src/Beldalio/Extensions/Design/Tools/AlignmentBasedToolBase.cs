@@ -6,7 +6,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Progress;
 using Cyvovo.Beldalio.Core.Modeler;
 using Cyvovo.Beldalio.Core.Tools.FeatureQueryTool;
-using Cyvovo.Beldalio.Core.Tools.InteractionTool;
 using Cyvovo.Beldalio.Core.Tools.TaskManagement;
 using Cyvovo.Core.Utils;
 using System.Reflection;

@@ -28,6 +28,8 @@ using Cyvovo.Core.Resources;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.Application;
 
+using InteractionTool = Cyvovo.Novapoint.Core.InteractionTool;
+
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
 {
     /// <summary>

@@ -3,7 +3,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 
-namespace Cyvovo.Novapoint.Core.Tools
+namespace Cyvovo.Novapoint.Core
 {
     /// <summary>
     /// A tool that works through an interaction: entering the tool starts the interaction of its
