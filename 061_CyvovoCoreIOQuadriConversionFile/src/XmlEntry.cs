@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml;
 
 namespace Cyvovo.Core.IO.Quadri.ConversionFileHandler
@@ -47,7 +48,7 @@ namespace Cyvovo.Core.IO.Quadri.ConversionFileHandler
         /// </summary>
         public void removeChildren(string tagName)
         {
-            foreach (XmlNode child in m_xml.SelectNodes(tagName))
+            foreach (XmlNode child in m_xml.SelectNodes(tagName).Cast<XmlNode>().ToList())
                 m_xml.RemoveChild(child);
         }
     }
