@@ -2,7 +2,6 @@ using System;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Interaction;
-using Cyvovo.Core.Interfaces.FSMIInteraction;
 
 
 namespace Cyvovo.Novapoint.ImportExport.IFC.Interaction
