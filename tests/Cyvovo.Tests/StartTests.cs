@@ -1,3 +1,8 @@
+using System.IO;
+using System.Linq;
+using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core.Licensing;
+using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Properties;
 using Xunit;
 
@@ -15,6 +20,40 @@ namespace Cyvovo.Tests
             Assert.Contains("{0}", Resources.FolderLengthTooLongMsg);
             Assert.NotNull(Resources.Appl_Icon_48_24_16);
             Assert.NotNull(Resources.embarrassed_100_error);
+        }
+
+        [Fact]
+        public void LanguageCodeGivesTheUserInterfaceCultureAndConfigurationTheCountry()
+        {
+            var norwegian = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "NOR", "NOR");
+            Assert.Equal("no", norwegian.UiCulture.Name);
+            Assert.Equal("NOR", norwegian.CountryCode);
+            Assert.Equal("en", norwegian.UiCultureFallbacks.Last().Name);
+
+            var unknown = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "XYZ", "US");
+            Assert.Equal("en-GB", unknown.UiCulture.Name);
+            Assert.Equal(new[] { "en" }, unknown.UiCultureFallbacks.Select(c => c.Name));
+        }
+
+        [Fact]
+        public void DefaultConversionRuleOfTheUsersFolderIsFoundVersionFirst()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "StartTests_" + Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "SOSI_QUADRI.xml"), "<Conversion />");
+                File.WriteAllText(Path.Combine(folder, "SOSI_QUADRI_4.5.xml"), "<Conversion />");
+                var manager = new ConversionFileManager { MyConfigFilesFolder = folder };
+
+                Assert.Equal(Path.Combine(folder, "SOSI_QUADRI_4.5.xml"), manager.GetDefaultConversionFile("SOSI", "QUADRI", "4.5"));
+                Assert.Equal(Path.Combine(folder, "SOSI_QUADRI.xml"), manager.GetDefaultConversionFile("SOSI", "QUADRI", "4.0"));
+                Assert.Null(manager.GetDefaultConversionFile("DWG", "QUADRI", ""));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
     }
 }
