@@ -110,7 +110,7 @@ namespace Cyvovo.Novapoint.Core
                     else
                     {
                         string taskTypeTag = task.TaskTypeTag;
-                        ITaskPerformer taskPerformer = taskPerformerRegistry.FindTaskPerformer(taskTypeTag, Cyvovo.Core.Interaction.TaskPerformerVerb.Open);
+                        ITaskPerformer taskPerformer = taskPerformerRegistry.FindTaskPerformer(taskTypeTag, TaskPerformerVerb.Open);
                         if (taskPerformer == null)
                         {
                             object[] logargs = {};

@@ -1,0 +1,13 @@
+// Stand-in for the native model engine (nvdb): RefLinkPartTypeSet, written from what our callers use.
+
+namespace nvdb
+{
+    /// <summary>
+    /// The native RefLinkPartTypeSet: the reference link part types of a model. Our wrappers hold it by pointer; it is a handle into the engine's in-memory store.
+    /// </summary>
+    public struct RefLinkPartTypeSet
+    {
+        /// <summary>Key of the object in <see cref="NativeStore"/>.</summary>
+        public int Handle;
+    }
+}

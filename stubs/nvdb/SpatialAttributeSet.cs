@@ -1,0 +1,13 @@
+// Stand-in for the native model engine (nvdb): SpatialAttributeSet, written from what our callers use.
+
+namespace nvdb
+{
+    /// <summary>
+    /// The native SpatialAttributeSet: the spatial (geometry) attributes of a feature. Our wrappers hold it by pointer; it is a handle into the engine's in-memory store.
+    /// </summary>
+    public struct SpatialAttributeSet
+    {
+        /// <summary>Key of the object in <see cref="NativeStore"/>.</summary>
+        public int Handle;
+    }
+}
