@@ -1,9 +1,9 @@
 using System;
+using JetBrains.Annotations;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Annotations;
 using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.Configuration.Categories;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Log;
@@ -14,6 +14,7 @@ using Cyvovo.Core.UI.Progress;
 using Cyvovo.Core.Tools;
 using System.Diagnostics;
 using System.Configuration;
+using ConfigurationManager = System.Configuration.ConfigurationManager;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
