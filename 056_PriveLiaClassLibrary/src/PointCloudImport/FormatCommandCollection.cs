@@ -10,6 +10,8 @@ namespace PriveLiaClassLibrary.PointCloudImport
 	public class FormatCommandCollection
 		: Collection<FormatCommandBase>
 	{
+		private readonly FormatScript m_Script;
+
 		public FormatCommandCollection()
 			: this(null)
 		{
