@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 
 namespace Cyvovo.Core.UI.DivElements
 {
@@ -18,7 +17,7 @@ namespace Cyvovo.Core.UI.DivElements
             if (!m_UseDevExpress.HasValue)
             {
                 bool useDevExpress;
-                m_UseDevExpress = bool.TryParse(ConfigurationManager.AppSettings[SettingName], out useDevExpress) && useDevExpress;
+                m_UseDevExpress = bool.TryParse(System.Configuration.ConfigurationManager.AppSettings[SettingName], out useDevExpress) && useDevExpress;
             }
             return m_UseDevExpress.Value;
         }
