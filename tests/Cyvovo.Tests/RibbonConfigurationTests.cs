@@ -98,9 +98,12 @@ namespace Cyvovo.Tests
         [Fact]
         public void RibbonReadFromConfigurationHasTheTabsChunksAndButtonsItNames()
         {
-            ApplicationBase application = ApplicationBase.Instance ?? new TestApplication();
-            if (application.UI == null)
+            // An application made by another test without a user interface is not started here:
+            // this test makes and starts its own.
+            ApplicationBase application = ApplicationBase.Instance;
+            if (application?.UI == null)
             {
+                application = new TestApplication();
                 Assert.True(application.Start(new string[0]));
             }
             string path = Path.GetTempFileName();
