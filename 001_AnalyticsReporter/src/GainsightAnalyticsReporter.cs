@@ -89,7 +89,7 @@ public class GainsightAnalyticsReporter : IAnalyticsReporter
     /// <param name="appInfo">Global properties like App Name, App Version, App Install ID, etc.</param>
     public void SetContext(AppRegistration appInfo, GainsightAccountConfig accountConfig)
     {
-        Gainsight.Client.SetContext(Channel, Desktop)
+        m_Client.SetContext(Channel, Desktop)
                    .SetContext("AppName", appInfo.AppName)
                    .SetContext("Environment", accountConfig.Environment)
                    .SetContext("AppVersion", appInfo.AppVersion)

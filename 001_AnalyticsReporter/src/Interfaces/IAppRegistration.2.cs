@@ -3,7 +3,7 @@ namespace AnalyticsReporter.Interfaces
     /// <summary>
     /// App details sent with tracked events and page views.
     /// </summary>
-    public interface IAppRegistration
+    public partial interface IAppRegistration
     {
         string AppName { get; set; }
         string AppVersion { get; set; }

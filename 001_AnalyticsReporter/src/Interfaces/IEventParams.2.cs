@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace AnalyticsReporter.Interfaces
 {
-    public interface IEventParams
+    public partial interface IEventParams
     {
         string EventAction { get; set; }
         string EventCategory { get; set; }

@@ -3,12 +3,8 @@ namespace AnalyticsReporter.Interfaces
     /// <summary>
     /// Interface used to report event from the plugins to the server
     /// </summary>
-    public interface IEventParams
+    public partial interface IEventParams
     {
-        string EventAction { get; }
-        string EventCategory { get; }
-        string EventLabel { get; }
-        string EventValue { get; }
         string CustomProperty { get; }
     }
 }

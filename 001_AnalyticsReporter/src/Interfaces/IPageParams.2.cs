@@ -5,7 +5,7 @@ namespace AnalyticsReporter.Interfaces
     /// <summary>
     /// Page view data; EventAction and EventCategory let a page view carry event fields too.
     /// </summary>
-    public interface IPageParams
+    public partial interface IPageParams
     {
         string DocumentLocation { get; set; }
         string DocumentPath { get; set; }

@@ -3,10 +3,9 @@ namespace AnalyticsReporter.Interfaces
     /// <summary>
     /// Settings for the analytics service that hits are reported to.
     /// </summary>
-    public interface IServiceSetup
+    public partial interface IServiceSetup
     {
         string ServiceIdentifier { get; set; }
-        int CollectThreshold { get; set; }
         string MeasurementID { get; set; }
         string Environment { get; set; }
     }
