@@ -10,6 +10,7 @@ using Cyvovo.Core.AccessManagement;
 
 using IAccessManager = Cyvovo.Core.AccessManagement.IAccessManager;
 using Cyvovo.Core.Utils;
+using Cyvovo.Core.UI.Progress;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Core.Licensing;
