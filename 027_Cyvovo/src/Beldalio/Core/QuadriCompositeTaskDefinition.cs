@@ -685,6 +685,10 @@ namespace Cyvovo.Beldalio.Core {
             }
         }
 
+        TaskFolderHelper ITaskFolderInternal.Helper {
+            get { return Helper; }
+        }
+
         internal override void SetModel(QuadriModel quadriModel) {
             this.EnsureNotDisposed();
             // Base first, then the helper gets the same model, so the folder and its contents

@@ -567,6 +567,11 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
+        TaskFolderHelper ITaskFolderInternal.Helper
+        {
+            get { return Helper; }
+        }
+
         internal override void SetModel(QuadriModel quadriModel)
         {
             EnsureNotDisposed();
