@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Xunit;
 
@@ -19,6 +21,75 @@ namespace Cyvovo.Tests
             var document = new XmlDocument();
             document.LoadXml(string.Format("<QuadriModel modelid=\"{0}\" name=\"{1}\" filename=\"{1}.QuadriModel\"/>", id.ToString("B"), name));
             return new UnloadedModelProxy(document.DocumentElement, "", "/tmp");
+        }
+
+        /// <summary>A loaded model without objects.</summary>
+        private sealed class EmptyModel : ObjectModel
+        {
+            public override BoundingBox3D BoundingBox
+            {
+                get { return new BoundingBox3D(); }
+            }
+
+            public override string Name
+            {
+                get { return "Empty"; }
+            }
+
+            public override void Save()
+            {
+            }
+
+            public override IObjectSet RunQuery(IQuery query)
+            {
+                return null;
+            }
+
+            public override IObjectSet RunQueryInMemory(IQuery query)
+            {
+                return null;
+            }
+
+            public override List<IQuery> CreateDefaultQueries(bool selectAll)
+            {
+                return new List<IQuery>();
+            }
+
+            public override void WriteMetaToXml(XmlWriter xmlWriter, string basePath)
+            {
+            }
+        }
+
+        [Fact]
+        public void TheDataManagerHoldsTheLoadedModelsOfTheCurrentSet()
+        {
+            var dataManager = new DataManager();
+            var set = new ModelSet();
+            var loaded = new EmptyModel();
+            set.Models.Add(loaded);
+            var added = new List<IModel>();
+            var removed = new List<IModel>();
+            int activeChanges = 0;
+            dataManager.ModelAdded += (sender, e) => added.Add(e.Model);
+            dataManager.ModelRemoved += (sender, e) => removed.Add(e.Model);
+            dataManager.ActiveModelChanged += (sender, e) => activeChanges++;
+
+            dataManager.CurrentModelSet = set;
+            var later = new EmptyModel();
+            set.Models.Add(later);
+            // An unloaded model stays out of the data manager.
+            UnloadedModelProxy unloaded = SavedModel("Road", Guid.NewGuid());
+            set.Models.Add(unloaded);
+            set.ActiveModel = later;
+            set.Models.Remove(loaded);
+
+            Assert.Equal(new IModel[] { loaded, later }, added);
+            Assert.Equal(new IModel[] { loaded }, removed);
+            Assert.Same(later, dataManager.FindModel(later.ModelId));
+            Assert.Null(dataManager.FindModel(loaded.ModelId));
+            Assert.Null(dataManager.FindModel(unloaded.ModelId));
+            Assert.Same(later, dataManager.ActiveModel);
+            Assert.Equal(1, activeChanges);
         }
 
         [Fact]
