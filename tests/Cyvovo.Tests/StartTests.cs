@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core.Licensing;
 using Cyvovo.Novapoint.Core.Toolkits;
@@ -53,6 +54,44 @@ namespace Cyvovo.Tests
             finally
             {
                 Directory.Delete(folder, true);
+            }
+        }
+    
+        private static void ShowAndPump(Form form)
+        {
+            form.Show();
+            for (int i = 0; i < 20; i++)
+            {
+                Application.DoEvents();
+            }
+        }
+
+        [Fact]
+        public void AWindowLeftOpenByAnEndedSessionMarksTheNextStartAsAbnormal()
+        {
+            File.Delete(QuadriForWindowsForm.SessionFilename);
+            using (var crashed = new QuadriForWindowsForm())
+            {
+                ShowAndPump(crashed);
+                Assert.False(crashed.PreviousSessionEndedAbnormally);
+                Assert.True(File.Exists(QuadriForWindowsForm.SessionFilename));
+
+                // The first window is never closed, as when its program is killed.
+                using (var next = new QuadriForWindowsForm())
+                {
+                    ShowAndPump(next);
+                    Assert.True(next.PreviousSessionEndedAbnormally);
+                    next.Close();
+                }
+                Assert.False(File.Exists(QuadriForWindowsForm.SessionFilename));
+
+                using (var clean = new QuadriForWindowsForm())
+                {
+                    ShowAndPump(clean);
+                    Assert.False(clean.PreviousSessionEndedAbnormally);
+                    clean.Close();
+                }
+                crashed.Hide();
             }
         }
     }

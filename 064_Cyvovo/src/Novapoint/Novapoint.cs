@@ -618,6 +618,17 @@ namespace Cyvovo.Novapoint
             // line throws.
             var drivers = ApplicationBase.Instance.UI.Driver.RibbonDriver as DevExpressRibbonDriver;
             drivers.BackstageShowing += Driver_BackstageShowing;
+
+            // The last session ended abnormally when its session file was still there: the user
+            // is offered to report it, unless the command line turned the detection off.
+            var npCommandline = CommandLine as NovapointCommandLineInterpreter;
+            if (QuadriForWindowsForm.PreviousSessionEndedAbnormally && npCommandline != null && npCommandline.DetectAbnormalShutdown)
+            {
+                using (var report = new AbnormalShutdownReport())
+                {
+                    report.ShowDialog(MainForm);
+                }
+            }
         }
 
         protected override UiDriver OnCreateUserInterfaceDriver(UiManager uiManager)

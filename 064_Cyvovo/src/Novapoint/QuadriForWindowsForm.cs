@@ -9,7 +9,6 @@ using log4net;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Forms.ErrorReport;
 
 namespace Cyvovo.Novapoint
 {
@@ -18,7 +17,7 @@ namespace Cyvovo.Novapoint
     /// driver adds the ribbon and the status bar. When loaded it reads the application
     /// configuration and the ribbon layout (the files the command line names, else the installed
     /// ones). While it is open a session file tells a later start that this session has not ended;
-    /// a session file found on start means the last one ended abnormally.
+    /// a session file found when it is shown means the last one ended abnormally.
     /// </summary>
     public class QuadriForWindowsForm : Form
     {
@@ -45,6 +44,12 @@ namespace Cyvovo.Novapoint
 
         /// <summary>The ribbon the driver added to the window; null until one is added.</summary>
         public RibbonControl Ribbon => Controls.OfType<RibbonControl>().FirstOrDefault();
+
+        /// <summary>
+        /// True when the window found the session file of an earlier session as it was shown: that
+        /// session ended abnormally. Set before the handlers of <see cref="Form.Shown"/> run.
+        /// </summary>
+        public bool PreviousSessionEndedAbnormally { get; private set; }
 
         /// <summary>The file that marks a session as running.</summary>
         public static string SessionFilename => Path.Combine(NovapointConfiguration.UserConfigurationFolder, "Session.lock");
@@ -156,17 +161,13 @@ namespace Cyvovo.Novapoint
                 application.FormShown = true;
             }
 
-            base.OnShown(e);
-
-            var args = application?.CommandLine as NovapointCommandLineInterpreter;
-            if (File.Exists(SessionFilename) && args != null && args.DetectAbnormalShutdown)
+            PreviousSessionEndedAbnormally = File.Exists(SessionFilename);
+            if (PreviousSessionEndedAbnormally)
             {
                 m_Log.Warn($"The session file '{SessionFilename}' of an earlier session was found: it ended abnormally.");
-                using (var report = new AbnormalShutdownReport())
-                {
-                    report.ShowDialog(this);
-                }
             }
+
+            base.OnShown(e);
 
             WriteSessionFile();
         }
