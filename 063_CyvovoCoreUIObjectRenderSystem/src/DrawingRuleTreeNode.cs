@@ -8,7 +8,6 @@ using System.Xml;
 
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Drawing;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 
 namespace Cyvovo.Core.UI.ObjectRenderSystem {

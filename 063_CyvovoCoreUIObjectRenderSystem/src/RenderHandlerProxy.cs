@@ -11,6 +11,7 @@ using Cyvovo.Core.Math;
 
 namespace Cyvovo.Core.UI.ObjectRenderSystem
 {
+  using Resources = Cyvovo.Core.UI.ObjectRenderSystem.Properties.Resources;
   /// <summary>
   /// RenderHandlerProxy is the implementation of <see cref="IRenderHandler"/>.
   /// This class simply acts as a proxy/wrapper for another IRenderHandler instance. 

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Collections;
 using log4net;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Application.ComponentModel;
 using Cyvovo.Core.UI.ObjectRenderSystem.Properties;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.UI.Progress;
@@ -18,6 +17,7 @@ using System.Runtime.ExceptionServices;
 
 namespace Cyvovo.Core.UI.ObjectRenderSystem
 {
+    using Resources = Cyvovo.Core.UI.ObjectRenderSystem.Properties.Resources;
     public class RenderManager : IDisposable
     {
         /// <summary>
@@ -400,7 +400,7 @@ namespace Cyvovo.Core.UI.ObjectRenderSystem
 
                     // With all flags cleared the object looks normal again, so its entry is
                     // dropped.
-                    if (value.Value.Flags == RenderArgs.RenderFlags.None)
+                    if (value.Value.Flags == ObjectStateFlags.None)
                         itemsToRemove.Add(value.Key);
                 }
             }
@@ -465,7 +465,7 @@ namespace Cyvovo.Core.UI.ObjectRenderSystem
                     value.Value.Highlighted = false;
                     m_lastUpdateInfo.Add(new DrawingListUpdateInfo(value.Key, false, null, null, true));
 
-                    if (value.Value.Flags == RenderArgs.RenderFlags.None)
+                    if (value.Value.Flags == ObjectStateFlags.None)
                         itemsToRemove.Add(value.Key);
                 }
             }
@@ -516,7 +516,7 @@ namespace Cyvovo.Core.UI.ObjectRenderSystem
                     value.Value.Edited = false;
                     m_lastUpdateInfo.Add(new DrawingListUpdateInfo(value.Key, false, null, null, true));
 
-                    if (value.Value.Flags == RenderArgs.RenderFlags.None)
+                    if (value.Value.Flags == ObjectStateFlags.None)
                         itemsToRemove.Add(value.Key);
                 }
             }
