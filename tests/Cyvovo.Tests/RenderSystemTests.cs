@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.UI;
+using Cyvovo.Core.UI.Configuration;
+using Cyvovo.Core.UI.ObjectRenderSystem;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The render system: the plug-ins named in the RenderManager section of the configuration
+    /// supply the handlers of the drawing rules; each object of a set is matched to its rules and
+    /// handed to their handlers, which draw it with the rule's drawing attributes.
+    /// </summary>
+    public class RenderSystemTests
+    {
+        public sealed class Feature : IObjectItem
+        {
+            public Feature(string kind, int id)
+            {
+                Kind = kind;
+                Id = id;
+            }
+
+            public string Kind { get; }
+            public int Id { get; }
+            public IModel Model { get { return null; } }
+            public bool IsAlive { get { return true; } }
+            public BoundingBox3D BoundingBox { get { return null; } }
+            public ulong RuntimeId { get { return (ulong)Id; } }
+
+            public bool IsInsideQuery(IQuery query)
+            {
+                return true;
+            }
+
+            public int CompareTo(IObjectBase other)
+            {
+                return Id.CompareTo(((Feature)other).Id);
+            }
+
+            public bool Equals(IObjectBase other)
+            {
+                return other is Feature feature && feature.Id == Id;
+            }
+
+            public override bool Equals(object obj)
+            {
+                return Equals(obj as IObjectBase);
+            }
+
+            public override int GetHashCode()
+            {
+                return Id;
+            }
+        }
+
+        private sealed class FeatureSet : IObjectSet
+        {
+            private readonly List<IObjectBase> m_Items = new List<IObjectBase>();
+
+            public IModel Model { get { return null; } }
+            public int Count { get { return m_Items.Count; } }
+            public BoundingBox3D BoundingBox { get { return null; } }
+            public IObjectBase GetItem(int index) { return m_Items[index]; }
+            public void AddItem(IObjectBase objectItem) { m_Items.Add(objectItem); }
+            public bool ContainsItem(IObjectBase objectItem) { return m_Items.Contains(objectItem); }
+            public IObjectBase FindNearestItem(Point2D point, double distance) { throw new NotSupportedException(); }
+            public IObjectSet FindNearItems(Point2D point, double distance) { throw new NotSupportedException(); }
+            public IObjectSet FindItemsInsideWindow(BoundingBox2D window) { throw new NotSupportedException(); }
+            public IObjectSet FindItemsCrossingWindow(BoundingBox2D window) { throw new NotSupportedException(); }
+            public ICollection<SelectedSegment> SelectSegment(Point2D startPoint, Point2D endPoint, double distance) { throw new NotSupportedException(); }
+            public bool GetSnapPoint2D(Point2D inPoint, List<SnapType> snapTypes, double maxDistance, ref Point2D outPoint) { throw new NotSupportedException(); }
+        }
+
+        /// <summary>Matches the features of the kind its XML names.</summary>
+        public sealed class KindCondition : BaseCondition
+        {
+            private string m_Kind;
+
+            public override bool Match(object item)
+            {
+                return item is Feature feature && feature.Kind == m_Kind;
+            }
+
+            public override string Description { get { return m_Kind; } }
+
+            public override void WriteToXML(XmlWriter xmlWriter)
+            {
+                xmlWriter.WriteAttributeString("Kind", m_Kind);
+            }
+
+            public override void ReadFromXML(XmlNode xmlNode)
+            {
+                m_Kind = ((XmlElement)xmlNode).GetAttribute("Kind");
+            }
+        }
+
+        public sealed class LineAttributes : DrawingAttributes
+        {
+            public string Color { get; set; }
+
+            public override void Assign(DrawingAttributes source) { Color = ((LineAttributes)source).Color; }
+            public override void Reset() { Color = null; }
+            public override void WriteToXML(XmlWriter xmlWriter) { xmlWriter.WriteAttributeString("Color", Color); }
+            public override void ReadFromXML(XmlNode xmlNode) { Color = ((XmlElement)xmlNode).GetAttribute("Color"); }
+        }
+
+        private sealed class Target : IRenderTarget
+        {
+            public readonly List<string> Drawn = new List<string>();
+            public DrawingArea DrawingArea { get; set; }
+            public ViewportBase Viewport { get; set; }
+            public IDrawingCache DrawingCacheRegister { get { return null; } }
+            public CancelRendering CancelRendering { get; } = new DefaultCancelRenderingImpl();
+            public void BeginRendering() { }
+            public void EndRendering() { }
+        }
+
+        private sealed class LineHandler : IRenderHandler
+        {
+            private Target m_Target;
+
+            public string Name { get { return "Line"; } }
+            public string Description { get { return "Line"; } }
+            public int DrawOrder { get; set; }
+            public bool Enabled { get; set; }
+            public DrawingAttributes DrawingAttributes { get; set; }
+            public ICollection<IObjectItem> AllDrawnObjects { get; set; }
+            public DrawingRuleTreeNode DrawingRuleNode { get; set; }
+            public void BeginRendering(IRenderTarget renderTarget) { m_Target = (Target)renderTarget; }
+            public void EndRendering() { m_Target = null; }
+            public bool CanRender(IObjectItem objectItem) { return true; }
+            public void Dispose() { }
+
+            public void Render(IObjectItem objectItem, RenderArgs args)
+            {
+                m_Target.Drawn.Add(((Feature)objectItem).Id + ":" + ((LineAttributes)DrawingAttributes).Color);
+            }
+        }
+
+        private sealed class LineHandlerFactory : IRenderHandlerFactory
+        {
+            public IRenderHandler CreateRenderHandler() { return new LineHandler(); }
+            public string RenderHandlerType { get { return "Line"; } }
+            public string RenderHandlerDescription { get { return "Line"; } }
+        }
+
+        /// <summary>A render plug-in as the configuration names it: it draws lines on our target.</summary>
+        public sealed class LinePlugin : RenderPluginBase
+        {
+            public override bool AppliesTo(IRenderTarget target) { return target is Target; }
+
+            public override DrawingAttributes CreateDefaultDrawingAttributesForType(string renderHandlerType)
+            {
+                return renderHandlerType == "Line" ? new LineAttributes() : null;
+            }
+
+            protected override void ensureFactoriesInitialized()
+            {
+                if (m_Factories == null)
+                    m_Factories = new List<IRenderHandlerFactory> { new LineHandlerFactory() };
+            }
+        }
+
+        private static XmlElement Xml(string text)
+        {
+            var document = new XmlDocument();
+            document.LoadXml(text);
+            return document.DocumentElement;
+        }
+
+        [Fact]
+        public void EachObjectReachesTheHandlerOfItsRuleWithTheRulesAttributes()
+        {
+            // The section handlers the program ships register the reader of the RenderManager section.
+            var application = new XmlDocument();
+            application.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml"));
+            SectionHandlersConfiguration.Instance.Read(application.DocumentElement.ChildNodes.OfType<XmlElement>().First(e => e.LocalName == "SectionHandlers"), "Application.xml");
+            SectionHandlersConfiguration.Instance.CreateSectionHandler("RenderManager").Read(
+                Xml("<RenderManager><Plugins><Plugin ClassID=\"" + typeof(LinePlugin).AssemblyQualifiedName + "\"/></Plugins></RenderManager>"), "test");
+            Assert.Contains(typeof(LinePlugin), RenderManager.RenderPluginTypes);
+
+            try
+            {
+                using (var manager = new RenderManager())
+                {
+                    string condition = "<Condition ClassID=\"" + typeof(KindCondition).AssemblyQualifiedName + "\" Kind=\"{0}\"/>";
+                    string rule = "<RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"{0}\">"
+                                  + condition + "<RenderHandler Type=\"Line\" Color=\"{1}\"/></RuleNode>";
+                    manager.DrawingRuleTree.ReadFromXMLString(
+                        "<RuleTree>" + string.Format(rule, "Road", "Red") + string.Format(rule, "Rail", "Blue") + "</RuleTree>",
+                        new DrawingRuleTreeReadArgs { FactoryRegistry = manager.RenderFactoryRegistry });
+                    var features = new FeatureSet();
+                    features.AddItem(new Feature("Road", 1));
+                    features.AddItem(new Feature("Rail", 2));
+                    features.AddItem(new Feature("Road", 3));
+                    features.AddItem(new Feature("River", 4));
+
+                    manager.BuildDrawing(features, true);
+                    var target = new Target();
+                    manager.Render(target);
+
+                    Assert.Equal(new[] { "1:Red", "2:Blue", "3:Red" }, target.Drawn.OrderBy(s => s).ToArray());
+                }
+            }
+            finally
+            {
+                RenderManager.RenderPluginTypes.Remove(typeof(LinePlugin));
+            }
+        }
+    }
+}
