@@ -43,6 +43,11 @@ namespace Cyvovo.Tests
             {
                 get { return null; }
             }
+
+            protected override System.Windows.Forms.Form OnCreateMainForm()
+            {
+                return new System.Windows.Forms.Form();
+            }
         }
 
         private sealed class PointResult : InteractionResult
