@@ -1,7 +1,7 @@
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Templates;
 
-namespace Cyvovo.Beldalio.Core.Network
+namespace Cyvovo.Novapoint.Core.Network
 {
     public class RefLinkTypeContainer : DataContainerBase
     {

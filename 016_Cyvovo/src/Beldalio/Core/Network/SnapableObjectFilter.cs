@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
 using Cyvovo.Beldalio.Core.QuadriModel;
 
-namespace Cyvovo.Beldalio.Core.Network
+namespace Cyvovo.Novapoint.Core.Network
 {
     /// <summary>
     /// SnapableObjectFilter: filter snapped objects by user specified feature type. 

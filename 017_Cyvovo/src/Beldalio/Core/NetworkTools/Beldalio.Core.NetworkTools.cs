@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     /// <summary>
     /// Typed access to this assembly's localized texts and icons. Every member is static, so the
@@ -39,7 +39,7 @@ namespace Cyvovo.Beldalio.Core.NetworkTools
                     // The base name must equal the namespace plus the resource file name of the
                     // embedded resources. If the namespace or file is renamed and this name is not
                     // updated, every lookup throws MissingManifestResourceException.
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Cyvovo.Beldalio.Core.NetworkTools.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Cyvovo.Novapoint.Core.NetworkTools.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

@@ -14,7 +14,7 @@ using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Beldalio.Application;
 using Cyvovo.Beldalio.Core.UI.ClassificationPresentation;
 using Cyvovo.Beldalio.Core.Configuration;
-using Cyvovo.Beldalio.Core.NetworkTools;
+using Cyvovo.Novapoint.Core.NetworkTools;
 
 using Cyvovo.Beldalio.Core.CommonTools;
 using Cyvovo.Beldalio.Core.IO.TaskSerializers;
@@ -25,7 +25,7 @@ using Cyvovo.Beldalio.Core.Tools.Utilities;
 using Cyvovo.Beldalio.Core.UI.UserControls;
 using Cyvovo.Beldalio.Core.Resources;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
   /// <summary>
   /// <para>Summarizes the process of execution for this command.</para>

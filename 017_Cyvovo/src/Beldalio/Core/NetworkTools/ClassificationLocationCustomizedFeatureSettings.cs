@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Cyvovo.Core;
 using Cyvovo.Core.Collections;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     /// <summary>
     /// Grid of location feature types with editable default code and description per type, backed

@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     partial class CoClassTagAttributeMappingControl
     {
@@ -163,7 +163,7 @@ namespace Cyvovo.Beldalio.Core.NetworkTools
 			// m_btnRemove
 			// 
 			this.m_btnRemove.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			this.m_btnRemove.Image = global::Cyvovo.Beldalio.Core.NetworkTools.Resources.Minu_16;
+			this.m_btnRemove.Image = global::Cyvovo.Novapoint.Core.NetworkTools.Resources.Minu_16;
 			resources.ApplyResources(this.m_btnRemove, "m_btnRemove");
 			this.m_btnRemove.Name = "m_btnRemove";
 			this.m_btnRemove.Click += new System.EventHandler(this.OnRemoveMapping);

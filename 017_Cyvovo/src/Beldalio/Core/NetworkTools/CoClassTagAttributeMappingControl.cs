@@ -3,9 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyvovo.Core.Collections;
-using Cyvovo.Beldalio.Core.NetworkTools.Utils;
+using Cyvovo.Novapoint.Core.NetworkTools.Utils;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
 	public partial class CoClassTagAttributeMappingControl : UserControl
 	{

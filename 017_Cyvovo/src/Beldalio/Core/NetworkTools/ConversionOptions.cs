@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
   /// <summary>
   /// Plain settings holder with no range checks: chord heights are stored as given, including zero

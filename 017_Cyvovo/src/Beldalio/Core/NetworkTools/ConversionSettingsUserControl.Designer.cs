@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
   partial class ConversionSettingsUserControl
   {
@@ -40,7 +40,7 @@ namespace Cyvovo.Beldalio.Core.NetworkTools
     /// </summary>
     private void InitializeComponent()
     {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Cyvovo.Beldalio.Core.NetworkTools.ConversionSettingsUserControl));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Cyvovo.Novapoint.Core.NetworkTools.ConversionSettingsUserControl));
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.HorizontalChordHeight_textBox = new System.Windows.Forms.TextBox();

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core.UI.ClassificationPresentation.Model;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     /// <summary>
     /// Options for classifying features; running numbers use sentinels: -1 means auto-detect, any

@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     partial class FeatureControlSettingsUserControl
     {

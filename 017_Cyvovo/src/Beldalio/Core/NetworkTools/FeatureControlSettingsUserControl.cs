@@ -9,7 +9,7 @@ using Cyvovo.Core.UI;
 
 #endregion
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     public partial class FeatureControlSettingsUserControl : UserControl
     {

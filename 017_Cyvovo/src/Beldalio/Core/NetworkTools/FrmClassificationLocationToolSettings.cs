@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cyvovo.Core.UI;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     /// <summary>
     /// Settings dialog with a single page for customised features used when locating

@@ -3,9 +3,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Beldalio.Core.NetworkTools;
+using Cyvovo.Novapoint.Core.NetworkTools;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     /// <summary>
     /// Settings dialog with a single page for running numbering of classified features.

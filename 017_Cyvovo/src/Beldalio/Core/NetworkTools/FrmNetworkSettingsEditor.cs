@@ -9,7 +9,7 @@ using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
 	public class FrmNetworkSettingsEditor : Cyvovo.Core.UI.TaskSettingDialogBase, IContextHelp
 	{

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     /// <summary>
     /// User control for editing new road object options

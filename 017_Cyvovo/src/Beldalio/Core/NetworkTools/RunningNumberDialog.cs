@@ -4,7 +4,7 @@ using System;
 using System.Windows.Forms;
 using Cyvovo.Beldalio;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     public class RunningNumberDialog : Form
     {
@@ -173,7 +173,7 @@ namespace Cyvovo.Beldalio.Core.NetworkTools
                 SidePos = sidePos;
                 string id = sidePos.ToString();
                 // The display text is looked up by the enum member's name.
-                Name = Cyvovo.Beldalio.Core.NetworkTools.Resources.ResourceManager.GetString(id);
+                Name = Cyvovo.Novapoint.Core.NetworkTools.Resources.ResourceManager.GetString(id);
             }
             public override string ToString()
             {

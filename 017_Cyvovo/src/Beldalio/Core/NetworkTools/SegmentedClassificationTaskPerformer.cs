@@ -9,7 +9,7 @@ using Cyvovo.Beldalio.Core.Tools;
 using Cyvovo.Beldalio.Core.Tools.Utilities;
 using Cyvovo.Beldalio.Core.UI.ClassificationPresentation.Model;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     /// <summary>
     /// Runs a stored segmented classification task against the active model and writes the

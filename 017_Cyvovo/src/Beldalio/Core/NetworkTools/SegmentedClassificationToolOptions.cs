@@ -7,7 +7,7 @@ using System.Xml;
 using log4net;
 using Cyvovo.Core.Tools;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     /// <summary>
     /// One row of the mapping rule file; AttrValues follow the order of the attr entries declared

@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using System.Xml;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
     /// <summary>
     /// Utility class to parse the Quadri project xml file and provide some information

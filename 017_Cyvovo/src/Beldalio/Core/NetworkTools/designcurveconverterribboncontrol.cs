@@ -15,7 +15,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.UI;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools
+namespace Cyvovo.Novapoint.Core.NetworkTools
 {
   public class DesignCurveConverterRibbonControl : RibbonToolOptionsControl 
   {

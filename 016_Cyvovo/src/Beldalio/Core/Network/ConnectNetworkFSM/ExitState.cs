@@ -1,6 +1,6 @@
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.ConnectNetworkFSM
+namespace Cyvovo.Novapoint.Core.Network.ConnectNetworkFSM
 {
     /// <summary>
     /// Final state of the connect machine; leaving it removes the editing labels.

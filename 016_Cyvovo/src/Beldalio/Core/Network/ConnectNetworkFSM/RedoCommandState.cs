@@ -1,6 +1,6 @@
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.ConnectNetworkFSM
+namespace Cyvovo.Novapoint.Core.Network.ConnectNetworkFSM
 {
     /// <summary>
     /// State that replays the last undone edit through the global edit manager when the machine

@@ -18,14 +18,14 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.UI.OSGEditing;
 using Cyvovo.Beldalio.Core.LinkInterface;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
-using Cyvovo.Beldalio.Core.Network.Tool;
+using Cyvovo.Novapoint.Core.Network.Tool;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Core.UI.OSG;
 using System.Collections.Generic;
 using Cyvovo.Core.Application.Model;
 using System.Linq;
 
-namespace Cyvovo.Beldalio.Core.Network.ContextMenuBaseFSM
+namespace Cyvovo.Novapoint.Core.Network.ContextMenuBaseFSM
 {
     /// <summary>
     /// Payload stored in a menu item's Tag: the object to select and the tool to activate when the

@@ -4,7 +4,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
 	/// <summary>
 	/// Summary description for DrawCurveRefLinkInteractionController.

@@ -3,10 +3,10 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Core.Network.DrawRoundaboutFSM;
+using Cyvovo.Novapoint.Core.Network.DrawRoundaboutFSM;
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
     #region FSMInteractionHandler
     /// <summary>
@@ -32,7 +32,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
             {
                 // The base handler matches the active controller against this type before it calls
                 // CreateFSM.
-                return typeof(Cyvovo.Beldalio.Core.Network.Interactions.DrawRoundaboutInteractionController);
+                return typeof(Cyvovo.Novapoint.Core.Network.Interactions.DrawRoundaboutInteractionController);
             }
         }
         #endregion

@@ -6,7 +6,7 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   /// <summary>
   /// Summary description for DrawRoundaboutInteractionController.

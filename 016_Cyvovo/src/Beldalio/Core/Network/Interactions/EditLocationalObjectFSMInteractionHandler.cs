@@ -3,13 +3,13 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Core.Network.EditRoadObjectFSM;
+using Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM;
 using Cyvovo.Core.FSM;
-using Cyvovo.Beldalio.Core.Network.EditRoadObjectOnNodeFSM;
+using Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM;
 using Cyvovo.Core.Model;
 using Cyvovo.Core;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
     #region FSM Interaction Handler
 
@@ -71,7 +71,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
             QuadriFeatureItem feature = controller.Parent as QuadriFeatureItem;
             if (feature == null)
             {
-                return new Cyvovo.Beldalio.Core.Network.EditRoadObjectFSM.FSM(
+                return new Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM.FSM(
                     controller.CurrentModel,
                     controller.Parent,
                     controller.ModifyDate,
@@ -99,7 +99,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
                     {
                         // Node-located features get the point-on-node locator; EditAfterFinish is
                         // off so the tool ends once the location is set.
-                        return new Cyvovo.Beldalio.Core.Network.LocatePointsOnNodeFSM.FSM(controller.CurrentModel, feature, type, controller.ModifyDate, controller.ReferenceFeatureTypeId)
+                        return new Cyvovo.Novapoint.Core.Network.LocatePointsOnNodeFSM.FSM(controller.CurrentModel, feature, type, controller.ModifyDate, controller.ReferenceFeatureTypeId)
                         {
                             EditAfterFinish = false
                         };
@@ -107,7 +107,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
 
                     // Link-located features get the ref link locator; defaults, existing-object
                     // checks and deletion on cancel are all switched off.
-                    return new Cyvovo.Beldalio.Core.Network.LocateObjectOnRefLinkFSM.FSM(controller.CurrentModel, feature, type, controller.ModifyDate, controller.ReferenceFeatureTypeId)
+                    return new Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.FSM(controller.CurrentModel, feature, type, controller.ModifyDate, controller.ReferenceFeatureTypeId)
                     {
                         MustSnapToObject = controller.MustSnapToObject,
                         IncludeLocation = controller.IncludeLocation,
@@ -129,7 +129,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
             // location goes to the general road-object editor.
             if (Cyvovo.Beldalio.Core.Modeler.TopologyNetwork.Helper.HasLocationalAttributeOnNetNode(feature))
             {
-                EditRoadObjectOnNodeFSM.FSM stateMachine = new Cyvovo.Beldalio.Core.Network.EditRoadObjectOnNodeFSM.FSM(
+                EditRoadObjectOnNodeFSM.FSM stateMachine = new Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM.FSM(
                 controller.CurrentModel,
                 controller.Parent,
                 controller.ModifyDate,
@@ -141,7 +141,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
             }
             else
             {
-                return new Cyvovo.Beldalio.Core.Network.EditRoadObjectFSM.FSM(
+                return new Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM.FSM(
                 controller.CurrentModel,
                 controller.Parent,
                 controller.ModifyDate,

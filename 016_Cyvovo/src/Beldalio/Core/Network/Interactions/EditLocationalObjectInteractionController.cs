@@ -9,7 +9,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
     /// <summary>
     /// Interaction controller for editing roadobjects.
@@ -176,7 +176,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
                 }
 
                 // Features are editable only when opened from the road object context menu.
-                if (interactionController.GetType() != typeof(Cyvovo.Beldalio.Core.Network.Interactions.RoadObjectContextMenuInteractionController))
+                if (interactionController.GetType() != typeof(Cyvovo.Novapoint.Core.Network.Interactions.RoadObjectContextMenuInteractionController))
                 {
                     return false;
                 }

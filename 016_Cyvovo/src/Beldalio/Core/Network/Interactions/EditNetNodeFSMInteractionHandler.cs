@@ -3,10 +3,10 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Core.Network.EditPointFSM;
+using Cyvovo.Novapoint.Core.Network.EditPointFSM;
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
     #region FSMInteractionHandler
     /// <summary>
@@ -42,7 +42,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
             // override to check them.
             QuadriDateTime dateTime = controller.CurrentDate;
 
-            return new Cyvovo.Beldalio.Core.Network.EditPointFSM.FSM(
+            return new Cyvovo.Novapoint.Core.Network.EditPointFSM.FSM(
                 controller.CurrentModel,
                 controller.CurrentNetNode,
                 dateTime);

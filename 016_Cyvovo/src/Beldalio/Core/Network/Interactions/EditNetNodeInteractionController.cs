@@ -4,7 +4,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   /// <summary>
   /// Summary description for EditNetNodeInteractionController.

@@ -13,7 +13,7 @@ using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Modeler.Network.Objects;
 using Cyvovo.Beldalio.Modeler.Network.Editing;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   /// <summary>
   /// Summary description for EditRefLinkFSMInteractionHandler.
@@ -50,7 +50,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
 
       // The last argument is always false, unlike the road network handler, which sets it from
       // ReferenceFeatureTypeId.
-      return new Cyvovo.Beldalio.Core.Network.EditRefLinkFSM.FSM(
+      return new Cyvovo.Novapoint.Core.Network.EditRefLinkFSM.FSM(
         currentModel,
         currentItem,
         modifyDate,

@@ -11,7 +11,7 @@ using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Modeler.Network.Objects;
 using Cyvovo.Beldalio.Modeler.Network.Editing;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   /// <summary>
   /// Summary description for EditRefLinkInteractionController.

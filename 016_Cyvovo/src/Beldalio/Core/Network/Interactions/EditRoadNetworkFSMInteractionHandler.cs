@@ -3,10 +3,10 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Core.Network.EditRoadNetworkFSM;
+using Cyvovo.Novapoint.Core.Network.EditRoadNetworkFSM;
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
     #region FSM Interaction handler for roadnetwork editing
     /// <summary>
@@ -41,7 +41,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
             int? referenceFeatureType = controller.ReferenceFeatureTypeId;
             QuadriDateTime dateTime = controller.CurrentDate;
 
-            return new Cyvovo.Beldalio.Core.Network.EditRoadNetworkFSM.FSM(
+            return new Cyvovo.Novapoint.Core.Network.EditRoadNetworkFSM.FSM(
                 controller.CurrentModel,
                 controller.CurrentItem,
                 dateTime,

@@ -9,7 +9,7 @@ using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Model;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   /// <summary>
   /// Summary description for EditRoadNetworkInteractionController.
@@ -157,7 +157,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
       {
         // Features open from the road object context menu; network elements open from the network
         // context menu.
-        if (interactionControllerType != typeof(Cyvovo.Beldalio.Core.Network.Interactions.RoadObjectContextMenuInteractionController))
+        if (interactionControllerType != typeof(Cyvovo.Novapoint.Core.Network.Interactions.RoadObjectContextMenuInteractionController))
         {
           return false;
         }
@@ -170,7 +170,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
 		}  // if
       else // else if refLink
 	    {
-        if (interactionControllerType != typeof(Cyvovo.Beldalio.Core.Network.Interactions.NetworkContextMenuInteractionController))
+        if (interactionControllerType != typeof(Cyvovo.Novapoint.Core.Network.Interactions.NetworkContextMenuInteractionController))
         {
           return false;
         }

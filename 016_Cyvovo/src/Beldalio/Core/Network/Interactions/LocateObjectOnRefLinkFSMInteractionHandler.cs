@@ -3,10 +3,10 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Core.Network.LocateObjectOnRefLinkFSM;
+using Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM;
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
     /// <summary>
     /// FSMInteractionHandler for Locating objects on refLink
@@ -43,7 +43,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
 
             // The objects list and locational attribute type are passed as they are; Validate has
             // already required at least one object.
-            return new Cyvovo.Beldalio.Core.Network.LocateObjectOnRefLinkFSM.FSM(
+            return new Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.FSM(
                 controller.CurrentModel,
                 controller.Objects,
                 controller.LocationalAttributeType,

@@ -9,7 +9,7 @@ using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Modeler.Network.Commands;
 using Cyvovo.Beldalio.Modeler.Network.Objects;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   /// <summary>
   /// Summary description for LocateObjectOnRefLinkInteractionController.
@@ -133,7 +133,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
         return false;
       }
       // Only allowed from the road object context menu; this is checked before the base checks.
-      if (interactionController.GetType() != typeof(Cyvovo.Beldalio.Core.Network.Interactions.RoadObjectContextMenuInteractionController))
+      if (interactionController.GetType() != typeof(Cyvovo.Novapoint.Core.Network.Interactions.RoadObjectContextMenuInteractionController))
       {
         return false;
       }

@@ -3,10 +3,10 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Core.Network.MergeRefLinkFSM;
+using Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM;
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   #region FSMInteractionHandler
   /// <summary>
@@ -35,7 +35,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
     /// <returns>A FSM object.</returns>
     protected override FiniteStateMachine CreateFSM(Cyvovo.Core.Model.IModel currentModel, Cyvovo.Core.Model.IObjectItem currentItem, QuadriDateTime currentDate)
     {
-      return new Cyvovo.Beldalio.Core.Network.MergeRefLinkFSM.FSM(
+      return new Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM.FSM(
         currentModel,
         currentItem,
         currentDate);

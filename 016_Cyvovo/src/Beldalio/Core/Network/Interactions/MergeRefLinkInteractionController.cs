@@ -8,10 +8,10 @@ using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Modeler.Network.Commands;
 using Cyvovo.Beldalio.Modeler.Network.Objects;
-using Cyvovo.Beldalio.Core.Network.NetworkContextMenuFSM;
+using Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM;
 using System.Linq;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   /// <summary>
   /// Summary description for MergeRefLinkInteractionController.

@@ -3,10 +3,10 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Core.Network.MoveNodeAlongRefLinkFSM;
+using Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM;
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   #region FSMInteractionHandler
   /// <summary>
@@ -51,7 +51,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
       QuadriDateTime dateTime = controller.ModifyDate;
 
       // NetNode is the first selected item, which CanActivate checked to be a QuadriNetNode.
-      return new Cyvovo.Beldalio.Core.Network.MoveNodeAlongRefLinkFSM.FSM(
+      return new Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM(
         controller.CurrentModel,
         controller.NetNode,
         dateTime);

@@ -4,14 +4,14 @@ using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Core;
 using Cyvovo.Core.Selection;
-using Cyvovo.Beldalio.Core.Network.NetworkContextMenuFSM;
+using Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Modeler.Network.Objects;
 using Cyvovo.Beldalio.Modeler.Network.Editing;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
     /// <summary>
     /// FSMInteractionHandler for the network context menu.
@@ -31,7 +31,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
             get
             {
                 // The base handler uses this type to pair this handler with its controller.
-                return typeof(Cyvovo.Beldalio.Core.Network.Interactions.NetworkContextMenuInteractionController);
+                return typeof(Cyvovo.Novapoint.Core.Network.Interactions.NetworkContextMenuInteractionController);
             }
         }
         #endregion
@@ -48,7 +48,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
             // next line throws.
             NetworkContextMenuInteractionController controller = interactionController as NetworkContextMenuInteractionController;
 
-            FSM fsm = new Cyvovo.Beldalio.Core.Network.NetworkContextMenuFSM.FSM(
+            FSM fsm = new Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM.FSM(
                 controller.CurrentModel,
                 controller.OperateDate);
 

@@ -10,7 +10,7 @@ using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Modeler.Network.Commands;
 using Cyvovo.Beldalio.Modeler.Network.Objects;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   /// <summary>
   /// Summary description for RemovePointCommandInteractionController.

@@ -3,10 +3,10 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Core.Network.ReverseLineDirectionFSM;
+using Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM;
 using Cyvovo.Core.FSM;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   #region FSMInteractionHandler
 
@@ -38,7 +38,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
     {
       // Current item and date come from the base handler, which reads them from the active
       // controller.
-      return new Cyvovo.Beldalio.Core.Network.ReverseLineDirectionFSM.FSM(
+      return new Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM.FSM(
         currentModel,
         currentItem,
         modifyDate);

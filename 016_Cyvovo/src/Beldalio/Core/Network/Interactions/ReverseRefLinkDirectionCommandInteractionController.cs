@@ -8,9 +8,9 @@ using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Modeler.Network.Commands;
 using Cyvovo.Beldalio.Modeler.Network.Objects;
-using Cyvovo.Beldalio.Core.Network.NetworkContextMenuFSM;
+using Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
   /// <summary>
   /// Summary description for ReverseRefLinkDirectionCommandInteractionController.

@@ -7,9 +7,9 @@ using Cyvovo.Core.UI.ObjectRenderSystem.OSG;
 using Cyvovo.Core.UI.ObjectRenderSystem.OSG.osg;
 using Cyvovo.Beldalio.Core.LinkInterface;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
-using Cyvovo.Beldalio.Core.Network.EditRoadObjectFSM;
-using Cyvovo.Beldalio.Core.Network.LocatePointsObjectOnRefLinkFSM;
-using Cyvovo.Beldalio.Core.Network.LocateTurnObjectOnRefLinkFSM;
+using Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM;
+using Cyvovo.Novapoint.Core.Network.LocatePointsObjectOnRefLinkFSM;
+using Cyvovo.Novapoint.Core.Network.LocateTurnObjectOnRefLinkFSM;
 using Cyvovo.Beldalio.Core.UI.OSG;
 using Cyvovo.Beldalio.Core.UI.OSGEditSystem;
 using Cyvovo.Core.Application;
@@ -19,12 +19,12 @@ using System.Windows.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem.OSG.pick;
 using Cyvovo.Core.Application.Model;
 
-namespace Cyvovo.Beldalio.Core.Network.LocateObjectOnRefLinkFSM
+namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
 {
     //! <summary>
     //! class FSM
     //! </summary>
-    public class FSM : Cyvovo.Beldalio.Core.Network.LocateObjectOnRefLinkFSMBase.FSM
+    public class FSM : Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSMBase.FSM
     {
         /// <summary>
         /// Machine that places a road object on reference links; the gv file defines its

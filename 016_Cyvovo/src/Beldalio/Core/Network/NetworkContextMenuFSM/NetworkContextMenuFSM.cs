@@ -1,5 +1,5 @@
-namespace Cyvovo.Beldalio.Core.Network.NetworkContextMenuFSM {
-    public class FSM: Cyvovo.Beldalio.Core.Network.ContextMenuBaseFSM.FSM {
+namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
+    public class FSM: Cyvovo.Novapoint.Core.Network.ContextMenuBaseFSM.FSM {
         private bool m_selectRefLink;
         private bool m_replaceSelectedRefLink;
         private Cyvovo.Core.Tools.ToolBase m_editNetworkTool;

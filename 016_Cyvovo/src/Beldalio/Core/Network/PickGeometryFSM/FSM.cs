@@ -16,7 +16,7 @@ using System.Drawing;
 using Cyvovo.Beldalio.Core.QuadriModel;
 using Cyvovo.Core.Data.Exception;
 
-namespace Cyvovo.Beldalio.Core.Network.PickGeometryFSM
+namespace Cyvovo.Novapoint.Core.Network.PickGeometryFSM
 {
     /// <summary>
     /// Provide all the network related operation

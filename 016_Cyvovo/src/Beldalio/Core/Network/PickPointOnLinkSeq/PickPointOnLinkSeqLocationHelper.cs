@@ -1,6 +1,6 @@
 using System;
 using Cyvovo.Core.Interaction;
-namespace Cyvovo.Beldalio.Core.Network.PickPointOnLinkSeq
+namespace Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq
 {
     /// <summary>
     /// Locational Helper for Pick Point On Link Command

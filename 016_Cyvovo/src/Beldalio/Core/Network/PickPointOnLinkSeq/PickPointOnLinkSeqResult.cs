@@ -1,5 +1,5 @@
 using Cyvovo.Core.Interaction;
-namespace Cyvovo.Beldalio.Core.Network.PickPointOnLinkSeq
+namespace Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq
 {
     /// <summary>
     /// Defines the PickPointOnLinkSeqResult returned when 

@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp
+namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
 {
     using Cyvovo.Core.Application;
     using Cyvovo.Core.Actions;
@@ -240,7 +240,7 @@ namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp
             if (!m_isConfirmed)
             {
                 IUserLogger logger = ApplicationBase.GetUserLogger(GetType());
-                logger.Info(new UserLogItem(0, Cyvovo.Beldalio.Core.NetworkTools.CleanUp.Resources.UserCancel));
+                logger.Info(new UserLogItem(0, Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Resources.UserCancel));
             }
             
             m_netElementSelector.Options.Changed -= netElementSelectionChanged;
@@ -319,7 +319,7 @@ namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp
             if (item != null)
             {
                 item.StartProcess(executerList.Count + 2);
-                item.SetMessage(Cyvovo.Beldalio.Core.NetworkTools.CleanUp.Resources.CleanupTool_Rolback);
+                item.SetMessage(Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Resources.CleanupTool_Rolback);
                 item.PerformStep();
             }
 
@@ -341,7 +341,7 @@ namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp
             {
                 if (m_doBackup && item != null)
                 {
-                    item.SetMessage(Cyvovo.Beldalio.Core.NetworkTools.CleanUp.Resources.CleanupTool_Backup);
+                    item.SetMessage(Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Resources.CleanupTool_Backup);
                     item.PerformStep();
                 }
 
@@ -357,7 +357,7 @@ namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp
                     {
                         if (item != null)
                         {
-                            item.SetMessage(string.Format(Cyvovo.Beldalio.Core.NetworkTools.CleanUp.Resources.CleanupTool_Executing, cleanUpMethod.Name));
+                            item.SetMessage(string.Format(Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Resources.CleanupTool_Executing, cleanUpMethod.Name));
                             item.PerformStep();
                         }
                         // Methods that are not NetworkMethodExecuter still count a progress step

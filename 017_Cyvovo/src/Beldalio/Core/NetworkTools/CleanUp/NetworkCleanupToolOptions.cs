@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp
+namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
 {
     using System.Collections.Generic;
     

@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp
+namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
 {
         /// <summary>
         /// Base for cleanup methods the tool runs on the selected net element set.

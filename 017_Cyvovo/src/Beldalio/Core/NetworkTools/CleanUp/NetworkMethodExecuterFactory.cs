@@ -1,9 +1,9 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp
+namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
 {
     using System.Collections.Generic;
 
-    using Cyvovo.Beldalio.Core.NetworkTools.CleanUp.NetworkMethodExecuters;
-    using Cyvovo.Beldalio.Core.NetworkTools.CleanUp.Options;
+    using Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters;
+    using Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Options;
 
 
 

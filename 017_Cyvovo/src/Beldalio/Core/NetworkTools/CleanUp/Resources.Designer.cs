@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp {
+namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp {
     /// <summary>
     ///   En sterkt typet ressursklasse for å slå opp lokaliserte strenger osv.
     /// </summary>
@@ -27,7 +27,7 @@ namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Cyvovo.Beldalio.Core.NetworkTools.CleanUp.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

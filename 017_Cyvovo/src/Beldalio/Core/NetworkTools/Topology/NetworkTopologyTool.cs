@@ -10,13 +10,13 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.Modeler;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
-using Cyvovo.Beldalio.Core.NetworkTools.Topology;
-using Cyvovo.Beldalio.Core.NetworkTools.Topology.Options;
-using Cyvovo.Beldalio.Core.NetworkTools.Topology.Utils;
+using Cyvovo.Novapoint.Core.NetworkTools.Topology;
+using Cyvovo.Novapoint.Core.NetworkTools.Topology.Options;
+using Cyvovo.Novapoint.Core.NetworkTools.Topology.Utils;
 using Cyvovo.Beldalio.Core.Tools;
 using Cyvovo.Beldalio.Core.Tools.Utilities;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools.Topology
+namespace Cyvovo.Novapoint.Core.NetworkTools.Topology
 {
     /// <summary>
     /// Tool that builds the topology of the selected net elements

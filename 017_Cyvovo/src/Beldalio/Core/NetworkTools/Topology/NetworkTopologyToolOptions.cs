@@ -2,10 +2,10 @@ using System.Reflection;
 using log4net;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
-using Cyvovo.Beldalio.Core.NetworkTools.Topology.Options;
+using Cyvovo.Novapoint.Core.NetworkTools.Topology.Options;
 using Cyvovo.Beldalio.Core.Tools;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools.Topology
+namespace Cyvovo.Novapoint.Core.NetworkTools.Topology
 {
     /// <summary>
     /// The tool options of the network topology tool.

@@ -2,7 +2,7 @@ using System;
 using Cyvovo.Core.CoreDrawing.Feature;
 using Cyvovo.Beldalio.Core.UI.ClassificationPresentation.Model;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools.Utils
+namespace Cyvovo.Novapoint.Core.NetworkTools.Utils
 {
 	
 	public static class ModelUtil

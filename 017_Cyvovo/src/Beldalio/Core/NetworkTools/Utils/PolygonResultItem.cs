@@ -2,7 +2,7 @@ using Cyvovo.Core.CoreDrawing.Feature;
 using Cyvovo.Core.Math;
 using Cyvovo.Beldalio.Core.Modeler.PolygonOverlay;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools.Utils
+namespace Cyvovo.Novapoint.Core.NetworkTools.Utils
 {
 	/// <summary>
 	/// The item returned as result from IPolygonTopologyTool.CacluateResult method.

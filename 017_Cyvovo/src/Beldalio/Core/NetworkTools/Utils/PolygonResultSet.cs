@@ -1,6 +1,6 @@
 using Cyvovo.Core.CoreDrawing.Feature;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools.Utils
+namespace Cyvovo.Novapoint.Core.NetworkTools.Utils
 {
 	using System.Collections.ObjectModel;
 

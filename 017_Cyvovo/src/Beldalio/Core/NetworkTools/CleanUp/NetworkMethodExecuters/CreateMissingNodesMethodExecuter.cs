@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp.NetworkMethodExecuters
+namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters
 {
     using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
 

@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp.Options
+namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Options
 {
     /// <summary>
     /// Parameters for the point reduction cleanup method.

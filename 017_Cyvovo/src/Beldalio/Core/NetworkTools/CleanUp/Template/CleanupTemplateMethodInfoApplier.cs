@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools.CleanUp.Template
+namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Template
 {
     using Cyvovo.Core.Configuration;
     using Cyvovo.Core.Templates;

@@ -1,4 +1,4 @@
-namespace Cyvovo.Beldalio.Core.NetworkTools.Topology.Options
+namespace Cyvovo.Novapoint.Core.NetworkTools.Topology.Options
 {
     /// <summary>
     /// Holds the settings that control how lines are joined into nodes and links. A new instance

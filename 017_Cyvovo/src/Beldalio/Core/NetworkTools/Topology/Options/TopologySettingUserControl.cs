@@ -2,9 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Cyvovo.Core.UI;
-using Cyvovo.Beldalio.Core.Network;
+using Cyvovo.Novapoint.Core.Network;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools.Topology.Options
+namespace Cyvovo.Novapoint.Core.NetworkTools.Topology.Options
 {
     /// <summary>
     /// Edits a TopologyOptions in place. The controls are filled once in the constructor, and the

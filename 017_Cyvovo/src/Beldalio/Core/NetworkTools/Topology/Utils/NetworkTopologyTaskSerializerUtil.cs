@@ -1,7 +1,7 @@
 using Cyvovo.Beldalio.Core.IO;
-using Cyvovo.Beldalio.Core.NetworkTools.Topology.Options;
+using Cyvovo.Novapoint.Core.NetworkTools.Topology.Options;
 
-namespace Cyvovo.Beldalio.Core.NetworkTools.Topology.Utils
+namespace Cyvovo.Novapoint.Core.NetworkTools.Topology.Utils
 {
     /// <summary>
     /// Common functions for topology task serializer

@@ -12,7 +12,7 @@ using DevExpress.XtraEditors.Repository;
 using Cyvovo.Core.Math;
 using Cyvovo.Beldalio.Core;
 
-using Cyvovo.Beldalio.Core.Network;
+using Cyvovo.Novapoint.Core.Network;
 using System.Drawing;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.FeatureEditor;

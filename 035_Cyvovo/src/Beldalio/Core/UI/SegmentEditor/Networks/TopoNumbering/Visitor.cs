@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Network.Interactions;
+using Cyvovo.Novapoint.Core.Network.Interactions;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 {
