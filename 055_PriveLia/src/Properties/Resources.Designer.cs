@@ -1876,5 +1876,248 @@ namespace PriveLia.Properties {
                 return ResourceManager.GetString("str_To_", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to All selectable points will be highlighted.
+        /// </summary>
+        internal static string strAllSelectablePointsWillBeHighlighted {
+            get {
+                return ResourceManager.GetString("strAllSelectablePointsWillBeHighlighted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot create or change the perimeter.
+        /// </summary>
+        internal static string strCannotCreateChangePerimeter {
+            get {
+                return ResourceManager.GetString("strCannotCreateChangePerimeter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Could not add the designed base.
+        /// </summary>
+        internal static string strCouldNotAddDesignedBase {
+            get {
+                return ResourceManager.GetString("strCouldNotAddDesignedBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Could not add the perimeter.
+        /// </summary>
+        internal static string strCouldNotAddPerimeter {
+            get {
+                return ResourceManager.GetString("strCouldNotAddPerimeter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Designed base.
+        /// </summary>
+        internal static string strDesignedBase {
+            get {
+                return ResourceManager.GetString("strDesignedBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Designed base dialog error.
+        /// </summary>
+        internal static string strDesignedBaseDialogError {
+            get {
+                return ResourceManager.GetString("strDesignedBaseDialogError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Designed base error.
+        /// </summary>
+        internal static string strDesignedBaseError {
+            get {
+                return ResourceManager.GetString("strDesignedBaseError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The designed base is set to be identical to the theoretical base.
+        /// </summary>
+        internal static string strDesignedBaseIsSetToBeIdenticalToTheTheoreticalBase {
+            get {
+                return ResourceManager.GetString("strDesignedBaseIsSetToBeIdenticalToTheTheoreticalBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The designed base is set to follow the road bed and closed drainages.
+        /// </summary>
+        internal static string strDesignedBaseIsSetToFollowRoadBedAndClosedDrainages {
+            get {
+                return ResourceManager.GetString("strDesignedBaseIsSetToFollowRoadBedAndClosedDrainages", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Designed base not found.
+        /// </summary>
+        internal static string strDesignedBaseNotFound {
+            get {
+                return ResourceManager.GetString("strDesignedBaseNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to update the designed base.
+        /// </summary>
+        internal static string strFailedToUpdateDesignedBase {
+            get {
+                return ResourceManager.GetString("strFailedToUpdateDesignedBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to update the perimeter.
+        /// </summary>
+        internal static string strFailedToUpdatePerimeter {
+            get {
+                return ResourceManager.GetString("strFailedToUpdatePerimeter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The library file does not exist: .
+        /// </summary>
+        internal static string strLibraryFileDoNotExist {
+            get {
+                return ResourceManager.GetString("strLibraryFileDoNotExist", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No theoretical base.
+        /// </summary>
+        internal static string strNoTheoreticalBase {
+            get {
+                return ResourceManager.GetString("strNoTheoreticalBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The designed base overlaps another designed base.
+        /// </summary>
+        internal static string strOverlappingDesignedBase {
+            get {
+                return ResourceManager.GetString("strOverlappingDesignedBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The perimeter overlaps another perimeter.
+        /// </summary>
+        internal static string strOverlappingPerimeter {
+            get {
+                return ResourceManager.GetString("strOverlappingPerimeter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Perimeter dialog error.
+        /// </summary>
+        internal static string strPerimeterDialogError {
+            get {
+                return ResourceManager.GetString("strPerimeterDialogError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Perimeter error.
+        /// </summary>
+        internal static string strPerimeterError {
+            get {
+                return ResourceManager.GetString("strPerimeterError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No perimeter is defined for this chainage.
+        /// </summary>
+        internal static string strPerimeterNotDefinedForThisChainage {
+            get {
+                return ResourceManager.GetString("strPerimeterNotDefinedForThisChainage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Perimeter not found.
+        /// </summary>
+        internal static string strPerimeterNotFound {
+            get {
+                return ResourceManager.GetString("strPerimeterNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The ¤3 ¤4 depends on a ¤1, which is absent at ¤2.
+        /// </summary>
+        internal static string strRLDependencyAbsent {
+            get {
+                return ResourceManager.GetString("strRLDependencyAbsent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Start base design.
+        /// </summary>
+        internal static string strStartBaseDesign {
+            get {
+                return ResourceManager.GetString("strStartBaseDesign", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Straight walls.
+        /// </summary>
+        internal static string strStraightWalls {
+            get {
+                return ResourceManager.GetString("strStraightWalls", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The current road model does not have a theoretical base.
+        /// </summary>
+        internal static string strTheCurrentRoadModelDoesNotHaveATheoreticalBase {
+            get {
+                return ResourceManager.GetString("strTheCurrentRoadModelDoesNotHaveATheoreticalBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The designed base has invalid properties.
+        /// </summary>
+        internal static string strTheDesignedBaseHasInvalidProperties {
+            get {
+                return ResourceManager.GetString("strTheDesignedBaseHasInvalidProperties", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The perimeter has invalid properties.
+        /// </summary>
+        internal static string strThePerimeterHasInvalidProperties {
+            get {
+                return ResourceManager.GetString("strThePerimeterHasInvalidProperties", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to start the redesign. Apply the changes first..
+        /// </summary>
+        internal static string strUnableToStartRedesignApplyChangesFirst {
+            get {
+                return ResourceManager.GetString("strUnableToStartRedesignApplyChangesFirst", resourceCulture);
+            }
+        }
     }
 }

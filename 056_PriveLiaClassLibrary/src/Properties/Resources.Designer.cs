@@ -1778,5 +1778,266 @@ namespace PriveLiaClassLibrary.Properties {
                 return ResourceManager.GetString("strWritingRoundToDCM", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The area is zero.
+        /// </summary>
+        internal static string RockSupportError_AreaIsZero {
+            get {
+                return ResourceManager.GetString("RockSupportError_AreaIsZero", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The chainage is out of the range of the task.
+        /// </summary>
+        internal static string RockSupportError_ChainageIsOutOfDCMRange {
+            get {
+                return ResourceManager.GetString("RockSupportError_ChainageIsOutOfDCMRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The chainage is out of range.
+        /// </summary>
+        internal static string RockSupportError_ChainageIsOutOfRange {
+            get {
+                return ResourceManager.GetString("RockSupportError_ChainageIsOutOfRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The drill hole depth is out of range.
+        /// </summary>
+        internal static string RockSupportError_DrillHoleDepthIsOutOfRange {
+            get {
+                return ResourceManager.GetString("RockSupportError_DrillHoleDepthIsOutOfRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The from chainage is greater than the to chainage.
+        /// </summary>
+        internal static string RockSupportError_FromChainageIsGreaterThanToChainage {
+            get {
+                return ResourceManager.GetString("RockSupportError_FromChainageIsGreaterThanToChainage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Identical elements.
+        /// </summary>
+        internal static string RockSupportError_IdenticalElements {
+            get {
+                return ResourceManager.GetString("RockSupportError_IdenticalElements", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Overlapping chainage.
+        /// </summary>
+        internal static string RockSupportError_OverlappingChainage {
+            get {
+                return ResourceManager.GetString("RockSupportError_OverlappingChainage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The process code is defined twice.
+        /// </summary>
+        internal static string RockSupportError_ProcessCodeRedefinition {
+            get {
+                return ResourceManager.GetString("RockSupportError_ProcessCodeRedefinition", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The process data is duplicated.
+        /// </summary>
+        internal static string RockSupportError_ProcessDataDuplication {
+            get {
+                return ResourceManager.GetString("RockSupportError_ProcessDataDuplication", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The sector boundaries are reversed.
+        /// </summary>
+        internal static string RockSupportError_ReversedSectorBoundaries {
+            get {
+                return ResourceManager.GetString("RockSupportError_ReversedSectorBoundaries", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The start time is later than the end time.
+        /// </summary>
+        internal static string RockSupportError_StartDateTimeIsGreaterThanEndDateTime {
+            get {
+                return ResourceManager.GetString("RockSupportError_StartDateTimeIsGreaterThanEndDateTime", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unknown error.
+        /// </summary>
+        internal static string RockSupportError_UnknownError {
+            get {
+                return ResourceManager.GetString("RockSupportError_UnknownError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The value is undefined.
+        /// </summary>
+        internal static string RockSupportError_ValueIsUndefined {
+            get {
+                return ResourceManager.GetString("RockSupportError_ValueIsUndefined", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Changes have been made to the current .
+        /// </summary>
+        internal static string strChangesHaveBeenMadeToTheCurrent {
+            get {
+                return ResourceManager.GetString("strChangesHaveBeenMadeToTheCurrent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Changes have been made to the current element..
+        /// </summary>
+        internal static string strChangesHaveBeenMadeToTheCurrentElement {
+            get {
+                return ResourceManager.GetString("strChangesHaveBeenMadeToTheCurrentElement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Converting file {0} using script {1}.
+        /// </summary>
+        internal static string strConvertingFile_X_UsingScript_Y {
+            get {
+                return ResourceManager.GetString("strConvertingFile_X_UsingScript_Y", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Do you want to save these changes before closing?.
+        /// </summary>
+        internal static string strDoYouWantToSaveTheseChangesBeforeClosing {
+            get {
+                return ResourceManager.GetString("strDoYouWantToSaveTheseChangesBeforeClosing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot find the script file {0} for the file {1} (scanner {2}). The scripts are looked for in:.
+        /// </summary>
+        internal static string strErrCanNotFindScriptFileExtended {
+            get {
+                return ResourceManager.GetString("strErrCanNotFindScriptFileExtended", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Scanner points.
+        /// </summary>
+        internal static string strErrScannerPointsCaption {
+            get {
+                return ResourceManager.GetString("strErrScannerPointsCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Triangulation.
+        /// </summary>
+        internal static string strErrTriangulationCaption {
+            get {
+                return ResourceManager.GetString("strErrTriangulationCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error when processing the scanner points (.
+        /// </summary>
+        internal static string strErrorWhenProcessingScannerPoints {
+            get {
+                return ResourceManager.GetString("strErrorWhenProcessingScannerPoints", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error when triangulating the scanner points (.
+        /// </summary>
+        internal static string strErrorWhenTriangulatingScannerPoints {
+            get {
+                return ResourceManager.GetString("strErrorWhenTriangulatingScannerPoints", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reading data from {0} triangle result files.
+        /// </summary>
+        internal static string strReadingDataFromTriangleResultFiles {
+            get {
+                return ResourceManager.GetString("strReadingDataFromTriangleResultFiles", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reading file {0}.
+        /// </summary>
+        internal static string strReadingFile {
+            get {
+                return ResourceManager.GetString("strReadingFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unsaved changes.
+        /// </summary>
+        internal static string strUnsavedChanges {
+            get {
+                return ResourceManager.GetString("strUnsavedChanges", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The element cannot be displayed at this chainage..
+        /// </summary>
+        internal static string strWarningNoDisplayD {
+            get {
+                return ResourceManager.GetString("strWarningNoDisplayD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Warning.
+        /// </summary>
+        internal static string strWarningNoDisplayHeading {
+            get {
+                return ResourceManager.GetString("strWarningNoDisplayHeading", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Surface extent.
+        /// </summary>
+        internal static string strWarningSurfaceExtentCaption {
+            get {
+                return ResourceManager.GetString("strWarningSurfaceExtentCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The element lies outside the surface extent. From/to chainage:.
+        /// </summary>
+        internal static string strWarningSurfaceExtentRange {
+            get {
+                return ResourceManager.GetString("strWarningSurfaceExtentRange", resourceCulture);
+            }
+        }
     }
 }
