@@ -294,7 +294,7 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
                 // Entering the start state drops the action, tool and arguments left from the last
                 // run, and empties the menu, so an earlier choice cannot leak into this one.
                 fsm.Clear();
-                Cyvovo.Beldalio.Core.UI.OSGParamArgs paramArgs = args as Cyvovo.Beldalio.Core.UI.OSGParamArgs;
+                Cyvovo.Novapoint.Core.UI.OSGParamArgs paramArgs = args as Cyvovo.Novapoint.Core.UI.OSGParamArgs;
                 if(null != paramArgs) {
                     fsm.ActiveArgs = paramArgs;
                     fsm.ShowRoadRefInfo(paramArgs);
@@ -311,7 +311,7 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
             // Only the log message and the info refresh need them.
             OsgEditionHelper.ToggleTooltipEnabled();
             FSM fsm = FSM as FSM;
-            Cyvovo.Beldalio.Core.UI.OSGParamArgs paramArgs = args as Cyvovo.Beldalio.Core.UI.OSGParamArgs;
+            Cyvovo.Novapoint.Core.UI.OSGParamArgs paramArgs = args as Cyvovo.Novapoint.Core.UI.OSGParamArgs;
             if(null != fsm && null != paramArgs) {
                 Cyvovo.Core.Log.IUserLog userLog = Cyvovo.Core.Application.ApplicationBase.GetUserLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
                 if(null != userLog) {
@@ -338,7 +338,7 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
 
         protected override void ExecuteAction(Cyvovo.Core.FSM.FSMStateArgs args) {
             FSM fsm = FSM as FSM;
-            Cyvovo.Beldalio.Core.UI.OSGParamArgs paramArgs = args as Cyvovo.Beldalio.Core.UI.OSGParamArgs;
+            Cyvovo.Novapoint.Core.UI.OSGParamArgs paramArgs = args as Cyvovo.Novapoint.Core.UI.OSGParamArgs;
             if(null != fsm && null != paramArgs && null != Cyvovo.Core.Application.ApplicationBase.Instance.FsmManager.Current) {
                 Cyvovo.Core.Math.Point3D pickedCoord = paramArgs.MouseWorldCoords;
                 fsm.LastPickedCoords.Enqueue(pickedCoord);
@@ -360,7 +360,7 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
 
         protected override void ExecuteAction(Cyvovo.Core.FSM.FSMStateArgs args) {
             FSM fsm = FSM as FSM;
-            Cyvovo.Beldalio.Core.UI.OSGParamArgs paramArgs = args as Cyvovo.Beldalio.Core.UI.OSGParamArgs;
+            Cyvovo.Novapoint.Core.UI.OSGParamArgs paramArgs = args as Cyvovo.Novapoint.Core.UI.OSGParamArgs;
             if(null != fsm && null != paramArgs && null != Cyvovo.Core.Application.ApplicationBase.Instance.FsmManager.Current) {
                 fsm.ActiveArgs = paramArgs;
                 Cyvovo.Core.Application.ApplicationBase.Instance.FsmManager.Current.Consume("continue", null);
@@ -490,12 +490,12 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
 
         protected override void ExecuteAction(Cyvovo.Core.FSM.FSMStateArgs args) {
             FSM fsm = FSM as FSM;
-            Cyvovo.Beldalio.Core.UI.OSGParamArgs paramArgs = args as Cyvovo.Beldalio.Core.UI.OSGParamArgs;
+            Cyvovo.Novapoint.Core.UI.OSGParamArgs paramArgs = args as Cyvovo.Novapoint.Core.UI.OSGParamArgs;
             if(null == fsm || null == paramArgs) {
                 FSM.Reset();
                 return;
             }
-            Cyvovo.Beldalio.Core.UI.OsgIntersectionInfo intersectionInfo = paramArgs.IntersectionInfo;
+            Cyvovo.Novapoint.Core.UI.OsgIntersectionInfo intersectionInfo = paramArgs.IntersectionInfo;
 
             // The shortcut menu is used only when more than one feature lies under the cursor.
             // With one or none, the machine resets and nothing is edited.
@@ -602,7 +602,7 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
             FSM fsm = FSM as FSM;
             // The merge tool starts only for 3D view arguments and a merge tool that is set. In
             // any other case the machine resets.
-            if(null != fsm && args is Cyvovo.Beldalio.Core.UI.OSGParamArgs && null != fsm.MergeRefLinkTool) {
+            if(null != fsm && args is Cyvovo.Novapoint.Core.UI.OSGParamArgs && null != fsm.MergeRefLinkTool) {
                 Cyvovo.Core.Application.ApplicationBase.Instance.ToolManager.Activate(fsm.MergeRefLinkTool);
                 return;
             }

@@ -1,0 +1,27 @@
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
+
+namespace Cyvovo.Novapoint.Core.UI
+{
+    /// <summary>
+    /// One object hit by the pick ray under the mouse in a 3D view, and where it was hit.
+    /// </summary>
+    public class IntersectionData
+    {
+        public IntersectionData(IObjectItem objectItem, Point3D intersectionPoint)
+        {
+            ObjectItem = objectItem;
+            IntersectionPoint = intersectionPoint;
+        }
+
+        /// <summary>
+        /// The model object that was hit.
+        /// </summary>
+        public IObjectItem ObjectItem { get; }
+
+        /// <summary>
+        /// The world point where the ray hit it.
+        /// </summary>
+        public Point3D IntersectionPoint { get; }
+    }
+}
