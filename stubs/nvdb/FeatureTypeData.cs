@@ -1,0 +1,14 @@
+// Stand-in for the native model engine (nvdb): a feature type of a type registry.
+
+namespace nvdb
+{
+    using System.Collections.Generic;
+
+    /// <summary>A feature type: its id, its name and its attribute types by id.</summary>
+    public sealed class FeatureTypeData
+    {
+        public int Id;
+        public string Name = string.Empty;
+        public readonly SortedDictionary<int, AttributeTypeData> AttributeTypes = new SortedDictionary<int, AttributeTypeData>();
+    }
+}

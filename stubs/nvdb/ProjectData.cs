@@ -1,0 +1,154 @@
+// Stand-in for the native model engine (nvdb): the database of one project, kept in memory and in its file.
+
+namespace nvdb
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.IO;
+    using System.Xml;
+
+    /// <summary>
+    /// The database of a project (the model's GDD file): its type registry, coordinate systems and features.
+    /// Save writes it as XML, Load reads it back.
+    /// </summary>
+    public sealed class ProjectData
+    {
+        public string Name = string.Empty;
+        public string FileName;
+        public TypeRegistryData TypeRegistry;
+        public int ProjectedCrsId;
+        public int VerticalCrsId;
+        public int NextFeatureId = 1;
+        public readonly SortedDictionary<int, FeatureData> Features = new SortedDictionary<int, FeatureData>();
+
+        /// <summary>Adds a new feature of <paramref name="featureTypeId"/>.</summary>
+        public FeatureData CreateFeature(int featureTypeId)
+        {
+            if (TypeRegistry == null || !TypeRegistry.FeatureTypes.ContainsKey(featureTypeId))
+                throw new ArgumentException(string.Format("Unknown feature type {0}", featureTypeId), "featureTypeId");
+            FeatureData feature = new FeatureData();
+            feature.Id = NextFeatureId++;
+            feature.FeatureTypeId = featureTypeId;
+            feature.Guid = Guid.NewGuid();
+            feature.IsDirty = true;
+            Features.Add(feature.Id, feature);
+            return feature;
+        }
+
+        /// <summary>Writes the database to <paramref name="fileName"/>.</summary>
+        public void Save(string fileName)
+        {
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.Indent = true;
+            string tempFileName = fileName + ".tmp";
+            using (XmlWriter writer = XmlWriter.Create(tempFileName, settings))
+            {
+                writer.WriteStartElement("Project");
+                writer.WriteAttributeString("name", Name);
+                writer.WriteAttributeString("typeRegistryId", Str(TypeRegistry == null ? 0 : TypeRegistry.Id));
+                writer.WriteAttributeString("owner", TypeRegistry == null ? string.Empty : TypeRegistry.Owner);
+                writer.WriteAttributeString("producer", TypeRegistry == null ? string.Empty : TypeRegistry.Producer);
+                writer.WriteAttributeString("projectedCrs", Str(ProjectedCrsId));
+                writer.WriteAttributeString("verticalCrs", Str(VerticalCrsId));
+                writer.WriteAttributeString("nextFeatureId", Str(NextFeatureId));
+                foreach (FeatureData feature in Features.Values)
+                {
+                    writer.WriteStartElement("Feature");
+                    writer.WriteAttributeString("id", Str(feature.Id));
+                    writer.WriteAttributeString("type", Str(feature.FeatureTypeId));
+                    writer.WriteAttributeString("guid", feature.Guid.ToString());
+                    writer.WriteAttributeString("name", feature.Name);
+                    foreach (KeyValuePair<int, object> attribute in feature.Attributes)
+                    {
+                        writer.WriteStartElement("Attribute");
+                        writer.WriteAttributeString("type", Str(attribute.Key));
+                        writer.WriteAttributeString("code", Type.GetTypeCode(attribute.Value.GetType()).ToString());
+                        writer.WriteString(Convert.ToString(attribute.Value is DateTime ? ((DateTime)attribute.Value).ToString("o") : attribute.Value, CultureInfo.InvariantCulture));
+                        writer.WriteEndElement();
+                    }
+                    foreach (KeyValuePair<int, List<double[]>> geometry in feature.Geometry)
+                    {
+                        writer.WriteStartElement("Geometry");
+                        writer.WriteAttributeString("type", Str(geometry.Key));
+                        foreach (double[] point in geometry.Value)
+                        {
+                            writer.WriteStartElement("P");
+                            writer.WriteString(string.Join(" ", Array.ConvertAll(point, c => c.ToString("R", CultureInfo.InvariantCulture))));
+                            writer.WriteEndElement();
+                        }
+                        writer.WriteEndElement();
+                    }
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+            }
+            if (File.Exists(fileName))
+                File.Delete(fileName);
+            File.Move(tempFileName, fileName);
+            FileName = fileName;
+            foreach (FeatureData feature in Features.Values)
+                feature.IsDirty = false;
+        }
+
+        /// <summary>The type registry id, owner and producer a database file was made with.</summary>
+        public static void ReadTypeRegistryInfo(string fileName, out int typeRegistryId, out string producer, out string owner)
+        {
+            XmlDocument document = new XmlDocument();
+            document.Load(fileName);
+            typeRegistryId = int.Parse(document.DocumentElement.GetAttribute("typeRegistryId"), CultureInfo.InvariantCulture);
+            producer = document.DocumentElement.GetAttribute("producer");
+            owner = document.DocumentElement.GetAttribute("owner");
+        }
+
+        /// <summary>Reads a database file, its types taken from <paramref name="typeRegistry"/>.</summary>
+        public static ProjectData Load(string fileName, TypeRegistryData typeRegistry)
+        {
+            XmlDocument document = new XmlDocument();
+            document.Load(fileName);
+            XmlElement root = document.DocumentElement;
+            ProjectData project = new ProjectData();
+            project.FileName = fileName;
+            project.TypeRegistry = typeRegistry;
+            project.Name = root.GetAttribute("name");
+            project.ProjectedCrsId = Int(root.GetAttribute("projectedCrs"));
+            project.VerticalCrsId = Int(root.GetAttribute("verticalCrs"));
+            project.NextFeatureId = Int(root.GetAttribute("nextFeatureId"));
+            foreach (XmlElement featureElement in root.SelectNodes("Feature"))
+            {
+                FeatureData feature = new FeatureData();
+                feature.Id = Int(featureElement.GetAttribute("id"));
+                feature.FeatureTypeId = Int(featureElement.GetAttribute("type"));
+                feature.Guid = new Guid(featureElement.GetAttribute("guid"));
+                feature.Name = featureElement.GetAttribute("name");
+                foreach (XmlElement attributeElement in featureElement.SelectNodes("Attribute"))
+                {
+                    TypeCode code = (TypeCode)Enum.Parse(typeof(TypeCode), attributeElement.GetAttribute("code"));
+                    object value = code == TypeCode.DateTime
+                        ? DateTime.Parse(attributeElement.InnerText, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind)
+                        : Convert.ChangeType(attributeElement.InnerText, code, CultureInfo.InvariantCulture);
+                    feature.Attributes[Int(attributeElement.GetAttribute("type"))] = value;
+                }
+                foreach (XmlElement geometryElement in featureElement.SelectNodes("Geometry"))
+                {
+                    List<double[]> points = new List<double[]>();
+                    foreach (XmlElement pointElement in geometryElement.SelectNodes("P"))
+                        points.Add(Array.ConvertAll(pointElement.InnerText.Split(' '), c => double.Parse(c, CultureInfo.InvariantCulture)));
+                    feature.Geometry[Int(geometryElement.GetAttribute("type"))] = points;
+                }
+                project.Features.Add(feature.Id, feature);
+            }
+            return project;
+        }
+
+        private static string Str(int value)
+        {
+            return value.ToString(CultureInfo.InvariantCulture);
+        }
+
+        private static int Int(string text)
+        {
+            return string.IsNullOrEmpty(text) ? 0 : int.Parse(text, CultureInfo.InvariantCulture);
+        }
+    }
+}

@@ -1,0 +1,66 @@
+// Stand-in for the native model engine (nvdb): the content of a type registry (feature catalogue), read from its file.
+
+namespace nvdb
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.Xml;
+
+    /// <summary>
+    /// A type registry: its identity (id, owner, producer, standard and version) and its feature types.
+    /// Its file is XML: a TypeRegistry element with those attributes, holding FeatureType elements
+    /// (id, name) that hold AttributeType elements (id, name, valueType, spatialType).
+    /// </summary>
+    public sealed class TypeRegistryData
+    {
+        public int Id;
+        public string Name = string.Empty;
+        public string Standard = string.Empty;
+        public string Version = "1.0";
+        public DateTime Date;
+        public string Owner = string.Empty;
+        public string Producer = string.Empty;
+        public string FileName;
+        public readonly SortedDictionary<int, FeatureTypeData> FeatureTypes = new SortedDictionary<int, FeatureTypeData>();
+
+        /// <summary>Reads a type registry file.</summary>
+        public static TypeRegistryData Load(string fileName)
+        {
+            XmlDocument document = new XmlDocument();
+            document.Load(fileName);
+            XmlElement root = document.DocumentElement;
+            if (root == null || root.Name != "TypeRegistry")
+                throw new XmlException(string.Format("'{0}' is not a type registry", fileName));
+
+            TypeRegistryData registry = new TypeRegistryData();
+            registry.FileName = fileName;
+            registry.Id = int.Parse(root.GetAttribute("id"), CultureInfo.InvariantCulture);
+            registry.Name = root.GetAttribute("name");
+            registry.Standard = root.GetAttribute("standard");
+            registry.Version = root.HasAttribute("version") ? root.GetAttribute("version") : "1.0";
+            registry.Owner = root.GetAttribute("owner");
+            registry.Producer = root.GetAttribute("producer");
+            registry.Date = root.HasAttribute("date") ? DateTime.Parse(root.GetAttribute("date"), CultureInfo.InvariantCulture) : DateTime.MinValue;
+            foreach (XmlElement featureTypeElement in root.SelectNodes("FeatureType"))
+            {
+                FeatureTypeData featureType = new FeatureTypeData();
+                featureType.Id = int.Parse(featureTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
+                featureType.Name = featureTypeElement.GetAttribute("name");
+                foreach (XmlElement attributeTypeElement in featureTypeElement.SelectNodes("AttributeType"))
+                {
+                    AttributeTypeData attributeType = new AttributeTypeData();
+                    attributeType.Id = int.Parse(attributeTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
+                    attributeType.Name = attributeTypeElement.GetAttribute("name");
+                    if (attributeTypeElement.HasAttribute("valueType"))
+                        attributeType.ValueType = (ValueType)Enum.Parse(typeof(ValueType), attributeTypeElement.GetAttribute("valueType"));
+                    if (attributeTypeElement.HasAttribute("spatialType"))
+                        attributeType.SpatialType = int.Parse(attributeTypeElement.GetAttribute("spatialType"), CultureInfo.InvariantCulture);
+                    featureType.AttributeTypes.Add(attributeType.Id, attributeType);
+                }
+                registry.FeatureTypes.Add(featureType.Id, featureType);
+            }
+            return registry;
+        }
+    }
+}
