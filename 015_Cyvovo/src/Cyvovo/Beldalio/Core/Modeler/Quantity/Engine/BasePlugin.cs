@@ -1,4 +1,5 @@
 using System;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 
 namespace Cyvovo.Beldalio.Core.Modeler.Quantity.Engine
 {

@@ -6,7 +6,11 @@ using NPOI.HSSF.UserModel;
 using NPOI.SS.Formula.Eval;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
-using Cyvovo.Beldalio.Core.Modeler.Quantity.Model;
+using Cyvovo.Novapoint.Core.Modeler.Quantity;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Model;
+using IRow = NPOI.SS.UserModel.IRow;
+using ITable = Cyvovo.Novapoint.Core.Modeler.Quantity.Model.ITable;
 
 namespace Cyvovo.Beldalio.Core.Modeler.Quantity.Engine
 {

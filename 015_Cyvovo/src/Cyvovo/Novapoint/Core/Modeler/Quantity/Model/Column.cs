@@ -58,6 +58,33 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Model
             return new Column(this);
         }
 
+        /// <summary>
+        /// Copies the name and a clone of every row.
+        /// </summary>
+        public Column(Column another)
+        {
+            m_Name = another.m_Name;
+            m_Rows = new List<IRow>();
+            foreach (IRow row in another.m_Rows)
+                m_Rows.Add((IRow)row.Clone());
+        }
+
+        /// <summary>
+        /// Merges another column row by row (rows of the same kind add up); rows beyond this
+        /// column's end are appended as clones. Other element kinds are ignored.
+        /// </summary>
+        public void Merge(IElement another)
+        {
+            if (!(another is Column column)) return;
+            for (int i = 0; i < column.m_Rows.Count; i++)
+            {
+                if (i < m_Rows.Count)
+                    m_Rows[i].Merge(column.m_Rows[i]);
+                else
+                    m_Rows.Add((IRow)column.m_Rows[i].Clone());
+            }
+        }
+
         public bool IsA(IElement.ElementType type)
         {
             return type == GetType();

@@ -45,6 +45,16 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Model
             return type == GetType();
         }
 
+        /// <summary>
+        /// Merges the children of another composite row pair by pair.
+        /// </summary>
+        public void Merge(IElement another)
+        {
+            if (!(another is CompositeRow row)) return;
+            for (int i = 0; i < m_childs.Count && i < row.m_childs.Count; i++)
+                m_childs[i].Merge(row.m_childs[i]);
+        }
+
         #region IDisposable
 
         protected virtual void Dispose(bool disposing)

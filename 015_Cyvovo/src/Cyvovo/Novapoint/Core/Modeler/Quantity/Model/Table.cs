@@ -214,6 +214,24 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Model
             return type == GetType();
         }
 
+        /// <summary>
+        /// Merges the columns of another table into the columns of the same name; columns this
+        /// table lacks are added as clones.
+        /// </summary>
+        public void Merge(IElement another)
+        {
+            if (!(another is ITable table)) return;
+            for (int i = 0; i < table.CountColumns(); i++)
+            {
+                IColumn column = table.GetColumn(ref i);
+                IColumn own = GetColumn(column.GetName());
+                if (own != null)
+                    own.Merge(column);
+                else
+                    AddColumn((IColumn)column.Clone());
+            }
+        }
+
         #region IDisposable
 
         protected virtual void Dispose(bool disposing)

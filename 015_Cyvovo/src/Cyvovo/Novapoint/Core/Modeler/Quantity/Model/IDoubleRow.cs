@@ -1,0 +1,7 @@
+namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Model
+{
+  public interface IDoubleRow : IRow
+  {
+    double Value { get; set; }
+  }
+}
