@@ -1,0 +1,110 @@
+using System.IO;
+using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Model;
+using NPOI.XSSF.UserModel;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// Quantity report: a quantity result (tables of columns, one row a segment, and named
+    /// properties) is written through NPOI into a copy of an Excel template, at the cells the
+    /// table maps each column and property to; with no template it is written as CSV.
+    /// </summary>
+    public class QuantityReportTests
+    {
+        static QuantityResultModel MakeResult()
+        {
+            ITable table = QuantityModelFactory.CreateTable();
+            table.SheetNo = 0;
+            table.AddColumn(QuantityModelFactory.CreateIntColumn("SegmentNo", 1, 2));
+            table.AddColumn(QuantityModelFactory.CreateDoubleColumn("Volume", 120.5, 80.25));
+            table.AddColumn(QuantityModelFactory.CreateFormulaColumn("Total", "=SUM(B3:B4)"));
+            table.SetColumnPosition("SegmentNo", 0, 2);
+            table.SetColumnPosition("Volume", 1, 2);
+            table.SetColumnPosition("Total", 2, 2);
+            table.SetProperty("Name", "Road 1");
+            table.SetPropertyPosition("Name", 1, 0);
+            var model = new QuantityResultModel();
+            model.AddTable(table);
+            return model;
+        }
+
+        [Fact]
+        public void ResultIsWrittenIntoTheTemplateCells()
+        {
+            string template = Path.Combine(Path.GetTempPath(), "quantity-template-test.xlsx");
+            using (var workbook = new XSSFWorkbook())
+            {
+                workbook.CreateSheet("Quantities").CreateRow(1).CreateCell(1).SetCellValue("Volume (m3)");
+                using (var stream = File.Create(template))
+                    workbook.Write(stream);
+            }
+
+            string report = new ExcelReportPlugin().Run(MakeResult(), template, "QuantityReportTest");
+            try
+            {
+                Assert.EndsWith("QuantityReportTest_Quantity-report.xlsx", report);
+                using (var stream = File.OpenRead(report))
+                {
+                    var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
+                    Assert.Equal("Road 1", sheet.GetRow(0).GetCell(1).StringCellValue);
+                    Assert.Equal("Volume (m3)", sheet.GetRow(1).GetCell(1).StringCellValue);
+                    Assert.Equal(1.0, sheet.GetRow(2).GetCell(0).NumericCellValue);
+                    Assert.Equal(2.0, sheet.GetRow(3).GetCell(0).NumericCellValue);
+                    Assert.Equal(120.5, sheet.GetRow(2).GetCell(1).NumericCellValue);
+                    Assert.Equal(80.25, sheet.GetRow(3).GetCell(1).NumericCellValue);
+                    Assert.Equal("SUM(B3:B4)", sheet.GetRow(2).GetCell(2).CellFormula);
+                }
+            }
+            finally
+            {
+                File.Delete(report);
+                File.Delete(template);
+            }
+        }
+
+        [Fact]
+        public void WithoutTemplateTheResultIsWrittenAsCsv()
+        {
+            string report = new ExcelReportPlugin().Run(MakeResult(), "");
+            try
+            {
+                Assert.EndsWith(".csv", report);
+                string[] lines = File.ReadAllLines(report);
+                Assert.Equal("\"Segment No\",\"SegmentNo\",\"Volume\",\"Total\"", lines[0]);
+                Assert.StartsWith("1,1,", lines[1]);
+                Assert.StartsWith("2,2,", lines[2]);
+                Assert.Equal("Name,Road 1", lines[3]);
+            }
+            finally
+            {
+                File.Delete(report);
+            }
+        }
+
+        [Fact]
+        public void MergedColumnsAddTheirRowsAndKeepTheLongerOnesRows()
+        {
+            IColumn first = QuantityModelFactory.CreateDoubleColumn("Volume", 1.5, 2.0);
+            first.Merge(QuantityModelFactory.CreateDoubleColumn("Volume", 0.5, 1.0, 4.0));
+            first.Merge(QuantityModelFactory.CreateStringColumn("Name", "ignored"));
+
+            Assert.Equal(3, first.CountRows());
+            var model = new QuantityResultModel();
+            ITable table = QuantityModelFactory.CreateTable();
+            table.AddColumn(first);
+            model.AddTable(table);
+            string report = new ExcelReportPlugin().Run(model, "");
+            try
+            {
+                string[] lines = File.ReadAllLines(report);
+                Assert.Equal(new[] { "1,2.000", "2,3.000", "3,4.000" }, new[] { lines[1], lines[2], lines[3] });
+            }
+            finally
+            {
+                File.Delete(report);
+            }
+        }
+    }
+}
