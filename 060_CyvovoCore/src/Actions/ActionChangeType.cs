@@ -32,5 +32,36 @@ namespace Cyvovo.Core.Actions
         /// Data the action carries for its users (e.g. the documents of a recent-files list).
         /// </summary>
         UserData = 16384,
+
+        // Files of other versions name some flags by other names: those stand for the same flag.
+        AllChanged = All,
+        AllFlags = All,
+        AllSet = All,
+        Any = All,
+        Initialization = All,
+        Caption = Text,
+        TextChange = Text,
+        Tooltip = ToolTipText,
+        ToolTipChanged = ToolTipText,
+        SuperTooltip = SuperToolTip,
+        IsEnable = Enabled,
+        EnableChange = Enabled,
+        EnablementStateChanged = Enabled,
+        IsVisible = Visible,
+        VisibilityChanged = Visible,
+        IsChecked = Checked,
+        AccelChange = Shortcut,
+        ChildItems = SubActions,
+        ID = Other,
+        Layout = Other,
+        Margin = Other,
+        Metadata = Other,
+        Status = Other,
+        VisibleChanged = Visible,
+        IconChanged = Image,
+        TooltipChanged = ToolTipText,
+        EnabledChanged = Enabled,
+        CheckedChanged = Checked,
+        ImportanceChanged = ItemImportance,
     }
 }

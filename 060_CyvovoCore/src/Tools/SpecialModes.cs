@@ -13,6 +13,11 @@ namespace Cyvovo.Core.Tools
     /// Flag values, so test ReadOnly with a bitwise and, not with equality.
     /// </summary>
     None = 0,
-    ReadOnly = 1
+    ReadOnly = 1,
+
+    // Files of other versions name some values by other names: those stand for the same value.
+    Normal = None,
+    NONE = None,
+    READ_ONLY = ReadOnly,
   }
 }

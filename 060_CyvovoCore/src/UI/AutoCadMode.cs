@@ -9,6 +9,12 @@ namespace Cyvovo.Core.UI
         NotStarted,
         Start,
         Started,
-        Stopped
+        Stopped,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        NotAvailable = NotInstalled,
+        NotRunning = NotStarted,
+        Starting = Start,
+        Lost = Stopped,
     }
 }

@@ -6,6 +6,11 @@ namespace Cyvovo.Core.UI
     public enum SnapType
     {
         Vertices,
-        Midpoint
+        Midpoint,
+        /// <summary>Snaps to the grid.</summary>
+        SnapToGrid,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        SnapToPoint = Vertices,
     }
 }

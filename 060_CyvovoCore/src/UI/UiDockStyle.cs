@@ -11,6 +11,9 @@ namespace Cyvovo.Core.UI
         Top,
         Bottom,
         Fill,
-        Floating
+        Floating,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Undefined = None,
     }
 }

@@ -15,6 +15,8 @@ namespace Cyvovo.Core.UI
     public class UiItem
     {
         private string m_Text;
+        private string m_Tooltip;
+        private UiItemImportance m_ItemImportance;
         private Image m_Image;
         private bool m_Visible = true;
         private bool m_Enabled = true;
@@ -55,6 +57,32 @@ namespace Cyvovo.Core.UI
                 {
                     m_Text = value;
                     NotifyChange(ActionChangeType.Text);
+                }
+            }
+        }
+
+        public string Tooltip
+        {
+            get { return m_Tooltip; }
+            set
+            {
+                if (m_Tooltip != value)
+                {
+                    m_Tooltip = value;
+                    NotifyChange(ActionChangeType.ToolTipText);
+                }
+            }
+        }
+
+        public UiItemImportance ItemImportance
+        {
+            get { return m_ItemImportance; }
+            set
+            {
+                if (m_ItemImportance != value)
+                {
+                    m_ItemImportance = value;
+                    NotifyChange(ActionChangeType.ItemImportance);
                 }
             }
         }

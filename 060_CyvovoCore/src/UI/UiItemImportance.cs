@@ -9,6 +9,9 @@ namespace Cyvovo.Core.UI
         Low,
         Medium,
         High,
-        Highest
+        Highest,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Huge = Highest,
     }
 }

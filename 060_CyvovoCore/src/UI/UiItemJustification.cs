@@ -8,6 +8,8 @@ namespace Cyvovo.Core.UI
         Near,
         Far,
         Center,
-        Stretch
+        Stretch,
+        /// <summary>No justification of its own.</summary>
+        None
     }
 }

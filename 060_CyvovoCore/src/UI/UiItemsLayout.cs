@@ -8,6 +8,8 @@ namespace Cyvovo.Core.UI
         Default,
         OneRow,
         TwoRows, 
-        ThreeRows
+        ThreeRows,
+        /// <summary>Items flow in as many rows as they need.</summary>
+        Flow
     }
 }

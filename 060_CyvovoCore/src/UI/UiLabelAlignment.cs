@@ -6,6 +6,12 @@ namespace Cyvovo.Core.UI
     public enum UiLabelAlignment
     {
         Near,
-        Far
+        Far,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Left = Near,
+        FarLeft = Near,
+        Right = Far,
+        FarRight = Far,
     }
 }

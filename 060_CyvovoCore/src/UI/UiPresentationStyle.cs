@@ -6,6 +6,9 @@ namespace Cyvovo.Core.UI
     public enum UiPresentationStyle
     {
         Flat,
-        Cascaded
+        Cascaded,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Inline = Flat,
     }
 }

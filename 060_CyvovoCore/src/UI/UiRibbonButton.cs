@@ -20,7 +20,16 @@ namespace Cyvovo.Core.UI
             DropDownButton,
 
 			/// <summary> Split button rendering </summary>
-			SplitButton
+			SplitButton,
+
+            /// <summary>Toggle button rendering.</summary>
+            Toggle,
+
+            /// <summary>Drop down list rendering.</summary>
+            DropDownList,
+
+            /// <summary>Gallery drop down rendering.</summary>
+            Gallery
         }
 
         /// <summary>
@@ -53,6 +62,14 @@ namespace Cyvovo.Core.UI
 			: this(string.Empty, System.Guid.NewGuid().ToString())
 		{
 		}
+
+        /// <summary>
+        /// Whether the button holds items of its own (shown in its drop down).
+        /// </summary>
+        public bool HasChildren
+        {
+            get { return RibbonChunkItems.Count > 0 || Items.Count > 0; }
+        }
 
         /// <summary>
         /// Gets or sets the button style to use.

@@ -336,7 +336,24 @@ namespace Cyvovo.Core.UI
             /// <summary>
             /// Floating point input only with positive value
             /// </summary>
-            PositiveFloat
+            PositiveFloat,
+            /// <summary>
+            /// Hexadecimal input only
+            /// </summary>
+            Hexadecimal,
+            /// <summary>
+            /// Decimal or hexadecimal input
+            /// </summary>
+            DecAndHex,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            None = Normal,
+            Decimal = Float,
+            AllNumbersOnly = Float,
+            Single = Float,
+            NotMinus = PositiveFloat,
+            NotFloatingPointNumber = Integer,
+            UnsignedInt = PositiveInteger,
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Cyvovo.Core.UI
         private string m_ProgressMessage;
         private int m_ProgressValue;
         private DrawingRuleItem m_CurrentDrawingRule;
-        private AutoCadMode m_AutoCadStatus;
+        private Cyvovo.Core.UI.AutoCadMode m_AutoCadStatus;
         private List<DrawingRuleItem> m_DrawingRules;
         private List<SnapType> m_ActiveSnapTypes;
         private bool m_SnapActive;
@@ -53,7 +53,7 @@ namespace Cyvovo.Core.UI
 			: base(text, id)
 		{
             InitializeClassData();
-            AutoCadStatus = AutoCadMode.NotStarted;
+            AutoCadStatus = Cyvovo.Core.UI.AutoCadMode.NotStarted;
         }
 		public UiStatusbar()
 			:this(string.Empty)
@@ -136,7 +136,7 @@ namespace Cyvovo.Core.UI
 			}
 		}
 
-		public AutoCadMode AutoCadStatus
+		public Cyvovo.Core.UI.AutoCadMode AutoCadStatus
 		{
 			get
 			{

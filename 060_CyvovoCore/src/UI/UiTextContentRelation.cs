@@ -6,6 +6,12 @@ namespace Cyvovo.Core.UI
     public enum UiTextContentRelation
     {
         Beside,
-        Underneath
+        Underneath,
+        /// <summary>Text above the image.</summary>
+        TextAboveImage,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Text = Beside,
+        ImageAboveText = Underneath,
     }
 }

@@ -10,7 +10,6 @@ namespace Cyvovo.Core.UI
     /// </summary>
     public class UiToolstrip : UiItem
     {
-        private string m_Tooltip;
         private UiDockStyle m_Dock = UiDockStyle.None;
 
         public UiToolstrip(string text, string id)
@@ -30,19 +29,6 @@ namespace Cyvovo.Core.UI
         /// </summary>
         public event EventHandler<UiToolstripItemCollectionChangedArgs> ItemsChanged;
 
-        public string Tooltip
-        {
-            get { return m_Tooltip; }
-            set
-            {
-                if (m_Tooltip != value)
-                {
-                    m_Tooltip = value;
-                    NotifyChange(ActionChangeType.ToolTipText);
-                }
-            }
-        }
-
         /// <summary>
         /// The side of the main window the strip is docked at.
         /// </summary>
@@ -55,7 +41,7 @@ namespace Cyvovo.Core.UI
                 {
                     UiDockStyle old = m_Dock;
                     m_Dock = value;
-                    DockingChanged?.Invoke(this, new DockingChangedEventArgs(old, value));
+                    DockingChanged?.Invoke(this, new DockingChangedEventArgs(old, value) { Location = Location });
                 }
             }
         }

@@ -15,12 +15,10 @@ namespace Cyvovo.Core.UI
     public class UiToolstripItem : UiItem, IPriorityItem
     {
         private ActionBase m_Action;
-        private string m_Tooltip;
         private Shortcut m_Shortcut = Shortcut.None;
         private bool m_Checked;
         private byte[] m_SvgImage;
         private byte[] m_SvgDisabledImage;
-        private UiItemImportance m_ItemImportance;
         private int m_MergePriority;
 
         public UiToolstripItem(string text, string id)
@@ -34,6 +32,14 @@ namespace Cyvovo.Core.UI
             : this(text, id)
         {
             Action = action;
+        }
+
+        /// <summary>
+        /// An item that shows the action and is known under the action's id.
+        /// </summary>
+        public UiToolstripItem(ActionBase action)
+            : this(action.Text, action.Id, action)
+        {
         }
 
         /// <summary>
@@ -65,19 +71,6 @@ namespace Cyvovo.Core.UI
         /// The aspects the item keeps as the configuration set them, whatever its action shows.
         /// </summary>
         public ActionChangeType OverriddenActionProperties { get; set; }
-
-        public string Tooltip
-        {
-            get { return m_Tooltip; }
-            set
-            {
-                if (m_Tooltip != value)
-                {
-                    m_Tooltip = value;
-                    NotifyChange(ActionChangeType.ToolTipText);
-                }
-            }
-        }
 
         public Shortcut Shortcut
         {
@@ -137,19 +130,6 @@ namespace Cyvovo.Core.UI
             }
         }
 
-        public UiItemImportance ItemImportance
-        {
-            get { return m_ItemImportance; }
-            set
-            {
-                if (m_ItemImportance != value)
-                {
-                    m_ItemImportance = value;
-                    NotifyChange(ActionChangeType.ItemImportance);
-                }
-            }
-        }
-
         /// <summary>
         /// Order of the item among the items merged from several configuration sections.
         /// </summary>
@@ -184,6 +164,38 @@ namespace Cyvovo.Core.UI
         /// The toolstrip or item that holds this item; set by the collection it is added to.
         /// </summary>
         public UiItem Parent { get; internal set; }
+
+        /// <summary>
+        /// Whether the item stands directly on a toolstrip (e.g. a menu of the menu bar), not
+        /// under another item.
+        /// </summary>
+        public bool IsTopLevelItem
+        {
+            get { return Parent is UiToolstrip; }
+        }
+
+        /// <summary>
+        /// The item after this one among the items of its parent; null for the last or a parentless item.
+        /// </summary>
+        public UiToolstripItem Next
+        {
+            get { return Sibling(1); }
+        }
+
+        /// <summary>
+        /// The item before this one among the items of its parent; null for the first or a parentless item.
+        /// </summary>
+        public UiToolstripItem Previous
+        {
+            get { return Sibling(-1); }
+        }
+
+        private UiToolstripItem Sibling(int offset)
+        {
+            UiToolstripItemCollection items = (Parent as UiToolstrip)?.Items ?? (Parent as UiToolstripItem)?.Items;
+            int index = items == null ? -1 : items.IndexOf(this);
+            return index < 0 || index + offset < 0 || index + offset >= items.Count ? null : items[index + offset];
+        }
 
         /// <summary>
         /// The sub items (e.g. of a menu).

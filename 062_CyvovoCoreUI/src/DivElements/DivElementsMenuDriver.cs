@@ -691,7 +691,7 @@ namespace Cyvovo.Core.UI.DivElements
             if (divElementsItem == null)
                 return;
 
-            UiToolstripItem parentItem = item.Parent;
+            UiToolstripItem parentItem = item.Parent as UiToolstripItem;
             MenuItemBase divElementsParentItem = FindDivElementsMenuItem(parentItem) as MenuItemBase;
 
             // An item whose parent has no SandBar counterpart is not placed anywhere, although it
@@ -723,7 +723,7 @@ namespace Cyvovo.Core.UI.DivElements
             if (divElementsItem == null)
                 return;
 
-            UiToolstripItem parentItem = item.Parent;
+            UiToolstripItem parentItem = item.Parent as UiToolstripItem;
             MenuItemBase divElementsParentItem = FindDivElementsMenuItem(parentItem) as MenuItemBase;
             if (divElementsParentItem != null)
             {
@@ -797,7 +797,7 @@ namespace Cyvovo.Core.UI.DivElements
                 }
                 else
                 {
-                    UiToolstripItem parentItem = item.Parent;
+                    UiToolstripItem parentItem = item.Parent as UiToolstripItem;
                     ToolbarItemBase parentToolbarItem = FindDivElementsMenuItem(parentItem) as ToolbarItemBase;
                     MenuItemBase parentMenuItem = parentToolbarItem as MenuItemBase;
                     // This path assumes the parent has a registered MenuItemBase.

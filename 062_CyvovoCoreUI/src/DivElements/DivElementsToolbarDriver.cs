@@ -8,6 +8,7 @@ using TD.SandBar;
 using ToolBar = TD.SandBar.ToolBar;
 
 using Cyvovo.Core.Actions;
+using ActionChangedType = Cyvovo.Core.Actions.ActionChangeType;
 using Cyvovo.Core.UI.Driver;
 
 namespace Cyvovo.Core.UI.DivElements

@@ -12,6 +12,9 @@ namespace Cyvovo.Core.UI.DivElements
 		/// <summary>
 		/// Progress bar mode marquee - continuous progress bar where the process never is completed.
 		/// </summary>
-		Marquee = 1
+		Marquee = 1,
+
+		// Files of other versions name some values by other names: those stand for the same value.
+		Regular = Progress
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Windows.Forms;
 using log4net;
 using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Actions;
@@ -63,7 +64,7 @@ namespace Cyvovo.Core.UI.DivElements.Adapters
                 toItem.Visible = fromItem.Visible;
 
             if (whatToCopy.HasFlag(ActionChangeType.Shortcut))
-                toItem.Shortcut = fromItem.Shortcut;
+                toItem.Shortcut = (Keys)fromItem.Shortcut;
 
             // Margin and padding travel under the same Margin flag, so a padding change alone is
             // not copied unless Margin is also raised.
