@@ -13,6 +13,13 @@ namespace structure
 
 		private bool m_deleteNative;
 
+		/// <summary>
+		/// A new bolt specification that this wrapper owns.
+		/// </summary>
+		public unsafe BoltTechnicalSpecification() : this(NativeRecord.New<CBoltTechnicalSpecification>(), true)
+		{
+		}
+
 		public unsafe BoltTechnicalSpecification(CBoltTechnicalSpecification* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;

@@ -66,6 +66,19 @@ namespace structure
             Module1.lbh(m_native, angle);
         }
 
+        /// <summary>
+        /// A new geology point that this wrapper owns.
+        /// </summary>
+        unsafe public GeoPoint() : this(NativeRecord.New<CGeoPoint>(), true)
+        {
+        }
+
+        public GeoPoint(double chainageNumber, double angle) : this()
+        {
+            SetChainage(chainageNumber);
+            SetAngle(angle);
+        }
+
         unsafe public GeoPoint(CGeoPoint* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
         {
             m_native = native;

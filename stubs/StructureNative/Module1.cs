@@ -2,8 +2,16 @@
 // 058_structure call by the names the C++/CLI compiler gave them.
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
-public static unsafe class Module1
+public static unsafe partial class Module1
 {
+    /// <summary>
+    /// A native wide string as text.
+    /// </summary>
+    public static string fub(char* str)
+    {
+        return new string(str);
+    }
+
     /// <summary>
     /// Destroys a code list; frees it only when bit 0 of the flags is set.
     /// </summary>
