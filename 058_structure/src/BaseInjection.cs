@@ -94,6 +94,11 @@ namespace structure
 			SetProcessCodeInjection(processCode);
 		}
 
+		public unsafe void SetProcessCodeInjection(string processCode)
+		{
+			NativeMethods.CBaseInjection_SetProcessCodeInjection(m_native, processCode);
+		}
+
 		public unsafe string GetProcessCodeInjection()
 		{
 			return Module1.fub(Module1.kmy(m_native));

@@ -208,6 +208,11 @@ namespace structure
             return returnValue;
         }
 
+        unsafe public void SetExtraCosts(int extraCosts)
+        {
+            *Module1.ktb(m_native) = extraCosts;
+        }
+
         protected override unsafe CyvoVo.Novapoint.DomainSupport.Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
         {
             // Views the same address as the base drawing element, so the members shared through

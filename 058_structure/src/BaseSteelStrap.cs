@@ -153,6 +153,11 @@ namespace structure
             return returnValue;
         }
 
+        unsafe public void SetNumberOfBolts(int numberOfBolts)
+        {
+            *Module1.kun(m_native) = numberOfBolts;
+        }
+
         unsafe public CyvoVo.Novapoint.DomainSupport.Structure.CBaseSteelStrap* GetNative()
         {
 

@@ -68,5 +68,123 @@ namespace structure
 		public virtual void SetTimestamp(DateTime dt)
 		{
 		}
+
+		/// <summary>
+		/// The element belongs to its reference line, which frees it; the wrapper only lets go.
+		/// </summary>
+		public virtual void WDispose()
+		{
+		}
+
+		public virtual unsafe double GetFromChainage()
+		{
+			return GetBasePlanDrawingElement()->GetFromChainage();
+		}
+
+		public virtual unsafe void SetFromChainage(double chainage)
+		{
+			GetBasePlanDrawingElement()->SetFromChainage(chainage);
+		}
+
+		public virtual unsafe double GetToChainage()
+		{
+			return GetBasePlanDrawingElement()->GetToChainage();
+		}
+
+		public virtual unsafe void SetToChainage(double chainage)
+		{
+			GetBasePlanDrawingElement()->SetToChainage(chainage);
+		}
+
+		public virtual unsafe int GetLeftSectorBoundary()
+		{
+			return GetBasePlanDrawingElement()->GetLeftSectorBoundary();
+		}
+
+		public virtual unsafe void SetLeftSectorBoundary(int code)
+		{
+			GetBasePlanDrawingElement()->SetLeftSectorBoundary(code);
+		}
+
+		public virtual unsafe int GetRightSectorBoundary()
+		{
+			return GetBasePlanDrawingElement()->GetRightSectorBoundary();
+		}
+
+		public virtual unsafe void SetRightSectorBoundary(int code)
+		{
+			GetBasePlanDrawingElement()->SetRightSectorBoundary(code);
+		}
+
+		/// <summary>
+		/// A sector boundary code as seen from the other end of the tunnel.
+		/// </summary>
+		public int CalculateInverseSectorBoundary(int code)
+		{
+			return CBasePlanDrawingElement.CalculateInverseSectorBoundary(code);
+		}
+
+		/// <summary>
+		/// Seen from the other end, left and right change places.
+		/// </summary>
+		public int GetInverseLeftSectorBoundary()
+		{
+			return CalculateInverseSectorBoundary(GetRightSectorBoundary());
+		}
+
+		public int GetInverseRightSectorBoundary()
+		{
+			return CalculateInverseSectorBoundary(GetLeftSectorBoundary());
+		}
+
+		public virtual unsafe bool HasDateTime()
+		{
+			return GetBasePlanDrawingElement()->HasDateTime();
+		}
+
+		public virtual unsafe DateTime GetDateTime()
+		{
+			return GetBasePlanDrawingElement()->GetDateTime();
+		}
+
+		public virtual unsafe void SetDateTime(DateTime dateTime)
+		{
+			GetBasePlanDrawingElement()->SetDateTime(dateTime);
+		}
+
+		public virtual unsafe void ClearDateTime()
+		{
+			GetBasePlanDrawingElement()->ClearDateTime();
+		}
+
+		public virtual unsafe string GetSurveyor()
+		{
+			return GetBasePlanDrawingElement()->GetSurveyor();
+		}
+
+		public virtual unsafe void SetSurveyor(string surveyor)
+		{
+			GetBasePlanDrawingElement()->SetSurveyor(surveyor);
+		}
+
+		public virtual unsafe string GetComment()
+		{
+			return GetBasePlanDrawingElement()->GetComment();
+		}
+
+		public virtual unsafe void SetComment(string comment)
+		{
+			GetBasePlanDrawingElement()->SetComment(comment);
+		}
+
+		public virtual unsafe string GetDCMFeatureID()
+		{
+			return GetBasePlanDrawingElement()->GetDCMFeatureID();
+		}
+
+		public virtual unsafe void SetDCMFeatureID(string id)
+		{
+			GetBasePlanDrawingElement()->SetDCMFeatureID(id);
+		}
 	}
 }

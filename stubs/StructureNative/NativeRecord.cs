@@ -45,6 +45,44 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
         }
 
         /// <summary>
+        /// A record held inside another (e.g. the bolt specification of a steel strap), made when
+        /// first asked for; it lives as long as the handle does.
+        /// </summary>
+        public static T* Part<T>(void* native, string name) where T : unmanaged
+        {
+            if (!Has(native, name))
+                Set(native, name, (IntPtr)New<T>());
+            return (T*)Get<IntPtr>(native, name);
+        }
+
+        /// <summary>
+        /// A whole number kept in the native object itself, read and written through its address;
+        /// 0 until written.
+        /// </summary>
+        public static int* IntCell(void* native, string name)
+        {
+            if (!Has(native, name))
+            {
+                IntPtr cell = Marshal.AllocHGlobal(sizeof(int));
+                *(int*)cell = 0;
+                Set(native, name, cell);
+            }
+            return (int*)Get<IntPtr>(native, name);
+        }
+
+        /// <summary>
+        /// Gives the target the values of the source (values of its own parts stay with the source).
+        /// </summary>
+        public static void CopyValues(void* source, void* target)
+        {
+            NativeRecord from = NativeHeap.Get<NativeRecord>(source), to = NativeHeap.Get<NativeRecord>(target);
+            to.m_values.Clear();
+            foreach (KeyValuePair<string, object> value in from.m_values)
+                if (!(value.Value is IntPtr))
+                    to.m_values[value.Key] = value.Value;
+        }
+
+        /// <summary>
         /// A text value as a native wide string, valid until the value is read again; "" when unset.
         /// </summary>
         public static char* GetText(void* native, string name)

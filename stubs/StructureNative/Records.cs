@@ -11,4 +11,16 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CBoltTechnicalSpecification { private int m_handle; }
 
     public struct CQParameter { private int m_handle; }
+
+    public struct CBaseShotCrete { private int m_handle; }
+
+    public struct CBaseSprayedRibs { private int m_handle; }
+
+    public struct CBaseSteelStrap { private int m_handle; }
+
+    public struct CBaseWireMesh { private int m_handle; }
+
+    public struct CBaseCastedConcreteLining { private int m_handle; }
+
+    public struct CBaseInjection { private int m_handle; }
 }
