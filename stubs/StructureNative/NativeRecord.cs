@@ -1,0 +1,99 @@
+// Stand-in for the native tunnel structure library: the value records behind the native objects
+// (geology points, materials, Q parameters, bolt specifications...). Each value is kept under the
+// name of the wrapper member that reads and writes it; a value never set reads as its default.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace CyvoVo.Novapoint.DomainSupport.Structure
+{
+    /// <summary>
+    /// The named values of one native object, found from its handle through NativeHeap.
+    /// </summary>
+    public unsafe class NativeRecord
+    {
+        private readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
+        private readonly Dictionary<string, IntPtr> m_texts = new Dictionary<string, IntPtr>();
+
+        /// <summary>
+        /// A new native object of type T with no values set; freed with NativeHeap.Delete.
+        /// </summary>
+        public static T* New<T>() where T : unmanaged
+        {
+            return NativeHeap.New<T>(new NativeRecord());
+        }
+
+        public static TValue Get<TValue>(void* native, string name)
+        {
+            object value;
+            return NativeHeap.Get<NativeRecord>(native).m_values.TryGetValue(name, out value) ? (TValue)value : default(TValue);
+        }
+
+        public static void Set(void* native, string name, object value)
+        {
+            NativeHeap.Get<NativeRecord>(native).m_values[name] = value;
+        }
+
+        public static bool Has(void* native, string name)
+        {
+            return NativeHeap.Get<NativeRecord>(native).m_values.ContainsKey(name);
+        }
+
+        public static void Clear(void* native, string name)
+        {
+            NativeHeap.Get<NativeRecord>(native).m_values.Remove(name);
+        }
+
+        /// <summary>
+        /// A record held inside another (e.g. the bolt specification of a steel strap), made when
+        /// first asked for; it lives as long as the handle does.
+        /// </summary>
+        public static T* Part<T>(void* native, string name) where T : unmanaged
+        {
+            if (!Has(native, name))
+                Set(native, name, (IntPtr)New<T>());
+            return (T*)Get<IntPtr>(native, name);
+        }
+
+        /// <summary>
+        /// A whole number kept in the native object itself, read and written through its address;
+        /// 0 until written.
+        /// </summary>
+        public static int* IntCell(void* native, string name)
+        {
+            if (!Has(native, name))
+            {
+                IntPtr cell = Marshal.AllocHGlobal(sizeof(int));
+                *(int*)cell = 0;
+                Set(native, name, cell);
+            }
+            return (int*)Get<IntPtr>(native, name);
+        }
+
+        /// <summary>
+        /// Gives the target the values of the source (values of its own parts stay with the source).
+        /// </summary>
+        public static void CopyValues(void* source, void* target)
+        {
+            NativeRecord from = NativeHeap.Get<NativeRecord>(source), to = NativeHeap.Get<NativeRecord>(target);
+            to.m_values.Clear();
+            foreach (KeyValuePair<string, object> value in from.m_values)
+                if (!(value.Value is IntPtr))
+                    to.m_values[value.Key] = value.Value;
+        }
+
+        /// <summary>
+        /// A text value as a native wide string, valid until the value is read again; "" when unset.
+        /// </summary>
+        public static char* GetText(void* native, string name)
+        {
+            NativeRecord record = NativeHeap.Get<NativeRecord>(native);
+            IntPtr old;
+            if (record.m_texts.TryGetValue(name, out old))
+                Marshal.FreeHGlobal(old);
+            IntPtr text = Marshal.StringToHGlobalUni(Get<string>(native, name) ?? "");
+            record.m_texts[name] = text;
+            return (char*)text;
+        }
+    }
+}
