@@ -17,7 +17,7 @@ using Cyvovo.Core.UI.ObjectRenderSystem.OSG.pick;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UI.OSGEditing;
 using Cyvovo.Beldalio.Core.LinkInterface;
-using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.Tool;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Core.UI.OSG;

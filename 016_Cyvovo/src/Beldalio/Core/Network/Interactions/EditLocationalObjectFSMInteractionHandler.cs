@@ -87,7 +87,7 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions
 
             // A feature with no locational attributes yet is located from scratch instead of
             // edited; only the first locational attribute type of its feature type is used.
-            if (false == Cyvovo.Beldalio.Core.Modeler.TopologyNetwork.Helper.HasLocationalAttributes(feature))
+            if (false == Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.HasLocationalAttributes(feature))
             {
                 QuadriLocationalAttributeTypeSet types = feature.FeatureType.LocationalAttributeTypes;
                 if (types != null && types.Count > 0)
@@ -95,7 +95,7 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions
                     // With several locational attribute types, the first one decides whether the
                     // object goes on a node or on a ref link.
                     QuadriLocationalAttributeType type = types[0];
-                    if (Cyvovo.Beldalio.Core.Modeler.TopologyNetwork.Helper.IsLocationalAttributeOnNetNode(type))
+                    if (Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.IsLocationalAttributeOnNetNode(type))
                     {
                         // Node-located features get the point-on-node locator; EditAfterFinish is
                         // off so the tool ends once the location is set.
@@ -127,7 +127,7 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions
 
             // An existing location on a node is edited with the node editor; any other existing
             // location goes to the general road-object editor.
-            if (Cyvovo.Beldalio.Core.Modeler.TopologyNetwork.Helper.HasLocationalAttributeOnNetNode(feature))
+            if (Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.HasLocationalAttributeOnNetNode(feature))
             {
                 EditRoadObjectOnNodeFSM.FSM stateMachine = new Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM.FSM(
                 controller.CurrentModel,

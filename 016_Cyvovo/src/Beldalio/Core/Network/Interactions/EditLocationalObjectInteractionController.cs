@@ -7,7 +7,7 @@ using Cyvovo.Beldalio.Core.Selection;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Model;
-using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
 namespace Cyvovo.Novapoint.Core.Network.Interactions
 {

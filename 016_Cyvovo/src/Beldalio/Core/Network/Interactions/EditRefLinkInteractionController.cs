@@ -5,7 +5,7 @@ using Cyvovo.Core.Geometry;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio.Core.Modeler.NvdbTools;
-using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Modeler.Network.Objects;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
-using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Modeler.Network.Commands;
 using Cyvovo.Beldalio.Modeler.Network.Objects;

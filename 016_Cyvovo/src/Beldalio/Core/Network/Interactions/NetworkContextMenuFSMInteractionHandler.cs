@@ -8,7 +8,7 @@ using Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Modeler.Network.Objects;
 using Cyvovo.Beldalio.Modeler.Network.Editing;
-using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.FSM;
 
 namespace Cyvovo.Novapoint.Core.Network.Interactions

@@ -6,7 +6,7 @@ using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI.ObjectRenderSystem.OSG;
 using Cyvovo.Core.UI.ObjectRenderSystem.OSG.osg;
 using Cyvovo.Beldalio.Core.LinkInterface;
-using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM;
 using Cyvovo.Novapoint.Core.Network.LocatePointsObjectOnRefLinkFSM;
 using Cyvovo.Novapoint.Core.Network.LocateTurnObjectOnRefLinkFSM;

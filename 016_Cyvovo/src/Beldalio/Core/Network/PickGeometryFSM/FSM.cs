@@ -9,7 +9,7 @@ using Cyvovo.Beldalio.Core.NvdbTools;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Application;
 using Cyvovo.Core;
-using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.Matrix;
 using Cyvovo.Core.Math;
 using System.Drawing;

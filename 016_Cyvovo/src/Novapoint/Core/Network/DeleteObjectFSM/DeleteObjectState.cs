@@ -24,13 +24,13 @@ namespace Cyvovo.Novapoint.Core.Network.DeleteObjectFSM
             Cyvovo.Novapoint.Core.Network.DeleteObjectFSM.FSM deleteObjectFSM = base.FSM as Cyvovo.Novapoint.Core.Network.DeleteObjectFSM.FSM;
             if (null != deleteObjectFSM && null != args && null != deleteObjectFSM.CurrentState && null != deleteObjectFSM.SelectItem)
             {
-                Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLinkPart selectRefLinkPart;
-                Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriFeatureItem selectFeatureItem;
-                Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriNetElementItem selectNetElementItem;
+                Cyvovo.Novapoint.Core.QuadriRefLinkPart selectRefLinkPart;
+                Cyvovo.Novapoint.Core.QuadriFeatureItem selectFeatureItem;
+                Cyvovo.Novapoint.Core.QuadriNetElementItem selectNetElementItem;
 
-                selectNetElementItem = deleteObjectFSM.SelectItem as Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriNetElementItem;
-                selectFeatureItem = deleteObjectFSM.SelectItem as Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriFeatureItem;
-                selectRefLinkPart = deleteObjectFSM.SelectItem as Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLinkPart;
+                selectNetElementItem = deleteObjectFSM.SelectItem as Cyvovo.Novapoint.Core.QuadriNetElementItem;
+                selectFeatureItem = deleteObjectFSM.SelectItem as Cyvovo.Novapoint.Core.QuadriFeatureItem;
+                selectRefLinkPart = deleteObjectFSM.SelectItem as Cyvovo.Novapoint.Core.QuadriRefLinkPart;
 
                 // Selection is cleared first so no selected item still points at the removed
                 // object.
@@ -42,15 +42,15 @@ namespace Cyvovo.Novapoint.Core.Network.DeleteObjectFSM
                     // and exit still happen.
                     if (null != selectFeatureItem)
                     {
-                        deleteObjectFSM.addCommandToExcute(new Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.RemoveNetworkObjectCommand(selectFeatureItem as Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriFeatureItem));
+                        deleteObjectFSM.addCommandToExcute(new Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.RemoveNetworkObjectCommand(selectFeatureItem as Cyvovo.Novapoint.Core.QuadriFeatureItem));
                     }
                     else if (null != selectNetElementItem)
                     {
-                        deleteObjectFSM.addCommandToExcute(new Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.RemoveNetworkObjectCommand(selectNetElementItem as Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriNetElementItem));
+                        deleteObjectFSM.addCommandToExcute(new Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.RemoveNetworkObjectCommand(selectNetElementItem as Cyvovo.Novapoint.Core.QuadriNetElementItem));
                     }
                     else if (null != selectRefLinkPart)
                     {
-                        deleteObjectFSM.addCommandToExcute(new Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.RemoveNetworkObjectCommand(selectRefLinkPart as Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLinkPart));
+                        deleteObjectFSM.addCommandToExcute(new Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.RemoveNetworkObjectCommand(selectRefLinkPart as Cyvovo.Novapoint.Core.QuadriRefLinkPart));
                     }
                     deleteObjectFSM.excuteCommands();
                 }

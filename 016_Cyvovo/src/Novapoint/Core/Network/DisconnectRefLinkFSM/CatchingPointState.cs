@@ -39,15 +39,15 @@ namespace Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM
                 {
                     double scaledDistance = Cyvovo.Novapoint.Core.UI.OSGEditing.OsgEditionHelper.getScaledSnapDistance(osgArg);
                     int i;
-                    System.Collections.Generic.List<Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLink> keepRefLinks;
-                    keepRefLinks = new System.Collections.Generic.List<Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLink>();
+                    System.Collections.Generic.List<Cyvovo.Novapoint.Core.QuadriRefLink> keepRefLinks;
+                    keepRefLinks = new System.Collections.Generic.List<Cyvovo.Novapoint.Core.QuadriRefLink>();
                     System.ValueType disconnectPoint = null;
                     // Each candidate link is tested against the same cursor point; links without a
                     // nearby node are dropped.
                     for (i = 0; i < disconnectRefLinkFSM.RefLinks.Count; i = i + 1)
                     {
                         Cyvovo.Core.Math.Point3D mouseWorldCoords = osgArg.MouseWorldCoords;
-                        Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriNetNode netNode = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(disconnectRefLinkFSM.RefLinks[i], mouseWorldCoords, scaledDistance);
+                        Cyvovo.Novapoint.Core.QuadriNetNode netNode = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(disconnectRefLinkFSM.RefLinks[i], mouseWorldCoords, scaledDistance);
                         if (null != netNode)
                         {
                             keepRefLinks.Add(disconnectRefLinkFSM.RefLinks[i]);

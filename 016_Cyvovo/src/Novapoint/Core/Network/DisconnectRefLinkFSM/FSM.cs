@@ -17,7 +17,7 @@ namespace Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM
         /// The links that meet the picked point; the catch state narrows this list.
         /// </summary>
         private int m_NetElementIdBeingEdited;
-        private System.Collections.Generic.List<Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLink> m_RefLinks;
+        private System.Collections.Generic.List<Cyvovo.Novapoint.Core.QuadriRefLink> m_RefLinks;
         private System.ValueType m_disconnectPoint;
         #endregion
 
@@ -67,7 +67,7 @@ namespace Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM
         #endregion
 
         #region Methods
-        public System.Collections.Generic.List<Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLink> RefLinks
+        public System.Collections.Generic.List<Cyvovo.Novapoint.Core.QuadriRefLink> RefLinks
         {
             get
             {
@@ -114,7 +114,7 @@ namespace Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM
             ensureCanActive();
 
             // The list starts empty here; init must run before RefLinks is read, else it is null.
-            m_RefLinks = new System.Collections.Generic.List<Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLink>();
+            m_RefLinks = new System.Collections.Generic.List<Cyvovo.Novapoint.Core.QuadriRefLink>();
             m_disconnectPoint = null;
 
             Cyvovo.Core.Application.ApplicationBase application = Cyvovo.Core.Application.ApplicationBase.Instance;

@@ -30,7 +30,7 @@ namespace Cyvovo.Novapoint.Core.Network.DrawCurveRefLinkFSM
         private System.ValueType m_CurrentPoint;
         private int m_topologyLevel;
         private int m_geometryObjectType;
-        private Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLinkPartType m_RefLinkPartType;
+        private Cyvovo.Novapoint.Core.QuadriRefLinkPartType m_RefLinkPartType;
         private int m_QualityMethod;
         private double m_QualityAccuracy;
         #endregion
@@ -39,7 +39,7 @@ namespace Cyvovo.Novapoint.Core.Network.DrawCurveRefLinkFSM
         /// Stores the settings the new line will carry, then loads the graph; on failure the base
         /// is disposed.
         /// </summary>
-        public FSM(Cyvovo.Core.Model.IModel model, System.ValueType startDate, int topologyLevel, int geometryObjectType, Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLinkPartType refLinkPartType, int qualityMethod, double qualityAccuracy)
+        public FSM(Cyvovo.Core.Model.IModel model, System.ValueType startDate, int topologyLevel, int geometryObjectType, Cyvovo.Novapoint.Core.QuadriRefLinkPartType refLinkPartType, int qualityMethod, double qualityAccuracy)
             : base(model, null, startDate)
         {
             bool ok = false;
@@ -123,7 +123,7 @@ namespace Cyvovo.Novapoint.Core.Network.DrawCurveRefLinkFSM
                 m_geometryObjectType = value;
             }
         }
-        public Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLinkPartType RefLinkPartType
+        public Cyvovo.Novapoint.Core.QuadriRefLinkPartType RefLinkPartType
         {
             get
             {
@@ -303,20 +303,20 @@ namespace Cyvovo.Novapoint.Core.Network.DrawCurveRefLinkFSM
         /// Adds a new reference line net element and its arc-shaped part, then runs both commands;
         /// needs at least three stored points.
         /// </summary>
-        public void CreateCurveRefLink(int topologyLevel, int geometryObjectType, Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLinkPartType refLinkPartType, int qualityMethod, double qualityAccuracy)
+        public void CreateCurveRefLink(int topologyLevel, int geometryObjectType, Cyvovo.Novapoint.Core.QuadriRefLinkPartType refLinkPartType, int qualityMethod, double qualityAccuracy)
         {
             #region Data
             Cyvovo.Core.Math.LineString3D circlePoints;
             System.ValueType baseDate;
-            Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriProjectBase activeProject;
+            Cyvovo.Novapoint.Core.QuadriProjectBase activeProject;
             System.Collections.Generic.List<Cyvovo.Core.Math.Point3D> genCircularPoints;
             Cyvovo.Core.Math.Point3D circularPoint;
             Cyvovo.Core.Math.Point3D middlePoint;
             Cyvovo.Core.Math.Point3D startPoint;
-            Cyvovo.Core.Interaction.Future<Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriRefLinkPart> refLinkPartFuture;
+            Cyvovo.Core.Interaction.Future<Cyvovo.Novapoint.Core.QuadriRefLinkPart> refLinkPartFuture;
             int netElementTypeID;
-            Cyvovo.Core.Interaction.Future<Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriNetElementItem> netElementItemFuture;
-            Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.QuadriNetElementTypeItem netElementType;
+            Cyvovo.Core.Interaction.Future<Cyvovo.Novapoint.Core.QuadriNetElementItem> netElementItemFuture;
+            Cyvovo.Novapoint.Core.QuadriNetElementTypeItem netElementType;
             #endregion
             #region Code
             baseDate = ModifyDate;

@@ -9,7 +9,7 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.Modeler;
-using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology.Options;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology.Utils;

@@ -1,6 +1,6 @@
 namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters
 {
-    using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+    using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
     using System.Xml;
     using Cyvovo.Core.Model;
