@@ -1,0 +1,38 @@
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// The kind of value a task property holds; the task serializers read and write each property by its kind.
+    /// </summary>
+    public enum TaskPropertyType
+    {
+        String,
+        Integer,
+        Char,
+        Boolean,
+        Double,
+        Time,
+        Date,
+        ShortDate,
+        Enum,
+        StringList,
+        IntegerList,
+        Attachment,
+        AttachmentList,
+        AttachmentBlob,
+        AttachmentBlobList,
+        NormalInputQuery,
+        PredecessorAwareInputQuery,
+        ProcessBasedInputQuery,
+        CombinedNormalInputAndResultQuery,
+        CombinedPredecessorAwareInputAndResultQuery,
+        ResultQuery,
+        ExternalQuery,
+        TaskRelationStrong,
+        TaskRelationStrongSingle,
+        TaskRelationWeak,
+        LineString2D,
+        Statistical,
+        ReportDefinition,
+        Version
+    }
+}
