@@ -17,6 +17,28 @@ namespace structure
 		/// <summary>
 		/// deleteNative is kept in m_deleteNative and is not read anywhere in this class.
 		/// </summary>
+		/// <summary>
+		/// A new element of its own, not yet on a reference line.
+		/// </summary>
+		public unsafe BaseCastedConcreteLining() : this(NativeRecord.New<CBaseCastedConcreteLining>(), true)
+		{
+		}
+
+		public override unsafe void SetProcessCode(string processCode)
+		{
+			NativeMethods.CBaseCastedConcreteLining_SetProcessCode(m_native, processCode);
+		}
+
+		public unsafe DateTime GetEndDateTime()
+		{
+			return NativeMethods.CBaseCastedConcreteLining_GetEndDateTime(m_native);
+		}
+
+		public unsafe void SetEndDateTime(DateTime dateTime)
+		{
+			NativeMethods.CBaseCastedConcreteLining_SetEndDateTime(m_native, dateTime);
+		}
+
 		public unsafe BaseCastedConcreteLining(CBaseCastedConcreteLining* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;

@@ -13,6 +13,28 @@ namespace structure
 		/// <summary>
 		/// deleteNative is kept in m_deleteNative and is not read anywhere in this class.
 		/// </summary>
+		/// <summary>
+		/// A new element of its own, not yet on a reference line.
+		/// </summary>
+		public unsafe BaseInjection() : this(NativeRecord.New<CBaseInjection>(), true)
+		{
+		}
+
+		public unsafe void SetProcessCodeInjectionWork(string processCode)
+		{
+			NativeMethods.CBaseInjection_SetProcessCodeInjectionWork(m_native, processCode);
+		}
+
+		public unsafe DateTime GetEndDateTime()
+		{
+			return NativeMethods.CBaseInjection_GetEndDateTime(m_native);
+		}
+
+		public unsafe void SetEndDateTime(DateTime dateTime)
+		{
+			NativeMethods.CBaseInjection_SetEndDateTime(m_native, dateTime);
+		}
+
 		public unsafe BaseInjection(CBaseInjection* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;

@@ -17,6 +17,18 @@ namespace structure
 		/// <summary>
 		/// deleteNative is kept in m_deleteNative and is not read anywhere in this class.
 		/// </summary>
+		/// <summary>
+		/// A new element of its own, not yet on a reference line.
+		/// </summary>
+		public unsafe BaseShotCrete() : this(NativeRecord.New<CBaseShotCrete>(), true)
+		{
+		}
+
+		public override unsafe void SetProcessCode(string processCode)
+		{
+			NativeMethods.CBaseShotCrete_SetProcessCode(m_native, processCode);
+		}
+
 		public unsafe BaseShotCrete(CBaseShotCrete* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;

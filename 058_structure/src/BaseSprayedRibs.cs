@@ -2,6 +2,8 @@ using System;
 
 using System.Runtime.InteropServices;
 
+using CyvoVo.Novapoint.DomainSupport.Structure;
+
 namespace structure
 {
     public partial class BaseSprayedRibs : BaseSupportWrapper, IDisposable
@@ -220,6 +222,33 @@ namespace structure
             CyvoVo.Novapoint.DomainSupport.Structure.CBasePlanDrawingElement* returnValue = (CyvoVo.Novapoint.DomainSupport.Structure.CBasePlanDrawingElement*)m_native;
 
             return returnValue;
+        }
+
+        /// <summary>
+        /// A new element of its own, not yet on a reference line.
+        /// </summary>
+        public unsafe BaseSprayedRibs() : this(NativeRecord.New<CBaseSprayedRibs>(), true)
+        {
+        }
+
+        public override unsafe void SetProcessCode(string processCode)
+        {
+            NativeMethods.CBaseSprayedRibs_SetProcessCode(m_native, processCode);
+        }
+
+        public unsafe void SetProcessCodeReinforcement(string processCode)
+        {
+            NativeMethods.CBaseSprayedRibs_SetProcessCodeReinforcement(m_native, processCode);
+        }
+
+        public unsafe void SetProcessCodeBolts(string processCode)
+        {
+            NativeMethods.CBaseSprayedRibs_SetProcessCodeBolts(m_native, processCode);
+        }
+
+        public unsafe void SetProcessCodeConcrete(string processCode)
+        {
+            NativeMethods.CBaseSprayedRibs_SetProcessCodeConcrete(m_native, processCode);
         }
 
         unsafe public BaseSprayedRibs(CyvoVo.Novapoint.DomainSupport.Structure.CBaseSprayedRibs* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)

@@ -2,6 +2,8 @@ using System;
 
 using System.Runtime.InteropServices;
 
+using CyvoVo.Novapoint.DomainSupport.Structure;
+
 namespace structure
 {
     public partial class BaseSteelStrap : BaseSupportWrapper, IDisposable
@@ -173,6 +175,28 @@ namespace structure
             CyvoVo.Novapoint.DomainSupport.Structure.CBasePlanDrawingElement* returnValue = (CyvoVo.Novapoint.DomainSupport.Structure.CBasePlanDrawingElement*)m_native;
 
             return returnValue;
+        }
+
+        /// <summary>
+        /// A new element of its own, not yet on a reference line.
+        /// </summary>
+        public unsafe BaseSteelStrap() : this(NativeRecord.New<CBaseSteelStrap>(), true)
+        {
+        }
+
+        public override unsafe void SetProcessCode(string processCode)
+        {
+            NativeMethods.CBaseSteelStrap_SetProcessCode(m_native, processCode);
+        }
+
+        public unsafe void SetProcessCodeBolts(string processCode)
+        {
+            NativeMethods.CBaseSteelStrap_SetProcessCodeBolts(m_native, processCode);
+        }
+
+        public unsafe void SetProcessCodeConcrete(string processCode)
+        {
+            NativeMethods.CBaseSteelStrap_SetProcessCodeConcrete(m_native, processCode);
         }
 
         unsafe public BaseSteelStrap(CyvoVo.Novapoint.DomainSupport.Structure.CBaseSteelStrap* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)

@@ -2,6 +2,8 @@ using System;
 
 using System.Runtime.InteropServices;
 
+using CyvoVo.Novapoint.DomainSupport.Structure;
+
 namespace structure
 {
     public partial class BaseWireMesh : BaseSupportWrapper, IDisposable
@@ -147,6 +149,18 @@ namespace structure
             CyvoVo.Novapoint.DomainSupport.Structure.CBasePlanDrawingElement* returnValue = (CyvoVo.Novapoint.DomainSupport.Structure.CBasePlanDrawingElement*)m_native;
 
             return returnValue;
+        }
+
+        /// <summary>
+        /// A new element of its own, not yet on a reference line.
+        /// </summary>
+        public unsafe BaseWireMesh() : this(NativeRecord.New<CBaseWireMesh>(), true)
+        {
+        }
+
+        public override unsafe void SetProcessCode(string processCode)
+        {
+            NativeMethods.CBaseWireMesh_SetProcessCode(m_native, processCode);
         }
 
         unsafe public BaseWireMesh(CyvoVo.Novapoint.DomainSupport.Structure.CBaseWireMesh* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)

@@ -27,5 +27,22 @@ namespace structure
 	,	BottomRight = Bottom | Right // 00000010
 	,	HorizontalMask = 0x0F // 00001111 used for masking position bits so only horizontal position remains
 	,	VerticalMask = 0xF0 // 11110000 used for masking position bits so only vertical position remains
+	,	AutomaticPosition = 0x100 // the drawing places the text itself
+	// The same positions under the names the rock support and geology forms use.
+	,	RS_TEXT_TOP_LEFT = TopLeft
+	,	RS_TEXT_TOP_CENTER = TopCenter
+	,	RS_TEXT_TOP_RIGHT = TopRight
+	,	RS_TEXT_CENTER_LEFT = CenterLeft
+	,	RS_TEXT_CENTER = Center
+	,	RS_TEXT_CENTER_RIGHT = CenterRight
+	,	RS_TEXT_BOTTOM_LEFT = BottomLeft
+	,	RS_TEXT_BOTTOM_CENTER = BottomCenter
+	,	RS_TEXT_BOTTOM_RIGHT = BottomRight
+	,	Middle = Center
+	,	MiddleRight = CenterRight
+	,	Below = BottomCenter
+	,	ACTIVITY_TEXT_POSITION_BELOW_REF_LINE = BottomCenter
+	,	eLowerLeft = BottomLeft
+	,	LowerRightCorner = BottomRight
 	}
 }

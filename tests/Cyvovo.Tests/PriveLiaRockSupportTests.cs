@@ -2,13 +2,15 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using PriveLia.RockSupport;
+using PriveLiaClassLibrary.RockSupport;
 using Xunit;
 
 namespace Cyvovo.Tests
 {
     /// <summary>
     /// Rock support and geology records in the property grid: codes shown by name from their code
-    /// list, compulsory fields without the empty choice, mirrored sector boundaries.
+    /// list, compulsory fields without the empty choice, mirrored sector boundaries; a grid row
+    /// stored as a model element and read back.
     /// </summary>
     public class PriveLiaRockSupportTests
     {
@@ -46,6 +48,31 @@ namespace Cyvovo.Tests
             Assert.Equal(int.MaxValue, new DefaultIntConverter().ConvertFromString(" "));
             Assert.Equal("", new DefaultDateAndTimeConverter().ConvertToString(DateTime.MinValue));
             Assert.Equal(DateTime.MinValue, new DefaultDateConverter().ConvertFromString(""));
+        }
+
+        [Fact]
+        public void AWireMeshRowIsStoredAsAModelElementAndReadBack()
+        {
+            var row = new WireMeshEntry
+            {
+                FromChainage = 1200.5, ToChainage = 1212, LeftSectorBoundary = 2, RightSectorBoundary = 6,
+                Date = new DateTime(2024, 3, 5), Time = new DateTime(1, 1, 1, 14, 30, 10),
+                ConstructionLocation = (int)structure.ConstructionLocation.InsideTunnel, Area = 35.5, WireDiameter = 6,
+                ProcessCode = "31.4", Surveyor = "kari", Comment = "loose rock"
+            };
+
+            structure.BaseWireMesh mesh = row.MakeModelObject();
+            var read = new WireMeshEntry(mesh);
+
+            Assert.Equal(1200.5, read.FromChainage);
+            Assert.Equal(1212, read.ToChainage);
+            Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 10), read.Time);
+            Assert.Equal(new DateTime(2024, 3, 5), read.Date);
+            Assert.Equal((2, 6), (read.LeftSectorBoundary, read.RightSectorBoundary));
+            Assert.Equal((int)structure.ConstructionLocation.InsideTunnel, read.ConstructionLocation);
+            Assert.Equal((35.5, 6), (read.Area, read.WireDiameter));
+            Assert.Equal(("31.4", "kari", "loose rock"), (read.ProcessCode, read.Surveyor, read.Comment));
+            Assert.Equal(structure.TextPosition.BottomCenter, mesh.GetTextPosition());
         }
     }
 }
