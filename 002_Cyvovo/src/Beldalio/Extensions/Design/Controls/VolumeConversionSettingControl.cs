@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.UI.Windows;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using System.Collections.Generic;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Controls

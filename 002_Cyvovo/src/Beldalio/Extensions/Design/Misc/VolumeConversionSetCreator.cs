@@ -85,7 +85,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
 
                                 // When the entity groups by feature type, an extra pair also
                                 // restricts the match to the feature type key.
-                                if (volumeConversionEntity.Key == Cyvovo.Beldalio.Extensions.Design.Properties.Resources.VolumeToolConversionSettingComboboxDisplayByFeatureTypeItem)
+                                if (volumeConversionEntity.Key == Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingComboboxDisplayByFeatureTypeItem)
                                 {
                                     FeatureAttributeTypeID feature1 = entry.SourceFeatureAttributeTypeIds.CreateItem();
                                     feature1.TypeID = GenericListId;

@@ -23,6 +23,7 @@ using Cyvovo.Beldalio.Core.Tools.Utilities;
 using Cyvovo.Beldalio.Extensions.Design.Handlers;
 using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using Cyvovo.Beldalio.Tasks;
 

@@ -24,11 +24,12 @@ using Cyvovo.Beldalio.Core.UI.OSG;
 using Cyvovo.Beldalio.Extensions.Design.Controls.Report;
 using Cyvovo.Beldalio.Extensions.Design.Handlers;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using Cyvovo.Beldalio.Extensions.Design.TaskPerformers;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using Cyvovo.Beldalio.Core.IO;
 using log4net;
-using RibbonResources = Cyvovo.Beldalio.Extensions.Design.Properties.RibbonResources;
+using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

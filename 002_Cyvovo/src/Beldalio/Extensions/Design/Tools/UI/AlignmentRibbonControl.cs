@@ -15,6 +15,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
     using Cyvovo.Core.UnitTransformation;
     using Cyvovo.Beldalio.Core;
     using Cyvovo.Beldalio.Extensions.Design.Properties;
+    using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
 
     using Application = Cyvovo.Core.Application.ApplicationBase;
     using Cyvovo.Core.Actions;

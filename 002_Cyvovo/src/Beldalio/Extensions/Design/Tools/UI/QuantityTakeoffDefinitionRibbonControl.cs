@@ -12,6 +12,7 @@ using Cyvovo.Beldalio.Core.Modeler;
 using Cyvovo.Beldalio.Core.Tools;
 using Beldalio;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
 using Cyvovo.Beldalio.Utilities;
 using Cyvovo.Beldalio.Modeler;
 using Cyvovo.Beldalio.Core.Configuration;

@@ -38,25 +38,25 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
             m_SpatialMetaDataCtrl = new SpatialMetaData(medWrapper.GetEnums(options.CurrentModel), options.Medium, options.Phase, true);
             m_SpatialMetaDataCtrl.Dock = DockStyle.Fill;
 
-            TaskSettingButtons.Add(new TaskSettingButton(Beldalio.Extensions.Design.Properties.Resources.SpatialMetaData));
+            TaskSettingButtons.Add(new TaskSettingButton(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SpatialMetaData));
             // The button must be added to TaskSettingButtons before it is looked up by nPageIndex
             // here, or the lookup falls outside the list.
-            TaskSettingPages.Add(AddPage(TaskSettingButtons[nPageIndex], Beldalio.Extensions.Design.Properties.Resources.SpatialMetaData, m_SpatialMetaDataCtrl));
+            TaskSettingPages.Add(AddPage(TaskSettingButtons[nPageIndex], Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SpatialMetaData, m_SpatialMetaDataCtrl));
             TaskSettingButtons[nPageIndex].Visible = true;
             TaskSettingButtons[nPageIndex].MouseClick += new MouseEventHandler(FirstPage_MouseClick);
             nPageIndex++;
 
             m_GenericAttributesCtrl = new GenericAttributesCtrl(m_genericOption.GenericPropertyItems);
             m_GenericAttributesCtrl.Dock = DockStyle.Fill;
-            TaskSettingButtons.Add(new TaskSettingButton(Beldalio.Extensions.Design.Properties.Resources.SettingsForm_m_GenericAttributesCtrlText));
+            TaskSettingButtons.Add(new TaskSettingButton(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SettingsForm_m_GenericAttributesCtrlText));
             TaskSettingButtons[nPageIndex].MouseClick += new MouseEventHandler(SecondPage_MouseClick);
-            TaskSettingPages.Add(AddPage(TaskSettingButtons[nPageIndex], Beldalio.Extensions.Design.Properties.Resources.SettingsForm_GenericAttributesPageTitle, m_GenericAttributesCtrl));
+            TaskSettingPages.Add(AddPage(TaskSettingButtons[nPageIndex], Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SettingsForm_GenericAttributesPageTitle, m_GenericAttributesCtrl));
             nPageIndex++;
 
             // Switch To first page
             SwitchToPage(0);
             SetClientSizeCore(634, 540);
-            this.Text = Beldalio.Extensions.Design.Properties.Resources.Setting;
+            this.Text = Cyvovo.Novapoint.Extensions.Design.Properties.Resources.Setting;
             this.m_buttonCancel.Click += new EventHandler(this.m_buttonCancel_Click);
         }
 

@@ -2,6 +2,7 @@ using System;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
 {

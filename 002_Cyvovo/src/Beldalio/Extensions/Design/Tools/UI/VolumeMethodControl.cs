@@ -2,6 +2,7 @@ using System;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Extensions.Design.Controls;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
 using Cyvovo.Beldalio.Resources;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
