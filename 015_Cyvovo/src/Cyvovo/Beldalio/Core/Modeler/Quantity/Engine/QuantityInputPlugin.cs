@@ -6,6 +6,8 @@ using NPOI.XSSF.UserModel;
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 
 namespace Cyvovo.Beldalio.Core.Modeler.Quantity.Engine
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
-using Quadri.DocumentServiceWrapper;
+using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
 {

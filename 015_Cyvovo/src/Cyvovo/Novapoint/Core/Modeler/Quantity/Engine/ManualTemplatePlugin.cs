@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
-using Quadri.DocumentServiceWrapper;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
 {
