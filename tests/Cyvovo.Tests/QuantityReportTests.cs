@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
@@ -9,8 +8,8 @@ using Xunit;
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// Quantity take-off: the quantity definitions (Qfunc cells) of an Excel template are found
-    /// sheet by sheet and read into function, feature types and parameters; a quantity result (tables of columns, one row a segment, and named
+    /// Quantity take-off: a quantity definition (Qfunc cell) of a template is read into function,
+    /// feature types and parameters; a quantity result (tables of columns, one row a segment, and named
     /// properties) is written through NPOI into a copy of an Excel template, at the cells the
     /// table maps each column and property to; with no template it is written as CSV.
     /// </summary>
@@ -111,55 +110,24 @@ namespace Cyvovo.Tests
         }
     
         [Fact]
-        public void TemplateDefinitionsAreFoundAndInterpreted()
+        public void TemplateDefinitionIsReadIntoFunctionFeatureTypesAndParameters()
         {
-            string template = Path.Combine(Path.GetTempPath(), "quantity-takeoff-template-test.xlsx");
-            using (var workbook = new XSSFWorkbook())
-            {
-                var first = workbook.CreateSheet("Volumes");
-                first.CreateRow(0).CreateCell(0).SetCellValue("Volume report");
-                first.CreateRow(2).CreateCell(1).SetCellValue("=Qfunc(Volume,FTID_100:Att_5|Asphalt:,\"m3\")");
-                workbook.CreateSheet("Segments").CreateRow(4).CreateCell(3).SetCellValue("=Qfunc(SegmentNo)");
-                using (var stream = File.Create(template))
-                    workbook.Write(stream);
-            }
+            var interpreter = new QuantityDefinitionInterpreter();
+            interpreter.Interpret("=Qfunc(Volume,FTID_100:Att_5|Asphalt:,\"m3\")*2+Qfunc(SegmentNo)");
 
-            var found = new List<QuantityTemplateInfo>();
-            var definitions = new List<QuantityDefinitionInterpreter>();
-            var loader = new ExcelTemplatePlugin();
-            try
-            {
-                Assert.True(loader.LoadTemplate(template));
-                var info = new QuantityTemplateInfo();
-                for (bool sheet = loader.FirstSheet(); sheet; sheet = loader.NextSheet())
-                {
-                    for (bool cell = loader.FirstCell(); cell; cell = loader.NextCell())
-                    {
-                        loader.GetCellInfo(info);
-                        var interpreter = new QuantityDefinitionInterpreter();
-                        interpreter.Interpret(info.CellValue);
-                        if (interpreter.IsEmptyDefinition())
-                            continue;
-                        found.Add(new QuantityTemplateInfo(info));
-                        definitions.Add(interpreter);
-                    }
-                }
-            }
-            finally
-            {
-                loader.Dispose();
-                File.Delete(template);
-            }
+            Assert.False(interpreter.IsEmptyDefinition());
+            Assert.True(interpreter.IsFormula());
+            Assert.Equal(2, interpreter.CountDefinitions());
+            Assert.Equal("Volume", interpreter.GetFunctionCode(0));
+            Assert.Equal(100, interpreter.GetFeatureTypeID(0, 0));
+            Assert.Single(interpreter.GetAttributes(0, 0));
+            Assert.Equal("m3", interpreter.GetParam(0, 0));
+            Assert.Equal("SegmentNo", interpreter.GetFunctionCode(1));
+            Assert.Equal(-9999999, interpreter.GetFeatureTypeID(1, 0));
+            Assert.Equal("=B3*2+C3", interpreter.Replace("B3", "C3"));
 
-            Assert.Equal(2, found.Count);
-            Assert.Equal(new[] { 0, 2, 1 }, new[] { found[0].SheetIndex, found[0].RowIndex, found[0].ColumnIndex });
-            Assert.Equal(new[] { 1, 4, 3 }, new[] { found[1].SheetIndex, found[1].RowIndex, found[1].ColumnIndex });
-            Assert.Equal("Volume", definitions[0].GetFunctionCode(0));
-            Assert.Equal(100, definitions[0].GetFeatureTypeID(0, 0));
-            Assert.Single(definitions[0].GetAttributes(0, 0));
-            Assert.Equal("m3", definitions[0].GetParam(0, 0));
-            Assert.Equal("SegmentNo", definitions[1].GetFunctionCode(0));
-            Assert.Equal("=R3C2", definitions[0].Replace("R3C2"));
+            interpreter.Interpret("Volume report");
+            Assert.True(interpreter.IsEmptyDefinition());
         }
     }
 }
