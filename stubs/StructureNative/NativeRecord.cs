@@ -14,6 +14,8 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     {
         private readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
         private readonly Dictionary<string, IntPtr> m_texts = new Dictionary<string, IntPtr>();
+        private readonly Dictionary<string, IntPtr> m_parts = new Dictionary<string, IntPtr>();
+        private readonly Dictionary<string, IntPtr> m_cells = new Dictionary<string, IntPtr>();
 
         /// <summary>
         /// A new native object of type T with no values set; freed with NativeHeap.Delete.
@@ -50,9 +52,11 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
         /// </summary>
         public static T* Part<T>(void* native, string name) where T : unmanaged
         {
-            if (!Has(native, name))
-                Set(native, name, (IntPtr)New<T>());
-            return (T*)Get<IntPtr>(native, name);
+            Dictionary<string, IntPtr> parts = NativeHeap.Get<NativeRecord>(native).m_parts;
+            IntPtr part;
+            if (!parts.TryGetValue(name, out part))
+                parts[name] = part = (IntPtr)New<T>();
+            return (T*)part;
         }
 
         /// <summary>
@@ -61,25 +65,41 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
         /// </summary>
         public static int* IntCell(void* native, string name)
         {
-            if (!Has(native, name))
+            Dictionary<string, IntPtr> cells = NativeHeap.Get<NativeRecord>(native).m_cells;
+            IntPtr cell;
+            if (!cells.TryGetValue(name, out cell))
             {
-                IntPtr cell = Marshal.AllocHGlobal(sizeof(int));
+                cells[name] = cell = Marshal.AllocHGlobal(sizeof(int));
                 *(int*)cell = 0;
-                Set(native, name, cell);
             }
-            return (int*)Get<IntPtr>(native, name);
+            return (int*)cell;
         }
 
         /// <summary>
-        /// Gives the target the values of the source (values of its own parts stay with the source).
+        /// Gives the target the values of the source, its parts' values and its cells.
         /// </summary>
         public static void CopyValues(void* source, void* target)
         {
             NativeRecord from = NativeHeap.Get<NativeRecord>(source), to = NativeHeap.Get<NativeRecord>(target);
             to.m_values.Clear();
             foreach (KeyValuePair<string, object> value in from.m_values)
-                if (!(value.Value is IntPtr))
-                    to.m_values[value.Key] = value.Value;
+                to.m_values[value.Key] = value.Value;
+            foreach (KeyValuePair<string, IntPtr> part in from.m_parts)
+                CopyValues((void*)part.Value, Part<byte>(target, part.Key));
+            foreach (KeyValuePair<string, IntPtr> cell in from.m_cells)
+                *IntCell(target, cell.Key) = *(int*)cell.Value;
+        }
+
+        /// <summary>
+        /// A new native object of type T with the values of the given one (and a model object id of
+        /// its own).
+        /// </summary>
+        public static T* Clone<T>(T* source) where T : unmanaged
+        {
+            T* copy = New<T>();
+            CopyValues(source, copy);
+            Clear(copy, "ObjectId");
+            return copy;
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using PriveLia.RockSupport;
@@ -10,7 +11,8 @@ namespace Cyvovo.Tests
     /// <summary>
     /// Rock support and geology records in the property grid: codes shown by name from their code
     /// list, compulsory fields without the empty choice, mirrored sector boundaries; a grid row
-    /// stored as a model element and read back.
+    /// stored as a model element and read back; a grid checked against its reference line, saved on
+    /// it and read back.
     /// </summary>
     public class PriveLiaRockSupportTests
     {
@@ -73,6 +75,48 @@ namespace Cyvovo.Tests
             Assert.Equal((35.5, 6), (read.Area, read.WireDiameter));
             Assert.Equal(("31.4", "kari", "loose rock"), (read.ProcessCode, read.Surveyor, read.Comment));
             Assert.Equal(structure.TextPosition.BottomCenter, mesh.GetTextPosition());
+        }
+
+        [Fact]
+        public void RockSupportRowsAreCheckedAgainstTheLineThenSavedOnItAndReadBack()
+        {
+            var line = new structure.RefLine(1);
+            line.SetFromChainage(1000);
+            line.SetToChainage(1500);
+            GridDataSource meshes = WireMeshGrid();
+            var inside = new WireMeshEntry { FromChainage = 1100, ToChainage = 1120, LeftSectorBoundary = 2, RightSectorBoundary = 6, Area = 40 };
+            var beyond = new WireMeshEntry { FromChainage = 1490, ToChainage = 1510, LeftSectorBoundary = 6, RightSectorBoundary = 2, Area = 0 };
+            meshes.GetGridEntries.AddRange(new[] { beyond, inside });
+
+            Assert.False(meshes.ValidateEntries(line));
+            Assert.Equal(3, meshes.NumberOfErrors);
+            Assert.Equal(0, inside.NumberOfErrors);
+            Assert.NotNull(beyond.GetErrorMessageForProperty("ToChainage"));
+            Assert.NotNull(beyond.GetErrorMessageForProperty("LeftSectorBoundary"));
+            Assert.NotNull(beyond.GetErrorMessageForProperty("Area"));
+
+            beyond.ToChainage = 1500;
+            beyond.LeftSectorBoundary = 2;
+            beyond.RightSectorBoundary = 6;
+            beyond.Area = 12;
+            Assert.True(meshes.ValidateEntries(line));
+            meshes.SaveEntries(line);
+
+            GridDataSource read = WireMeshGrid();
+            read.ReadEntries(line);
+            Assert.Equal(new[] { 1100.0, 1490.0 }, read.GetGridEntries.Cast<WireMeshEntry>().Select(e => e.FromChainage));
+            Assert.Equal(12, ((WireMeshEntry)read.GetGridEntries[1]).Area);
+        }
+
+        /// <summary>
+        /// The wire mesh grid as the rock support form makes it, sorted on its from chainage column.
+        /// </summary>
+        private static GridDataSource WireMeshGrid()
+        {
+            Type Internal(string name) => typeof(GridEntryMaker).Assembly.GetType("PriveLiaClassLibrary.RockSupport." + name);
+            var maker = (GridEntryMaker)Activator.CreateInstance(Internal("WireMeshEntryMaker"), true);
+            var from = (AbstractColumn)Activator.CreateInstance(Internal("DoubleColumn"), "From", "FromChainage");
+            return new GridDataSource("WireMesh", new List<AbstractColumn> { from }, maker);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PriveLiaClassLibrary.Acquisition;
 using structure;
 
 namespace PriveLiaClassLibrary.RockSupport

@@ -1,7 +1,6 @@
 using structure;
 using System;
 
-using PriveLiaClassLibrary.Acquisition;
 
 namespace PriveLiaClassLibrary.RockSupport
 {

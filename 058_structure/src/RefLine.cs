@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using CyvoVo.Novapoint.DomainSupport.Structure;
+
+namespace structure
+{
+	/// <summary>
+	/// Wraps a native reference line: the line the tunnel is laid out along, with its number, its
+	/// chainage range and the elements placed on it. Elements added to the line are copied in; the
+	/// wrappers handed out for the line's elements do not own them.
+	/// </summary>
+	public class RefLine : IDisposable
+	{
+		private unsafe CBaseRefLine* m_native;
+
+		private bool m_bdeleteUnmanaged;
+
+		public unsafe RefLine(CBaseRefLine* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		{
+			m_native = native;
+			m_bdeleteUnmanaged = deleteNative;
+		}
+
+		/// <summary>
+		/// A new, empty reference line of its own with the given number.
+		/// </summary>
+		public unsafe RefLine(int refLineNo) : this(NativeMethods.CBaseRefLine_New(refLineNo), true)
+		{
+		}
+
+		public RefLine() : this(0)
+		{
+		}
+
+		public unsafe CBaseRefLine* Native
+		{
+			get { return m_native; }
+		}
+
+		public void DoNotFreeUnmanagedResources()
+		{
+			m_bdeleteUnmanaged = false;
+		}
+
+		public void FreeUnmanagedResources()
+		{
+			m_bdeleteUnmanaged = true;
+		}
+
+		public unsafe int GetRefLineNo()
+		{
+			return NativeMethods.CBaseRefLine_GetRefLineNo(m_native);
+		}
+
+		public unsafe void SetRefLineNo(int refLineNo)
+		{
+			NativeMethods.CBaseRefLine_SetRefLineNo(m_native, refLineNo);
+		}
+
+		public unsafe double GetFromChainage()
+		{
+			return NativeMethods.CBaseRefLine_GetFromChainage(m_native);
+		}
+
+		public unsafe void SetFromChainage(double chainage)
+		{
+			NativeMethods.CBaseRefLine_SetFromChainage(m_native, chainage);
+		}
+
+		public unsafe double GetToChainage()
+		{
+			return NativeMethods.CBaseRefLine_GetToChainage(m_native);
+		}
+
+		public unsafe void SetToChainage(double chainage)
+		{
+			NativeMethods.CBaseRefLine_SetToChainage(m_native, chainage);
+		}
+
+		#region Rock support
+
+		public unsafe List<BaseShotCrete> GetShotCretes()
+		{
+			List<BaseShotCrete> result = new List<BaseShotCrete>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseShotCrete"))
+				result.Add(new BaseShotCrete((CBaseShotCrete*)element, false));
+			return result;
+		}
+
+		public unsafe void AddShotCrete(BaseShotCrete shotCrete)
+		{
+			NativeMethods.CBaseRefLine_AddElement(m_native, "CBaseShotCrete", shotCrete.GetNative());
+		}
+
+		public unsafe void RemoveAllShotCretes()
+		{
+			NativeMethods.CBaseRefLine_RemoveAllElements(m_native, "CBaseShotCrete");
+		}
+
+		public unsafe List<BaseSprayedRibs> GetSprayedRibs()
+		{
+			List<BaseSprayedRibs> result = new List<BaseSprayedRibs>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseSprayedRibs"))
+				result.Add(new BaseSprayedRibs((CBaseSprayedRibs*)element, false));
+			return result;
+		}
+
+		public unsafe void AddSprayedRibs(BaseSprayedRibs sprayedRibs)
+		{
+			NativeMethods.CBaseRefLine_AddElement(m_native, "CBaseSprayedRibs", sprayedRibs.GetNative());
+		}
+
+		public unsafe void RemoveAllSprayedRibs()
+		{
+			NativeMethods.CBaseRefLine_RemoveAllElements(m_native, "CBaseSprayedRibs");
+		}
+
+		public unsafe List<BaseSteelStrap> GetSteelStraps()
+		{
+			List<BaseSteelStrap> result = new List<BaseSteelStrap>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseSteelStrap"))
+				result.Add(new BaseSteelStrap((CBaseSteelStrap*)element, false));
+			return result;
+		}
+
+		public unsafe void AddSteelStrap(BaseSteelStrap steelStrap)
+		{
+			NativeMethods.CBaseRefLine_AddElement(m_native, "CBaseSteelStrap", steelStrap.GetNative());
+		}
+
+		public unsafe void RemoveAllSteelStraps()
+		{
+			NativeMethods.CBaseRefLine_RemoveAllElements(m_native, "CBaseSteelStrap");
+		}
+
+		public unsafe List<BaseWireMesh> GetWireMeshes()
+		{
+			List<BaseWireMesh> result = new List<BaseWireMesh>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseWireMesh"))
+				result.Add(new BaseWireMesh((CBaseWireMesh*)element, false));
+			return result;
+		}
+
+		public unsafe void AddWireMesh(BaseWireMesh wireMesh)
+		{
+			NativeMethods.CBaseRefLine_AddElement(m_native, "CBaseWireMesh", wireMesh.GetNative());
+		}
+
+		public unsafe void RemoveAllWireMeshes()
+		{
+			NativeMethods.CBaseRefLine_RemoveAllElements(m_native, "CBaseWireMesh");
+		}
+
+		public unsafe List<BaseCastedConcreteLining> GetCastedConcreteLinings()
+		{
+			List<BaseCastedConcreteLining> result = new List<BaseCastedConcreteLining>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseCastedConcreteLining"))
+				result.Add(new BaseCastedConcreteLining((CBaseCastedConcreteLining*)element, false));
+			return result;
+		}
+
+		public unsafe void AddCastedConcreteLining(BaseCastedConcreteLining lining)
+		{
+			NativeMethods.CBaseRefLine_AddElement(m_native, "CBaseCastedConcreteLining", lining.GetNative());
+		}
+
+		public unsafe void RemoveAllCastedConcreteLinings()
+		{
+			NativeMethods.CBaseRefLine_RemoveAllElements(m_native, "CBaseCastedConcreteLining");
+		}
+
+		public unsafe List<BaseInjection> GetInjections()
+		{
+			List<BaseInjection> result = new List<BaseInjection>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseInjection"))
+				result.Add(new BaseInjection((CBaseInjection*)element, false));
+			return result;
+		}
+
+		public unsafe void AddInjection(BaseInjection injection)
+		{
+			NativeMethods.CBaseRefLine_AddElement(m_native, "CBaseInjection", injection.GetNative());
+		}
+
+		public unsafe void RemoveAllInjections()
+		{
+			NativeMethods.CBaseRefLine_RemoveAllElements(m_native, "CBaseInjection");
+		}
+
+		/// <summary>
+		/// Takes off the line every rock support element that carries the given task feature id.
+		/// </summary>
+		public unsafe void RemoveRockSupportElementByFeatureID(string featureId)
+		{
+			string[] kinds = { "CBaseShotCrete", "CBaseSprayedRibs", "CBaseSteelStrap", "CBaseWireMesh", "CBaseCastedConcreteLining", "CBaseInjection" };
+			foreach (string kind in kinds)
+				foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, kind))
+					if (((CBasePlanDrawingElement*)element)->GetDCMFeatureID() == featureId)
+						NativeMethods.CBaseRefLine_RemoveElement(m_native, kind, (void*)element);
+		}
+
+		#endregion Rock support
+
+		/// <summary>
+		/// Frees the native line, and with it its elements, only when this wrapper owns it.
+		/// </summary>
+		public unsafe void WDispose()
+		{
+			if (m_bdeleteUnmanaged && m_native != null)
+				NativeMethods.CBaseRefLine_Delete(m_native);
+			m_native = null;
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+				WDispose();
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

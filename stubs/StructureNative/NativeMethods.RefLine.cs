@@ -1,0 +1,93 @@
+// Stand-in for the native tunnel structure library: the reference line functions the RefLine
+// wrapper in 058_structure calls. The line owns its elements: an added element is copied in, and
+// the copies are freed when the line removes them.
+using System;
+using System.Collections.Generic;
+using CyvoVo.Novapoint.DomainSupport.Structure;
+
+namespace structure
+{
+    public static unsafe partial class NativeMethods
+    {
+        /// <summary>
+        /// A new, empty reference line with the given number.
+        /// </summary>
+        public static CBaseRefLine* CBaseRefLine_New(int refLineNo)
+        {
+            CBaseRefLine* line = NativeRecord.New<CBaseRefLine>();
+            NativeRecord.Set(line, "RefLineNo", refLineNo);
+            return line;
+        }
+
+        /// <summary>
+        /// Frees a line and every element it holds.
+        /// </summary>
+        public static void CBaseRefLine_Delete(CBaseRefLine* line)
+        {
+            foreach (string kind in new List<string>(Elements(line).Keys))
+                CBaseRefLine_RemoveAllElements(line, kind);
+            NativeHeap.Delete(line);
+        }
+
+        public static int CBaseRefLine_GetRefLineNo(CBaseRefLine* line) => NativeRecord.Get<int>(line, "RefLineNo");
+
+        public static void CBaseRefLine_SetRefLineNo(CBaseRefLine* line, int refLineNo) => NativeRecord.Set(line, "RefLineNo", refLineNo);
+
+        public static double CBaseRefLine_GetFromChainage(CBaseRefLine* line) => NativeRecord.Get<double>(line, "FromChainage");
+
+        public static void CBaseRefLine_SetFromChainage(CBaseRefLine* line, double chainage) => NativeRecord.Set(line, "FromChainage", chainage);
+
+        public static double CBaseRefLine_GetToChainage(CBaseRefLine* line) => NativeRecord.Get<double>(line, "ToChainage");
+
+        public static void CBaseRefLine_SetToChainage(CBaseRefLine* line, double chainage) => NativeRecord.Set(line, "ToChainage", chainage);
+
+        /// <summary>
+        /// The elements of one kind (e.g. "CBaseWireMesh"), in the order they were added.
+        /// </summary>
+        public static IntPtr[] CBaseRefLine_GetElements(CBaseRefLine* line, string kind)
+        {
+            List<IntPtr> elements;
+            return Elements(line).TryGetValue(kind, out elements) ? elements.ToArray() : new IntPtr[0];
+        }
+
+        /// <summary>
+        /// Puts a copy of the element on the line, after the others of its kind; returns the copy.
+        /// </summary>
+        public static T* CBaseRefLine_AddElement<T>(CBaseRefLine* line, string kind, T* element) where T : unmanaged
+        {
+            Dictionary<string, List<IntPtr>> elements = Elements(line);
+            if (!elements.ContainsKey(kind))
+                elements[kind] = new List<IntPtr>();
+            T* copy = NativeRecord.Clone(element);
+            elements[kind].Add((IntPtr)copy);
+            return copy;
+        }
+
+        /// <summary>
+        /// Takes one element of the given kind off the line and frees it; false if the line does
+        /// not hold it.
+        /// </summary>
+        public static bool CBaseRefLine_RemoveElement(CBaseRefLine* line, string kind, void* element)
+        {
+            List<IntPtr> elements;
+            if (!Elements(line).TryGetValue(kind, out elements) || !elements.Remove((IntPtr)element))
+                return false;
+            NativeHeap.Delete(element);
+            return true;
+        }
+
+        public static void CBaseRefLine_RemoveAllElements(CBaseRefLine* line, string kind)
+        {
+            foreach (IntPtr element in CBaseRefLine_GetElements(line, kind))
+                NativeHeap.Delete((void*)element);
+            Elements(line).Remove(kind);
+        }
+
+        private static Dictionary<string, List<IntPtr>> Elements(CBaseRefLine* line)
+        {
+            if (!NativeRecord.Has(line, "Elements"))
+                NativeRecord.Set(line, "Elements", new Dictionary<string, List<IntPtr>>());
+            return NativeRecord.Get<Dictionary<string, List<IntPtr>>>(line, "Elements");
+        }
+    }
+}
