@@ -7,5 +7,10 @@ namespace Cyvovo.Core.AccessManagement
         public string Host { get; set; }
         public string Route { get; set; }
         public bool UseSSL { get; set; }
+
+        public System.Uri Uri
+        {
+            get { return new System.UriBuilder(UseSSL ? "https" : "http", Host) { Path = Route ?? string.Empty }.Uri; }
+        }
     }
 }

@@ -13,6 +13,12 @@ namespace Cyvovo.Core.AccessManagement
         public IAccessServiceConfiguration Configuration { get; }
 
         public abstract string Library { get; }
+
+        public IAccessLinkInfo SignInIssuesLink
+        {
+            get { return Configuration?.SignInIssuesLink; }
+        }
+
         public abstract IAccessResult SignIn(IUser user);
         public abstract IAccessResult SignIn(bool signOutFirst, CancellationToken ct);
         public abstract IAccessResult SilentSignIn();

@@ -6,6 +6,6 @@ namespace Cyvovo.Core.AccessManagement
     {
         public bool AutoLoginVisible { get; set; } = true;
         public string ProductText { get; set; }
-        public string ProductID { get; set; }
+        public int ProductID { get; set; }
     }
 }

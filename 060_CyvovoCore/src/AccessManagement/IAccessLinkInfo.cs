@@ -7,5 +7,7 @@ namespace Cyvovo.Core.AccessManagement
         string Host { get; set; }
         string Route { get; set; }
         bool UseSSL { get; set; }
+        /// <summary>The address the link leads to.</summary>
+        System.Uri Uri { get; }
     }
 }

@@ -6,6 +6,8 @@ namespace Cyvovo.Core.AccessManagement
     public interface IAccessService
     {
         string Library { get; }
+        /// <summary>The page that helps a user who cannot sign in; null for none.</summary>
+        IAccessLinkInfo SignInIssuesLink { get; }
         IAccessResult SignIn(IUser user);
         IAccessResult SignIn(bool signOutFirst, CancellationToken ct);
         IAccessResult SilentSignIn();

@@ -6,6 +6,6 @@ namespace Cyvovo.Core.AccessManagement
     {
         bool AutoLoginVisible { get; set; }
         string ProductText { get; set; }
-        string ProductID { get; set; }
+        int ProductID { get; set; }
     }
 }

@@ -27,6 +27,11 @@ namespace Cyvovo.Core.Configuration
         public DrawingRuleItemType ItemType { get; }
 
         /// <summary>
+        /// The image shown with the item in menus; null for none.
+        /// </summary>
+        public System.Drawing.Image Image { get; set; }
+
+        /// <summary>
         /// The file's name without its extension.
         /// </summary>
         public string DisplayName

@@ -9,6 +9,9 @@ namespace Cyvovo.Core.Search
 		/// Success is zero, so an unset status reads as Success.
 		/// </summary>
 		Success,
-		Failure
+		Failure,
+
+		// Files of other versions name some values by other names: those stand for the same value.
+		Error = Failure
 	}
 }

@@ -5,10 +5,8 @@ namespace Cyvovo.Core.UI.DivElements
     using System.Windows.Forms;
     using Cyvovo.Core.UI.Driver;
     using log4net;
-    using Application.Forms;
     using Application;
     using TD.SandDock;
-    using UserControls.DockWindows;
     using DevExpress.XtraBars.Docking;
     using DevExpress.XtraBars.Docking2010.Customization;
 

@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Cyvovo.Core.UI.UserControls;
-using UI_UC = Cyvovo.Core.UI.UserControls;
 
 namespace Cyvovo.Core.UI.DivElements
 {

@@ -1,4 +1,3 @@
-using Cyvovo.Core.UI.UserControls;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

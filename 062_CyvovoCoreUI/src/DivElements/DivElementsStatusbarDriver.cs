@@ -13,7 +13,6 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.UI.Driver;
-using Cyvovo.Core.UI.DivElements.Helpers;
 using log4net;
 using AutoCompleteMode = System.Windows.Forms.AutoCompleteMode;
 using AutoCompleteSource = System.Windows.Forms.AutoCompleteSource;

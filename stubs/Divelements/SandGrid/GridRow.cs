@@ -422,17 +422,23 @@ namespace Divelements.SandGrid
                     continue;
                 var value = GetCellValue(column);
                 var image = GetCellImage(column) ?? value as Image;
-                var x = cellBounds.X + 2;
-                if (image != null)
-                {
-                    context.Graphics.DrawImage(image, x, cellBounds.Y + (cellBounds.Height - image.Height) / 2, image.Width, image.Height);
-                    x += image.Width + (grid == null ? 2 : grid.ImageTextSeparation);
-                }
-                var text = column.FormatValue(value, grid?.NullRepresentation);
-                var font = cell?.Font ?? Font;
                 var format = i < textFormats.Length ? textFormats[i] : TextFormattingInformation.Default;
-                IndependentText.DrawText(context.Graphics, text, font, new Rectangle(x, cellBounds.Y, cellBounds.Right - x, cellBounds.Height), format, foreColor);
+                DrawVirtualCell(context, column, value, cell?.Font ?? Font, image, cellBounds, selected, format, foreColor);
             }
+        }
+
+        /// <summary>Draws a cell whose value the row gives (GetCellValue): its image, then its text.</summary>
+        protected virtual void DrawVirtualCell(RenderingContext context, GridColumn column, object value, Font font, Image image, Rectangle bounds, bool selected, TextFormattingInformation textFormat, Color foreColor)
+        {
+            var grid = Host;
+            var x = bounds.X + 2;
+            if (image != null)
+            {
+                context.Graphics.DrawImage(image, x, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
+                x += image.Width + (grid == null ? 2 : grid.ImageTextSeparation);
+            }
+            var text = column.FormatValue(value, grid?.NullRepresentation);
+            IndependentText.DrawText(context.Graphics, text, font, new Rectangle(x, bounds.Y, bounds.Right - x, bounds.Height), textFormat, foreColor);
         }
 
         /// <summary>Draws the dotted lines that join the row to its parent.</summary>

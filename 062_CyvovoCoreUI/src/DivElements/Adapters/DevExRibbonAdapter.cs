@@ -3,11 +3,8 @@ using DevExpress.XtraBars.Ribbon;
 using log4net;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.AccessManagement;
-using Cyvovo.Core.UI.DivElements.Components;
 using System.Drawing;
 using DevExpress.XtraBars.Localization;
-using Cyvovo.Core.Formatting.Strings;
-using Cyvovo.Core.UI.DivElements.DevExExtensions;
 
 namespace Cyvovo.Core.UI.DivElements.Adapters
 {

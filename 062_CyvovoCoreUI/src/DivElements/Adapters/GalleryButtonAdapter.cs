@@ -1,7 +1,6 @@
 using Divelements.SandRibbon;
 using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Actions;
-using Cyvovo.Core.UI.DivElements.Components;
 using Cyvovo.Core.UI.DivElements.Extensions;
 using MenuItem = Divelements.SandRibbon.MenuItem;
 

@@ -76,7 +76,7 @@ namespace Cyvovo.Core.UI.DivElements.Adapters
             protected override void OnPaint(PaintEventArgs e)
             {
                 // Skips painting while visual styles are in a state the renderer does not support.
-                if (Application.VisualStyleState == (VisualStyleState)11 && !VisualStyleRenderer.IsSupported)
+                if (System.Windows.Forms.Application.VisualStyleState == (VisualStyleState)11 && !VisualStyleRenderer.IsSupported)
                 {
                     // Nothing is drawn for this paint call, so the ribbon stays blank until a
                     // later paint in a supported state.

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Divelements.SandGrid;
-using UiRibbonSearchableCombo;
+using static Cyvovo.Core.UI.UiRibbonSearchableCombo;
 using Cyvovo.Core.UI.SandGrid;
 
 namespace Cyvovo.Core.UI.DivElements.Extensions
