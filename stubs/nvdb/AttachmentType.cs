@@ -7,5 +7,6 @@ namespace nvdb
     {
         Main,
         ConversionFile,
+        Normal,
     }
 }

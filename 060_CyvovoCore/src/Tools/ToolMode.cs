@@ -29,6 +29,10 @@ namespace Cyvovo.Core.Tools
 		/// <summary>
 		/// Indicating that the tools processed items will have an inspecting operation on the items.
 		/// </summary>
-		Select = 4
+		Select = 4,
+		/// <summary>
+		/// Indicating that the tool is being set up for a task before it works on items.
+		/// </summary>
+		Init = 5
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using log4net;
 using Cyvovo.Core.Log;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

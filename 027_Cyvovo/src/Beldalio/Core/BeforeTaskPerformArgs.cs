@@ -1,6 +1,7 @@
 using System;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

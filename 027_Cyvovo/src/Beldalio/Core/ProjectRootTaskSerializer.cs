@@ -1,5 +1,6 @@
 using System;
 using Cyvovo.Core.Selection;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

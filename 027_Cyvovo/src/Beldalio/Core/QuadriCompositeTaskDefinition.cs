@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Ionic.Zip;
 using log4net;
-using Beldalio.Core.Configuration;
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.IO.Quadri.XmlImport;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.Progress;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core {
     /// <summary>
@@ -683,6 +682,10 @@ namespace Cyvovo.Beldalio.Core {
                 this.EnsureNotDisposed();
                 return m_Helper;
             }
+        }
+
+        IWritableTaskIndex ITaskFolderInternal.WritableTaskIndex {
+            get { return WritableTaskIndex; }
         }
 
         TaskFolderHelper ITaskFolderInternal.Helper {

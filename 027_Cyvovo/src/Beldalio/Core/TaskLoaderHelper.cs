@@ -1,5 +1,6 @@
 using Ionic.Zip;
 using Cyvovo.Core.CoordinateOperations;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

@@ -2,6 +2,7 @@ using System;
 using System.Resources;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

@@ -1,6 +1,7 @@
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Cyvovo.Core.Templates;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

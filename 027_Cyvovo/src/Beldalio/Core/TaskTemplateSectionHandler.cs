@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using Cyvovo.Core.Configuration;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

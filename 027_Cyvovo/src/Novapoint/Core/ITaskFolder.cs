@@ -1,6 +1,7 @@
 namespace Cyvovo.Novapoint.Core
 {
     using System;
+    using Cyvovo.Beldalio.Core;
     using System.Collections.Generic;
 
     /// <summary>

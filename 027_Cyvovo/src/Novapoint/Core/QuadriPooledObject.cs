@@ -43,10 +43,20 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Releases the managed objects this object holds; called once, when it is disposed (not finalized),
+        /// before its pool is released.
+        /// </summary>
+        protected virtual void DisposeManaged()
+        {
+        }
+
+        /// <summary>
         /// Releases the pool (and every native object in it) once.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && !IsDisposed())
+                DisposeManaged();
             if (!IsDisposed() && null != m_ObjectPool)
             {
                 nvdb.ObjectPool.Release(m_ObjectPool);

@@ -10,12 +10,11 @@ using nvdb;
 
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
-using Cyvovo.Core.IO.Quadri.XmlImport;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Operations;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Core.Selection;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {

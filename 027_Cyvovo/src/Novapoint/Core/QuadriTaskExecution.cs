@@ -1,7 +1,6 @@
 using System;
 using nvdb;
 using log4net;
-using Cyvovo.Core.IO.Quadri.XmlImport;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Model;

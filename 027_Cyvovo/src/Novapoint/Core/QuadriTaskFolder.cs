@@ -5,11 +5,11 @@ using System.Linq;
 
 using nvdb;
 
-using Quadri.API;
 
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Math;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -565,6 +565,11 @@ namespace Cyvovo.Novapoint.Core
                 EnsureNotDisposed();
                 return m_Helper;
             }
+        }
+
+        IWritableTaskIndex ITaskFolderInternal.WritableTaskIndex
+        {
+            get { return WritableTaskIndex; }
         }
 
         TaskFolderHelper ITaskFolderInternal.Helper

@@ -9,6 +9,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {

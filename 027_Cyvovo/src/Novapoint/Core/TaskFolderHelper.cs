@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using log4net;
-using Novapoint.Core.Configuration;
 using nvdb;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Properties;
+using Cyvovo.Beldalio.Core;
 #pragma warning disable 1591
 namespace Cyvovo.Novapoint.Core
 {

@@ -1,5 +1,6 @@
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Templates;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {

@@ -12,6 +12,7 @@ using Cyvovo.Core.Tools;
 using System.Windows.Forms;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Exceptions;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -254,7 +255,7 @@ namespace Cyvovo.Novapoint.Core
 		/// Called when the tool exits in confirmed state
 		/// </summary>
 		/// <param name="e">Event arguments</param>
-		protected sealed override void OnConfirmedAndExited(EventArgs e)
+		protected internal sealed override void OnConfirmedAndExited(EventArgs e)
 		{
 			// The method is sealed, so derived tools cannot skip the autosave. Nothing is saved
 			// when there is no current model.
@@ -506,7 +507,7 @@ namespace Cyvovo.Novapoint.Core
 		}
 
 
-		protected override void Enter()
+		protected internal override void Enter()
 		{
 			base.Enter();
 
@@ -524,7 +525,7 @@ namespace Cyvovo.Novapoint.Core
 				m_taskAttachmentFiles=m_Helper.TaskSerializer.GetBlobAttachmentListProperty(TaskTypeDefinition.TaskInfoAttachmentListPropertyDefinition);
 			}
 		}
-		protected override void Exit()
+		protected internal override void Exit()
 		{
 			m_Log.DebugFormat("Exit tool {0}", ToolID);
 			// The helper is reset before base.Exit, and attachments are cleaned up before the
@@ -548,7 +549,7 @@ namespace Cyvovo.Novapoint.Core
 			}
 		}
 
-		protected override bool CanConfirm()
+		protected internal override bool CanConfirm()
 		{
 			if (!base.CanConfirm())
 				return false;
@@ -562,7 +563,7 @@ namespace Cyvovo.Novapoint.Core
 			return true;
 		}
 
-		protected override void Confirmed()
+		protected internal override void Confirmed()
 		{
 			// A null description is stored as an empty string. This line reads
 			// CurrentTaskDefinition without a check, so confirming needs a task definition to be

@@ -6,6 +6,7 @@ using log4net;
 using Cyvovo.Core.Math.Geometry;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.Tools;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -424,14 +425,14 @@ namespace Cyvovo.Novapoint.Core
 		}
 
 
-		protected override void Enter()
+		protected internal override void Enter()
 		{
 			base.Enter();
 
 			if (((ITaskCreator)this).CreatorIsActive())
 				m_Helper.TaskName = null;
 		}
-		protected override void Exit()
+		protected internal override void Exit()
 		{
 			// The helper state is reset before base.Exit runs. Options are reset only after it
 			// returns.

@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 
 using Cyvovo.Core.Configuration;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {

@@ -1,0 +1,78 @@
+using System;
+using log4net;
+using nvdb;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// The native task an execution wraps: when it ran, and the check of its results.
+    /// </summary>
+    public partial class QuadriTaskExecution
+    {
+        internal unsafe QuadriTaskExecution(QuadriTaskDefinition definition, IWritableTaskIndex taskIndex, TaskSet* nativeTask, ObjectPool* objectPool, QuadriModel quadriModel)
+            : base(objectPool, quadriModel, null)
+        {
+            if (null == nativeTask)
+                throw new ArgumentNullException("nativeTask");
+            m_Definition = definition;
+            m_TaskIndex = taskIndex;
+            m_NativeTask = nativeTask;
+            m_TaskID = NativeStore.Get<TaskData>(nativeTask).Id;
+            m_TaskIndex.Add(this);
+        }
+
+        /// <summary>
+        /// When the execution ran.
+        /// </summary>
+        public unsafe DateTime Time
+        {
+            get { return NativeStore.Get<TaskData>(EnsureNativeTaskSet()).Time; }
+        }
+
+        private new QuadriModel Model
+        {
+            get { return m_Model; }
+            set { m_Model = value; }
+        }
+
+        /// <summary>
+        /// Checks that the features of the execution's result are of the feature types its result query selects;
+        /// <paramref name="typeMismatch"/> tells whether one is not.
+        /// </summary>
+        public bool ValidateResultQueryTypesAndInstances(QuadriFeatureIdList featureIds, QuadriNetElementIdList netElementIds, out bool typeMismatch)
+        {
+            typeMismatch = false;
+            QuadriFeatureQuery query = ResultQuery;
+            if (null == query || null == Model)
+                return true;
+            if (0 == query.SelectedFeatureTypes.Count)
+                return true;
+            foreach (QuadriFeatureItem feature in Model.Project.GetFeatures(query, true))
+            {
+                if (!query.SelectedFeatureTypes.Contains(feature.FeatureTypeId))
+                {
+                    typeMismatch = true;
+                    m_ExecutionLog.WarnFormat("Result of task '{0}' holds feature {1} of another type than its query", m_Definition, feature.FeatureId);
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Checks the results of the execution, and logs those that do not fit its result query.
+        /// </summary>
+        public void ValidateTaskExecution()
+        {
+            bool typeMismatch;
+            ValidateResultQueryTypesAndInstances(null, null, out typeMismatch);
+        }
+
+        private unsafe TaskSet* EnsureNativeTaskSet()
+        {
+            EnsureNotDisposed();
+            return m_NativeTask;
+        }
+
+        private static readonly ILog m_ExecutionLog = LogManager.GetLogger(typeof(QuadriTaskExecution));
+    }
+}

@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// Reading, making and saving the task tree: the native task manager holds the task types, the root folder and
+    /// the task index wrap them.
+    /// </summary>
+    public partial class QuadriTaskTree
+    {
+        /// <summary>
+        /// A task tree of the task file <paramref name="fileName"/>; <see cref="Load"/> reads it, <see cref="MakeNew"/>
+        /// starts it empty.
+        /// </summary>
+        public unsafe QuadriTaskTree(String fileName, FileAccess access)
+            : base(nvdb.ObjectPool.Create(), null, null)
+        {
+            if (null == fileName)
+                throw new ArgumentNullException("fileName");
+            m_FileName = fileName;
+            m_FileAccess = access;
+            m_TaskTreeId = Interlocked.Increment(ref m_GlobalCounter);
+        }
+
+        /// <summary>
+        /// The model the tree belongs to.
+        /// </summary>
+        public new QuadriModel Model
+        {
+            get { return m_Model; }
+            private set { m_Model = value; }
+        }
+
+        /// <summary>
+        /// Reads the task file.
+        /// </summary>
+        public void Load()
+        {
+            EnsureNotDisposed();
+            if (!File.Exists(m_FileName))
+                throw new ArgumentException(String.Format("Task file '{0}' not found", m_FileName), "fileName");
+            if (!IsFileInXmlFormat(m_FileName))
+                throw new ArgumentException(String.Format("'{0}' is not a task file", m_FileName), "fileName");
+            Attach(nvdb.TaskManagerData.Load(m_FileName));
+        }
+
+        /// <summary>
+        /// Starts an empty tree: a root folder only.
+        /// </summary>
+        public void MakeNew()
+        {
+            EnsureNotDisposed();
+            Attach(nvdb.TaskManagerData.CreateNew(m_FileName));
+        }
+
+        /// <summary>
+        /// Writes the tree to its task file and deletes the attachments of the tasks deleted since.
+        /// </summary>
+        public void Save()
+        {
+            if (FileAccess.Read == m_FileAccess)
+                throw new InvalidOperationException(String.Format("Task tree '{0}' is opened read only", m_FileName));
+            SaveToFile(m_FileName);
+            m_AttachmentCleaner.CleanAttachments();
+        }
+
+        /// <summary>
+        /// Writes the tree to <paramref name="fileName"/>, which becomes its task file.
+        /// </summary>
+        public void SaveAs(String fileName)
+        {
+            if (null == fileName)
+                throw new ArgumentNullException("fileName");
+            m_FileName = fileName;
+            m_FileAccess = FileAccess.ReadWrite;
+            Save();
+        }
+
+        /// <summary>
+        /// Writes the tree to <paramref name="fileName"/>; the tree's own task file stays as it is.
+        /// </summary>
+        public unsafe void SaveToFile(String fileName)
+        {
+            EnsureNotDisposed();
+            if (null == fileName)
+                throw new ArgumentNullException("fileName");
+            string directory = Path.GetDirectoryName(Path.GetFullPath(fileName));
+            if (!Directory.Exists(directory))
+                Directory.CreateDirectory(directory);
+            nvdb.NativeStore.Get<nvdb.TaskManagerData>(m_TaskManager).Save(fileName);
+        }
+
+        /// <summary>
+        /// The task definitions whose last result holds the feature <paramref name="featureId"/>.
+        /// </summary>
+        public List<QuadriTaskDefinition> GetTaskDefinitions(int featureId)
+        {
+            List<QuadriTaskDefinition> definitions = new List<QuadriTaskDefinition>();
+            QuadriFeatureItem feature = null == Model ? null : Model.Project.GetFeatureItemFromId(featureId);
+            if (null == feature)
+                return definitions;
+            foreach (QuadriTaskDefinition definition in GetAllTaskDefinitions())
+            {
+                QuadriTaskExecution execution = definition.LastExecution;
+                if (null != execution && execution.HasSpecificResult && feature.IsInsideQuery(execution.ResultQuery))
+                    definitions.Add(definition);
+            }
+            return definitions;
+        }
+
+        /// <summary>
+        /// The first task definition whose last result holds the feature <paramref name="featureId"/>, or null.
+        /// </summary>
+        public QuadriTaskDefinition GetTaskDefinition(int featureId)
+        {
+            List<QuadriTaskDefinition> definitions = GetTaskDefinitions(featureId);
+            return definitions.Count > 0 ? definitions[0] : null;
+        }
+
+        /// <summary>
+        /// Checks the result queries of every task execution; <paramref name="mismatchingTasks"/>, when given,
+        /// gets the task definitions whose results are of another type than the query asks for.
+        /// </summary>
+        public bool ValidateResultQueryTypesAndInstances(bool dirtyOnly, ICollection<QuadriTaskDefinition> mismatchingTasks, out bool typeMismatch)
+        {
+            bool ok = true;
+            typeMismatch = false;
+            foreach (QuadriTaskDefinition definition in GetAllTaskDefinitions())
+            {
+                foreach (QuadriTaskExecution execution in definition.Executions)
+                {
+                    bool mismatch;
+                    ok &= execution.ValidateResultQueryTypesAndInstances(out mismatch);
+                    if (mismatch)
+                    {
+                        typeMismatch = true;
+                        if (null != mismatchingTasks && !mismatchingTasks.Contains(definition))
+                            mismatchingTasks.Add(definition);
+                    }
+                }
+            }
+            return ok;
+        }
+
+        /// <summary>
+        /// Wraps the native task manager <paramref name="data"/>: its root folder and the index of its task types.
+        /// </summary>
+        private unsafe void Attach(nvdb.TaskManagerData data)
+        {
+            if (QuadriModel.IsConfigured)
+            {
+                EnsureProjectRootTaskTypeRegistration();
+                EnsureProjectDocumentTaskTypeRegistration();
+            }
+            m_TaskManager = nvdb.NativeStore.Allocate<nvdb.TaskManager>(data);
+            nvdb.NativeStore.Get<List<IntPtr>>(m_ObjectPool).Add((IntPtr)m_TaskManager);
+            nvdb.TaskTypeSet* nativeRoot = nvdb.NativeStore.Allocate<nvdb.TaskTypeSet>(data.Root);
+            nvdb.NativeStore.Get<List<IntPtr>>(m_ObjectPool).Add((IntPtr)nativeRoot);
+            m_TaskIndex = new QuadriTaskIndex();
+            m_AttachmentCleaner = new TaskAttachmentCleaner(this);
+            m_Root = new QuadriTaskFolder(null, m_TaskIndex, nativeRoot, null, Model);
+        }
+
+        private unsafe void ReleaseNative()
+        {
+            if (null != m_TaskTypeObserver)
+            {
+                nvdb.NativeStore.Free(m_TaskTypeObserver);
+                m_TaskTypeObserver = null;
+            }
+        }
+    }
+}

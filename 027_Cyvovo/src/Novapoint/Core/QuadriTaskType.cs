@@ -1,0 +1,313 @@
+using System;
+using System.Runtime.InteropServices;
+using log4net;
+using nvdb;
+using Cyvovo.Beldalio.Core;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// Base of the task types of a task tree (folders and task definitions): wraps one native task type of the
+    /// tree's task manager, and knows its parent folder, the tree's task index and the model.
+    /// </summary>
+    public abstract class QuadriTaskType : QuadriPooledObject, ITaskType, ITaskTypeInternal
+    {
+        #region Construction
+
+        internal unsafe QuadriTaskType(ITaskFolderInternal parentTaskFolder, IWritableTaskIndex taskIndex, TaskTypeSet* nativeTaskType, ObjectPool* objectPool, QuadriModel quadriModel)
+            : base(objectPool, quadriModel, null)
+        {
+            if (null == nativeTaskType)
+                throw new ArgumentNullException("nativeTaskType");
+            if (null == taskIndex)
+                throw new ArgumentNullException("taskIndex");
+            m_NativeTaskType = nativeTaskType;
+            m_ParentFolder = parentTaskFolder;
+            m_TaskIndex = taskIndex;
+            m_TaskIndex.Add(this);
+        }
+
+        #endregion
+
+        #region ITaskType
+
+        public int TaskTypeID
+        {
+            get { return Data.Id; }
+        }
+
+        public Guid GUID
+        {
+            get { return Data.Guid; }
+        }
+
+        public string Name
+        {
+            get { return Data.Name; }
+            set
+            {
+                if (null == value)
+                    throw new ArgumentNullException("value");
+                if (ReadOnly)
+                    throw new InvalidOperationException(string.Format("Task '{0}' is read only", Data.Name));
+                Data.Name = value;
+                Data.IsUpdated = true;
+            }
+        }
+
+        public string Description
+        {
+            get { return Data.Description; }
+            set
+            {
+                Data.Description = value ?? string.Empty;
+                Data.IsUpdated = true;
+            }
+        }
+
+        /// <summary>
+        /// The date the task type was made.
+        /// </summary>
+        public DateTime Date
+        {
+            get { return Data.Date; }
+        }
+
+        /// <summary>
+        /// The names of the folders from the root down to this task type, each after a '/'.
+        /// </summary>
+        public string Path
+        {
+            get
+            {
+                if (null == m_ParentFolder)
+                    return QuadriTaskTree.DefaultFolderPath;
+                string parentPath = m_ParentFolder.Path;
+                return (parentPath == QuadriTaskTree.DefaultFolderPath ? string.Empty : parentPath) + "/" + Name;
+            }
+        }
+
+        public ITaskFolder ParentFolder
+        {
+            get { return m_ParentFolder; }
+        }
+
+        public ITaskIndex TaskIndex
+        {
+            get { return m_TaskIndex; }
+        }
+
+        public bool ReadOnly
+        {
+            get { return Data.ReadOnly; }
+            internal set
+            {
+                Data.ReadOnly = value;
+                Data.IsUpdated = true;
+            }
+        }
+
+        /// <summary>
+        /// True when this task type, or any task type below it, is read only.
+        /// </summary>
+        public virtual bool IsBranchReadOnly
+        {
+            get { return ReadOnly; }
+        }
+
+        public string LockedByUser
+        {
+            get { return Data.LockedByUser; }
+            internal set { Data.LockedByUser = value; }
+        }
+
+        /// <summary>
+        /// True until the task file holding this task type is saved.
+        /// </summary>
+        public bool IsNew
+        {
+            get { return Data.IsNew; }
+        }
+
+        /// <summary>
+        /// True when this task type has changed since the task file was saved.
+        /// </summary>
+        public bool IsUpdated
+        {
+            get { return Data.IsUpdated; }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool CanBeDeleted()
+        {
+            return IsAlive && !ReadOnly;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool CanBeMoved()
+        {
+            return IsAlive && null != m_ParentFolder && !ReadOnly;
+        }
+
+        /// <summary>
+        /// Removes this task type from its folder.
+        /// </summary>
+        public virtual void Delete()
+        {
+            EnsureNotDisposed();
+            if (null == m_ParentFolder)
+                throw new InvalidOperationException("Can not delete the root task folder");
+            OnDeleted(EventArgs.Empty);
+            if (!m_ParentFolder.Helper.DeleteSubTask(TaskTypeID))
+                throw new InvalidOperationException("Unable to delete task. Data inconsistent.");
+        }
+
+        /// <summary>
+        /// Reads the task type again from the task manager.
+        /// </summary>
+        public virtual void Refresh()
+        {
+            EnsureNotDisposed();
+        }
+
+        /// <summary>
+        /// Checks the results of the task type against the model.
+        /// </summary>
+        public virtual void Validate()
+        {
+        }
+
+        public override string ToString()
+        {
+            return IsDisposed() ? base.ToString() : Name;
+        }
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Raised when the task type is deleted from its folder.
+        /// </summary>
+        public event EventHandler Deleted;
+
+        protected virtual void OnDeleted(EventArgs e)
+        {
+            if (!IsDisposed() && CanNotifyChanges())
+            {
+                EventHandler handler = Deleted;
+                if (null != handler)
+                    handler(this, e);
+            }
+        }
+
+        /// <summary>
+        /// Changes are reported unless the model is being loaded or closed.
+        /// </summary>
+        protected bool CanNotifyChanges()
+        {
+            return !IsDisposed() && IsAlive;
+        }
+
+        #endregion
+
+        #region Internal
+
+        /// <summary>
+        /// False once the task type has been deleted from its folder or disposed.
+        /// </summary>
+        internal bool IsAlive
+        {
+            get { return !IsDisposed() && !m_IsDeleted; }
+        }
+
+        /// <summary>
+        /// True once the task type has been deleted from its folder.
+        /// </summary>
+        public bool IsDeleted
+        {
+            get { return m_IsDeleted; }
+        }
+
+        internal ITaskFolderInternal ParentFolderInternal
+        {
+            get { return m_ParentFolder; }
+        }
+
+        internal IWritableTaskIndex WritableTaskIndex
+        {
+            get { return m_TaskIndex; }
+        }
+
+        /// <summary>
+        /// True when the folder holding this task type is a composite task definition.
+        /// </summary>
+        public bool IsParentComposite
+        {
+            get { return m_ParentFolder is QuadriCompositeTaskDefinition; }
+        }
+
+        public unsafe TaskTypeSet* EnsureNativeTaskTypeSet()
+        {
+            EnsureNotDisposed();
+            return m_NativeTaskType;
+        }
+
+        /// <summary>
+        /// The native task type.
+        /// </summary>
+        internal unsafe TaskTypeData Data
+        {
+            get { return NativeStore.Get<TaskTypeData>(EnsureNativeTaskTypeSet()); }
+        }
+
+        internal virtual void SetParentFolder(ITaskFolderInternal parentFolder)
+        {
+            m_ParentFolder = parentFolder;
+        }
+
+        internal new virtual void SetModel(QuadriModel quadriModel)
+        {
+            base.SetModel(quadriModel);
+        }
+
+        void ITaskTypeInternal.SetModel(QuadriModel model)
+        {
+            SetModel(model);
+        }
+
+        internal virtual bool CanBeDeletedTogetherWithParent()
+        {
+            return !ReadOnly;
+        }
+
+        internal void MarkDeleted()
+        {
+            m_IsDeleted = true;
+        }
+
+        #endregion
+
+        #region Disposal
+
+        protected override unsafe void DisposeManaged()
+        {
+            m_ParentFolder = null;
+            m_NativeTaskType = null;
+            base.DisposeManaged();
+        }
+
+        #endregion
+
+        #region Data members
+
+        private unsafe TaskTypeSet* m_NativeTaskType;
+        private ITaskFolderInternal m_ParentFolder;
+        private readonly IWritableTaskIndex m_TaskIndex;
+        private bool m_IsDeleted;
+
+        private static readonly ILog m_Log = LogManager.GetLogger(typeof(QuadriTaskType));
+
+        #endregion
+    }
+}

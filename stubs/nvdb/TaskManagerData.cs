@@ -1,0 +1,161 @@
+// Stand-in for the native model engine (nvdb): the task tree of a model, kept in memory and in its task file.
+
+namespace nvdb
+{
+    using System;
+    using System.Globalization;
+    using System.IO;
+    using System.Xml;
+
+    /// <summary>
+    /// The task tree of a model (its task file): the root folder with all task types below it. Save writes it as XML,
+    /// Load reads it back; ids are given out by the tree and kept in the file.
+    /// </summary>
+    public sealed class TaskManagerData
+    {
+        public string FileName;
+        public int NextId = 1;
+        public TaskTypeData Root;
+
+        /// <summary>A tree holding only its root folder.</summary>
+        public static TaskManagerData CreateNew(string fileName)
+        {
+            TaskManagerData tree = new TaskManagerData();
+            tree.FileName = fileName;
+            tree.Root = tree.CreateTaskType(TaskType.Folder, string.Empty);
+            return tree;
+        }
+
+        /// <summary>A new task type of <paramref name="kind"/>, not yet placed in a folder.</summary>
+        public TaskTypeData CreateTaskType(TaskType kind, string name)
+        {
+            TaskTypeData taskType = new TaskTypeData();
+            taskType.Id = NextId++;
+            taskType.Tree = this;
+            taskType.Kind = kind;
+            taskType.Name = name ?? string.Empty;
+            taskType.Guid = Guid.NewGuid();
+            taskType.Date = DateTime.Now;
+            return taskType;
+        }
+
+        /// <summary>A new execution of <paramref name="definition"/>.</summary>
+        public TaskData CreateTask(TaskTypeData definition)
+        {
+            TaskData task = new TaskData();
+            task.Id = NextId++;
+            task.Time = DateTime.Now;
+            definition.Tasks.Add(task);
+            return task;
+        }
+
+        /// <summary>Writes the tree to <paramref name="fileName"/>.</summary>
+        public void Save(string fileName)
+        {
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.Indent = true;
+            string tempFileName = fileName + ".tmp";
+            using (XmlWriter writer = XmlWriter.Create(tempFileName, settings))
+            {
+                writer.WriteStartElement("TaskTree");
+                writer.WriteAttributeString("nextId", NextId.ToString(CultureInfo.InvariantCulture));
+                WriteTaskType(writer, Root);
+                writer.WriteEndElement();
+            }
+            if (File.Exists(fileName))
+                File.Delete(fileName);
+            File.Move(tempFileName, fileName);
+            FileName = fileName;
+            MarkSaved(Root);
+        }
+
+        /// <summary>Reads a tree written by <see cref="Save"/>.</summary>
+        public static TaskManagerData Load(string fileName)
+        {
+            XmlDocument document = new XmlDocument();
+            document.Load(fileName);
+            TaskManagerData tree = new TaskManagerData();
+            tree.FileName = fileName;
+            tree.NextId = int.Parse(document.DocumentElement.GetAttribute("nextId"), CultureInfo.InvariantCulture);
+            tree.Root = tree.ReadTaskType((XmlElement)document.DocumentElement.SelectSingleNode("TaskType"), null);
+            return tree;
+        }
+
+        /// <summary>
+        /// A task type (with all below it) read from a TaskType element as <see cref="Save"/> writes it, outside any tree.
+        /// </summary>
+        public static TaskTypeData ReadTaskType(XmlElement element)
+        {
+            return new TaskManagerData().ReadTaskType(element, null);
+        }
+
+        private static void WriteTaskType(XmlWriter writer, TaskTypeData taskType)
+        {
+            writer.WriteStartElement("TaskType");
+            writer.WriteAttributeString("id", taskType.Id.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("kind", taskType.Kind.ToString());
+            writer.WriteAttributeString("guid", taskType.Guid.ToString());
+            writer.WriteAttributeString("name", taskType.Name);
+            writer.WriteAttributeString("description", taskType.Description ?? string.Empty);
+            writer.WriteAttributeString("date", taskType.Date.ToString("o", CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("readOnly", taskType.ReadOnly ? "true" : "false");
+            foreach (Guid predecessor in taskType.Predecessors)
+                writer.WriteElementString("Predecessor", predecessor.ToString());
+            foreach (Guid successor in taskType.Successors)
+                writer.WriteElementString("Successor", successor.ToString());
+            taskType.Properties.Write(writer);
+            foreach (TaskData task in taskType.Tasks)
+            {
+                if (task.IsTemporary)
+                    continue;
+                writer.WriteStartElement("Task");
+                writer.WriteAttributeString("id", task.Id.ToString(CultureInfo.InvariantCulture));
+                writer.WriteAttributeString("time", task.Time.ToString("o", CultureInfo.InvariantCulture));
+                task.Properties.Write(writer);
+                writer.WriteEndElement();
+            }
+            foreach (TaskTypeData child in taskType.Children)
+                WriteTaskType(writer, child);
+            writer.WriteEndElement();
+        }
+
+        private TaskTypeData ReadTaskType(XmlElement element, TaskTypeData parent)
+        {
+            TaskTypeData taskType = new TaskTypeData();
+            taskType.Tree = this;
+            taskType.Id = int.Parse(element.GetAttribute("id"), CultureInfo.InvariantCulture);
+            taskType.Kind = (TaskType)Enum.Parse(typeof(TaskType), element.GetAttribute("kind"));
+            taskType.Guid = new Guid(element.GetAttribute("guid"));
+            taskType.Name = element.GetAttribute("name");
+            taskType.Description = element.GetAttribute("description");
+            taskType.Date = DateTime.Parse(element.GetAttribute("date"), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+            taskType.ReadOnly = element.GetAttribute("readOnly") == "true";
+            taskType.IsNew = false;
+            taskType.Parent = parent;
+            foreach (XmlElement predecessor in element.SelectNodes("Predecessor"))
+                taskType.Predecessors.Add(new Guid(predecessor.InnerText));
+            foreach (XmlElement successor in element.SelectNodes("Successor"))
+                taskType.Successors.Add(new Guid(successor.InnerText));
+            taskType.Properties.Read(element);
+            foreach (XmlElement taskElement in element.SelectNodes("Task"))
+            {
+                TaskData task = new TaskData();
+                task.Id = int.Parse(taskElement.GetAttribute("id"), CultureInfo.InvariantCulture);
+                task.Time = DateTime.Parse(taskElement.GetAttribute("time"), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+                task.Properties.Read(taskElement);
+                taskType.Tasks.Add(task);
+            }
+            foreach (XmlElement childElement in element.SelectNodes("TaskType"))
+                taskType.Children.Add(ReadTaskType(childElement, taskType));
+            return taskType;
+        }
+
+        private static void MarkSaved(TaskTypeData taskType)
+        {
+            taskType.IsNew = false;
+            taskType.IsUpdated = false;
+            foreach (TaskTypeData child in taskType.Children)
+                MarkSaved(child);
+        }
+    }
+}
