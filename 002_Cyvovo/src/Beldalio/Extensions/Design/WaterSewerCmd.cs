@@ -13,8 +13,10 @@ namespace Cyvovo.Beldalio.Extensions.Design
     using Cyvovo.Beldalio.Core;
     using Cyvovo.Beldalio.Core.IO;
     using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
-    using Cyvovo.Beldalio.Extensions.Design.Handlers;
+    using Cyvovo.Novapoint.Extensions.Design.Handlers;
     using Cyvovo.Beldalio.Extensions.Design.Tools;
+    using Cyvovo.Novapoint.Core.IO;
+    using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
     using AppBase = Cyvovo.Core.Application.ApplicationBase;
 
     /// <summary>

@@ -42,9 +42,9 @@ namespace Cyvovo.Beldalio.Extensions.Design.Controls
             : base()
         {
             this.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
-            this.Items.Add(Properties.Resources.VolumeToolConversionSettingComboboxCutItem);
-            this.Items.Add(Properties.Resources.VolumeToolConversionSettingComboboxFillItem);
-            this.Items.Add(Properties.Resources.VolumeToolConersionSettingComboboxCorridorStructureLayerItem);
+            this.Items.Add(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingComboboxCutItem);
+            this.Items.Add(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingComboboxFillItem);
+            this.Items.Add(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConersionSettingComboboxCorridorStructureLayerItem);
 
         }
         public void EnableCell()
@@ -93,8 +93,8 @@ namespace Cyvovo.Beldalio.Extensions.Design.Controls
             : base()
         {
             this.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
-            this.Items.Add(Properties.Resources.VolumeToolConersionSettingComboboxDesignedItem);
-            this.Items.Add(Properties.Resources.VolumeToolConersionSettingComboboxExistingItem);
+            this.Items.Add(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConersionSettingComboboxDesignedItem);
+            this.Items.Add(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConersionSettingComboboxExistingItem);
         }
 
         public void EnableCell()

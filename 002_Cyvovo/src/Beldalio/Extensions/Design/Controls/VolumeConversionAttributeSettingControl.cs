@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Extensions.Design.Misc;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Controls
 {
@@ -57,8 +59,8 @@ namespace Cyvovo.Beldalio.Extensions.Design.Controls
                 string fTypeStr = null;
                 // entity.Key is either the display-by-attribute-type resource text or a feature
                 // type index as a string.
-                if (entity.Key == Properties.Resources.VolumeToolConversionSettingComboboxDisplayByAttributeTypeItem)
-                    fTypeStr = Properties.Resources.VolumeToolConversionSettingVariousFeatureTypesCellString;
+                if (entity.Key == Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingComboboxDisplayByAttributeTypeItem)
+                    fTypeStr = Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingVariousFeatureTypesCellString;
                 else
                 {
                     int featureTypeKey = System.Convert.ToInt32(entity.Key);

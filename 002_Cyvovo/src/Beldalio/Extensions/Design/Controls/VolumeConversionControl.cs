@@ -5,6 +5,8 @@ using System.Windows.Forms.VisualStyles;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Extensions.Design.Misc;
+using Cyvovo.Novapoint.Extensions.Design.Controls;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Controls
 {
@@ -39,8 +41,8 @@ namespace Cyvovo.Beldalio.Extensions.Design.Controls
         private void InitialTopBottomDecisionGroupBox()
         {
             solidDecisionGroupBox.Text = "";
-            topDecisionRadioButton.Text = Properties.Resources.VolumeToolConversionSettingTopSurfaceRadioButton;
-            bottomDecisionRadioButton.Text = Properties.Resources.VolumeToolConversionSettingBottomSurfaceRadioButton;
+            topDecisionRadioButton.Text = Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingTopSurfaceRadioButton;
+            bottomDecisionRadioButton.Text = Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingBottomSurfaceRadioButton;
             topDecisionRadioButton.Checked = true;
         }
 
@@ -56,9 +58,9 @@ namespace Cyvovo.Beldalio.Extensions.Design.Controls
             m_Entities = entities;
             m_FeatureSet = featureSet;
             volumeGridControl.FillEntities(entities, featureSet, displayBy);
-            displayByLabel.Text = Properties.Resources.VolumeToolConversionSettingDisplayByLabelString;
-            displayByComboBox.Items.Add(Properties.Resources.VolumeToolConversionSettingComboboxDisplayByFeatureTypeItem);
-            displayByComboBox.Items.Add(Properties.Resources.VolumeToolConversionSettingComboboxDisplayByAttributeTypeItem);
+            displayByLabel.Text = Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingDisplayByLabelString;
+            displayByComboBox.Items.Add(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingComboboxDisplayByFeatureTypeItem);
+            displayByComboBox.Items.Add(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingComboboxDisplayByAttributeTypeItem);
 
             // Index 0 is the feature-type item and 1 the attribute item, matching the Add order
             // above. Any value other than FeatureType maps to 1.
@@ -110,7 +112,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Controls
                 return;
             // Compared with the resource text, so any text other than the feature-type item
             // selects Attribute.
-            GridDisplayBy = displayBy == Properties.Resources.VolumeToolConversionSettingComboboxDisplayByFeatureTypeItem
+            GridDisplayBy = displayBy == Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingComboboxDisplayByFeatureTypeItem
                 ? DisplayBy.FeatureType : DisplayBy.Attribute;
             volumeGridControl.FillEntities(m_Entities, m_FeatureSet, GridDisplayBy);
         }

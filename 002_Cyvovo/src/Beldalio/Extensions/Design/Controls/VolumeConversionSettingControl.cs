@@ -10,6 +10,9 @@ using Cyvovo.Beldalio.Core.UI.Windows;
 using Cyvovo.Beldalio.Core.IO.ConversionModel;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Controls;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Controls
 {

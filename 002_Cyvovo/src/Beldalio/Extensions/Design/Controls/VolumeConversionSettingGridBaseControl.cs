@@ -4,6 +4,7 @@ using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using System.Collections.Generic;
+using Cyvovo.Novapoint.Extensions.Design.Misc;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Controls
 {

@@ -13,6 +13,8 @@ namespace Cyvovo.Beldalio.Extensions.Design.Controls
     using Cyvovo.Beldalio.Core;
     using Cyvovo.Beldalio.Core.Modeler.Quantity;
     using Cyvovo.Beldalio.Extensions.Design.Core.IO.NewConversionFiles;
+    using Cyvovo.Novapoint.Core;
+    using Cyvovo.Novapoint.Core.Modeler.Quantity;
     using QuadriModelApi = Cyvovo.Beldalio.Core.QuadriModelApi;
 
     public class VolumeSettingDialog : TaskSettingDialogBase

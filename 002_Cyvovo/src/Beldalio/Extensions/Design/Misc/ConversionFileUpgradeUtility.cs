@@ -4,6 +4,10 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Misc;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Misc
 {

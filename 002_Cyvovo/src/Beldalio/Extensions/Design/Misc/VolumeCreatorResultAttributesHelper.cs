@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.Modeler.Quantity;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Misc
 {

@@ -6,6 +6,8 @@ using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.IO.ConversionFileDomain;
 using Cyvovo.Beldalio.Core.Tools.FeatureQueryTool;
 using Cyvovo.Beldalio.Core.Tools.TaskManagement;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

@@ -12,6 +12,9 @@ using System.Reflection;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.Tools.Utilities;
 using System.Collections.Generic;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Core.Tools;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

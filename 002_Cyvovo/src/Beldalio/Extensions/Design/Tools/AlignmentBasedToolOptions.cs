@@ -5,6 +5,7 @@ using Cyvovo.Beldalio;
 using Cyvovo.Core.Utils;
 using Cyvovo.Beldalio.Core.Tools.FeatureQueryTool;
 using Cyvovo.Core.UI.UserControls;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

@@ -17,15 +17,20 @@ using Cyvovo.Core.UI.Utilities;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.Math;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Core.Tools.Dialogs;
 using Cyvovo.Beldalio.Core.Tools.Utilities;
-using Cyvovo.Beldalio.Extensions.Design.Handlers;
+using Cyvovo.Novapoint.Extensions.Design.Handlers;
 using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using Cyvovo.Beldalio.Tasks;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
+using Cyvovo.Novapoint.Core;
+using osg;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

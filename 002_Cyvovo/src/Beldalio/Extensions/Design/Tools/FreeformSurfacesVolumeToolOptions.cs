@@ -7,6 +7,8 @@ using Cyvovo.Beldalio.Core.Modeler.Quantity;
 using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Core.Tools.Main;
 using System.IO;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Core.IO;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

@@ -23,9 +23,13 @@ using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 using Cyvovo.Beldalio.Core.Tools.Utilities;
 using Cyvovo.Beldalio.Core.QuadriModel;
 using Cyvovo.Beldalio.Extensions.Design.Forms;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.Components;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
+using Cyvovo.Novapoint.Core.IO;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

@@ -1,4 +1,4 @@
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Core;
 using Cyvovo.Beldalio.Core.Tools.TaskManagement;

@@ -4,10 +4,12 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Core.Tools.Utilities;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using System.Windows.Forms;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Core.IO;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.IO.TaskSerializers;
-using Cyvovo.Beldalio.Extensions.Design.Tools.Options;
+using Cyvovo.Novapoint.Core.IO.TaskSerializers;
+using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
 using Cyvovo.Beldalio.Core.Modeler.Quantity;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Modeler.Quantity;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

@@ -12,10 +12,12 @@ using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.Math;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Core.Tools.Utilities;
-using Cyvovo.Beldalio.Extensions.Design.Handlers;
+using Cyvovo.Novapoint.Extensions.Design.Handlers;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
+using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
 using SW = Cyvovo.Beldalio.Core.Modeler.Quantity.LayerManager;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools

@@ -2,6 +2,8 @@ using Cyvovo.Core.IO;
 using Cyvovo.Beldalio;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Core.IO;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

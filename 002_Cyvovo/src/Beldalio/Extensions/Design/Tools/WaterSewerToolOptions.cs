@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
 using System.Xml;
 
 

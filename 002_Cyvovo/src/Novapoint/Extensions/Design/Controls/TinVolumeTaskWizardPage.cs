@@ -12,6 +12,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Controls
     using Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler.Context;
     using Cyvovo.Novapoint.Extensions.Design.Templates;
     using Cyvovo.Novapoint.Core.IO.XmlDataGateWay;
+    using Cyvovo.Beldalio.Extensions.Design.Controls;
 
     /// <summary>
     /// Wizard page for setting up TIN volume calculation input.

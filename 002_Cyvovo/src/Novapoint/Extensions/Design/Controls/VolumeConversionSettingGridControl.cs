@@ -7,6 +7,7 @@ using System.Drawing;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
+using Cyvovo.Beldalio.Extensions.Design.Controls;
 namespace Cyvovo.Novapoint.Extensions.Design.Controls
 {
     public class VolumeConversionSettingGridControl : VolumeConversionSettingGridBaseControl

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.Tools.Controls;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
 using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
+using Cyvovo.Beldalio.Extensions.Design.Misc;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Controls
 {

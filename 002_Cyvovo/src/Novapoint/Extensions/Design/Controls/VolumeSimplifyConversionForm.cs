@@ -4,6 +4,8 @@ using System.IO;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.IO.ConversionModel;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
+using Cyvovo.Beldalio.Extensions.Design.Controls;
+using Cyvovo.Beldalio.Extensions.Design.Misc;
 using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Controls

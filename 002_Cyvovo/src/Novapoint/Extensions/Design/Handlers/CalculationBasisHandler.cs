@@ -5,6 +5,7 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.PresentAs;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Handlers
 {

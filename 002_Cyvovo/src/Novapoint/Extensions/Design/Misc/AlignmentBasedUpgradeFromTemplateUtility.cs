@@ -10,6 +10,8 @@ using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Tasks;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
+using Cyvovo.Beldalio.Extensions.Design.Misc;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Misc
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Beldalio.Extensions.Design.Misc;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Misc
 {

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Novapoint.Extensions.Design.TaskPerformers
 {

@@ -1,5 +1,6 @@
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Novapoint.Extensions.Design.TaskPerformers
 {

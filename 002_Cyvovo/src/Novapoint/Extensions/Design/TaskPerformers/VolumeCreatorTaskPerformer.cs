@@ -2,6 +2,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Core.Application;
+using Cyvovo.Beldalio.Core;
 
 
 namespace Cyvovo.Novapoint.Extensions.Design.TaskPerformers

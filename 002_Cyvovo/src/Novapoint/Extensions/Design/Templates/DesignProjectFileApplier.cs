@@ -7,6 +7,7 @@ using Cyvovo.Core.Templates;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using System.Reflection;
+using Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Templates
 {

@@ -3,6 +3,7 @@ using log4net;
 using System;
 using System.Reflection;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Beldalio.Extensions.Design;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Templates
 {

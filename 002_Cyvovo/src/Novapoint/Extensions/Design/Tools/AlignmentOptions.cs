@@ -7,6 +7,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Properties;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

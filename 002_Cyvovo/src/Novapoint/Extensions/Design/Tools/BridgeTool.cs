@@ -3,6 +3,7 @@ using System.Reflection;
 using log4net;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

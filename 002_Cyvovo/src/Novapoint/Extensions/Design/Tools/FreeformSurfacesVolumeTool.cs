@@ -15,6 +15,7 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Messaging;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Properties;
+using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using Cyvovo.Core.Serialization;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI.Progress;
@@ -35,6 +36,9 @@ using Cyvovo.Novapoint.Extensions.Design.Misc;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 using Cyvovo.Novapoint.UI.OSGWindows;
 using Cyvovo.Novapoint.UI.ReportWindows;
+using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

@@ -1,3 +1,4 @@
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {
     /// <summary>

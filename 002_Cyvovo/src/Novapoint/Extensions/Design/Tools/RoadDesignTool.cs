@@ -27,6 +27,7 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using Cyvovo.Core.Selection;
+using Cyvovo.Novapoint.Extensions.Design.Handlers;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

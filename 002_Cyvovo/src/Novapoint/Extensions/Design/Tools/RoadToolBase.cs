@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Cyvovo.Core;
 using Cyvovo.Core.Actions;
+using Action = System.Action;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.CustomAttributes;
 using Cyvovo.Core.Math;
@@ -38,6 +39,7 @@ using Task = System.Threading.Tasks.Task;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.KeyValueStorage;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

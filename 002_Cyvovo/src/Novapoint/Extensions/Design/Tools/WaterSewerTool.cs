@@ -14,6 +14,9 @@ using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Extensions.Design.Controls;
 using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
+using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
+using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

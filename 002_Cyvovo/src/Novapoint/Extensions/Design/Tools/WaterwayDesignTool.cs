@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using log4net;
 using Novapoint.Core.UI.ReportWindows;
 using Cyvovo.Core.Actions;
+using Action = System.Action;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Log;

@@ -21,7 +21,8 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
     using Cyvovo.Core.Actions;
     using Cyvovo.Core.Configuration;
     using System.Drawing;
-    using Cyvovo.Beldalio.Core.IO.TaskSerializers;
+    using Cyvovo.Novapoint.Core.IO.TaskSerializers;
+    using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 
     /// <summary>
     /// A ribbon control for selecting the alignment and showing its chainage range for tools.
@@ -300,7 +301,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
             // The value from ToString is always overwritten by the next statement, so only the
             // heading argument or the "all alignments" text is ever used as the starting heading.
             string thisHeading = taskFolder.ToString();
-            if (string.IsNullOrEmpty(heading)) thisHeading = Properties.RibbonResources.DropDownHeadingAllAlignments;
+            if (string.IsNullOrEmpty(heading)) thisHeading = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources.DropDownHeadingAllAlignments;
             else thisHeading = heading;
 
             foreach (ITaskType taskType in taskFolder.SubTaskTypes)
@@ -314,7 +315,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
                     {
                         thisHeading = parent.Path;
                         if (thisHeading.Length == 0 || thisHeading[0] == '\\')
-                            thisHeading = Properties.RibbonResources.DropDownHeadingAllAlignments;
+                            thisHeading = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources.DropDownHeadingAllAlignments;
                         else if (thisHeading.Length > 1)
                         {
                             thisHeading = thisHeading.Substring(1);

@@ -11,6 +11,7 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
 using log4net;
+using Cyvovo.Beldalio.Extensions.Design.Properties;
 
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI

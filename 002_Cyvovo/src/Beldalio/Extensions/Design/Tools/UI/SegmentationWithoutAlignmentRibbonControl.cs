@@ -16,6 +16,8 @@ using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Extensions.Design.Controls;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using Cyvovo.Novapoint.Extensions.Design.Controls;
+using Cyvovo.Novapoint.Core.IO;
 using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Extensions.Design.Controls;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using Cyvovo.Novapoint.Extensions.Design.Controls;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
 {
@@ -27,8 +28,8 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
             m_TerrainDefinationPriorityUserControl.Dock = DockStyle.Fill;
             m_TerrainDefinationPriorityUserControl.Enabled = true;
 
-            this.TaskSettingButtons.Add(new TaskSettingButton(Properties.Resources.SettingsForm_TinKeepButtonText));
-            this.TaskSettingPages.Add(CreatePage(this.TaskSettingButtons[i], Properties.Resources.SettingsForm_TinKeepPageTitle, m_TerrainDefinationPriorityUserControl));
+            this.TaskSettingButtons.Add(new TaskSettingButton(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SettingsForm_TinKeepButtonText));
+            this.TaskSettingPages.Add(CreatePage(this.TaskSettingButtons[i], Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SettingsForm_TinKeepPageTitle, m_TerrainDefinationPriorityUserControl));
             this.TaskSettingButtons[i].MouseClick += new System.Windows.Forms.MouseEventHandler(this.FirstPage_MouseClick);
 
             // Opens on the only page.
@@ -38,7 +39,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
             this.SetClientSizeCore(ScaleHelper.ScaleValue(634, this), ScaleHelper.ScaleValue(540, this));
 
             // Set form title ...
-            this.Text = Properties.Resources.Setting;
+            this.Text = Cyvovo.Novapoint.Extensions.Design.Properties.Resources.Setting;
 
         }
         #region UI Logic

@@ -3,9 +3,9 @@ using System.Windows.Forms;
 using Beldalio;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Core.Math;
-using Cyvovo.Beldalio.Extensions.Design.Tools.Options;
+using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
 {

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core.Math;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Core.Tools.Controls;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
@@ -35,8 +35,8 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
             m_SpatialMetaDataCtrl = new SpatialMetaData(mediumWrapper.GetEnums(currentModel), options.Medium, options.Phase, true);
             m_SpatialMetaDataCtrl.Dock = DockStyle.Fill;
 
-            TaskSettingButtons.Add(new TaskSettingButton(Properties.Resources.SpatialMetaData));
-            TaskSettingPages.Add(CreatePage(TaskSettingButtons[i], Properties.Resources.SpatialMetaData, m_SpatialMetaDataCtrl));
+            TaskSettingButtons.Add(new TaskSettingButton(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SpatialMetaData));
+            TaskSettingPages.Add(CreatePage(TaskSettingButtons[i], Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SpatialMetaData, m_SpatialMetaDataCtrl));
             TaskSettingButtons[i].Visible = true;
             TaskSettingButtons[i].MouseClick += new System.Windows.Forms.MouseEventHandler(this.FirstPage_MouseClick);
             i++;
@@ -48,17 +48,17 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
                 Dock = DockStyle.Fill
             };
 
-            TaskSettingButtons.Add(new TaskSettingButton(Properties.Resources.SettingsForm_m_GenericAttributesCtrlText));
+            TaskSettingButtons.Add(new TaskSettingButton(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SettingsForm_m_GenericAttributesCtrlText));
             TaskSettingButtons[i].MouseClick += new System.Windows.Forms.MouseEventHandler(this.SecondPage_MouseClick);
-            TaskSettingPages.Add(CreatePage(TaskSettingButtons[i], Properties.Resources.SettingsForm_GenericAttributesPageTitle, m_GenericAttributesCtrl));
+            TaskSettingPages.Add(CreatePage(TaskSettingButtons[i], Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SettingsForm_GenericAttributesPageTitle, m_GenericAttributesCtrl));
             i++;
 
 
             // Basis and trench use separate priority controls bound to their own option sets.
             m_PriorityControlBasisControl = new TaskAndInstancePriorityControl(options.Basis, currentModel, true);
             m_PriorityControlBasisControl.Dock = DockStyle.Fill;
-            TaskSettingButtons.Add(new TaskSettingButton(Properties.Resources.SettingsForm_TinKeepButtonTextWSBase));
-            TaskSettingPages.Add(CreatePage(TaskSettingButtons[i], Properties.Resources.SettingsForm_TinKeepPageTitleWSBase, m_PriorityControlBasisControl));
+            TaskSettingButtons.Add(new TaskSettingButton(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SettingsForm_TinKeepButtonTextWSBase));
+            TaskSettingPages.Add(CreatePage(TaskSettingButtons[i], Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SettingsForm_TinKeepPageTitleWSBase, m_PriorityControlBasisControl));
             TaskSettingButtons[i].MouseClick += new System.Windows.Forms.MouseEventHandler(this.ThirdPage_MouseClick);
             i++;
 
@@ -66,8 +66,8 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
             // Last page, index 3. i is not advanced after it.
             m_surfacePriorityTrenchControl = new TaskAndInstancePriorityControl(options.Trench, currentModel, true);
             m_surfacePriorityTrenchControl.Dock = DockStyle.Fill;
-            TaskSettingButtons.Add(new TaskSettingButton(Properties.Resources.SettingsForm_TinKeepButtonTextWSTrench));
-            TaskSettingPages.Add(CreatePage(TaskSettingButtons[i], Properties.Resources.SettingsForm_TinKeepPageTitleWSTrench, m_surfacePriorityTrenchControl));
+            TaskSettingButtons.Add(new TaskSettingButton(Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SettingsForm_TinKeepButtonTextWSTrench));
+            TaskSettingPages.Add(CreatePage(TaskSettingButtons[i], Cyvovo.Novapoint.Extensions.Design.Properties.Resources.SettingsForm_TinKeepPageTitleWSTrench, m_surfacePriorityTrenchControl));
             TaskSettingButtons[i].MouseClick += new System.Windows.Forms.MouseEventHandler(this.ForthPage_MouseClick);
 
 
@@ -75,7 +75,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
             SwitchToPage(0);
 
             // Set form title ...
-            this.Text = Properties.Resources.Setting;
+            this.Text = Cyvovo.Novapoint.Extensions.Design.Properties.Resources.Setting;
         }
 
         #region UI Logic

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.UI;
-using Cyvovo.Beldalio.Extensions.Design.Tools.Options;
+using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI

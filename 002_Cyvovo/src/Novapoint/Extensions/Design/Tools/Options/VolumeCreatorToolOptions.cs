@@ -4,6 +4,7 @@ using System.Linq;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
+using Cyvovo.Beldalio.Extensions.Design.Misc;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.Options
 {

@@ -4,6 +4,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {
 	using Novapoint.Core;
 	using Cyvovo.Core.UI.UiRibbonSearchableCombo;
+	using Cyvovo.Core.UI;
 
 	/// <summary>
 	/// Pairs a task definition with the combo group it belongs to; both are required.

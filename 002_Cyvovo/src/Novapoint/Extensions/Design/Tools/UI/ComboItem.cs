@@ -3,6 +3,7 @@ using System.Drawing;
 using Cyvovo.Core.UI.UiRibbonSearchableCombo;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.Utils;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {

@@ -12,6 +12,7 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Tools;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {

@@ -32,6 +32,7 @@ using Cyvovo.Novapoint.Core.Graphic;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSGWindows;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {
