@@ -45,7 +45,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
         /// so our tool options object can be initialized from a template file.
         /// </para>
         /// </param>
-        /// <param name="model">The <see cref="Cyvovo.Beldalio.Core.QuadriModel"/> object.</param>
+        /// <param name="model">The <see cref="Cyvovo.Novapoint.Core.QuadriModel"/> object.</param>
         /// <exception cref="ArgumentException">
         /// <para>
         /// <paramref name="templateTaskSerializer"/> doesn't implement the

@@ -263,7 +263,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
         /// Builds the catalogue from a meta model of the given model; the owner, producer and id
         /// read here are not used in the result.
         /// </summary>
-        public FeatureCatalog GetFeatureCatalog(Cyvovo.Beldalio.Core.QuadriModel model)
+        public FeatureCatalog GetFeatureCatalog(Cyvovo.Novapoint.Core.QuadriModel model)
         {
             string owner = model.Project.FeatureCatalogue.Owner;
             string producer = model.Project.FeatureCatalogue.Producer;

@@ -9,7 +9,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
     /// </summary>
     public class VolumeCreatorFillAttributesGenerator
     {
-        private Cyvovo.Beldalio.Core.QuadriModel m_CurrentModel;
+        private Cyvovo.Novapoint.Core.QuadriModel m_CurrentModel;
         private Dictionary<int, FillResultFeature> m_FillFeatureTypes = new Dictionary<int, FillResultFeature>();
         /// <summary>
         /// The fill and structure layers share material id 121001 with the fill feature type id;

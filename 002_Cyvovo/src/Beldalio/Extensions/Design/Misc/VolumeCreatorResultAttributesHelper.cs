@@ -37,7 +37,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
         }
 
         // Patterned on the Layer Properties code:
-        public static string GetFeatureTypeName(Cyvovo.Beldalio.Core.QuadriModel model, int featureTypeId)
+        public static string GetFeatureTypeName(Cyvovo.Novapoint.Core.QuadriModel model, int featureTypeId)
         {
             // Returns null when the id is not in the complete feature type set.
             string result = null;
@@ -55,7 +55,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
         /// Maps each legal value's short value text to its enum value id; the result is empty when
         /// the feature type or attribute is missing.
         /// </summary>
-        public static Dictionary<string, int> GenerateEnumAttributes(Cyvovo.Beldalio.Core.QuadriModel model, int featureTypeId, int attributeTypeId)
+        public static Dictionary<string, int> GenerateEnumAttributes(Cyvovo.Novapoint.Core.QuadriModel model, int featureTypeId, int attributeTypeId)
         {
             Dictionary<string, int> enumAttributes = new Dictionary<string, int>();
             QuadriFeatureTypeSet featureSet = model.Project.GetCompleteFeatureTypeSet();

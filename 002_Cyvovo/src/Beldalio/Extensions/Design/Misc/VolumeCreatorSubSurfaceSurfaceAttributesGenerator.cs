@@ -11,7 +11,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
     /// </summary>
     public class VolumeCreatorSubSurfaceSurfaceAttributesGenerator
     {
-        private Cyvovo.Beldalio.Core.QuadriModel m_CurrentModel;
+        private Cyvovo.Novapoint.Core.QuadriModel m_CurrentModel;
         private int m_SubSurfaceSurfaceId = 1500030;
         private int m_CivilEngineeringClassificationAttributeTypeId = 1500125;
         private int m_LayerClassificationAttributeTypeId = 1500129;
@@ -26,7 +26,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
         private int m_Rock_6_AttributeId = 1500349; //for rock 6
 
 
-        public VolumeCreatorSubSurfaceSurfaceAttributesGenerator(Cyvovo.Beldalio.Core.QuadriModel currentModel)
+        public VolumeCreatorSubSurfaceSurfaceAttributesGenerator(Cyvovo.Novapoint.Core.QuadriModel currentModel)
         {
             m_CurrentModel = currentModel;
         }

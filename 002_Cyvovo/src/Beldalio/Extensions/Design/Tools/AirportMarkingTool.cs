@@ -4,8 +4,8 @@ using Cyvovo.Core.Graph;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.IO.ConversionFileDomain;
-using Cyvovo.Beldalio.Core.Tools.FeatureQueryTool;
-using Cyvovo.Beldalio.Core.Tools.TaskManagement;
+using Cyvovo.Novapoint.Core.Tools.FeatureQueryTool;
+using Cyvovo.Novapoint.Core.Tools.TaskManagement;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 

@@ -20,14 +20,13 @@ using log4net;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
-using Cyvovo.Beldalio.Core.QuadriModel;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core;
 using Cyvovo.Beldalio.Extensions.Design.Forms;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.Components;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
-using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Core.IO;
 

@@ -20,7 +20,7 @@ using Cyvovo.Core.UI.Progress;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core.UI.OSG;
 using Cyvovo.Beldalio.Extensions.Design.Controls.Report;
 using Cyvovo.Novapoint.Extensions.Design.Handlers;
@@ -246,10 +246,10 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools
             #region store data for later changes check
             var origPriority = new List<TaskDependency>();
             origPriority.AddRange(Options.PriorityControlOptions.UserDefinedOrderForOverlappingTask);
-            var origUserProperties = new List<Core.Tools.Controls.GenericPropertyItem>();
+            var origUserProperties = new List<Cyvovo.Novapoint.Core.Tools.Controls.GenericPropertyItem>();
             foreach (var currItem in Options.GenericAttributeOption.GenericPropertyItems)
             {
-                origUserProperties.Add(new Core.Tools.Controls.GenericPropertyItem()
+                origUserProperties.Add(new Cyvovo.Novapoint.Core.Tools.Controls.GenericPropertyItem()
                 {
                     Description = currItem.Description,
                     Name = currItem.Name,

@@ -1,7 +1,7 @@
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Core;
-using Cyvovo.Beldalio.Core.Tools.TaskManagement;
+using Cyvovo.Novapoint.Core.Tools.TaskManagement;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

@@ -5,7 +5,7 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Extensions.Design.Tools;

@@ -7,7 +7,7 @@ using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
 using Cyvovo.Beldalio.Core.Modeler.Quantity;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Modeler.Quantity;
 

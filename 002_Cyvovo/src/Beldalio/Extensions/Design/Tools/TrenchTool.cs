@@ -13,7 +13,7 @@ using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.Math;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Extensions.Design.Handlers;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using Cyvovo.Novapoint.Extensions.Design.Tools.UI;

@@ -10,13 +10,13 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
     public partial class SettingsMainFormTerrainDefinition : TaskSettingDialogBase
     {
         TerrainDefinationPriorityUserControl m_TerrainDefinationPriorityUserControl;
-        Cyvovo.Beldalio.Core.Tools.GenericAttributeOptions m_genericOption;
+        Cyvovo.Novapoint.Core.Tools.GenericAttributeOptions m_genericOption;
 
         /// <summary>
         /// Single-page settings dialog hosting the terrain definition priority control on the given
         /// options.
         /// </summary>
-        public SettingsMainFormTerrainDefinition(int medium, string phase, TerrainDefinitionOptions options, Cyvovo.Beldalio.Core.Tools.GenericAttributeOptions genericOption, Cyvovo.Beldalio.Core.QuadriModel currentModel, SettingType settingType, bool isTaskUIOnly)
+        public SettingsMainFormTerrainDefinition(int medium, string phase, TerrainDefinitionOptions options, Cyvovo.Novapoint.Core.Tools.GenericAttributeOptions genericOption, Cyvovo.Novapoint.Core.QuadriModel currentModel, SettingType settingType, bool isTaskUIOnly)
         {
             InitializeComponent();
             m_genericOption = genericOption;

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core.Math;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Controls;
+using Cyvovo.Novapoint.Core.Tools.Controls;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
 
@@ -22,7 +22,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
         /// priority, trench priority. Each page's index is the number its button handler passes to
         /// SwitchToPage, so reordering pages means changing those handlers.
         /// </summary>
-        public SettingsMainFormWS(WaterSewerToolOptions options, Cyvovo.Beldalio.Core.QuadriModel currentModel)
+        public SettingsMainFormWS(WaterSewerToolOptions options, Cyvovo.Novapoint.Core.QuadriModel currentModel)
         {
             InitializeComponent();
             m_options = options;
