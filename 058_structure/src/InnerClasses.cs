@@ -3,7 +3,7 @@ using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Structure = CyvoVo.Novapoint.DomainSupport.Structure;
+using NativeStructure = CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
@@ -13,14 +13,14 @@ namespace structure
 	/// </summary>
 	public class RockBurst : IDisposable
 	{
-		private unsafe Structure.CRockBurst* m_native;
+		private unsafe NativeStructure.CRockBurst* m_native;
 
 		private bool m_deleteNative;
 
 		/// <summary>
 		/// The caller decides ownership. With false, the native object must be freed elsewhere.
 		/// </summary>
-		public unsafe RockBurst(Structure.CRockBurst* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		public unsafe RockBurst(NativeStructure.CRockBurst* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;
 			m_deleteNative = deleteNative;
@@ -37,7 +37,7 @@ namespace structure
 			// forgotten.
 			if (m_deleteNative)
 			{
-				Structure.CRockBurst* native = m_native;
+				NativeStructure.CRockBurst* native = m_native;
 				if (native != null)
 				{
 					NativeMethods.CRockBurst_Delete(native, 1u);
@@ -48,9 +48,9 @@ namespace structure
 			m_native = null;
 		}
 
-		public unsafe Structure.CRockBurst* GetNative()
+		public unsafe NativeStructure.CRockBurst* GetNative()
 		{
-			Structure.CRockBurst* result = m_native;
+			NativeStructure.CRockBurst* result = m_native;
 			return result;
 		}
 
@@ -118,11 +118,11 @@ namespace structure
 		/// <summary>
 		/// Protected so that the other parts of this partial class can reach the native object.
 		/// </summary>
-		protected unsafe Structure.CGeologyRegistration* m_native;
+		protected unsafe NativeStructure.CGeologyRegistration* m_native;
 
 		protected bool m_deleteNative;
 
-		public unsafe GeologyRegistration(Structure.CGeologyRegistration* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		public unsafe GeologyRegistration(NativeStructure.CGeologyRegistration* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;
 			m_deleteNative = deleteNative;
@@ -140,6 +140,17 @@ namespace structure
 			SetGeoPoints(geoPoints, (short)eGeoType);
 		}
 
+		/// <summary>
+		/// The registration's points (GeoPoint wrappers, copied) and how they are read.
+		/// </summary>
+		public virtual unsafe void SetGeoPoints(ArrayList geoPoints, short eGeoType)
+		{
+			NativeStructure.CGeoPoint*[] points = new NativeStructure.CGeoPoint*[geoPoints.Count];
+			for (int i = 0; i < points.Length; i++)
+				points[i] = ((GeoPoint)geoPoints[i]).GetNative();
+			NativeMethods.CGeologyRegistration_SetGeoPoints(m_native, points, eGeoType);
+		}
+
 		public static eGeoLocationType GetGeometryRepresentationFromType(int Type)
 		{
 			// The int is cast without a range check, so any value reaches the native lookup
@@ -149,12 +160,12 @@ namespace structure
 
 		public static eGeoLocationType GetGeometryRepresentationFromType(GeologyEntity Type)
 		{
-			return (eGeoLocationType)NativeMethods.CGeologyRegistration_GetGeometryRepresentationFromType((Structure.GeologyEntity)Type);
+			return (eGeoLocationType)NativeMethods.CGeologyRegistration_GetGeometryRepresentationFromType((NativeStructure.GeologyEntity)Type);
 		}
 
-		public unsafe Structure.CGeologyRegistration* GetNative()
+		public unsafe NativeStructure.CGeologyRegistration* GetNative()
 		{
-			Structure.CGeologyRegistration* result = m_native;
+			NativeStructure.CGeologyRegistration* result = m_native;
 			return result;
 		}
 
@@ -167,11 +178,11 @@ namespace structure
 			m_deleteNative = deleteNative;
 		}
 
-		protected override unsafe Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
+		protected override unsafe NativeStructure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
 		{
 			// The cast reinterprets the same address as the plan-drawing base. No offset is
 			// applied.
-			Structure.CBasePlanDrawingElement* result = (Structure.CBasePlanDrawingElement*)m_native;
+			NativeStructure.CBasePlanDrawingElement* result = (NativeStructure.CBasePlanDrawingElement*)m_native;
 			return result;
 		}
 
@@ -191,11 +202,11 @@ namespace structure
 	}
 	public partial class DocumentRegistration : BaseSupportWrapper, IDisposable
 	{
-		protected unsafe Structure.CDocumentRegistration* m_native;
+		protected unsafe NativeStructure.CDocumentRegistration* m_native;
 
 		protected bool m_deleteNative;
 
-		public unsafe DocumentRegistration(Structure.CDocumentRegistration* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		public unsafe DocumentRegistration(NativeStructure.CDocumentRegistration* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;
 			m_deleteNative = deleteNative;
@@ -221,9 +232,9 @@ namespace structure
 			}
 		}
 
-		public unsafe Structure.CDocumentRegistration* GetNative()
+		public unsafe NativeStructure.CDocumentRegistration* GetNative()
 		{
-			Structure.CDocumentRegistration* result = m_native;
+			NativeStructure.CDocumentRegistration* result = m_native;
 			return result;
 		}
 
@@ -259,9 +270,9 @@ namespace structure
 			return result;
 		}
 
-		protected override unsafe Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
+		protected override unsafe NativeStructure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
 		{
-			Structure.CBasePlanDrawingElement* result = (Structure.CBasePlanDrawingElement*)m_native;
+			NativeStructure.CBasePlanDrawingElement* result = (NativeStructure.CBasePlanDrawingElement*)m_native;
 			return result;
 		}
 
@@ -281,11 +292,11 @@ namespace structure
 	}
 	public partial class BackgroundImage : BaseSupportWrapper, IDisposable
 	{
-		protected unsafe Structure.CBackgroundImage* m_native;
+		protected unsafe NativeStructure.CBackgroundImage* m_native;
 
 		protected bool m_deleteNative;
 
-		public unsafe BackgroundImage(Structure.CBackgroundImage* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		public unsafe BackgroundImage(NativeStructure.CBackgroundImage* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;
 			m_deleteNative = deleteNative;
@@ -305,9 +316,9 @@ namespace structure
 			return (BackgroundImageEntity)NativeMethods.CBackgroundImage_GetType(m_native);
 		}
 
-		public unsafe Structure.CBackgroundImage* GetNative()
+		public unsafe NativeStructure.CBackgroundImage* GetNative()
 		{
-			Structure.CBackgroundImage* result = m_native;
+			NativeStructure.CBackgroundImage* result = m_native;
 			return result;
 		}
 
@@ -392,9 +403,9 @@ namespace structure
 			return result;
 		}
 
-		protected override unsafe Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
+		protected override unsafe NativeStructure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
 		{
-			Structure.CBasePlanDrawingElement* result = (Structure.CBasePlanDrawingElement*)m_native;
+			NativeStructure.CBasePlanDrawingElement* result = (NativeStructure.CBasePlanDrawingElement*)m_native;
 			return result;
 		}
 
@@ -427,11 +438,11 @@ namespace structure
 			eGeoInterval
 		}
 
-		protected unsafe Structure.CLeakageInterval* m_native;
+		protected unsafe NativeStructure.CLeakageInterval* m_native;
 
 		protected bool m_deleteNative;
 
-		public unsafe LeakageInterval(Structure.CLeakageInterval* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		public unsafe LeakageInterval(NativeStructure.CLeakageInterval* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;
 			m_deleteNative = deleteNative;
@@ -464,9 +475,9 @@ namespace structure
 			return result;
 		}
 
-		public unsafe Structure.CLeakageInterval* GetNative()
+		public unsafe NativeStructure.CLeakageInterval* GetNative()
 		{
-			Structure.CLeakageInterval* result = m_native;
+			NativeStructure.CLeakageInterval* result = m_native;
 			return result;
 		}
 
@@ -475,9 +486,9 @@ namespace structure
 			m_deleteNative = deleteNative;
 		}
 
-		protected override unsafe Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
+		protected override unsafe NativeStructure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
 		{
-			Structure.CBasePlanDrawingElement* result = (Structure.CBasePlanDrawingElement*)m_native;
+			NativeStructure.CBasePlanDrawingElement* result = (NativeStructure.CBasePlanDrawingElement*)m_native;
 			return result;
 		}
 
@@ -501,11 +512,11 @@ namespace structure
 	/// </summary>
 	public class QInterval : BaseSupportWrapper, IDisposable
 	{
-		protected unsafe Structure.CQInterval* m_native;
+		protected unsafe NativeStructure.CQInterval* m_native;
 
 		protected bool m_deleteNative;
 
-		public unsafe QInterval(Structure.CQInterval* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		public unsafe QInterval(NativeStructure.CQInterval* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;
 			m_deleteNative = deleteNative;
@@ -515,9 +526,9 @@ namespace structure
 		{
 		}
 
-		public unsafe Structure.CQInterval* GetNative()
+		public unsafe NativeStructure.CQInterval* GetNative()
 		{
-			Structure.CQInterval* result = m_native;
+			NativeStructure.CQInterval* result = m_native;
 			return result;
 		}
 
@@ -526,9 +537,9 @@ namespace structure
 			m_deleteNative = deleteNative;
 		}
 
-		protected override unsafe Structure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
+		protected override unsafe NativeStructure.CBasePlanDrawingElement* GetBasePlanDrawingElement()
 		{
-			Structure.CBasePlanDrawingElement* result = (Structure.CBasePlanDrawingElement*)m_native;
+			NativeStructure.CBasePlanDrawingElement* result = (NativeStructure.CBasePlanDrawingElement*)m_native;
 			return result;
 		}
 
@@ -552,11 +563,11 @@ namespace structure
 	/// </summary>
 	public class Face : IDisposable
 	{
-		private unsafe Structure.CFace* m_native;
+		private unsafe NativeStructure.CFace* m_native;
 
 		private bool m_deleteNative;
 
-		public unsafe Face(Structure.CFace* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		public unsafe Face(NativeStructure.CFace* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;
 			m_deleteNative = deleteNative;
@@ -583,9 +594,9 @@ namespace structure
 			return result;
 		}
 
-		public unsafe Structure.CFace* GetNative()
+		public unsafe NativeStructure.CFace* GetNative()
 		{
-			Structure.CFace* result = m_native;
+			NativeStructure.CFace* result = m_native;
 			return result;
 		}
 
@@ -637,7 +648,7 @@ namespace structure
 		{
 			// The managed and native BlastDirection enums are cast by number, so their members
 			// must stay aligned.
-			NativeMethods.CFace_SetBlastDirection(m_native, (Structure.BlastDirection)value);
+			NativeMethods.CFace_SetBlastDirection(m_native, (NativeStructure.BlastDirection)value);
 		}
 
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -660,11 +671,11 @@ namespace structure
 	/// </summary>
 	public class Shift : IDisposable
 	{
-		private unsafe Structure.CShift* m_native;
+		private unsafe NativeStructure.CShift* m_native;
 
 		private bool m_deleteNative;
 
-		public unsafe Shift(Structure.CShift* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		public unsafe Shift(NativeStructure.CShift* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;
 			m_deleteNative = true;
@@ -674,9 +685,9 @@ namespace structure
 		{
 		}
 
-		public unsafe Structure.CShift* GetNative()
+		public unsafe NativeStructure.CShift* GetNative()
 		{
-			Structure.CShift* result = m_native;
+			NativeStructure.CShift* result = m_native;
 			return result;
 		}
 
@@ -767,13 +778,13 @@ namespace structure
 	{
 		public delegate int DCMDiaryProgressCallbackDelegate(int current, int total);
 
-		private unsafe Structure.CDiary* m_native;
+		private unsafe NativeStructure.CDiary* m_native;
 
 		private bool m_deleteNative;
 
 		private bool m_Importing;
 
-		public unsafe Diary(Structure.CDiary* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		public unsafe Diary(NativeStructure.CDiary* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;
 			m_deleteNative = deleteNative;
@@ -799,14 +810,14 @@ namespace structure
 		/// </summary>
 		public unsafe void SetRefLine(RefLine pRefLine)
 		{
-			NativeMethods.CDiary_SetRefLine(m_native, (Structure.CBaseRefLine*)pRefLine.GetNative());
+			NativeMethods.CDiary_SetRefLine(m_native, (NativeStructure.CBaseRefLine*)pRefLine.GetNative());
 		}
 
 		public unsafe void WDispose()
 		{
 			if (m_deleteNative)
 			{
-				Structure.CDiary* native = m_native;
+				NativeStructure.CDiary* native = m_native;
 				if (native != null)
 				{
 					NativeMethods.CDiary_Delete(native, 1u);
@@ -818,15 +829,15 @@ namespace structure
 			m_deleteNative = false;
 		}
 
-		public unsafe Structure.CDiary* GetNative()
+		public unsafe NativeStructure.CDiary* GetNative()
 		{
-			Structure.CDiary* result = m_native;
+			NativeStructure.CDiary* result = m_native;
 			return result;
 		}
 
 		public unsafe void Clone(Diary iDiary)
 		{
-			Structure.CDiary* native = m_native;
+			NativeStructure.CDiary* native = m_native;
 			if (native != null)
 			{
 				NativeMethods.CDiary_Delete(native, 1u);
@@ -914,11 +925,11 @@ namespace structure
 	/// </summary>
 	public class DiaryItem : IDisposable
 	{
-		private unsafe Structure.CDiaryItem* m_native;
+		private unsafe NativeStructure.CDiaryItem* m_native;
 
 		private bool m_deleteNative;
 
-		public unsafe DiaryItem(Structure.CDiaryItem* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+		public unsafe DiaryItem(NativeStructure.CDiaryItem* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;
 			m_deleteNative = deleteNative;
@@ -928,9 +939,9 @@ namespace structure
 		{
 		}
 
-		public unsafe Structure.CDiaryItem* GetNative()
+		public unsafe NativeStructure.CDiaryItem* GetNative()
 		{
-			Structure.CDiaryItem* result = m_native;
+			NativeStructure.CDiaryItem* result = m_native;
 			return result;
 		}
 
@@ -938,7 +949,7 @@ namespace structure
 		{
 			// The parent is wrapped without ownership, so disposing the returned Diary never frees
 			// the parent. Its Importing flag starts false whatever this item's diary had set.
-			Diary result = new Diary(NativeMethods.CDiaryItem_GetParent((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1)), false);
+			Diary result = new Diary(NativeMethods.CDiaryItem_GetParent((NativeStructure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1)), false);
 			return result;
 		}
 
@@ -949,7 +960,7 @@ namespace structure
 			{
 				// Every native call on the item goes through this dynamic cast to the diary-item
 				// type rather than passing m_native directly.
-				NativeMethods.CDiaryItem_SetParent((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1), diary.GetNative());
+				NativeMethods.CDiaryItem_SetParent((NativeStructure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1), diary.GetNative());
 			}
 		}
 
@@ -964,33 +975,33 @@ namespace structure
 
 		public unsafe void ClearDateTime()
 		{
-			NativeMethods.CDiaryItem_ClearDateTime((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
+			NativeMethods.CDiaryItem_ClearDateTime((NativeStructure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
 		}
 
 		public unsafe void SetShiftCount(int n)
 		{
-			NativeMethods.CDiaryItem_SetShiftCount((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1), n);
+			NativeMethods.CDiaryItem_SetShiftCount((NativeStructure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1), n);
 		}
 
 		public unsafe void DCMRemoveMe()
 		{
-			NativeMethods.CDiaryItem_RemoveMe((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
+			NativeMethods.CDiaryItem_RemoveMe((NativeStructure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
 		}
 
 		public unsafe int CountShifts()
 		{
-			int result = NativeMethods.CDiaryItem_CountShifts((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
+			int result = NativeMethods.CDiaryItem_CountShifts((NativeStructure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
 			return result;
 		}
 
 		public unsafe void ClearRounds()
 		{
-			NativeMethods.CDiaryItem_ClearRounds((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
+			NativeMethods.CDiaryItem_ClearRounds((NativeStructure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
 		}
 
 		public unsafe int CountRounds()
 		{
-			int result = NativeMethods.CDiaryItem_CountRounds((Structure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
+			int result = NativeMethods.CDiaryItem_CountRounds((NativeStructure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
 			return result;
 		}
 

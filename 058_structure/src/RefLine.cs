@@ -38,6 +38,11 @@ namespace structure
 			get { return m_native; }
 		}
 
+		public unsafe CBaseRefLine* GetNative()
+		{
+			return m_native;
+		}
+
 		public void DoNotFreeUnmanagedResources()
 		{
 			m_bdeleteUnmanaged = false;

@@ -16,6 +16,8 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
         private readonly Dictionary<string, IntPtr> m_texts = new Dictionary<string, IntPtr>();
         private readonly Dictionary<string, IntPtr> m_parts = new Dictionary<string, IntPtr>();
         private readonly Dictionary<string, IntPtr> m_cells = new Dictionary<string, IntPtr>();
+        private readonly Dictionary<string, IntPtr> m_longCells = new Dictionary<string, IntPtr>();
+        private Dictionary<string, object> m_saved;
 
         /// <summary>
         /// A new native object of type T with no values set; freed with NativeHeap.Delete.
@@ -76,6 +78,56 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
         }
 
         /// <summary>
+        /// A 64-bit number kept in the native object itself, read through its address; 0 until
+        /// written.
+        /// </summary>
+        public static long* LongCell(void* native, string name)
+        {
+            Dictionary<string, IntPtr> cells = NativeHeap.Get<NativeRecord>(native).m_longCells;
+            IntPtr cell;
+            if (!cells.TryGetValue(name, out cell))
+            {
+                cells[name] = cell = Marshal.AllocHGlobal(sizeof(long));
+                *(long*)cell = 0;
+            }
+            return (long*)cell;
+        }
+
+        /// <summary>
+        /// Starts a change that Commit keeps and Rollback undoes (the values as they are now are
+        /// put aside). False while a change is already open.
+        /// </summary>
+        public static bool Transact(void* native)
+        {
+            NativeRecord record = NativeHeap.Get<NativeRecord>(native);
+            if (record.m_saved != null)
+                return false;
+            record.m_saved = new Dictionary<string, object>(record.m_values);
+            return true;
+        }
+
+        public static bool Commit(void* native)
+        {
+            NativeRecord record = NativeHeap.Get<NativeRecord>(native);
+            if (record.m_saved == null)
+                return false;
+            record.m_saved = null;
+            return true;
+        }
+
+        public static bool Rollback(void* native)
+        {
+            NativeRecord record = NativeHeap.Get<NativeRecord>(native);
+            if (record.m_saved == null)
+                return false;
+            record.m_values.Clear();
+            foreach (KeyValuePair<string, object> value in record.m_saved)
+                record.m_values[value.Key] = value.Value;
+            record.m_saved = null;
+            return true;
+        }
+
+        /// <summary>
         /// Gives the target the values of the source, its parts' values and its cells.
         /// </summary>
         public static void CopyValues(void* source, void* target)
@@ -88,6 +140,8 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
                 CopyValues((void*)part.Value, Part<byte>(target, part.Key));
             foreach (KeyValuePair<string, IntPtr> cell in from.m_cells)
                 *IntCell(target, cell.Key) = *(int*)cell.Value;
+            foreach (KeyValuePair<string, IntPtr> cell in from.m_longCells)
+                *LongCell(target, cell.Key) = *(long*)cell.Value;
         }
 
         /// <summary>

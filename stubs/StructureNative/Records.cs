@@ -23,4 +23,28 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CBaseCastedConcreteLining { private int m_handle; }
 
     public struct CBaseInjection { private int m_handle; }
+
+    public struct CRockBurst { private int m_handle; }
+
+    public struct CGeologyRegistration { private int m_handle; }
+
+    public struct CDocumentRegistration { private int m_handle; }
+
+    public struct CBackgroundImage { private int m_handle; }
+
+    public struct CLeakageInterval { private int m_handle; }
+
+    public struct CQInterval { private int m_handle; }
+
+    public struct CFace { private int m_handle; }
+
+    public struct CShift { private int m_handle; }
+
+    public struct CDiary { private int m_handle; }
+
+    public struct CDiaryItem { private int m_handle; }
+
+    public struct CRound { private int m_handle; }
+
+    public struct CString { private int m_handle; }
 }

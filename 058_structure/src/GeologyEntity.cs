@@ -1,0 +1,36 @@
+namespace structure
+{
+	/// <summary>
+	/// The kinds of geology registration (numbered as the native GeologyEntity), followed by the
+	/// further kinds of entry the geology plan drawing shows and filters.
+	/// </summary>
+	public enum GeologyEntity
+	{
+		eGeoEntityUndef,
+		eGeoEntityCrack,
+		eGeoEntityCrackSet,
+		eGeoEntityFoliation,
+		eGeoEntityGougeFault,
+		eGeoEntityQValue,
+		eGeoEntityRockBoundary,
+		eGeoEntityRockBurstInterval,
+		eGeoEntityRockTypeArea,
+		eGeoEntityRockTypeInterval,
+		eGeoEntityText,
+		eGeoEntityWeaknessZoneGT,
+		eGeoEntityWeaknessZoneLT,
+		eAdvance,
+		eDownVeinRand,
+		eGeologyCicle,
+		eLengthToBottomOfExcavation,
+		eLiningCrossSection,
+		eLiningPlan,
+		eNotation,
+		ePoint,
+		eQInterval,
+		eRoundLength,
+		eTextTag,
+		eVerticalDistanceToRadarSurvey,
+		eZone
+	}
+}
