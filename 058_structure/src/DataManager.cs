@@ -38,6 +38,16 @@ namespace structure
          this.WDispose(true);
          GC.SuppressFinalize(this);
       }
+      private unsafe void WDispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+      {
+         // The data manager belongs to its structure, which frees it.
+         this.m_Native = null;
+         this.m_Disposed = true;
+      }
+      public unsafe void Clear()
+      {
+         NativeMethods.CDataManager_Clear(this.m_Native);
+      }
       /// <summary>
       /// Hands out the raw pointer; do not keep it beyond this wrapper's disposal.
       /// </summary>

@@ -30,4 +30,21 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
         eGeoEntityWeaknessZoneGT,
         eGeoEntityWeaknessZoneLT
     }
+
+    /// <summary>
+    /// The kinds of task the program works on (the application modes of the Structure wrapper,
+    /// same numbers).
+    /// </summary>
+    public enum DCM_TaskCategories
+    {
+        AUTO,
+        DESIGN_TUNNEL,
+        GEOLOGIC_REGISTRATION,
+        AUTOTYPESCANNERDATA,
+        SHIFTLOG_REGISTRATION,
+        FILE_IMPORT,
+        BLASTS_IMPORT,
+        SCANNEDDATA_IMPORT,
+        VERSION_UPGRADE
+    }
 }

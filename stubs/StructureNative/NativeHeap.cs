@@ -34,6 +34,14 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
         }
 
         /// <summary>
+        /// How many native objects are alive.
+        /// </summary>
+        public static int Count
+        {
+            get { lock (s_states) return s_states.Count; }
+        }
+
+        /// <summary>
         /// Frees a native object made by New. A null pointer frees nothing.
         /// </summary>
         public static void Delete(void* native)

@@ -47,4 +47,14 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CRound { private int m_handle; }
 
     public struct CString { private int m_handle; }
+
+    public struct CStructure { private int m_handle; }
+
+    public struct CBaseStructure { private int m_handle; }
+
+    public struct CNicheTypeCollection { private int m_handle; }
+
+    public struct CCrossConnProfileCollection { private int m_handle; }
+
+    public struct CDataManager { private int m_handle; }
 }
