@@ -5,13 +5,16 @@ using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Progress;
 using Cyvovo.Beldalio.Core.Modeler;
-using Cyvovo.Beldalio.Core.Tools.FeatureQueryTool;
-using Cyvovo.Beldalio.Core.Tools.TaskManagement;
+using Cyvovo.Novapoint.Core.Tools.FeatureQueryTool;
+using Cyvovo.Novapoint.Core.Tools.TaskManagement;
 using Cyvovo.Core.Utils;
 using System.Reflection;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using System.Collections.Generic;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Core.Tools;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {
