@@ -23,4 +23,38 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CBaseCastedConcreteLining { private int m_handle; }
 
     public struct CBaseInjection { private int m_handle; }
+
+    public struct CRockBurst { private int m_handle; }
+
+    public struct CGeologyRegistration { private int m_handle; }
+
+    public struct CDocumentRegistration { private int m_handle; }
+
+    public struct CBackgroundImage { private int m_handle; }
+
+    public struct CLeakageInterval { private int m_handle; }
+
+    public struct CQInterval { private int m_handle; }
+
+    public struct CFace { private int m_handle; }
+
+    public struct CShift { private int m_handle; }
+
+    public struct CDiary { private int m_handle; }
+
+    public struct CDiaryItem { private int m_handle; }
+
+    public struct CRound { private int m_handle; }
+
+    public struct CString { private int m_handle; }
+
+    public struct CStructure { private int m_handle; }
+
+    public struct CBaseStructure { private int m_handle; }
+
+    public struct CNicheTypeCollection { private int m_handle; }
+
+    public struct CCrossConnProfileCollection { private int m_handle; }
+
+    public struct CDataManager { private int m_handle; }
 }
