@@ -4,6 +4,10 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Misc;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Misc
 {
@@ -41,7 +45,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
         /// so our tool options object can be initialized from a template file.
         /// </para>
         /// </param>
-        /// <param name="model">The <see cref="Cyvovo.Beldalio.Core.QuadriModel"/> object.</param>
+        /// <param name="model">The <see cref="Cyvovo.Novapoint.Core.QuadriModel"/> object.</param>
         /// <exception cref="ArgumentException">
         /// <para>
         /// <paramref name="templateTaskSerializer"/> doesn't implement the
