@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Cyvovo.Core;
 using Cyvovo.Core.Actions;
+using Action = System.Action;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Model;
@@ -18,17 +19,21 @@ using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
-using Cyvovo.Beldalio.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
-using Cyvovo.Beldalio.Core.UI.OSG;
+using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.UI.OSG;
 using Cyvovo.Beldalio.Extensions.Design.Controls.Report;
-using Cyvovo.Beldalio.Extensions.Design.Handlers;
+using Cyvovo.Novapoint.Extensions.Design.Handlers;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
-using Cyvovo.Beldalio.Extensions.Design.TaskPerformers;
+using Cyvovo.Novapoint.Extensions.Design.TaskPerformers;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using Cyvovo.Beldalio.Core.IO;
 using log4net;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
@@ -241,10 +246,10 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools
             #region store data for later changes check
             var origPriority = new List<TaskDependency>();
             origPriority.AddRange(Options.PriorityControlOptions.UserDefinedOrderForOverlappingTask);
-            var origUserProperties = new List<Core.Tools.Controls.GenericPropertyItem>();
+            var origUserProperties = new List<Cyvovo.Novapoint.Core.Tools.Controls.GenericPropertyItem>();
             foreach (var currItem in Options.GenericAttributeOption.GenericPropertyItems)
             {
-                origUserProperties.Add(new Core.Tools.Controls.GenericPropertyItem()
+                origUserProperties.Add(new Cyvovo.Novapoint.Core.Tools.Controls.GenericPropertyItem()
                 {
                     Description = currItem.Description,
                     Name = currItem.Name,
