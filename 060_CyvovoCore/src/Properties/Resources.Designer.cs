@@ -240,5 +240,14 @@ namespace Cyvovo.Core.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to get the type registry id from the conversion file {0}.
+        /// </summary>
+        public static string UnableToGetTyperegistryId {
+            get {
+                return ResourceManager.GetString("UnableToGetTyperegistryId", resourceCulture);
+            }
+        }
     }
 }

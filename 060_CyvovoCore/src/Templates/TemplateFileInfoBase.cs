@@ -9,10 +9,6 @@ namespace Cyvovo.Core.Templates
     {
         private FileInfo m_FileInfo;
 
-        protected TemplateFileInfoBase()
-        {
-        }
-
         protected TemplateFileInfoBase(FileInfo fileInfo)
         {
             m_FileInfo = fileInfo;

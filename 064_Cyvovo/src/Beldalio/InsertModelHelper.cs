@@ -63,19 +63,19 @@ namespace Cyvovo.Beldalio
         /// <returns>whether the target conversion rule settings are defined</returns>
         public static bool HasDefaultConversionRule(ref ConvertModelToolOptions convertArgs)
         {
-            Cyvovo.Beldalio.Properties.Settings settings = Cyvovo.Beldalio.Properties.Settings.Default;
+            Cyvovo.Novapoint.Properties.Settings settings = Cyvovo.Novapoint.Properties.Settings.Default;
             // Returns false when the setting is not declared at all, before the property is read.
             if (settings.Properties.OfType<SettingsProperty>().All(p => p.Name != "InsertQg4_DefaultConversionFile"))
                 return false;
 
             // An empty setting means no default was stored, which AddDefaultConversionRule writes
             // when the selection is empty.
-            if (Cyvovo.Beldalio.Properties.Settings.Default.InsertQg4_DefaultConversionFile == string.Empty)
+            if (Cyvovo.Novapoint.Properties.Settings.Default.InsertQg4_DefaultConversionFile == string.Empty)
                 return false;
 
             // Stored names are merged into the existing selection; names already selected are
             // skipped so no duplicates appear, and earlier entries keep their order.
-            Collection<string> conversionFiles = ImportSerializeDeserializeToolkit.DeserializeConversionfileNames(Cyvovo.Beldalio.Properties.Settings.Default.InsertQg4_DefaultConversionFile);
+            Collection<string> conversionFiles = ImportSerializeDeserializeToolkit.DeserializeConversionfileNames(Cyvovo.Novapoint.Properties.Settings.Default.InsertQg4_DefaultConversionFile);
             foreach (var conversionFile in conversionFiles)
             {
                 if (!convertArgs.SelectedConversionFiles.Contains(conversionFile))
@@ -99,15 +99,15 @@ namespace Cyvovo.Beldalio
             if (convertArgs.SelectedConversionFiles.Count > 0)
             {
                 string serializedConversionFiles = ImportSerializeDeserializeToolkit.SerializeConversionfileNames(convertArgs.SelectedConversionFiles);
-                Cyvovo.Beldalio.Properties.Settings.Default.InsertQg4_DefaultConversionFile = serializedConversionFiles;
+                Cyvovo.Novapoint.Properties.Settings.Default.InsertQg4_DefaultConversionFile = serializedConversionFiles;
             }
             else
             {
-                Cyvovo.Beldalio.Properties.Settings.Default.InsertQg4_DefaultConversionFile = string.Empty;
+                Cyvovo.Novapoint.Properties.Settings.Default.InsertQg4_DefaultConversionFile = string.Empty;
             }
             
             // Saves immediately, so the default persists for later sessions.
-            Cyvovo.Beldalio.Properties.Settings.Default.Save();
+            Cyvovo.Novapoint.Properties.Settings.Default.Save();
         }
     }
 }

@@ -50,6 +50,7 @@ using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Toolkits;
 using AppSettings = System.Configuration.ConfigurationManager;
+using Resources = Cyvovo.Novapoint.Properties.Resources;
 using Binder = Cyvovo.Novapoint.Core.Binder;
 using UnitConfiguration = Cyvovo.Core.UnitConfiguration;
 using NovapointSupportFlags = Cyvovo.Beldalio.Forms.BeldalioSupportFlags;

@@ -8,7 +8,6 @@ using DevExpress.XtraEditors;
 using log4net;
 using log4net.Layout;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.Licensing;
 using Cyvovo.Novapoint.Core.UI.ApplicationOptions;
 using Cyvovo.Novapoint.Core.UI.LogItemsHandler;

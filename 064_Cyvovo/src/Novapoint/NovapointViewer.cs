@@ -1,6 +1,5 @@
 using System;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.Licensing;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Service.Server;

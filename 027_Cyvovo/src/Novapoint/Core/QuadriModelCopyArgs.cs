@@ -56,11 +56,7 @@ namespace Cyvovo.Novapoint.Core
             ///             </summary>
             UpdateMerge,
             /// <summary> Item or TaskComplete from the copied model are to be ignored </summary>
-            None,
-            /// <summary>
-            /// Task types of the source replace those of the same name (or id) in the destination.
-            /// </summary>
-            OverwriteSource
+            None
         };
 
         /// <summary>   Handling of existing network element properties and models when merging into a model </summary>

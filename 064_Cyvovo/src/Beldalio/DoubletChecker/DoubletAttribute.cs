@@ -546,7 +546,7 @@ namespace Cyvovo.Beldalio.DoubletChecker
         // appended so it matches the full date-time form read from the import.
         if (str.Length == ONLY_DATECHARACHTERS)
         {
-          str += Properties.Resources.TimeZero;
+          str += Cyvovo.Novapoint.Properties.Resources.TimeZero;
         }
 
         return str;
@@ -889,7 +889,7 @@ namespace Cyvovo.Beldalio.DoubletChecker
                 else
                 {
                   existingDoublet = new DoubletFeature(importFeature, null);
-                  ApplicationBase.GetUserLogger(MethodBase.GetCurrentMethod().DeclaringType).WarnFormat(Properties.Resources.TwoOrMoreMatchesWithExisting, existingFeatureMatch.Name, importFeature.Name);
+                  ApplicationBase.GetUserLogger(MethodBase.GetCurrentMethod().DeclaringType).WarnFormat(Cyvovo.Novapoint.Properties.Resources.TwoOrMoreMatchesWithExisting, existingFeatureMatch.Name, importFeature.Name);
                 }
 
                 // Registration happens in both branches so a later list sees this import as

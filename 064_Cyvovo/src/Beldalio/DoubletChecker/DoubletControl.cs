@@ -16,7 +16,7 @@ using Cyvovo.Core.UI.Progress;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Properties;
-using ConfigurationResources = Cyvovo.Beldalio.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.DoubletChecker
 {

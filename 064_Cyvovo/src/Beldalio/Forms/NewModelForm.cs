@@ -136,15 +136,15 @@ namespace Cyvovo.Beldalio.Forms
 
         private void InitializeForm()
         {
-            m_CreateBinderCheckBox.Checked = Properties.Settings.Default.UseCreateFolderForBinder;
+            m_CreateBinderCheckBox.Checked = Cyvovo.Novapoint.Properties.Settings.Default.UseCreateFolderForBinder;
         }
         private void InitializeFormTexts()
         {
-            m_NameLabel.Text = Properties.Resources.NewModelName;
-            m_LocationLabel.Text = Properties.Resources.NewModelLocation;
-            m_BinderNameLabel.Text = Properties.Resources.NewModelBinderName;
-            m_BrowseLocationButton.Text = Properties.Resources.NewModelBrowseLocation;
-            m_CreateBinderCheckBox.Text = Properties.Resources.NewModelCreateBinderInfo;
+            m_NameLabel.Text = Cyvovo.Novapoint.Properties.Resources.NewModelName;
+            m_LocationLabel.Text = Cyvovo.Novapoint.Properties.Resources.NewModelLocation;
+            m_BinderNameLabel.Text = Cyvovo.Novapoint.Properties.Resources.NewModelBinderName;
+            m_BrowseLocationButton.Text = Cyvovo.Novapoint.Properties.Resources.NewModelBrowseLocation;
+            m_CreateBinderCheckBox.Text = Cyvovo.Novapoint.Properties.Resources.NewModelCreateBinderInfo;
         }
 
         private void NewModelForm_Load(object sender, EventArgs e)
@@ -161,7 +161,7 @@ namespace Cyvovo.Beldalio.Forms
 
         private void OnLoadForBinder()
         {
-            Text = Properties.ConfigurationResources.CreateNewEmptyBinderFormText;
+            Text = Cyvovo.Novapoint.Core.ConfigurationResources.CreateNewEmptyBinderFormText;
 
             // The binder context has no model name; validation then runs with an empty Name.
             m_NameLabel.Visible = false; m_NameTextBox.Visible = false;
@@ -226,9 +226,9 @@ namespace Cyvovo.Beldalio.Forms
         private void m_BrowseCRSFileButton_Click(object sender, EventArgs e)
         {
             var fpolicies = new Cyvovo.Beldalio.Core.Toolkits.FileHandlingPolicies(Cyvovo.Core.ServiceManager.Instance);
-            string caption = Properties.Resources.CustomCrs;
+            string caption = Cyvovo.Novapoint.Properties.Resources.CustomCrs;
             OpenFileDialog ofd = fpolicies.CreateAndConfigureOpenDialogForFilesOnly(caption, true);
-            ofd.Title = Properties.Resources.SelectCustomCrsFile;
+            ofd.Title = Cyvovo.Novapoint.Properties.Resources.SelectCustomCrsFile;
         }
 
         private void OkButton_Click(object sender, EventArgs e)
@@ -270,24 +270,24 @@ namespace Cyvovo.Beldalio.Forms
             switch (result)
             {
                 case ModelValidationResult.ModelAlreadyExists:
-                    message = String.Format(Properties.Resources.FolderExists, args.Name);
+                    message = String.Format(Cyvovo.Novapoint.Properties.Resources.FolderExists, args.Name);
                     break;
                 case ModelValidationResult.InvalidCharacters:
-                    message = Properties.Resources.Invalid_chars;
+                    message = Cyvovo.Novapoint.Properties.Resources.Invalid_chars;
                     break;
                 case ModelValidationResult.DriveNotFound:
-                    message = Properties.Resources.DriveDoesNotExist;
+                    message = Cyvovo.Novapoint.Properties.Resources.DriveDoesNotExist;
                     break;
                 case ModelValidationResult.PathTooLong:
                     // Only the text shown to the user; the limit itself is applied inside
                     // m_ModelValidation.
-                    message = String.Format(Properties.Resources.PathTooLong, 160);
+                    message = String.Format(Cyvovo.Novapoint.Properties.Resources.PathTooLong, 160);
                     break;
                 case ModelValidationResult.UNCPathNotSupported:
-                    message = Properties.Resources.UNC_not_supported;
+                    message = Cyvovo.Novapoint.Properties.Resources.UNC_not_supported;
                     break;
                 case ModelValidationResult.InvalidPathFormat:
-                    message = Properties.Resources.Invalid_path_format;
+                    message = Cyvovo.Novapoint.Properties.Resources.Invalid_path_format;
                     break;
                 case ModelValidationResult.AllOk:
                     break;
@@ -308,7 +308,7 @@ namespace Cyvovo.Beldalio.Forms
 
             // The check box state is remembered only after validation passes; InitializeForm
             // restores it next time.
-            Properties.Settings.Default.UseCreateFolderForBinder = m_CreateBinderCheckBox.Checked;
+            Cyvovo.Novapoint.Properties.Settings.Default.UseCreateFolderForBinder = m_CreateBinderCheckBox.Checked;
             m_Args = args;
             m_DefaultLocation = m_LocationComboBox.Text;
             DialogResult = DialogResult.OK;
@@ -329,22 +329,22 @@ namespace Cyvovo.Beldalio.Forms
             switch (result)
             {
                 case ModelValidationResult.ModelAlreadyExists:
-                    message = String.Format(Properties.Resources.FolderExists, args.Name);
+                    message = String.Format(Cyvovo.Novapoint.Properties.Resources.FolderExists, args.Name);
                     break;
                 case ModelValidationResult.InvalidCharacters:
-                    message = Properties.Resources.Invalid_chars;
+                    message = Cyvovo.Novapoint.Properties.Resources.Invalid_chars;
                     break;
                 case ModelValidationResult.DriveNotFound:
-                    message = Properties.Resources.DriveDoesNotExist;
+                    message = Cyvovo.Novapoint.Properties.Resources.DriveDoesNotExist;
                     break;
                 case ModelValidationResult.PathTooLong:
-                    message = String.Format(Properties.Resources.PathTooLong, 160);
+                    message = String.Format(Cyvovo.Novapoint.Properties.Resources.PathTooLong, 160);
                     break;
                 case ModelValidationResult.UNCPathNotSupported:
-                    message = Properties.Resources.UNC_not_supported;
+                    message = Cyvovo.Novapoint.Properties.Resources.UNC_not_supported;
                     break;
                 case ModelValidationResult.InvalidPathFormat:
-                    message = Properties.Resources.Invalid_path_format;
+                    message = Cyvovo.Novapoint.Properties.Resources.Invalid_path_format;
                     break;
                 case ModelValidationResult.AllOk:
                     break;
@@ -359,7 +359,7 @@ namespace Cyvovo.Beldalio.Forms
                 return;
             }
 
-            Properties.Settings.Default.UseCreateFolderForBinder = m_CreateBinderCheckBox.Checked;
+            Cyvovo.Novapoint.Properties.Settings.Default.UseCreateFolderForBinder = m_CreateBinderCheckBox.Checked;
 
             var readArgs = new TemplateReadArgs(TemplateReadType.All);
             var manager = new TemplateManager();
@@ -578,7 +578,7 @@ namespace Cyvovo.Beldalio.Forms
             if (m_BinderNameOverridden == true)
                 args.BinderName = m_BinderNameTextBox.Text;
             else
-                args.BinderName = Properties.Resources.DefaultBinderName + counter;
+                args.BinderName = Cyvovo.Novapoint.Properties.Resources.DefaultBinderName + counter;
             args.CreateBinderFolder = !BinderExists && m_CreateBinderCheckBox.Checked;
             return args;
         }

@@ -121,7 +121,7 @@ namespace Cyvovo.Beldalio.Forms
             this.toolStripButtonColumnChooser.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.toolStripButtonColumnChooser.Name = "toolStripButtonColumnChooser";
             resources.ApplyResources( this.toolStripButtonColumnChooser, "toolStripButtonColumnChooser" );
-            this.toolStripButtonColumnChooser.ToolTipText = global::Cyvovo.Beldalio.Properties.Resources.ShowHideColumnChooser;
+            this.toolStripButtonColumnChooser.ToolTipText = global::Cyvovo.Novapoint.Properties.Resources.ShowHideColumnChooser;
             this.toolStripButtonColumnChooser.Click += new System.EventHandler( this.buttonColumnChooser_Click );
             // 
             // contextMenuStripGrid

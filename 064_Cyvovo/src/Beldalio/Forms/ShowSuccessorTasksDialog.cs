@@ -16,6 +16,7 @@ using Cyvovo.Core.UI.Utils;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Properties;
+using Resources = Cyvovo.Novapoint.Properties.Resources;
 
 namespace Cyvovo.Beldalio.Forms
 {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Beldalio.Core;
 using Cyvovo.Beldalio.Properties;
 using Cyvovo.Beldalio.Modeler;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Forms
 {

@@ -3,6 +3,7 @@ namespace Cyvovo.Beldalio.Forms
     using System.ComponentModel;
     using Cyvovo.Beldalio.Properties;
     using Cyvovo.Core;
+    using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
     /// <summary>
     /// Defines the different status
     /// </summary>

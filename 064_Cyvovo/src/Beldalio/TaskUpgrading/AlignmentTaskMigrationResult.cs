@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using Cyvovo.Beldalio.Properties;
 using Cyvovo.Core;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.TaskUpgrading
 {

@@ -9,6 +9,8 @@ using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.QuadriModel;
 using Cyvovo.Beldalio.Properties;
+using Resources = Cyvovo.Novapoint.Properties.Resources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Toolkits {
 	public static class ModelUserFeedback {

@@ -308,8 +308,8 @@ namespace Cyvovo.Beldalio.UserControls
             // The column names must match the properties the binding produces. A missing name
             // leaves the column null, and the next line then throws.
             m_IdColumn = devExFieldCodeGrid1.Columns["ID"];
-            m_IdColumn.Caption = Properties.Resources.FC_SetupColumns_Id;
-            m_IdColumn.ToolTip = Properties.Resources.FC_SetupColumns_TooltipId;
+            m_IdColumn.Caption = Cyvovo.Novapoint.Properties.Resources.FC_SetupColumns_Id;
+            m_IdColumn.ToolTip = Cyvovo.Novapoint.Properties.Resources.FC_SetupColumns_TooltipId;
             m_IdColumn.Width = 70;
             m_IdColumn.AppearanceHeader.ForeColor = Color.Black;
 
@@ -323,26 +323,26 @@ namespace Cyvovo.Beldalio.UserControls
             ce.Name = "CodeEditor";
             devExFieldCodeGridControl1.RepositoryItems.Add(ce);
 
-            m_FieldCodeSetColumn.Caption = Properties.Resources.FC_SetupColumns_Field_Code_Set;
+            m_FieldCodeSetColumn.Caption = Cyvovo.Novapoint.Properties.Resources.FC_SetupColumns_Field_Code_Set;
             m_FieldCodeSetColumn.Width = 200;
 
             m_FieldCodePreColumn = devExFieldCodeGrid1.Columns["Prefix"];
-            m_FieldCodePreColumn.Caption = Properties.Resources.FC_SetupColumns_Prefix;
-            m_FieldCodePreColumn.ToolTip = Properties.Resources.FC_SetupColumns_ToolTipPrefix;
+            m_FieldCodePreColumn.Caption = Cyvovo.Novapoint.Properties.Resources.FC_SetupColumns_Prefix;
+            m_FieldCodePreColumn.ToolTip = Cyvovo.Novapoint.Properties.Resources.FC_SetupColumns_ToolTipPrefix;
             m_FieldCodePreColumn.Width = 50;
             m_FieldCodePreColumn.AppearanceHeader.ForeColor = Color.Black;
 
 
             m_FieldCodePostColumn = devExFieldCodeGrid1.Columns["Postfix"];
-            m_FieldCodePostColumn.Caption = Properties.Resources.FC_SetupColumns_Postfix;
-            m_FieldCodePostColumn.ToolTip = Properties.Resources.FC_SetupColumns_TooltipPostfix;
+            m_FieldCodePostColumn.Caption = Cyvovo.Novapoint.Properties.Resources.FC_SetupColumns_Postfix;
+            m_FieldCodePostColumn.ToolTip = Cyvovo.Novapoint.Properties.Resources.FC_SetupColumns_TooltipPostfix;
             m_FieldCodePostColumn.Width = 50;
             m_FieldCodePostColumn.AppearanceHeader.ForeColor = Color.Black;
 
             m_FieldCodePreviewColumn = devExFieldCodeGrid1.Columns["Preview"];
 
-            m_FieldCodePreviewColumn.Caption = Properties.Resources.FC_SetupColumns_Preview;
-            m_FieldCodePreviewColumn.ToolTip = Properties.Resources.FC_SetupColumns_TooltipPreview;
+            m_FieldCodePreviewColumn.Caption = Cyvovo.Novapoint.Properties.Resources.FC_SetupColumns_Preview;
+            m_FieldCodePreviewColumn.ToolTip = Cyvovo.Novapoint.Properties.Resources.FC_SetupColumns_TooltipPreview;
             m_FieldCodePreviewColumn.Width = 350;
             m_FieldCodePreviewColumn.AppearanceHeader.ForeColor = Color.Black;
         }

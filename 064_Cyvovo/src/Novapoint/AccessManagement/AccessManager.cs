@@ -15,7 +15,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Core.Licensing;
 using Cyvovo.Core.Application;
-using Novapoint;
 
 namespace Cyvovo.Novapoint.AccessManagement
 {

@@ -56,13 +56,13 @@ namespace Cyvovo.Novapoint.AccessReporter
         /// <summary>
         /// Activates the delayed report to the Smartflow servers.
         /// </summary>
-        public void ActivateDelayedReport()
+        public Task ActivateDelayedReport()
         {
             var rnd = new Random();
             // Random.Next excludes its upper bound, so the delay is 60000 to 299999 ms. The report
             // then runs on a thread pool thread.
             var timeout = rnd.Next(60000, 300000); //between 1 and 5 minutes
-            Task.Delay(timeout).ContinueWith(t => GetReportService().StartReport());
+            return Task.Delay(timeout).ContinueWith(t => GetReportService().StartReport());
         }
     }
 }

@@ -11,6 +11,7 @@ using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Licensing;
+using Cyvovo.Novapoint.Core.Toolkits;
 
 namespace Cyvovo.Novapoint.AccessReporter
 {

@@ -268,7 +268,7 @@ namespace Cyvovo.Novapoint.Actions
 				{
 					if( m != null && m.IsUndoActive() )
 					{
-						m.UndoBeginRecordChanges( Cyvovo.Novapoint.Properties.ConfigurationResources.DeleteText );
+						m.UndoBeginRecordChanges( Cyvovo.Novapoint.Core.ConfigurationResources.DeleteText );
 						undoStarted = true;
 					}
 

@@ -133,7 +133,7 @@ namespace Cyvovo.Novapoint.DoubletChecker
                     {
                         progressItem.PerformStep();
                         progressItem.SetMessage(string.Format(
-                            Properties.ConfigurationResources.DoubletCheck_CheckForDoublets_Checking_for_Doublets_x_y,
+                            Cyvovo.Novapoint.Core.ConfigurationResources.DoubletCheck_CheckForDoublets_Checking_for_Doublets_x_y,
                             DoubletEnvironment.Instance.ProgressCount, DoubletEnvironment.Instance.ProgressMax));
                     }
                     QuadriFeatureItem existingFeature = existingFeatureSet.GetItem(i);

@@ -326,7 +326,7 @@ namespace Cyvovo.Novapoint.Forms
         {
             get
             {
-                var retval = Cyvovo.Novapoint.Properties.ConfigurationResources.StartPageWindowText;
+                var retval = Cyvovo.Novapoint.Core.ConfigurationResources.StartPageWindowText;
 
                 return retval;
             }

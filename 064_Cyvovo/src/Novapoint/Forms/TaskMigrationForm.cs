@@ -18,12 +18,12 @@ namespace Cyvovo.Novapoint.Forms
         {
             InitializeComponent();
 
-            Text = Properties.ConfigurationResources.UpgradeTaskRootText;
+            Text = Cyvovo.Novapoint.Core.ConfigurationResources.UpgradeTaskRootText;
 
             _taskMigrationManager = new Cyvovo.Novapoint.Forms.TaskMigrationManager(model);
 
-            _taskMigrationViewer = new TaskMigrationSelection(new TaskMigrationViewer(), Properties.ConfigurationResources.UpgradeTaskUI_Button_UpgradeCorridor);
-            _alignmentRelotationViewer = new TaskMigrationSelection(new AlignmentRelationViewer(), Properties.ConfigurationResources.UpgradeTaskUI_Button_UpgradeAlignment);
+            _taskMigrationViewer = new TaskMigrationSelection(new TaskMigrationViewer(), Cyvovo.Novapoint.Core.ConfigurationResources.UpgradeTaskUI_Button_UpgradeCorridor);
+            _alignmentRelotationViewer = new TaskMigrationSelection(new AlignmentRelationViewer(), Cyvovo.Novapoint.Core.ConfigurationResources.UpgradeTaskUI_Button_UpgradeAlignment);
 
             InitializeTaskMigrationSelection(_taskMigrationViewer);
             InitializeTaskMigrationSelection(_alignmentRelotationViewer);
@@ -93,7 +93,7 @@ namespace Cyvovo.Novapoint.Forms
                 {
                     var taskMigrationTabPage = new TabPage();
                     taskMigrationTabPage.Name = "taskMigrationPage";
-                    taskMigrationTabPage.Text = Properties.ConfigurationResources.UpgradeTaskUI_Page_TaskMigrationPage;
+                    taskMigrationTabPage.Text = Cyvovo.Novapoint.Core.ConfigurationResources.UpgradeTaskUI_Page_TaskMigrationPage;
 
                     tabControl.TabPages.Add(taskMigrationTabPage);
 

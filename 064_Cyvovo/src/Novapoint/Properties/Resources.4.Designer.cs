@@ -2371,5 +2371,320 @@ namespace Cyvovo.Novapoint.Properties {
                 return ResourceManager.GetString("one_object_was_successfully_converted", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The drive does not exist.
+        /// </summary>
+        public static string DriveDoesNotExist {
+            get {
+                return ResourceManager.GetString("DriveDoesNotExist", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Field code set.
+        /// </summary>
+        public static string FC_SetupColumns_Field_Code_Set {
+            get {
+                return ResourceManager.GetString("FC_SetupColumns_Field_Code_Set", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Id.
+        /// </summary>
+        public static string FC_SetupColumns_Id {
+            get {
+                return ResourceManager.GetString("FC_SetupColumns_Id", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Postfix.
+        /// </summary>
+        public static string FC_SetupColumns_Postfix {
+            get {
+                return ResourceManager.GetString("FC_SetupColumns_Postfix", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Prefix.
+        /// </summary>
+        public static string FC_SetupColumns_Prefix {
+            get {
+                return ResourceManager.GetString("FC_SetupColumns_Prefix", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Preview.
+        /// </summary>
+        public static string FC_SetupColumns_Preview {
+            get {
+                return ResourceManager.GetString("FC_SetupColumns_Preview", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Text put before the code.
+        /// </summary>
+        public static string FC_SetupColumns_ToolTipPrefix {
+            get {
+                return ResourceManager.GetString("FC_SetupColumns_ToolTipPrefix", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The id of the field code.
+        /// </summary>
+        public static string FC_SetupColumns_TooltipId {
+            get {
+                return ResourceManager.GetString("FC_SetupColumns_TooltipId", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Text put after the code.
+        /// </summary>
+        public static string FC_SetupColumns_TooltipPostfix {
+            get {
+                return ResourceManager.GetString("FC_SetupColumns_TooltipPostfix", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The field code as it will be written.
+        /// </summary>
+        public static string FC_SetupColumns_TooltipPreview {
+            get {
+                return ResourceManager.GetString("FC_SetupColumns_TooltipPreview", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saving the model {0} failed.
+        /// </summary>
+        public static string FileHandlingPolicies_ShowModelSavingError_Saving_Model_Failed {
+            get {
+                return ResourceManager.GetString("FileHandlingPolicies_ShowModelSavingError_Saving_Model_Failed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The folder {0} already exists.
+        /// </summary>
+        public static string FolderExists {
+            get {
+                return ResourceManager.GetString("FolderExists", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The compound coordinate reference systems offered when a CRS is chosen.
+        /// </summary>
+        public static string GeodeticCompoundParametersSelectorOptionPanel_Description {
+            get {
+                return ResourceManager.GetString("GeodeticCompoundParametersSelectorOptionPanel_Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Compound coordinate systems.
+        /// </summary>
+        public static string GeodeticCompoundParametersSelectorOptionPanel_HeaderText {
+            get {
+                return ResourceManager.GetString("GeodeticCompoundParametersSelectorOptionPanel_HeaderText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The projected coordinate reference systems offered when a CRS is chosen.
+        /// </summary>
+        public static string GeodeticProjectedParametersSelectorOptionPanel_Description {
+            get {
+                return ResourceManager.GetString("GeodeticProjectedParametersSelectorOptionPanel_Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Projected coordinate systems.
+        /// </summary>
+        public static string GeodeticProjectedParametersSelectorOptionPanel_HeaderText {
+            get {
+                return ResourceManager.GetString("GeodeticProjectedParametersSelectorOptionPanel_HeaderText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Binder name.
+        /// </summary>
+        public static string NewModelBinderName {
+            get {
+                return ResourceManager.GetString("NewModelBinderName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Browse....
+        /// </summary>
+        public static string NewModelBrowseLocation {
+            get {
+                return ResourceManager.GetString("NewModelBrowseLocation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Create a binder for the model.
+        /// </summary>
+        public static string NewModelCreateBinderInfo {
+            get {
+                return ResourceManager.GetString("NewModelCreateBinderInfo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Location.
+        /// </summary>
+        public static string NewModelLocation {
+            get {
+                return ResourceManager.GetString("NewModelLocation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        public static string NewModelName {
+            get {
+                return ResourceManager.GetString("NewModelName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The path is too long (at most {0} characters).
+        /// </summary>
+        public static string PathTooLong {
+            get {
+                return ResourceManager.GetString("PathTooLong", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The model {0} was not found.
+        /// </summary>
+        public static string QuadriModelLoadErrorNotFound {
+            get {
+                return ResourceManager.GetString("QuadriModelLoadErrorNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saving the model {0} failed:{1}{2}.
+        /// </summary>
+        public static string QuadriModelSaveErrorException {
+            get {
+                return ResourceManager.GetString("QuadriModelSaveErrorException", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Windows opened for server activities.
+        /// </summary>
+        public static string HeaderText_DefaultDrawingRulesServerActions {
+            get {
+                return ResourceManager.GetString("HeaderText_DefaultDrawingRulesServerActions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Windows opened after sharing.
+        /// </summary>
+        public static string HeaderText_Sharing_Tools {
+            get {
+                return ResourceManager.GetString("HeaderText_Sharing_Tools", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Download from server: binder path.
+        /// </summary>
+        public static string HeaderText_Download_from_Server_Binder_Path {
+            get {
+                return ResourceManager.GetString("HeaderText_Download_from_Server_Binder_Path", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to set the workset folder {0}.
+        /// </summary>
+        public static string Failed_to_set_workset {
+            get {
+                return ResourceManager.GetString("Failed_to_set_workset", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Geodetic parameter registries.
+        /// </summary>
+        public static string GeodeticParameterRegistriesOptionPanel_HeaderText {
+            get {
+                return ResourceManager.GetString("GeodeticParameterRegistriesOptionPanel_HeaderText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Image format.
+        /// </summary>
+        public static string ImageFormat {
+            get {
+                return ResourceManager.GetString("ImageFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save to clipboard only.
+        /// </summary>
+        public static string SaveToClipboardOnly {
+            get {
+                return ResourceManager.GetString("SaveToClipboardOnly", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save to both clipboard and folder.
+        /// </summary>
+        public static string SaveToBothClipboardAndFolder {
+            get {
+                return ResourceManager.GetString("SaveToBothClipboardAndFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save to folder only.
+        /// </summary>
+        public static string SaveToFolderOnly {
+            get {
+                return ResourceManager.GetString("SaveToFolderOnly", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save to folder.
+        /// </summary>
+        public static string SaveToFolder {
+            get {
+                return ResourceManager.GetString("SaveToFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Notifications.
+        /// </summary>
+        public static string Notifications {
+            get {
+                return ResourceManager.GetString("Notifications", resourceCulture);
+            }
+        }
     }
 }

@@ -1071,6 +1071,18 @@ namespace Cyvovo.Novapoint.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("-16777216")]
+        public int DownloadedFromServer_3D_BackgroundColour_Argb {
+            get {
+                return ((int)(this["DownloadedFromServer_3D_BackgroundColour_Argb"]));
+            }
+            set {
+                this["DownloadedFromServer_3D_BackgroundColour_Argb"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string DownloadedFromServer_3D_PresentationStyle {
             get {
@@ -1090,6 +1102,18 @@ namespace Cyvovo.Novapoint.Properties {
             }
             set {
                 this["DownloadedFromServer_PlanWindow_AutoOpen"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("-1")]
+        public int DownloadedFromServer_PlanWindow_BackgroundColour_Argb {
+            get {
+                return ((int)(this["DownloadedFromServer_PlanWindow_BackgroundColour_Argb"]));
+            }
+            set {
+                this["DownloadedFromServer_PlanWindow_BackgroundColour_Argb"] = value;
             }
         }
         
@@ -5835,6 +5859,30 @@ namespace Cyvovo.Novapoint.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool ReserveFromServer_PlanWindow_AutoOpen {
+            get {
+                return ((bool)(this["ReserveFromServer_PlanWindow_AutoOpen"]));
+            }
+            set {
+                this["ReserveFromServer_PlanWindow_AutoOpen"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("-1")]
+        public int ReserveFromServer_PlanWindow_BackgroundColor_Argb {
+            get {
+                return ((int)(this["ReserveFromServer_PlanWindow_BackgroundColor_Argb"]));
+            }
+            set {
+                this["ReserveFromServer_PlanWindow_BackgroundColor_Argb"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ReserveFromServer_PlanWindow_PresentationStyle {
             get {
@@ -5962,6 +6010,18 @@ namespace Cyvovo.Novapoint.Properties {
             }
             set {
                 this["UpdatedFromServer_3D_AutoOpen"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("-16777216")]
+        public int UpdatedFromServer_3D_BackgroundColour_Argb {
+            get {
+                return ((int)(this["UpdatedFromServer_3D_BackgroundColour_Argb"]));
+            }
+            set {
+                this["UpdatedFromServer_3D_BackgroundColour_Argb"] = value;
             }
         }
         
@@ -6238,6 +6298,243 @@ namespace Cyvovo.Novapoint.Properties {
             }
             set {
                 this["DownloadFromServerCustomBinderPath"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string RecentlyUsedBinders {
+            get {
+                return ((string)(this["RecentlyUsedBinders"]));
+            }
+            set {
+                this["RecentlyUsedBinders"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string RecentlyUsedWorksetFilter {
+            get {
+                return ((string)(this["RecentlyUsedWorksetFilter"]));
+            }
+            set {
+                this["RecentlyUsedWorksetFilter"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string RecentlyUsedAdapterFilter {
+            get {
+                return ((string)(this["RecentlyUsedAdapterFilter"]));
+            }
+            set {
+                this["RecentlyUsedAdapterFilter"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string RecentlyUsedWorksetFolder {
+            get {
+                return ((string)(this["RecentlyUsedWorksetFolder"]));
+            }
+            set {
+                this["RecentlyUsedWorksetFolder"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string RecentlyUsedFileFolder {
+            get {
+                return ((string)(this["RecentlyUsedFileFolder"]));
+            }
+            set {
+                this["RecentlyUsedFileFolder"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string RecentlyUsedBinderFolder {
+            get {
+                return ((string)(this["RecentlyUsedBinderFolder"]));
+            }
+            set {
+                this["RecentlyUsedBinderFolder"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Collections.Specialized.StringCollection RecentlyUsedCustomCrsImportFiles {
+            get {
+                return ((global::System.Collections.Specialized.StringCollection)(this["RecentlyUsedCustomCrsImportFiles"]));
+            }
+            set {
+                this["RecentlyUsedCustomCrsImportFiles"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Collections.Specialized.StringCollection RecentlyUsedTglCoordinateSystems {
+            get {
+                return ((global::System.Collections.Specialized.StringCollection)(this["RecentlyUsedTglCoordinateSystems"]));
+            }
+            set {
+                this["RecentlyUsedTglCoordinateSystems"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Collections.Specialized.StringCollection RecentlyUsedCustomCrsLocations {
+            get {
+                return ((global::System.Collections.Specialized.StringCollection)(this["RecentlyUsedCustomCrsLocations"]));
+            }
+            set {
+                this["RecentlyUsedCustomCrsLocations"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string InsertQg4_DefaultConversionFile {
+            get {
+                return ((string)(this["InsertQg4_DefaultConversionFile"]));
+            }
+            set {
+                this["InsertQg4_DefaultConversionFile"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool UseCreateFolderForBinder {
+            get {
+                return ((bool)(this["UseCreateFolderForBinder"]));
+            }
+            set {
+                this["UseCreateFolderForBinder"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("PNG")]
+        public string CaptureWindow_ImageFormat {
+            get {
+                return ((string)(this["CaptureWindow_ImageFormat"]));
+            }
+            set {
+                this["CaptureWindow_ImageFormat"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Clipboard")]
+        public string CaptureWindow_Clipboard {
+            get {
+                return ((string)(this["CaptureWindow_Clipboard"]));
+            }
+            set {
+                this["CaptureWindow_Clipboard"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string CaptureWindow_FolderPath {
+            get {
+                return ((string)(this["CaptureWindow_FolderPath"]));
+            }
+            set {
+                this["CaptureWindow_FolderPath"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool CaptureWindow_Notifications {
+            get {
+                return ((bool)(this["CaptureWindow_Notifications"]));
+            }
+            set {
+                this["CaptureWindow_Notifications"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("-16777216")]
+        public int UploadedToServer_3D_BackgroundColour_Argb {
+            get {
+                return ((int)(this["UploadedToServer_3D_BackgroundColour_Argb"]));
+            }
+            set {
+                this["UploadedToServer_3D_BackgroundColour_Argb"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool UploadedToServer_3D_AutoOpen {
+            get {
+                return ((bool)(this["UploadedToServer_3D_AutoOpen"]));
+            }
+            set {
+                this["UploadedToServer_3D_AutoOpen"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool UploadedToServer_3D_ZoomChanges {
+            get {
+                return ((bool)(this["UploadedToServer_3D_ZoomChanges"]));
+            }
+            set {
+                this["UploadedToServer_3D_ZoomChanges"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool UploadedToServer_PlanWindow_AutoOpen {
+            get {
+                return ((bool)(this["UploadedToServer_PlanWindow_AutoOpen"]));
+            }
+            set {
+                this["UploadedToServer_PlanWindow_AutoOpen"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool UploadedToServer_PlanWindow_ZoomChanges {
+            get {
+                return ((bool)(this["UploadedToServer_PlanWindow_ZoomChanges"]));
+            }
+            set {
+                this["UploadedToServer_PlanWindow_ZoomChanges"] = value;
             }
         }
     }

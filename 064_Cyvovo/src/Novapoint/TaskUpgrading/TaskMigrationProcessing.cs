@@ -429,7 +429,7 @@ namespace Cyvovo.Novapoint.TaskUpgrading
                 if (strTasks.Length > 0)
                 {
                     Log.Debug(
-                        Properties.ConfigurationResources.UpgradeTaskUI_Note_RelationPresentationTasks_ReadOnly +
+                        Cyvovo.Novapoint.Core.ConfigurationResources.UpgradeTaskUI_Note_RelationPresentationTasks_ReadOnly +
                         strTasks);
                     continue;
                 }

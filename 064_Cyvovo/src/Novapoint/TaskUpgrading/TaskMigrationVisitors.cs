@@ -8,7 +8,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.IO.ConversionFileInfo;
 

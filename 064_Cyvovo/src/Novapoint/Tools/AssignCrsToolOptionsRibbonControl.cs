@@ -6,6 +6,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
 using DialogResult = System.Windows.Forms.DialogResult;
+using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 
 namespace Cyvovo.Novapoint.Tools
 {

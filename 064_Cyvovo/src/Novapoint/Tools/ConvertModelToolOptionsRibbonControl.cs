@@ -10,6 +10,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Properties;
 using log4net;
+using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 
 namespace Cyvovo.Novapoint.Tools
 {

@@ -32,6 +32,7 @@ using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.TcConnect.TcService;
 using System.Text;
+using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 
 namespace Cyvovo.Novapoint.Tools
 {

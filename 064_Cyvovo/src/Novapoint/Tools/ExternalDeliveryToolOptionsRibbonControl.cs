@@ -6,6 +6,7 @@ using Cyvovo.Novapoint.Properties;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.IO.ConnectionService;
+using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 
 namespace Cyvovo.Novapoint.Tools
 {

@@ -9,7 +9,7 @@ using Cyvovo.Core.UI.Progress;
 using Cyvovo.Core.UI.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
-using ConfigurationResources = Cyvovo.Novapoint.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Tools
 {

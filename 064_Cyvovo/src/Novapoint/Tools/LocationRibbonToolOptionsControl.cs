@@ -9,6 +9,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using System.Linq;
 using Cyvovo.Novapoint.Tools;
+using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 
 namespace Cyvovo.Novapoint.Tools
 {
@@ -91,7 +92,7 @@ namespace Cyvovo.Novapoint.Tools
 
         public LocationRibbonToolOptionsControl()
         {
-            RibbonChunkItem = new UiRibbonChunk(Properties.RibbonResources.LocationChunk);
+            RibbonChunkItem = new UiRibbonChunk(RibbonResources.LocationChunk);
 
             var miscStrip = new UiStripLayout();
             miscStrip.LayoutDirection = UiLayoutDirection.Vertical;
@@ -104,7 +105,7 @@ namespace Cyvovo.Novapoint.Tools
             var selectAlignmentLayout = new UiStripLayout();
             selectAlignmentLayout.LayoutDirection = UiLayoutDirection.Horizontal;
             selectAlignmentLayout.ItemSpacing = 3;
-            var selectAlignmentLabelLayout = new UiRibbonLabel(Properties.RibbonResources.SelectAlignmentLabel);
+            var selectAlignmentLabelLayout = new UiRibbonLabel(RibbonResources.SelectAlignmentLabel);
             selectAlignmentLabelLayout.TextSpace = 45;
             m_PossibleAlignmentsComboBox = new UiRibbonSearchableCombo(Guid.NewGuid().ToString())
             {
@@ -120,9 +121,9 @@ namespace Cyvovo.Novapoint.Tools
             var chainageLayout = new UiStripLayout();
             chainageLayout.LayoutDirection = UiLayoutDirection.Horizontal;
             chainageLayout.ItemSpacing = 3;
-            var startChainage = new UiRibbonLabel(Properties.RibbonResources.StartChainageLabel) { TextSpace = 11 };
+            var startChainage = new UiRibbonLabel(RibbonResources.StartChainageLabel) { TextSpace = 11 };
             m_distanceStartCombo = new UiRibbonComboBox(Guid.NewGuid().ToString()) { Editable = true, DisplaySize = new System.Drawing.Size(70, 17), DropDownSize = new System.Drawing.Size(70, 23), InputFilter = UiRibbonComboBox.InputFilterType.Float };
-            var endChainage = new UiRibbonLabel(Properties.RibbonResources.EndChainageLabel) { TextSpace = 11 };
+            var endChainage = new UiRibbonLabel(RibbonResources.EndChainageLabel) { TextSpace = 11 };
             m_distanceEndCombo = new UiRibbonComboBox(Guid.NewGuid().ToString()) { Editable = true, DisplaySize = new System.Drawing.Size(70, 17), DropDownSize = new System.Drawing.Size(70, 23), InputFilter = UiRibbonComboBox.InputFilterType.Float };
             chainageLayout.RibbonChunkItems.Add(startChainage);
             chainageLayout.RibbonChunkItems.Add(m_distanceStartCombo);
@@ -133,7 +134,7 @@ namespace Cyvovo.Novapoint.Tools
             var fulllength = new UiStripLayout();
             fulllength.LayoutDirection = UiLayoutDirection.Horizontal;
             fulllength.ItemSpacing = 3;
-            m_fullStretchCheckBox = new UiRibbonCheckbox(Properties.RibbonResources.FullLengthLabel);
+            m_fullStretchCheckBox = new UiRibbonCheckbox(RibbonResources.FullLengthLabel);
             fulllength.RibbonChunkItems.Add(m_fullStretchCheckBox);
             miscStrip.RibbonChunkItems.Add(fulllength);
 
@@ -157,7 +158,7 @@ namespace Cyvovo.Novapoint.Tools
         public override void OnToolDeactivated()
         {
             // Deactivation drops the range suffix added by UpdateFullLengthControl.
-            m_fullStretchCheckBox.Text = Properties.RibbonResources.FullLengthLabel;
+            m_fullStretchCheckBox.Text = RibbonResources.FullLengthLabel;
         }
 
         private void PopulateUI()
@@ -343,7 +344,7 @@ namespace Cyvovo.Novapoint.Tools
 
         private void UpdateFullLengthControl(string start, string end)
         {
-            m_fullStretchCheckBox.Text = Properties.RibbonResources.FullLengthLabel + "    (" + start + " - " + end + ")";
+            m_fullStretchCheckBox.Text = RibbonResources.FullLengthLabel + "    (" + start + " - " + end + ")";
             m_fullStretchCheckBox.Checked = true;
         }
 

@@ -23,6 +23,7 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.TcConnect.TcService;
 using Cyvovo.Novapoint.Toolkits;
+using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 
 namespace Cyvovo.Novapoint.Tools
 {

@@ -13,6 +13,7 @@ using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;
 using System.Drawing.Text;
+using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 
 namespace Cyvovo.Novapoint.Tools
 {

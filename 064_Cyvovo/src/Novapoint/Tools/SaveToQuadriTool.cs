@@ -37,6 +37,7 @@ using Cyvovo.Novapoint.UI.WinForms.UserControls;
 using Cyvovo.Novapoint.Utility;
 using IFile = Cyvovo.Novapoint.Core.Toolkits.IFile;
 using Novapoint = Cyvovo.Novapoint.Novapoint;
+using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 
 namespace Cyvovo.Novapoint.Tools
 {
@@ -279,8 +280,8 @@ namespace Cyvovo.Novapoint.Tools
         /// </summary>
         public SaveToQuadriToolOptionsRibbonControl()
         {
-            RibbonChunkItem = new UiRibbonChunk(Properties.RibbonResources.SaveToQuadri_Chunk);
-            m_NewQuadriModelButton = new UiRibbonButton(Properties.RibbonResources.SaveToQuadri_NewModelButton)
+            RibbonChunkItem = new UiRibbonChunk(RibbonResources.SaveToQuadri_Chunk);
+            m_NewQuadriModelButton = new UiRibbonButton(RibbonResources.SaveToQuadri_NewModelButton)
             {
                 Image = Properties.Resources.Convert_lightgrey_32,
                 TextContentRelation = UiTextContentRelation.RelativeToImage
@@ -288,7 +289,7 @@ namespace Cyvovo.Novapoint.Tools
             m_NewQuadriModelButton.Clicked += new EventHandler(m_NewQuadriModelButton_Click);
             RibbonChunkItem.RibbonChunkItems.Add(m_NewQuadriModelButton);
 
-            m_SelectQuadriModelButton = new UiRibbonButton(Properties.RibbonResources.SaveToQuadri_SelectModelButton)
+            m_SelectQuadriModelButton = new UiRibbonButton(RibbonResources.SaveToQuadri_SelectModelButton)
             {
                 Image = Properties.Resources.Convert_lightgrey_32,
                 TextContentRelation = UiTextContentRelation.RelativeToImage
@@ -366,7 +367,7 @@ namespace Cyvovo.Novapoint.Tools
                 {
                     saveToQuadriTool.SetOptionsForManualExport(ref m_FileHandlingPolicy);
                     System.Collections.ObjectModel.Collection<string> files = null;
-                    ImExFormatAdapterBase adapter = saveToQuadriTool.DoSaveFileDialogue(Properties.RibbonResources.SaveToQuadri_SaveDialogTitle, ref m_FileHandlingPolicy, ref files);
+                    ImExFormatAdapterBase adapter = saveToQuadriTool.DoSaveFileDialogue(RibbonResources.SaveToQuadri_SaveDialogTitle, ref m_FileHandlingPolicy, ref files);
                     // A cancelled dialog returns a null adapter, which leaves the options
                     // unchanged.
                     if (adapter != null && options != null)

@@ -8,6 +8,7 @@ using Cyvovo.Core.UnitTransformation;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Toolkits;
+using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 
 namespace Cyvovo.Novapoint.Tools;
 
@@ -31,10 +32,10 @@ internal class SettingsToolOptionsRibbonControl : RibbonToolOptionsControl
     /// </summary>
     public SettingsToolOptionsRibbonControl()
     {
-        var chunk = new UiRibbonChunk(Properties.RibbonResources.SettingsControllerChunk);
+        var chunk = new UiRibbonChunk(RibbonResources.SettingsControllerChunk);
         RibbonChunkItem = chunk;
 
-        m_SettingsButton = new UiRibbonButton(Properties.RibbonResources.SaveFile_SettingsButton, "ImportSettingsButton")
+        m_SettingsButton = new UiRibbonButton(RibbonResources.SaveFile_SettingsButton, "ImportSettingsButton")
         {
             SvgImage = ConfigurationResources.Settings_svg,
             SvgDisabledImage = ConfigurationResources.Settings_inactive_svg,
@@ -43,7 +44,7 @@ internal class SettingsToolOptionsRibbonControl : RibbonToolOptionsControl
             Style = UiRibbonButton.ButtonStyle.FullDropDown,
             Padding = new Padding(left: 8, top: 4, right: 8, bottom: 4)
         };
-        m_SettingsButton.SuperToolTip = new SuperToolTip(Properties.RibbonResources.SelectFormatSettingsTooltip, Properties.RibbonResources.SettingsTooltipDescription);
+        m_SettingsButton.SuperToolTip = new SuperToolTip(RibbonResources.SelectFormatSettingsTooltip, RibbonResources.SettingsTooltipDescription);
         m_SettingsButton.Clicked += SettingsButtonClickedHandler;
         // Starts disabled; Options_Changed decides when it becomes usable.
         m_SettingsButton.Enabled = false;
@@ -51,10 +52,10 @@ internal class SettingsToolOptionsRibbonControl : RibbonToolOptionsControl
         chunk.RibbonChunkItems.Add(m_SettingsButton);
 
         // The checkbox is not added to the chunk or hooked to m_AvoidTaskCheckBox_Changed here.
-        m_AvoidTaskCheckBox = new UiRibbonCheckbox(Properties.RibbonResources.AvoidTaskCheckBoxText)
+        m_AvoidTaskCheckBox = new UiRibbonCheckbox(RibbonResources.AvoidTaskCheckBoxText)
         {
             Padding = new Padding(left: 0, top: 0, right: 0, bottom: 0),
-            SuperToolTip = new SuperToolTip(Properties.RibbonResources.AvoidTaskTooltip, Properties.RibbonResources.AvoidTaskTooltipDescription)
+            SuperToolTip = new SuperToolTip(RibbonResources.AvoidTaskTooltip, RibbonResources.AvoidTaskTooltipDescription)
         };
     }
 

@@ -1,8 +1,10 @@
 using log4net;
+using Novapoint.Core.QuadriModel;
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
+using Cyvovo.Core.Sql;
 using Cyvovo.Novapoint.Core;
-using static Cyvovo.Novapoint.Novapoint;
+using Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;

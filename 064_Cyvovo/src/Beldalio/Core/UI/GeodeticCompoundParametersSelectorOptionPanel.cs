@@ -29,15 +29,15 @@ namespace Cyvovo.Beldalio.Core.UI
         /// в панели Options
         /// </summary>
         public GeodeticCompoundParametersSelectorOptionPanel()
-            : base(Cyvovo.Beldalio.Properties.Settings.Default)
+            : base(Cyvovo.Novapoint.Properties.Settings.Default)
         {
             // Must run first, since the selector field is null until InitializeComponent creates
             // it and the later overrides use it.
             InitializeComponent();
             this.PopUpCandidate = true;
-            this.ProxyDescription = Cyvovo.Beldalio.Properties.Resources.GeodeticCompoundParametersSelectorOptionPanel_Description;
-            this.HeaderText = Cyvovo.Beldalio.Properties.Resources.GeodeticCompoundParametersSelectorOptionPanel_HeaderText;
-            this.MenuText = Cyvovo.Beldalio.Properties.Resources.OptionsCategory_SpatialReferenceSystem;
+            this.ProxyDescription = Cyvovo.Novapoint.Properties.Resources.GeodeticCompoundParametersSelectorOptionPanel_Description;
+            this.HeaderText = Cyvovo.Novapoint.Properties.Resources.GeodeticCompoundParametersSelectorOptionPanel_HeaderText;
+            this.MenuText = Cyvovo.Novapoint.Properties.Resources.OptionsCategory_SpatialReferenceSystem;
         }
 
         /// <summary>

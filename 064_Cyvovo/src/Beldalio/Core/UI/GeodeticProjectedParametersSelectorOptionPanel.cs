@@ -29,15 +29,15 @@ namespace Cyvovo.Beldalio.Core.UI
         /// в панели Options
         /// </summary>
         public GeodeticProjectedParametersSelectorOptionPanel()
-            : base(Cyvovo.Beldalio.Properties.Settings.Default)
+            : base(Cyvovo.Novapoint.Properties.Settings.Default)
         {
             // Runs before the resource assignments below, so the literal HeaderText and MenuText
             // set inside InitializeComponent are always replaced by resource strings.
             InitializeComponent();
             this.PopUpCandidate = true;
-            this.ProxyDescription = Cyvovo.Beldalio.Properties.Resources.GeodeticProjectedParametersSelectorOptionPanel_Description;
-            this.HeaderText = Cyvovo.Beldalio.Properties.Resources.GeodeticProjectedParametersSelectorOptionPanel_HeaderText;
-            this.MenuText = Cyvovo.Beldalio.Properties.Resources.OptionsCategory_SpatialReferenceSystem;
+            this.ProxyDescription = Cyvovo.Novapoint.Properties.Resources.GeodeticProjectedParametersSelectorOptionPanel_Description;
+            this.HeaderText = Cyvovo.Novapoint.Properties.Resources.GeodeticProjectedParametersSelectorOptionPanel_HeaderText;
+            this.MenuText = Cyvovo.Novapoint.Properties.Resources.OptionsCategory_SpatialReferenceSystem;
         }
 
         /// <summary>

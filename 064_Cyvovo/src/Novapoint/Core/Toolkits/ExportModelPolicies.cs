@@ -3,7 +3,6 @@ using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Type;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Tools;
 using Cyvovo.Novapoint.Toolkits;

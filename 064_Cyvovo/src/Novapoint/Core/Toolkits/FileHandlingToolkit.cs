@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Tools;
-using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Core.Type;
 using Cyvovo.Novapoint.ImExNovapoint;
 

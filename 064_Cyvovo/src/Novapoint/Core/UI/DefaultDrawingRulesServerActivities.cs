@@ -15,7 +15,7 @@ namespace Cyvovo.Novapoint.Core.UI {
         private System.ComponentModel.IContainer components;
 
         public DefaultDrawingRulesServerActivities()
-          : base(Properties.Settings.Default) {
+          : base(Cyvovo.Novapoint.Properties.Settings.Default) {
             InitializeComponent();
             //InitializeComponent() should not be called from subclass constructor, because it is used to design the dialogs in visual studio.
             //Subclasses should add a second InitializeComponent().
@@ -431,8 +431,8 @@ namespace Cyvovo.Novapoint.Core.UI {
             this.AutoScaleMode = AutoScaleMode.Inherit;
             this.Controls.Add(primaryTableLayoutPanel);
             resources.ApplyResources(this, "$this");
-            HeaderText = Properties.Resources.HeaderText_DefaultDrawingRulesServerActions;
-            MenuText = Properties.Resources.MenuText_Server;
+            HeaderText = Cyvovo.Novapoint.Properties.Resources.HeaderText_DefaultDrawingRulesServerActions;
+            MenuText = Cyvovo.Novapoint.Properties.Resources.MenuText_Server;
             this.MinimumSize = new System.Drawing.Size(300, 250);
             this.Name = "DefaultDrawingRulesServerActivities";
             primaryTableLayoutPanel.ResumeLayout(false);

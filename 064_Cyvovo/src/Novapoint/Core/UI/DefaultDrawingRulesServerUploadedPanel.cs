@@ -15,8 +15,8 @@ namespace Cyvovo.Novapoint.Core.UI {
         /// zoom check boxes already exist here.
         /// </summary>
         public DefaultDrawingRulesServerUploadedPanel() {
-            MenuText = Properties.Resources.MenuText_Server;
-            HeaderText = Properties.Resources.HeaderText_Sharing_Tools;
+            MenuText = Cyvovo.Novapoint.Properties.Resources.MenuText_Server;
+            HeaderText = Cyvovo.Novapoint.Properties.Resources.HeaderText_Sharing_Tools;
 
             InitializeComponent();
 

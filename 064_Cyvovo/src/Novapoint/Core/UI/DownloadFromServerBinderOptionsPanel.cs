@@ -5,11 +5,11 @@ namespace Cyvovo.Novapoint.Core.UI
     public partial class DownloadFromServerBinderOptionsPanel : Cyvovo.Core.UI.OptionsPanel
     {
         public DownloadFromServerBinderOptionsPanel()
-            : base(Properties.Settings.Default)
+            : base(Cyvovo.Novapoint.Properties.Settings.Default)
         {
             this.InitializeComponent();
-            this.MenuText = Properties.Resources.MenuText_Server;
-            this.HeaderText = Properties.Resources.HeaderText_Download_from_Server_Binder_Path;
+            this.MenuText = Cyvovo.Novapoint.Properties.Resources.MenuText_Server;
+            this.HeaderText = Cyvovo.Novapoint.Properties.Resources.HeaderText_Download_from_Server_Binder_Path;
         }
 
         #region OptionsPanel overrides

@@ -71,7 +71,7 @@ namespace Cyvovo.Novapoint.Core.UI
             catch (Exception exp)
             {
                 m_Log.Error("Set CustomPath failed", exp);
-                var messageText = string.Format(Properties.Resources.Failed_to_set_workset, NovapointConfiguration.DownloadFromServerCustomDownloadPath);
+                var messageText = string.Format(Cyvovo.Novapoint.Properties.Resources.Failed_to_set_workset, NovapointConfiguration.DownloadFromServerCustomDownloadPath);
                 VnMessageBox.Show(messageText, "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 // Any failure while applying the stored path falls back to the reset handler,
                 // which may itself ask the user to move data.
@@ -266,7 +266,7 @@ namespace Cyvovo.Novapoint.Core.UI
                         // One step more than the folder count covers the step taken after setting
                         // the message, so three folders give four steps.
                         progressItem.StartProcess(sourceToDestFoldersToMove.Count + 1);
-                        progressItem.SetMessage(Properties.Resources.MovingWorksetsOnDisk);
+                        progressItem.SetMessage(Cyvovo.Novapoint.Properties.Resources.MovingWorksetsOnDisk);
                         progressItem.PerformStep();
 
                         foreach (var kvp in sourceToDestFoldersToMove)

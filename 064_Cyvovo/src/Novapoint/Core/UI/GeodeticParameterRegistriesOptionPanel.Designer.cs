@@ -39,8 +39,8 @@ namespace Cyvovo.Novapoint.Core.UI
             : base(Settings.Default)
         {
             this.InitializeComponent();
-            HeaderText = Properties.Resources.GeodeticParameterRegistriesOptionPanel_HeaderText;
-            MenuText = Properties.Resources.OptionsCategory_SpatialReferenceSystem;
+            HeaderText = Cyvovo.Novapoint.Properties.Resources.GeodeticParameterRegistriesOptionPanel_HeaderText;
+            MenuText = Cyvovo.Novapoint.Properties.Resources.OptionsCategory_SpatialReferenceSystem;
             this.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
         }
 

@@ -190,7 +190,7 @@ namespace Cyvovo.Novapoint.Core.UI
             lblImageFormat.Name = "lblImageFormat";
             lblImageFormat.Size = new System.Drawing.Size(74, 13);
             lblImageFormat.TabIndex = 0;
-            lblImageFormat.Text = Properties.Resources.ImageFormat;
+            lblImageFormat.Text = Cyvovo.Novapoint.Properties.Resources.ImageFormat;
             // 
             // cmbImageFormat
             // 
@@ -217,7 +217,7 @@ namespace Cyvovo.Novapoint.Core.UI
             lblClipboard.Name = "lblClipboard";
             lblClipboard.Size = new System.Drawing.Size(54, 13);
             lblClipboard.TabIndex = 4;
-            lblClipboard.Text = Properties.Resources.Clipboard;
+            lblClipboard.Text = Cyvovo.Novapoint.Properties.Resources.Clipboard;
             // 
             // cmbClipboard
             // 
@@ -227,9 +227,9 @@ namespace Cyvovo.Novapoint.Core.UI
             cmbClipboard.DropDownStyle = ComboBoxStyle.DropDownList;
             cmbClipboard.FormattingEnabled = true;
             cmbClipboard.Items.AddRange(new object[] {
-            Properties.Resources.SaveToClipboardOnly,
-            Properties.Resources.SaveToBothClipboardAndFolder,
-            Properties.Resources.SaveToFolderOnly});
+            Cyvovo.Novapoint.Properties.Resources.SaveToClipboardOnly,
+            Cyvovo.Novapoint.Properties.Resources.SaveToBothClipboardAndFolder,
+            Cyvovo.Novapoint.Properties.Resources.SaveToFolderOnly});
             cmbClipboard.Location = new System.Drawing.Point(222, 32);
             cmbClipboard.Name = "cmbClipboard";
             cmbClipboard.Size = new System.Drawing.Size(278, 21);
@@ -242,7 +242,7 @@ namespace Cyvovo.Novapoint.Core.UI
             lblSaveToFolder.Name = "lblSaveToFolder";
             lblSaveToFolder.Size = new System.Drawing.Size(76, 13);
             lblSaveToFolder.TabIndex = 6;
-            lblSaveToFolder.Text = Properties.Resources.SaveToFolder;
+            lblSaveToFolder.Text = Cyvovo.Novapoint.Properties.Resources.SaveToFolder;
             // 
             // lblNotifications
             // 
@@ -251,7 +251,7 @@ namespace Cyvovo.Novapoint.Core.UI
             lblNotifications.Name = "lblNotifications";
             lblNotifications.Size = new System.Drawing.Size(68, 13);
             lblNotifications.TabIndex = 8;
-            lblNotifications.Text = Properties.Resources.Notifications;
+            lblNotifications.Text = Cyvovo.Novapoint.Properties.Resources.Notifications;
             // 
             // cmbNotifications
             // 
@@ -301,8 +301,8 @@ namespace Cyvovo.Novapoint.Core.UI
             Controls.Add(lblClipboard);
             Controls.Add(cmbImageFormat);
             Controls.Add(lblImageFormat);
-            HeaderText = Properties.Resources.WindowsCapture;
-            MenuText = Properties.Resources.Windows;
+            HeaderText = Cyvovo.Novapoint.Properties.Resources.WindowsCapture;
+            MenuText = Cyvovo.Novapoint.Properties.Resources.Windows;
             Name = "WindowCaptureOptionsPanel";
             Size = new System.Drawing.Size(503, 111);
             ResumeLayout(false);
