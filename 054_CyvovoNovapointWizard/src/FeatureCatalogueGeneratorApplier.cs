@@ -82,7 +82,7 @@ namespace Cyvovo.Novapoint.Wizard
 			{					
 				// Runs modally with a marquee; the worker blocks until the process exits, so the
 				// wizard waits for the generator.
-				ProgressManager.StartProgress(
+				ApplicationBase.Instance.ProgressManager.StartProgress(
 					ProgressFlags.Modal | ProgressFlags.Marquee,
 					new WorkerDelegate((IProgressItem progressItem) =>
 					{

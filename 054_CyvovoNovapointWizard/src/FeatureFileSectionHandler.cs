@@ -5,7 +5,6 @@ namespace Cyvovo.Novapoint.Wizard
     using System.IO;
     using System.Xml;
     using Cyvovo.Core.Configuration;
-    using Cyvovo.Core.Configuration.SectionHandlers;
     using Cyvovo.Core.Templates;
 
     /// <summary>

@@ -43,5 +43,20 @@ namespace Cyvovo.Novapoint.Wizard.QuadriCommunity
 				ApiUri = apiUri
 			};
 		}
+
+		public override void Write(object obj, XmlWriter writer)
+		{
+			Write(obj, writer, null);
+		}
+
+		public override void Write(object obj, XmlWriter writer, SectionWriteArgs args)
+		{
+			if (!(obj is QcClassificationInfo info)) throw new ArgumentException("Not a QcClassificationInfo", nameof(obj));
+			if (writer == null) throw new ArgumentNullException(nameof(writer));
+
+			writer.WriteStartElement(TAG_API);
+			writer.WriteAttributeString(ATTR_URI, info.ApiUri.ToString());
+			writer.WriteEndElement();
+		}
 	}
 }

@@ -46,5 +46,23 @@ namespace Cyvovo.Novapoint.Wizard.QuadriCommunity
 				Producer = xElement.GetAttribute(ATTR_PRODUCER),
 			};
 		}
+
+		public override void Write(object obj, XmlWriter writer)
+		{
+			Write(obj, writer, null);
+		}
+
+		public override void Write(object obj, XmlWriter writer, SectionWriteArgs args)
+		{
+			if (!(obj is QcFeatureCatalogInfo info)) throw new ArgumentException("Not a QcFeatureCatalogInfo", nameof(obj));
+			if (writer == null) throw new ArgumentNullException(nameof(writer));
+
+			writer.WriteStartElement(TAG_URIS);
+			writer.WriteAttributeString(ATTR_OFFICIALFEATURECATALOGS, info.OfficialFeatureCatalogs.ToString());
+			writer.WriteAttributeString(ATTR_CUSTOMIZEDFEATURECATALOGS, info.CustomizedFeatureCatalogs.ToString());
+			writer.WriteAttributeString(ATTR_OWNER, info.Owner ?? string.Empty);
+			writer.WriteAttributeString(ATTR_PRODUCER, info.Producer ?? string.Empty);
+			writer.WriteEndElement();
+		}
 	}
 }

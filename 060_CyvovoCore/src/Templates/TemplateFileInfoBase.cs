@@ -9,6 +9,10 @@ namespace Cyvovo.Core.Templates
     {
         private FileInfo m_FileInfo;
 
+        protected TemplateFileInfoBase()
+        {
+        }
+
         protected TemplateFileInfoBase(FileInfo fileInfo)
         {
             m_FileInfo = fileInfo;

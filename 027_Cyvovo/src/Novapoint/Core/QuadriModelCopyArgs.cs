@@ -56,7 +56,11 @@ namespace Cyvovo.Novapoint.Core
             ///             </summary>
             UpdateMerge,
             /// <summary> Item or TaskComplete from the copied model are to be ignored </summary>
-            None
+            None,
+            /// <summary>
+            /// Task types of the source replace those of the same name (or id) in the destination.
+            /// </summary>
+            OverwriteSource
         };
 
         /// <summary>   Handling of existing network element properties and models when merging into a model </summary>

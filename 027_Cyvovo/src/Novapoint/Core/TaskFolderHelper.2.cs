@@ -142,6 +142,7 @@ namespace Cyvovo.Novapoint.Core
                     }
                     goto case QuadriModelCopyArgs.CopyTaskMethod.Replace;
                 case QuadriModelCopyArgs.CopyTaskMethod.Replace:
+                case QuadriModelCopyArgs.CopyTaskMethod.OverwriteSource:
                     if (null != existing)
                         existing.Delete();
                     break;

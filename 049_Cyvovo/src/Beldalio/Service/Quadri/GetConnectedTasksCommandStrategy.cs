@@ -1,6 +1,6 @@
 using log4net;
-using Cyvovo.Beldalio.Service.Server.CommandStrategies;
-using Cyvovo.Beldalio.Service.Shared;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Beldalio.Core;
 using quadlib = Cyvovo.Beldalio.Core;
 using System;

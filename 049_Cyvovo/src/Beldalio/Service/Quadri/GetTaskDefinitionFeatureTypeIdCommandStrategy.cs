@@ -1,6 +1,7 @@
 using log4net;
 using Cyvovo.Beldalio.Service.Commands;
-using Cyvovo.Beldalio.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Core;
 using Cyvovo.Beldalio.Service.Quadri;
 using Cyvovo.Core.CoordinateOperations;

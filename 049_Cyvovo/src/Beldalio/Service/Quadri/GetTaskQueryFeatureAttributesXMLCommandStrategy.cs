@@ -1,10 +1,10 @@
 using log4net;
 using Cyvovo.Beldalio.Service.Commands;
-using Cyvovo.Beldalio.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Core;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Service.Commands.Errors;
-using Cyvovo.Core.IO.Quadri.XmlExport;
 using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Beldalio.Service.Quadri

@@ -1,6 +1,7 @@
 using log4net;
 using Cyvovo.Beldalio.Service.Commands;
-using Cyvovo.Beldalio.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Beldalio.Service.Quadri

@@ -159,7 +159,7 @@ public AlignmentHelper() { }
 }
 
 namespace Cyvovo.Beldalio.Service.Quadri {
-public partial class ComputeCrossSectionsCommandStrategy : Cyvovo.Beldalio.Service.Server.CommandStrategies.ServerCommandInvokerStrategy {
+public partial class ComputeCrossSectionsCommandStrategy : Cyvovo.Novapoint.Service.Server.CommandStrategies.ServerCommandInvokerStrategy {
 protected log4net.ILog m_log;
 public ComputeCrossSectionsCommandStrategy()
 {
@@ -171,7 +171,7 @@ internal partial class SectionResultToSectionData {
 public SectionResultToSectionData() { }
 }
 
-public partial class ConnectFeatureToReflinkAsPointExtentCommandStrategy : Cyvovo.Beldalio.Service.Server.CommandStrategies.ServerCommandInvokerStrategy {
+public partial class ConnectFeatureToReflinkAsPointExtentCommandStrategy : Cyvovo.Novapoint.Service.Server.CommandStrategies.ServerCommandInvokerStrategy {
 protected log4net.ILog m_log;
 public ConnectFeatureToReflinkAsPointExtentCommandStrategy()
 {

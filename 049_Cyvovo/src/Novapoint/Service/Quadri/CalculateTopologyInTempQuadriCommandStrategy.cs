@@ -6,11 +6,9 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Novapoint.Core.Mosaic;
 using Cyvovo.Core.Math.Topology;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.SpatialIndexModel;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

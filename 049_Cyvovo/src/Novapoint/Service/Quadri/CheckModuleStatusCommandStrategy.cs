@@ -1,6 +1,5 @@
 using log4net;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Licensing;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;

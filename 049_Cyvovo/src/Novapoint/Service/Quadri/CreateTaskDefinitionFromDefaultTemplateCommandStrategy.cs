@@ -1,21 +1,12 @@
 using log4net;
 using System;
 using System.Runtime.ExceptionServices;
-using Novapoint.Core.Configuration;
-using Novapoint.Core.IO.ImExProcessTasks;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Core.QuadriModel.SchematicAdministrations;
-using Novapoint.Core.Modeler.Schematics.NP4;
 using Cyvovo.Novapoint.Service;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Novapoint.Service.Server.BusinessLogic;
 using Cyvovo.Novapoint.Service.Server;
-using Novapoint.Core.UI.RenderPlugin;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Service.Quadri;
-using Cyvovo.Novapoint.Service.Server.Utils;
-using FileHandler = Cyvovo.Novapoint.Service.Server.Utils.FileHandler;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -1,13 +1,9 @@
 using log4net;
-using Novapoint.Core.IO.ImExProcessTasks;
 using Cyvovo.Novapoint.Service;
 using Cyvovo.Novapoint.Service.Server;
-using Cyvovo.Novapoint.Service.Server.BusinessLogic;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Novapoint.Service.Server.Utils;
 using System;
 using System.Runtime.ExceptionServices;
-using Novapoint.Core.QuadriModel.SchematicAdministrations;
 using Cyvovo.Core.Exceptions;
 
 namespace Cyvovo.Novapoint.Service.Quadri

@@ -3,7 +3,6 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Novapoint.Core.Comon;
 
 
 namespace Cyvovo.Novapoint.Service.Quadri

@@ -1,14 +1,12 @@
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Model;
-using Novapoint.Core.QuadriModel;
 using log4net;
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
-using Cyvovo.Core.Sql;
 using Cyvovo.Novapoint.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri

@@ -1,10 +1,8 @@
 using log4net;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
-using Cyvovo.Core.Sql;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;

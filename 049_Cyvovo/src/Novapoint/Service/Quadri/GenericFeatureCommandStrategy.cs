@@ -2,7 +2,7 @@ using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using Novapoint.Core.QuadriModel;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Math.SpatialProcessor;

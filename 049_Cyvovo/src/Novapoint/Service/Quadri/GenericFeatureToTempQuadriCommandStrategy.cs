@@ -1,7 +1,7 @@
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using log4net;
 using ULogger = Cyvovo.Novapoint.Service.Utility.Logger;
 using Cyvovo.Core.Exceptions;

@@ -1,12 +1,10 @@
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.Core;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core.Model;
 using Cyvovo.Core;
-using Cyvovo.Core.Sql;
 using Cyvovo.Core.Math;
 using log4net;
 

@@ -1,14 +1,12 @@
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Math.SpatialClipper;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
-using Cyvovo.Core.Sql;
 using log4net;
 
 namespace Cyvovo.Novapoint.Service.Quadri

@@ -1,11 +1,9 @@
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core;
-using Cyvovo.Core.Sql;
 using log4net;
 
 namespace Cyvovo.Novapoint.Service.Quadri

@@ -3,11 +3,8 @@ using log4net;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
-using Novapoint.Core.UI;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Sql;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

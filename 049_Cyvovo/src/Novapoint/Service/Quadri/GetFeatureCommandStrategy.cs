@@ -4,7 +4,7 @@ using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using Novapoint.Core.QuadriModel;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core;

@@ -3,7 +3,7 @@ using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
 using Novapoint.Core.QuadriModel;

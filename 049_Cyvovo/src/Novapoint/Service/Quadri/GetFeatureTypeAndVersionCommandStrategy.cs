@@ -1,17 +1,11 @@
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.Core;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core.Model;
 using Cyvovo.Core;
-using Cyvovo.Core.Sql;
-using Cyvovo.Novapoint.Qms;
 using log4net;
-using Cyvovo.Core.Runtime;
-using Cyvovo.Core.UI.DataWindows;
-using Cyvovo.Core.UI.ViewDrawSystem.Objects;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

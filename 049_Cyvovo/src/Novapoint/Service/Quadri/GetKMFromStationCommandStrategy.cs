@@ -3,7 +3,6 @@ using log4net;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Novapoint.Service.Services.Query;
 
 
 namespace Cyvovo.Novapoint.Service.Quadri

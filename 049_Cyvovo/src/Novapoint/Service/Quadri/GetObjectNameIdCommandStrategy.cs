@@ -3,11 +3,8 @@ using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.IO.Quadri;
 
-using Cyvovo.Core.IO.TaskSerializers;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Exceptions;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Plugin;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Communication;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;

@@ -1,7 +1,6 @@
 using log4net;
 using System.IO;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Plugin;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Communication;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;

@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Plugin;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Communication;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;

@@ -1,15 +1,7 @@
 using log4net;
-using Novapoint.Core.QuadriModel;
 
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
-using Cyvovo.Novapoint.Service.ServerExceptions;
-using Novapoint.DataService;
-using Novapoint.DataService.DataReader;
-using ConvertResult.Properties;
-using Cyvovo.Core.QuadriModel.XML;
-using Novapoint.Core.QuadriModel.XML;
-using Novapoint.Core.QuadriModel.XML.FeatureExport;
 using System.Xml.Serialization;
 
 namespace Cyvovo.Novapoint.Service.Quadri

@@ -1,11 +1,8 @@
 using log4net;
-using Novapoint.Core.QuadriModel;
 
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
-using Cyvovo.Novapoint.Service.ServerExceptions;
 using Cyvovo.Novapoint.Service;
-using Cyvovo.Novapoint.Device;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

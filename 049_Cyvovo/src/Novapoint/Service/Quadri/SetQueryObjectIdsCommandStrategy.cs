@@ -1,6 +1,5 @@
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.MapAsDWG;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

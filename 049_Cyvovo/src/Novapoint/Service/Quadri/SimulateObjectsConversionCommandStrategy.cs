@@ -1,7 +1,6 @@
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Novapoint.Core.IO.ConvertObjects;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

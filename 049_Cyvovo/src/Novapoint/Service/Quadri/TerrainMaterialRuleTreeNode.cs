@@ -6,7 +6,6 @@ using Cyvovo.Core;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.UI.Output;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -1,7 +1,6 @@
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Interfaces;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Math.Curves;
 using Cyvovo.Core;

@@ -1,24 +1,15 @@
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Novapoint.Novapoint;
+using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.Core;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Sql;
 using Cyvovo.Core;
 using System.Xml;
-using Cyvovo.Novapoint.Qms;
 using Novapoint.Core;
 using System.IO;
 using log4net;
-using ULogger = Cyvovo.Novapoint.Service.Utility.Logger;
-using Novapoint.Core.CommonTools;
-using Novapoint.Core.Configuration;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.IO.XmlExport;
-using Cyvovo.Novapoint.Service.Server.Extensions;
-using Cyvovo.Core.Runtime;
 
 namespace Cyvovo.Novapoint.Service.Quadri.WMS
 {

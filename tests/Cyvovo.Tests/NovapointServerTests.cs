@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
+using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service.Server.Communication;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The Novapoint server: a client on this machine connects, introduces itself and sends
+    /// commands; each is executed by the strategy the shipped Server.xml registers for it and
+    /// comes back with its result.
+    /// </summary>
+    public class NovapointServerTests
+    {
+        private static readonly string ServerConfig =
+            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Server.xml");
+
+        private static NovapointServer StartedServer()
+        {
+            var server = new NovapointServer();
+            foreach (int port in NovapointServer.FindAvailablePorts())
+            {
+                if (server.Start(ServerConfig, port))
+                {
+                    return server;
+                }
+            }
+            throw new InvalidOperationException("no free port");
+        }
+
+        [Fact]
+        public void ClientCommandIsExecutedByItsStrategyAndAnswered()
+        {
+            using (var server = StartedServer())
+            {
+                var statuses = new List<ConnectedClient.ClientConnectionStatus>();
+                var left = new ManualResetEventSlim();
+                server.ClientConnectionChanged += (sender, e) =>
+                {
+                    var args = (NovapointServer.ClientConnectionEventArgs)e;
+                    lock (statuses)
+                    {
+                        statuses.Add(args.Status);
+                    }
+                    if (args.Status == ConnectedClient.ClientConnectionStatus.Disconnected)
+                    {
+                        left.Set();
+                    }
+                };
+
+                var formatter = new BinaryFormatter();
+                using (var client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, server.Port);
+                    NetworkStream stream = client.GetStream();
+                    formatter.Serialize(stream, new ConnectedClient(4711, "acad"));
+
+                    formatter.Serialize(stream, new GetTerrainModelCommand());
+                    var answer = (GetTerrainModelCommand)formatter.Deserialize(stream);
+                    var result = (GetTerrainModelCommandResult)answer.Result;
+                    Assert.Equal("TestTerrain", result.TerrainModelPath);
+                    Assert.Equal(1, result.ErrorCode);
+                    Assert.Equal(1, server.NumberOfConnectedClients);
+
+                    // the strategy registered for it is not in this build, or executes nothing
+                    formatter.Serialize(stream, new NovapointBaseCmdCommand { CmdParams = "*" });
+                    var notImplemented = (NovapointBaseCmdCommand)formatter.Deserialize(stream);
+                    Assert.Equal((int)ErrorCodes.CommandNotImplemented, notImplemented.Result.ErrorCode);
+                }
+
+                Assert.True(left.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Equal(0, server.NumberOfConnectedClients);
+                Assert.Equal(new[] { ConnectedClient.ClientConnectionStatus.Connected, ConnectedClient.ClientConnectionStatus.Disconnected }, statuses.ToArray());
+            }
+        }
+
+        [Fact]
+        public void StartOnATakenPortFailsSoTheNextPortIsTried()
+        {
+            using (var first = StartedServer())
+            using (var second = new NovapointServer())
+            {
+                Assert.False(second.Start(first.Port));
+                Assert.False(second.ServerStarted);
+                Assert.DoesNotContain(first.Port, NovapointServer.FindAvailablePorts());
+            }
+        }
+    }
+}
