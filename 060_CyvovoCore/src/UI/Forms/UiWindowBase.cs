@@ -1,3 +1,5 @@
+using System.Drawing;
+
 namespace Cyvovo.Core.UI.Forms
 {
     /// <summary>
@@ -9,6 +11,14 @@ namespace Cyvovo.Core.UI.Forms
         public UiWindowBase()
         {
             TopLevel = false;
+        }
+
+        /// <summary>
+        /// Draws the window as it is shown into the given bounds of the bitmap.
+        /// </summary>
+        public void DrawToBitmapCustom(Bitmap bitmap, Rectangle targetBounds)
+        {
+            DrawToBitmap(bitmap, targetBounds);
         }
     }
 }
