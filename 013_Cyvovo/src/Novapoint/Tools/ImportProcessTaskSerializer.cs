@@ -298,7 +298,7 @@ namespace Cyvovo.Novapoint.Tools
         /// to read and remove 1.0-format selections.
         /// </summary>
         private readonly TaskPropertyDefinition m_OldSelectionQuery = new TaskPropertyDefinition("FEATURES_TO_IMPORT",
-            Resources.ImportSelection_PROPERTY_CAPTION, Resources.ImportSelection_DESCRIPTION, TaskPropertyType.Query);
+            Resources.ImportSelection_PROPERTY_CAPTION, Resources.ImportSelection_DESCRIPTION, TaskPropertyType.NormalInputQuery);
         
         /// <summary>
         /// Shares the key "FEATURES_TO_IMPORT" with the old definition but uses the id-path type.

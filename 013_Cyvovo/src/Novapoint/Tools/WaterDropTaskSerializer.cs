@@ -55,19 +55,19 @@ namespace Cyvovo.Novapoint.Tools
 				SURFACE_PROPERTY,
 				Novapoint.Core.IO.Properties.Resources.WaterDropSurfaceCaption,
 				Novapoint.Core.IO.Properties.Resources.WaterDropSurfaceDesc,
-				Novapoint.Core.TaskPropertyType.STRING);
+				Novapoint.Core.TaskPropertyType.String);
 
 			m_dropPosXProperty = new Novapoint.Core.TaskPropertyDefinition(
 				DROP_POS_X_PROPERTY,
 				Novapoint.Core.IO.Properties.Resources.WaterDropPosX,
 				Novapoint.Core.IO.Properties.Resources.WaterDropPosX,
-				Novapoint.Core.TaskPropertyType.DOUBLE);
+				Novapoint.Core.TaskPropertyType.Double);
 
 			m_dropPosYProperty = new Novapoint.Core.TaskPropertyDefinition(
 				DROP_POS_Y_PROPERTY,
 				Novapoint.Core.IO.Properties.Resources.WaterDropPosY,
 				Novapoint.Core.IO.Properties.Resources.WaterDropPosY,
-				Novapoint.Core.TaskPropertyType.DOUBLE);
+				Novapoint.Core.TaskPropertyType.Double);
 
 			// Built like the other properties but left out of the array passed to the definition
 			// below.
@@ -75,7 +75,7 @@ namespace Cyvovo.Novapoint.Tools
 				DROP_PATH_FEATURTYPEID_PROPERTY,
 				Novapoint.Core.IO.Properties.Resources.WatershedDropPathFeatureTypeId,
 				Novapoint.Core.IO.Properties.Resources.WatershedDropPathFeatureTypeId,
-				Novapoint.Core.TaskPropertyType.INT);
+				Novapoint.Core.TaskPropertyType.Integer);
 
 			return new Novapoint.Core.TaskTypeDefinition
 				   (TAG,

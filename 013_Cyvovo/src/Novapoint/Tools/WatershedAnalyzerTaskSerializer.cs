@@ -38,7 +38,7 @@ namespace Cyvovo.Novapoint.Tools
 				SURFACE_PROPERTY,
 				Novapoint.Core.IO.Properties.Resources.WatershedAnalyzerSurfaceCaption,
 				Novapoint.Core.IO.Properties.Resources.WatershedAnalyzerSurfaceDesc,
-				Novapoint.Core.TaskPropertyType.STRING);
+				Novapoint.Core.TaskPropertyType.String);
 
 			// Built like the surface property but not included in the array passed to the
 			// definition below.
@@ -46,7 +46,7 @@ namespace Cyvovo.Novapoint.Tools
 				(FEATURTYPEID_PROPERTY,
 				Novapoint.Core.IO.Properties.Resources.WatershedAnalyzer_FeatureTypeId_Name,
 				Novapoint.Core.IO.Properties.Resources.WatershedAnalyzer_FeatureTypeId_Desc,
-				Novapoint.Core.TaskPropertyType.INT);
+				Novapoint.Core.TaskPropertyType.Integer);
 
 			return new Novapoint.Core.TaskTypeDefinition
 				   (TAG,

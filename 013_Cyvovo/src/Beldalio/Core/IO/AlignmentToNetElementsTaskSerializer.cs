@@ -2,6 +2,7 @@ using System.Resources;
 using log4net;
 using Cyvovo.Core.Configuration.Svg;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -26,7 +27,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "ConnectedImportTask",
             Resources.ConnectedImportTask_PROPERTY_CAPTION,
             Resources.ConnectedImportTask_PROPERTY_DESCRIPTION,
-            TaskPropertyType.TaskRelation, true);
+            TaskPropertyType.TaskRelationStrongSingle, true);
 
         #region Construction
 

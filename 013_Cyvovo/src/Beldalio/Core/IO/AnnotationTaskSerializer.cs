@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Resources;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {

@@ -1,5 +1,6 @@
 using System;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -21,12 +22,12 @@ namespace Cyvovo.Beldalio.Core.IO
         /// <summary>
         /// Property definition for surface selection.
         /// </summary>
-        private readonly TaskPropertyDefinition m_SurfaceSelection = new TaskPropertyDefinition("SURFACE_SELECTION", "Surface", "The source surface model", TaskPropertyType.Selection, isSystemProperty: true);
+        private readonly TaskPropertyDefinition m_SurfaceSelection = new TaskPropertyDefinition("SURFACE_SELECTION", "Surface", "The source surface model", TaskPropertyType.NormalInputQuery, isSystemProperty: true);
 
         /// <summary>
         /// Property definition for network selection.
         /// </summary>
-        private readonly TaskPropertyDefinition m_NetworkSelection = new TaskPropertyDefinition("NETWORK_SELECTION", "Network", "The network to modify", TaskPropertyType.Selection, isSystemProperty: true);
+        private readonly TaskPropertyDefinition m_NetworkSelection = new TaskPropertyDefinition("NETWORK_SELECTION", "Network", "The network to modify", TaskPropertyType.NormalInputQuery, isSystemProperty: true);
 
         /// <summary>
         /// Property definition for assign elevation to all links.

@@ -1,6 +1,7 @@
 using System;
 using Cyvovo.Beldalio.Core.Resources;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -23,7 +24,7 @@ namespace Cyvovo.Beldalio.Core.IO
         /// Protected, unlike the other definitions, so derived types can reach this selection
         /// definition.
         /// </summary>
-        protected static readonly TaskPropertyDefinition m_InputFeaturesPropDef = new TaskPropertyDefinition("INPUTFEATURES", Resources.AssumedBedrock_INPUTFEATURES_PROPERTY_CAPTION, Resources.AssumedBedrock_INPUTFEATURES_PROPERTY_DESCRIPTION, TaskPropertyType.QuadriSelection);
+        protected static readonly TaskPropertyDefinition m_InputFeaturesPropDef = new TaskPropertyDefinition("INPUTFEATURES", Resources.AssumedBedrock_INPUTFEATURES_PROPERTY_CAPTION, Resources.AssumedBedrock_INPUTFEATURES_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
         private static readonly TaskPropertyDefinition m_VerticalOffsetPropDef = new TaskPropertyDefinition("VerticalOffset", Resources.AssumedBedrock_VerticalOffset_PROPERTY_CAPTION, Resources.AssumedBedrock_VerticalOffset_PROPERTY_DESCRIPTION, TaskPropertyType.Double, true);
         private static readonly TaskPropertyDefinition m_TerminationCodePropDef = new TaskPropertyDefinition("TerminationCode", Resources.AssumedBedrock_TerminationCode_PROPERTY_CAPTION, Resources.AssumedBedrock_TerminationCode_PROPERTY_DESCRIPTION, TaskPropertyType.Integer, true);
 

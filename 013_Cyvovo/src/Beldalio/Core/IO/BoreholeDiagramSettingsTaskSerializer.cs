@@ -6,6 +6,7 @@ using Cyvovo.Beldalio.Core.Configuration;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Beldalio.Core.QuadriModel;
 using Cyvovo.Beldalio.Core.Resources;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -206,7 +207,7 @@ namespace Cyvovo.Beldalio.Core.IO
         /// Property definition for the input features selection.
         /// </summary>
         protected static readonly TaskPropertyDefinition m_InputFeaturesPropDef = new TaskPropertyDefinition(
-                                  "INPUTFEATURES", Resources.BoreholeDiagramSettings_INPUTFEATURES_PROPERTY_CAPTION, Resources.BoreholeDiagramSettings_INPUTFEATURES_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+                                  "INPUTFEATURES", Resources.BoreholeDiagramSettings_INPUTFEATURES_PROPERTY_CAPTION, Resources.BoreholeDiagramSettings_INPUTFEATURES_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
         /// <summary>
         /// The first argument is the key that identifies the stored value, not the field name.

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -100,7 +101,7 @@ namespace Cyvovo.Beldalio.Core.IO
         "BREAKDOWN_TASK",
         Resources.BreakdownStructureTask_PropertyCaption,
         Resources.BreakdownStructureTask_PropertyDescription,
-        TaskPropertyType.Task);
+        TaskPropertyType.TaskRelationStrong);
 
     protected static TaskPropertyDefinition m_BreakdownType = new TaskPropertyDefinition(
         "BREAKDOWN_TYPE",

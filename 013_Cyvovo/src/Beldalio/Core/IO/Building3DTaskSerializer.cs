@@ -12,6 +12,7 @@ using Cyvovo.Core.UnitTransformation;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Beldalio.Core.Model;
 using Cyvovo.Beldalio.Core.Configuration;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -111,31 +112,31 @@ namespace Cyvovo.Beldalio.Core.IO
               BUILDING_BOUNDARY_FEATURES_PROPERTY,
               Resources.BUILDING_BOUNDARY_FEATURES_PROPERTY_CAPTION,
               Resources.BUILDING_BOUNDARY_FEATURES_PROPERTY_DESCRIPTION,
-              TaskPropertyType.MaterialFeatures);
+              TaskPropertyType.NormalInputQuery);
 
 			m_BuildingPartFeatureTypeIdsProperty = new TaskPropertyDefinition(
 				  BUILDING_PART_FEATURE_TYPE_IDS_PROPERTY,
 				  Resources.BUILDING_PART_FEATURE_TYPE_IDS_PROPERTY_CAPTION,
 				  Resources.BUILDING_PART_FEATURE_TYPE_IDS_PROPERTY_DESCRIPTION,
-				  TaskPropertyType.EnumListTaskProperty);
+				  TaskPropertyType.String);
 
 			m_PolygonFeatureTypeIdProperty = new TaskPropertyDefinition(
 				  POLYGON_FEATURE_TYPE_ID_PROPERTY,
 				  Resources.POLYGON_FEATURE_TYPE_ID_PROPERTY_CAPTION,
 				  Resources.POLYGON_FEATURE_TYPE_ID_PROPERTY_DESCRIPTION,
-				  TaskPropertyType.EnumTaskProperty);
+				  TaskPropertyType.Integer);
 
 			m_PhaseProperty = new TaskPropertyDefinition(
 				  PHASE_PROPERTY,
 				  Resources.PHASE_PROPERTY_CAPTION,
 				  Resources.PHASE_PROPERTY_DESCRIPTION,
-				  TaskPropertyType.EnumListTaskProperty);
+				  TaskPropertyType.String);
 
 			m_MediumProperty = new TaskPropertyDefinition(
 				  MEDIUM_PROPERTY,
 				  Resources.MEDIUM_PROPERTY_CAPTION,
 				  Resources.MEDIUM_PROPERTY_DESCRIPTION,
-				  TaskPropertyType.EnumTaskProperty, false);
+				  TaskPropertyType.Integer, false);
 
 			// This property reuses the caption and description of the medium property, so both
 			// show the same text.
@@ -143,49 +144,49 @@ namespace Cyvovo.Beldalio.Core.IO
 				MEDIUM_TEXT_PROPERTY,
 				Resources.MEDIUM_PROPERTY_CAPTION,
 				Resources.MEDIUM_PROPERTY_DESCRIPTION,
-				TaskPropertyType.EnumListTaskProperty);
+				TaskPropertyType.String);
 
 			m_BuildingFeatureTypesIdProperty = new TaskPropertyDefinition(
 			   BUILDING_FEATURE_TYPES_ID_PROPERTY,
 			   Resources.BUILDING_FEATURE_TYPE_ID_PROPERTY_CAPTION,
 			   Resources.BUILDING_FEATURE_TYPE_ID_PROPERTY_DESCRIPTION,
-			   TaskPropertyType.EnumMultiSelectTaskProperty);
+			   TaskPropertyType.IntegerList);
 
 			m_InputFeatureTypeIdsProperty = new TaskPropertyDefinition(
 				INPUT_FEATURE_TYPE_ID_PROPERTY,
 				 Resources.INPUT_FEATURE_TYPE_IDS_PROPERTY_CAPTION,
 				 Resources.INPUT_FEATURE_TYPE_IDS_PROPERTY_DESCRIPTION,
-				 TaskPropertyType.EnumMultiSelectTaskProperty);
+				 TaskPropertyType.IntegerList);
 
 			m_RoofFeatureTypeIdsProperty = new TaskPropertyDefinition(
 				ROOF_FEATURE_TYPES_ID_PROPERTY,
 				Resources.ROOF_FEATURE_TYPE_IDS_PROPERTY_CAPTION,
 				Resources.ROOF_FEATURE_TYPE_IDS_PROPERTY_DESCRIPTION,
-				TaskPropertyType.EnumMultiSelectTaskProperty);
+				TaskPropertyType.IntegerList);
 
 			m_TakkantFeatureTypeIdProperty = new TaskPropertyDefinition(
 				 TAKKANT_FEATURE_TYPE_ID,
 				 Resources.TAKKANT_FEATURE_TYPE_ID_PROPERTY_CAPTION,
 				 Resources.TAKKANT_FEATURE_TYPE_ID_PROPERTY_DESCRIPTION,
-				 TaskPropertyType.EnumTaskProperty);
+				 TaskPropertyType.Integer);
 
 			m_MonelinjeFeatureTypeIdProperty = new TaskPropertyDefinition(
 				 MONELINJE_FEATURE_TYPE_ID,
 				 Resources.MONELINJE_FEATURE_TYPE_ID_PROPERTY_CAPTION,
 				 Resources.MONELINJE_FEATURE_TYPE_ID_PROPERTY_DESCRIPTION,
-				 TaskPropertyType.EnumTaskProperty);
+				 TaskPropertyType.Integer);
 
 			m_BygningslinjeFeatureTypeIdProperty = new TaskPropertyDefinition(
 				 BYGNINGSLINJE_FEATURE_TYPE_ID,
 				 Resources.BYGNINGSLINJE_FEATURE_TYPE_ID_PROPERTY_CAPTION,
 				 Resources.BYGNINGSLINJE_FEATURE_TYPE_ID_PROPERTY_DESCRIPTION,
-				 TaskPropertyType.EnumTaskProperty);
+				 TaskPropertyType.Integer);
 
 			m_TaksprangFeatureTypeIdProperty = new TaskPropertyDefinition(
 				TAKSPRANG_FEATURE_TYPE_ID,
 				Resources.TAKSPRANG_FEATURE_TYPE_ID_PROPERTY_CAPTION,
 				Resources.TAKSPRANG_FEATURE_TYPE_ID_PROPERTY_DESCRIPTION,
-				TaskPropertyType.EnumTaskProperty);
+				TaskPropertyType.Integer);
 
             m_ExtrudeOffsetProperty = new TaskPropertyDefinition(
                EXTRUDE_OFFSET,
@@ -198,7 +199,7 @@ namespace Cyvovo.Beldalio.Core.IO
 				SURFACE_TO_FOLLOW_FEATURE,
 				Resources.SURFACE_TO_FOLLOW_PROPERTY_CAPTION,
 				Resources.SURFACE_TO_FOLLOW_PROPERTY_DESCRIPTION,
-				TaskPropertyType.MaterialFeatures);
+				TaskPropertyType.NormalInputQuery);
 
 			// Load task image
 			Image bitmap = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("ModelingBuilding_svg", ConfigurationResources.ModelingBuilding_svg, 16, 16);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -33,7 +34,7 @@ namespace Cyvovo.Beldalio.Core.IO
                 "DESIGNCURVES",
                 Resources.SELECTED_ALIGNMENTS_PROPERTY_CAPTION,
                 Resources.SELECTED_ALIGNMENTS_PROPERTY_CAPTION,
-                TaskPropertyType.AlignmentSelection,
+                TaskPropertyType.NormalInputQuery,
                 true
                 );
 
@@ -46,7 +47,7 @@ namespace Cyvovo.Beldalio.Core.IO
                 "POINTDISTANCE",
                 Resources.POINT_DISTANCE_PROPERTY_CAPTION,
                 Resources.POINT_DISTANCE_PROPERTY_DESCRIPTION,
-                TaskPropertyType.DoubleNumber,
+                TaskPropertyType.Double,
                 true
                 );
 
@@ -107,7 +108,7 @@ namespace Cyvovo.Beldalio.Core.IO
                 "HORIZONTALCHORDHEIGHT",
                 Resources.HORIZONTAL_CHORD_HEIGHT_PROPERTY_CAPTION,
                 Resources.HORIZONTAL_CHORD_HEIGHT_PROPERTY_DESCRIPTION,
-                TaskPropertyType.DoubleNumber,
+                TaskPropertyType.Double,
                 true
                 );
 
@@ -116,7 +117,7 @@ namespace Cyvovo.Beldalio.Core.IO
                 "VERTICALCHORDHEIGHT",
                 Resources.VERTICAL_CHORD_HEIGHT_PROPERTY_CAPTION,
                 Resources.VERTICAL_CHORD_HEIGHT_PROPERTY_DESCRIPTION,
-                TaskPropertyType.DoubleNumber,
+                TaskPropertyType.Double,
                 true
                 );
 

@@ -1,5 +1,6 @@
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -57,7 +58,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "InputSurfaceSelection",
             Resources.FREEFORMSURFACESVOLUME_INPUTSURFACESQUERY_PROPERTY_CAPTION,
             Resources.FREEFORMSURFACESVOLUME_INPUTSURFACESQUERY_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection, true, true);
+            TaskPropertyType.NormalInputQuery, true, true);
 
         #endregion
 
@@ -70,7 +71,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "OuterBoundariesSelection",
             Resources.FREEFORMSURFACESVOLUME_OUTERBOUNDARIESQUERY_PROPERTY_CAPTION,
             Resources.FREEFORMSURFACESVOLUME_OUTERBOUNDARIESQUERY_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection, true, true);
+            TaskPropertyType.NormalInputQuery, true, true);
 
         #endregion
 
@@ -83,7 +84,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "HolesSelection",
             Resources.FREEFORMSURFACESVOLUME_HOLESQUERY_PROPERTY_CAPTION,
             Resources.FREEFORMSURFACESVOLUME_HOLESQUERY_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection, true, true);
+            TaskPropertyType.NormalInputQuery, true, true);
 
         #endregion
 
@@ -96,7 +97,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "LowestSurfaceSelection",
             Resources.FREEFORMSURFACESVOLUME_LOWESTQUERY_PROPERTY_CAPTION,
             Resources.FREEFORMSURFACESVOLUME_LOWESTQUERY_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection, true, true);
+            TaskPropertyType.NormalInputQuery, true, true);
 
         #endregion
 
@@ -109,7 +110,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "HighestSurfaceSelection",
             Resources.FREEFORMSURFACESVOLUME_HIGHESTQUERY_PROPERTY_CAPTION,
             Resources.FREEFORMSURFACESVOLUME_HIGHESTQUERY_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection, true, true);
+            TaskPropertyType.NormalInputQuery, true, true);
 
         #endregion
 

@@ -1,5 +1,6 @@
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -31,7 +32,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "AlignmentSelection",
             Resources.IntersectionTaskSerializer_AlignmentSelection_CAPTION,
             Resources.IntersectionTaskSerializer_AlignmentSelection_DESCRIPTION,
-            TaskPropertyType.Selection);
+            TaskPropertyType.NormalInputQuery);
 #pragma warning restore S4487
         #endregion
 
@@ -40,7 +41,7 @@ namespace Cyvovo.Beldalio.Core.IO
         /// The description argument is the MEDIUM caption resource, not a phase description.
         /// </summary>
         private static readonly TaskPropertyDefinition m_Phase =
-            new TaskPropertyDefinition("PHASE", Resources.PHASE_PROPERTY_CAPTION, Resources.MEDIUM_PROPERTY_CAPTION, TaskPropertyType.EnumerationValue);
+            new TaskPropertyDefinition("PHASE", Resources.PHASE_PROPERTY_CAPTION, Resources.MEDIUM_PROPERTY_CAPTION, TaskPropertyType.String);
         #endregion
 
         #endregion

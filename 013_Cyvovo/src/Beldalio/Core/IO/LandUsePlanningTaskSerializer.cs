@@ -9,6 +9,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Beldalio.Core.IO.Properties;
 
 using Configuration = Cyvovo.Beldalio.Core.Configuration;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -32,7 +33,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "PlanType",
             Resources.LandUsePlanning_PlanType_PROPERTY_CAPTION,
             Resources.LandUsePlanning_PlanType_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
         /// <summary>
@@ -43,7 +44,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "Standard",
             Resources.LandUsePlanning_Standard_PROPERTY_CAPTION,
             Resources.LandUsePlanning_Standard_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
         /// <summary>
@@ -55,7 +56,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "PossiblePlanTypes",
             Resources.LandUsePlanning_PossiblePlanType_PROPERTY_CAPTION,
             Resources.LandUsePlanning_PossiblePlanTypes_PROPERTY_DESCRIPTION,
-            TaskPropertyType.STRING_LIST,
+            TaskPropertyType.StringList,
             false);
 
         /// <summary>
@@ -67,63 +68,63 @@ namespace Cyvovo.Beldalio.Core.IO
             "AllInstancesMeasuringMethod",
             Resources.LandUsePlanning_ALI_MeasuringMethod_PROPERTY_CAPTION,
             Resources.LandUsePlanning_ALI_MeasuringMethod_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
         private static readonly TaskPropertyDefinition m_AllInstancesAccuracy = new TaskPropertyDefinition(
             "AllInstancesAccuracy",
             Resources.LandUsePlanning_ALI_Accuracy_PROPERTY_CAPTION,
             Resources.LandUsePlanning_ALI_Accuracy_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
         private static readonly TaskPropertyDefinition m_AllInstancesVerticalLevel = new TaskPropertyDefinition(
             "AllInstancesVerticalLevel",
             Resources.LandUsePlanning_ALI_VerticalLevel_PROPERTY_CAPTION,
             Resources.LandUsePlanning_ALI_VerticalLevel_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
         private static readonly TaskPropertyDefinition m_AllInstancesDateOfUpdate = new TaskPropertyDefinition(
             "AllInstancesDateOfUpdate",
             Resources.LandUsePlanning_ALI_DateOfUpdate_PROPERTY_CAPTION,
             Resources.LandUsePlanning_ALI_DateOfUpdate_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
         private static readonly TaskPropertyDefinition m_AllInstancesDateOfDigitisation = new TaskPropertyDefinition(
             "DateOfDigitisation",
             Resources.LandUsePlanning_ALI_DateOfDigitisation_PROPERTY_CAPTION,
             Resources.LandUsePlanning_ALI_DateOfDigitisation_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
         private static readonly TaskPropertyDefinition m_AllInstancesPlanId = new TaskPropertyDefinition(
             "AllInstancesPlanId",
             Resources.LandUsePlanning_ALI_PlanId_PROPERTY_CAPTION,
             Resources.LandUsePlanning_ALI_PlanId_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
         private static readonly TaskPropertyDefinition m_AllInstancesCountry = new TaskPropertyDefinition(
             "AllInstancesCountry",
             Resources.LandUsePlanning_ALI_Country_PROPERTY_CAPTION,
             Resources.LandUsePlanning_ALI_Country_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
         private static readonly TaskPropertyDefinition m_AllInstancesCounty = new TaskPropertyDefinition(
             "AllInstancesCounty",
             Resources.LandUsePlanning_ALI_County_PROPERTY_CAPTION,
             Resources.LandUsePlanning_ALI_Country_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
         private static readonly TaskPropertyDefinition m_AllInstancesMunicipality = new TaskPropertyDefinition(
             "AllInstancesMunicipality",
             Resources.LandUsePlanning_ALI_Municipality_PROPERTY_CAPTION,
             Resources.LandUsePlanning_ALI_Municipality_PROPERTY_DESCRIPTION,
-            TaskPropertyType.SHORT_STRING,
+            TaskPropertyType.String,
             true);
 
 

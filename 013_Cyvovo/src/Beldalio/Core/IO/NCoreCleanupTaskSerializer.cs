@@ -1,3 +1,4 @@
+using Cyvovo.Novapoint.Core;
 namespace Cyvovo.Beldalio.Core.IO
 {
     /// <summary>
@@ -18,7 +19,7 @@ namespace Cyvovo.Beldalio.Core.IO
 
         protected override TaskTypeDefinition InitializeDefinition()
         {
-            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Properties.Resources.CALCBASIS_CLEANUP_PROPERTY_DESCRIPTION, TaskPropertyType.QuadriSelectionEx);
+            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Properties.Resources.CALCBASIS_CLEANUP_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, new TaskPropertyDefinition[] { m_CalculationBasisPropertyDefinition });
         }

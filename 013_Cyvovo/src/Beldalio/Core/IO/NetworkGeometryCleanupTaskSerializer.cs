@@ -1,3 +1,4 @@
+using Cyvovo.Novapoint.Core;
 namespace Cyvovo.Beldalio.Core.IO
 {
     /// <summary>
@@ -20,13 +21,13 @@ namespace Cyvovo.Beldalio.Core.IO
 
         protected override TaskTypeDefinition InitializeDefinition()
         {
-            m_methodListDefinition = new TaskPropertyDefinition(METHOD_LIST_PROPERTY, Properties.Resources.CLEANUP_METHOD_LIST_CAPTION, Properties.Resources.CLEANUP_METHOD_LIST_DESCRIPTION, TaskPropertyType.TemplateStringEx);
+            m_methodListDefinition = new TaskPropertyDefinition(METHOD_LIST_PROPERTY, Properties.Resources.CLEANUP_METHOD_LIST_CAPTION, Properties.Resources.CLEANUP_METHOD_LIST_DESCRIPTION, TaskPropertyType.String);
             // Stored as an attached file, so its value is a file rather than a plain string; it is
             // read back through the attachment path.
-            m_methodsTemplateFilePropertyDefinition = new TaskPropertyDefinition(METHOD_LIST_TEMPLATE_PROPERTY, Properties.Resources.DOCUMENTATION_PROPERTY_CAPTION, Properties.Resources.DOCUMENTATION_PROPERTY_DESCRIPTION, TaskPropertyType.QTFile);
+            m_methodsTemplateFilePropertyDefinition = new TaskPropertyDefinition(METHOD_LIST_TEMPLATE_PROPERTY, Properties.Resources.DOCUMENTATION_PROPERTY_CAPTION, Properties.Resources.DOCUMENTATION_PROPERTY_DESCRIPTION, TaskPropertyType.Attachment);
             m_NetElementSelectionPropDef = new TaskPropertyDefinition(NETELEMENT_PROPERTY, 
                 Properties.Resources.REPORTEXPORT_NETELEMENTSELECTION_PROPERTY_CAPTION, 
-                Properties.Resources.REPORTEXPORT_NETELEMENTSELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.QuadriSelection);
+                Properties.Resources.REPORTEXPORT_NETELEMENTSELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION,
                 ConfigurationResources.NetworkCleanup_16,
                 new TaskPropertyDefinition[] { m_methodListDefinition, m_methodsTemplateFilePropertyDefinition, m_NetElementSelectionPropDef }

@@ -1,5 +1,6 @@
 using Cyvovo.Core;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -19,7 +20,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "NETELEMENTSSELECTION",
             Resources.NetworkTopology_NetElementsSelection_PROPERTY_CAPTION,
             Resources.NetworkTopology_NetElementsSelection_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection, false);
+            TaskPropertyType.NormalInputQuery, false);
         
         /// <summary>
         /// This is the date stored for the task; it is unrelated to the task type definition

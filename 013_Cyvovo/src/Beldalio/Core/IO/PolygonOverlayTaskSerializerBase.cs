@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -98,12 +99,12 @@ namespace Cyvovo.Beldalio.Core.IO
         }
 
         static private readonly TaskPropertyDefinition m_PolygonLayerAPropDef = new TaskPropertyDefinition("PolygonLayerA", Properties.Resources.PolygonLayerA_PropertyCaption,
-                                                                                                     Properties.Resources.PolygonLayerA_PropertyDescription, TaskPropertyType.QuadriSelection);
+                                                                                                     Properties.Resources.PolygonLayerA_PropertyDescription, TaskPropertyType.NormalInputQuery);
         static private readonly TaskPropertyDefinition m_PolygonLayerBPropDef = new TaskPropertyDefinition("PolygonLayerB", Properties.Resources.PolygonLayerB_PropertyCaption,
-                                                                                                     Properties.Resources.PolygonLayerB_PropertyDescription, TaskPropertyType.QuadriSelection);
+                                                                                                     Properties.Resources.PolygonLayerB_PropertyDescription, TaskPropertyType.NormalInputQuery);
         static private readonly TaskPropertyDefinition m_BooleanOperationPropDef = new TaskPropertyDefinition("BooleanOperation", Properties.Resources.BooleanOperationCaption,
                                                                                                      Properties.Resources.BooleanOperationDescription, GetPolygonBooleanOperationEnumValues(), true);
         static private readonly TaskPropertyDefinition m_StoredOnFeatureIdPropDef = new TaskPropertyDefinition("StoredOnFeatureId", Properties.Resources.StoredOnFeatureCaption,
-                                                                                                     Properties.Resources.StoredOnFeatureDescription, TaskPropertyType.TaskRelation, true);
+                                                                                                     Properties.Resources.StoredOnFeatureDescription, TaskPropertyType.TaskRelationStrongSingle, true);
     }
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -13,12 +14,12 @@ namespace Cyvovo.Beldalio.Core.IO
         /// <summary>
         /// Each rule kind is its own multi-file attachment property shared by all instances.
         /// </summary>
-        protected static readonly TaskPropertyDefinition ConversionRulesPropDef = new TaskPropertyDefinition("PROJECTCONVERSIONRULES", Properties.Resources.PROJECT_CONVERSION_RULES_PROPERTY_CAPTION, Properties.Resources.PROJECT_CONVERSION_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.QTMultipleFile, true);
-        protected static readonly TaskPropertyDefinition DrawingRulesPropDef = new TaskPropertyDefinition("PROJECTDRAWINGRULES", Properties.Resources.PROJECT_DRAWING_RULES_PROPERTY_CAPTION, Properties.Resources.PROJECT_DRAWING_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.QTMultipleFile, true);
-        protected static readonly TaskPropertyDefinition LayerMappingRulesPropDef = new TaskPropertyDefinition("LAYERMAPPINGRULES", Properties.Resources.PROJECT_LAYER_MAPPING_RULES_PROPERTY_CAPTION, Properties.Resources.PROJECT_LAYER_MAPPING_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.QTMultipleFile, true);
-        protected static readonly TaskPropertyDefinition ProjectTemplatesPropDef = new TaskPropertyDefinition("PROJECTTEMPLATES", Properties.Resources.PROJECT_TEMPLATES_PROPERTY_CAPTION, Properties.Resources.PROJECT_TEMPLATES_PROPERTY_DESCRIPTION, TaskPropertyType.QTMultipleFile, true);
+        protected static readonly TaskPropertyDefinition ConversionRulesPropDef = new TaskPropertyDefinition("PROJECTCONVERSIONRULES", Properties.Resources.PROJECT_CONVERSION_RULES_PROPERTY_CAPTION, Properties.Resources.PROJECT_CONVERSION_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
+        protected static readonly TaskPropertyDefinition DrawingRulesPropDef = new TaskPropertyDefinition("PROJECTDRAWINGRULES", Properties.Resources.PROJECT_DRAWING_RULES_PROPERTY_CAPTION, Properties.Resources.PROJECT_DRAWING_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
+        protected static readonly TaskPropertyDefinition LayerMappingRulesPropDef = new TaskPropertyDefinition("LAYERMAPPINGRULES", Properties.Resources.PROJECT_LAYER_MAPPING_RULES_PROPERTY_CAPTION, Properties.Resources.PROJECT_LAYER_MAPPING_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
+        protected static readonly TaskPropertyDefinition ProjectTemplatesPropDef = new TaskPropertyDefinition("PROJECTTEMPLATES", Properties.Resources.PROJECT_TEMPLATES_PROPERTY_CAPTION, Properties.Resources.PROJECT_TEMPLATES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
 
-        protected static readonly TaskPropertyDefinition AutoCheckRulesPropDef = new TaskPropertyDefinition("AUTOCHECKRULES", Properties.Resources.AUTO_CHECK_RULES_PROPERTY_CAPTION, Properties.Resources.AUTO_CHECK_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.QTMultipleFile, true);
+        protected static readonly TaskPropertyDefinition AutoCheckRulesPropDef = new TaskPropertyDefinition("AUTOCHECKRULES", Properties.Resources.AUTO_CHECK_RULES_PROPERTY_CAPTION, Properties.Resources.AUTO_CHECK_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
 
         /// <summary>
         /// Not used by the setters below; they take the attachment folder path instead.

@@ -1,4 +1,5 @@
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -22,7 +23,7 @@ namespace Cyvovo.Beldalio.Core.IO
 
     protected override TaskTypeDefinition InitializeDefinition()
     {
-      m_SelectionPropertyDefinition = new TaskPropertyDefinition("SELECTION", Resources.SELECTION_PROPERTY_CAPTION, Resources.SELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+      m_SelectionPropertyDefinition = new TaskPropertyDefinition("SELECTION", Resources.SELECTION_PROPERTY_CAPTION, Resources.SELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
       // Keeping the property definition here for backwards compatibility reasons
       m_FeatureShapeRequestDefinition = new TaskPropertyDefinition("FEATURESHAPEREQUEST", "Feature shape request", "Feature shape request", TaskPropertyType.String);

@@ -2,6 +2,7 @@ using System;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using System.Drawing;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -30,7 +31,7 @@ namespace Cyvovo.Beldalio.Core.IO
         "MaterialTypeAttributeId",
         Resources.MaterialTypeAttributeId_PROPERTY_CAPTION,
         Resources.MaterialTypeAttributeId_PROPERTY_DESCRIPTION,
-        TaskPropertyType.AttributeId);
+        TaskPropertyType.Integer);
 
     /// <summary>
     /// MaterialType is declared as AttributeId but read and written as an integer below.
@@ -39,25 +40,25 @@ namespace Cyvovo.Beldalio.Core.IO
         "MaterialType",
         Resources.MaterialType_PROPERTY_CAPTION,
         Resources.MaterialType_PROPERTY_DESCRIPTION,
-        TaskPropertyType.AttributeId);
+        TaskPropertyType.Integer);
 
     private static readonly TaskPropertyDefinition m_MaterialClassificationAttributeIdPropDef = new TaskPropertyDefinition(
         "MaterialClassificationAttributeId",
         Resources.MaterialClassificationAttributeId_PROPERTY_CAPTION,
         Resources.MaterialClassificationAttributeId_PROPERTY_DESCRIPTION,
-        TaskPropertyType.AttributeId);
+        TaskPropertyType.Integer);
 
     private static readonly TaskPropertyDefinition m_MaterialClassificationPropDef = new TaskPropertyDefinition(
         "MaterialClassification",
         Resources.MaterialClassification_PROPERTY_CAPTION,
         Resources.MaterialClassification_PROPERTY_DESCRIPTION,
-        TaskPropertyType.AttributeId);
+        TaskPropertyType.Integer);
 
     private static readonly TaskPropertyDefinition m_FollowSurfacePropDef = new TaskPropertyDefinition(
         "FollowSurface",
         Resources.FollowSurface_PROPERTY_CAPTION,
         Resources.FollowSurface_PROPERTY_DESCRIPTION,
-        TaskPropertyType.SurfaceSelection);
+        TaskPropertyType.NormalInputQuery);
 
     /// <summary>
     /// Initializes a new instance of the <see cref="SubSurfaceTaskSerializer"/> class.

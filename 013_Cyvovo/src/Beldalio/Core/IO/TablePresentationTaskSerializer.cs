@@ -1,4 +1,5 @@
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -85,7 +86,7 @@ namespace Cyvovo.Beldalio.Core.IO
         "ReportingRuleFile",
         Resources.ReportingRuleFile_PropertyCaption,
         Resources.ReportingRuleFile_PropertyDescription,
-        TaskPropertyType.File, false, true // this file added by the user. don't allow deep copy
+        TaskPropertyType.Attachment, false, true // this file added by the user. don't allow deep copy
         );
 
     /// <summary>
@@ -101,7 +102,7 @@ namespace Cyvovo.Beldalio.Core.IO
         "SELECTION",
         Resources.Selection_PropertyCaption,
         Resources.Selection_PropertyDescription,
-        TaskPropertyType.Selection, true, true);
+        TaskPropertyType.NormalInputQuery, true, true);
 
     /// <summary>
     /// Returns the name of the file used for styling the table in browser.
@@ -135,7 +136,7 @@ namespace Cyvovo.Beldalio.Core.IO
         "ReportingHtmlStyle",
         Resources.ReportingHtmlStyle_PropertyCaption,
         Resources.ReportingHtmlStyle_PropertyDescription,
-        TaskPropertyType.File, false, true // this file added by the user. don't allow deep copy
+        TaskPropertyType.Attachment, false, true // this file added by the user. don't allow deep copy
         );
 
     /// <summary>
@@ -171,7 +172,7 @@ namespace Cyvovo.Beldalio.Core.IO
         "ReportingBackupResultFile",
         Resources.ReportingBackupResultFile_PropertyCaption,
         Resources.ReportingBackupResultFile_PropertyDescription,
-        TaskPropertyType.File, false, false
+        TaskPropertyType.Attachment, false, false
         );
 
     /// <summary>

@@ -7,6 +7,7 @@ using Cyvovo.Core;
 using Cyvovo.Core.Math;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Beldalio.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -337,13 +338,13 @@ namespace Cyvovo.Beldalio.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_ResultFeaturesPropDef =
             new TaskPropertyDefinition("RESULT_FEATURES", Resources.TERRAINSHAPING_RESULT_FEATURES_CAPTION,
-                Resources.TERRAINSHAPING_RESULT_FEATURES_DESCRIPTION, TaskPropertyType.Selection);
+                Resources.TERRAINSHAPING_RESULT_FEATURES_DESCRIPTION, TaskPropertyType.ResultQuery);
 
         /// <summary>
         /// User Defined Order For Overlapping Instances Property Definition
         /// </summary>
         private static readonly TaskPropertyDefinition m_UserDefinedOrderForOverlappingInstances = new TaskPropertyDefinition("SURFACEPATCHSETTINGS.BUILDSETTINGS.UserDefinedOrderForOverlappingInstances", Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION, Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION,
-        TaskPropertyType.Text);
+        TaskPropertyType.String);
 
         /// <summary>
         /// Task Priotization PropertyDefinition
@@ -366,7 +367,7 @@ namespace Cyvovo.Beldalio.Core.IO
         /// User Defined Order For Overlapping TASK Basis Property Definition
         /// </summary>
         private static readonly TaskPropertyDefinition m_UserDefinedOrderForOverlappingTaskBasis = new TaskPropertyDefinition("USERDEFINEDORDERFOROVERLAPPINGTASKSBASIS", Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION, Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION,
-        TaskPropertyType.Text, false);
+        TaskPropertyType.String, false);
 
         /// <summary>
         /// Describes if the priorities for the Selection type are the same or not
@@ -382,7 +383,7 @@ namespace Cyvovo.Beldalio.Core.IO
         /// </summary>
         protected static readonly TaskPropertyDefinition m_InputFeaturesPropDef =
             new TaskPropertyDefinition("INPUTFEATURES", Resources.INPUTFEATURES_3D_PROPERTY_CAPTION,
-                Resources.INPUTFEATURES_3D_PROPERTY_DESCRIPTION, TaskPropertyType.Surface);
+                Resources.INPUTFEATURES_3D_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
 
         /// <summary>
@@ -397,19 +398,19 @@ namespace Cyvovo.Beldalio.Core.IO
         /// </summary>
         protected static readonly TaskPropertyDefinition m_MediumTextPropDef =
             new TaskPropertyDefinition("MEDIUMTEXT", Resources.MEDIUM_PROPERTY_CAPTION,
-             Resources.MEDIUM_PROPERTY_DESCRIPTION, TaskPropertyType.Text, true);
+             Resources.MEDIUM_PROPERTY_DESCRIPTION, TaskPropertyType.String, true);
 
         /// <summary>
         /// Phase property definition
         /// </summary>
         protected static readonly TaskPropertyDefinition m_PhasePropDef =
             new TaskPropertyDefinition("PHASE", Resources.PHASE_PROPERTY_CAPTION,
-                Resources.PHASE_PROPERTY_DESCRIPTION, TaskPropertyType.Text, true);
+                Resources.PHASE_PROPERTY_DESCRIPTION, TaskPropertyType.String, true);
 
         /// <summary>
         /// GenericProperties property definition
         /// </summary>
-        private static readonly TaskPropertyDefinition m_GenericProperties = new TaskPropertyDefinition("GenericProperties", Resources.GENERIC_PROPERTY_CAPTION, Resources.GENERIC_PROPERTY_DESCRIPTION, TaskPropertyType.Text);
+        private static readonly TaskPropertyDefinition m_GenericProperties = new TaskPropertyDefinition("GenericProperties", Resources.GENERIC_PROPERTY_CAPTION, Resources.GENERIC_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
         /// <summary>
         /// The property definition of the task Contour Line Step.

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 // ReSharper disable once CheckNamespace
 namespace Cyvovo.Beldalio.Core.IO
@@ -31,12 +32,12 @@ namespace Cyvovo.Beldalio.Core.IO
         "TextureFile",
         "Old Texture File",
         "This property is deprecated. Use TextureFiles instead",
-        TaskPropertyType.File, false, false);
+        TaskPropertyType.Attachment, false, false);
     private static readonly TaskPropertyDefinition m_TextureFilesPropertyDefinition = new TaskPropertyDefinition(
         "TextureFiles",
         Resources.TEXTURE_FILES_PROPERTY_CAPTION,
         Resources.TEXTURE_FILES_PROPERTY_DESCRIPTION,
-        TaskPropertyType.FileCollection, true, true);
+        TaskPropertyType.AttachmentList, true, true);
 
     /// <summary>
     /// Gets the name of the texture file.

@@ -1,5 +1,6 @@
 using System;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -19,7 +20,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "CALCBASIS_TRENCH",
            Resources.CALCBASIS_TRENCH_PROPERTY_CAPTION,
            Resources.CALCBASIS_TRENCH_PROPERTY_DESCRIPTION,
-            TaskPropertyType.MultiSelection, true);
+            TaskPropertyType.NormalInputQuery, true);
 
         /// <summary>
         /// Illustration objects definition, stored under "ILLUSTRATIONOBJECTS_TRENCH". It is a
@@ -29,7 +30,7 @@ namespace Cyvovo.Beldalio.Core.IO
             "ILLUSTRATIONOBJECTS_TRENCH",
             Resources.ILLUSTRATIONOBJECTS_TRENCH_PROPERTY_CAPTION,
             Resources.ILLUSTRATIONOBJECTS_TRENCH_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection, true);
+            TaskPropertyType.NormalInputQuery, true);
         #endregion
 
         #region Construction

@@ -5,6 +5,7 @@ using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Beldalio.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -19,7 +20,7 @@ namespace Cyvovo.Beldalio.Core.IO
         public const string TAG = "TrenchDesign";
 
         // ReSharper disable once InconsistentNaming
-        private static readonly TaskPropertyDefinition m_ConnectedRoadTasksPropDef = new TaskPropertyDefinition("CONNECTEDROAD TASKS", Resources.CONNECTEDROADTASKS_PROPERTY_CAPTION, Resources.CONNECTEDROADTASKS_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelations, true);
+        private static readonly TaskPropertyDefinition m_ConnectedRoadTasksPropDef = new TaskPropertyDefinition("CONNECTEDROAD TASKS", Resources.CONNECTEDROADTASKS_PROPERTY_CAPTION, Resources.CONNECTEDROADTASKS_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrong, true);
 
         /// <summary>
         /// Property defintiion of the task Medium
@@ -33,7 +34,7 @@ namespace Cyvovo.Beldalio.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_MediumText =
             new TaskPropertyDefinition("MEDIUMTEXT", Resources.MEDIUM_PROPERTY_CAPTION,
-                Resources.MEDIUM_PROPERTY_DESCRIPTION, TaskPropertyType.Text, true);
+                Resources.MEDIUM_PROPERTY_DESCRIPTION, TaskPropertyType.String, true);
 
         /// <summary>
         /// Property containing the current version.

@@ -5,6 +5,7 @@ using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Beldalio.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -212,12 +213,12 @@ namespace Cyvovo.Beldalio.Core.IO
         /// <summary>
         /// ConnectedTunnelTask Task Property definition.
         /// </summary>
-        private static readonly TaskPropertyDefinition m_ConnectedTunnelTaskPropDef = new TaskPropertyDefinition("ConnectedTunnelTask", Resources.ConnectedTunnelTask_PROPERTY_CAPTION, Resources.ConnectedTunnelTask_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelation, true);
+        private static readonly TaskPropertyDefinition m_ConnectedTunnelTaskPropDef = new TaskPropertyDefinition("ConnectedTunnelTask", Resources.ConnectedTunnelTask_PROPERTY_CAPTION, Resources.ConnectedTunnelTask_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrongSingle, true);
 
         /// <summary>
         /// ConnectedShiftLogTask Task Property definition.
         /// </summary>
-        private static readonly TaskPropertyDefinition m_ConnectedShiftLogTaskPropDef = new TaskPropertyDefinition("ConnectedShiftLogTask", Resources.ConnectedShiftLogTask_PROPERTY_CAPTION, Resources.ConnectedShiftLogTask_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelations, true);
+        private static readonly TaskPropertyDefinition m_ConnectedShiftLogTaskPropDef = new TaskPropertyDefinition("ConnectedShiftLogTask", Resources.ConnectedShiftLogTask_PROPERTY_CAPTION, Resources.ConnectedShiftLogTask_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrong, true);
 
         /// <summary>
         /// GeologyAndRockSupport From Profile Task Property definition.
@@ -237,12 +238,12 @@ namespace Cyvovo.Beldalio.Core.IO
         /// <summary>
         /// GeologyAndRockSupport ConnectedMergeRegistrationId Task Property definition.
         /// </summary>
-        private static readonly TaskPropertyDefinition m_ConnectedMergeRegistrationIdTaskPropDef = new TaskPropertyDefinition("ConnectedMergeRegistrationTask", Resources.ConnectedMergeRegistrationIdTask_PROPERTY_CAPTION, Resources.ConnectedMergeRegistrationIdTask_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelation, false);
+        private static readonly TaskPropertyDefinition m_ConnectedMergeRegistrationIdTaskPropDef = new TaskPropertyDefinition("ConnectedMergeRegistrationTask", Resources.ConnectedMergeRegistrationIdTask_PROPERTY_CAPTION, Resources.ConnectedMergeRegistrationIdTask_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrongSingle, false);
 
         /// <summary>
         /// TunnelGeologyAndRockSupport ImportPath Property definition.
         /// </summary>
-        private static readonly TaskPropertyDefinition m_ImportPathTaskPropDef = new TaskPropertyDefinition("ImportPathTask", Resources.ImportPathTask_PROPERTY_CAPTION, Resources.ImportPathTask_PROPERTY_DESCRIPTION, TaskPropertyType.Text, true);
+        private static readonly TaskPropertyDefinition m_ImportPathTaskPropDef = new TaskPropertyDefinition("ImportPathTask", Resources.ImportPathTask_PROPERTY_CAPTION, Resources.ImportPathTask_PROPERTY_DESCRIPTION, TaskPropertyType.String, true);
         #endregion task properties
     }
 }

@@ -4,6 +4,7 @@ using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Beldalio.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -79,7 +80,7 @@ namespace Cyvovo.Beldalio.Core.IO
         /// <summary>
         /// ConnectedTunnelTask Task Property definition.
         /// </summary>
-        private static readonly TaskPropertyDefinition m_ConnectedTunnelTaskPropDef = new TaskPropertyDefinition("ConnectedTunnelTask", Resources.ConnectedTunnelTask_PROPERTY_CAPTION, Resources.ConnectedTunnelTask_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelation, true);
+        private static readonly TaskPropertyDefinition m_ConnectedTunnelTaskPropDef = new TaskPropertyDefinition("ConnectedTunnelTask", Resources.ConnectedTunnelTask_PROPERTY_CAPTION, Resources.ConnectedTunnelTask_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrongSingle, true);
 
         #endregion task properties
     }

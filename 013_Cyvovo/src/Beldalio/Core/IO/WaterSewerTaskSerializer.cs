@@ -4,6 +4,7 @@ using Cyvovo.Core.UI.Utils;
 using System.Collections.ObjectModel;
 using DrawingImage = System.Drawing.Image;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -42,7 +43,7 @@ namespace Cyvovo.Beldalio.Core.IO
         /// The key contains a space, so code that looks this property up by key has to match it
         /// exactly.
         /// </summary>
-        private static readonly TaskPropertyDefinition m_ConnectedTrenchTasksPropDef = new TaskPropertyDefinition("CONNECTEDTRENCH TASKS", Resources.CONNECTEDTRENCHTASKS_PROPERTY_CAPTION, Resources.CONNECTEDTRENCHTASKS_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationsCollection, true);
+        private static readonly TaskPropertyDefinition m_ConnectedTrenchTasksPropDef = new TaskPropertyDefinition("CONNECTEDTRENCH TASKS", Resources.CONNECTEDTRENCHTASKS_PROPERTY_CAPTION, Resources.CONNECTEDTRENCHTASKS_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrong, true);
         private static readonly TaskPropertyDefinition m_UserDefinedOrderForOverlappingTaskBasis = new TaskPropertyDefinition("USERDEFINEDORDERFOROVERLAPPINGTASKSBASIS", Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION, Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION, TaskPropertyType.String, false);
         private static readonly TaskPropertyDefinition m_UserDefinedOrderForOverlappingTaskTrench = new TaskPropertyDefinition("USERDEFINEDORDERFOROVERLAPPINGTASKSTRENCH", Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION, Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION, TaskPropertyType.String, false);
 

@@ -32,7 +32,7 @@ namespace Cyvovo.Novapoint.Core.IO
                                     new TaskPropertyEnumValue((int)CreationModes.SelectedFeatureType, Resources.CreationMode_SelectedFeatureType),
                                     new TaskPropertyEnumValue((int)CreationModes.ConnectToExisting, Resources.CreationMode_ConnectToExisting)
                                    }, true);
-        private static readonly TaskPropertyDefinition m_QuadriXmlFeatureTemplatePropDef = new TaskPropertyDefinition("QUADRI_XML_FEATURE_TEMPLATE", Resources.QuadriXmlTemplateFile_PROPERTY_CAPTION, Resources.QuadriXmlTemplateFile_PROPERTY_DESCRIPTION, TaskPropertyType.File, false, false);
+        private static readonly TaskPropertyDefinition m_QuadriXmlFeatureTemplatePropDef = new TaskPropertyDefinition("QUADRI_XML_FEATURE_TEMPLATE", Resources.QuadriXmlTemplateFile_PROPERTY_CAPTION, Resources.QuadriXmlTemplateFile_PROPERTY_DESCRIPTION, TaskPropertyType.Attachment, false, false);
         private static readonly TaskPropertyDefinition m_NetworkFeaturesToBeCopiedPropDef = new TaskPropertyDefinition("NETWORK_FEATURES_TO_BE_COPIED", Resources.NETWORK_FEATURES_TO_BE_COPIED_PROPERTY_CAPTION, Resources.NETWORK_FEATURES_TO_BE_COPIED_PROPERTY_DESCRIPTION, TaskPropertyType.IntegerList, false);
 
         private static readonly TaskPropertyDefinition m_GenericProperties = new TaskPropertyDefinition("GenericProperties", Resources.GENERIC_PROPERTY_CAPTION, Resources.GENERIC_PROPERTY_DESCRIPTION, TaskPropertyType.String);

@@ -36,7 +36,7 @@ namespace Cyvovo.Novapoint.Core.IO
                 "INPUTFEATURESSELECTION",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.INPUTFEATURES_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.INPUTFEATURES_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Selection);
+                TaskPropertyType.NormalInputQuery);
 
         protected static readonly TaskPropertyDefinition LinksAddedPropDef =
             new TaskPropertyDefinition(

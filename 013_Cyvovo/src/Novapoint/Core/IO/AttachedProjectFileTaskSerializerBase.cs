@@ -13,11 +13,11 @@ namespace Cyvovo.Novapoint.Core.IO
 
         /// <summary>The task property definition for main external file</summary>
         private static readonly TaskPropertyDefinition m_MainProjectFilePropDef = new TaskPropertyDefinition(
-            "MainProjectFile", Properties.Resources.GEN_PROPERTY_CAPTION, Properties.Resources.GEN_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentFile, true);
+            "MainProjectFile", Properties.Resources.GEN_PROPERTY_CAPTION, Properties.Resources.GEN_PROPERTY_DESCRIPTION, TaskPropertyType.Attachment, true);
 
         /// <summary>The task property definition for the list of external references</summary>
         private static readonly TaskPropertyDefinition m_MiscProjectFilesPropDef = new TaskPropertyDefinition(
-            "MiscProjectFiles", Properties.Resources.MISC_PROJECTFILES_PROPERTY_CAPTION, Properties.Resources.MISC_PROJECTFILES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentFileList, true);
+            "MiscProjectFiles", Properties.Resources.MISC_PROJECTFILES_PROPERTY_CAPTION, Properties.Resources.MISC_PROJECTFILES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
 
         // Hidden property that is used to track whether this task is from existing design or a newly created one. Default false
         private static readonly TaskPropertyDefinition m_IsFromExistingTaskPropDef = new TaskPropertyDefinition("IsFromExisting",

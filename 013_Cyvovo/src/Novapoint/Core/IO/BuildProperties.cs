@@ -20,35 +20,35 @@ namespace Cyvovo.Novapoint.Core.IO
         private const String ISMANUAL_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.ISMANUAL";
         private static readonly TaskPropertyDefinition m_IsManualPropertyDefinition =
            new TaskPropertyDefinition(ISMANUAL_PROPERTY, Resources.IsManualCalc_PROPERTY_CAPTION,
-           Resources.IsManualCalc_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+           Resources.IsManualCalc_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String USEADDINGPOINTALONGLINE_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USEADDINGPOINTALONGLINE";
         private static readonly TaskPropertyDefinition m_UseAddingPointAlongLinePropertyDefinition =
             new TaskPropertyDefinition(USEADDINGPOINTALONGLINE_PROPERTY, Resources.UseAddPointAlongLine_PROPERTY_CAPTION,
-            Resources.UseAddPointAlongLine_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.UseAddPointAlongLine_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String USEBREAKLINES_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USEBREAKLINES";
         private static readonly TaskPropertyDefinition m_UseBreaklinesPropertyDefinition =
            new TaskPropertyDefinition(USEBREAKLINES_PROPERTY, Resources.UseBreaklines_PROPERTY_CAPTION,
-           Resources.UseBreaklines_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+           Resources.UseBreaklines_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String CONTOURLINES_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.CONTOURLINES";
         private static readonly TaskPropertyDefinition m_ContourLinesPropertyDefinition =
            new TaskPropertyDefinition(CONTOURLINES_PROPERTY, Resources.CONTOURLINES_PROPERTY_CAPTION,
-           Resources.CONTOURLINES_PROPERTY_DESCRIPTION, TaskPropertyType.SelectionList);
+           Resources.CONTOURLINES_PROPERTY_DESCRIPTION, TaskPropertyType.ResultQuery);
         private const String BREAKLINES3D_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.BREAKLINES3D";
         private static readonly TaskPropertyDefinition m_BreakLines3DPropertyDefinition =
            new TaskPropertyDefinition(BREAKLINES3D_PROPERTY, Resources.BreakLines3D_PROPERTY_CAPTION,
-           Resources.BreakLines3D_PROPERTY_DESCRIPTION, TaskPropertyType.SelectionList);
+           Resources.BreakLines3D_PROPERTY_DESCRIPTION, TaskPropertyType.ResultQuery);
         private const String USEHOLES_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USEHOLES";
         private static readonly TaskPropertyDefinition m_UseHolesPropertyDefinition =
            new TaskPropertyDefinition(USEHOLES_PROPERTY, Resources.UseHoles_PROPERTY_CAPTION,
-           Resources.UseHoles_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+           Resources.UseHoles_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String USEHOLES2D_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USEHOLES2D";
         private static readonly TaskPropertyDefinition m_Use2DHolesPropertyDefinition =
            new TaskPropertyDefinition(USEHOLES2D_PROPERTY, Resources.Use2dHoles_PROPERTY_CAPTION,
-           Resources.Use2dHoles_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+           Resources.Use2dHoles_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String USEBOUNDARY2D_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USEBOUNDARY2D";
         private static readonly TaskPropertyDefinition m_Use2DBoundaryPropertyDefinition =
            new TaskPropertyDefinition(USEBOUNDARY2D_PROPERTY, Resources.Use2dBoundary_PROPERTY_CAPTION,
-           Resources.Use2dBoundary_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+           Resources.Use2dBoundary_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String USERDEFINEDORDERFOROVERLAPPINGSURFACES = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USERDEFINEDORDERFOROVERLAPPINGSURFACES";
         private static readonly TaskPropertyDefinition m_UserDefinedOrderForOverlappingSurfaces = 
             new TaskPropertyDefinition(USERDEFINEDORDERFOROVERLAPPINGSURFACES, Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION,
@@ -57,18 +57,18 @@ namespace Cyvovo.Novapoint.Core.IO
         private const String USEOUTERBOUNDARIES_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USEOUTERBOUNDARIES";
         private static readonly TaskPropertyDefinition m_UseOuterBoundariesPropertyDefinition =
             new TaskPropertyDefinition(USEOUTERBOUNDARIES_PROPERTY, Resources.UseOuterBoundary_PROPERTY_CAPTION,
-            Resources.UseOuterBoundary_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.UseOuterBoundary_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String USEPOINTS_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USEPOINTS";
         private const String FILLSMALLHOLES_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.FILLSMALLHOLES";
         private const String USEEDGESFROMOTHERSURFACESASBREAKLINES_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USEEDGESFROMOTHERSURFACESASBREAKLINES";
         private const String USEPOINTSFROMLINES_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USEPOINTSFROMLINES";
         private static readonly TaskPropertyDefinition m_UsePointsFromLinesPropertyDefinition =
             new TaskPropertyDefinition(USEPOINTSFROMLINES_PROPERTY, Resources.UsePointsFromLines_PROPERTY_CAPTION,
-            Resources.UsePointsFromLines_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.UsePointsFromLines_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String USEPOINTSFROMOTHERSURFACES_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.USEPOINTSFROMOTHERSURFACES";
         private static readonly TaskPropertyDefinition m_UsePointsFromOtherSurfacesPropertyDefinition =
            new TaskPropertyDefinition(USEPOINTSFROMOTHERSURFACES_PROPERTY, Resources.UseDataFromSurfaces_PROPERTY_CAPTION,
-           Resources.UseDataFromSurfaces_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+           Resources.UseDataFromSurfaces_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         /// <summary>
         /// This key text is kept exactly as written, mixed case included, because saved tasks are
         /// looked up by it.
@@ -76,7 +76,7 @@ namespace Cyvovo.Novapoint.Core.IO
         private const String USEADDPOINTBYINTERPOLATION_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.UseAddPointByInterpolation";
         private static readonly TaskPropertyDefinition m_UseAddPointByInterpolationPropertyDefinition =
             new TaskPropertyDefinition(USEADDPOINTBYINTERPOLATION_PROPERTY, Resources.UseAddPointByInterpolation_PROPERTY_CAPTION,
-            Resources.UseAddPointByInterpolation_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.UseAddPointByInterpolation_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         /// <summary>
         /// The stored key text is not derived from the property name. Keep it as written so saved
         /// values are still found.
@@ -84,45 +84,45 @@ namespace Cyvovo.Novapoint.Core.IO
         private const String USEADDPOINTCONTINUOUSFALL_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.CONTINIOUSFALL";
         private static readonly TaskPropertyDefinition m_UseAddPointByDescendingFlowPropertyDefinition =
             new TaskPropertyDefinition(USEADDPOINTCONTINUOUSFALL_PROPERTY, Resources.UseAddPointByDescendingFlow_PROPERTY_CAPTION,
-            Resources.UseAddPointByDescendingFlow_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.UseAddPointByDescendingFlow_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String KEEPTINFROMOTHERSURFACES_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.KEEPTINFROMOTHERSURFACES";
         private static readonly TaskPropertyDefinition m_KeepTinFromOtherSurfacesPropertyDefinition =
             new TaskPropertyDefinition(KEEPTINFROMOTHERSURFACES_PROPERTY, Resources.KeepTinFromOtherSurfaces_PROPERTY_CAPTION,
-            Resources.KeepTinFromOtherSurfaces_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.KeepTinFromOtherSurfaces_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String OVERLAPPINGTINMODEL_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.OVERLAPPINGTINMODEL";
         private const String CUTMODELISHIGEST_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.CUTMODELISHIGEST";
         private static readonly TaskPropertyDefinition m_CutModelsHigestSurfacePropertyDefinition =
             new TaskPropertyDefinition(CUTMODELISHIGEST_PROPERTY, Resources.m_CutModelsHighestSurface_PROPERTY_CAPTION,
-            Resources.m_CutModelsHigestSurface_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.m_CutModelsHigestSurface_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String CUTMODELISBESTQUALITY_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.CUTMODELISBESTQUALITY";
         private static readonly TaskPropertyDefinition m_CutModelsBestQualityPropertyDefinition =
             new TaskPropertyDefinition(CUTMODELISBESTQUALITY_PROPERTY, Resources.m_CutModelsBestQuality_PROPERTY_CAPTION,
-            Resources.m_CutModelsBestQuality_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.m_CutModelsBestQuality_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String CUTMODELISLOWEST_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.CUTMODELISLOWEST";
         private static readonly TaskPropertyDefinition m_CutModelsLowestSurfacePropertyDefinition =
             new TaskPropertyDefinition(CUTMODELISLOWEST_PROPERTY, Resources.m_CutModelsLowestSurface_PROPERTY_CAPTION,
-            Resources.m_CutModelsLowestSurface_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.m_CutModelsLowestSurface_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String KEEPOBJECTTYPESFROMINPUT_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.KEEPOBJECTTYPESFROMINPUT";
         private static readonly TaskPropertyDefinition m_KeepObjectTypesFromInputPropertyDefinition =
             new TaskPropertyDefinition(KEEPOBJECTTYPESFROMINPUT_PROPERTY, Resources.KeepObjectTypesFromInput_PROPERTY_CAPTION,
-            Resources.KeepObjectTypesFromInput_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.KeepObjectTypesFromInput_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String EDITLIST_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.EDITLIST";
         private static readonly TaskPropertyDefinition m_RepriotizeFeatureListPropertyDefinition =
             new TaskPropertyDefinition(EDITLIST_PROPERTY, Resources.EditList_PROPERTY_CAPTION,
-            Resources.EditList_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+            Resources.EditList_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private static readonly TaskPropertyDefinition m_UsePointsPropertyDefinition =
            new TaskPropertyDefinition(USEPOINTS_PROPERTY, Resources.UsePoints_PROPERTY_CAPTION,
-           Resources.UsePoints_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+           Resources.UsePoints_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String CROSSINGBREAKLINESMETHOD_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.CROSSINGBREAKLINESMETHOD";
         private static readonly TaskPropertyDefinition m_CrossingBreaklinesMethodPropertyDefinition =
             new TaskPropertyDefinition(CROSSINGBREAKLINESMETHOD_PROPERTY, Resources.CrossingBreaklinesMethod_PROPERTY_CAPTION,
-            Resources.CrossingBreaklinesMethod_PROPERTY_DESCRIPTION, TaskPropertyType.IntegerCombobox);
+            Resources.CrossingBreaklinesMethod_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
         private static readonly TaskPropertyDefinition m_FillSmallHolesPropertyDefinition =
            new TaskPropertyDefinition(FILLSMALLHOLES_PROPERTY, Resources.FILLSMALLHOLES_PROPERTY_CAPTION,
-           Resources.FILLSMALLHOLES_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+           Resources.FILLSMALLHOLES_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private static readonly TaskPropertyDefinition m_UseEdgesFromOtherSurfacesAsBreaklinesPropertyDefinition =
            new TaskPropertyDefinition(USEEDGESFROMOTHERSURFACESASBREAKLINES_PROPERTY, Resources.UseEdgesFromOtherSurfacesAsBreaklines_PROPERTY_CAPTION,
-           Resources.UseEdgesFromOtherSurfacesAsBreaklines_PROPERTY_DESCRIPTION, TaskPropertyType.BooleanList);
+           Resources.UseEdgesFromOtherSurfacesAsBreaklines_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private const String MINHOLEDISTANCEMETHOD_PROPERTY = "SURFACEPATCHSETTINGS.BUILDSETTINGS.MINHOLEDISTANCEMETHOD";
         /// <summary>
         /// Unlike the boolean and selection settings, this definition is built from a measurement

@@ -23,24 +23,24 @@ namespace Cyvovo.Novapoint.Core.IO
         /// The key strings passed to each definition are what stored tasks are matched on. Renaming
         /// one orphans the values already saved under it.
         /// </summary>
-        private static readonly TaskPropertyDefinition m_FirstSurfaceQueryPropDef = new TaskPropertyDefinition("FirstInputSurfaceSelection", Properties.Resources.CALC_INTERSECION_FIRST_INPUTSURFACEQUERY_PROPERTY_CAPTION, Properties.Resources.CALC_INTERSECION_FIRST_INPUTSURFACEQUERY_PROPERTY_DESCRIPTION, TaskPropertyType.Selection, true, true);
-        private static readonly TaskPropertyDefinition m_SecondSurfaceQueryPropDef = new TaskPropertyDefinition("SecondInputSurfaceSelection", Properties.Resources.CALC_INTERSECTION_SECOND_INPUTSURFACEQUERY_PROPERTY_CAPTION, Properties.Resources.CALC_INTERSECTION_SECOND_INPUTSURFACEQUERY_PROPERTY_DESCRIPTION, TaskPropertyType.Selection, true, true);
+        private static readonly TaskPropertyDefinition m_FirstSurfaceQueryPropDef = new TaskPropertyDefinition("FirstInputSurfaceSelection", Properties.Resources.CALC_INTERSECION_FIRST_INPUTSURFACEQUERY_PROPERTY_CAPTION, Properties.Resources.CALC_INTERSECION_FIRST_INPUTSURFACEQUERY_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery, true, true);
+        private static readonly TaskPropertyDefinition m_SecondSurfaceQueryPropDef = new TaskPropertyDefinition("SecondInputSurfaceSelection", Properties.Resources.CALC_INTERSECTION_SECOND_INPUTSURFACEQUERY_PROPERTY_CAPTION, Properties.Resources.CALC_INTERSECTION_SECOND_INPUTSURFACEQUERY_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery, true, true);
         /// <summary>
         /// Medium is kept twice: as an attribute enum value here and as free text in MEDIUMTEXT.
         /// The two are read and written independently.
         /// </summary>
-        private static readonly TaskPropertyDefinition m_Medium = new TaskPropertyDefinition("MEDIUM", Properties.Resources.MEDIUM_PROPERTY_CAPTION, Properties.Resources.MEDIUM_PROPERTY_DESCRIPTION, TaskPropertyType.AttributeEnum, false);
+        private static readonly TaskPropertyDefinition m_Medium = new TaskPropertyDefinition("MEDIUM", Properties.Resources.MEDIUM_PROPERTY_CAPTION, Properties.Resources.MEDIUM_PROPERTY_DESCRIPTION, TaskPropertyType.Integer, false);
         private static readonly TaskPropertyDefinition m_MediumText = new TaskPropertyDefinition("MEDIUMTEXT", Properties.Resources.MEDIUM_PROPERTY_CAPTION, Properties.Resources.MEDIUM_PROPERTY_DESCRIPTION, TaskPropertyType.String, false);
         private static readonly TaskPropertyDefinition m_Phase = new TaskPropertyDefinition("PHASE", Properties.Resources.PHASE_PROPERTY_CAPTION, Properties.Resources.PHASE_PROPERTY_DESCRIPTION, TaskPropertyType.String, false);
 
-        private static readonly TaskPropertyDefinition m_IntersectionFeatureTypePropDef = new TaskPropertyDefinition("INTERSECTIONFEATURETYPE", Properties.Resources.VOLUMECREATOR_INTERSECTION_FEATURETYPE_CAPTION, Properties.Resources.VOLUMECREATOR_INTERSECTION_FEATURETYPE_DESCRIPTION, TaskPropertyType.AttributeEnum, true);
+        private static readonly TaskPropertyDefinition m_IntersectionFeatureTypePropDef = new TaskPropertyDefinition("INTERSECTIONFEATURETYPE", Properties.Resources.VOLUMECREATOR_INTERSECTION_FEATURETYPE_CAPTION, Properties.Resources.VOLUMECREATOR_INTERSECTION_FEATURETYPE_DESCRIPTION, TaskPropertyType.Integer, true);
         /// <summary>
         /// Unlike the other definitions this one is protected and not readonly, so a derived class
         /// can replace it. The reference is an absolute file path handled through the attachment
         /// methods of the base class.
         /// </summary>
         protected static TaskPropertyDefinition m_IntersectionGeneralAttributeFilePropDef = new TaskPropertyDefinition("INTERSECTIONGENERALATTRIBUTEFILE", Properties.Resources.VOLUMECREATOR_INTERSECTION_GENERALATTRIBUTE_FILE_PROPERTY_CAPTION, Properties.Resources.VOLUMECREATOR_INTERSECTION_GENERALATTRIBUTE_FILE_PROPERTY_DESCRIPTION,
-          TaskPropertyType.AbsoluteFileReference, false, true);
+          TaskPropertyType.Attachment, false, true);
 
         /// <summary>
         /// The stored keys say COMPARISON for the first input and BASE for the second. Keep that

@@ -22,7 +22,7 @@ namespace Cyvovo.Novapoint.Core.IO
 			CALCBASIS_PROPNAME,
 			Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
 			Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION,
-			TaskPropertyType.SELECTION,
+			TaskPropertyType.NormalInputQuery,
 			true);
 
 		/// <summary>
@@ -32,14 +32,14 @@ namespace Cyvovo.Novapoint.Core.IO
 			CALCBASIS_PROPNAME,
 			Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
 			Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION,
-			TaskPropertyType.STRING,
+			TaskPropertyType.String,
 			true);
 
 		private static readonly TaskPropertyDefinition m_IllustrationObjectsPropDef = new TaskPropertyDefinition(
 			"ILLUSTRATIONOBJECTS",
 			Novapoint.Core.IO.Properties.Resources.ILLUSTRATIONOBJECTS_PROPERTY_CAPTION,
 			Novapoint.Core.IO.Properties.Resources.ILLUSTRATIONOBJECTS_PROPERTY_DESCRIPTION,
-			TaskPropertyType.CREATION_STRING,
+			TaskPropertyType.NormalInputQuery,
 			true);
 
 		/// <summary>

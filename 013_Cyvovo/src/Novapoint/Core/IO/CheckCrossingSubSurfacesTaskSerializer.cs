@@ -19,12 +19,12 @@ namespace Cyvovo.Novapoint.Core.IO
     /// Upper and lower surfaces are separate selections, and the stored keys fix which one is
     /// which.
     /// </summary>
-    protected static readonly TaskPropertyDefinition m_UpperSubSurfacePropDef = new TaskPropertyDefinition("UPPERSUBSURFACE", Properties.Resources.CheckCrossingSubSurfaces_UPPERSUBSURFACE_PROPERTY_CAPTION, Properties.Resources.CheckCrossingSubSurfaces_UPPERSUBSURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
-    protected static readonly TaskPropertyDefinition m_LowerSubSurfacePropDef = new TaskPropertyDefinition("LOWERSUBSURFACE", Properties.Resources.CheckCrossingSubSurfaces_LOWERSUBSURFACE_PROPERTY_CAPTION, Properties.Resources.CheckCrossingSubSurfaces_LOWERSUBSURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+    protected static readonly TaskPropertyDefinition m_UpperSubSurfacePropDef = new TaskPropertyDefinition("UPPERSUBSURFACE", Properties.Resources.CheckCrossingSubSurfaces_UPPERSUBSURFACE_PROPERTY_CAPTION, Properties.Resources.CheckCrossingSubSurfaces_UPPERSUBSURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
+    protected static readonly TaskPropertyDefinition m_LowerSubSurfacePropDef = new TaskPropertyDefinition("LOWERSUBSURFACE", Properties.Resources.CheckCrossingSubSurfaces_LOWERSUBSURFACE_PROPERTY_CAPTION, Properties.Resources.CheckCrossingSubSurfaces_LOWERSUBSURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
     /// <summary>
     /// Uses the same key and resource texts as the borehole input of CheckRockModelTaskSerializer.
     /// </summary>
-    protected static readonly TaskPropertyDefinition m_InputBoreHolesPropDef = new TaskPropertyDefinition("INPUTBOREHOLES", Properties.Resources.CheckRockModel_INPUTBOREHOLES_PROPERTY_CAPTION, Properties.Resources.CheckRockModel_INPUTBOREHOLES_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+    protected static readonly TaskPropertyDefinition m_InputBoreHolesPropDef = new TaskPropertyDefinition("INPUTBOREHOLES", Properties.Resources.CheckRockModel_INPUTBOREHOLES_PROPERTY_CAPTION, Properties.Resources.CheckRockModel_INPUTBOREHOLES_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
     /// <summary>
     /// A length value, so it takes part in unit conversion. The key is mixed case, unlike its
     /// neighbours, and must stay exactly as written.

@@ -165,11 +165,11 @@ namespace Cyvovo.Novapoint.Core.IO
             this.m_PointsPropertyDefinition = new TaskPropertyDefinition(POINTS_PROPERTY,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.POINTS_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.POINTS_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Selection);
+                TaskPropertyType.NormalInputQuery);
             this.m_GroundSurfacePropertyDefinition = new TaskPropertyDefinition(GROUNDSURFACE_PROPERTY,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.GROUNDSURFACE_CHECKQUALITY_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources
-                    .GROUNDSURFACE_CHECKQUALITY_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+                    .GROUNDSURFACE_CHECKQUALITY_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
             this.m_TolerancePropertyDefinition = new TaskPropertyDefinition(TOLERANCE_PROPERTY,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.TOLERANCE_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.TOLERANCE_PROPERTY_DESCRIPTION,

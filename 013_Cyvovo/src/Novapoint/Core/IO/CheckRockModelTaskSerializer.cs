@@ -15,11 +15,11 @@ namespace Cyvovo.Novapoint.Core.IO
     /// </summary>
     public const string TAG = "GeoSuiteCheckRockModel";
 
-    protected static readonly TaskPropertyDefinition m_InputRockSurfacePropDef = new TaskPropertyDefinition("INPUTROCKSURFACE", Properties.Resources.CheckRockModel_INPUTROCKSURFACE_PROPERTY_CAPTION, Properties.Resources.CheckRockModel_INPUTROCKSURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+    protected static readonly TaskPropertyDefinition m_InputRockSurfacePropDef = new TaskPropertyDefinition("INPUTROCKSURFACE", Properties.Resources.CheckRockModel_INPUTROCKSURFACE_PROPERTY_CAPTION, Properties.Resources.CheckRockModel_INPUTROCKSURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
     /// <summary>
     /// Same key and resource texts as the borehole input of CheckCrossingSubSurfacesTaskSerializer.
     /// </summary>
-    protected static readonly TaskPropertyDefinition m_InputBoreHolesPropDef = new TaskPropertyDefinition("INPUTBOREHOLES", Properties.Resources.CheckRockModel_INPUTBOREHOLES_PROPERTY_CAPTION, Properties.Resources.CheckRockModel_INPUTBOREHOLES_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+    protected static readonly TaskPropertyDefinition m_InputBoreHolesPropDef = new TaskPropertyDefinition("INPUTBOREHOLES", Properties.Resources.CheckRockModel_INPUTBOREHOLES_PROPERTY_CAPTION, Properties.Resources.CheckRockModel_INPUTBOREHOLES_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
     /// <summary>
     /// A length value subject to unit conversion. The mixed-case key must stay exactly as written.
     /// </summary>

@@ -10,7 +10,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// The key SELECTION is inherited from the base class, so it is shared with any other
         /// serializer that uses it.
         /// </summary>
-        private static readonly TaskPropertyDefinition m_SelectionPropertyDefinition = new TaskPropertyDefinition(SELECTION, Resources.SELECTION_PROPERTY_CAPTION, Resources.SELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.QUADRI_SELECTION);
+        private static readonly TaskPropertyDefinition m_SelectionPropertyDefinition = new TaskPropertyDefinition(SELECTION, Resources.SELECTION_PROPERTY_CAPTION, Resources.SELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
         /// <summary>
         /// Gets or sets the quadri selection property.

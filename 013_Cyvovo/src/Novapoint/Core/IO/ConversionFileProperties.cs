@@ -19,7 +19,7 @@ namespace Cyvovo.Novapoint.Core.IO
 			"ConversionFileToMakeResult",
 			Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_CAPTION,
 			Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_DESCRIPTION,
-			TaskPropertyType.FILE,
+			TaskPropertyType.Attachment,
 			true);
 
 		public string ConversionFileToMakeResult
@@ -39,7 +39,7 @@ namespace Cyvovo.Novapoint.Core.IO
 			"ConversionFileToGetInput",
 			Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOGETINPUT_PROPERTY_CAPTION,
 			Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOGETINPUT_PROPERTY_DESCRIPTION,
-			TaskPropertyType.FILE,
+			TaskPropertyType.Attachment,
 			true);
 
 		public string ConversionFileToGetInput

@@ -102,7 +102,7 @@ namespace Cyvovo.Novapoint.Core.IO
             this.m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Selection);
+                TaskPropertyType.NormalInputQuery);
 
             // Gen comes first and the calculation basis second in the property array.
             return new TaskTypeDefinition(TAG, this.NAME, this.DESCRIPTION, new[]

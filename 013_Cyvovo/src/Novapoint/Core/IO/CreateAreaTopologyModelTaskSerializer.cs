@@ -134,17 +134,17 @@ namespace Cyvovo.Novapoint.Core.IO
             this.m_CurveFeature = new TaskPropertyDefinition(CURVE_FEATURE_PROPERTY,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.CURVE_FEATURE_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties
-                    .Resources.CURVE_FEATURE_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+                    .Resources.CURVE_FEATURE_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
             this.m_SurfaceFeature = new TaskPropertyDefinition(SURFACE_FEATURE_PROPERTY,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.SURFACE_FEATURE_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources
-                    .SURFACE_FEATURE_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+                    .SURFACE_FEATURE_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
             // Unlike curve and surface, the result is typed CreateFeature, not Selection.
             this.m_ResultFeature = new TaskPropertyDefinition(RESULT_FEATURE_PROPERTY,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.RESULT_FEATURE_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties
                     .Resources.RESULT_FEATURE_PROPERTY_DESCRIPTION,
-                TaskPropertyType.CreateFeature);
+                TaskPropertyType.ResultQuery);
             // The array order is curve, surface, result.
             return new TaskTypeDefinition(TAG, this.NAME, this.DESCRIPTION, new[]
             {

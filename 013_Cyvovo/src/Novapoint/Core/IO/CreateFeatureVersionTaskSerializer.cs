@@ -123,7 +123,7 @@ namespace Cyvovo.Novapoint.Core.IO
             this.m_Features = new TaskPropertyDefinition(FEATURE_TO_CREATE_VERSION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.FEATURE_TO_CREATE_VERSION_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties
-                    .Resources.FEATURE_TO_CREATE_VERSION_DESCRIPTION, TaskPropertyType.Selection);
+                    .Resources.FEATURE_TO_CREATE_VERSION_DESCRIPTION, TaskPropertyType.ResultQuery);
 
             // The array order is name, date, features.
             return new TaskTypeDefinition(TAG, this.NAME, this.DESCRIPTION, new[]

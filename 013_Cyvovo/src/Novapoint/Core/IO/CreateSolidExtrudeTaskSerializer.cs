@@ -132,86 +132,86 @@ namespace Cyvovo.Novapoint.Core.IO
             SHAPEFORM,
             Resources.EXTRUDE_SHAPEFORM_PROPERTY_CAPTION,
             Resources.EXTRUDE_SHAPEFORM_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Int);
+            TaskPropertyType.Integer);
 
             m_ShapeLocationDefintion = new TaskPropertyDefinition(
             SHAPELOCATION,
            Resources.EXTRUDE_SHAPELOCATION_PROPERTY_CAPTION,
            Resources.EXTRUDE_SHAPELOCATION_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Int);
+            TaskPropertyType.Integer);
 
             m_SelectedSolidType = new TaskPropertyDefinition(
             SELECTEDSOLIDTYPE,
            Resources.EXTRUDE_SOLIDFEATURETYPE_PROPERTY_CAPTION,
            Resources.EXTRUDE_SOLIDFEATURETYPE_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Int);
+            TaskPropertyType.Integer);
 
             m_ReferenceSurfaceGridOrTin = new TaskPropertyDefinition(
             FEATURETOFOLLOWFEATUREGRIDORTIN,
            Resources.EXTRUDE_FEATURETOFOLLOWTINORGRID_PROPERTY_CAPTION,
            Resources.EXTRUDE_FEATURETOFOLLOWTINORGRID_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Bool);
+            TaskPropertyType.Boolean);
 
             m_ReferencePoint = new TaskPropertyDefinition(
             FEATURETOFOLLOWPOINT,
             Resources.EXTRUDE_FEATURETOFOLLOWPOINT_PROPERTY_CAPTION,
            Resources.EXTRUDE_FEATURETOFOLLOWPOINT_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Bool);
+            TaskPropertyType.Boolean);
 
             m_SufaceToFollowSelected = new TaskPropertyDefinition(
             SURFACETOFOLLOWFEATURE,
             Resources.EXTRUDE_FEATURETOFOLLOWSELECTED_PROPERTY_CAPTION,
             Resources.EXTRUDE_FEATURETOFOLLOWSELECTED_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Bool);
+            TaskPropertyType.Boolean);
 
             m_ExtrudeToLowestTerrainPoint = new TaskPropertyDefinition(
             EXTRUDETOLOWESTTERRAINPOINT,
             Resources.EXTRUDE_LOWESTTERRAINPOINT_PROPERTY_CAPTION,
             Resources.EXTRUDE_LOWESTTERRAINPOINT_PROPERTY_DESCRIPTION,
-             TaskPropertyType.Bool);
+             TaskPropertyType.Boolean);
 
             m_modifyInputFeature = new TaskPropertyDefinition(
             MODIFYINPUTFEATURE,
             Resources.EXTRUDE_MODIFY_INPUT_FEATURES_PROPERTY_CAPTION,
             Resources.EXTRUDE_MODIFY_INPUT_FEATURES_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Bool);
+                TaskPropertyType.Boolean);
 
             m_isHole = new TaskPropertyDefinition(
             ISHOLE,
             Resources.EXTRUDE_ISHOLENABLED_PROPERTY_CAPTION,
             Resources.EXTRUDE_ISHOLENABLED_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Bool);
+                TaskPropertyType.Boolean);
 
             m_isOuterFigure = new TaskPropertyDefinition(ISOUTERMEASUREMENTS,
             Resources.EXTRUDE_OUTERDIMENTION_PROPERTY_CAPTION,
             Resources.EXTRUDE_OUTERDIMENTION_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Bool);
+                TaskPropertyType.Boolean);
 
             m_isPoint = new TaskPropertyDefinition(ISPOINT,
             Resources.EXTRUDE_ISINPUTFEATUREPOINTGEOMETRY_PROPERTY_CAPTION,
             Resources.EXTRUDE_ISINPUTFEATUREPOINTGEOMETRY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Bool);
+                TaskPropertyType.Boolean);
 
             m_isCurve = new TaskPropertyDefinition(ISCURVE,
            Resources.EXTRUDE_ISINPUTFEATURECURVEGEOMETRY_PROPERTY_CAPTION,
            Resources.EXTRUDE_ISINPUTFEATURECURVEGEOMETRY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Bool);
+                TaskPropertyType.Boolean);
 
             m_isSurface = new TaskPropertyDefinition(ISSURFACE,
            Resources.EXTRUDE_ISINPUTFEATURESURFACEGEOMETRY_PROPERTY_CAPTION,
            Resources.EXTRUDE_ISINPUTFEATURESURFACEGEOMETRY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Bool);
+                TaskPropertyType.Boolean);
 
             m_isPolygon = new TaskPropertyDefinition(ISPOLYGON,
            Resources.EXTRUDE_ISINPUTFEATUREPOLYGONGEOMETRY_PROPERTY_CAPTION,
            Resources.EXTRUDE_ISINPUTFEATUREPOLYGONGEOMETRY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Bool);
+                TaskPropertyType.Boolean);
 
             m_isMultiSurface = new TaskPropertyDefinition(
             ISMULTISURFACE,
             Resources.EXTRUDE_ISINPUTFEATUREMULTISURFACEGEOMETRY_PROPERTY_CAPTION,
             Resources.EXTRUDE_ISINPUTFEATUREMULTISURFACEGEOMETRY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Bool);
+                TaskPropertyType.Boolean);
 
             // Medium alone passes false for the caption-as-header flag, while its text twin passes
             // true.
@@ -219,7 +219,7 @@ namespace Cyvovo.Novapoint.Core.IO
             MEDIUM,
                 Resources.MEDIUM_PROPERTY_CAPTION,
                 Resources.MEDIUM_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Int, useCaptionAsParameterHeader: false);
+                TaskPropertyType.Integer, useCaptionAsParameterHeader: false);
 
             // MediumText reuses the Medium caption and description, so both properties show the
             // same labels. They differ only in value type (String here, Int for Medium) and in the
@@ -241,13 +241,13 @@ namespace Cyvovo.Novapoint.Core.IO
             SELECTED_CURVE_FEATURE,
             Resources.EXTRUDE_SELECTEDINPUTFEATURES_PROPERTY_CAPTION,
            Resources.EXTRUDE_SELECTEDINPUTFEATURES_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection);
+            TaskPropertyType.NormalInputQuery);
 
             m_SurfaceToFollowFeature = new TaskPropertyDefinition(
             SURFACE_TO_FOLLOW_FEATURE,
             Resources.EXTRUDE_SURFACE_TO_FOLLOW_PROPERTY_CAPTION,
             Resources.EXTRUDE_SURFACE_TO_FOLLOW_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection);
+            TaskPropertyType.NormalInputQuery);
 
             // This key is written inline rather than as a constant. It is still a stored key, so
             // keep this literal unchanged and consistent with any other place that reads it.

@@ -181,7 +181,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
             m_SelectedCurveFeatureDefition = new TaskPropertyDefinition(SELECTED_CURVE_FEATURE,
                 SWEEP_ISINPUTFEATURECURVEGEOMETRY_PROPERTY_CAPTION, SWEEP_ISINPUTFEATURECURVEGEOMETRY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Selection);
+                TaskPropertyType.NormalInputQuery);
 
             
             // Medium keeps a numeric code and MediumText keeps a text value. Both show the same
@@ -246,13 +246,13 @@ namespace Cyvovo.Novapoint.Core.IO
             m_AutomaticShapeValueTable = new TaskPropertyDefinition(AUTOMATIC_TABLE_SHAPE_PROPERTY,
                 AUTOMATIC_UI_SHAPE_TABLE_PROPERTY_CAPTION,
                 AUTOMATIC_UI_SHAPE_TABLE_PROPERTY_DESCRIPTION,
-                TaskPropertyType.AttributeValue,
+                TaskPropertyType.StringList,
                 false);
 
             m_AutomaticLocationValueTable = new TaskPropertyDefinition(AUTOMATIC_TABLE_LOCATION_PROPERTY,
                 AUTOMATIC_UI_LOCATION_TABLE_PROPERTY_CAPTION,
                 AUTOMATIC_UI_LOCATION_TABLE_PROPERTY_DESCRIPTION,
-                TaskPropertyType.AttributeValue,
+                TaskPropertyType.StringList,
                 false);
             
              // material mapping

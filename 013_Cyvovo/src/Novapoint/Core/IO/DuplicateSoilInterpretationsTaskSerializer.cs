@@ -15,12 +15,12 @@ namespace Cyvovo.Novapoint.Core.IO
     /// </summary>
     public const string TAG = "GeoSuiteDuplicateSoilInterpretations";
 
-    protected static readonly TaskPropertyDefinition m_InputBoreHolesPropDef = new TaskPropertyDefinition("INPUTBOREHOLES", Properties.Resources.DuplicateSoilInterpretations_INPUTBOREHOLES_PROPERTY_CAPTION, Properties.Resources.DuplicateSoilInterpretations_INPUTBOREHOLES_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+    protected static readonly TaskPropertyDefinition m_InputBoreHolesPropDef = new TaskPropertyDefinition("INPUTBOREHOLES", Properties.Resources.DuplicateSoilInterpretations_INPUTBOREHOLES_PROPERTY_CAPTION, Properties.Resources.DuplicateSoilInterpretations_INPUTBOREHOLES_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
     /// <summary>
     /// The stored key reads LATERCLASSIFICATION, not LAYER. It must stay as written or saved values
     /// will no longer be found.
     /// </summary>
-    private static readonly TaskPropertyDefinition m_LayerClassificationCodePropDef = new TaskPropertyDefinition("LATERCLASSIFICATION", Properties.Resources.DuplicateSoilInterpretations_LAYERCLASSIFICATION_PROPERTY_CAPTION, Properties.Resources.DuplicateSoilInterpretations_LAYERCLASSIFICATION_PROPERTY_DESCRIPTION, TaskPropertyType.AttributeEnum, true);
+    private static readonly TaskPropertyDefinition m_LayerClassificationCodePropDef = new TaskPropertyDefinition("LATERCLASSIFICATION", Properties.Resources.DuplicateSoilInterpretations_LAYERCLASSIFICATION_PROPERTY_CAPTION, Properties.Resources.DuplicateSoilInterpretations_LAYERCLASSIFICATION_PROPERTY_DESCRIPTION, TaskPropertyType.Integer, true);
     /// <summary>
     /// This flag sits alongside the single classification code in LayerClassification.
     /// </summary>

@@ -12,8 +12,8 @@ namespace Cyvovo.Novapoint.Core.IO
         public const string TAG = "ExportAsBaseline";
         private const string OUTPUT_MODEL_FILE = "OUTPUT_MODEL_FILE";
         private const string IS_APPROVED = "IS_APPROVED";
-        static TaskPropertyDefinition m_outputModelFileDef = new TaskPropertyDefinition(OUTPUT_MODEL_FILE, Resources.ExportAsBaseline_OUTPUT_MODEL_FILE_CAP, Resources.ExportAsBaseline_OUTPUT_MODEL_FILE_DES, TaskPropertyType.STRING);
-        static TaskPropertyDefinition m_isApprovedDef = new TaskPropertyDefinition(IS_APPROVED, Resources.ExportAsBaseline_IS_APPROVED_CAP, Resources.ExportAsBaseline_IS_APPROVED_DES, TaskPropertyType.BOOLEAN);
+        static TaskPropertyDefinition m_outputModelFileDef = new TaskPropertyDefinition(OUTPUT_MODEL_FILE, Resources.ExportAsBaseline_OUTPUT_MODEL_FILE_CAP, Resources.ExportAsBaseline_OUTPUT_MODEL_FILE_DES, TaskPropertyType.String);
+        static TaskPropertyDefinition m_isApprovedDef = new TaskPropertyDefinition(IS_APPROVED, Resources.ExportAsBaseline_IS_APPROVED_CAP, Resources.ExportAsBaseline_IS_APPROVED_DES, TaskPropertyType.Boolean);
 
         /// <summary>
         /// The definition is built before the base constructor runs, which is why SetupDefinition

@@ -29,7 +29,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private TaskPropertyDefinition m_Filename =
             new TaskPropertyDefinition("FILE_NAME", Resources.FileNames_PROPERTY_CAPTION,
-                                       TaskPropertyType.EncodedString);
+                                       TaskPropertyType.String);
         public string FileName
         {
             get => GetStringProperty( m_Filename ) ?? string.Empty;
@@ -37,9 +37,9 @@ namespace Cyvovo.Novapoint.Core.IO
         }
 
         private TaskPropertyDefinition m_ConversionFile =
-            new TaskPropertyDefinition("CONVERSION_FILE", Resources.Conversionfiles_PROPERTY_CAPTION, TaskPropertyType.EncodedString);
+            new TaskPropertyDefinition("CONVERSION_FILE", Resources.Conversionfiles_PROPERTY_CAPTION, TaskPropertyType.String);
         private TaskPropertyDefinition m_ConversionFilesLocation =
-            new TaskPropertyDefinition("CONVERSION_FILES_LOCATION", Resources.Conversionfiles_PROPERTY_CAPTION, TaskPropertyType.EncodedString);
+            new TaskPropertyDefinition("CONVERSION_FILES_LOCATION", Resources.Conversionfiles_PROPERTY_CAPTION, TaskPropertyType.String);
 
         public bool CreateConvertedModelInToCrs
         {
@@ -62,7 +62,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
         private TaskPropertyDefinition m_Format =
             new TaskPropertyDefinition("FORMAT", Resources.FileFormat_PROPERTY_CAPTION,
-                                       TaskPropertyType.EncodedString);
+                                       TaskPropertyType.String);
         public string Format
         {
             get => GetStringProperty( m_Format ) ?? string.Empty;
@@ -71,7 +71,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
         private TaskPropertyDefinition m_SelectionQuery =
             new TaskPropertyDefinition("FEATURES_TO_EXPORT", Resources.ExportSelection_PROPERTY_CAPTION,
-                                       TaskPropertyType.Selection);
+                                       TaskPropertyType.NormalInputQuery);
 
         /// <summary>
         /// This is a second Selection property, stored under its own key next to the export
@@ -79,7 +79,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private TaskPropertyDefinition m_SegmentationQuery =
             new TaskPropertyDefinition("SEGMENTATION_FEATURES", Resources.Segmentation_PROPERTY_CAPTION,
-                                       TaskPropertyType.Selection);
+                                       TaskPropertyType.NormalInputQuery);
 
         public QuadriSelection SelectionQuery
         {
@@ -99,7 +99,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private TaskPropertyDefinition m_AdapterOptions =
             new TaskPropertyDefinition("ADAPTER_OPTIONS", Resources.AdapterOptions_PROPERTY_CAPTION, "",
-                                       TaskPropertyType.EncodedString);
+                                       TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_HasCoordinateTransformation =
             new TaskPropertyDefinition("HAS_COORDINATE_TRANSFORMATION",
@@ -119,49 +119,49 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private readonly TaskPropertyDefinition m_FromProjected =
             new TaskPropertyDefinition("FROM_HORIZONTAL", Resources.ExportFromHorizontal_PROPERTY_CAPTION,
-                                       Resources.FromHorizontal_PROPERTY_DESCRIPTION, TaskPropertyType.Long);
+                                       Resources.FromHorizontal_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
 
         private readonly TaskPropertyDefinition m_FromVertical =
             new TaskPropertyDefinition("FROM_VERTICAL", Resources.ExportFromVertical_PROPERTY_CAPTION,
-                                       Resources.FromVertical_PROPERTY_DESCRIPTION, TaskPropertyType.Long);
+                                       Resources.FromVertical_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
 
         private readonly TaskPropertyDefinition m_FromCompound =
             new TaskPropertyDefinition("FROM_COMPOUND", Resources.ModelCompound_PROPERTY_CAPTION,
-                                       Resources.FromCompound_PROPERTY_DESCRIPTION, TaskPropertyType.Long);
+                                       Resources.FromCompound_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
 
         private readonly TaskPropertyDefinition m_FromCrsPackages =
             new TaskPropertyDefinition("FROM_CRS_PACKAGES", Resources.ModelCrsPackages_PROPERTY_CAPTION,
-                                       Resources.FromCrsPackages_DESCRIPTION, TaskPropertyType.EncodedString);
+                                       Resources.FromCrsPackages_DESCRIPTION, TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_FromCrsLibrary =
             new TaskPropertyDefinition("FROM_CRS_LIBRARY", Resources.ModelCrsLibrary_PROPERTY_CAPTION,
-                                       Resources.FromCrsLibrary_DESCRIPTION, TaskPropertyType.EncodedString);
+                                       Resources.FromCrsLibrary_DESCRIPTION, TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_FromCrs =
             new TaskPropertyDefinition("FROM_CRS", Resources.ModelCrs_PROPERTY_CAPTION,
-                                       Resources.FromCrs_Description, TaskPropertyType.EncodedString);
+                                       Resources.FromCrs_Description, TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_ToProjected =
             new TaskPropertyDefinition("TO_HORIZONTAL", Resources.ExportToHorizontal_PROPERTY_CAPTION,
-                                       Resources.ToHorizontal_PROPERTY_DESCRIPTION, TaskPropertyType.Long);
+                                       Resources.ToHorizontal_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
 
         private readonly TaskPropertyDefinition m_ToVertical =
             new TaskPropertyDefinition("TO_VERTICAL", Resources.ExportToVertical_PROPERTY_CAPTION,
-                                       Resources.ToVertical_PROPERTY_DESCRIPTION, TaskPropertyType.Long);
+                                       Resources.ToVertical_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
 
         private readonly TaskPropertyDefinition m_ToCompound =
             new TaskPropertyDefinition("TO_COMPOUND", Resources.ExportToCompound_PROPERTY_CAPTION,
-                                       Resources.ToCompound_PROPERTY_DESCRIPTION, TaskPropertyType.Long);
+                                       Resources.ToCompound_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
 
         private readonly TaskPropertyDefinition m_CrsPackages =
             new TaskPropertyDefinition("CRS_PACKAGES", Resources.FileCrsPackages_PROPERTY_CAPTION,
-                                       Resources.CrsPackages_DESCRIPTION, TaskPropertyType.EncodedString);
+                                       Resources.CrsPackages_DESCRIPTION, TaskPropertyType.String);
         private readonly TaskPropertyDefinition m_ToCrsLibrary =
             new TaskPropertyDefinition("TO_CRS_LIBRARY", Resources.ToCrsLibrary_PROPERTY_CAPTION,
-                                       Resources.CrsLibrary_DESCRIPTION, TaskPropertyType.EncodedString);
+                                       Resources.CrsLibrary_DESCRIPTION, TaskPropertyType.String);
         private readonly TaskPropertyDefinition m_ToCrs =
             new TaskPropertyDefinition("TO_CRS", Resources.FileCrs_PROPERTY_CAPTION,
-                                       Resources.FileCrs_PROPERTY_CAPTION, TaskPropertyType.EncodedString);
+                                       Resources.FileCrs_PROPERTY_CAPTION, TaskPropertyType.String);
 
         public int FromHorizontal
         {
@@ -239,7 +239,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
         private readonly TaskPropertyDefinition m_SelectedEdsTaskId =
             new TaskPropertyDefinition("SELECTED_EDS_TASKID", Resources.SelectedEdsTaskId_PROPERTY_CAPTION,
-                                       Resources.SelectedEdsTaskId_PROPERTY_DESCRIPTION, TaskPropertyType.Long);
+                                       Resources.SelectedEdsTaskId_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
 
         /// <summary>
         /// This is an integer identifier that reads back as 0 when unset, so 0 also stands for no
@@ -263,25 +263,25 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("CONECTED_PROJECT",
                                        Resources.ConnectedProject_PROPERTY_DESCRIPTION,
                                        Resources.ConnectedExportProject_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EncodedString);
+                                       TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_ConnectedObjectPath =
             new TaskPropertyDefinition("CONNECTED_FOLDER_PATH",
                                        Resources.ConnectedFolderPath_PROPERTY_CAPTION,
                                        Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EncodedString);
+                                       TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_ConnectedServiceProvider =
             new TaskPropertyDefinition("CONNECTED_SERVICE_PROVIDER",
                                        Resources.ConnectedServiceProvider_PROPERTY_CAPTION,
                                        Resources.ConnectedServiceProvider_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EncodedString);
+                                       TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_ConnectedRepositoryId =
             new TaskPropertyDefinition("CONNECTED_REPOSITORY_ID",
                                        Resources.ConnectedRepositoryId_PROPERTY_CAPTION,
                                        Resources.ConnectedRepositoryId_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EncodedString);
+                                       TaskPropertyType.String);
 
         /// <summary>
         /// This key uses a different casing style from the others. It is still a stored name and
@@ -290,7 +290,7 @@ namespace Cyvovo.Novapoint.Core.IO
         private readonly TaskPropertyDefinition m_ConnectedSelectionIdPaths =
             new TaskPropertyDefinition("ConnectedSelectedIdPaths",
                                        Resources.ConnectedIdPath_PROPERTY_CAPTION,
-                                       Resources.ConnectedIdPath_PROPERTY_DESCRIPTION, TaskPropertyType.EncodedString,
+                                       Resources.ConnectedIdPath_PROPERTY_DESCRIPTION, TaskPropertyType.String,
                                        false, false);
 
         private readonly TaskPropertyDefinition m_ExportAsStakeout =
@@ -356,7 +356,7 @@ namespace Cyvovo.Novapoint.Core.IO
                                        Resources.SaveToTask_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
         private readonly TaskPropertyDefinition m_ExportedFiles =
             new TaskPropertyDefinition("STORED_EXPORT_FILE", Resources.StoredExportedFiles_PROPERTY_CAPTION,
-                                       Resources.StoredExportedFiles_PROPERTY_DESCRIPTION, TaskPropertyType.MultiAttachment);
+                                       Resources.StoredExportedFiles_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList);
 
         public bool SaveToTask
         {

@@ -142,7 +142,7 @@ namespace Cyvovo.Novapoint.Core.IO
             this.m_GroundSurfacePropertyDefinition = new TaskPropertyDefinition(GROUNDSURFACE_EXTRUDEROCKSURFACE_PROPERTY,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.GROUNDSURFACE_EXTRUDEROCKSURFACE_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties
-                    .Resources.GROUNDSURFACE_EXTRUDEROCKSURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+                    .Resources.GROUNDSURFACE_EXTRUDEROCKSURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
             this.m_OutputFeatureTypeIdPropertyDefinition = new TaskPropertyDefinition(OUTPUT_FEATURETYPE_ID_PROPERTY,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.OUTPUT_FEATURETYPE_ID_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources

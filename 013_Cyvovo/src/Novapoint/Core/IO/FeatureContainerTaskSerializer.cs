@@ -20,13 +20,13 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("ConversionFileToGetInput",
                 Resources.CONVERSIONFILETOGETINPUT_PROPERTY_CAPTION,
                 Resources.CONVERSIONFILETOGETINPUT_PROPERTY_DESCRIPTION,
-                TaskPropertyType.FilePath);
+                TaskPropertyType.String);
 
         protected static readonly TaskPropertyDefinition ConversionFileToMakeResultPropDef =
             new TaskPropertyDefinition("ConversionFileToMakeResult",
                 Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_CAPTION,
                 Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_DESCRIPTION,
-                TaskPropertyType.FilePath);
+                TaskPropertyType.String);
 
         protected static readonly TaskPropertyDefinition CommentPropDef =
             new TaskPropertyDefinition("COMMENT",
@@ -38,7 +38,7 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("CREATIONDATE",
                 Resources.GEOSUITE_FEATURECONTAINER_CREATIONDATE_PROPERTY_CAPTION,
                 Resources.GEOSUITE_FEATURECONTAINER_CREATIONDATE_PROPERTY_DESCRIPTION,
-                TaskPropertyType.DateTime);
+                TaskPropertyType.Date);
 
         protected override TaskTypeDefinition InitializeDefinition()
         {

@@ -96,7 +96,7 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition(PROPERTY_NAME_CODE_SELECTION,
                                        Resources.SELECTION_PROPERTY_CAPTION,
                                        Resources.SELECTION_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.Selection);
+                                       TaskPropertyType.NormalInputQuery);
 		
 
         /// <summary>

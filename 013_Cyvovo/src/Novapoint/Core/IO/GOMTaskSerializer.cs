@@ -66,12 +66,12 @@ namespace Cyvovo.Novapoint.Core.IO
             m_topSurface = new TaskPropertyDefinition(TOP_SURFACE,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.GOM_TopSurface,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.GOM_TopSurface,
-                TaskPropertyType.Selection);
+                TaskPropertyType.NormalInputQuery);
 
             m_bottomSurface = new TaskPropertyDefinition(BOTTOM_SURFACE,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.GOM_BottomSurface,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.GOM_BottomSurface,
-                TaskPropertyType.Selection);
+                TaskPropertyType.NormalInputQuery);
 
             // Only the four corner values and the feature type id are passed to the definition.
             return new TaskTypeDefinition(

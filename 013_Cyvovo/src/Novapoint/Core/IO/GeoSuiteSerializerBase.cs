@@ -18,7 +18,7 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("COMMENT",
                 Resources.GEOSUITE_MATERIALPARAMETER_COMMENT_PROPERTY_CAPTION,
                 Resources.GEOSUITE_MATERIALPARAMETER_COMMENT_PROPERTY_DESCRIPTION,
-                TaskPropertyType.TextType);
+                TaskPropertyType.String);
         
         /// <summary>
         /// MaterialParameter: Property - CREATIONDATE
@@ -27,7 +27,7 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("CREATIONDATE",
                 Resources.GEOSUITE_MATERIALPARAMETER_CREATIONDATE_PROPERTY_CAPTION,
                 Resources.GEOSUITE_MATERIALPARAMETER_CREATIONDATE_PROPERTY_DESCRIPTION,
-                TaskPropertyType.DateType);
+                TaskPropertyType.Date);
         
         /// <summary>
         /// Project property definition: PID_Feature_Borehole

@@ -70,7 +70,7 @@ namespace Cyvovo.Novapoint.Core.IO
                 TaskPropertyType.String);
 
             m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Resources.CALCBASIS_PROPERTY_CAPTION, Resources.CALCBASIS_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Selection);
+                TaskPropertyType.NormalInputQuery);
 
             m_IsFixErrorPropertyDefinition = new TaskPropertyDefinition(IS_FIX_ERROR, Resources.IS_FIX_ERROR_CAPTION, Resources.IS_FIX_ERROR_DESCRIPTION, TaskPropertyType.Boolean);
             

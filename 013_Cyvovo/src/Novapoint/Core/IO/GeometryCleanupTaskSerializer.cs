@@ -36,7 +36,7 @@ namespace Cyvovo.Novapoint.Core.IO
                 Resources.CLEANUP_METHOD_LIST_DESCRIPTION, TaskPropertyType.String);
 
             m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Resources.CALCBASIS_PROPERTY_CAPTION,
-                Resources.CALCBASIS_CLEANUP_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+                Resources.CALCBASIS_CLEANUP_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
             Image icon = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("ModelingGeometryCleanup_svg", ConfigurationResources.ModelingGeometryCleanup_svg, 16, 16);
 

@@ -61,13 +61,13 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("INPUTFEATURES",
                                        Properties.Resources.GeotechnicalAnalysisResult_INPUTFEATURES_PROPERTY_CAPTION,
                                        Properties.Resources.GeotechnicalAnalysisResult_INPUTFEATURES_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.Section);
+                                       TaskPropertyType.NormalInputQuery);
 
         protected static readonly TaskPropertyDefinition m_SelectedFeatureTypePropDef =
             new TaskPropertyDefinition("SELECTEDFEATURETYPE",
                                        Properties.Resources.GeotechnicalAnalysisResult_SELECTEDFEATURETYPE_PROPERTY_CAPTION,
                                        Properties.Resources.GeotechnicalAnalysisResult_SELECTEDFEATURETYPE_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EnumIntegerFeatureType, false, true);
+                                       TaskPropertyType.Integer, false, true);
 
         protected static readonly TaskPropertyDefinition m_ResultingFeatureTypesPropDef =
             new TaskPropertyDefinition("RESULTINGFEATURETYPES",
@@ -84,7 +84,7 @@ namespace Cyvovo.Novapoint.Core.IO
         protected static readonly TaskPropertyDefinition m_Phase =
             new TaskPropertyDefinition("PHASE",
                                        Properties.Resources.PHASE_PROPERTY_CAPTION,
-                                       Properties.Resources.PHASE_PROPERTY_DESCRIPTION, TaskPropertyType.EnumString, true, true);
+                                       Properties.Resources.PHASE_PROPERTY_DESCRIPTION, TaskPropertyType.String, true, true);
 
         /// <summary>
         /// The key says FEATURES_STARTDATE rather than STARTDATE, and the accessor relies on this
@@ -99,19 +99,19 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("OWNERORGANISATIONNAME",
                                        Properties.Resources.GeotechnicalAnalysisResult_OWNERORGANISATIONNAME_PROPERTY_CAPTION,
                                        Properties.Resources.GeotechnicalAnalysisResult_OWNERORGANISATIONNAME_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EnumString, true, true);
+                                       TaskPropertyType.String, true, true);
 
         protected static readonly TaskPropertyDefinition m_OwnerOrganisationNumber =
             new TaskPropertyDefinition("OWNERORGANISATIONNUMBER",
                                        Properties.Resources.GeotechnicalAnalysisResult_OWNERORGANISATIONNUMBER_PROPERTY_CAPTION,
                                        Properties.Resources.GeotechnicalAnalysisResult_OWNERORGANISATIONNUMBER_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EnumString, true, true);
+                                       TaskPropertyType.String, true, true);
 
         protected static readonly TaskPropertyDefinition m_PrincipalInvestigatorOrganisationName =
             new TaskPropertyDefinition("PRINCIPALINVESTIGATORORGANISATIONNAME",
                                        Properties.Resources.GeotechnicalAnalysisResult_PRINCIPALINVESTIGATORORGANISATIONNAME_PROPERTY_CAPTION,
                                        Properties.Resources.GeotechnicalAnalysisResult_PRINCIPALINVESTIGATORORGANISATIONNAME_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EnumString, true, true);
+                                       TaskPropertyType.String, true, true);
 
         protected static readonly TaskPropertyDefinition
             m_PrincipalInvestigatorOrganisationNumber =
@@ -120,13 +120,13 @@ namespace Cyvovo.Novapoint.Core.IO
                                                      .GeotechnicalAnalysisResult_PRINCIPALINVESTIGATORORGANISATIONNUMBER_PROPERTY_CAPTION,
                                            Properties.Resources
                                                      .GeotechnicalAnalysisResult_PRINCIPALINVESTIGATORORGANISATIONNUMBER_PROPERTY_DESCRIPTION,
-                                           TaskPropertyType.EnumString, true, true);
+                                           TaskPropertyType.String, true, true);
 
         protected static readonly TaskPropertyDefinition m_PrincipalInvestigatorPersonName =
             new TaskPropertyDefinition("PRINCIPALINVESTIGATORPERSONNAME",
                                        Properties.Resources.GeotechnicalAnalysisResult_PRINCIPALINVESTIGATORPERSONNAME_PROPERTY_CAPTION,
                                        Properties.Resources.GeotechnicalAnalysisResult_PRINCIPALINVESTIGATORPERSONNAME_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EnumString, true, true);
+                                       TaskPropertyType.String, true, true);
 
         /// <summary>
         /// The stored key ends in PERSONEMAIL while the field is named
@@ -136,7 +136,7 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("PRINCIPALINVESTIGATORPERSONEMAIL",
                                        Properties.Resources.GeotechnicalAnalysisResult_PRINCIPALINVESTIGATORPERSONEMAIL_PROPERTY_CAPTION,
                                        Properties.Resources.GeotechnicalAnalysisResult_PRINCIPALINVESTIGATORPERSONEMAIL_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EnumString, true, true);
+                                       TaskPropertyType.String, true, true);
 
         protected static readonly TaskPropertyDefinition m_AnalysisDateTime =
             new TaskPropertyDefinition("ANALYSISDATETIME", Properties.Resources.GeotechnicalAnalysisResult_ANALYSISDATETIME_PROPERTY_CAPTION, Properties.Resources.GeotechnicalAnalysisResult_ANALYSISDATETIME_PROPERTY_DESCRIPTION, TaskPropertyType.Date, true, true);
@@ -145,19 +145,19 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("CALCULATIONMETHOD",
                                        Properties.Resources.GeotechnicalAnalysisResult_CALCULATIONMETHOD_PROPERTY_CAPTION,
                                        Properties.Resources.GeotechnicalAnalysisResult_CALCULATIONMETHOD_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EnumString, true, true);
+                                       TaskPropertyType.String, true, true);
 
         protected static readonly TaskPropertyDefinition m_CalculationProgram =
             new TaskPropertyDefinition("CALCULATIONPROGRAM",
                                        Properties.Resources.GeotechnicalAnalysisResult_CALCULATIONPROGRAM_PROPERTY_CAPTION,
                                        Properties.Resources.GeotechnicalAnalysisResult_CALCULATIONPROGRAM_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EnumString, true, true);
+                                       TaskPropertyType.String, true, true);
 
         protected static readonly TaskPropertyDefinition m_CalculationDescription =
             new TaskPropertyDefinition("CALCULATIONDESCRIPTION",
                                        Properties.Resources.GeotechnicalAnalysisResult_CALCULATIONDESCRIPTION_PROPERTY_CAPTION,
                                        Properties.Resources.GeotechnicalAnalysisResult_CALCULATIONDESCRIPTION_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.EnumString, true, true);
+                                       TaskPropertyType.String, true, true);
 
         /// <summary>
         /// Kept as its own flag because the date accessors return an empty QuadriDateTime when

@@ -34,7 +34,7 @@ namespace Cyvovo.Novapoint.Core.IO
                 Resources.GEN_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
             m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY,
-                Resources.CALCBASIS_PROPERTY_CAPTION, Resources.CALCBASIS_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+                Resources.CALCBASIS_PROPERTY_CAPTION, Resources.CALCBASIS_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, new[] {m_GenPropertyDefinition, m_CalculationBasisPropertyDefinition});
         }

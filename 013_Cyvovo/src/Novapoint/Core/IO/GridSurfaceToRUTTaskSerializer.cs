@@ -35,7 +35,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
             // A Query property, read and written as a feature query.
             m_ExportedFeature = new TaskPropertyDefinition(EXPORTFEATURE_PROPERTY, Resources.EXPORTFEATURE_PROPERTY_CAPTION,
-                Resources.EXPORTFEATURE_PROPERTY_DESCRIPTION, TaskPropertyType.Query);
+                Resources.EXPORTFEATURE_PROPERTY_DESCRIPTION, TaskPropertyType.ResultQuery);
 
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, new[] {m_RutFile, m_ExportedFeature});
         }

@@ -36,7 +36,7 @@ namespace Cyvovo.Novapoint.Core.IO
         {
             Image icon = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("ExplorerUncategorizedObjects_svg", ConfigurationResources.ExplorerUncategorizedObjects_svg, 16, 16);
             
-            m_SelectionPropertyDefinition = new TaskPropertyDefinition(SELECTION_PROPERTY, Resources.SELECTION_PROPERTY_CAPTION, Resources.SELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+            m_SelectionPropertyDefinition = new TaskPropertyDefinition(SELECTION_PROPERTY, Resources.SELECTION_PROPERTY_CAPTION, Resources.SELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
             
             m_DocumentationPropertyDefinition = new TaskPropertyDefinition(DOCUMENTATION_PROPERTY,
                 Resources.DOCUMENTATION_PROPERTY_CAPTION, Resources.DOCUMENTATION_PROPERTY_DESCRIPTION,

@@ -37,7 +37,7 @@ namespace Cyvovo.Novapoint.Core.IO
         Properties.Resources.OUTPUT_FEATURETYPE_ID_PROPERTY_CAPTION,
                 Properties.Resources.OUTPUT_FEATURETYPE_ID_PROPERTY_DESCRIPTION,
 
-        TaskPropertyType.EnumIntegerFeatureType);
+        TaskPropertyType.Integer);
 
         #region Properties
 

@@ -57,7 +57,7 @@ namespace Cyvovo.Novapoint.Core.IO
 		{
 			// The tolerance is declared as Integer but read and written below as a double.
 			m_MaxDeviationToleranceDefinition = new TaskPropertyDefinition(MAX_DEVIATION_TOLERANCE,  Cyvovo.Novapoint.Core.IO.Properties.Resources.MAX_DEVIATION_TOLERANCE_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.MAX_DEVIATION_TOLERANCE_DESCRIPTION, TaskPropertyType.Integer);
-			m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_HORIZONTAL_DEVIATION_PROPERTY_DESCRIPTION, TaskPropertyType.FeatureFilter);
+			m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_HORIZONTAL_DEVIATION_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 			return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, new TaskPropertyDefinition[] { m_MaxDeviationToleranceDefinition, m_CalculationBasisPropertyDefinition });
 		}
 

@@ -41,7 +41,7 @@ namespace Cyvovo.Novapoint.Core.IO
                     "INPUTFEATURES",
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_MATERIALPARAMETER_INPUTFEATURES_PROPERTY_CAPTION,
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_MATERIALPARAMETER_INPUTFEATURES_PROPERTY_DESCRIPTION,
-                    TaskPropertyType.Selection);
+                    TaskPropertyType.NormalInputQuery);
 
         protected static readonly TaskPropertyDefinition m_LayerClassificationPropDef =
             new TaskPropertyDefinition(

@@ -40,14 +40,14 @@ namespace Cyvovo.Novapoint.Core.IO
                     "ConversionFileToGetInput",
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOGETINPUT_PROPERTY_CAPTION,
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOGETINPUT_PROPERTY_DESCRIPTION,
-                    TaskPropertyType.FileName);
+                    TaskPropertyType.String);
 
         protected static readonly TaskPropertyDefinition ConversionFileToMakeResultPropDef =
             new TaskPropertyDefinition(
                     "ConversionFileToMakeResult",
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_CAPTION,
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_DESCRIPTION,
-                    TaskPropertyType.FileName);
+                    TaskPropertyType.String);
 
         /// <summary>
         /// Both properties are file names, one for reading input and one for writing results. No

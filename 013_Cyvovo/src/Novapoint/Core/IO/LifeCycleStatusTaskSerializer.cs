@@ -43,10 +43,10 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         protected override TaskTypeDefinition InitializeDefinition()
         {
-            m_FeaturesPropertyDefinition = new TaskPropertyDefinition(FEATURESTOSETSTATUSFOR_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.FEATURESTOSETSTATUSFOR_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.FEATURESTOSETSTATUSFOR_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+            m_FeaturesPropertyDefinition = new TaskPropertyDefinition(FEATURESTOSETSTATUSFOR_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.FEATURESTOSETSTATUSFOR_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.FEATURESTOSETSTATUSFOR_PROPERTY_DESCRIPTION, TaskPropertyType.ResultQuery);
             // The status is declared with the GenFileName property type but is read and written as
             // a plain string.
-            m_StatusPropertyDefinition = new TaskPropertyDefinition(STATUS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.STATUS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.STATUS_PROPERTY_DESCRIPTION, TaskPropertyType.GenFileName);
+            m_StatusPropertyDefinition = new TaskPropertyDefinition(STATUS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.STATUS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.STATUS_PROPERTY_DESCRIPTION, TaskPropertyType.String);
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, new TaskPropertyDefinition[] { m_FeaturesPropertyDefinition, m_StatusPropertyDefinition });
         }
 

@@ -48,7 +48,7 @@ namespace Cyvovo.Novapoint.Core.IO
             "GridsToInclude",
             Cyvovo.Novapoint.Core.IO.Properties.Resources.LimeCementGridsToInclude_PROPERTY_CAPTION,
             Cyvovo.Novapoint.Core.IO.Properties.Resources.LimeCementGridsToInclude_PROPERTY_DESCRIPTION,
-            TaskPropertyType.StringArray,
+            TaskPropertyType.StringList,
             false
             );
 

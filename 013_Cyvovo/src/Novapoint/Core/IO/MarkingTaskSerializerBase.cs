@@ -14,7 +14,7 @@ namespace Cyvovo.Novapoint.Core.IO
             = new TaskPropertyDefinition("RealWorlObjIdObjIdPairList",
             "RealWorlObjIdObjIdPairList",
             "This property is temporary save mapping for one transaction, it will be reset when user convert data to Active model.",
-            TaskPropertyType.Dictionary, false);
+            TaskPropertyType.String, false);
         #endregion
         /// <summary>
         /// Constructor for MarkingTaskSerializerBase

@@ -35,14 +35,14 @@ namespace Cyvovo.Novapoint.Core.IO
                     "ConversionFileToGetInput",
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOGETINPUT_PROPERTY_CAPTION,
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOGETINPUT_PROPERTY_DESCRIPTION,
-                    TaskPropertyType.FileName);
+                    TaskPropertyType.String);
 
         protected static readonly TaskPropertyDefinition ConversionFileToMakeResultPropDef =
             new TaskPropertyDefinition(
                     "ConversionFileToMakeResult",
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_CAPTION,
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_DESCRIPTION,
-                    TaskPropertyType.FileName);
+                    TaskPropertyType.String);
         
         /// <summary>
         /// The key strings are the stored property names. Renaming one orphans values in saved
@@ -53,14 +53,14 @@ namespace Cyvovo.Novapoint.Core.IO
                     "INPUTLABDATA",
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_MATERIALPARAMETER_INPUTLABDATA_PROPERTY_CAPTION,
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_MATERIALPARAMETER_INPUTLABDATA_PROPERTY_DESCRIPTION,
-                    TaskPropertyType.Selection);
+                    TaskPropertyType.NormalInputQuery);
 
         protected static readonly TaskPropertyDefinition InputGroundSolidPropDef =
             new TaskPropertyDefinition(
                     "INPUTGROUNDSOLID",
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_MATERIALPARAMETER_INPUTGROUNDSOLID_PROPERTY_CAPTION,
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_MATERIALPARAMETER_INPUTGROUNDSOLID_PROPERTY_DESCRIPTION,
-                    TaskPropertyType.Selection);
+                    TaskPropertyType.NormalInputQuery);
 
         protected static readonly TaskPropertyDefinition ParameterNamePropDef =
             new TaskPropertyDefinition(

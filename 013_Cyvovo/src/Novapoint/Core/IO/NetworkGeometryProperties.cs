@@ -167,7 +167,7 @@ namespace Cyvovo.Novapoint.Core.IO
 		/// Declared as a File property but read and written as a string. The getter has no
 		/// fallback, so it returns whatever the serializer gives for a missing value.
 		/// </summary>
-		private static readonly TaskPropertyDefinition m_RoadTypeOptions = new TaskPropertyDefinition( ROADTYPESOPTIONS_PROPERTY, Resources.ROADTYPESOPTIONS_CAPTION, Resources.ROADTYPESOPTIONS_DESCRIPTION, TaskPropertyType.File );
+		private static readonly TaskPropertyDefinition m_RoadTypeOptions = new TaskPropertyDefinition( ROADTYPESOPTIONS_PROPERTY, Resources.ROADTYPESOPTIONS_CAPTION, Resources.ROADTYPESOPTIONS_DESCRIPTION, TaskPropertyType.String );
 		#endregion PROPERTY_NAMES
 
 		#region PROPERTIES

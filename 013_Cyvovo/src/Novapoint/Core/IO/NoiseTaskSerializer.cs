@@ -17,7 +17,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
         /// <summary>The task property definition for the Documentation property</summary>
         private static readonly TaskPropertyDefinition m_DocumentationPropertyDefinition =
-            new TaskPropertyDefinition("DOCUMENTATION", Properties.Resources.DOCUMENTATION_PROPERTY_CAPTION, Properties.Resources.DOCUMENTATION_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentFile);
+            new TaskPropertyDefinition("DOCUMENTATION", Properties.Resources.DOCUMENTATION_PROPERTY_CAPTION, Properties.Resources.DOCUMENTATION_PROPERTY_DESCRIPTION, TaskPropertyType.Attachment);
         #endregion
 
         /// <summary>Tag used when serializing the RealWorldObject</summary>

@@ -33,21 +33,21 @@ namespace Cyvovo.Novapoint.Core.IO
                     "INPUTGOMSELECTION",
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_PARAMETERCLOUD_GOM_PROPERTY_CAPTION,
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_PARAMETERCLOUD_GOM_PROPERTY_DESCRIPTION,
-                    TaskPropertyType.Selection);
+                    TaskPropertyType.NormalInputQuery);
 
         protected static readonly TaskPropertyDefinition InputBaseLayerSelectionPropDef =
             new TaskPropertyDefinition(
                     "INPUTBASELAYERSELECTION",
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_PARAMETERCLOUD_BASELAYER_PROPERTY_CAPTION,
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_PARAMETERCLOUD_BASELAYER_PROPERTY_DESCRIPTION,
-                    TaskPropertyType.Selection);
+                    TaskPropertyType.NormalInputQuery);
 
         protected static readonly TaskPropertyDefinition InputMaterialParameterSelectionPropDef =
             new TaskPropertyDefinition(
                     "INPUTMATERIALPARAMETERSELECTION",
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE__PARAMETERCLOUD_MATERIALPARAMETER_PROPERTY_CAPTION,
                     Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE__PARAMETERCLOUD_MATERIALPARAMETER_PROPERTY_DESCRIPTION,
-                    TaskPropertyType.Selection);
+                    TaskPropertyType.NormalInputQuery);
 
         /// <summary>
         /// The input file is stored as a plain string, not as a FileName type. The two boolean

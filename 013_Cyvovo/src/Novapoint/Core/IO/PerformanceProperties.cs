@@ -119,7 +119,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// <summary>
         /// Static definitions are shared by every instance and every task type that registers them.
         /// </summary>
-        private static readonly TaskPropertyDefinition m_FilterFactorPropertyDefinition = new TaskPropertyDefinition(FILTERFACTOR_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.FILTERFACTOR_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.FILTERFACTOR_PROPERTY_DESCRIPTION, TaskPropertyType.Float);
+        private static readonly TaskPropertyDefinition m_FilterFactorPropertyDefinition = new TaskPropertyDefinition(FILTERFACTOR_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.FILTERFACTOR_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.FILTERFACTOR_PROPERTY_DESCRIPTION, TaskPropertyType.Double);
 
         private static readonly TaskPropertyDefinition m_FilterPointAlongLinePropertyDefinition = new TaskPropertyDefinition(FILTERPOINTALONGLINE_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.FILTERPOINTALONGLINE_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.FILTERPOINTALONGLINE_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 

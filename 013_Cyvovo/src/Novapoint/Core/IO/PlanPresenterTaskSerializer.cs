@@ -49,8 +49,8 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         protected override TaskTypeDefinition InitializeDefinition()
 		{
-            m_GenPropertyDefinition = new TaskPropertyDefinition(GEN_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_DESCRIPTION, TaskPropertyType.GenFileName);
-            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+            m_GenPropertyDefinition = new TaskPropertyDefinition(GEN_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_DESCRIPTION, TaskPropertyType.String);
+            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION, TaskPropertyType.ResultQuery);
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, new TaskPropertyDefinition[] { m_GenPropertyDefinition, m_CalculationBasisPropertyDefinition });
         }
 

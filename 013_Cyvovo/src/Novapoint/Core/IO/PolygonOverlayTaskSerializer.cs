@@ -57,7 +57,7 @@ namespace Cyvovo.Novapoint.Core.IO
             // The include flags are declared as Integer but accessed below as booleans.
             m_IncludeSurfaceDef = new TaskPropertyDefinition(INCLUDE_SURFACE_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.INCLUDE_SURFACE_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.INCLUDE_SURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
             m_IncludeCurveDef = new TaskPropertyDefinition(INCLUDE_CURVE_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.INCLUDE_CURVE_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.INCLUDE_CURVE_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
-            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_POLYGON_OVERLAY_PROPERTY_DESCRIPTION, TaskPropertyType.FeatureFilter);
+            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_POLYGON_OVERLAY_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
             // The array order sets the order of the properties in the task type definition.
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, new TaskPropertyDefinition[] { m_OutputFeatureTypeIdDef, m_IncludeSurfaceDef, m_IncludeCurveDef, m_CalculationBasisPropertyDefinition });
         }

@@ -212,15 +212,15 @@ namespace Cyvovo.Novapoint.Core.IO
         /// list the ones they use in their own definitions.
         /// </summary>
         protected static TaskPropertyDefinition m_DrawingRuleTypePropDef = new TaskPropertyDefinition("Input.DrawingRuleType.GraphicalWindow", Properties.Resources.DrawingRuleType_PropertyCaption, Properties.Resources.DrawingRuleType_PropertyDescription, TaskPropertyType.ComboSelection);
-        protected static TaskPropertyDefinition m_DrawingRulePathPropDef = new TaskPropertyDefinition("Input.DrawingRuleFile.GraphicalWindow", Properties.Resources.DrawingRuleFile_PropertyCaption, Properties.Resources.DrawingRuleFile_PropertyDescription, TaskPropertyType.File);
+        protected static TaskPropertyDefinition m_DrawingRulePathPropDef = new TaskPropertyDefinition("Input.DrawingRuleFile.GraphicalWindow", Properties.Resources.DrawingRuleFile_PropertyCaption, Properties.Resources.DrawingRuleFile_PropertyDescription, TaskPropertyType.String);
         protected static TaskPropertyDefinition m_SourceSelectionPropDef = new TaskPropertyDefinition("SELECTION", Properties.Resources.Selection_PropertyCaption, Properties.Resources.Selection_PropertyDescription);
-        protected static TaskPropertyDefinition m_SightXmlData = new TaskPropertyDefinition("Input.SightXmlData.GraphicalWindow", Properties.Resources.SightData_PropertyCaption, Properties.Resources.SightData_PropertyDescription, TaskPropertyType.File, false);
+        protected static TaskPropertyDefinition m_SightXmlData = new TaskPropertyDefinition("Input.SightXmlData.GraphicalWindow", Properties.Resources.SightData_PropertyCaption, Properties.Resources.SightData_PropertyDescription, TaskPropertyType.String, false);
 
-        protected static TaskPropertyDefinition m_DrawingRule = new TaskPropertyDefinition("DrawingRuleAtTask", Properties.Resources.DrawingRuleAtTask_PropertyCaption, Properties.Resources.DrawingRuleAtTask_PropertyDescription, TaskPropertyType.File, false);
+        protected static TaskPropertyDefinition m_DrawingRule = new TaskPropertyDefinition("DrawingRuleAtTask", Properties.Resources.DrawingRuleAtTask_PropertyCaption, Properties.Resources.DrawingRuleAtTask_PropertyDescription, TaskPropertyType.String, false);
         protected static TaskPropertyDefinition m_DrawingRuleAttachment = new TaskPropertyDefinition("DrawingRuleAttachment", Properties.Resources.DrawingRuleAtTask_PropertyCaption, Properties.Resources.DrawingRuleAtTask_PropertyDescription, TaskPropertyType.Attachment, true);
         protected static TaskPropertyDefinition m_SaveDrawingRuleAtTask = new TaskPropertyDefinition("SaveDrawingRuleAtTask", Properties.Resources.SaveDrawingRuleAtTask_PropertyCaption, Properties.Resources.SaveDrawingRuleAtTask_PropertyDescription, TaskPropertyType.Boolean, true);
-        protected static TaskPropertyDefinition m_EDSTaskPropDef = new TaskPropertyDefinition("Input.EDSTask", Properties.Resources.EDSTASK_PropertyCaption, Properties.Resources.EDSTASK_PropertyDescription, TaskPropertyType.TaskRelationSingle);
-        protected static readonly TaskPropertyDefinition m_PrerenderedCachePathPropDef = new TaskPropertyDefinition("PrerenderedCachePath", Properties.Resources.PrerenderedCachePath_PropertyCaption, Properties.Resources.PrerenderedCachePath_PropertyDescription, TaskPropertyType.File, true);
+        protected static TaskPropertyDefinition m_EDSTaskPropDef = new TaskPropertyDefinition("Input.EDSTask", Properties.Resources.EDSTASK_PropertyCaption, Properties.Resources.EDSTASK_PropertyDescription, TaskPropertyType.TaskRelationStrongSingle);
+        protected static readonly TaskPropertyDefinition m_PrerenderedCachePathPropDef = new TaskPropertyDefinition("PrerenderedCachePath", Properties.Resources.PrerenderedCachePath_PropertyCaption, Properties.Resources.PrerenderedCachePath_PropertyDescription, TaskPropertyType.String, true);
 
         /// <summary>
         /// The log for the Serializer for presentation tasks.

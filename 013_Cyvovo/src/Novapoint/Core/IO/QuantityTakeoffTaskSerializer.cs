@@ -18,12 +18,12 @@ namespace Cyvovo.Novapoint.Core.IO
         /// <summary>The task property definition for the Volume to Display selections of the task</summary>
         private static readonly TaskPropertyDefinition m_QuantityTakeoffTaskPropDef
             = new TaskPropertyDefinition("QuantityTakeoffTaskSelection", "Resources.QUANTITYTAKEOFFINPUTTASKID_PROPERTY_CAPTION",
-                "Resources.QUANTITYTAKEOFFINPUTTASKID_PROPERTY_DESCRIPTION", TaskPropertyType.Selections, true);
+                "Resources.QUANTITYTAKEOFFINPUTTASKID_PROPERTY_DESCRIPTION", TaskPropertyType.NormalInputQuery, true);
 
         /// <summary>The task property alignment task relation for the Alignment for the volume design</summary>
         private static readonly TaskPropertyDefinition m_AlignmentTaskIdPropDef
             = new TaskPropertyDefinition("AlignmentTaskId", Properties.Resources.QUANTITYTAKEOFFALIGNMENTTASKID_PROPERTY_CAPTION,
-                Properties.Resources.QUANTITYTAKEOFFALIGNMENTTASKID_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelation, true);
+                Properties.Resources.QUANTITYTAKEOFFALIGNMENTTASKID_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrongSingle, true);
 
         /// <summary>The task property definition for the Use Segmentation selection for the task</summary>
         private static readonly TaskPropertyDefinition m_DoUseSegmantationPropDef

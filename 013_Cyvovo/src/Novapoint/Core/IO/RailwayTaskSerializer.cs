@@ -118,7 +118,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
         /// <summary>The task property definition for the DoubleTrackAlignmentTask</summary>
         private static readonly TaskPropertyDefinition m_DoubleTrackAlignmentTaskIdPropDef = new TaskPropertyDefinition(
-                "DoubleTrackAlignmentTask", Properties.Resources.RoadDesignTool_DoubleTrackAlignmentId_PROPERTY_CAPTION, Properties.Resources.RoadDesignTool_DoubleTrackAlignmentId_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelation, true);
+                "DoubleTrackAlignmentTask", Properties.Resources.RoadDesignTool_DoubleTrackAlignmentId_PROPERTY_CAPTION, Properties.Resources.RoadDesignTool_DoubleTrackAlignmentId_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrongSingle, true);
 
         /// <summary>The task property definition for the guid of the DoubleTrackAlignmentTask</summary>
         private static readonly TaskPropertyDefinition m_DoubleTrackAlignmentTaskGuidPropDef = new TaskPropertyDefinition(

@@ -14,7 +14,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
         /// <summary>The task property definition for the Connected Road Task</summary>
         private static readonly TaskPropertyDefinition m_ConnectedRoadTaskPropDef = new TaskPropertyDefinition(
-                "ConnectedRoadTask", Properties.Resources.ConnectedRoadTask_PROPERTY_CAPTION, Properties.Resources.ConnectedRoadTask_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelation, true);
+                "ConnectedRoadTask", Properties.Resources.ConnectedRoadTask_PROPERTY_CAPTION, Properties.Resources.ConnectedRoadTask_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrongSingle, true);
 
         #endregion
 

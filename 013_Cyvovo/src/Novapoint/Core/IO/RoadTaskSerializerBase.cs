@@ -25,7 +25,7 @@ namespace Cyvovo.Novapoint.Core.IO
            new TaskPropertyDefinition("ADDITIONALROADFORROADVR TASKS",
                                              Novapoint.Core.IO.Properties.Resources.ADDITIONALROADFORROADVRTASKS_PROPERTY_CAPTION,
                                              Novapoint.Core.IO.Properties.Resources.ADDITIONALROADFORROADVRTASKS_PROPERTY_DESCRIPTION,
-                                             TaskPropertyType.TaskTypeRelations,
+                                             TaskPropertyType.TaskRelationStrong,
                                              true
                                              );
 
@@ -33,21 +33,21 @@ namespace Cyvovo.Novapoint.Core.IO
            new TaskPropertyDefinition("CONNECTEDTRENCH TASKS",
                                              Novapoint.Core.IO.Properties.Resources.CONNECTEDTRENCHTASKS_PROPERTY_CAPTION,
                                              Novapoint.Core.IO.Properties.Resources.CONNECTEDTRENCHTASKS_PROPERTY_DESCRIPTION,
-                                             TaskPropertyType.TaskTypeRelations,
+                                             TaskPropertyType.TaskRelationStrong,
                                              true
                                              );
         private static readonly TaskPropertyDefinition m_ExternalRoadTasksPropDef =
            new TaskPropertyDefinition("EXTERNALROAD TASKS",
                                              Novapoint.Core.IO.Properties.Resources.EXTERNALROADTASKS_PROPERTY_CAPTION,
                                              Novapoint.Core.IO.Properties.Resources.EXTERNALROADTASKS_PROPERTY_DESCRIPTION,
-                                             TaskPropertyType.TaskTypeRelations,
+                                             TaskPropertyType.TaskRelationStrong,
                                              true
                                              );
         private static readonly TaskPropertyDefinition m_PrimaryRoadTasksPropDef =
            new TaskPropertyDefinition("PRIMARYROAD TASKS",
                                              Novapoint.Core.IO.Properties.Resources.PRIMARYROADTASKS_PROPERTY_CAPTION,
                                              Novapoint.Core.IO.Properties.Resources.PRIMARYROADTASKS_PROPERTY_DESCRIPTION,
-                                             TaskPropertyType.TaskTypeRelations,
+                                             TaskPropertyType.TaskRelationStrong,
                                              true
                                              );
 

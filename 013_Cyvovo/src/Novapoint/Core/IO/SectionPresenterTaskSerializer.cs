@@ -44,8 +44,8 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         protected override TaskTypeDefinition InitializeDefinition()
         {
-            m_GenPropertyDefinition = new TaskPropertyDefinition(GEN_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_DESCRIPTION, TaskPropertyType.GenFileName);
-            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION, TaskPropertyType.FeatureFilter);
+            m_GenPropertyDefinition = new TaskPropertyDefinition(GEN_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_DESCRIPTION, TaskPropertyType.String);
+            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION, TaskPropertyType.ResultQuery);
             // The array order sets the order of the properties in the task type definition.
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, new TaskPropertyDefinition[] { m_GenPropertyDefinition, m_CalculationBasisPropertyDefinition });
         }

@@ -172,7 +172,7 @@ namespace Cyvovo.Novapoint.Core.IO
             Properties.Resources.Baseline_PropertyDescription);
 
         protected readonly TaskPropertyDefinition m_BaselineSketchedPropDef = new TaskPropertyDefinition("Sketched Baseline", Properties.Resources.SketchedBaseline_PropertyCaption,
-            Properties.Resources.SketchedBaseline_PropertyDescription, TaskPropertyType.SketchedLineString);
+            Properties.Resources.SketchedBaseline_PropertyDescription, TaskPropertyType.LineString2D);
 
 
         protected readonly TaskPropertyDefinition m_SketchedBaseLine = new TaskPropertyDefinition("Baseline Is Sketched", Properties.Resources.IsBaseLineSketched_PropertyCaption,

@@ -52,13 +52,13 @@ namespace Cyvovo.Novapoint.Core.IO
 			m_DesignCurvesPropertyDefinition = new TaskPropertyDefinition(DESIGNCURVES_PROPERTY,
 			                                                              Resources.DESIGNCURVES_PROPERTY_CAPTION,
 			                                                              Resources.DESIGNCURVES_PROPERTY_DESCRIPTION,
-			                                                              TaskPropertyType.Selection);
+			                                                              TaskPropertyType.NormalInputQuery);
 			m_AlignmentFeatureTypeIdPropertyDefinition = new TaskPropertyDefinition(ALIGNMENTFEATURETYPEID_PROPERTY,
 			                                                                        Resources.
 				                                                                        ALIGNMENTFEATURETYPEID_PROPERTY_CAPTION,
 			                                                                        Resources.
 				                                                                        ALIGNMENTFEATURETYPEID_PROPERTY_DESCRIPTION,
-			                                                                        TaskPropertyType.FeatureTypeId);
+			                                                                        TaskPropertyType.Integer);
 			// Alignment interval is a length; the two flags are passed through to
 			// TaskPropertyDefinition unchanged and mean the same as for the station interval
 			// below.
@@ -77,7 +77,7 @@ namespace Cyvovo.Novapoint.Core.IO
 				                                                                      STATIONFEATURETYPEID_PROPERTY_CAPTION,
 			                                                                      Resources.
 				                                                                      STATIONFEATURETYPEID_PROPERTY_DESCRIPTION,
-			                                                                      TaskPropertyType.FeatureTypeId);
+			                                                                      TaskPropertyType.Integer);
 			m_StationIntervalDefinition = new TaskPropertyDefinition(STATION_INTERVAL_PROPERTY,
 			                                                         Resources.STATION_INTERVAL_PROPERTY_CAPTION,
 			                                                         Resources.STATION_INTERVAL_PROPERTY_DESCRIPTION,

@@ -37,20 +37,20 @@ namespace Cyvovo.Novapoint.Core.IO
         /// Stored as a file-source attachment; MainProjectFile resolves it to a full path.
         /// </summary>
         private static readonly TaskPropertyDefinition m_MainProjectFilePropDef =
-            new TaskPropertyDefinition("MainProjectFile", Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_DESCRIPTION, TaskPropertyType.FileSource, true);
+            new TaskPropertyDefinition("MainProjectFile", Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.GEN_PROPERTY_DESCRIPTION, TaskPropertyType.Attachment, true);
 
         private static readonly TaskPropertyDefinition m_BoreHolesFromGOMPropDef =
             new TaskPropertyDefinition("BoreHolesFromGOM",
                                        Properties.Resources.SELECTION_PROPERTY_CAPTION,
                                        Properties.Resources.SELECTION_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.Section, true);
+                                       TaskPropertyType.NormalInputQuery, true);
 
         private static readonly TaskPropertyDefinition m_ConnectedGOMTaskPropDef = 
             new TaskPropertyDefinition("ConnectedGOMTask",
                                        Properties.Resources.SoilDataInterpretationConnectedGOMTask_PROPERTY_CAPTION,
                                        Properties.Resources
                                                  .SoilDataInterpretationConnectedGOMTask_PROPERTY_DESCRIPTION,
-                                       TaskPropertyType.TaperHoleConnection, true);
+                                       TaskPropertyType.TaskRelationStrongSingle, true);
 
         private static readonly TaskPropertyDefinition m_DeltaDistanceTaskPropDef =
             new TaskPropertyDefinition("DeltaDistance",

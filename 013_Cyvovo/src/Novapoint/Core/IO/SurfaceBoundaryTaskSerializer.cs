@@ -45,7 +45,7 @@ namespace Cyvovo.Novapoint.Core.IO
 			m_IntputFeaturesPropertyDefinition = new TaskPropertyDefinition(INPUTFEATURES_PROPERTY,
 			                                                                Resources.INPUTFEATURES_PROPERTY_CAPTION,
 			                                                                Resources.INPUTFEATURES_PROPERTY_DESCRIPTION,
-			                                                                TaskPropertyType.Selection);
+			                                                                TaskPropertyType.NormalInputQuery);
 			// The helper objects take this serializer so their accessors read and write through
 			// it; they are only available once InitializeDefinition has run, and before that both
 			// getters return null.

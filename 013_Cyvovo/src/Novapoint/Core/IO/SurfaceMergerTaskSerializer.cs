@@ -46,13 +46,13 @@ namespace Cyvovo.Novapoint.Core.IO
 			m_GroundSurfacePropertyDefinition = new TaskPropertyDefinition(GROUNDSURFACE_PROPERTY,
 			                                                               Resources.GROUNDSURFACE_PROPERTY_CAPTION,
 			                                                               Resources.GROUNDSURFACE_PROPERTY_DESCRIPTION,
-			                                                               TaskPropertyType.Selection);
+			                                                               TaskPropertyType.ResultQuery);
 			// The second surface is defined like the ground surface; both are selections read back
 			// as feature queries.
 			m_SecondSurfacePropertyDefinition = new TaskPropertyDefinition(SECONDSURFACE_PROPERTY,
 			                                                               Resources.SECONDSURFACE_PROPERTY_CAPTION,
 			                                                               Resources.SECONDSURFACE_PROPERTY_DESCRIPTION,
-			                                                               TaskPropertyType.Selection);
+			                                                               TaskPropertyType.ResultQuery);
 			TaskTypeDefinition definition = new TaskTypeDefinition(TAG, NAME, DESCRIPTION,
 			                                                       new[]
 			                                                       	{

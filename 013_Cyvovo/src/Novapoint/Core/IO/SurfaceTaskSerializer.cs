@@ -19,7 +19,7 @@ namespace Cyvovo.Novapoint.Core.IO
 		private static readonly 
 			TaskPropertyDefinition m_FeatureTypeIdPropDef = new TaskPropertyDefinition(
 				"FEATURETYPEID", Resources.FEATURETYPEID_PROPERTY_CAPTION,
-				Resources.FEATURETYPEID_PROPERTY_DESCRIPTION, TaskPropertyType.FeatureTypeId);
+				Resources.FEATURETYPEID_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
 		private static readonly TaskPropertyDefinition m_Phase = new TaskPropertyDefinition("PHASE",
 																		 Resources.PHASE_PROPERTY_CAPTION, Resources.PHASE_PROPERTY_DESCRIPTION,
 																		 TaskPropertyType.String);
@@ -28,13 +28,13 @@ namespace Cyvovo.Novapoint.Core.IO
 		/// </summary>
 		protected static readonly TaskPropertyDefinition InputFeaturesPropDef
 			= new TaskPropertyDefinition("INPUTFEATURES", Resources.INPUTFEATURES_3D_PROPERTY_CAPTION,
-			                             Resources.INPUTFEATURES_3D_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+			                             Resources.INPUTFEATURES_3D_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 		/// <summary>
 		/// The inner boundaries2 d prop def
 		/// </summary>
 		protected static readonly TaskPropertyDefinition InnerBoundaries2DPropDef
 			= new TaskPropertyDefinition("INNERBOUNDARIES2D", Resources.INNERBOUNDARIES2D_PROPERTY_CAPTION,
-			                             Resources.INNERBOUNDARIES2D_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+			                             Resources.INNERBOUNDARIES2D_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
 
 		/// <summary>
@@ -44,14 +44,14 @@ namespace Cyvovo.Novapoint.Core.IO
 			OuterBoundaries2DPropDef = new TaskPropertyDefinition("OUTERBOUNDARIES2D",
 			                                                      Resources.OUTERBOUNDARIES2D_PROPERTY_CAPTION,
 			                                                      Resources.OUTERBOUNDARIES2D_PROPERTY_DESCRIPTION,
-			                                                      TaskPropertyType.Selection);
+			                                                      TaskPropertyType.NormalInputQuery);
 
 		/// <summary>
 		/// The surface domain prop def
 		/// </summary>
 		protected static readonly TaskPropertyDefinition SurfaceDomainPropDef
 			= new TaskPropertyDefinition("SURFACEDOMAIN", Resources.SURFACEDOMAIN_PROPERTY_CAPTION,
-			                             Resources.SURFACEDOMAIN_PROPERTY_DESCRIPTION, TaskPropertyType.FeatureTypeId);
+			                             Resources.SURFACEDOMAIN_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
 
 		/// <summary>
 		/// The output surface type prop def
@@ -67,7 +67,7 @@ namespace Cyvovo.Novapoint.Core.IO
 			m_TargetFeaturesPropDef = new TaskPropertyDefinition("TargetFeatures",
 			                                                     Resources.TARGET_FEATURES_PROPERTY_CAPTION,
 			                                                     Resources.TARGET_FEATURES_PROPERTY_DESCRIPTION,
-			                                                     TaskPropertyType.Selection);
+			                                                     TaskPropertyType.NormalInputQuery);
 
 		private static readonly TaskPropertyDefinition
 			m_GenericProperties = new TaskPropertyDefinition("GenericProperties",

@@ -47,11 +47,11 @@ namespace Cyvovo.Novapoint.Core.IO
 			m_Surface1PropertyDefinition = new TaskPropertyDefinition(SURFACE1_PROPERTY,
 																	  Resources.SURFACE1_PROPERTY_CAPTION,
 																	  Resources.SURFACE1_PROPERTY_DESCRIPTION,
-																	  TaskPropertyType.Selection);
+																	  TaskPropertyType.NormalInputQuery);
 			m_Surface2PropertyDefinition = new TaskPropertyDefinition(SURFACE2_PROPERTY,
 																	  Resources.SURFACE2_PROPERTY_CAPTION,
 																	  Resources.SURFACE2_PROPERTY_DESCRIPTION,
-																	  TaskPropertyType.Selection);
+																	  TaskPropertyType.NormalInputQuery);
 			// The volume is stored as a volume measurement, so its unit handling differs from the
 			// length step below.
 			m_VolumePropertyDefinition = new TaskPropertyDefinition(VOLUME_PROPERTY, 

@@ -84,7 +84,7 @@ namespace Cyvovo.Novapoint.Core.IO
       m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY,
                                                                         global::Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
                                                                         global::Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION,
-                                                                        TaskPropertyType.Selection);
+                                                                        TaskPropertyType.ResultQuery);
       // The tag, name and description identify the task type; the property array fixes the order
       // of the two properties, GEN first and CALCBASIS second.
       return new TaskTypeDefinition(TAG, NAME,

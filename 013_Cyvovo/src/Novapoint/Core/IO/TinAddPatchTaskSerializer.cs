@@ -44,12 +44,12 @@ namespace Cyvovo.Novapoint.Core.IO
       m_tinFeaturePropertyDefinition = new TaskPropertyDefinition(TIN_FEATURE_PROPERTY, 
                                                                   global::Cyvovo.Novapoint.Core.IO.Properties.Resources.TIN_FEATURE_PROPERTY_CAPTION,
                                                                   global::Cyvovo.Novapoint.Core.IO.Properties.Resources.TIN_FEATURE_PROPERTY_DESCRIPTION,
-                                                                  TaskPropertyType.Selection);
+                                                                  TaskPropertyType.NormalInputQuery);
 
       m_pointFeaturePropertyDefinition = new TaskPropertyDefinition(POINT_FEATURE_PROPERTY,
                                                                   global::Cyvovo.Novapoint.Core.IO.Properties.Resources.POINT_FEATURE_PROPERTY_CAPTION,
                                                                   global::Cyvovo.Novapoint.Core.IO.Properties.Resources.POINT_FEATURE_PROPERTY_DESCRIPTION,
-                                                                  TaskPropertyType.Selection);
+                                                                  TaskPropertyType.NormalInputQuery);
       
       // Offset is a Length measurement rather than a raw double, so its value passes through the
       // unit handling of TaskPropertyDefinition; the two true flags are passed as they stand.

@@ -47,32 +47,32 @@ namespace Cyvovo.Novapoint.Core.IO
     protected TaskPropertyDefinition m_BreakLinesPropertyDef = new TaskPropertyDefinition(
       BREAKLINES_PROPERTY,
       global::Cyvovo.Novapoint.Core.IO.Properties.Resources.BREAKLINES_PROPERTY_CAPTION,
-      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.BREAKLINES_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.BREAKLINES_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
     protected TaskPropertyDefinition m_ContourLinesPropertyDef = new TaskPropertyDefinition(
       CONTOURLINES_PROPERTY,
       global::Cyvovo.Novapoint.Core.IO.Properties.Resources.CONTOURLINES_PROPERTY_CAPTION,
-      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.CONTOURLINES_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.CONTOURLINES_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
     protected TaskPropertyDefinition m_ExcludeLinesPropertyDef = new TaskPropertyDefinition(
       EXCLUDELINES_PROPERTY,
       global::Cyvovo.Novapoint.Core.IO.Properties.Resources.EXCLUDELINES_PROPERTY_CAPTION,
-      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.EXCLUDELINES_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.EXCLUDELINES_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
     protected TaskPropertyDefinition m_InnerBoundariesPropertyDef = new TaskPropertyDefinition(
       INNERBOUNDARY_PROPERTY,
       global::Cyvovo.Novapoint.Core.IO.Properties.Resources.INNERBOUNDARY_PROPERTY_CAPTION,
-      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.INNERBOUNDARY_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.INNERBOUNDARY_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
     protected TaskPropertyDefinition m_OuterBoundariesPropertyDef = new TaskPropertyDefinition(
       OUTERBOUNDARY_PROPERTY,
       global::Cyvovo.Novapoint.Core.IO.Properties.Resources.OUTERBOUNDARY_PROPERTY_CAPTION,
-      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.OUTERBOUNDARY_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.OUTERBOUNDARY_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
     protected TaskPropertyDefinition m_PointsPropertyDef = new TaskPropertyDefinition(
       POINTS_PROPERTY,
       global::Cyvovo.Novapoint.Core.IO.Properties.Resources.POINTS_TIN_SURFACE_PROPERTY_CAPTION,
-      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.POINTS_TIN_SURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.POINTS_TIN_SURFACE_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
     /// <summary>
     /// Each key gets exactly one definition, which both the obsolete query accessor and the newer
@@ -81,7 +81,7 @@ namespace Cyvovo.Novapoint.Core.IO
     protected TaskPropertyDefinition m_SwapEdgesPropertyDef = new TaskPropertyDefinition(
       SWAPEDGES_PROPERTY,
       global::Cyvovo.Novapoint.Core.IO.Properties.Resources.SWAPEDGES_PROPERTY_CAPTION,
-      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.SWAPEDGES_PROPERTY_DESCRIPTION, TaskPropertyType.Selection);
+      global::Cyvovo.Novapoint.Core.IO.Properties.Resources.SWAPEDGES_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
     #region protected/internal methods
     /// <summary>

@@ -28,7 +28,7 @@ namespace Cyvovo.Novapoint.Core.IO
       TIN_SURFACE_FEATURES_PROPERTY,
       global::Cyvovo.Novapoint.Core.IO.Properties.Resources.TIN_SURFACE_FEATURES_PROPERTY_CAPTION,
       global::Cyvovo.Novapoint.Core.IO.Properties.Resources.TIN_SURFACE_FEATURES_PROPERTY_DESCRIPTION,
-      TaskPropertyType.Selection);
+      TaskPropertyType.NormalInputQuery);
 
     #region protected/internal methods
     /// <summary>

@@ -37,7 +37,7 @@ namespace Cyvovo.Novapoint.Core.IO {
             "ConnectedTunnelTask",
             Resources.ConnectedTunnelTask_PROPERTY_CAPTION,
             Resources.ConnectedTunnelTask_PROPERTY_DESCRIPTION,
-            TaskPropertyType.TaskRelation,
+            TaskPropertyType.TaskRelationStrongSingle,
             true);
 
         private static readonly TaskPropertyDefinition m_FromChainageTaskPropDef = new TaskPropertyDefinition(
@@ -115,21 +115,21 @@ namespace Cyvovo.Novapoint.Core.IO {
             "OutputFile",
             Resources.TunnelScannerDataResultd3dFile_PROPERTY_CAPTION,
             Resources.TunnelScannerDataResultd3dFile_PROPERTY_DESCRIPTION,
-            TaskPropertyType.AttachmentFile,
+            TaskPropertyType.Attachment,
             true);
 
         private static readonly TaskPropertyDefinition m_InputFilesTaskPropDef = new TaskPropertyDefinition(
             "InputFiles",
             Resources.TunnelScannerDataInputFiles_PROPERTY_CAPTION,
             Resources.TunnelScannerDataInputFiles_PROPERTY_DESCRIPTION,
-            TaskPropertyType.AttachmentFileList,
+            TaskPropertyType.AttachmentList,
             true);
 
         private static readonly TaskPropertyDefinition m_ScriptFilesTaskPropDef = new TaskPropertyDefinition(
             "ScriptFiles",
             Resources.TunnelScannerDataScriptFiles_PROPERTY_CAPTION,
             Resources.TunnelScannerDataScriptFiles_PROPERTY_DESCRIPTION,
-            TaskPropertyType.AttachmentFileList,
+            TaskPropertyType.AttachmentList,
             true);
 
         /// <summary>

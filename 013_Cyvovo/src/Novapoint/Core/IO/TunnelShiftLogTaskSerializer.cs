@@ -23,7 +23,7 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("RegistrationTaskIDs",
                 RegistrationTaskIDs_PROPERTY_CAPTION,
                 RegistrationTaskIDs_PROPERTY_DESCRIPTION,
-                TaskPropertyType.TaskRelationList,
+                TaskPropertyType.TaskRelationStrong,
                 false);
 
         /// <summary>

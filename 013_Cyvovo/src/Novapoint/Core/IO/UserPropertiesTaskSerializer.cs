@@ -43,7 +43,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
 		protected override TaskTypeDefinition InitializeDefinition()
 		{
-			m_SelectionPropertyDefinition = new TaskPropertyDefinition(SELECTION_PROPERTY, Resources.SELECTION_PROPERTY_CAPTION, Resources.SELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.SelectionSingleFeature);
+			m_SelectionPropertyDefinition = new TaskPropertyDefinition(SELECTION_PROPERTY, Resources.SELECTION_PROPERTY_CAPTION, Resources.SELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 			m_UserPropertiesPropertyDefinition = new TaskPropertyDefinition(USERPROPERTIES_PROPERTY, Resources.USERPROPERTIES_PROPERTY_CAPTION, Resources.USERPROPERTIES_PROPERTY_DESCRIPTION, TaskPropertyType.StringList, false);
 			// The four ID definitions use literal strings as caption and description instead of
 			// resource entries.

@@ -17,8 +17,8 @@ namespace Cyvovo.Novapoint.Core.IO
 	public class VRPresentationTaskSerializer : VRPresentationTaskSerializerBase
 	{
 		public const string TAG = "3D_PRESENTATION";
-		private static readonly TaskPropertyDefinition m_TransparencyAreaPropDef = new TaskPropertyDefinition("TransparencyArea", Resources.TransparencyArea_PropertyCaption, Resources.TransparencyArea_PropertyDescription, TaskPropertyType.Selection);
-		private static readonly TaskPropertyDefinition m_TransparentObjectsPropDef = new TaskPropertyDefinition("TransparentObjects", Resources.TransparentObjects_PropertyCaption, Resources.TransparentObjects_PropertyDescription, TaskPropertyType.Selection);
+		private static readonly TaskPropertyDefinition m_TransparencyAreaPropDef = new TaskPropertyDefinition("TransparencyArea", Resources.TransparencyArea_PropertyCaption, Resources.TransparencyArea_PropertyDescription, TaskPropertyType.NormalInputQuery);
+		private static readonly TaskPropertyDefinition m_TransparentObjectsPropDef = new TaskPropertyDefinition("TransparentObjects", Resources.TransparentObjects_PropertyCaption, Resources.TransparentObjects_PropertyDescription, TaskPropertyType.NormalInputQuery);
 		private static readonly TaskPropertyDefinition m_TransparencyPropDef = new TaskPropertyDefinition("Transparency", Resources.Transparency_PropertyCaption, Resources.Transparency_PropertyDescription, TaskPropertyType.Double);
 		private static readonly TaskPropertyDefinition m_HasLevelOfDetailPropDef = new TaskPropertyDefinition("HasLevelOfDetail", Resources.LevelOfDetail_PropertyCaption, Resources.LevelOfDetail_PropertyDescription, TaskPropertyType.Boolean);
 		private static readonly TaskPropertyDefinition m_HasSkyAndHorizonPropDef = new TaskPropertyDefinition("HasSkyAndHorizon", Resources.HasSkyAndHorizon_PropertyCaption, Resources.HasSkyAndHorizon_PropertyDescription, TaskPropertyType.Boolean);

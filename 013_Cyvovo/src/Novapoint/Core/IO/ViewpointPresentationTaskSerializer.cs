@@ -98,12 +98,12 @@ namespace Cyvovo.Novapoint.Core.IO
 
         #region TaskPropertyDefinitions
 
-        protected static TaskPropertyDefinition m_viewTaskIdDef = new TaskPropertyDefinition("Input.GraphicPresentationTask", Properties.Resources.GraphicPresentationTask_PropertyCaption, Properties.Resources.GraphicPresentationTask_PropertyDescription, TaskPropertyType.TaskRelationMultiple);
+        protected static TaskPropertyDefinition m_viewTaskIdDef = new TaskPropertyDefinition("Input.GraphicPresentationTask", Properties.Resources.GraphicPresentationTask_PropertyCaption, Properties.Resources.GraphicPresentationTask_PropertyDescription, TaskPropertyType.TaskRelationStrong);
         /// <summary>
         /// Same key as the base class m_SightXmlData, so both serializers read and write one stored
         /// property.
         /// </summary>
-        protected static TaskPropertyDefinition m_SightXmlData = new TaskPropertyDefinition("Input.SightXmlData.GraphicalWindow", Properties.Resources.SightData_PropertyCaption, Properties.Resources.SightData_PropertyDescription, TaskPropertyType.File, false);
+        protected static TaskPropertyDefinition m_SightXmlData = new TaskPropertyDefinition("Input.SightXmlData.GraphicalWindow", Properties.Resources.SightData_PropertyCaption, Properties.Resources.SightData_PropertyDescription, TaskPropertyType.String, false);
 
         #endregion //TaskPropertyDefinitions
     }

@@ -72,7 +72,7 @@ namespace Cyvovo.Novapoint.Core.IO
       m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY,
                                                                         global::Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
                                                                         global::Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION,
-                                                                        TaskPropertyType.Selection);
+                                                                        TaskPropertyType.ResultQuery);
       // Properties are ordered GEN first, then CALCBASIS.
       return new TaskTypeDefinition(TAG, NAME,
                                     DESCRIPTION,

@@ -27,25 +27,25 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("ComparisonSurfaceSelection",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.COMPARISON_INPUTSURFACEQUERY_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.COMPARISON_INPUTSURFACEQUERY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Selection, true, true);
+                TaskPropertyType.NormalInputQuery, true, true);
 
         private static readonly TaskPropertyDefinition m_BaseSurfaceQueryPropDef =
             new TaskPropertyDefinition("BaseSurfaceSelection",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.BASE_INPUTSURFACEQUERY_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.BASE_INPUTSURFACEQUERY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Selection, true, true);
+                TaskPropertyType.NormalInputQuery, true, true);
 
         private static readonly TaskPropertyDefinition m_OuterBoundariesQueryPropDef =
             new TaskPropertyDefinition("OuterBoundariesSelection",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_OUTERBOUNDARIESQUERY_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_OUTERBOUNDARIESQUERY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Selection, true, true);
+                TaskPropertyType.NormalInputQuery, true, true);
 
         private static readonly TaskPropertyDefinition m_HolesQueryPropDef =
             new TaskPropertyDefinition("HolesSelection",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_HOLESQUERY_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_HOLESQUERY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Selection, true, true);
+                TaskPropertyType.NormalInputQuery, true, true);
 
         /// <summary>
         /// General medium, phase and medium text; the cut and fill sides keep their own copies
@@ -53,7 +53,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_Medium =
             new TaskPropertyDefinition("MEDIUM", Cyvovo.Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_CAPTION,
-                Cyvovo.Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_DESCRIPTION, TaskPropertyType.Enumerator,
+                Cyvovo.Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_DESCRIPTION, TaskPropertyType.Integer,
                 false);
 
         private static readonly TaskPropertyDefinition m_MediumText =
@@ -81,7 +81,7 @@ namespace Cyvovo.Novapoint.Core.IO
         private static readonly TaskPropertyDefinition m_CutMedium =
             new TaskPropertyDefinition("CUTMEDIUM", Cyvovo.Novapoint.Core.IO.Properties.Resources.CUT_MEDIUM_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.CUT_MEDIUM_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Enumerator, true);
+                TaskPropertyType.Integer, true);
 
         private static readonly TaskPropertyDefinition m_CutMediumText =
             new TaskPropertyDefinition("CUTMEDIUMTEXT",
@@ -97,7 +97,7 @@ namespace Cyvovo.Novapoint.Core.IO
         private static readonly TaskPropertyDefinition m_FillMedium =
             new TaskPropertyDefinition("FILLMEDIUM", Cyvovo.Novapoint.Core.IO.Properties.Resources.FILL_MEDIUM_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.FILL_MEDIUM_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Enumerator, true);
+                TaskPropertyType.Integer, true);
 
         private static readonly TaskPropertyDefinition m_FillMediumText =
             new TaskPropertyDefinition("FILLMEDIUMTEXT",
@@ -118,25 +118,25 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("CUTGENERALATTRIBUTEFILE",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.CUT_GENERALATTRIBUTE_FILE_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.CUT_GENERALATTRIBUTE_FILE_PROPERTY_DESCRIPTION,
-                TaskPropertyType.File, false, true);
+                TaskPropertyType.Attachment, false, true);
 
         private static readonly TaskPropertyDefinition m_FillPurposePropDef =
             new TaskPropertyDefinition("FILLPURPOSE",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.FILL_PURPOSE_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.FILL_PURPOSE_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Enumerator, true);
+                TaskPropertyType.Integer, true);
 
         private static readonly TaskPropertyDefinition m_FillMaterialPropDef =
             new TaskPropertyDefinition("FILLMATERIAL",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.FILL_MATERIAL_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.FILL_MATERIAL_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Enumerator, true);
+                TaskPropertyType.Integer, true);
 
         protected static TaskPropertyDefinition m_FillGeneralAttributeFilePropDef =
             new TaskPropertyDefinition("FILLGENERALATTRIBUTEFILE",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.FILL_GENERALATTRIBUTEFILE_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.FILL_GENERALATTRIBUTEFILE_PROPERTY_DESCRIPTION,
-                TaskPropertyType.File, false, true);
+                TaskPropertyType.Attachment, false, true);
 
         private static readonly TaskPropertyDefinition m_Checked3DPreview =
             new TaskPropertyDefinition("CHECKED3DPREVIEW",
@@ -154,7 +154,7 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("BASEINPUTTYPE",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_BASEINPUTTYPE_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_BASEINPUTTYPE_DESCRIPTION,
-                TaskPropertyType.Enumerator, true);
+                TaskPropertyType.Integer, true);
 
         /// <summary>
         /// Elevation is stored as a Length measurement rather than a plain double property.
@@ -169,7 +169,7 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("COMPARISONINPUTTYPE",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_COMPARISONINPUTTYPE_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_COMPARISONINPUTTYPE_DESCRIPTION,
-                TaskPropertyType.Enumerator, true);
+                TaskPropertyType.Integer, true);
 
         private static readonly TaskPropertyDefinition m_ComparisonElevation =
             new TaskPropertyDefinition("COMPARISONELEVATION",
@@ -209,31 +209,31 @@ namespace Cyvovo.Novapoint.Core.IO
             new TaskPropertyDefinition("BaseSubSurfaceSelection",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_SUBSURFACEQUERY_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_SUBSURFACEQUERY_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Selection, true, true);
+                TaskPropertyType.NormalInputQuery, true, true);
 
         private static readonly TaskPropertyDefinition m_BaseOverlappingSurfaceOrderMethod =
             new TaskPropertyDefinition("BASESURFACEPRIORITYMETHOD",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_BASE_OVERLAPPING_SURFACE_ORDER_METHOD_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_BASE_OVERLAPPING_SURFACE_ORDER_METHOD_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Enumerator, true);
+                TaskPropertyType.Integer, true);
 
         private static readonly TaskPropertyDefinition m_ComparisonOverlappingSurfaceOrderMethod =
             new TaskPropertyDefinition("COMPARISONSURFACEPRIORITYMETHOD",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_COMPARISON_OVERLAPPING_SURFACE_ORDER_METHOD_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_COMPARISON_OVERLAPPING_SURFACE_ORDER_METHOD_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Enumerator, true);
+                TaskPropertyType.Integer, true);
 
         private static readonly TaskPropertyDefinition m_CivilEngClassForComparisonAsLowest =
             new TaskPropertyDefinition("CIVILENGCLASSCOMPARISONASLOWEST",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_CIVILENGCLASS_FOR_COMPARISON_ASLOWEST_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_CIVILENGCLASS_FOR_COMPARISON_ASLOWEST_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Enumerator, true);
+                TaskPropertyType.Integer, true);
 
         private static readonly TaskPropertyDefinition m_LayerClassForComparisonAsLowest =
             new TaskPropertyDefinition("LAYERCLASSCOMPARISONASLOWEST",
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_LAYERCLASS_FOR_COMPARISON_ASLOWEST_PROPERTY_CAPTION,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_LAYERCLASS_FOR_COMPARISON_ASLOWEST_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Enumerator, true);
+                TaskPropertyType.Integer, true);
 
         /// <summary>
         /// Not readonly because SetupDefinition assigns it. It stays null until the first instance
@@ -656,14 +656,14 @@ namespace Cyvovo.Novapoint.Core.IO
                 m_SuperStructureQueryPropDef = new TaskPropertyDefinition("SUPERSTRUCTURESELECTION",
                             Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_SUPERSTRUCTUREQUERY_PROPERTY_CAPTION,
                             Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_SUPERSTRUCTUREQUERY_PROPERTY_DESCRIPTION,
-                            TaskPropertyType.Selection, true, false);
+                            TaskPropertyType.NormalInputQuery, true, false);
             }
             else
             {
                 m_SuperStructureQueryPropDef = new TaskPropertyDefinition("SUPERSTRUCTURESELECTION",
                             Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_SUPERSTRUCTUREQUERY_PROPERTY_CAPTION,
                             Cyvovo.Novapoint.Core.IO.Properties.Resources.VOLUMECREATOR_SUPERSTRUCTUREQUERY_PROPERTY_DESCRIPTION,
-                            TaskPropertyType.Selection, false, false);
+                            TaskPropertyType.NormalInputQuery, false, false);
             }
 
             // Every definition that a property accessor uses must appear in this array to be part

@@ -45,7 +45,7 @@ namespace Cyvovo.Novapoint.Core.IO {
             "AlignmentTaskId",
             VOLUMESEGMANTATIONALIFNMENTTASKID_PROPERTY_CAPTION,
             VOLUMESEGMANTATIONALIFNMENTTASKID_PROPERTY_DESCRIPTION,
-            TaskPropertyType.TaskRelation,
+            TaskPropertyType.TaskRelationStrongSingle,
             true);
 
         private static readonly TaskPropertyDefinition m_StartChainagePropDef = new TaskPropertyDefinition(
@@ -73,7 +73,7 @@ namespace Cyvovo.Novapoint.Core.IO {
             "UserDefinedSegmentationFile",
             USERDEFINED_SEGMANTATION_PROPERTY_CAPTION,
             USERDEFINED_SEGMANTATION_PROPERTY_DESCRIPTION,
-            TaskPropertyType.AttachmentFile,
+            TaskPropertyType.Attachment,
             true);
 
         /// <summary>
@@ -83,13 +83,13 @@ namespace Cyvovo.Novapoint.Core.IO {
             "FeatureSelection",
             VOLUMEFEATUREQUERY_PROPERTY_CAPTION,
             VOLUMEFEATUREQUERY_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection);
+            TaskPropertyType.NormalInputQuery);
 
         private static readonly TaskPropertyDefinition m_DefinitionFilePropDef = new TaskPropertyDefinition(
             "DefinitionFile",
             VOLUMEDEFINITIONFILE_PROPERTY_CAPTION,
             VOLUMEDEFINITIONFILE_PROPERTY_DESCRIPTION,
-            TaskPropertyType.AttachmentFile,
+            TaskPropertyType.Attachment,
             true);
 
         private static readonly TaskPropertyDefinition m_DefinitionGroupPropDef = new TaskPropertyDefinition(
@@ -121,7 +121,7 @@ namespace Cyvovo.Novapoint.Core.IO {
             "CreateVolumeGeometry",
             VOLUMECREATEGEOMETRY_PROPERTY_CAPTION,
             VOLUMECREATEGEOMETRY_PROPERTY_DESCRIPTION,
-            TaskPropertyType.HiddenBoolean,
+            TaskPropertyType.Boolean,
             true);
 
         public VolumeTaskSerializer()

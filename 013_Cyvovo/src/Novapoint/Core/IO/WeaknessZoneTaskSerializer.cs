@@ -84,7 +84,7 @@ namespace Cyvovo.Novapoint.Core.IO
         GROUNDSURFACE_PROPERTY,
         global::Cyvovo.Novapoint.Core.IO.Properties.Resources.GROUNDSURFACE_PROPERTY_CAPTION,
         global::Cyvovo.Novapoint.Core.IO.Properties.Resources.GROUNDSURFACE_WEAKNESSZONE_PROPERTY_DESCRIPTION,
-       TaskPropertyType.Selection);
+       TaskPropertyType.NormalInputQuery);
 
       // The output feature type id and the method are stored as integers; the method's meaning is
       // not shown here.

@@ -38,11 +38,11 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
             // below rely on this method having run before they are read or written.
             m_featuresToAttachTaskDef = new TaskPropertyDefinition(
                         "FEATURES_TO_ATTACH", Resources.FEATURES_TO_ATTACH_CAPTION, Resources.FEATURES_TO_ATTACH_DESCRIPTION,
-                        TaskPropertyType.Selection);
+                        TaskPropertyType.NormalInputQuery);
 
             m_linkSeqIdTaskDef = new TaskPropertyDefinition(
                         "LINKSEQ", Resources.LINKSEQ_ID_CAPTION, Resources.LINKSEQ_ID_DESCRIPTION,
-                        TaskPropertyType.Selection);
+                        TaskPropertyType.NormalInputQuery);
 
             // The bitmap is rendered at 16 by 16 from the same SVG resource that is also passed in
             // raw form to the definition.

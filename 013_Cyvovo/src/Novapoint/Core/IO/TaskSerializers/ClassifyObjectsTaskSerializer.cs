@@ -194,31 +194,31 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
 
         static readonly TaskPropertyDefinition m_TemplateFilesPropertyDefinition = new TaskPropertyDefinition(
            "TemplateFiles", "Template Files", "Attachments containing templates for creating new features",
-            TaskPropertyType.Attachments, true);
+            TaskPropertyType.AttachmentList, true);
 
         private static readonly TaskPropertyDefinition m_coClassTagAttributeTypesPropDef = new TaskPropertyDefinition(
                             "CoClassTagAttributeTypeIds",
-                            "CoClass Tag Attribute Type", "Defined which attribute types is used to store CoClass Tag", TaskPropertyType.Text, false);
+                            "CoClass Tag Attribute Type", "Defined which attribute types is used to store CoClass Tag", TaskPropertyType.String, false);
 
         private static readonly TaskPropertyDefinition m_locFeatureMappingPropDef = new TaskPropertyDefinition(
                             "LocationFeatureMapping",
                             "Mapping from location feature to attribute of feature",
-                            "Mapping from location feature to attribute of feature", TaskPropertyType.Text, false);
+                            "Mapping from location feature to attribute of feature", TaskPropertyType.String, false);
 
         private static readonly TaskPropertyDefinition m_dummyFuncCodePropDef = new TaskPropertyDefinition(
                             "CoClassDummyFuncCode",
                             "CoClass Dummy Functional system Code",
-                            "CoClass Dummy Functional system Code", TaskPropertyType.Text, false);
+                            "CoClass Dummy Functional system Code", TaskPropertyType.String, false);
 
         private static readonly TaskPropertyDefinition m_dummyConCodePropDef = new TaskPropertyDefinition(
                             "CoClassDummyConCode",
                             "CoClass Dummy Constructive system Code",
-                            "CoClass Dummy Constructive system Code", TaskPropertyType.Text, false);
+                            "CoClass Dummy Constructive system Code", TaskPropertyType.String, false);
 
         private static readonly TaskPropertyDefinition m_dummyComCodePropDef = new TaskPropertyDefinition(
                             "CoClassDummyComCode",
                             "CoClass Dummy Component system Code",
-                            "CoClass Dummy Component system Code", TaskPropertyType.Text, false);
+                            "CoClass Dummy Component system Code", TaskPropertyType.String, false);
 
         /// <summary>
         /// The key string is written to task files exactly as spelled; changing it would stop older
@@ -227,7 +227,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
         private static readonly TaskPropertyDefinition m_conect2LinkSeqSearchDistancePropDef = new TaskPropertyDefinition(
                             "Connect2LinkSeqSeardDistanec",
                             "Search distance",
-                            "Search distance", TaskPropertyType.Text, false);
+                            "Search distance", TaskPropertyType.Double, false);
 
 
         #endregion

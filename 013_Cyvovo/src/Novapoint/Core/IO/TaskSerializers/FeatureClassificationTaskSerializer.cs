@@ -60,7 +60,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                        "SELECTED_CLASSIFICATION_NODE",
                        Resources.SELECTED_CLASSIFICATION_NODE_CAP,
                        Resources.SELECTED_CLASSIFICATION_NODE_DES,
-                       TaskPropertyType.Text, true, false);
+                       TaskPropertyType.String, true, false);
 
         private static readonly TaskPropertyDefinition m_funcRNPropertyDefinition = new TaskPropertyDefinition(
                         "FUNCTIONAL_RN",
@@ -84,7 +84,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                         "INCREASINGRNTONORTH",
                         Resources.INCREASINGRNTONORTH_CAP,
                         Resources.INCREASINGRNTONORTH_DES,
-                        TaskPropertyType.Bool, true, true);
+                        TaskPropertyType.Boolean, true, true);
 
         /// <summary>
         /// When true, objects within SameNetLocTolerance of each other on the network share a
@@ -94,7 +94,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                         "SAME_RN_FOR_OBJS_AT_SAME_NETLOC",
                         Resources.SAME_RN_FOR_OBJS_AT_SAME_NETLOC_CAP,
                         Resources.SAME_RN_FOR_OBJS_AT_SAME_NETLOC_DES,
-                        TaskPropertyType.Bool, true, true);
+                        TaskPropertyType.Boolean, true, true);
 
         private static readonly TaskPropertyDefinition m_sameNetLocTolPropertyDefininition = new TaskPropertyDefinition(
                         "SAME_NETLOC_TOL",

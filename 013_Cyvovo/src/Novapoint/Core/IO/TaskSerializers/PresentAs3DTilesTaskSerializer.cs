@@ -43,14 +43,14 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 VIEW_TASK_ID,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsPdf3DTaskSerializer_ViewTaskID_CAP,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsPdf3DTaskSerializer_ViewTaskID_DES,
-                TaskPropertyType.taskRelations);
+                TaskPropertyType.TaskRelationStrong);
 
             m_output3DTilesFileDef =
               new TaskPropertyDefinition(
                 OUTPUT_3DTILES_FILE,
                 Resources.PresentAs3DTilesTaskSerializer_OUTPUT_3DTILES_FILE,
                 Resources.PresentAs3DTilesTaskSerializer_OUTPUT_3DTILES_DES,
-                TaskPropertyType.file);
+                TaskPropertyType.String);
 
             // The storage type is kept as an integer under a colour-typed definition. StorageType
             // reads and writes it as a plain int.
@@ -59,7 +59,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                     STORAGE_TYPE,
                     Resources.PresentAs3DTilesTaskSerializer_STORAGE_TYPE,
                     Resources.PresentAs3DTilesTaskSerializer_STORAGE_TYPE_DES,
-                    TaskPropertyType.color);
+                    TaskPropertyType.Integer);
 
             // Because of the null-conditional call, the icon is null when the helper cannot be
             // created, and the definition is then built without a bitmap.

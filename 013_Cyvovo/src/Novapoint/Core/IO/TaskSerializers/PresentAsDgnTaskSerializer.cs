@@ -50,14 +50,14 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
           VIEW_TASK_ID,
           Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDgnTaskSerializer_ViewTaskID_CAP,
           Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDgnTaskSerializer_ViewTaskID_DES,
-          TaskPropertyType.taskRelations);
+          TaskPropertyType.TaskRelationStrong);
 
       m_outputDgnFileDef =
         new TaskPropertyDefinition(
           OUTPUT_DGN_FILE,
           Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDgnTaskSerializer_OUTPUT_DGN_FILE_CAP,
           Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDgnTaskSerializer_OUTPUT_DGN_FILE_DES,
-          TaskPropertyType.file);
+          TaskPropertyType.String);
 
       // The connection keys use the same stored text as the 3D PDF task, so a connected target is
       // saved under the same names in both tasks.
@@ -65,13 +65,13 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
       new TaskPropertyDefinition("EXPORT_TO_CONNECTION",
       Cyvovo.Novapoint.Core.IO.Properties.Resources.ExportToConnection_PROPERTY_CAPTION,
       Cyvovo.Novapoint.Core.IO.Properties.Resources.ExportToConnection_PROPERTY_DESCRIPTION,
-      TaskPropertyType.boolean);
+      TaskPropertyType.Boolean);
 
       m_ConnectedServiceProvider =
         new TaskPropertyDefinition("CONNECTED_SERVICE_PROVIDER",
         Cyvovo.Novapoint.Core.IO.Properties.Resources.ConnectedServiceProvider_PROPERTY_CAPTION,
         Cyvovo.Novapoint.Core.IO.Properties.Resources.ConnectedServiceProvider_PROPERTY_DESCRIPTION,
-        TaskPropertyType.file);
+        TaskPropertyType.String);
 
       // The key text must stay exactly as written, including its spelling, or saved tasks will not
       // find the value.
@@ -79,21 +79,21 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
          new TaskPropertyDefinition("CONECTED_PROJECT",
                                     Properties.Resources.ConnectedProject_PROPERTY_DESCRIPTION, 
                                     Properties.Resources.ConnectedExportProject_PROPERTY_DESCRIPTION,
-                                     TaskPropertyType.file);
+                                     TaskPropertyType.String);
 
       m_ConnectedObjectPath =
-         new TaskPropertyDefinition("CONNECTED_FOLDER_PATH" ,Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.file);
+         new TaskPropertyDefinition("CONNECTED_FOLDER_PATH" ,Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
       // Shares the caption and description with the folder path, so only the key distinguishes
       // them.
       m_ConnectedObjectIdPath =
-         new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH", Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.file);
+         new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH", Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
       m_ConnectedRepositoryId =
         new TaskPropertyDefinition("CONNECTED_REPOSITORY_ID",
                                    Properties.Resources.ConnectedRepositoryId_PROPERTY_CAPTION, 
                                    Properties.Resources.ConnectedRepositoryId_PROPERTY_DESCRIPTION, 
-                                   TaskPropertyType.file);
+                                   TaskPropertyType.String);
 
       // 16 by 16 icon built from the SVG resource. The SVG itself is also passed to the
       // definition.

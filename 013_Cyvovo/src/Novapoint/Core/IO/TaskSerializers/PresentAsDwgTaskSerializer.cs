@@ -23,67 +23,67 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
             new TaskPropertyDefinition(PLANVIEW_TASK_ID, 
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_PlanViewTaskID_CAP,
                 Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_PlanViewTaskID_DES,
-                TaskPropertyType.TASKRELATIONS);
+                TaskPropertyType.TaskRelationStrong);
         
         private static readonly TaskPropertyDefinition m_drawIn3DDef = new TaskPropertyDefinition(DRAW_IN_3D,
             Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_DrawIn3D_CAP,
             Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_DrawIn3D_DES,
-            TaskPropertyType.BOOLEAN);
+            TaskPropertyType.Boolean);
 
-        private static readonly TaskPropertyDefinition m_useGlobalColorDef = new TaskPropertyDefinition(USE_GLOBAL_COLOR, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_UseGlobalColor_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_UseGlobalColor_DES, TaskPropertyType.BOOLEAN);
+        private static readonly TaskPropertyDefinition m_useGlobalColorDef = new TaskPropertyDefinition(USE_GLOBAL_COLOR, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_UseGlobalColor_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_UseGlobalColor_DES, TaskPropertyType.Boolean);
 
-        private static readonly TaskPropertyDefinition m_colorDef = new TaskPropertyDefinition(COLOR, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_Color_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_Color_DES, TaskPropertyType.INTEGER);
+        private static readonly TaskPropertyDefinition m_colorDef = new TaskPropertyDefinition(COLOR, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_Color_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_Color_DES, TaskPropertyType.Integer);
 
-        private static readonly TaskPropertyDefinition m_useByLayerColorDef = new TaskPropertyDefinition(USE_BYLAYER_COLOR, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_UseByLayerColor_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_UseByLayerColor_DES, TaskPropertyType.BOOLEAN);
+        private static readonly TaskPropertyDefinition m_useByLayerColorDef = new TaskPropertyDefinition(USE_BYLAYER_COLOR, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_UseByLayerColor_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_UseByLayerColor_DES, TaskPropertyType.Boolean);
 
-        private static readonly TaskPropertyDefinition m_prefixOptionDef = new TaskPropertyDefinition(PREFIX_OPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_PREFIX_OPTION_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_PREFIX_OPTION_DES, TaskPropertyType.INTEGER);
+        private static readonly TaskPropertyDefinition m_prefixOptionDef = new TaskPropertyDefinition(PREFIX_OPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_PREFIX_OPTION_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_PREFIX_OPTION_DES, TaskPropertyType.Integer);
 
-        private static readonly TaskPropertyDefinition m_useGeoTypeAsSurfixDef = new TaskPropertyDefinition(USE_GEOTYPE_AS_SURFIX, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_USE_GEOTYPE_AS_SURFIX_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_USE_GEOTYPE_AS_SURFIX_DES, TaskPropertyType.BOOLEAN);
+        private static readonly TaskPropertyDefinition m_useGeoTypeAsSurfixDef = new TaskPropertyDefinition(USE_GEOTYPE_AS_SURFIX, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_USE_GEOTYPE_AS_SURFIX_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_USE_GEOTYPE_AS_SURFIX_DES, TaskPropertyType.Boolean);
 
-        private static readonly TaskPropertyDefinition m_nameSchemaDef = new TaskPropertyDefinition(NAME_SCHEMA, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_NAME_SCHEMA_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_NAME_SCHEMA_DES, TaskPropertyType.STRING);
+        private static readonly TaskPropertyDefinition m_nameSchemaDef = new TaskPropertyDefinition(NAME_SCHEMA, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_NAME_SCHEMA_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_NAME_SCHEMA_DES, TaskPropertyType.String);
 
-        private static readonly TaskPropertyDefinition m_outputDwgFileDef = new TaskPropertyDefinition(OUTPUT_DWG_FILE, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_OUTPUT_DWG_FILE_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_OUTPUT_DWG_FILE_DES, TaskPropertyType.STRING);
+        private static readonly TaskPropertyDefinition m_outputDwgFileDef = new TaskPropertyDefinition(OUTPUT_DWG_FILE, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_OUTPUT_DWG_FILE_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_OUTPUT_DWG_FILE_DES, TaskPropertyType.String);
 
-		private static readonly TaskPropertyDefinition m_fieldCode = new TaskPropertyDefinition(FIELD_CODE, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_FIELD_CODE_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_FIELD_CODE_DES, TaskPropertyType.STRING);
+		private static readonly TaskPropertyDefinition m_fieldCode = new TaskPropertyDefinition(FIELD_CODE, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_FIELD_CODE_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_FIELD_CODE_DES, TaskPropertyType.String);
 
-		private static readonly TaskPropertyDefinition m_attributeCodes = new TaskPropertyDefinition(ATTRIBUTE_CODE, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_ATTRIBUTE_CODE_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_ATTRIBUTE_CODE_DES, TaskPropertyType.STRING);
+		private static readonly TaskPropertyDefinition m_attributeCodes = new TaskPropertyDefinition(ATTRIBUTE_CODE, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_ATTRIBUTE_CODE_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_ATTRIBUTE_CODE_DES, TaskPropertyType.String);
 
-        private static readonly TaskPropertyDefinition m_numSeg = new TaskPropertyDefinition(NUM_SEG, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_NUM_SEG_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_NUM_SEG_DES, TaskPropertyType.INTEGER);
+        private static readonly TaskPropertyDefinition m_numSeg = new TaskPropertyDefinition(NUM_SEG, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_NUM_SEG_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_NUM_SEG_DES, TaskPropertyType.Integer);
 
         private static readonly TaskPropertyDefinition m_step = new TaskPropertyDefinition(STEP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_STEP_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_STEP_DES, MeasurementType.USL, true, true);
 
-        private static readonly TaskPropertyDefinition m_tessellation = new TaskPropertyDefinition(TESSELLATION, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_TESSELLATION_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_TESSELLATION_DES, TaskPropertyType.INTEGER);
+        private static readonly TaskPropertyDefinition m_tessellation = new TaskPropertyDefinition(TESSELLATION, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_TESSELLATION_CAP, Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_TESSELLATION_DES, TaskPropertyType.Integer);
 
         private static readonly TaskPropertyDefinition m_sectionIndex =
 	        new TaskPropertyDefinition(SECTION_INDEX, 
 		        Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_SECTIONINDEX, 
-		        Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_SECTIONINDEX_DESC, TaskPropertyType.INTEGER);
+		        Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsDwgTaskSerializer_SECTIONINDEX_DESC, TaskPropertyType.Integer);
 
         private static readonly TaskPropertyDefinition m_boundary = new TaskPropertyDefinition(
 	        BOUNDARY,
 	        Resources.CALCBASIS_PROPERTY_CAPTION,
 	        Resources.CALCBASIS_POLYGON_OVERLAY_PROPERTY_DESCRIPTION,
-	        TaskPropertyType.SELECTION);
+	        TaskPropertyType.NormalInputQuery);
 
-        private static readonly TaskPropertyDefinition m_doesnotExportUnclassifiedObj = new TaskPropertyDefinition(DOESNOT_EXPORT_UNCLASSIFIED_OBJ, Resources.PresentAsDwg_Doesnot_Export_UnclassifiedObj_CAP, Resources.PresentAsDwg_Doesnot_Export_UnclassifiedObj_DES, TaskPropertyType.BOOLEAN);
+        private static readonly TaskPropertyDefinition m_doesnotExportUnclassifiedObj = new TaskPropertyDefinition(DOESNOT_EXPORT_UNCLASSIFIED_OBJ, Resources.PresentAsDwg_Doesnot_Export_UnclassifiedObj_CAP, Resources.PresentAsDwg_Doesnot_Export_UnclassifiedObj_DES, TaskPropertyType.Boolean);
 
 	    /// <summary>
 	    /// The keys in these definitions are stored text; renaming one, even to correct its
 	    /// spelling, makes previously saved values unreadable.
 	    /// </summary>
-	    private static readonly TaskPropertyDefinition m_ExportToConnection = new TaskPropertyDefinition("EXPORT_TO_CONNECTION", Resources.ExportToConnection_PROPERTY_CAPTION, Resources.ExportToConnection_PROPERTY_DESCRIPTION, TaskPropertyType.BOOLEAN);
+	    private static readonly TaskPropertyDefinition m_ExportToConnection = new TaskPropertyDefinition("EXPORT_TO_CONNECTION", Resources.ExportToConnection_PROPERTY_CAPTION, Resources.ExportToConnection_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
-	    private static readonly TaskPropertyDefinition m_ConnectedServiceProvider = new TaskPropertyDefinition("CONNECTED_SERVICE_PROVIDER", Resources.ConnectedServiceProvider_PROPERTY_CAPTION, Resources.ConnectedServiceProvider_PROPERTY_DESCRIPTION, TaskPropertyType.STRING);
+	    private static readonly TaskPropertyDefinition m_ConnectedServiceProvider = new TaskPropertyDefinition("CONNECTED_SERVICE_PROVIDER", Resources.ConnectedServiceProvider_PROPERTY_CAPTION, Resources.ConnectedServiceProvider_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
 	    /// <summary>
 	    /// The key keeps its stored spelling; correcting it would orphan the project saved in
 	    /// existing tasks.
 	    /// </summary>
-	    private static readonly TaskPropertyDefinition m_ConnectedProject = new TaskPropertyDefinition("CONECTED_PROJECT", Resources.ConnectedProject_PROPERTY_DESCRIPTION, Resources.ConnectedExportProject_PROPERTY_DESCRIPTION, TaskPropertyType.STRING);
+	    private static readonly TaskPropertyDefinition m_ConnectedProject = new TaskPropertyDefinition("CONECTED_PROJECT", Resources.ConnectedProject_PROPERTY_DESCRIPTION, Resources.ConnectedExportProject_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
-		private static readonly TaskPropertyDefinition m_ConnectedObjectPath = new TaskPropertyDefinition("CONNECTED_FOLDER_PATH", Resources.ConnectedFolderPath_PROPERTY_CAPTION, Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.STRING);
+		private static readonly TaskPropertyDefinition m_ConnectedObjectPath = new TaskPropertyDefinition("CONNECTED_FOLDER_PATH", Resources.ConnectedFolderPath_PROPERTY_CAPTION, Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
-	    private static readonly TaskPropertyDefinition m_ConnectedObjectIdPath = new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH", Resources.ConnectedFolderPath_PROPERTY_CAPTION, Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.STRING);
+	    private static readonly TaskPropertyDefinition m_ConnectedObjectIdPath = new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH", Resources.ConnectedFolderPath_PROPERTY_CAPTION, Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
 	    /// <summary>
 	    /// Built with the same two trailing flags as the measurement system definition below,
@@ -92,18 +92,18 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
 	    private static readonly TaskPropertyDefinition m_Unit = new TaskPropertyDefinition("UNIT",
 		    Resources.UNIT_CAP,
 		    Resources.UNIT_DES,
-		    TaskPropertyType.INTEGER, false, true);
+		    TaskPropertyType.Integer, false, true);
 
 	    private static readonly TaskPropertyDefinition m_MeasurementSys = new TaskPropertyDefinition("MEASUREMENT_SYSTEM",
 		    "MEASUREMENT_SYSTEM",
 		    "MEASUREMENT_SYSTEM",
-		    TaskPropertyType.STRING, false, true);
+		    TaskPropertyType.String, false, true);
 
 	    private static readonly TaskPropertyDefinition m_ConnectedRepositoryId = new TaskPropertyDefinition(
 		    "CONNECTED_REPOSITORY_ID", 
 		    Resources.ConnectedRepositoryId_PROPERTY_CAPTION, 
 		    Resources.ConnectedRepositoryId_PROPERTY_DESCRIPTION,
-		    TaskPropertyType.STRING);
+		    TaskPropertyType.String);
 	    
         /// <summary>
         /// Every definition the getters and setters use must be listed here, so a newly added

@@ -34,7 +34,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                             OUTPUT_FBX_FILE,
                             Resources.PresentAsTrimBIMTaskSerializer_OUTPUT_FBX_FILE_CAP,
                             Resources.PresentAsTrimBIMTaskSerializer_OUTPUT_FBX_FILE_DES,
-                            TaskPropertyType.Text);
+                            TaskPropertyType.String);
 
             // The base builds the definition; the null passed here takes the place of an icon.
             TaskTypeDefinition def = InitializeDefinition(TAG, NAME, DESCRIPTION, null);
@@ -47,7 +47,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                             DONOT_SWAP_YZ,
                             Resources.PresentAsFBXTaskSerializer_DONOT_SWAP_YZ,
                             Resources.PresentAsFBXTaskSerializer_DONOT_SWAP_YZ_DESC,
-                            TaskPropertyType.Bool);
+                            TaskPropertyType.Boolean);
 
         public bool DoNotSwapYZ 
         { 

@@ -46,7 +46,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
         "USERSELECTEDAREA",
         Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_GOM_USERSELECTEDAREA_PROPERTY_CAPTION,
         Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_GOM_USERSELECTEDAREA_PROPERTY_DESCRIPTION,
-        TaskPropertyType.geometry,
+        TaskPropertyType.LineString2D,
         isMandatory: true, isHiddenInUI: false);
 
     /// <summary>
@@ -77,21 +77,21 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
           VIEW_TASK_ID,
           Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsPdf3DTaskSerializer_ViewTaskID_CAP,
           Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsPdf3DTaskSerializer_ViewTaskID_DES,
-          TaskPropertyType.taskRelations);
+          TaskPropertyType.TaskRelationStrong);
 
       m_outputPdf3DFileDef =
         new TaskPropertyDefinition(
           OUTPUT_PDF3D_FILE,
           Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsPdf3DTaskSerializer_OUTPUT_PDF3D_FILE_CAP,
           Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsPdf3DTaskSerializer_OUTPUT_PDF3D_FILE_DES,
-          TaskPropertyType.file);
+          TaskPropertyType.String);
 
       m_backColorDef =
         new TaskPropertyDefinition(
           BACKCOLOR,
           Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsPdf3DTaskSerializer_BackColor_CAP,
           Cyvovo.Novapoint.Core.IO.Properties.Resources.PresentAsPdf3DTaskSerializer_BackColor_DES,
-          TaskPropertyType.color);
+          TaskPropertyType.Integer);
 
 
       m_selection =
@@ -99,7 +99,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
              SELECTION,
              Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
              Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_POLYGON_OVERLAY_PROPERTY_DESCRIPTION,
-             TaskPropertyType.selection);
+             TaskPropertyType.NormalInputQuery);
 
 
       // The connection keys below use the same text as in the DGN task, so both tasks store a
@@ -108,13 +108,13 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
       new TaskPropertyDefinition("EXPORT_TO_CONNECTION",
       Cyvovo.Novapoint.Core.IO.Properties.Resources.ExportToConnection_PROPERTY_CAPTION,
       Cyvovo.Novapoint.Core.IO.Properties.Resources.ExportToConnection_PROPERTY_DESCRIPTION,
-      TaskPropertyType.boolean);
+      TaskPropertyType.Boolean);
 
       m_ConnectedServiceProvider =
         new TaskPropertyDefinition("CONNECTED_SERVICE_PROVIDER",
         Cyvovo.Novapoint.Core.IO.Properties.Resources.ConnectedServiceProvider_PROPERTY_CAPTION,
         Cyvovo.Novapoint.Core.IO.Properties.Resources.ConnectedServiceProvider_PROPERTY_DESCRIPTION,
-        TaskPropertyType.file);
+        TaskPropertyType.String);
 
       // The key text is stored with the task and must stay exactly as written, including its
       // spelling, for existing tasks to read back.
@@ -122,21 +122,21 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
          new TaskPropertyDefinition("CONECTED_PROJECT",
                                     Properties.Resources.ConnectedProject_PROPERTY_DESCRIPTION,
                                     Properties.Resources.ConnectedExportProject_PROPERTY_DESCRIPTION,
-                                     TaskPropertyType.file);
+                                     TaskPropertyType.String);
 
       m_ConnectedObjectPath =
-         new TaskPropertyDefinition("CONNECTED_FOLDER_PATH", Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.file);
+         new TaskPropertyDefinition("CONNECTED_FOLDER_PATH", Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
       // Uses the same caption and description as the folder path, so only the key tells the two
       // apart.
       m_ConnectedObjectIdPath =
-         new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH", Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.file);
+         new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH", Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
       m_ConnectedRepositoryId =
         new TaskPropertyDefinition("CONNECTED_REPOSITORY_ID",
                                    Properties.Resources.ConnectedRepositoryId_PROPERTY_CAPTION,
                                    Properties.Resources.ConnectedRepositoryId_PROPERTY_DESCRIPTION,
-                                   TaskPropertyType.file);
+                                   TaskPropertyType.String);
 
       // Builds a 16 by 16 bitmap icon from the SVG resource. The raw SVG is also passed on to the
       // definition.

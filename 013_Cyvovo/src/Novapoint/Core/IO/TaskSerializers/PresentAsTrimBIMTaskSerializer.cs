@@ -41,7 +41,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
         private readonly TaskPropertyDefinition m_ExportToConnection = new TaskPropertyDefinition("EXPORT_TO_CONNECTION",
             Resources.ExportToConnection_PROPERTY_CAPTION,
             Resources.ExportToConnection_PROPERTY_DESCRIPTION,
-            TaskPropertyType.BooleanType);
+            TaskPropertyType.Boolean);
 
         /// <summary>
         /// The stored key is spelled CONECTED_PROJECT; it must stay as is so saved tasks keep their
@@ -50,12 +50,12 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
         private readonly TaskPropertyDefinition m_ConnectedProject = new TaskPropertyDefinition("CONECTED_PROJECT",
             Resources.ConnectedProject_PROPERTY_DESCRIPTION,
             Resources.ConnectedExportProject_PROPERTY_DESCRIPTION,
-            TaskPropertyType.StringType);
+            TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_ConnectedObjectPath = new TaskPropertyDefinition("CONNECTED_FOLDER_PATH",
             Resources.ConnectedFolderPath_PROPERTY_CAPTION,
             Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION,
-            TaskPropertyType.StringType);
+            TaskPropertyType.String);
 
         /// <summary>
         /// Shares caption and description with the folder path property, so only the key tells the
@@ -64,37 +64,37 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
         private readonly TaskPropertyDefinition m_ConnectedObjectIdPath = new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH",
             Resources.ConnectedFolderPath_PROPERTY_CAPTION,
             Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION,
-            TaskPropertyType.StringType);
+            TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_ConnectedServiceProvider = new TaskPropertyDefinition("CONNECTED_SERVICE_PROVIDER",
             Resources.ConnectedServiceProvider_PROPERTY_CAPTION,
             Resources.ConnectedServiceProvider_PROPERTY_DESCRIPTION,
-            TaskPropertyType.StringType);
+            TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_ConnectedRepositoryId = new TaskPropertyDefinition("CONNECTED_REPOSITORY_ID",
             Resources.ConnectedRepositoryId_PROPERTY_CAPTION,
             Resources.ConnectedRepositoryId_PROPERTY_DESCRIPTION,
-            TaskPropertyType.StringType);
+            TaskPropertyType.String);
 
         private readonly TaskPropertyDefinition m_SaveToTask = new TaskPropertyDefinition("SAVE_TO_TASK",
             Resources.SaveToTask_PROPERTY_CAPTION,
             Resources.SaveToTask_PROPERTY_DESCRIPTION,
-            TaskPropertyType.BooleanType);
+            TaskPropertyType.Boolean);
         private readonly TaskPropertyDefinition m_ExportedFiles = new TaskPropertyDefinition("STORED_EXPORT_FILE",
             Resources.StoredExportedFiles_PROPERTY_CAPTION,
             Resources.StoredExportedFiles_PROPERTY_DESCRIPTION,
-            TaskPropertyType.MultipleFilePropertyAsAttachmentType);
+            TaskPropertyType.AttachmentList);
         private readonly TaskPropertyDefinition m_UseTaskNameAsPrefix = new TaskPropertyDefinition("USE_TASK_NAME_AS_LAYER_PREFIX",
             Resources.PresentAsTrimBIMTaskSerializer_UseTaskNameAsPrefix_CAPTION,
             Resources.PresentAsTrimBIMTaskSerializer_UseTaskNameAsPrefix_DESCRIPTION,
-            TaskPropertyType.BooleanType);
+            TaskPropertyType.Boolean);
         /// <summary>
         /// Uses the same caption and description as the prefix flag above; only the key differs.
         /// </summary>
         private readonly TaskPropertyDefinition m_LayerPrefix = new TaskPropertyDefinition("LAYER_PREFIX",
             Resources.PresentAsTrimBIMTaskSerializer_UseTaskNameAsPrefix_CAPTION,
             Resources.PresentAsTrimBIMTaskSerializer_UseTaskNameAsPrefix_DESCRIPTION,
-            TaskPropertyType.StringType);
+            TaskPropertyType.String);
         
         /// <summary>
         /// These constants repeat the keys of the two definitions above and must stay equal to
@@ -116,7 +116,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 m_viewTaskIdDef = new TaskPropertyDefinition(VIEW_TASK_ID,
                     Resources.PresentAsTrimBIMTaskSerializer_ViewTaskID_CAP,
                     Resources.PresentAsTrimBIMTaskSerializer_ViewTaskID_DES,
-                    TaskPropertyType.TaskRelationsType);
+                    TaskPropertyType.TaskRelationStrong);
             }
 
             if (m_outputTrimBIMFileDef == null)
@@ -124,7 +124,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 m_outputTrimBIMFileDef = new TaskPropertyDefinition(OUTPUT_TRIMBIM_FILE,
                     Resources.PresentAsTrimBIMTaskSerializer_OUTPUT_TRIMBIM_FILE_CAP,
                     Resources.PresentAsTrimBIMTaskSerializer_OUTPUT_TRIMBIM_FILE_DES,
-                    TaskPropertyType.StringType);
+                    TaskPropertyType.String);
             }
 
             if (m_LocationalClip == null)
@@ -132,7 +132,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 m_LocationalClip = new TaskPropertyDefinition(LOCATIONAL_CLIP,
                     Resources.PresentAsTrimBIMTaskSerializer_LOCATIONAL_CLIP_CAPTION,
                     Resources.PresentAsTrimBIMTaskSerializer_LOCATIONAL_CLIP_DESC,
-                    TaskPropertyType.BooleanType);
+                    TaskPropertyType.Boolean);
             }
 
             if (m_ExportAttributes == null)
@@ -140,7 +140,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 m_ExportAttributes = new TaskPropertyDefinition(EXPORT_ATTRIBUTES,
                     Resources.PresentAsTrimBIMTaskSerializer_EXPORT_ATTRIBUTES_CAPTION,
                     Resources.PresentAsTrimBIMTaskSerializer_EXPORT_ATTRIBUTES_DESC,
-                    TaskPropertyType.BooleanType);
+                    TaskPropertyType.Boolean);
             }
 
             if (m_ExportClassificationData == null)
@@ -148,7 +148,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 m_ExportClassificationData = new TaskPropertyDefinition(EXPORT_CLASSIFICATION_DATA,
                     Resources.PresentAsTrimBIMTaskSerializer_EXPORT_CLASSIFICATION_DATA_CAPTION,
                     Resources.PresentAsTrimBIMTaskSerializer_EXPORT_CLASSIFICATION_DATA_DESC,
-                    TaskPropertyType.BooleanType);
+                    TaskPropertyType.Boolean);
             }
 
             if (m_UserDefinedOrigin == null)
@@ -156,7 +156,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 m_UserDefinedOrigin = new TaskPropertyDefinition(USER_DEFINED_ORIGIN,
                     Resources.PresentAsTrimBIMTaskSerializer_USER_DEFINED_ORIGIN_CAPTION,
                     Resources.PresentAsTrimBIMTaskSerializer_USER_DEFINED_ORIGIN_DESC,
-                    TaskPropertyType.BooleanType);
+                    TaskPropertyType.Boolean);
             }
 
             if (m_OriginX == null)
@@ -164,7 +164,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 m_OriginX = new TaskPropertyDefinition(ORIGIN_X,
                     Resources.PresentAsTrimBIMTaskSerializer_ORIGIN_X_CAPTION,
                     Resources.PresentAsTrimBIMTaskSerializer_ORIGIN_X_DESC,
-                    TaskPropertyType.DoubleType);
+                    TaskPropertyType.Double);
             }
 
             if (m_OriginY == null)
@@ -172,7 +172,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 m_OriginY = new TaskPropertyDefinition(ORIGIN_Y,
                     Resources.PresentAsTrimBIMTaskSerializer_ORIGIN_Y_CAPTION,
                     Resources.PresentAsTrimBIMTaskSerializer_ORIGIN_Y_DESC,
-                    TaskPropertyType.DoubleType);
+                    TaskPropertyType.Double);
             }
 
             if (m_OriginZ == null)
@@ -180,7 +180,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 m_OriginZ = new TaskPropertyDefinition(ORIGIN_Z,
                     Resources.PresentAsTrimBIMTaskSerializer_ORIGIN_Z_CAPTION,
                     Resources.PresentAsTrimBIMTaskSerializer_ORIGIN_Z_DESC,
-                    TaskPropertyType.DoubleType);
+                    TaskPropertyType.Double);
             }
 
             // The array order sets the order of properties in the type definition; the connection,

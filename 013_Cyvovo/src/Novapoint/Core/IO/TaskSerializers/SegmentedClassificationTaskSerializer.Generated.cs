@@ -18,7 +18,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
             "FEATURES_TO_CLASSIFY",
             Resources.FEATURES_TO_CLASSIFY_CAP,
             Resources.FEATURES_TO_CLASSIFY_DES,
-            TaskPropertyType.SelectionSetType, true, false);
+            TaskPropertyType.NormalInputQuery, true, false);
 
         /// <summary>
         /// The file is stored as an attachment, so reads give the full path of the attached copy
@@ -28,7 +28,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
             "MAPPING_RULE_FILE",
             Resources.MAPPING_RULE_FILE_CAP,
             Resources.MAPPING_RULE_FILE_DESC,
-            TaskPropertyType.FilePathPropertyAsAttachmentType, true);
+            TaskPropertyType.Attachment, true);
 
         /// <summary>
         /// The type has exactly these two properties, in this order.

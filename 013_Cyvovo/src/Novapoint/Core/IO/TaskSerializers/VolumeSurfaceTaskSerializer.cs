@@ -37,17 +37,17 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
         /// </summary>
         private static readonly TaskPropertyDefinition m_ComparisonSurfaceQueryPropDef = new TaskPropertyDefinition(
             "ComparisonSurfaceSelection", Resources.COMPARISON_INPUTSURFACEQUERY_PROPERTY_CAPTION,
-            Resources.COMPARISON_INPUTSURFACEQUERY_PROPERTY_DESCRIPTION, TaskPropertyType.Selection,
+            Resources.COMPARISON_INPUTSURFACEQUERY_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery,
             true, true);
 
         private static readonly TaskPropertyDefinition m_BaseSurfaceQueryPropDef = new TaskPropertyDefinition(
                         "BaseSurfaceSelection", Resources.BASE_INPUTSURFACEQUERY_PROPERTY_CAPTION,
-                        Resources.BASE_INPUTSURFACEQUERY_PROPERTY_DESCRIPTION, TaskPropertyType.Selection,
+                        Resources.BASE_INPUTSURFACEQUERY_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery,
                         true, true);
 
         private static readonly TaskPropertyDefinition m_OuterBoundariesQueryPropDef = new TaskPropertyDefinition(
                         "OuterBoundariesSelection", Resources.OUTERBOUNDARIESQUERY_PROPERTY_CAPTION,
-                        Resources.OUTERBOUNDARIESQUERY_PROPERTY_DESCRIPTION, TaskPropertyType.Selection,
+                        Resources.OUTERBOUNDARIESQUERY_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery,
                         true, true);
 
         public QuadriSelection ComparisonSurfaceSelection
