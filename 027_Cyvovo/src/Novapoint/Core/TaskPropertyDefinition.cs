@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using Cyvovo.Core.Collections;
 using Cyvovo.Core.Configuration;
+using Cyvovo.Core.UnitTransformationWrapper;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -29,6 +30,8 @@ namespace Cyvovo.Novapoint.Core
         /// equality and XML output.
         /// </summary>
         private TaskPropertyType m_Datatype;
+
+        private MeasurementType m_MeasurementType;
 
         /// <summary>
         /// Only set when Datatype == TaskPropertyType.Enum
@@ -254,6 +257,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// A number property measured as <paramref name="measurementType"/> (a length, height, angle, ...), which
+        /// is shown and typed in the unit of that measurement.
+        /// </summary>
+        public TaskPropertyDefinition(string name, string caption, string description, MeasurementType measurementType,
+            bool browsable = true, bool saveToTemplate = true)
+            : this(name, caption, description, TaskPropertyType.Double, browsable, saveToTemplate)
+        {
+            m_MeasurementType = measurementType;
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="TaskPropertyDefinition"/> class.
         /// </summary>
         public TaskPropertyDefinition(string name, string caption, string description, IEnumerable<TaskPropertyEnumValue> enumValues, bool browsable)
@@ -439,6 +453,14 @@ namespace Cyvovo.Novapoint.Core
         public TaskPropertyType Datatype
         {
             get { return m_Datatype; }
+        }
+
+        /// <summary>
+        /// The measurement a number property is shown and typed in (Undefined when it has none).
+        /// </summary>
+        public MeasurementType MeasurementType
+        {
+            get { return m_MeasurementType; }
         }
 
         public bool Browsable

@@ -29,6 +29,7 @@ namespace Cyvovo.Novapoint.Core
 		private string m_Name;
 		private string m_Description;
 		private Image m_Icon;
+		private byte[] m_SvgIcon;
 		private Dictionary<string, TaskPropertyDefinition> m_Properties;
 		private bool m_IncludeSubTasksInTemplate;
 		private List<ChildPermissionRule> m_ChildPermissions;
@@ -143,6 +144,31 @@ namespace Cyvovo.Novapoint.Core
 		/// <exception cref="System.ArgumentNullException">One of the parameters: tag, name or description is null.</exception>
 		/// <exception cref="System.ArgumentException">One of the parameters: tag, name is blank, or properties contains duplicate
 		/// or empty names.</exception>
+		/// <summary>
+		/// A task type with its icon also as an SVG image (the bytes of the SVG file).
+		/// </summary>
+		public TaskTypeDefinition(string tag, string name, string description, Image icon, byte[] svgIcon, IEnumerable<TaskPropertyDefinition> properties, IEnumerable<ChildPermissionRule> childpermissions, [MarshalAs(UnmanagedType.U1)] bool includeSubTasksInTemplate, Version currentVersion)
+			: this(tag, name, description, icon, properties, childpermissions, includeSubTasksInTemplate, currentVersion)
+		{
+			m_SvgIcon = svgIcon;
+		}
+
+		/// <summary>
+		/// A task type with its icon also as an SVG image (the bytes of the SVG file).
+		/// </summary>
+		public TaskTypeDefinition(string tag, string name, string description, Image icon, byte[] svgIcon, IEnumerable<TaskPropertyDefinition> properties)
+			: this(tag, name, description, icon, svgIcon, properties, null, false, null)
+		{
+		}
+
+		/// <summary>
+		/// A task type of the given version, without child permission rules.
+		/// </summary>
+		public TaskTypeDefinition(string tag, string name, string description, Image icon, IEnumerable<TaskPropertyDefinition> properties, Version version)
+			: this(tag, name, description, icon, properties, null, false, version)
+		{
+		}
+
 		public TaskTypeDefinition(string tag, string name, string description, Image icon, IEnumerable<TaskPropertyDefinition> properties)
 		{
 			// Same checks as the full constructor, but no child permission rules are kept,
@@ -277,6 +303,14 @@ namespace Cyvovo.Novapoint.Core
 		public Image Icon
 		{
 			get { return m_Icon; }
+		}
+
+		/// <summary>
+		/// Gets the icon of the task type as an SVG image (the bytes of the SVG file), or <c>null</c>.
+		/// </summary>
+		public byte[] SvgIcon
+		{
+			get { return m_SvgIcon; }
 		}
 
 		/// <summary>

@@ -1,4 +1,5 @@
 using Cyvovo.Novapoint.Core;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 namespace Cyvovo.Beldalio.Core.IO
 {
     /// <summary>

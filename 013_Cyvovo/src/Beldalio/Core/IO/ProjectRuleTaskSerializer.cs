@@ -1,5 +1,6 @@
 using System.IO;
 using Cyvovo.Novapoint.Core;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ConfigurationResources = Cyvovo.Novapoint.Core.Configuration.Properties.Resources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

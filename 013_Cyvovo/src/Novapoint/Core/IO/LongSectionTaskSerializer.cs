@@ -1,5 +1,6 @@
 using System;
 using Cyvovo.Core.UI.Utils;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

@@ -17,6 +17,7 @@ using Cyvovo.Core.Environment;
 using Cyvovo.Core.Geometry.CyvoVo.CoordinateSystems.Cad;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

@@ -1,5 +1,5 @@
 using System;
-using ConfigurationResources = Cyvovo.Novapoint.Core.Configuration.Properties.Resources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

@@ -9,6 +9,7 @@ using Cyvovo.Novapoint.Core.EdmHelper;
 using Cyvovo.Novapoint.Core.Sections;
 using QM = Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

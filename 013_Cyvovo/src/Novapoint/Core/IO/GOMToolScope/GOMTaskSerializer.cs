@@ -7,7 +7,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.IO.Preview;
 using Cyvovo.Novapoint.Core.IO.Properties;
 using Cyvovo.Core.Logging;
-using ConfigurationResources = Cyvovo.Core.Configuration.Properties.Resources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO.GOMToolScope
 {

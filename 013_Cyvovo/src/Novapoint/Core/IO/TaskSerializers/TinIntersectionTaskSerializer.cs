@@ -1,4 +1,5 @@
 using Cyvovo.Core.UI.Utils;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
 {
