@@ -1,4 +1,6 @@
-using Cyvovo.Beldalio.Core.Modeler.Quantity.Model;
+using System.Collections.Generic;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Model;
 
 namespace Cyvovo.Beldalio.Core.Modeler.Quantity.Engine
 {
@@ -10,6 +12,18 @@ namespace Cyvovo.Beldalio.Core.Modeler.Quantity.Engine
 		/// </summary>
 		public PDFReportPlugin() : base("PDF", PluginType.Presenter, true)
 		{
+		}
+
+		/// <summary>
+		/// The PDF report shows no warnings.
+		/// </summary>
+		public virtual void SetWarningMessage(List<MessageHandler> messages)
+		{
+		}
+
+		public virtual string Run(QuantityResultModel model, string templateFilePath, string taskName)
+		{
+			return Run(model, templateFilePath);
 		}
 
 		public virtual string Run(QuantityResultModel model, string templateFilePath)

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using Cyvovo.Core.Exceptions;
-using Quadri.System;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
 {

@@ -1,7 +1,5 @@
-using Cyvovo.Novapoint.Core.Modeler.Quadri;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Model;
 using Cyvovo.Core.Exceptions;
-using Quadri.System;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
 {

@@ -1,8 +1,6 @@
 using System;
-using Cyvovo.Novapoint.Core.Modeler.Quadri;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Model;
 using Cyvovo.Core.Exceptions;
-using Quadri.System;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
 {

@@ -1,7 +1,5 @@
-using Cyvovo.Novapoint.Core.Modeler.Quadri;
 using IElement = Cyvovo.Novapoint.Core.Modeler.Quantity.Model.IElement;
 using Cyvovo.Core.Exceptions;
-using Quadri.System;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
 {
