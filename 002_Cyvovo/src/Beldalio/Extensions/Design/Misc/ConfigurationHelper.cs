@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Cyvovo.Beldalio.Core;
+using BeldalioConfiguration = Cyvovo.Novapoint.Core.NovapointConfiguration;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Misc
 {

@@ -1,5 +1,3 @@
-using Cyvovo.Beldalio.Core.UserLog;
-
 namespace Cyvovo.Beldalio.Extensions.Design.Misc
 {
     /// <summary>

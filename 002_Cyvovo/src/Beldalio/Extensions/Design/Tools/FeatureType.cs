@@ -1,5 +1,4 @@
 using Cyvovo.Core.Model;
-using Instances = Cyvovo.Beldalio.Core.IO.Instances;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

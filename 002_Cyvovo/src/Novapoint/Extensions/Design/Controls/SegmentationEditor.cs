@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Cyvovo.Novapoint.Core.Logging.Internal;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 
