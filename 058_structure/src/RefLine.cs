@@ -201,12 +201,58 @@ namespace structure
 			NativeMethods.CBaseRefLine_RemoveAllElements(m_native, "CBaseInjection");
 		}
 
+		public unsafe void AddRockSupportBoltGroup(RockSupportBoltGroup boltGroup)
+		{
+			NativeMethods.CBaseRefLine_AddElement(m_native, "CRockSupportBoltGroup", boltGroup.GetNative());
+		}
+
+		public unsafe void RemoveAllRockSupportBoltGroups()
+		{
+			NativeMethods.CBaseRefLine_RemoveAllElements(m_native, "CRockSupportBoltGroup");
+		}
+
+		/// <summary>
+		/// The bolt groups put in at the face (spiling bolts aside).
+		/// </summary>
+		public List<RockSupportBoltGroup> GetRockSupportBoltAtFaceGroups()
+		{
+			return GetRockSupportBoltGroups(group => group.GetDirectionCode() != BoltDirection.Point && group.GetConstructionLocation() == ConstructionLocation.Face);
+		}
+
+		/// <summary>
+		/// The bolt groups put in behind the face (spiling bolts aside).
+		/// </summary>
+		public List<RockSupportBoltGroup> GetRockSupportBoltBehindFaceGroups()
+		{
+			return GetRockSupportBoltGroups(group => group.GetDirectionCode() != BoltDirection.Point && group.GetConstructionLocation() == ConstructionLocation.InsideTunnel);
+		}
+
+		/// <summary>
+		/// The spiling bolt groups (each put in at one chainage).
+		/// </summary>
+		public List<RockSupportBoltGroup> GetRockSupportSpilingBoltGroups()
+		{
+			return GetRockSupportBoltGroups(group => group.GetDirectionCode() == BoltDirection.Point);
+		}
+
+		private unsafe List<RockSupportBoltGroup> GetRockSupportBoltGroups(Predicate<RockSupportBoltGroup> select)
+		{
+			List<RockSupportBoltGroup> result = new List<RockSupportBoltGroup>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CRockSupportBoltGroup"))
+			{
+				RockSupportBoltGroup group = new RockSupportBoltGroup((CRockSupportBoltGroup*)element, false);
+				if (select(group))
+					result.Add(group);
+			}
+			return result;
+		}
+
 		/// <summary>
 		/// Takes off the line every rock support element that carries the given task feature id.
 		/// </summary>
 		public unsafe void RemoveRockSupportElementByFeatureID(string featureId)
 		{
-			string[] kinds = { "CBaseShotCrete", "CBaseSprayedRibs", "CBaseSteelStrap", "CBaseWireMesh", "CBaseCastedConcreteLining", "CBaseInjection" };
+			string[] kinds = { "CRockSupportBoltGroup", "CBaseShotCrete", "CBaseSprayedRibs", "CBaseSteelStrap", "CBaseWireMesh", "CBaseCastedConcreteLining", "CBaseInjection" };
 			foreach (string kind in kinds)
 				foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, kind))
 					if (((CBasePlanDrawingElement*)element)->GetDCMFeatureID() == featureId)

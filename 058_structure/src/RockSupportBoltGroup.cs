@@ -166,6 +166,13 @@ namespace structure
             return returnValue;
         }
 
+        /// <summary>
+        /// A new bolt group of its own, not yet on a reference line.
+        /// </summary>
+        public unsafe RockSupportBoltGroup() : this(CyvoVo.Novapoint.DomainSupport.Structure.NativeRecord.New<CyvoVo.Novapoint.DomainSupport.Structure.CRockSupportBoltGroup>(), true)
+        {
+        }
+
         unsafe public RockSupportBoltGroup(CyvoVo.Novapoint.DomainSupport.Structure.CRockSupportBoltGroup* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
         {
             m_native = native;

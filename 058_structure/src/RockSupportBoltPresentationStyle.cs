@@ -6,6 +6,7 @@ namespace structure
     public enum RockSupportBoltPresentationStyle
     {
         Corners,
-        Distributed
+        Distributed,
+        ROCKSUPPORTBOLTPRESENTATIONSTYLE_ORIGINAL = Corners
     }
 }

@@ -66,6 +66,17 @@ namespace structure
 			return errors;
 		}
 
+		public static List<RockSupportValidationError> ValidateRockSupportBoltGroups(RefLine refLine, List<RockSupportBoltGroup> elements)
+		{
+			List<RockSupportValidationError> errors = new List<RockSupportValidationError>();
+			foreach (RockSupportBoltGroup element in elements)
+			{
+				ValidateInterval(refLine, element, errors);
+				ValidateSectors(element, errors);
+			}
+			return errors;
+		}
+
 		/// <summary>
 		/// An injection stands at one chainage; its faults are reported as from chainage faults.
 		/// </summary>

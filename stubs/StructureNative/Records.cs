@@ -57,4 +57,6 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CCrossConnProfileCollection { private int m_handle; }
 
     public struct CDataManager { private int m_handle; }
+
+    public struct CRockSupportBoltGroup { private int m_handle; }
 }
