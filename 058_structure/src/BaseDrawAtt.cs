@@ -57,9 +57,24 @@ namespace structure
             m_native->SetStyle(iStyle);
         }
 
+        /// <summary>
+        /// New drawing attributes with the native defaults.
+        /// </summary>
+        public unsafe BaseDrawAtt()
+        {
+            m_native = CBaseDrawAtt.New();
+        }
+
         private void Destruct()
         {
             WDispose(false);
+        }
+
+        private unsafe void WDispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (!m_disposed && m_bdeleteUnmanaged && m_native != null)
+                NativeHeap.Delete(m_native);
+            m_disposed = true;
         }
 
         /// <summary>

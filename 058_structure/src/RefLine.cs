@@ -83,6 +83,14 @@ namespace structure
 			NativeMethods.CBaseRefLine_SetToChainage(m_native, chainage);
 		}
 
+		/// <summary>
+		/// Whether the tunnel is blasted against the direction of rising chainage.
+		/// </summary>
+		public unsafe bool IsBlastDirectionInverted()
+		{
+			return NativeMethods.CBaseRefLine_IsBlastDirectionInverted(m_native);
+		}
+
 		#region Rock support
 
 		public unsafe List<BaseShotCrete> GetShotCretes()

@@ -42,6 +42,16 @@ namespace structure
         public static void CBaseRefLine_SetToChainage(CBaseRefLine* line, double chainage) => NativeRecord.Set(line, "ToChainage", chainage);
 
         /// <summary>
+        /// Whether the tunnel is blasted against the chainage: the line's (first) face is blasted
+        /// descending. A line without faces is blasted ascending.
+        /// </summary>
+        public static bool CBaseRefLine_IsBlastDirectionInverted(CBaseRefLine* line)
+        {
+            List<IntPtr> faces = NativeRecord.Has(line, "Faces") ? NativeRecord.Get<List<IntPtr>>(line, "Faces") : null;
+            return faces != null && faces.Count > 0 && CFace_GetBlastDirection((CFace*)faces[0]) == (int)BlastDirection.DESCENDING;
+        }
+
+        /// <summary>
         /// The elements of one kind (e.g. "CBaseWireMesh"), in the order they were added.
         /// </summary>
         public static IntPtr[] CBaseRefLine_GetElements(CBaseRefLine* line, string kind)
