@@ -1,4 +1,4 @@
-using Beldalio.Core.Network;
+using Cyvovo.Novapoint.Core.Network;
 using Beldalio.Core.QuadriModel;
 using System;
 using System.Windows.Forms;

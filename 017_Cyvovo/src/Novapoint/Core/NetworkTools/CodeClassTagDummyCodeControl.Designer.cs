@@ -218,7 +218,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools
             // m_btnRemove
             // 
             this.m_btnRemove.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnRemove.Image = Cyvovo.Novapoint.Core.NetworkTools.Properties.Resources.Minu_16;
+            this.m_btnRemove.Image = Cyvovo.Novapoint.Core.NetworkTools.Resources.Minu_16;
             resources.ApplyResources(this.m_btnRemove, "m_btnRemove");
             this.m_btnRemove.Name = "m_btnRemove";
             this.m_btnRemove.Click += new System.EventHandler(this.OnRemoveMapping);

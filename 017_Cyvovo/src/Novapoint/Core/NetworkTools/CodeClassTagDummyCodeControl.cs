@@ -8,7 +8,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools
     using Cyvovo.Core.UI;
     using Cyvovo.Novapoint.Core.NetworkTools.ClassifyObjects;
     using Cyvovo.Novapoint.Core.NetworkTools.Utils;
-    using Resources = Cyvovo.Novapoint.Core.NetworkTools.Properties.Resources;
+    using Resources = Cyvovo.Novapoint.Core.NetworkTools.Resources;
 
     public partial class CodeClassTagDummyCodeControl : UserControl
     {

@@ -8,7 +8,7 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Model;
 namespace Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM
 {
-	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Properties.Resources;
+	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Resources;
 
     /// <summary>
     /// Takes the picked object from the mouse intersection when nothing is preset; links whose

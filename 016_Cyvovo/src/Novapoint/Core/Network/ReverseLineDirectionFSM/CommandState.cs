@@ -5,7 +5,7 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Model;
 namespace Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM
 {
-	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Properties.Resources;
+	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Resources;
 
     /// <summary>
     /// A set part is reversed on its own; otherwise the whole link is reversed together with the

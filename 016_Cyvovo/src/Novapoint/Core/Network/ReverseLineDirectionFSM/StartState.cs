@@ -12,7 +12,7 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.Model;
 namespace Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM
 {
-	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Properties.Resources;
+	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Resources;
 	using OsgWindow		= Cyvovo.Novapoint.Core.UI.OSG.OsgWindow;
 
     /// <summary>

@@ -15,7 +15,7 @@ using System.Windows.Forms;
 namespace Cyvovo.Novapoint.Core.Network.SewRefLinkFSM
 {
 	using LinLogger		= Cyvovo.Core.Logger.Logger;
-    using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Properties.Resources;
+    using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Resources;
 
     /// <summary>
     /// Joins the links in RefLinks; AllowNodesBetweenRefLinkParts is passed to the sew command

@@ -15,7 +15,7 @@ using Cyvovo.Novapoint.Core.Model;
 namespace Cyvovo.Novapoint.Core.Network.SewSegmentFSM
 {
 	using LinLogger		= Cyvovo.Core.Logger.Logger;
-	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Properties.Resources;
+	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Resources;
 
     /// <summary>
     /// Joins two adjoining parts of one link; RefLinkParts holds the picks in order.

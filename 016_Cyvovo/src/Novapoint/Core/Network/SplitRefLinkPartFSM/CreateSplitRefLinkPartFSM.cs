@@ -8,7 +8,7 @@ using Cyvovo.Core.FSM;
 namespace Cyvovo.Novapoint.Core.Network.SplitRefLinkPartFSM
 {
 	using OsgWindow		= Cyvovo.Novapoint.Core.UI.OSG.OsgWindow;
-	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Properties.Resources;
+	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Resources;
     /// <summary>
     /// Checks the picked split point against the link and routes the machine to either
     /// "WaitForResponse" or "InvalidSplitPoint"; every failing branch shows a tool tip before
