@@ -24,7 +24,6 @@ using Cyvovo.Novapoint.Core.Resources;
 using Cyvovo.Novapoint.ExceptionManeger;
 using Novapoint.ImportExport.DwgImport;
 using Novapoint.ImportExport.UI.DWG;
-using Cyvovo.Core.UI.UserControls;
 using System.Data;
 
 namespace Cyvovo.Novapoint.ImportExport.DWG

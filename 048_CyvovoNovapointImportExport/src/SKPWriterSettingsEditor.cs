@@ -6,7 +6,6 @@ using System.ComponentModel.Design;
 using Cyvovo.Novapoint.ImportExport.Properties;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.TreeViewTools;
-using Cyvovo.Core.UI.UserControls.Extensions;
 using Cyvovo.Novapoint.ImportExport;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Tools;

@@ -4,7 +4,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Tools;
 using Cyvovo.Novapoint.ImportExport.DGN.Properties;
 using System.Drawing;
-using Cyvovo.Core.UI.UserControls;
 
 namespace Cyvovo.Novapoint.ImportExport.DGN
 {

@@ -12,6 +12,9 @@ namespace Cyvovo.Core.Templates
         /// Shallow is zero and thus the default. Deep also prepares the alignments for use.
         /// </summary>
         Shallow,
-        Deep
+        Deep,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        All = Deep
     }
 }

@@ -34,7 +34,6 @@ using Cyvovo.Core.UI.DivElements;
 using Cyvovo.Core.UI.Driver;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.Progress;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core.Utils;
 using Cyvovo.Novapoint.AccessReporter;

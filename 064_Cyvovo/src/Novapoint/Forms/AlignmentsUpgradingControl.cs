@@ -9,7 +9,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Collections;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Templates;
-using Cyvovo.Core.Templates.TemplateManager;
+using static Cyvovo.Core.Templates.TemplateManager;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ImageCache;
 using Cyvovo.Core.UI.Progress;

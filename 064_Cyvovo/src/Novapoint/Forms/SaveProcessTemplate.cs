@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using System.Reflection;
 using Cyvovo.Core;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Core.Configuration;

@@ -17,7 +17,6 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.UserControls.PickAValueControl;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Collections;

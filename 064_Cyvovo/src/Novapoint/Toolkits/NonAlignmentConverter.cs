@@ -8,7 +8,7 @@ using Cyvovo.Core.Application;
 using System.Reflection;
 using System.IO;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Core.Templates.TemplateManager;
+using static Cyvovo.Core.Templates.TemplateManager;
 using System;
 using Cyvovo.Novapoint.Properties;
 using log4net;

@@ -7,7 +7,6 @@ using log4net;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Novapoint.CommonTools.Toolkits;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Tools;

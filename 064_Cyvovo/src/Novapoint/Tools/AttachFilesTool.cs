@@ -5,7 +5,6 @@ namespace Cyvovo.Novapoint.Tools
     using System.Text;
     using System.Reflection;
     using Cyvovo.Core.Application;
-    using Cyvovo.Core.Logging;
     using Cyvovo.Core.Tools;
     using Cyvovo.Novapoint.Tools.AttachFiles;
     using Cyvovo.Novapoint.Core;

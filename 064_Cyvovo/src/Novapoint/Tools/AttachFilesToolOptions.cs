@@ -3,7 +3,6 @@ namespace Cyvovo.Novapoint.Tools
     using System;
     using System.Collections.Generic;
     using Cyvovo.Core.Application;
-    using Cyvovo.Core.Logging;
     using Cyvovo.Core.Tools;
     using Cyvovo.Novapoint.Core;
 

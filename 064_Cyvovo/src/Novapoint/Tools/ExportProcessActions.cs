@@ -2,7 +2,6 @@ using System;
 using Cyvovo.Core;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.Logging;
 using Cyvovo.Novapoint.Core.Toolkits;
 
 namespace Cyvovo.Novapoint.Tools

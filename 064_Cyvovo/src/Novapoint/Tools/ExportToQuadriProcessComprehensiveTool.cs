@@ -32,7 +32,6 @@ namespace Cyvovo.Novapoint.Tools
 	using Cyvovo.Core.UnitTransformation;
 	using Cyvovo.Core.UnitTransformationWrapper;
     using Cyvovo.Core.UnitConfiguration;
-    using Cyvovo.Core.UI.UserControls;
     using System.Collections.ObjectModel;
     using System.Linq;
     using QuadriBIMClientAPIModel.CrsCheckList;

@@ -2,7 +2,6 @@ namespace Cyvovo.Novapoint.Tools
 {
     using System;
     using Cyvovo.Core.Application;
-    using Cyvovo.Core.Logging;
     using Cyvovo.Core.Tools;
 
     /// <summary>

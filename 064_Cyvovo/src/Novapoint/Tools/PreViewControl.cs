@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;

@@ -2,7 +2,6 @@ using System;
 using Cyvovo.Core.Geometry;
 using Cyvovo.Core.IO.DataManipulationDescription;
 using Cyvovo.Core.IO.Tasks;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Properties;

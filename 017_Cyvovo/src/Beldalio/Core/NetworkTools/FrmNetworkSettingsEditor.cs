@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Tasks;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.UI.UserControls;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio;
 

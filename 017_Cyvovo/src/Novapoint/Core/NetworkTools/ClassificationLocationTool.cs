@@ -23,7 +23,6 @@ using Cyvovo.Core.ServiceProvider.Registrar;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Core.UI.Ribbon;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.UI.Windows;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;

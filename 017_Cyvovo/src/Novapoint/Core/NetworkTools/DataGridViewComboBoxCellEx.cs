@@ -4,7 +4,6 @@ using System.Windows.Forms.Layout;
 using System.ComponentModel;
 using Cyvovo.Core.CommonTools;
 using System.Reflection;
-using Cyvovo.Core.UI.UserControls;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -30,7 +30,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
 using System.Diagnostics;
-using Cyvovo.Core.UI.DataWindows;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

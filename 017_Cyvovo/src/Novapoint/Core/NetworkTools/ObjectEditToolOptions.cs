@@ -9,7 +9,6 @@ using System.Xml;
 using Cyvovo.Core.Algorithms;
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.Tools;
-using Cyvovo.Core.Wizard;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

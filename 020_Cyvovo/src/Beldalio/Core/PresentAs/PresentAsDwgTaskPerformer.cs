@@ -8,7 +8,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.ConnectionService;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.UI.UserControls.MessageBox;
 using Cyvovo.Beldalio.Core.Tools;
 using Cyvovo.Beldalio.Core.Tools.Utilities;
 using Cyvovo.Beldalio.Properties;

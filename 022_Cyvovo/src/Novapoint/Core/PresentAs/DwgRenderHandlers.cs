@@ -17,6 +17,5 @@ namespace Cyvovo.Novapoint.Core.PresentAs
     using Cyvovo.Core.Math;
     using Cyvovo.Core.UI.GraphicsSystem;
     using Cyvovo.Core.UI.ObjectRenderSystem;
-    using Cyvovo.Core.UI.UserControls;
     using Cyvovo.Novapoint;
 }

@@ -3,8 +3,6 @@ namespace Cyvovo.Novapoint.Core.PresentAs
     using System.Collections.Generic;
     using Cyvovo.Core.Localization;
     using Cyvovo.Core.UI.ObjectRenderSystem;
-    using Cyvovo.Core.UI.UserControls;
-    using Cyvovo.Core.UI.UserControls.Renderers;
 
     /// <summary>
     /// Used to sort render handlers.

@@ -12,7 +12,6 @@ namespace Cyvovo.Novapoint.Core.PresentAs
     using Cyvovo.Core.Math;
     using Cyvovo.Core.UI;
     using Cyvovo.Core.UI.Progress;
-    using Cyvovo.Core.UI.UserControls;
     using Cyvovo.Novapoint;
 
     /// <summary>

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Novapoint.Core.Model;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI.Properties;

@@ -13,8 +13,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Selection;
-using Cyvovo.Core.UI.UserControls;
-using Cyvovo.Core.UI.UserControls.EditMemo;
 using System.ComponentModel;
 
 namespace Cyvovo.Novapoint.Core.UI

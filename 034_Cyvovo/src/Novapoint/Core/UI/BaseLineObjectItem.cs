@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Math;
 

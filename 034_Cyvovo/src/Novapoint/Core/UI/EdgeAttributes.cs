@@ -3,7 +3,6 @@ using System;
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
 using Novapoint.Core.QuadriModel;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 
 using Cyvovo.Novapoint.Extrusion;

@@ -6,7 +6,6 @@ namespace Cyvovo.Beldalio.Extensions.EasyAccess
     using System.Xml.Linq;
     using CyvovoWebServices.VPS.Models.EasyAccess;
     using Cyvovo.Core.AccessManagement;
-    using Cyvovo.Core.UI.DataWindows;
     using System.Net;
 
     public static class EasyAccessMappingHelper

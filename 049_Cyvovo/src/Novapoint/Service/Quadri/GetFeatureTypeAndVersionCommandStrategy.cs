@@ -10,7 +10,6 @@ using Cyvovo.Core.Sql;
 using Cyvovo.Novapoint.Qms;
 using log4net;
 using Cyvovo.Core.Runtime;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.UI.ViewDrawSystem.Objects;
 
 namespace Cyvovo.Novapoint.Service.Quadri

@@ -27,7 +27,6 @@ using Cyvovo.Novapoint.ParameterCloud;
 using Cyvovo.Novapoint.Schematics.Tasks.Parameters.Expressions;
 using Cyvovo.Novapoint.CrossSection.Interface;
 using Cyvovo.Novapoint.Geometry;
-using Cyvovo.Core.Logging;
 using log4net;
 
 

@@ -8,7 +8,6 @@ using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;
-using Cyvovo.Core.UI.DataWindows.Import;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using System.Collections.Generic;

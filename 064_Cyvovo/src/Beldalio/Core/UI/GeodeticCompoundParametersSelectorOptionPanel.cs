@@ -11,7 +11,6 @@ using DevExpress.XtraTreeList.Nodes;
 using Quadri.GeodeticParameters;
 using Cyvovo.Core;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
-using Cyvovo.Core.UI.UserControls;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

@@ -11,8 +11,6 @@ using System.Windows.Forms;
 using log4net;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
-using Cyvovo.Core.UI.DataWindows.ExceptionWindow;
-using Cyvovo.Core.UI.Messaging;
 
 namespace Cyvovo.Novapoint.Forms.ErrorReport
 {

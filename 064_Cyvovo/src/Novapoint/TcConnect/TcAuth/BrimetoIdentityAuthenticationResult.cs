@@ -2,7 +2,6 @@ using System;
 using BrimetoCloud;
 using BrimetoCloud.Authentication;
 using Cyvovo.Core.AccessManagement;
-using Cyvovo.Core.Api;
 using Cyvovo.Core.IO.ConnectionService;
 using Cyvovo.Novapoint.TcConnect;
 using TcAuthenticationResult = BrimetoCloud.Authentication.IAuthenticationResult;

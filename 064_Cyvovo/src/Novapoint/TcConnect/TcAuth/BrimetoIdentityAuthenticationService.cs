@@ -1,6 +1,5 @@
 using BrimetoCloud;
 using BrimetoCloud.Authentication;
-using Cyvovo.Core.Api;
 using Cyvovo.Core.IO.ConnectionService;
 using Cyvovo.Novapoint.TcConnect;
 using TcAuthenticationResult = BrimetoCloud.Authentication.IAuthenticationResult;

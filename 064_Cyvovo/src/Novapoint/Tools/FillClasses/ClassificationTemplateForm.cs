@@ -5,7 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using Cyvovo.Core.Templates.TemplateManager;
+using static Cyvovo.Core.Templates.TemplateManager;
 
 using Cyvovo.Novapoint.Core;
 

@@ -4,7 +4,6 @@ using Cyvovo.Core;
 using Cyvovo.Beldalio;
 using Cyvovo.Core.Utils;
 using Cyvovo.Novapoint.Core.Tools.FeatureQueryTool;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools

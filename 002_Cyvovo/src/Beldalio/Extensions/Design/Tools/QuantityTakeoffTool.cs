@@ -24,7 +24,6 @@ using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Beldalio.Extensions.Design.Forms;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.Components;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;

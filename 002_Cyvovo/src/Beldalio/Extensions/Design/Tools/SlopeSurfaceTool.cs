@@ -6,7 +6,6 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.ReportSystem;
 using Cyvovo.Core.Tools;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Beldalio;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;

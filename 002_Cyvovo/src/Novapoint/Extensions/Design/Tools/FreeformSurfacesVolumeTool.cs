@@ -19,7 +19,6 @@ using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using Cyvovo.Core.Serialization;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI.Progress;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.Xml;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.CommonTools;

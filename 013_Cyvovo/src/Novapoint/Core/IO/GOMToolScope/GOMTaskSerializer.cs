@@ -6,7 +6,6 @@ using Cyvovo.Core.IO.Tasks;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.IO.Preview;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Core.Logging;
 using ConfigurationResources = Cyvovo.Core.Configuration.Properties.Resources;
 
 namespace Cyvovo.Novapoint.Core.IO.GOMToolScope

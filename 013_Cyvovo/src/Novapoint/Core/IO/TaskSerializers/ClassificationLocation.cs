@@ -1,7 +1,6 @@
 using System;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Geometry;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Math.Geometry;
 using Cyvovo.Core.Math.Geometry.Interpolation;

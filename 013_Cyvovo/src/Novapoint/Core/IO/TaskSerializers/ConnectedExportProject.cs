@@ -1,4 +1,3 @@
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.QuadriModel;
 using Cyvovo.Core.QuadriModel.Tasks;
 using Cyvovo.Novapoint.Core.Quadri.Properties.Serialization;

@@ -1,5 +1,4 @@
 using System;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.QuadriModel;
 using Cyvovo.Core.QuadriModel.Tasks;
 using Cyvovo.Novapoint.Core.Quadri.Properties.Serialization;

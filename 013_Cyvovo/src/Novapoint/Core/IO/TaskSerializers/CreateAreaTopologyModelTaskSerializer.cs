@@ -1,6 +1,5 @@
 using Cyvovo.Core.Geometry.PointDescriptors;
 using Cyvovo.Core.GUI.Converters;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.QuadriModel.Tasks;
 using Cyvovo.Core.QuadriTasks.AreaTopology;
 using Cyvovo.Core.Scheduling;

@@ -1,6 +1,5 @@
 using Cyvovo.Core.Geometry;
 using Cyvovo.Core.GUI.Converters;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.QuadriModel.Tasks;
 using Cyvovo.Core.QuadriTasks.CreateSurface;
 using Cyvovo.Core.Scheduling;

@@ -1,5 +1,4 @@
 using Cyvovo.Core.GUI.Converters;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.QuadriModel.Tasks;
 using Cyvovo.Core.QuadriTasks.CreateSurface;
 using Cyvovo.Core.Scheduling;

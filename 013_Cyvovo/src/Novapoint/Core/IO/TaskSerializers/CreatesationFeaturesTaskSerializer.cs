@@ -1,6 +1,5 @@
 using Cyvovo.Core.Geometry;
 using Cyvovo.Core.Geometry.Crs;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.Math.Geometry;
 using Cyvovo.Core.Math.Geometry.Interpolation;
 using Cyvovo.Core.QuadriModel.Layers;

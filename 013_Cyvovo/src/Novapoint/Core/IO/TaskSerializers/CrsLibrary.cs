@@ -1,6 +1,5 @@
 using Cyvovo.core.Math.Geometry.Interpolation;
 using Cyvovo.Core.Geometry.CrsLibrary;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.Math.Geometry;
 using Cyvovo.Core.Math.Geometry.Interpolation;
 using Cyvovo.Core.QuadriModel.Layers;

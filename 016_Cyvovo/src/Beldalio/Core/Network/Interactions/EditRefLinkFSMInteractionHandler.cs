@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Appearance;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Geometry;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Core.Modeler.NvdbTools;
 using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Appearance;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Execution;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Tools.Interactions;

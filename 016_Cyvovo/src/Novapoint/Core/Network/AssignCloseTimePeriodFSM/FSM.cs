@@ -6,7 +6,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ObjectRenderSystem.Graphics;
-using Cyvovo.Core.Logging;
 using Cyvovo.Novapoint.Core.FSM;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI;

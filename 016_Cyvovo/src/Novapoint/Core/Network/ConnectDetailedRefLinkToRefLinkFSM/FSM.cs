@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Interaction;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;

@@ -1,7 +1,6 @@
 using Cyvovo.Core;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.CmdAction;
 using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.Network.EditPointFSM

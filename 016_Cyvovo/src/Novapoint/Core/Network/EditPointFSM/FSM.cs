@@ -11,7 +11,6 @@ using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.QuadriModel.Helper;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSGEditing;
-using Cyvovo.Core.UI.DataWindows;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 

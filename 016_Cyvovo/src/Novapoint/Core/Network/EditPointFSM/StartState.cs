@@ -4,7 +4,6 @@ namespace Cyvovo.Novapoint.Core.Network.EditPointFSM
 {
     using Cyvovo.Core.UI;
     using Cyvovo.Core.Application;
-    using Cyvovo.Core.UI.DataWindows;
     using Cyvovo.Core.Math;
     using Cyvovo.Novapoint.Core.UI.OSGEditing;
     using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

@@ -8,7 +8,6 @@ namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 	using IfcNviOsm;
 	using Cyvovo.Core.Selection;
 	using Cyvovo.Core.FSM;
-	using Cyvovo.Core.UI.DataWindows;
 	using Cyvovo.Core.UI.ObjectRenderSystem;
 	using Cyvovo.Novapoint.Core.UI.OSG;
 	using Cyvovo.Novapoint.Core.UI.OSGData;
@@ -26,7 +25,6 @@ namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 	using Cyvovo.Core.Math;
 	using Cyvovo.Core.GraphicsPlatform.Controls;
 	using Cyvovo.Core.GraphicsPlatform;
-	using Cyvovo.Core.UI.DataWindows.OSG;
 	using Cyvovo.Novapoint.Core.Network.OsgEditFSM;
 	using Cyvovo.Novapoint.Core.Compute;
 	using Cyvovo.Novapoint.Core.Network;
@@ -42,7 +40,6 @@ namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 	using Cyvovo.Novapoint.Core.Network.NetworkCreationFSM;
 	using Cyvovo.Novapoint.Core.UI.NavigatorWindow;
 	using Cyvovo.Novapoint.Core.UI.ReferenceSystem;
-	using Cyvovo.Core.UI.DataWindows.Pick;
 	using Cyvovo.Core.Exceptions;
 	using System.Windows;
 	using QuadriModel;

@@ -15,7 +15,6 @@ using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSGWindows;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Novapoint.Wizard;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using System.Windows.Forms;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.Animation;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;

@@ -5,7 +5,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.Modeler;

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using Cyvovo.Core;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.DataWindows;
-using Cyvovo.Core.UI.DataWindows.Text;
 using Cyvovo.Core.FSM;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Novapoint.Core.LinearReferenceSystem;

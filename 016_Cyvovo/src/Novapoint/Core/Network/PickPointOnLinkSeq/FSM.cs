@@ -20,7 +20,6 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.CQM.Parameters;
 using Cyvovo.Core.CQM.Parameters.Finders;
 using Cyvovo.Core.CQM.Values;
-using Cyvovo.Core.UI.DataWindows;
 using System.Windows.Forms;
 
 using Cyvovo.Novapoint.Core.UI;

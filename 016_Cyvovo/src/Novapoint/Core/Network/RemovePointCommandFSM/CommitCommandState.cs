@@ -1,10 +1,8 @@
 using Cyvovo.Core;
 using Cyvovo.Core.FSM;
-using Cyvovo.Core.Api;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.CmdAction;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;

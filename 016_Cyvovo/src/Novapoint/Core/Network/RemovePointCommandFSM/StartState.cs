@@ -5,8 +5,6 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.CTMLights;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.CmdAction;
-using Cyvovo.Core.Api;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.QuadriModel;

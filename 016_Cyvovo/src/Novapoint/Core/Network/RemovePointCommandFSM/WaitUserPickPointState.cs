@@ -4,8 +4,6 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.CTMLights;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.CmdAction;
-using Cyvovo.Core.Api;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;

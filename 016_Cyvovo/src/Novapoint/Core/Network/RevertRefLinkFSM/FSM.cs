@@ -4,7 +4,6 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.LocateSystem;
 using Cyvovo.Core.UI.ObjectCommands;

@@ -7,11 +7,9 @@ namespace Cyvovo.Novapoint.Core.Network.SewSegmentFSM
 	using Cyvovo.Core.Application;
 	using Cyvovo.Core.Model;
 	using Cyvovo.Core.Selection;
-	using Cyvovo.Core.UI.DataWindows;
 	using Cyvovo.Core.UI.ObjectRenderSystem;
 	using Cyvovo.Core.Utilities;
 	using Cyvovo.Core.FSM;
-	using Cyvovo.Core.UI.DataWindows.OSG;
 	using Cyvovo.Novapoint.Core.UI.OSG;
 	using Cyvovo.Novapoint.Core.Model;
 	using Cyvovo.Novapoint.Core.Compute;

@@ -8,7 +8,6 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
     using Cyvovo.Core.Tools;
     using Cyvovo.Beldalio.Core.Tools;
     using Cyvovo.Core.UI.Progress;
-    using Cyvovo.Core.UI.UserControls;
 
     using System;
     using System.Collections.Generic;
@@ -23,7 +22,6 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
 
     using System.IO;
     using Cyvovo.Core.UI;
-    using Cyvovo.Core.UI.DataWindows;
     using Cyvovo.Core.UI.PropertySystem;
     using VT = Cyvovo.Core.Templates;
     using VMP = Cyvovo.Beldalio.Core.Modeler.PolygonOverlay;

@@ -2,7 +2,6 @@ using System;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters;
 
 

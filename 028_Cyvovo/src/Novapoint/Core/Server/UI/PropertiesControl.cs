@@ -1,6 +1,5 @@
 using Skybound.VisualTips;
 using System.Drawing;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Novapoint.UI.Localization;
 
 namespace Cyvovo.Novapoint.Core.Server.UI

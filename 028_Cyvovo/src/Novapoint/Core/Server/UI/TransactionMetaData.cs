@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using log4net;
 using QuadriBIMClientAPI.Model;
-using Cyvovo.Core.UI.UserControls;
 
 namespace Cyvovo.Novapoint.Core.Server.UI
 {

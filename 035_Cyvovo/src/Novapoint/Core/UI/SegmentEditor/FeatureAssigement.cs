@@ -17,7 +17,6 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.UI.ExIconManager;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.GridTree;

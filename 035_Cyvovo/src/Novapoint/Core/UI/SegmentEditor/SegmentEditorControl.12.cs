@@ -29,7 +29,6 @@ using Cyvovo.Novapoint.Core.NVDBTools.OSG;
 using Cyvovo.Core.Application.Options;
 using DevExpress.Utils;
 using Cyvovo.Novapoint.Core.QuadriModel.Dynamisation;
-using Cyvovo.Core.UI.UserControls;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

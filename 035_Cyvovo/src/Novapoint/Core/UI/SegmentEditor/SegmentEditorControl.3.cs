@@ -10,7 +10,6 @@ using Cyvovo.Core;
 using Cyvovo.Core.Collections;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.ModelQuery;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.UI;

@@ -21,7 +21,6 @@ using Cyvovo.Novapoint.Core.UI.UserSetting;
 using SegmentTuple = System.Tuple<float, float, string, string, Cyvovo.Novapoint.Core.QuadriRefLink, Cyvovo.Novapoint.Core.QuadriRefLinkPart>;
 using System.Collections;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller.Merging;
-using Cyvovo.Core.UI.UserControls.GridViewEx;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Util;
 

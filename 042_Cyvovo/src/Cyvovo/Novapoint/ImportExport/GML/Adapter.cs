@@ -13,7 +13,6 @@ using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Logging;
-using Cyvovo.Core.UI.UserControls;
 using System.Reflection;
 using log4net.Config;
 using System.Xml;

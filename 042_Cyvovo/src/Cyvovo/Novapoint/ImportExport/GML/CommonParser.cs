@@ -5,7 +5,6 @@ using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.IO.Quadri.ModelWrapper;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Novapoint.Core.IO.ImExToolkit;
 using System;
 using System.Collections.Generic;

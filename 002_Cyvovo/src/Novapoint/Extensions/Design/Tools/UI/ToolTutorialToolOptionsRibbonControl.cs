@@ -7,7 +7,6 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.UI.Extensions;
-using Cyvovo.Core.UI.UserControls;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {

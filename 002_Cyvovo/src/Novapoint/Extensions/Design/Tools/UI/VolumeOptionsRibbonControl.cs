@@ -7,7 +7,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Extensions;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.UnitTransformation;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.UI.ExpressionBuilder;
 using Cyvovo.Core.UI.FileSelection;
 using Cyvovo.Core.UI.MethodSelection;
-using Cyvovo.Core.UI.UserControls;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Options
 {

@@ -1,6 +1,5 @@
 using System;
 using Position.Acdt.Vn8.QuadriModel.Planning;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Beldalio.Core.Server.UI;
 

@@ -14,7 +14,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using Cyvovo.Beldalio;
 using Cyvovo.Core;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.UI;
 using log4net;
 using System.Text;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
-using Cyvovo.Core.UI.DataWindows;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller
 {

@@ -9,7 +9,6 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Model;
 

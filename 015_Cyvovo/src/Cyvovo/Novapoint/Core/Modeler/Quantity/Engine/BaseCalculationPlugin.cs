@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Cyvovo.Core.Exceptions;
-using Cyvovo.Core.Logging;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Model;
 using Cyvovo.Novapoint.Core.Modeler.Sections;
