@@ -34,7 +34,7 @@ using Divelements.SandDock;
 using NovapointReader;
 using Novapoint.Core.IO.ConversionFileInfo;
 using Novapoint.Core.Modeler.SpatialToNetworkFeature;
-using Novapoint.Service;
+using Cyvovo.Novapoint.Service;
 
 
 namespace Cyvovo.Novapoint

@@ -1,7 +1,7 @@
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.TaskUpgrading;
-using Novapoint.Service;
-using Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service;
+using Cyvovo.Novapoint.Service.Server;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvovo.Core.Application;

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Reflection;
-using Novapoint.Service;
+using Cyvovo.Novapoint.Service;
 using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Tools;
 using ApplicationException = Cyvovo.Core.ApplicationException;

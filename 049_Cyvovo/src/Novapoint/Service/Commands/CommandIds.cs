@@ -19,5 +19,6 @@ namespace Cyvovo.Novapoint.Service.Commands
         public const int NovapointBaseCmd = 12;
         public const int GetTaskAttachmentCommand = 13;
         public const int GetTerrainModelCommand = 14;
+        public const int DesignShapeFeatures = 15;
     }
 }

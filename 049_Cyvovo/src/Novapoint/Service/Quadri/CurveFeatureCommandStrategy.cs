@@ -3,7 +3,7 @@ using Cyvovo.Novapoint.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Novapoint.Service.Quadri;
+using Cyvovo.Novapoint.Service.Quadri;
 using log4net;
 using Cyvovo.Novapoint.Core.IO.ParameterCloud;
 using Cyvovo.Novapoint.Core.Math.ParameterCloud;

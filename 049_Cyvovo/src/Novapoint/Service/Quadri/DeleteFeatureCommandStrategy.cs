@@ -5,7 +5,7 @@ using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Core.Model;
-using Novapoint.Service.Quadri;
+using Cyvovo.Novapoint.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

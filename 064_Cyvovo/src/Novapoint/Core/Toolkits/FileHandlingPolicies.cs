@@ -20,7 +20,7 @@ using System.Xml;
 using log4net;
 using Novapoint.Core.CommonTools;
 using Novapoint.Core.IO.Quadri;
-using Novapoint.Service.Server;
+using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Application.Gui;

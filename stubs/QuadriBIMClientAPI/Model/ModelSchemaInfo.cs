@@ -1,0 +1,14 @@
+// Stand-in for the model server client library (QuadriBIMClientAPI): a model schema the server holds.
+namespace QuadriBIMClientAPI.Model
+{
+    public class ModelSchemaInfo
+    {
+        public ModelSchemaInfo(string modelName)
+        {
+            ModelName = modelName;
+        }
+
+        /// <summary>The name the schema's model is shown with.</summary>
+        public string ModelName { get; private set; }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the model server client library (QuadriBIMClientAPI): a request the server refused or
+// could not be reached for.
+using System;
+
+namespace QuadriBIMClientAPI.Model
+{
+    public class ServerAccessException : Exception
+    {
+        public ServerAccessException(NvdbExceptionType type, string message, Exception innerException = null)
+            : base(message, innerException)
+        {
+            nvdbExceptionType = type;
+        }
+
+        public NvdbExceptionType nvdbExceptionType { get; private set; }
+    }
+}

@@ -1,0 +1,185 @@
+// Stand-in for the model server client library (QuadriBIMClientAPI): the session with a model server,
+// reached over HTTP at the address of its ServerProperties (see QuadriBIMClientAPI.Server.QuadriServer).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+
+namespace QuadriBIMClientAPI.Model
+{
+    public class ServerManager
+    {
+        private readonly List<string> m_logFiles = new List<string>();
+        private ServerProperties m_serverProperties;
+        private string m_session;
+        private string m_userName;
+
+        /// <summary>Raised when the server warns that its storage runs low.</summary>
+        public event QuadriLowSpaceWarningDelegate QuadriLowSpaceWarning;
+
+        /// <summary>
+        /// Logs on to the server. False when the server refuses the user; a server that cannot be
+        /// reached throws a ServerAccessException.
+        /// </summary>
+        public bool connect(string userName, string password, ServerProperties serverProperties)
+        {
+            string session;
+            HttpStatusCode status = Send(serverProperties, null, "logon", "", userName + "\n" + password, out session);
+            if (status != HttpStatusCode.OK)
+            {
+                return false;
+            }
+
+            m_serverProperties = serverProperties;
+            m_session = session;
+            m_userName = userName;
+            return true;
+        }
+
+        /// <summary>True when logged on to the server these properties name.</summary>
+        public bool isConnected(ServerProperties serverProperties)
+        {
+            return m_session != null && serverProperties != null && m_serverProperties.Address == serverProperties.Address;
+        }
+
+        public void logout()
+        {
+            if (m_session == null)
+            {
+                return;
+            }
+
+            string answer;
+            Send(m_serverProperties, m_session, "logoff", "", "", out answer);
+            m_session = null;
+            m_userName = null;
+        }
+
+        public string loggedInUser()
+        {
+            return m_userName;
+        }
+
+        public string loggedInUserName()
+        {
+            return m_userName;
+        }
+
+        public ServerProperties getSelectedServerProperties()
+        {
+            return m_serverProperties;
+        }
+
+        /// <summary>The access logs this session wrote, one a server.</summary>
+        public List<string> getLogfileNames()
+        {
+            return m_logFiles.Where(File.Exists).ToList();
+        }
+
+        /// <summary>The model schemas of the server, by schema name; null when not logged on.</summary>
+        public Dictionary<string, ModelSchemaInfo> getModelSchemaInfos()
+        {
+            string answer;
+            if (m_session == null || Send(m_serverProperties, m_session, "schemas", "", "", out answer) != HttpStatusCode.OK)
+            {
+                return null;
+            }
+
+            return Records(answer).ToDictionary(fields => fields[0], fields => new ModelSchemaInfo(fields[1]));
+        }
+
+        /// <summary>
+        /// The change sets shared to the workset's project since the workset last received.
+        /// </summary>
+        public ServerOperationStatusCodeEnum getTransactionLog(string quadriModelName, ServerProperties worksetProperties, out ServerUpdates serverUpdates)
+        {
+            serverUpdates = new ServerUpdates();
+            if (!isConnected(worksetProperties))
+            {
+                return ServerOperationStatusCodeEnum.NOT_CONNECTED;
+            }
+
+            string answer;
+            string query = "project=" + worksetProperties.ProjectId + "&workset=" + Uri.EscapeDataString(worksetProperties.WorksetId ?? quadriModelName);
+            HttpStatusCode status = Send(m_serverProperties, m_session, "receive", query, "", out answer);
+            if (status == HttpStatusCode.NotFound)
+            {
+                return ServerOperationStatusCodeEnum.PROJECT_NOT_FOUND;
+            }
+            if (status != HttpStatusCode.OK)
+            {
+                return ServerOperationStatusCodeEnum.FAILED;
+            }
+
+            foreach (string block in answer.Split(new[] { "\n\n" }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] lines = block.Split('\n');
+                var transaction = new Transaction(lines[0], lines[1], lines.Length > 2 ? lines[2] : "");
+                foreach (string[] task in lines.Skip(3).Select(line => line.Split('\t')))
+                {
+                    transaction.TaskTypeList.Add(new TaskTypeChange(task[0], (ChangeTypeEnum)Enum.Parse(typeof(ChangeTypeEnum), task[1])));
+                }
+                serverUpdates.TransactionList.Add(transaction);
+            }
+            return ServerOperationStatusCodeEnum.SUCCESS;
+        }
+
+        private static IEnumerable<string[]> Records(string answer)
+        {
+            return answer.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line => line.Split('\t'));
+        }
+
+        private HttpStatusCode Send(ServerProperties serverProperties, string session, string operation, string query, string body, out string answer)
+        {
+            var uri = new UriBuilder(new Uri(serverProperties.Address, operation)) { Query = query }.Uri;
+            var request = (HttpWebRequest)WebRequest.Create(uri);
+            request.Method = "POST";
+            request.Proxy = serverProperties.ProxySetting == ProxyState.ManualProxy
+                ? new WebProxy(serverProperties.ProxyName, int.Parse(serverProperties.ProxyPort, CultureInfo.InvariantCulture))
+                : serverProperties.ProxySetting == ProxyState.SystemProxy ? WebRequest.DefaultWebProxy : null;
+            if (session != null)
+            {
+                request.Headers["Session"] = session;
+            }
+            byte[] bytes = Encoding.UTF8.GetBytes(body);
+            HttpWebResponse response;
+            try
+            {
+                using (Stream stream = request.GetRequestStream())
+                {
+                    stream.Write(bytes, 0, bytes.Length);
+                }
+                response = (HttpWebResponse)request.GetResponse();
+            }
+            catch (WebException ex) when (ex.Response is HttpWebResponse)
+            {
+                response = (HttpWebResponse)ex.Response;
+            }
+            catch (WebException ex)
+            {
+                throw new ServerAccessException(NvdbExceptionType.ConnectionFailed, "The server " + serverProperties.Address + " cannot be reached", ex);
+            }
+
+            using (response)
+            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                answer = reader.ReadToEnd();
+            }
+            WriteAccessLog(serverProperties, operation, response.StatusCode);
+            return response.StatusCode;
+        }
+
+        private void WriteAccessLog(ServerProperties serverProperties, string operation, HttpStatusCode status)
+        {
+            string logFile = Path.Combine(Path.GetTempPath(), string.Format(CultureInfo.InvariantCulture, "ServerAccess_{0}_{1}.log", serverProperties.ServerName, serverProperties.Port));
+            if (!m_logFiles.Contains(logFile))
+            {
+                m_logFiles.Add(logFile);
+            }
+            File.AppendAllText(logFile, string.Format(CultureInfo.InvariantCulture, "{0:o}\t{1}\t{2}\n", DateTime.UtcNow, operation, (int)status));
+        }
+    }
+}

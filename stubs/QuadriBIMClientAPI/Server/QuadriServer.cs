@@ -1,0 +1,172 @@
+// Stand-in for the model server. It runs on this machine (loopback) and keeps its model schemas, projects,
+// worksets and change sets in memory; the client library (ServerManager) talks to it over HTTP with plain
+// text: one record a line, fields split by tabs. Any user name that is not empty logs on.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+namespace QuadriBIMClientAPI.Server
+{
+    /// <summary>The model server: schemas, projects and the change sets shared to each project.</summary>
+    public class QuadriServer : IDisposable
+    {
+        private class Project
+        {
+            public Guid Guid;
+            public string Name;
+            public string Schema;
+            public readonly List<string[]> ChangeSets = new List<string[]>();
+        }
+
+        private readonly object m_lock = new object();
+        private readonly Dictionary<string, string> m_schemas = new Dictionary<string, string>();
+        private readonly List<Project> m_projects = new List<Project>();
+        private readonly Dictionary<string, string> m_sessions = new Dictionary<string, string>();
+        // change sets each workset has received, by workset id
+        private readonly Dictionary<string, int> m_received = new Dictionary<string, int>();
+        private readonly HttpListener m_listener = new HttpListener();
+
+        /// <param name="port">The port on this machine.</param>
+        /// <param name="webApplication">The path the server answers under (the servers XML's QMMName).</param>
+        public QuadriServer(int port, string webApplication)
+        {
+            Address = new Uri(string.Format(CultureInfo.InvariantCulture, "http://127.0.0.1:{0}/{1}", port,
+                string.IsNullOrEmpty(webApplication) ? "" : webApplication.Trim('/') + "/"));
+            m_listener.Prefixes.Add(Address.ToString());
+        }
+
+        public Uri Address { get; private set; }
+
+        public void Start()
+        {
+            m_listener.Start();
+            new Thread(Serve) { IsBackground = true, Name = "QuadriServer" }.Start();
+        }
+
+        public void Dispose()
+        {
+            m_listener.Close();
+        }
+
+        public void AddSchema(string schema, string modelName)
+        {
+            lock (m_lock)
+            {
+                m_schemas[schema] = modelName;
+            }
+        }
+
+        /// <returns>The new project's id.</returns>
+        public Guid AddProject(string schema, string name)
+        {
+            var project = new Project { Guid = Guid.NewGuid(), Name = name, Schema = schema };
+            lock (m_lock)
+            {
+                m_projects.Add(project);
+            }
+            return project.Guid;
+        }
+
+        private void Serve()
+        {
+            while (m_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = m_listener.GetContext();
+                }
+                catch (Exception ex) when (ex is HttpListenerException || ex is ObjectDisposedException || ex is InvalidOperationException)
+                {
+                    return;
+                }
+
+                try
+                {
+                    string body;
+                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                    {
+                        body = reader.ReadToEnd();
+                    }
+                    HttpStatusCode status;
+                    string answer = Answer(context.Request, body, out status);
+                    context.Response.StatusCode = (int)status;
+                    byte[] bytes = Encoding.UTF8.GetBytes(answer);
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                }
+                finally
+                {
+                    context.Response.Close();
+                }
+            }
+        }
+
+        private string Answer(HttpListenerRequest request, string body, out HttpStatusCode status)
+        {
+            status = HttpStatusCode.OK;
+            string operation = request.Url.AbsolutePath.Substring(Address.AbsolutePath.Length).Trim('/');
+            lock (m_lock)
+            {
+                if (operation == "logon")
+                {
+                    string[] credentials = body.Split('\n');
+                    if (credentials[0].Trim().Length == 0)
+                    {
+                        status = HttpStatusCode.Unauthorized;
+                        return "No user name";
+                    }
+                    string session = Guid.NewGuid().ToString("N");
+                    m_sessions[session] = credentials[0].Trim();
+                    return session;
+                }
+
+                string user;
+                if (!m_sessions.TryGetValue(request.Headers["Session"] ?? "", out user))
+                {
+                    status = HttpStatusCode.Unauthorized;
+                    return "Not logged on";
+                }
+
+                switch (operation)
+                {
+                    case "logoff":
+                        m_sessions.Remove(request.Headers["Session"]);
+                        return "";
+                    case "schemas":
+                        return string.Join("\n", m_schemas.Select(schema => schema.Key + "\t" + schema.Value));
+                }
+
+                Project target = m_projects.FirstOrDefault(project => project.Guid.ToString() == request.QueryString["project"]);
+                if (target == null)
+                {
+                    status = HttpStatusCode.NotFound;
+                    return "No such project";
+                }
+
+                switch (operation)
+                {
+                    case "share":
+                        // first line: description; then one line a task: name TAB change
+                        string[] lines = body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                        target.ChangeSets.Add(new[] { DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture), user }.Concat(lines).ToArray());
+                        return target.ChangeSets.Count.ToString(CultureInfo.InvariantCulture);
+                    case "receive":
+                        // the change sets this workset has not received yet: one a block, blocks split by an empty line
+                        string workset = target.Guid + "/" + request.QueryString["workset"];
+                        int received;
+                        m_received.TryGetValue(workset, out received);
+                        m_received[workset] = target.ChangeSets.Count;
+                        return string.Join("\n\n", target.ChangeSets.Skip(received).Select(changeSet => string.Join("\n", changeSet)));
+                }
+
+                status = HttpStatusCode.NotFound;
+                return "Unknown operation";
+            }
+        }
+    }
+}
