@@ -5,17 +5,13 @@ using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Core;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.SpatialIndexModel;
-using Cyvovo.Core.IO.Quadri.XmlExport;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Modeler;
 using Cyvovo.Novapoint.Core.Toolkits;
 
 
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {
-    using Point = Cyvovo.Novapoint.Service.Point;
 
 	/// <summary>
 	/// Summary description for AnnotationFeatureCommandStrategy.

@@ -1,11 +1,9 @@
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Quadri;
 using log4net;
-using Cyvovo.Novapoint.Core.IO.ParameterCloud;
 using Cyvovo.Novapoint.Core.Math.ParameterCloud;
 
 namespace Cyvovo.Novapoint.Service.Quadri

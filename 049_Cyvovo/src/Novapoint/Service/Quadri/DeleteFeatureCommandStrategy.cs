@@ -1,6 +1,5 @@
 using log4net;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;

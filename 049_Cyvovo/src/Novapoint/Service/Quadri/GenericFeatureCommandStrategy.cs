@@ -3,14 +3,12 @@ using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
 using static Cyvovo.Novapoint.Novapoint;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Math.SpatialProcessor;
 using Cyvovo.Core.Math3D;
 using Cyvovo.Core.Model;
 using Cyvovo.Core;
 using log4net;
-using Cyvovo.Core.Sql;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

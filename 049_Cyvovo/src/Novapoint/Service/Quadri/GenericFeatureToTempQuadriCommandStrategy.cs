@@ -3,11 +3,8 @@ using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
 using static Cyvovo.Novapoint.Novapoint;
 using log4net;
-using ULogger = Cyvovo.Novapoint.Service.Utility.Logger;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core;
-using Cyvovo.Core.Sql;
-using Cyvovo.Novapoint.Qms;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -1,4 +1,3 @@
-using INovapointQuadri = Cyvovo.Novapoint.Service.Quadri.INovapointQuadri;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
@@ -6,18 +5,12 @@ using Cyvovo.Novapoint.Core;
 using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using System.CodeDom;
 using Cyvovo.Core.Math3D;
 using Cyvovo.Core.Math.SpatialProcessor;
-using Cyvovo.Core.Sql;
 using log4net;
-using Cyvovo.Core.Runtime;
-using OutputInformation = Cyvovo.Novapoint.Service.Commands.GetFeatureIdFromGuidCommand.OutputInformation;
-using NovapointUI = Cyvovo.Novapoint.Service.Quadri.NovapointUI;
-using IGetFeatureIdFromGuidCommandResult = Cyvovo.Novapoint.Service.Quadri.IGetFeatureIdFromGuidCommandResult;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -3,12 +3,9 @@ using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
 using static Cyvovo.Novapoint.Novapoint;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core.Model;
 using Cyvovo.Core;
-using Cyvovo.Core.Sql;
 using log4net;
-using Cyvovo.Core.Runtime;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

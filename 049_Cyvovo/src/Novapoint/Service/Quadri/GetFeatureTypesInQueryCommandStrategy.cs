@@ -1,4 +1,3 @@
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
@@ -8,7 +7,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Core.Sql;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -1,12 +1,9 @@
 using log4net;
 
-using NvdbTools;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
-using Cyvovo.Novapoint.Service.SpatialAttributeReader;
 
-using QuadriDomain = Cyvovo.Novapoint.Core.QuadriDomain;
 using QuadriFeatureSet = Cyvovo.Novapoint.Core.QuadriFeatureSet;
 using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 using QuadriLocationRefLinkSection = Cyvovo.Novapoint.Core.QuadriLocationRefLinkSection;
