@@ -1,3 +1,5 @@
+using System.Drawing;
+
 namespace Cyvovo.Core.UI.Forms
 {
     /// <summary>
@@ -9,6 +11,15 @@ namespace Cyvovo.Core.UI.Forms
         public UiWindowBase()
         {
             TopLevel = false;
+        }
+
+        /// <summary>
+        /// Draws the window as it is shown, with its controls, into the given part of the bitmap
+        /// (e.g. for a thumbnail or a picture of the view).
+        /// </summary>
+        public virtual void DrawToBitmapCustom(Bitmap bitmap, Rectangle targetBounds)
+        {
+            DrawToBitmap(bitmap, targetBounds);
         }
     }
 }
