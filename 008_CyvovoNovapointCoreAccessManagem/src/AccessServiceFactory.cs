@@ -2,7 +2,6 @@ using System.ComponentModel.Design;
 using System.Net.Http;
 using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Core.UI.Dialogs;
 
 namespace Cyvovo.Novapoint.Core.AccessManagement.Web
 {

@@ -14,7 +14,6 @@ using Cyvovo.Core.DataModel.IO.Import;
 using Cyvovo.Core.Utility.COM;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.ImportExport.IFC.Interaction;
-using Cyvovo.Core.UI.OSGEditing;
 using Cyvovo.Core.DataModel.Styles;
 using VecMath = Cyvovo.Core.Math;
 

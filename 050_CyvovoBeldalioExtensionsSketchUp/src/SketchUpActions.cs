@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Diagnostics;
 using Cyvovo.Beldalio;
 using Cyvovo.Beldalio.Extensions.SketchUp.Windows;
 

@@ -1,4 +1,3 @@
-using Cyvovo.Core.UI.Dialogs;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Beldalio;
 using Cyvovo.Beldalio.Core;
@@ -12,7 +11,6 @@ using System.Windows.Threading;
 using System.Windows.Forms;
 using System.IO;
 using System.Threading.Tasks;
-using Cyvovo.Core.Diagnostics;
 using Cyvovo.Beldalio.Extensions.SketchUp.Properties;
 using Control = System.Windows.Forms.Control;
 using Cyvovo.Core.Application;

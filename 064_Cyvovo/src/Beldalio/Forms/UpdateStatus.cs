@@ -1,6 +1,7 @@
 namespace Cyvovo.Beldalio.Forms
 {
     using System.ComponentModel;
+    using Cyvovo.Core.SystemComponent;
     using Cyvovo.Beldalio.Properties;
     using Cyvovo.Core;
     using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;

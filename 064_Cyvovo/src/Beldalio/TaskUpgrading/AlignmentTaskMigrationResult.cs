@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Cyvovo.Core.SystemComponent;
 using Cyvovo.Beldalio.Properties;
 using Cyvovo.Core;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;

@@ -1,6 +1,5 @@
 using System.Xml;
 using Cyvovo.Core.UI.Configuration;
-using Cyvovo.Core.UI.Events;
 
 namespace Cyvovo.Core.UI
 {

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Progress;
 
 namespace Cyvovo.Novapoint.AccessReporter
 {

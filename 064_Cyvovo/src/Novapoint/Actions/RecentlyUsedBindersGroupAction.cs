@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using log4net;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Progress;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;
 

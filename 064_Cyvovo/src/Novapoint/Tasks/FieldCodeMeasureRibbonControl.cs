@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.Utilities;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Properties;

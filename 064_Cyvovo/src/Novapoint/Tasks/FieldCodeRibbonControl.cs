@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Cyvovo.Core.UI;
-using Cyvovo.Core.Utilities;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.GIS;
 using Cyvovo.Novapoint.Core.UI;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.UI.Windows;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO.ImportOptions;
 using Cyvovo.Novapoint.Core.Toolkits;

@@ -3,7 +3,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI.Progress;
-using Cyvovo.Core.UI.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Toolkits;

@@ -9,7 +9,6 @@ using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.Utilities;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Novapoint.Core;
 

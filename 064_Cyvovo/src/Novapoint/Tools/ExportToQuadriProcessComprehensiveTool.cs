@@ -3,7 +3,6 @@ namespace Cyvovo.Novapoint.Tools
 	using Cyvovo.Core.Application;
 	using System.Collections;
 	using System.Collections.Generic;
-	using Cyvovo.Core.Commands;
 	using Cyvovo.Core.Model;
 	using Cyvovo.Core.Rendering;
 	using Cyvovo.Core.Selection;

@@ -7,7 +7,6 @@ using Cyvovo.Core.IO;
 using Cyvovo.Core.Messages;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.Events;
 using Cyvovo.Core.UI.ExecutableCommands;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.Progress;

@@ -6,7 +6,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Progress;
-using Cyvovo.Core.UI.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;

@@ -1,6 +1,5 @@
 using System;
 using Cyvovo.Novapoint.Core.UI.Drivers;
-using Cyvovo.Core.Commands;
 using Cyvovo.Core.Graphics;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;

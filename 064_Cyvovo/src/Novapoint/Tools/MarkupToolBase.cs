@@ -4,7 +4,6 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Application.Paths;
-using Cyvovo.Core.CommonTools;
 using Cyvovo.Core.Core;
 using Cyvovo.Core.Graphics;
 using Cyvovo.Core.IO;

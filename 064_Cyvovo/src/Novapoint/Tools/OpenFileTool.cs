@@ -15,7 +15,6 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
-using Cyvovo.Core.UI.Dialogs;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;

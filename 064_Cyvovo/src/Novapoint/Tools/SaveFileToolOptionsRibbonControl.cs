@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Reflection;
 using log4net;
 using Cyvovo.Core.Actions;
-using Cyvovo.Core.Commands;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Commands;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Menus;
 using Cyvovo.Novapoint.Core;

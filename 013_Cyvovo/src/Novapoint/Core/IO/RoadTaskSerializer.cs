@@ -13,7 +13,6 @@ using System;
 using Cyvovo.Core.ObjectModel;
 using Cyvovo.Core.Geometry;
 using Cyvovo.Core.Sections;
-using Cyvovo.Core.Environment;
 using Cyvovo.Core.Geometry.CyvoVo.CoordinateSystems.Cad;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;

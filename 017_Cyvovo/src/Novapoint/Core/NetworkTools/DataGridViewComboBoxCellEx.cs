@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using System.ComponentModel;
-using Cyvovo.Core.CommonTools;
 using System.Reflection;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools

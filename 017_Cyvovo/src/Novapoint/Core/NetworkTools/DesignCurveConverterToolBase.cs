@@ -5,7 +5,6 @@ using System.Windows.Forms.VisualStyles;
 
 using log4net;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Extensions;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Math.Analytic;
 using Cyvovo.Core.Math.Calculus;

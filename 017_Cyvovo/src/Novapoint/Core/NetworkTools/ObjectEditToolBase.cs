@@ -2,7 +2,6 @@ using Cyvovo.Core;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.Extensions;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.IO;

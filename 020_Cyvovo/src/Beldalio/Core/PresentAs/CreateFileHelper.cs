@@ -7,7 +7,6 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.Utility;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.Operations;
 using Cyvovo.Beldalio.Core.PresentAs.ResourceFiles;

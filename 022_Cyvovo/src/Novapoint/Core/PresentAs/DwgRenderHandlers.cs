@@ -13,7 +13,6 @@ namespace Cyvovo.Novapoint.Core.PresentAs
     using Novapoint.Core.UI.SymbolsOSGRenderPlugIn;
     using Novapoint.Core.UI.ThicknessHeatMapDrawingAttributes;
     using Cyvovo.Core.Application;
-    using Cyvovo.Core.Localization;
     using Cyvovo.Core.Math;
     using Cyvovo.Core.UI.GraphicsSystem;
     using Cyvovo.Core.UI.ObjectRenderSystem;

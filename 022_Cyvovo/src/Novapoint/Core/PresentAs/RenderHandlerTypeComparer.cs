@@ -1,7 +1,6 @@
 namespace Cyvovo.Novapoint.Core.PresentAs
 {
     using System.Collections.Generic;
-    using Cyvovo.Core.Localization;
     using Cyvovo.Core.UI.ObjectRenderSystem;
 
     /// <summary>

@@ -8,7 +8,6 @@ namespace Cyvovo.Novapoint.Core.PresentAs
     using System.Windows.Forms;
     using Cyvovo.Core.Application;
     using Cyvovo.Core.IO.ConfigFileForMap;
-    using Cyvovo.Core.Localization;
     using Cyvovo.Core.Math;
     using Cyvovo.Core.UI;
     using Cyvovo.Core.UI.Progress;

@@ -1,5 +1,4 @@
 using Cyvovo.Core;
-using Cyvovo.Core.Extensions;
 using Cyvovo.Core.Graph;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Core.IO;

@@ -3,7 +3,6 @@ using Cyvovo.Core;
 using Cyvovo.Core.ReportSystem;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Progress;
 using Cyvovo.Beldalio.Core.Modeler;
 using Cyvovo.Novapoint.Core.Tools.FeatureQueryTool;
 using Cyvovo.Novapoint.Core.Tools.TaskManagement;

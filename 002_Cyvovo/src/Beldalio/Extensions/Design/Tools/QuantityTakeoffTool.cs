@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Localization;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Panes;

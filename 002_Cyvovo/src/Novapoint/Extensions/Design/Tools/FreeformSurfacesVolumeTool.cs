@@ -16,7 +16,6 @@ using Cyvovo.Core.Messaging;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Properties;
 using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
-using Cyvovo.Core.Serialization;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Core.Xml;

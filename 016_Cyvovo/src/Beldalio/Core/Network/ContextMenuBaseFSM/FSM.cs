@@ -15,7 +15,6 @@ using Cyvovo.Core.UI.ObjectRenderSystem.OSG.osg;
 using Cyvovo.Core.UI.ObjectRenderSystem.OSG.osgUtil;
 using Cyvovo.Core.UI.ObjectRenderSystem.OSG.pick;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.UI.OSGEditing;
 using Cyvovo.Beldalio.Core.LinkInterface;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.Tool;

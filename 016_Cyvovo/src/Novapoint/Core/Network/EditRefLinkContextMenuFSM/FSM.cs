@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Cyvovo.Core.FSM;
-using Cyvovo.Core.CommonTools;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;

@@ -12,7 +12,6 @@ using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.NvdbTools;
-using Cyvovo.Core.UI.Out;
 using Cyvovo.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

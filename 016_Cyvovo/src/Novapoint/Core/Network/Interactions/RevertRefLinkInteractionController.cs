@@ -3,7 +3,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Controls.Selection;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
-using Cyvovo.Core.UI.Windows;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;

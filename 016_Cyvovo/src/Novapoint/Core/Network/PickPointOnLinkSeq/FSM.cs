@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.Actions;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Model;

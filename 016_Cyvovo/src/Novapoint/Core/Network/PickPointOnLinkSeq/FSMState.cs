@@ -5,7 +5,6 @@ using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.Actions;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;

@@ -6,7 +6,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.LocateSystem;
-using Cyvovo.Core.UI.ObjectCommands;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 

@@ -3,7 +3,6 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.ObjectCommands;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core.Selection;
 

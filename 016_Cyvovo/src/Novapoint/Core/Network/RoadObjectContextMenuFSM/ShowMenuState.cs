@@ -13,7 +13,6 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI.Controls;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Core.UI.ObjectCommands;
 
 namespace Cyvovo.Novapoint.Core.Network.RoadObjectContextMenuFSM
 {

@@ -8,7 +8,6 @@ namespace Cyvovo.Novapoint.Core.Network.SewSegmentFSM
 	using Cyvovo.Core.Model;
 	using Cyvovo.Core.Selection;
 	using Cyvovo.Core.UI.ObjectRenderSystem;
-	using Cyvovo.Core.Utilities;
 	using Cyvovo.Core.FSM;
 	using Cyvovo.Novapoint.Core.UI.OSG;
 	using Cyvovo.Novapoint.Core.Model;

@@ -8,7 +8,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Core.UI.Windows;
 using Cyvovo.Novapoint.Core.Model;
 using Cyvovo.Novapoint.UI;
 using Cyvovo.Novapoint.UI.FeatureQueryControl;

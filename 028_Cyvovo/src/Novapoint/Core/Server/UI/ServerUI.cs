@@ -11,7 +11,6 @@ using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core.Log;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.UI.Dialogs;
 using QuadriBIMClientAPI.Model;
 using log4net;
 using Cyvovo.Core.Math;

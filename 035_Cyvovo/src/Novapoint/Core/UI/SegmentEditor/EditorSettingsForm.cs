@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Core.GUI;
 using Cyvovo.Core.AppSupport;
 using Cyvovo.Novapoint.Core.QuadriLinkManager;
 using Cyvovo.Novapoint.Core.QuadriUtil;

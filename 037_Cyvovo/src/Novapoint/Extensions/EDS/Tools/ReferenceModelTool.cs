@@ -10,7 +10,6 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.ConnectionService;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Serialization;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;

@@ -12,7 +12,6 @@ using Cyvovo.Core.IO.TaskSerializers;
 using Cyvovo.Core.IO.TaskSerializers.Definitions;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Serialization;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core;

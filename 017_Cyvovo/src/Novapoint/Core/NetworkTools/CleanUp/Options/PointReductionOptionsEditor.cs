@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using System;
 using System.Resources;
 using System.ComponentModel.Design;  
-using Cyvovo.Core.UI.FileSelection;
-using Cyvovo.Core.UI.ExpressionBuilder;
-using Cyvovo.Core.UI.MethodSelection;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Options
 {

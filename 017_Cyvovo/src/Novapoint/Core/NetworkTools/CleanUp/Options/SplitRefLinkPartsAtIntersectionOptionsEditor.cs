@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Cyvovo.Core.UI.ExpressionBuilder;
-using Cyvovo.Core.UI.FileSelection;
-using Cyvovo.Core.UI.MethodSelection;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Options
 {

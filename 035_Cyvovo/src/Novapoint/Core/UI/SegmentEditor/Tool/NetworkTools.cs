@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.CrossObjectRelations;
-using Cyvovo.Core.Diagnostics;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;

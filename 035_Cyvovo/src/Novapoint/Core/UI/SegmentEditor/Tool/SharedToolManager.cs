@@ -10,7 +10,6 @@ using Cyvovo.Core.Map;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.UI.OrsExtendedSystem;
-using Cyvovo.Core.UI.Tools;
 using Cyvovo.Novapoint.Core.Interaction;
 using Cyvovo.Novapoint.Core.Messaging;
 using Cyvovo.Novapoint.Core.Network;
