@@ -540,5 +540,25 @@ namespace Cyvovo.Novapoint.Core.Network
         internal static Cyvovo.Core.UI.Forms.UiWindowBase ActiveWindow = null;
 
         internal static System.Collections.Generic.Dictionary<int, Cyvovo.Novapoint.Core.LinearReferences.LinearReferenceSystem> m_slrsIndexer = new System.Collections.Generic.Dictionary<int, Cyvovo.Novapoint.Core.LinearReferences.LinearReferenceSystem>();
+
+        /// <summary>
+        /// The pick tolerance of the 3D views, in screen pixels: how far from the mouse an object
+        /// still counts as hit.
+        /// </summary>
+        private static double s_intersectionDistance = GetDefaultIntersectionDistance();
+
+        public static double GetIntersectionDistance() {
+            return s_intersectionDistance;
+        }
+        public static void SetIntersectionDistance(double distance) {
+            s_intersectionDistance = distance;
+        }
+        /// <summary>
+        /// The pick tolerance in world units at the mouse of the event: the pixel tolerance times the
+        /// view's world units per pixel there.
+        /// </summary>
+        public static double getScaledSnapDistance(Cyvovo.Novapoint.Core.UI.OSGParamArgs args) {
+            return s_intersectionDistance * args.ScaleFactor;
+        }
     }
 }

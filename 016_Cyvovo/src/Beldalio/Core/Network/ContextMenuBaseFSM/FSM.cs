@@ -20,6 +20,7 @@ using Cyvovo.Beldalio.Core.LinkInterface;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.Tool;
 using Cyvovo.Beldalio.Core.UI;
+using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Beldalio.Core.UI.OSG;
 using System.Collections.Generic;
 using Cyvovo.Core.Application.Model;

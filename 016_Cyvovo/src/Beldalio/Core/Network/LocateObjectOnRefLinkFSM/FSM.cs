@@ -11,6 +11,7 @@ using Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM;
 using Cyvovo.Novapoint.Core.Network.LocatePointsObjectOnRefLinkFSM;
 using Cyvovo.Novapoint.Core.Network.LocateTurnObjectOnRefLinkFSM;
 using Cyvovo.Beldalio.Core.UI.OSG;
+using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Beldalio.Core.UI.OSGEditSystem;
 using Cyvovo.Core.Application;
 using log4net;

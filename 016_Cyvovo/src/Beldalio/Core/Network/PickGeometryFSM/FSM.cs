@@ -1,6 +1,7 @@
 using System;
 using Cyvovo.Beldalio.Core.UI.OSGEditing;
 using Cyvovo.Beldalio.Core.UI.OSG;
+using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core.FSM;
 using Cyvovo.Beldalio.Core.UI;
 using System.Windows.Forms;

@@ -6,6 +6,7 @@ namespace Cyvovo.Novapoint.Core.Network.EditPointFSM
     using Cyvovo.Core.Application;
     using Cyvovo.Core.UI.DataWindows;
     using Cyvovo.Core.Math;
+    using Cyvovo.Novapoint.Core.UI;
     using Cyvovo.Novapoint.Core.UI.OSGEditing;
     using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
