@@ -239,7 +239,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools
 
 			if (polygon != null)
 			{
-				global::Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer proc = new global::Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer(model);
+				global::Cyvovo.Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer proc = new global::Cyvovo.Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer(model);
 				// Zero close-link distance and ratio leave out nearby reference links. Only links
 				// within the option's search distance are considered.
 				proc.GeometryEditorCopyExtentToAssociatedFeatures = false;
@@ -256,7 +256,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools
 				}
 				catch (QuadriModelNvdbException nvdbException)
 				{
-					log4net.LogManager.GetLogger(typeof(global::Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer))
+					log4net.LogManager.GetLogger(typeof(global::Cyvovo.Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer))
 						.Error(nvdbException.Message, nvdbException);
 					return false;
 				}
@@ -344,7 +344,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools
 					polygon.AddRange(new[] { min, max });
 				}
 
-				global::Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer proc = new global::Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer(model);
+				global::Cyvovo.Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer proc = new global::Cyvovo.Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer(model);
 				proc.GeometryEditorCopyExtentToAssociatedFeatures = false;
 				proc.DistanceRatioToCloseRefLinks = 0;
 				proc.DistanceToCloseRefLinks = 0;
@@ -386,7 +386,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools
 				}
 				catch (QuadriModelNvdbException nvdbException)
 				{
-					log4net.LogManager.GetLogger(typeof(global::Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer))
+					log4net.LogManager.GetLogger(typeof(global::Cyvovo.Novapoint.Core.Modeler.SpatialToNetworkFeature.LocationalAttributeProducer))
 						.Error(nvdbException.Message, nvdbException);
 					return false;
 				}

@@ -216,7 +216,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools
                 ClearPreviousResults();
 
                 // Lives in Core
-                Novapoint.Core.Modeler.PolygonOverlay.PolygonOverlayWrapper.PolygonOverlay(model, resultFeatureSet, polygonFeatureSetLayerA, polygonFeatureSetLayerB, Options.BooleanOperation, featureTypeId);
+                Cyvovo.Novapoint.Core.Modeler.PolygonOverlay.PolygonOverlayWrapper.PolygonOverlay(model, resultFeatureSet, polygonFeatureSetLayerA, polygonFeatureSetLayerB, Options.BooleanOperation, featureTypeId);
 
                 Options.ResultingFeatures.Clear();
                 for (int i = 0; i < resultFeatureSet.Count; i++)

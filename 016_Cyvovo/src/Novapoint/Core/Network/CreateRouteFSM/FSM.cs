@@ -104,7 +104,7 @@ namespace Cyvovo.Novapoint.Core.Network.CreateRouteFSM
         #endregion
     }
 
-    public class StartState : Novapoint.Core.Network.LocateObjectOnRefLinkFSM.StartState
+    public class StartState : Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.StartState
     {
         public StartState()
             : base()

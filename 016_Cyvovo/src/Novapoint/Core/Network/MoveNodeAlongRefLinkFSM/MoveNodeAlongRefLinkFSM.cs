@@ -350,13 +350,13 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
         /// Keeps only hits on reference links that are connected to the node being moved, so
         /// snapping cannot leave those links.
         /// </summary>
-        public List<Novapoint.Core.UI.IntersectionData> filterIntersectConnectedRefLinks(List<Novapoint.Core.UI.IntersectionData> intersectedObject)
+        public List<Cyvovo.Novapoint.Core.UI.IntersectionData> filterIntersectConnectedRefLinks(List<Cyvovo.Novapoint.Core.UI.IntersectionData> intersectedObject)
         {
-            List<Novapoint.Core.UI.IntersectionData> rfLinks = new List<Novapoint.Core.UI.IntersectionData>();
+            List<Cyvovo.Novapoint.Core.UI.IntersectionData> rfLinks = new List<Cyvovo.Novapoint.Core.UI.IntersectionData>();
 
             for (int i = 0; i < intersectedObject.Count; i++)
             {
-                Novapoint.Core.UI.IntersectionData data = intersectedObject[i];
+                Cyvovo.Novapoint.Core.UI.IntersectionData data = intersectedObject[i];
 
                 QuadriRefLink refLink = data.ObjectItem as QuadriRefLink;
 
@@ -453,7 +453,7 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
 
         protected override void ExecuteAction(FSMStateArgs args)
         {
-            Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
+            Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
 
             // A left press that was seen during snapping is replayed here once, and the flag is
             // reset so it fires only one time.
@@ -475,7 +475,7 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
 
         protected override void ExecuteAction(FSMStateArgs args)
         {
-            Novapoint.Core.UI.OSGParamArgs osgArgs = args as Novapoint.Core.UI.OSGParamArgs;
+            Cyvovo.Novapoint.Core.UI.OSGParamArgs osgArgs = args as Cyvovo.Novapoint.Core.UI.OSGParamArgs;
             FSM fsm = FSM as FSM;
 
             // A commit requested during snapping is carried out only when real view arguments
@@ -525,7 +525,7 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
 
         protected override void ExecuteAction(FSMStateArgs args)
         {
-            Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
+            Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
 
             if (null != fsm && null != args )
             {
@@ -552,7 +552,7 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
 
         protected override void ExecuteAction(FSMStateArgs args)
         {
-            Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
+            Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
 
             if (null != fsm)
             {
@@ -579,7 +579,7 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
 
         protected override void ExecuteAction(FSMStateArgs args)
         {
-            Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
+            Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
             try
             {
                 if (null != fsm)
@@ -634,7 +634,7 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
 
         protected override void ExecuteAction(FSMStateArgs args)
         {
-            Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
+            Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
             fsm.UserFeedback();
         }
     };
@@ -648,7 +648,7 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
 
         protected override void ExecuteAction(FSMStateArgs args)
         {
-            Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;          
+            Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;          
             fsm.UserFeedback();
         }
     };
@@ -662,7 +662,7 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
 
         protected override void ExecuteAction(FSMStateArgs args)
         {
-            Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
+            Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM fsm = FSM as Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
             if (null != fsm )
             {
                 fsm.clearEditing();

@@ -10,7 +10,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    internal class Resources : Cyvovo.Novapoint.Core.NetworkTools.Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

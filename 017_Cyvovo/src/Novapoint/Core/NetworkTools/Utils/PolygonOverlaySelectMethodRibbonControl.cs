@@ -113,15 +113,15 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.Utils
             // both layers empty, the list stays empty.
             if (!Options.PolygonLayerA.IsEmpty() || !Options.PolygonLayerB.IsEmpty())
             {
-                m_SelectMethodComboBox.RibbonChunkItems.Add(new UiRibbonGalleryButton(PolygonOverlayToolOptions.getBooleanOperationText(Novapoint.Core.IO.PolygonBooleanOperation.Intersection), Guid.NewGuid().ToString()) { Stretch = true });
+                m_SelectMethodComboBox.RibbonChunkItems.Add(new UiRibbonGalleryButton(PolygonOverlayToolOptions.getBooleanOperationText(Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.Intersection), Guid.NewGuid().ToString()) { Stretch = true });
             }
 
             if (!Options.PolygonLayerA.IsEmpty() && !Options.PolygonLayerB.IsEmpty())
             {
-                m_SelectMethodComboBox.RibbonChunkItems.Add(new UiRibbonGalleryButton(PolygonOverlayToolOptions.getBooleanOperationText(Novapoint.Core.IO.PolygonBooleanOperation.Difference), Guid.NewGuid().ToString()) { Stretch = true });
-                m_SelectMethodComboBox.RibbonChunkItems.Add(new UiRibbonGalleryButton(PolygonOverlayToolOptions.getBooleanOperationText(Novapoint.Core.IO.PolygonBooleanOperation.MaskedDifference), Guid.NewGuid().ToString()) { Stretch = true });
-                m_SelectMethodComboBox.RibbonChunkItems.Add(new UiRibbonGalleryButton(PolygonOverlayToolOptions.getBooleanOperationText(Novapoint.Core.IO.PolygonBooleanOperation.FillOut), Guid.NewGuid().ToString()) { Stretch = true });
-                m_SelectMethodComboBox.RibbonChunkItems.Add(new UiRibbonGalleryButton(PolygonOverlayToolOptions.getBooleanOperationText(Novapoint.Core.IO.PolygonBooleanOperation.ReverseFillOut), Guid.NewGuid().ToString()) { Stretch = true });
+                m_SelectMethodComboBox.RibbonChunkItems.Add(new UiRibbonGalleryButton(PolygonOverlayToolOptions.getBooleanOperationText(Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.Difference), Guid.NewGuid().ToString()) { Stretch = true });
+                m_SelectMethodComboBox.RibbonChunkItems.Add(new UiRibbonGalleryButton(PolygonOverlayToolOptions.getBooleanOperationText(Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.MaskedDifference), Guid.NewGuid().ToString()) { Stretch = true });
+                m_SelectMethodComboBox.RibbonChunkItems.Add(new UiRibbonGalleryButton(PolygonOverlayToolOptions.getBooleanOperationText(Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.FillOut), Guid.NewGuid().ToString()) { Stretch = true });
+                m_SelectMethodComboBox.RibbonChunkItems.Add(new UiRibbonGalleryButton(PolygonOverlayToolOptions.getBooleanOperationText(Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.ReverseFillOut), Guid.NewGuid().ToString()) { Stretch = true });
             }
         }
 
@@ -157,29 +157,29 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.Utils
         /// Union and any unlisted operation share the default icon. Only an unlisted operation
         /// disables the button.
         /// </summary>
-        private void setMethodIcon(Novapoint.Core.IO.PolygonBooleanOperation method)
+        private void setMethodIcon(Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation method)
         {
-            if (method == Novapoint.Core.IO.PolygonBooleanOperation.Union)
+            if (method == Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.Union)
             {
                 m_booleanMethod.Image = RibbonResources.PolygonOverlay_32;
             }
-            else if (method == Novapoint.Core.IO.PolygonBooleanOperation.Intersection)
+            else if (method == Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.Intersection)
             {
                 m_booleanMethod.Image = RibbonResources.PolygonOverlay_M4_32;
             }
-            else if (method == Novapoint.Core.IO.PolygonBooleanOperation.Difference)
+            else if (method == Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.Difference)
             {
                 m_booleanMethod.Image = RibbonResources.PolygonOverlay_M2_32;
             }
-            else if (method == Novapoint.Core.IO.PolygonBooleanOperation.MaskedDifference)
+            else if (method == Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.MaskedDifference)
             {
                 m_booleanMethod.Image = RibbonResources.PolygonOverlay_M3_32;
             }
-            else if (method == Novapoint.Core.IO.PolygonBooleanOperation.FillOut)
+            else if (method == Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.FillOut)
             {
                 m_booleanMethod.Image = RibbonResources.PolygonOverlay_M5_32;
             }
-            else if (method == Novapoint.Core.IO.PolygonBooleanOperation.ReverseFillOut)
+            else if (method == Cyvovo.Novapoint.Core.IO.PolygonBooleanOperation.ReverseFillOut)
             {
                 m_booleanMethod.Image = RibbonResources.PolygonOverlay_M6_32;
             }
