@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

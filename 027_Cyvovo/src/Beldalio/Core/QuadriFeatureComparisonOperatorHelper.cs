@@ -1,5 +1,6 @@
 using System.Reflection;
 using System.Resources;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

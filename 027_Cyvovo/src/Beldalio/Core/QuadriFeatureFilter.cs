@@ -1,5 +1,6 @@
 using System;
 using log4net;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using System.Runtime.InteropServices;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

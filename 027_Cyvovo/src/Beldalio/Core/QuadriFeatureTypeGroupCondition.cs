@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Collections.ObjectModel;
 using System.Runtime.InteropServices;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

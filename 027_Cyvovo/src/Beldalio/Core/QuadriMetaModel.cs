@@ -9,6 +9,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using log4net;
 using Cyvovo.Core.Exceptions;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

@@ -6,6 +6,7 @@ using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
 using log4net;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core {
     /// <summary>

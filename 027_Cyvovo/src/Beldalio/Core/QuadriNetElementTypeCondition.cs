@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using log4net;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

@@ -4,6 +4,7 @@ using System.Security;
 using log4net;
 using Cyvovo.Core;
 using Cyvovo.Core.Model;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core {
     /// <summary>

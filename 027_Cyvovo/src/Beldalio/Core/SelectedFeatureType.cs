@@ -1,4 +1,5 @@
 using System;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core
 {

@@ -2,6 +2,7 @@ using log4net;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.ExceptionServices;
@@ -15,7 +16,6 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Configuration;
 
 namespace Cyvovo.Novapoint.Core
 {

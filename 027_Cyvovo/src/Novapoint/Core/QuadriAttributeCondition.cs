@@ -7,7 +7,6 @@ using log4net;
 using Novapoint;
 using nvdb;
 using Cyvovo.Core.CoordinateOperations;
-using Novapoint.Core.Configuration;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;

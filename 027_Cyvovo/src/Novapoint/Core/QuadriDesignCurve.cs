@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using log4net;
-using Novapoint.Core.Configuration;
 using Cyvovo.Core;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.Math;

@@ -1,4 +1,3 @@
-using Novapoint.Model;
 using System;
 
 namespace Cyvovo.Novapoint.Core

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using log4net;
-using Novapoint.Core.Configuration;
 using Cyvovo.Core.Model;
 
 namespace Cyvovo.Novapoint.Core

@@ -1,6 +1,5 @@
 using System.Reflection;
 using System.Resources;
-using Novapoint.Model;
 
 namespace Cyvovo.Novapoint.Core
 {

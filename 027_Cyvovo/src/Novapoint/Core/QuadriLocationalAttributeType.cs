@@ -1,4 +1,3 @@
-using Novapoint.Model;
 
 namespace Cyvovo.Novapoint.Core
 {

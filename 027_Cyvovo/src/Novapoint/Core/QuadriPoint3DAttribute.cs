@@ -1,5 +1,4 @@
 using nvdb;
-using Novapoint.Model;
 
 namespace Cyvovo.Novapoint.Core
 {

@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using Novapoint.Model;
 
 namespace Cyvovo.Novapoint.Core
 {

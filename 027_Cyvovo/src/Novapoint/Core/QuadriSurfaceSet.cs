@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Novapoint.Model;
 
 namespace Cyvovo.Novapoint.Core
 {

@@ -1,7 +1,6 @@
 using System.Reflection;
 using System.Resources;
 using System.Runtime.InteropServices;
-using Novapoint.Model;
 
 namespace Cyvovo.Novapoint.Core
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using log4net;
-using Novapoint.Core.Configuration;
 using nvdb;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Properties;
