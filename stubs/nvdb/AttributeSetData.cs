@@ -7,13 +7,14 @@ namespace nvdb
 
     /// <summary>
     /// The attribute values of one feature (or of one struct attribute): the values by attribute type id, the
-    /// attribute types they may hold, and the attribute the set currently points at.
+    /// attribute types they may hold, and the attribute the set currently points at, and the feature that owns them (null for a struct attribute).
     /// </summary>
     public sealed class AttributeSetData : ICollection
     {
         public SortedDictionary<int, object> Values;
         public SortedDictionary<int, AttributeTypeData> Types;
         public int Current;
+        public FeatureData Feature;
 
         public AttributeSetData(SortedDictionary<int, object> values, SortedDictionary<int, AttributeTypeData> types)
         {

@@ -4,14 +4,23 @@ namespace nvdb
 {
     /// <summary>
     /// An attribute type: its id, its name, the type of its value and, for a spatial attribute, its spatial type
-    /// (a bit position, -1 for a plain attribute).
+    /// (a bit position, -1 for a plain attribute); a struct attribute has sub-attribute types, a list attribute
+    /// the one type of its elements, an enum attribute
+    /// its legal values (id and text). Decimals, unit, format and largest value say how a value is shown.
     /// </summary>
     public sealed class AttributeTypeData
     {
+        public readonly System.Collections.Generic.SortedDictionary<int, AttributeTypeData> SubTypes = new System.Collections.Generic.SortedDictionary<int, AttributeTypeData>();
+        public readonly System.Collections.Generic.SortedDictionary<int, string> LegalValues = new System.Collections.Generic.SortedDictionary<int, string>();
         public int Id;
         public string Name = string.Empty;
         public ValueType ValueType = ValueType.VALUE_NULL_T;
         public int SpatialType = -1;
+        public bool IsList;
+        public int Decimals = 2;
+        public string Unit = string.Empty;
+        public string Format = string.Empty;
+        public int? MaxValue;
 
         /// <summary>True for an attribute that holds geometry.</summary>
         public bool IsSpatial

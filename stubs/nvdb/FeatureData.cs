@@ -6,8 +6,8 @@ namespace nvdb
     using System.Collections.Generic;
 
     /// <summary>
-    /// A feature: its id, feature type, guid and name, its attribute values by attribute type id and its geometry
-    /// (the points of each spatial attribute, x, y, z) by attribute type id.
+    /// A feature: its id, feature type, guid and name, and its attribute values by attribute type id; the value of a
+    /// spatial attribute is its geometry, the points (x, y, z) of its parts (double[][][]).
     /// </summary>
     public sealed class FeatureData
     {
@@ -17,6 +17,5 @@ namespace nvdb
         public string Name = string.Empty;
         public bool IsDirty;
         public readonly SortedDictionary<int, object> Attributes = new SortedDictionary<int, object>();
-        public readonly SortedDictionary<int, List<double[]>> Geometry = new SortedDictionary<int, List<double[]>>();
     }
 }

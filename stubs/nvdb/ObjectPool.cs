@@ -18,6 +18,14 @@ namespace nvdb
             return NativeStore.Allocate<ObjectPool>(new List<System.IntPtr>());
         }
 
+        /// <summary>Allocates a native <typeparamref name="T"/> for <paramref name="value"/> that the pool owns.</summary>
+        public static T* Allocate<T>(ObjectPool* pool, object value) where T : unmanaged
+        {
+            T* native = NativeStore.Allocate<T>(value);
+            NativeStore.Get<List<System.IntPtr>>(pool).Add((System.IntPtr)native);
+            return native;
+        }
+
         /// <summary>Frees the pool and every object it owns.</summary>
         public static void Release(ObjectPool* pool)
         {

@@ -59,26 +59,7 @@ namespace nvdb
                     writer.WriteAttributeString("type", Str(feature.FeatureTypeId));
                     writer.WriteAttributeString("guid", feature.Guid.ToString());
                     writer.WriteAttributeString("name", feature.Name);
-                    foreach (KeyValuePair<int, object> attribute in feature.Attributes)
-                    {
-                        writer.WriteStartElement("Attribute");
-                        writer.WriteAttributeString("type", Str(attribute.Key));
-                        writer.WriteAttributeString("code", Type.GetTypeCode(attribute.Value.GetType()).ToString());
-                        writer.WriteString(Convert.ToString(attribute.Value is DateTime ? ((DateTime)attribute.Value).ToString("o") : attribute.Value, CultureInfo.InvariantCulture));
-                        writer.WriteEndElement();
-                    }
-                    foreach (KeyValuePair<int, List<double[]>> geometry in feature.Geometry)
-                    {
-                        writer.WriteStartElement("Geometry");
-                        writer.WriteAttributeString("type", Str(geometry.Key));
-                        foreach (double[] point in geometry.Value)
-                        {
-                            writer.WriteStartElement("P");
-                            writer.WriteString(string.Join(" ", Array.ConvertAll(point, c => c.ToString("R", CultureInfo.InvariantCulture))));
-                            writer.WriteEndElement();
-                        }
-                        writer.WriteEndElement();
-                    }
+                    WriteValues(writer, feature.Attributes);
                     writer.WriteEndElement();
                 }
                 writer.WriteEndElement();
@@ -121,24 +102,83 @@ namespace nvdb
                 feature.FeatureTypeId = Int(featureElement.GetAttribute("type"));
                 feature.Guid = new Guid(featureElement.GetAttribute("guid"));
                 feature.Name = featureElement.GetAttribute("name");
-                foreach (XmlElement attributeElement in featureElement.SelectNodes("Attribute"))
-                {
-                    TypeCode code = (TypeCode)Enum.Parse(typeof(TypeCode), attributeElement.GetAttribute("code"));
-                    object value = code == TypeCode.DateTime
-                        ? DateTime.Parse(attributeElement.InnerText, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind)
-                        : Convert.ChangeType(attributeElement.InnerText, code, CultureInfo.InvariantCulture);
-                    feature.Attributes[Int(attributeElement.GetAttribute("type"))] = value;
-                }
-                foreach (XmlElement geometryElement in featureElement.SelectNodes("Geometry"))
-                {
-                    List<double[]> points = new List<double[]>();
-                    foreach (XmlElement pointElement in geometryElement.SelectNodes("P"))
-                        points.Add(Array.ConvertAll(pointElement.InnerText.Split(' '), c => double.Parse(c, CultureInfo.InvariantCulture)));
-                    feature.Geometry[Int(geometryElement.GetAttribute("type"))] = points;
-                }
+                ReadValues(featureElement, feature.Attributes);
                 project.Features.Add(feature.Id, feature);
             }
             return project;
+        }
+
+        /// <summary>
+        /// Writes attribute values: a plain value as its text and type code, geometry as its parts of points, and a
+        /// struct or list (values by id or position) as the values it holds.
+        /// </summary>
+        private static void WriteValues(XmlWriter writer, SortedDictionary<int, object> values)
+        {
+            foreach (KeyValuePair<int, object> attribute in values)
+            {
+                writer.WriteStartElement("Attribute");
+                writer.WriteAttributeString("type", Str(attribute.Key));
+                double[][][] geometry = attribute.Value as double[][][];
+                SortedDictionary<int, object> subValues = attribute.Value as SortedDictionary<int, object>;
+                if (null != geometry)
+                {
+                    writer.WriteAttributeString("code", "Geometry");
+                    foreach (double[][] part in geometry)
+                    {
+                        writer.WriteStartElement("Part");
+                        foreach (double[] point in part)
+                            writer.WriteElementString("P", string.Join(" ", Array.ConvertAll(point, c => c.ToString("R", CultureInfo.InvariantCulture))));
+                        writer.WriteEndElement();
+                    }
+                }
+                else if (null != subValues)
+                {
+                    writer.WriteAttributeString("code", "Values");
+                    WriteValues(writer, subValues);
+                }
+                else
+                {
+                    writer.WriteAttributeString("code", Type.GetTypeCode(attribute.Value.GetType()).ToString());
+                    writer.WriteString(attribute.Value is DateTime ? ((DateTime)attribute.Value).ToString("o") : Convert.ToString(attribute.Value, CultureInfo.InvariantCulture));
+                }
+                writer.WriteEndElement();
+            }
+        }
+
+        /// <summary>Reads the attribute values WriteValues wrote.</summary>
+        private static void ReadValues(XmlElement parent, SortedDictionary<int, object> values)
+        {
+            foreach (XmlElement attributeElement in parent.SelectNodes("Attribute"))
+            {
+                string code = attributeElement.GetAttribute("code");
+                object value;
+                if (code == "Geometry")
+                {
+                    List<double[][]> parts = new List<double[][]>();
+                    foreach (XmlElement partElement in attributeElement.SelectNodes("Part"))
+                    {
+                        List<double[]> points = new List<double[]>();
+                        foreach (XmlElement pointElement in partElement.SelectNodes("P"))
+                            points.Add(Array.ConvertAll(pointElement.InnerText.Split(' '), c => double.Parse(c, CultureInfo.InvariantCulture)));
+                        parts.Add(points.ToArray());
+                    }
+                    value = parts.ToArray();
+                }
+                else if (code == "Values")
+                {
+                    SortedDictionary<int, object> subValues = new SortedDictionary<int, object>();
+                    ReadValues(attributeElement, subValues);
+                    value = subValues;
+                }
+                else
+                {
+                    TypeCode typeCode = (TypeCode)Enum.Parse(typeof(TypeCode), code);
+                    value = typeCode == TypeCode.DateTime
+                        ? DateTime.Parse(attributeElement.InnerText, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind)
+                        : Convert.ChangeType(attributeElement.InnerText, typeCode, CultureInfo.InvariantCulture);
+                }
+                values[Int(attributeElement.GetAttribute("type"))] = value;
+            }
         }
 
         private static string Str(int value)

@@ -10,7 +10,8 @@ namespace nvdb
     /// <summary>
     /// A type registry: its identity (id, owner, producer, standard and version) and its feature types.
     /// Its file is XML: a TypeRegistry element with those attributes, holding FeatureType elements
-    /// (id, name) that hold AttributeType elements (id, name, valueType, spatialType).
+    /// (id, name) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue), which may hold LegalValue
+    /// elements (id, text) and, for a struct, AttributeType elements of their own.
     /// </summary>
     public sealed class TypeRegistryData
     {
@@ -47,20 +48,35 @@ namespace nvdb
                 FeatureTypeData featureType = new FeatureTypeData();
                 featureType.Id = int.Parse(featureTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
                 featureType.Name = featureTypeElement.GetAttribute("name");
-                foreach (XmlElement attributeTypeElement in featureTypeElement.SelectNodes("AttributeType"))
-                {
-                    AttributeTypeData attributeType = new AttributeTypeData();
-                    attributeType.Id = int.Parse(attributeTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
-                    attributeType.Name = attributeTypeElement.GetAttribute("name");
-                    if (attributeTypeElement.HasAttribute("valueType"))
-                        attributeType.ValueType = (ValueType)Enum.Parse(typeof(ValueType), attributeTypeElement.GetAttribute("valueType"));
-                    if (attributeTypeElement.HasAttribute("spatialType"))
-                        attributeType.SpatialType = int.Parse(attributeTypeElement.GetAttribute("spatialType"), CultureInfo.InvariantCulture);
-                    featureType.AttributeTypes.Add(attributeType.Id, attributeType);
-                }
+                ReadAttributeTypes(featureTypeElement, featureType.AttributeTypes);
                 registry.FeatureTypes.Add(featureType.Id, featureType);
             }
             return registry;
+        }
+
+        private static void ReadAttributeTypes(XmlElement parent, SortedDictionary<int, AttributeTypeData> attributeTypes)
+        {
+            foreach (XmlElement attributeTypeElement in parent.SelectNodes("AttributeType"))
+            {
+                AttributeTypeData attributeType = new AttributeTypeData();
+                attributeType.Id = int.Parse(attributeTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
+                attributeType.Name = attributeTypeElement.GetAttribute("name");
+                if (attributeTypeElement.HasAttribute("valueType"))
+                    attributeType.ValueType = (ValueType)Enum.Parse(typeof(ValueType), attributeTypeElement.GetAttribute("valueType"));
+                if (attributeTypeElement.HasAttribute("spatialType"))
+                    attributeType.SpatialType = int.Parse(attributeTypeElement.GetAttribute("spatialType"), CultureInfo.InvariantCulture);
+                if (attributeTypeElement.HasAttribute("decimals"))
+                    attributeType.Decimals = int.Parse(attributeTypeElement.GetAttribute("decimals"), CultureInfo.InvariantCulture);
+                attributeType.IsList = attributeTypeElement.GetAttribute("list") == "true";
+                attributeType.Unit = attributeTypeElement.GetAttribute("unit");
+                attributeType.Format = attributeTypeElement.GetAttribute("format");
+                if (attributeTypeElement.HasAttribute("maxValue"))
+                    attributeType.MaxValue = int.Parse(attributeTypeElement.GetAttribute("maxValue"), CultureInfo.InvariantCulture);
+                foreach (XmlElement legalValueElement in attributeTypeElement.SelectNodes("LegalValue"))
+                    attributeType.LegalValues.Add(int.Parse(legalValueElement.GetAttribute("id"), CultureInfo.InvariantCulture), legalValueElement.InnerText);
+                ReadAttributeTypes(attributeTypeElement, attributeType.SubTypes);
+                attributeTypes.Add(attributeType.Id, attributeType);
+            }
         }
     }
 }

@@ -19,7 +19,7 @@ using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Novapoint.Core
 {
-    public struct QuadriDateTime : IFormattable, IComparable, IComparable<QuadriDateTime>, IEquatable<QuadriDateTime>
+    public partial struct QuadriDateTime : IFormattable, IComparable, IComparable<QuadriDateTime>, IEquatable<QuadriDateTime>
     {
         System.DateTime m_DateTime;
 

@@ -18,6 +18,7 @@ namespace Cyvovo.Novapoint.Core
         PurgeNeededButNotPossible = 12015u,
         UpgradeMissingTypeRegistry = 12016u,
         UpgradeNotPossible = 12017u,
+        InvalidAttribute = 12018u,
         MissingAttachmentFiles = 12028u
     }
 }

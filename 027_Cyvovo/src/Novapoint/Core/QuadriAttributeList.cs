@@ -12,7 +12,7 @@ namespace Cyvovo.Novapoint.Core
 	/// Keeps attributes by index in two maps, one each way, so an attribute can be found from its
 	/// index and its index from the attribute.
 	/// </summary>
-	public class QuadriAttributeList : QuadriBaseAttributeSet
+	public partial class QuadriAttributeList : QuadriBaseAttributeSet
 	{
 		#region Internal Constructors
 		

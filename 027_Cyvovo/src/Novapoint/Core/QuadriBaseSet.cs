@@ -135,9 +135,13 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The item at <paramref name="index"/> as the set's own item type.
+        /// The item at <paramref name="index"/> as the set's own item type. Sets of other things than model
+        /// objects (attributes, geometry parts) have none.
         /// </summary>
-        protected abstract IObjectBase GetIObjectItem(int index);
+        protected virtual IObjectBase GetIObjectItem(int index)
+        {
+            throw new NotSupportedException();
+        }
 
         /// <summary>
         /// Called before the native set is released, so that the derived set drops its typed pointer.

@@ -6,7 +6,7 @@ namespace Cyvovo.Novapoint.Core
     /// Attribute stored as a QuadriDateTime, exposed as a System.DateTime for both reading and
     /// writing.
     /// </summary>
-    public class QuadriDateTimeAttribute : QuadriBaseAttribute
+    public partial class QuadriDateTimeAttribute : QuadriBaseAttribute
     {
         public System.DateTime DateTime
         {

@@ -4,7 +4,7 @@ namespace Cyvovo.Novapoint.Core
     /// Enumeration value with a full text and a short text. The short text is filtered by
     /// ShortValueUsable.
     /// </summary>
-    public class QuadriEnumStringValue : QuadriEnumValue
+    public partial class QuadriEnumStringValue : QuadriEnumValue
     {
         private string m_Value;
         private string m_ShortValue;

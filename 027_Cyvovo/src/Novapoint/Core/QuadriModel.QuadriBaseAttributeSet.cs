@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Cyvovo.Novapoint.Core
 {
-    public abstract class QuadriBaseAttributeSet : QuadriBaseSet
+    public abstract partial class QuadriBaseAttributeSet : QuadriBaseSet
     {
         public unsafe IntPtr AttributeSetPtr
         {

@@ -7,7 +7,7 @@ namespace Cyvovo.Novapoint.Core
     /// <summary>
     /// Skelton base class for all enum values in a project.
     /// </summary>
-    public abstract class QuadriEnumValue : IEquatable<QuadriEnumValue>, IComparable<QuadriEnumValue>, IConvertible
+    public abstract partial class QuadriEnumValue : IEquatable<QuadriEnumValue>, IComparable<QuadriEnumValue>, IConvertible
     {
         protected Object ShortValue;
         private Int32 id;

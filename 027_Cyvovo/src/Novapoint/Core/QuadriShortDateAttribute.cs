@@ -8,7 +8,7 @@ namespace Cyvovo.Novapoint.Core
     /// Date packed into an int as yyyymmdd, with 0 meaning no date. For example, 20240315 is 15
     /// March 2024.
     /// </summary>
-    public class QuadriShortDateAttribute : QuadriBaseAttribute
+    public partial class QuadriShortDateAttribute : QuadriBaseAttribute
     {
         public DateTime Date
         {

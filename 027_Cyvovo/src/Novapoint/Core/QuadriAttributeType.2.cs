@@ -1,0 +1,129 @@
+#nullable disable annotations
+
+using System.Collections.Generic;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// The rest of QuadriAttributeType: the type as the engine's type registry gives it.
+    /// </summary>
+    public partial class QuadriAttributeType
+    {
+        internal QuadriAttributeType(QuadriModel quadriModel, QuadriProjectBase project, nvdb.AttributeTypeData attributeType)
+            : base(quadriModel, project)
+        {
+            m_AttributeType = attributeType;
+            m_Id = attributeType.Id;
+        }
+
+        /// <summary>
+        /// Name of the attribute type.
+        /// </summary>
+        public string Name
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return m_AttributeType.Name;
+            }
+        }
+
+        /// <summary>
+        /// The type of the attribute's value.
+        /// </summary>
+        public QuadriAttributeValueType ValueType
+        {
+            get
+            {
+                EnsureNotDisposed();
+                switch (m_AttributeType.ValueType)
+                {
+                    case nvdb.ValueType.VALUE_INT_T:
+                        return QuadriAttributeValueType.INTEGER;
+                    case nvdb.ValueType.VALUE_DOUBLE_T:
+                        return QuadriAttributeValueType.DOUBLE;
+                    case nvdb.ValueType.VALUE_BOOL_T:
+                        return QuadriAttributeValueType.BOOLEAN;
+                    case nvdb.ValueType.VALUE_CHAR_T:
+                        return QuadriAttributeValueType.CHAR;
+                    case nvdb.ValueType.VALUE_STRING_T:
+                        return QuadriAttributeValueType.STRING;
+                    case nvdb.ValueType.VALUE_WSTRING_T:
+                        return QuadriAttributeValueType.WIDE_STRING;
+                    case nvdb.ValueType.VALUE_ENUM_T:
+                        return QuadriAttributeValueType.ENUM;
+                    case nvdb.ValueType.VALUE_DATE_T:
+                        return QuadriAttributeValueType.DATE;
+                    case nvdb.ValueType.VALUE_SHORTDATE_T:
+                        return QuadriAttributeValueType.SHORTDATE;
+                    case nvdb.ValueType.VALUE_TIME_T:
+                        return QuadriAttributeValueType.TIME;
+                    case nvdb.ValueType.VALUE_DATETIME_T:
+                        return QuadriAttributeValueType.DATETIME;
+                    default:
+                        return m_AttributeType.SubTypes.Count > 0 ? QuadriAttributeValueType.qSTRUCT : QuadriAttributeValueType.UNKNOWN_T;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Number of decimals a value is shown with.
+        /// </summary>
+        public int Decimals
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return m_AttributeType.Decimals;
+            }
+        }
+
+        /// <summary>
+        /// Short name of the unit of the value.
+        /// </summary>
+        public string UnitShortName
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return m_AttributeType.Unit ?? string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The format of a time value ("hhmm" or "hhmmss").
+        /// </summary>
+        public string GetTimeFormatString()
+        {
+            EnsureNotDisposed();
+            return string.IsNullOrEmpty(m_AttributeType.Format) ? "hhmmss" : m_AttributeType.Format;
+        }
+
+        /// <summary>
+        /// The largest value allowed, if the type limits it.
+        /// </summary>
+        public int? GetTimeMaxValue()
+        {
+            EnsureNotDisposed();
+            return m_AttributeType.MaxValue;
+        }
+
+        /// <summary>
+        /// Fills the legal values of an enum attribute type once.
+        /// </summary>
+        private void EnsureLegalValues()
+        {
+            if (null == m_LegalValues)
+            {
+                List<QuadriEnumValue> legalValues = new List<QuadriEnumValue>(m_AttributeType.LegalValues.Count);
+                foreach (KeyValuePair<int, string> legalValue in m_AttributeType.LegalValues)
+                {
+                    legalValues.Add(new QuadriEnumStringValue(legalValue.Key, legalValue.Value));
+                }
+                m_LegalValues = legalValues;
+            }
+        }
+
+        private readonly nvdb.AttributeTypeData m_AttributeType;
+    }
+}

@@ -1,0 +1,24 @@
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// The rest of QuadriShortDateAttribute: its value, a short date as yyyymmdd (0 when it holds none).
+    /// </summary>
+    public partial class QuadriShortDateAttribute
+    {
+        /// <summary>
+        /// The value of the attribute.
+        /// </summary>
+        public int Value
+        {
+            get
+            {
+                object v = NativeValue;
+                return null == v ? 0 : (int)v;
+            }
+            set
+            {
+                NativeValue = value;
+            }
+        }
+    }
+}
