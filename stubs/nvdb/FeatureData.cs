@@ -16,6 +16,7 @@ namespace nvdb
         public Guid Guid;
         public string Name = string.Empty;
         public bool IsDirty;
+        public bool IsIncomplete;
         public readonly SortedDictionary<int, object> Attributes = new SortedDictionary<int, object>();
     }
 }

@@ -31,6 +31,12 @@ namespace Cyvovo.Core.Math
 
         public Point3D MaxPoint { get; set; }
 
+        /// <summary>
+        /// True when the box holds something: its lowest corner is nowhere above its highest.
+        /// </summary>
+        public bool IsValid => MinPoint.X <= MaxPoint.X && MinPoint.Y <= MaxPoint.Y && MinPoint.Z <= MaxPoint.Z
+            && !double.IsNaN(MinPoint.X) && !double.IsNaN(MaxPoint.X);
+
         /// <summary>The middle of the box.</summary>
         public Point3D Center => MinPoint + (MaxPoint - MinPoint) / 2.0;
 

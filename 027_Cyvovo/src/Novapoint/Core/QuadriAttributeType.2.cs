@@ -36,6 +36,10 @@ namespace Cyvovo.Novapoint.Core
             get
             {
                 EnsureNotDisposed();
+                if (m_AttributeType.IsList)
+                {
+                    return QuadriAttributeValueType.qLIST;
+                }
                 switch (m_AttributeType.ValueType)
                 {
                     case nvdb.ValueType.VALUE_INT_T:

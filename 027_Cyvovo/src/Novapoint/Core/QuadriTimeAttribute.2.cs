@@ -1,3 +1,5 @@
+using System;
+
 namespace Cyvovo.Novapoint.Core
 {
     /// <summary>
@@ -18,6 +20,18 @@ namespace Cyvovo.Novapoint.Core
             set
             {
                 NativeValue = value;
+            }
+        }
+
+        public override void SetValue(object value)
+        {
+            if (value is DateTime)
+            {
+                Time = (DateTime)value;
+            }
+            else
+            {
+                Value = Convert.ToInt32(value);
             }
         }
     }
