@@ -6,7 +6,9 @@ namespace nvdb
     using System.Collections.Generic;
 
     /// <summary>
-    /// A feature: its id, feature type, guid and name, and its attribute values by attribute type id; the value of a
+    /// A feature: its id, feature type, guid and name, whether it changed since it was last saved (and was ever saved),
+    /// whether validation found it incomplete, the dates its version is valid between, the
+    /// task definitions that made it, and its attribute values by attribute type id; the value of a
     /// spatial attribute is its geometry, the points (x, y, z) of its parts (double[][][]).
     /// </summary>
     public sealed class FeatureData
@@ -17,6 +19,10 @@ namespace nvdb
         public string Name = string.Empty;
         public bool IsDirty;
         public bool IsIncomplete;
+        public bool IsSaved;
+        public DateTime? VersionStartDate;
+        public DateTime? VersionEndDate;
+        public readonly HashSet<int> TaskIds = new HashSet<int>();
         public readonly SortedDictionary<int, object> Attributes = new SortedDictionary<int, object>();
     }
 }

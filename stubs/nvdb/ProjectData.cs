@@ -59,6 +59,11 @@ namespace nvdb
                     writer.WriteAttributeString("type", Str(feature.FeatureTypeId));
                     writer.WriteAttributeString("guid", feature.Guid.ToString());
                     writer.WriteAttributeString("name", feature.Name);
+                    writer.WriteAttributeString("tasks", string.Join(" ", feature.TaskIds));
+                    if (feature.VersionStartDate.HasValue)
+                        writer.WriteAttributeString("start", feature.VersionStartDate.Value.ToString("o"));
+                    if (feature.VersionEndDate.HasValue)
+                        writer.WriteAttributeString("end", feature.VersionEndDate.Value.ToString("o"));
                     WriteValues(writer, feature.Attributes);
                     writer.WriteEndElement();
                 }
@@ -69,7 +74,10 @@ namespace nvdb
             File.Move(tempFileName, fileName);
             FileName = fileName;
             foreach (FeatureData feature in Features.Values)
+            {
                 feature.IsDirty = false;
+                feature.IsSaved = true;
+            }
         }
 
         /// <summary>The type registry id, owner and producer a database file was made with.</summary>
@@ -102,6 +110,13 @@ namespace nvdb
                 feature.FeatureTypeId = Int(featureElement.GetAttribute("type"));
                 feature.Guid = new Guid(featureElement.GetAttribute("guid"));
                 feature.Name = featureElement.GetAttribute("name");
+                feature.IsSaved = true;
+                foreach (string taskId in featureElement.GetAttribute("tasks").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                    feature.TaskIds.Add(Int(taskId));
+                if (featureElement.HasAttribute("start"))
+                    feature.VersionStartDate = DateTime.Parse(featureElement.GetAttribute("start"), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+                if (featureElement.HasAttribute("end"))
+                    feature.VersionEndDate = DateTime.Parse(featureElement.GetAttribute("end"), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
                 ReadValues(featureElement, feature.Attributes);
                 project.Features.Add(feature.Id, feature);
             }

@@ -1,0 +1,347 @@
+#nullable disable annotations
+
+using System;
+using System.Collections.Generic;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// The rest of QuadriFeatureItem: the feature as the project's database holds it (type, name, state, versions,
+    /// attributes and geometry), and whether it is in a query.
+    /// </summary>
+    public partial class QuadriFeatureItem
+    {
+        #region Properties
+
+        /// <summary>
+        /// Id of the feature's type.
+        /// </summary>
+        public int FeatureTypeId
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (m_FeatureTypeId < 0)
+                {
+                    m_FeatureTypeId = NativeFeature.FeatureTypeId;
+                }
+                return m_FeatureTypeId;
+            }
+        }
+
+        /// <summary>
+        /// The feature's type.
+        /// </summary>
+        public QuadriFeatureTypeItem FeatureType
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return Project.FeatureTypes[FeatureTypeId];
+            }
+        }
+
+        /// <summary>
+        /// Name of the feature's type.
+        /// </summary>
+        public string FeatureTypeName
+        {
+            get
+            {
+                return FeatureType.Name;
+            }
+        }
+
+        /// <summary>
+        /// Name of the feature.
+        /// </summary>
+        public string Name
+        {
+            get
+            {
+                return NativeFeature.Name;
+            }
+            set
+            {
+                nvdb.FeatureData feature = NativeFeature;
+                feature.Name = value ?? string.Empty;
+                feature.IsDirty = true;
+            }
+        }
+
+        /// <summary>
+        /// The feature's lasting id.
+        /// </summary>
+        public Guid GUID
+        {
+            get
+            {
+                return NativeFeature.Guid;
+            }
+        }
+
+        /// <summary>
+        /// Version of the feature.
+        /// </summary>
+        public int VersionID
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return m_FeatureVersionId;
+            }
+        }
+
+        /// <summary>
+        /// When this version of the feature started to be valid, if known.
+        /// </summary>
+        public DateTime? VersionStartDate
+        {
+            get
+            {
+                return NativeFeature.VersionStartDate;
+            }
+        }
+
+        /// <summary>
+        /// When this version of the feature stopped being valid, or null for the current version.
+        /// </summary>
+        public DateTime? VersionEndDate
+        {
+            get
+            {
+                return NativeFeature.VersionEndDate;
+            }
+        }
+
+        /// <summary>
+        /// The state of the feature against the model server.
+        /// </summary>
+        public QuadriItemServerState FeatureState
+        {
+            get
+            {
+                nvdb.FeatureData feature = NativeFeature;
+                return feature.IsDirty ? (feature.IsSaved ? QuadriItemServerState.Modified : QuadriItemServerState.New) : QuadriItemServerState.Normal;
+            }
+        }
+
+        /// <summary>
+        /// True when the feature has changed since the model was saved.
+        /// </summary>
+        public bool IsDirty
+        {
+            get
+            {
+                return NativeFeature.IsDirty;
+            }
+        }
+
+        /// <summary>
+        /// True when the last validation found the feature incomplete.
+        /// </summary>
+        public bool IsIncomplete
+        {
+            get
+            {
+                return NativeFeature.IsIncomplete;
+            }
+        }
+
+        /// <summary>
+        /// The plain attributes of the feature.
+        /// </summary>
+        public unsafe QuadriAttributeSet Attributes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_QuadriAttributeSet)
+                {
+                    nvdb.FeatureData feature = NativeFeature;
+                    SortedDictionary<int, nvdb.AttributeTypeData> types = Project.NativeData.TypeRegistry.FeatureTypes[feature.FeatureTypeId].AttributeTypes;
+                    nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+                    nvdb.AttributeSetData data = new nvdb.AttributeSetData(feature.Attributes, types);
+                    data.Feature = feature;
+                    m_QuadriAttributeSet = new QuadriAttributeSet(Model, Project, objectPool,
+                        nvdb.ObjectPool.Allocate<nvdb.AttributeSet>(objectPool, data),
+                        nvdb.ObjectPool.Allocate<nvdb.AttributeTypeSet>(objectPool, types));
+                }
+                return m_QuadriAttributeSet;
+            }
+        }
+
+        /// <summary>
+        /// The spatial attributes (geometry) of the feature.
+        /// </summary>
+        public unsafe QuadriSpatialAttributeSet SpatialAttributes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_QuadriSpatialAttributeSet)
+                {
+                    nvdb.FeatureData feature = NativeFeature;
+                    SortedDictionary<int, nvdb.AttributeTypeData> types = Project.NativeData.TypeRegistry.FeatureTypes[feature.FeatureTypeId].AttributeTypes;
+                    nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+                    nvdb.AttributeSetData data = new nvdb.AttributeSetData(feature.Attributes, types);
+                    data.Feature = feature;
+                    m_QuadriSpatialAttributeSet = new QuadriSpatialAttributeSet(Model, Project, objectPool,
+                        nvdb.ObjectPool.Allocate<nvdb.SpatialAttributeSet>(objectPool, data),
+                        nvdb.ObjectPool.Allocate<nvdb.SpatialAttributeTypeSet>(objectPool, types));
+                }
+                return m_QuadriSpatialAttributeSet;
+            }
+        }
+
+        /// <summary>
+        /// The box around the feature's geometry, or null when it has none.
+        /// </summary>
+        public override BoundingBox3D BoundingBox
+        {
+            get
+            {
+                EnsureNotDisposed();
+                BoundingBox3D box = null;
+                foreach (object value in NativeFeature.Attributes.Values)
+                {
+                    double[][][] geometry = value as double[][][];
+                    if (null == geometry)
+                    {
+                        continue;
+                    }
+                    foreach (double[][] part in geometry)
+                    {
+                        foreach (double[] point in part)
+                        {
+                            Point3D p = new Point3D(point[0], point[1], point.Length > 2 ? point[2] : 0.0);
+                            BoundingBox3D pointBox = new BoundingBox3D(p, p);
+                            box = null == box ? pointBox : box + pointBox;
+                        }
+                    }
+                }
+                return box;
+            }
+        }
+
+        public override ulong RuntimeId
+        {
+            get
+            {
+                return ObjectItemUtils.MakeRuntimeId(this, m_FeatureId, (ushort)m_FeatureVersionId);
+            }
+        }
+
+        /// <summary>
+        /// The feature as the project's database holds it.
+        /// </summary>
+        private nvdb.FeatureData NativeFeature
+        {
+            get
+            {
+                EnsureNotDisposed();
+                nvdb.FeatureData feature;
+                if (null == Project || !Project.NativeData.Features.TryGetValue(m_FeatureId, out feature))
+                {
+                    throw new QuadriModelException((uint)ErrorCode.InvalidFeatureId, ErrorMessages.ERROR_INVALID_FEATURE_ID);
+                }
+                return feature;
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// A feature may be deleted unless it is read-only.
+        /// </summary>
+        public bool CanBeDeleted()
+        {
+            return IsAlive && !ReadOnly;
+        }
+
+        /// <summary>
+        /// Address of the native feature set that holds this feature.
+        /// </summary>
+        public unsafe IntPtr GetFeatureSetPtr()
+        {
+            return (IntPtr)EnsureNativeFeatureSet();
+        }
+
+        /// <summary>
+        /// The native feature set that holds this feature: its own set's, or a set of this feature alone.
+        /// </summary>
+        internal unsafe nvdb.FeatureSet* EnsureNativeFeatureSet()
+        {
+            EnsureNotDisposed();
+            if (null == m_QuadriFeatureSet)
+            {
+                m_QuadriFeatureSet = QuadriFeatureSet.Create(Model, Project, new nvdb.FeatureData[] { NativeFeature });
+                m_OwnsFeatureSet = true;
+            }
+            return m_QuadriFeatureSet.NativeFeatureSet;
+        }
+
+        /// <summary>
+        /// True when the feature is in the result of <paramref name="featureQuery"/>.
+        /// </summary>
+        private unsafe bool IsInFeatureQuery(nvdb.FeatureSet* featureSet, QuadriFeatureQuery featureQuery)
+        {
+            return null != featureQuery && featureQuery.Matches(this);
+        }
+
+        /// <summary>
+        /// True when the feature belongs to one of the task definitions chosen in <paramref name="selection"/>.
+        /// </summary>
+        private unsafe bool IsInQuadriSelection(nvdb.FeatureSet* featureSet, QuadriSelection selection)
+        {
+            nvdb.FeatureData feature = NativeFeature;
+            foreach (int taskDefinitionId in selection.ChoosenTaskDefinitionIds)
+            {
+                if (feature.TaskIds.Contains(taskDefinitionId))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && !IsDisposed())
+            {
+                if (null != m_QuadriAttributeSet)
+                {
+                    m_QuadriAttributeSet.Dispose();
+                    m_QuadriAttributeSet = null;
+                }
+                if (null != m_QuadriSpatialAttributeSet)
+                {
+                    m_QuadriSpatialAttributeSet.Dispose();
+                    m_QuadriSpatialAttributeSet = null;
+                }
+                if (m_OwnsFeatureSet && null != m_QuadriFeatureSet)
+                {
+                    m_QuadriFeatureSet.Dispose();
+                }
+                m_QuadriFeatureSet = null;
+            }
+            base.Dispose(disposing);
+        }
+
+        #endregion
+
+        #region Data members
+
+        /// <summary>
+        /// The set this feature was read from (set by the set), or the set made for it alone.
+        /// </summary>
+        internal QuadriFeatureSet m_QuadriFeatureSet;
+        private bool m_OwnsFeatureSet;
+
+        #endregion
+    }
+}
