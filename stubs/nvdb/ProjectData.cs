@@ -9,7 +9,8 @@ namespace nvdb
     using System.Xml;
 
     /// <summary>
-    /// The database of a project (the model's GDD file): its type registry, coordinate systems and features.
+    /// The database of a project (the model's GDD file): its type registry, coordinate reference systems (the
+    /// engine's world reference system) and features.
     /// Save writes it as XML, Load reads it back.
     /// </summary>
     public sealed class ProjectData
@@ -19,6 +20,8 @@ namespace nvdb
         public TypeRegistryData TypeRegistry;
         public int ProjectedCrsId;
         public int VerticalCrsId;
+        public int CompoundCrsId;
+        public string CrsLibrary = string.Empty;
         public int NextFeatureId = 1;
         public readonly SortedDictionary<int, FeatureData> Features = new SortedDictionary<int, FeatureData>();
 
@@ -51,6 +54,8 @@ namespace nvdb
                 writer.WriteAttributeString("producer", TypeRegistry == null ? string.Empty : TypeRegistry.Producer);
                 writer.WriteAttributeString("projectedCrs", Str(ProjectedCrsId));
                 writer.WriteAttributeString("verticalCrs", Str(VerticalCrsId));
+                writer.WriteAttributeString("compoundCrs", Str(CompoundCrsId));
+                writer.WriteAttributeString("crsLibrary", CrsLibrary ?? string.Empty);
                 writer.WriteAttributeString("nextFeatureId", Str(NextFeatureId));
                 foreach (FeatureData feature in Features.Values)
                 {
@@ -102,6 +107,8 @@ namespace nvdb
             project.Name = root.GetAttribute("name");
             project.ProjectedCrsId = Int(root.GetAttribute("projectedCrs"));
             project.VerticalCrsId = Int(root.GetAttribute("verticalCrs"));
+            project.CompoundCrsId = Int(root.GetAttribute("compoundCrs"));
+            project.CrsLibrary = root.GetAttribute("crsLibrary");
             project.NextFeatureId = Int(root.GetAttribute("nextFeatureId"));
             foreach (XmlElement featureElement in root.SelectNodes("Feature"))
             {

@@ -2,12 +2,61 @@
 
 namespace nvdb
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// The native TypeRegistry: the feature catalogue (type registry) of a model. Our wrappers hold it by pointer; it is a handle into the engine's in-memory store.
+    /// The engine keeps the installed type registries by id, producer and owner.
     /// </summary>
     public struct TypeRegistry
     {
         /// <summary>Key of the object in <see cref="NativeStore"/>.</summary>
         public int Handle;
+
+        private static readonly object s_Lock = new object();
+        private static readonly List<TypeRegistryData> s_Installed = new List<TypeRegistryData>();
+
+        /// <summary>Reads the type registry file and installs it (in place of one with the same id, producer and owner).</summary>
+        public static TypeRegistryData Install(string fileName)
+        {
+            TypeRegistryData registry = TypeRegistryData.Load(fileName);
+            lock (s_Lock)
+            {
+                Uninstall(registry.Id, registry.Producer, registry.Owner);
+                s_Installed.Add(registry);
+            }
+            return registry;
+        }
+
+        /// <summary>Removes an installed type registry; false when none matched.</summary>
+        public static bool Uninstall(int id, string producer, string owner)
+        {
+            lock (s_Lock)
+            {
+                return s_Installed.RemoveAll(r => r.Id == id && r.Producer == producer && r.Owner == owner) > 0;
+            }
+        }
+
+        /// <summary>
+        /// The installed type registry of <paramref name="id"/>, producer and owner, or null. Id 0 finds the latest
+        /// (highest id) of that producer and owner.
+        /// </summary>
+        public static TypeRegistryData Find(int id, string producer, string owner)
+        {
+            lock (s_Lock)
+            {
+                TypeRegistryData found = null;
+                foreach (TypeRegistryData registry in s_Installed)
+                {
+                    if (registry.Producer != producer || registry.Owner != owner)
+                        continue;
+                    if (registry.Id == id)
+                        return registry;
+                    if (id == 0 && (found == null || registry.Id > found.Id))
+                        found = registry;
+                }
+                return found;
+            }
+        }
     }
 }

@@ -11,7 +11,8 @@ namespace nvdb
     /// A type registry: its identity (id, owner, producer, standard and version) and its feature types.
     /// Its file is XML: a TypeRegistry element with those attributes, holding FeatureType elements
     /// (id, name) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue), which may hold LegalValue
-    /// elements (id, text) and, for a struct, AttributeType elements of their own.
+    /// elements (id, text) and, for a struct, AttributeType elements of their own; and FeatureTypeGroup elements (id,
+    /// name) holding Member elements (the id of a feature type).
     /// </summary>
     public sealed class TypeRegistryData
     {
@@ -24,6 +25,7 @@ namespace nvdb
         public string Producer = string.Empty;
         public string FileName;
         public readonly SortedDictionary<int, FeatureTypeData> FeatureTypes = new SortedDictionary<int, FeatureTypeData>();
+        public readonly SortedDictionary<int, KeyValuePair<string, List<int>>> FeatureTypeGroups = new SortedDictionary<int, KeyValuePair<string, List<int>>>();
 
         /// <summary>Reads a type registry file.</summary>
         public static TypeRegistryData Load(string fileName)
@@ -50,6 +52,14 @@ namespace nvdb
                 featureType.Name = featureTypeElement.GetAttribute("name");
                 ReadAttributeTypes(featureTypeElement, featureType.AttributeTypes);
                 registry.FeatureTypes.Add(featureType.Id, featureType);
+            }
+            foreach (XmlElement groupElement in root.SelectNodes("FeatureTypeGroup"))
+            {
+                List<int> members = new List<int>();
+                foreach (XmlElement memberElement in groupElement.SelectNodes("Member"))
+                    members.Add(int.Parse(memberElement.GetAttribute("id"), CultureInfo.InvariantCulture));
+                registry.FeatureTypeGroups.Add(int.Parse(groupElement.GetAttribute("id"), CultureInfo.InvariantCulture),
+                    new KeyValuePair<string, List<int>>(groupElement.GetAttribute("name"), members));
             }
             return registry;
         }

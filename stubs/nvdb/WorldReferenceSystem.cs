@@ -3,7 +3,7 @@
 namespace nvdb
 {
     /// <summary>
-    /// The native WorldReferenceSystem: the coordinate reference system of a model. Our wrappers hold it by pointer; it is a handle into the engine's in-memory store.
+    /// The native WorldReferenceSystem: the coordinate reference systems of a project (its ProjectData). Our wrappers hold it by pointer; it is a handle into the engine's in-memory store.
     /// </summary>
     public struct WorldReferenceSystem
     {

@@ -229,7 +229,7 @@ namespace Cyvovo.Novapoint.Core
     /// Read-only view of attribute type groups, keyed by group id. Enumeration and indexing follow
     /// the ascending-id order kept by the SortedList.
     /// </summary>
-    public unsafe class QuadriAttributeTypeGroupCollection : QuadriBase, IEnumerable<QuadriAttributeTypeGroup>
+    public unsafe partial class QuadriAttributeTypeGroupCollection : QuadriBase, IEnumerable<QuadriAttributeTypeGroup>
     {
         private SortedList<int, QuadriAttributeTypeGroup> m_AttributeTypeGroups;
 

@@ -15,7 +15,7 @@ namespace Cyvovo.Novapoint.Core
         internal QuadriBase(QuadriModel quadriModel, QuadriProjectBase project)
         {
             m_Model = quadriModel;
-            m_Project = project;
+            m_OwnerProject = project;
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Cyvovo.Novapoint.Core
         {
             get
             {
-                return m_Project;
+                return m_OwnerProject;
             }
         }
 
@@ -102,7 +102,7 @@ namespace Cyvovo.Novapoint.Core
         #region Data members
 
         protected QuadriModel m_Model;
-        protected QuadriProjectBase m_Project;
+        protected QuadriProjectBase m_OwnerProject;
         private bool m_IsDisposed;
 
         #endregion

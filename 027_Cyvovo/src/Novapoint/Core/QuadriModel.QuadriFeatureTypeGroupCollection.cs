@@ -7,7 +7,7 @@ using SysColl = System.Collections.ObjectModel;
 
 namespace Cyvovo.Novapoint.Core
 {
-    public class QuadriFeatureTypeGroupCollection : QuadriBase, IEnumerable<QuadriFeatureTypeGroup>
+    public partial class QuadriFeatureTypeGroupCollection : QuadriBase, IEnumerable<QuadriFeatureTypeGroup>
     {
         #region IEnumerable<QuadriFeatureTypeGroup> Members
 

@@ -1,0 +1,63 @@
+#nullable disable annotations
+
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// A group of attribute types of the feature catalogue.
+    /// </summary>
+    public class QuadriAttributeTypeGroup
+    {
+        internal QuadriAttributeTypeGroup(Int32 id, String name, IEnumerable<Int32> attributeTypeIds)
+        {
+            m_ID = id;
+            m_Name = name;
+            m_AttributeTypes = new List<Int32>(attributeTypeIds);
+        }
+
+        /// <summary>
+        /// Id of the group.
+        /// </summary>
+        public Int32 ID
+        {
+            get
+            {
+                return m_ID;
+            }
+        }
+
+        /// <summary>
+        /// Name of the group.
+        /// </summary>
+        public String Name
+        {
+            get
+            {
+                return m_Name;
+            }
+        }
+
+        /// <summary>
+        /// Ids of the attribute types of the group.
+        /// </summary>
+        public ReadOnlyCollection<Int32> AttributeTypes
+        {
+            get
+            {
+                return m_AttributeTypes.AsReadOnly();
+            }
+        }
+
+        public override String ToString()
+        {
+            return m_Name;
+        }
+
+        private readonly Int32 m_ID;
+        private readonly String m_Name;
+        private readonly List<Int32> m_AttributeTypes;
+    }
+}
