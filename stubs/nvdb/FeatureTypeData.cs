@@ -4,11 +4,12 @@ namespace nvdb
 {
     using System.Collections.Generic;
 
-    /// <summary>A feature type: its id, its name and its attribute types by id.</summary>
+    /// <summary>A feature type: its id, its name, whether the engine derives its features, and its attribute types by id.</summary>
     public sealed class FeatureTypeData
     {
         public int Id;
         public string Name = string.Empty;
+        public bool IsDerived;
         public readonly SortedDictionary<int, AttributeTypeData> AttributeTypes = new SortedDictionary<int, AttributeTypeData>();
     }
 }

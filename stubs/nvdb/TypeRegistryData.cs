@@ -10,7 +10,7 @@ namespace nvdb
     /// <summary>
     /// A type registry: its identity (id, owner, producer, standard and version) and its feature types.
     /// Its file is XML: a TypeRegistry element with those attributes, holding FeatureType elements
-    /// (id, name) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue), which may hold LegalValue
+    /// (id, name, derived) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue), which may hold LegalValue
     /// elements (id, text) and, for a struct, AttributeType elements of their own; and FeatureTypeGroup elements (id,
     /// name) holding Member elements (the id of a feature type).
     /// </summary>
@@ -50,6 +50,7 @@ namespace nvdb
                 FeatureTypeData featureType = new FeatureTypeData();
                 featureType.Id = int.Parse(featureTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
                 featureType.Name = featureTypeElement.GetAttribute("name");
+                featureType.IsDerived = featureTypeElement.GetAttribute("derived") == "true";
                 ReadAttributeTypes(featureTypeElement, featureType.AttributeTypes);
                 registry.FeatureTypes.Add(featureType.Id, featureType);
             }

@@ -71,6 +71,22 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The sub-attribute types of a struct attribute type (empty for other types).
+        /// </summary>
+        public QuadriAttributeTypeSet SubAttributeTypes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_SubAttributeTypes)
+                {
+                    m_SubAttributeTypes = QuadriAttributeTypeSet.Create(Model, Project, m_AttributeType.SubTypes);
+                }
+                return m_SubAttributeTypes;
+            }
+        }
+
+        /// <summary>
         /// Number of decimals a value is shown with.
         /// </summary>
         public int Decimals
@@ -126,6 +142,16 @@ namespace Cyvovo.Novapoint.Core
                 }
                 m_LegalValues = legalValues;
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && null != m_SubAttributeTypes)
+            {
+                m_SubAttributeTypes.Dispose();
+                m_SubAttributeTypes = null;
+            }
+            base.Dispose(disposing);
         }
 
         private readonly nvdb.AttributeTypeData m_AttributeType;

@@ -1,0 +1,101 @@
+#nullable disable annotations
+
+using System;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// The rest of QuadriFeatureTypeItem: the feature type as the project's type registry gives it, its attribute
+    /// types, and how many features of it the project holds.
+    /// </summary>
+    public partial class QuadriFeatureTypeItem
+    {
+        /// <summary>
+        /// Name of the feature type.
+        /// </summary>
+        public String Name
+        {
+            get
+            {
+                return NativeType.Name;
+            }
+        }
+
+        /// <summary>
+        /// True when the engine derives the features of this type (they cannot be edited).
+        /// </summary>
+        public Boolean IsDerived
+        {
+            get
+            {
+                return NativeType.IsDerived;
+            }
+        }
+
+        /// <summary>
+        /// The plain attribute types of the feature type.
+        /// </summary>
+        public QuadriAttributeTypeSet AttributeTypes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_QuadriAttributeTypeSet)
+                {
+                    System.Collections.Generic.SortedDictionary<Int32, nvdb.AttributeTypeData> types = new System.Collections.Generic.SortedDictionary<Int32, nvdb.AttributeTypeData>();
+                    foreach (nvdb.AttributeTypeData attributeType in NativeType.AttributeTypes.Values)
+                    {
+                        if (!attributeType.IsSpatial)
+                        {
+                            types.Add(attributeType.Id, attributeType);
+                        }
+                    }
+                    m_QuadriAttributeTypeSet = QuadriAttributeTypeSet.Create(Model, Project, types);
+                }
+                return m_QuadriAttributeTypeSet;
+            }
+        }
+
+        /// <summary>
+        /// Number of features of this type in the project (with <paramref name="insideOnly"/>, of those that lie
+        /// inside the model's area of interest; the engine keeps no area, so all of them).
+        /// </summary>
+        private UInt32 GetNumOfInstancesInMemory(Boolean insideOnly)
+        {
+            EnsureNotDisposed();
+            UInt32 count = 0;
+            foreach (nvdb.FeatureData feature in Project.NativeData.Features.Values)
+            {
+                if (feature.FeatureTypeId == m_FeatureTypeId)
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        private nvdb.FeatureTypeData NativeType
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return Project.NativeData.TypeRegistry.FeatureTypes[m_FeatureTypeId];
+            }
+        }
+
+        protected override void Dispose(Boolean disposing)
+        {
+            if (disposing && null != m_QuadriAttributeTypeSet)
+            {
+                m_QuadriAttributeTypeSet.Dispose();
+                m_QuadriAttributeTypeSet = null;
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// The set this feature type was read from (set by the set).
+        /// </summary>
+        internal QuadriFeatureTypeSet m_QuadriFeatureTypeSet;
+    }
+}

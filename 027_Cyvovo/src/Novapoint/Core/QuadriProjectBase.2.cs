@@ -1,0 +1,401 @@
+#nullable disable annotations
+
+using System;
+using System.Collections.Generic;
+using Cyvovo.Core.CoordinateOperations;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// The rest of QuadriProjectBase: a project on the engine's project database (ProjectData): its coordinate
+    /// systems, feature catalogue and groups, and its features read, queried, deleted, validated and moved to
+    /// other coordinate systems.
+    /// </summary>
+    public unsafe abstract partial class QuadriProjectBase
+    {
+        #region Constructors
+
+        internal QuadriProjectBase(QuadriModel quadriModel, nvdb.Project* project)
+            : base(quadriModel, null)
+        {
+            if (null == project)
+            {
+                throw new ArgumentNullException("project");
+            }
+
+            m_Project = project;
+            m_OwnerProject = this;
+            m_IdToFeatureString = new Dictionary<int, String>();
+
+            nvdb.ObjectPool* crsPool = nvdb.ObjectPool.Create();
+            m_CRS = new CoordinateSystemID(nvdb.ObjectPool.Allocate<nvdb.WorldReferenceSystem>(crsPool, NativeData), crsPool);
+            m_FeatureTypeGroups = new QuadriFeatureTypeGroupCollection(quadriModel, this, NativeData.TypeRegistry);
+            m_AttributeTypeGroups = new QuadriAttributeTypeGroupCollection(quadriModel, this);
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The project's database.
+        /// </summary>
+        internal nvdb.ProjectData NativeData
+        {
+            get
+            {
+                return nvdb.NativeStore.Get<nvdb.ProjectData>(NativeProject);
+            }
+        }
+
+        /// <summary>
+        /// The coordinate reference systems of the project.
+        /// </summary>
+        public CoordinateSystemID CRS
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return m_CRS;
+            }
+        }
+
+        /// <summary>
+        /// The feature catalogue (type registry) of the project.
+        /// </summary>
+        public FeatureCatalogueInfo FeatureCatalogue
+        {
+            get
+            {
+                nvdb.TypeRegistryData registry = NativeData.TypeRegistry;
+                FeatureCatalogueInfo info = new FeatureCatalogueInfo(registry.Id, registry.Name, registry.Standard, registry.Version, registry.Date, registry.Owner, registry.Producer);
+                info.FileName = registry.FileName;
+                return info;
+            }
+        }
+
+        /// <summary>
+        /// The feature type groups of the project's feature catalogue.
+        /// </summary>
+        public QuadriFeatureTypeGroupCollection FeatureTypeGroups
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return m_FeatureTypeGroups;
+            }
+        }
+
+        /// <summary>
+        /// The attribute type groups of the project's feature catalogue.
+        /// </summary>
+        public QuadriAttributeTypeGroupCollection AttributeTypeGroups
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return m_AttributeTypeGroups;
+            }
+        }
+
+        /// <summary>
+        /// The box around the geometry of all features, or null when there is none.
+        /// </summary>
+        public BoundingBox3D BoundingBox
+        {
+            get
+            {
+                using (QuadriFeatureSet features = GetCompleteFeatureSet())
+                {
+                    return features.BoundingBox;
+                }
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Id of the project's type registry.
+        /// </summary>
+        public int GetTypeRegistryId()
+        {
+            EnsureNotDisposed();
+            return NativeData.TypeRegistry.Id;
+        }
+
+        /// <summary>
+        /// All feature types of the project's type registry.
+        /// </summary>
+        public QuadriFeatureTypeSet GetCompleteFeatureTypeSet()
+        {
+            EnsureNotDisposed();
+            return QuadriFeatureTypeSet.Create(Model, this, NativeData.TypeRegistry.FeatureTypes.Values);
+        }
+
+        /// <summary>
+        /// All features of the project.
+        /// </summary>
+        public QuadriFeatureSet GetCompleteFeatureSet()
+        {
+            EnsureNotDisposed();
+            return QuadriFeatureSet.Create(Model, this, NativeData.Features.Values);
+        }
+
+        /// <summary>
+        /// A feature set of the project that holds no features yet.
+        /// </summary>
+        public QuadriFeatureSet GetEmptyFeatureSet()
+        {
+            EnsureNotDisposed();
+            return QuadriFeatureSet.Create(Model, this, new nvdb.FeatureData[0]);
+        }
+
+        /// <summary>
+        /// The features of the project in the result of <paramref name="query"/> (a feature query or a selection).
+        /// The engine keeps every feature in memory, so <paramref name="fromMemory"/> changes nothing.
+        /// </summary>
+        public QuadriFeatureSet GetFeatures(IQuery query, bool fromMemory)
+        {
+            EnsureNotDisposed();
+            if (null == query)
+            {
+                throw new ArgumentNullException("query");
+            }
+
+            QuadriSelection selection = query as QuadriSelection;
+            QuadriFeatureQuery featureQuery = null != selection ? selection.FeatureQuery : query as QuadriFeatureQuery;
+            if (null == featureQuery)
+            {
+                throw new QuadriModelException((uint)ErrorCode.InvalidQueryType, ErrorMessages.EXCEPTION_INVALID_QUERY_TYPE);
+            }
+
+            List<nvdb.FeatureData> result = new List<nvdb.FeatureData>();
+            foreach (nvdb.FeatureData feature in NativeData.Features.Values)
+            {
+                if (featureQuery.Matches(this, feature))
+                {
+                    result.Add(feature);
+                }
+            }
+            return QuadriFeatureSet.Create(Model, this, result);
+        }
+
+        /// <summary>
+        /// The features of the project in the result of <paramref name="selection"/>.
+        /// </summary>
+        public QuadriFeatureSet GetFeaturesBySelection(QuadriSelection selection, bool fromMemory)
+        {
+            EnsureNotDisposed();
+            QuadriFeatureSet features = GetFeatures(selection, fromMemory);
+            if (selection.ChoosenTaskDefinitionIds.Count == 0)
+            {
+                return features;
+            }
+
+            using (features)
+            {
+                List<nvdb.FeatureData> result = new List<nvdb.FeatureData>();
+                foreach (int featureId in features.GetFeaturesIdList())
+                {
+                    nvdb.FeatureData feature = NativeData.Features[featureId];
+                    foreach (int taskDefinitionId in selection.ChoosenTaskDefinitionIds)
+                    {
+                        if (feature.TaskIds.Contains(taskDefinitionId))
+                        {
+                            result.Add(feature);
+                            break;
+                        }
+                    }
+                }
+                return QuadriFeatureSet.Create(Model, this, result);
+            }
+        }
+
+        /// <summary>
+        /// Number of features of the project.
+        /// </summary>
+        public int GetFeatureCount(bool fromMemory)
+        {
+            EnsureNotDisposed();
+            return NativeData.Features.Count;
+        }
+
+        /// <summary>
+        /// Deletes the feature <paramref name="featureId"/>; false when the project has no such feature.
+        /// </summary>
+        public bool DeleteFeatureById(int featureId)
+        {
+            EnsureNotDisposed();
+            if (!NativeData.Features.Remove(featureId))
+            {
+                return false;
+            }
+            m_IdToFeatureString.Remove(featureId);
+            return true;
+        }
+
+        /// <summary>
+        /// Checks the features against their types (see QuadriFeatureSet.ValidateFeatures). With
+        /// <paramref name="includeUnchanged"/> unchanged features are checked as well as changed ones.
+        /// </summary>
+        public bool ValidateDataSet(bool dirtyOnly, bool updateFlags, bool includeUnchanged, bool includeReadOnly, out bool foundFatal)
+        {
+            using (QuadriFeatureSet features = GetCompleteFeatureSet())
+            {
+                return features.ValidateFeatures(dirtyOnly && !includeUnchanged, updateFlags, includeReadOnly, out foundFatal);
+            }
+        }
+
+        /// <summary>
+        /// Moves every coordinate of the project's geometry with the operations (either may be null). With
+        /// <paramref name="updateCrs"/> the project then takes the operations' target systems.
+        /// </summary>
+        public void ExecuteCoordinateOperation(CoordinateOperation projectedCoordinateOperation, CoordinateOperation verticalCoordinateOperation, bool updateCrs)
+        {
+            int failed = TryCoordinateOperation(projectedCoordinateOperation, verticalCoordinateOperation, updateCrs);
+            if (0 != failed)
+            {
+                throw new InvalidOperationException(string.Format("{0} coordinates could not be transformed", failed));
+            }
+        }
+
+        /// <summary>
+        /// Moves every coordinate it can and returns how many could not be moved.
+        /// </summary>
+        public int TryCoordinateOperation(CoordinateOperation projectedCoordinateOperation, CoordinateOperation verticalCoordinateOperation, bool updateCrs)
+        {
+            EnsureNotDisposed();
+            int failed = 0;
+            foreach (nvdb.FeatureData feature in NativeData.Features.Values)
+            {
+                foreach (object value in feature.Attributes.Values)
+                {
+                    double[][][] geometry = value as double[][][];
+                    if (null == geometry)
+                    {
+                        continue;
+                    }
+                    foreach (double[][] part in geometry)
+                    {
+                        foreach (double[] point in part)
+                        {
+                            try
+                            {
+                                double x = point[0], y = point[1], z = point.Length > 2 ? point[2] : 0.0;
+                                if (null != projectedCoordinateOperation)
+                                {
+                                    projectedCoordinateOperation.Transform(point[0], point[1], z, ref x, ref y, ref z);
+                                }
+                                if (null != verticalCoordinateOperation && point.Length > 2)
+                                {
+                                    double vx = x, vy = y;
+                                    verticalCoordinateOperation.Transform(x, y, z, ref vx, ref vy, ref z);
+                                }
+                                point[0] = x;
+                                point[1] = y;
+                                if (point.Length > 2)
+                                {
+                                    point[2] = z;
+                                }
+                                feature.IsDirty = true;
+                            }
+                            catch (Exception)
+                            {
+                                failed++;
+                            }
+                        }
+                    }
+                }
+            }
+
+            if (updateCrs)
+            {
+                if (null != projectedCoordinateOperation && null != projectedCoordinateOperation.ToCrs)
+                {
+                    m_CRS.ProjectedCrsId = projectedCoordinateOperation.ToCrs.ProjectedCrsId;
+                }
+                if (null != verticalCoordinateOperation && null != verticalCoordinateOperation.ToCrs)
+                {
+                    m_CRS.VerticalCrsId = verticalCoordinateOperation.ToCrs.VerticalCrsId;
+                }
+            }
+            return failed;
+        }
+
+        /// <summary>
+        /// A native set of the one feature <paramref name="featureId"/> in <paramref name="objectPool"/>, or null
+        /// when the project has no such feature.
+        /// </summary>
+        internal nvdb.FeatureSet* GetFeatureSetForSingleFeature(int featureId, nvdb.ObjectPool* objectPool, bool fromMemory)
+        {
+            nvdb.FeatureData feature;
+            if (!NativeData.Features.TryGetValue(featureId, out feature))
+            {
+                return null;
+            }
+            return nvdb.ObjectPool.Allocate<nvdb.FeatureSet>(objectPool, new nvdb.FeatureSetData(NativeData, new nvdb.FeatureData[] { feature }));
+        }
+
+        /// <summary>
+        /// Stops change notifications until ResumeNotifications.
+        /// </summary>
+        public void SuspendNotifications()
+        {
+            m_NotificationsSuspended++;
+        }
+
+        /// <summary>
+        /// Lets change notifications through again after SuspendNotifications.
+        /// </summary>
+        public void ResumeNotifications()
+        {
+            if (m_NotificationsSuspended > 0)
+            {
+                m_ResumingNotifications = true;
+                try
+                {
+                    m_NotificationsSuspended--;
+                }
+                finally
+                {
+                    m_ResumingNotifications = false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// True while change notifications are let through.
+        /// </summary>
+        internal bool NotificationsEnabled
+        {
+            get
+            {
+                return 0 == m_NotificationsSuspended;
+            }
+        }
+
+        /// <summary>
+        /// Releases the native project once.
+        /// </summary>
+        private protected void this_close_clear()
+        {
+            if (null != m_Project)
+            {
+                nvdb.NativeStore.Free(m_Project);
+                m_Project = null;
+            }
+        }
+
+        #endregion
+
+        #region Data members
+
+        private int m_NotificationsSuspended;
+
+        #endregion
+    }
+}
