@@ -3,7 +3,7 @@
 namespace nvdb
 {
     /// <summary>
-    /// The native FeatureQuery: a feature query (the conditions a feature must meet). Our wrappers hold it by pointer; it is a handle into the engine's in-memory store.
+    /// The native FeatureQuery: the feature types a query picks (FeatureQueryData). Our wrappers hold it by pointer; it is a handle into the engine's in-memory store.
     /// </summary>
     public struct FeatureQuery
     {

@@ -3,7 +3,7 @@
 namespace nvdb
 {
     /// <summary>
-    /// The native LocationQuery: a location (reference link) query. Our wrappers hold it by pointer; it is a handle into the engine's in-memory store.
+    /// The native LocationQuery: where a query looks (LocationQueryData). Our wrappers hold it by pointer; it is a handle into the engine's in-memory store.
     /// </summary>
     public struct LocationQuery
     {

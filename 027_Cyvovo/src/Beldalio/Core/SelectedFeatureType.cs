@@ -1,5 +1,6 @@
 using System;
 using Cyvovo.Novapoint.Core;
+using IdSetChanges = Cyvovo.Novapoint.Core.IdSetChangeFlags;
 
 namespace Cyvovo.Beldalio.Core
 {

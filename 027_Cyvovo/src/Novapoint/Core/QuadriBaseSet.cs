@@ -143,18 +143,10 @@ namespace Cyvovo.Novapoint.Core
             throw new NotSupportedException();
         }
 
-        /// <summary>
-        /// Called before the native set is released, so that the derived set drops its typed pointer.
-        /// </summary>
-        protected virtual void ReleasingNative()
-        {
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (!IsDisposed())
             {
-                ReleasingNative();
                 m_NativeSet = null;
             }
             base.Dispose(disposing);

@@ -43,10 +43,21 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Called before the pool is released, so that the derived object drops its pointers into it.
+        /// </summary>
+        protected virtual void ReleasingNative()
+        {
+        }
+
+        /// <summary>
         /// Releases the pool (and every native object in it) once.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (!IsDisposed())
+            {
+                ReleasingNative();
+            }
             if (!IsDisposed() && null != m_ObjectPool)
             {
                 nvdb.ObjectPool.Release(m_ObjectPool);

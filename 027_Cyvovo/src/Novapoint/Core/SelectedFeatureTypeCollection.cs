@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {

@@ -1,0 +1,266 @@
+#nullable disable annotations
+
+using System;
+using System.Collections.Generic;
+using Cyvovo.Beldalio.Core;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// The rest of QuadriFeatureQuery: the feature types it picks kept in step with the engine's feature query, and
+    /// which features of a project are in its result.
+    /// </summary>
+    public partial class QuadriFeatureQuery
+    {
+        #region Constructors
+
+        /// <summary>
+        /// A query for <paramref name="modelId"/> that picks <paramref name="selectedFeatureTypes"/>.
+        /// </summary>
+        internal QuadriFeatureQuery(Guid modelId, SelectedFeatureTypeCollection selectedFeatureTypes)
+            : this(modelId)
+        {
+            m_SelectedFeatureTypes = selectedFeatureTypes;
+            selectedFeatureTypes.SetOwner(this);
+            UpdateNative();
+        }
+
+        /// <summary>
+        /// A query for <paramref name="modelId"/> that picks exactly the features of <paramref name="nativeFeatureSet"/>.
+        /// </summary>
+        internal static unsafe QuadriFeatureQuery CreateInstanceQuery(Guid modelId, nvdb.FeatureSet* nativeFeatureSet)
+        {
+            SelectedFeatureTypeCollection types = new SelectedFeatureTypeCollection(null);
+            foreach (nvdb.FeatureData feature in nvdb.NativeStore.Get<nvdb.FeatureSetData>(nativeFeatureSet))
+            {
+                SelectedFeatureType type = types.Add(feature.FeatureTypeId);
+                type.SelectionMode = FeatureTypeSelectionMode.Instances;
+                type.FeatureInstanceIDs.Add(feature.Id);
+            }
+            return new QuadriFeatureQuery(modelId, types);
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// True when <paramref name="feature"/> of <paramref name="project"/> is in the query's result: the query takes
+        /// every feature, or picks the feature's whole type, or picks the feature itself (among the instances of its
+        /// type, or of type 0, the instances of any type).
+        /// </summary>
+        internal bool Matches(QuadriProjectBase project, nvdb.FeatureData feature)
+        {
+            EnsureNotDisposed();
+            if (!SelectAllLocations && LocationShapes.Count > 0 && !IsInLocationShapes(feature))
+            {
+                return false;
+            }
+            if (SelectAll)
+            {
+                return true;
+            }
+
+            foreach (int featureTypeId in new int[] { feature.FeatureTypeId, 0 })
+            {
+                if (!m_SelectedFeatureTypes.Contains(featureTypeId))
+                {
+                    continue;
+                }
+
+                SelectedFeatureType selected = m_SelectedFeatureTypes[featureTypeId];
+                switch (selected.SelectionMode)
+                {
+                    case FeatureTypeSelectionMode.FullType:
+                        if (featureTypeId == feature.FeatureTypeId)
+                        {
+                            return true;
+                        }
+                        break;
+                    case FeatureTypeSelectionMode.Instances:
+                        if (selected.FeatureInstanceIDs.Contains(feature.Id))
+                        {
+                            return true;
+                        }
+                        break;
+                    case FeatureTypeSelectionMode.Filtered:
+                        if (featureTypeId == feature.FeatureTypeId && selected.FeatureFilter.Matches(project, feature))
+                        {
+                            return true;
+                        }
+                        break;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// True when <paramref name="item"/> is in the query's result.
+        /// </summary>
+        internal bool Matches(QuadriFeatureItem item)
+        {
+            return (object)item.Project != null && item.Project.NativeData.Features.ContainsKey(item.FeatureId)
+                && Matches(item.Project, item.Project.NativeData.Features[item.FeatureId]);
+        }
+
+        /// <summary>
+        /// True when a point of the feature's geometry lies in one of the query's area shapes.
+        /// </summary>
+        private bool IsInLocationShapes(nvdb.FeatureData feature)
+        {
+            foreach (QuadriLocationShapeBase shape in LocationShapes)
+            {
+                Cyvovo.Core.Math.Polygon2D area = shape.Shape;
+                if (null == area)
+                {
+                    continue;
+                }
+                foreach (object value in feature.Attributes.Values)
+                {
+                    double[][][] geometry = value as double[][][];
+                    if (null == geometry)
+                    {
+                        continue;
+                    }
+                    foreach (double[][] part in geometry)
+                    {
+                        foreach (double[] point in part)
+                        {
+                            if (area.IsPointInside(new Cyvovo.Core.Math.Point2D(point[0], point[1])))
+                            {
+                                return true;
+                            }
+                        }
+                    }
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Picks the features <paramref name="featureIds"/> as the instances of <paramref name="featureTypeId"/>
+        /// (0: of any type) in the engine's query.
+        /// </summary>
+        private unsafe void SetFeatureInstancesByType(int featureTypeId, IEnumerable<int> featureIds)
+        {
+            nvdb.FeatureQueryData data = EnsureNative();
+            data.Modes[featureTypeId] = (int)FeatureTypeSelectionMode.Instances;
+            data.Instances[featureTypeId] = new List<int>(featureIds);
+        }
+
+        /// <summary>
+        /// Brings the selected feature types in line with the engine's query.
+        /// </summary>
+        private protected unsafe void UpdateManaged()
+        {
+            if (null == m_FeatureQuery)
+            {
+                return;
+            }
+
+            nvdb.FeatureQueryData data = nvdb.NativeStore.Get<nvdb.FeatureQueryData>(m_FeatureQuery);
+            m_SelectedFeatureTypesUpdating = true;
+            try
+            {
+                m_SelectedFeatureTypes.Clear();
+                foreach (KeyValuePair<int, int> mode in data.Modes)
+                {
+                    SelectedFeatureType type = m_SelectedFeatureTypes.Add(mode.Key);
+                    List<int> instances;
+                    if (data.Instances.TryGetValue(mode.Key, out instances))
+                    {
+                        type.FeatureInstanceIDs.AddRange(instances);
+                    }
+                    type.SelectionMode = (FeatureTypeSelectionMode)mode.Value;
+                }
+            }
+            finally
+            {
+                m_SelectedFeatureTypesUpdating = false;
+            }
+        }
+
+        /// <summary>
+        /// Writes the selected feature types into the engine's query.
+        /// </summary>
+        private void UpdateNative()
+        {
+            nvdb.FeatureQueryData data = EnsureNative();
+            data.Modes.Clear();
+            data.Instances.Clear();
+            foreach (SelectedFeatureType type in m_SelectedFeatureTypes)
+            {
+                data.Modes[type.FeatureTypeId] = (int)type.SelectionMode;
+                if (type.FeatureInstanceIDs.Count > 0)
+                {
+                    data.Instances[type.FeatureTypeId] = new List<int>(type.FeatureInstanceIDs);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The engine's query, made when the query has none yet.
+        /// </summary>
+        private unsafe nvdb.FeatureQueryData EnsureNative()
+        {
+            if (null == m_FeatureQuery)
+            {
+                m_FeatureQueryPool = nvdb.ObjectPool.Create();
+                m_FeatureQuery = nvdb.ObjectPool.Allocate<nvdb.FeatureQuery>(m_FeatureQueryPool, new nvdb.FeatureQueryData());
+            }
+            return nvdb.NativeStore.Get<nvdb.FeatureQueryData>(m_FeatureQuery);
+        }
+
+        /// <summary>
+        /// Copies the feature types <paramref name="source"/> picks into <paramref name="destination"/>.
+        /// </summary>
+        private static unsafe void CloneFeatureQuery(nvdb.FeatureQuery* source, nvdb.FeatureQuery* destination)
+        {
+            if (null == source || null == destination)
+            {
+                return;
+            }
+
+            nvdb.FeatureQueryData from = nvdb.NativeStore.Get<nvdb.FeatureQueryData>(source);
+            nvdb.FeatureQueryData to = nvdb.NativeStore.Get<nvdb.FeatureQueryData>(destination);
+            to.Modes.Clear();
+            to.Instances.Clear();
+            foreach (KeyValuePair<int, int> mode in from.Modes)
+            {
+                to.Modes.Add(mode.Key, mode.Value);
+            }
+            foreach (KeyValuePair<int, List<int>> instances in from.Instances)
+            {
+                to.Instances.Add(instances.Key, new List<int>(instances.Value));
+            }
+        }
+
+        void ISelectedFeatureTypeOwner.NotifyChange(SelectedFeatureType selectedFeatureType)
+        {
+            if (!m_SelectedFeatureTypesUpdating)
+            {
+                UpdateNative();
+                NotifyChange();
+            }
+        }
+
+        QuadriFeatureFilter ISelectedFeatureTypeOwner.GetFilterSet(SelectedFeatureType selectedFeatureType)
+        {
+            return QuadriFeatureFilter.CreateRoot(selectedFeatureType);
+        }
+
+        protected override unsafe void Dispose(bool disposing)
+        {
+            if (!IsDisposed() && null != m_FeatureQueryPool)
+            {
+                nvdb.ObjectPool.Release(m_FeatureQueryPool);
+                m_FeatureQueryPool = null;
+            }
+            base.Dispose(disposing);
+        }
+
+        #endregion
+
+        private unsafe nvdb.ObjectPool* m_FeatureQueryPool;
+    }
+}
