@@ -135,13 +135,13 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// Looks up a localized string similar to Quadri model error.
+        /// Looks up a localized string similar to The model {0} can not be saved: its database has reached the largest size (8 GB).
         /// </summary>
-        internal static string EXCEPTION_QUADRIMODEL_
+        internal static string EXCEPTION_QUADRIMODEL_8GB
         {
             get
             {
-                return ResourceManager.GetString("EXCEPTION_QUADRIMODEL_", resourceCulture);
+                return ResourceManager.GetString("EXCEPTION_QUADRIMODEL_8GB", resourceCulture);
             }
         }
 

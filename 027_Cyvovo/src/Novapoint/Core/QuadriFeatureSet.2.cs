@@ -273,11 +273,6 @@ namespace Cyvovo.Novapoint.Core
             return valid;
         }
 
-        protected override IObjectBase GetIObjectItem(int index)
-        {
-            return GetItem(index);
-        }
-
         /// <summary>
         /// The one wrapper of the feature <paramref name="featureId"/> in this set.
         /// </summary>

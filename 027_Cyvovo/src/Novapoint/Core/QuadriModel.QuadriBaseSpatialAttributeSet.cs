@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Cyvovo.Novapoint.Core
 {
-    public abstract class QuadriBaseSpatialAttributeSet : QuadriBaseSet
+    public abstract partial class QuadriBaseSpatialAttributeSet : QuadriBaseSet
     {
         public unsafe IntPtr SpatialAttributeSetPtr
         {

@@ -4,7 +4,7 @@ using System;
 
 namespace Cyvovo.Novapoint.Core
 {
-    public class QuadriSpatialAttributeType : QuadriBase
+    public partial class QuadriSpatialAttributeType : QuadriBase
     {
         /// <summary>
         /// Id for this attribute type definition.

@@ -28,6 +28,14 @@ namespace Cyvovo.Novapoint.Core
         {
         }
 
+        /// <summary>
+        /// An object without a pool of its own yet.
+        /// </summary>
+        protected QuadriPooledObject()
+            : this(null, null, null)
+        {
+        }
+
         #endregion
 
         /// <summary>
@@ -40,6 +48,13 @@ namespace Cyvovo.Novapoint.Core
                 EnsureNotDisposed();
                 return m_ObjectPool;
             }
+        }
+
+        /// <summary>
+        /// Releases the managed objects of the derived object; called once, when disposed by the program.
+        /// </summary>
+        protected virtual void DisposeManaged()
+        {
         }
 
         /// <summary>
@@ -56,6 +71,10 @@ namespace Cyvovo.Novapoint.Core
         {
             if (!IsDisposed())
             {
+                if (disposing)
+                {
+                    DisposeManaged();
+                }
                 ReleasingNative();
             }
             if (!IsDisposed() && null != m_ObjectPool)

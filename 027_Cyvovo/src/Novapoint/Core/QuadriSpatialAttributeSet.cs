@@ -1,0 +1,214 @@
+#nullable disable annotations
+
+using System;
+using System.Collections.Generic;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// The spatial attributes (geometry) of a feature, read from its native attribute set by spatial attribute type id
+    /// or by position, made and deleted. Each is wrapped after the kind of geometry its type holds.
+    /// </summary>
+    public class QuadriSpatialAttributeSet : QuadriBaseSpatialAttributeSet
+    {
+        internal unsafe QuadriSpatialAttributeSet(QuadriModel quadriModel, QuadriProjectBase project,
+            nvdb.ObjectPool* objectPool, nvdb.SpatialAttributeSet* spatialAttributeSet, nvdb.SpatialAttributeTypeSet* spatialAttributeTypeSet)
+            : base(quadriModel, project, objectPool, spatialAttributeSet, spatialAttributeTypeSet)
+        {
+            m_Attributes = new Dictionary<Int32, QuadriBaseSpatialAttribute>();
+        }
+
+        /// <summary>
+        /// Number of spatial attributes that hold geometry.
+        /// </summary>
+        public override int Count
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return GetAttributeTypeIds().Count;
+            }
+        }
+
+        /// <summary>
+        /// The spatial attribute of <paramref name="attributeTypeId"/>, or null when the feature has none.
+        /// </summary>
+        public QuadriBaseSpatialAttribute GetAttribute(Int32 attributeTypeId)
+        {
+            QuadriBaseSpatialAttribute attribute;
+            TryGetAttribute(attributeTypeId, out attribute);
+            return attribute;
+        }
+
+        /// <summary>
+        /// Finds the spatial attribute of <paramref name="attributeTypeId"/>.
+        /// </summary>
+        public unsafe bool TryGetAttribute(Int32 attributeTypeId, out QuadriBaseSpatialAttribute attribute)
+        {
+            EnsureNotDisposed();
+            if (!m_Attributes.TryGetValue(attributeTypeId, out attribute))
+            {
+                if (!ContainsAttribute(attributeTypeId))
+                {
+                    return false;
+                }
+                NativeData.Current = attributeTypeId;
+                attribute = CreateAttribute(NativeSpatialAttributeSet);
+                m_Attributes[attributeTypeId] = attribute;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// True when the feature holds the spatial attribute of <paramref name="attributeTypeId"/>.
+        /// </summary>
+        public bool ContainsAttribute(Int32 attributeTypeId)
+        {
+            EnsureNotDisposed();
+            nvdb.AttributeSetData data = NativeData;
+            nvdb.AttributeTypeData attributeType;
+            return data.Values.ContainsKey(attributeTypeId) && data.Types.TryGetValue(attributeTypeId, out attributeType) && attributeType.IsSpatial;
+        }
+
+        /// <summary>
+        /// Gives the feature the spatial attribute of <paramref name="attributeTypeId"/>, without geometry yet.
+        /// </summary>
+        public unsafe QuadriBaseSpatialAttribute CreateNewAttribute(Int32 attributeTypeId)
+        {
+            EnsureNotDisposed();
+            nvdb.AttributeSetData data = NativeData;
+            nvdb.AttributeTypeData attributeType;
+            if (!data.Types.TryGetValue(attributeTypeId, out attributeType) || !attributeType.IsSpatial)
+            {
+                throw new QuadriModelException((uint)ErrorCode.InvalidAttribute, string.Format("Invalid spatial attribute type id {0}", attributeTypeId));
+            }
+            if (data.Values.ContainsKey(attributeTypeId))
+            {
+                throw new InvalidOperationException(string.Format("The spatial attribute {0} exists already", attributeTypeId));
+            }
+
+            data.Values[attributeTypeId] = new double[0][][];
+            if (null != data.Feature)
+            {
+                data.Feature.IsDirty = true;
+            }
+            data.Current = attributeTypeId;
+            QuadriBaseSpatialAttribute attribute = CreateAttribute(NativeSpatialAttributeSet);
+            m_Attributes[attributeTypeId] = attribute;
+            return attribute;
+        }
+
+        /// <summary>
+        /// Removes the spatial attribute of <paramref name="attributeTypeId"/> from the feature.
+        /// </summary>
+        public bool DeleteAttribute(Int32 attributeTypeId)
+        {
+            EnsureNotDisposed();
+            if (!ContainsAttribute(attributeTypeId))
+            {
+                return false;
+            }
+
+            QuadriBaseSpatialAttribute attribute;
+            if (m_Attributes.TryGetValue(attributeTypeId, out attribute))
+            {
+                m_Attributes.Remove(attributeTypeId);
+                attribute.Dispose();
+            }
+
+            nvdb.AttributeSetData data = NativeData;
+            data.Values.Remove(attributeTypeId);
+            if (null != data.Feature)
+            {
+                data.Feature.IsDirty = true;
+            }
+            return true;
+        }
+
+        public override QuadriBaseSpatialAttribute GetAttributeAt(Int32 index)
+        {
+            EnsureNotDisposed();
+            return GetAttribute(GetAttributeTypeIds()[index]);
+        }
+
+        private protected override unsafe void EnsureAttributeIsCurrentInSet(QuadriBaseSpatialAttribute sender, nvdb.SpatialAttributeSet** spatialAttributeSet)
+        {
+            *spatialAttributeSet = NativeSpatialAttributeSet;
+        }
+
+        private protected override IEnumerable<QuadriBaseSpatialAttribute> GetOwnedQuadriAttributes()
+        {
+            return m_Attributes.Values;
+        }
+
+        private unsafe nvdb.AttributeSetData NativeData
+        {
+            get
+            {
+                return nvdb.NativeStore.Get<nvdb.AttributeSetData>(NativeSpatialAttributeSet);
+            }
+        }
+
+        /// <summary>
+        /// The ids of the spatial attributes the feature holds, in id order.
+        /// </summary>
+        private List<Int32> GetAttributeTypeIds()
+        {
+            nvdb.AttributeSetData data = NativeData;
+            List<Int32> ids = new List<Int32>(data.Values.Count);
+            foreach (Int32 id in data.Values.Keys)
+            {
+                nvdb.AttributeTypeData attributeType;
+                if (data.Types.TryGetValue(id, out attributeType) && attributeType.IsSpatial)
+                {
+                    ids.Add(id);
+                }
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// Wraps the spatial attribute <paramref name="spatialAttributeSet"/> points at, after the kind of geometry
+        /// its type holds.
+        /// </summary>
+        private unsafe QuadriBaseSpatialAttribute CreateAttribute(nvdb.SpatialAttributeSet* spatialAttributeSet)
+        {
+            nvdb.AttributeSetData data = nvdb.NativeStore.Get<nvdb.AttributeSetData>(spatialAttributeSet);
+            QuadriSpatialType spatialType = QuadriSpatialTypeHelper.ToManagedType((nvdb.SpatialType)data.Types[data.Current].SpatialType);
+            QuadriBaseSpatialAttribute.EnsureAttributeCurrent ensureAttributeCurrent = EnsureAttributeIsCurrentInSet;
+            switch (spatialType)
+            {
+                case QuadriSpatialType.POINT2D_T:
+                    return new QuadriPoint2DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.POINT3D_T:
+                    return new QuadriPoint3DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.CURVE2D_T:
+                    return new QuadriCurve2DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.CURVE3D_T:
+                    return new QuadriCurve3DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.SURFACE2D_T:
+                    return new QuadriSurface2DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.SURFACE3D_T:
+                    return new QuadriSurface3DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.MULTIPOINT_2D:
+                    return new QuadriMultiPoint2DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.MULTIPOINT_3D:
+                    return new QuadriMultiPoint3DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.MULTICURVE_2D:
+                    return new QuadriMultiCurve2DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.MULTICURVE_3D:
+                    return new QuadriMultiCurve3DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.MULTISURFACE_2D:
+                    return new QuadriMultiSurface2DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.MULTISURFACE_3D:
+                    return new QuadriMultiSurface3DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.SOLID:
+                    return new QuadriSolidAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                default:
+                    throw new NotSupportedException(string.Format("Spatial attributes of type {0} are not supported", spatialType));
+            }
+        }
+
+        private readonly Dictionary<Int32, QuadriBaseSpatialAttribute> m_Attributes;
+    }
+}
