@@ -1,6 +1,5 @@
 using System;
 using Cyvovo.Core;
-using Cyvovo.Novapoint.Core.Annotations;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 
