@@ -10,7 +10,7 @@ namespace nvdb
 
     /// <summary>
     /// The database of a project (the model's GDD file): its type registry, coordinate reference systems (the
-    /// engine's world reference system) and features.
+    /// engine's world reference system), features, and the ids of the features deleted since it was opened.
     /// Save writes it as XML, Load reads it back.
     /// </summary>
     public sealed class ProjectData
@@ -24,6 +24,7 @@ namespace nvdb
         public string CrsLibrary = string.Empty;
         public int NextFeatureId = 1;
         public readonly SortedDictionary<int, FeatureData> Features = new SortedDictionary<int, FeatureData>();
+        public readonly HashSet<int> DeletedFeatureIds = new HashSet<int>();
 
         /// <summary>Adds a new feature of <paramref name="featureTypeId"/>.</summary>
         public FeatureData CreateFeature(int featureTypeId)

@@ -194,6 +194,7 @@ namespace Cyvovo.Novapoint.Core
             QuadriFeatureItem item = GetWrapper(featureId);
             data.RemoveAt(index);
             data.Project.Features.Remove(featureId);
+            data.Project.DeletedFeatureIds.Add(featureId);
             m_Items.Remove(featureId);
             if (null != Model)
             {

@@ -234,6 +234,7 @@ namespace Cyvovo.Novapoint.Core
             {
                 return false;
             }
+            NativeData.DeletedFeatureIds.Add(featureId);
             m_IdToFeatureString.Remove(featureId);
             return true;
         }
