@@ -18,11 +18,6 @@ namespace Cyvovo.Novapoint.Core
             m_ObjectPool = objectPool;
         }
 
-        internal QuadriPooledObject(QuadriModel quadriModel, QuadriProjectBase project, nvdb.ObjectPool* objectPool)
-            : this(objectPool, quadriModel, project)
-        {
-        }
-
         internal QuadriPooledObject(nvdb.ObjectPool* objectPool)
             : this(objectPool, null, null)
         {
@@ -32,7 +27,7 @@ namespace Cyvovo.Novapoint.Core
         /// An object without a pool of its own yet.
         /// </summary>
         protected QuadriPooledObject()
-            : this(null, null, null)
+            : this((nvdb.ObjectPool*)null, null, null)
         {
         }
 

@@ -58,10 +58,10 @@ namespace Cyvovo.Novapoint.Core
                 double minX = double.MaxValue, minY = double.MaxValue, maxX = double.MinValue, maxY = double.MinValue;
                 foreach (Point2D point in m_Boundary)
                 {
-                    minX = Math.Min(minX, point.X);
-                    minY = Math.Min(minY, point.Y);
-                    maxX = Math.Max(maxX, point.X);
-                    maxY = Math.Max(maxY, point.Y);
+                    minX = System.Math.Min(minX, point.X);
+                    minY = System.Math.Min(minY, point.Y);
+                    maxX = System.Math.Max(maxX, point.X);
+                    maxY = System.Math.Max(maxY, point.Y);
                 }
                 return new BoundingBox3D(new Point3D(minX, minY, 0.0), new Point3D(maxX, maxY, 0.0));
             }

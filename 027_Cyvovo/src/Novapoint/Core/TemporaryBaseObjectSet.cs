@@ -137,7 +137,7 @@ namespace Cyvovo.Novapoint.Core
             }
             double dx = box.Center.X - point.X;
             double dy = box.Center.Y - point.Y;
-            return Math.Sqrt(dx * dx + dy * dy);
+            return System.Math.Sqrt(dx * dx + dy * dy);
         }
 
         private static bool IsInside(BoundingBox3D box, BoundingBox2D window, bool whole)
