@@ -1,5 +1,6 @@
 using System.IO;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Model;
 using NPOI.XSSF.UserModel;
 using Xunit;
@@ -7,7 +8,8 @@ using Xunit;
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// Quantity report: a quantity result (tables of columns, one row a segment, and named
+    /// Quantity take-off: a quantity definition (Qfunc cell) of a template is read into function,
+    /// feature types and parameters; a quantity result (tables of columns, one row a segment, and named
     /// properties) is written through NPOI into a copy of an Excel template, at the cells the
     /// table maps each column and property to; with no template it is written as CSV.
     /// </summary>
@@ -105,6 +107,27 @@ namespace Cyvovo.Tests
             {
                 File.Delete(report);
             }
+        }
+    
+        [Fact]
+        public void TemplateDefinitionIsReadIntoFunctionFeatureTypesAndParameters()
+        {
+            var interpreter = new QuantityDefinitionInterpreter();
+            interpreter.Interpret("=Qfunc(Volume,FTID_100:Att_5|Asphalt:,\"m3\")*2+Qfunc(SegmentNo)");
+
+            Assert.False(interpreter.IsEmptyDefinition());
+            Assert.True(interpreter.IsFormula());
+            Assert.Equal(2, interpreter.CountDefinitions());
+            Assert.Equal("Volume", interpreter.GetFunctionCode(0));
+            Assert.Equal(100, interpreter.GetFeatureTypeID(0, 0));
+            Assert.Single(interpreter.GetAttributes(0, 0));
+            Assert.Equal("m3", interpreter.GetParam(0, 0));
+            Assert.Equal("SegmentNo", interpreter.GetFunctionCode(1));
+            Assert.Equal(-9999999, interpreter.GetFeatureTypeID(1, 0));
+            Assert.Equal("=B3*2+C3", interpreter.Replace("B3", "C3"));
+
+            interpreter.Interpret("Volume report");
+            Assert.True(interpreter.IsEmptyDefinition());
         }
     }
 }

@@ -6,6 +6,7 @@ using log4net;
 using nvdb;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Properties;
+using Cyvovo.Beldalio.Core;
 #pragma warning disable 1591
 namespace Cyvovo.Novapoint.Core
 {

@@ -3,12 +3,16 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.UI.Windows;
 using Cyvovo.Beldalio.Core.IO.ConversionModel;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Controls;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Controls
 {

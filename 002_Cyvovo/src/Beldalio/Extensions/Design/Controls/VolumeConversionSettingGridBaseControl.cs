@@ -2,7 +2,9 @@ using System;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using System.Collections.Generic;
+using Cyvovo.Novapoint.Extensions.Design.Misc;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Controls
 {

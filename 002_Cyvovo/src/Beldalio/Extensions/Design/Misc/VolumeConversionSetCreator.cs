@@ -85,7 +85,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
 
                                 // When the entity groups by feature type, an extra pair also
                                 // restricts the match to the feature type key.
-                                if (volumeConversionEntity.Key == Cyvovo.Beldalio.Extensions.Design.Properties.Resources.VolumeToolConversionSettingComboboxDisplayByFeatureTypeItem)
+                                if (volumeConversionEntity.Key == Cyvovo.Novapoint.Extensions.Design.Properties.Resources.VolumeToolConversionSettingComboboxDisplayByFeatureTypeItem)
                                 {
                                     FeatureAttributeTypeID feature1 = entry.SourceFeatureAttributeTypeIds.CreateItem();
                                     feature1.TypeID = GenericListId;
@@ -263,7 +263,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Misc
         /// Builds the catalogue from a meta model of the given model; the owner, producer and id
         /// read here are not used in the result.
         /// </summary>
-        public FeatureCatalog GetFeatureCatalog(Cyvovo.Beldalio.Core.QuadriModel model)
+        public FeatureCatalog GetFeatureCatalog(Cyvovo.Novapoint.Core.QuadriModel model)
         {
             string owner = model.Project.FeatureCatalogue.Owner;
             string producer = model.Project.FeatureCatalogue.Producer;

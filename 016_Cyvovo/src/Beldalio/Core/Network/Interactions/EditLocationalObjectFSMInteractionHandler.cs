@@ -3,13 +3,13 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Core.Network.EditRoadObjectFSM;
+using Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM;
 using Cyvovo.Core.FSM;
-using Cyvovo.Beldalio.Core.Network.EditRoadObjectOnNodeFSM;
+using Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM;
 using Cyvovo.Core.Model;
 using Cyvovo.Core;
 
-namespace Cyvovo.Beldalio.Core.Network.Interactions
+namespace Cyvovo.Novapoint.Core.Network.Interactions
 {
     #region FSM Interaction Handler
 
@@ -71,7 +71,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
             QuadriFeatureItem feature = controller.Parent as QuadriFeatureItem;
             if (feature == null)
             {
-                return new Cyvovo.Beldalio.Core.Network.EditRoadObjectFSM.FSM(
+                return new Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM.FSM(
                     controller.CurrentModel,
                     controller.Parent,
                     controller.ModifyDate,
@@ -87,7 +87,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
 
             // A feature with no locational attributes yet is located from scratch instead of
             // edited; only the first locational attribute type of its feature type is used.
-            if (false == Cyvovo.Beldalio.Core.Modeler.TopologyNetwork.Helper.HasLocationalAttributes(feature))
+            if (false == Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.HasLocationalAttributes(feature))
             {
                 QuadriLocationalAttributeTypeSet types = feature.FeatureType.LocationalAttributeTypes;
                 if (types != null && types.Count > 0)
@@ -95,11 +95,11 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
                     // With several locational attribute types, the first one decides whether the
                     // object goes on a node or on a ref link.
                     QuadriLocationalAttributeType type = types[0];
-                    if (Cyvovo.Beldalio.Core.Modeler.TopologyNetwork.Helper.IsLocationalAttributeOnNetNode(type))
+                    if (Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.IsLocationalAttributeOnNetNode(type))
                     {
                         // Node-located features get the point-on-node locator; EditAfterFinish is
                         // off so the tool ends once the location is set.
-                        return new Cyvovo.Beldalio.Core.Network.LocatePointsOnNodeFSM.FSM(controller.CurrentModel, feature, type, controller.ModifyDate, controller.ReferenceFeatureTypeId)
+                        return new Cyvovo.Novapoint.Core.Network.LocatePointsOnNodeFSM.FSM(controller.CurrentModel, feature, type, controller.ModifyDate, controller.ReferenceFeatureTypeId)
                         {
                             EditAfterFinish = false
                         };
@@ -107,7 +107,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
 
                     // Link-located features get the ref link locator; defaults, existing-object
                     // checks and deletion on cancel are all switched off.
-                    return new Cyvovo.Beldalio.Core.Network.LocateObjectOnRefLinkFSM.FSM(controller.CurrentModel, feature, type, controller.ModifyDate, controller.ReferenceFeatureTypeId)
+                    return new Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.FSM(controller.CurrentModel, feature, type, controller.ModifyDate, controller.ReferenceFeatureTypeId)
                     {
                         MustSnapToObject = controller.MustSnapToObject,
                         IncludeLocation = controller.IncludeLocation,
@@ -127,9 +127,9 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
 
             // An existing location on a node is edited with the node editor; any other existing
             // location goes to the general road-object editor.
-            if (Cyvovo.Beldalio.Core.Modeler.TopologyNetwork.Helper.HasLocationalAttributeOnNetNode(feature))
+            if (Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.HasLocationalAttributeOnNetNode(feature))
             {
-                EditRoadObjectOnNodeFSM.FSM stateMachine = new Cyvovo.Beldalio.Core.Network.EditRoadObjectOnNodeFSM.FSM(
+                EditRoadObjectOnNodeFSM.FSM stateMachine = new Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM.FSM(
                 controller.CurrentModel,
                 controller.Parent,
                 controller.ModifyDate,
@@ -141,7 +141,7 @@ namespace Cyvovo.Beldalio.Core.Network.Interactions
             }
             else
             {
-                return new Cyvovo.Beldalio.Core.Network.EditRoadObjectFSM.FSM(
+                return new Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM.FSM(
                 controller.CurrentModel,
                 controller.Parent,
                 controller.ModifyDate,

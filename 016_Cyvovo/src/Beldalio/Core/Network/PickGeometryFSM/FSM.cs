@@ -9,14 +9,14 @@ using Cyvovo.Beldalio.Core.NvdbTools;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Application;
 using Cyvovo.Core;
-using Cyvovo.Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.Matrix;
 using Cyvovo.Core.Math;
 using System.Drawing;
 using Cyvovo.Beldalio.Core.QuadriModel;
 using Cyvovo.Core.Data.Exception;
 
-namespace Cyvovo.Beldalio.Core.Network.PickGeometryFSM
+namespace Cyvovo.Novapoint.Core.Network.PickGeometryFSM
 {
     /// <summary>
     /// Provide all the network related operation
