@@ -18,6 +18,11 @@ namespace Cyvovo.Novapoint.Core
             m_ObjectPool = objectPool;
         }
 
+        internal QuadriPooledObject(QuadriModel quadriModel, QuadriProjectBase project, nvdb.ObjectPool* objectPool)
+            : this(objectPool, quadriModel, project)
+        {
+        }
+
         internal QuadriPooledObject(nvdb.ObjectPool* objectPool)
             : this(objectPool, null, null)
         {
