@@ -38,6 +38,14 @@ namespace structure
 			get { return m_native; }
 		}
 
+		/// <summary>
+		/// A copy of the line with copies of all its elements, owned by the new wrapper.
+		/// </summary>
+		public unsafe RefLine CloneElement()
+		{
+			return new RefLine(NativeMethods.CBaseRefLine_Clone(m_native), true);
+		}
+
 		public unsafe CBaseRefLine* GetNative()
 		{
 			return m_native;

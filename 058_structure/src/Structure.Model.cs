@@ -41,6 +41,15 @@ namespace structure
 			SetApplicationMode(iAppMode);
 		}
 
+		/// <summary>
+		/// The structure's reference line with the given number (owned by the structure), or null.
+		/// </summary>
+		public unsafe RefLine GetRefLinePtr(int refLineNo)
+		{
+			CBaseRefLine* line = (CBaseRefLine*)Module1.lvf(m_native, refLineNo);
+			return line == null ? null : new RefLine(line, false);
+		}
+
 		private unsafe void WDispose(bool disposing)
 		{
 			if (!m_disposed && m_native != null && m_bdeleteUnmanaged)
