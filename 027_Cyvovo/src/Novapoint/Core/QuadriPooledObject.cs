@@ -28,6 +28,14 @@ namespace Cyvovo.Novapoint.Core
         {
         }
 
+        /// <summary>
+        /// An object without a pool of its own yet.
+        /// </summary>
+        protected QuadriPooledObject()
+            : this((nvdb.ObjectPool*)null, null, null)
+        {
+        }
+
         #endregion
 
         /// <summary>
@@ -43,10 +51,16 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// Releases the managed objects this object holds; called once, when it is disposed (not finalized),
-        /// before its pool is released.
+        /// Releases the managed objects of the derived object; called once, when disposed by the program.
         /// </summary>
         protected virtual void DisposeManaged()
+        {
+        }
+
+        /// <summary>
+        /// Called before the pool is released, so that the derived object drops its pointers into it.
+        /// </summary>
+        protected virtual void ReleasingNative()
         {
         }
 
@@ -55,8 +69,14 @@ namespace Cyvovo.Novapoint.Core
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && !IsDisposed())
-                DisposeManaged();
+            if (!IsDisposed())
+            {
+                if (disposing)
+                {
+                    DisposeManaged();
+                }
+                ReleasingNative();
+            }
             if (!IsDisposed() && null != m_ObjectPool)
             {
                 nvdb.ObjectPool.Release(m_ObjectPool);

@@ -14,9 +14,10 @@ namespace Cyvovo.Core.UI.Forms
         }
 
         /// <summary>
-        /// Draws the window as it is shown into the given bounds of the bitmap.
+        /// Draws the window as it is shown, with its controls, into the given part of the bitmap
+        /// (e.g. for a thumbnail or a picture of the view).
         /// </summary>
-        public void DrawToBitmapCustom(Bitmap bitmap, Rectangle targetBounds)
+        public virtual void DrawToBitmapCustom(Bitmap bitmap, Rectangle targetBounds)
         {
             DrawToBitmap(bitmap, targetBounds);
         }

@@ -3,7 +3,6 @@ namespace Cyvovo.Novapoint.Tools
 	using Cyvovo.Core.Application;
 	using System.Collections;
 	using System.Collections.Generic;
-	using Cyvovo.Core.Commands;
 	using Cyvovo.Core.Model;
 	using Cyvovo.Core.Rendering;
 	using Cyvovo.Core.Selection;
@@ -32,7 +31,6 @@ namespace Cyvovo.Novapoint.Tools
 	using Cyvovo.Core.UnitTransformation;
 	using Cyvovo.Core.UnitTransformationWrapper;
     using Cyvovo.Core.UnitConfiguration;
-    using Cyvovo.Core.UI.UserControls;
     using System.Collections.ObjectModel;
     using System.Linq;
     using QuadriBIMClientAPIModel.CrsCheckList;

@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using System.ComponentModel;
-using Cyvovo.Core.CommonTools;
 using System.Reflection;
-using Cyvovo.Core.UI.UserControls;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -2,7 +2,6 @@ using Cyvovo.Core;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.Extensions;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.IO;
@@ -30,7 +29,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
 using System.Diagnostics;
-using Cyvovo.Core.UI.DataWindows;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

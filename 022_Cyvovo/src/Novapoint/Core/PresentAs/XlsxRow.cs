@@ -8,11 +8,9 @@ namespace Cyvovo.Novapoint.Core.PresentAs
     using System.Windows.Forms;
     using Cyvovo.Core.Application;
     using Cyvovo.Core.IO.ConfigFileForMap;
-    using Cyvovo.Core.Localization;
     using Cyvovo.Core.Math;
     using Cyvovo.Core.UI;
     using Cyvovo.Core.UI.Progress;
-    using Cyvovo.Core.UI.UserControls;
     using Cyvovo.Novapoint;
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using System.Windows.Forms;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Core.Animation;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
@@ -13,7 +12,6 @@ using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.NvdbTools;
-using Cyvovo.Core.UI.Out;
 using Cyvovo.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

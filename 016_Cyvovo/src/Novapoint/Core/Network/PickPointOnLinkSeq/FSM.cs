@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.Actions;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Model;
@@ -20,7 +19,6 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.CQM.Parameters;
 using Cyvovo.Core.CQM.Parameters.Finders;
 using Cyvovo.Core.CQM.Values;
-using Cyvovo.Core.UI.DataWindows;
 using System.Windows.Forms;
 
 using Cyvovo.Novapoint.Core.UI;

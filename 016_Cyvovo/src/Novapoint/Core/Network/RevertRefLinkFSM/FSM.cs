@@ -4,10 +4,8 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.DataWindows;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.LocateSystem;
-using Cyvovo.Core.UI.ObjectCommands;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
