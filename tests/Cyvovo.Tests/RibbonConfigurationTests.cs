@@ -39,7 +39,7 @@ namespace Cyvovo.Tests
         /// <summary>
         /// The smallest application the configuration can be read into.
         /// </summary>
-        private class TestApplication : ApplicationBase
+        internal class TestApplication : ApplicationBase
         {
             public override void OnStart(CommandLineInterpreter commandLine)
             {

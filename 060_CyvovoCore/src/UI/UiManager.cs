@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.UI.Driver;
 
@@ -38,11 +39,12 @@ namespace Cyvovo.Core.UI
         public UiRibbonToolManager RibbonToolManager { get; } = new UiRibbonToolManager();
 
         /// <summary>
-        /// The control that has the keyboard focus in the active form, or null.
+        /// The control that has the keyboard focus in the active form, or null. Where no form is
+        /// reported active (X without a window manager), the open form that holds the focus.
         /// </summary>
         public static Control GetFocusedControl()
         {
-            Control control = Form.ActiveForm;
+            Control control = Form.ActiveForm ?? System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.ContainsFocus);
             while (control is ContainerControl container && container.ActiveControl != null)
             {
                 control = container.ActiveControl;

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.UI;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The edit actions as the viewer's configuration puts them on the ribbon's Home tab: they work
+    /// on the focused text box.
+    /// </summary>
+    public class EditActionsTests
+    {
+        private static UiRibbonChunk LoadEditChunkOfTheViewersConfiguration()
+        {
+            ApplicationBase application = ApplicationBase.Instance;
+            if (application?.UI == null)
+            {
+                application = new RibbonConfigurationTests.TestApplication();
+                Assert.True(application.Start(new string[0]));
+            }
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
+            Assert.True(application.LoadConfiguration(path));
+
+            UiRibbon ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
+            UiRibbonTab home = ribbon.FindRibbonTab("HomeTab");
+            return home.RibbonChunks.Single(c => c.ID == "HomeEditChunk");
+        }
+
+        private static UiRibbonChunkItem Button(UiRibbonChunk chunk, string id)
+        {
+            UiRibbonChunkItem button = chunk.RibbonChunkItems.Single(i => i.ID == id);
+            Assert.NotNull(button.Action);
+            return button;
+        }
+
+        [Fact]
+        public void SelectAllDeleteAndUndoOfTheHomeTabWorkOnTheFocusedTextBox()
+        {
+            UiRibbonChunk edit = LoadEditChunkOfTheViewersConfiguration();
+
+            using (var form = new Form())
+            {
+                var textBox = new TextBox { Text = "Quadri", Dock = DockStyle.Top };
+                form.Controls.Add(textBox);
+                form.Show();
+                form.Activate();
+                textBox.Focus();
+                Application.DoEvents();
+
+                Button(edit, "HomeSelectAllButton").PerformClick();
+                Assert.Equal(6, textBox.SelectionLength);
+
+                Button(edit, "HomeDeleteButton").PerformClick();
+                Assert.Equal(string.Empty, textBox.Text);
+
+                Button(edit, "HomeUndoButton").PerformClick();
+                Assert.Equal("Quadri", textBox.Text);
+            }
+        }
+    }
+}
