@@ -1,6 +1,6 @@
 using System;
 using Cyvovo.Core.UI.VisualNodes;
-using Cyvovo.Beldalio.Core.Server.UI;
+using Cyvovo.Novapoint.Core.Server.UI;
 using Cyvovo.Beldalio.Core.UI.ServerExplorerView.Nodes;
 
 namespace Cyvovo.Beldalio.Core.UI.ServerExplorerView.Builders

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Cyvovo.Core.UI.VisualNodes;
-using Cyvovo.Beldalio.Core.Server.UI;
+using Cyvovo.Novapoint.Core.Server.UI;
 
 namespace Cyvovo.Beldalio.Core.UI.ServerExplorerView.ChildBuilders
 {

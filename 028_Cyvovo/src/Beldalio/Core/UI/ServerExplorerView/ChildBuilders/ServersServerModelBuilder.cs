@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cyvovo.Core.UI.VisualNodes;
-using Cyvovo.Beldalio.Core.Server.UI;
+using Cyvovo.Novapoint.Core.Server.UI;
 
 namespace Cyvovo.Beldalio.Core.UI.ServerExplorerView.ChildBuilders
 {

@@ -1,6 +1,6 @@
 using System;
 using Cyvovo.Core.UI.VisualNodes;
-using Cyvovo.Beldalio.Core.Server.UI;
+using Cyvovo.Novapoint.Core.Server.UI;
 
 namespace Cyvovo.Beldalio.Core.UI.ServerExplorerView.Nodes
 {
