@@ -2,6 +2,7 @@ using log4net;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.ExceptionServices;
@@ -15,11 +16,10 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Configuration;
 
 namespace Cyvovo.Novapoint.Core
 {
-    public struct QuadriDateTime : IFormattable, IComparable, IComparable<QuadriDateTime>, IEquatable<QuadriDateTime>
+    public partial struct QuadriDateTime : IFormattable, IComparable, IComparable<QuadriDateTime>, IEquatable<QuadriDateTime>
     {
         System.DateTime m_DateTime;
 
@@ -229,7 +229,7 @@ namespace Cyvovo.Novapoint.Core
     /// Read-only view of attribute type groups, keyed by group id. Enumeration and indexing follow
     /// the ascending-id order kept by the SortedList.
     /// </summary>
-    public unsafe class QuadriAttributeTypeGroupCollection : QuadriBase, IEnumerable<QuadriAttributeTypeGroup>
+    public unsafe partial class QuadriAttributeTypeGroupCollection : QuadriBase, IEnumerable<QuadriAttributeTypeGroup>
     {
         private SortedList<int, QuadriAttributeTypeGroup> m_AttributeTypeGroups;
 

@@ -6,7 +6,7 @@ using Cyvovo.Core.IO.Tasks;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.IO.Preview;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using ConfigurationResources = Cyvovo.Core.Configuration.Properties.Resources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO.GOMToolScope
 {
@@ -17,9 +17,9 @@ namespace Cyvovo.Novapoint.Core.IO.GOMToolScope
 	{
 		public const string TAG = "GeoSuiteGOM";
 
-		protected static readonly TaskPropertyDefinition SelectedExtrudedSurfaces = new TaskPropertyDefinition("SELECTEDEXTRUDEDSURFACES", Resources.GEOSUITE_GOM_EXTRUDINGSURFACES_PROPERTY_CAPTION, Resources.GEOSUITE_GOM_EXTRUDEDSURFACES_PROPERTY_DESCRIPTION, TaskPropertyType.Selection, true, false);
-		protected static readonly TaskPropertyDefinition SelectTopGOMSurface = new TaskPropertyDefinition("SELECTEDTOPGOMSURFACE", Resources.GEOSUITE_GOM_TOPSURFACESELECTED_PROPERTY_CAPTION, Resources.GEOSUITE_GOM_TOPSURFACESELECTED_PROPERTY_DESCRIPTION, TaskPropertyType.Selection, true, false);
-		protected static readonly TaskPropertyDefinition SelectBottomGOMSurface = new TaskPropertyDefinition("SELECTEDBOTTOMGOMSURFACE", Resources.GEOSUITE_GOM_BOTTOMSURFACESELECTED_PROPERTY_CAPTION, Resources.GEOSUITE_GOM_BOTTOMSURFACESELECTED_PROPERTY_DESCRIPTION, TaskPropertyType.Selection, true, false);
+		protected static readonly TaskPropertyDefinition SelectedExtrudedSurfaces = new TaskPropertyDefinition("SELECTEDEXTRUDEDSURFACES", Resources.GEOSUITE_GOM_EXTRUDINGSURFACES_PROPERTY_CAPTION, Resources.GEOSUITE_GOM_EXTRUDEDSURFACES_PROPERTY_DESCRIPTION, TaskPropertyType.ResultQuery, true, false);
+		protected static readonly TaskPropertyDefinition SelectTopGOMSurface = new TaskPropertyDefinition("SELECTEDTOPGOMSURFACE", Resources.GEOSUITE_GOM_TOPSURFACESELECTED_PROPERTY_CAPTION, Resources.GEOSUITE_GOM_TOPSURFACESELECTED_PROPERTY_DESCRIPTION, TaskPropertyType.ResultQuery, true, false);
+		protected static readonly TaskPropertyDefinition SelectBottomGOMSurface = new TaskPropertyDefinition("SELECTEDBOTTOMGOMSURFACE", Resources.GEOSUITE_GOM_BOTTOMSURFACESELECTED_PROPERTY_CAPTION, Resources.GEOSUITE_GOM_BOTTOMSURFACESELECTED_PROPERTY_DESCRIPTION, TaskPropertyType.ResultQuery, true, false);
 		protected static readonly TaskPropertyDefinition SelectedGlobalAttributteTypeId = new TaskPropertyDefinition("SELECTEDGLOBALATTRIBUTTETYPEID", Resources.GEOSUITE_GOM_GLOBALATTRIBUTETYPEIDSELECTED_PROPERTY_CAPTION, Resources.GEOSUITE_GOM_GLOBALATTRIBUTETYPEIDSELECTED_PROPERTY_DESCRIPTION, TaskPropertyType.Integer, true, true);
 		protected static readonly TaskPropertyDefinition SelectedMedium = new TaskPropertyDefinition("MEDIUM", Resources.MEDIUM_PROPERTY_CAPTION, Resources.MEDIUM_PROPERTY_DESCRIPTION, TaskPropertyType.Integer, false);
 		protected static readonly TaskPropertyDefinition SelectedPhase = new TaskPropertyDefinition("PHASE", Resources.PHASE_PROPERTY_CAPTION, Resources.PHASE_PROPERTY_DESCRIPTION, TaskPropertyType.String, true, true);
