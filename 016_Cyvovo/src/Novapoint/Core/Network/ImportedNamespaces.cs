@@ -1,13 +1,5 @@
 // The network editing parts import these namespaces but use none of their types; declaring them keeps those imports valid.
-namespace Cyvovo.Core.Api
-{
-}
-
 namespace Cyvovo.Core.Appearance
-{
-}
-
-namespace Cyvovo.Core.CmdAction
 {
 }
 
