@@ -560,5 +560,63 @@ namespace Cyvovo.Novapoint.Core.Network
         public static double getScaledSnapDistance(Cyvovo.Novapoint.Core.UI.OSGParamArgs args) {
             return s_intersectionDistance * args.ScaleFactor;
         }
+
+        /// <summary>
+        /// The objects an editing state machine highlights in the active 3D view, in the order given.
+        /// </summary>
+        private static readonly System.Collections.Generic.List<Cyvovo.Core.Model.IObjectBase> s_highlighted = new System.Collections.Generic.List<Cyvovo.Core.Model.IObjectBase>();
+
+        private static bool s_highlightEnabled = true;
+
+        /// <summary>
+        /// Whether a click in a 3D view selects objects, and whether the selection is highlighted;
+        /// editing state machines turn both off while they take the clicks.
+        /// </summary>
+        public static bool SelectionEnabled { get; private set; } = true;
+
+        public static bool SelectionHighlightEnabled { get; private set; } = true;
+
+        public static void EnableSelection(bool enableSelection, bool enableHighlight) {
+            SelectionEnabled = enableSelection;
+            SelectionHighlightEnabled = enableHighlight;
+        }
+        /// <summary>
+        /// Shows or hides the highlight of the objects given to HighLight; they stay listed.
+        /// </summary>
+        public static void EnableHighlight(bool enable) {
+            s_highlightEnabled = enable;
+            UpdateHighlight();
+        }
+        public static void HighLight(Cyvovo.Core.Model.IObjectBase item, bool highlight) {
+            s_highlighted.Remove(item);
+            if (highlight)
+            {
+                s_highlighted.Add(item);
+            }
+            UpdateHighlight();
+        }
+        public static void ClearHighLight() {
+            s_highlighted.Clear();
+            UpdateHighlight();
+        }
+        /// <summary>
+        /// Hands the highlighted objects to the render manager of the active graphical window.
+        /// </summary>
+        private static void UpdateHighlight() {
+            Cyvovo.Core.UI.GraphicalWindow window = Cyvovo.Core.Application.ApplicationBase.Instance?.UI?.WindowManager?.FindActiveWindow() as Cyvovo.Core.UI.GraphicalWindow;
+            if (null == window)
+            {
+                return;
+            }
+            System.Collections.Generic.List<Cyvovo.Core.Model.SelectedItemBase> items = new System.Collections.Generic.List<Cyvovo.Core.Model.SelectedItemBase>();
+            if (s_highlightEnabled)
+            {
+                foreach (Cyvovo.Core.Model.IObjectBase item in s_highlighted)
+                {
+                    items.Add(new Cyvovo.Core.Model.SelectedItemBase(item));
+                }
+            }
+            window.RenderManager.SetHighlightedObjects(new Cyvovo.Core.Model.ReadOnlySelectionSet(items));
+        }
     }
 }

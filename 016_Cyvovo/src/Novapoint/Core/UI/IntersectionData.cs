@@ -8,10 +8,11 @@ namespace Cyvovo.Novapoint.Core.UI
     /// </summary>
     public class IntersectionData
     {
-        public IntersectionData(IObjectItem objectItem, Point3D intersectionPoint)
+        public IntersectionData(IObjectItem objectItem, Point3D intersectionPoint, ulong nodeId)
         {
             ObjectItem = objectItem;
             IntersectionPoint = intersectionPoint;
+            NodeID = nodeId;
         }
 
         /// <summary>
@@ -23,5 +24,10 @@ namespace Cyvovo.Novapoint.Core.UI
         /// The world point where the ray hit it.
         /// </summary>
         public Point3D IntersectionPoint { get; }
+
+        /// <summary>
+        /// The id of the drawing that was hit (a locational attribute's drawing has an id of a million or more).
+        /// </summary>
+        public ulong NodeID { get; }
     }
 }
