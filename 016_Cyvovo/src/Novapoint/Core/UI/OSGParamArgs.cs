@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.UI.OSG;
@@ -25,6 +27,14 @@ namespace Cyvovo.Novapoint.Core.UI
         /// The objects under the mouse.
         /// </summary>
         public OsgIntersectionInfo IntersectionInfo { get; set; }
+
+        /// <summary>
+        /// The ids of the drawings under the mouse, nearest first.
+        /// </summary>
+        public List<ulong> IntersectedFeatureIDs
+        {
+            get { return IntersectionInfo.IntersectedFeatures.Select(data => data.NodeID).ToList(); }
+        }
 
         /// <summary>
         /// World units per screen pixel at the mouse: a pick tolerance in pixels times this is one in metres.
