@@ -1,6 +1,5 @@
 using System.Drawing;
 using Cyvovo.Core;
-using Cyvovo.Core.Environment;
 using Cyvovo.Core.Geometry;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;
@@ -9,6 +8,7 @@ using Cyvovo.Novapoint.Core.EdmHelper;
 using Cyvovo.Novapoint.Core.Sections;
 using QM = Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {
