@@ -20,5 +20,6 @@ namespace Cyvovo.Novapoint.Service.Commands
         public const int GetTaskAttachmentCommand = 13;
         public const int GetTerrainModelCommand = 14;
         public const int DesignShapeFeatures = 15;
+        public const int ShowTaskResult = 16;
     }
 }
