@@ -1,0 +1,128 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Reflection;
+using Cyvovo.Core.AccessManagement;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Configuration;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.UI;
+using Cyvovo.Core.UI.DivElements;
+using Cyvovo.Core.UI.Driver;
+using Cyvovo.Novapoint;
+using DevExpress.XtraBars.Ribbon;
+using Moq;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The user interface driver of the main window: with the DevExpress controls the application
+    /// configuration chooses, the ribbon read from the configuration is shown by the DevExpress
+    /// ribbon, with a page for each tab, a group for each chunk and an item for each button.
+    /// </summary>
+    public class RibbonDriverTests
+    {
+        private class DriverApplication : ApplicationBase
+        {
+            private readonly ApplicationClientArea m_ClientArea = new ApplicationClientArea { Dock = DockStyle.Fill };
+
+            public override void OnStart(CommandLineInterpreter commandLine)
+            {
+            }
+
+            public override CommandLineInterpreter OnInterpretArgs(string[] args)
+            {
+                var commandLine = new NovapointCommandLineInterpreter();
+                commandLine.Interpret(args);
+                return commandLine;
+            }
+
+            public override bool OnInitConfiguration()
+            {
+                // As the viewer does: the debug settings come from the command line.
+                DebugSettings = new NovapointDebugSettings((NovapointCommandLineInterpreter)CommandLine, new FeatureToggles());
+                return true;
+            }
+
+            public override IDataManager OnCreateDataManager()
+            {
+                return new DataManager();
+            }
+
+            public override ConfigurationBase Configuration
+            {
+                get { return null; }
+            }
+
+            protected override Form OnCreateMainForm()
+            {
+                var form = new Form();
+                form.Controls.Add(m_ClientArea);
+                return form;
+            }
+
+            protected override UiDriver OnCreateUserInterfaceDriver(UiManager uiManager)
+            {
+                return new DivElementsDriver(uiManager, m_ClientArea);
+            }
+        }
+
+        private const string Configuration = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<Application xmlns=""Cyvovo.Core.Application"">
+  <SectionHandlers>
+    <SectionHandler SectionName=""Ribbons"" ClassID=""Cyvovo.Core.UI.Configuration.RibbonSectionHandler, Cyvovo.Novapoint"" />
+  </SectionHandlers>
+  <UI xmlns=""Cyvovo.Core.UI.Config"">
+    <Ribbons>
+      <Ribbon ID=""DriverRibbon"" Text=""Main"">
+        <RibbonTab ID=""HomeTab"" Text=""Home"">
+          <RibbonChunk ID=""FileChunk"" Text=""File"">
+            <RibbonButton ID=""HelpButton"" Text=""Help"" />
+          </RibbonChunk>
+        </RibbonTab>
+      </Ribbon>
+    </Ribbons>
+  </UI>
+</Application>";
+
+        [Fact]
+        public void RibbonOfTheConfigurationIsShownByTheDevExpressRibbon()
+        {
+            Assert.True(DevExpressMigrationSwitch.isDevExpressRibbonAndWindows());
+            // The program sets up its access manager (sign-in) before the main window is built.
+            if (ApplicationBase.AccessManager == null)
+            {
+                typeof(AccessManagerBase).GetField("m_AccessManager", BindingFlags.NonPublic | BindingFlags.Static)
+                    .SetValue(null, new Mock<AccessManagerBase>().Object);
+            }
+            var application = new DriverApplication();
+            Assert.True(application.Start(new string[0]));
+            var driver = application.UI.Driver;
+            Assert.IsType<DivElementsDriver>(driver);
+            Assert.IsType<DevExpressRibbonDriver>(driver.RibbonDriver);
+            Assert.IsType<DevExpressWindowDriver>(driver.WindowDriver);
+            Assert.IsType<DevExpressStatusbarDriver>(driver.StatusbarDriver);
+
+            string path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path, Configuration);
+                Assert.True(application.LoadConfiguration(path));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+
+            RibbonControl control = application.MainForm.Controls.OfType<RibbonControl>().Single();
+            RibbonPage page = Assert.Single(control.Pages.Cast<RibbonPage>());
+            // Tab captions are shown in capitals.
+            Assert.Equal("HOME", page.Text);
+            RibbonPageGroup group = Assert.Single(page.Groups.Cast<RibbonPageGroup>());
+            Assert.Equal("File", group.Text);
+            Assert.Equal("Help", Assert.Single(group.ItemLinks.Cast<DevExpress.XtraBars.BarItemLink>()).Item.Caption);
+        }
+    }
+}
