@@ -15,8 +15,8 @@ namespace Cyvovo.Novapoint.Tools
 		/// Name and description come from resources, so they follow the UI language rather than
 		/// being fixed text.
 		/// </summary>
-		private readonly string NAME = Novapoint.Core.IO.Properties.Resources.WaterDropName;
-		private readonly string DESCRIPTION = Novapoint.Core.IO.Properties.Resources.WaterDropDesc;
+		private readonly string NAME = Cyvovo.Novapoint.Core.IO.Properties.Resources.WaterDropName;
+		private readonly string DESCRIPTION = Cyvovo.Novapoint.Core.IO.Properties.Resources.WaterDropDesc;
 		
 		/// <summary>
 		/// Name for the input attachment containing the surface
@@ -53,28 +53,28 @@ namespace Cyvovo.Novapoint.Tools
 			// unchanged or saved tasks lose these values.
 			m_surfaceProperty = new Novapoint.Core.TaskPropertyDefinition(
 				SURFACE_PROPERTY,
-				Novapoint.Core.IO.Properties.Resources.WaterDropSurfaceCaption,
-				Novapoint.Core.IO.Properties.Resources.WaterDropSurfaceDesc,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WaterDropSurfaceCaption,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WaterDropSurfaceDesc,
 				Novapoint.Core.TaskPropertyType.String);
 
 			m_dropPosXProperty = new Novapoint.Core.TaskPropertyDefinition(
 				DROP_POS_X_PROPERTY,
-				Novapoint.Core.IO.Properties.Resources.WaterDropPosX,
-				Novapoint.Core.IO.Properties.Resources.WaterDropPosX,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WaterDropPosX,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WaterDropPosX,
 				Novapoint.Core.TaskPropertyType.Double);
 
 			m_dropPosYProperty = new Novapoint.Core.TaskPropertyDefinition(
 				DROP_POS_Y_PROPERTY,
-				Novapoint.Core.IO.Properties.Resources.WaterDropPosY,
-				Novapoint.Core.IO.Properties.Resources.WaterDropPosY,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WaterDropPosY,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WaterDropPosY,
 				Novapoint.Core.TaskPropertyType.Double);
 
 			// Built like the other properties but left out of the array passed to the definition
 			// below.
 			m_dropPathFeatureTypeId = new Novapoint.Core.TaskPropertyDefinition(
 				DROP_PATH_FEATURTYPEID_PROPERTY,
-				Novapoint.Core.IO.Properties.Resources.WatershedDropPathFeatureTypeId,
-				Novapoint.Core.IO.Properties.Resources.WatershedDropPathFeatureTypeId,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WatershedDropPathFeatureTypeId,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WatershedDropPathFeatureTypeId,
 				Novapoint.Core.TaskPropertyType.Integer);
 
 			return new Novapoint.Core.TaskTypeDefinition

@@ -10,8 +10,8 @@ namespace Cyvovo.Novapoint.Tools
 		/// </summary>
 		public const string TAG = "WatershedAnalyzer";
 
-		private readonly string NAME = Novapoint.Core.IO.Properties.Resources.WatershedAnalyzer_NAME;
-		private readonly string DESCRIPTION = Novapoint.Core.IO.Properties.Resources.WatershedAnalyzer_DESC;
+		private readonly string NAME = Cyvovo.Novapoint.Core.IO.Properties.Resources.WatershedAnalyzer_NAME;
+		private readonly string DESCRIPTION = Cyvovo.Novapoint.Core.IO.Properties.Resources.WatershedAnalyzer_DESC;
 		
 		/// <summary>
 		/// Name for the input attachment containing the surface
@@ -36,16 +36,16 @@ namespace Cyvovo.Novapoint.Tools
 			// definition.
 			m_surfaceProperty = new Novapoint.Core.TaskPropertyDefinition(
 				SURFACE_PROPERTY,
-				Novapoint.Core.IO.Properties.Resources.WatershedAnalyzerSurfaceCaption,
-				Novapoint.Core.IO.Properties.Resources.WatershedAnalyzerSurfaceDesc,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WatershedAnalyzerSurfaceCaption,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WatershedAnalyzerSurfaceDesc,
 				Novapoint.Core.TaskPropertyType.String);
 
 			// Built like the surface property but not included in the array passed to the
 			// definition below.
 			m_featureTypeId = new Novapoint.Core.TaskPropertyDefinition
 				(FEATURTYPEID_PROPERTY,
-				Novapoint.Core.IO.Properties.Resources.WatershedAnalyzer_FeatureTypeId_Name,
-				Novapoint.Core.IO.Properties.Resources.WatershedAnalyzer_FeatureTypeId_Desc,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WatershedAnalyzer_FeatureTypeId_Name,
+				Cyvovo.Novapoint.Core.IO.Properties.Resources.WatershedAnalyzer_FeatureTypeId_Desc,
 				Novapoint.Core.TaskPropertyType.Integer);
 
 			return new Novapoint.Core.TaskTypeDefinition

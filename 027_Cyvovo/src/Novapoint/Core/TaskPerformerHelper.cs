@@ -267,8 +267,24 @@ namespace Cyvovo.Novapoint.Core
 			{
 				CreateTaskDefinition();
 			}
-			QuadriTaskExecution execution = m_CurrentTaskDefinition.CreateNewExecution(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
-			m_TaskSerializer.Initialize(execution);
+			return CreateTaskExecution(m_CurrentTaskDefinition, m_TaskSerializer);
+		}
+
+		/// <summary>
+		/// Adds a new execution to <paramref name="taskDefinition"/> and has <paramref name="taskSerializer"/> write to it.
+		/// </summary>
+		public static QuadriTaskExecution CreateTaskExecution(QuadriTaskDefinition taskDefinition, TaskSerializerBase taskSerializer)
+		{
+			if (null == taskDefinition)
+			{
+				throw new ArgumentNullException("taskDefinition");
+			}
+			if (null == taskSerializer)
+			{
+				throw new ArgumentNullException("taskSerializer");
+			}
+			QuadriTaskExecution execution = taskDefinition.CreateNewExecution(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
+			taskSerializer.Initialize(execution);
 			return execution;
 		}
 

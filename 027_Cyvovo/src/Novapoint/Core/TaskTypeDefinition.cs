@@ -147,25 +147,19 @@ namespace Cyvovo.Novapoint.Core
 		/// <summary>
 		/// A task type with its icon also as an SVG image (the bytes of the SVG file).
 		/// </summary>
-		public TaskTypeDefinition(string tag, string name, string description, Image icon, byte[] svgIcon, IEnumerable<TaskPropertyDefinition> properties, IEnumerable<ChildPermissionRule> childpermissions, [MarshalAs(UnmanagedType.U1)] bool includeSubTasksInTemplate, Version currentVersion)
-			: this(tag, name, description, icon, properties, childpermissions, includeSubTasksInTemplate, currentVersion)
+		public TaskTypeDefinition(string tag, string name, string description, Image icon, byte[] svgIcon, IEnumerable<TaskPropertyDefinition> properties,
+			IEnumerable<ChildPermissionRule> childpermissions = null, [MarshalAs(UnmanagedType.U1)] bool includeSubTasksInTemplate = false, Version version = null)
+			: this(tag, name, description, icon, properties, childpermissions, includeSubTasksInTemplate, version)
 		{
 			m_SvgIcon = svgIcon;
 		}
 
 		/// <summary>
-		/// A task type with its icon also as an SVG image (the bytes of the SVG file).
+		/// A task type of the given version and child permission rules, its sub-tasks not in its templates.
 		/// </summary>
-		public TaskTypeDefinition(string tag, string name, string description, Image icon, byte[] svgIcon, IEnumerable<TaskPropertyDefinition> properties)
-			: this(tag, name, description, icon, svgIcon, properties, null, false, null)
-		{
-		}
-
-		/// <summary>
-		/// A task type of the given version, without child permission rules.
-		/// </summary>
-		public TaskTypeDefinition(string tag, string name, string description, Image icon, IEnumerable<TaskPropertyDefinition> properties, Version version)
-			: this(tag, name, description, icon, properties, null, false, version)
+		public TaskTypeDefinition(string tag, string name, string description, Image icon, IEnumerable<TaskPropertyDefinition> properties,
+			IEnumerable<ChildPermissionRule> childpermissions = null, Version version = null)
+			: this(tag, name, description, icon, properties, childpermissions, false, version)
 		{
 		}
 

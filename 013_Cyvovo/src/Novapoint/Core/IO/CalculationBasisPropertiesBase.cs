@@ -20,8 +20,8 @@ namespace Cyvovo.Novapoint.Core.IO
 		/// </summary>
 		private static readonly TaskPropertyDefinition m_CalculationBasisProcessBasedPropDef = new TaskPropertyDefinition(
 			CALCBASIS_PROPNAME,
-			Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
-			Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION,
+			Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
+			Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION,
 			TaskPropertyType.NormalInputQuery,
 			true);
 
@@ -30,15 +30,15 @@ namespace Cyvovo.Novapoint.Core.IO
 		/// </summary>
 		private static readonly TaskPropertyDefinition m_CalculationBasisPredecessorAwarePropDef = new TaskPropertyDefinition(
 			CALCBASIS_PROPNAME,
-			Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
-			Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION,
+			Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
+			Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION,
 			TaskPropertyType.String,
 			true);
 
 		private static readonly TaskPropertyDefinition m_IllustrationObjectsPropDef = new TaskPropertyDefinition(
 			"ILLUSTRATIONOBJECTS",
-			Novapoint.Core.IO.Properties.Resources.ILLUSTRATIONOBJECTS_PROPERTY_CAPTION,
-			Novapoint.Core.IO.Properties.Resources.ILLUSTRATIONOBJECTS_PROPERTY_DESCRIPTION,
+			Cyvovo.Novapoint.Core.IO.Properties.Resources.ILLUSTRATIONOBJECTS_PROPERTY_CAPTION,
+			Cyvovo.Novapoint.Core.IO.Properties.Resources.ILLUSTRATIONOBJECTS_PROPERTY_DESCRIPTION,
 			TaskPropertyType.NormalInputQuery,
 			true);
 

@@ -17,8 +17,8 @@ namespace Cyvovo.Novapoint.Core.IO
 		/// </summary>
 		public static TaskPropertyDefinition ConversionFileToMakeResultPropDef { get; } = new TaskPropertyDefinition(
 			"ConversionFileToMakeResult",
-			Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_CAPTION,
-			Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_DESCRIPTION,
+			Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_CAPTION,
+			Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOMAKERESULT_PROPERTY_DESCRIPTION,
 			TaskPropertyType.Attachment,
 			true);
 
@@ -37,8 +37,8 @@ namespace Cyvovo.Novapoint.Core.IO
 
 		public static TaskPropertyDefinition ConversionFileToGetInputPropDef { get; } = new TaskPropertyDefinition(
 			"ConversionFileToGetInput",
-			Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOGETINPUT_PROPERTY_CAPTION,
-			Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOGETINPUT_PROPERTY_DESCRIPTION,
+			Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOGETINPUT_PROPERTY_CAPTION,
+			Cyvovo.Novapoint.Core.IO.Properties.Resources.CONVERSIONFILETOGETINPUT_PROPERTY_DESCRIPTION,
 			TaskPropertyType.Attachment,
 			true);
 

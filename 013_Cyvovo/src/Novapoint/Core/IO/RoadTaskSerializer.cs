@@ -28,7 +28,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// <summary>
         /// Tag for actual task serializer
         /// </summary>
-        [LocalizedDescription("RoadTaskSerializer_NAME", rm: typeof(Novapoint.Core.IO.Properties.Resources))]
+        [LocalizedDescription("RoadTaskSerializer_NAME", rm: typeof(Cyvovo.Novapoint.Core.IO.Properties.Resources))]
         public const string TAG = "RoadDesign";
 
         /// <summary>
@@ -132,32 +132,32 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_DesignStandardPropDef =
             new TaskPropertyDefinition("DesignStandard",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_DesignStandard_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_DesignStandard_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_DesignStandard_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_DesignStandard_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.String,
                                               true
                                               );
 
         private static readonly TaskPropertyDefinition m_RoadClassificationPropDef =
             new TaskPropertyDefinition("RoadClassification",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_RoadClassification_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_RoadClassification_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_RoadClassification_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_RoadClassification_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.String,
                                               true
                                               );
 
         private static readonly TaskPropertyDefinition m_ApplySuperelevationPropDef =
             new TaskPropertyDefinition("ApplySuperelevation",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ApplySuperelevation_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ApplySuperelevation_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ApplySuperelevation_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ApplySuperelevation_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean,
                                               true
                                               );
 
         private static readonly TaskPropertyDefinition m_ApplyWideningPropDef =
             new TaskPropertyDefinition("ApplyWidening",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ApplyWidening_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ApplyWidening_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ApplyWidening_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ApplyWidening_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean,
                                               true
                                               );
@@ -195,8 +195,8 @@ namespace Cyvovo.Novapoint.Core.IO
             Image roadTaskImage = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("NovapointRoad_svg", ConfigurationResources.NovapointRoad_svg, 16, 16);
             return new TaskTypeDefinition(
                 tag: TAG,
-                name: Novapoint.Core.IO.Properties.Resources.RoadTaskSerializer_NAME,
-                description: Novapoint.Core.IO.Properties.Resources.RoadTaskSerializer_DESCRIPTION,
+                name: Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadTaskSerializer_NAME,
+                description: Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadTaskSerializer_DESCRIPTION,
                 standardIcon: roadTaskImage,
                 standardIconSvg: ConfigurationResources.NovapointRoad_svg,
                 properties: propDefs,

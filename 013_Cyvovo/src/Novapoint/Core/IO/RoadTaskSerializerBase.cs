@@ -23,30 +23,30 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_AdditionalRoadForVRTasksPropDef =
            new TaskPropertyDefinition("ADDITIONALROADFORROADVR TASKS",
-                                             Novapoint.Core.IO.Properties.Resources.ADDITIONALROADFORROADVRTASKS_PROPERTY_CAPTION,
-                                             Novapoint.Core.IO.Properties.Resources.ADDITIONALROADFORROADVRTASKS_PROPERTY_DESCRIPTION,
+                                             Cyvovo.Novapoint.Core.IO.Properties.Resources.ADDITIONALROADFORROADVRTASKS_PROPERTY_CAPTION,
+                                             Cyvovo.Novapoint.Core.IO.Properties.Resources.ADDITIONALROADFORROADVRTASKS_PROPERTY_DESCRIPTION,
                                              TaskPropertyType.TaskRelationStrong,
                                              true
                                              );
 
         private static readonly TaskPropertyDefinition m_ConnectedTrenchTasksPropDef =
            new TaskPropertyDefinition("CONNECTEDTRENCH TASKS",
-                                             Novapoint.Core.IO.Properties.Resources.CONNECTEDTRENCHTASKS_PROPERTY_CAPTION,
-                                             Novapoint.Core.IO.Properties.Resources.CONNECTEDTRENCHTASKS_PROPERTY_DESCRIPTION,
+                                             Cyvovo.Novapoint.Core.IO.Properties.Resources.CONNECTEDTRENCHTASKS_PROPERTY_CAPTION,
+                                             Cyvovo.Novapoint.Core.IO.Properties.Resources.CONNECTEDTRENCHTASKS_PROPERTY_DESCRIPTION,
                                              TaskPropertyType.TaskRelationStrong,
                                              true
                                              );
         private static readonly TaskPropertyDefinition m_ExternalRoadTasksPropDef =
            new TaskPropertyDefinition("EXTERNALROAD TASKS",
-                                             Novapoint.Core.IO.Properties.Resources.EXTERNALROADTASKS_PROPERTY_CAPTION,
-                                             Novapoint.Core.IO.Properties.Resources.EXTERNALROADTASKS_PROPERTY_DESCRIPTION,
+                                             Cyvovo.Novapoint.Core.IO.Properties.Resources.EXTERNALROADTASKS_PROPERTY_CAPTION,
+                                             Cyvovo.Novapoint.Core.IO.Properties.Resources.EXTERNALROADTASKS_PROPERTY_DESCRIPTION,
                                              TaskPropertyType.TaskRelationStrong,
                                              true
                                              );
         private static readonly TaskPropertyDefinition m_PrimaryRoadTasksPropDef =
            new TaskPropertyDefinition("PRIMARYROAD TASKS",
-                                             Novapoint.Core.IO.Properties.Resources.PRIMARYROADTASKS_PROPERTY_CAPTION,
-                                             Novapoint.Core.IO.Properties.Resources.PRIMARYROADTASKS_PROPERTY_DESCRIPTION,
+                                             Cyvovo.Novapoint.Core.IO.Properties.Resources.PRIMARYROADTASKS_PROPERTY_CAPTION,
+                                             Cyvovo.Novapoint.Core.IO.Properties.Resources.PRIMARYROADTASKS_PROPERTY_DESCRIPTION,
                                              TaskPropertyType.TaskRelationStrong,
                                              true
                                              );
@@ -57,8 +57,8 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_ReferenceAlignmentTaskGuidPropDef =
             new TaskPropertyDefinition("ReferenceAlignmentTaskGuid",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ReferenceAlignmentGuid_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ReferenceAlignmentGuid_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ReferenceAlignmentGuid_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_ReferenceAlignmentGuid_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.String,
                                               true
                                               );
@@ -69,8 +69,8 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_StartChainagePropDef =
             new TaskPropertyDefinition("StartChainage",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_StartChainage_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_StartChainage_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_StartChainage_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_StartChainage_PROPERTY_DESCRIPTION,
                                               UnitTransformationWrapper.MeasurementType.Length,
                                               true,
                                               true
@@ -78,8 +78,8 @@ namespace Cyvovo.Novapoint.Core.IO
 
         private static readonly TaskPropertyDefinition m_EndChainagePropDef =
             new TaskPropertyDefinition("EndChainage",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_EndChainage_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_EndChainage_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_EndChainage_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_EndChainage_PROPERTY_DESCRIPTION,
                                               UnitTransformationWrapper.MeasurementType.Length,
                                               true,
                                               true
@@ -92,30 +92,30 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_ReferenceAlignmentLastModifiedDatePropDef =
             new TaskPropertyDefinition("ReferenceAlignmentLastModifiedDate",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_LastModifiedDate_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_LastModifiedDate_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_LastModifiedDate_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_LastModifiedDate_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Date
                                               );
 
         private static readonly TaskPropertyDefinition m_ReferenceAlignmentLastModifiedTimePropDef =
             new TaskPropertyDefinition("ReferenceAlignmentLastModifiedTime",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_LastModifiedTime_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_LastModifiedTime_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_LastModifiedTime_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_LastModifiedTime_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Time
                                               );
 
         private static readonly TaskPropertyDefinition m_FullExtensionPropDef =
             new TaskPropertyDefinition("FullChainageLength",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_FullExtension_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_FullExtension_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_FullExtension_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_FullExtension_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean,
                                               true
                                               );
 
         private static readonly TaskPropertyDefinition m_IsNewRoadToolPropDef =
             new TaskPropertyDefinition("IsNewRoadTool",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_IsNewRoadTool_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_IsNewRoadTool_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_IsNewRoadTool_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_IsNewRoadTool_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean
                                               );
 
@@ -125,24 +125,24 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_DoBuildPropDef =
             new TaskPropertyDefinition("DoBuild",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_DoBuild_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_DoBuild_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_DoBuild_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_DoBuild_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean,
                                               false
                                               );
 
         private static readonly TaskPropertyDefinition m_IsChainageLimitedPropDef =
             new TaskPropertyDefinition("IsChainageLimited",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_IsChainageLimited_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_IsChainageLimited_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_IsChainageLimited_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_IsChainageLimited_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean,
                                               false
                                               );
 
         private static readonly TaskPropertyDefinition m_StartChainageLimitedPropDef =
             new TaskPropertyDefinition("StartChainageLimited",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_StartChainageLimited_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_StartChainageLimited_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_StartChainageLimited_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_StartChainageLimited_PROPERTY_DESCRIPTION,
                                               UnitTransformationWrapper.MeasurementType.Length,
                                               true,
                                               true
@@ -150,8 +150,8 @@ namespace Cyvovo.Novapoint.Core.IO
 
         private static readonly TaskPropertyDefinition m_EndChainageLimitedPropDef =
             new TaskPropertyDefinition("EndChainageLimited",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_EndChainageLimited_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_EndChainageLimited_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_EndChainageLimited_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_EndChainageLimited_PROPERTY_DESCRIPTION,
                                               UnitTransformationWrapper.MeasurementType.Length,
                                               true,
                                               true
@@ -159,8 +159,8 @@ namespace Cyvovo.Novapoint.Core.IO
 
         private static readonly TaskPropertyDefinition m_AcceptBuildErrorsPropDef =
             new TaskPropertyDefinition("AcceptBuildErrors",
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_AcceptBuildErrors_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.RoadDesignTool_AcceptBuildErrors_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_AcceptBuildErrors_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadDesignTool_AcceptBuildErrors_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean,
                                               false
                                               );

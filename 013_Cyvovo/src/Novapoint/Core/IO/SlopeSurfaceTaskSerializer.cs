@@ -32,43 +32,43 @@ namespace Cyvovo.Novapoint.Core.IO
         /// <summary>
         /// Tag for actual task serializer
         /// </summary>
-        [LocalizedDescription("SlopeSurfaceTaskSerializer_NAME", rm: typeof(Novapoint.Core.IO.Properties.Resources))]
+        [LocalizedDescription("SlopeSurfaceTaskSerializer_NAME", rm: typeof(Cyvovo.Novapoint.Core.IO.Properties.Resources))]
         public const string TAG = "SlopeSurfaceDesign";
 
         private static readonly TaskPropertyDefinition m_ParameterPropertyDefinition =
                new TaskPropertyDefinition("PARAMETER",
-                                                 Novapoint.Core.IO.Properties.Resources.PARAMETER_PROPERTY_CAPTION,
-                                                 Novapoint.Core.IO.Properties.Resources.PARAMETER_PROPERTY_DESCRIPTION,
+                                                 Cyvovo.Novapoint.Core.IO.Properties.Resources.PARAMETER_PROPERTY_CAPTION,
+                                                 Cyvovo.Novapoint.Core.IO.Properties.Resources.PARAMETER_PROPERTY_DESCRIPTION,
                                                  TaskPropertyType.String
                                                  );
 
         private static readonly TaskPropertyDefinition m_GenericProperties =
                       new TaskPropertyDefinition("GenericProperties",
-                                                        Novapoint.Core.IO.Properties.Resources.GENERIC_PROPERTY_CAPTION,
-                                                        Novapoint.Core.IO.Properties.Resources.GENERIC_PROPERTY_DESCRIPTION,
+                                                        Cyvovo.Novapoint.Core.IO.Properties.Resources.GENERIC_PROPERTY_CAPTION,
+                                                        Cyvovo.Novapoint.Core.IO.Properties.Resources.GENERIC_PROPERTY_DESCRIPTION,
                                                         TaskPropertyType.String
                                                         );
 
         private static readonly TaskPropertyDefinition m_Medium =
                    new TaskPropertyDefinition("MEDIUM",
-                                                     Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_CAPTION,
-                                                     Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_DESCRIPTION,
+                                                     Cyvovo.Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_CAPTION,
+                                                     Cyvovo.Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_DESCRIPTION,
                                                      TaskPropertyType.Integer,
                                                      true
                                                      );
 
         private static readonly TaskPropertyDefinition m_MediumText =
                  new TaskPropertyDefinition("MEDIUMTEXT",
-                                                   Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_CAPTION,
-                                                   Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_DESCRIPTION,
+                                                   Cyvovo.Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_CAPTION,
+                                                   Cyvovo.Novapoint.Core.IO.Properties.Resources.MEDIUM_PROPERTY_DESCRIPTION,
                                                    TaskPropertyType.String,
                                                    true
                                                    );
 
         private static readonly TaskPropertyDefinition m_Phase =
                                   new TaskPropertyDefinition("PHASE",
-                                                                    Novapoint.Core.IO.Properties.Resources.PHASE_PROPERTY_CAPTION,
-                                                                    Novapoint.Core.IO.Properties.Resources.PHASE_PROPERTY_DESCRIPTION,
+                                                                    Cyvovo.Novapoint.Core.IO.Properties.Resources.PHASE_PROPERTY_CAPTION,
+                                                                    Cyvovo.Novapoint.Core.IO.Properties.Resources.PHASE_PROPERTY_DESCRIPTION,
                                                                     TaskPropertyType.String,
                                                                     true
                                                                     );
@@ -215,8 +215,8 @@ namespace Cyvovo.Novapoint.Core.IO
             Image slopeSurfaceImage = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("NovapointSlopeSurface_svg", ConfigurationResources.NovapointSlopeSurface_svg, 16, 16);
             TaskTypeDefinition result = new TaskTypeDefinition(
                 tag: TAG,
-                name: Novapoint.Core.IO.Properties.Resources.SlopeSurfaceTaskSerializer_NAME,
-                description: Novapoint.Core.IO.Properties.Resources.SlopeSurfaceTaskSerializer_DESCRIPTION,
+                name: Cyvovo.Novapoint.Core.IO.Properties.Resources.SlopeSurfaceTaskSerializer_NAME,
+                description: Cyvovo.Novapoint.Core.IO.Properties.Resources.SlopeSurfaceTaskSerializer_DESCRIPTION,
                 standardIcon: slopeSurfaceImage,
                 standardIconSvg: ConfigurationResources.NovapointSlopeSurface_svg,
                 properties: new TaskPropertyDefinition[]

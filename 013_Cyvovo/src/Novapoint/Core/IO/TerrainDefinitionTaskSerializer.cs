@@ -21,7 +21,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// <summary>
         /// Task-tag for actual task serializer
         /// </summary>
-        [LocalizedDescription("TerrainDefinitionTaskSerializer_NAME", rm: typeof(Novapoint.Core.IO.Properties.Resources))]
+        [LocalizedDescription("TerrainDefinitionTaskSerializer_NAME", rm: typeof(Cyvovo.Novapoint.Core.IO.Properties.Resources))]
         public const string TAG = "TerrainDefinitionDesign";
 
         /// <summary>
@@ -30,21 +30,21 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_UserDefinedOrderForOverlappingInstances =
             new TaskPropertyDefinition("SURFACEPATCHSETTINGS.BUILDSETTINGS.UserDefinedOrderForOverlappingInstances",
-                                              Novapoint.Core.IO.Properties.Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.String);
 
         private static readonly TaskPropertyDefinition m_RepriotizeFeatureListPropertyDefinition =
             new TaskPropertyDefinition("EDITLIST_PROPERTY",
-                                              Novapoint.Core.IO.Properties.Resources.EditList_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.EditList_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.EditList_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.EditList_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean
                                               );
 
         private static readonly TaskPropertyDefinition m_PrioritySelectionTypeBasis =
                   new TaskPropertyDefinition("Is_Task_Selection_Basis",
-                                                    Novapoint.Core.IO.Properties.Resources.Is_Task_Selection_PROPERTY_CAPTION_BASIS,
-                                                    Novapoint.Core.IO.Properties.Resources.Is_Task_Selection_PROPERTY_DESCRIPTION,
+                                                    Cyvovo.Novapoint.Core.IO.Properties.Resources.Is_Task_Selection_PROPERTY_CAPTION_BASIS,
+                                                    Cyvovo.Novapoint.Core.IO.Properties.Resources.Is_Task_Selection_PROPERTY_DESCRIPTION,
                                                     TaskPropertyType.Boolean
                                                     );
 
@@ -54,22 +54,22 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private static readonly TaskPropertyDefinition m_HighestSurfacePropertyDefinition =
             new TaskPropertyDefinition("HIGHEST_PROPERTY",
-                                              Novapoint.Core.IO.Properties.Resources.m_CutModelsHighestSurface_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.m_CutModelsHigestSurface_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsHighestSurface_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsHigestSurface_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean
                                               );
 
         private static readonly TaskPropertyDefinition m_LowestSurfacePropertyDefinition =
             new TaskPropertyDefinition("LOWEST_PROPERTY",
-                                              Novapoint.Core.IO.Properties.Resources.m_CutModelsLowestSurface_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.m_CutModelsLowestSurface_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsLowestSurface_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsLowestSurface_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean
                                               );
 
         private static readonly TaskPropertyDefinition m_BestQualityPropertyDefinition =
             new TaskPropertyDefinition("BESTQUALITY_PROPERTY",
-                                              Novapoint.Core.IO.Properties.Resources.m_CutModelsBestQuality_PROPERTY_CAPTION,
-                                              Novapoint.Core.IO.Properties.Resources.m_CutModelsBestQuality_PROPERTY_DESCRIPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsBestQuality_PROPERTY_CAPTION,
+                                              Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsBestQuality_PROPERTY_DESCRIPTION,
                                               TaskPropertyType.Boolean
                                               );
 
@@ -195,8 +195,8 @@ namespace Cyvovo.Novapoint.Core.IO
             Image terrainDefinitionTaskImage = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("ModelingElevationFromSurface_svg", ConfigurationResources.ModelingElevationFromSurface_svg, 16, 16);
             return new TaskTypeDefinition(
                            tag: TAG,
-                           name: Novapoint.Core.IO.Properties.Resources.TerrainDefinitionTaskSerializer_NAME,
-                           description: Novapoint.Core.IO.Properties.Resources.TerrainDefinitionTaskSerializer_DESCRIPTION,
+                           name: Cyvovo.Novapoint.Core.IO.Properties.Resources.TerrainDefinitionTaskSerializer_NAME,
+                           description: Cyvovo.Novapoint.Core.IO.Properties.Resources.TerrainDefinitionTaskSerializer_DESCRIPTION,
                            standardIcon: terrainDefinitionTaskImage,
                            standardIconSvg: ConfigurationResources.ModelingElevationFromSurface_svg,
                            properties: new TaskPropertyDefinition[]

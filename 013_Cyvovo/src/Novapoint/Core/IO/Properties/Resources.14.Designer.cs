@@ -6,18 +6,6 @@ namespace Cyvovo.Novapoint.Core.IO.Properties {
     /// </summary>
     public partial class Resources {
         
-        public static string CLEANUP_METHOD_LIST_CAPTION {
-            get {
-                return ResourceManager.GetString("CLEANUP_METHOD_LIST_CAPTION", resourceCulture);
-            }
-        }
-        
-        public static string CLEANUP_METHOD_LIST_DESCRIPTION {
-            get {
-                return ResourceManager.GetString("CLEANUP_METHOD_LIST_DESCRIPTION", resourceCulture);
-            }
-        }
-        
         public static string EXTRUDE_THICKNESS_PROPERTY_DESCRIPTION {
             get {
                 return ResourceManager.GetString("EXTRUDE_THICKNESS_PROPERTY_DESCRIPTION", resourceCulture);
@@ -683,3 +671,5 @@ namespace Cyvovo.Novapoint.Core.IO.Properties {
                 return ResourceManager.GetString("FromCompound_PROPERTY_CAPTION", resourceCulture);
             }
         }
+    }
+}

@@ -82,12 +82,12 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                                      TaskPropertyType.String);
 
       m_ConnectedObjectPath =
-         new TaskPropertyDefinition("CONNECTED_FOLDER_PATH" ,Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
+         new TaskPropertyDefinition("CONNECTED_FOLDER_PATH" ,Cyvovo.Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
       // Shares the caption and description with the folder path, so only the key distinguishes
       // them.
       m_ConnectedObjectIdPath =
-         new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH", Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
+         new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH", Cyvovo.Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
       m_ConnectedRepositoryId =
         new TaskPropertyDefinition("CONNECTED_REPOSITORY_ID",

@@ -125,12 +125,12 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                                      TaskPropertyType.String);
 
       m_ConnectedObjectPath =
-         new TaskPropertyDefinition("CONNECTED_FOLDER_PATH", Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
+         new TaskPropertyDefinition("CONNECTED_FOLDER_PATH", Cyvovo.Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
       // Uses the same caption and description as the folder path, so only the key tells the two
       // apart.
       m_ConnectedObjectIdPath =
-         new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH", Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
+         new TaskPropertyDefinition("CONNECTED_FOLDER_ID_PATH", Cyvovo.Novapoint.Core.IO.Properties.Resources.ConnectedFolderPath_PROPERTY_CAPTION, Properties.Resources.ConnectedExportFolderPath_PROPERTY_DESCRIPTION, TaskPropertyType.String);
 
       m_ConnectedRepositoryId =
         new TaskPropertyDefinition("CONNECTED_REPOSITORY_ID",
