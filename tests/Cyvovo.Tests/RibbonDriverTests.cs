@@ -20,7 +20,8 @@ namespace Cyvovo.Tests
     /// <summary>
     /// The user interface driver of the main window: with the DevExpress controls the application
     /// configuration chooses, the ribbon read from the configuration is shown by the DevExpress
-    /// ribbon, with a page for each tab, a group for each chunk and an item for each button.
+    /// ribbon, with a page for each tab, a group for each chunk and an item for each button, and
+    /// the application menu as its backstage.
     /// </summary>
     public class RibbonDriverTests
     {
@@ -77,6 +78,11 @@ namespace Cyvovo.Tests
   <UI xmlns=""Cyvovo.Core.UI.Config"">
     <Ribbons>
       <Ribbon ID=""DriverRibbon"" Text=""Main"">
+        <ApplicationMenu ID=""DriverBackstage"" ExitButtonText=""Exit"">
+          <ApplicationMenuItem ID=""OpenMainMenuItem"" Text=""Open"" PopupHeading=""Open"" IsBackstageEmbedded=""true"" />
+          <ApplicationMenuItem ID=""AccountMenuItem"" Text=""Account"" PopupHeading=""Account"" IsBackstageEmbedded=""true"" />
+          <ApplicationMenuItem ID=""ExitMainMenuItem"" Text=""Exit"" PopupHeading=""Exit"" ActionID=""Cyvovo.Core.Application.ApplicationBase.ExitFromBackstage"" CloseBackstageBeforeActionMethod=""true"" />
+        </ApplicationMenu>
         <RibbonTab ID=""HomeTab"" Text=""Home"">
           <RibbonChunk ID=""FileChunk"" Text=""File"">
             <RibbonButton ID=""HelpButton"" Text=""Help"" />
@@ -123,6 +129,11 @@ namespace Cyvovo.Tests
             RibbonPageGroup group = Assert.Single(page.Groups.Cast<RibbonPageGroup>());
             Assert.Equal("File", group.Text);
             Assert.Equal("Help", Assert.Single(group.ItemLinks.Cast<DevExpress.XtraBars.BarItemLink>()).Item.Caption);
+
+            // The application menu is the backstage, with a tab for each of its items, headed as
+            // the configuration says.
+            var backstage = Assert.IsAssignableFrom<BackstageViewControl>(control.ApplicationButtonDropDownControl);
+            Assert.Equal(new[] { "Open", "Account", "Exit" }, backstage.Items.OfType<BackstageViewItemBase>().Select(i => i.Caption));
         }
     }
 }
