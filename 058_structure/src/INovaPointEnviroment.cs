@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using structure;
+using CyvoVo.Novapoint.DomainSupport.Structure;
 namespace structure
 {
    public partial class INovaPointEnviroment : IDisposable
@@ -19,6 +20,17 @@ namespace structure
                     _Instance = new INovaPointEnviroment();
                 }
                 return _Instance;
+            }
+
+            private unsafe INovaPointEnviroment()
+            {
+                m_pImpl = CyvoVo.Novapoint.DomainSupport.Structure.NativeRecord.New<CNovaPointEnviroment>();
+            }
+
+            private unsafe void mov()
+            {
+                CyvoVo.Novapoint.DomainSupport.Structure.NativeHeap.Delete(m_pImpl);
+                m_pImpl = null;
             }
 
             /// <summary>

@@ -59,4 +59,6 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CDataManager { private int m_handle; }
 
     public struct CRockSupportBoltGroup { private int m_handle; }
+
+    public struct CNovaPointEnviroment { private int m_handle; }
 }
