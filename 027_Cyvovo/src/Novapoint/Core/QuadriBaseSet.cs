@@ -135,22 +135,18 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The item at <paramref name="index"/> as the set's own item type.
+        /// The item at <paramref name="index"/> as the set's own item type. Sets of other things than model
+        /// objects (attributes, geometry parts) have none.
         /// </summary>
-        protected abstract IObjectBase GetIObjectItem(int index);
-
-        /// <summary>
-        /// Called before the native set is released, so that the derived set drops its typed pointer.
-        /// </summary>
-        protected virtual void ReleasingNative()
+        protected virtual IObjectBase GetIObjectItem(int index)
         {
+            throw new NotSupportedException();
         }
 
         protected override void Dispose(bool disposing)
         {
             if (!IsDisposed())
             {
-                ReleasingNative();
                 m_NativeSet = null;
             }
             base.Dispose(disposing);
