@@ -43,6 +43,40 @@ namespace structure
          }
       }
       /// <summary>
+      /// New paths of the files a structure is made from: its tunnel geometry, road model, terrain
+      /// model and shift log, and whether the terrain model is used.
+      /// </summary>
+      public unsafe StructurePaths(string tunnelGeometryPath, string roadModelPath, string terrainModelPath, string shiftLogPath, [MarshalAs(UnmanagedType.U1)] bool useTerrainModel)
+      {
+         this.m_Native = Module1.NewStructurePaths(tunnelGeometryPath, roadModelPath, terrainModelPath, shiftLogPath, useTerrainModel);
+      }
+      /// <summary>
+      /// Takes over a native paths object, which this wrapper then frees.
+      /// </summary>
+      public unsafe StructurePaths(CStructurePaths* native)
+      {
+         this.m_Native = native;
+      }
+      public unsafe void SetRoadModelPath(string path)
+      {
+         Module1.SetStructurePath(m_Native, "RoadModel", path);
+      }
+      public unsafe void SetTerrainModelPath(string path)
+      {
+         Module1.SetStructurePath(m_Native, "TerrainModel", path);
+      }
+      public unsafe void SetShiftLogPath(string path)
+      {
+         Module1.SetStructurePath(m_Native, "ShiftLog", path);
+      }
+      /// <summary>
+      /// The file generated from the road model, the one RoadModelFileExists looks for.
+      /// </summary>
+      public unsafe string GetRoadModelGenFilePath()
+      {
+         return Module1.RoadModelGenFilePath(m_Native);
+      }
+      /// <summary>
       /// Each path getter converts the native string on every call and caches nothing, so a value
       /// changed on the native side shows up on the next call.
       /// </summary>

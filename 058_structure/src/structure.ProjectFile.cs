@@ -40,6 +40,60 @@ namespace structure
          /// <summary>
          /// Same as CreateNew with an empty file name.
          /// </summary>
+         /// <summary>
+         /// A new, empty project file of the given name (not yet saved).
+         /// </summary>
+         public static unsafe ProjectFile CreateNew(string fileName)
+         {
+            return new ProjectFile(Module1.NewProjectFile(fileName), true);
+         }
+         /// <summary>
+         /// Reads a project file; null when it cannot be read.
+         /// </summary>
+         public static unsafe ProjectFile Load(string fileName)
+         {
+            CProjectFile* native = Module1.LoadProjectFile(fileName);
+            return native == null ? null : new ProjectFile(native, true);
+         }
+         /// <summary>
+         /// Reads the most recently used project file; null when there is none or it cannot be read.
+         /// </summary>
+         public static ProjectFile LoadMostRecentlyUsed()
+         {
+            System.Collections.Generic.List<string> files = GetRecentlyUsedPaths();
+            return files.Count == 0 ? null : Load(files[0]);
+         }
+         /// <summary>
+         /// The most recently used project files, the last used first.
+         /// </summary>
+         public static System.Collections.Generic.List<string> GetRecentlyUsedPaths()
+         {
+            return Module1.GetRecentlyUsedProjectFiles();
+         }
+         public static void SetMostRecentlyUsedPath(string fileName)
+         {
+            Module1.SetMostRecentlyUsedProjectFile(fileName);
+         }
+         [return: MarshalAs(UnmanagedType.U1)]
+         public unsafe bool SaveAs(string fileName)
+         {
+            return Module1.SaveProjectFileAs(m_Native, fileName);
+         }
+         public unsafe void ReplaceStructurePathsAtIndex(int index, StructurePaths paths)
+         {
+            if (index >= (int)Module1.lee(m_Native))
+            {
+               throw new IndexOutOfRangeException();
+            }
+            Module1.ReplaceStructurePaths(m_Native, index, paths.GetNative());
+         }
+         /// <summary>
+         /// The given paths become the first (most recently used) ones.
+         /// </summary>
+         public unsafe void SetMostRecentlyUsedStructurePaths(StructurePaths paths)
+         {
+            Module1.SetMostRecentlyUsedStructurePaths(m_Native, paths.GetNative());
+         }
          public static ProjectFile CreateNew()
          {
             ProjectFile projectFile = ProjectFile.CreateNew("");

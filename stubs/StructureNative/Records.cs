@@ -61,4 +61,8 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CRockSupportBoltGroup { private int m_handle; }
 
     public struct CNovaPointEnviroment { private int m_handle; }
+
+    public struct CStructurePaths { private int m_handle; }
+
+    public struct CProjectFile { private int m_handle; }
 }
