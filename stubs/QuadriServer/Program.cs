@@ -1,0 +1,51 @@
+// Stand-in for the model server program. It runs the model server stand-in (QuadriServer) on this machine
+// at the port and web application a model's servers XML file names, until Enter is pressed.
+//   QuadriServer.exe <name.Server.xml> [schema=model name ...] [schema/project name ...]
+// Each "schema=model name" adds a model schema, each "schema/project name" a project of that schema.
+using System;
+using System.Globalization;
+using System.Xml;
+
+namespace QuadriServer
+{
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            if (args.Length == 0)
+            {
+                Console.Error.WriteLine("QuadriServer.exe <name.Server.xml> [schema=model name ...] [schema/project name ...]");
+                return 1;
+            }
+
+            var document = new XmlDocument();
+            document.Load(args[0]);
+            XmlNode server = document.SelectSingleNode("/Servers/Server") ?? document.SelectSingleNode("/Server");
+            int port = int.Parse(server.SelectSingleNode("Port").InnerText, CultureInfo.InvariantCulture);
+            XmlNode webApplication = server.SelectSingleNode("QMMName");
+
+            using (var quadriServer = new QuadriBIMClientAPI.Server.QuadriServer(port, webApplication == null ? "" : webApplication.InnerText))
+            {
+                for (int i = 1; i < args.Length; i++)
+                {
+                    int schemaEnd = args[i].IndexOf('=');
+                    if (schemaEnd > 0)
+                    {
+                        quadriServer.AddSchema(args[i].Substring(0, schemaEnd), args[i].Substring(schemaEnd + 1));
+                        continue;
+                    }
+                    int projectStart = args[i].IndexOf('/');
+                    if (projectStart > 0)
+                    {
+                        quadriServer.AddProject(args[i].Substring(0, projectStart), args[i].Substring(projectStart + 1));
+                    }
+                }
+
+                quadriServer.Start();
+                Console.WriteLine("Model server at {0}; Enter stops it.", quadriServer.Address);
+                Console.ReadLine();
+            }
+            return 0;
+        }
+    }
+}
