@@ -4,7 +4,7 @@ using Cyvovo.Core.Graph;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.IO.ConversionFileDomain;
-using Cyvovo.Novapoint.Core.Tools.FeatureQueryTool;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.TaskManagement;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Extensions.Design.Tools;

@@ -5,7 +5,7 @@ using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Progress;
 using Cyvovo.Beldalio.Core.Modeler;
-using Cyvovo.Novapoint.Core.Tools.FeatureQueryTool;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.TaskManagement;
 using Cyvovo.Core.Utils;
 using System.Reflection;

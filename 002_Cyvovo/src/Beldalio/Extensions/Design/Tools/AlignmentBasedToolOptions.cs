@@ -3,7 +3,7 @@ using Cyvovo.Core.ReportSystem;
 using Cyvovo.Core;
 using Cyvovo.Beldalio;
 using Cyvovo.Core.Utils;
-using Cyvovo.Novapoint.Core.Tools.FeatureQueryTool;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Core.UI.UserControls;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 
