@@ -7,6 +7,7 @@ using static Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Utils;
 using Cyvovo.Novapoint.Core.QuadriModel;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO {
     /// <summary>
@@ -45,7 +46,7 @@ namespace Cyvovo.Novapoint.Core.IO {
             "AlignmentTaskId",
             VOLUMESEGMANTATIONALIFNMENTTASKID_PROPERTY_CAPTION,
             VOLUMESEGMANTATIONALIFNMENTTASKID_PROPERTY_DESCRIPTION,
-            TaskPropertyType.TaskRelation,
+            TaskPropertyType.TaskRelationStrongSingle,
             true);
 
         private static readonly TaskPropertyDefinition m_StartChainagePropDef = new TaskPropertyDefinition(
@@ -73,7 +74,7 @@ namespace Cyvovo.Novapoint.Core.IO {
             "UserDefinedSegmentationFile",
             USERDEFINED_SEGMANTATION_PROPERTY_CAPTION,
             USERDEFINED_SEGMANTATION_PROPERTY_DESCRIPTION,
-            TaskPropertyType.AttachmentFile,
+            TaskPropertyType.Attachment,
             true);
 
         /// <summary>
@@ -83,13 +84,13 @@ namespace Cyvovo.Novapoint.Core.IO {
             "FeatureSelection",
             VOLUMEFEATUREQUERY_PROPERTY_CAPTION,
             VOLUMEFEATUREQUERY_PROPERTY_DESCRIPTION,
-            TaskPropertyType.Selection);
+            TaskPropertyType.NormalInputQuery);
 
         private static readonly TaskPropertyDefinition m_DefinitionFilePropDef = new TaskPropertyDefinition(
             "DefinitionFile",
             VOLUMEDEFINITIONFILE_PROPERTY_CAPTION,
             VOLUMEDEFINITIONFILE_PROPERTY_DESCRIPTION,
-            TaskPropertyType.AttachmentFile,
+            TaskPropertyType.Attachment,
             true);
 
         private static readonly TaskPropertyDefinition m_DefinitionGroupPropDef = new TaskPropertyDefinition(
@@ -121,7 +122,7 @@ namespace Cyvovo.Novapoint.Core.IO {
             "CreateVolumeGeometry",
             VOLUMECREATEGEOMETRY_PROPERTY_CAPTION,
             VOLUMECREATEGEOMETRY_PROPERTY_DESCRIPTION,
-            TaskPropertyType.HiddenBoolean,
+            TaskPropertyType.Boolean,
             true);
 
         public VolumeTaskSerializer()
