@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.Windows.Forms;
 
 namespace Cyvovo.Core.UI
@@ -10,6 +11,47 @@ namespace Cyvovo.Core.UI
     /// </summary>
     public class OptionsPanel : UserControl
     {
+        private readonly ApplicationSettingsBase m_Settings;
+
+        public OptionsPanel()
+        {
+        }
+
+        /// <summary>
+        /// A page that shows and changes the given settings; they are saved when the page applies
+        /// its values.
+        /// </summary>
+        public OptionsPanel(ApplicationSettingsBase settings)
+        {
+            m_Settings = settings;
+        }
+
+        /// <summary>
+        /// The category the page is listed under in the options dialog.
+        /// </summary>
+        public string MenuText { get; set; }
+
+        /// <summary>
+        /// The title shown above the page.
+        /// </summary>
+        public string HeaderText { get; set; }
+
+        /// <summary>
+        /// Whether the page opens in a window of its own from a link in its category, rather than in
+        /// the category itself.
+        /// </summary>
+        public bool PopUpCandidate { get; set; }
+
+        /// <summary>
+        /// The text of the link that opens a pop-up page.
+        /// </summary>
+        public string ProxyDescription { get; set; }
+
+        /// <summary>
+        /// Whether the page's controls changed options of their own (outside the settings).
+        /// </summary>
+        public bool OptionsUpdated { get; set; }
+
         /// <summary>
         /// Shows the current settings on the page.
         /// </summary>
@@ -39,6 +81,7 @@ namespace Cyvovo.Core.UI
         /// </summary>
         protected virtual bool Save()
         {
+            m_Settings?.Save();
             return true;
         }
     }

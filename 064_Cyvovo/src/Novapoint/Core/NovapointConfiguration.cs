@@ -265,8 +265,12 @@ namespace Cyvovo.Novapoint.Core
 
         #region Application settings (the program's .config)
 
-        /// <summary>Empties the model database when a model is loaded (appSetting PurgeQuadriDatabaseOnLoad).</summary>
-        public static bool PurgeQuadriDatabaseOnLoad => GetAppSetting("PurgeQuadriDatabaseOnLoad", false);
+        /// <summary>Empties the model database when a model is loaded (a user setting, chosen in the options).</summary>
+        public static bool PurgeQuadriDatabaseOnLoad
+        {
+            get { return Settings.Default.PurgeQuadriDatabaseOnLoad; }
+            set { Settings.Default.PurgeQuadriDatabaseOnLoad = value; }
+        }
 
         /// <summary>Checks heights when a transaction is shared (appSetting TransactionCheckHeights).</summary>
         public static bool TransactionCheckHeights => GetAppSetting("TransactionCheckHeights", false);

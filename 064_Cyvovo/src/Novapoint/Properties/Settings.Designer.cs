@@ -6537,5 +6537,17 @@ namespace Cyvovo.Novapoint.Properties {
                 this["UploadedToServer_PlanWindow_ZoomChanges"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool PurgeQuadriDatabaseOnLoad {
+            get {
+                return ((bool)(this["PurgeQuadriDatabaseOnLoad"]));
+            }
+            set {
+                this["PurgeQuadriDatabaseOnLoad"] = value;
+            }
+        }
     }
 }
