@@ -24,7 +24,7 @@ namespace Cyvovo.Novapoint.Core.UI
         {
             var panels = new List<OptionsPanel>();
             var panelTypes = typeof(ApplicationOptionsManager).Assembly.GetTypes()
-                .Where(t => typeof(OptionsPanel).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+                .Where(t => typeof(OptionsPanel).IsAssignableFrom(t) && t != typeof(OptionsPanel) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
                 .OrderBy(t => t.FullName);
             foreach (var type in panelTypes)
             {
