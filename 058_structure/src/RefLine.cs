@@ -99,6 +99,19 @@ namespace structure
 			return NativeMethods.CBaseRefLine_IsBlastDirectionInverted(m_native);
 		}
 
+		/// <summary>
+		/// The terrain model file chosen for a road project ("" when none has been).
+		/// </summary>
+		public static string GetTerrainFilePath(string roadProjectFile)
+		{
+			return NativeMethods.CBaseRefLine_GetTerrainFilePath(roadProjectFile);
+		}
+
+		public static void SetTerrainFilePath(string terrainFile, string roadProjectFile)
+		{
+			NativeMethods.CBaseRefLine_SetTerrainFilePath(terrainFile, roadProjectFile);
+		}
+
 		#region Rock support
 
 		public unsafe List<BaseShotCrete> GetShotCretes()

@@ -3,6 +3,7 @@
 // the copies are freed when the line removes them.
 using System;
 using System.Collections.Generic;
+using Microsoft.Win32;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
@@ -63,6 +64,24 @@ namespace structure
             List<IntPtr> faces = NativeRecord.Has(line, "Faces") ? NativeRecord.Get<List<IntPtr>>(line, "Faces") : null;
             return faces != null && faces.Count > 0 && CFace_GetBlastDirection((CFace*)faces[0]) == (int)BlastDirection.DESCENDING;
         }
+
+        /// <summary>
+        /// The terrain model file chosen for a road project, kept in the current user's registry;
+        /// "" when none has been chosen.
+        /// </summary>
+        public static string CBaseRefLine_GetTerrainFilePath(string roadProjectFile)
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(TerrainFilesKey))
+                return (key == null || string.IsNullOrEmpty(roadProjectFile) ? null : key.GetValue(roadProjectFile) as string) ?? "";
+        }
+
+        public static void CBaseRefLine_SetTerrainFilePath(string terrainFile, string roadProjectFile)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TerrainFilesKey))
+                key.SetValue(roadProjectFile, terrainFile ?? "");
+        }
+
+        private const string TerrainFilesKey = @"Software\Brimeto\Novapoint\0.0\Tunnel\TerrainFiles";
 
         /// <summary>
         /// The elements of one kind (e.g. "CBaseWireMesh"), in the order they were added.
