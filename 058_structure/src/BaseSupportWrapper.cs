@@ -137,6 +137,14 @@ namespace structure
 			return CalculateInverseSectorBoundary(GetLeftSectorBoundary());
 		}
 
+		/// <summary>
+		/// Whether the element is selected on the plan drawing.
+		/// </summary>
+		public virtual unsafe bool IsSelected()
+		{
+			return GetBasePlanDrawingElement()->IsSelected();
+		}
+
 		public virtual unsafe bool HasDateTime()
 		{
 			return GetBasePlanDrawingElement()->HasDateTime();

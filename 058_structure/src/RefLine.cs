@@ -269,6 +269,24 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Every rock support element on the line (bolt groups, shotcrete, sprayed ribs, steel
+		/// straps, wire mesh, cast lining, injection); with bSelected only those selected on the
+		/// plan drawing.
+		/// </summary>
+		public List<BaseSupportWrapper> GetAllRockSupport(bool bSelected)
+		{
+			List<BaseSupportWrapper> all = new List<BaseSupportWrapper>();
+			all.AddRange(GetRockSupportBoltGroups(group => true));
+			all.AddRange(GetShotCretes());
+			all.AddRange(GetSprayedRibs());
+			all.AddRange(GetSteelStraps());
+			all.AddRange(GetWireMeshes());
+			all.AddRange(GetCastedConcreteLinings());
+			all.AddRange(GetInjections());
+			return bSelected ? all.FindAll(element => element.IsSelected()) : all;
+		}
+
+		/// <summary>
 		/// Takes off the line every rock support element that carries the given task feature id.
 		/// </summary>
 		public unsafe void RemoveRockSupportElementByFeatureID(string featureId)

@@ -50,6 +50,42 @@ namespace structure
 			return line == null ? null : new RefLine(line, false);
 		}
 
+		public unsafe void SetName(string name)
+		{
+			NativeMethods.CStructure_SetName(m_native, name);
+		}
+
+		public unsafe string GetName()
+		{
+			return NativeMethods.CStructure_GetName(m_native);
+		}
+
+		/// <summary>
+		/// Writes the structure to a tunnel geometry file; with no file name, to the one it was
+		/// read from.
+		/// </summary>
+		public unsafe bool WriteXML(string fileName)
+		{
+			return NativeMethods.CStructure_WriteXML(m_native, fileName);
+		}
+
+		/// <summary>
+		/// Reads the structure from its tunnel geometry file, laid out on the given road model.
+		/// Elements outside their reference line's chainage range are reported in chainageReport
+		/// (as "name: from - to").
+		/// </summary>
+		public unsafe bool LoadStructure(string geometryFile, string roadModelFile, System.Collections.ArrayList chainageReport)
+		{
+			if (!NativeMethods.CStructure_ReadXML(m_native, geometryFile, roadModelFile))
+				return false;
+			RefLine line = GetRefLinePtr(1);
+			if (line != null && line.GetToChainage() > line.GetFromChainage())
+				foreach (BaseSupportWrapper element in line.GetAllRockSupport(false))
+					if (element.GetFromChainage() < line.GetFromChainage() || element.GetToChainage() > line.GetToChainage())
+						chainageReport.Add(element.GetType().Name + ": " + element.GetFromChainage() + " - " + element.GetToChainage());
+			return true;
+		}
+
 		private unsafe void WDispose(bool disposing)
 		{
 			if (!m_disposed && m_native != null && m_bdeleteUnmanaged)

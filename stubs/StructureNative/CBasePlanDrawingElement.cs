@@ -63,6 +63,11 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
             return code <= 0 || code > count ? code : count + 1 - code;
         }
 
+        /// <summary>
+        /// Whether the element is selected on the plan drawing.
+        /// </summary>
+        public bool IsSelected() => NativeRecord.Get<bool>(Self, "Selected");
+
         public bool HasDateTime() => NativeRecord.Has(Self, "DateTime");
 
         public DateTime GetDateTime() => NativeRecord.Get<DateTime>(Self, "DateTime");

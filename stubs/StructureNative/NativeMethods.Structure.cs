@@ -2,6 +2,7 @@
 // manager (the triangulated scanner data files the structure refers to).
 using System;
 using System.Collections.Generic;
+using System.Xml.Linq;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
@@ -18,6 +19,53 @@ namespace structure
             foreach (IntPtr line in Module1.RefLines(structure).Values)
                 CBaseRefLine_Delete((CBaseRefLine*)line);
             NativeHeap.Delete(structure);
+        }
+
+        public static void CStructure_SetName(CStructure* structure, string name) => NativeRecord.Set(structure, "Name", name ?? "");
+
+        public static string CStructure_GetName(CStructure* structure) => NativeRecord.Get<string>(structure, "Name") ?? "";
+
+        /// <summary>
+        /// Writes the structure (with its reference lines and their elements) to a tunnel geometry
+        /// file; without a file name, to the file it was read from. False when it cannot be written.
+        /// </summary>
+        public static bool CStructure_WriteXML(CStructure* structure, string fileName)
+        {
+            if (string.IsNullOrEmpty(fileName))
+                fileName = NativeRecord.Get<string>(structure, "GeometryFile");
+            if (string.IsNullOrEmpty(fileName))
+                return false;
+            try
+            {
+                new XElement("TunnelStructure", NativeXml.Write(structure)).Save(fileName);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            NativeRecord.Set(structure, "GeometryFile", fileName);
+            return true;
+        }
+
+        /// <summary>
+        /// Reads a tunnel geometry file into the structure and keeps the road model it is laid out
+        /// on. False when the file cannot be read.
+        /// </summary>
+        public static bool CStructure_ReadXML(CStructure* structure, string fileName, string roadModelFile)
+        {
+            XElement root;
+            try
+            {
+                root = XElement.Load(fileName);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            NativeXml.Read(root.Element("Record"), structure);
+            NativeRecord.Set(structure, "GeometryFile", fileName);
+            NativeRecord.Set(structure, "RoadModelFile", roadModelFile ?? "");
+            return true;
         }
 
         public static CDataManager* CStructure_GetDataManager(CStructure* structure) => NativeRecord.Part<CDataManager>(structure, "DataManager");

@@ -20,6 +20,15 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
         private Dictionary<string, object> m_saved;
 
         /// <summary>
+        /// The object's values, own parts and number cells (as NativeXml writes them).
+        /// </summary>
+        public IEnumerable<KeyValuePair<string, object>> Values => m_values;
+
+        public IEnumerable<KeyValuePair<string, IntPtr>> Parts => m_parts;
+
+        public IEnumerable<KeyValuePair<string, IntPtr>> Cells => m_cells;
+
+        /// <summary>
         /// A new native object of type T with no values set; freed with NativeHeap.Delete.
         /// </summary>
         public static T* New<T>() where T : unmanaged

@@ -12,7 +12,7 @@ namespace Cyvovo.Tests
     /// Rock support and geology records in the property grid: codes shown by name from their code
     /// list, compulsory fields without the empty choice, mirrored sector boundaries; a grid row
     /// stored as a model element and read back; a grid checked against its reference line, saved on
-    /// it and read back.
+    /// it and read back; rock support written with the tunnel geometry file and read in again.
     /// </summary>
     public class PriveLiaRockSupportTests
     {
@@ -106,6 +106,33 @@ namespace Cyvovo.Tests
             read.ReadEntries(line);
             Assert.Equal(new[] { 1100.0, 1490.0 }, read.GetGridEntries.Cast<WireMeshEntry>().Select(e => e.FromChainage));
             Assert.Equal(12, ((WireMeshEntry)read.GetGridEntries[1]).Area);
+        }
+
+        [Fact]
+        public void RockSupportIsWrittenWithTheTunnelAndReadInAgain()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "tunnel-" + Guid.NewGuid().ToString("N") + ".xml");
+            var tunnel = new structure.Structure();
+            var line = new structure.RefLine(1);
+            line.SetFromChainage(1000);
+            line.SetToChainage(1500);
+            tunnel.AddRefLine(line, 1);
+            GridDataSource meshes = WireMeshGrid();
+            meshes.GetGridEntries.Add(new WireMeshEntry { FromChainage = 1200, ToChainage = 1212.5, Area = 30, ProcessCode = "32.1", Comment = "over the niche" });
+            meshes.SaveEntries(tunnel.GetRefLinePtr(1));
+            Assert.True(tunnel.WriteXML(file));
+
+            var again = new structure.Structure();
+            var outside = new System.Collections.ArrayList();
+            Assert.True(again.LoadStructure(file, "", outside));
+            Assert.Empty(outside);
+            GridDataSource read = WireMeshGrid();
+            read.ReadEntries(again.GetRefLinePtr(1));
+            var mesh = (WireMeshEntry)Assert.Single(read.GetGridEntries);
+            Assert.Equal((1200.0, 1212.5, 30.0), (mesh.FromChainage, mesh.ToChainage, mesh.Area));
+            Assert.Equal(("32.1", "over the niche"), (mesh.ProcessCode, mesh.Comment));
+            Assert.False(new structure.Structure().LoadStructure(file + ".missing", "", outside));
+            System.IO.File.Delete(file);
         }
 
         /// <summary>
