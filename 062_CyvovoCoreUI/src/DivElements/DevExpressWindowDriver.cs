@@ -21,6 +21,7 @@ namespace Cyvovo.Core.UI.DivElements
     {
         private readonly Dictionary<UiViewBase, DockPanel> m_Views = new Dictionary<UiViewBase, DockPanel>();
         private readonly Dictionary<UiWindowBase, TabPage> m_Windows = new Dictionary<UiWindowBase, TabPage>();
+        private readonly HashSet<UiViewBase> m_OpenViews = new HashSet<UiViewBase>();
         private DockManager m_Manager;
         private TabControl m_Documents;
 
@@ -64,6 +65,7 @@ namespace Cyvovo.Core.UI.DivElements
             if (m_Views.TryGetValue(view, out panel))
             {
                 m_Views.Remove(view);
+                m_OpenViews.Remove(view);
                 m_Manager.RemovePanel(panel);
             }
             base.OnViewRemoved(view);
@@ -78,7 +80,7 @@ namespace Cyvovo.Core.UI.DivElements
                 panel.Text = view.Text;
                 if ((e.ChangeType & ActionChangeType.Visible) != 0)
                 {
-                    panel.Visible = view.Visible;
+                    ShowPanel(view, view.Visible);
                 }
             }
         }
@@ -96,7 +98,24 @@ namespace Cyvovo.Core.UI.DivElements
             panel.Enter += (sender, e) => UiManager.WindowManager.ActivateView(view);
             m_Views.Add(view, panel);
             view.Visible = true;
-            panel.Visible = view.OnScreen;
+            ShowPanel(view, view.OnScreen);
+        }
+
+        /// <summary>
+        /// Shows or hides the panel of the view (the panel's own Visible also says false while the
+        /// main window is not shown, so whether the view is open is kept apart).
+        /// </summary>
+        private void ShowPanel(UiViewBase view, bool open)
+        {
+            m_Views[view].Visible = open;
+            if (open)
+            {
+                m_OpenViews.Add(view);
+            }
+            else
+            {
+                m_OpenViews.Remove(view);
+            }
         }
 
         #endregion
@@ -196,9 +215,9 @@ namespace Cyvovo.Core.UI.DivElements
 
         public override bool FindOpenStatus(UiFormBase form)
         {
-            if (form is UiViewBase view && m_Views.TryGetValue(view, out DockPanel panel))
+            if (form is UiViewBase view)
             {
-                return panel.Visible;
+                return m_OpenViews.Contains(view);
             }
             return form is UiWindowBase window && m_Windows.ContainsKey(window);
         }
@@ -229,7 +248,7 @@ namespace Cyvovo.Core.UI.DivElements
                             panel.FloatSize = container.Size;
                         }
                         panel.Dock = ToDockingStyle(container.DockStyle);
-                        panel.Visible = true;
+                        ShowPanel(view, true);
                     }
                 }
             }
@@ -246,7 +265,7 @@ namespace Cyvovo.Core.UI.DivElements
         public override List<UiViewContainer> GetCurrentViewLayout()
         {
             var containers = new List<UiViewContainer>();
-            foreach (IGrouping<UiDockStyle, KeyValuePair<UiViewBase, DockPanel>> side in m_Views.Where(p => p.Value.Visible).GroupBy(p => ToDockStyle(p.Value.Dock)))
+            foreach (IGrouping<UiDockStyle, KeyValuePair<UiViewBase, DockPanel>> side in m_Views.Where(p => m_OpenViews.Contains(p.Key)).GroupBy(p => ToDockStyle(p.Value.Dock)))
             {
                 var container = new UiViewContainer { DockStyle = side.Key };
                 var views = new UiViewLayout();
@@ -310,9 +329,9 @@ namespace Cyvovo.Core.UI.DivElements
 
         public override void ClearCurrentViewLayout()
         {
-            foreach (DockPanel panel in m_Views.Values)
+            foreach (UiViewBase view in m_Views.Keys.ToList())
             {
-                panel.Visible = false;
+                ShowPanel(view, false);
             }
         }
 

@@ -21,9 +21,10 @@ namespace Cyvovo.Tests
     /// The user interface driver of the main window: with the DevExpress controls the application
     /// configuration chooses, the ribbon read from the configuration is shown by the DevExpress
     /// ribbon, with a page for each tab, a group for each chunk and an item for each button, and
-    /// the application menu as its backstage.
+    /// the application menu as its backstage; a window is a tab of the client area, a view a dock
+    /// panel.
     /// </summary>
-    public class RibbonDriverTests
+    public class UserInterfaceDriverTests
     {
         private class DriverApplication : ApplicationBase
         {
@@ -94,7 +95,7 @@ namespace Cyvovo.Tests
 </Application>";
 
         [Fact]
-        public void RibbonOfTheConfigurationIsShownByTheDevExpressRibbon()
+        public void ConfiguredRibbonAndTheWindowsAndViewsAreShownWithDevExpress()
         {
             Assert.True(DevExpressMigrationSwitch.isDevExpressRibbonAndWindows());
             // The program sets up its access manager (sign-in) before the main window is built.
@@ -129,6 +130,17 @@ namespace Cyvovo.Tests
             RibbonPageGroup group = Assert.Single(page.Groups.Cast<RibbonPageGroup>());
             Assert.Equal("File", group.Text);
             Assert.Equal("Help", Assert.Single(group.ItemLinks.Cast<DevExpress.XtraBars.BarItemLink>()).Item.Caption);
+
+            // A window opens as a tab of the client area, a view in a dock panel.
+            var window = new Cyvovo.Core.UI.Forms.UiWindowBase { Text = "Plan" };
+            application.UI.WindowManager.Windows.Add(window);
+            var view = new Cyvovo.Core.UI.Forms.UiViewBase { Text = "Properties", OnScreen = true };
+            application.UI.WindowManager.Views.Add(view);
+            Assert.Equal(1, driver.WindowDriver.WindowsCount);
+            Assert.Equal(1, driver.WindowDriver.ViewsCount);
+            Assert.True(driver.WindowDriver.FindOpenStatus(view));
+            var tabs = application.MainForm.Controls.OfType<ApplicationClientArea>().Single().Controls.OfType<TabControl>().Single();
+            Assert.Equal("Plan", Assert.Single(tabs.TabPages.Cast<TabPage>()).Text);
 
             // The application menu is the backstage, with a tab for each of its items, headed as
             // the configuration says.
