@@ -35,7 +35,7 @@ namespace Cyvovo.Beldalio.Service.Quadri
                     // Failed is the default code. Each early return below replaces it with the
                     // specific reason.
                     response.ErrorCode = CommonCommandReturnParameters.Failed;
-                    var binder = Cyvovo.Beldalio.Beldalio.CurrentBinder;
+                    var binder = Cyvovo.Novapoint.Novapoint.CurrentBinder;
                     if (null == binder)
                     {
                         response.ErrorCode = QuadriCommandReturnParameters.BinderNotFound;

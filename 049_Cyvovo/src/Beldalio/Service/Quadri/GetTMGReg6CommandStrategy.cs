@@ -41,7 +41,7 @@ namespace Cyvovo.Beldalio.Service.Quadri
                         string taskGuidString = taskuid.Substring(0, index).TrimEnd(' ');
                         m_log.Debug("Executing GetTMGReg6Command for " + taskGuidString + " key " + taskuid);
                         response.ErrorCode = CommonCommandReturnParameters.Failed;
-                        var binder = Cyvovo.Beldalio.Beldalio.CurrentBinder;
+                        var binder = Cyvovo.Novapoint.Novapoint.CurrentBinder;
                         // A missing binder leaves the code at Failed, since nothing below this
                         // point runs.
                         if (null != binder)

@@ -39,7 +39,7 @@ namespace Cyvovo.Beldalio.Service.Quadri
                 res.AttachmentFile = "";
                 // Set it to connection failed at this stage -1200 error code
                 res.ErrorCode = Cyvovo.Beldalio.Service.Commands.Errors.QuadriCommandReturnParameters.WebConnectionFailed;
-                var binder = Cyvovo.Beldalio.Beldalio.CurrentBinder;
+                var binder = Cyvovo.Novapoint.Novapoint.CurrentBinder;
                 if (binder != null) 
                 {
                     var quadriModel = binder.ActiveModel;

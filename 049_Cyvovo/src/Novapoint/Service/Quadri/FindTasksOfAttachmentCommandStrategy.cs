@@ -33,7 +33,7 @@ namespace Cyvovo.Novapoint.Service.Quadri
             // Preset so every early return below (no binder, no active model, empty path) reports
             // not found; only a completed search sets 0.
             res.ErrorCode = -2; //Task not found;
-            var binder = Novapoint.Novapoint.CurrentBinder;
+            var binder = Cyvovo.Novapoint.Novapoint.CurrentBinder;
             if (null == binder)
             {
                 return;

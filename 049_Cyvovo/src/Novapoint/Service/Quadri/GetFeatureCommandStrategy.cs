@@ -66,13 +66,13 @@ namespace Cyvovo.Novapoint.Service.Quadri
         /// </summary>
         protected void GetFeatureIds(GetFeatureCommand command, GetFeatureCommandResult result, bool includeEDSTask)
         {
-            Novapoint.Novapoint novapoint = Novapoint.Novapoint.Instance;
+            Cyvovo.Novapoint.Novapoint novapoint = Cyvovo.Novapoint.Novapoint.Instance;
             if (null == novapoint)
             {
                 result.ErrorCode = -2;
                 return;
             }
-            Binder binder = Novapoint.Novapoint.CurrentBinder;
+            Binder binder = Cyvovo.Novapoint.Novapoint.CurrentBinder;
             if (null == binder)
             {
                 result.ErrorCode = -3;

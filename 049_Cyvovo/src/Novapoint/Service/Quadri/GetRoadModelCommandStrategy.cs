@@ -37,7 +37,7 @@ namespace Cyvovo.Novapoint.Service.Quadri
                 // or GEN property all report SelectionNotPresent.
                 commandResult.ErrorCode = (int)GetRoadModelCommandResult.ErrorCodes.SelectionNotPresent;
 
-                Binder binder = Novapoint.Novapoint.CurrentBinder;
+                Binder binder = Cyvovo.Novapoint.Novapoint.CurrentBinder;
 
                 if (null != binder)
                 {

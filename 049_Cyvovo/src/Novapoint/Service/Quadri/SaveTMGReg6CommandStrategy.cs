@@ -49,7 +49,7 @@ namespace Cyvovo.Novapoint.Service.Quadri
                         // no active model.
                         result.ErrorCode = -1;
 
-                        Binder binder = Novapoint.Novapoint.CurrentBinder;
+                        Binder binder = Cyvovo.Novapoint.Novapoint.CurrentBinder;
                         if (null != binder) {
                             QuadriModel model = binder.ActiveModel;
                             if (null == model) {

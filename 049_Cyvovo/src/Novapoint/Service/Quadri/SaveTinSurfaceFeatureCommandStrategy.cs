@@ -33,7 +33,7 @@ namespace Cyvovo.Novapoint.Service.Quadri
 
 		protected static QuadriModel GetActiveModel()
 		{
-			Binder binder = Novapoint.Novapoint.CurrentBinder;
+			Binder binder = Cyvovo.Novapoint.Novapoint.CurrentBinder;
 
 			if (null == binder) {
 				return null;
@@ -144,7 +144,7 @@ namespace Cyvovo.Novapoint.Service.Quadri
 
 					// The value is discarded, so only the access matters, and it must come before
 					// the external update begins.
-					_ = Novapoint.Novapoint.Instance;
+					_ = Cyvovo.Novapoint.Novapoint.Instance;
 
 					// Paired with EndExternalUpdate, which runs only while ms_model is set, and
 					// ms_model is set in this same branch.
@@ -190,7 +190,7 @@ namespace Cyvovo.Novapoint.Service.Quadri
 					GC.KeepAlive(resultingFeatures);
 				}
 
-				_ = Novapoint.Novapoint.Instance;
+				_ = Cyvovo.Novapoint.Novapoint.Instance;
 
 				ApplicationBase.DataManager.EndExternalUpdate();
 
