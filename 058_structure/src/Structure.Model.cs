@@ -86,6 +86,75 @@ namespace structure
 			return true;
 		}
 
+		#region Tasks of the active model
+
+		/// <summary>
+		/// 0 when the task is in the active model, -6 when no model is active, another negative
+		/// value when the task is not in it.
+		/// </summary>
+		public static int IsTaskInActiveModel(string taskGuid)
+		{
+			return Module1.IsTaskInActiveModel(taskGuid);
+		}
+
+		/// <summary>
+		/// Locks the task (and what it depends on) for this program. Returns the locks taken; a
+		/// list starting with "¤" when locking failed, then one "code¤task name" a failure.
+		/// </summary>
+		public static System.Collections.ArrayList LockAppropriateTasks(string taskGuid)
+		{
+			return Module1.LockTask(taskGuid);
+		}
+
+		/// <summary>
+		/// Releases locks taken by LockAppropriateTasks; returns those that could not be released.
+		/// </summary>
+		public static System.Collections.ArrayList UnLockAppropriateTasks(System.Collections.ArrayList locks)
+		{
+			return Module1.UnlockTasks(locks);
+		}
+
+		/// <summary>
+		/// The name of the task when it needs a newer version of the program than the given one;
+		/// "" when it does not.
+		/// </summary>
+		public static string IsVersionUpgradeRequired(string taskGuid, int major, int minor)
+		{
+			return Module1.VersionUpgradeRequiredFor(taskGuid, major, minor);
+		}
+
+		public static string GetTaskName(string taskGuid)
+		{
+			return Module1.GetTaskName(taskGuid);
+		}
+
+		/// <summary>
+		/// The task's kind, as the ApplicationModes number it is worked on in.
+		/// </summary>
+		public static int GetTaskCategory(string taskGuid)
+		{
+			return Module1.GetTaskCategory(taskGuid);
+		}
+
+		/// <summary>
+		/// The active model's folder, ending in a separator ("" when no model is active).
+		/// </summary>
+		public static string GetCurrentModelPath()
+		{
+			return Module1.GetCurrentModelPath();
+		}
+
+		/// <summary>
+		/// Empties the temporary folder of task imports. 0 when it could not, with the folder in
+		/// errorFiles.
+		/// </summary>
+		public static int PurgeTempDirectoryForTunnelDCM(out string errorFiles)
+		{
+			return Module1.PurgeTempDirectory(out errorFiles);
+		}
+
+		#endregion
+
 		private unsafe void WDispose(bool disposing)
 		{
 			if (!m_disposed && m_native != null && m_bdeleteUnmanaged)

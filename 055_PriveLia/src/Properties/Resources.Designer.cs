@@ -2119,5 +2119,23 @@ namespace PriveLia.Properties {
                 return ResourceManager.GetString("strUnableToStartRedesignApplyChangesFirst", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The task is not in the active model.
+        /// </summary>
+        internal static string strErrLockingFailedTaskMissing {
+            get {
+                return ResourceManager.GetString("strErrLockingFailedTaskMissing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The task is locked by another user.
+        /// </summary>
+        internal static string strErrLockingFailedLockedByOther {
+            get {
+                return ResourceManager.GetString("strErrLockingFailedLockedByOther", resourceCulture);
+            }
+        }
     }
 }
