@@ -4,7 +4,6 @@ using log4net;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
-using Cyvovo.Novapoint.Service.Exceptions;
 using Cyvovo.Novapoint.Service.SMOL;
 
 namespace Cyvovo.Novapoint.Service.Quadri
