@@ -27,27 +27,3 @@ namespace Cyvovo.Novapoint.Core.Modeler.SurfacePatch
         private long value;
     }
 }
-
-namespace nvdb
-{
-    using System.Runtime.CompilerServices;
-    using System.Runtime.InteropServices;
-
-    /// <summary>
-    /// Size 16 reserves more than the single 8-byte field. The struct is used only through
-    /// pointers.
-    /// </summary>
-    [StructLayout(LayoutKind.Sequential, Size = 16)]
-    [NativeCppClass]
-    internal struct FeatureSet
-    {
-        private long value;
-    }
-
-    [StructLayout(LayoutKind.Sequential, Size = 8)]
-    [NativeCppClass]
-    internal struct Project
-    {
-        private long value;
-    }
-}

@@ -12,7 +12,8 @@ namespace nvdb
     /// Its file is XML: a TypeRegistry element with those attributes, holding FeatureType elements
     /// (id, name, derived) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue), which may hold LegalValue
     /// elements (id, text) and, for a struct, AttributeType elements of their own; and FeatureTypeGroup elements (id,
-    /// name) holding Member elements (the id of a feature type).
+    /// name) holding Member elements (the id of a feature type); AttributeType elements of the registry itself, with a
+    /// shape attribute (the kind, e.g. MEDIUM), are the shape attribute types every feature has.
     /// </summary>
     public sealed class TypeRegistryData
     {
@@ -25,6 +26,7 @@ namespace nvdb
         public string Producer = string.Empty;
         public string FileName;
         public readonly SortedDictionary<int, FeatureTypeData> FeatureTypes = new SortedDictionary<int, FeatureTypeData>();
+        public readonly SortedDictionary<string, AttributeTypeData> ShapeAttributeTypes = new SortedDictionary<string, AttributeTypeData>();
         public readonly SortedDictionary<int, KeyValuePair<string, List<int>>> FeatureTypeGroups = new SortedDictionary<int, KeyValuePair<string, List<int>>>();
 
         /// <summary>Reads a type registry file.</summary>
@@ -54,6 +56,10 @@ namespace nvdb
                 ReadAttributeTypes(featureTypeElement, featureType.AttributeTypes);
                 registry.FeatureTypes.Add(featureType.Id, featureType);
             }
+            SortedDictionary<int, AttributeTypeData> shapeAttributeTypes = new SortedDictionary<int, AttributeTypeData>();
+            ReadAttributeTypes(root, shapeAttributeTypes);
+            foreach (XmlElement shapeElement in root.SelectNodes("AttributeType[@shape]"))
+                registry.ShapeAttributeTypes.Add(shapeElement.GetAttribute("shape"), shapeAttributeTypes[int.Parse(shapeElement.GetAttribute("id"), CultureInfo.InvariantCulture)]);
             foreach (XmlElement groupElement in root.SelectNodes("FeatureTypeGroup"))
             {
                 List<int> members = new List<int>();

@@ -226,14 +226,6 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
-        public override ulong RuntimeId
-        {
-            get
-            {
-                return ObjectItemUtils.MakeRuntimeId(this, m_FeatureId, (ushort)m_FeatureVersionId);
-            }
-        }
-
         /// <summary>
         /// The feature as the project's database holds it.
         /// </summary>

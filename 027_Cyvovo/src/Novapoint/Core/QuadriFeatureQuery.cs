@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using nvdb;
 using log4net;
 using Cyvovo.Core.Model;
+using Cyvovo.Beldalio.Core;
 using System.Runtime.InteropServices;
 
 namespace Cyvovo.Novapoint.Core

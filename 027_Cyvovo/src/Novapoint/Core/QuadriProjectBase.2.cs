@@ -119,6 +119,27 @@ namespace Cyvovo.Novapoint.Core
         #region Methods
 
         /// <summary>
+        /// The shape attribute types of the project's type registry.
+        /// </summary>
+        public QuadriShapeAttributeTypeSet GetShapeAttributeTypes()
+        {
+            EnsureNotDisposed();
+            if (null == m_shapeAttributeTypes)
+            {
+                m_shapeAttributeTypes = new QuadriShapeAttributeTypeSet(Model, this, NativeData.TypeRegistry.ShapeAttributeTypes);
+            }
+            return m_shapeAttributeTypes;
+        }
+
+        /// <summary>
+        /// True when the project's type registry has the shape attribute <paramref name="kind"/>.
+        /// </summary>
+        public bool IsShapeAttributeTypeDefined(QuadriShapeAttributeType kind)
+        {
+            return null != GetShapeAttributeTypes().Find(kind);
+        }
+
+        /// <summary>
         /// Id of the project's type registry.
         /// </summary>
         public int GetTypeRegistryId()
@@ -249,6 +270,66 @@ namespace Cyvovo.Novapoint.Core
             {
                 return features.ValidateFeatures(dirtyOnly && !includeUnchanged, updateFlags, includeReadOnly, out foundFatal);
             }
+        }
+
+        /// <summary>
+        /// Deletes the features the flags name: those validation found incomplete, and those with no point inside the
+        /// model's area of interest (the engine keeps no associations, so there are no invalid ones). Read-only
+        /// features are kept unless <paramref name="cleanupReadOnlyObject"/>; with <paramref name="featureIds"/> only
+        /// those features are looked at. Net elements are not kept by the engine.
+        /// </summary>
+        public void Cleanup(QuadriProjectCleanupFlag projectCleanupFlag, bool cleanupReadOnlyObject, IEnumerable<int> featureIds, IEnumerable<int> netElementIds)
+        {
+            EnsureNotDisposed();
+            HashSet<int> onlyThese = null == featureIds ? null : new HashSet<int>(featureIds);
+            Cyvovo.Core.Math.Polygon2D areaOfInterest = null == Model || null == Model.Information ? null : Model.Information.AreaOfInterest;
+            List<int> toDelete = new List<int>();
+            foreach (nvdb.FeatureData feature in NativeData.Features.Values)
+            {
+                if ((null != onlyThese && !onlyThese.Contains(feature.Id))
+                    || (!cleanupReadOnlyObject && NativeData.TypeRegistry.FeatureTypes[feature.FeatureTypeId].IsDerived))
+                {
+                    continue;
+                }
+
+                bool incomplete = 0 != (projectCleanupFlag & QuadriProjectCleanupFlag.RemoveIncompletedObject) && feature.IsIncomplete;
+                bool outside = 0 != (projectCleanupFlag & QuadriProjectCleanupFlag.RemoveOutsideObject) && null != areaOfInterest
+                    && areaOfInterest.Count >= 3 && !IsInside(feature, areaOfInterest);
+                if (incomplete || outside)
+                {
+                    toDelete.Add(feature.Id);
+                }
+            }
+            foreach (int featureId in toDelete)
+            {
+                DeleteFeatureById(featureId);
+            }
+        }
+
+        /// <summary>
+        /// True when a point of the feature's geometry lies inside <paramref name="area"/>.
+        /// </summary>
+        private static bool IsInside(nvdb.FeatureData feature, Cyvovo.Core.Math.Polygon2D area)
+        {
+            foreach (object value in feature.Attributes.Values)
+            {
+                double[][][] geometry = value as double[][][];
+                if (null == geometry)
+                {
+                    continue;
+                }
+                foreach (double[][] part in geometry)
+                {
+                    foreach (double[] point in part)
+                    {
+                        if (area.IsPointInside(new Cyvovo.Core.Math.Point2D(point[0], point[1])))
+                        {
+                            return true;
+                        }
+                    }
+                }
+            }
+            return false;
         }
 
         /// <summary>

@@ -1,0 +1,330 @@
+#nullable disable annotations
+
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
+using Cyvovo.Novapoint.Core;
+
+namespace Cyvovo.Beldalio.Core
+{
+    /// <summary>
+    /// The rest of QuadriFeatureFilter: the parts of a filter (comparisons of a feature's attributes, nested logical
+    /// entries and sub-queries), combined by its logical operator, and whether a feature passes it.
+    /// </summary>
+    public partial class QuadriFeatureFilter
+    {
+        #region Constructors
+
+        private unsafe QuadriFeatureFilter(QuadriFeatureFilter parent, IFeatureFilterOwner owner, nvdb.ObjectPool* objectPool)
+            : base(null, objectPool, nvdb.ObjectPool.Allocate<nvdb.GenericPropertySet>(objectPool, new List<object>()))
+        {
+            m_parent = parent;
+            m_owner = owner;
+            m_LogicalEntries = new List<QuadriFeatureFilter>();
+            m_SubQueries = new List<QuadriSubQuery>();
+        }
+
+        /// <summary>
+        /// The filter of a selected feature type.
+        /// </summary>
+        internal static unsafe QuadriFeatureFilter CreateRoot(IFeatureFilterOwner owner)
+        {
+            return new QuadriFeatureFilter(null, owner, nvdb.ObjectPool.Create());
+        }
+
+        /// <summary>
+        /// A filter nested in <paramref name="parent"/>; its changes are changes of the parent.
+        /// </summary>
+        internal static unsafe QuadriFeatureFilter CreateChild(QuadriFeatureFilter parent)
+        {
+            return new QuadriFeatureFilter(parent, null, nvdb.ObjectPool.Create());
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// How the parts of the filter are combined.
+        /// </summary>
+        public QuadriLogicalOperators QuadriLogicalOperator
+        {
+            get
+            {
+                return m_LogicalOperator;
+            }
+            set
+            {
+                if (value != m_LogicalOperator)
+                {
+                    m_LogicalOperator = value;
+                    NotifyChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The nested filters.
+        /// </summary>
+        public IList<QuadriFeatureFilter> LogicalEntries
+        {
+            get
+            {
+                return m_LogicalEntries;
+            }
+        }
+
+        /// <summary>
+        /// The sub-queries.
+        /// </summary>
+        public IList<QuadriSubQuery> SubQueries
+        {
+            get
+            {
+                return m_SubQueries;
+            }
+        }
+
+        /// <summary>
+        /// The comparisons of the filter, as the engine keeps them.
+        /// </summary>
+        private unsafe List<object> Elements
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return nvdb.NativeStore.Get<List<object>>(NativeSet);
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Adds a new part of <paramref name="elementType"/>: a nested filter, a sub-query or an attribute comparison.
+        /// </summary>
+        public object Create(FilterElementTypes elementType)
+        {
+            switch (elementType)
+            {
+                case FilterElementTypes.LogicalEntity:
+                    QuadriFeatureFilter entry = CreateChild(this);
+                    m_LogicalEntries.Add(entry);
+                    NotifyChanged();
+                    return entry;
+                case FilterElementTypes.SubQuery:
+                    QuadriSubQuery subQuery = new QuadriSubQuery(this);
+                    m_SubQueries.Add(subQuery);
+                    NotifyChanged();
+                    return subQuery;
+                case FilterElementTypes.FeatureComparison:
+                    return Create(new QuadriFeatureComparison());
+                default:
+                    throw new NotSupportedException(string.Format("Filter parts of type {0} are not supported", elementType));
+            }
+        }
+
+        /// <summary>
+        /// Adds <paramref name="comparison"/> to the filter.
+        /// </summary>
+        public QuadriFeatureComparisonBase Create(QuadriFeatureComparisonBase comparison)
+        {
+            if (null == comparison)
+            {
+                throw new ArgumentNullException("comparison");
+            }
+            Elements.Add(comparison);
+            NotifyChanged();
+            return comparison;
+        }
+
+        /// <summary>
+        /// Number of comparisons of the filter.
+        /// </summary>
+        public int GetElementCount()
+        {
+            return Elements.Count;
+        }
+
+        /// <summary>
+        /// The kind of the comparison at <paramref name="index"/>.
+        /// </summary>
+        public FilterElementTypes getFilterElementType(int index)
+        {
+            object element = Elements[index];
+            QuadriFeatureComparisonBase comparison = element as QuadriFeatureComparisonBase;
+            if (null != comparison)
+            {
+                return comparison.FilterElementType;
+            }
+            return element is QuadriListAttributeComparison ? FilterElementTypes.ListComparison : FilterElementTypes.StructComparison;
+        }
+
+        /// <summary>
+        /// The comparison at <paramref name="index"/>.
+        /// </summary>
+        public QuadriFeatureComparisonBase getFeatureComparison(int index)
+        {
+            return Elements[index] as QuadriFeatureComparisonBase;
+        }
+
+        /// <summary>
+        /// Replaces the comparison at <paramref name="index"/>.
+        /// </summary>
+        public void setFeatureComparison(int index, QuadriFeatureComparisonBase comparison)
+        {
+            Elements[index] = comparison;
+            NotifyChanged();
+        }
+
+        /// <summary>
+        /// Position of <paramref name="comparison"/> in the filter, or -1.
+        /// </summary>
+        public int IndexOf(QuadriFeatureComparisonBase comparison)
+        {
+            return Elements.IndexOf(comparison);
+        }
+
+        /// <summary>
+        /// True when <paramref name="feature"/> of <paramref name="project"/> passes the filter. A filter without parts
+        /// lets every feature through.
+        /// </summary>
+        internal bool Matches(QuadriProjectBase project, nvdb.FeatureData feature)
+        {
+            List<bool> results = new List<bool>();
+            foreach (object element in Elements)
+            {
+                QuadriFeatureComparison comparison = element as QuadriFeatureComparison;
+                if (null == comparison)
+                {
+                    throw new NotSupportedException(string.Format("Filter parts of type {0} can not be evaluated", element.GetType().Name));
+                }
+                object value;
+                feature.Attributes.TryGetValue(comparison.AttributeTypeId, out value);
+                results.Add(Compare(value, comparison.Operator, comparison.Value));
+            }
+            foreach (QuadriFeatureFilter entry in m_LogicalEntries)
+            {
+                results.Add(entry.Matches(project, feature));
+            }
+            foreach (QuadriSubQuery subQuery in m_SubQueries)
+            {
+                results.Add(subQuery.Matches(project));
+            }
+
+            if (0 == results.Count)
+            {
+                return true;
+            }
+            return QuadriLogicalOperators.Or == m_LogicalOperator ? results.Contains(true) : !results.Contains(false);
+        }
+
+        /// <summary>
+        /// Compares the value a feature holds (null for none) with the value of a comparison.
+        /// </summary>
+        private static bool Compare(object actual, QuadriFeatureComparisonOperators op, object expected)
+        {
+            switch (op)
+            {
+                case QuadriFeatureComparisonOperators.IsNull:
+                    return null == actual;
+                case QuadriFeatureComparisonOperators.IsNotNull:
+                    return null != actual;
+                case QuadriFeatureComparisonOperators.IsEmpty:
+                    return null == actual || string.Empty == Convert.ToString(actual, CultureInfo.InvariantCulture);
+                case QuadriFeatureComparisonOperators.IsNotEmpty:
+                    return null != actual && string.Empty != Convert.ToString(actual, CultureInfo.InvariantCulture);
+            }
+
+            if (null == actual || null == expected)
+            {
+                return false;
+            }
+
+            string actualText = Convert.ToString(actual, CultureInfo.InvariantCulture);
+            string expectedText = Convert.ToString(expected, CultureInfo.InvariantCulture);
+            switch (op)
+            {
+                case QuadriFeatureComparisonOperators.Like:
+                case QuadriFeatureComparisonOperators.LikeCaseInsensitive:
+                    string pattern = "^" + Regex.Escape(expectedText).Replace("\\*", ".*").Replace("\\?", ".").Replace("%", ".*") + "$";
+                    return Regex.IsMatch(actualText, pattern, op == QuadriFeatureComparisonOperators.LikeCaseInsensitive ? RegexOptions.IgnoreCase : RegexOptions.None);
+                case QuadriFeatureComparisonOperators.CONTAINS:
+                    return actualText.IndexOf(expectedText, StringComparison.Ordinal) >= 0;
+            }
+
+            int order;
+            if (actual is string)
+            {
+                order = string.CompareOrdinal(actualText, expectedText);
+            }
+            else
+            {
+                order = ((IComparable)actual).CompareTo(Convert.ChangeType(expected, actual.GetType(), CultureInfo.InvariantCulture));
+            }
+
+            switch (op)
+            {
+                case QuadriFeatureComparisonOperators.Equal:
+                    return 0 == order;
+                case QuadriFeatureComparisonOperators.NotEqual:
+                    return 0 != order;
+                case QuadriFeatureComparisonOperators.Less:
+                    return order < 0;
+                case QuadriFeatureComparisonOperators.LessOrEqual:
+                    return order <= 0;
+                case QuadriFeatureComparisonOperators.Greater:
+                    return order > 0;
+                case QuadriFeatureComparisonOperators.GreaterOrEqual:
+                    return order >= 0;
+                default:
+                    throw new NotSupportedException(string.Format("The operator {0} can not be evaluated", op));
+            }
+        }
+
+        /// <summary>
+        /// Tells the owner (through the outermost filter) that the filter has changed.
+        /// </summary>
+        private void NotifyChanged()
+        {
+            if (null != m_parent)
+            {
+                m_parent.NotifyChanged();
+            }
+            else if (null != m_owner)
+            {
+                m_owner.NotifyFeatureFilterChanged();
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && !IsDisposed())
+            {
+                foreach (QuadriFeatureFilter entry in m_LogicalEntries)
+                {
+                    entry.Dispose();
+                }
+                foreach (QuadriSubQuery subQuery in m_SubQueries)
+                {
+                    subQuery.GetFeatureFilter().Dispose();
+                }
+                m_LogicalEntries.Clear();
+                m_SubQueries.Clear();
+            }
+            base.Dispose(disposing);
+        }
+
+        #endregion
+
+        #region Data members
+
+        private QuadriLogicalOperators m_LogicalOperator;
+        private readonly List<QuadriFeatureFilter> m_LogicalEntries;
+        private readonly List<QuadriSubQuery> m_SubQueries;
+
+        #endregion
+    }
+}
