@@ -10,7 +10,7 @@ namespace nvdb
 
     /// <summary>
     /// The database of a project (the model's GDD file): its type registry, coordinate reference systems (the
-    /// engine's world reference system), features, and the ids of the features deleted since it was opened.
+    /// engine's world reference system), features, the ids of the features deleted since it was opened, and its net elements.
     /// Save writes it as XML, Load reads it back.
     /// </summary>
     public sealed class ProjectData
@@ -25,6 +25,8 @@ namespace nvdb
         public int NextFeatureId = 1;
         public readonly SortedDictionary<int, FeatureData> Features = new SortedDictionary<int, FeatureData>();
         public readonly HashSet<int> DeletedFeatureIds = new HashSet<int>();
+        public readonly SortedDictionary<int, NetElementData> NetElements = new SortedDictionary<int, NetElementData>();
+        public int NextNetElementId = 1;
 
         /// <summary>Adds a new feature of <paramref name="featureTypeId"/>.</summary>
         public FeatureData CreateFeature(int featureTypeId)
@@ -58,6 +60,7 @@ namespace nvdb
                 writer.WriteAttributeString("compoundCrs", Str(CompoundCrsId));
                 writer.WriteAttributeString("crsLibrary", CrsLibrary ?? string.Empty);
                 writer.WriteAttributeString("nextFeatureId", Str(NextFeatureId));
+                writer.WriteAttributeString("nextNetElementId", Str(NextNetElementId));
                 foreach (FeatureData feature in Features.Values)
                 {
                     writer.WriteStartElement("Feature");
@@ -71,6 +74,17 @@ namespace nvdb
                     if (feature.VersionEndDate.HasValue)
                         writer.WriteAttributeString("end", feature.VersionEndDate.Value.ToString("o"));
                     WriteValues(writer, feature.Attributes);
+                    writer.WriteEndElement();
+                }
+                foreach (NetElementData netElement in NetElements.Values)
+                {
+                    writer.WriteStartElement("NetElement");
+                    writer.WriteAttributeString("id", Str(netElement.Id));
+                    writer.WriteAttributeString("type", Str(netElement.NetElementTypeId));
+                    writer.WriteAttributeString("node", netElement.IsNode ? "true" : "false");
+                    writer.WriteAttributeString("feature", Str(netElement.FeatureId));
+                    foreach (double[] point in netElement.Points)
+                        writer.WriteElementString("P", string.Join(" ", Array.ConvertAll(point, c => c.ToString("R", CultureInfo.InvariantCulture))));
                     writer.WriteEndElement();
                 }
                 writer.WriteEndElement();
@@ -127,6 +141,20 @@ namespace nvdb
                     feature.VersionEndDate = DateTime.Parse(featureElement.GetAttribute("end"), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
                 ReadValues(featureElement, feature.Attributes);
                 project.Features.Add(feature.Id, feature);
+            }
+            project.NextNetElementId = Math.Max(1, Int(root.GetAttribute("nextNetElementId")));
+            foreach (XmlElement netElementElement in root.SelectNodes("NetElement"))
+            {
+                NetElementData netElement = new NetElementData();
+                netElement.Id = Int(netElementElement.GetAttribute("id"));
+                netElement.NetElementTypeId = Int(netElementElement.GetAttribute("type"));
+                netElement.IsNode = netElementElement.GetAttribute("node") == "true";
+                netElement.FeatureId = Int(netElementElement.GetAttribute("feature"));
+                List<double[]> points = new List<double[]>();
+                foreach (XmlElement pointElement in netElementElement.SelectNodes("P"))
+                    points.Add(Array.ConvertAll(pointElement.InnerText.Split(' '), c => double.Parse(c, CultureInfo.InvariantCulture)));
+                netElement.Points = points.ToArray();
+                project.NetElements.Add(netElement.Id, netElement);
             }
             return project;
         }
