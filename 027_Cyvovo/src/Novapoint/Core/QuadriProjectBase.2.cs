@@ -237,6 +237,57 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// All net elements of the project.
+        /// </summary>
+        public QuadriNetElementSet GetCompleteNetElementSet()
+        {
+            EnsureNotDisposed();
+            return QuadriNetElementSet.Create(Model, this, NativeData.NetElements.Values);
+        }
+
+        /// <summary>
+        /// A net element set of the project that holds no net elements yet.
+        /// </summary>
+        public QuadriNetElementSet GetEmptyNetElementSet()
+        {
+            EnsureNotDisposed();
+            return QuadriNetElementSet.Create(Model, this, new nvdb.NetElementData[0]);
+        }
+
+        /// <summary>
+        /// The net elements of the project in the result of <paramref name="query"/> (a net element query or a
+        /// selection).
+        /// </summary>
+        public QuadriNetElementSet GetNetElements(IQuery query, bool fromMemory)
+        {
+            EnsureNotDisposed();
+            QuadriSelection selection = query as QuadriSelection;
+            QuadriNetElementQuery netElementQuery = null != selection ? selection.NetElementQuery : query as QuadriNetElementQuery;
+            if (null == netElementQuery)
+            {
+                throw new QuadriModelException((uint)ErrorCode.InvalidQueryType, ErrorMessages.EXCEPTION_INVALID_QUERY_TYPE);
+            }
+
+            List<nvdb.NetElementData> result = new List<nvdb.NetElementData>();
+            foreach (nvdb.NetElementData netElement in NativeData.NetElements.Values)
+            {
+                if (netElementQuery.Matches(netElement))
+                {
+                    result.Add(netElement);
+                }
+            }
+            return QuadriNetElementSet.Create(Model, this, result);
+        }
+
+        /// <summary>
+        /// The net elements of the project in the result of <paramref name="selection"/>.
+        /// </summary>
+        public QuadriNetElementSet GetNetElementsBySelection(QuadriSelection selection, bool fromMemory)
+        {
+            return GetNetElements(selection, fromMemory);
+        }
+
+        /// <summary>
         /// Number of features of the project.
         /// </summary>
         public int GetFeatureCount(bool fromMemory)

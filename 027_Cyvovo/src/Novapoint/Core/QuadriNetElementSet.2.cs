@@ -1,0 +1,208 @@
+#nullable disable annotations
+
+using System;
+using System.Collections.Generic;
+using log4net;
+using Cyvovo.Core.Math;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// The rest of QuadriNetElementSet: net elements (reference links and nodes) of a project on the engine's net
+    /// element set, read by position or id, copied, made from features and validated.
+    /// </summary>
+    public partial class QuadriNetElementSet
+    {
+        internal unsafe QuadriNetElementSet(QuadriModel quadriModel, QuadriProjectBase project, nvdb.ObjectPool* objectPool, nvdb.NetElementSet* netElementSet)
+            : base(quadriModel, project, objectPool, (nvdb.GenericSet*)netElementSet)
+        {
+            m_NetElementSet = netElementSet;
+            m_Items = new Dictionary<int, QuadriNetElementItem>();
+        }
+
+        /// <summary>
+        /// A set of <paramref name="netElements"/> of <paramref name="project"/>, with a pool of its own.
+        /// </summary>
+        internal static unsafe QuadriNetElementSet Create(QuadriModel quadriModel, QuadriProjectBase project, IEnumerable<nvdb.NetElementData> netElements)
+        {
+            nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+            nvdb.NetElementSetData data = new nvdb.NetElementSetData(project.NativeData, netElements);
+            return new QuadriNetElementSet(quadriModel, project, objectPool, nvdb.ObjectPool.Allocate<nvdb.NetElementSet>(objectPool, data));
+        }
+
+        /// <summary>
+        /// The box around the net elements, or null when they have no points.
+        /// </summary>
+        public override BoundingBox3D BoundingBox
+        {
+            get
+            {
+                BoundingBox3D box = null;
+                foreach (nvdb.NetElementData netElement in NativeData)
+                {
+                    foreach (double[] point in netElement.Points)
+                    {
+                        Point3D p = new Point3D(point[0], point[1], point.Length > 2 ? point[2] : 0.0);
+                        BoundingBox3D pointBox = new BoundingBox3D(p, p);
+                        box = null == box ? pointBox : box + pointBox;
+                    }
+                }
+                return box;
+            }
+        }
+
+        /// <summary>
+        /// The net element at <paramref name="index"/>.
+        /// </summary>
+        public new QuadriNetElementItem GetItem(int index)
+        {
+            List<nvdb.NetElementData> data = NativeData;
+            if (index < 0 || index >= data.Count)
+            {
+                throw new ArgumentOutOfRangeException("index");
+            }
+            return GetWrapper(data[index]);
+        }
+
+        /// <summary>
+        /// The net element <paramref name="netElementId"/> of the set, or null when the set does not hold it.
+        /// </summary>
+        public QuadriNetElementItem GetItemFromID(int netElementId)
+        {
+            nvdb.NetElementData netElement = NativeData.Find(n => n.Id == netElementId);
+            return null == netElement ? null : GetWrapper(netElement);
+        }
+
+        /// <summary>
+        /// Copies the net elements of <paramref name="source"/> into this set's project, listing each old id with
+        /// its new one in <paramref name="netElementIdList"/>.
+        /// </summary>
+        public void CopyFrom(QuadriNetElementSet source, QuadriNetElementIdList netElementIdList)
+        {
+            nvdb.NetElementSetData data = NativeData;
+            foreach (nvdb.NetElementData from in source.NativeData)
+            {
+                nvdb.NetElementData copy = new nvdb.NetElementData();
+                copy.Id = data.Project.NextNetElementId++;
+                copy.NetElementTypeId = from.NetElementTypeId;
+                copy.IsNode = from.IsNode;
+                copy.Points = Array.ConvertAll(from.Points, p => (double[])p.Clone());
+                copy.IsDirty = true;
+                data.Project.NetElements.Add(copy.Id, copy);
+                data.Add(copy);
+                netElementIdList.Add(from.Id, copy.Id);
+            }
+        }
+
+        /// <summary>
+        /// Makes a reference link of <paramref name="netElementTypeId"/> along the first curve of
+        /// <paramref name="feature"/> and adds it to the set. The engine keeps curves as lines of points, so the
+        /// step and chord heights that would divide arcs change nothing.
+        /// </summary>
+        public QuadriNetElementItem CreateFromFeature(QuadriFeatureItem feature, int netElementTypeId, bool useStep, double horizontalChordHeightOrStep, double verticalChordHeight)
+        {
+            if (null == feature)
+            {
+                throw new ArgumentNullException("feature");
+            }
+
+            double[][] points = null;
+            foreach (object value in feature.Project.NativeData.Features[feature.FeatureId].Attributes.Values)
+            {
+                double[][][] geometry = value as double[][][];
+                if (null != geometry && geometry.Length > 0 && geometry[0].Length >= 2)
+                {
+                    points = geometry[0];
+                    break;
+                }
+            }
+            if (null == points)
+            {
+                throw new ArgumentException("The feature has no curve to make a reference link along", "feature");
+            }
+
+            nvdb.NetElementSetData data = NativeData;
+            nvdb.NetElementData link = new nvdb.NetElementData();
+            link.Id = data.Project.NextNetElementId++;
+            link.NetElementTypeId = netElementTypeId;
+            link.FeatureId = feature.FeatureId;
+            link.Points = Array.ConvertAll(points, p => (double[])p.Clone());
+            link.IsDirty = true;
+            data.Project.NetElements.Add(link.Id, link);
+            data.Add(link);
+            return GetWrapper(link);
+        }
+
+        /// <summary>
+        /// Checks the net elements: a reference link needs two points or more. With <paramref name="dirtyOnly"/> only
+        /// changed ones are checked. Returns true when all are valid.
+        /// </summary>
+        public bool ValidateNetElements(bool dirtyOnly, bool updateFlags, bool includeReadOnly, out bool foundFatal)
+        {
+            foundFatal = false;
+            bool valid = true;
+            foreach (nvdb.NetElementData netElement in NativeData)
+            {
+                if (dirtyOnly && !netElement.IsDirty)
+                {
+                    continue;
+                }
+                if (!netElement.IsNode && netElement.Points.Length < 2)
+                {
+                    valid = false;
+                }
+            }
+            return valid;
+        }
+
+        /// <summary>
+        /// Id of the net element a wrapper is being made for.
+        /// </summary>
+        internal int CurrentNetElementId
+        {
+            get
+            {
+                return m_CurrentNetElementId;
+            }
+        }
+
+        private unsafe nvdb.NetElementSetData NativeData
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return nvdb.NativeStore.Get<nvdb.NetElementSetData>(m_NetElementSet);
+            }
+        }
+
+        private QuadriNetElementItem GetWrapper(nvdb.NetElementData netElement)
+        {
+            QuadriNetElementItem item;
+            if (!m_Items.TryGetValue(netElement.Id, out item))
+            {
+                m_CurrentNetElementId = netElement.Id;
+                item = netElement.IsNode ? (QuadriNetElementItem)new QuadriNetNode(this) : new QuadriRefLink(this);
+                m_Items.Add(netElement.Id, item);
+            }
+            return item;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && !IsDisposed())
+            {
+                foreach (QuadriNetElementItem item in m_Items.Values)
+                {
+                    item.Dispose();
+                }
+                m_Items.Clear();
+            }
+            base.Dispose(disposing);
+        }
+
+        private static ILog m_Log;
+        private unsafe nvdb.NetElementSet* m_NetElementSet;
+        private readonly Dictionary<int, QuadriNetElementItem> m_Items;
+        private int m_CurrentNetElementId;
+    }
+}
