@@ -16,7 +16,14 @@ namespace Cyvovo.Core.Model
 		/// <summary>
 		/// Subtraction not ok.
 		/// </summary>
-		NotSubtracted = 2
+		NotSubtracted = 2,
+		/// <summary>
+		/// The names the Quadri selection uses: nothing left (NO_CHANGE), part subtracted (CLOSE_TO_EQUAL), not
+		/// subtracted (UNABLE_TO_SUBSTRACT).
+		/// </summary>
+		NO_CHANGE = QueryEmptyAfterSubtractOk,
+		CLOSE_TO_EQUAL = QuerySubtractedOk,
+		UNABLE_TO_SUBSTRACT = NotSubtracted
 	}
 
 	/// <summary>

@@ -227,6 +227,11 @@ namespace Cyvovo.Novapoint.Core
                 }
                 return this.m_FeatureQuery;
             }
+            set
+            {
+                // Assign copies what the other selection's query picks into this selection's own query.
+                CopyFeatureQuery(value);
+            }
         }
 
         /// <summary>
@@ -245,6 +250,10 @@ namespace Cyvovo.Novapoint.Core
                     this.m_NetElementQuery.Changed += new EventHandler(this.FeatureQueryChanged);
                 }
                 return this.m_NetElementQuery;
+            }
+            set
+            {
+                CopyNetElementQuery(value);
             }
         }
 

@@ -5,6 +5,7 @@ using log4net;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
+using ResourceManager = System.Resources.ResourceManager;
 
 namespace Cyvovo.Novapoint.Core
 {

@@ -132,9 +132,20 @@ namespace Cyvovo.Novapoint.Core
         {
             if (!m_IsDisposed)
             {
+                if (disposing)
+                {
+                    DisposeManaged();
+                }
                 DisposeNative();
                 m_IsDisposed = true;
             }
+        }
+
+        /// <summary>
+        /// Releases the managed objects of the query; called once, when disposed by the program.
+        /// </summary>
+        private protected virtual void DisposeManaged()
+        {
         }
 
         /// <summary>

@@ -109,6 +109,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The features of the set, in the set's order.
+        /// </summary>
+        public IEnumerator<QuadriFeatureItem> GetEnumerator()
+        {
+            for (int i = 0; i < Count; i++)
+            {
+                yield return GetItemFromIndex(i);
+            }
+        }
+
+        /// <summary>
         /// The ids of the features of the set, in the set's order.
         /// </summary>
         public List<int> GetFeaturesIdList()
