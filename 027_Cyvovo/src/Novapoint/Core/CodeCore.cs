@@ -673,7 +673,7 @@ namespace Cyvovo.Novapoint.Core
         }
     }
 
-    public class QuadriSubModelManager
+    public partial class QuadriSubModelManager
     {
 
         /// <summary>
@@ -720,7 +720,7 @@ namespace Cyvovo.Novapoint.Core
         }
     }
 
-    public class QuadriSubModelNotificationItem : QuadriBaseObjectItem
+    public partial class QuadriSubModelNotificationItem : QuadriBaseObjectItem
     {
         private QuadriSubModel m_subModel;
 
