@@ -1,0 +1,12 @@
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// Where a quantity report goes.
+    /// </summary>
+    public enum ReportDestination
+    {
+        Screen = 0,
+        File,
+        Printer
+    }
+}
