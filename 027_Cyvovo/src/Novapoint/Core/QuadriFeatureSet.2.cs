@@ -120,6 +120,24 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The net elements of the project that were made from features of the set.
+        /// </summary>
+        public QuadriNetElementSet GetAllConnectedNetElements()
+        {
+            nvdb.FeatureSetData data = NativeData;
+            HashSet<int> featureIds = new HashSet<int>(GetFeaturesIdList());
+            List<nvdb.NetElementData> netElements = new List<nvdb.NetElementData>();
+            foreach (nvdb.NetElementData netElement in data.Project.NetElements.Values)
+            {
+                if (featureIds.Contains(netElement.FeatureId))
+                {
+                    netElements.Add(netElement);
+                }
+            }
+            return QuadriNetElementSet.Create(Model, Project, netElements);
+        }
+
+        /// <summary>
         /// The ids of the features of the set, in the set's order.
         /// </summary>
         public List<int> GetFeaturesIdList()

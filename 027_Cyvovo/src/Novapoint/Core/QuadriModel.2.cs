@@ -114,6 +114,103 @@ namespace Cyvovo.Novapoint.Core
             OnReloadModelPerformed(new ModelEventArgs(this));
         }
 
+        /// <summary>
+        /// Copies the features of each of <paramref name="sourceFeatureSets"/> into <paramref name="destinationFeatureSet"/>.
+        /// </summary>
+        private void CopyFeatures(System.Collections.ObjectModel.Collection<QuadriFeatureSet> sourceFeatureSets, QuadriFeatureSet destinationFeatureSet,
+            QuadriFeatureIdList featureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
+        {
+            foreach (QuadriFeatureSet sourceFeatureSet in sourceFeatureSets)
+            {
+                CopyFeatures(sourceFeatureSet, destinationFeatureSet, featureIdList, netElementIdList, copyArgs);
+            }
+        }
+
+        /// <summary>
+        /// Copies the features of <paramref name="sourceFeatureSet"/> (with their names, attribute values and geometry)
+        /// into the project of <paramref name="destinationFeatureSet"/> and adds them to it, listing each old id with
+        /// its new one in <paramref name="featureIdList"/>. Feature types the destination does not know are skipped.
+        /// </summary>
+        private void CopyFeatures(QuadriFeatureSet sourceFeatureSet, QuadriFeatureSet destinationFeatureSet,
+            QuadriFeatureIdList featureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
+        {
+            nvdb.ProjectData destination = destinationFeatureSet.Project.NativeData;
+            foreach (int featureId in sourceFeatureSet.GetFeaturesIdList())
+            {
+                nvdb.FeatureData source = sourceFeatureSet.Project.NativeData.Features[featureId];
+                if (!destination.TypeRegistry.FeatureTypes.ContainsKey(source.FeatureTypeId))
+                {
+                    continue;
+                }
+
+                nvdb.FeatureData copy = destination.CreateFeature(source.FeatureTypeId);
+                copy.Name = source.Name;
+                foreach (KeyValuePair<int, object> attribute in source.Attributes)
+                {
+                    copy.Attributes[attribute.Key] = CopyValue(attribute.Value);
+                }
+                featureIdList.Add(featureId, copy.Id);
+                destinationFeatureSet.AddItem(destinationFeatureSet.Project.GetFeatureItemFromId(copy.Id));
+            }
+        }
+
+        /// <summary>
+        /// A copy of an attribute value that shares nothing with it (geometry and struct or list values are copied
+        /// through).
+        /// </summary>
+        private static object CopyValue(object value)
+        {
+            double[][][] geometry = value as double[][][];
+            if (null != geometry)
+            {
+                return Array.ConvertAll(geometry, part => Array.ConvertAll(part, point => (double[])point.Clone()));
+            }
+            SortedDictionary<int, object> values = value as SortedDictionary<int, object>;
+            if (null != values)
+            {
+                SortedDictionary<int, object> copy = new SortedDictionary<int, object>();
+                foreach (KeyValuePair<int, object> subValue in values)
+                {
+                    copy.Add(subValue.Key, CopyValue(subValue.Value));
+                }
+                return copy;
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// The result of <paramref name="query"/> in the model: temporary objects for a temporary model query, the
+        /// sub-model's result for a sub-model query, else the project's.
+        /// </summary>
+        private IObjectSet RunQuery(IQuery query, bool fromMemory)
+        {
+            EnsureNotDisposed();
+            TemporaryModelQuery temporaryQuery = query as TemporaryModelQuery;
+            if (null != temporaryQuery)
+            {
+                return m_TemporaryObjectManager.RunTemporaryModelQuery(temporaryQuery);
+            }
+
+            QuadriSubModelQuery subModelQuery = query as QuadriSubModelQuery;
+            if (null != subModelQuery)
+            {
+                return QueryProjectForObjects(m_QuadriProject, subModelQuery.WrappedQuery, fromMemory);
+            }
+            return QueryProjectForObjects(m_QuadriProject, query, fromMemory);
+        }
+
         #endregion
+
+        /// <summary>
+        /// The rest of ModelPreValidationExcetion: made for the model file that failed the check.
+        /// </summary>
+        public partial class ModelPreValidationExcetion
+        {
+            public ModelPreValidationExcetion(string modelFileName)
+                : base(string.Format("The model '{0}' did not pass the validation before it was opened", modelFileName))
+            {
+                m_ModelFileName = modelFileName;
+            }
+        }
     }
 }

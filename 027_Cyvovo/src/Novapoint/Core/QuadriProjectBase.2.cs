@@ -206,9 +206,11 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The features of the project in the result of <paramref name="selection"/>.
+        /// The features of the project in the result of <paramref name="selection"/>: those its feature query picks
+        /// and, when it names task definitions, that one of them made. The task definitions are the ids of
+        /// <paramref name="taskTree"/>'s index.
         /// </summary>
-        public QuadriFeatureSet GetFeaturesBySelection(QuadriSelection selection, bool fromMemory)
+        public QuadriFeatureSet GetFeaturesBySelection(QuadriSelection selection, QuadriTaskTree taskTree, bool fromMemory)
         {
             EnsureNotDisposed();
             QuadriFeatureSet features = GetFeatures(selection, fromMemory);
@@ -280,11 +282,57 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The net elements of the project in the result of <paramref name="selection"/>.
+        /// The net elements of the project in the result of <paramref name="selection"/> (its net element query).
         /// </summary>
-        public QuadriNetElementSet GetNetElementsBySelection(QuadriSelection selection, bool fromMemory)
+        public QuadriNetElementSet GetNetElementsBySelection(QuadriSelection selection, QuadriTaskTree taskTree, bool fromMemory)
         {
             return GetNetElements(selection, fromMemory);
+        }
+
+        /// <summary>
+        /// The feature types of the project's type registry in the result of <paramref name="query"/>: those of its
+        /// group (all for group 0) that have an attribute of one of its spatial types and one of its value types
+        /// (any, when a filter is empty).
+        /// </summary>
+        public QuadriFeatureTypeSet GetFeatureTypes(QuadriFeatureTypeQuery query)
+        {
+            EnsureNotDisposed();
+            List<nvdb.FeatureTypeData> result = new List<nvdb.FeatureTypeData>();
+            QuadriFeatureTypeGroup group = null;
+            if (0 != query.FeatureTypeGroupId && !m_FeatureTypeGroups.TryGetGroup(query.FeatureTypeGroupId, out group))
+            {
+                return QuadriFeatureTypeSet.Create(Model, this, result);
+            }
+
+            foreach (nvdb.FeatureTypeData featureType in NativeData.TypeRegistry.FeatureTypes.Values)
+            {
+                if (null != group && !group.ContainsFeatureType(featureType.Id))
+                {
+                    continue;
+                }
+
+                bool spatialMatch = 0 == query.SpatialTypeFilter.Count;
+                bool valueMatch = 0 == query.AttributeValueTypeFilter.Count;
+                foreach (nvdb.AttributeTypeData attributeType in featureType.AttributeTypes.Values)
+                {
+                    if (attributeType.IsSpatial)
+                    {
+                        spatialMatch |= query.SpatialTypeFilter.Contains(QuadriSpatialTypeHelper.ToManagedType((nvdb.SpatialType)attributeType.SpatialType));
+                    }
+                    else
+                    {
+                        using (QuadriAttributeType wrapper = new QuadriAttributeType(Model, this, attributeType))
+                        {
+                            valueMatch |= query.AttributeValueTypeFilter.Contains(wrapper.ValueType);
+                        }
+                    }
+                }
+                if (spatialMatch && valueMatch)
+                {
+                    result.Add(featureType);
+                }
+            }
+            return QuadriFeatureTypeSet.Create(Model, this, result);
         }
 
         /// <summary>

@@ -14,16 +14,16 @@ namespace Cyvovo.Novapoint.Core
         internal unsafe QuadriSubModel(QuadriModel quadriModel, nvdb.Project* project, Guid guid)
             : base(quadriModel, project)
         {
-            m_Guid = guid;
+            m_Guid = guid.ToString();
             m_Name = string.Empty;
             m_Description = string.Empty;
             m_Uri = string.Empty;
         }
 
         /// <summary>
-        /// The lasting id of the sub-model.
+        /// The lasting id of the sub-model (a guid as text, the key of the model's sub-models).
         /// </summary>
-        public Guid GUID
+        public string GUID
         {
             get
             {
@@ -80,7 +80,7 @@ namespace Cyvovo.Novapoint.Core
         /// </summary>
         public QuadriFeatureItem MotherFeature { get; set; }
 
-        private readonly Guid m_Guid;
+        private readonly string m_Guid;
         private string m_Name;
         private string m_Description;
         private string m_Uri;
