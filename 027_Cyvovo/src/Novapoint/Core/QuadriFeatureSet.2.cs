@@ -167,6 +167,14 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
+        /// <summary>
+        /// Adds a feature of the set's project to the set.
+        /// </summary>
+        internal void AddFeature(nvdb.FeatureData feature)
+        {
+            NativeData.Add(feature);
+        }
+
         public override bool ContainsItem(IObjectBase objectItem)
         {
             EnsureNotDisposed();

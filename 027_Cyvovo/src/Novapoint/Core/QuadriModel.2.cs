@@ -150,7 +150,7 @@ namespace Cyvovo.Novapoint.Core
                     copy.Attributes[attribute.Key] = CopyValue(attribute.Value);
                 }
                 featureIdList.Add(featureId, copy.Id);
-                destinationFeatureSet.AddItem(destinationFeatureSet.Project.GetFeatureItemFromId(copy.Id));
+                destinationFeatureSet.AddFeature(copy);
             }
         }
 
