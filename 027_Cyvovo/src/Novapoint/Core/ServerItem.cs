@@ -40,11 +40,6 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
-        public override string ToString()
-        {
-            return m_Properties.ToString();
-        }
-
         private readonly ServerItemProperties m_Properties;
     }
 }
