@@ -4,7 +4,8 @@ namespace nvdb
 {
     /// <summary>
     /// A net element: its id, its net element type, whether it is a node (else a reference link), the feature it was
-    /// made from (0 for none) and its geometry, the points (x, y, z) of the link.
+    /// made from (0 for none) its geometry, the points (x, y, z) of the link, and
+    /// whether it changed since it was last saved (and was ever saved).
     /// </summary>
     public sealed class NetElementData
     {
@@ -14,5 +15,6 @@ namespace nvdb
         public int FeatureId;
         public double[][] Points = new double[0][];
         public bool IsDirty;
+        public bool IsSaved;
     }
 }

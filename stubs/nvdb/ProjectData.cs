@@ -98,6 +98,11 @@ namespace nvdb
                 feature.IsDirty = false;
                 feature.IsSaved = true;
             }
+            foreach (NetElementData netElement in NetElements.Values)
+            {
+                netElement.IsDirty = false;
+                netElement.IsSaved = true;
+            }
         }
 
         /// <summary>The type registry id, owner and producer a database file was made with.</summary>
@@ -150,6 +155,7 @@ namespace nvdb
                 netElement.NetElementTypeId = Int(netElementElement.GetAttribute("type"));
                 netElement.IsNode = netElementElement.GetAttribute("node") == "true";
                 netElement.FeatureId = Int(netElementElement.GetAttribute("feature"));
+                netElement.IsSaved = true;
                 List<double[]> points = new List<double[]>();
                 foreach (XmlElement pointElement in netElementElement.SelectNodes("P"))
                     points.Add(Array.ConvertAll(pointElement.InnerText.Split(' '), c => double.Parse(c, CultureInfo.InvariantCulture)));

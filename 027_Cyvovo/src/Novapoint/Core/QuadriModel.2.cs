@@ -115,6 +115,58 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Counts the features, net elements and task types that are new or updated since the model was saved, and the
+        /// features deleted since it was opened. The task tree keeps no deleted task types, so none are counted.
+        /// </summary>
+        public QuadriModelChanges GetQuadriModelChanges()
+        {
+            EnsureNotDisposed();
+            QuadriModelChanges changes = new QuadriModelChanges();
+            nvdb.ProjectData data = m_QuadriProject.NativeData;
+            foreach (nvdb.FeatureData feature in data.Features.Values)
+            {
+                if (feature.IsDirty)
+                {
+                    if (feature.IsSaved)
+                    {
+                        changes.NumberOfUpdatedFeatures++;
+                    }
+                    else
+                    {
+                        changes.NumberOfNewFeatures++;
+                    }
+                }
+            }
+            changes.NumberOfDeletedFeatures = data.DeletedFeatureIds.Count;
+            foreach (nvdb.NetElementData netElement in data.NetElements.Values)
+            {
+                if (netElement.IsDirty)
+                {
+                    if (netElement.IsSaved)
+                    {
+                        changes.NumberOfUpdatedNetElements++;
+                    }
+                    else
+                    {
+                        changes.NumberOfNewNetElements++;
+                    }
+                }
+            }
+            foreach (QuadriTaskType taskType in m_TaskTree.TaskIndex.All)
+            {
+                if (taskType.IsNew)
+                {
+                    changes.NumberOfNewTasks++;
+                }
+                else if (taskType.IsUpdated)
+                {
+                    changes.NumberOfUpdatedTasks++;
+                }
+            }
+            return changes;
+        }
+
+        /// <summary>
         /// Copies the features of each of <paramref name="sourceFeatureSets"/> into <paramref name="destinationFeatureSet"/>.
         /// </summary>
         private void CopyFeatures(System.Collections.ObjectModel.Collection<QuadriFeatureSet> sourceFeatureSets, QuadriFeatureSet destinationFeatureSet,
