@@ -115,6 +115,56 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Copies the sub-models, the project (features and net elements) and the task model of
+        /// <paramref name="sourceModel"/> into this model, the tasks into <paramref name="destinationFolder"/> (the
+        /// root when null); the old and new feature ids go to <paramref name="quadriFeatureIdList"/> and the new net
+        /// element ids to <paramref name="newNetElementIds"/>.
+        /// </summary>
+        public QuadriFeatureSet CopyModel(QuadriModel sourceModel, ITaskFolder destinationFolder, List<int> newNetElementIds, QuadriModelCopyArgs copyArgs, QuadriFeatureIdList quadriFeatureIdList)
+        {
+            if (null == destinationFolder)
+            {
+                destinationFolder = TaskRoot;
+            }
+
+            CopySubModels(sourceModel);
+            QuadriNetElementIdList quadriNetElementIdList = new QuadriNetElementIdList();
+            QuadriFeatureSet destinationFeatureSet = CopyProject(sourceModel.Project, Project, copyArgs, quadriFeatureIdList, quadriNetElementIdList);
+            CopySubModelsMotherFeatures(sourceModel);
+            CopyTaskModel(sourceModel.TaskRoot, destinationFolder, quadriFeatureIdList, quadriNetElementIdList, copyArgs);
+            if (null != newNetElementIds)
+            {
+                newNetElementIds.AddRange(quadriNetElementIdList.NewIds);
+            }
+            return destinationFeatureSet;
+        }
+
+        /// <summary>
+        /// Gives this model a sub-model for each sub-model of <paramref name="sourceModel"/> it lacks, with the same
+        /// contents (its mother feature is linked once the features are copied).
+        /// </summary>
+        private unsafe void CopySubModels(QuadriModel sourceModel)
+        {
+            foreach (QuadriSubModel source in sourceModel.Project.GetAllSubModels())
+            {
+                QuadriSubModel destination;
+                if (m_QuadriProject.HasSubModel(source.GUID))
+                {
+                    destination = m_QuadriProject.GetSubModel(source.GUID);
+                }
+                else
+                {
+                    nvdb.ProjectData data = new nvdb.ProjectData();
+                    data.Name = source.Name;
+                    data.TypeRegistry = source.NativeData.TypeRegistry;
+                    destination = new QuadriSubModel(this, nvdb.NativeStore.Allocate<nvdb.Project>(data), new Guid(source.GUID));
+                    m_QuadriProject.SubModelManager.AddWrapper(destination);
+                }
+                destination.CopyContents(source);
+            }
+        }
+
+        /// <summary>
         /// Counts the features, net elements and task types that are new or updated since the model was saved, and the
         /// features deleted since it was opened. The task tree keeps no deleted task types, so none are counted.
         /// </summary>

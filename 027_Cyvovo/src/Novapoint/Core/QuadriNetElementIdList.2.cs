@@ -79,6 +79,20 @@ namespace Cyvovo.Novapoint.Core
             return pair.Key;
         }
 
+        /// <summary>
+        /// The new ids of the pairs, in the order they were added.
+        /// </summary>
+        internal IEnumerable<int> NewIds
+        {
+            get
+            {
+                foreach (KeyValuePair<int, int> pair in Pairs)
+                {
+                    yield return pair.Value;
+                }
+            }
+        }
+
         public void Clear()
         {
             Pairs.Clear();
