@@ -165,6 +165,23 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The outline of the area a server model was taken from: the area of interest its servers XML gives, or else
+        /// the model's own area of interest.
+        /// </summary>
+        private TempBoundaryObject SetupServerBoundaryItem()
+        {
+            Cyvovo.Core.Math.Polygon2D boundary = null;
+            string serverXmlFile = ServerXml.CreateFileName(this);
+            if (!string.IsNullOrEmpty(serverXmlFile) && File.Exists(serverXmlFile))
+            {
+                System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+                document.Load(serverXmlFile);
+                boundary = Info.ReadAreaOfInterest(document.SelectSingleNode("//AreaOfInterest") as System.Xml.XmlElement, serverXmlFile);
+            }
+            return new TempBoundaryObject(this, boundary ?? m_Info.AreaOfInterest);
+        }
+
+        /// <summary>
         /// Counts the features, net elements and task types that are new or updated since the model was saved, and the
         /// features deleted since it was opened. The task tree keeps no deleted task types, so none are counted.
         /// </summary>
