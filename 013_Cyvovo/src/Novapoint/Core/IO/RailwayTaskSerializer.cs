@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using Cyvovo.Core.UnitTransformationWrapper;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {
@@ -118,7 +119,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
         /// <summary>The task property definition for the DoubleTrackAlignmentTask</summary>
         private static readonly TaskPropertyDefinition m_DoubleTrackAlignmentTaskIdPropDef = new TaskPropertyDefinition(
-                "DoubleTrackAlignmentTask", Properties.Resources.RoadDesignTool_DoubleTrackAlignmentId_PROPERTY_CAPTION, Properties.Resources.RoadDesignTool_DoubleTrackAlignmentId_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelation, true);
+                "DoubleTrackAlignmentTask", Properties.Resources.RoadDesignTool_DoubleTrackAlignmentId_PROPERTY_CAPTION, Properties.Resources.RoadDesignTool_DoubleTrackAlignmentId_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrongSingle, true);
 
         /// <summary>The task property definition for the guid of the DoubleTrackAlignmentTask</summary>
         private static readonly TaskPropertyDefinition m_DoubleTrackAlignmentTaskGuidPropDef = new TaskPropertyDefinition(

@@ -16,6 +16,7 @@ using Cyvovo.Core.Sections;
 using Cyvovo.Core.Geometry.CyvoVo.CoordinateSystems.Cad;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;
+using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {
