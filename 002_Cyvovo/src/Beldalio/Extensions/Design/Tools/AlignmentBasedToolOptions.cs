@@ -1,5 +1,4 @@
 using Cyvovo.Core.Model;
-using Cyvovo.Core.ReportSystem;
 using Cyvovo.Core;
 using Cyvovo.Beldalio;
 using Cyvovo.Core.Utils;

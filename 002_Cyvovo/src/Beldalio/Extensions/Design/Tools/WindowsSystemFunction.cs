@@ -1,12 +1,9 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Cyvovo.Core.Graph;
 using Cyvovo.Core.Model;
-using Cyvovo.Beldalio.Core.DataGateway;
 using Cyvovo.Beldalio.Core.Modeler.Quantity;
 using Cyvovo.Core;
-using Cyvovo.Core.Reader;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

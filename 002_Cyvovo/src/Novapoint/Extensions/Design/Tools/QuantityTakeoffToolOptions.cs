@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools;
-using Novapoint.Core.Configuration;
-using Novapoint.Core.CommonTools;
 
 
 

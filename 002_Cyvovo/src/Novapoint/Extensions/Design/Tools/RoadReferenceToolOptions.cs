@@ -1,5 +1,3 @@
-using Novapoint.Core.CommonTools;
-using Cyvovo.Core.ReportSystem.Reports;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;

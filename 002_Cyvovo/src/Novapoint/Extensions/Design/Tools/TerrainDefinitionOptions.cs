@@ -2,8 +2,6 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.ReportWindows;
-using Cyvovo.Novapoint.Core.UI.ToolWindows;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

@@ -3,22 +3,13 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Exceptions;
 using System.Collections.Generic;
-using Novapoint.Core.QuantityEngine.PublicView;
-using Cyvovo.Core.DelegateToOnsite;
-using Novapoint.Core.QuadriCommon;
 
 
 
-using Cyvovo.Core.XmlDataObject;
-using Novapoint.Core.QuantityEngine.QmeMgr;
 using System.Xml.Schema;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using Cyvovo.Core.UI.Progress;
-using Cyvovo.Core.Win32;
-using Cyvovo.FW;
-using Cyvovo.VKE;
 using log4net;
-using Novapoint.Core.CommonTools;
 using Cyvovo.Core.Math;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity {
