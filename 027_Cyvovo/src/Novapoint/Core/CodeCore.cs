@@ -227,6 +227,11 @@ namespace Cyvovo.Novapoint.Core
                 }
                 return this.m_FeatureQuery;
             }
+            set
+            {
+                // Assign copies what the other selection's query picks into this selection's own query.
+                CopyFeatureQuery(value);
+            }
         }
 
         /// <summary>
@@ -245,6 +250,10 @@ namespace Cyvovo.Novapoint.Core
                     this.m_NetElementQuery.Changed += new EventHandler(this.FeatureQueryChanged);
                 }
                 return this.m_NetElementQuery;
+            }
+            set
+            {
+                CopyNetElementQuery(value);
             }
         }
 
@@ -664,7 +673,7 @@ namespace Cyvovo.Novapoint.Core
         }
     }
 
-    public class QuadriSubModelManager
+    public partial class QuadriSubModelManager
     {
 
         /// <summary>
@@ -711,7 +720,7 @@ namespace Cyvovo.Novapoint.Core
         }
     }
 
-    public class QuadriSubModelNotificationItem : QuadriBaseObjectItem
+    public partial class QuadriSubModelNotificationItem : QuadriBaseObjectItem
     {
         private QuadriSubModel m_subModel;
 

@@ -119,6 +119,27 @@ namespace Cyvovo.Novapoint.Core
         #region Methods
 
         /// <summary>
+        /// The shape attribute types of the project's type registry.
+        /// </summary>
+        public QuadriShapeAttributeTypeSet GetShapeAttributeTypes()
+        {
+            EnsureNotDisposed();
+            if (null == m_shapeAttributeTypes)
+            {
+                m_shapeAttributeTypes = new QuadriShapeAttributeTypeSet(Model, this, NativeData.TypeRegistry.ShapeAttributeTypes);
+            }
+            return m_shapeAttributeTypes;
+        }
+
+        /// <summary>
+        /// True when the project's type registry has the shape attribute <paramref name="kind"/>.
+        /// </summary>
+        public bool IsShapeAttributeTypeDefined(QuadriShapeAttributeType kind)
+        {
+            return null != GetShapeAttributeTypes().Find(kind);
+        }
+
+        /// <summary>
         /// Id of the project's type registry.
         /// </summary>
         public int GetTypeRegistryId()
@@ -185,9 +206,11 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The features of the project in the result of <paramref name="selection"/>.
+        /// The features of the project in the result of <paramref name="selection"/>: those its feature query picks
+        /// and, when it names task definitions, that one of them made. The task definitions are the ids of
+        /// <paramref name="taskTree"/>'s index.
         /// </summary>
-        public QuadriFeatureSet GetFeaturesBySelection(QuadriSelection selection, bool fromMemory)
+        public QuadriFeatureSet GetFeaturesBySelection(QuadriSelection selection, QuadriTaskTree taskTree, bool fromMemory)
         {
             EnsureNotDisposed();
             QuadriFeatureSet features = GetFeatures(selection, fromMemory);
@@ -213,6 +236,103 @@ namespace Cyvovo.Novapoint.Core
                 }
                 return QuadriFeatureSet.Create(Model, this, result);
             }
+        }
+
+        /// <summary>
+        /// All net elements of the project.
+        /// </summary>
+        public QuadriNetElementSet GetCompleteNetElementSet()
+        {
+            EnsureNotDisposed();
+            return QuadriNetElementSet.Create(Model, this, NativeData.NetElements.Values);
+        }
+
+        /// <summary>
+        /// A net element set of the project that holds no net elements yet.
+        /// </summary>
+        public QuadriNetElementSet GetEmptyNetElementSet()
+        {
+            EnsureNotDisposed();
+            return QuadriNetElementSet.Create(Model, this, new nvdb.NetElementData[0]);
+        }
+
+        /// <summary>
+        /// The net elements of the project in the result of <paramref name="query"/> (a net element query or a
+        /// selection).
+        /// </summary>
+        public QuadriNetElementSet GetNetElements(IQuery query, bool fromMemory)
+        {
+            EnsureNotDisposed();
+            QuadriSelection selection = query as QuadriSelection;
+            QuadriNetElementQuery netElementQuery = null != selection ? selection.NetElementQuery : query as QuadriNetElementQuery;
+            if (null == netElementQuery)
+            {
+                throw new QuadriModelException((uint)ErrorCode.InvalidQueryType, ErrorMessages.EXCEPTION_INVALID_QUERY_TYPE);
+            }
+
+            List<nvdb.NetElementData> result = new List<nvdb.NetElementData>();
+            foreach (nvdb.NetElementData netElement in NativeData.NetElements.Values)
+            {
+                if (netElementQuery.Matches(netElement))
+                {
+                    result.Add(netElement);
+                }
+            }
+            return QuadriNetElementSet.Create(Model, this, result);
+        }
+
+        /// <summary>
+        /// The net elements of the project in the result of <paramref name="selection"/> (its net element query).
+        /// </summary>
+        public QuadriNetElementSet GetNetElementsBySelection(QuadriSelection selection, QuadriTaskTree taskTree, bool fromMemory)
+        {
+            return GetNetElements(selection, fromMemory);
+        }
+
+        /// <summary>
+        /// The feature types of the project's type registry in the result of <paramref name="query"/>: those of its
+        /// group (all for group 0) that have an attribute of one of its spatial types and one of its value types
+        /// (any, when a filter is empty).
+        /// </summary>
+        public QuadriFeatureTypeSet GetFeatureTypes(QuadriFeatureTypeQuery query)
+        {
+            EnsureNotDisposed();
+            List<nvdb.FeatureTypeData> result = new List<nvdb.FeatureTypeData>();
+            QuadriFeatureTypeGroup group = null;
+            if (0 != query.FeatureTypeGroupId && !m_FeatureTypeGroups.TryGetGroup(query.FeatureTypeGroupId, out group))
+            {
+                return QuadriFeatureTypeSet.Create(Model, this, result);
+            }
+
+            foreach (nvdb.FeatureTypeData featureType in NativeData.TypeRegistry.FeatureTypes.Values)
+            {
+                if (null != group && !group.ContainsFeatureType(featureType.Id))
+                {
+                    continue;
+                }
+
+                bool spatialMatch = 0 == query.SpatialTypeFilter.Count;
+                bool valueMatch = 0 == query.AttributeValueTypeFilter.Count;
+                foreach (nvdb.AttributeTypeData attributeType in featureType.AttributeTypes.Values)
+                {
+                    if (attributeType.IsSpatial)
+                    {
+                        spatialMatch |= query.SpatialTypeFilter.Contains(QuadriSpatialTypeHelper.ToManagedType((nvdb.SpatialType)attributeType.SpatialType));
+                    }
+                    else
+                    {
+                        using (QuadriAttributeType wrapper = new QuadriAttributeType(Model, this, attributeType))
+                        {
+                            valueMatch |= query.AttributeValueTypeFilter.Contains(wrapper.ValueType);
+                        }
+                    }
+                }
+                if (spatialMatch && valueMatch)
+                {
+                    result.Add(featureType);
+                }
+            }
+            return QuadriFeatureTypeSet.Create(Model, this, result);
         }
 
         /// <summary>
@@ -249,6 +369,66 @@ namespace Cyvovo.Novapoint.Core
             {
                 return features.ValidateFeatures(dirtyOnly && !includeUnchanged, updateFlags, includeReadOnly, out foundFatal);
             }
+        }
+
+        /// <summary>
+        /// Deletes the features the flags name: those validation found incomplete, and those with no point inside the
+        /// model's area of interest (the engine keeps no associations, so there are no invalid ones). Read-only
+        /// features are kept unless <paramref name="cleanupReadOnlyObject"/>; with <paramref name="featureIds"/> only
+        /// those features are looked at. Net elements are not kept by the engine.
+        /// </summary>
+        public void Cleanup(QuadriProjectCleanupFlag projectCleanupFlag, bool cleanupReadOnlyObject, IEnumerable<int> featureIds, IEnumerable<int> netElementIds)
+        {
+            EnsureNotDisposed();
+            HashSet<int> onlyThese = null == featureIds ? null : new HashSet<int>(featureIds);
+            Cyvovo.Core.Math.Polygon2D areaOfInterest = null == Model || null == Model.Information ? null : Model.Information.AreaOfInterest;
+            List<int> toDelete = new List<int>();
+            foreach (nvdb.FeatureData feature in NativeData.Features.Values)
+            {
+                if ((null != onlyThese && !onlyThese.Contains(feature.Id))
+                    || (!cleanupReadOnlyObject && NativeData.TypeRegistry.FeatureTypes[feature.FeatureTypeId].IsDerived))
+                {
+                    continue;
+                }
+
+                bool incomplete = 0 != (projectCleanupFlag & QuadriProjectCleanupFlag.RemoveIncompletedObject) && feature.IsIncomplete;
+                bool outside = 0 != (projectCleanupFlag & QuadriProjectCleanupFlag.RemoveOutsideObject) && null != areaOfInterest
+                    && areaOfInterest.Count >= 3 && !IsInside(feature, areaOfInterest);
+                if (incomplete || outside)
+                {
+                    toDelete.Add(feature.Id);
+                }
+            }
+            foreach (int featureId in toDelete)
+            {
+                DeleteFeatureById(featureId);
+            }
+        }
+
+        /// <summary>
+        /// True when a point of the feature's geometry lies inside <paramref name="area"/>.
+        /// </summary>
+        private static bool IsInside(nvdb.FeatureData feature, Cyvovo.Core.Math.Polygon2D area)
+        {
+            foreach (object value in feature.Attributes.Values)
+            {
+                double[][][] geometry = value as double[][][];
+                if (null == geometry)
+                {
+                    continue;
+                }
+                foreach (double[][] part in geometry)
+                {
+                    foreach (double[] point in part)
+                    {
+                        if (area.IsPointInside(new Cyvovo.Core.Math.Point2D(point[0], point[1])))
+                        {
+                            return true;
+                        }
+                    }
+                }
+            }
+            return false;
         }
 
         /// <summary>
