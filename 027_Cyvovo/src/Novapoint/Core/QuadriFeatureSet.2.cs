@@ -109,6 +109,35 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The features of the set, in the set's order.
+        /// </summary>
+        public IEnumerator<QuadriFeatureItem> GetEnumerator()
+        {
+            for (int i = 0; i < Count; i++)
+            {
+                yield return GetItemFromIndex(i);
+            }
+        }
+
+        /// <summary>
+        /// The net elements of the project that were made from features of the set.
+        /// </summary>
+        public QuadriNetElementSet GetAllConnectedNetElements()
+        {
+            nvdb.FeatureSetData data = NativeData;
+            HashSet<int> featureIds = new HashSet<int>(GetFeaturesIdList());
+            List<nvdb.NetElementData> netElements = new List<nvdb.NetElementData>();
+            foreach (nvdb.NetElementData netElement in data.Project.NetElements.Values)
+            {
+                if (featureIds.Contains(netElement.FeatureId))
+                {
+                    netElements.Add(netElement);
+                }
+            }
+            return QuadriNetElementSet.Create(Model, Project, netElements);
+        }
+
+        /// <summary>
         /// The ids of the features of the set, in the set's order.
         /// </summary>
         public List<int> GetFeaturesIdList()
@@ -136,6 +165,14 @@ namespace Cyvovo.Novapoint.Core
             {
                 data.Add(data.Project.Features[feature.FeatureId]);
             }
+        }
+
+        /// <summary>
+        /// Adds a feature of the set's project to the set.
+        /// </summary>
+        internal void AddFeature(nvdb.FeatureData feature)
+        {
+            NativeData.Add(feature);
         }
 
         public override bool ContainsItem(IObjectBase objectItem)
