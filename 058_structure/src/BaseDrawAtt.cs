@@ -1158,6 +1158,96 @@ namespace structure
         }
 
         /// <summary>
+        /// The show flags ToStickyAttString writes, read back from that text. Pairs it does not
+        /// know are passed over; a flag missing from the text stays off.
+        /// </summary>
+        public static StickyAtt FromStickyAttString(string sSticky)
+        {
+            StickyAtt sticky = new StickyAtt();
+            foreach (string pair in (sSticky ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = pair.Split(':');
+                if (parts.Length != 2)
+                    continue;
+                bool on = parts[1] == "T";
+                switch (parts[0])
+                {
+                    case "ShowTerraSurf": sticky.m_ShowTerrainSurface = on; break;
+                    case "ShowTRockSurf": sticky.m_ShowTerrainRockSurface = on; break;
+                    case "ShowPerimeter": sticky.m_ShowPerimeter = on; break;
+                    case "ShowRoadSupSt": sticky.m_ShowRoadSuperStructure = on; break;
+                    case "ShowTheorBase": sticky.m_ShowTheoreticalBase = on; break;
+                    case "ShowDesigBase": sticky.m_ShowDesignedBase = on; break;
+                    case "ShowPavements": sticky.m_ShowPavement = on; break;
+                    case "ShowRdRefLine": sticky.m_ShowRoadReferenceLine = on; break;
+                    case "ShowFreeSpace": sticky.m_ShowFreeSpace = on; break;
+                    case "ShowSurfENumb": sticky.m_ShowSurfEdgeNumbers = on; break;
+                    case "ShowURotCoord": sticky.m_ShowUnrotatedCoords = on; break;
+                    case "ShowRotaCoord": sticky.m_ShowRotatedCoords = on; break;
+                    case "ShowInnerRadi": sticky.m_ShowInnerRadius = on; break;
+                    case "ShowPerimRadi": sticky.m_ShowPeriRadius = on; break;
+                    case "ShowGeoBaseLn": sticky.m_ShowBaseLine = on; break;
+                    case "ShowLandXmlOv": sticky.m_ShowLandXMLOverlay = on; break;
+                    case "ShowLandXmlLo": sticky.m_ShowLandXMLLong = on; break;
+                    case "ShowScanProfs": sticky.m_ShowScannerProfiles = on; break;
+                    case "ShowScanPoint": sticky.m_ShowScannerPoints = on; break;
+                }
+            }
+            return sticky;
+        }
+
+        /// <summary>
+        /// The view's show switches that are kept from one session to the next.
+        /// </summary>
+        public StickyAtt GetStickyAtt()
+        {
+            StickyAtt sticky = new StickyAtt();
+            sticky.m_ShowTerrainSurface = GetShowTerrainSurface();
+            sticky.m_ShowTerrainRockSurface = GetShowTerrainRockSurface();
+            sticky.m_ShowPerimeter = GetShowPerimeter();
+            sticky.m_ShowRoadSuperStructure = GetShowSuperstructure();
+            sticky.m_ShowTheoreticalBase = GetShowTheoreticalBase();
+            sticky.m_ShowDesignedBase = GetShowDesignedBase();
+            sticky.m_ShowPavement = GetShowPavement();
+            sticky.m_ShowRoadReferenceLine = GetShowReferenceLine();
+            sticky.m_ShowFreeSpace = GetShowFreeSpace();
+            sticky.m_ShowSurfEdgeNumbers = GetShowSurfaceEdgesPointNo();
+            sticky.m_ShowUnrotatedCoords = GetShowCoord();
+            sticky.m_ShowRotatedCoords = GetShowRotated();
+            sticky.m_ShowInnerRadius = GetShowRadius();
+            sticky.m_ShowPeriRadius = GetShowPerimeterRadius();
+            sticky.m_ShowBaseLine = GetShowGeometryBaseLine();
+            sticky.m_ShowLandXMLOverlay = GetShowLandXMLOverlay();
+            sticky.m_ShowLandXMLLong = GetShowLandXMLLongitudinal();
+            sticky.m_ShowScannerProfiles = GetShowScannedDataProfile();
+            sticky.m_ShowScannerPoints = GetShowScannedDataPoints();
+            return sticky;
+        }
+
+        public void SetStickyAtt(StickyAtt sticky)
+        {
+            SetShowTerrainSurface(sticky.m_ShowTerrainSurface);
+            SetShowTerrainRockSurface(sticky.m_ShowTerrainRockSurface);
+            SetShowPerimeter(sticky.m_ShowPerimeter);
+            SetShowSuperstructure(sticky.m_ShowRoadSuperStructure);
+            SetShowTheoreticalBase(sticky.m_ShowTheoreticalBase);
+            SetShowDesignedBase(sticky.m_ShowDesignedBase);
+            SetShowPavement(sticky.m_ShowPavement);
+            SetShowReferenceLine(sticky.m_ShowRoadReferenceLine);
+            SetShowFreeSpace(sticky.m_ShowFreeSpace);
+            SetShowSurfaceEdgesPointNo(sticky.m_ShowSurfEdgeNumbers);
+            SetShowCoord(sticky.m_ShowUnrotatedCoords);
+            SetShowRotated(sticky.m_ShowRotatedCoords);
+            SetShowRadius(sticky.m_ShowInnerRadius);
+            SetShowPerimeterRadius(sticky.m_ShowPeriRadius);
+            SetShowGeometryBaseLine(sticky.m_ShowBaseLine);
+            SetShowLandXMLOverlay(sticky.m_ShowLandXMLOverlay);
+            SetShowLandXMLLongitudinal(sticky.m_ShowLandXMLLong);
+            SetShowScannedDataProfile(sticky.m_ShowScannerProfiles);
+            SetShowScannedDataPoints(sticky.m_ShowScannerPoints);
+        }
+
+        /// <summary>
         /// Writes 19 show flags as one string of key:value pairs in a fixed order. Each value is T
         /// or F and each pair ends in ';'. Changing a key, the order or the T/F letters changes
         /// every string this method produces.

@@ -25,6 +25,17 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Results of the structure's operations: 0 for success, below 1 a reason the operation
+		/// stopped short (the road model could not be opened, the task needs a version upgrade).
+		/// </summary>
+		public enum ErrorConstants
+		{
+			OK = 0,
+			CANNOT_OPEN_TAV = -1,
+			VERSIONUPGRADE_NEEDED = -2
+		}
+
+		/// <summary>
 		/// A new, empty structure that this wrapper owns.
 		/// </summary>
 		public unsafe Structure()
@@ -153,7 +164,51 @@ namespace structure
 			return Module1.PurgeTempDirectory(out errorFiles);
 		}
 
+		/// <summary>
+		/// The task the structure was read from ("" for one read from a file).
+		/// </summary>
+		public unsafe string GetTunnelTaskGUID()
+		{
+			return NativeMethods.CStructure_GetTaskGUID(m_native);
+		}
+
+		/// <summary>
+		/// The folder the files of the structure's task are kept in.
+		/// </summary>
+		public string GetDCMFileRepository()
+		{
+			return Module1.GetTaskFileFolder(GetTunnelTaskGUID());
+		}
+
+		/// <summary>
+		/// The folder files are imported into tasks from.
+		/// </summary>
+		public static string GetImportRepository()
+		{
+			return Module1.GetImportFolder();
+		}
+
 		#endregion
+
+		/// <summary>
+		/// Adds a message to the structure library's process log (read with GetErrorMessages).
+		/// </summary>
+		public static void ProcessInfo(ProcessInfoType type, string message)
+		{
+			Module1.AddLogMessage((int)type, message);
+		}
+
+		/// <summary>
+		/// The process log: each message with its kind (a ProcessInfoType).
+		/// </summary>
+		public void GetErrorMessages(System.Collections.ArrayList messages, System.Collections.ArrayList severities)
+		{
+			foreach (System.Collections.Generic.KeyValuePair<int, string> entry in Module1.GetLog())
+			{
+				messages.Add(entry.Value);
+				severities.Add((ProcessInfoType)entry.Key);
+			}
+		}
 
 		private unsafe void WDispose(bool disposing)
 		{

@@ -17,7 +17,17 @@ public static unsafe partial class Module1
     private static bool s_started;
     private static bool s_memDebActive;
     private static int s_memDebStage;
-    private static readonly List<string> s_log = new List<string>();
+    private static readonly List<KeyValuePair<int, string>> s_log = new List<KeyValuePair<int, string>>();
+
+    /// <summary>Adds a message of the given kind to the log, and writes it to the debug output.</summary>
+    public static void AddLogMessage(int kind, string message)
+    {
+        s_log.Add(new KeyValuePair<int, string>(kind, message));
+        Trace.WriteLine(message);
+    }
+
+    /// <summary>The log's messages with their kinds, oldest first.</summary>
+    public static List<KeyValuePair<int, string>> GetLog() => new List<KeyValuePair<int, string>>(s_log);
 
     /// <summary>Structure.GetMajorVersion</summary>
     public static int lvs() => MajorVersion;

@@ -90,6 +90,13 @@ public static partial class Module1
         return written.Major > major ? (string)task.Attribute("Name") ?? taskGuid : "";
     }
 
+    /// <summary>The folder a task's files are kept in (its folder in the model, then Files).</summary>
+    public static string GetTaskFileFolder(string taskGuid) =>
+        string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "" ? "" : Path.Combine(GetCurrentModelPath(), "{" + taskGuid.Trim('{', '}') + "}", "Files");
+
+    /// <summary>The folder files are imported into tasks from (Import in the model).</summary>
+    public static string GetImportFolder() => GetCurrentModelPath() == "" ? "" : Path.Combine(GetCurrentModelPath(), "Import");
+
     /// <summary>The folder task imports put their temporary files in.</summary>
     public static string GetTempDirectory() => Path.Combine(GetCurrentModelPath() == "" ? Path.GetTempPath() : GetCurrentModelPath(), "Temp");
 

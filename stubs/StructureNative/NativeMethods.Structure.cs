@@ -21,6 +21,8 @@ namespace structure
             NativeHeap.Delete(structure);
         }
 
+        public static string CStructure_GetTaskGUID(CStructure* structure) => NativeRecord.Get<string>(structure, "TaskGUID") ?? "";
+
         public static void CStructure_SetName(CStructure* structure, string name) => NativeRecord.Set(structure, "Name", name ?? "");
 
         public static string CStructure_GetName(CStructure* structure) => NativeRecord.Get<string>(structure, "Name") ?? "";
