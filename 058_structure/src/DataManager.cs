@@ -49,6 +49,33 @@ namespace structure
          NativeMethods.CDataManager_Clear(this.m_Native);
       }
       /// <summary>
+      /// The triangulated scanner data (TIN) files the structure refers to.
+      /// </summary>
+      public unsafe int NumTinFilenames
+      {
+         get { return NativeMethods.CDataManager_TinFilenames(this.m_Native).Count; }
+      }
+      public unsafe void RegisterTinFilename(string fileName)
+      {
+         NativeMethods.CDataManager_RegisterTinFilename(this.m_Native, fileName);
+      }
+      /// <summary>
+      /// The file is no longer referred to; DeleteUnusedTinFiles removes it unless it is
+      /// registered again first.
+      /// </summary>
+      public unsafe void UnregisterTinFilename(string fileName)
+      {
+         NativeMethods.CDataManager_UnregisterTinFilename(this.m_Native, fileName);
+      }
+      public unsafe void ClearAllTinFilenames()
+      {
+         NativeMethods.CDataManager_TinFilenames(this.m_Native).Clear();
+      }
+      public unsafe void DeleteUnusedTinFiles()
+      {
+         NativeMethods.CDataManager_DeleteUnusedTinFiles(this.m_Native);
+      }
+      /// <summary>
       /// Hands out the raw pointer; do not keep it beyond this wrapper's disposal.
       /// </summary>
       public unsafe CDataManager* Native

@@ -73,5 +73,47 @@ namespace structure
         public static CDataManager* CStructure_GetDataManager(CStructure* structure) => NativeRecord.Part<CDataManager>(structure, "DataManager");
 
         public static void CDataManager_Clear(CDataManager* dataManager) => NativeRecord.Set(dataManager, "TinFilenames", new List<string>());
+
+        /// <summary>
+        /// The TIN files the structure refers to (made empty when first asked for).
+        /// </summary>
+        public static List<string> CDataManager_TinFilenames(CDataManager* dataManager)
+        {
+            if (!NativeRecord.Has(dataManager, "TinFilenames"))
+                CDataManager_Clear(dataManager);
+            return NativeRecord.Get<List<string>>(dataManager, "TinFilenames");
+        }
+
+        public static void CDataManager_RegisterTinFilename(CDataManager* dataManager, string fileName)
+        {
+            List<string> files = CDataManager_TinFilenames(dataManager);
+            if (!files.Contains(fileName))
+                files.Add(fileName);
+        }
+
+        public static void CDataManager_UnregisterTinFilename(CDataManager* dataManager, string fileName)
+        {
+            if (CDataManager_TinFilenames(dataManager).Remove(fileName))
+                UnusedTinFiles(dataManager).Add(fileName);
+        }
+
+        /// <summary>
+        /// Deletes the unregistered TIN files that have not been registered again.
+        /// </summary>
+        public static void CDataManager_DeleteUnusedTinFiles(CDataManager* dataManager)
+        {
+            List<string> registered = CDataManager_TinFilenames(dataManager);
+            foreach (string file in UnusedTinFiles(dataManager))
+                if (!registered.Contains(file) && System.IO.File.Exists(file))
+                    System.IO.File.Delete(file);
+            UnusedTinFiles(dataManager).Clear();
+        }
+
+        private static List<string> UnusedTinFiles(CDataManager* dataManager)
+        {
+            if (!NativeRecord.Has(dataManager, "UnusedTinFiles"))
+                NativeRecord.Set(dataManager, "UnusedTinFiles", new List<string>());
+            return NativeRecord.Get<List<string>>(dataManager, "UnusedTinFiles");
+        }
     }
 }

@@ -12,6 +12,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace CyvoVo.Novapoint.DomainSupport.Structure
@@ -42,7 +43,9 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
                     foreach (KeyValuePair<string, List<IntPtr>> kind in elements)
                         record.Add(new XElement("Elements", new XAttribute("Name", value.Key), new XAttribute("Kind", kind.Key), kind.Value.ConvertAll(child => Write((void*)child))));
                 }
-                else if (value.Value != null && !(value.Value is IntPtr))
+                else if (value.Value is List<string> texts)
+                    record.Add(new XElement("Texts", new XAttribute("Name", value.Key), texts.ConvertAll(text => new XElement("Text", text))));
+                else if (value.Value != null && (value.Value.GetType().IsPrimitive && !(value.Value is IntPtr) || value.Value is string || value.Value is DateTime || value.Value is Enum))
                     record.Add(new XElement("Value", new XAttribute("Name", value.Key), new XAttribute("Type", value.Value.GetType().AssemblyQualifiedName), Text(value.Value)));
             }
             foreach (KeyValuePair<string, IntPtr> part in state.Parts)
@@ -74,6 +77,9 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
                         break;
                     case "List":
                         NativeRecord.Set(native, name, New(element.Elements("Record")));
+                        break;
+                    case "Texts":
+                        NativeRecord.Set(native, name, new List<string>(element.Elements("Text").Select(text => text.Value)));
                         break;
                     case "Lines":
                         Dictionary<int, IntPtr> lines = new Dictionary<int, IntPtr>();
