@@ -22,7 +22,7 @@ namespace Cyvovo.Tests
     /// configuration chooses, the ribbon read from the configuration is shown by the DevExpress
     /// ribbon, with a page for each tab, a group for each chunk and an item for each button, and
     /// the application menu as its backstage; a window is a tab of the client area, a view a dock
-    /// panel.
+    /// panel; the status bar is the ribbon's status bar.
     /// </summary>
     public class UserInterfaceDriverTests
     {
@@ -141,6 +141,11 @@ namespace Cyvovo.Tests
             Assert.True(driver.WindowDriver.FindOpenStatus(view));
             var tabs = application.MainForm.Controls.OfType<ApplicationClientArea>().Single().Controls.OfType<TabControl>().Single();
             Assert.Equal("Plan", Assert.Single(tabs.TabPages.Cast<TabPage>()).Text);
+
+            // The status bar of the model is shown in the ribbon's status bar.
+            application.UI.StatusbarManager.Statusbar = new UiStatusbar();
+            application.UI.StatusbarManager.SetStatusbarText("Ready");
+            Assert.Contains("Ready", control.StatusBar.ItemLinks.Cast<DevExpress.XtraBars.BarItemLink>().Select(l => l.Item.Caption));
 
             // The application menu is the backstage, with a tab for each of its items, headed as
             // the configuration says.
