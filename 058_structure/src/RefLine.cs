@@ -99,6 +99,19 @@ namespace structure
 			return NativeMethods.CBaseRefLine_IsBlastDirectionInverted(m_native);
 		}
 
+		/// <summary>
+		/// The terrain model file chosen for a road project ("" when none has been).
+		/// </summary>
+		public static string GetTerrainFilePath(string roadProjectFile)
+		{
+			return NativeMethods.CBaseRefLine_GetTerrainFilePath(roadProjectFile);
+		}
+
+		public static void SetTerrainFilePath(string terrainFile, string roadProjectFile)
+		{
+			NativeMethods.CBaseRefLine_SetTerrainFilePath(terrainFile, roadProjectFile);
+		}
+
 		#region Rock support
 
 		public unsafe List<BaseShotCrete> GetShotCretes()
@@ -253,6 +266,24 @@ namespace structure
 					result.Add(group);
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// Every rock support element on the line (bolt groups, shotcrete, sprayed ribs, steel
+		/// straps, wire mesh, cast lining, injection); with bSelected only those selected on the
+		/// plan drawing.
+		/// </summary>
+		public List<BaseSupportWrapper> GetAllRockSupport(bool bSelected)
+		{
+			List<BaseSupportWrapper> all = new List<BaseSupportWrapper>();
+			all.AddRange(GetRockSupportBoltGroups(group => true));
+			all.AddRange(GetShotCretes());
+			all.AddRange(GetSprayedRibs());
+			all.AddRange(GetSteelStraps());
+			all.AddRange(GetWireMeshes());
+			all.AddRange(GetCastedConcreteLinings());
+			all.AddRange(GetInjections());
+			return bSelected ? all.FindAll(element => element.IsSelected()) : all;
 		}
 
 		/// <summary>
