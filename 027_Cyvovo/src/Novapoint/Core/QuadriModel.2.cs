@@ -114,6 +114,222 @@ namespace Cyvovo.Novapoint.Core
             OnReloadModelPerformed(new ModelEventArgs(this));
         }
 
+        /// <summary>
+        /// Copies the sub-models, the project (features and net elements) and the task model of
+        /// <paramref name="sourceModel"/> into this model, the tasks into <paramref name="destinationFolder"/> (the
+        /// root when null); the old and new feature ids go to <paramref name="quadriFeatureIdList"/> and the new net
+        /// element ids to <paramref name="newNetElementIds"/>.
+        /// </summary>
+        public QuadriFeatureSet CopyModel(QuadriModel sourceModel, ITaskFolder destinationFolder, List<int> newNetElementIds, QuadriModelCopyArgs copyArgs, QuadriFeatureIdList quadriFeatureIdList)
+        {
+            if (null == destinationFolder)
+            {
+                destinationFolder = TaskRoot;
+            }
+
+            CopySubModels(sourceModel);
+            QuadriNetElementIdList quadriNetElementIdList = new QuadriNetElementIdList();
+            QuadriFeatureSet destinationFeatureSet = CopyProject(sourceModel.Project, Project, copyArgs, quadriFeatureIdList, quadriNetElementIdList);
+            CopySubModelsMotherFeatures(sourceModel);
+            CopyTaskModel(sourceModel.TaskRoot, destinationFolder, quadriFeatureIdList, quadriNetElementIdList, copyArgs);
+            if (null != newNetElementIds)
+            {
+                newNetElementIds.AddRange(quadriNetElementIdList.NewIds);
+            }
+            return destinationFeatureSet;
+        }
+
+        /// <summary>
+        /// Gives this model a sub-model for each sub-model of <paramref name="sourceModel"/> it lacks, with the same
+        /// contents (its mother feature is linked once the features are copied).
+        /// </summary>
+        private unsafe void CopySubModels(QuadriModel sourceModel)
+        {
+            foreach (QuadriSubModel source in sourceModel.Project.GetAllSubModels())
+            {
+                QuadriSubModel destination;
+                if (m_QuadriProject.HasSubModel(source.GUID))
+                {
+                    destination = m_QuadriProject.GetSubModel(source.GUID);
+                }
+                else
+                {
+                    nvdb.ProjectData data = new nvdb.ProjectData();
+                    data.Name = source.Name;
+                    data.TypeRegistry = source.NativeData.TypeRegistry;
+                    destination = new QuadriSubModel(this, nvdb.NativeStore.Allocate<nvdb.Project>(data), new Guid(source.GUID));
+                    m_QuadriProject.SubModelManager.AddWrapper(destination);
+                }
+                destination.CopyContents(source);
+            }
+        }
+
+        /// <summary>
+        /// The outline of the area a server model was taken from: the area of interest its servers XML gives, or else
+        /// the model's own area of interest.
+        /// </summary>
+        private TempBoundaryObject SetupServerBoundaryItem()
+        {
+            Cyvovo.Core.Math.Polygon2D boundary = null;
+            string serverXmlFile = ServerXml.CreateFileName(this);
+            if (!string.IsNullOrEmpty(serverXmlFile) && File.Exists(serverXmlFile))
+            {
+                System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+                document.Load(serverXmlFile);
+                boundary = Info.ReadAreaOfInterest(document.SelectSingleNode("//AreaOfInterest") as System.Xml.XmlElement, serverXmlFile);
+            }
+            return new TempBoundaryObject(this, boundary ?? m_Info.AreaOfInterest);
+        }
+
+        /// <summary>
+        /// Counts the features, net elements and task types that are new or updated since the model was saved, and the
+        /// features deleted since it was opened. The task tree keeps no deleted task types, so none are counted.
+        /// </summary>
+        public QuadriModelChanges GetQuadriModelChanges()
+        {
+            EnsureNotDisposed();
+            QuadriModelChanges changes = new QuadriModelChanges();
+            nvdb.ProjectData data = m_QuadriProject.NativeData;
+            foreach (nvdb.FeatureData feature in data.Features.Values)
+            {
+                if (feature.IsDirty)
+                {
+                    if (feature.IsSaved)
+                    {
+                        changes.NumberOfUpdatedFeatures++;
+                    }
+                    else
+                    {
+                        changes.NumberOfNewFeatures++;
+                    }
+                }
+            }
+            changes.NumberOfDeletedFeatures = data.DeletedFeatureIds.Count;
+            foreach (nvdb.NetElementData netElement in data.NetElements.Values)
+            {
+                if (netElement.IsDirty)
+                {
+                    if (netElement.IsSaved)
+                    {
+                        changes.NumberOfUpdatedNetElements++;
+                    }
+                    else
+                    {
+                        changes.NumberOfNewNetElements++;
+                    }
+                }
+            }
+            foreach (QuadriTaskType taskType in m_TaskTree.TaskIndex.All)
+            {
+                if (taskType.IsNew)
+                {
+                    changes.NumberOfNewTasks++;
+                }
+                else if (taskType.IsUpdated)
+                {
+                    changes.NumberOfUpdatedTasks++;
+                }
+            }
+            return changes;
+        }
+
+        /// <summary>
+        /// Copies the features of each of <paramref name="sourceFeatureSets"/> into <paramref name="destinationFeatureSet"/>.
+        /// </summary>
+        private void CopyFeatures(System.Collections.ObjectModel.Collection<QuadriFeatureSet> sourceFeatureSets, QuadriFeatureSet destinationFeatureSet,
+            QuadriFeatureIdList featureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
+        {
+            foreach (QuadriFeatureSet sourceFeatureSet in sourceFeatureSets)
+            {
+                CopyFeatures(sourceFeatureSet, destinationFeatureSet, featureIdList, netElementIdList, copyArgs);
+            }
+        }
+
+        /// <summary>
+        /// Copies the features of <paramref name="sourceFeatureSet"/> (with their names, attribute values and geometry)
+        /// into the project of <paramref name="destinationFeatureSet"/> and adds them to it, listing each old id with
+        /// its new one in <paramref name="featureIdList"/>. Feature types the destination does not know are skipped.
+        /// </summary>
+        private void CopyFeatures(QuadriFeatureSet sourceFeatureSet, QuadriFeatureSet destinationFeatureSet,
+            QuadriFeatureIdList featureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
+        {
+            nvdb.ProjectData destination = destinationFeatureSet.Project.NativeData;
+            foreach (int featureId in sourceFeatureSet.GetFeaturesIdList())
+            {
+                nvdb.FeatureData source = sourceFeatureSet.Project.NativeData.Features[featureId];
+                if (!destination.TypeRegistry.FeatureTypes.ContainsKey(source.FeatureTypeId))
+                {
+                    continue;
+                }
+
+                nvdb.FeatureData copy = destination.CreateFeature(source.FeatureTypeId);
+                copy.Name = source.Name;
+                foreach (KeyValuePair<int, object> attribute in source.Attributes)
+                {
+                    copy.Attributes[attribute.Key] = CopyValue(attribute.Value);
+                }
+                featureIdList.Add(featureId, copy.Id);
+                destinationFeatureSet.AddFeature(copy);
+            }
+        }
+
+        /// <summary>
+        /// A copy of an attribute value that shares nothing with it (geometry and struct or list values are copied
+        /// through).
+        /// </summary>
+        private static object CopyValue(object value)
+        {
+            double[][][] geometry = value as double[][][];
+            if (null != geometry)
+            {
+                return Array.ConvertAll(geometry, part => Array.ConvertAll(part, point => (double[])point.Clone()));
+            }
+            SortedDictionary<int, object> values = value as SortedDictionary<int, object>;
+            if (null != values)
+            {
+                SortedDictionary<int, object> copy = new SortedDictionary<int, object>();
+                foreach (KeyValuePair<int, object> subValue in values)
+                {
+                    copy.Add(subValue.Key, CopyValue(subValue.Value));
+                }
+                return copy;
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// The result of <paramref name="query"/> in the model: temporary objects for a temporary model query, the
+        /// sub-model's result for a sub-model query, else the project's.
+        /// </summary>
+        private IObjectSet RunQuery(IQuery query, bool fromMemory)
+        {
+            EnsureNotDisposed();
+            TemporaryModelQuery temporaryQuery = query as TemporaryModelQuery;
+            if (null != temporaryQuery)
+            {
+                return m_TemporaryObjectManager.RunTemporaryModelQuery(temporaryQuery);
+            }
+
+            QuadriSubModelQuery subModelQuery = query as QuadriSubModelQuery;
+            if (null != subModelQuery)
+            {
+                return QueryProjectForObjects(m_QuadriProject, subModelQuery.WrappedQuery, fromMemory);
+            }
+            return QueryProjectForObjects(m_QuadriProject, query, fromMemory);
+        }
+
         #endregion
+
+        /// <summary>
+        /// The rest of ModelPreValidationExcetion: made for the model file that failed the check.
+        /// </summary>
+        public partial class ModelPreValidationExcetion
+        {
+            public ModelPreValidationExcetion(string modelFileName)
+                : base(string.Format("The model '{0}' did not pass the validation before it was opened", modelFileName))
+            {
+                m_ModelFileName = modelFileName;
+            }
+        }
     }
 }
