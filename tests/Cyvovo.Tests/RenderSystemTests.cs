@@ -257,5 +257,79 @@ namespace Cyvovo.Tests
             read.ReadFromXML(document.DocumentElement);
             Assert.Equal(Color.FromArgb(255, 200, 30, 40).ToArgb(), read.Color.ToArgb());
         }
+
+        /// <summary>A drawing filter that moves every vertex it passes on along x.</summary>
+        private sealed class ShiftFilter : Cyvovo.Novapoint.Core.UI.RenderFilter
+        {
+            private readonly double m_Shift;
+
+            public ShiftFilter(double shift)
+            {
+                m_Shift = shift;
+            }
+
+            /// <summary>Draws the feature as one line from (id, 0, 0) to (id, 1, 0).</summary>
+            public override void Process(IObjectItem objectItem, RenderArgs args)
+            {
+                int id = ((Feature)objectItem).Id;
+                beginDrawPrimitive(DrawPrimitiveType.LINE_STRIP);
+                vertex3D(id, 0, 0);
+                vertex3D(id, 1, 0);
+                endDrawPrimitive();
+                textString("not drawn: the handler takes no text");
+            }
+
+            public override void vertex3D(double x, double y, double z)
+            {
+                base.vertex3D(x + m_Shift, y, z);
+            }
+        }
+
+        /// <summary>A render handler that keeps the vertices its filter chain hands it.</summary>
+        private sealed class VertexHandler : Cyvovo.Novapoint.Core.UI.RenderHandlerBase, Cyvovo.Novapoint.Core.UI.IDrawBasicPrimitive
+        {
+            public readonly List<string> Drawn = new List<string>();
+
+            public override string Name { get { return "Vertices"; } }
+            public override string Description { get { return Name; } }
+            public override DrawingAttributes DrawingAttributes { get; set; }
+            public override bool CanRender(IObjectItem objectItem) { return true; }
+            public override void BeginRendering(IRenderTarget renderTarget) { }
+            public override void EndRendering() { }
+            public override bool BeginRenderObject(IObjectItem objectItem, RenderArgs args, TraversalType traversalType) { return true; }
+            public override void EndRenderObject(IObjectItem objectItem, TraversalType traversalType) { }
+            public void beginDrawPrimitive(DrawPrimitiveType primitiveType) { Drawn.Add(primitiveType == DrawPrimitiveType.LINE_STRIP ? "strip" : "other"); }
+            public void vertex2D(double x, double y) { vertex3D(x, y, 0); }
+            public void vertex3D(double x, double y, double z) { Drawn.Add(x + " " + y); }
+            public void vertex3DWithUndefinedZ(double x, double y, double z) { vertex3D(x, y, z); }
+            public void vertex4D(double x, double y, double z, double w) { vertex3D(x, y, z); }
+            public void index(uint index) { }
+            public void endDrawPrimitive() { Drawn.Add("end"); }
+            public void Add(Cyvovo.Novapoint.Core.UI.RenderFilter filter) { AppendFilter(filter); }
+        }
+
+        [Fact]
+        public void AnObjectIsDrawnThroughTheHandlersFilterChainOnceForEachFilter()
+        {
+            VertexHandler handler = new VertexHandler();
+            Feature feature = new Feature("Road", 7);
+            handler.Render(feature, new RenderArgs(false, false));
+            Assert.Empty(handler.Drawn); // no filter: nothing drawn
+
+            ShiftFilter first = new ShiftFilter(10);
+            ShiftFilter second = new ShiftFilter(100);
+            handler.Add(first);
+            handler.Add(second);
+            handler.Add(first); // already in the chain: not added again
+
+            Assert.Same(first, handler.GetFilter());
+            Assert.Same(second, first.Next);
+            Assert.Same(handler, second.Next);
+            Assert.True(handler.HasFilter(second));
+
+            handler.Render(feature, new RenderArgs(false, false));
+
+            Assert.Equal(new[] { "strip", "117 0", "117 1", "end" }, handler.Drawn);
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Model;
+using Cyvovo.Beldalio.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.UI
 {
