@@ -47,12 +47,14 @@ namespace Cyvovo.Novapoint.Core
                 return true;
             if (0 == query.SelectedFeatureTypes.Count)
                 return true;
-            foreach (QuadriFeatureItem feature in Model.Project.GetFeatures(query, true))
+            QuadriFeatureSet features = Model.Project.GetFeatures(query, true);
+            foreach (int featureId in features.GetFeaturesIdList())
             {
+                QuadriFeatureItem feature = features.GetItemFromID(featureId);
                 if (!query.SelectedFeatureTypes.Contains(feature.FeatureTypeId))
                 {
                     typeMismatch = true;
-                    m_ExecutionLog.WarnFormat("Result of task '{0}' holds feature {1} of another type than its query", m_Definition, feature.FeatureId);
+                    m_ExecutionLog.WarnFormat("Result of task '{0}' holds feature {1} of another type than its query", m_Definition, featureId);
                 }
             }
             return true;

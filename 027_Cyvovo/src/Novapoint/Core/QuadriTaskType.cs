@@ -52,6 +52,7 @@ namespace Cyvovo.Novapoint.Core
                     throw new InvalidOperationException(string.Format("Task '{0}' is read only", Data.Name));
                 Data.Name = value;
                 Data.IsUpdated = true;
+                OnChanged(EventArgs.Empty);
             }
         }
 
@@ -62,6 +63,7 @@ namespace Cyvovo.Novapoint.Core
             {
                 Data.Description = value ?? string.Empty;
                 Data.IsUpdated = true;
+                OnChanged(EventArgs.Empty);
             }
         }
 
@@ -171,6 +173,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Marks the task type changed now (it counts as modified after its successors' last runs).
+        /// </summary>
+        public void MarkAsModified()
+        {
+            EnsureNotDisposed();
+            Data.Date = DateTime.Now;
+            Data.IsUpdated = true;
+            OnChanged(EventArgs.Empty);
+        }
+
+        /// <summary>
         /// Checks the results of the task type against the model.
         /// </summary>
         public virtual void Validate()
@@ -190,6 +203,22 @@ namespace Cyvovo.Novapoint.Core
         /// Raised when the task type is deleted from its folder.
         /// </summary>
         public event EventHandler Deleted;
+
+        /// <summary>
+        /// Raised when the name, description or state of the task type changes.
+        /// </summary>
+        public event EventHandler Changed;
+
+        protected virtual void OnChanged(EventArgs e)
+        {
+            if (!CanNotifyChanges())
+                return;
+            EventHandler handler = Changed;
+            if (null != handler)
+                handler(this, e);
+            if (null != Model)
+                Model.NotifyTaskModelChanged(new int[] { TaskTypeID });
+        }
 
         protected virtual void OnDeleted(EventArgs e)
         {
