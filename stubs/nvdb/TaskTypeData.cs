@@ -26,6 +26,7 @@ namespace nvdb
         public string Description = string.Empty;
         public DateTime Date;
         public bool ReadOnly;
+        public bool Invisible;
         public bool IsNew = true;
         public bool IsUpdated;
         public string LockedByUser;

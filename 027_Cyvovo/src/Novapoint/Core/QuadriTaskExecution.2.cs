@@ -27,6 +27,11 @@ namespace Cyvovo.Novapoint.Core
         public unsafe DateTime Time
         {
             get { return NativeStore.Get<TaskData>(EnsureNativeTaskSet()).Time; }
+            set
+            {
+                NativeStore.Get<TaskData>(EnsureNativeTaskSet()).Time = value;
+                OnChanged(EventArgs.Empty);
+            }
         }
 
         private new QuadriModel Model

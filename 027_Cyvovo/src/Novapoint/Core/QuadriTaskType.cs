@@ -110,6 +110,15 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True while the task type is hidden from the user (a temporary task not yet applied).
+        /// </summary>
+        public bool Invisible
+        {
+            get { return Data.Invisible; }
+            set { Data.Invisible = value; }
+        }
+
+        /// <summary>
         /// True when this task type, or any task type below it, is read only.
         /// </summary>
         public virtual bool IsBranchReadOnly
