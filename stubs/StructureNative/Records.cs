@@ -59,4 +59,10 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CDataManager { private int m_handle; }
 
     public struct CRockSupportBoltGroup { private int m_handle; }
+
+    public struct CNovaPointEnviroment { private int m_handle; }
+
+    public struct CStructurePaths { private int m_handle; }
+
+    public struct CProjectFile { private int m_handle; }
 }
