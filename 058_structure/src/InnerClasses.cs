@@ -784,6 +784,46 @@ namespace structure
 
 		private bool m_Importing;
 
+		/// <summary>
+		/// A new, empty diary of its own.
+		/// </summary>
+		public unsafe Diary() : this(NativeMethods.CDiary_New(), true)
+		{
+		}
+
+		/// <summary>
+		/// Reads the diary from a shift log file or, given a task id, from that task. status is 1
+		/// when it was read.
+		/// </summary>
+		public unsafe bool Load(string fileOrTaskGuid, ref int status, DCMDiaryProgressCallbackDelegate progress)
+		{
+			bool loaded = NativeMethods.CDiary_ReadXML(m_native, fileOrTaskGuid);
+			status = loaded ? 1 : 0;
+			if (loaded && progress != null)
+				progress(1, 1);
+			return loaded;
+		}
+
+		/// <summary>
+		/// Reads the diary from a shift log file and ties it to the reference line.
+		/// </summary>
+		public bool Load(string fileName, RefLine refLine)
+		{
+			int status = 0;
+			if (!Load(fileName, ref status, null))
+				return false;
+			SetRefLine(refLine);
+			return true;
+		}
+
+		/// <summary>
+		/// Writes the diary to a shift log file; with no file name, to the one it was read from.
+		/// </summary>
+		public unsafe bool WriteXML(string fileName)
+		{
+			return NativeMethods.CDiary_WriteXML(m_native, fileName);
+		}
+
 		public unsafe Diary(NativeStructure.CDiary* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
 		{
 			m_native = native;

@@ -94,6 +94,10 @@ public static partial class Module1
     public static string GetTaskFileFolder(string taskGuid) =>
         string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "" ? "" : Path.Combine(GetCurrentModelPath(), "{" + taskGuid.Trim('{', '}') + "}", "Files");
 
+    /// <summary>The shift log diary of a task (diary.xml in its folder).</summary>
+    public static string GetTaskDiaryFile(string taskGuid) =>
+        string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "" ? "" : Path.Combine(GetCurrentModelPath(), "{" + taskGuid.Trim('{', '}') + "}", "diary.xml");
+
     /// <summary>The folder files are imported into tasks from (Import in the model).</summary>
     public static string GetImportFolder() => GetCurrentModelPath() == "" ? "" : Path.Combine(GetCurrentModelPath(), "Import");
 

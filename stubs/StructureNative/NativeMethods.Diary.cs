@@ -188,6 +188,55 @@ namespace structure
         public static CDiary* CDiary_New() => NativeRecord.New<CDiary>();
 
         /// <summary>
+        /// Reads a shift log diary (faces, diary items with their shifts and rounds) from its file,
+        /// or, given a task id, from the task's diary.xml in the active model. False when it cannot
+        /// be read.
+        /// </summary>
+        public static bool CDiary_ReadXML(CDiary* diary, string fileOrTask)
+        {
+            string file = System.IO.File.Exists(fileOrTask) ? fileOrTask : Module1.GetTaskDiaryFile(fileOrTask);
+            System.Xml.Linq.XElement root;
+            try
+            {
+                root = System.Xml.Linq.XElement.Load(file);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            CDiary_ClearFaces(diary);
+            foreach (IntPtr item in Children(diary, "DiaryItems").ToArray())
+                CDiaryItem_RemoveMe((CDiaryItem*)item);
+            NativeXml.Read(root.Element("Record"), diary);
+            foreach (IntPtr item in Children(diary, "DiaryItems"))
+                NativeRecord.Set((void*)item, "Parent", (IntPtr)diary);
+            NativeRecord.Set(diary, "File", file);
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the diary to a file; without a file name, to the one it was read from. False
+        /// when it cannot be written.
+        /// </summary>
+        public static bool CDiary_WriteXML(CDiary* diary, string fileName)
+        {
+            if (string.IsNullOrEmpty(fileName))
+                fileName = NativeRecord.Get<string>(diary, "File");
+            if (string.IsNullOrEmpty(fileName))
+                return false;
+            try
+            {
+                new System.Xml.Linq.XElement("ShiftLog", NativeXml.Write(diary)).Save(fileName);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            NativeRecord.Set(diary, "File", fileName);
+            return true;
+        }
+
+        /// <summary>
         /// A copy of the diary with copies of its faces and diary items (and their shifts and rounds).
         /// </summary>
         public static CDiary* CDiary_CloneElement(CDiary* diary)
