@@ -13,6 +13,9 @@ namespace Cyvovo.Core.IO
 
         // Back-end connection that is using a data source that is not local and involves communication.
         Remote,
+
+        // Back-end connection to files on this machine (a local data source).
+        File = Local,
     }
 
     /// <summary>
