@@ -28,6 +28,20 @@ namespace nvdb
             return registry;
         }
 
+        /// <summary>Reads the type registry file and installs it under <paramref name="owner"/> and <paramref name="producer"/>.</summary>
+        public static TypeRegistryData Install(string fileName, string owner, string producer)
+        {
+            TypeRegistryData registry = TypeRegistryData.Load(fileName);
+            registry.Owner = owner;
+            registry.Producer = producer;
+            lock (s_Lock)
+            {
+                Uninstall(registry.Id, registry.Producer, registry.Owner);
+                s_Installed.Add(registry);
+            }
+            return registry;
+        }
+
         /// <summary>Removes an installed type registry; false when none matched.</summary>
         public static bool Uninstall(int id, string producer, string owner)
         {

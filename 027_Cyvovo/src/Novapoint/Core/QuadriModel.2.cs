@@ -14,6 +14,9 @@ namespace Cyvovo.Novapoint.Core
     /// </summary>
     public partial class QuadriModel
     {
+        private static string s_InstallOwner;
+        private static string s_InstallProducer;
+
         #region Constructors
 
         private QuadriModel(QuadriModel.Info info, QuadriTaskTree taskTree, QuadriProject project)
@@ -61,6 +64,44 @@ namespace Cyvovo.Novapoint.Core
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// The owner and producer the type registries installed next are installed under.
+        /// </summary>
+        public static void SetOwnerProducer(string owner, string producer)
+        {
+            s_InstallOwner = owner;
+            s_InstallProducer = producer;
+        }
+
+        /// <summary>
+        /// Installs the type registry file <paramref name="fileName"/> under the owner and producer SetOwnerProducer
+        /// gave (or the defaults of new projects). The engine keeps every installed registry in memory alike, so the
+        /// two flags that choose how a native database stores it change nothing.
+        /// </summary>
+        public static void InstallTypeRegistry(string fileName, bool isServerRegistry, bool replaceInstalled)
+        {
+            InstallTypeRegistry(fileName, s_InstallOwner ?? QuadriProjectCreateArgs.DefaultOwner, s_InstallProducer ?? QuadriProjectCreateArgs.DefaultProducer, isServerRegistry, replaceInstalled);
+        }
+
+        /// <summary>
+        /// Installs the type registry file <paramref name="fileName"/> under <paramref name="owner"/> and
+        /// <paramref name="producer"/>.
+        /// </summary>
+        public static void InstallTypeRegistry(string fileName, string owner, string producer, bool isServerRegistry, bool replaceInstalled)
+        {
+            nvdb.TypeRegistryData registry = nvdb.TypeRegistry.Install(fileName, owner, producer);
+            m_Log.InfoFormat("Type registry {0} '{1}' installed [{2}/{3}]", registry.Id, registry.Name, owner, producer);
+        }
+
+        /// <summary>
+        /// Removes the installed type registry <paramref name="typeRegistryId"/> of <paramref name="owner"/> and
+        /// <paramref name="producer"/>; false when none was installed.
+        /// </summary>
+        public static bool UninstallTypeRegistry(int typeRegistryId, string owner, string producer)
+        {
+            return nvdb.TypeRegistry.Uninstall(typeRegistryId, producer, owner);
+        }
 
         /// <summary>
         /// Saves the project, the task tree and the model information, inside a transaction control file: while it
