@@ -104,10 +104,13 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// True when a point of the feature's geometry lies in one of the query's area shapes.
+        /// True when a point of the feature's geometry lies in one of the query's area shapes that take features, and
+        /// none lies in an area shape that leaves them out.
         /// </summary>
         private bool IsInLocationShapes(nvdb.FeatureData feature)
         {
+            bool taken = false;
+            bool anyTaking = false;
             foreach (QuadriLocationShapeBase shape in LocationShapes)
             {
                 Cyvovo.Core.Math.Polygon2D area = shape.Shape;
@@ -115,21 +118,38 @@ namespace Cyvovo.Novapoint.Core
                 {
                     continue;
                 }
-                foreach (object value in feature.Attributes.Values)
+                QuadriLocationFreeShape freeShape = shape as QuadriLocationFreeShape;
+                bool exclude = null != freeShape && freeShape.Exclude;
+                bool inside = HasPointInside(feature, area);
+                if (exclude && inside)
                 {
-                    double[][][] geometry = value as double[][][];
-                    if (null == geometry)
+                    return false;
+                }
+                if (!exclude)
+                {
+                    anyTaking = true;
+                    taken |= inside;
+                }
+            }
+            return taken || !anyTaking;
+        }
+
+        private static bool HasPointInside(nvdb.FeatureData feature, Cyvovo.Core.Math.Polygon2D area)
+        {
+            foreach (object value in feature.Attributes.Values)
+            {
+                double[][][] geometry = value as double[][][];
+                if (null == geometry)
+                {
+                    continue;
+                }
+                foreach (double[][] part in geometry)
+                {
+                    foreach (double[] point in part)
                     {
-                        continue;
-                    }
-                    foreach (double[][] part in geometry)
-                    {
-                        foreach (double[] point in part)
+                        if (area.IsPointInside(new Cyvovo.Core.Math.Point2D(point[0], point[1])))
                         {
-                            if (area.IsPointInside(new Cyvovo.Core.Math.Point2D(point[0], point[1])))
-                            {
-                                return true;
-                            }
+                            return true;
                         }
                     }
                 }

@@ -23,7 +23,7 @@ namespace Cyvovo.Novapoint.Core
         {
             m_ObjectPool = nvdb.ObjectPool.Create();
             nvdb.LocationQueryData data = new nvdb.LocationQueryData();
-            data.Shapes = new List<QuadriLocationShapeBase>();
+            data.Shapes = new QuadriLocationShapeCollection();
             m_LocationQuery = nvdb.ObjectPool.Allocate<nvdb.LocationQuery>(m_ObjectPool, data);
         }
 
@@ -72,11 +72,11 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>
         /// The places the query looks in when it does not look everywhere.
         /// </summary>
-        public List<QuadriLocationShapeBase> LocationShapes
+        public QuadriLocationShapeCollection LocationShapes
         {
             get
             {
-                return (List<QuadriLocationShapeBase>)LocationData.Shapes;
+                return (QuadriLocationShapeCollection)LocationData.Shapes;
             }
         }
 
@@ -118,7 +118,7 @@ namespace Cyvovo.Novapoint.Core
             nvdb.LocationQueryData to = nvdb.NativeStore.Get<nvdb.LocationQueryData>(destination);
             to.SelectAll = from.SelectAll;
             to.SelectAllLocations = from.SelectAllLocations;
-            List<QuadriLocationShapeBase> shapes = new List<QuadriLocationShapeBase>();
+            QuadriLocationShapeCollection shapes = new QuadriLocationShapeCollection();
             foreach (QuadriLocationShapeBase shape in from.Shapes)
             {
                 shapes.Add(shape.Clone());
