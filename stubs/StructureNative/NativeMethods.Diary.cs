@@ -241,23 +241,9 @@ namespace structure
         /// </summary>
         public static CDiary* CDiary_CloneElement(CDiary* diary)
         {
-            CDiary* copy = NativeRecord.New<CDiary>();
-            NativeRecord.Set(copy, "RefLine", NativeRecord.Get<IntPtr>(diary, "RefLine"));
-            foreach (IntPtr face in Children(diary, "Faces"))
-                Children(copy, "Faces").Add((IntPtr)NativeRecord.Clone((CFace*)face));
-            foreach (IntPtr item in Children(diary, "DiaryItems"))
-            {
-                CDiaryItem* itemCopy = NativeRecord.Clone((CDiaryItem*)item);
-                NativeRecord.Set(itemCopy, "Kind", "CDiaryItem");
-                NativeRecord.Set(itemCopy, "Parent", (IntPtr)copy);
-                foreach (string list in new[] { "Shifts", "Rounds" })
-                {
-                    NativeRecord.Clear(itemCopy, list);
-                    foreach (IntPtr child in Children((CDiaryItem*)item, list))
-                        Children(itemCopy, list).Add((IntPtr)NativeRecord.Clone((CShift*)child));
-                }
-                Children(copy, "DiaryItems").Add((IntPtr)itemCopy);
-            }
+            CDiary* copy = NativeRecord.Clone(diary);
+            foreach (IntPtr item in Children(copy, "DiaryItems"))
+                NativeRecord.Set((void*)item, "Parent", (IntPtr)copy);
             return copy;
         }
 

@@ -23,15 +23,7 @@ namespace structure
         /// <summary>
         /// A copy of the line with copies of all its elements.
         /// </summary>
-        public static CBaseRefLine* CBaseRefLine_Clone(CBaseRefLine* line)
-        {
-            CBaseRefLine* copy = NativeRecord.Clone(line);
-            Dictionary<string, List<IntPtr>> elements = new Dictionary<string, List<IntPtr>>();
-            foreach (KeyValuePair<string, List<IntPtr>> kind in Elements(line))
-                elements[kind.Key] = kind.Value.ConvertAll(element => (IntPtr)NativeRecord.Clone((byte*)element));
-            NativeRecord.Set(copy, "Elements", elements);
-            return copy;
-        }
+        public static CBaseRefLine* CBaseRefLine_Clone(CBaseRefLine* line) => NativeRecord.Clone(line);
 
         /// <summary>
         /// Frees a line and every element it holds.

@@ -144,13 +144,40 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
             NativeRecord from = NativeHeap.Get<NativeRecord>(source), to = NativeHeap.Get<NativeRecord>(target);
             to.m_values.Clear();
             foreach (KeyValuePair<string, object> value in from.m_values)
-                to.m_values[value.Key] = value.Value;
+                to.m_values[value.Key] = CopyOf(value.Value);
             foreach (KeyValuePair<string, IntPtr> part in from.m_parts)
                 CopyValues((void*)part.Value, Part<byte>(target, part.Key));
             foreach (KeyValuePair<string, IntPtr> cell in from.m_cells)
                 *IntCell(target, cell.Key) = *(int*)cell.Value;
             foreach (KeyValuePair<string, IntPtr> cell in from.m_longCells)
                 *LongCell(target, cell.Key) = *(long*)cell.Value;
+        }
+
+        /// <summary>
+        /// A value as the copy of an object holds it: the objects an object keeps in lists are
+        /// copied with it; a pointer to an object it does not keep (its owner) stays as it is.
+        /// </summary>
+        private static object CopyOf(object value)
+        {
+            if (value is List<IntPtr> children)
+                return children.ConvertAll(child => (IntPtr)Clone((byte*)child));
+            if (value is List<string> texts)
+                return new List<string>(texts);
+            if (value is Dictionary<int, IntPtr> numbered)
+            {
+                Dictionary<int, IntPtr> copy = new Dictionary<int, IntPtr>();
+                foreach (KeyValuePair<int, IntPtr> child in numbered)
+                    copy[child.Key] = (IntPtr)Clone((byte*)child.Value);
+                return copy;
+            }
+            if (value is Dictionary<string, List<IntPtr>> kinds)
+            {
+                Dictionary<string, List<IntPtr>> copy = new Dictionary<string, List<IntPtr>>();
+                foreach (KeyValuePair<string, List<IntPtr>> kind in kinds)
+                    copy[kind.Key] = (List<IntPtr>)CopyOf(kind.Value);
+                return copy;
+            }
+            return value;
         }
 
         /// <summary>
