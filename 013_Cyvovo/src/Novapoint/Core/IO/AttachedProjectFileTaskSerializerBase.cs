@@ -45,13 +45,13 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         /// <param name="fullFileName">Full path of the file to attach.</param>
         public void ApplyMainProjectFile(string fullFileName) => ApplyAttachment(
-            fullFileName, m_MainProjectFilePropDef, TypeOfAttachment.DataFile);
+            fullFileName, m_MainProjectFilePropDef, TypeOfAttachment.Main);
 
         /// <summary>Sets an alternate absolute path for the main file. State can become inconsistent. 
         /// Always use ApplyMainProjectFile instead, unless creating the task.</summary>
         /// <param name="fullFileName">Any full file path, including those outside of the design folder.</param>
         public void SetAbsoluteMainProjectFile(string fullFileName) => SetAttachmentProperty(
-            m_MainProjectFilePropDef, fullFileName, TypeOfAttachment.DataFile);
+            m_MainProjectFilePropDef, fullFileName, TypeOfAttachment.Main);
 
         /// <summary>Returns the full file path of the external projects.</summary>
         public string[] MiscProjectFiles => GetFullPathOfAttachments(m_MiscProjectFilesPropDef);

@@ -31,7 +31,7 @@ namespace Cyvovo.Novapoint.Core.IO
 		public void ApplyConversionFileToMakeResult(string fullFileName)
 		{
 			// Stores the file as a compressed local attachment under this property.
-			Serializer.ApplyAttachment(fullFileName, ConversionFileToMakeResultPropDef, TaskSerializerBase.TypeOfAttachment.LocalCompressed);
+			Serializer.ApplyAttachment(fullFileName, ConversionFileToMakeResultPropDef, TaskSerializerBase.TypeOfAttachment.ConversionFile);
 		}
 
 
@@ -49,7 +49,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
 		public void ApplyConversionFileToGetInput(string fullFileName)
 		{
-			Serializer.ApplyAttachment(fullFileName, ConversionFileToGetInputPropDef, TaskSerializerBase.TypeOfAttachment.LocalCompressed);
+			Serializer.ApplyAttachment(fullFileName, ConversionFileToGetInputPropDef, TaskSerializerBase.TypeOfAttachment.ConversionFile);
 		}
 
 

@@ -68,12 +68,12 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         public void ApplyMainProjectFile(string fullFileName)
         {
-            ApplyAttachment(fullFileName, m_MainProjectFilePropDef, TypeOfAttachment.FileSource);
+            ApplyAttachment(fullFileName, m_MainProjectFilePropDef, TypeOfAttachment.Main);
         }
 
         public void SetAbsoluteMainProjectFile(string fullFileName)
         {
-            SetAttachmentProperty(m_MainProjectFilePropDef, fullFileName, TypeOfAttachment.FileSource);
+            SetAttachmentProperty(m_MainProjectFilePropDef, fullFileName, TypeOfAttachment.Main);
         }
 
         /// <summary>
