@@ -115,6 +115,16 @@ namespace structure
          // passed as 2.
          this.SetGeoPoints(geoPoints, (short)eGeoType);
       }
+      /// <summary>
+      /// The area's outline points (GeoPoint wrappers, copied) and how they are read.
+      /// </summary>
+      public virtual unsafe void SetGeoPoints(ArrayList geoPoints, short eGeoType)
+      {
+         CGeoPoint*[] points = new CGeoPoint*[geoPoints.Count];
+         for (int i = 0; i < points.Length; i++)
+            points[i] = ((GeoPoint)geoPoints[i]).GetNative();
+         Module1.SetLeakageAreaGeoPoints(m_native, points, eGeoType);
+      }
       /** \brief Gets the native object.
        * \return CLeakageArea* - native object of leakage area
        **/

@@ -65,4 +65,10 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CStructurePaths { private int m_handle; }
 
     public struct CProjectFile { private int m_handle; }
+
+    public struct CLeakagePoint { private int m_handle; }
+
+    public struct CLeakageArea { private int m_handle; }
+
+    public struct CStrikeDip { private int m_handle; }
 }
