@@ -163,7 +163,7 @@ namespace Cyvovo.Novapoint.Core
 		{
 		}
 
-		public TaskTypeDefinition(string tag, string name, string description, Image icon, IEnumerable<TaskPropertyDefinition> properties)
+		public TaskTypeDefinition(string tag, string name, string description, Image icon, IEnumerable<TaskPropertyDefinition> properties = null)
 		{
 			// Same checks as the full constructor, but no child permission rules are kept,
 			// sub-tasks are not included in templates and the version is 1.0.
