@@ -144,12 +144,12 @@ namespace Cyvovo.Beldalio.Core.UI
             // above.
             repositoryItemImageComboBox2.Items.AddRange(new ImageComboBoxItem[]
             {
-                new ImageComboBoxItem("Circle", MarkerType.MarkerCircle, 0),
-                new ImageComboBoxItem("Triangle", MarkerType.MarkerTriangle, 1),
-                new ImageComboBoxItem("Pentagon", MarkerType.MarkerPentagon, 2),
-				new ImageComboBoxItem("Square", MarkerType.MarkerSquare, 3),
-				new ImageComboBoxItem("Diamond", MarkerType.MarkerDiamond, 4),
-                new ImageComboBoxItem("Hexagon", MarkerType.MarkerHexagon, 5)
+                new ImageComboBoxItem("Circle", MarkerType.Circle, 0),
+                new ImageComboBoxItem("Triangle", MarkerType.Triangle, 1),
+                new ImageComboBoxItem("Pentagon", MarkerType.Pentagon, 2),
+				new ImageComboBoxItem("Square", MarkerType.Square, 3),
+				new ImageComboBoxItem("Diamond", MarkerType.Diamond, 4),
+                new ImageComboBoxItem("Hexagon", MarkerType.Hexagon, 5)
             });
         }
 

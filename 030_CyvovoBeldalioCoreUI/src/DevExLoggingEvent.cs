@@ -149,12 +149,12 @@ namespace Cyvovo.Beldalio.Core.UI
                     // Each known marker uses the same image for all three button states.
                     var imageSet = (userLogItem.MarkerType) switch
                     {
-                        Cyvovo.Core.Log.MarkerType.MarkerCircle => new ButtonImageSet(UIResources.circle, UIResources.circle, UIResources.circle),
-                        Cyvovo.Core.Log.MarkerType.MarkerTriangle => new ButtonImageSet(UIResources.triangle, UIResources.triangle, UIResources.triangle),
-                        Cyvovo.Core.Log.MarkerType.MarkerPentagon => new ButtonImageSet(UIResources.pentagon, UIResources.pentagon, UIResources.pentagon),
-                        Cyvovo.Core.Log.MarkerType.MarkerSquare => new ButtonImageSet(UIResources.square, UIResources.square, UIResources.square),
-                        Cyvovo.Core.Log.MarkerType.MarkerDiamond => new ButtonImageSet(UIResources.diamond, UIResources.diamond, UIResources.diamond),
-                        Cyvovo.Core.Log.MarkerType.MarkerHexagon => new ButtonImageSet(UIResources.hexagon, UIResources.hexagon, UIResources.hexagon),
+                        Cyvovo.Core.Log.MarkerType.Circle => new ButtonImageSet(UIResources.circle, UIResources.circle, UIResources.circle),
+                        Cyvovo.Core.Log.MarkerType.Triangle => new ButtonImageSet(UIResources.triangle, UIResources.triangle, UIResources.triangle),
+                        Cyvovo.Core.Log.MarkerType.Pentagon => new ButtonImageSet(UIResources.pentagon, UIResources.pentagon, UIResources.pentagon),
+                        Cyvovo.Core.Log.MarkerType.Square => new ButtonImageSet(UIResources.square, UIResources.square, UIResources.square),
+                        Cyvovo.Core.Log.MarkerType.Diamond => new ButtonImageSet(UIResources.diamond, UIResources.diamond, UIResources.diamond),
+                        Cyvovo.Core.Log.MarkerType.Hexagon => new ButtonImageSet(UIResources.hexagon, UIResources.hexagon, UIResources.hexagon),
                         _ => userLogItem.Item is IObjectItem iObject ? CreateButtonImageSet(PopulateTypeImageDictionary(iObject)) : new ButtonImageSet(null, null, null),
                     };
 
