@@ -14,7 +14,6 @@ using System.Xml;
 
 using log4net;
 using nvdb;
-using Cyvovo.Core.IO.Quadri.XmlImport;
 
 namespace Cyvovo.Novapoint.Core
 {

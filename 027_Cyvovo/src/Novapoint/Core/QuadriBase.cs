@@ -19,6 +19,14 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// An object not yet bound to a model or project.
+        /// </summary>
+        protected QuadriBase()
+            : this(null, null)
+        {
+        }
+
+        /// <summary>
         /// Frees the native side when the object was never disposed.
         /// </summary>
         ~QuadriBase()

@@ -8,7 +8,6 @@ using Cyvovo.Core.Collections;
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Exceptions;
-using Cyvovo.Core.IO.Quadri.XmlImport;
 using System.Runtime.CompilerServices;
 using log4net;
 using System.Resources;

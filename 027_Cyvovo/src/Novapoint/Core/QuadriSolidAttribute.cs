@@ -1,7 +1,6 @@
 using System;
 using nvdb;
 using Cyvovo.Core.Exceptions;
-using Cyvovo.Core.IO.Quadri.XmlImport;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.Progress;
 
