@@ -15,7 +15,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Novapoint.Core.QuadriModel.DataTraversal;
 using Cyvovo.Novapoint.Core.QuadriModel.File;
 using Cyvovo.Novapoint.Core.QuadriModel.LocalIdentifier;

@@ -1,7 +1,6 @@
 namespace Cyvovo.Novapoint.Wizard
 {
 	using Cyvovo.Core.Math;
-	using Cyvovo.Core.Math.Spatial;
 	using Cyvovo.Novapoint.Core;
 
     /// <summary>

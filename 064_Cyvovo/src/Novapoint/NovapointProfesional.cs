@@ -24,7 +24,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.IO;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Math.Geometry;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ApplicationOptions;
 using Cyvovo.Core.UI.Configuration;

@@ -1,6 +1,5 @@
 using System;
 using Cyvovo.Core.EventHandling;
-using Cyvovo.Core.Geometry.NullSpatialModel;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;

@@ -7,7 +7,6 @@ using log4net;
 using Ionic.Zip;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.Log;
-using Cyvovo.Core.Math.Geometry;
 using Cyvovo.Core.Tools;
 using System.Windows.Forms;
 using Cyvovo.Core.Configuration;

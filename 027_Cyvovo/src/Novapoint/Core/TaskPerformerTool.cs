@@ -3,7 +3,6 @@ using System.IO;
 
 using log4net;
 
-using Cyvovo.Core.Math.Geometry;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;

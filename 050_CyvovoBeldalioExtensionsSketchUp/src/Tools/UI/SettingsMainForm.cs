@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Cyvovo.Core;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Math;
 using Cyvovo.Beldalio.Core.Tools;
 using Cyvovo.Beldalio.Extensions.SketchUp.Properties;
 using Cyvovo.Beldalio.ImportExport;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Beldalio.Core;
 using Cyvovo.Beldalio.Properties;
-using Cyvovo.Beldalio.Modeler;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Forms

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Novapoint.Core;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core;
 

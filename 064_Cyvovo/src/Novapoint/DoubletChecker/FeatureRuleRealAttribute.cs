@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Novapoint.Core;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.DoubletChecker;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Novapoint.Core;
 using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Novapoint.DoubletChecker

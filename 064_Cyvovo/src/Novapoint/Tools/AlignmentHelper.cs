@@ -6,7 +6,6 @@ using Cyvovo.Core.Templates;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Novapoint.Tasks;
 
 namespace Cyvovo.Novapoint.Tools

@@ -24,7 +24,6 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.DuplicateObjectsController;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.IO.FeatureConverter;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.ExceptionHandler;

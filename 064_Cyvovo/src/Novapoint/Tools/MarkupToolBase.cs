@@ -32,7 +32,6 @@ using Cyvovo.Novapoint.Core.Modelling.Filtering;
 using Cyvovo.Novapoint.Core.Modelling.Features;
 using Cyvovo.Novapoint.Core.UI.Mediums;
 using Cyvovo.Novapoint.Core.Publication;
-using Cyvovo.Novapoint.Core.Math.SpatialClipper;
 using Cyvovo.Novapoint.Core.UI.OptionsDrivers;
 using MessageBox = Cyvovo.Core.UI.Forms.MessageBox;
 

@@ -10,7 +10,6 @@ using Brimeto.Connect.WorkspaceApi.Models;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.Interaction;
-using Cyvovo.Core.Math.Geometry;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.ConnectApplications.Helpers;

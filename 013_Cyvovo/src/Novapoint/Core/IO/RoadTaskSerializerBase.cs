@@ -5,7 +5,6 @@ using Cyvovo.Novapoint.Core.Abstractions.IO;
 using QM = Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
 using Cyvovo.Novapoint.Core.IO.DbMetaData;
-using Cyvovo.Core.Geometry.Coordinates;
 using Cyvovo.Novapoint.Core.Database;
 using Cyvovo.Novapoint.Core.Sections;
 using System.Collections.ObjectModel;

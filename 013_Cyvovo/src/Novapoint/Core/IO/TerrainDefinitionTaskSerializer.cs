@@ -1,6 +1,5 @@
 using System.Drawing;
 using Cyvovo.Core;
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.Abstractions.IO;

@@ -1,5 +1,4 @@
 using System;
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.IO.DataManipulationDescription;
 using Cyvovo.Core.IO.Tasks;
 using Cyvovo.Core.Math;

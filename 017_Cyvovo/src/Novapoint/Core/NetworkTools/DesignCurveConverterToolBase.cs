@@ -6,10 +6,6 @@ using System.Windows.Forms.VisualStyles;
 using log4net;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
-using Cyvovo.Core.Math.Analytic;
-using Cyvovo.Core.Math.Calculus;
-using Cyvovo.Core.Math.Geometry;
-using Cyvovo.Core.Math.Geometry.Curves;
 using Cyvovo.Core.Tools;
 
 using Cyvovo.Novapoint;

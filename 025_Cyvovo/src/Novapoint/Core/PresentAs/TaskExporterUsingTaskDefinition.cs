@@ -21,8 +21,6 @@ using Cyvovo.Novapoint.Core.Application;
 using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.CommonTools;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.Math;
-using Cyvovo.Novapoint.Core.Math.SpatialClipper;
 using Cyvovo.Novapoint.Core.PresentationTools.TaskPerformers;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core.UI;

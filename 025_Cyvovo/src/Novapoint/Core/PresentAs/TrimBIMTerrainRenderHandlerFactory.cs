@@ -3,7 +3,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Core.Math.SpatialClipper;
 using Cyvovo.Novapoint.Core.PresentAs.Terrain;
 
 namespace Cyvovo.Novapoint.Core.PresentAs

@@ -1,12 +1,10 @@
 using log4net;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Math.TriangleNetCalculator;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
-using Cyvovo.Core.Math.Topology;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 

@@ -4,7 +4,6 @@ using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Quadri;
 using log4net;
-using Cyvovo.Novapoint.Core.Math.ParameterCloud;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -4,8 +4,6 @@ using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
 using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Math.SpatialProcessor;
-using Cyvovo.Core.Math3D;
 using Cyvovo.Core.Model;
 using Cyvovo.Core;
 using log4net;

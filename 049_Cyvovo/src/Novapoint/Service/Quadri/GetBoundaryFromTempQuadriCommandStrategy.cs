@@ -4,7 +4,6 @@ using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using static Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Math.SpatialClipper;
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
 using log4net;

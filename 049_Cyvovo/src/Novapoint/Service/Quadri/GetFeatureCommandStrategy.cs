@@ -11,7 +11,6 @@ using Cyvovo.Core;
 using System.IO;
 using System.Collections;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Math3D;
 using Cyvovo.Core.Sql;
 using System.Collections.Generic;
 using GetFeatureCommandResult = Cyvovo.Novapoint.Service.Commands.GetFeatureCommandResult;

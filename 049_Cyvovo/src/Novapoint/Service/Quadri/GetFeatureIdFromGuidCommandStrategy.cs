@@ -8,8 +8,6 @@ using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using System.CodeDom;
-using Cyvovo.Core.Math3D;
-using Cyvovo.Core.Math.SpatialProcessor;
 using log4net;
 
 namespace Cyvovo.Novapoint.Service.Quadri

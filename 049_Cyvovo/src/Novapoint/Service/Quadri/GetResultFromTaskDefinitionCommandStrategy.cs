@@ -12,7 +12,6 @@ using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Core;
 using Cyvovo.Novapoint.Core.LinearReferences;
 using Cyvovo.Novapoint.Core.Quantity;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.LinearReferences.Images;
 using Cyvovo.Novapoint.Service.Server;

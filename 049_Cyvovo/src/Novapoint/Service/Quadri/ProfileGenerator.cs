@@ -4,7 +4,6 @@ using Cyvovo.Core.Exceptions;
 using log4net;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.LinearReferences.Images;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Novapoint.Core.Quantity;
 using Cyvovo.Novapoint.Core;
 using nvdb;

@@ -2,10 +2,8 @@ using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Math.Curves;
 using Cyvovo.Core;
 using log4net;
-using Cyvovo.Core.Math.SpatialSearching;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

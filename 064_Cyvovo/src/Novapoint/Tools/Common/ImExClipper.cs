@@ -5,7 +5,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Math;
 using static Cyvovo.Novapoint.Core.Math.SpatialClipperWrapper;
 
 namespace Cyvovo.Novapoint.Tools.Common

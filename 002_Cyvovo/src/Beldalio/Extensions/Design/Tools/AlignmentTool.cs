@@ -16,7 +16,6 @@ using Cyvovo.Core.UI.Controls.ControlBinder;
 using Cyvovo.Core.UI.Utilities;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
-using Cyvovo.Beldalio.Core.Math;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Dialogs;
 using Cyvovo.Novapoint.Core.Tools.Utilities;

@@ -9,7 +9,6 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
-using Cyvovo.Beldalio.Core.Math;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Extensions.Design.Handlers;

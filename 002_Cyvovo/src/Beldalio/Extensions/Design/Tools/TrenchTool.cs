@@ -10,7 +10,6 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
-using Cyvovo.Beldalio.Core.Math;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;

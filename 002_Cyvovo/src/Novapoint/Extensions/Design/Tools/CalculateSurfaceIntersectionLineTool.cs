@@ -22,7 +22,6 @@ using Cyvovo.Novapoint.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
 using Cyvovo.Novapoint.Core.Modeler.Quantity;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Beldalio.Core.Modeler.Quantity;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools

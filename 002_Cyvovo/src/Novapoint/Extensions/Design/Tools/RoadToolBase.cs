@@ -20,8 +20,6 @@ using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.Math;
-using Cyvovo.Novapoint.Core.Math.QuadriProcessing;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Controls;

@@ -1,5 +1,4 @@
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.IO.DataManipulationDescription;
 using Cyvovo.Core.IO.TaskProperties;
 using Cyvovo.Core.IO.Tasks;

@@ -1,9 +1,6 @@
 using System;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Math.Geometry;
-using Cyvovo.Core.Math.Geometry.Interpolation;
 using Cyvovo.Core.QuadriModel;
 using Cyvovo.Core.QuadriModel.Extensions;
 using Cyvovo.Core.QuadriModel.Layers;

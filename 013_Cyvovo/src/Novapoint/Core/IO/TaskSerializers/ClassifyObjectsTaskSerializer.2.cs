@@ -1,6 +1,4 @@
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Math.Geometry;
 using Cyvovo.core.Math.Geometry.Interpolation;
 using Cyvovo.Core.QuadriModel;
 using Cyvovo.Core.QuadriModel.Layers;

@@ -1,7 +1,3 @@
-using Cyvovo.Core.Geometry;
-using Cyvovo.Core.Geometry.Crs;
-using Cyvovo.Core.Math.Geometry;
-using Cyvovo.Core.Math.Geometry.Interpolation;
 using Cyvovo.Core.QuadriModel.Layers;
 using Cyvovo.Core.QuadriModel.Nodes;
 using Cyvovo.Core.QuadriModel.Tasks;

@@ -1,4 +1,3 @@
-using Cyvovo.Core.Math.Geometry.Interpolation;
 using Cyvovo.Core.QuadriModel.Tasks;
 using Cyvovo.Core.QuadriTasks.GenerateContourLines;
 using Cyvovo.Novapoint.Core.Extensions;

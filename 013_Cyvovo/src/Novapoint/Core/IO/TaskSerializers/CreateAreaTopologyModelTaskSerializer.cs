@@ -1,4 +1,3 @@
-using Cyvovo.Core.Geometry.PointDescriptors;
 using Cyvovo.Core.GUI.Converters;
 using Cyvovo.Core.QuadriModel.Tasks;
 using Cyvovo.Core.QuadriTasks.AreaTopology;

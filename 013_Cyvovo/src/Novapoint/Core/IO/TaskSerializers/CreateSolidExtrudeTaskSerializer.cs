@@ -1,4 +1,3 @@
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.GUI.Converters;
 using Cyvovo.Core.QuadriModel.Tasks;
 using Cyvovo.Core.QuadriTasks.CreateSurface;

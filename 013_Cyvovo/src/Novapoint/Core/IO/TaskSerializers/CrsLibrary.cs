@@ -1,7 +1,4 @@
 using Cyvovo.core.Math.Geometry.Interpolation;
-using Cyvovo.Core.Geometry.CrsLibrary;
-using Cyvovo.Core.Math.Geometry;
-using Cyvovo.Core.Math.Geometry.Interpolation;
 using Cyvovo.Core.QuadriModel.Layers;
 using Cyvovo.Core.QuadriModel.Nodes;
 using Cyvovo.Core.QuadriModel.Properties;

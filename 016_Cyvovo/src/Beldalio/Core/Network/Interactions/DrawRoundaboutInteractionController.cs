@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Cyvovo.Core.Appearance;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Tools.Interactions;

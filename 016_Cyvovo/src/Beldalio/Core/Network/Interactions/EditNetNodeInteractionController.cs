@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Cyvovo.Core.Appearance;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.Tools.Interactions;

@@ -1,16 +1,10 @@
 using System;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Cyvovo.Core.Appearance;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.Model;
-using Cyvovo.Beldalio.Core.Modeler.NvdbTools;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.SnappingFilter;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Modeler.Network.Objects;
-using Cyvovo.Beldalio.Modeler.Network.Editing;
 
 namespace Cyvovo.Novapoint.Core.Network.Interactions
 {

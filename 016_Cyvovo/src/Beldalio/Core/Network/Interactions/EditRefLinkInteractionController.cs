@@ -1,15 +1,10 @@
 using System.Windows.Forms;
-using Cyvovo.Core.Appearance;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
-using Cyvovo.Beldalio.Core.Modeler.NvdbTools;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Core.UI;
-using Cyvovo.Beldalio.Modeler.Network.Objects;
-using Cyvovo.Beldalio.Modeler.Network.Editing;
 
 namespace Cyvovo.Novapoint.Core.Network.Interactions
 {

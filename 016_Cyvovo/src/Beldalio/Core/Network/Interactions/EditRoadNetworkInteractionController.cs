@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
-using Cyvovo.Core.Appearance;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.SnappingFilter;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Model;

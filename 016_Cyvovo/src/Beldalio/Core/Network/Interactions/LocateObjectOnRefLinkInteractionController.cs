@@ -6,8 +6,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Beldalio.Modeler.Network.Commands;
-using Cyvovo.Beldalio.Modeler.Network.Objects;
 
 namespace Cyvovo.Novapoint.Core.Network.Interactions
 {

@@ -6,8 +6,6 @@ using Cyvovo.Core.Core;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM;
 using Cyvovo.Core.Model;
-using Cyvovo.Beldalio.Modeler.Network.Objects;
-using Cyvovo.Beldalio.Modeler.Network.Editing;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.FSM;
 

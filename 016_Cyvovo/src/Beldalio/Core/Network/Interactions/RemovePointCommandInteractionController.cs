@@ -1,13 +1,10 @@
 using System.Windows.Forms;
-using Cyvovo.Core.Appearance;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Execution;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Beldalio.Core.UI;
-using Cyvovo.Beldalio.Modeler.Network.Commands;
-using Cyvovo.Beldalio.Modeler.Network.Objects;
 
 namespace Cyvovo.Novapoint.Core.Network.Interactions
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cyvovo.Core.FSM;
-using Cyvovo.Core.Math.DataTypes;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI.ObjectRenderSystem.OSG;

@@ -7,7 +7,6 @@ namespace Cyvovo.Novapoint.Core.Network.CreateRouteFSM
     using Cyvovo.Core.Templates;
     using Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM;
     using Cyvovo.Novapoint.Core.Network.Interactions;
-    using Cyvovo.Novapoint.Core.NvdbTools;
     using System.Collections.Generic;
     using Cyvovo.Novapoint.Core.UI;
     using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

@@ -3,12 +3,10 @@ using Cyvovo.Core.FSM;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.CTMLights;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.CmdAction;
 using Cyvovo.Novapoint.Core.Modeler;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 

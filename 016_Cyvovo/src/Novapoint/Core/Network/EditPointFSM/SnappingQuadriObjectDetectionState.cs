@@ -5,7 +5,6 @@ using Cyvovo.Core.FSM;
 using Cyvovo.Core;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.CTMLights;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.Forms;

@@ -2,7 +2,6 @@ using Cyvovo.Core;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.CTMLights;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.QuadriModel;

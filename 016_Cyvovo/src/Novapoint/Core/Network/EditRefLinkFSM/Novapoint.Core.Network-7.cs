@@ -16,7 +16,6 @@ namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 	using Cyvovo.Novapoint.Core.ModelUtilities.Ifc;
 	using Cyvovo.Novapoint.Core.Modeler.E39SchemaSpace;
 	using Cyvovo.Novapoint.Core.Model;
-	using Cyvovo.Novapoint.Core.Network.Commands;
 	using Cyvovo.Novapoint.Core.Compute.NvdbType;
 	using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
 	using Cyvovo.Novapoint.Core.Network.BookMark;

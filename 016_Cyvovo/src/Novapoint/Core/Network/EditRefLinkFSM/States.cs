@@ -17,11 +17,8 @@ using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Vectorizing;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Math.FunctionFit;
 using ALand = Cyvovo.Novapoint.Core.QuadriModel.LatinAmerica;
 using log4net;
-using Novapoint.Core.NvdbTools.FSM;
-using Cyvovo.Novapoint.Core.NvdbTools.FSMShared;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Wizard.RoadLink.Conversion;
 

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;

@@ -1,7 +1,6 @@
 using Cyvovo.Core.FSM;
 using Cyvovo.Novapoint.Core.Application;
 using Cyvovo.Novapoint.Core.CommonTools;
-using Cyvovo.Novapoint.Core.LinearReferenceSystem;
 using Cyvovo.Novapoint.Core.Misc;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI;

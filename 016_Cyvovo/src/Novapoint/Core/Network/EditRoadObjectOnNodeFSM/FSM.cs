@@ -11,12 +11,10 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
 using Cyvovo.Core.Selection;
-using Cyvovo.Novapoint.Core.NvdbTools;
 using Cyvovo.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Modeler;
-using Cyvovo.Novapoint.Core.LinearReferenceSystem;
 using Novapoint.Core.V2;
 using Cyvovo.Novapoint.Core.UI;
 

@@ -8,7 +8,6 @@ using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.Modeler;
-using Cyvovo.Novapoint.Core.LinearReferenceSystem;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM
 {

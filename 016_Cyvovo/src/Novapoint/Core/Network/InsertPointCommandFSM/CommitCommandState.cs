@@ -7,7 +7,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.CmdAction;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
 namespace Cyvovo.Novapoint.Core.Network.InsertPointCommandFSM

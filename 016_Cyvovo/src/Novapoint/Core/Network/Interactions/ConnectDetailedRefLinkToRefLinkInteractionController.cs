@@ -7,7 +7,6 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions {
     using Cyvovo.Core.Interaction;
     using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
     using Cyvovo.Core.Selection;
-    using Cyvovo.Novapoint.Core.NvdbTools;
     using Cyvovo.Novapoint.Core.Tools.Interactions;
     using Cyvovo.Core.Model;
     

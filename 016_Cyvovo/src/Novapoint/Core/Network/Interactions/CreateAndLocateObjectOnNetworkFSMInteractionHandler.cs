@@ -5,7 +5,6 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions {
     using Cyvovo.Core.FSM;
     using Cyvovo.Core.Interaction;
     using Cyvovo.Core.Model;
-    using Cyvovo.Novapoint.Core.NvdbTools;
     using Cyvovo.Novapoint.Core.Tools.Interactions;
 
     /// <summary>

@@ -20,7 +20,6 @@ using Cyvovo.Core.UI.States.FileSystem;
 using Cyvovo.Core.UI.Templates;
 using Cyvovo.Core.UI.UserInterface;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.NvdbTools.Templates;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Novapoint.Core.Project;
 

@@ -4,7 +4,6 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions {
     using System;
     using Cyvovo.Core.FSM;
     using Cyvovo.Core.Interaction;
-    using Cyvovo.Novapoint.Core.NvdbTools;
     using Cyvovo.Novapoint.Core.Tools.Interactions;
     
     

@@ -4,7 +4,6 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions {
     using System;
     using Cyvovo.Core.Application;
     using Cyvovo.Core.Interaction;
-    using Cyvovo.Novapoint.Core.NvdbTools;
     using Cyvovo.Novapoint.Core.Tools.Interactions;
     
     

@@ -5,7 +5,6 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions {
     using Cyvovo.Core.Application;
     using Cyvovo.Core.Interaction;
     using Cyvovo.Core.Tools;
-    using Cyvovo.Novapoint.Core.NvdbTools;
     using Cyvovo.Novapoint.Core.Tools.Interactions;
 
     

@@ -18,7 +18,6 @@ using Cyvovo.Core.Project;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
 using Cyvovo.Novapoint.Core.Network.Interactions;
-using Cyvovo.Novapoint.Core.NvdbTools;
 using Cyvovo.Novapoint.Wizard;
 using Cyvovo.Novapoint.Core.Editing;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

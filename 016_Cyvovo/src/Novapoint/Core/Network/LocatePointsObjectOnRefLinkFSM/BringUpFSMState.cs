@@ -3,7 +3,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.FSM;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
-using Cyvovo.Novapoint.Core.LinearReferenceSystem;
 using Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM;
 
 

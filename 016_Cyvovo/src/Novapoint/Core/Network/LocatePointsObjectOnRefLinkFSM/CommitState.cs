@@ -3,7 +3,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.UI.Out.OsgVisual;
-using Cyvovo.Novapoint.Core.LinearReferenceSystem;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
 

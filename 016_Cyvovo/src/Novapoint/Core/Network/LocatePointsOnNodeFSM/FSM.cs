@@ -9,7 +9,6 @@ namespace Cyvovo.Novapoint.Core.Network.LocatePointsOnNodeFSM
     using Cyvovo.Core.Settings;
     using Cyvovo.Core.Templates;
     using Cyvovo.Novapoint.Core.Network.LocateObjectOnNodeFSMBase;
-    using Cyvovo.Novapoint.Core.NvdbTools;
     using Cyvovo.Novapoint.Core.UI;
 
     /// <summary>

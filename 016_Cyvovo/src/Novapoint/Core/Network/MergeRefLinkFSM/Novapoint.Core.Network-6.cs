@@ -210,7 +210,6 @@ namespace Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM
 	using Cyvovo.Core.FSM;
 	using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 	using Cyvovo.Core.Selection;
-	using Cyvovo.Novapoint.Core.Network.Commands;
 	
 
 	#region	Generated code

@@ -22,13 +22,10 @@ using Cyvovo.Core.CQM.Values;
 using System.Windows.Forms;
 
 using Cyvovo.Novapoint.Core.UI;
-using Novapoint.Core.NvdbTools;
-using Novapoint.Core.NvdbTools.Historical;
 using Novapoint.Core.CommonTools;
 using Novapoint.Core.CommonTools.Snapping;
 using Novapoint.Core.CommonTools.ProjectManagement;
 
-using Cyvovo.Novapoint.Core.LinearReferenceSystem;
 using Cyvovo.Novapoint.Core.Modeler;
 using Cyvovo.Novapoint.Core.Modeler.Location;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

@@ -11,10 +11,7 @@ using Cyvovo.Novapoint.Core.UI;
 
 using Novapoint.Core.CommonTools.ProjectManagement;
 using Novapoint.Core.CommonTools;
-using Novapoint.Core.NvdbTools;
-using Novapoint.Core.NvdbTools.Historical;
 
-using Cyvovo.Novapoint.Core.LinearReferenceSystem;
 using Cyvovo.Novapoint.Core.Modeler.Location;
 using Cyvovo.Novapoint.Core.Modeler.Location.Findings;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

@@ -8,7 +8,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.MSp;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Novapoint.Core.CmdAction;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler;

@@ -1,12 +1,10 @@
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.CTMLights;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.CmdAction;
 using Cyvovo.Novapoint.Core.Network.RemovePointCommandFSM;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 

@@ -3,7 +3,6 @@ using Cyvovo.Core.Properties;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.CTMLights;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;

@@ -16,7 +16,6 @@ namespace Cyvovo.Novapoint.Core.Network.SewSegmentFSM
 	using Cyvovo.Core.Nvdb.Config;
 	using Cyvovo.Novapoint.Core.Network.OsgEditFSM;
 	using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
-	using Cyvovo.Novapoint.Core.Network.Commands;
 	using Cyvovo.Novapoint.Core.Network.Commands.NetworkCreation;
 	using Cyvovo.Core.CommandRepository;
 	using Cyvovo.Core.Math;

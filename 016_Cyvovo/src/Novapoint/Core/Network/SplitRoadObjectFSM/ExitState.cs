@@ -3,7 +3,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Novapoint.Core.LinearReferenceSystem;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
 namespace Cyvovo.Novapoint.Core.Network.SplitRoadObjectFSM

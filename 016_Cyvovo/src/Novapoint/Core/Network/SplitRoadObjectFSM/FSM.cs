@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Math.FunctionFit;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
@@ -20,8 +19,6 @@ using Cyvovo.Novapoint.Core.UI.OSGWindows;
 using Cyvovo.Novapoint.Core.CommonTools;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Novapoint.Core.NvdbTools.FSMShared;
-using Novapoint.Core.NvdbTools.VGOStatusHandler;
 using Cyvovo.Novapoint.Core.Quadri;
 
 namespace Cyvovo.Novapoint.Core.Network.SplitRoadObjectFSM

@@ -3,7 +3,6 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
     using System;
     using System.Windows.Forms;
     using log4net;
-    using Novapoint.Core;
     using Novapoint.Core.UI.SegmentEditor.Controller;
 
     /// <summary>

@@ -6,7 +6,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using Novapoint.Core.CommonTools;
 using Novapoint.Core.LinearReferenceSystem;
 using Novapoint.Core.Math;
-using Novapoint.Core.NvdbTools;
 using Novapoint.Core.UI;
 using System;
 using System.Collections.Generic;

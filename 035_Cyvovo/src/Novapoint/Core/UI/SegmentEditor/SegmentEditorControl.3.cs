@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Novapoint.Core;
 using Cyvovo.Core;
 using Cyvovo.Core.Collections;
 using Cyvovo.Core.Model;

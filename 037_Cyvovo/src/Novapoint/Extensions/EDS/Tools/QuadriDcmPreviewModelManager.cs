@@ -10,7 +10,6 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
     using System.Text.RegularExpressions;
     using System.Windows.Forms;
     using Microsoft.Win32;
-    using Novapoint.Core;
     using QuadriBIMClientAPI.Model;
     using Cyvovo.Core.Application;
     using Cyvovo.Core.Log;

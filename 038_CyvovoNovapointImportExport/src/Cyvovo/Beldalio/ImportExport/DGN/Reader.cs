@@ -6,7 +6,6 @@ using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Core.Geometry;
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.ObjectSets;
 using Cyvovo.Core.IO;
 using log4net;

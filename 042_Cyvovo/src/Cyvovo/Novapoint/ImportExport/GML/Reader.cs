@@ -7,7 +7,6 @@ using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Novapoint.Tools;
 
 namespace Cyvovo.Novapoint.ImportExport.GML

@@ -6,7 +6,6 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Model;
 using Cyvovo.Core;
 using System.Xml;
-using Novapoint.Core;
 using System.IO;
 using log4net;
 using Cyvovo.Core.Math;

@@ -8,7 +8,6 @@ using Cyvovo.Core.UI.Forms;
 using Topics_DAL.Services;
 using Topics_DAL.Models;
 using Cyvovo.Core.Application;
-using Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Topics.Tools;
 using Cyvovo.Novapoint.Extensions.Topics.Tools.AddTopicPointFSM;
 using Cyvovo.Novapoint.Core.UI.OSG;

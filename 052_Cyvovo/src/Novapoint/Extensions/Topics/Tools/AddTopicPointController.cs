@@ -3,7 +3,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Extensions.Topics.Tools.AddTopicPointFSM;
-using Novapoint.Core;
 using Cyvovo.Core.UI.Forms;
 
 namespace Cyvovo.Novapoint.Extensions.Topics.Tools

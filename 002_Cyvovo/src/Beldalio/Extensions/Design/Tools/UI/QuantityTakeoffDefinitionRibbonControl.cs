@@ -7,14 +7,12 @@ using Cyvovo.Core.Presentation;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Math;
 using Cyvovo.Beldalio.Core.Modeler;
 using Cyvovo.Novapoint.Core.Tools;
 using Beldalio;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
 using Cyvovo.Beldalio.Utilities;
-using Cyvovo.Beldalio.Modeler;
 using Cyvovo.Beldalio.Core.Configuration;
 using Cyvovo.Novapoint.Core;
 

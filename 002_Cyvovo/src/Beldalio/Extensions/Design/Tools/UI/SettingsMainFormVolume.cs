@@ -4,7 +4,6 @@ using Beldalio;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Beldalio.Core.Math;
 using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Cyvovo.Core.UI;
-using Cyvovo.Beldalio.Core.Math;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Controls;
 using Cyvovo.Beldalio.Extensions.Design.Properties;

@@ -2,7 +2,6 @@ using System;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {
-	using Novapoint.Core;
 	using Cyvovo.Core.UI.UiRibbonSearchableCombo;
 	using Cyvovo.Core.UI;
 

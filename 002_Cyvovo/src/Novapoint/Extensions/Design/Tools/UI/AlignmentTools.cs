@@ -6,7 +6,6 @@ using System.Xml.XPath;
 using Cyvovo.Novapoint.Extensions.Design.Controls;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
 using Cyvovo.Novapoint.Extensions.Design.Templates;
-using Novapoint.Core;
 using Cyvovo.Core;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Extensions.Design.Tools.UI;

@@ -28,7 +28,6 @@ using Cyvovo.Novapoint.Core.Interfaces;
 using Cyvovo.ReferenceSystems;
 using Cyvovo.ReferenceSystems.Services;
 using Direction = Cyvovo.Core.ReferenceSystems.Direction;
-using Cyvovo.Core.Geometry;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Extensions.Design.Controls;
 using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Novapoint.Core.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI

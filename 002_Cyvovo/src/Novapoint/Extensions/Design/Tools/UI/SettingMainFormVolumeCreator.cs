@@ -1,7 +1,6 @@
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Novapoint.Extensions.Design.Controls;
 using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
 using System;

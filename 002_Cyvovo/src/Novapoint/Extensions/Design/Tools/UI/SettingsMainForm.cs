@@ -6,7 +6,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Controls;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI

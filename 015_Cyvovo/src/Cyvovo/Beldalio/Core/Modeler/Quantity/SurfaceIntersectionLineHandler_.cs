@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Cyvovo.Core;
-using Cyvovo.Core.Geometry;
 using Cyvovo.Core.Math;
 using Cyvovo.Beldalio.Core.IO.VolumeDefinitionHandler;
 using Cyvovo.Beldalio.Cyvovo.Beldalio.Core.Modeler.ServiceWrapper;

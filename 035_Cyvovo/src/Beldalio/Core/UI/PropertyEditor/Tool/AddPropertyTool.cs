@@ -10,7 +10,6 @@ using Cyvovo.Core.Cursors;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.Drivers;
-using Cyvovo.Core.Math.MathEx;
 using Cyvovo.Core.Io;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Properties;

@@ -20,7 +20,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
-using Cyvovo.Novapoint.Core.Math;
 using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor;

@@ -8,7 +8,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
-using Cyvovo.Novapoint.Core.Math;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 {

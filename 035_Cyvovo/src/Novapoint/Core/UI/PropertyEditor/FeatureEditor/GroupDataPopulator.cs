@@ -7,7 +7,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
-using Cyvovo.Novapoint.Core.Math;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 {

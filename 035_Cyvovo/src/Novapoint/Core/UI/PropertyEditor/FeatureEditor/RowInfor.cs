@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using DevExpress.XtraGrid.Columns;
-using Cyvovo.Novapoint.Core.Math;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 {

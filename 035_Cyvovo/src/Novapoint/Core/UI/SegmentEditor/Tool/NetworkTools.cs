@@ -16,7 +16,6 @@ using Cyvovo.Novapoint.Core.Interaction;
 using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.Network.Tools;
-using Cyvovo.Novapoint.Core.NvdbTools;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Novapoint.Core.UI.OSGWindows;

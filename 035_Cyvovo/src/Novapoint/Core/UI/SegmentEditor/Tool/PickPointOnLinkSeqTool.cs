@@ -12,7 +12,6 @@ using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Novapoint.Core.LinearReferenceSystem;
  
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool
