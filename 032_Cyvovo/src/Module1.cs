@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 
-internal class Module1
+internal partial class Module1
 {
     internal static int CompareFeatureItems(Tuple<int, Cyvovo.Novapoint.Core.QuadriFeatureItem> first, Tuple<int, Cyvovo.Novapoint.Core.QuadriFeatureItem> second)
     {

@@ -331,5 +331,23 @@ namespace Cyvovo.Tests
 
             Assert.Equal(new[] { "strip", "117 0", "117 1", "end" }, handler.Drawn);
         }
+
+        [Fact]
+        public void ACutFillRulesColourBandsAreSavedAndReadBackIntoANewRule()
+        {
+            var attributes = new Cyvovo.Novapoint.Core.UI.CutFillDrawingAttrs();
+            attributes.TinCutFillColorMap.CutMapColors.Add(0.5, Color.FromArgb(255, 200, 0, 0));
+            attributes.TinCutFillColorMap.CutMapColors.Add(2.0, Color.FromArgb(255, 120, 0, 0));
+            attributes.TinCutFillColorMap.FillMapColors.Add(1.0, Color.FromArgb(255, 0, 0, 200));
+
+            var document = new XmlDocument();
+            document.LoadXml(Saved(attributes));
+            var read = new Cyvovo.Novapoint.Core.UI.CutFillDrawingAttrs();
+            read.ReadFromXML(document.DocumentElement);
+
+            Assert.Equal(new[] { 0.5, 2.0 }, read.TinCutFillColorMap.CutMapColors.Keys.OrderBy(k => k));
+            Assert.Equal(Color.FromArgb(255, 120, 0, 0).ToArgb(), read.TinCutFillColorMap.CutMapColors[2.0].ToArgb());
+            Assert.Equal(Color.FromArgb(255, 0, 0, 200).ToArgb(), read.TinCutFillColorMap.FillMapColors[1.0].ToArgb());
+        }
     }
 }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Xml;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.Sketch;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

@@ -8,7 +8,7 @@ using System.ComponentModel;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.ObjectRenderSystem.DrawingAttributes;
+using static Cyvovo.Core.UI.ObjectRenderSystem.DrawingAttributes;
 using VisualHint.SmartPropertyGrid;
 
 namespace Cyvovo.Novapoint.Core.UI
