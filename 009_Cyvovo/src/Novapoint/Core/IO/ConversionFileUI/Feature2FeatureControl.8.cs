@@ -3,8 +3,8 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
   using System;
   using System.Reflection;
   using System.Windows.Forms;
-  using Novapoint.Core.IO.Quadri.ConversionFileHandler;
-  using Novapoint.Core.IO.ConversionFileDomain;
+  using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
+  using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
 
   using log4net;
 
