@@ -25,6 +25,17 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Results of the structure's operations: 0 for success, below 1 a reason the operation
+		/// stopped short (the road model could not be opened, the task needs a version upgrade).
+		/// </summary>
+		public enum ErrorConstants
+		{
+			OK = 0,
+			CANNOT_OPEN_TAV = -1,
+			VERSIONUPGRADE_NEEDED = -2
+		}
+
+		/// <summary>
 		/// A new, empty structure that this wrapper owns.
 		/// </summary>
 		public unsafe Structure()
@@ -84,6 +95,119 @@ namespace structure
 					if (element.GetFromChainage() < line.GetFromChainage() || element.GetToChainage() > line.GetToChainage())
 						chainageReport.Add(element.GetType().Name + ": " + element.GetFromChainage() + " - " + element.GetToChainage());
 			return true;
+		}
+
+		#region Tasks of the active model
+
+		/// <summary>
+		/// 0 when the task is in the active model, -6 when no model is active, another negative
+		/// value when the task is not in it.
+		/// </summary>
+		public static int IsTaskInActiveModel(string taskGuid)
+		{
+			return Module1.IsTaskInActiveModel(taskGuid);
+		}
+
+		/// <summary>
+		/// Locks the task (and what it depends on) for this program. Returns the locks taken; a
+		/// list starting with "¤" when locking failed, then one "code¤task name" a failure.
+		/// </summary>
+		public static System.Collections.ArrayList LockAppropriateTasks(string taskGuid)
+		{
+			return Module1.LockTask(taskGuid);
+		}
+
+		/// <summary>
+		/// Releases locks taken by LockAppropriateTasks; returns those that could not be released.
+		/// </summary>
+		public static System.Collections.ArrayList UnLockAppropriateTasks(System.Collections.ArrayList locks)
+		{
+			return Module1.UnlockTasks(locks);
+		}
+
+		/// <summary>
+		/// The name of the task when it needs a newer version of the program than the given one;
+		/// "" when it does not.
+		/// </summary>
+		public static string IsVersionUpgradeRequired(string taskGuid, int major, int minor)
+		{
+			return Module1.VersionUpgradeRequiredFor(taskGuid, major, minor);
+		}
+
+		public static string GetTaskName(string taskGuid)
+		{
+			return Module1.GetTaskName(taskGuid);
+		}
+
+		/// <summary>
+		/// The task's kind, as the ApplicationModes number it is worked on in.
+		/// </summary>
+		public static int GetTaskCategory(string taskGuid)
+		{
+			return Module1.GetTaskCategory(taskGuid);
+		}
+
+		/// <summary>
+		/// The active model's folder, ending in a separator ("" when no model is active).
+		/// </summary>
+		public static string GetCurrentModelPath()
+		{
+			return Module1.GetCurrentModelPath();
+		}
+
+		/// <summary>
+		/// Empties the temporary folder of task imports. 0 when it could not, with the folder in
+		/// errorFiles.
+		/// </summary>
+		public static int PurgeTempDirectoryForTunnelDCM(out string errorFiles)
+		{
+			return Module1.PurgeTempDirectory(out errorFiles);
+		}
+
+		/// <summary>
+		/// The task the structure was read from ("" for one read from a file).
+		/// </summary>
+		public unsafe string GetTunnelTaskGUID()
+		{
+			return NativeMethods.CStructure_GetTaskGUID(m_native);
+		}
+
+		/// <summary>
+		/// The folder the files of the structure's task are kept in.
+		/// </summary>
+		public string GetDCMFileRepository()
+		{
+			return Module1.GetTaskFileFolder(GetTunnelTaskGUID());
+		}
+
+		/// <summary>
+		/// The folder files are imported into tasks from.
+		/// </summary>
+		public static string GetImportRepository()
+		{
+			return Module1.GetImportFolder();
+		}
+
+		#endregion
+
+		/// <summary>
+		/// Adds a message to the structure library's process log (read with GetErrorMessages).
+		/// </summary>
+		public static void ProcessInfo(ProcessInfoType type, string message)
+		{
+			Module1.AddLogMessage((int)type, message);
+		}
+
+		/// <summary>
+		/// The process log: each message with its kind (a ProcessInfoType).
+		/// </summary>
+		public void GetErrorMessages(System.Collections.ArrayList messages, System.Collections.ArrayList severities)
+		{
+			foreach (System.Collections.Generic.KeyValuePair<int, string> entry in Module1.GetLog())
+			{
+				messages.Add(entry.Value);
+				severities.Add((ProcessInfoType)entry.Key);
+			}
 		}
 
 		private unsafe void WDispose(bool disposing)
