@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
@@ -35,7 +36,8 @@ namespace Cyvovo.Tests
         [Fact]
         public void ResultIsWrittenIntoTheTemplateCells()
         {
-            string template = Path.Combine(Path.GetTempPath(), "quantity-template-test.xlsx");
+            string name = "QuantityReportTest" + Guid.NewGuid().ToString("N");
+            string template = Path.Combine(Path.GetTempPath(), name + ".xlsx");
             using (var workbook = new XSSFWorkbook())
             {
                 workbook.CreateSheet("Quantities").CreateRow(1).CreateCell(1).SetCellValue("Volume (m3)");
@@ -43,10 +45,10 @@ namespace Cyvovo.Tests
                     workbook.Write(stream);
             }
 
-            string report = new ExcelReportPlugin().Run(MakeResult(), template, "QuantityReportTest");
+            string report = new ExcelReportPlugin().Run(MakeResult(), template, name);
             try
             {
-                Assert.EndsWith("QuantityReportTest_Quantity-report.xlsx", report);
+                Assert.EndsWith(name + "_Quantity-report.xlsx", report);
                 using (var stream = File.OpenRead(report))
                 {
                     var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
