@@ -1,0 +1,9 @@
+namespace Brimeto.Connect.WorkspaceApi.APIs
+{
+    /// <summary>
+    /// An arrow markup.
+    /// </summary>
+    public class ArrowMarkup
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brimeto.Connect.WorkspaceApi.APIs
+{
+    /// <summary>
+    /// A cloud markup.
+    /// </summary>
+    public class CloudMarkup
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brimeto.Connect.WorkspaceApi.APIs
+{
+    /// <summary>
+    /// A line markup.
+    /// </summary>
+    public class LineMarkup
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brimeto.Connect.WorkspaceApi.APIs
+{
+    /// <summary>
+    /// A measurement markup.
+    /// </summary>
+    public class MeasurementMarkup
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brimeto.Connect.WorkspaceApi.APIs
+{
+    /// <summary>
+    /// What the property panel shows.
+    /// </summary>
+    public class PropertyPanelData
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brimeto.Connect.WorkspaceApi.APIs
+{
+    /// <summary>
+    /// What a new view is created from.
+    /// </summary>
+    public class ViewInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brimeto.Connect.WorkspaceApi.APIs
+{
+    /// <summary>
+    /// Settings of the viewer.
+    /// </summary>
+    public class ViewerSettings
+    {
+    }
+}
