@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Cyvovo.Beldalio.Core.IO.ConversionFileDomain;
+using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
 
 namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
 {
