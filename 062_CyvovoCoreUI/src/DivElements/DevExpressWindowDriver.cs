@@ -378,32 +378,6 @@ namespace Cyvovo.Core.UI.DivElements
             host.Controls.Add(form);
         }
 
-        private static IEnumerable<UiViewBase> ViewsOf(UiLayoutBase layout)
-        {
-            if (layout is UiViewLayout viewLayout)
-            {
-                return viewLayout.Views;
-            }
-            if (layout is UiSplitLayout split)
-            {
-                return split.Layouts.SelectMany(ViewsOf);
-            }
-            return Enumerable.Empty<UiViewBase>();
-        }
-
-        private static IEnumerable<UiWindowBase> WindowsOf(UiLayoutBase layout)
-        {
-            if (layout is UiWindowLayout windowLayout)
-            {
-                return windowLayout.Windows;
-            }
-            if (layout is UiSplitLayout split)
-            {
-                return split.Layouts.SelectMany(WindowsOf);
-            }
-            return Enumerable.Empty<UiWindowBase>();
-        }
-
         private static DockingStyle ToDockingStyle(UiDockStyle dockStyle)
         {
             switch (dockStyle)

@@ -372,32 +372,6 @@ namespace Cyvovo.Core.UI.DivElements
             dockControl.TabImage = form.Image;
         }
 
-        private static IEnumerable<UiViewBase> ViewsOf(UiLayoutBase layout)
-        {
-            if (layout is UiViewLayout viewLayout)
-            {
-                return viewLayout.Views;
-            }
-            if (layout is UiSplitLayout split)
-            {
-                return split.Layouts.SelectMany(ViewsOf);
-            }
-            return Enumerable.Empty<UiViewBase>();
-        }
-
-        private static IEnumerable<UiWindowBase> WindowsOf(UiLayoutBase layout)
-        {
-            if (layout is UiWindowLayout windowLayout)
-            {
-                return windowLayout.Windows;
-            }
-            if (layout is UiSplitLayout split)
-            {
-                return split.Layouts.SelectMany(WindowsOf);
-            }
-            return Enumerable.Empty<UiWindowBase>();
-        }
-
         private static DockSide ToDockSide(UiDockStyle dockStyle)
         {
             switch (dockStyle)

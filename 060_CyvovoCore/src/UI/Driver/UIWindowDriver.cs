@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Collections;
@@ -290,5 +291,34 @@ namespace Cyvovo.Core.UI.Driver
         public abstract UiWindowContainer GetCurrentWindowLayout();
 
         public abstract void ClearCurrentWindowLayout();
+
+        /// <summary>
+        /// The views (or windows) a saved layout holds, its split layouts walked through.
+        /// </summary>
+        protected static IEnumerable<UiViewBase> ViewsOf(UiLayoutBase layout)
+        {
+            if (layout is UiViewLayout viewLayout)
+            {
+                return viewLayout.Views;
+            }
+            if (layout is UiSplitLayout split)
+            {
+                return split.Layouts.SelectMany(ViewsOf);
+            }
+            return Enumerable.Empty<UiViewBase>();
+        }
+
+        protected static IEnumerable<UiWindowBase> WindowsOf(UiLayoutBase layout)
+        {
+            if (layout is UiWindowLayout windowLayout)
+            {
+                return windowLayout.Windows;
+            }
+            if (layout is UiSplitLayout split)
+            {
+                return split.Layouts.SelectMany(WindowsOf);
+            }
+            return Enumerable.Empty<UiWindowBase>();
+        }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using Cyvovo.Beldalio.Core.Resources;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Novapoint.Core;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO
 {

@@ -7,7 +7,7 @@ using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Beldalio.Core.QuadriModel;
 using Cyvovo.Beldalio.Core.Resources;
 using Cyvovo.Novapoint.Core;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO
 {

@@ -13,7 +13,7 @@ using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Beldalio.Core.Model;
 using Cyvovo.Beldalio.Core.Configuration;
 using Cyvovo.Novapoint.Core;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO
 {

@@ -1,5 +1,5 @@
 using Cyvovo.Novapoint.Core;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 namespace Cyvovo.Beldalio.Core.IO
 {
     /// <summary>

@@ -5,7 +5,7 @@ using System.Linq;
 
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Novapoint.Core;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 // ReSharper disable once CheckNamespace
 namespace Cyvovo.Beldalio.Core.IO

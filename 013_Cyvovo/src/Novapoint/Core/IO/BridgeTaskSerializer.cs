@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

@@ -42,7 +42,7 @@ namespace Cyvovo.Novapoint.Core.IO
 
         protected override TaskTypeDefinition InitializeDefinition()
         {
-            System.Drawing.Image image = Cyvovo.Core.UI.Utils.BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("ExplorerBinder_svg", Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources.ExplorerBinder_svg, 32, 32);
+            System.Drawing.Image image = Cyvovo.Core.UI.Utils.BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("ExplorerBinder_svg", Cyvovo.Novapoint.Core.ConfigurationResources.ExplorerBinder_svg, 32, 32);
 
             // ConversionFileToGetInputPropDef is not in this list, so the input file the setter
             // attaches has no property definition in this task type.
@@ -58,7 +58,7 @@ namespace Cyvovo.Novapoint.Core.IO
                 Resources.FeatureContainerTaskSerializer_NAME,
                 Resources.FeatureContainerTaskSerializer_DESCRIPTION,
                 image,
-                Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources.ExplorerBinder_svg,
+                Cyvovo.Novapoint.Core.ConfigurationResources.ExplorerBinder_svg,
                 definitions);
         }
 

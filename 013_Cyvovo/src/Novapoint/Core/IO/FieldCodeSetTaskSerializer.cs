@@ -48,7 +48,7 @@ namespace Cyvovo.Novapoint.Core.IO
         {
             // The null-conditional means a missing SVG helper gives a null image instead of an
             // exception.
-            System.Drawing.Image image = Cyvovo.Core.UI.Utils.BaseSvgImageHelper.Create()?.ConvertSvgToBitmap_FromResource("HomeClassification_svg", Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources.HomeClassification_svg, 16, 16);
+            System.Drawing.Image image = Cyvovo.Core.UI.Utils.BaseSvgImageHelper.Create()?.ConvertSvgToBitmap_FromResource("HomeClassification_svg", Cyvovo.Novapoint.Core.ConfigurationResources.HomeClassification_svg, 16, 16);
 
             var definitions = new[]
                                {
@@ -71,7 +71,7 @@ namespace Cyvovo.Novapoint.Core.IO
                                           Resources.FieldCodeSetTaskSerializer_NAME,
                                           Resources.FieldCodeSetTaskSerializer_DESCRIPTION,
                                           image,
-                                          Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources.HomeClassification_svg,
+                                          Cyvovo.Novapoint.Core.ConfigurationResources.HomeClassification_svg,
                                           definitions,
                                           permissionRules,
                                           true,

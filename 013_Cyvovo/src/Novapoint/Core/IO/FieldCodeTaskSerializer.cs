@@ -184,7 +184,7 @@ namespace Cyvovo.Novapoint.Core.IO
         {
             // Unlike the field code set, there is no null check on the helper, so a null helper
             // throws here.
-            System.Drawing.Image image = Cyvovo.Core.UI.Utils.BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("HomeClass_svg", Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources.HomeClass_svg, 16, 16);
+            System.Drawing.Image image = Cyvovo.Core.UI.Utils.BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("HomeClass_svg", Cyvovo.Novapoint.Core.ConfigurationResources.HomeClass_svg, 16, 16);
 
             // The order of this array is the order of the properties in the definition.
             var definitions =new[]
@@ -219,7 +219,7 @@ namespace Cyvovo.Novapoint.Core.IO
                                           Resources.FieldCodeTaskSerializer_NAME,
                                           Resources.FieldCodeTaskSerializer_DESCRIPTION,
                                           image,
-                                          Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources.HomeClass_svg,
+                                          Cyvovo.Novapoint.Core.ConfigurationResources.HomeClass_svg,
                                           definitions,
                                           permissionRules,
                                           false,

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

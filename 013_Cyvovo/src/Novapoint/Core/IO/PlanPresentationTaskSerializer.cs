@@ -1,7 +1,7 @@
 using System;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI.Utils;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

@@ -13,7 +13,7 @@ using Cyvovo.Core.ObjectModel;
 using Cyvovo.Core.Sections;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

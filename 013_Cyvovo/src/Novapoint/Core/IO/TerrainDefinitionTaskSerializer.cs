@@ -7,7 +7,7 @@ using Cyvovo.Novapoint.Core.EdmHelper;
 using Cyvovo.Novapoint.Core.Sections;
 using QM = Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

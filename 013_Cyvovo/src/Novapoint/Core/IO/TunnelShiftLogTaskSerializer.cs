@@ -4,7 +4,7 @@ using Novapoint.Core.Resources;
 using Cyvovo.Core.DataModel;
 using Cyvovo.Core.DataModel.Utils;
 using Cyvovo.Core.UI.Utils;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

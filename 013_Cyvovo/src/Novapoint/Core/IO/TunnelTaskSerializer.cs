@@ -5,7 +5,7 @@ using Novapoint.Core.Resources;
 using static Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Utils;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO {
     /// <summary>

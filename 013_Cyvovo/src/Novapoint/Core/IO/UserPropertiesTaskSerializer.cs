@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Cyvovo.Core.IO.DataManipulationDescription;
 using Cyvovo.Core.IO.Tasks;
 using Cyvovo.Novapoint.Core.IO.Preview;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 using Cyvovo.Novapoint.Core.IO.Properties;
 
 namespace Cyvovo.Novapoint.Core.IO

@@ -4,7 +4,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.IO.Preview;
 using Cyvovo.Novapoint.Core.IO.Properties;
 using Cyvovo.Core.IO.DataManipulationDescription;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.QuadriModel;
 

@@ -5,7 +5,7 @@ using Cyvovo.Core.IO.Tasks;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.IO.Preview;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using ConfigurationResources = Cyvovo.Novapoint.Core.IO.Properties.ConfigurationResources;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO.GOMToolScope
 {
