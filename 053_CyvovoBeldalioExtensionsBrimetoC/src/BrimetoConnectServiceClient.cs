@@ -38,7 +38,7 @@ namespace Cyvovo.Beldalio.Extensions.BrimetoConnect
 
         public string RootName => "BrimetoProjects";
 
-        AuthenticationGrants IConnectionServiceClient.AuthenticationGrants
+        public AuthenticationGrants AuthenticationGrants
         {
             get
             {
@@ -47,6 +47,8 @@ namespace Cyvovo.Beldalio.Extensions.BrimetoConnect
         }
 
         public bool DoNeedProjectNode => true;
+
+        public ConnectionType ConnectionType => ConnectionType.FileSystem;
 
         public string ServiceClientName => m_ServiceClientName;
 

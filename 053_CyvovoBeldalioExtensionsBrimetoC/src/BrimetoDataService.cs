@@ -13,10 +13,8 @@ using Brimeto.Connect.Client.Models;
 using Brimeto.Connect.Data;
 using Brimeto.Connect.Data.Sync;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Helpers;
 using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.IO.ConnectionService;
-using Cyvovo.Core.IO.FileOnClient;
 using ConnectedFile = Cyvovo.Core.IO.ConnectionModel.ConnectedFile;
 using Cyvovo.Beldalio.Extensions.BrimetoConnect.Properties;
 using Project = Brimeto.Connect.Client.Models.Project;
@@ -31,21 +29,12 @@ namespace Cyvovo.Beldalio.Extensions.BrimetoConnect
     {
         private static readonly log4net.ILog m_Log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         private readonly BrimetoConnectClient m_ConnectClient;
-        private readonly Uri m_ServiceUri_staging = new Uri("https://staging.example/tc/api/2.0/");
-        private readonly Uri m_ServiceUri = new Uri("https://app.connect.brimeto.com/tc/api/2.0/");
 
         public BrimetoDataService()
         {
-            // The endpoint is fixed when the service is built, so changing the developer-info
-            // setting later has no effect on an existing instance.
-            if (ApplicationBase.Instance.DebugSettings.ShowDeveloperInfo)
-            {
-                this.m_ConnectClient = new BrimetoConnectClient(this.m_ServiceUri_staging);
-            }
-            else
-            {
-                this.m_ConnectClient = new BrimetoConnectClient(this.m_ServiceUri);
-            }
+            // The endpoint is the environment's Connect API address (BrimetoConnectApiUrl), fixed
+            // when the service is built.
+            this.m_ConnectClient = new BrimetoConnectClient(new Uri(ApplicationBase.Instance.Environment.EnvironmentInfo.BrimetoConnectApiUrl));
         }
         public BrimetoDataService(Uri serviceUri)
         {

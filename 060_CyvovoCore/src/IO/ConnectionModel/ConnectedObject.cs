@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Security.Permissions;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Cyvovo.Core.IO.ConnectionModel
 {
@@ -52,6 +53,15 @@ namespace Cyvovo.Core.IO.ConnectionModel
         {
             get { return m_Children; }
             set { m_Children = value; NotifyPropertyChanged(CHILDREN_LIST); }
+        }
+        /// <summary>
+        /// The folders among <see cref="Children"/>. Setting it replaces those folders and keeps the
+        /// other children.
+        /// </summary>
+        public Collection<ConnectedFolder> FolderList
+        {
+            get { return new Collection<ConnectedFolder>(Children.OfType<ConnectedFolder>().ToList()); }
+            set { Children = new Collection<ConnectedObject>(Children.Where(child => !(child is ConnectedFolder)).Concat(value ?? new Collection<ConnectedFolder>()).ToList()); }
         }
         public bool IsChildrenUpdated
         {
