@@ -22,6 +22,8 @@ namespace nvdb
         public int VerticalCrsId;
         public int CompoundCrsId;
         public string CrsLibrary = string.Empty;
+        /// <summary>The unit system the model is shown in (the program's unit system enum as a number).</summary>
+        public int UnitSystem;
         public int NextFeatureId = 1;
         public readonly SortedDictionary<int, FeatureData> Features = new SortedDictionary<int, FeatureData>();
         public readonly HashSet<int> DeletedFeatureIds = new HashSet<int>();
@@ -59,6 +61,7 @@ namespace nvdb
                 writer.WriteAttributeString("verticalCrs", Str(VerticalCrsId));
                 writer.WriteAttributeString("compoundCrs", Str(CompoundCrsId));
                 writer.WriteAttributeString("crsLibrary", CrsLibrary ?? string.Empty);
+                writer.WriteAttributeString("unitSystem", Str(UnitSystem));
                 writer.WriteAttributeString("nextFeatureId", Str(NextFeatureId));
                 writer.WriteAttributeString("nextNetElementId", Str(NextNetElementId));
                 foreach (FeatureData feature in Features.Values)
@@ -93,6 +96,7 @@ namespace nvdb
                 File.Delete(fileName);
             File.Move(tempFileName, fileName);
             FileName = fileName;
+            EngineLog.Write("Project '{0}' written to '{1}' [{2} features, {3} net elements]", Name, fileName, Features.Count, NetElements.Count);
             foreach (FeatureData feature in Features.Values)
             {
                 feature.IsDirty = false;
@@ -129,6 +133,7 @@ namespace nvdb
             project.VerticalCrsId = Int(root.GetAttribute("verticalCrs"));
             project.CompoundCrsId = Int(root.GetAttribute("compoundCrs"));
             project.CrsLibrary = root.GetAttribute("crsLibrary");
+            project.UnitSystem = Int(root.GetAttribute("unitSystem"));
             project.NextFeatureId = Int(root.GetAttribute("nextFeatureId"));
             foreach (XmlElement featureElement in root.SelectNodes("Feature"))
             {
@@ -162,6 +167,7 @@ namespace nvdb
                 netElement.Points = points.ToArray();
                 project.NetElements.Add(netElement.Id, netElement);
             }
+            EngineLog.Write("Project '{0}' read from '{1}' [{2} features, {3} net elements]", project.Name, fileName, project.Features.Count, project.NetElements.Count);
             return project;
         }
 

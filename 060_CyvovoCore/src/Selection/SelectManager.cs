@@ -33,6 +33,7 @@ namespace Cyvovo.Core.Selection
         private bool m_ChangedWhileUpdating;
         private ItemSelectState m_ItemSelectState = ItemSelectState.None;
         private bool m_ConfirmOnPick;
+        private int m_SelectionId;
 
         /// <summary>Occurs when the current selection changed.</summary>
         public event EventHandler<SelectionChangedEventArgs> CurrentSelectionChanged;
@@ -47,6 +48,18 @@ namespace Cyvovo.Core.Selection
         public ReadOnlySelectionSet CurrentSelection
         {
             get { return new ReadOnlySelectionSet(m_CurrentSelection); }
+        }
+
+        /// <summary>Gets how the objects the user picks are taken.</summary>
+        public SelectionModes SelectionMode
+        {
+            get { return IsInItemSelectMode() ? SelectionModes.ItemSelect : SelectionModes.Pick; }
+        }
+
+        /// <summary>Gets a number that changes each time the current selection changes.</summary>
+        public int SelectionId
+        {
+            get { return m_SelectionId; }
         }
 
         /// <summary>
@@ -234,6 +247,7 @@ namespace Cyvovo.Core.Selection
 
         private void SelectionChanged()
         {
+            m_SelectionId++;
             if (m_UpdateCount > 0)
                 m_ChangedWhileUpdating = true;
             else

@@ -53,6 +53,7 @@ using Resources = Cyvovo.Novapoint.Properties.Resources;
 using Binder = Cyvovo.Novapoint.Core.Binder;
 using UnitConfiguration = Cyvovo.Core.UnitConfiguration;
 using NovapointSupportFlags = Cyvovo.Beldalio.Forms.BeldalioSupportFlags;
+using QuadriModelFactory = Cyvovo.Beldalio.Core.QuadriModelFactory;
 
 #endregion
 

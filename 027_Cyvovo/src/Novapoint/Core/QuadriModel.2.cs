@@ -61,9 +61,36 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
+        /// <summary>
+        /// The unit system the model is shown in, as its project was made with.
+        /// </summary>
+        public Cyvovo.Core.UnitConfiguration.UnitSystem UnitSystem
+        {
+            get
+            {
+                return (Cyvovo.Core.UnitConfiguration.UnitSystem)Project.NativeData.UnitSystem;
+            }
+        }
+
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// The engine's own log (NCore) goes to the program's log under the name "NCore".
+        /// </summary>
+        public static void EnableNCoreLogging()
+        {
+            nvdb.EngineLog.Writer = log4net.LogManager.GetLogger("NCore").Info;
+        }
+
+        /// <summary>
+        /// The engine's own log goes nowhere again.
+        /// </summary>
+        public static void DisableNCoreLogging()
+        {
+            nvdb.EngineLog.Writer = null;
+        }
 
         /// <summary>
         /// The owner and producer the type registries installed next are installed under.

@@ -157,6 +157,7 @@ namespace Cyvovo.Novapoint.Core
             nvdb.ProjectData data = new nvdb.ProjectData();
             data.Name = Path.GetFileName(projectName);
             data.TypeRegistry = typeRegistry;
+            data.UnitSystem = (int)projectArgs.ModelUnitSystem;
             if (null != projectArgs.CRS)
             {
                 data.ProjectedCrsId = projectArgs.CRS.ProjectedCrsId;

@@ -345,6 +345,23 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Number of features of the project (the size the status bar shows).
+        /// </summary>
+        public int GetProjectSize()
+        {
+            return GetFeatureCount(false);
+        }
+
+        /// <summary>
+        /// Number of net elements of the project.
+        /// </summary>
+        public int GetNetElementCount()
+        {
+            EnsureNotDisposed();
+            return NativeData.NetElements.Count;
+        }
+
+        /// <summary>
         /// Deletes the feature <paramref name="featureId"/>; false when the project has no such feature.
         /// </summary>
         public bool DeleteFeatureById(int featureId)

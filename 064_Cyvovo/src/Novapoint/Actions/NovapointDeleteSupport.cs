@@ -16,6 +16,7 @@ using log4net;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Environment = System.Environment;
+using GenericTaskSerializer = Cyvovo.Beldalio.Core.GenericTaskSerializer;
 
 namespace Cyvovo.Novapoint.Actions
 {
@@ -72,7 +73,7 @@ namespace Cyvovo.Novapoint.Actions
 
 		#region Helper methods
 
-		private static bool CanDelete( ICollection<SelectedItemBase> curSel )
+		private static bool CanDelete( ReadOnlySelectionSet curSel )
 		{
 			if( curSel.Count == 0 )
 			{
@@ -450,7 +451,7 @@ namespace Cyvovo.Novapoint.Actions
 				if( qTask != null )
 				{
 					var qTd = qTask;
-					var taskTypeDef = TaskPerformerRegistry.FindTaskTypeDefinition( qTd.TaskTypeTag );
+					var taskTypeDef = Novapoint.TaskPerformerRegistry.FindTaskTypeDefinition( qTd.TaskTypeTag );
 					var infoText = string.Format( "{0}\r\n{1}\r\n{2}: {3}", qTd.Name, taskTypeDef != null ? taskTypeDef.Name : qTd.TaskTypeTag, Resources.LabelLastModified, qTd.LastModified );
 					frm = new DeleteTaskForm( Resources.AskDeleteSingleTaskTitle, Resources.AskDeleteSingleTaskMessage, infoText, taskTypeDef != null ? taskTypeDef.Icon : null, anyResult, !anyInputAsResult );
 				}
@@ -910,7 +911,7 @@ namespace Cyvovo.Novapoint.Actions
 				return false;
 			}
 
-			var taskTypeDef = TaskPerformerRegistry.FindTaskTypeDefinition( task.TaskTypeTag );
+			var taskTypeDef = Novapoint.TaskPerformerRegistry.FindTaskTypeDefinition( task.TaskTypeTag );
 			if( taskTypeDef == null )
 			{
 				// An unknown task type is treated as having input in its result. This hides the
