@@ -18,7 +18,9 @@ namespace Cyvovo.Core.IO
 		Ok,
 		Error,
 		UserCanceled,
-		Fatal
+		Fatal,
+		/// <summary>Started, not finished yet.</summary>
+		Pending
 	}
 
 	/// <summary>

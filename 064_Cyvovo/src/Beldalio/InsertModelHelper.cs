@@ -4,7 +4,6 @@ using System.Linq;
 using Cyvovo.Core;
 using Cyvovo.Core.IO;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Toolkits;
 using Cyvovo.Beldalio.ImExBeldalio;
 using Cyvovo.Beldalio.Toolkits;
 using Cyvovo.Beldalio.Tools;

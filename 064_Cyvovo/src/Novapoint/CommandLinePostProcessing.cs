@@ -8,8 +8,6 @@ using System.IO;
 using System.Diagnostics;
 using Cyvovo.Core;
 using Cyvovo.Core.Actions;
-using Cyvovo.Novapoint.Extensions.Toolkit;
-using Cyvovo.Novapoint.Core.IO.QuadriProject;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.UI;

@@ -7,7 +7,6 @@ using System.Xml;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.QuadriAlignment;
 
 namespace Cyvovo.Novapoint
 {

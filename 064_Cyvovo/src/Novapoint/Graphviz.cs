@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.IO;
 using System.Diagnostics;
 using Cyvovo.Core.Application;
@@ -8,7 +9,8 @@ namespace Cyvovo.Novapoint
     {
         public static bool GeneratePicture(string filename, string pictureFileName)
         {
-            var dotfile = Path.Combine(EnvironmentBase.AppPath, "3rdParty\\GraphViz\\dot.exe");
+            // The setting GraphVizDot names another dot program (e.g. the one the system installs).
+            var dotfile = Path.Combine(EnvironmentBase.AppPath, ConfigurationManager.AppSettings["GraphVizDot"] ?? "3rdParty\\GraphViz\\dot.exe");
 
             var graphVizProcess = new Process();
             // The paths are quoted so that names with spaces reach dot as single arguments.

@@ -23,9 +23,7 @@ using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Forms;
 using Cyvovo.Novapoint.Forms.ObjectSizeWindow;
 using Cyvovo.Novapoint.Properties;
-using Cyvovo.Novapoint.Tools.FeatureConverter;
 using Cyvovo.Novapoint.Toolkits;
-using Cyvovo.Novapoint.Brimeto.DataOceanAccountManager.Forms;
 using NovapointSupportFlags = Cyvovo.Beldalio.Forms.BeldalioSupportFlags;
 
 namespace Cyvovo.Novapoint

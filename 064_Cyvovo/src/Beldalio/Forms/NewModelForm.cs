@@ -15,7 +15,6 @@ namespace Cyvovo.Beldalio.Forms
     using Cyvovo.Core.UI.Utils;
     using Cyvovo.Core.UI.Wizards;
     using Cyvovo.Core.UI.Wizards.Controls;
-    using Cyvovo.Beldalio.Core.Toolkits;
     using Application = System.Windows.Forms.Application;
 
     /// <summary>

@@ -1,5 +1,4 @@
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Modeler.TinSurfaceService;
 
 namespace Cyvovo.Beldalio.ImExBeldalio
 {

@@ -1,6 +1,4 @@
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Tools;
-using Cyvovo.Beldalio.Core.Modeler.TinSurfaceService;
 
 namespace Cyvovo.Beldalio.ImExBeldalio
 {

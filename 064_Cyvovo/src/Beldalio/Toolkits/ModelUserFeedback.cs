@@ -7,7 +7,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.QuadriModel;
 using Cyvovo.Beldalio.Properties;
 using Resources = Cyvovo.Novapoint.Properties.Resources;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.UI;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Tools
 {

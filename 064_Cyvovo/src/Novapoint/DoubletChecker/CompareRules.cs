@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Novapoint.Core.Math.SpatialClipper;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Server;
 

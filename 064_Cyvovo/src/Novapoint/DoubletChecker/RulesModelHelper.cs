@@ -1,7 +1,6 @@
 using System;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Core.Types;
 
 namespace Cyvovo.Novapoint.DoubletChecker
 {

@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using Cyvovo.Core.Templates;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.IO.Converter;
 using Cyvovo.Novapoint.Core.QuadriModel;
-using Cyvovo.Novapoint.Core.Tools.Dialogs;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.TaskUpgrading;
 

@@ -11,7 +11,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Templates;
 using static Cyvovo.Core.Templates.TemplateManager;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.ImageCache;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Cyvovo.Novapoint.Tools.QuadriConfiguration;
 
 namespace Cyvovo.Novapoint.Forms
 {

@@ -13,7 +13,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Utils;
 using System.Net.Mime;
-using Cyvovo.Novapoint.Tools.QuadriConfiguration;
 
 namespace Cyvovo.Novapoint.Forms
 {

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Cyvovo.Core.UI;
-using Cyvovo.Novapoint.Tools.QuadriConfiguration;
 using static Cyvovo.Novapoint.Tools.QuadriConfiguration.QuadriConfigurationClient;
 
 namespace Cyvovo.Novapoint.Forms

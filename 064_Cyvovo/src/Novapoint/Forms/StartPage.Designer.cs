@@ -8,11 +8,9 @@ using CefSharp.WinForms;
 using CefSharp;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
-using Cyvovo.Novapoint.BinderActions;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Server.UI;
 using Cyvovo.Novapoint.QuadriDCM;
-using Cyvovo.Core.Application.UI;
 using VSPNG = Cyvovo.Novapoint.Core.NovapointConfiguration;
 using VSF = Cyvovo.Novapoint.Forms;
 

@@ -9,7 +9,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
-using Cyvovo.Novapoint.Tools.QuadriConfiguration;
 
 namespace Cyvovo.Novapoint.Forms;
 

@@ -3,37 +3,20 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Novapoint.Core.CommonTools;
-using Novapoint.Core.IO.ConversionFileInfo;
-using Novapoint.Core.IO.ConversionFileUI;
-using Novapoint.Core.IO.ImExProcessTasks;
-using Novapoint.Core.IO.ObjectCodeIndex;
 using BrimetoCloud.Authentication.Desktop.Services;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.AssemblyTools;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.DuplicateObjectsController;
-using Cyvovo.Novapoint.Core.IO.ConversionFileHandler;
-using Cyvovo.Novapoint.Core.IO.ConversionFileHandler.Database;
-using Cyvovo.Novapoint.Core.IO.PerformTasks;
-using Cyvovo.Novapoint.Core.Utilities;
 using Cyvovo.Novapoint.Novapoint.IO.ConversionFileHandler.XmlImport;
 using Cyvovo.Novapoint.Tools;
 using Voucher = Novapoint.Core.IO.ConversionFileInfo.Voucher;
 using Log4Net;
-using Cyvovo.Novapoint.Core.IO.FormatUtilities;
-using Novapoint.Core.Licensing;
-using Novapoint.Core.UI.LogItemsHandler;
-using Cyvovo.Core.BrimetoCloudService;
-using Cyvovo.Core.UI.ProgressBar;
 using ImExUtils = Cyvovo.Novapoint.Core.ImExUtils;
 using Path = System.IO.Path;
-using Brimeto.Ids.DataOcean.Desktop.CSharpClient;
 
 namespace Cyvovo.Novapoint.ImExNovapoint
 {

@@ -12,9 +12,7 @@ namespace Cyvovo.Novapoint.ImExNovapoint
     using Cyvovo.Core.Application;
     using Cyvovo.Core.IO;
     using Cyvovo.Novapoint.Core;
-    using Cyvovo.Novapoint.Core.Commands.SelectNetworkFeatures;
     using Cyvovo.Novapoint.Core.Network;
-    using Cyvovo.Novapoint.Core.Plan;
     using Cyvovo.Novapoint.Core.UI;
     using Cyvovo.Novapoint.Properties;
     using Cyvovo.Novapoint.Toolkits;

@@ -2,7 +2,6 @@ namespace Cyvovo.Novapoint.ImExNovapoint
 {
     using global::Novapoint.Core.IO.ConversionFileInfo;
     using Cyvovo.Novapoint.Core;
-    using Cyvovo.Novapoint.Core.Plan;
     using Cyvovo.Novapoint.Core.UI;
 
     public class ImExQueryLibrarySerializer : TaskSerializerBase

@@ -13,7 +13,6 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Tools;
 
-using Novapoint.Core.IO.FeatureConverter;
 
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Core.Toolkits;

@@ -1,13 +1,10 @@
 using System;
 using System.Diagnostics;
 
-using Cyvovo.Core.UI.Interfaces.Options;
-using Cyvovo.Core.UI.Services;
 using Cyvovo.Core.UI.Utils;
 
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions;
-using Cyvovo.Novapoint.Core.Documents;
 using System.Reflection;
 
 namespace Cyvovo.Novapoint.TaskPerformers 

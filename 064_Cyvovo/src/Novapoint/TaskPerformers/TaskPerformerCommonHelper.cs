@@ -5,7 +5,6 @@ using Cyvovo.Novapoint.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyvovo.Novapoint.Core.Utilities;
 
 namespace Cyvovo.Novapoint.TaskPerformers
 {

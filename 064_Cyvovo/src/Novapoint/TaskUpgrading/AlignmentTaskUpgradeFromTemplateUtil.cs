@@ -1,4 +1,3 @@
-using Novapoint.Core.UI.LogItemsHandler;
 using System;
 using System.Reflection;
 using System.Windows.Forms;

@@ -9,7 +9,6 @@ using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.IO.ConversionFileInfo;
 
 namespace Cyvovo.Novapoint.TaskUpgrading
 {

@@ -4,11 +4,8 @@ using System.Windows.Forms;
 
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.GIS;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.GIS;
 using Cyvovo.Novapoint.Properties;
-using Cyvovo.Novapoint.Tasks.FieldCode;
 using Cyvovo.Novapoint.Tools;
 
 namespace Cyvovo.Novapoint.Tasks {

@@ -5,10 +5,8 @@ using log4net;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Metadata;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Properties;
-using Cyvovo.Novapoint.Tasks.ClassificationStandard;
 using Cyvovo.Novapoint.Tools;
 
 

@@ -1,8 +1,6 @@
 using System.IO;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.ConversionFileFilter;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.Tools.Utilities;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

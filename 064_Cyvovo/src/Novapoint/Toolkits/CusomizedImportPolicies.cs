@@ -5,12 +5,8 @@ using System.Reflection;
 using log4net;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.IO.FileHandler;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Policies;
 using Cyvovo.Novapoint.Tools;
-using Cyvovo.Novapoint.Tools.Commands;
-using Cyvovo.Novapoint.Tools.IO;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

@@ -12,7 +12,6 @@ using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Tools;
 using Application = Cyvovo.Core.Application.ApplicationBase;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.DuplicateObjectsController;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Tools;
 

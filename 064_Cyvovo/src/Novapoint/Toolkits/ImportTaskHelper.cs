@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.IO.ImportOptions;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
-using Cyvovo.Novapoint.Adapters;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Tools;

@@ -7,14 +7,11 @@ using log4net;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.CommonTools.Toolkits;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Tools;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Core.IO;
-using Cyvovo.Novapoint.Core.UI.ApplicationOptions;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.UI.DivElementsDriver;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

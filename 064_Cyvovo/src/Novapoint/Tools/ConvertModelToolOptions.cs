@@ -13,7 +13,6 @@ using Cyvovo.Core.Collections;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Toolkits;
-using Cyvovo.Novapoint.Core.UI.Controls;
 using Cyvovo.Core.Application;
 
 namespace Cyvovo.Novapoint.Tools

@@ -4,16 +4,11 @@ namespace Cyvovo.Novapoint.Tools
 	using System.Collections;
 	using System.Collections.Generic;
 	using Cyvovo.Core.Model;
-	using Cyvovo.Core.Rendering;
 	using Cyvovo.Core.Selection;
-	using Cyvovo.Core.Snapping;
 	using Cyvovo.Core.Tools;
-	using Cyvovo.Core.UI.Components;
 	using Cyvovo.Core.UI.Forms;
-	using Cyvovo.Core.Workspace;
 	using Cyvovo.Novapoint.Core;
 	using Cyvovo.Novapoint.Core.Toolkits;
-	using Cyvovo.Novapoint.Serviceclasses;
 	using Cyvovo.Novapoint.Toolkits;
 	using System;
 	using System.IO;
@@ -27,7 +22,6 @@ namespace Cyvovo.Novapoint.Tools
 	using System.Windows.Forms;
 	using Cyvovo.Core.Math;
 	using Cyvovo.Novapoint.Core.IO;
-	using Cyvovo.Core.UI.ApplicationOptions;
 	using Cyvovo.Core.UnitTransformation;
 	using Cyvovo.Core.UnitTransformationWrapper;
     using Cyvovo.Core.UnitConfiguration;
@@ -35,7 +29,6 @@ namespace Cyvovo.Novapoint.Tools
     using System.Linq;
     using QuadriBIMClientAPIModel.CrsCheckList;
     using System.Threading.Tasks;
-    using Cyvovo.Core.IO.Quadri.XmlImport;
 
     /// <summary>
     /// Export the model to a file through a format adapter.

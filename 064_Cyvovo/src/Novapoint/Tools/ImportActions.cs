@@ -4,34 +4,12 @@ using System.Reflection;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.Messages;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.ExecutableCommands;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.Progress;
-using Cyvovo.Core.Visualization.Configuration;
-using Cyvovo.Core.Visualization.Graphics;
-using Cyvovo.Core.Visualization.Modeling;
-using Cyvovo.Core.Visualization.Tools;
-using Cyvovo.Core.Visualization.Tools.DefaultImplementations;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.InternalControlSystem.Modeling;
-using Cyvovo.Novapoint.Core.Model;
-using Cyvovo.Novapoint.Core.Model.FileHandling;
-using Cyvovo.Novapoint.DataAnalysis;
-using Cyvovo.Novapoint.DataAnalysis.Forms;
-using Cyvovo.Novapoint.DataAnalysis.Helpers;
-using Cyvovo.Novapoint.Tools.ChangeList;
 using System.Windows.Forms;
-using Cyvovo.Core.UI.Events.EventArguments;
-using Cyvovo.Core.UI.Options;
-using Cyvovo.Core.Visualization.Algorithms;
-using Cyvovo.Core.Visualization.Modeling.Composites;
-using Cyvovo.Novapoint.Core.Modeling.Selections;
-using Cyvovo.Novapoint.Core.Modeling.Selections.Events;
-using Cyvovo.Novapoint.Tools.DataWindows;
-using Cyvovo.UI;
 
 namespace Cyvovo.Novapoint.Tools
 {

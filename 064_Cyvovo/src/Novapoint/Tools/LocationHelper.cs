@@ -6,11 +6,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.IO.DataCollector;
-using Cyvovo.Novapoint.Core.IO.DataMapper;
 using Cyvovo.Novapoint.Core.IO.FeatureConverter;
-using Cyvovo.Novapoint.Core.IO.Import;
-using Cyvovo.Novapoint.Core.Selection;
 using Cyvovo.Novapoint.Toolkits;
 
 namespace Cyvovo.Novapoint.Tools

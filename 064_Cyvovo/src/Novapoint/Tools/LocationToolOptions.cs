@@ -3,7 +3,6 @@ using System.Reflection;
 using log4net;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
-using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.IO;

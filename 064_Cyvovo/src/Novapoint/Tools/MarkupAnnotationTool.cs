@@ -1,20 +1,13 @@
 using System;
-using Cyvovo.Novapoint.Core.UI.Drivers;
-using Cyvovo.Core.Graphics;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.UI.Drivers;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Core.Graphics.ZoomPan;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Settings;
-using Cyvovo.Core.UI.Settings;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.UI.Interaction;
-using Cyvovo.Novapoint.Core.UI.OptionsDrivers;
 
 namespace Cyvovo.Novapoint.Tools
 {

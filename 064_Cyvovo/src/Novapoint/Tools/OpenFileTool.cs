@@ -10,7 +10,6 @@ using System.Windows.Forms;
 
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.Licensing;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
@@ -23,7 +22,6 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
-using Cyvovo.Core.UI.Filesys;
 
 namespace Cyvovo.Novapoint.Tools
 {

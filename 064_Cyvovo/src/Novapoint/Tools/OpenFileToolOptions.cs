@@ -11,7 +11,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Collections;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.DuplicateObjectsController;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Core.UnitTransformationWrapper;

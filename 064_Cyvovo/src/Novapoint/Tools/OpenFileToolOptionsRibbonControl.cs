@@ -15,7 +15,6 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.ProgressForm;
 
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Novapoint.Core.IO.ImExProcessTasks;
 
 namespace Cyvovo.Novapoint.Tools {
   /// <summary>

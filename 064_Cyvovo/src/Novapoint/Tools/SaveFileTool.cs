@@ -8,14 +8,11 @@ namespace Cyvovo.Novapoint.Tools
 	using System.Collections.Generic;
 	using Cyvovo.Novapoint.Core;
 	using Cyvovo.Core.Model;
-	using Cyvovo.Core.ModelConversionPolicies;
 	using Cyvovo.Core.Application;
-	using Cyvovo.Novapoint.Serviceclasses;
 	using Cyvovo.Core.Collections;
 	using Cyvovo.Core.IO;
 	using System.Collections.ObjectModel;
     using System.Linq;
-    using Cyvovo.Novapoint.Pages;
     using Cyvovo.Novapoint.Toolkits;
 
     /// <summary>

@@ -11,15 +11,9 @@ namespace Cyvovo.Novapoint.Tools
     using Cyvovo.Novapoint.ImExNovapoint;
     using System.ComponentModel;
     using Cyvovo.Core.Model;
-    using Cyvovo.Core.ModelConversionPolicies;
     using System.Collections.ObjectModel;
-    using Cyvovo.Core.UI.DivElementsDriver;
-    using Cyvovo.Core.DriverManagement;
-    using Cyvovo.Novapoint.ModelPolicies;
     using System.Linq;
     using System;
-    using Cyvovo.Novapoint.Pages;
-    using Cyvovo.Core.Operations;
     using System.Collections;
     using Cyvovo.Core.Exceptions;
     using Cyvovo.Novapoint.Toolkits;

@@ -7,7 +7,6 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Exceptions;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.LogItemsHandler;
 using Cyvovo.Novapoint.Core.IO.FeatureConverter;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Math;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Novapoint.Core.Configuration;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.UI;

@@ -10,7 +10,6 @@ using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.IO.FeatureConverter;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Core.Modeler.TinSurface;
 
 #endregion
 

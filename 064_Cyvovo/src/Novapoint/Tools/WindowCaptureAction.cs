@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Search;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.CommonTools;
 using System.Net.Http.Headers;
 using Cyvovo.Core.UI;
 

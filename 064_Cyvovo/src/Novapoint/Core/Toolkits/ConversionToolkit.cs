@@ -12,10 +12,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.IO;
 using System.Windows.Forms;
 using Cyvovo.Core;
-using Cyvovo.Novapoint.Core.Model.QuadriModel.Packages;
-using Cyvovo.Novapoint.Core.Specification;
-using Cyvovo.Novapoint.Core.Validation;
-using Cyvovo.Novapoint.FeatureInquiry.Model;
 using Cyvovo.Novapoint.Properties;
 
 namespace Cyvovo.Novapoint.Core.Toolkits

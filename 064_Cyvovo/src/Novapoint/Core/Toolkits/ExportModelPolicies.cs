@@ -1,7 +1,6 @@
 using System;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.Type;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Tools;

@@ -1,4 +1,3 @@
-using Novapoint.Core.Configuration;
 using System;
 using System.IO;
 using System.Windows.Forms;

@@ -311,7 +311,7 @@ namespace Cyvovo.Novapoint.Core.Toolkits
             bool allFilesFilter = HasAllFilesFilter;
 
             // Get only import and export adapters
-            List<ImExFormatAdapterBase> importExportAdapters = AdapterManager.Adapters.Where(adapter => adapter.AdapterType == ImExType.ImportAndExport).ToList();
+            List<ImExFormatAdapterBase> importExportAdapters = AdapterManager.Adapters.Where(adapter => adapter.AdapterType == ImExType.File).ToList();
 
             // Sort adapters if requested
             if (sort)
@@ -385,7 +385,7 @@ namespace Cyvovo.Novapoint.Core.Toolkits
             bool allFilesFilter = HasAllFilesFilter;
 
             // Get only import and export adapters
-            List<ImExFormatAdapterBase> importExportAdapters = AdapterManager.Adapters.Where(adapter => adapter.AdapterType == ImExType.ImportAndExport).ToList();
+            List<ImExFormatAdapterBase> importExportAdapters = AdapterManager.Adapters.Where(adapter => adapter.AdapterType == ImExType.File).ToList();
 
             // Sort adapters if requested
             if (sort)

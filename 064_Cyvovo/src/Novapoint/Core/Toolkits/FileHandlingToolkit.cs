@@ -6,13 +6,11 @@ using System.Linq;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.Repository;
 using Cyvovo.Core.Utils;
 using System.Windows.Forms;
 using System.Reflection;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Tools;
-using Cyvovo.Core.Type;
 using Cyvovo.Novapoint.ImExNovapoint;
 
 namespace Cyvovo.Novapoint.Core.Toolkits

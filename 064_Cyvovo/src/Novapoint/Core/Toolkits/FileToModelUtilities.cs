@@ -11,7 +11,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Log;
-using Cyvovo.Core.Map;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.ImExNovapoint;

@@ -10,7 +10,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Properties;
-using Cyvovo.Novapoint.TcConnect.TcModel;
 using Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.VisualTree;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Cyvovo.Novapoint.TcConnect.TcModel;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.UI;

@@ -8,7 +8,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Properties;
-using Cyvovo.Novapoint.TcConnect.TcModel;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi
 {

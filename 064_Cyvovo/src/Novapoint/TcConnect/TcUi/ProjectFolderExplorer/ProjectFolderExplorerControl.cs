@@ -2,12 +2,8 @@ using System.Windows.Forms;
 using log4net;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.IO.ConnectionModel;
-using Cyvovo.Core.IO.Tasks;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.Action;
-using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure;
-using Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure.UIActions;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.ProjectFolderExplorer
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Cyvovo.Core.IO.ConnectionModel;
-using Cyvovo.Core.UI.VisualNodes;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure
 {

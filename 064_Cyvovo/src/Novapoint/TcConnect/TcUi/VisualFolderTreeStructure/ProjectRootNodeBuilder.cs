@@ -1,7 +1,5 @@
 using System;
 
-using Cyvovo.Novapoint.TcConnect.TcModel;
-using Cyvovo.Core.UI.VisualNodes;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure
 {

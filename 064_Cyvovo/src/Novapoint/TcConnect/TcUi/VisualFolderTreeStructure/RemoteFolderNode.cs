@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 
 using Cyvovo.Core.IO.ConnectionModel;
-using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 

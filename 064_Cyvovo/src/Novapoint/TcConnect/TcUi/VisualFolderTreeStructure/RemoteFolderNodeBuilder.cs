@@ -1,5 +1,4 @@
 using Cyvovo.Core.IO.ConnectionModel;
-using Cyvovo.Core.UI.VisualNodes;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure
 {

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 
 using Cyvovo.Core.IO.ConnectionModel;
-using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 

@@ -1,7 +1,6 @@
 using System;
 
 using Cyvovo.Core.IO.ConnectionModel;
-using Cyvovo.Core.UI.VisualNodes;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure
 {

@@ -1,6 +1,5 @@
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.VisualNodes;
 
 
 namespace Cyvovo.Novapoint.Core.UI.Templates.Nodes

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.Remoting.Proxies;
 using log4net;
 using Cyvovo.Core.IO.ConnectionModel;
-using Cyvovo.Node;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
 

@@ -15,7 +15,6 @@ using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Properties;
-using Cyvovo.Novapoint.TcConnect.TcModel;
 using Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.Nodes;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.VisualTree

@@ -4,8 +4,6 @@ using DevExpress.XtraTreeList.Nodes;
 using log4net;
 using System.Drawing;
 using System.Windows.Forms;
-using Cyvovo.Novapoint.TcConnect.Data;
-using Cyvovo.Novapoint.TcConnect.Data.Helper;
 using Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.Nodes;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.VisualTree
