@@ -1,5 +1,6 @@
 using PriveLiaClassLibrary;
 using PriveLiaClassLibrary.PointCloudImport;
+using FileScriptPair = structure.FileScriptPair;
 using structure;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 using System;
-using structure.CyvoVo.Beldalio.DomainSupport.Structure;
+using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
@@ -12,7 +12,7 @@ namespace structure
         protected bool m_Disposed;
         protected bool m_DeleteNativePointer;
 
-        protected unsafe structure.CyvoVo.Beldalio.DomainSupport.Structure.CBaseFileScriptPair* m_Native;
+        protected unsafe CyvoVo.Novapoint.DomainSupport.Structure.CBaseFileScriptPair* m_Native;
 
         /// <summary>
         /// The numbers must match the native status codes, because VerificationStatus casts the

@@ -1,5 +1,5 @@
 using System;
-using structure.CyvoVo.Beldalio.DomainSupport.Structure;
+using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
@@ -13,7 +13,7 @@ namespace structure
         protected bool m_disposed;
         protected bool m_bdeleteUnmanaged;
 
-        protected unsafe structure.CyvoVo.Beldalio.DomainSupport.Structure.CScannedData* m_native;
+        protected unsafe CyvoVo.Novapoint.DomainSupport.Structure.CScannedData* m_native;
 
         #region operations
         // construction/destruction

@@ -71,4 +71,14 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CLeakageArea { private int m_handle; }
 
     public struct CStrikeDip { private int m_handle; }
+
+    public struct CScannedData { private int m_handle; }
+
+    public struct CBaseScannedData { private int m_handle; }
+
+    public struct CBaseFileList { private int m_handle; }
+
+    public struct CBaseFileScriptPair { private int m_handle; }
+
+    public struct CAreaCalculationResult { private int m_handle; }
 }

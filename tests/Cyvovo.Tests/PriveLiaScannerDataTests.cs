@@ -1,13 +1,16 @@
 using System.Collections.Generic;
 using System.IO;
+using PriveLiaClassLibrary;
 using PriveLiaClassLibrary.PointCloudImport;
+using structure;
 using Xunit;
 
 namespace Cyvovo.Tests
 {
     /// <summary>
     /// Scanner data: the text format scripts that turn a point file into columns, saved and read
-    /// back by the format manager the tunnel designer configures.
+    /// back by the format manager the tunnel designer configures; a scanner's point files
+    /// triangulated into its surface.
     /// </summary>
     public class PriveLiaScannerDataTests
     {
@@ -42,6 +45,66 @@ namespace Cyvovo.Tests
             {
                 Directory.Delete(root, true);
             }
+        }
+
+        [Fact]
+        public void PointFileIsTriangulatedIntoTheScannersSurfaceAndSaved()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "PriveLiaScan" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            try
+            {
+                List<string> lines = new List<string> { "x;y;z" };
+                for (int i = 0; i < 3; i++)
+                    for (int j = 0; j < 3; j++)
+                        lines.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0};{1};{2}", 100 + i, j, 5 + 0.1 * i * j));
+                File.WriteAllLines(Path.Combine(root, "points.txt"), lines);
+                File.WriteAllLines(Path.Combine(root, "two.txt"), new[] { "x;y;z", "1;2;3", "2;2;3" });
+                FormatCommandManager manager = ScannerScripts(root);
+
+                ScannedData scanner = new ScannedData();
+                scanner.ResultFileName = Path.Combine(root, "scanner.d3d");
+                scanner.AddInputFile(new structure.FileScriptPair { FileName = Path.Combine(root, "points.txt"), ScriptName = "Scanner" });
+                Assert.Equal(8, TriangulateScannerData.doTriangulate(scanner, manager));
+                Assert.True(scanner.TriangulationPerformed);
+
+                ScannedData read = new ScannedData();
+                Assert.True(read.LoadTIN(scanner.ResultFileName));
+                Assert.Equal(8, read.NumTriangles);
+
+                // Too few points for a surface: nothing is written.
+                ScannedData few = new ScannedData();
+                few.ResultFileName = Path.Combine(root, "few.d3d");
+                few.AddInputFile(new structure.FileScriptPair { FileName = Path.Combine(root, "two.txt"), ScriptName = "Scanner" });
+                Assert.Equal(-10, TriangulateScannerData.doTriangulate(few, manager));
+                Assert.False(File.Exists(few.ResultFileName));
+
+                // No input files, or a result folder that is not there.
+                ScannedData empty = new ScannedData();
+                empty.ResultFileName = Path.Combine(root, "empty.d3d");
+                Assert.Equal(-4, TriangulateScannerData.doTriangulate(empty, manager));
+                scanner.ResultFileName = Path.Combine(root, "missing", "scanner.d3d");
+                Assert.Equal(-3, TriangulateScannerData.doTriangulate(scanner, manager));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        private static FormatCommandManager ScannerScripts(string root)
+        {
+            FormatCommandManager writer = new FormatCommandManager();
+            writer.ScriptsRoot = root;
+            TunnelFormatManagerConfigurator.InitManager(writer);
+            FormatScript script = new FormatScript("Scanner");
+            script.Commands.Add(new RemoveLeadingLinesCommand(1));
+            script.Commands.Add(new DelimitedSeparatorCommand(SeparatorType.Semicolon, ';'));
+            writer.WriteScript(script);
+            FormatCommandManager reader = new FormatCommandManager();
+            reader.ScriptsRoot = root;
+            TunnelFormatManagerConfigurator.InitManager(reader);
+            return reader;
         }
     }
 }

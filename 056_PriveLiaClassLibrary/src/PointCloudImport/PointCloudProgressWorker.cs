@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using structure;
 using PriveLiaClassLibrary.Interfaces;
-using PriveLiaClassLibrary.Tin;
 using PriveLiaClassLibrary.Properties;
 using System.IO;
 using System.Threading;
@@ -106,7 +105,7 @@ namespace PriveLiaClassLibrary.PointCloudImport
 
       foreach (ScannedData data in m_ScannedData)
       {
-        Collection<FileScriptPair> allfiles = data.GetAllInputFiles();
+        Collection<structure.FileScriptPair> allfiles = data.GetAllInputFiles();
 
         // Points from all input files of one scanner are gathered into one list before it is
         // triangulated.
@@ -114,7 +113,7 @@ namespace PriveLiaClassLibrary.PointCloudImport
 
         for (int i = 0; i < allfiles.Count; i++)
         {
-          FileScriptPair pair = allfiles[i];
+          structure.FileScriptPair pair = allfiles[i];
 
           FormatScript script = m_FormatManager.FindScriptByName(pair.ScriptName);
           // A pair whose script is not found is skipped and is not added to MissingFiles.
