@@ -349,5 +349,25 @@ namespace Cyvovo.Tests
             Assert.Equal(Color.FromArgb(255, 120, 0, 0).ToArgb(), read.TinCutFillColorMap.CutMapColors[2.0].ToArgb());
             Assert.Equal(Color.FromArgb(255, 0, 0, 200).ToArgb(), read.TinCutFillColorMap.FillMapColors[1.0].ToArgb());
         }
+
+        [Fact]
+        public void ASymbolRulesImageSizeAndPlacementAreSavedAndReadBackIntoANewRule()
+        {
+            var attributes = new Cyvovo.Novapoint.Core.UI.SymbolDrawingAttrs
+            {
+                TextureFile = "tree.png", AbsoluteWidth = 2.5, AbsoluteHeight = 4, HorizontalAlign = -0.5,
+                VerticalAlign = 0, IsInWorldUnits = true, PointSize = 7, VerticalDistanceToObject = 1.5
+            };
+
+            var document = new XmlDocument();
+            document.LoadXml(Saved(attributes));
+            var read = new Cyvovo.Novapoint.Core.UI.SymbolDrawingAttrs();
+            read.ReadFromXML(document.DocumentElement);
+
+            Assert.Equal("tree.png", read.TextureFile);
+            Assert.Equal(new[] { 2.5, 4, -0.5, 0, 7, 1.5 },
+                new[] { read.AbsoluteWidth, read.AbsoluteHeight, read.HorizontalAlign, read.VerticalAlign, read.PointSize, read.VerticalDistanceToObject });
+            Assert.True(read.IsInWorldUnits);
+        }
     }
 }

@@ -55,8 +55,24 @@ namespace Cyvovo.Core.UI
         /// <summary>Gets or sets the drawing rule the window draws with.</summary>
         public DrawingRuleItem CurrentDrawingRule { get; set; }
 
+        /// <summary>Gets whether a click in the window picks objects, rather than moving the view.</summary>
+        public bool SelectionModeActive { get; private set; }
+
         /// <summary>Moves the view so that all objects shown are in sight.</summary>
         public abstract void ZoomToExtent();
+
+        /// <summary>Makes a click in the window pick objects, as the select manager asks for.</summary>
+        public void SetSelectionModeActive()
+        {
+            SelectionModeActive = true;
+        }
+
+        /// <summary>Draws the window anew, with the selection and highlight its render manager holds now.</summary>
+        public void RedrawWindow()
+        {
+            Invalidate(true);
+            Update();
+        }
 
         /// <summary>Captures an image of the window and sends it where the target says.</summary>
         /// <param name="folder">The folder for <see cref="ScreenCaptureTarget.SaveToFolder"/>.</param>

@@ -1,6 +1,6 @@
 namespace Cyvovo.Novapoint.Core.UI
 {
-  using Novapoint.Core.UI;
+  using Cyvovo.Beldalio.Core.UI;
   using System.Collections.Generic;
   using System.Globalization;
   using System.Reflection;
