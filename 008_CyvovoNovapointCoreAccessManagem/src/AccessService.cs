@@ -15,7 +15,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.IdentityModel.Tokens;
 using Cyvovo.Novapoint.Core.AccessManagement.Web.Resources;
-using Novapoint.Core.Configuration;
 using log4net;
 using Newtonsoft.Json.Linq;
 using Polly;

@@ -11,7 +11,6 @@ using System.Threading;
 using log4net;
 using Newtonsoft.Json;
 using Cyvovo.Core.AccessManagement;
-using Cyvovo.Novapoint.Core.Configuration;
 
 namespace Cyvovo.Novapoint.Core.AccessManagement.Web
 {

@@ -10,12 +10,25 @@ namespace Brimeto.Connect.Client
     {
         private readonly ConnectHttp m_Http;
         private readonly Uri m_ServiceUri;
+        private readonly TokenCredentialsProvider m_Credentials;
 
         /// <param name="serviceUri">The Connect server's API address.</param>
         public BrimetoConnectClient(Uri serviceUri)
+            : this(new BrimetoConnectClientConfig { ServiceURI = serviceUri }, null)
         {
-            m_ServiceUri = serviceUri;
-            m_Http = new ConnectHttp(serviceUri, () => CurrentUser?.AuthenticationToken);
+        }
+
+        /// <param name="credentials">The token to sign requests with; without it, the current user's.</param>
+        public BrimetoConnectClient(BrimetoConnectClientConfig config, TokenCredentialsProvider credentials)
+        {
+            m_ServiceUri = config.ServiceURI;
+            m_Credentials = credentials;
+            m_Http = new ConnectHttp(m_ServiceUri, Token);
+        }
+
+        private string Token()
+        {
+            return m_Credentials?.AccessToken ?? CurrentUser?.AuthenticationToken;
         }
 
         /// <summary>The signed-in user; its token signs every request.</summary>
@@ -44,6 +57,12 @@ namespace Brimeto.Connect.Client
         public Task<ProjectClient> GetProjectClientAsync(Project project)
         {
             return Task.FromResult(new ProjectClient(m_Http, project.Identifier));
+        }
+
+        /// <param name="serviceUri">The Connect server (region) the project is kept on.</param>
+        public ProjectClient GetProjectClient(string projectId, Uri serviceUri)
+        {
+            return new ProjectClient(new ConnectHttp(serviceUri, Token), projectId);
         }
     }
 }

@@ -5,10 +5,15 @@ namespace Brimeto.Connect.Client
     {
         internal ProjectClient(ConnectHttp http, string projectId)
         {
-            Files = new FilesClient(http, "projects/" + System.Uri.EscapeDataString(projectId) + "/");
+            string projectPath = "projects/" + System.Uri.EscapeDataString(projectId) + "/";
+            Files = new FilesClient(http, projectPath);
+            Members = new MembersClient(http, projectPath);
         }
 
         /// <summary>The project's folders and files.</summary>
         public FilesClient Files { get; private set; }
+
+        /// <summary>The project's members.</summary>
+        public MembersClient Members { get; private set; }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Brimeto Connect server. It runs on this machine (loopback), at the address the program's
-// settings name (BrimetoConnectApiUrl), and keeps its projects, folders and files in memory; the client library
-// (BrimetoConnectClient) talks to it over HTTP with JSON. Any access token that is not empty is a user: the
-// same token, the same user.
+// settings name (BrimetoConnectApiUrl), and keeps its projects (with their members), folders and files in
+// memory; the client library (BrimetoConnectClient) talks to it over HTTP with JSON. Any access token that is
+// not empty is a user: the same token, the same user.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +27,7 @@ namespace Brimeto.Connect.Server
 
         private readonly object m_lock = new object();
         private readonly List<Project> m_projects = new List<Project>();
+        private readonly Dictionary<string, List<ProjectMember>> m_members = new Dictionary<string, List<ProjectMember>>();
         private readonly List<Entry> m_entries = new List<Entry>();
         private readonly Dictionary<string, User> m_users = new Dictionary<string, User>();
         private readonly HttpListener m_listener = new HttpListener();
@@ -60,9 +61,19 @@ namespace Brimeto.Connect.Server
             }
         }
 
+        /// <summary>Makes a person a member of a project.</summary>
+        public void AddMember(string projectId, ProjectMember member)
+        {
+            lock (m_lock)
+            {
+                m_members[projectId].Add(member);
+            }
+        }
+
         private Project NewProject(Project project)
         {
             project.Identifier = NewId();
+            m_members[project.Identifier] = new List<ProjectMember>();
             Entry root = NewEntry(project.Identifier, null, "FOLDER", project.Name, null);
             project.RootFolderIdentifier = root.Item.Identifier;
             m_projects.Add(project);
@@ -157,14 +168,24 @@ namespace Brimeto.Connect.Server
                 if (path.Length == 1 && path[0] == "projects")
                 {
                     if (method == "GET") return Json(m_projects);
-                    if (method == "POST") return Json(NewProject(JsonConvert.DeserializeObject<Project>(Encoding.UTF8.GetString(body))));
+                    if (method == "POST")
+                    {
+                        // The user who makes a project is its first member.
+                        Project made = NewProject(JsonConvert.DeserializeObject<Project>(Encoding.UTF8.GetString(body)));
+                        m_members[made.Identifier].Add(new ProjectMember { Identifier = user.Identifier, FirstName = user.FirstName, LastName = user.LastName, Role = "ADMIN" });
+                        return Json(made);
+                    }
                 }
 
-                Project project = path.Length >= 4 && path[0] == "projects" ? m_projects.FirstOrDefault(p => p.Identifier == path[1]) : null;
+                Project project = path.Length >= 3 && path[0] == "projects" ? m_projects.FirstOrDefault(p => p.Identifier == path[1]) : null;
                 if (project == null)
                 {
                     status = HttpStatusCode.NotFound;
                     return Text("No such project");
+                }
+                if (path.Length == 3 && path[2] == "members" && method == "GET")
+                {
+                    return Json(m_members[project.Identifier]);
                 }
                 List<Entry> entries = m_entries.Where(e => e.ProjectId == project.Identifier).ToList();
                 string name = request.QueryString["name"];

@@ -15,7 +15,8 @@ namespace Cyvovo.Novapoint.Extensions.ConnectApplications
     /// </summary>
     internal class ProjectApi : IProjectApi
     {
-        private static readonly string CONNECT_API_URL = "https://app21.connect.brimeto.com/tc/api/2.0/";
+        // The environment's Connect API address (the BrimetoConnectApiUrl setting).
+        private static string CONNECT_API_URL => ApplicationBase.Instance.Environment.EnvironmentInfo.BrimetoConnectApiUrl;
 
         private readonly WorkspaceApiSettings _workspaceApiSettings;
 
