@@ -6,7 +6,11 @@ namespace Cyvovo.Core.IO
 	public enum ImExType
 	{
 		File,
-		Remote
+		Remote,
+		/// <summary>Writes only: nothing is opened through it.</summary>
+		Write,
+		/// <summary>Imports features into a model open in the program; it takes no reader settings.</summary>
+		FEATUREIMPORT
 	}
 
 	/// <summary>
