@@ -7,7 +7,7 @@ namespace structure
    /// <summary>
    ///  Wrapper class to encapsulate CErrorCode
    /// </summary>
-   public class ErrorCode : IDisposable
+   public partial class ErrorCode : IDisposable
    {
       private bool m_disposed = false;
       private bool m_bdeleteUnmanaged = true;

@@ -22,7 +22,10 @@ namespace structure
         {
             FILEXISTENCE_NOTSET = 0,
             FILEXISTENCE_ABSENT = 1,
-            FILEXISTENCE_FILEOK  = 2
+            FILEXISTENCE_FILEOK  = 2,
+            // The same states under the names the scanner data import uses.
+            NOT_VERIFIED = FILEXISTENCE_NOTSET,
+            FAILED = FILEXISTENCE_ABSENT
         }
 
         #region operations

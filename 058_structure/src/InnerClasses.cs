@@ -817,6 +817,15 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Ties the diary to a task of the active model: writing it with no file name then writes the
+		/// task's shift log.
+		/// </summary>
+		public unsafe void SetDiaryGUID(string taskGuid)
+		{
+			NativeMethods.CDiary_SetTaskGUID(m_native, taskGuid);
+		}
+
+		/// <summary>
 		/// Writes the diary to a shift log file; with no file name, to the one it was read from.
 		/// </summary>
 		public unsafe bool WriteXML(string fileName)

@@ -301,6 +301,46 @@ namespace structure
 		#endregion Rock support
 
 		/// <summary>
+		/// Whether blasted rounds have been put on the line.
+		/// </summary>
+		public unsafe bool GetHasRounds()
+		{
+			return NativeMethods.CBaseRefLine_HasRounds(m_native);
+		}
+
+		/// <summary>
+		/// Writes the task version the line's data is for with a two-digit minor number; false when
+		/// it already was.
+		/// </summary>
+		public unsafe bool ConvertTaskVersion_DoubleDigit(int major, int minor)
+		{
+			return NativeMethods.CBaseRefLine_SetTaskVersion(m_native, major, minor);
+		}
+
+		/// <summary>
+		/// Puts a copy of the scanner data on the line.
+		/// </summary>
+		public unsafe void AddScannedData(ScannedData scannedData)
+		{
+			NativeMethods.CBaseRefLine_AddElement(m_native, "CScannedData", scannedData.GetNative());
+		}
+
+		/// <summary>
+		/// The scanner data on the line (kept by the line); the inactive ones too when asked for.
+		/// </summary>
+		public unsafe List<ScannedData> GetAllScannedData(bool includeInactive)
+		{
+			List<ScannedData> result = new List<ScannedData>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CScannedData"))
+			{
+				ScannedData data = new ScannedData((CScannedData*)element);
+				if (includeInactive || data.IsActive)
+					result.Add(data);
+			}
+			return result;
+		}
+
+		/// <summary>
 		/// Frees the native line, and with it its elements, only when this wrapper owns it.
 		/// </summary>
 		public unsafe void WDispose()

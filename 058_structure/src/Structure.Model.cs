@@ -9,19 +9,21 @@ namespace structure
 	public partial class Structure
 	{
 		/// <summary>
-		/// The kinds of task the program is started on (the native DCM_TaskCategories).
+		/// What the program is started to do (the native DCM_TaskCategories): work on a task of one
+		/// of the model's task types (the mode is the type number: 24 design, 35 scanner data, 36
+		/// geology, 37 shift log), or import a file (the import keywords, as the start options).
 		/// </summary>
 		public enum ApplicationModes
 		{
-			AUTO,
-			DESIGN_TUNNEL,
-			GEOLOGIC_REGISTRATION,
-			AUTOTYPESCANNERDATA,
-			SHIFTLOG_REGISTRATION,
-			FILE_IMPORT,
-			BLASTS_IMPORT,
-			SCANNEDDATA_IMPORT,
-			VERSION_UPGRADE
+			AUTO = 0,
+			FILE_IMPORT = 4,
+			BLASTS_IMPORT = 5,
+			SCANNEDDATA_IMPORT = 6,
+			VERSION_UPGRADE = 7,
+			DESIGN_TUNNEL = 24,
+			AUTOTYPESCANNERDATA = 35,
+			GEOLOGIC_REGISTRATION = 36,
+			SHIFTLOG_REGISTRATION = 37
 		}
 
 		/// <summary>

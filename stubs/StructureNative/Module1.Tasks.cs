@@ -1,9 +1,13 @@
 // Stand-in for the model server the tunnel structure library works against: a small local model.
 // The active model is a folder named in the current user's registry (Software\Brimeto\Novapoint\0.0\
 // Tunnel, value CurrentModelPath); each task is a folder {guid} in it holding task.xml:
-//   <Task Name="E6 Tunnel A" Category="1" Version="3.1" LockedBy="" />
-// (Category is the task's kind: 1 design, 2 geology, 3 scanner data, 4 shift log.) A task is locked
-// by writing who holds it into LockedBy; the temporary folder of task imports is Temp in the model.
+//   <Task Name="E6 Tunnel A" Category="24" Version="3.1" LockedBy="" />
+// (Category is the task's kind, its type number; the file import reads 24 as a design, 36 as a
+// geology and 37 as a shift log task, and makes scanner data tasks of type 35.) A task is locked
+// (reserved) by writing who holds it into LockedBy; the temporary folder of task imports is Temp in
+// the model. A task's folder also holds its tunnel structure (structure.xml), its shift log
+// (diary.xml), the file it was last imported from (ImportPath) and its definition's named values
+// (<Property Name="" Value="" />).
 using System;
 using System.Collections;
 using System.IO;
@@ -92,14 +96,19 @@ public static partial class Module1
 
     /// <summary>The folder a task's files are kept in (its folder in the model, then Files).</summary>
     public static string GetTaskFileFolder(string taskGuid) =>
-        string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "" ? "" : Path.Combine(GetCurrentModelPath(), "{" + taskGuid.Trim('{', '}') + "}", "Files");
+        string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "" ? "" : Path.Combine(TaskFolder(taskGuid), "Files");
 
     /// <summary>The shift log diary of a task (diary.xml in its folder).</summary>
     public static string GetTaskDiaryFile(string taskGuid) =>
-        string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "" ? "" : Path.Combine(GetCurrentModelPath(), "{" + taskGuid.Trim('{', '}') + "}", "diary.xml");
+        string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "" ? "" : Path.Combine(TaskFolder(taskGuid), "diary.xml");
 
     /// <summary>The folder files are imported into tasks from (Import in the model).</summary>
-    public static string GetImportFolder() => GetCurrentModelPath() == "" ? "" : Path.Combine(GetCurrentModelPath(), "Import");
+    public static string GetImportFolder() => s_importFolder ?? (GetCurrentModelPath() == "" ? "" : Path.Combine(GetCurrentModelPath(), "Import"));
+
+    private static string s_importFolder;
+
+    /// <summary>Structure.SetImportRepository: the folder later imports read their files from.</summary>
+    public static void SetImportFolder(string folder) => s_importFolder = folder;
 
     /// <summary>The folder task imports put their temporary files in.</summary>
     public static string GetTempDirectory() => Path.Combine(GetCurrentModelPath() == "" ? Path.GetTempPath() : GetCurrentModelPath(), "Temp");
@@ -125,12 +134,103 @@ public static partial class Module1
 
     private static string LockHolder => Environment.UserName + "@" + Environment.MachineName;
 
-    private static string TaskFile(string taskGuid) => Path.Combine(GetCurrentModelPath(), "{" + taskGuid.Trim('{', '}') + "}", "task.xml");
+    private static string TaskFile(string taskGuid) => Path.Combine(TaskFolder(taskGuid), "task.xml");
+
+    /// <summary>
+    /// A task's folder in the model: {guid}, for a task id given as a GUID or (as the model hands
+    /// out new ones) as the base64 text of its 16 bytes.
+    /// </summary>
+    public static string TaskFolder(string taskGuid)
+    {
+        Guid guid;
+        string name = taskGuid.Trim('{', '}');
+        if (!Guid.TryParse(name, out guid))
+        {
+            try
+            {
+                byte[] bytes = Convert.FromBase64String(taskGuid);
+                if (bytes.Length == 16)
+                    name = new Guid(bytes).ToString();
+            }
+            catch (FormatException)
+            {
+            }
+        }
+        return Path.Combine(GetCurrentModelPath(), "{" + name + "}");
+    }
 
     private static XElement ReadTask(string taskGuid)
     {
         if (GetCurrentModelPath() == "" || string.IsNullOrEmpty(taskGuid) || !File.Exists(TaskFile(taskGuid)))
             return null;
         return XElement.Load(TaskFile(taskGuid));
+    }
+
+    /// <summary>The tunnel structure of a task (structure.xml in its folder).</summary>
+    public static string GetTaskStructureFile(string taskGuid) =>
+        string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "" ? "" : Path.Combine(TaskFolder(taskGuid), "structure.xml");
+
+    /// <summary>Structure.SetImportPath: keeps with the task the file it was last imported from.</summary>
+    public static void SetTaskImportPath(string taskGuid, string file) => SetTaskAttribute(taskGuid, "ImportPath", file ?? "");
+
+    /// <summary>Structure.GetImportPath: the file the task was last imported from ("" when none).</summary>
+    public static string GetTaskImportPath(string taskGuid) => (string)ReadTask(taskGuid)?.Attribute("ImportPath") ?? "";
+
+    /// <summary>
+    /// Structure.SetReservationStatus: reserves the task for this user (its lock) or gives it up.
+    /// False for an unknown task or one another user holds.
+    /// </summary>
+    public static bool SetReservationStatus(string taskGuid, bool reserve)
+    {
+        XElement task = ReadTask(taskGuid);
+        string holder = task == null ? null : (string)task.Attribute("LockedBy") ?? "";
+        if (task == null || (holder != "" && holder != LockHolder))
+            return false;
+        task.SetAttributeValue("LockedBy", reserve ? LockHolder : "");
+        task.Save(TaskFile(taskGuid));
+        return true;
+    }
+
+    /// <summary>
+    /// Structure.CreateTask: a new task of the given type under the parent task, in the active model;
+    /// returns its id (the base64 text of a new GUID), "" without a model.
+    /// </summary>
+    public static string CreateTask(string name, int taskType, string parentGuid)
+    {
+        if (GetCurrentModelPath() == "")
+            return "";
+        string id = Convert.ToBase64String(Guid.NewGuid().ToByteArray());
+        Directory.CreateDirectory(TaskFolder(id));
+        new XElement("Task", new XAttribute("Name", name ?? ""), new XAttribute("Category", taskType),
+            new XAttribute("Version", MajorVersion + "." + MinorVersion), new XAttribute("LockedBy", ""),
+            new XAttribute("Parent", parentGuid ?? "")).Save(TaskFile(id));
+        return id;
+    }
+
+    /// <summary>Structure.GetTaskTypeId: the task's type number; 0 for an unknown task.</summary>
+    public static long GetTaskTypeId(string taskGuid) => (long?)ReadTask(taskGuid)?.Attribute("Category") ?? 0;
+
+    /// <summary>
+    /// Structure.SetTaskDefinitionProperties: gives the task the named values (a name may come more
+    /// than once), in place of those it had.
+    /// </summary>
+    public static void SetTaskDefinitionProperties(string taskGuid, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> properties)
+    {
+        XElement task = ReadTask(taskGuid);
+        if (task == null)
+            return;
+        task.Elements("Property").Remove();
+        foreach (System.Collections.Generic.KeyValuePair<string, string> property in properties)
+            task.Add(new XElement("Property", new XAttribute("Name", property.Key), new XAttribute("Value", property.Value ?? "")));
+        task.Save(TaskFile(taskGuid));
+    }
+
+    private static void SetTaskAttribute(string taskGuid, string name, string value)
+    {
+        XElement task = ReadTask(taskGuid);
+        if (task == null)
+            return;
+        task.SetAttributeValue(name, value);
+        task.Save(TaskFile(taskGuid));
     }
 }

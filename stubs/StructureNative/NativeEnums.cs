@@ -32,19 +32,19 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     }
 
     /// <summary>
-    /// The kinds of task the program works on (the application modes of the Structure wrapper,
-    /// same numbers).
+    /// What the program works on (the application modes of the Structure wrapper, same numbers):
+    /// a task of a model task type, or a file import.
     /// </summary>
     public enum DCM_TaskCategories
     {
-        AUTO,
-        DESIGN_TUNNEL,
-        GEOLOGIC_REGISTRATION,
-        AUTOTYPESCANNERDATA,
-        SHIFTLOG_REGISTRATION,
-        FILE_IMPORT,
-        BLASTS_IMPORT,
-        SCANNEDDATA_IMPORT,
-        VERSION_UPGRADE
+        AUTO = 0,
+        FILE_IMPORT = 4,
+        BLASTS_IMPORT = 5,
+        SCANNEDDATA_IMPORT = 6,
+        VERSION_UPGRADE = 7,
+        DESIGN_TUNNEL = 24,
+        AUTOTYPESCANNERDATA = 35,
+        GEOLOGIC_REGISTRATION = 36,
+        SHIFTLOG_REGISTRATION = 37
     }
 }

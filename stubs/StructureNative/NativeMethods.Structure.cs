@@ -39,7 +39,7 @@ namespace structure
                 return false;
             try
             {
-                new XElement("TunnelStructure", NativeXml.Write(structure)).Save(fileName);
+                new XElement("TunnelStructure", new XAttribute("Version", Module1.lvs() + "." + Module1.lvr()), NativeXml.Write(structure)).Save(fileName);
             }
             catch (Exception)
             {
@@ -66,6 +66,8 @@ namespace structure
             }
             NativeXml.Read(root.Element("Record"), structure);
             NativeRecord.Set(structure, "GeometryFile", fileName);
+            NativeRecord.Set(structure, "FileVersion", (string)root.Attribute("Version") ?? "");
+            NativeRecord.Set(structure, "ErrorCodes", MissingReferencedFiles(structure));
             NativeRecord.Set(structure, "RoadModelFile", roadModelFile ?? "");
             return true;
         }

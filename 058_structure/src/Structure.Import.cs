@@ -1,0 +1,131 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+namespace structure
+{
+	/// <summary>
+	/// The rest of Structure: reading a tunnel file into a task of the active model, or a task's own
+	/// structure, and the task model's bookkeeping of imports.
+	/// </summary>
+	public partial class Structure
+	{
+		/// <summary>
+		/// Reads a tunnel file into the structure and ties it to the task (writing it without a file
+		/// name then writes the task). A file written from another task leaves a number first in
+		/// objarr: the registration may belong to another tunnel task. status is 1 when read. The
+		/// stand-in reads the whole file whatever the mode and shows no progress.
+		/// </summary>
+		public unsafe bool LoadStructure(string taskGuid, string dataFile, ArrayList objarr, bool showProgress, out int status, int mode)
+		{
+			status = 0;
+			if (!NativeMethods.CStructure_ReadXML(m_native, dataFile, ""))
+				return false;
+			string fileTask = NativeMethods.CStructure_GetTaskGUID(m_native);
+			if (fileTask != "" && fileTask != taskGuid)
+				objarr.Insert(0, 1);
+			NativeMethods.CStructure_BindToTask(m_native, taskGuid);
+			status = 1;
+			return true;
+		}
+
+		/// <summary>
+		/// Reads the task's own structure from the active model. status is 1 when read.
+		/// </summary>
+		public unsafe bool LoadStructure(string taskGuid, ArrayList objarr, ref string message, out int status, DCMLoadProgressCallbackDelegate progress, int mode)
+		{
+			status = 0;
+			string file = Module1.GetTaskStructureFile(taskGuid);
+			if (file == "" || !File.Exists(file) || !NativeMethods.CStructure_ReadXML(m_native, file, ""))
+				return false;
+			NativeMethods.CStructure_BindToTask(m_native, taskGuid);
+			if (progress != null)
+				progress(1, 1);
+			status = 1;
+			return true;
+		}
+
+		/// <summary>
+		/// The version of the library that wrote the tunnel file read ("" when the file does not say).
+		/// </summary>
+		public unsafe string GetGeometryFileVersion()
+		{
+			return NativeMethods.CStructure_GetFileVersion(m_native);
+		}
+
+		/// <summary>
+		/// Adds the errors found reading the tunnel file (ErrorCode objects) to the list.
+		/// </summary>
+		public unsafe void GetErrorCodes(ArrayList codes)
+		{
+			foreach (string[] code in NativeMethods.CStructure_GetErrorCodes(m_native))
+			{
+				string[] arguments = new string[code.Length - 1];
+				System.Array.Copy(code, 1, arguments, 0, arguments.Length);
+				codes.Add(new ErrorCode(NativeMethods.CErrorCode_New(int.Parse(code[0]), arguments), true));
+			}
+		}
+
+		/// <summary>
+		/// The rounds of reference line 1 reaching outside its chainages, each as "from - to".
+		/// </summary>
+		public unsafe List<string> ValidateOutOfRangeRounds()
+		{
+			RefLine line = GetRefLinePtr(1);
+			return line == null ? new List<string>() : NativeMethods.CBaseRefLine_GetOutOfRangeRounds(line.GetNative());
+		}
+
+		/// <summary>
+		/// The folder later imports read the files a tunnel file names from.
+		/// </summary>
+		public static void SetImportRepository(string folder)
+		{
+			Module1.SetImportFolder(folder);
+		}
+
+		/// <summary>
+		/// Keeps with the task the file it was imported from.
+		/// </summary>
+		public static void SetImportPath(string taskGuid, string file)
+		{
+			Module1.SetTaskImportPath(taskGuid, file);
+		}
+
+		/// <summary>
+		/// The file the task was last imported from ("" when none).
+		/// </summary>
+		public static string GetImportPath(string taskGuid)
+		{
+			return Module1.GetTaskImportPath(taskGuid);
+		}
+
+		/// <summary>
+		/// Reserves the task for this user, or gives it up; false when someone else holds it.
+		/// </summary>
+		public static bool SetReservationStatus(string taskGuid, bool reserve)
+		{
+			return Module1.SetReservationStatus(taskGuid, reserve);
+		}
+
+		/// <summary>
+		/// A new task of the given type under the parent task; returns its id.
+		/// </summary>
+		public static string CreateTask(string name, int taskType, string parentGuid)
+		{
+			return Module1.CreateTask(name, taskType, parentGuid);
+		}
+
+		public static long GetTaskTypeId(string taskGuid)
+		{
+			return Module1.GetTaskTypeId(taskGuid);
+		}
+
+		/// <summary>
+		/// Gives the task's definition the named values, in place of those it had.
+		/// </summary>
+		public static void SetTaskDefinitionProperties(string taskGuid, List<KeyValuePair<string, string>> properties)
+		{
+			Module1.SetTaskDefinitionProperties(taskGuid, properties);
+		}
+	}
+}

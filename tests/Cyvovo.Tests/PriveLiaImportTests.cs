@@ -1,0 +1,67 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Xml.Linq;
+using Microsoft.Win32;
+using PriveLiaClassLibrary.Forms;
+using PriveLiaClassLibrary.TunnelDCMImport;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The tunnel designer's file import into a task of the active model: a tunnel geometry file
+    /// imported into a design task as the command line import runs it (the worker in the progress
+    /// dialog), and a file the task's kind does not take refused.
+    /// </summary>
+    public class PriveLiaImportTests
+    {
+        [Fact]
+        public void ATunnelGeometryFileIsImportedIntoADesignTaskAndAShiftLogImportRefused()
+        {
+            const string key = @"Software\Brimeto\Novapoint\0.0\Tunnel";
+            string model = Path.Combine(Path.GetTempPath(), "model-" + Guid.NewGuid().ToString("N"));
+            string guid = Guid.NewGuid().ToString();
+            string taskFile = Path.Combine(model, "{" + guid + "}", "task.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(taskFile));
+            new XElement("Task", new XAttribute("Name", "E6 Tunnel A"), new XAttribute("Category", (int)structure.Structure.ApplicationModes.DESIGN_TUNNEL),
+                new XAttribute("Version", "3.1"), new XAttribute("LockedBy", "")).Save(taskFile);
+            string file = Path.Combine(model, "tunnel.xml");
+            var tunnel = new structure.Structure();
+            var line = new structure.RefLine(1);
+            line.SetFromChainage(1000);
+            line.SetToChainage(1500);
+            tunnel.AddRefLine(line, 1);
+            Assert.True(tunnel.WriteXML(file));
+            using (RegistryKey settings = Registry.CurrentUser.CreateSubKey(key))
+                settings.SetValue("CurrentModelPath", model);
+            try
+            {
+                var import = new TunnelDCMProgressWorker(guid, file, "TunnelGeometry", (int)structure.Structure.ApplicationModes.FILE_IMPORT);
+                using (var progress = new ProgressForm())
+                {
+                    progress.ProgressWorker = import;
+                    progress.ShowDialog();
+                }
+
+                var imported = new structure.Structure();
+                string message = "";
+                int status;
+                Assert.True(imported.LoadStructure(guid, new ArrayList(), ref message, out status, null, 0));
+                Assert.Equal(1, status);
+                Assert.Equal(guid, imported.GetTunnelTaskGUID());
+                Assert.Equal((1000.0, 1500.0), (imported.GetRefLinePtr(1).GetFromChainage(), imported.GetRefLinePtr(1).GetToChainage()));
+
+                var diary = new TunnelDCMProgressWorker(guid, file, "Diary", (int)structure.Structure.ApplicationModes.FILE_IMPORT);
+                diary.Execute();
+                Assert.Single(diary.DCMImportErrMsg);
+            }
+            finally
+            {
+                using (RegistryKey settings = Registry.CurrentUser.CreateSubKey(key))
+                    settings.DeleteValue("CurrentModelPath", false);
+                Directory.Delete(model, true);
+            }
+        }
+    }
+}
