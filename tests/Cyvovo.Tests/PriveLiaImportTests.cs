@@ -3,16 +3,15 @@ using System.Collections;
 using System.IO;
 using System.Xml.Linq;
 using Microsoft.Win32;
-using PriveLiaClassLibrary.Forms;
 using PriveLiaClassLibrary.TunnelDCMImport;
 using Xunit;
 
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// The tunnel designer's file import into a task of the active model: a tunnel geometry file
-    /// imported into a design task as the command line import runs it (the worker in the progress
-    /// dialog), and a file the task's kind does not take refused.
+    /// The tunnel designer's file import into a task of the active model (the command line import's
+    /// worker): a tunnel geometry file imported into a design task, and a file the task's kind does
+    /// not take refused.
     /// </summary>
     public class PriveLiaImportTests
     {
@@ -38,11 +37,7 @@ namespace Cyvovo.Tests
             try
             {
                 var import = new TunnelDCMProgressWorker(guid, file, "TunnelGeometry", (int)structure.Structure.ApplicationModes.FILE_IMPORT);
-                using (var progress = new ProgressForm())
-                {
-                    progress.ProgressWorker = import;
-                    progress.ShowDialog();
-                }
+                import.Execute();
 
                 var imported = new structure.Structure();
                 string message = "";
