@@ -24,7 +24,12 @@ namespace Cyvovo.Core.IO
 		UserCanceled,
 		Fatal,
 		/// <summary>Started, not finished yet.</summary>
-		Pending
+		Pending,
+
+		// Files of other versions name some values by other names: those stand for the same value.
+		OK = Ok,
+		Failed = Error,
+		Cancelled = UserCanceled,
 	}
 
 	/// <summary>

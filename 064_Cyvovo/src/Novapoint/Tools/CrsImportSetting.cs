@@ -15,6 +15,8 @@ using CoordinateOperationsManager = Cyvovo.Core.CoordinateOperations.CoordinateO
 
 namespace Cyvovo.Novapoint.Tools
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     public class CrsImportSetting
     {
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -89,7 +91,7 @@ namespace Cyvovo.Novapoint.Tools
                     }
                     catch (Novapoint.Core.QuadriModelException qme)
                     {
-                        ExceptionHandler.QuadriModelExceptionHandler.HandleQuadriModelException(qme);
+                        QuadriModelExceptionHandler.HandleQuadriModelException(qme);
                     }
                 }
             }
