@@ -8,7 +8,6 @@ using PriveLiaClassLibrary;
 using PriveLia.RockSupport.structure;
 using PriveLia.RockSupport.Forms;
 
-using structure = PriveLia.RockSupport.structure;
 using PriveLiaClassLibrary.Source;
 using PriveLiaClassLibrary.Forms;
 using PriveLiaClassLibrary.Interfaces;

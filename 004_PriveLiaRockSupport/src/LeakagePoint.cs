@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing.Design;
 
-using structure= PriveLia.RockSupport.structure;
 using System.ComponentModel.Design;
 using PriveLiaClassLibrary.Source;
 

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using structure = PriveLia.TunnelStructure;
 using System.Windows.Forms;
 
 namespace PriveLia.RockSupport

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using structure = PriveLia.TunnelStructure;
 
 namespace PriveLia.RockSupport
 {

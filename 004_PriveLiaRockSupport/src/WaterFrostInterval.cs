@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Text;
 using System.Windows.Forms;
-using structure = PriveLia.RockSupport.structure;
 
 using System.ComponentModel.Design;
 using PriveLiaClassLibrary.Source;

@@ -12,7 +12,7 @@ namespace structure
         /// deleteNative decides whether disposing this wrapper also frees the native object, so
         /// pass false when the caller keeps ownership.
         /// </summary>
-        public unsafe GeologyRockBoundary(CyvoVo.Beldalio.DomainSupport.Structure.CGeologyRockBoundary* native, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deleteNative) : base((CyvoVo.Beldalio.DomainSupport.Structure.CGeologyRegistration*)(native), deleteNative)
+        public unsafe GeologyRockBoundary(CyvoVo.Novapoint.DomainSupport.Structure.CGeologyRockBoundary* native, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deleteNative) : base((CyvoVo.Novapoint.DomainSupport.Structure.CGeologyRegistration*)(native), deleteNative)
         {
         }
 
@@ -61,11 +61,11 @@ namespace structure
         /// <summary>
         /// Returns the native object used internally.
         /// </summary>
-        public unsafe CyvoVo.Beldalio.DomainSupport.Structure.CGeologyRockBoundary* GetNative()
+        public unsafe CyvoVo.Novapoint.DomainSupport.Structure.CGeologyRockBoundary* GetNative()
         {
             // The base stores the pointer as a registration; the cast is valid because the
             // constructor only accepts a rock boundary pointer.
-            CyvoVo.Beldalio.DomainSupport.Structure.CGeologyRockBoundary* nativeCGeologyRockBoundaryPtr = (CyvoVo.Beldalio.DomainSupport.Structure.CGeologyRockBoundary*)m_native;
+            CyvoVo.Novapoint.DomainSupport.Structure.CGeologyRockBoundary* nativeCGeologyRockBoundaryPtr = (CyvoVo.Novapoint.DomainSupport.Structure.CGeologyRockBoundary*)m_native;
           
             return nativeCGeologyRockBoundaryPtr;
         }

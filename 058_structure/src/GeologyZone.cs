@@ -8,7 +8,7 @@ namespace structure
         /// Managed view of a native weak zone; deleteNative decides whether disposing this wrapper
         /// also frees the native zone.
         /// </summary>
-        public unsafe GeologyZone(CyvoVo.Beldalio.DomainSupport.Structure.CGeologyZone* native, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deleteNative) : base((CyvoVo.Beldalio.DomainSupport.Structure.CGeologyRegistration*)(native), deleteNative)
+        public unsafe GeologyZone(CyvoVo.Novapoint.DomainSupport.Structure.CGeologyZone* native, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deleteNative) : base((CyvoVo.Novapoint.DomainSupport.Structure.CGeologyRegistration*)(native), deleteNative)
         {
         }
 

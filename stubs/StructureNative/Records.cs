@@ -81,4 +81,8 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CBaseFileScriptPair { private int m_handle; }
 
     public struct CAreaCalculationResult { private int m_handle; }
+
+    public struct CGeologyZone { private int m_handle; }
+
+    public struct CGeologyRockBoundary { private int m_handle; }
 }
