@@ -136,6 +136,14 @@ namespace Cyvovo.Core.UI.ObjectRenderSystem
         }
 
         /// <summary>
+        /// Releases what the attributes hold; the attributes of a style loaded from its notation
+        /// release their style here.
+        /// </summary>
+        public virtual void Dispose()
+        {
+        }
+
+        /// <summary>
         /// Produce a new drawingattribute object with the same content.
         /// </summary>
         /// <returns></returns>

@@ -369,5 +369,23 @@ namespace Cyvovo.Tests
                 new[] { read.AbsoluteWidth, read.AbsoluteHeight, read.HorizontalAlign, read.VerticalAlign, read.PointSize, read.VerticalDistanceToObject });
             Assert.True(read.IsInWorldUnits);
         }
+
+        [Fact]
+        public void AHatchRuleIsSavedAsItsPatternDefinitionAndReadBackFromIt()
+        {
+            var attributes = new Cyvovo.Beldalio.Core.UI.PatternStyleDrawingAttrs { Rotation = 30, YDelta = 0.5, Scale = 2 };
+            Assert.Equal(new[] { 2.0, -2.0 }, attributes.PatternStyle.Lines.Single().Dashes);
+
+            var document = new XmlDocument();
+            document.LoadXml(Saved(attributes));
+            document.DocumentElement.RemoveChild(document.DocumentElement["Rotation"]);
+            var read = new Cyvovo.Beldalio.Core.UI.PatternStyleDrawingAttrs();
+            read.ReadFromXML(document.DocumentElement);
+
+            Assert.Equal(30, read.Rotation);
+            Assert.Equal(0.5, read.YDelta);
+            Assert.Equal(30, read.PatternStyle.Lines.Single().Angle);
+            Assert.Null(Cyvovo.Novapoint.Core.UI.CadStyles.ManagedACADStyleLoader.LoadPatternStyle("45, 0,0"));
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core.Math;
 
 namespace Cyvovo.Beldalio.Core.UI

@@ -1,6 +1,7 @@
 using System.Drawing;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core.Math;
 
 namespace Cyvovo.Beldalio.Core.UI

@@ -4,7 +4,7 @@ using Cyvovo.Core.UI.ObjectRenderSystem;
 using System.Xml;
 using System.Globalization;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Beldalio.Core.UI.CadStyles;
+using Cyvovo.Novapoint.Core.UI.CadStyles;
 using log4net;
 using System.Reflection;
 
@@ -13,7 +13,7 @@ namespace Cyvovo.Beldalio.Core.UI
     /// <summary>
     /// Contains attributes shared by all drawing types.
     /// </summary>
-    public class PatternStyleDrawingAttrs : DrawingAttrsBase, IDisposable
+    public partial class PatternStyleDrawingAttrs : DrawingAttrsBase, IDisposable
     {
         /// <summary>
         /// Each field below is mirrored into m_PatternStyleWrapper by updatePatternStyle, so change

@@ -2,6 +2,7 @@ using System;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

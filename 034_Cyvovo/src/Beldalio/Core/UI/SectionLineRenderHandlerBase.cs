@@ -1,5 +1,6 @@
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Beldalio.Core.Modeler.Sections;
 
 namespace Cyvovo.Beldalio.Core.UI
