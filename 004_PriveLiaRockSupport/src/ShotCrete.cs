@@ -313,7 +313,7 @@ namespace PriveLia.RockSupport
 		{
 			// A new item gets a fresh wrapper. The other constructor shares the caller's wrapper,
 			// so edits made there change the source object directly.
-			Wrapper = new PriveLia.TunnelStructure.BaseShotCrete();
+			Wrapper = new structure.BaseShotCrete();
 
 			SupportType = Properties.Resource.strTypeShotCretes;
 		}

@@ -394,7 +394,7 @@ namespace PriveLia.RockSupport
 		/// </summary>
 		public SprayedRibs() : base()
 		{
-			Wrapper = new PriveLia.TunnelStructure.BaseSprayedRibs();
+			Wrapper = new structure.BaseSprayedRibs();
 
 			SupportType = Properties.Resource.strTypeSprayedRibs;
 		}

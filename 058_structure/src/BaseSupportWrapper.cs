@@ -20,6 +20,14 @@ namespace structure
 		/// </summary>
 		protected abstract unsafe CBasePlanDrawingElement* GetBasePlanDrawingElement();
 
+		/// <summary>
+		/// The native element, for the checks run against the other elements of its line.
+		/// </summary>
+		internal unsafe CBasePlanDrawingElement* NativeElement
+		{
+			get { return GetBasePlanDrawingElement(); }
+		}
+
 
 		public virtual unsafe long GetObjectId()
 		{

@@ -31,6 +31,11 @@ namespace structure
 		eRoundLength,
 		eTextTag,
 		eVerticalDistanceToRadarSurvey,
-		eZone
+		eZone,
+		// The zone kinds whose width the geology zone's property checks against their own bounds.
+		GEOLOGY_CURVATURE,
+		GEOLOGY_ECCENTRIC,
+		GEOLOGY_DEPOSIT,
+		GEOLOGY_TRACK_EXPANSION
 	}
 }

@@ -131,5 +131,42 @@ namespace structure
 			if (left > right)
 				errors.Add(new RockSupportValidationError(element.GetObjectId(), ErrorCodeType.ErrorSectorBoundaryReversed, "LeftSectorBoundary", ""));
 		}
+
+		/// <summary>
+		/// A process code stands for one kind of work: elements on a line under the same code carry
+		/// the same process data. False when another element of the line uses the element's process
+		/// code with other data.
+		/// </summary>
+		public static unsafe bool IsValidProcessCode(RefLine refLine, BaseSupportWrapper element)
+		{
+			return refLine == null || NativeMethods.CBaseRefLine_IsProcessCodeConsistent(refLine.GetNative(), element.NativeElement, "ProcessCode", null);
+		}
+
+		/// <summary>
+		/// As IsValidProcessCode, for the bolts' process code of sprayed ribs and steel straps (their
+		/// process data being the bolts' technical specification).
+		/// </summary>
+		public static unsafe bool IsValidProcessCodeBolts(RefLine refLine, BaseSupportWrapper element)
+		{
+			return refLine == null || NativeMethods.CBaseRefLine_IsProcessCodeConsistent(refLine.GetNative(), element.NativeElement, "ProcessCodeBolts", "TechnicalSpecification");
+		}
+
+		/// <summary>
+		/// Whether the chainages set of an interval lie on the line (when its range is known). error
+		/// is 0 when they do, -1 (and the line's range added to the message) when one is outside it.
+		/// </summary>
+		public static bool IsValidChainageInterval(RefLine refLine, double fromChainage, double toChainage, System.Text.StringBuilder message, ref int error)
+		{
+			error = 0;
+			if (refLine == null)
+				return true;
+			double lineFrom = refLine.GetFromChainage(), lineTo = refLine.GetToChainage();
+			foreach (double chainage in new[] { fromChainage, toChainage })
+				if (chainage != BaseSupportWrapper.UndefinedDoubleValue && lineTo > lineFrom && (chainage < lineFrom || chainage > lineTo))
+					error = -1;
+			if (error != 0)
+				message.Append(" (" + lineFrom + " - " + lineTo + ")");
+			return error == 0;
+		}
 	}
 }
