@@ -7,7 +7,7 @@ namespace nvdb
 
     /// <summary>
     /// A feature: its id, feature type, guid and name, whether it changed since it was last saved (and was ever saved),
-    /// whether validation found it incomplete, the dates its version is valid between, the
+    /// whether validation found it incomplete, whether it is locked read-only (the result of a read-only task), the dates its version is valid between, the
     /// task definitions that made it, and its attribute values by attribute type id; the value of a
     /// spatial attribute is its geometry, the points (x, y, z) of its parts (double[][][]).
     /// </summary>
@@ -20,6 +20,7 @@ namespace nvdb
         public bool IsDirty;
         public bool IsIncomplete;
         public bool IsSaved;
+        public bool IsReadOnly;
         public DateTime? VersionStartDate;
         public DateTime? VersionEndDate;
         public readonly HashSet<int> TaskIds = new HashSet<int>();

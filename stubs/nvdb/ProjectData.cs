@@ -69,6 +69,8 @@ namespace nvdb
                     writer.WriteAttributeString("guid", feature.Guid.ToString());
                     writer.WriteAttributeString("name", feature.Name);
                     writer.WriteAttributeString("tasks", string.Join(" ", feature.TaskIds));
+                    if (feature.IsReadOnly)
+                        writer.WriteAttributeString("readOnly", "true");
                     if (feature.VersionStartDate.HasValue)
                         writer.WriteAttributeString("start", feature.VersionStartDate.Value.ToString("o"));
                     if (feature.VersionEndDate.HasValue)
@@ -83,6 +85,8 @@ namespace nvdb
                     writer.WriteAttributeString("type", Str(netElement.NetElementTypeId));
                     writer.WriteAttributeString("node", netElement.IsNode ? "true" : "false");
                     writer.WriteAttributeString("feature", Str(netElement.FeatureId));
+                    if (netElement.IsReadOnly)
+                        writer.WriteAttributeString("readOnly", "true");
                     foreach (double[] point in netElement.Points)
                         writer.WriteElementString("P", string.Join(" ", Array.ConvertAll(point, c => c.ToString("R", CultureInfo.InvariantCulture))));
                     writer.WriteEndElement();
@@ -137,6 +141,7 @@ namespace nvdb
                 feature.FeatureTypeId = Int(featureElement.GetAttribute("type"));
                 feature.Guid = new Guid(featureElement.GetAttribute("guid"));
                 feature.Name = featureElement.GetAttribute("name");
+                feature.IsReadOnly = featureElement.GetAttribute("readOnly") == "true";
                 feature.IsSaved = true;
                 foreach (string taskId in featureElement.GetAttribute("tasks").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                     feature.TaskIds.Add(Int(taskId));
@@ -155,6 +160,7 @@ namespace nvdb
                 netElement.NetElementTypeId = Int(netElementElement.GetAttribute("type"));
                 netElement.IsNode = netElementElement.GetAttribute("node") == "true";
                 netElement.FeatureId = Int(netElementElement.GetAttribute("feature"));
+                netElement.IsReadOnly = netElementElement.GetAttribute("readOnly") == "true";
                 netElement.IsSaved = true;
                 List<double[]> points = new List<double[]>();
                 foreach (XmlElement pointElement in netElementElement.SelectNodes("P"))

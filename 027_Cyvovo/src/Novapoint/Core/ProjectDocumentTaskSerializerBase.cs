@@ -2,7 +2,6 @@ using System;
 using Cyvovo.Core;
 using System.Drawing;
 using System.Windows.Forms;
-using Cyvovo.Core.IO.Quadri.XmlImport;
 
 namespace	Cyvovo.Novapoint.Core
 {

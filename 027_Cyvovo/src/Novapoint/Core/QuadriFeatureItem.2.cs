@@ -124,6 +124,10 @@ namespace Cyvovo.Novapoint.Core
             get
             {
                 nvdb.FeatureData feature = NativeFeature;
+                if (feature.IsReadOnly)
+                {
+                    return QuadriItemServerState.ReadOnly;
+                }
                 return feature.IsDirty ? (feature.IsSaved ? QuadriItemServerState.Modified : QuadriItemServerState.New) : QuadriItemServerState.Normal;
             }
         }

@@ -269,6 +269,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Locks every feature of the set read-only (the result of a read-only task), or releases the lock.
+        /// </summary>
+        public void DebugSetReadOnly(bool readOnly)
+        {
+            foreach (nvdb.FeatureData feature in NativeData)
+            {
+                feature.IsReadOnly = readOnly;
+            }
+        }
+
+        /// <summary>
         /// Checks the features against their types: every attribute must belong to the feature's type. With
         /// <paramref name="dirtyOnly"/> only changed features are checked; with <paramref name="updateFlags"/> the
         /// incomplete flag of each checked feature is set from the result. Returns true when all are valid.

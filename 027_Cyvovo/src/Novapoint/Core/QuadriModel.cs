@@ -25,6 +25,7 @@ namespace Cyvovo.Novapoint.Core
     using Cyvovo.Core.Math;
     using Cyvovo.Core.Model;
     using Cyvovo.Core.Application;
+    using Cyvovo.Beldalio.Core;
 
     /// <summary>
     /// The Quadri Model.
@@ -761,7 +762,7 @@ namespace Cyvovo.Novapoint.Core
         /// Create a selection which covers all features of this <see cref="QuadriModel"/>, and all locations of the features.
         /// </summary>
         /// <returns></returns>
-        public QuadriSelection CreateSelection()
+        public unsafe QuadriSelection CreateSelection()
         {
             Guid modelId = ModelId;
             return new QuadriSelection(GetSelectionPropertyFromTaskManager, (string)null, modelId);
@@ -789,7 +790,7 @@ namespace Cyvovo.Novapoint.Core
         /// <param name="quadriFeatureIdList">Two way mapping of feature ids</param>
         /// <param name="netElementIdList">Two way mapping of network element ids</param>
         /// <param name="copyArgs">Additional configuration of the copy project, features and signs</param>
-        public void CopyTaskModel(ITaskFolder sourceRoot, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
+        public unsafe void CopyTaskModel(ITaskFolder sourceRoot, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
         {
             if (null == sourceRoot)
             {
@@ -3243,6 +3244,74 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Copies the task types chosen in <paramref name="copyArgs"/> from <paramref name="sourceRoot"/> into
+        /// <paramref name="destination"/>, each with all below it: a task chosen inside a chosen composite task or
+        /// folder goes with it. The copies become successors of their sources, the results of the model's tasks
+        /// (<paramref name="taskRoot"/>) are read again with the copied ids, and the tasks the user left out are removed.
+        /// </summary>
+        private void CopySelectedTasks(ITaskFolder sourceRoot, ITaskFolder taskRoot, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
+        {
+            RemoveSelectedTasksInCompositeSelection(sourceRoot, copyArgs);
+            foreach (int taskId in new List<int>(copyArgs.SelectedTaskIds))
+            {
+                QuadriTaskType taskType = sourceRoot.TaskIndex.FindTaskType(taskId);
+                if (null == taskType || null == taskType.ParentFolder)
+                {
+                    continue;
+                }
+
+                bool chosenWithParent = false;
+                for (ITaskFolder parent = taskType.ParentFolder; null != parent && !chosenWithParent; parent = parent.ParentFolder)
+                {
+                    chosenWithParent = copyArgs.SelectedTaskIds.Contains(parent.TaskTypeID);
+                }
+
+                if (!chosenWithParent)
+                {
+                    destination.CopySelectedTask(taskType.ParentFolder, taskType, quadriFeatureIdList, copyArgs);
+                }
+            }
+
+            destination.CreateSuccessors(sourceRoot, destination, copyArgs);
+            taskRoot.UpdateQueries(netElementIdList, quadriFeatureIdList);
+            RemoveTasksNotSelected(copyArgs);
+        }
+
+        /// <summary>
+        /// Gives a selection of this model its selection property, held by the task manager in the selection's pool.
+        /// </summary>
+        /// <param name="name">Name of the selection (null for a selection without one)</param>
+        /// <param name="objectPool">The pool of the selection</param>
+        private unsafe nvdb.SelectionProperty* GetSelectionPropertyFromTaskManager(string name, nvdb.ObjectPool* objectPool)
+        {
+            return nvdb.ObjectPool.Allocate<nvdb.SelectionProperty>(objectPool, name ?? string.Empty);
+        }
+
+        /// <summary>
+        /// The features of the model that are in the result of no task definition.
+        /// </summary>
+        public IEnumerable<QuadriFeatureItem> FindFeaturesWithoutTasks()
+        {
+            HashSet<int> featuresInTasks = new HashSet<int>();
+            TaskRoot.ForEachTaskDefinition(definition =>
+            {
+                if (definition.HasSpecificResult && null != definition.LastExecution.ResultQuery)
+                {
+                    featuresInTasks.UnionWith(Project.GetFeatures(definition.LastExecution.ResultQuery, true).GetFeaturesIdList());
+                }
+            });
+            List<QuadriFeatureItem> featuresWithoutTasks = new List<QuadriFeatureItem>();
+            foreach (QuadriFeatureItem feature in Project.GetCompleteFeatureSet())
+            {
+                if (!featuresInTasks.Contains(feature.FeatureId))
+                {
+                    featuresWithoutTasks.Add(feature);
+                }
+            }
+            return featuresWithoutTasks;
+        }
+
+        /// <summary>
         /// Gets a value indicating whether this instance has NVDB file.
         /// False if the model has benn disposed.
         /// </summary>
@@ -3342,6 +3411,18 @@ namespace Cyvovo.Novapoint.Core
         public class ModelDoubleParentException : Exception
         {
             private string m_ModelFileName;
+
+            /// <summary>
+            /// Made for a task type found under a second parent in the model's task index.
+            /// </summary>
+            /// <param name="modelFileName">The model (empty when the task type belongs to none)</param>
+            /// <param name="firstPath">Path of the task type already in the index</param>
+            /// <param name="secondPath">Path of the task type added with the same id or guid</param>
+            public ModelDoubleParentException(string modelFileName, string firstPath, string secondPath)
+                : base(string.Format("The task '{0}' of the model '{1}' has the same id as the task '{2}'", secondPath, modelFileName, firstPath))
+            {
+                m_ModelFileName = modelFileName;
+            }
 
             /// <summary>
             /// The file name

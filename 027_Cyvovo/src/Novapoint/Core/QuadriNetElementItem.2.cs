@@ -52,6 +52,10 @@ namespace Cyvovo.Novapoint.Core
         {
             get
             {
+                if (NativeNetElement.IsReadOnly)
+                {
+                    return QuadriItemServerState.ReadOnly;
+                }
                 return NativeNetElement.IsDirty ? QuadriItemServerState.Modified : QuadriItemServerState.Normal;
             }
         }

@@ -134,6 +134,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Locks every net element of the set read-only (the result of a read-only task), or releases the lock.
+        /// </summary>
+        public void DebugSetReadOnly(bool readOnly)
+        {
+            foreach (nvdb.NetElementData netElement in NativeData)
+            {
+                netElement.IsReadOnly = readOnly;
+            }
+        }
+
+        /// <summary>
         /// Checks the net elements: a reference link needs two points or more. With <paramref name="dirtyOnly"/> only
         /// changed ones are checked. Returns true when all are valid.
         /// </summary>

@@ -9,17 +9,17 @@ namespace Cyvovo.Novapoint.Core
     {
         public TaskIdentifier(Guid modelGuid, Guid taskGuid)
         {
-            ModelGuid = modelGuid;
+            ModelId = modelGuid;
             TaskGuid = taskGuid;
         }
 
-        public Guid ModelGuid { get; private set; }
+        public Guid ModelId { get; private set; }
 
         public Guid TaskGuid { get; private set; }
 
         public bool Equals(TaskIdentifier other)
         {
-            return null != other && ModelGuid == other.ModelGuid && TaskGuid == other.TaskGuid;
+            return null != other && ModelId == other.ModelId && TaskGuid == other.TaskGuid;
         }
 
         public override bool Equals(object obj)
@@ -29,7 +29,7 @@ namespace Cyvovo.Novapoint.Core
 
         public override int GetHashCode()
         {
-            return ModelGuid.GetHashCode() ^ TaskGuid.GetHashCode();
+            return ModelId.GetHashCode() ^ TaskGuid.GetHashCode();
         }
     }
 }
