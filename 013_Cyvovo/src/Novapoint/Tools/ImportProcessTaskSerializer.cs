@@ -305,7 +305,7 @@ namespace Cyvovo.Novapoint.Tools
         /// This is the one that gets registered.
         /// </summary>
         private readonly TaskPropertyDefinition m_SelectionQuery = new TaskPropertyDefinition("FEATURES_TO_IMPORT",
-            Resources.ImportSelection_PROPERTY_CAPTION, Resources.ImportSelection_DESCRIPTION, TaskPropertyType.ExternalIdPaths);
+            Resources.ImportSelection_PROPERTY_CAPTION, Resources.ImportSelection_DESCRIPTION, TaskPropertyType.ExternalQuery);
 		
         public QuadriSelection SelectionQuery
         {

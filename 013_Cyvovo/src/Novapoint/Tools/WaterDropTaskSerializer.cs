@@ -1,5 +1,7 @@
 namespace Cyvovo.Novapoint.Tools
 {
+	using Novapoint = global::Cyvovo.Novapoint;
+
 	/// <summary>
 	/// Saved settings of a water drop flow path task: the surface, the drop's start position and
 	/// the feature type of the path.

@@ -1,5 +1,7 @@
 namespace Cyvovo.Novapoint.Tools
 {
+	using Novapoint = global::Cyvovo.Novapoint;
+
 	/// <summary>
 	/// Saved settings of a watershed analysis task: the surface and the feature type id.
 	/// </summary>

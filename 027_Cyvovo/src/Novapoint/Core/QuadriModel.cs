@@ -25,7 +25,6 @@ namespace Cyvovo.Novapoint.Core
     using Cyvovo.Core.Math;
     using Cyvovo.Core.Model;
     using Cyvovo.Core.Application;
-    using Cyvovo.Beldalio.Core;
 
     /// <summary>
     /// The Quadri Model.
@@ -762,7 +761,7 @@ namespace Cyvovo.Novapoint.Core
         /// Create a selection which covers all features of this <see cref="QuadriModel"/>, and all locations of the features.
         /// </summary>
         /// <returns></returns>
-        public unsafe QuadriSelection CreateSelection()
+        public QuadriSelection CreateSelection()
         {
             Guid modelId = ModelId;
             return new QuadriSelection(GetSelectionPropertyFromTaskManager, (string)null, modelId);
@@ -790,7 +789,7 @@ namespace Cyvovo.Novapoint.Core
         /// <param name="quadriFeatureIdList">Two way mapping of feature ids</param>
         /// <param name="netElementIdList">Two way mapping of network element ids</param>
         /// <param name="copyArgs">Additional configuration of the copy project, features and signs</param>
-        public unsafe void CopyTaskModel(ITaskFolder sourceRoot, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
+        public void CopyTaskModel(ITaskFolder sourceRoot, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
         {
             if (null == sourceRoot)
             {
@@ -3241,50 +3240,6 @@ namespace Cyvovo.Novapoint.Core
                     taskToRemove.Delete();
                 }
             }
-        }
-
-        /// <summary>
-        /// Copies the task types chosen in <paramref name="copyArgs"/> from <paramref name="sourceRoot"/> into
-        /// <paramref name="destination"/>, each with all below it: a task chosen inside a chosen composite task or
-        /// folder goes with it. The copies become successors of their sources, the results of the model's tasks
-        /// (<paramref name="taskRoot"/>) are read again with the copied ids, and the tasks the user left out are removed.
-        /// </summary>
-        private void CopySelectedTasks(ITaskFolder sourceRoot, ITaskFolder taskRoot, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
-        {
-            RemoveSelectedTasksInCompositeSelection(sourceRoot, copyArgs);
-            foreach (int taskId in new List<int>(copyArgs.SelectedTaskIds))
-            {
-                QuadriTaskType taskType = sourceRoot.TaskIndex.FindTaskType(taskId);
-                if (null == taskType || null == taskType.ParentFolder)
-                {
-                    continue;
-                }
-
-                bool chosenWithParent = false;
-                for (ITaskFolder parent = taskType.ParentFolder; null != parent && !chosenWithParent; parent = parent.ParentFolder)
-                {
-                    chosenWithParent = copyArgs.SelectedTaskIds.Contains(parent.TaskTypeID);
-                }
-
-                if (!chosenWithParent)
-                {
-                    destination.CopySelectedTask(taskType.ParentFolder, taskType, quadriFeatureIdList, copyArgs);
-                }
-            }
-
-            destination.CreateSuccessors(sourceRoot, destination, copyArgs);
-            taskRoot.UpdateQueries(netElementIdList, quadriFeatureIdList);
-            RemoveTasksNotSelected(copyArgs);
-        }
-
-        /// <summary>
-        /// Gives a selection of this model its selection property, held by the task manager in the selection's pool.
-        /// </summary>
-        /// <param name="name">Name of the selection (null for a selection without one)</param>
-        /// <param name="objectPool">The pool of the selection</param>
-        private unsafe nvdb.SelectionProperty* GetSelectionPropertyFromTaskManager(string name, nvdb.ObjectPool* objectPool)
-        {
-            return nvdb.ObjectPool.Allocate<nvdb.SelectionProperty>(objectPool, name ?? string.Empty);
         }
 
         /// <summary>

@@ -897,6 +897,16 @@ namespace Cyvovo.Novapoint.Core {
         /// <summary>
         ///   Looks up a localized resource of type byte[].
         /// </summary>
+        public static byte[] BeldalioLandUsePlanning_svg {
+            get {
+                object obj = ResourceManager.GetObject("BeldalioLandUsePlanning_svg", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type byte[].
+        /// </summary>
         public static byte[] ModelingMoveVertically_svg {
             get {
                 object obj = ResourceManager.GetObject("ModelingMoveVertically_svg", resourceCulture);
@@ -910,6 +920,16 @@ namespace Cyvovo.Novapoint.Core {
         public static byte[] ModelingSubSurface_svg {
             get {
                 object obj = ResourceManager.GetObject("ModelingSubSurface_svg", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type byte[].
+        /// </summary>
+        public static byte[] ModelingSweep_svg {
+            get {
+                object obj = ResourceManager.GetObject("ModelingSweep_svg", resourceCulture);
                 return ((byte[])(obj));
             }
         }

@@ -1,8 +1,8 @@
 using System.Resources;
 using log4net;
-using Cyvovo.Core.Configuration.Svg;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO

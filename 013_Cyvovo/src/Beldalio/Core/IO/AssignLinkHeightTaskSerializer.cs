@@ -18,22 +18,22 @@ namespace Cyvovo.Beldalio.Core.IO
         /// <summary>
         /// Property definition for surface model guid.
         /// </summary>
-        private readonly TaskPropertyDefinition m_ModelGuid = new TaskPropertyDefinition("SOURCE_MODEL_GUID", "Model ID", "Source surface model ID", TaskPropertyType.String, isSystemProperty: true);
+        private readonly TaskPropertyDefinition m_ModelGuid = new TaskPropertyDefinition("SOURCE_MODEL_GUID", "Model ID", "Source surface model ID", TaskPropertyType.String, browsable: false);
 
         /// <summary>
         /// Property definition for surface selection.
         /// </summary>
-        private readonly TaskPropertyDefinition m_SurfaceSelection = new TaskPropertyDefinition("SURFACE_SELECTION", "Surface", "The source surface model", TaskPropertyType.NormalInputQuery, isSystemProperty: true);
+        private readonly TaskPropertyDefinition m_SurfaceSelection = new TaskPropertyDefinition("SURFACE_SELECTION", "Surface", "The source surface model", TaskPropertyType.NormalInputQuery, browsable: false);
 
         /// <summary>
         /// Property definition for network selection.
         /// </summary>
-        private readonly TaskPropertyDefinition m_NetworkSelection = new TaskPropertyDefinition("NETWORK_SELECTION", "Network", "The network to modify", TaskPropertyType.NormalInputQuery, isSystemProperty: true);
+        private readonly TaskPropertyDefinition m_NetworkSelection = new TaskPropertyDefinition("NETWORK_SELECTION", "Network", "The network to modify", TaskPropertyType.NormalInputQuery, browsable: false);
 
         /// <summary>
         /// Property definition for assign elevation to all links.
         /// </summary>
-        private readonly TaskPropertyDefinition m_AssignElevationToAllPoints = new TaskPropertyDefinition("ASSIGNELEVATIONTOALLPOINTS", "AssignElevationToAllPoints", "Set the elevation to all the points of true, otherwise only the points with undefined elevation are changed.", TaskPropertyType.Boolean, isSystemProperty: true);
+        private readonly TaskPropertyDefinition m_AssignElevationToAllPoints = new TaskPropertyDefinition("ASSIGNELEVATIONTOALLPOINTS", "AssignElevationToAllPoints", "Set the elevation to all the points of true, otherwise only the points with undefined elevation are changed.", TaskPropertyType.Boolean, browsable: false);
 
         /// <summary>
         /// Initializes a new instance of the <see cref="AssignLinkHeightTaskSerializer"/> class.

@@ -1,7 +1,7 @@
 using System;
-using Cyvovo.Beldalio.Core.Resources;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO

@@ -2,11 +2,9 @@ using System;
 
 using log4net;
 using Cyvovo.Core.UnitTransformation;
-using Cyvovo.Beldalio.Core.Configuration;
 using Cyvovo.Beldalio.Core.IO.Properties;
-using Cyvovo.Beldalio.Core.QuadriModel;
-using Cyvovo.Beldalio.Core.Resources;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO

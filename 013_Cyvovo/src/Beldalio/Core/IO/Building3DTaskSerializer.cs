@@ -6,13 +6,11 @@ using System.IO;
 using System.Xml.XPath;
 using Cyvovo.Core;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Core.WinUtils;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UnitTransformation;
 using Cyvovo.Beldalio.Core.IO.Properties;
-using Cyvovo.Beldalio.Core.Model;
-using Cyvovo.Beldalio.Core.Configuration;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 
 namespace Cyvovo.Beldalio.Core.IO
 {

@@ -1,15 +1,15 @@
 using System.Drawing;
 using System.Collections.Generic;
 
-using VIAVISION.API.Core.IO;
 
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core.Math;
 
 using Cyvovo.Beldalio.Core.IO.Properties;
 
-using Configuration = Cyvovo.Beldalio.Core.Configuration;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -138,7 +138,7 @@ namespace Cyvovo.Beldalio.Core.IO
                     Resources.LandUsePlanningTaskSerializer_NAME,
                     Resources.LandUsePlanningTaskSerializer_DESCRIPTION,
                     SvgAsBitmap(),
-                    Configuration.Resources.BeldalioLandUsePlanning_svg,
+                    ConfigurationResources.BeldalioLandUsePlanning_svg,
                     new TaskPropertyDefinition[]
                     {
                         m_PlanTypePropDef,
@@ -169,7 +169,7 @@ namespace Cyvovo.Beldalio.Core.IO
             // beside it. The 16 by 16 bitmap becomes the task type icon, while the constructor
             // also passes the raw SVG resource next to it.
             return BaseSvgImageHelper.Create().
-                ConvertSvgToBitmap_FromResource("BeldalioLandUsePlanning_svg", Configuration.Resources.BeldalioLandUsePlanning_svg, 16, 16);
+                ConvertSvgToBitmap_FromResource("BeldalioLandUsePlanning_svg", ConfigurationResources.BeldalioLandUsePlanning_svg, 16, 16);
         }
 
         /// <summary>

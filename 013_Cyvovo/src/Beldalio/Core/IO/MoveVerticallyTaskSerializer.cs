@@ -1,6 +1,7 @@
 using System.IO;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO
@@ -17,8 +18,8 @@ namespace Cyvovo.Beldalio.Core.IO
         /// tag.
         /// </summary>
         public const string TAG = "MoveVerticallyInbox";
-        private readonly string NAME = Properties.Resources.MoveVerticallyTaskSerializer_NAME;
-        private readonly string DESCRIPTION = Properties.Resources.MoveVerticallyTaskSerializer_DESCRIPTION;
+        private readonly string NAME = Cyvovo.Novapoint.Core.IO.Properties.Resources.MoveVerticallyTaskSerializer_NAME;
+        private readonly string DESCRIPTION = Cyvovo.Novapoint.Core.IO.Properties.Resources.MoveVerticallyTaskSerializer_DESCRIPTION;
 
         /// <summary>
         /// These key strings identify stored values; renaming one makes existing tasks lose that
@@ -82,37 +83,37 @@ namespace Cyvovo.Beldalio.Core.IO
         {
             // The offset is typed as a length measurement, so its value goes through unit
             // conversion rather than being stored as a bare number.
-            m_OffsetPropertyDefinition = new TaskPropertyDefinition(OFFSET_PROPERTY, Properties.Resources.MOVEVERTICALLY_OFFSET_PROPERTY_CAPTION, Properties.Resources.MOVEVERTICALLY_OFFSET_PROPERTY_DESCRIPTION, MeasurementType.Length, true, true);
-            m_UserDefinedOrderForOverlappingInstances = new TaskPropertyDefinition(USER_DEFINED_ORDER_FOR_OVERLAPPING_SURFACES, Properties.Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION, Properties.Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION, TaskPropertyType.String);
-            m_ZasDepthPropertyDefinition = new TaskPropertyDefinition(Z_AS_DEPTH_PROPERTY, Properties.Resources.MOVEVERTICALLY_OFFSET_IS_DEPTHS_PROPERTY_CAPTION, Properties.Resources.MOVEVERTICALLY_OFFSET_IS_DEPTHS_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
-            m_AddPointsPropertyDefinition = new TaskPropertyDefinition(ADD_POINTS_PROPERTY, Properties.Resources.MOVEVERTICALLY_ADDPOINTS_PROPERTY_CAPTION, Properties.Resources.MOVEVERTICALLY_ADDPOINTS_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
-            m_featuresToMovePropertyDefinition = new TaskPropertyDefinition(FEATURES_TO_MOVE_PROPERTY, Properties.Resources.MOVEVERTICALLY_FEATURESTOMOVE_PROPERTY_CAPTION, Properties.Resources.MOVEVERTICALLY_FEATURESTOMOVE_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
-            m_calcBasicPropertyDefinition = new TaskPropertyDefinition(CALC_BASIC_PROPERTY, Properties.Resources.MOVEVERTICALLY_SURFACETOFOLLOW_PROPERTY_CAPTION, Properties.Resources.MOVEVERTICALLY_SURFACETOFOLLOW_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
+            m_OffsetPropertyDefinition = new TaskPropertyDefinition(OFFSET_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.MOVEVERTICALLY_OFFSET_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.MOVEVERTICALLY_OFFSET_PROPERTY_DESCRIPTION, MeasurementType.Length, true, true);
+            m_UserDefinedOrderForOverlappingInstances = new TaskPropertyDefinition(USER_DEFINED_ORDER_FOR_OVERLAPPING_SURFACES, Cyvovo.Novapoint.Core.IO.Properties.Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION, TaskPropertyType.String);
+            m_ZasDepthPropertyDefinition = new TaskPropertyDefinition(Z_AS_DEPTH_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.MOVEVERTICALLY_OFFSET_IS_DEPTHS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.MOVEVERTICALLY_OFFSET_IS_DEPTHS_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            m_AddPointsPropertyDefinition = new TaskPropertyDefinition(ADD_POINTS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.MOVEVERTICALLY_ADDPOINTS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.MOVEVERTICALLY_ADDPOINTS_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            m_featuresToMovePropertyDefinition = new TaskPropertyDefinition(FEATURES_TO_MOVE_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.MOVEVERTICALLY_FEATURESTOMOVE_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.MOVEVERTICALLY_FEATURESTOMOVE_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
+            m_calcBasicPropertyDefinition = new TaskPropertyDefinition(CALC_BASIC_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.MOVEVERTICALLY_SURFACETOFOLLOW_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.MOVEVERTICALLY_SURFACETOFOLLOW_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
             #region Instance/ Task basis properties
             // Instance-basis counterpart of EDITLIST_BASE_TASK_PROPERTY; both flags are kept so
             // either basis can be chosen without losing the other's value.
-            m_RepriotizeFeatureListPropertyDefinition = new TaskPropertyDefinition(EDITLIST_PROPERTY, Properties.Resources.EditList_PROPERTY_CAPTION, Properties.Resources.EditList_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            m_RepriotizeFeatureListPropertyDefinition = new TaskPropertyDefinition(EDITLIST_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.EditList_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.EditList_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
             // Used in PriotizationEditorForm / Task Basis
-            m_PrioritySelectionTypeBasis = new TaskPropertyDefinition("Is_Task_Selection_Basis", Properties.Resources.Is_Task_Selection_PROPERTY_CAPTION_BASIS, Properties.Resources.Is_Task_Selection_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            m_PrioritySelectionTypeBasis = new TaskPropertyDefinition("Is_Task_Selection_Basis", Cyvovo.Novapoint.Core.IO.Properties.Resources.Is_Task_Selection_PROPERTY_CAPTION_BASIS, Cyvovo.Novapoint.Core.IO.Properties.Resources.Is_Task_Selection_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
             
             // Used in PriotizationEditorForm / Task Basis
-            m_RepriotizeFeatureListPropertyBasisTaskDefinition = new TaskPropertyDefinition("EDITLIST_BASE_TASK_PROPERTY", Properties.Resources.EditList_PROPERTY_CAPTION_BASIS_TASK, Properties.Resources.EditList_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            m_RepriotizeFeatureListPropertyBasisTaskDefinition = new TaskPropertyDefinition("EDITLIST_BASE_TASK_PROPERTY", Cyvovo.Novapoint.Core.IO.Properties.Resources.EditList_PROPERTY_CAPTION_BASIS_TASK, Cyvovo.Novapoint.Core.IO.Properties.Resources.EditList_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
             // Used in PriotizationEditorForm / Task Basis
-            m_UserDefinedOrderForOverlappingTaskBasis = new TaskPropertyDefinition("USERDEFINEDORDERFOROVERLAPPINGTASKSBASIS", Properties.Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION, Properties.Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION, TaskPropertyType.String, false);
+            m_UserDefinedOrderForOverlappingTaskBasis = new TaskPropertyDefinition("USERDEFINEDORDERFOROVERLAPPINGTASKSBASIS", Cyvovo.Novapoint.Core.IO.Properties.Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION, TaskPropertyType.String, false);
             
             // Used in PriotizationEditorForm / Task Basis
-            m_GenericProperties = new TaskPropertyDefinition("GenericProperties", Properties.Resources.GENERIC_PROPERTY_CAPTION, Properties.Resources.GENERIC_PROPERTY_DESCRIPTION, TaskPropertyType.String);
+            m_GenericProperties = new TaskPropertyDefinition("GenericProperties", Cyvovo.Novapoint.Core.IO.Properties.Resources.GENERIC_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.GENERIC_PROPERTY_DESCRIPTION, TaskPropertyType.String);
             #endregion
 
             // The three surface flags all default to true when unset, see their getters.
-            m_HighestSurfacePropertyDefinition = new TaskPropertyDefinition("HIGHEST_PROPERTY", Properties.Resources.m_CutModelsHighestSurface_PROPERTY_CAPTION, Properties.Resources.m_CutModelsHigestSurface_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            m_HighestSurfacePropertyDefinition = new TaskPropertyDefinition("HIGHEST_PROPERTY", Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsHighestSurface_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsHigestSurface_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
-            m_LowestSurfacePropertyDefinition = new TaskPropertyDefinition("LOWEST_PROPERTY", Properties.Resources.m_CutModelsLowestSurface_PROPERTY_CAPTION, Properties.Resources.m_CutModelsLowestSurface_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            m_LowestSurfacePropertyDefinition = new TaskPropertyDefinition("LOWEST_PROPERTY", Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsLowestSurface_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsLowestSurface_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
-            m_BestQualityPropertyDefinition = new TaskPropertyDefinition("BESTQUALITY_PROPERTY", Properties.Resources.m_CutModelsBestQuality_PROPERTY_CAPTION, Properties.Resources.m_CutModelsBestQuality_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            m_BestQualityPropertyDefinition = new TaskPropertyDefinition("BESTQUALITY_PROPERTY", Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsBestQuality_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.m_CutModelsBestQuality_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
             var image = Cyvovo.Core.UI.Utils.BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("ModelingMoveVertically_svg", ConfigurationResources.ModelingMoveVertically_svg, 16, 16);
             // The version passed here belongs to the type definition; raising it is how stored

@@ -8,8 +8,8 @@ namespace Cyvovo.Beldalio.Core.IO
     public class NCoreCleanupTaskSerializer : TaskSerializerBase
     {
         public const string TAG = "NCoreCleanup";
-        private readonly string NAME = Properties.Resources.NCoreCleanupTaskSerializer_NAME;
-        private readonly string DESCRIPTION = Properties.Resources.NCoreCleanupTaskSerializer_DESCRIPTION;
+        private readonly string NAME = Cyvovo.Novapoint.Core.IO.Properties.Resources.NCoreCleanupTaskSerializer_NAME;
+        private readonly string DESCRIPTION = Cyvovo.Novapoint.Core.IO.Properties.Resources.NCoreCleanupTaskSerializer_DESCRIPTION;
 
         /// <summary>
         /// Key under which the selection is stored; changing it loses saved selections.
@@ -19,7 +19,7 @@ namespace Cyvovo.Beldalio.Core.IO
 
         protected override TaskTypeDefinition InitializeDefinition()
         {
-            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Properties.Resources.CALCBASIS_CLEANUP_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
+            m_CalculationBasisPropertyDefinition = new TaskPropertyDefinition(CALCBASIS_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_CLEANUP_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
 
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, new TaskPropertyDefinition[] { m_CalculationBasisPropertyDefinition });
         }

@@ -9,8 +9,8 @@ namespace Cyvovo.Beldalio.Core.IO
     public class NetworkGeometryCleanupTaskSerializer : TaskSerializerBase
     {
         public const string TAG = "NetworkGeometryCleanup";
-        private readonly string NAME = Properties.Resources.NetworkGeometryCleanupTaskSerializer_NAME;
-        private readonly string DESCRIPTION = Properties.Resources.NetworkGeometryCleanupTaskSerializer_DESCRIPTION;
+        private readonly string NAME = Cyvovo.Novapoint.Core.IO.Properties.Resources.NetworkGeometryCleanupTaskSerializer_NAME;
+        private readonly string DESCRIPTION = Cyvovo.Novapoint.Core.IO.Properties.Resources.NetworkGeometryCleanupTaskSerializer_DESCRIPTION;
 
         private const string NETELEMENT_PROPERTY = "NETELEMENT";
 
@@ -22,13 +22,13 @@ namespace Cyvovo.Beldalio.Core.IO
 
         protected override TaskTypeDefinition InitializeDefinition()
         {
-            m_methodListDefinition = new TaskPropertyDefinition(METHOD_LIST_PROPERTY, Properties.Resources.CLEANUP_METHOD_LIST_CAPTION, Properties.Resources.CLEANUP_METHOD_LIST_DESCRIPTION, TaskPropertyType.String);
+            m_methodListDefinition = new TaskPropertyDefinition(METHOD_LIST_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.CLEANUP_METHOD_LIST_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.CLEANUP_METHOD_LIST_DESCRIPTION, TaskPropertyType.String);
             // Stored as an attached file, so its value is a file rather than a plain string; it is
             // read back through the attachment path.
-            m_methodsTemplateFilePropertyDefinition = new TaskPropertyDefinition(METHOD_LIST_TEMPLATE_PROPERTY, Properties.Resources.DOCUMENTATION_PROPERTY_CAPTION, Properties.Resources.DOCUMENTATION_PROPERTY_DESCRIPTION, TaskPropertyType.Attachment);
+            m_methodsTemplateFilePropertyDefinition = new TaskPropertyDefinition(METHOD_LIST_TEMPLATE_PROPERTY, Cyvovo.Novapoint.Core.IO.Properties.Resources.DOCUMENTATION_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.DOCUMENTATION_PROPERTY_DESCRIPTION, TaskPropertyType.Attachment);
             m_NetElementSelectionPropDef = new TaskPropertyDefinition(NETELEMENT_PROPERTY, 
-                Properties.Resources.REPORTEXPORT_NETELEMENTSELECTION_PROPERTY_CAPTION, 
-                Properties.Resources.REPORTEXPORT_NETELEMENTSELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
+                Cyvovo.Novapoint.Core.IO.Properties.Resources.REPORTEXPORT_NETELEMENTSELECTION_PROPERTY_CAPTION, 
+                Cyvovo.Novapoint.Core.IO.Properties.Resources.REPORTEXPORT_NETELEMENTSELECTION_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery);
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION,
                 ConfigurationResources.NetworkCleanup_16,
                 new TaskPropertyDefinition[] { m_methodListDefinition, m_methodsTemplateFilePropertyDefinition, m_NetElementSelectionPropDef }

@@ -1,6 +1,7 @@
 using System;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 
 namespace Cyvovo.Beldalio.Core.IO
 {

@@ -1,6 +1,7 @@
 using Cyvovo.Core;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO

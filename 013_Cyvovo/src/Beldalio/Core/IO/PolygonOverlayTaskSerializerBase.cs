@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 
 namespace Cyvovo.Beldalio.Core.IO
 {
@@ -77,7 +78,7 @@ namespace Cyvovo.Beldalio.Core.IO
                 m_StoredOnFeatureIdPropDef,
             };
 
-            return new TaskTypeDefinition(tag, Properties.Resources.PolygonOverlayTaskSerializer_NAME, Properties.Resources.PolygonOverlayTaskSerializer_DESCRIPTION, icon, propertyDefinitions);
+            return new TaskTypeDefinition(tag, Cyvovo.Novapoint.Core.IO.Properties.Resources.PolygonOverlayTaskSerializer_NAME, Cyvovo.Novapoint.Core.IO.Properties.Resources.PolygonOverlayTaskSerializer_DESCRIPTION, icon, propertyDefinitions);
         }
 
         /// <summary>
@@ -88,23 +89,23 @@ namespace Cyvovo.Beldalio.Core.IO
         {
             return new TaskPropertyEnumValue[]
             {   
-                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_UNDEFINED, Properties.Resources.BooleanOperation_EnumValue_UNDEFINED),
-                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_UNION_A_OR_B_NO_SIDE_TEST, Properties.Resources.BooleanOperation_EnumValue_UNION_A_OR_UNION_B),
-                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_UNION, Properties.Resources.BooleanOperation_EnumValue_UNION),
-                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_A_MINUS_B, Properties.Resources.BooleanOperation_EnumValue_A_NOT_B),
-                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_B_MINUS_A, Properties.Resources.BooleanOperation_EnumValue_B_NOT_A),
-                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_INTERSECTION, Properties.Resources.BooleanOperation_EnumValue_INTERSECTION),
-                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_XOR, Properties.Resources.BooleanOperation_EnumValue_XOR)
+                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_UNDEFINED, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_UNDEFINED),
+                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_UNION_A_OR_B_NO_SIDE_TEST, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_UNION_A_OR_UNION_B),
+                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_UNION, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_UNION),
+                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_A_MINUS_B, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_A_NOT_B),
+                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_B_MINUS_A, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_B_NOT_A),
+                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_INTERSECTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_INTERSECTION),
+                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_XOR, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_XOR)
             };
         }
 
-        static private readonly TaskPropertyDefinition m_PolygonLayerAPropDef = new TaskPropertyDefinition("PolygonLayerA", Properties.Resources.PolygonLayerA_PropertyCaption,
-                                                                                                     Properties.Resources.PolygonLayerA_PropertyDescription, TaskPropertyType.NormalInputQuery);
-        static private readonly TaskPropertyDefinition m_PolygonLayerBPropDef = new TaskPropertyDefinition("PolygonLayerB", Properties.Resources.PolygonLayerB_PropertyCaption,
-                                                                                                     Properties.Resources.PolygonLayerB_PropertyDescription, TaskPropertyType.NormalInputQuery);
-        static private readonly TaskPropertyDefinition m_BooleanOperationPropDef = new TaskPropertyDefinition("BooleanOperation", Properties.Resources.BooleanOperationCaption,
-                                                                                                     Properties.Resources.BooleanOperationDescription, GetPolygonBooleanOperationEnumValues(), true);
-        static private readonly TaskPropertyDefinition m_StoredOnFeatureIdPropDef = new TaskPropertyDefinition("StoredOnFeatureId", Properties.Resources.StoredOnFeatureCaption,
-                                                                                                     Properties.Resources.StoredOnFeatureDescription, TaskPropertyType.TaskRelationStrongSingle, true);
+        static private readonly TaskPropertyDefinition m_PolygonLayerAPropDef = new TaskPropertyDefinition("PolygonLayerA", Cyvovo.Novapoint.Core.IO.Properties.Resources.PolygonLayerA_PropertyCaption,
+                                                                                                     Cyvovo.Novapoint.Core.IO.Properties.Resources.PolygonLayerA_PropertyDescription, TaskPropertyType.NormalInputQuery);
+        static private readonly TaskPropertyDefinition m_PolygonLayerBPropDef = new TaskPropertyDefinition("PolygonLayerB", Cyvovo.Novapoint.Core.IO.Properties.Resources.PolygonLayerB_PropertyCaption,
+                                                                                                     Cyvovo.Novapoint.Core.IO.Properties.Resources.PolygonLayerB_PropertyDescription, TaskPropertyType.NormalInputQuery);
+        static private readonly TaskPropertyDefinition m_BooleanOperationPropDef = new TaskPropertyDefinition("BooleanOperation", Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperationCaption,
+                                                                                                     Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperationDescription, GetPolygonBooleanOperationEnumValues(), true);
+        static private readonly TaskPropertyDefinition m_StoredOnFeatureIdPropDef = new TaskPropertyDefinition("StoredOnFeatureId", Cyvovo.Novapoint.Core.IO.Properties.Resources.StoredOnFeatureCaption,
+                                                                                                     Cyvovo.Novapoint.Core.IO.Properties.Resources.StoredOnFeatureDescription, TaskPropertyType.TaskRelationStrongSingle, true);
     }
 }

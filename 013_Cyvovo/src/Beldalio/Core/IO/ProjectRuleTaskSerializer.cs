@@ -1,5 +1,6 @@
 using System.IO;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO
@@ -15,12 +16,12 @@ namespace Cyvovo.Beldalio.Core.IO
         /// <summary>
         /// Each rule kind is its own multi-file attachment property shared by all instances.
         /// </summary>
-        protected static readonly TaskPropertyDefinition ConversionRulesPropDef = new TaskPropertyDefinition("PROJECTCONVERSIONRULES", Properties.Resources.PROJECT_CONVERSION_RULES_PROPERTY_CAPTION, Properties.Resources.PROJECT_CONVERSION_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
-        protected static readonly TaskPropertyDefinition DrawingRulesPropDef = new TaskPropertyDefinition("PROJECTDRAWINGRULES", Properties.Resources.PROJECT_DRAWING_RULES_PROPERTY_CAPTION, Properties.Resources.PROJECT_DRAWING_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
-        protected static readonly TaskPropertyDefinition LayerMappingRulesPropDef = new TaskPropertyDefinition("LAYERMAPPINGRULES", Properties.Resources.PROJECT_LAYER_MAPPING_RULES_PROPERTY_CAPTION, Properties.Resources.PROJECT_LAYER_MAPPING_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
-        protected static readonly TaskPropertyDefinition ProjectTemplatesPropDef = new TaskPropertyDefinition("PROJECTTEMPLATES", Properties.Resources.PROJECT_TEMPLATES_PROPERTY_CAPTION, Properties.Resources.PROJECT_TEMPLATES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
+        protected static readonly TaskPropertyDefinition ConversionRulesPropDef = new TaskPropertyDefinition("PROJECTCONVERSIONRULES", Cyvovo.Novapoint.Core.IO.Properties.Resources.PROJECT_CONVERSION_RULES_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.PROJECT_CONVERSION_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
+        protected static readonly TaskPropertyDefinition DrawingRulesPropDef = new TaskPropertyDefinition("PROJECTDRAWINGRULES", Cyvovo.Novapoint.Core.IO.Properties.Resources.PROJECT_DRAWING_RULES_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.PROJECT_DRAWING_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
+        protected static readonly TaskPropertyDefinition LayerMappingRulesPropDef = new TaskPropertyDefinition("LAYERMAPPINGRULES", Cyvovo.Novapoint.Core.IO.Properties.Resources.PROJECT_LAYER_MAPPING_RULES_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.PROJECT_LAYER_MAPPING_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
+        protected static readonly TaskPropertyDefinition ProjectTemplatesPropDef = new TaskPropertyDefinition("PROJECTTEMPLATES", Cyvovo.Novapoint.Core.IO.Properties.Resources.PROJECT_TEMPLATES_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.PROJECT_TEMPLATES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
 
-        protected static readonly TaskPropertyDefinition AutoCheckRulesPropDef = new TaskPropertyDefinition("AUTOCHECKRULES", Properties.Resources.AUTO_CHECK_RULES_PROPERTY_CAPTION, Properties.Resources.AUTO_CHECK_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
+        protected static readonly TaskPropertyDefinition AutoCheckRulesPropDef = new TaskPropertyDefinition("AUTOCHECKRULES", Cyvovo.Novapoint.Core.IO.Properties.Resources.AUTO_CHECK_RULES_PROPERTY_CAPTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.AUTO_CHECK_RULES_PROPERTY_DESCRIPTION, TaskPropertyType.AttachmentList, true);
 
         /// <summary>
         /// Not used by the setters below; they take the attachment folder path instead.
@@ -133,7 +134,7 @@ namespace Cyvovo.Beldalio.Core.IO
             var image = Cyvovo.Core.UI.Utils.BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("HomeProjectRules_svg", ConfigurationResources.HomeProjectRules_svg, 16, 16);
             // The Singular child permission rule on its own tag limits project rules to one such
             // child.
-            var definition = new TaskTypeDefinition(TAG, Properties.Resources.ProjectRulesTaskSerializer_NAME, Properties.Resources.PROJECT_RULES_DESCRIPTION, image, ConfigurationResources.HomeProjectRules_svg, new TaskPropertyDefinition[0],
+            var definition = new TaskTypeDefinition(TAG, Cyvovo.Novapoint.Core.IO.Properties.Resources.ProjectRulesTaskSerializer_NAME, Cyvovo.Novapoint.Core.IO.Properties.Resources.PROJECT_RULES_DESCRIPTION, image, ConfigurationResources.HomeProjectRules_svg, new TaskPropertyDefinition[0],
                 new ChildPermissionRule[] { new ChildPermissionRule(TAG, ChildPermission.Singular) }, false, null);
             definition.AddProperty(ConversionRulesPropDef);
             definition.AddProperty(DrawingRulesPropDef);

@@ -4,6 +4,7 @@ using System.Drawing;
 
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO
@@ -66,7 +67,7 @@ namespace Cyvovo.Beldalio.Core.IO
       "RealWorlObjIdObjIdPairList",
       "RealWorlObjIdObjIdPairList",
       "This property is temporary save mapping for one transaction, it will be reset when user convert data to Active model.",
-      TaskPropertyType.ObjectRelation,
+      TaskPropertyType.String,
       false);
   }
 }

@@ -3,6 +3,7 @@ using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using System.Drawing;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO

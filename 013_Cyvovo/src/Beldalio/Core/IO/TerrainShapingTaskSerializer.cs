@@ -6,8 +6,8 @@ using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
 using Cyvovo.Beldalio.Core.IO.Properties;
-using Cyvovo.Beldalio.Core.QuadriModel;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO

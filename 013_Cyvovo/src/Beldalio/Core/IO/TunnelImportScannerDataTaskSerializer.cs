@@ -3,8 +3,8 @@ using System.Drawing;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core;
 using Cyvovo.Beldalio.Core.IO.Properties;
-using Cyvovo.Beldalio.Core.QuadriModel;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO

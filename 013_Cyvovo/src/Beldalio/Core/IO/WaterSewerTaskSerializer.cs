@@ -1,10 +1,10 @@
 using System;
-using Cyvovo.Beldalio.Core.Resources;
 using Cyvovo.Core.UI.Utils;
 using System.Collections.ObjectModel;
 using DrawingImage = System.Drawing.Image;
 using Cyvovo.Beldalio.Core.IO.Properties;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Core.IO

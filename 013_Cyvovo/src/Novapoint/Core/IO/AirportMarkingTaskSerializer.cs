@@ -1,7 +1,6 @@
 using System.Drawing;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.Serialization;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

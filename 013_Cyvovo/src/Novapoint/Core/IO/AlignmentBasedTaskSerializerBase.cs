@@ -3,8 +3,7 @@ using System.Reflection;
 using log4net;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.Serialization;
-using QuadriModel = Novapoint.Core.QuadriModel;
+using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.Serialization;
-using Cyvovo.Novapoint.Core.TaskList.TaskSerializerBase;
-using QuadriModel = Novapoint.Core.QuadriModel;
+using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

@@ -2,7 +2,6 @@ using System;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Properties;
 using Cyvovo.Novapoint.Core.QuadriModel;
-using Cyvovo.Novapoint.Core.Resources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

@@ -3,6 +3,8 @@ using System.Linq;
 
 namespace Cyvovo.Novapoint.Core.IO
 {
+	using Novapoint = global::Cyvovo.Novapoint;
+
 	/// <summary>
 	/// Picks the shared static definitions that a serializer's task type already holds and hands
 	/// them to the base class.

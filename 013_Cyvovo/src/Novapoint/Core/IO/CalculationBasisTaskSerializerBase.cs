@@ -18,8 +18,7 @@ namespace Cyvovo.Novapoint.Core.IO
                 "USERDEFINEDORDERFOROVERLAPPINGTASKSBASIS",
                 Properties.Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION,
                 Properties.Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION,
-                TaskPropertyType.String,
-                isUniformString: false);
+                TaskPropertyType.String);
 
         /// <summary>
         /// Definition for editlist for planar basis calculation object

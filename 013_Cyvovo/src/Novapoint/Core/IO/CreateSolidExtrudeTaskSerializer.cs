@@ -108,22 +108,22 @@ namespace Cyvovo.Novapoint.Core.IO
             m_VerticalOffsetDefinition = new TaskPropertyDefinition(VERTICALOFFSETTDEFINITION,
                  Resources.EXTRUDE_OFFSET_PROPERTY_CAPTION,
                  Resources.EXTRUDE_OFFSET_PROPERTY_DESCRIPTION,
-                 MeasurementType.NoTransformation, useCaptionAsParameterHeader:true);
+                 MeasurementType.NoTransformation);
 
             m_WidthAlongZAxisDefinition = new TaskPropertyDefinition(WIDTH_ALONG_Z_AXIS,
                  Resources.EXTRUDE_WIDTH_PROPERTY_CAPTION,
                  Resources.EXTRUDE_WIDTH_PROPERTY_DESCRIPTION,
-                MeasurementType.NoTransformation, useCaptionAsParameterHeader: true);
+                MeasurementType.NoTransformation);
 
             m_RadiusLengthAlongZAxisDefinition = new TaskPropertyDefinition(RADIUS_LENGTH_ALONG_ZAXIS,
                  Resources.EXTRUDE_RADIUS_PROPERTY_CAPTION,
                  Resources.EXTRUDE_RADIUS_PROPERTY_DESCRIPTION,
-                MeasurementType.NoTransformation, useCaptionAsParameterHeader: true);
+                MeasurementType.NoTransformation);
 
             m_TicknessDefintion = new TaskPropertyDefinition(THICKNESS,
                  Resources.EXTRUDE_THICKNESS_PROPERTY_CAPTION,
                  Resources.EXTRUDE_THICKNESS_PROPERTY_DESCRIPTION,
-                MeasurementType.NoTransformation, useCaptionAsParameterHeader: true);
+                MeasurementType.NoTransformation);
 
             // Shape form, shape location and solid type are kept as plain integers. Any mapping of
             // these numbers to meanings lives in the code that reads them, and an unset value
@@ -219,7 +219,7 @@ namespace Cyvovo.Novapoint.Core.IO
             MEDIUM,
                 Resources.MEDIUM_PROPERTY_CAPTION,
                 Resources.MEDIUM_PROPERTY_DESCRIPTION,
-                TaskPropertyType.Integer, useCaptionAsParameterHeader: false);
+                TaskPropertyType.Integer);
 
             // MediumText reuses the Medium caption and description, so both properties show the
             // same labels. They differ only in value type (String here, Int for Medium) and in the
@@ -228,7 +228,7 @@ namespace Cyvovo.Novapoint.Core.IO
             MEDIUMTEXT,
                 Resources.MEDIUM_PROPERTY_CAPTION,
                 Resources.MEDIUM_PROPERTY_DESCRIPTION,
-                TaskPropertyType.String, useCaptionAsParameterHeader: true);
+                TaskPropertyType.String);
             m_Phase = new TaskPropertyDefinition(
             PHASE,
             Resources.PHASE_PROPERTY_CAPTION,
@@ -257,12 +257,12 @@ namespace Cyvovo.Novapoint.Core.IO
 
             // The same SVG resource is drawn once as a 16 by 16 bitmap for the image argument and
             // is also passed unconverted as the next argument.
-            Image image = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("ModelingExtrude_svg", Cyvovo.Novapoint.Core.Configuration.ConfigurationResources.ModelingExtrude_svg,16,16);
+            Image image = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("ModelingExtrude_svg", Cyvovo.Novapoint.Core.ConfigurationResources.ModelingExtrude_svg,16,16);
             // Every property definition created above must appear in this array; a field left out
             // of it is never part of the task type. The version goes with the definition, so keep
             // it in step when keys or value types change in ways older saved tasks would not
             // match.
-            return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, image, Cyvovo.Novapoint.Core.Configuration.ConfigurationResources.ModelingExtrude_svg,
+            return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, image, Cyvovo.Novapoint.Core.ConfigurationResources.ModelingExtrude_svg,
                  new[]
                  {
                     m_SelectedCurveFeatureDefition,

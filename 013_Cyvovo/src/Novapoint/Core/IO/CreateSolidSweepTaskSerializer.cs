@@ -299,13 +299,13 @@ namespace Cyvovo.Novapoint.Core.IO
             // The same SVG resource is rendered to a 16x16 bitmap for the icon and is also passed
             // whole to the definition below.
             var icon = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("ModelingSweep_svg",
-                Configuration.Properties.Resources.ModelingSweep_svg, 16, 16);
+                ConfigurationResources.ModelingSweep_svg, 16, 16);
 
             // Only definitions listed in this array belong to the task type. A property created
             // above but left out of this list is not part of the definition.
             return new TaskTypeDefinition(TAG, NAME, DESCRIPTION,
                 icon,
-                Configuration.Properties.Resources.ModelingSweep_svg,
+                ConfigurationResources.ModelingSweep_svg,
                 new[]
                 {
                     m_SelectedCurveFeatureDefition,
@@ -361,7 +361,7 @@ namespace Cyvovo.Novapoint.Core.IO
             // The getter returns the full path of the stored attachment, not the string that was
             // assigned. The setter stores the file as a Geometry-type attachment.
             get { return GetFullPathOfAttachment(m_materialMappingFile); }
-            set { ApplyAttachment(value,m_materialMappingFile, TypeOfAttachment.Geometry); }
+            set { ApplyAttachment(value,m_materialMappingFile, TypeOfAttachment.Normal); }
         }
         public double WidthAlongRefFeatureDefinition
         {

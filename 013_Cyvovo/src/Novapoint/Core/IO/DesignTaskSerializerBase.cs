@@ -1,5 +1,4 @@
 using System;
-using Cyvovo.Novapoint.Core.TaskList;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

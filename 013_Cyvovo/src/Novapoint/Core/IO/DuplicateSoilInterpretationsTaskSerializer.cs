@@ -1,6 +1,5 @@
 using System;
 using Cyvovo.Novapoint.Core.QuadriModel;
-using Cyvovo.Novapoint.Core.Resources;
 using Cyvovo.Novapoint.Core.IO.Properties;
 
 namespace Cyvovo.Novapoint.Core.IO

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Novapoint.Core.ProjectStructure;
-using Novapoint.Core.Settings;
 using Cyvovo.Core.UnitTransformation;
 using Cyvovo.Novapoint.Core.IO.Properties;
 
@@ -119,7 +117,7 @@ namespace Cyvovo.Novapoint.Core.IO
                     }
                 }
                 // When nothing matches and value is null, null is passed as the attachment.
-                this.SetAttachmentProperty(ConversionFileToGetInputPropDef, conversionFileQuadriToGeoS, TypeOfAttachment.Internal);
+                this.SetAttachmentProperty(ConversionFileToGetInputPropDef, conversionFileQuadriToGeoS, TypeOfAttachment.ConversionFile);
             }
         }
         public void ApplyConversionFileToGetInput(string fullFileName)
@@ -160,7 +158,7 @@ namespace Cyvovo.Novapoint.Core.IO
                         }
                     }
                 }
-                this.SetAttachmentProperty(ConversionFileToMakeResultPropDef, conversionFileGeoSToQuadri, TypeOfAttachment.Internal);
+                this.SetAttachmentProperty(ConversionFileToMakeResultPropDef, conversionFileGeoSToQuadri, TypeOfAttachment.ConversionFile);
             }
         }
     }

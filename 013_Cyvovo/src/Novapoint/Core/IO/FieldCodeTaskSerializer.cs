@@ -1,7 +1,5 @@
 using Cyvovo.Novapoint.Core.IO.Properties;
 
-using Novapoint.Core.ProjectStructure;
-using Novapoint.Core.Repository.ProjectStructure;
 
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.UnitTransformation;

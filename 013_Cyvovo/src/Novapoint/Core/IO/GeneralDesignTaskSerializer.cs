@@ -2,7 +2,6 @@ using System;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.IO.Properties;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Core.IO.Input.TaskSerializers.Designs;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

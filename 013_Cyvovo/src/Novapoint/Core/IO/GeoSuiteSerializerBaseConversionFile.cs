@@ -1,4 +1,3 @@
-using Novapoint.Core.Repository.ProjectStructure;
 
 using Cyvovo.Core.UnitTransformation;
 

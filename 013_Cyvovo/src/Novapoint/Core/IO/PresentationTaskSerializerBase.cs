@@ -211,9 +211,9 @@ namespace Cyvovo.Novapoint.Core.IO
         /// These definitions are static and shared by every presentation serializer; the subclasses
         /// list the ones they use in their own definitions.
         /// </summary>
-        protected static TaskPropertyDefinition m_DrawingRuleTypePropDef = new TaskPropertyDefinition("Input.DrawingRuleType.GraphicalWindow", Properties.Resources.DrawingRuleType_PropertyCaption, Properties.Resources.DrawingRuleType_PropertyDescription, TaskPropertyType.ComboSelection);
+        protected static TaskPropertyDefinition m_DrawingRuleTypePropDef = new TaskPropertyDefinition("Input.DrawingRuleType.GraphicalWindow", Properties.Resources.DrawingRuleType_PropertyCaption, Properties.Resources.DrawingRuleType_PropertyDescription, TaskPropertyType.String);
         protected static TaskPropertyDefinition m_DrawingRulePathPropDef = new TaskPropertyDefinition("Input.DrawingRuleFile.GraphicalWindow", Properties.Resources.DrawingRuleFile_PropertyCaption, Properties.Resources.DrawingRuleFile_PropertyDescription, TaskPropertyType.String);
-        protected static TaskPropertyDefinition m_SourceSelectionPropDef = new TaskPropertyDefinition("SELECTION", Properties.Resources.Selection_PropertyCaption, Properties.Resources.Selection_PropertyDescription);
+        protected static TaskPropertyDefinition m_SourceSelectionPropDef = new TaskPropertyDefinition("SELECTION", Properties.Resources.Selection_PropertyCaption, Properties.Resources.Selection_PropertyDescription, TaskPropertyType.NormalInputQuery);
         protected static TaskPropertyDefinition m_SightXmlData = new TaskPropertyDefinition("Input.SightXmlData.GraphicalWindow", Properties.Resources.SightData_PropertyCaption, Properties.Resources.SightData_PropertyDescription, TaskPropertyType.String, false);
 
         protected static TaskPropertyDefinition m_DrawingRule = new TaskPropertyDefinition("DrawingRuleAtTask", Properties.Resources.DrawingRuleAtTask_PropertyCaption, Properties.Resources.DrawingRuleAtTask_PropertyDescription, TaskPropertyType.String, false);

@@ -2,15 +2,9 @@ using System.Drawing;
 using System.IO;
 
 using Cyvovo.Core;
-using Cyvovo.Novapoint.Core.Abstractions.IO;
-using QM = Novapoint.Core.QuadriModel;
+using QM = Cyvovo.Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
-using Cyvovo.Novapoint.Core.IO.DbMetaData;
-using Cyvovo.Novapoint.Core.Database;
-using Cyvovo.Novapoint.Core.Sections;
 using System;
-using Cyvovo.Core.ObjectModel;
-using Cyvovo.Core.Sections;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
@@ -194,10 +188,10 @@ namespace Cyvovo.Novapoint.Core.IO
                 tag: TAG,
                 name: Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadTaskSerializer_NAME,
                 description: Cyvovo.Novapoint.Core.IO.Properties.Resources.RoadTaskSerializer_DESCRIPTION,
-                standardIcon: roadTaskImage,
-                standardIconSvg: ConfigurationResources.NovapointRoad_svg,
+                icon: roadTaskImage,
+                svgIcon: ConfigurationResources.NovapointRoad_svg,
                 properties: propDefs,
-                tagVersion: new Version(2, 1)
+                version: new Version(2, 1)
                 );
         }
     }

@@ -1,12 +1,8 @@
 using System;
 using UnitTransformationWrapper = Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Core;
-using Cyvovo.Novapoint.Core.Abstractions.IO;
-using QM = Novapoint.Core.QuadriModel;
+using QM = Cyvovo.Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
-using Cyvovo.Novapoint.Core.IO.DbMetaData;
-using Cyvovo.Novapoint.Core.Database;
-using Cyvovo.Novapoint.Core.Sections;
 using System.Collections.ObjectModel;
 
 namespace Cyvovo.Novapoint.Core.IO

@@ -169,7 +169,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// definitions.
         /// </summary>
         protected readonly TaskPropertyDefinition m_BaselinePropDef = new TaskPropertyDefinition("Selected Baseline", Properties.Resources.Baseline_PropertyCaption,
-            Properties.Resources.Baseline_PropertyDescription);
+            Properties.Resources.Baseline_PropertyDescription, TaskPropertyType.NormalInputQuery);
 
         protected readonly TaskPropertyDefinition m_BaselineSketchedPropDef = new TaskPropertyDefinition("Sketched Baseline", Properties.Resources.SketchedBaseline_PropertyCaption,
             Properties.Resources.SketchedBaseline_PropertyDescription, TaskPropertyType.LineString2D);

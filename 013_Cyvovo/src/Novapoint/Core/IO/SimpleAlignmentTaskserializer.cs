@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Novapoint.Core.Resources;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core.IO.Properties;
 

@@ -2,15 +2,9 @@ using System.Drawing;
 using System.IO;
 
 using Cyvovo.Core;
-using Cyvovo.Novapoint.Core.Abstractions.IO;
-using QM = Novapoint.Core.QuadriModel;
+using QM = Cyvovo.Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
-using Cyvovo.Novapoint.Core.IO.DbMetaData;
-using Cyvovo.Novapoint.Core.Database;
-using Cyvovo.Novapoint.Core.Sections;
 using System;
-using Cyvovo.Core.ObjectModel;
-using Cyvovo.Core.Sections;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
@@ -214,8 +208,8 @@ namespace Cyvovo.Novapoint.Core.IO
                 tag: TAG,
                 name: Cyvovo.Novapoint.Core.IO.Properties.Resources.SlopeSurfaceTaskSerializer_NAME,
                 description: Cyvovo.Novapoint.Core.IO.Properties.Resources.SlopeSurfaceTaskSerializer_DESCRIPTION,
-                standardIcon: slopeSurfaceImage,
-                standardIconSvg: ConfigurationResources.NovapointSlopeSurface_svg,
+                icon: slopeSurfaceImage,
+                svgIcon: ConfigurationResources.NovapointSlopeSurface_svg,
                 properties: new TaskPropertyDefinition[]
                 {
                     m_ParameterPropertyDefinition,

@@ -1,4 +1,3 @@
-using Novapoint.Core.Resources;
 using Cyvovo.Novapoint.Core.IO.Properties;
 
 namespace Cyvovo.Novapoint.Core.IO

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Novapoint.Core.Resources;
 using Cyvovo.Novapoint.Core.IO.Properties;
 
 namespace Cyvovo.Novapoint.Core.IO

@@ -2,10 +2,7 @@ using System.Drawing;
 using Cyvovo.Core;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Novapoint.Core.Abstractions.IO;
-using Cyvovo.Novapoint.Core.EdmHelper;
-using Cyvovo.Novapoint.Core.Sections;
-using QM = Novapoint.Core.QuadriModel;
+using QM = Cyvovo.Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
@@ -196,8 +193,8 @@ namespace Cyvovo.Novapoint.Core.IO
                            tag: TAG,
                            name: Cyvovo.Novapoint.Core.IO.Properties.Resources.TerrainDefinitionTaskSerializer_NAME,
                            description: Cyvovo.Novapoint.Core.IO.Properties.Resources.TerrainDefinitionTaskSerializer_DESCRIPTION,
-                           standardIcon: terrainDefinitionTaskImage,
-                           standardIconSvg: ConfigurationResources.ModelingElevationFromSurface_svg,
+                           icon: terrainDefinitionTaskImage,
+                           svgIcon: ConfigurationResources.ModelingElevationFromSurface_svg,
                            properties: new TaskPropertyDefinition[]
                      {
                          m_RepriotizeFeatureListPropertyDefinition,
@@ -207,7 +204,7 @@ namespace Cyvovo.Novapoint.Core.IO
                          m_LowestSurfacePropertyDefinition,
                          m_BestQualityPropertyDefinition
                      },
-                     tagVersion: new System.Version(1, 1)
+                     version: new System.Version(1, 1)
                        );
         }
     }

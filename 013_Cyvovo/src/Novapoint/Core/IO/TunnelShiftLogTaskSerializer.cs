@@ -1,8 +1,5 @@
 using System.Collections.ObjectModel;
 using static Cyvovo.Novapoint.Core.IO.Properties.Resources;
-using Novapoint.Core.Resources;
-using Cyvovo.Core.DataModel;
-using Cyvovo.Core.DataModel.Utils;
 using Cyvovo.Core.UI.Utils;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 

@@ -1,10 +1,6 @@
 using System;
-using Cyvovo.Core.DataModel;
-using Cyvovo.Core.DataModel.Functional.BaseTypes;
-using Novapoint.Core.Resources;
 using static Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Novapoint.Core.IO.Utils;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO {

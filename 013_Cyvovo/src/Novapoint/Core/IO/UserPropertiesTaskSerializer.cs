@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Cyvovo.Core.IO.DataManipulationDescription;
-using Cyvovo.Core.IO.Tasks;
-using Cyvovo.Novapoint.Core.IO.Preview;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 using Cyvovo.Novapoint.Core.IO.Properties;
 

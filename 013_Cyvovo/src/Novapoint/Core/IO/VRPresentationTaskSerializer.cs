@@ -1,9 +1,7 @@
 using System;
 using System.Reflection;
 using Cyvovo.Core.Application;
-using Cyvovo.Novapoint.Core.IO.Preview;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Core.IO.DataManipulationDescription;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.QuadriModel;

@@ -1,10 +1,7 @@
 using System;
-using Cyvovo.Core.IO.DataManipulationDescription;
-using Cyvovo.Core.IO.Tasks;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using ConfigurationResources = Cyvovo.Core.Configuration.Properties.Resources;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

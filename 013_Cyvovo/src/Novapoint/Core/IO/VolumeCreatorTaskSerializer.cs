@@ -2,7 +2,6 @@ using log4net;
 using System;
 using System.IO;
 using Cyvovo.Core;
-using Cyvovo.Core.IO.Output.TaskSerializers.Designs;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;

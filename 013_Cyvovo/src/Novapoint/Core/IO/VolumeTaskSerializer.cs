@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Cyvovo.Core.DataModel;
-using Cyvovo.Core.DataModel.Utils;
-using Novapoint.Core.Resources;
 using static Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Novapoint.Core.IO.Utils;
 using Cyvovo.Novapoint.Core.QuadriModel;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 

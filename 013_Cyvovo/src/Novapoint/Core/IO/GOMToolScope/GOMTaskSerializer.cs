@@ -1,9 +1,5 @@
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.IO.DataManipulationDescription;
-using Cyvovo.Core.IO.TaskProperties;
-using Cyvovo.Core.IO.Tasks;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Core.IO.Preview;
 using Cyvovo.Novapoint.Core.IO.Properties;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
