@@ -3243,6 +3243,30 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The features of the model that are in the result of no task definition.
+        /// </summary>
+        public IEnumerable<QuadriFeatureItem> FindFeaturesWithoutTasks()
+        {
+            HashSet<int> featuresInTasks = new HashSet<int>();
+            TaskRoot.ForEachTaskDefinition(definition =>
+            {
+                if (definition.HasSpecificResult && null != definition.LastExecution.ResultQuery)
+                {
+                    featuresInTasks.UnionWith(Project.GetFeatures(definition.LastExecution.ResultQuery, true).GetFeaturesIdList());
+                }
+            });
+            List<QuadriFeatureItem> featuresWithoutTasks = new List<QuadriFeatureItem>();
+            foreach (QuadriFeatureItem feature in Project.GetCompleteFeatureSet())
+            {
+                if (!featuresInTasks.Contains(feature.FeatureId))
+                {
+                    featuresWithoutTasks.Add(feature);
+                }
+            }
+            return featuresWithoutTasks;
+        }
+
+        /// <summary>
         /// Gets a value indicating whether this instance has NVDB file.
         /// False if the model has benn disposed.
         /// </summary>
@@ -3342,6 +3366,18 @@ namespace Cyvovo.Novapoint.Core
         public class ModelDoubleParentException : Exception
         {
             private string m_ModelFileName;
+
+            /// <summary>
+            /// Made for a task type found under a second parent in the model's task index.
+            /// </summary>
+            /// <param name="modelFileName">The model (empty when the task type belongs to none)</param>
+            /// <param name="firstPath">Path of the task type already in the index</param>
+            /// <param name="secondPath">Path of the task type added with the same id or guid</param>
+            public ModelDoubleParentException(string modelFileName, string firstPath, string secondPath)
+                : base(string.Format("The task '{0}' of the model '{1}' has the same id as the task '{2}'", secondPath, modelFileName, firstPath))
+            {
+                m_ModelFileName = modelFileName;
+            }
 
             /// <summary>
             /// The file name
