@@ -115,6 +115,16 @@ namespace nvdb
             owner = document.DocumentElement.GetAttribute("owner");
         }
 
+        /// <summary>Makes a database file name another type registry id and producer.</summary>
+        public static void WriteTypeRegistryInfo(string fileName, int typeRegistryId, string producer)
+        {
+            XmlDocument document = new XmlDocument();
+            document.Load(fileName);
+            document.DocumentElement.SetAttribute("typeRegistryId", Str(typeRegistryId));
+            document.DocumentElement.SetAttribute("producer", producer ?? string.Empty);
+            document.Save(fileName);
+        }
+
         /// <summary>Reads a database file, its types taken from <paramref name="typeRegistry"/>.</summary>
         public static ProjectData Load(string fileName, TypeRegistryData typeRegistry)
         {

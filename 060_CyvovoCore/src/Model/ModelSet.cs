@@ -58,6 +58,13 @@ namespace Cyvovo.Core.Model
             return Models.Where(model => modelType.IsInstanceOfType(model)).ToList();
         }
 
+        /// <summary>Finds the model with an id; null when the set holds none.</summary>
+        /// <param name="id">The model id.</param>
+        public IModel FindModel(Guid id)
+        {
+            return Models.FirstOrDefault(model => model.ModelId == id);
+        }
+
         /// <summary>Takes a model out of the set and disposes it.</summary>
         /// <param name="model">The model.</param>
         public void Destroy(IModel model)
@@ -67,6 +74,15 @@ namespace Cyvovo.Core.Model
 
             Models.Remove(model);
             model.Dispose();
+        }
+
+        /// <summary>Takes every model out of the set and disposes it.</summary>
+        public void Dispose()
+        {
+            List<IModel> models = Models.ToList();
+            Models.Clear();
+            foreach (IModel model in models)
+                model.Dispose();
         }
 
         private void Models_Changing(object sender, ObservableCollectionEventArgs<IModel> e)

@@ -1,3 +1,5 @@
+using Cyvovo.Novapoint.Core;
+
 namespace Cyvovo.Beldalio.Core
 {
     /// <summary>

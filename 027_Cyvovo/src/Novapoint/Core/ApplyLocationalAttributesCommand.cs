@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using nvdb;
 using Cyvovo.Core.Interaction;
+using ValueType = System.ValueType;
 
 namespace Cyvovo.Novapoint.Core
 {

@@ -1,6 +1,5 @@
 using System;
 using Cyvovo.Core;
-using Cyvovo.Core.EventHandling;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;

@@ -8,6 +8,7 @@ using System.Xml;
 using Cyvovo.Core.Collections;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.Progress.Obsolete;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -686,7 +687,7 @@ namespace Cyvovo.Novapoint.Core
                             {
                                 //Rolling the file back if and only if the model has write access. Rolling back 
                                 //a model that does not have write access WILL result in unexpected behavior!
-                                if (quadriModel.IsBackupInSync() == true && quadriModel.FileAccess.HasFlag(FileAccess.Write))
+                                if (quadriModel.IsBackupInSync() == 1 && quadriModel.FileAccess.HasFlag(FileAccess.Write))
                                 {
                                     modelFilenames.Add(quadriModel.FileName);
                                 }

@@ -8,6 +8,7 @@ using System.Xml;
 using Cyvovo.Core.Collections;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.Progress.Obsolete;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {

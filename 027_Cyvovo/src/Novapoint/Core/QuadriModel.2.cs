@@ -359,6 +359,45 @@ namespace Cyvovo.Novapoint.Core
             return QueryProjectForObjects(m_QuadriProject, query, fromMemory);
         }
 
+        /// <summary>
+        /// The selection property named <paramref name="name"/> of the model's task tree (null for the whole model),
+        /// made in <paramref name="objectPool"/>.
+        /// </summary>
+        private unsafe nvdb.SelectionProperty* GetSelectionPropertyFromTaskManager(string name, nvdb.ObjectPool* objectPool)
+        {
+            EnsureNotDisposed();
+            return nvdb.ObjectPool.Allocate<nvdb.SelectionProperty>(objectPool, name ?? string.Empty);
+        }
+
+        /// <summary>
+        /// Copies the task types of <paramref name="source"/> (searched through its folders) whose ids the copy
+        /// arguments name into <paramref name="destination"/>, each with all below it; then the executions of the
+        /// tree below <paramref name="root"/> read their results with the new feature and net element ids.
+        /// </summary>
+        private void CopySelectedTasks(ITaskFolder source, ITaskFolder root, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
+        {
+            CopySelectedTasks(source, destination, quadriFeatureIdList, copyArgs);
+            root.UpdateQueries(netElementIdList, quadriFeatureIdList);
+        }
+
+        private static void CopySelectedTasks(ITaskFolder source, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriModelCopyArgs copyArgs)
+        {
+            foreach (ITaskType taskType in new List<ITaskType>(source.SubTaskTypes))
+            {
+                QuadriTaskType selected = taskType as QuadriTaskType;
+                if (null != selected && copyArgs.SelectedTaskIds.Contains(selected.TaskTypeID))
+                {
+                    destination.CopySelectedTask(source, selected, quadriFeatureIdList, copyArgs);
+                    continue;
+                }
+                ITaskFolder folder = taskType as ITaskFolder;
+                if (null != folder)
+                {
+                    CopySelectedTasks(folder, destination, quadriFeatureIdList, copyArgs);
+                }
+            }
+        }
+
         #endregion
 
         /// <summary>

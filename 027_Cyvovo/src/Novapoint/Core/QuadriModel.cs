@@ -5,6 +5,7 @@ using System.Threading;
 using Ionic.Zip;
 using log4net;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Log;
 
 namespace Cyvovo.Novapoint.Core
@@ -761,7 +762,7 @@ namespace Cyvovo.Novapoint.Core
         /// Create a selection which covers all features of this <see cref="QuadriModel"/>, and all locations of the features.
         /// </summary>
         /// <returns></returns>
-        public QuadriSelection CreateSelection()
+        public unsafe QuadriSelection CreateSelection()
         {
             Guid modelId = ModelId;
             return new QuadriSelection(GetSelectionPropertyFromTaskManager, (string)null, modelId);
@@ -789,7 +790,7 @@ namespace Cyvovo.Novapoint.Core
         /// <param name="quadriFeatureIdList">Two way mapping of feature ids</param>
         /// <param name="netElementIdList">Two way mapping of network element ids</param>
         /// <param name="copyArgs">Additional configuration of the copy project, features and signs</param>
-        public void CopyTaskModel(ITaskFolder sourceRoot, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
+        public unsafe void CopyTaskModel(ITaskFolder sourceRoot, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
         {
             if (null == sourceRoot)
             {

@@ -136,6 +136,53 @@ namespace Cyvovo.Novapoint.Core
             nvdb.ProjectData.ReadTypeRegistryInfo(projectName + QuadriModel.GddFileExtension, out typeRegistryId, out producer, out owner);
         }
 
+        /// <summary>
+        /// The feature catalogue the database of <paramref name="projectName"/> was made with; null when it names
+        /// none or (unless <paramref name="throwIfNotInstalled"/>) one that is not installed.
+        /// </summary>
+        public static FeatureCatalogueInfo GetFeatureCatalogue(string projectName, bool throwIfNotInstalled)
+        {
+            int typeRegistryId = 0;
+            string producer = null, owner = null;
+            GetTypeRegistryInfo(projectName, ref typeRegistryId, ref producer, ref owner);
+            nvdb.TypeRegistryData registry = 0 == typeRegistryId ? null : nvdb.TypeRegistry.Find(typeRegistryId, producer, owner);
+            if (null == registry)
+            {
+                if (throwIfNotInstalled)
+                {
+                    throw new QuadriModelException((uint)ErrorCode.UpgradeMissingTypeRegistry, string.Format(ErrorMessages.ERROR_TYPEREGISTRY_NOT_FOUND_ID, typeRegistryId));
+                }
+                return null;
+            }
+            FeatureCatalogueInfo info = new FeatureCatalogueInfo(registry.Id, registry.Name, registry.Standard, registry.Version, registry.Date, registry.Owner, registry.Producer);
+            info.FileName = registry.FileName;
+            return info;
+        }
+
+        /// <summary>
+        /// Writes the database of <paramref name="projectName"/> again in the engine's current form, with the type
+        /// registry it was made with (asked for through <paramref name="provideTypeRegistryCallback"/> when it is
+        /// not installed).
+        /// </summary>
+        public static void UpgradeDb(string projectName, TypeRegistryNeededDelegate provideTypeRegistryCallback)
+        {
+            EnsureTypeRegistry(projectName, provideTypeRegistryCallback);
+            int typeRegistryId = 0;
+            string producer = null, owner = null;
+            GetTypeRegistryInfo(projectName, ref typeRegistryId, ref producer, ref owner);
+            string gddFileName = projectName + QuadriModel.GddFileExtension;
+            nvdb.ProjectData.Load(gddFileName, nvdb.TypeRegistry.Find(typeRegistryId, producer, owner)).Save(gddFileName);
+        }
+
+        /// <summary>
+        /// Makes the database of <paramref name="projectName"/> name the type registry <paramref name="typeRegistryId"/>
+        /// of <paramref name="producer"/>.
+        /// </summary>
+        public static void PatchTypeRegistryId(string projectName, int typeRegistryId, string producer)
+        {
+            nvdb.ProjectData.WriteTypeRegistryInfo(projectName + QuadriModel.GddFileExtension, typeRegistryId, producer);
+        }
+
         private static nvdb.ProjectData CreateProjectData(string projectName, QuadriProjectCreateArgs projectArgs, TypeRegistryNeededDelegate provideTypeRegistryCallback)
         {
             if (null == projectArgs)

@@ -21,5 +21,14 @@ namespace Cyvovo.Novapoint.Core
             if (null == xml)
                 throw new ArgumentNullException("xml");
         }
+
+        /// <summary>
+        /// The selection property the xml describes, made in <paramref name="objectPool"/>; the name is the one the
+        /// xml gives.
+        /// </summary>
+        public unsafe nvdb.SelectionProperty* ProvideSelectionProperty(string name, nvdb.ObjectPool* objectPool)
+        {
+            return nvdb.ObjectPool.Allocate<nvdb.SelectionProperty>(objectPool, m_xml);
+        }
     }
 }

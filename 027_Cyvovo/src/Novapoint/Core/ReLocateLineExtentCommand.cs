@@ -1,5 +1,4 @@
 using System;
-using Cyvovo.Core.EventHandling;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;

@@ -99,6 +99,33 @@ namespace Cyvovo.Novapoint.Core
             return File.Exists(fallback) ? fallback : current;
         }
 
+        /// <summary>
+        /// The script that upgrades a model of <paramref name="modelVersion"/> made with the feature catalogue
+        /// <paramref name="featureCatalogue"/> accepts: the first one of the Upgrade folder of the current
+        /// configuration, then of the default one; null when there is none.
+        /// </summary>
+        public static UpgradeScript GetUpgradeScript(Version modelVersion, Cyvovo.Core.Model.ModelInfo featureCatalogue)
+        {
+            foreach (var folder in new[] { CurrentConfigFolder, DefaultConfigFolder }.Distinct().Select(f => Path.Combine(f, "Upgrade")))
+            {
+                if (!Directory.Exists(folder))
+                {
+                    continue;
+                }
+
+                foreach (var file in Directory.GetFiles(folder, "*.xml").OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
+                {
+                    var script = UpgradeScript.Load(file);
+                    if (script.IsFor(modelVersion, featureCatalogue))
+                    {
+                        return script;
+                    }
+                }
+            }
+
+            return null;
+        }
+
         /// <summary>The program that chooses language and configuration, installed beside the program.</summary>
         public static string ConfigSwitcherExe => Path.Combine(EnvironmentBase.AppPath, "ConfigSwitcher.exe");
 
