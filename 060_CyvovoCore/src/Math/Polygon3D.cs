@@ -17,6 +17,12 @@ namespace Cyvovo.Core.Math
         /// <summary>The rings of the holes, in the order they were appended.</summary>
         private readonly List<LineString3D> m_holeBoundaries = new List<LineString3D>();
 
+        /// <summary>Gets the rings of the holes.</summary>
+        public IList<LineString3D> HoleBoundaries
+        {
+            get { return m_holeBoundaries; }
+        }
+
         /// <summary>Adds the ring of a hole.</summary>
         public void AppendHoleBoundary(LineString3D hole)
         {

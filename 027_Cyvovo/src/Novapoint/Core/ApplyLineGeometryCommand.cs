@@ -40,6 +40,11 @@ namespace Cyvovo.Novapoint.Core
             ValidateSpatialAttributeType(spatialAttributeType.SpatialType);
         }
 
+        protected override double[][][] NewGeometry()
+        {
+            return new[] { ToPart(m_NewLineValue) };
+        }
+
         protected override void UndoSpatial(QuadriFeatureItem featureItem)
         {
 

@@ -34,6 +34,12 @@ namespace Cyvovo.Novapoint.Core
 		}
 
 
+		protected override double[][][] NewGeometry ()
+		{
+			return new[] { new[] { new[] { m_NewPointValue.X, m_NewPointValue.Y, m_NewPointValue.Z } } };
+		}
+
+
 		protected override void UndoSpatial ( QuadriFeatureItem featureItem )
 		{
 		}

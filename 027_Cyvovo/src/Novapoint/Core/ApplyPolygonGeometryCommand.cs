@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Cyvovo.Core;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Interaction;
@@ -36,6 +37,13 @@ namespace Cyvovo.Novapoint.Core
 			if ( null == newPolygonValue )
 				throw new ArgumentNullException ( "newPolygonValue" );
 			ValidateSpatialAttributeType ( spatialAttributeType.SpatialType );
+		}
+
+
+		/// <summary>The outer ring, then the ring of each hole.</summary>
+		protected override double[][][] NewGeometry ()
+		{
+			return new[] { ToPart ( m_NewPolygonValue ) }.Concat ( m_NewPolygonValue.HoleBoundaries.Select ( ToPart ) ).ToArray ();
 		}
 
 

@@ -83,7 +83,7 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>
         /// The geometry as the engine keeps it: the points (x, y, z) of each part. Setting it marks the feature changed.
         /// </summary>
-        protected double[][][] NativeGeometry
+        protected internal double[][][] NativeGeometry
         {
             get
             {
