@@ -6,7 +6,8 @@ namespace nvdb
     /// An attribute type: its id, its name, the type of its value and, for a spatial attribute, its spatial type
     /// (a bit position, -1 for a plain attribute); a struct attribute has sub-attribute types, a list attribute
     /// the one type of its elements, an enum attribute
-    /// its legal values (id and text). Decimals, unit, format and largest value say how a value is shown.
+    /// its legal values (id and text), an association attribute the feature type it points at. Decimals, unit, format
+    /// and largest value say how a value is shown.
     /// </summary>
     public sealed class AttributeTypeData
     {
@@ -21,6 +22,7 @@ namespace nvdb
         public string Unit = string.Empty;
         public string Format = string.Empty;
         public int? MaxValue;
+        public int AssociatedFeatureTypeId;
 
         /// <summary>True for an attribute that holds geometry.</summary>
         public bool IsSpatial

@@ -3,7 +3,7 @@
 namespace nvdb
 {
     /// <summary>
-    /// The native CompositeComparisonBase: the base of a comparison of a composite attribute. Our wrappers hold it by pointer; it is a handle into the engine's in-memory store.
+    /// The native CompositeComparisonBase: the base of a comparison of a composite attribute. Our wrappers hold it by pointer; it is a handle into the engine's in-memory store, which keeps its <see cref="CompositeComparisonData"/>.
     /// </summary>
     public struct CompositeComparisonBase
     {

@@ -55,6 +55,20 @@ namespace nvdb
             }
         }
 
+        /// <summary>
+        /// Keeps <paramref name="value"/> for a native object the caller owns (e.g. a struct on its stack): under its
+        /// handle, which is made first when it has none.
+        /// </summary>
+        public static void Keep(ref int handle, object value)
+        {
+            lock (s_Lock)
+            {
+                if (0 == handle)
+                    handle = ++s_LastHandle;
+                s_Values[handle] = value;
+            }
+        }
+
         /// <summary>Frees the native object at <paramref name="native"/>.</summary>
         public static void Free(void* native)
         {

@@ -87,6 +87,8 @@ namespace nvdb
                 attributeType.IsList = attributeTypeElement.GetAttribute("list") == "true";
                 attributeType.Unit = attributeTypeElement.GetAttribute("unit");
                 attributeType.Format = attributeTypeElement.GetAttribute("format");
+                if (attributeTypeElement.HasAttribute("associatedFeatureType"))
+                    attributeType.AssociatedFeatureTypeId = int.Parse(attributeTypeElement.GetAttribute("associatedFeatureType"), CultureInfo.InvariantCulture);
                 if (attributeTypeElement.HasAttribute("maxValue"))
                     attributeType.MaxValue = int.Parse(attributeTypeElement.GetAttribute("maxValue"), CultureInfo.InvariantCulture);
                 foreach (XmlElement legalValueElement in attributeTypeElement.SelectNodes("LegalValue"))

@@ -25,6 +25,14 @@ namespace Cyvovo.Beldalio.Core
 
         }
 
+        /// <summary>
+        /// True for a feature whose generic (SOSI) name and value list holds the name and value of the condition.
+        /// </summary>
+        public override bool Match(object item)
+        {
+            return QuadriNamedValueCondition.HasNamedValue(item as QuadriFeatureItem, 1000447, 1000451, 1000450, m_AttributeName, m_AttributeValue);
+        }
+
         public string AttributeName
         {
             get { return m_AttributeName;}

@@ -17,6 +17,18 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The feature type an association attribute of this type points at; null for other attribute types.
+        /// </summary>
+        public QuadriFeatureTypeItem AssociatedFeatureType
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return 0 == m_AttributeType.AssociatedFeatureTypeId ? null : Project.GetCompleteFeatureTypeSet().GetItemFromID(m_AttributeType.AssociatedFeatureTypeId);
+            }
+        }
+
+        /// <summary>
         /// Name of the attribute type.
         /// </summary>
         public string Name

@@ -40,7 +40,7 @@ namespace Cyvovo.Novapoint.Core
                 {
                     if (position++ == index)
                     {
-                        return GetItemFromID(id);
+                        return Find(id);
                     }
                 }
                 throw new ArgumentOutOfRangeException("index");
@@ -50,7 +50,7 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>
         /// The attribute type <paramref name="attributeTypeId"/>, or null when the set has none.
         /// </summary>
-        public QuadriAttributeType GetItemFromID(Int32 attributeTypeId)
+        public QuadriAttributeType Find(Int32 attributeTypeId)
         {
             EnsureNotDisposed();
             QuadriAttributeType attributeType;

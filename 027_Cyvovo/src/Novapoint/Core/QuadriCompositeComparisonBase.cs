@@ -1,5 +1,4 @@
 using nvdb;
-using QuadriBIMClientAPIModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

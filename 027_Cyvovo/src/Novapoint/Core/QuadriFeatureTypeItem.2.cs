@@ -57,6 +57,30 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The spatial attribute types of the feature type, in id order.
+        /// </summary>
+        public QuadriSpatialAttributeTypeSet SpatialAttributeTypes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_QuadriSpatialAttributeTypeSet)
+                {
+                    System.Collections.Generic.List<nvdb.AttributeTypeData> types = new System.Collections.Generic.List<nvdb.AttributeTypeData>();
+                    foreach (nvdb.AttributeTypeData attributeType in NativeType.AttributeTypes.Values)
+                    {
+                        if (attributeType.IsSpatial)
+                        {
+                            types.Add(attributeType);
+                        }
+                    }
+                    m_QuadriSpatialAttributeTypeSet = QuadriSpatialAttributeTypeSet.Create(Model, Project, types);
+                }
+                return m_QuadriSpatialAttributeTypeSet;
+            }
+        }
+
+        /// <summary>
         /// Number of features of this type in the project (with <paramref name="insideOnly"/>, of those that lie
         /// inside the model's area of interest; the engine keeps no area, so all of them).
         /// </summary>
@@ -89,6 +113,11 @@ namespace Cyvovo.Novapoint.Core
             {
                 m_QuadriAttributeTypeSet.Dispose();
                 m_QuadriAttributeTypeSet = null;
+            }
+            if (disposing && null != m_QuadriSpatialAttributeTypeSet)
+            {
+                m_QuadriSpatialAttributeTypeSet.Dispose();
+                m_QuadriSpatialAttributeTypeSet = null;
             }
             base.Dispose(disposing);
         }

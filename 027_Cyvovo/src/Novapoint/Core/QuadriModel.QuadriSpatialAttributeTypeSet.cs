@@ -23,6 +23,36 @@ namespace Cyvovo.Novapoint.Core
         {
         }
 
+        /// <summary>
+        /// A set of the spatial attribute types <paramref name="attributeTypes"/>, with a pool of its own.
+        /// </summary>
+        internal static unsafe QuadriSpatialAttributeTypeSet Create(QuadriModel quadriModel, QuadriProjectBase project, System.Collections.Generic.List<nvdb.AttributeTypeData> attributeTypes)
+        {
+            nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+            return new QuadriSpatialAttributeTypeSet(quadriModel, project, objectPool, nvdb.ObjectPool.Allocate<nvdb.SpatialAttributeTypeSet>(objectPool, attributeTypes));
+        }
+
+        /// <summary>
+        /// The spatial attribute type at <paramref name="index"/>.
+        /// </summary>
+        public unsafe QuadriSpatialAttributeType this[Int32 index]
+        {
+            get
+            {
+                EnsureNotDisposed();
+                nvdb.AttributeTypeData data = nvdb.NativeStore.Get<System.Collections.Generic.List<nvdb.AttributeTypeData>>(NativeSet)[index];
+                QuadriSpatialAttributeType attributeType;
+                if (!m_AttributeTypes.TryGetValue(data.Id, out attributeType))
+                {
+                    attributeType = new QuadriSpatialAttributeType(Model, Project, data);
+                    m_AttributeTypes.Add(data.Id, attributeType);
+                }
+                return attributeType;
+            }
+        }
+
+        private readonly System.Collections.Generic.Dictionary<Int32, QuadriSpatialAttributeType> m_AttributeTypes = new System.Collections.Generic.Dictionary<Int32, QuadriSpatialAttributeType>();
+
         ///<summary>
         /// Returns a pointer to the native spatial attribute type set.
         /// For internal use only.

@@ -52,6 +52,47 @@ namespace Cyvovo.Novapoint.Core
         }
 
         #region Public Methods
+        /// <summary>
+        /// True for a feature whose list attribute holds an element with the name and value of the condition.
+        /// </summary>
+        public override bool Match(object item)
+        {
+            return HasNamedValue(item as QuadriFeatureItem, m_ListAttributeId, m_NameAttributeId, m_ValueAttributeId, m_AttributeName, m_AttributeValue);
+        }
+
+        /// <summary>
+        /// True when <paramref name="feature"/> has the list attribute <paramref name="listAttributeId"/> with an element
+        /// whose sub-attribute <paramref name="nameAttributeId"/> reads <paramref name="name"/> and whose
+        /// sub-attribute <paramref name="valueAttributeId"/> reads <paramref name="value"/>.
+        /// </summary>
+        internal static bool HasNamedValue(QuadriFeatureItem feature, Int32 listAttributeId, Int32 nameAttributeId, Int32 valueAttributeId, string name, string value)
+        {
+            QuadriBaseAttribute attribute;
+            if (null == feature || !feature.Attributes.TryGetAttribute(listAttributeId, out attribute))
+                return false;
+            QuadriListAttribute list = attribute as QuadriListAttribute;
+            if (null == list)
+                return false;
+            for (int i = 0; i < list.List.Count; i++)
+            {
+                QuadriStructAttribute element = list.List.GetAttributeAt(i) as QuadriStructAttribute;
+                if (null != element
+                    && string.Equals(name, ValueText(element.SubAttributes, nameAttributeId))
+                    && string.Equals(value, ValueText(element.SubAttributes, valueAttributeId)))
+                    return true;
+            }
+            return false;
+        }
+
+        private static string ValueText(QuadriAttributeSet attributes, Int32 attributeTypeId)
+        {
+            QuadriBaseAttribute attribute;
+            if (!attributes.TryGetAttribute(attributeTypeId, out attribute))
+                return null;
+            object value = attribute.GetValue();
+            return null == value ? null : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         public string AttributeName
         {
             get { return m_AttributeName; }

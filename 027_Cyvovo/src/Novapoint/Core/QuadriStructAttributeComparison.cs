@@ -1,5 +1,4 @@
 using nvdb;
-using QuadriBIMClientAPIModel;
 using System.Collections.Generic;
 
 namespace Cyvovo.Novapoint.Core

@@ -155,6 +155,11 @@ namespace Cyvovo.Novapoint.Core
 			}
 		}
 
+		/// <summary>
+		/// The marker the result is shown with in the model (none unless set).
+		/// </summary>
+		public virtual MarkerType MarkerType { get; set; }
+
 		public virtual Point3D? Point { get => m_point; }
 
 		public virtual List<object> Labels
