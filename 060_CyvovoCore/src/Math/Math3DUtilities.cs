@@ -16,5 +16,14 @@ namespace Cyvovo.Core.Math
         {
             return System.Math.Abs(a - b) < Epsilon;
         }
+
+        /// <summary>
+        /// True when <paramref name="a"/> and <paramref name="b"/> are less than
+        /// <paramref name="tolerance"/> apart.
+        /// </summary>
+        public static bool AreEqual(double a, double b, double tolerance)
+        {
+            return System.Math.Abs(a - b) < tolerance;
+        }
     }
 }

@@ -4,6 +4,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using System.Xml;
 using Cyvovo.Novapoint.Core;
+using Geometry = Cyvovo.Core.Math.Math3DUtilities;
 
 namespace Cyvovo.Novapoint.Core
 { 

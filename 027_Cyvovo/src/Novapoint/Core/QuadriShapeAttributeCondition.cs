@@ -122,6 +122,56 @@ namespace Cyvovo.Novapoint.Core
         #endregion PROPERTIES
 
         #region PUBLIC METHODS
+
+        /// <summary>
+        /// True for a feature whose shape attribute of the condition's kind compares with the value as the
+        /// operator says. A feature without that shape attribute does not match.
+        /// </summary>
+        public override bool Match(object item)
+        {
+            QuadriFeatureItem feature = item as QuadriFeatureItem;
+            if (null == feature)
+            {
+                return false;
+            }
+            QuadriAttributeType type = feature.Project.GetShapeAttributeTypes().Find(m_shapeAttributeType);
+            QuadriBaseAttribute attribute;
+            if (null == type || !feature.Attributes.TryGetAttribute(type.Id, out attribute))
+            {
+                return false;
+            }
+            object itemValue = attribute.GetValue();
+            if (null == itemValue)
+            {
+                return false;
+            }
+            switch (m_shapeAttributeValueType)
+            {
+                case QuadriAttributeValueType.vFloat:
+                case QuadriAttributeValueType.DOUBLE:
+                case QuadriAttributeValueType.DOUBLE_T:
+                case QuadriAttributeValueType.FLOAT_T:
+                    return CompareDouble(Convert.ToDouble(itemValue));
+                case QuadriAttributeValueType.vBool:
+                case QuadriAttributeValueType.BOOLEAN:
+                case QuadriAttributeValueType.BOOLEAN_T:
+                    return CompareBoolean(Convert.ToBoolean(itemValue));
+                case QuadriAttributeValueType.vChar:
+                case QuadriAttributeValueType.CHAR:
+                case QuadriAttributeValueType.CHAR_T:
+                    return CompareChar(Convert.ToSByte(itemValue));
+                case QuadriAttributeValueType.INT16_T:
+                    return CompareInt16(Convert.ToInt16(itemValue));
+                case QuadriAttributeValueType.vString:
+                case QuadriAttributeValueType.vWString:
+                case QuadriAttributeValueType.STRING:
+                case QuadriAttributeValueType.WIDE_STRING:
+                case QuadriAttributeValueType.STRING_T:
+                    return CompareString(Convert.ToString(itemValue));
+                default:
+                    return CompareInt(Convert.ToInt32(itemValue));
+            }
+        }
         public override void WriteToXML(System.Xml.XmlWriter xmlWriter)
         {
             xmlWriter.WriteStartElement("ShapeAttributeType");

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Resources;
-using QuadriBIM.ClientAPI.Model;
 
 namespace Cyvovo.Novapoint.Core
 {

@@ -29,6 +29,11 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The key and value pairs the outline is tagged with (what it stands for), as boundary conditions test them.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, string> KeyValueProperties { get; } = new System.Collections.Generic.Dictionary<string, string>();
+
+        /// <summary>
         /// The outline.
         /// </summary>
         public Polygon2D Boundary
