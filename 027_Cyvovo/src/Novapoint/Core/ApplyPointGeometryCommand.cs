@@ -1,6 +1,5 @@
 using System;
 using Cyvovo.Core;
-using Cyvovo.Core.EventHandling;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;
@@ -32,6 +31,12 @@ namespace Cyvovo.Novapoint.Core
 			m_NewPointValue = newPointValue;
 
 			ValidateSpatialAttributeType ( spatialAttributeType.SpatialType );
+		}
+
+
+		protected override double[][][] NewGeometry ()
+		{
+			return new[] { new[] { new[] { m_NewPointValue.X, m_NewPointValue.Y, m_NewPointValue.Z } } };
 		}
 
 
