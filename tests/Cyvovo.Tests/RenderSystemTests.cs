@@ -387,5 +387,48 @@ namespace Cyvovo.Tests
             Assert.Equal(30, read.PatternStyle.Lines.Single().Angle);
             Assert.Null(Cyvovo.Novapoint.Core.UI.CadStyles.ManagedACADStyleLoader.LoadPatternStyle("45, 0,0"));
         }
+
+        /// <summary>The end of a filter chain that keeps the primitives handed to it.</summary>
+        private sealed class PrimitiveRecorder : Cyvovo.Novapoint.Core.UI.RenderFilter
+        {
+            public readonly List<string> Drawn = new List<string>();
+
+            public override void Process(IObjectItem objectItem, RenderArgs args) { }
+            public override void beginDrawPrimitive(DrawPrimitiveType primitiveType) { Drawn.Add(primitiveType.ToString()); }
+            public override void vertex2D(double x, double y) { Drawn.Add(x + " " + y); }
+            public override void vertex3D(double x, double y, double z) { Drawn.Add(x + " " + y + " " + z); }
+            public override void endDrawPrimitive() { Drawn.Add("end"); }
+        }
+
+        private sealed class PolygonVisitor : Cyvovo.Novapoint.Core.UI.QuadriDrawPolygonNVDBVisitor
+        {
+            public void Draw(Cyvovo.Novapoint.Core.QuadriSpatialType spatialType, double[][][] parts, Cyvovo.Novapoint.Core.UI.RenderFilter target)
+            {
+                DrawGeometry(spatialType, parts, target);
+            }
+        }
+
+        [Fact]
+        public void AnAreaIsDrawnAsItsOutlineAndHolesWhileOtherGeometryIsLeftToOtherVisitors()
+        {
+            var recorder = new PrimitiveRecorder();
+            double[][][] area =
+            {
+                new[] { new[] { 0.0, 0.0, 5.0 }, new[] { 4.0, 0.0, 5.0 }, new[] { 0.0, 4.0, 5.0 } },
+                new[] { new[] { 1.0, 1.0, 5.0 }, new[] { 2.0, 1.0, 5.0 }, new[] { 1.0, 2.0, 5.0 } }
+            };
+            using (var visitor = new PolygonVisitor())
+            {
+                visitor.Draw(Cyvovo.Novapoint.Core.QuadriSpatialType.SURFACE3D_T, area, recorder);
+                visitor.Draw(Cyvovo.Novapoint.Core.QuadriSpatialType.CURVE3D_T, area, recorder);
+                visitor.Draw(Cyvovo.Novapoint.Core.QuadriSpatialType.MULTISURFACE_2D, area, recorder);
+            }
+
+            Assert.Equal(new[]
+            {
+                "POLYGON", "0 0 5", "4 0 5", "0 4 5", "end", "POLYGON_HOLE", "1 1 5", "2 1 5", "1 2 5", "end",
+                "POLYGON", "0 0", "4 0", "0 4", "end", "POLYGON", "1 1", "2 1", "1 2", "end"
+            }, recorder.Drawn);
+        }
     }
 }

@@ -15,8 +15,6 @@ using CoordinateOperationsManager = Cyvovo.Core.CoordinateOperations.CoordinateO
 
 namespace Cyvovo.Novapoint.Tools
 {
-    using Novapoint = Cyvovo.Novapoint;
-
     public class CrsImportSetting
     {
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -91,7 +89,7 @@ namespace Cyvovo.Novapoint.Tools
                     }
                     catch (Novapoint.Core.QuadriModelException qme)
                     {
-                        QuadriModelExceptionHandler.HandleQuadriModelException(qme);
+                        ExceptionHandler.QuadriModelExceptionHandler.HandleQuadriModelException(qme);
                     }
                 }
             }

@@ -1,6 +1,4 @@
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Novapoint.Core.QuadriModel;
-using Cyvovo.Core.UI.CadStyles;
 using System.Drawing;
 using Cyvovo.Core.Math;
 

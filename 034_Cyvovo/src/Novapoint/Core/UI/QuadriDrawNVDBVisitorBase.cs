@@ -5,6 +5,7 @@ using System.Runtime.ExceptionServices;
 
 using Cyvovo.Core;
 using Cyvovo.Core.ClrUtilities;
+using Cyvovo.Core.UI.ObjectRenderSystem;
 
 namespace Cyvovo.Novapoint.Core.UI
 {
@@ -29,6 +30,32 @@ namespace Cyvovo.Novapoint.Core.UI
         #region Methods
 
         /// <summary>
+        /// Draws one geometry of the visited feature through <paramref name="target"/>, when it is of a
+        /// spatial type this visitor draws.
+        /// </summary>
+        /// <param name="spatialType">The spatial type of the geometry.</param>
+        /// <param name="parts">The points (x, y, z) of each part of the geometry.</param>
+        /// <param name="target">The filter that hands the primitives on.</param>
+        protected internal abstract void DrawGeometry(QuadriSpatialType spatialType, double[][][] parts, RenderFilter target);
+
+        /// <summary>
+        /// Hands one part to <paramref name="target"/> as a primitive of the given type, its points with their
+        /// heights or, for a 2D geometry, without.
+        /// </summary>
+        protected static void DrawPart(RenderFilter target, DrawPrimitiveType primitiveType, double[][] part, bool threeD)
+        {
+            target.beginDrawPrimitive(primitiveType);
+            foreach (double[] point in part)
+            {
+                if (threeD && point.Length > 2)
+                    target.vertex3D(point[0], point[1], point[2]);
+                else
+                    target.vertex2D(point[0], point[1]);
+            }
+            target.endDrawPrimitive();
+        }
+
+        /// <summary>
         /// Gets the native pointer to the visitor
         /// </summary>
         public unsafe nvdb.util.DrawNVDBVisitorBase* GetNativeDrawNVDBVisitor()
@@ -39,6 +66,11 @@ namespace Cyvovo.Novapoint.Core.UI
 	    }
         #endregion
         #region Constructors \& destructors
+        protected unsafe QuadriDrawNVDBVisitorBase()
+        {
+            m_NativeVisitor = new gu(nvdb.util.DrawNVDBVisitorBase.Create());
+        }
+
         [HandleProcessCorruptedStateExceptions]
         protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {

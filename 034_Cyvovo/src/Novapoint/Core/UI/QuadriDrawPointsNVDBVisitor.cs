@@ -6,7 +6,6 @@ using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Math;
 
-using Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

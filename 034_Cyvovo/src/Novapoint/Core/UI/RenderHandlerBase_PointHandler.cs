@@ -500,6 +500,10 @@ namespace Cyvovo.Novapoint.Core.UI
 			
 			public QuadriFeatureItem feature;
 
+			public TextInformation()
+			{
+			}
+
 			/// <summary>
 			/// Field by field copy; point, offset and feature are assigned, not cloned, so whether
 			/// the copy shares them with rhs depends on whether those types are classes or structs.
