@@ -422,9 +422,9 @@ namespace PriveLia.RockSupport
 
                 BaseWrapper.GetGeoPoints(myGeoPoints);
 
-                foreach( GeoPoint gp in myGeoPoints )
+                foreach( structure.GeoPoint gp in myGeoPoints )
                 {
-                    geoPoints.Add( gp );
+                    geoPoints.Add( new GeoPoint( gp ) );
                 }
 
                 return geoPoints;

@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using PriveLia.RockSupport.Properties;
 using Novapoint.Environment.Wrapper;
 using PriveLiaClassLibrary.Source;
-using PriveLiaClassLibrary.Source.RockSupportIO;
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;

@@ -36,6 +36,9 @@ namespace structure
 		GEOLOGY_CURVATURE,
 		GEOLOGY_ECCENTRIC,
 		GEOLOGY_DEPOSIT,
-		GEOLOGY_TRACK_EXPANSION
+		GEOLOGY_TRACK_EXPANSION,
+		// The weakness zones under the names the geology registration's properties use.
+		eGeoEntityWeaknessZoneGT1 = eGeoEntityWeaknessZoneGT,
+		eGeoEntityWeaknessZoneLT1 = eGeoEntityWeaknessZoneLT
 	}
 }

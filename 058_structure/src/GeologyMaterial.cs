@@ -97,6 +97,11 @@ namespace structure
             return returnValue;
         }
 
+        unsafe public void SetColor(string color)
+        {
+            NativeMethods.CGeologyMaterial_SetColor(m_native, color);
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool HasColor()
         {

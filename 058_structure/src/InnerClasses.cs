@@ -112,7 +112,9 @@ namespace structure
 			eGeoPoint,
 			eGeoLine,
 			eGeoArea,
-			eGeoInterval
+			eGeoInterval,
+			// A line of points under the name the geology registration's properties use.
+			eGeoLocationTypeSegment = eGeoLine
 		}
 
 		/// <summary>
@@ -435,7 +437,9 @@ namespace structure
 			eGeoPoint,
 			eGeoLine,
 			eGeoArea,
-			eGeoInterval
+			eGeoInterval,
+			// A line of points under the name the geology registration's properties use.
+			eGeoLocationTypeSegment = eGeoLine
 		}
 
 		protected unsafe NativeStructure.CLeakageInterval* m_native;
@@ -521,6 +525,54 @@ namespace structure
 			m_native = native;
 			m_deleteNative = deleteNative;
 		}
+
+		/// <summary>
+		/// A new Q interval of its own, registering the given geology kind (a GeologyEntity number).
+		/// </summary>
+		public unsafe QInterval(double geologyType) : this(NativeStructure.NativeRecord.New<NativeStructure.CQInterval>(), true)
+		{
+			NativeStructure.NativeRecord.Set(m_native, "GeologyType", (int)geologyType);
+		}
+
+		/// <summary>
+		/// The interval's id among the line's elements.
+		/// </summary>
+		public long GetId()
+		{
+			return GetObjectId();
+		}
+
+		/// <summary>
+		/// The Q parameter of the interval (kept by it, made when first asked for).
+		/// </summary>
+		public unsafe QParameter GetQParameter()
+		{
+			return new QParameter(NativeStructure.NativeRecord.Part<NativeStructure.CQParameter>(m_native, "QParameter"), false);
+		}
+
+		/// <summary>
+		/// Whether the Q value or any of its six parameters has been given.
+		/// </summary>
+		public unsafe bool HasQParameter()
+		{
+			NativeStructure.CQParameter* q = NativeStructure.NativeRecord.Part<NativeStructure.CQParameter>(m_native, "QParameter");
+			foreach (string name in s_qValues)
+				if (NativeStructure.NativeRecord.Has(q, name))
+					return true;
+			return false;
+		}
+
+		/// <summary>
+		/// Takes the Q value and its parameters off the interval.
+		/// </summary>
+		public unsafe void ClearQParameter()
+		{
+			NativeStructure.CQParameter* q = NativeStructure.NativeRecord.Part<NativeStructure.CQParameter>(m_native, "QParameter");
+			foreach (string name in s_qValues)
+				NativeStructure.NativeRecord.Clear(q, name);
+		}
+
+		private static readonly string[] s_qValues = { "Q", "RQD", "Jn", "Jr", "Ja", "Jw", "SRF" };
 
 		private void FinalDispose()
 		{

@@ -61,6 +61,16 @@ namespace structure
         }
 
         /// <summary>
+        /// Q as it is shown: with three decimals below 0.1, two below 1, one below 10 and none from
+        /// 10 up (0.0123 shows as 0.012, 4.25 as 4.3, 30 as 30).
+        /// </summary>
+        public string GetQAString()
+        {
+            double q = GetQ();
+            return q.ToString(q < 0.1 ? "0.000" : q < 1 ? "0.00" : q < 10 ? "0.0" : "0");
+        }
+
+        /// <summary>
         /// Stores q as given. This wrapper does not recompute it from RQD, Jn, Jr, Ja, Jw or SRF,
         /// nor them from q.
         /// </summary>

@@ -318,6 +318,30 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The direction of the line's axis at the chainage, in radians from north.
+		/// </summary>
+		public unsafe double GetAxisDirectionAtChainage(double chainage)
+		{
+			return NativeMethods.CBaseRefLine_GetAxisDirectionAtChainage(m_native, chainage);
+		}
+
+		/// <summary>
+		/// How many Q intervals of the line an interval from one chainage to another overlaps,
+		/// itself (the one with the given id) counted once: above 1 when it overlaps another.
+		/// </summary>
+		public unsafe int IsOverlapWithSibling(long id, double fromChainage, double toChainage)
+		{
+			int count = 1;
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CQInterval"))
+			{
+				QInterval sibling = new QInterval((CQInterval*)element, false);
+				if (sibling.GetId() != id && sibling.GetFromChainage() < toChainage && sibling.GetToChainage() > fromChainage)
+					count++;
+			}
+			return count;
+		}
+
+		/// <summary>
 		/// Puts a copy of the scanner data on the line.
 		/// </summary>
 		public unsafe void AddScannedData(ScannedData scannedData)

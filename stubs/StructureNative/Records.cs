@@ -85,4 +85,6 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CGeologyZone { private int m_handle; }
 
     public struct CGeologyRockBoundary { private int m_handle; }
+
+    public struct CWaterFrostInterval { private int m_handle; }
 }

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Linq;
+using PriveLia.RockSupport;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// Geology registration as the geology and rock support form's property grid edits it: the
+    /// points a registration is placed by, and whether they place it as its location type needs.
+    /// </summary>
+    public class PriveLiaGeologyTests
+    {
+        [Fact]
+        public void ARegistrationKeepsThePointsItIsPlacedByAndKnowsWhenTheyPlaceIt()
+        {
+            var crack = new GeologyRegistration(structure.GeologyEntity.eGeoEntityCrack);
+            crack.GeoLocationType = structure.GeologyRegistration.eGeoLocationType.eGeoLine;
+            crack.GeoPoints = new List<GeoPoint> { new GeoPoint(1200, 30) };
+            Assert.False(crack.IsValidGeoLocation);
+
+            crack.GeoPoints = new List<GeoPoint> { new GeoPoint(1200, 30), new GeoPoint(1204.5, 60) };
+            Assert.True(crack.IsValidGeoLocation);
+            Assert.Equal(new[] { 1200.0, 1204.5 }, crack.GeoPoints.Select(p => p.ChainageNumber));
+            Assert.Equal(new[] { 30.0, 60.0 }, crack.GeoPoints.Select(p => p.Angle));
+            Assert.Equal(structure.GeologyEntity.eGeoEntityCrack, crack.Type);
+        }
+    }
+}
