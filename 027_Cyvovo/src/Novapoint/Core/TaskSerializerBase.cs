@@ -3055,6 +3055,11 @@ namespace Cyvovo.Novapoint.Core
 		private static ILog m_Log = LogManager.GetLogger( typeof( TaskSerializerBase ) );
 
 		/// <summary>
+		/// Name of the selection property the serializers share
+		/// </summary>
+		protected const string SELECTION = "SELECTION";
+
+		/// <summary>
 		/// The '~¤~' string list separator
 		/// </summary>
 		private const string STRINGLIST_SEPARATOR = "~¤~";

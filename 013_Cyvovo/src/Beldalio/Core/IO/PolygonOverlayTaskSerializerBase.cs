@@ -90,10 +90,10 @@ namespace Cyvovo.Beldalio.Core.IO
             return new TaskPropertyEnumValue[]
             {   
                 new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_UNDEFINED, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_UNDEFINED),
-                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_UNION_A_OR_B_NO_SIDE_TEST, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_UNION_A_OR_UNION_B),
+                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_UNION_A_OR_UNION_B, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_UNION_A_OR_UNION_B),
                 new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_UNION, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_UNION),
-                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_A_MINUS_B, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_A_NOT_B),
-                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_B_MINUS_A, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_B_NOT_A),
+                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_A_NOT_B, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_A_NOT_B),
+                new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_B_NOT_A, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_B_NOT_A),
                 new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_INTERSECTION, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_INTERSECTION),
                 new TaskPropertyEnumValue((int)PolygonBooleanOperation.POLYGON_OPERATION_XOR, Cyvovo.Novapoint.Core.IO.Properties.Resources.BooleanOperation_EnumValue_XOR)
             };

@@ -19,7 +19,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// Initializes a new instance of the <see cref="AirportMarkingTaskSerializer"/> class.
         /// </summary>
         public AirportMarkingTaskSerializer()
-            : base(new TaskTypeDefinition(TAG, Resources.AirportMarkingTaskSerializer_NAME, Resources.AirportMarkingTaskSerializer_DESCRIPTION, SvgAsBitmap(), ConfigurationResources.NovapointAirportMarking_svg))
+            : base(new TaskTypeDefinition(TAG, Resources.AirportMarkingTaskSerializer_NAME, Resources.AirportMarkingTaskSerializer_DESCRIPTION, SvgAsBitmap(), ConfigurationResources.NovapointAirportMarking_svg, null))
         {
         }
 

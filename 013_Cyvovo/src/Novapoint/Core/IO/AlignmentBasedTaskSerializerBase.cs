@@ -3,7 +3,6 @@ using System.Reflection;
 using log4net;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.IO
 {
@@ -43,7 +42,7 @@ namespace Cyvovo.Novapoint.Core.IO
                 // A null stored phase falls back to the description of P99, so readers never get
                 // null for the phase.
                 var basePhase = base.GetStringProperty(m_Phase);
-                return basePhase ?? EnumTypeHelper<QuadriModel.QuadriPhaseAttributeEnumType>.GetDescription(QuadriModel.QuadriPhaseAttributeEnumType.P99);
+                return basePhase ?? EnumTypeHelper<QuadriPhaseAttributeEnumType>.GetDescription(QuadriPhaseAttributeEnumType.P99);
             }
 
             set

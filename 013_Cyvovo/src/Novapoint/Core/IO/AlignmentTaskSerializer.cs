@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.IO
 {
@@ -86,7 +85,7 @@ namespace Cyvovo.Novapoint.Core.IO
             {
                 EnsureTaskPropertiesPresent();
 
-                return (TaskProperties.ContainsStringProperty(key)) ? TaskProperties[key] : null;
+                return (TaskProperties.ContainsStringProperty(key)) ? TaskProperties.get_StringProperties(key) : null;
             }
             set
             {
@@ -101,7 +100,7 @@ namespace Cyvovo.Novapoint.Core.IO
                     }
                     else
                     {
-                        TaskProperties[key] = value;
+                        TaskProperties.set_StringProperties(key, value);
                     }
                 }
                 else
@@ -119,7 +118,7 @@ namespace Cyvovo.Novapoint.Core.IO
             get
             {
                 var basePhase = base.GetStringProperty(m_Phase);
-                return basePhase ?? EnumTypeHelper<QuadriModel.QuadriPhaseAttributeEnumType>.GetDescription(QuadriModel.QuadriPhaseAttributeEnumType.P99);
+                return basePhase ?? EnumTypeHelper<QuadriPhaseAttributeEnumType>.GetDescription(QuadriPhaseAttributeEnumType.P99);
             }
 
             set
@@ -145,7 +144,7 @@ namespace Cyvovo.Novapoint.Core.IO
             {
                 if (!TaskProperties.ContainsStringProperty(ALIGNMENTHISTORYKEYS_PROPERTY))
                 {
-                    TaskProperties[ALIGNMENTHISTORYKEYS_PROPERTY] = "";
+                    TaskProperties.set_StringProperties(ALIGNMENTHISTORYKEYS_PROPERTY, "");
                 }
                 var alignmentHistoryKeysAsArray = GetStringProperty(m_AlignmentHistoryKeysPropDef).Split(',');
                 return alignmentHistoryKeysAsArray;
@@ -225,7 +224,7 @@ namespace Cyvovo.Novapoint.Core.IO
         /// </summary>
         private void AddNewAlignmentHistory(string key, string value)
         {
-            var alignmentHistoryKeysFromProperty = TaskProperties[ALIGNMENTHISTORYKEYS_PROPERTY];
+            var alignmentHistoryKeysFromProperty = TaskProperties.get_StringProperties(ALIGNMENTHISTORYKEYS_PROPERTY);
             if (string.IsNullOrEmpty(alignmentHistoryKeysFromProperty))
             {
                 alignmentHistoryKeysFromProperty = key;
@@ -235,7 +234,7 @@ namespace Cyvovo.Novapoint.Core.IO
                 alignmentHistoryKeysFromProperty = alignmentHistoryKeysFromProperty + ',' + key;
             }
             SetStringProperty(m_AlignmentHistoryKeysPropDef, alignmentHistoryKeysFromProperty);
-            TaskProperties[key] = value;
+            TaskProperties.set_StringProperties(key, value);
         }
 
         /// <summary>
@@ -283,7 +282,7 @@ namespace Cyvovo.Novapoint.Core.IO
                 }
                 SetStringProperty(m_AlignmentHistoryKeysPropDef, alignmentHistoryKeys);
                 // The key's value is set to "" rather than deleted from the task properties.
-                TaskProperties[key] = "";
+                TaskProperties.set_StringProperties(key, "");
             }
         }
 

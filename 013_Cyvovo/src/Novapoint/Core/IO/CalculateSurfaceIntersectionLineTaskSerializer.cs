@@ -1,7 +1,6 @@
 using System;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Core.UI.Utils;
 using static Cyvovo.Novapoint.Core.IO.Properties.Resources;
 

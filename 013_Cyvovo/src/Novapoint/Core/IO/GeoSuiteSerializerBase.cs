@@ -1,6 +1,5 @@
 using System;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.IO;
 
 using Cyvovo.Core;
-using QM = Cyvovo.Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
 using System;
 using Cyvovo.Core.SystemComponent;

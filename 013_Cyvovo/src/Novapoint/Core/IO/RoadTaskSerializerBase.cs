@@ -1,7 +1,6 @@
 using System;
 using UnitTransformationWrapper = Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Core;
-using QM = Cyvovo.Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
 using System.Collections.ObjectModel;
 

@@ -2,7 +2,6 @@ using System.Drawing;
 using Cyvovo.Core;
 using Cyvovo.Core.SystemComponent;
 using Cyvovo.Core.UI.Utils;
-using QM = Cyvovo.Novapoint.Core.QuadriModel;
 using QI = Cyvovo.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.IO {
     /// <summary>

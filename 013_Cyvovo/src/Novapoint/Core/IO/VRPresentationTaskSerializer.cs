@@ -4,7 +4,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.IO.Properties;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

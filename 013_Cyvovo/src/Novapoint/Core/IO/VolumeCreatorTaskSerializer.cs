@@ -6,7 +6,6 @@ using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO.Properties;
-using Cyvovo.Novapoint.Core.QuadriModel.Enums;
 
 namespace Cyvovo.Novapoint.Core.IO
 {

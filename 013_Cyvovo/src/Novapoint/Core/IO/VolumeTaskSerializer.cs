@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using static Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.Core.IO {

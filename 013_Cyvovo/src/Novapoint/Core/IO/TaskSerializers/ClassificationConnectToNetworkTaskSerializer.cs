@@ -1,13 +1,8 @@
 using System.IO;
 using System.Drawing;
-using Cyvovo.Core.IO.TapToModel;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Core.Model;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Novapoint.Core.Configuration;
-using Cyvovo.Core.TaskToolBox.ActionChains;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.IO.Serializers;
 using Cyvovo.Novapoint.Core.IO.Properties;
 
 namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
@@ -54,8 +49,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 Resources.ClassificationConnectToNetwork_DESCRIPTION,
                 classifyormsturbinesImg,
                 ConfigurationResources.ModelingLocateAlignNetwork_svg,
-                m_featuresToAttachTaskDef,
-                m_linkSeqIdTaskDef);
+                new[] { m_featuresToAttachTaskDef, m_linkSeqIdTaskDef });
         }
 
         #endregion

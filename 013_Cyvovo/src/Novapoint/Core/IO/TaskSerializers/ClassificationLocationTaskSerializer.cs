@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.IO.Properties;
 using System.Globalization;
 
@@ -33,8 +32,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                             Resources.ClassificationLocation_NAME,
                             Resources.ClassificationLocation_DESCRIPTION,
                             ConfigurationResources.CreateNetworkLocations_16,
-                            m_defaultLocationFeatureCodesPropDef,
-                            m_defaultLocationFeatureDesriptionsPropDef);
+                            new[] { m_defaultLocationFeatureCodesPropDef, m_defaultLocationFeatureDesriptionsPropDef });
         }
 
 

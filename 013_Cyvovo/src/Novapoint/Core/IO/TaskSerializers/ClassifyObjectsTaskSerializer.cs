@@ -1,10 +1,7 @@
 using System;
 using System.Linq;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.IO.Serializers;
-using Cyvovo.Core.TaskToolBox.ActionChains;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Novapoint.Core.Model;
 using Cyvovo.Novapoint.Core.IO.Properties;
 using Cyvovo.Core.Math;
 
@@ -51,13 +48,14 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                 TAG,
                 Resources.ClassifyObjectsTaskSerializer_NAME,
                 Resources.ClassifyObjectsTaskSerializer_DESCRIPTION,
+                new[] {
                 m_currentDatePropertyDefinition,
                 m_TemplateFilesPropertyDefinition,
                 m_coClassTagAttributeTypesPropDef,
                 m_locFeatureMappingPropDef,
                 m_dummyFuncCodePropDef, 
                 m_dummyConCodePropDef,
-                m_dummyComCodePropDef );
+                m_dummyComCodePropDef });
         }
 
         #endregion

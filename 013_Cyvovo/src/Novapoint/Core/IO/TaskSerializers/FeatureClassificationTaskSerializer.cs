@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Cyvovo.Core.IO.TapToModel;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Core.Model;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Novapoint.Core.Configuration;
-using Cyvovo.Core.TaskToolBox.ActionChains;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.IO.Serializers;
 using Cyvovo.Novapoint.Core.IO.Properties;
 
 namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
@@ -38,6 +33,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                             Resources.FeatureClassification_NAME,
                             Resources.FeatureClassification_DESC,
                             ConfigurationResources.Classify_features_along_Network_16,
+                            new[] {
                             m_selectedClassificationNodePropertyDefinition,
                             m_funcRNPropertyDefinition,
                             m_consRNPropertyDefinition,
@@ -45,7 +41,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
                             m_IncreasingRNToNorthPropertyDefinition,
                             m_useSameRNForObjsAtSameLocationPropertyDefininition,
                             m_sameNetLocTolPropertyDefininition,
-                            m_classificationNodePathPropertyDefininition);
+                            m_classificationNodePathPropertyDefininition });
         }
 
 

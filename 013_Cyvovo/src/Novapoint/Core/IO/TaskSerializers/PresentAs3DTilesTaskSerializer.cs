@@ -1,7 +1,4 @@
-using Novapoint.Core.ResourceAccess;
-using QuadriModel = Novapoint.Core.QuadriModel;
 using Cyvovo.Core;
-using Cyvovo.Core.XmlStorage;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.UI.Utils;

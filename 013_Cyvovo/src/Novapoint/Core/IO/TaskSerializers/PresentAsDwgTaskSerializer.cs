@@ -2,7 +2,6 @@ using System.Drawing;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core.IO.Properties;
 using Cyvovo.Core.UnitTransformationWrapper;
-using Cyvovo.Novapoint.Core.IO.BatchExport;
 
 namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
 {
@@ -113,8 +112,8 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
         {
             // The icon is drawn at 16 by 16 pixels from the same SVG resource that is also passed
             // in full to the definition.
-            var icon = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("OutputExportToFile_svg", Cyvovo.Novapoint.Core.Configuration.ConfigurationResources.OutputExportToFile_svg, 16, 16);
-            return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, icon, Cyvovo.Novapoint.Core.Configuration.ConfigurationResources.OutputExportToFile_svg, new[]
+            var icon = BaseSvgImageHelper.Create().ConvertSvgToBitmap_FromResource("OutputExportToFile_svg", Cyvovo.Novapoint.Core.ConfigurationResources.OutputExportToFile_svg, 16, 16);
+            return new TaskTypeDefinition(TAG, NAME, DESCRIPTION, icon, Cyvovo.Novapoint.Core.ConfigurationResources.OutputExportToFile_svg, new[]
             {
                 m_planViewTaskIdDef, m_drawIn3DDef, 
                 m_useGlobalColorDef, m_colorDef, m_useByLayerColorDef, m_prefixOptionDef, m_useGeoTypeAsSurfixDef, m_nameSchemaDef, m_outputDwgFileDef,

@@ -1,6 +1,4 @@
-using Cyvovo.Core.IO.TaskSerializers;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.IO.Properties;
 
 namespace Cyvovo.Novapoint.Core.IO.TaskSerializers 

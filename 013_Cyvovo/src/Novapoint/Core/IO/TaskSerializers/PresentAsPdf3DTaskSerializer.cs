@@ -1,8 +1,5 @@
 using System.Drawing;
-using Novapoint.Core.ResourceAccess;
-using QuadriModel = Novapoint.Core.QuadriModel;
 using Cyvovo.Core;
-using Cyvovo.Core.XmlStorage;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.UI.Utils;
@@ -46,8 +43,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
         "USERSELECTEDAREA",
         Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_GOM_USERSELECTEDAREA_PROPERTY_CAPTION,
         Cyvovo.Novapoint.Core.IO.Properties.Resources.GEOSUITE_GOM_USERSELECTEDAREA_PROPERTY_DESCRIPTION,
-        TaskPropertyType.LineString2D,
-        isMandatory: true, isHiddenInUI: false);
+        TaskPropertyType.LineString2D);
 
     /// <summary>
     /// Static, so setting CRS on any instance changes the value that every instance reads and that
@@ -245,7 +241,7 @@ namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
       }
     }
 
-    public QuadriModel.QuadriSelection Selection
+    public QuadriSelection Selection
     {
       get
       {

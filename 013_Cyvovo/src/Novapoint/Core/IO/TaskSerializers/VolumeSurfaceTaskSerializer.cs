@@ -1,6 +1,5 @@
 using System.Drawing;
 using Cyvovo.Core.UI.Utils;
-using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.IO.Properties;
 
 namespace Cyvovo.Novapoint.Core.IO.TaskSerializers
