@@ -1,7 +1,7 @@
 using System;
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI.VisualNodes;
-using Cyvovo.Beldalio.Core.UI.Templates.Nodes;
+using Cyvovo.Novapoint.Core.UI.Templates.Nodes;
 
 namespace Cyvovo.Beldalio.Core.UI.Templates.Builders
 {
