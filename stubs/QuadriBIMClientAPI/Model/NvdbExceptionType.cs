@@ -6,6 +6,7 @@ namespace QuadriBIMClientAPI.Model
         Unknown,
         ConnectionFailed,
         LoginFailed,
-        LicenceNumberExceeded
+        LicenceNumberExceeded,
+        Expected
     }
 }

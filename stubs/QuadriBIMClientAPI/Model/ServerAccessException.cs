@@ -13,5 +13,11 @@ namespace QuadriBIMClientAPI.Model
         }
 
         public NvdbExceptionType nvdbExceptionType { get; private set; }
+
+        /// <summary>How the program is to treat the error: expected refusals need no message.</summary>
+        public ExceptionHandling exceptionHandling
+        {
+            get { return nvdbExceptionType == NvdbExceptionType.Expected ? ExceptionHandling.Expected : ExceptionHandling.Error; }
+        }
     }
 }

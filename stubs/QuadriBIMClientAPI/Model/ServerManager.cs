@@ -2,6 +2,7 @@
 // reached over HTTP at the address of its ServerProperties (see QuadriBIMClientAPI.Server.QuadriServer).
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -16,6 +17,8 @@ namespace QuadriBIMClientAPI.Model
         private ServerProperties m_serverProperties;
         private string m_session;
         private string m_userName;
+        private readonly Stack<KeyValuePair<string, Stopwatch>> m_timing = new Stack<KeyValuePair<string, Stopwatch>>();
+        private double m_progress;
 
         /// <summary>Raised when the server warns that its storage runs low.</summary>
         public event QuadriLowSpaceWarningDelegate QuadriLowSpaceWarning;
@@ -114,7 +117,8 @@ namespace QuadriBIMClientAPI.Model
                 return ServerOperationStatusCodeEnum.FAILED;
             }
 
-            foreach (string block in answer.Split(new[] { "\n\n" }, StringSplitOptions.RemoveEmptyEntries))
+            string[] blocks = answer.Split(new[] { "\n\n" }, StringSplitOptions.RemoveEmptyEntries);
+            foreach (string block in blocks)
             {
                 string[] lines = block.Split('\n');
                 var transaction = new Transaction(lines[0], lines[1], lines.Length > 2 ? lines[2] : "");
@@ -123,8 +127,75 @@ namespace QuadriBIMClientAPI.Model
                     transaction.TaskTypeList.Add(new TaskTypeChange(task[0], (ChangeTypeEnum)Enum.Parse(typeof(ChangeTypeEnum), task[1])));
                 }
                 serverUpdates.TransactionList.Add(transaction);
+                ReportProgress(100.0 * serverUpdates.TransactionList.Count / blocks.Length);
             }
             return ServerOperationStatusCodeEnum.SUCCESS;
+        }
+
+        /// <summary>The project the session works in (the workset's project), named as on the server.</summary>
+        public Archive getArchive()
+        {
+            string answer;
+            if (m_session == null || Send(m_serverProperties, m_session, "archive", "project=" + m_serverProperties.ProjectId, "", out answer) != HttpStatusCode.OK)
+            {
+                return null;
+            }
+            return new Archive(m_serverProperties.ProjectId, answer);
+        }
+
+        /// <summary>Starts the progress of the next operation from nothing.</summary>
+        public void progressReset()
+        {
+            m_progress = 0;
+        }
+
+        /// <summary>Starts timing an operation of the given number of steps in the timing log.</summary>
+        public void timingLogStart(string operation, int steps)
+        {
+            m_timing.Clear();
+            timingLogSubOperationBegin(operation + " (" + steps.ToString(CultureInfo.InvariantCulture) + " steps)");
+        }
+
+        /// <summary>Starts timing a step of the running operation and reports it as the current step.</summary>
+        public void timingLogSubOperationBegin(string message)
+        {
+            m_timing.Push(new KeyValuePair<string, Stopwatch>(message, Stopwatch.StartNew()));
+            ServerCallback.Instance().SetMessage(message);
+        }
+
+        /// <summary>Writes the time the current step took to the timing log.</summary>
+        public void timingLogSubOperationEnd()
+        {
+            if (m_timing.Count == 0)
+            {
+                return;
+            }
+            KeyValuePair<string, Stopwatch> step = m_timing.Pop();
+            string logFile = Path.Combine(Path.GetTempPath(), "ServerTiming.log");
+            if (!m_logFiles.Contains(logFile))
+            {
+                m_logFiles.Add(logFile);
+            }
+            File.AppendAllText(logFile, string.Format(CultureInfo.InvariantCulture, "{0:o}\t{1}{2}\t{3} ms\n", DateTime.UtcNow,
+                new string(' ', 2 * m_timing.Count), step.Key, step.Value.ElapsedMilliseconds));
+        }
+
+        /// <summary>Ends the timed operation, with any steps still open.</summary>
+        public void timingLogStop()
+        {
+            while (m_timing.Count > 0)
+            {
+                timingLogSubOperationEnd();
+            }
+        }
+
+        private void ReportProgress(double progress)
+        {
+            if (progress > m_progress)
+            {
+                m_progress = progress;
+                ServerCallback.Instance().SetProgress(progress);
+            }
         }
 
         private static IEnumerable<string[]> Records(string answer)

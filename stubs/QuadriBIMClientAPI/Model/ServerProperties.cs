@@ -36,6 +36,9 @@ namespace QuadriBIMClientAPI.Model
 
         public Guid ModelGuid { get; set; }
 
+        /// <summary>The model schema on the server the model belongs to.</summary>
+        public string ModelSchemaName { get; set; }
+
         /// <summary>The project on the server the workset belongs to.</summary>
         public Guid ProjectId { get; set; }
 

@@ -150,6 +150,8 @@ namespace QuadriBIMClientAPI.Server
 
                 switch (operation)
                 {
+                    case "archive":
+                        return target.Name;
                     case "share":
                         // first line: description; then one line a task: name TAB change
                         string[] lines = body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
