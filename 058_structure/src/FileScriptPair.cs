@@ -1,5 +1,5 @@
 using System;
-using structure.CyvoVo.Beldalio.DomainSupport.Structure;
+using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
@@ -12,7 +12,7 @@ namespace structure
         protected bool m_Disposed;
         protected bool m_DeleteNativePointer;
 
-        protected unsafe structure.CyvoVo.Beldalio.DomainSupport.Structure.CBaseFileScriptPair* m_Native;
+        protected unsafe CyvoVo.Novapoint.DomainSupport.Structure.CBaseFileScriptPair* m_Native;
 
         /// <summary>
         /// The numbers must match the native status codes, because VerificationStatus casts the
@@ -22,7 +22,10 @@ namespace structure
         {
             FILEXISTENCE_NOTSET = 0,
             FILEXISTENCE_ABSENT = 1,
-            FILEXISTENCE_FILEOK  = 2
+            FILEXISTENCE_FILEOK  = 2,
+            // The same states under the names the scanner data import uses.
+            NOT_VERIFIED = FILEXISTENCE_NOTSET,
+            FAILED = FILEXISTENCE_ABSENT
         }
 
         #region operations

@@ -88,6 +88,32 @@ namespace Cyvovo.Core.UI.VisualNodes
         }
 
         /// <summary>
+        /// The colour of the node's text, and of its descendants' that do not set their own; empty for the default.
+        /// </summary>
+        public Color BranchForeColor { get; set; } = Color.Empty;
+
+        /// <summary>
+        /// True when the node's own <see cref="BranchForeColor"/> wins over the colour of its parent's branch.
+        /// </summary>
+        public bool OverrideParentForeColor { get; set; }
+
+        /// <summary>
+        /// The colour the node's text is drawn in: the colour of the parent's branch where there is one and the node
+        /// does not override it, else the node's own.
+        /// </summary>
+        public Color ForeColor
+        {
+            get
+            {
+                if (!OverrideParentForeColor && Parent != null && !Parent.ForeColor.IsEmpty)
+                {
+                    return Parent.ForeColor;
+                }
+                return BranchForeColor;
+            }
+        }
+
+        /// <summary>
         /// The key of the node's image, registered by <see cref="RegisterImages"/>.
         /// </summary>
         public virtual string ImageKey

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-
-using Cyvovo.Novapoint.TcConnect.TcModel;
 using Cyvovo.Core.UI.VisualNodes;
+
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure
 {
