@@ -1,5 +1,6 @@
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI;
+using Cyvovo.Core.UI.VisualNodes;
 
 
 namespace Cyvovo.Novapoint.Core.UI.Templates.Nodes
