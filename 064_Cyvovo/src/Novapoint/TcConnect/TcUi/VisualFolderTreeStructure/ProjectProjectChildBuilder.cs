@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Cyvovo.Core.IO.ConnectionModel;
+using Cyvovo.Core.UI.VisualNodes;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure
 {

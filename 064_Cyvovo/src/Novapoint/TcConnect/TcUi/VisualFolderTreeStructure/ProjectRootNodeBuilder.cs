@@ -1,4 +1,5 @@
 using System;
+using Cyvovo.Core.UI.VisualNodes;
 
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure

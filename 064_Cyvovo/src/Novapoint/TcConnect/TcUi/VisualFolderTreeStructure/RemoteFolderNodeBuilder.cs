@@ -1,4 +1,5 @@
 using Cyvovo.Core.IO.ConnectionModel;
+using Cyvovo.Core.UI.VisualNodes;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure
 {

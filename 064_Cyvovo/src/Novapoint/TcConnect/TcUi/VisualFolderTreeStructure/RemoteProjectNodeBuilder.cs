@@ -1,6 +1,7 @@
 using System;
 
 using Cyvovo.Core.IO.ConnectionModel;
+using Cyvovo.Core.UI.VisualNodes;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure
 {
