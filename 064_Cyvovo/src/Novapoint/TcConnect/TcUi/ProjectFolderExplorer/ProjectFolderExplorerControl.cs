@@ -3,6 +3,7 @@ using log4net;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.UI;
+using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.ProjectFolderExplorer

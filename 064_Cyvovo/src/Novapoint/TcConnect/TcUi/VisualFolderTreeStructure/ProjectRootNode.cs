@@ -1,4 +1,5 @@
 using Cyvovo.Core.IO.ConnectionModel;
+using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 
 using Cyvovo.Core.IO.ConnectionModel;
+using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 
