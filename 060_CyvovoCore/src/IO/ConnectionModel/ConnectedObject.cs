@@ -63,6 +63,13 @@ namespace Cyvovo.Core.IO.ConnectionModel
             get { return new Collection<ConnectedFolder>(Children.OfType<ConnectedFolder>().ToList()); }
             set { Children = new Collection<ConnectedObject>(Children.Where(child => !(child is ConnectedFolder)).Concat(value ?? new Collection<ConnectedFolder>()).ToList()); }
         }
+        /// <summary>
+        /// The projects among <see cref="Children"/> (sub-projects of a project or folder).
+        /// </summary>
+        public Collection<ConnectedProject> ProjectList
+        {
+            get { return new Collection<ConnectedProject>(Children.OfType<ConnectedProject>().ToList()); }
+        }
         public bool IsChildrenUpdated
         {
             get;

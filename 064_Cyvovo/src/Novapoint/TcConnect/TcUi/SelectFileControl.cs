@@ -11,6 +11,8 @@ using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.VisualTree;
+using Cyvovo.Beldalio.TcConnect.TcUi;
+using Cyvovo.Novapoint.TcConnect.TcModel;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi
 {

@@ -4,6 +4,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.UI;
 using System.Drawing;
+using Cyvovo.Novapoint.TcConnect.TcModel;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi
 {

@@ -7,6 +7,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Novapoint.Properties;
+using Cyvovo.Beldalio.TcConnect.TcUi;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi
 {

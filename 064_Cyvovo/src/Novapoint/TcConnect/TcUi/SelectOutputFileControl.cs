@@ -8,6 +8,8 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Properties;
+using Cyvovo.Beldalio.TcConnect.TcUi;
+using Cyvovo.Novapoint.TcConnect.TcModel;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi
 {

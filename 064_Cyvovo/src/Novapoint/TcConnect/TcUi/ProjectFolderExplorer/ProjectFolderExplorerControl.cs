@@ -5,6 +5,7 @@ using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure;
+using Cyvovo.Beldalio.TcConnect.TcUi;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.ProjectFolderExplorer
 {

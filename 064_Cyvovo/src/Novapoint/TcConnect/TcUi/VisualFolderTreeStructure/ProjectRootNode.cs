@@ -1,6 +1,7 @@
 using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.TcConnect.TcModel;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure
 {

@@ -1,5 +1,6 @@
 using System;
 using Cyvovo.Core.UI.VisualNodes;
+using Cyvovo.Novapoint.TcConnect.TcModel;
 
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure

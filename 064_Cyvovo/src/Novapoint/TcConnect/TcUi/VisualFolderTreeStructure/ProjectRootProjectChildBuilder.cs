@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvovo.Core.UI.VisualNodes;
+using Cyvovo.Novapoint.TcConnect.TcModel;
 
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure

@@ -7,6 +7,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx;
 using Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.Nodes;
 using Cyvovo.Novapoint.UI;
+using Cyvovo.Novapoint.TcConnect.TcModel;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.Nodes
 {

@@ -1,5 +1,6 @@
 using DevExpress.Utils;
 using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
 using log4net;
@@ -16,6 +17,8 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.Nodes;
+using Cyvovo.Beldalio.TcConnect.TcUi;
+using Cyvovo.Novapoint.TcConnect.TcModel;
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.FolderExplorerDevEx.VisualTree
 {
