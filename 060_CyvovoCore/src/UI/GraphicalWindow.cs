@@ -17,12 +17,11 @@ namespace Cyvovo.Core.UI
     /// object sets in <see cref="Data"/>, drawn by its render manager with the current drawing
     /// rule; the view itself (camera, extent) is the derived window's.
     /// </summary>
-    public abstract class GraphicalWindow : UiWindowBase
+    public abstract class GraphicalWindow : DataWindow
     {
         private static readonly ILog m_Log = LogManager.GetLogger(typeof(GraphicalWindow));
 
         private readonly RenderManager m_RenderManager = new RenderManager();
-        private readonly List<SourceDisplayDataPair> m_Data = new List<SourceDisplayDataPair>();
 
         /// <summary>Where a captured image of the window goes.</summary>
         public enum ScreenCaptureTarget
@@ -44,12 +43,6 @@ namespace Cyvovo.Core.UI
         public RenderManager RenderManager
         {
             get { return m_RenderManager; }
-        }
-
-        /// <summary>Gets the object sets the window shows, each with how it is displayed.</summary>
-        public List<SourceDisplayDataPair> Data
-        {
-            get { return m_Data; }
         }
 
         /// <summary>Gets or sets the drawing rule the window draws with.</summary>
