@@ -171,7 +171,7 @@ namespace Cyvovo.Novapoint.Core.UI
 
             // A missing depth attribute is logged as an error and read as depth 0, so the point is
             // drawn at the feature's reference level and not skipped.
-            if (false == feature.Attributes.TryGetAttribute(ATTRIB_LABDATA_LABDEPTH, ref attrdepth)) {
+            if (false == feature.Attributes.TryGetAttribute(ATTRIB_LABDATA_LABDEPTH, out attrdepth)) {
                 string featurename = feature.Name;
                 Logger.ErrorFormat("getAttributeFailed on feature :{0}", featurename);
                 return 0.0;

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.Sketch;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Cyvovo.Core.Configuration;
@@ -63,7 +62,7 @@ namespace Cyvovo.Novapoint.Core.UI
       // 0xFFFF sets all 16 bits, which is a pattern with no gaps and matches the Solid default.
       LinePattern       = 0xFFFF;
       LinePatternFactor = 1;
-      GeometryToUse     = Cyvovo.Core.UI.GeometryUsage.Normal;
+      GeometryToUse     = Cyvovo.Core.UI.GeometryUsage.Feature;
     }
 
     // ===========================================================

@@ -110,7 +110,7 @@ namespace Cyvovo.Novapoint.Core.UI
             QuadriBaseAttribute atrw = null;
             // The item must carry this attribute as an enum integer equal to 1; a missing
             // attribute or a value of another type means no arrows.
-            if(false == fo.Attributes.TryGetAttribute(2750030, ref atrw))
+            if(false == fo.Attributes.TryGetAttribute(2750030, out atrw))
             {
                 return false;
             }
@@ -121,7 +121,7 @@ namespace Cyvovo.Novapoint.Core.UI
                 return false;
             }
 
-            return 1 == quadriIntValue.GetValue();
+            return 1 == quadriIntValue.Value;
         }
 
         /// <summary>
