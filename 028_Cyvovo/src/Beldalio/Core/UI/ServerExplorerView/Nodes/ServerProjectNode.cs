@@ -1,5 +1,4 @@
 using System;
-using Position.Acdt.Vn8.QuadriModel.Planning;
 using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Novapoint.Core.Server.UI;
 

@@ -1,5 +1,6 @@
 using System;
 using Cyvovo.Core.UI.VisualNodes;
+using QuadriCloudProjectNode = Cyvovo.Beldalio.Core.UI.ServerExplorerView.Nodes.ServerProjectNode;
 
 namespace Cyvovo.Novapoint.Core.Server.UI.QuadriCloudExplorer
 {
