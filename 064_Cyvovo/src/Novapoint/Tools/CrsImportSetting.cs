@@ -12,6 +12,7 @@ using Cyvovo.Core.IO;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
 using CoordinateOperationsManager = Cyvovo.Core.CoordinateOperations.CoordinateOperationsManager;
+using SelectTglCrsForm = Cyvovo.Novapoint.Forms.SelectTglCrsForm.SelectTglCrsForm;
 
 namespace Cyvovo.Novapoint.Tools
 {
@@ -403,11 +404,11 @@ namespace Cyvovo.Novapoint.Tools
             // CRS is not passed to it.
             if (modelCrs != null && modelCrs.Library == "TGL")
             {
-                CrsSettingTglForm crsSettingForm = new CrsSettingTglForm();
+                SelectTglCrsForm crsSettingForm = new SelectTglCrsForm();
                 DialogResult crsSettingResultTgl = crsSettingForm.ShowDialog(ApplicationBase.Instance.MainForm);
                 if (crsSettingResultTgl == DialogResult.OK)
                 {
-                    return crsSettingForm.CrsData;
+                    return crsSettingForm.SelectedCrs;
                 }
 
                 return null;
@@ -464,12 +465,12 @@ namespace Cyvovo.Novapoint.Tools
             // seeded with the source CRS.
             if (targetCrs.Library == "TGL")
             {
-                CrsSettingTglForm crsSettingForm = new CrsSettingTglForm();
+                SelectTglCrsForm crsSettingForm = new SelectTglCrsForm();
                 DialogResult crsSettingResultTgl = crsSettingForm.ShowDialog(ApplicationBase.Instance.MainForm);
                 // User select cancel
                 if (crsSettingResultTgl != DialogResult.OK)
                     return null;
-                return crsSettingForm.CrsData;
+                return crsSettingForm.SelectedCrs;
             }
 
             return ShowCrsSettingFormActiveModel(sourceCrs);
