@@ -16,8 +16,6 @@ using SelectTglCrsForm = Cyvovo.Novapoint.Forms.SelectTglCrsForm.SelectTglCrsFor
 
 namespace Cyvovo.Novapoint.Tools
 {
-    using Novapoint = Cyvovo.Novapoint;
-
     public class CrsImportSetting
     {
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -92,7 +90,7 @@ namespace Cyvovo.Novapoint.Tools
                     }
                     catch (Novapoint.Core.QuadriModelException qme)
                     {
-                        QuadriModelExceptionHandler.HandleQuadriModelException(qme);
+                        ExceptionHandler.QuadriModelExceptionHandler.HandleQuadriModelException(qme);
                     }
                 }
             }
