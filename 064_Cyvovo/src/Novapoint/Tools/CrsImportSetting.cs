@@ -16,6 +16,8 @@ using SelectTglCrsForm = Cyvovo.Novapoint.Forms.SelectTglCrsForm.SelectTglCrsFor
 
 namespace Cyvovo.Novapoint.Tools
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     public class CrsImportSetting
     {
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -90,7 +92,7 @@ namespace Cyvovo.Novapoint.Tools
                     }
                     catch (Novapoint.Core.QuadriModelException qme)
                     {
-                        ExceptionHandler.QuadriModelExceptionHandler.HandleQuadriModelException(qme);
+                        QuadriModelExceptionHandler.HandleQuadriModelException(qme);
                     }
                 }
             }
