@@ -78,32 +78,16 @@ namespace Cyvovo.Novapoint.Core.IO
                     return (GetStringProperty(m_DrawingRule));
                 }
 
-                QuadriTaskExecution lastExecution = CurrentTaskDefinition.LastExecution;
-                // Restore from storage only when there is a last execution and the file is not on
-                // disk; the restored folder is removed again in finally.
-                bool restoreAttachments = lastExecution != null && File.Exists(attachmentPath) == false;
-
+                // The attachment is a file in the task's attachment folder; a failure to read it is
+                // logged with the task name and rethrown.
                 try
                 {
-                    if (restoreAttachments)
-                    {
-                        lastExecution.RestoreAttachmentsFromStorage();
-                    }
-                    // Both the restore and the read run inside the try, so a failure in either is
-                    // logged with the task name and rethrown.
                     return File.ReadAllText(attachmentPath, Encoding.UTF8);
                 }
                 catch (Exception ex)
                 {
                     m_Log.Error("Error reading drawing rule file attachment '" + attachmentPath + "' to presentation task '" + CurrentTaskDefinition.Name + "'", ex);
                     throw;
-                }
-                finally
-                {
-                    if (restoreAttachments)
-                    {
-                        lastExecution.DeleteAttachmentsFolder();
-                    }
                 }
             }
             set
