@@ -23,6 +23,20 @@ namespace Cyvovo.Novapoint.Core.Modeler.SurfacePatch
         }
 
         /// <summary>
+        /// Merges the triangles into one TIN feature.
+        /// </summary>
+        /// <param name="triangles">The triangles.</param>
+        /// <param name="mergedFeatureIds">Receives the ids of the triangle features merged.</param>
+        /// <param name="featureType">Type of the new feature (0 for the first triangle's type).</param>
+        /// <returns>The id of the new TIN feature; 0 when there were no triangles.</returns>
+        public static unsafe int MergeTriangle(QuadriFeatureSet triangles, List<int> mergedFeatureIds, int featureType)
+        {
+            IntPtr trianglesPtr = triangles.FeatureSetPtr;
+            nvdb.FeatureSet* trianglesPtr2 = (nvdb.FeatureSet*) trianglesPtr.ToPointer();
+            return NativeModule.SurfaceMergerMergeTriangle(trianglesPtr2, mergedFeatureIds, featureType);
+        }
+
+        /// <summary>
         /// Merges the surface.
         /// </summary>
         /// <param name="project">The project.</param>
