@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Cyvovo.Core.UI.VisualNodes;
 
 
 namespace Cyvovo.Novapoint.TcConnect.TcUi.VisualFolderTreeStructure
