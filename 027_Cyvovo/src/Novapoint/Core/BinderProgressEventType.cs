@@ -11,7 +11,7 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>Loading one of its models.</summary>
         LoadingModel,
 
-        /// <summary>Opening one of its models.</summary>
-        OpeningModel
+        /// <summary>Opening one of its models (the same event as <see cref="LoadingModel"/>).</summary>
+        OpeningModel = LoadingModel
     }
 }
