@@ -6,11 +6,7 @@ namespace Cyvovo.Core.IO
 	public enum ImExType
 	{
 		File,
-		Remote,
-		/// <summary>Writes only: nothing is opened through it.</summary>
-		Write,
-		/// <summary>Imports features into a model open in the program; it takes no reader settings.</summary>
-		FEATUREIMPORT
+		Remote
 	}
 
 	/// <summary>
@@ -24,12 +20,7 @@ namespace Cyvovo.Core.IO
 		UserCanceled,
 		Fatal,
 		/// <summary>Started, not finished yet.</summary>
-		Pending,
-
-		// Files of other versions name some values by other names: those stand for the same value.
-		OK = Ok,
-		Failed = Error,
-		Cancelled = UserCanceled,
+		Pending
 	}
 
 	/// <summary>

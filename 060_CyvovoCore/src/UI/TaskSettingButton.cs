@@ -11,19 +11,19 @@ namespace Cyvovo.Core.UI
     {
         public TaskSettingButton(string buttonText)
         {
-            Text = buttonText;
+            ButtonText = buttonText;
             TextAlign = ContentAlignment.MiddleLeft;
             FlatStyle = FlatStyle.Flat;
             Height = 32;
         }
 
         /// <summary>
-        /// The control that shows the button's text (the button itself: the text takes its font); dialogs also
-        /// match buttons by it.
+        /// The text shown on the button; dialogs also match buttons by it.
         /// </summary>
-        public Control ButtonText
+        public string ButtonText
         {
-            get { return this; }
+            get { return Text; }
+            set { Text = value; }
         }
     }
 }

@@ -6,11 +6,6 @@ namespace Cyvovo.Core.UI
     public enum UiLayoutDirection
     {
         Horizontal,
-        Vertical,
-
-        // Files of other versions name some values by other names: those stand for the same value.
-        Horisontal = Horizontal,
-        Down = Vertical,
-        TopToBottom = Vertical,
+        Vertical
     }
 }

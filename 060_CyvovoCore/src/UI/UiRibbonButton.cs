@@ -29,10 +29,7 @@ namespace Cyvovo.Core.UI
             DropDownList,
 
             /// <summary>Gallery drop down rendering.</summary>
-            Gallery,
-
-            // Files of other versions name some values by other names: those stand for the same value.
-            SplitDropDown = SplitButton,
+            Gallery
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.DoubletChecker;
 
 
 namespace Cyvovo.Beldalio.DoubletChecker

@@ -1,6 +1,6 @@
 using System;
 
-namespace Cyvovo.Novapoint.Forms
+namespace Cyvovo.Beldalio.Forms
 {
     public class CustomLabel : System.Windows.Forms.Label
     {

@@ -1,5 +1,4 @@
 using Divelements.SandGrid.Specialized;
-using Cyvovo.Beldalio.DoubletChecker;
 
 namespace Cyvovo.Novapoint.DoubletChecker
 {

@@ -12,12 +12,9 @@ using Cyvovo.Core.IO;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
 using CoordinateOperationsManager = Cyvovo.Core.CoordinateOperations.CoordinateOperationsManager;
-using SelectTglCrsForm = Cyvovo.Novapoint.Forms.SelectTglCrsForm.SelectTglCrsForm;
 
 namespace Cyvovo.Novapoint.Tools
 {
-    using Novapoint = Cyvovo.Novapoint;
-
     public class CrsImportSetting
     {
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -92,7 +89,7 @@ namespace Cyvovo.Novapoint.Tools
                     }
                     catch (Novapoint.Core.QuadriModelException qme)
                     {
-                        QuadriModelExceptionHandler.HandleQuadriModelException(qme);
+                        ExceptionHandler.QuadriModelExceptionHandler.HandleQuadriModelException(qme);
                     }
                 }
             }
@@ -404,11 +401,11 @@ namespace Cyvovo.Novapoint.Tools
             // CRS is not passed to it.
             if (modelCrs != null && modelCrs.Library == "TGL")
             {
-                SelectTglCrsForm crsSettingForm = new SelectTglCrsForm();
+                CrsSettingTglForm crsSettingForm = new CrsSettingTglForm();
                 DialogResult crsSettingResultTgl = crsSettingForm.ShowDialog(ApplicationBase.Instance.MainForm);
                 if (crsSettingResultTgl == DialogResult.OK)
                 {
-                    return crsSettingForm.SelectedCrs;
+                    return crsSettingForm.CrsData;
                 }
 
                 return null;
@@ -465,12 +462,12 @@ namespace Cyvovo.Novapoint.Tools
             // seeded with the source CRS.
             if (targetCrs.Library == "TGL")
             {
-                SelectTglCrsForm crsSettingForm = new SelectTglCrsForm();
+                CrsSettingTglForm crsSettingForm = new CrsSettingTglForm();
                 DialogResult crsSettingResultTgl = crsSettingForm.ShowDialog(ApplicationBase.Instance.MainForm);
                 // User select cancel
                 if (crsSettingResultTgl != DialogResult.OK)
                     return null;
-                return crsSettingForm.SelectedCrs;
+                return crsSettingForm.CrsData;
             }
 
             return ShowCrsSettingFormActiveModel(sourceCrs);

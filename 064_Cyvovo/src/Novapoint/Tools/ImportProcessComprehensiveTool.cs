@@ -29,7 +29,6 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.TaskPerformers;
-using Cyvovo.Beldalio.DoubletChecker;
 
 namespace Cyvovo.Novapoint.Tools
 {
