@@ -6,7 +6,11 @@ namespace Cyvovo.Core.IO
 	public enum ImExType
 	{
 		File,
-		Remote
+		Remote,
+		/// <summary>Writes only: nothing is opened through it.</summary>
+		Write,
+		/// <summary>Imports features into a model open in the program; it takes no reader settings.</summary>
+		FEATUREIMPORT
 	}
 
 	/// <summary>
@@ -20,7 +24,12 @@ namespace Cyvovo.Core.IO
 		UserCanceled,
 		Fatal,
 		/// <summary>Started, not finished yet.</summary>
-		Pending
+		Pending,
+
+		// Files of other versions name some values by other names: those stand for the same value.
+		OK = Ok,
+		Failed = Error,
+		Cancelled = UserCanceled,
 	}
 
 	/// <summary>

@@ -183,5 +183,14 @@ namespace Cyvovo.Core.Model
         public virtual void Dispose()
         {
         }
+
+        /// <summary>
+        /// Gets whether the model has been disposed: a model that lets go of its objects when disposed tells it (this
+        /// base holds none).
+        /// </summary>
+        public virtual bool IsDisposed
+        {
+            get { return false; }
+        }
     }
 }

@@ -25,11 +25,28 @@ namespace Cyvovo.Core.UI
         public ToolAction ToolAction { get; private set; }
 
         /// <summary>
+        /// The tool the control belongs to.
+        /// </summary>
+        public ToolBase Tool
+        {
+            get { return ToolAction?.Tool; }
+        }
+
+        /// <summary>
+        /// The type of the options the control shows (a tool's options derive from <see cref="ToolOptions"/>).
+        /// </summary>
+        public virtual Type ToolOptionsType
+        {
+            get { return typeof(ToolOptions); }
+        }
+
+        /// <summary>
         /// The options of the tool while it is active; null while it is not.
         /// </summary>
         public ToolOptions Options
         {
             get { return m_Options; }
+            protected set { m_Options = value; }
         }
 
         /// <summary>

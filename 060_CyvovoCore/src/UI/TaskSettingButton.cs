@@ -11,19 +11,19 @@ namespace Cyvovo.Core.UI
     {
         public TaskSettingButton(string buttonText)
         {
-            ButtonText = buttonText;
+            Text = buttonText;
             TextAlign = ContentAlignment.MiddleLeft;
             FlatStyle = FlatStyle.Flat;
             Height = 32;
         }
 
         /// <summary>
-        /// The text shown on the button; dialogs also match buttons by it.
+        /// The control that shows the button's text (the button itself: the text takes its font); dialogs also
+        /// match buttons by it.
         /// </summary>
-        public string ButtonText
+        public Control ButtonText
         {
-            get { return Text; }
-            set { Text = value; }
+            get { return this; }
         }
     }
 }

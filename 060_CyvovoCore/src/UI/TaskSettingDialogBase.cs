@@ -101,6 +101,19 @@ namespace Cyvovo.Core.UI
         {
         }
 
+        /// <summary>
+        /// Fits the page buttons to the width of their panel and lays them out again (after buttons were added,
+        /// shown or hidden).
+        /// </summary>
+        protected void UpdateButtonPanel()
+        {
+            foreach (TaskSettingButton button in TaskSettingButtons)
+            {
+                button.Width = ButtonPanel.Width - 8;
+            }
+            ButtonPanel.PerformLayout();
+        }
+
         private class TaskSettingButtonCollection : Collection<TaskSettingButton>
         {
             private readonly TaskSettingButtonPanel m_Panel;

@@ -46,7 +46,7 @@ namespace Cyvovo.Core.UI
         /// <summary>
         /// The id the item is known under in the configuration.
         /// </summary>
-        public string ID { get; }
+        public string ID { get; set; }
 
         public virtual string Text
         {

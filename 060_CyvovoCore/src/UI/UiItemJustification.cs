@@ -10,6 +10,12 @@ namespace Cyvovo.Core.UI
         Center,
         Stretch,
         /// <summary>No justification of its own.</summary>
-        None
+        None,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Left = Near,
+        Start = Near,
+        Right = Far,
+        Auto = None,
     }
 }

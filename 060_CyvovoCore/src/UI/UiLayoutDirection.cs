@@ -6,6 +6,11 @@ namespace Cyvovo.Core.UI
     public enum UiLayoutDirection
     {
         Horizontal,
-        Vertical
+        Vertical,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Horisontal = Horizontal,
+        Down = Vertical,
+        TopToBottom = Vertical,
     }
 }

@@ -29,7 +29,10 @@ namespace Cyvovo.Core.UI
             DropDownList,
 
             /// <summary>Gallery drop down rendering.</summary>
-            Gallery
+            Gallery,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            SplitDropDown = SplitButton,
         }
 
         /// <summary>

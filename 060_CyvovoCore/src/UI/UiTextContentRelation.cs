@@ -13,5 +13,13 @@ namespace Cyvovo.Core.UI
         // Files of other versions name some values by other names: those stand for the same value.
         Text = Beside,
         ImageAboveText = Underneath,
+        CombineHorizontally = Beside,
+        RelativeToImage = Beside,
+        TextUnderImage = Underneath,
+        TextBelowImage = Underneath,
+        BelowImage = Underneath,
+        TextCenterImage = Underneath,
+        SeparateLine = Underneath,
+        BelowText = TextAboveImage,
     }
 }

@@ -246,6 +246,15 @@ namespace Cyvovo.Core.UI
         public event EventHandler Click;
 
         /// <summary>
+        /// The <see cref="Click"/> event under the name the tool option controls use.
+        /// </summary>
+        public event EventHandler Clicked
+        {
+            add { Click += value; }
+            remove { Click -= value; }
+        }
+
+        /// <summary>
         /// Clicks the item: tells the Click listeners, then runs the action if it may run.
         /// </summary>
         public virtual void PerformClick()

@@ -22,7 +22,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Configuration;
 using Cyvovo.Core.UI.Progress;
 using Divelements.SandDock;
-using NovapointReader;
 using Cyvovo.Novapoint.Service;
 
 

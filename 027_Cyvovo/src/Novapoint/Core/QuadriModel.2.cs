@@ -53,7 +53,7 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>
         /// True once the model has been disposed.
         /// </summary>
-        public bool IsDisposed
+        public override bool IsDisposed
         {
             get
             {

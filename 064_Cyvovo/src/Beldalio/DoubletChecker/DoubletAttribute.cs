@@ -4,9 +4,13 @@ using System.Linq;
 using System.Reflection;
 using Cyvovo.Core.Application;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.DoubletChecker;
 
 namespace Cyvovo.Beldalio.DoubletChecker
 {
+    using Beldalio = Cyvovo.Novapoint.Novapoint;
+
   /// <summary>
   /// DoubletAttribute.
   /// </summary>

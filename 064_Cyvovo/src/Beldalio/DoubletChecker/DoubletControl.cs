@@ -16,6 +16,8 @@ using Cyvovo.Core.UI.Progress;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Properties;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.DoubletChecker;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.DoubletChecker
@@ -934,7 +936,7 @@ namespace Cyvovo.Beldalio.DoubletChecker
 
         private static Image FeatureImage()
         {
-            return Core.ConfigurationResources.feature_instance_16;
+            return ConfigurationResources.feature_instance_16;
         }
 
         private void SizeGridColumns()

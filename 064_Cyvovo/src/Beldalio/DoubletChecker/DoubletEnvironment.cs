@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.DoubletChecker;
 
 
 namespace Cyvovo.Beldalio.DoubletChecker

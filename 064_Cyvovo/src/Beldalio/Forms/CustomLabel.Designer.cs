@@ -1,6 +1,6 @@
 using System;
 
-namespace Cyvovo.Beldalio.Forms
+namespace Cyvovo.Novapoint.Forms
 {
     public class CustomLabel : System.Windows.Forms.Label
     {

@@ -10,6 +10,8 @@ using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Properties;
 using Resources = Cyvovo.Novapoint.Properties.Resources;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
+using Cyvovo.Novapoint.Core;
+using ModelPreValidationExcetion = Cyvovo.Novapoint.Core.QuadriModel.ModelPreValidationExcetion;
 
 namespace Cyvovo.Beldalio.Toolkits {
 	public static class ModelUserFeedback {

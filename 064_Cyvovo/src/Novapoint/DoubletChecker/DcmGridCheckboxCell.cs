@@ -1,4 +1,5 @@
 using Divelements.SandGrid.Specialized;
+using Cyvovo.Beldalio.DoubletChecker;
 
 namespace Cyvovo.Novapoint.DoubletChecker
 {

@@ -19,6 +19,7 @@ using Cyvovo.Core.UI.Progress;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
+using Cyvovo.Beldalio.DoubletChecker;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.DoubletChecker

@@ -8,6 +8,8 @@ using System.Windows.Forms;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI.Progress;
+using Cyvovo.Beldalio.DoubletChecker;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.DoubletChecker
 {

@@ -9,6 +9,7 @@ using CefSharp;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Core.Server.UI;
 using Cyvovo.Novapoint.QuadriDCM;
 using VSPNG = Cyvovo.Novapoint.Core.NovapointConfiguration;
@@ -52,7 +53,7 @@ namespace Cyvovo.Novapoint.Forms
             RecentlyUsed.RecentlyUsedBindersChanged += RecentlyUsedRecentlyUsedBindersChanged;
             tableLayoutPanel1.Scroll += TableLayoutPanel1_Scroll;
             SetBounds(1, 1, 400, 400);
-            BorderStyle = BorderStyle.None;
+            FormBorderStyle = FormBorderStyle.None;
 
             m_ActionNewModel = ApplicationBase.Instance.ActionManager.Find(BINDERACTIONS_NEWMODELPROTOTYPE);
             m_ActionOpen = ApplicationBase.Instance.ActionManager.Find(BINDERACTIONS_OPEN_CLEAN);
@@ -354,7 +355,7 @@ namespace Cyvovo.Novapoint.Forms
             {
                 if (m_ActionOpen != null && m_ActionOpen.IsAllowedToRun())
                 {
-                    var success = BinderActions.BinderActions.OpenBinder(path);
+                    var success = BinderActions.OpenBinder(path);
 
                     if (checkBoxCloseOnLoad.Checked && success)
                         Close();

@@ -1,6 +1,5 @@
 namespace Cyvovo.Novapoint.ImExNovapoint
 {
-    using global::Novapoint.Core.UI.ApplicationOptions;
     using log4net;
     using System;
     using System.Collections.Generic;
@@ -16,6 +15,7 @@ namespace Cyvovo.Novapoint.ImExNovapoint
     using Cyvovo.Novapoint.Core.UI;
     using Cyvovo.Novapoint.Properties;
     using Cyvovo.Novapoint.Toolkits;
+    using Resources = Cyvovo.Novapoint.Properties.Resources;
 
     /// <summary>
     /// Convert between Novapoint and any format.

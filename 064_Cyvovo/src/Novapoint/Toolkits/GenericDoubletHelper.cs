@@ -5,6 +5,8 @@ using System.Linq;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Tools;
+using Cyvovo.Beldalio.DoubletChecker;
+using Cyvovo.Novapoint.DoubletChecker;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

@@ -33,7 +33,7 @@ namespace Cyvovo.Novapoint.Toolkits
                 QuadriNetElementSet netElementSet = copyArgs.SelectedQuadriFeatures.GetAllConnectedNetElements();
                 if ((netElementSet != null) && (netElementSet.Count > 0))
                 {
-                    netElementSet.ValidateNetElements(false, true, true, ref netElementValidationPerformed);
+                    netElementSet.ValidateNetElements(false, true, true, out netElementValidationPerformed);
                 }
             }
             // This call runs even when the selection is null or empty, because only the

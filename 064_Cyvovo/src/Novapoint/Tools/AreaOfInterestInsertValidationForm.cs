@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using GradientBackgroundUserControl2 = Cyvovo.Novapoint.GradientBackgroundUserControl3;
 
 namespace Cyvovo.Novapoint.Tools
 {

@@ -12,9 +12,12 @@ using Cyvovo.Core.IO;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
 using CoordinateOperationsManager = Cyvovo.Core.CoordinateOperations.CoordinateOperationsManager;
+using SelectTglCrsForm = Cyvovo.Novapoint.Forms.SelectTglCrsForm.SelectTglCrsForm;
 
 namespace Cyvovo.Novapoint.Tools
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     public class CrsImportSetting
     {
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -89,7 +92,7 @@ namespace Cyvovo.Novapoint.Tools
                     }
                     catch (Novapoint.Core.QuadriModelException qme)
                     {
-                        ExceptionHandler.QuadriModelExceptionHandler.HandleQuadriModelException(qme);
+                        QuadriModelExceptionHandler.HandleQuadriModelException(qme);
                     }
                 }
             }
@@ -401,11 +404,11 @@ namespace Cyvovo.Novapoint.Tools
             // CRS is not passed to it.
             if (modelCrs != null && modelCrs.Library == "TGL")
             {
-                CrsSettingTglForm crsSettingForm = new CrsSettingTglForm();
+                SelectTglCrsForm crsSettingForm = new SelectTglCrsForm();
                 DialogResult crsSettingResultTgl = crsSettingForm.ShowDialog(ApplicationBase.Instance.MainForm);
                 if (crsSettingResultTgl == DialogResult.OK)
                 {
-                    return crsSettingForm.CrsData;
+                    return crsSettingForm.SelectedCrs;
                 }
 
                 return null;
@@ -462,12 +465,12 @@ namespace Cyvovo.Novapoint.Tools
             // seeded with the source CRS.
             if (targetCrs.Library == "TGL")
             {
-                CrsSettingTglForm crsSettingForm = new CrsSettingTglForm();
+                SelectTglCrsForm crsSettingForm = new SelectTglCrsForm();
                 DialogResult crsSettingResultTgl = crsSettingForm.ShowDialog(ApplicationBase.Instance.MainForm);
                 // User select cancel
                 if (crsSettingResultTgl != DialogResult.OK)
                     return null;
-                return crsSettingForm.CrsData;
+                return crsSettingForm.SelectedCrs;
             }
 
             return ShowCrsSettingFormActiveModel(sourceCrs);

@@ -23,7 +23,7 @@ namespace Cyvovo.Novapoint.Tools
         private System.Windows.Forms.TextBox m_SourceHorizontalCrs;
         private System.Windows.Forms.Button m_OkButton;
         private System.Windows.Forms.Button m_CancelButton;
-        private Novapoint.GradientBackgroundUserControl3 m_ChangeCRSButton;
+        private GradientBackgroundUserControl3 m_ChangeCRSButton;
 
         protected override void Dispose(bool disposing)
         {

@@ -9,6 +9,7 @@ using Cyvovo.Core.Configuration;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Properties;
+using GradientBackgroundUserControl2 = Cyvovo.Novapoint.GradientBackgroundUserControl3;
 
 namespace Cyvovo.Novapoint.Tools
 {

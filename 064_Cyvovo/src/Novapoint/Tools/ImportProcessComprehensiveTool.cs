@@ -29,6 +29,7 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.TaskPerformers;
+using Cyvovo.Beldalio.DoubletChecker;
 
 namespace Cyvovo.Novapoint.Tools
 {

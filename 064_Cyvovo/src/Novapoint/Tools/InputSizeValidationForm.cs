@@ -4,6 +4,7 @@ using Cyvovo.Core.Configuration;
 using log4net;
 using Cyvovo.Core.Application;
 using System.Reflection;
+using GradientBackgroundUserControl2 = Cyvovo.Novapoint.GradientBackgroundUserControl3;
 
 namespace Cyvovo.Novapoint.Tools
 {

@@ -13,7 +13,7 @@ using Cyvovo.Core.UI.Forms;
 using Cyvovo.Novapoint.Core.UI;
 using log4net;
 using Cyvovo.Novapoint.Properties;
-using Cyvovo.Novapoint.Tools.ConvertModelTool;
+using static Cyvovo.Novapoint.Tools.ConvertModelTool;
 
 namespace Cyvovo.Novapoint.Core.Toolkits
 {

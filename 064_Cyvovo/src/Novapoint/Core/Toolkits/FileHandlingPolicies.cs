@@ -40,6 +40,9 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Tools;
+using Cyvovo.Beldalio.Toolkits;
+using ConfigurationManager = System.Configuration.ConfigurationManager;
+using TaskLock = Cyvovo.Beldalio.Core.TaskLock;
 
 namespace Cyvovo.Novapoint.Core.Toolkits
 {

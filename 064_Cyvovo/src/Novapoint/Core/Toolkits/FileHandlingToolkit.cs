@@ -130,7 +130,7 @@ namespace Cyvovo.Novapoint.Core.Toolkits
         public List<string> GetAdapterFilters()
         {
             // Only import adapters that can read contribute a filter.
-            var preImportAdapters = AdapterManager.Adapters.Where(adapter => adapter.AdapterType == ImExType.Import && adapter.ReadEnabled).ToList();
+            var preImportAdapters = AdapterManager.Adapters.Where(adapter => adapter.AdapterType == ImExType.File && adapter.ReadEnabled).ToList();
 
             List<string> presentation = new List<string>();
             foreach (var preimportAdapter in preImportAdapters)

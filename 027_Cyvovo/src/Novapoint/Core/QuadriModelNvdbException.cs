@@ -1,0 +1,24 @@
+#nullable disable annotations
+
+using System;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// A failure of the Quadri model that the engine reported with a message code of its own (see NvdbMessageCodes).
+    /// </summary>
+    [Serializable]
+    public class QuadriModelNvdbException : QuadriModelException
+    {
+        public QuadriModelNvdbException(uint exceptionId, int nvdbMessageCode, string message)
+            : base(exceptionId, message)
+        {
+            NvdbMessageCode = nvdbMessageCode;
+        }
+
+        /// <summary>
+        /// The engine's message code.
+        /// </summary>
+        public int NvdbMessageCode { get; }
+    }
+}
