@@ -291,7 +291,7 @@ namespace Cyvovo.Beldalio.Extensions.BrimetoConnect
                 var folderItems = await service.GetFolderItems(project, defaultFolder);
                 // Paths are built with Path.Combine. With "/" and "Docs" this gives "/Docs"; one
                 // level deeper, "/Docs" and "Plans" give "/Docs\Plans" on Windows.
-                List<ConnectedFolder> folders = (from folder in folderItems.Where(i => i.Type == "FOLDER") select new ConnectedFolder { Id = folder.Identifier, Name = folder.Name, Path = System.IO.Path.Combine(defaultFolder.Path, folder.Name) }).ToList();
+                List<ConnectedFolder> folders = (from folder in folderItems.Where(i => i.Type == "FOLDER") select new ConnectedFolder { Id = folder.Identifier, Name = folder.Name, ObjectTypeIdentifier = ConnectedFolder.FOLDER, Path = System.IO.Path.Combine(defaultFolder.Path, folder.Name) }).ToList();
                 // Items whose type is neither "FOLDER" nor "FILE" are dropped from both lists.
                 List<ConnectedFile> files = (from file in folderItems.Where(i => i.Type == "FILE") select FromFolderItemInfo(file)).ToList();
                 return (folders, files);
@@ -316,7 +316,7 @@ namespace Cyvovo.Beldalio.Extensions.BrimetoConnect
                 BrimetoDataService service = m_DataService ?? throw new ArgumentNullException(nameof(service));
 
 
-                return (from folder in (await service.GetFolderItems(project, defaultFolder)).Where(i => i.Type == "FOLDER") select new ConnectedFolder { Id = folder.Identifier, Name = folder.Name, Path = System.IO.Path.Combine(defaultFolder.Path, folder.Name) }).ToList();
+                return (from folder in (await service.GetFolderItems(project, defaultFolder)).Where(i => i.Type == "FOLDER") select new ConnectedFolder { Id = folder.Identifier, Name = folder.Name, ObjectTypeIdentifier = ConnectedFolder.FOLDER, Path = System.IO.Path.Combine(defaultFolder.Path, folder.Name) }).ToList();
             }
         }
 

@@ -59,6 +59,8 @@ namespace Cyvovo.Tests
 
                 client.UpdateChildObjects(project).Wait();
                 Assert.Equal("Models", project.FolderList.Single().Name);
+                // The browser tree shows the children typed "Folder" as folders.
+                Assert.Equal(ConnectedFolder.FOLDER, project.FolderList.Single().ObjectTypeIdentifier);
                 ConnectedFile file = project.FileList.Single();
                 Assert.Equal(2, file.Sequence);
 
