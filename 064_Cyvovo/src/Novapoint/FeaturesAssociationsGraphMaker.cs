@@ -8,6 +8,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Model;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint
 {

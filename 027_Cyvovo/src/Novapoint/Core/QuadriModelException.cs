@@ -10,6 +10,23 @@ namespace Cyvovo.Novapoint.Core
     [Serializable]
     public class QuadriModelException : Exception
     {
+        /// <summary>
+        /// The ids of the failures the user is told about by name when a model is opened or saved; those the model
+        /// has an ErrorCode for have its number.
+        /// </summary>
+        public enum QuadriModelExceptionIds : uint
+        {
+            ModelTooOld = (uint)ErrorCode.ModelVersionIsTooOld,
+            NoUpgradeAvailable = (uint)ErrorCode.UpgradeNotPossible,
+            MissingTaskAttachments = (uint)ErrorCode.MissingAttachmentFiles,
+            DcmMadeWithOldVersionNoUpgrade = 12029u,
+            ModelRequuresUpgrade = 12030u,
+            ModelStoredInBushRoot = 12031u,
+            ModelIsCorruptAfterSave = 12032u,
+            ModelIsCorrupt = 12033u,
+            GddTooLarge = 12034u
+        }
+
         public QuadriModelException(uint exceptionId, string message)
             : base(message)
         {

@@ -10,11 +10,17 @@ namespace Cyvovo.Novapoint.Core
     [Serializable]
     public class QuadriModelNvdbException : QuadriModelException
     {
-        public QuadriModelNvdbException(uint exceptionId, int nvdbMessageCode, string message)
+        public QuadriModelNvdbException(uint exceptionId, uint nvdbExceptionId, int nvdbMessageCode, string message)
             : base(exceptionId, message)
         {
+            NvdbExceptionID = nvdbExceptionId;
             NvdbMessageCode = nvdbMessageCode;
         }
+
+        /// <summary>
+        /// The id of the engine's failure.
+        /// </summary>
+        public uint NvdbExceptionID { get; }
 
         /// <summary>
         /// The engine's message code.

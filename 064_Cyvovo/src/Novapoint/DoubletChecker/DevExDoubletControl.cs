@@ -20,6 +20,7 @@ using Cyvovo.Core.UI.Utils;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Beldalio.DoubletChecker;
+using Cyvovo.Beldalio.Core;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Novapoint.DoubletChecker

@@ -16,6 +16,7 @@ using Cyvovo.Novapoint.Properties;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Core.IO.ConnectionModel;
 using System.Linq;
+using Cyvovo.Novapoint.DoubletChecker;
 
 namespace Cyvovo.Novapoint.Tools
 {
