@@ -103,7 +103,7 @@ namespace PriveLia.RockSupport
       //
       // propertyGrid1
       //
-      this.propertyGrid1 = new PriveLia.RockSupport.TabbedPropertyGrid();
+      this.propertyGrid1 = new PriveLia.TabbedPropertyGrid();
       this.propertyGrid1.Name = "propertyGrid1";
       this.propertyGrid1.PropertySort = PropertySort.Categorized;
       this.propertyGrid1.ToolbarVisible = false;

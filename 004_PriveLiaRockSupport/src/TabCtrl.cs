@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using PriveLia.RockSupport.structure;
 
 namespace PriveLia.RockSupport
 {

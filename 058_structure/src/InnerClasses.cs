@@ -26,6 +26,13 @@ namespace structure
 			m_deleteNative = deleteNative;
 		}
 
+		/// <summary>
+		/// A new rock burst record of its own.
+		/// </summary>
+		public unsafe RockBurst() : this(NativeStructure.NativeRecord.New<NativeStructure.CRockBurst>(), true)
+		{
+		}
+
 		private void FinalDispose()
 		{
 			WDispose();
