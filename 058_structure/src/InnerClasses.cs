@@ -1081,6 +1081,14 @@ namespace structure
 			return result;
 		}
 
+		/// <summary>
+		/// The day of the diary item.
+		/// </summary>
+		public unsafe DateTime GetDateTime()
+		{
+			return NativeStructure.NativeRecord.Get<DateTime>(m_native, "DateTime");
+		}
+
 		public unsafe void ClearDateTime()
 		{
 			NativeMethods.CDiaryItem_ClearDateTime((NativeStructure.CDiaryItem*)NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1));
