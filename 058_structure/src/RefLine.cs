@@ -100,6 +100,99 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The road model (geometry) file the line is laid out on.
+		/// </summary>
+		public unsafe string GetPathToRoadGeom()
+		{
+			return NativeRecord.Get<string>(m_native, "PathToRoadGeom") ?? "";
+		}
+
+		public unsafe void SetPathToRoadGeom(string path)
+		{
+			NativeRecord.Set(m_native, "PathToRoadGeom", path ?? "");
+		}
+
+		/// <summary>
+		/// The tunnel project file the line was opened from.
+		/// </summary>
+		public unsafe string GetPathToTunnelProject()
+		{
+			return NativeRecord.Get<string>(m_native, "PathToTunnelProject") ?? "";
+		}
+
+		public unsafe void SetPathToTunnelProject(string path)
+		{
+			NativeRecord.Set(m_native, "PathToTunnelProject", path ?? "");
+		}
+
+		/// <summary>
+		/// The tunnel geometry file the line was read from.
+		/// </summary>
+		public unsafe string GetPathToGeometryFileName()
+		{
+			return NativeRecord.Get<string>(m_native, "PathToGeometryFileName") ?? "";
+		}
+
+		public unsafe void SetPathToGeometryFileName(string path)
+		{
+			NativeRecord.Set(m_native, "PathToGeometryFileName", path ?? "");
+		}
+
+		#region Plan drawing filters
+
+		/// <summary>
+		/// Whether the plan drawing of the line shows an entity of the given kind (it does until
+		/// told otherwise).
+		/// </summary>
+		private unsafe bool GetPlanDrawingFilter(string kind, int entity)
+		{
+			string name = "PlanDrawingHides" + kind + entity;
+			return !NativeRecord.Has(m_native, name) || !NativeRecord.Get<bool>(m_native, name);
+		}
+
+		private unsafe void SetPlanDrawingFilter(string kind, int entity, bool show)
+		{
+			NativeRecord.Set(m_native, "PlanDrawingHides" + kind + entity, !show);
+		}
+
+		public void SetPlanDrawingGeologyFilter(GeologyEntity entity, bool show)
+		{
+			SetPlanDrawingFilter("Geology", (int)entity, show);
+		}
+
+		public bool GetPlanDrawingGeologyFilter(GeologyEntity entity)
+		{
+			return GetPlanDrawingFilter("Geology", (int)entity);
+		}
+
+		public void SetPlanDrawingRSFilter(RockSupportIndex entity, bool show)
+		{
+			SetPlanDrawingFilter("RockSupport", (int)entity, show);
+		}
+
+		public bool GetPlanDrawingRSFilter(RockSupportIndex entity)
+		{
+			return GetPlanDrawingFilter("RockSupport", (int)entity);
+		}
+
+		public void SetPlanDrawingLeakageFilter(RockSupportIndex entity, bool show)
+		{
+			SetPlanDrawingFilter("Leakage", (int)entity, show);
+		}
+
+		public void SetPlanDrawingWaterFrostFilter(RockSupportIndex entity, bool show)
+		{
+			SetPlanDrawingFilter("WaterFrost", (int)entity, show);
+		}
+
+		public void SetPlanDrawingBackgroundImageFilter(BackgroundImageEntity entity, bool show)
+		{
+			SetPlanDrawingFilter("BackgroundImage", (int)entity, show);
+		}
+
+		#endregion Plan drawing filters
+
+		/// <summary>
 		/// The terrain model file chosen for a road project ("" when none has been).
 		/// </summary>
 		public static string GetTerrainFilePath(string roadProjectFile)

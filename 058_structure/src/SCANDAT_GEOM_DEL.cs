@@ -1,12 +1,13 @@
 namespace structure
 {
 	/// <summary>
-	/// What becomes of the scanner data geometry files marked for deletion on a reference line:
-	/// kept (the line was saved with them gone) or deleted (the edit is dropped).
+	/// What becomes of the scanner data geometry files marked on a reference line when an edit
+	/// ends (the codes RefLine.DeleteMarkedFiles takes, as its callers also pass them as 1 and 0):
+	/// kept when the edit is saved, deleted when it is dropped.
 	/// </summary>
-	public enum SCANDAT_GEOM_DEL
+	public static class SCANDAT_GEOM_DEL
 	{
-		SAVE_THEM,
-		DELETE_THEM
+		public const int DELETE_THEM = 0;
+		public const int SAVE_THEM = 1;
 	}
 }
