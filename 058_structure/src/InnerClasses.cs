@@ -26,6 +26,13 @@ namespace structure
 			m_deleteNative = deleteNative;
 		}
 
+		/// <summary>
+		/// A new rock burst record of its own.
+		/// </summary>
+		public unsafe RockBurst() : this(NativeStructure.NativeRecord.New<NativeStructure.CRockBurst>(), true)
+		{
+		}
+
 		private void FinalDispose()
 		{
 			WDispose();
@@ -1072,6 +1079,14 @@ namespace structure
 			byte b = (byte)((NativeMethods.DynamicCast(NativeMethods.CDiaryItem_TypeDescriptor(), (void*)m_native, 0L, 1) != null) ? 1u : 0u);
 			bool result = b != 0;
 			return result;
+		}
+
+		/// <summary>
+		/// The day of the diary item.
+		/// </summary>
+		public unsafe DateTime GetDateTime()
+		{
+			return NativeStructure.NativeRecord.Get<DateTime>(m_native, "DateTime");
 		}
 
 		public unsafe void ClearDateTime()
