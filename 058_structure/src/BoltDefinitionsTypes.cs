@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using SciaCoreWrapperForItfs.Model;
 
 
 namespace structure
