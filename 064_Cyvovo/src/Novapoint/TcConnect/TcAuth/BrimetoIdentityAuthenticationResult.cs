@@ -1,13 +1,8 @@
 using System;
-using BrimetoCloud;
-using BrimetoCloud.Authentication;
 using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.IO.ConnectionService;
 using Cyvovo.Novapoint.TcConnect;
-using TcAuthenticationResult = BrimetoCloud.Authentication.IAuthenticationResult;
 using ViaAuthenticationresult = Cyvovo.Core.IO.ConnectionService.IAuthenticationResult;
-using AuthenticationResult = BrimetoCloud.Authentication.AuthenticationResult;
-using IUserInfo = BrimetoCloud.IUserInfo;
 using Cyvovo.Core.Application;
 
 namespace Cyvovo.Novapoint.TcConnect.TcAuth

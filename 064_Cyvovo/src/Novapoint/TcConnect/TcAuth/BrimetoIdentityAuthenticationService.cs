@@ -1,11 +1,6 @@
-using BrimetoCloud;
-using BrimetoCloud.Authentication;
 using Cyvovo.Core.IO.ConnectionService;
 using Cyvovo.Novapoint.TcConnect;
-using TcAuthenticationResult = BrimetoCloud.Authentication.IAuthenticationResult;
 using ViaAuthenticationresult = Cyvovo.Core.IO.ConnectionService.IAuthenticationResult;
-using AuthenticationResult = BrimetoCloud.Authentication.AuthenticationResult;
-using IUserInfo = BrimetoCloud.IUserInfo;
 using Cyvovo.Core.Application;
 
 namespace Cyvovo.Novapoint.TcConnect.TcAuth
