@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using Cyvovo.Core.Application.ApplicationBase;
+using Cyvovo.Core.Application;
 using System.Net.Http.Headers;
 using System.Net.Http;
 using System.Windows.Forms;
