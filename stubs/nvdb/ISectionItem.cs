@@ -19,5 +19,11 @@ namespace Cyvovo.Novapoint.Core.Modeler.Sections
 
         /// <summary>The handle into the engine's store.</summary>
         public int Handle;
+
+        /// <summary>The kind of the item at <paramref name="item"/>, which the store keeps for it.</summary>
+        public static unsafe SectionItemType GetItemType(ISectionItem* item)
+        {
+            return (SectionItemType)nvdb.NativeStore.Get<object>(item);
+        }
     }
 }

@@ -430,5 +430,63 @@ namespace Cyvovo.Tests
                 "POLYGON", "0 0", "4 0", "0 4", "end", "POLYGON", "1 1", "2 1", "1 2", "end"
             }, recorder.Drawn);
         }
+
+        private sealed class SectionTarget : Cyvovo.Novapoint.Core.UI.ISectionRenderTarget, Cyvovo.Novapoint.Core.UI.ISectionModel
+        {
+            /// <summary>The kinds of the items the drawn object is cut into, section by section.</summary>
+            public readonly List<Cyvovo.Novapoint.Core.Modeler.Sections.ISectionItem.SectionItemType[]> Sections =
+                new List<Cyvovo.Novapoint.Core.Modeler.Sections.ISectionItem.SectionItemType[]>();
+
+            public Cyvovo.Novapoint.Core.UI.ISectionModel SectionModel { get { return this; } }
+            public int CurrentSectionIndex { get; set; }
+            public DrawingArea DrawingArea { get; set; }
+            public ViewportBase Viewport { get; set; }
+            public IDrawingCache DrawingCacheRegister { get { return null; } }
+            public CancelRendering CancelRendering { get; } = new DefaultCancelRenderingImpl();
+            public void BeginRendering() { }
+            public void EndRendering() { }
+            public uint NumSections() { return (uint)Sections.Count; }
+            public uint NumItemsByObject(IObjectItem obj, uint sectionIndex) { return (uint)Sections[(int)sectionIndex].Length; }
+
+            public unsafe Cyvovo.Novapoint.Core.UI.ISectionItemWrapper GetSectionItemFor(IObjectItem obj, uint sectionIndex, uint sectionItemIndex)
+            {
+                return new Cyvovo.Novapoint.Core.UI.ISectionItemWrapper(
+                    nvdb.NativeStore.Allocate<Cyvovo.Novapoint.Core.Modeler.Sections.ISectionItem>(Sections[(int)sectionIndex][sectionItemIndex]));
+            }
+        }
+
+        /// <summary>The end of a section filter chain: it keeps the sections and items handed to it, and refuses one section.</summary>
+        private sealed class SectionRecorder : Cyvovo.Novapoint.Core.UI.RenderFilter
+        {
+            public readonly List<string> Drawn = new List<string>();
+            public uint Refused = uint.MaxValue;
+
+            public override void Process(IObjectItem objectItem, RenderArgs args) { }
+            public override bool BeginRenderObject(IObjectItem objectItem, RenderArgs args, TraversalType traversalType) { return true; }
+            public override bool sectionIndex(uint sectionIndex) { Drawn.Add("section " + sectionIndex); return sectionIndex != Refused; }
+
+            public override unsafe void currentSectionItem(Cyvovo.Novapoint.Core.UI.ISectionItemWrapper sectionItem)
+            {
+                Drawn.Add(Cyvovo.Novapoint.Core.Modeler.Sections.ISectionItem.GetItemType(sectionItem.GetItem()).ToString());
+            }
+        }
+
+        [Fact]
+        public void AnObjectIsDrawnInTheSectionsThatCutItWithItsItemsOfTheHandlersKind()
+        {
+            var poly = Cyvovo.Novapoint.Core.Modeler.Sections.ISectionItem.SectionItemType.Poly;
+            var line = Cyvovo.Novapoint.Core.Modeler.Sections.ISectionItem.SectionItemType.LINE_CROSS_SECTION;
+            var target = new SectionTarget();
+            target.Sections.Add(new[] { line });
+            target.Sections.Add(new Cyvovo.Novapoint.Core.Modeler.Sections.ISectionItem.SectionItemType[0]);
+            target.Sections.Add(new[] { poly, line, poly });
+            target.Sections.Add(new[] { poly });
+            var recorder = new SectionRecorder { Refused = 3 };
+            var filter = new Cyvovo.Novapoint.Core.UI.SectionRenderFilter(target, poly) { Next = recorder };
+
+            filter.Process(new Feature("Road", 1), new RenderArgs(false, false));
+
+            Assert.Equal(new[] { "section 0", "section 2", "Poly", "Poly", "section 3" }, recorder.Drawn);
+        }
     }
 }

@@ -1,7 +1,7 @@
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Beldalio.Core.Modeler.Sections;
+using Cyvovo.Novapoint.Core.Modeler.Sections;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

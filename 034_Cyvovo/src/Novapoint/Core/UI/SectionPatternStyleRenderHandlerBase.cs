@@ -2,6 +2,7 @@ using System.Runtime.InteropServices;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.Sections;
 
 namespace Cyvovo.Novapoint.Core.UI

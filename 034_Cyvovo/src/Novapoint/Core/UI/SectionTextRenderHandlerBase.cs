@@ -7,7 +7,6 @@ using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Styles;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.Modeler.Sections;
 
