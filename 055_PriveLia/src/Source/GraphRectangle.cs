@@ -235,7 +235,7 @@ namespace PriveLia.Source
     /// Maps the hit edge to a drag role. Edges 0 and 2 are the vertical sides and can be moved.
     /// Edges 1 and 3 are the horizontal ones. -1 means a hit inside the rectangle.
     /// </summary>
-    public override GraphFigure.ProximityInfo.ProximityCode  GetProxCode( ProximityInfo ProxInfo )
+    public override ProximityInfo.ProximityCode  GetProxCode( ProximityInfo ProxInfo )
         {
             if( ProxInfo.LineIndex == 1 || ProxInfo.LineIndex == 3 )
                 return ProximityInfo.ProximityCode.GENERALLINE;
@@ -244,7 +244,7 @@ namespace PriveLia.Source
             else if( ProxInfo.LineIndex == 2 )
                 return ProximityInfo.ProximityCode.ENDLINERGHT;
             else if( ProxInfo.LineIndex == -1 )
-                return GraphFigure.ProximityInfo.ProximityCode.INTERIORHIT;
+                return ProximityInfo.ProximityCode.INTERIORHIT;
 
             return ProximityInfo.ProximityCode.UNKNOWNCODE;   
         }
