@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
 using log4net;
-using Novapoint;
 using nvdb;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.Exceptions;

@@ -11,7 +11,8 @@ namespace Cyvovo.Novapoint.Core
     public partial class QuadriModelBackup
     {
         /// <summary>
-        /// Writes <paramref name="allFiles"/> into the backup zip, in place of the one there was. The zip is written
+        /// Writes <paramref name="allFiles"/> into the backup zip (a file listed twice, e.g. a feature catalogue named like
+        /// the model, once), in place of the one there was. The zip is written
         /// beside it first, so a failed backup leaves the old one.
         /// </summary>
         private void CreateOrOverwriteZipBackup(List<FileInfo> allFiles)
@@ -23,7 +24,7 @@ namespace Cyvovo.Novapoint.Core
                 foreach (FileInfo file in allFiles)
                 {
                     string relativePath = file.FullName.Substring(modelFolder.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-                    zipFile.AddFile(file.FullName, Path.GetDirectoryName(relativePath));
+                    zipFile.UpdateFile(file.FullName, Path.GetDirectoryName(relativePath));
                 }
                 zipFile.Save(tempZipFileName);
             }
