@@ -17,7 +17,7 @@ namespace Cyvovo.Core.UI
     /// object sets in <see cref="Data"/>, drawn by its render manager with the current drawing
     /// rule; the view itself (camera, extent) is the derived window's.
     /// </summary>
-    public abstract class GraphicalWindow : DataWindow
+    public abstract class GraphicalWindow : DataWindow, IZoom
     {
         private static readonly ILog m_Log = LogManager.GetLogger(typeof(GraphicalWindow));
 
@@ -53,6 +53,12 @@ namespace Cyvovo.Core.UI
 
         /// <summary>Moves the view so that all objects shown are in sight.</summary>
         public abstract void ZoomToExtent();
+
+        /// <summary>Moves the view so that all objects shown are in sight.</summary>
+        public void ZoomExtents()
+        {
+            ZoomToExtent();
+        }
 
         /// <summary>Makes a click in the window pick objects, as the select manager asks for.</summary>
         public void SetSelectionModeActive()

@@ -25,6 +25,7 @@ using Cyvovo.Novapoint.Forms.ObjectSizeWindow;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
 using NovapointSupportFlags = Cyvovo.Beldalio.Forms.BeldalioSupportFlags;
+using SelectGeodeticParametersForm = Cyvovo.Novapoint.Tools.CrsSettingForm;
 using TaskLock = Cyvovo.Beldalio.Core.TaskLock;
 
 namespace Cyvovo.Novapoint
