@@ -9,7 +9,7 @@ namespace nvdb
     /// A feature: its id, feature type, guid and name, whether it changed since it was last saved (and was ever saved),
     /// whether validation found it incomplete, the dates its version is valid between, the
     /// task definitions that made it, and its attribute values by attribute type id; the value of a
-    /// spatial attribute is its geometry, the points (x, y, z) of its parts (double[][][]).
+    /// spatial attribute is its geometry, the points (x, y, z) of its parts (double[][][]); and its locational attributes.
     /// </summary>
     public sealed class FeatureData
     {
@@ -24,5 +24,6 @@ namespace nvdb
         public DateTime? VersionEndDate;
         public readonly HashSet<int> TaskIds = new HashSet<int>();
         public readonly SortedDictionary<int, object> Attributes = new SortedDictionary<int, object>();
+        public readonly List<LocationalAttributeData> LocationalAttributes = new List<LocationalAttributeData>();
     }
 }

@@ -5,7 +5,9 @@ namespace nvdb
     /// <summary>
     /// A net element: its id, its net element type, whether it is a node (else a reference link), the feature it was
     /// made from (0 for none) its geometry, the points (x, y, z) of the link, and
-    /// whether it changed since it was last saved (and was ever saved).
+    /// whether it changed since it was last saved (and was ever saved); its topology level (0 for a top level link,
+    /// higher for detailed links), its ports, the parts of a reference link, and the dates a node's version is valid
+    /// between.
     /// </summary>
     public sealed class NetElementData
     {
@@ -16,5 +18,10 @@ namespace nvdb
         public double[][] Points = new double[0][];
         public bool IsDirty;
         public bool IsSaved;
+        public int TopologyLevel;
+        public readonly System.Collections.Generic.List<PortData> Ports = new System.Collections.Generic.List<PortData>();
+        public readonly System.Collections.Generic.List<RefLinkPartData> Parts = new System.Collections.Generic.List<RefLinkPartData>();
+        public System.DateTime? StartDate;
+        public System.DateTime? EndDate;
     }
 }

@@ -10,7 +10,8 @@ namespace nvdb
 
     /// <summary>
     /// The database of a project (the model's GDD file): its type registry, coordinate reference systems (the
-    /// engine's world reference system), features, the ids of the features deleted since it was opened, and its net elements.
+    /// engine's world reference system), features, the ids of the features deleted since it was opened, and its net elements
+    /// (with their ports and parts), and the sections of net elements locked for editing (net element, start, end).
     /// Save writes it as XML, Load reads it back.
     /// </summary>
     public sealed class ProjectData
@@ -27,6 +28,7 @@ namespace nvdb
         public readonly HashSet<int> DeletedFeatureIds = new HashSet<int>();
         public readonly SortedDictionary<int, NetElementData> NetElements = new SortedDictionary<int, NetElementData>();
         public int NextNetElementId = 1;
+        public readonly List<LockSectionData> LockSections = new List<LockSectionData>();
 
         /// <summary>Adds a new feature of <paramref name="featureTypeId"/>.</summary>
         public FeatureData CreateFeature(int featureTypeId)
@@ -74,6 +76,7 @@ namespace nvdb
                     if (feature.VersionEndDate.HasValue)
                         writer.WriteAttributeString("end", feature.VersionEndDate.Value.ToString("o"));
                     WriteValues(writer, feature.Attributes);
+                    WriteLocationalAttributes(writer, feature.LocationalAttributes);
                     writer.WriteEndElement();
                 }
                 foreach (NetElementData netElement in NetElements.Values)
@@ -83,8 +86,39 @@ namespace nvdb
                     writer.WriteAttributeString("type", Str(netElement.NetElementTypeId));
                     writer.WriteAttributeString("node", netElement.IsNode ? "true" : "false");
                     writer.WriteAttributeString("feature", Str(netElement.FeatureId));
+                    writer.WriteAttributeString("level", Str(netElement.TopologyLevel));
+                    WriteDates(writer, netElement.StartDate, netElement.EndDate);
                     foreach (double[] point in netElement.Points)
                         writer.WriteElementString("P", string.Join(" ", Array.ConvertAll(point, c => c.ToString("R", CultureInfo.InvariantCulture))));
+                    foreach (PortData port in netElement.Ports)
+                    {
+                        writer.WriteStartElement("Port");
+                        writer.WriteAttributeString("number", Str(port.Number));
+                        writer.WriteAttributeString("location", port.Location.ToString("R", CultureInfo.InvariantCulture));
+                        writer.WriteAttributeString("to", Str(port.ConnectedNetElementId));
+                        writer.WriteAttributeString("toPort", Str(port.ConnectedPortNumber));
+                        writer.WriteEndElement();
+                    }
+                    foreach (RefLinkPartData part in netElement.Parts)
+                    {
+                        writer.WriteStartElement("Part");
+                        writer.WriteAttributeString("number", Str(part.Number));
+                        writer.WriteAttributeString("type", Str(part.TypeId));
+                        writer.WriteAttributeString("startPort", Str(part.StartPort));
+                        writer.WriteAttributeString("endPort", Str(part.EndPort));
+                        WriteDates(writer, part.StartDate, part.EndDate);
+                        WriteValues(writer, part.Attributes);
+                        WriteLocationalAttributes(writer, part.LocationalAttributes);
+                        writer.WriteEndElement();
+                    }
+                    writer.WriteEndElement();
+                }
+                foreach (LockSectionData lockSection in LockSections)
+                {
+                    writer.WriteStartElement("LockSection");
+                    writer.WriteAttributeString("netElement", Str(lockSection.NetElementId));
+                    writer.WriteAttributeString("start", lockSection.Start.ToString("R", CultureInfo.InvariantCulture));
+                    writer.WriteAttributeString("end", lockSection.End.ToString("R", CultureInfo.InvariantCulture));
                     writer.WriteEndElement();
                 }
                 writer.WriteEndElement();
@@ -145,6 +179,7 @@ namespace nvdb
                 if (featureElement.HasAttribute("end"))
                     feature.VersionEndDate = DateTime.Parse(featureElement.GetAttribute("end"), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
                 ReadValues(featureElement, feature.Attributes);
+                ReadLocationalAttributes(featureElement, feature.LocationalAttributes);
                 project.Features.Add(feature.Id, feature);
             }
             project.NextNetElementId = Math.Max(1, Int(root.GetAttribute("nextNetElementId")));
@@ -160,7 +195,40 @@ namespace nvdb
                 foreach (XmlElement pointElement in netElementElement.SelectNodes("P"))
                     points.Add(Array.ConvertAll(pointElement.InnerText.Split(' '), c => double.Parse(c, CultureInfo.InvariantCulture)));
                 netElement.Points = points.ToArray();
+                netElement.TopologyLevel = Int(netElementElement.GetAttribute("level"));
+                netElement.StartDate = ReadDate(netElementElement, "start");
+                netElement.EndDate = ReadDate(netElementElement, "end");
+                foreach (XmlElement portElement in netElementElement.SelectNodes("Port"))
+                {
+                    PortData port = new PortData();
+                    port.Number = Int(portElement.GetAttribute("number"));
+                    port.Location = double.Parse(portElement.GetAttribute("location"), CultureInfo.InvariantCulture);
+                    port.ConnectedNetElementId = Int(portElement.GetAttribute("to"));
+                    port.ConnectedPortNumber = Int(portElement.GetAttribute("toPort"));
+                    netElement.Ports.Add(port);
+                }
+                foreach (XmlElement partElement in netElementElement.SelectNodes("Part"))
+                {
+                    RefLinkPartData part = new RefLinkPartData();
+                    part.Number = Int(partElement.GetAttribute("number"));
+                    part.TypeId = Int(partElement.GetAttribute("type"));
+                    part.StartPort = Int(partElement.GetAttribute("startPort"));
+                    part.EndPort = Int(partElement.GetAttribute("endPort"));
+                    part.StartDate = ReadDate(partElement, "start");
+                    part.EndDate = ReadDate(partElement, "end");
+                    ReadValues(partElement, part.Attributes);
+                    ReadLocationalAttributes(partElement, part.LocationalAttributes);
+                    netElement.Parts.Add(part);
+                }
                 project.NetElements.Add(netElement.Id, netElement);
+            }
+            foreach (XmlElement lockElement in root.SelectNodes("LockSection"))
+            {
+                LockSectionData lockSection = new LockSectionData();
+                lockSection.NetElementId = Int(lockElement.GetAttribute("netElement"));
+                lockSection.Start = double.Parse(lockElement.GetAttribute("start"), CultureInfo.InvariantCulture);
+                lockSection.End = double.Parse(lockElement.GetAttribute("end"), CultureInfo.InvariantCulture);
+                project.LockSections.Add(lockSection);
             }
             return project;
         }
@@ -235,6 +303,76 @@ namespace nvdb
                         : Convert.ChangeType(attributeElement.InnerText, typeCode, CultureInfo.InvariantCulture);
                 }
                 values[Int(attributeElement.GetAttribute("type"))] = value;
+            }
+        }
+
+        /// <summary>Writes the dates a version is valid between, where it has them.</summary>
+        private static void WriteDates(XmlWriter writer, DateTime? start, DateTime? end)
+        {
+            if (start.HasValue)
+                writer.WriteAttributeString("start", start.Value.ToString("o"));
+            if (end.HasValue)
+                writer.WriteAttributeString("end", end.Value.ToString("o"));
+        }
+
+        private static DateTime? ReadDate(XmlElement element, string name)
+        {
+            if (!element.HasAttribute(name))
+                return null;
+            return DateTime.Parse(element.GetAttribute(name), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+        }
+
+        /// <summary>Writes locational attributes, each with the extents a list extent holds.</summary>
+        private static void WriteLocationalAttributes(XmlWriter writer, List<LocationalAttributeData> locationalAttributes)
+        {
+            foreach (LocationalAttributeData locationalAttribute in locationalAttributes)
+            {
+                writer.WriteStartElement("Location");
+                writer.WriteAttributeString("type", Str(locationalAttribute.TypeId));
+                writer.WriteAttributeString("extent", locationalAttribute.ExtentType.ToString());
+                writer.WriteAttributeString("netElement", Str(locationalAttribute.NetElementId));
+                writer.WriteAttributeString("start", locationalAttribute.Start.ToString("R", CultureInfo.InvariantCulture));
+                writer.WriteAttributeString("end", locationalAttribute.End.ToString("R", CultureInfo.InvariantCulture));
+                writer.WriteAttributeString("direction", Str(locationalAttribute.Direction));
+                writer.WriteAttributeString("side", Str(locationalAttribute.SidePosition));
+                if (locationalAttribute.ExtentType == ExtentType.Turn)
+                {
+                    writer.WriteAttributeString("entry", string.Join(" ", Str(locationalAttribute.EntryNetElementId),
+                        locationalAttribute.EntryStart.ToString("R", CultureInfo.InvariantCulture), locationalAttribute.EntryEnd.ToString("R", CultureInfo.InvariantCulture)));
+                    writer.WriteAttributeString("exit", string.Join(" ", Str(locationalAttribute.ExitNetElementId),
+                        locationalAttribute.ExitStart.ToString("R", CultureInfo.InvariantCulture), locationalAttribute.ExitEnd.ToString("R", CultureInfo.InvariantCulture)));
+                }
+                WriteLocationalAttributes(writer, locationalAttribute.Items);
+                writer.WriteEndElement();
+            }
+        }
+
+        /// <summary>Reads the locational attributes WriteLocationalAttributes wrote.</summary>
+        private static void ReadLocationalAttributes(XmlElement parent, List<LocationalAttributeData> locationalAttributes)
+        {
+            foreach (XmlElement element in parent.SelectNodes("Location"))
+            {
+                LocationalAttributeData locationalAttribute = new LocationalAttributeData();
+                locationalAttribute.TypeId = Int(element.GetAttribute("type"));
+                locationalAttribute.ExtentType = (ExtentType)Enum.Parse(typeof(ExtentType), element.GetAttribute("extent"));
+                locationalAttribute.NetElementId = Int(element.GetAttribute("netElement"));
+                locationalAttribute.Start = double.Parse(element.GetAttribute("start"), CultureInfo.InvariantCulture);
+                locationalAttribute.End = double.Parse(element.GetAttribute("end"), CultureInfo.InvariantCulture);
+                locationalAttribute.Direction = Int(element.GetAttribute("direction"));
+                locationalAttribute.SidePosition = Int(element.GetAttribute("side"));
+                if (element.HasAttribute("entry"))
+                {
+                    string[] entry = element.GetAttribute("entry").Split(' ');
+                    string[] exit = element.GetAttribute("exit").Split(' ');
+                    locationalAttribute.EntryNetElementId = Int(entry[0]);
+                    locationalAttribute.EntryStart = double.Parse(entry[1], CultureInfo.InvariantCulture);
+                    locationalAttribute.EntryEnd = double.Parse(entry[2], CultureInfo.InvariantCulture);
+                    locationalAttribute.ExitNetElementId = Int(exit[0]);
+                    locationalAttribute.ExitStart = double.Parse(exit[1], CultureInfo.InvariantCulture);
+                    locationalAttribute.ExitEnd = double.Parse(exit[2], CultureInfo.InvariantCulture);
+                }
+                ReadLocationalAttributes(element, locationalAttribute.Items);
+                locationalAttributes.Add(locationalAttribute);
             }
         }
 

@@ -13,7 +13,11 @@ namespace nvdb
     /// (id, name, derived) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue), which may hold LegalValue
     /// elements (id, text) and, for a struct, AttributeType elements of their own; and FeatureTypeGroup elements (id,
     /// name) holding Member elements (the id of a feature type); AttributeType elements of the registry itself, with a
-    /// shape attribute (the kind, e.g. MEDIUM), are the shape attribute types every feature has.
+    /// shape attribute (the kind, e.g. MEDIUM), are the shape attribute types every feature has. A FeatureType may also
+    /// hold LocationalAttributeType elements (id, name, extent: Point, Line, List, NetNode or Turn; a List holds those
+    /// it may contain); NetElementType elements (id, name, node) are the net element types, and RefLinkPartType
+    /// elements (id, name, kind: the number of the kind of part) holding AttributeType elements the reference link
+    /// part types.
     /// </summary>
     public sealed class TypeRegistryData
     {
@@ -28,6 +32,8 @@ namespace nvdb
         public readonly SortedDictionary<int, FeatureTypeData> FeatureTypes = new SortedDictionary<int, FeatureTypeData>();
         public readonly SortedDictionary<string, AttributeTypeData> ShapeAttributeTypes = new SortedDictionary<string, AttributeTypeData>();
         public readonly SortedDictionary<int, KeyValuePair<string, List<int>>> FeatureTypeGroups = new SortedDictionary<int, KeyValuePair<string, List<int>>>();
+        public readonly SortedDictionary<int, NetElementTypeData> NetElementTypes = new SortedDictionary<int, NetElementTypeData>();
+        public readonly SortedDictionary<int, RefLinkPartTypeData> RefLinkPartTypes = new SortedDictionary<int, RefLinkPartTypeData>();
 
         /// <summary>Reads a type registry file.</summary>
         public static TypeRegistryData Load(string fileName)
@@ -54,6 +60,7 @@ namespace nvdb
                 featureType.Name = featureTypeElement.GetAttribute("name");
                 featureType.IsDerived = featureTypeElement.GetAttribute("derived") == "true";
                 ReadAttributeTypes(featureTypeElement, featureType.AttributeTypes);
+                ReadLocationalAttributeTypes(featureTypeElement, featureType.LocationalAttributeTypes);
                 registry.FeatureTypes.Add(featureType.Id, featureType);
             }
             SortedDictionary<int, AttributeTypeData> shapeAttributeTypes = new SortedDictionary<int, AttributeTypeData>();
@@ -68,7 +75,38 @@ namespace nvdb
                 registry.FeatureTypeGroups.Add(int.Parse(groupElement.GetAttribute("id"), CultureInfo.InvariantCulture),
                     new KeyValuePair<string, List<int>>(groupElement.GetAttribute("name"), members));
             }
+            foreach (XmlElement netElementTypeElement in root.SelectNodes("NetElementType"))
+            {
+                NetElementTypeData netElementType = new NetElementTypeData();
+                netElementType.Id = int.Parse(netElementTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
+                netElementType.Name = netElementTypeElement.GetAttribute("name");
+                netElementType.IsNode = netElementTypeElement.GetAttribute("node") == "true";
+                registry.NetElementTypes.Add(netElementType.Id, netElementType);
+            }
+            foreach (XmlElement partTypeElement in root.SelectNodes("RefLinkPartType"))
+            {
+                RefLinkPartTypeData partType = new RefLinkPartTypeData();
+                partType.Id = int.Parse(partTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
+                partType.Name = partTypeElement.GetAttribute("name");
+                if (partTypeElement.HasAttribute("kind"))
+                    partType.PartKind = int.Parse(partTypeElement.GetAttribute("kind"), CultureInfo.InvariantCulture);
+                ReadAttributeTypes(partTypeElement, partType.AttributeTypes);
+                registry.RefLinkPartTypes.Add(partType.Id, partType);
+            }
             return registry;
+        }
+
+        private static void ReadLocationalAttributeTypes(XmlElement parent, SortedDictionary<int, LocationalAttributeTypeData> locationalAttributeTypes)
+        {
+            foreach (XmlElement typeElement in parent.SelectNodes("LocationalAttributeType"))
+            {
+                LocationalAttributeTypeData locationalAttributeType = new LocationalAttributeTypeData();
+                locationalAttributeType.Id = int.Parse(typeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
+                locationalAttributeType.Name = typeElement.GetAttribute("name");
+                locationalAttributeType.ExtentType = (ExtentType)Enum.Parse(typeof(ExtentType), typeElement.GetAttribute("extent"));
+                ReadLocationalAttributeTypes(typeElement, locationalAttributeType.SubTypes);
+                locationalAttributeTypes.Add(locationalAttributeType.Id, locationalAttributeType);
+            }
         }
 
         private static void ReadAttributeTypes(XmlElement parent, SortedDictionary<int, AttributeTypeData> attributeTypes)

@@ -42,6 +42,15 @@ namespace Cyvovo.Beldalio.Core
         }
 
         /// <summary>
+        /// True when <paramref name="item"/> is a net element of the net element type searched for.
+        /// </summary>
+        public override bool Match(object item)
+        {
+            QuadriNetElementItem netElement = item as QuadriNetElementItem;
+            return null != netElement && netElement.NetElementTypeId == m_netElementTypeId;
+        }
+
+        /// <summary>
         /// Descriptive string to be shown to the user.
         /// </summary>
         public override string Description

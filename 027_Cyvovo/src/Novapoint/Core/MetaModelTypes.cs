@@ -14,6 +14,7 @@ using System.Xml;
 
 using log4net;
 using nvdb;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {

@@ -6,7 +6,7 @@ namespace Cyvovo.Novapoint.Core
 	/// <summary>
 	/// The QuadriBaseLocationalAttribute class is the base object of all locational attributes related to QuadriModels.
 	/// </summary>
-	public abstract class QuadriBaseLocationalAttribute : QuadriBase
+	public abstract partial class QuadriBaseLocationalAttribute : QuadriBase
 	{
 		#region Delegates
 		/// <summary>
@@ -117,6 +117,7 @@ namespace Cyvovo.Novapoint.Core
 		{
 			// Set variables
 			this.m_EnsureLocationalAttributeCurrent = ensureLocationalAttributeCurrent;
+			this.AttachNative(locationalAttributeSet);
 
 			this.m_QuadriLocationalAttributeType = null;
 

@@ -5,7 +5,6 @@ using log4net;
 using Cyvovo.Core;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.QuadriBIMClientAPIModel;
 
 
 namespace	Cyvovo.Novapoint.Core

@@ -197,6 +197,58 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The locational attributes of the feature: where it lies on the network.
+        /// </summary>
+        public QuadriLocationalAttributeSet LocationalAttributes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_QuadriLocationalAttributeSet)
+                {
+                    nvdb.FeatureData feature = NativeFeature;
+                    m_QuadriLocationalAttributeSet = QuadriLocationalAttributeSet.Create(Model, Project, feature.LocationalAttributes,
+                        Project.NativeData.TypeRegistry.FeatureTypes[feature.FeatureTypeId].LocationalAttributeTypes, feature);
+                }
+                return m_QuadriLocationalAttributeSet;
+            }
+        }
+
+        /// <summary>
+        /// Removes the feature's locational attributes (and the extents of its list extents) that lie on a net
+        /// element in the result of <paramref name="netElementQuery"/>.
+        /// </summary>
+        public void RemoveLocationalAttributesFromNetElementQuery(QuadriNetElementQuery netElementQuery)
+        {
+            EnsureNotDisposed();
+            nvdb.FeatureData feature = NativeFeature;
+            if (RemoveLocationalAttributes(feature.LocationalAttributes, netElementQuery) > 0)
+            {
+                feature.IsDirty = true;
+                if (null != m_QuadriLocationalAttributeSet)
+                {
+                    m_QuadriLocationalAttributeSet.Dispose();
+                    m_QuadriLocationalAttributeSet = null;
+                }
+            }
+        }
+
+        private int RemoveLocationalAttributes(List<nvdb.LocationalAttributeData> locationalAttributes, QuadriNetElementQuery netElementQuery)
+        {
+            int removed = 0;
+            foreach (nvdb.LocationalAttributeData locationalAttribute in locationalAttributes)
+            {
+                removed += RemoveLocationalAttributes(locationalAttribute.Items, netElementQuery);
+            }
+            removed += locationalAttributes.RemoveAll(l =>
+            {
+                nvdb.NetElementData netElement;
+                return Project.NativeData.NetElements.TryGetValue(l.NetElementId, out netElement) && netElementQuery.Matches(netElement);
+            });
+            return removed;
+        }
+
+        /// <summary>
         /// The box around the feature's geometry, or null when it has none.
         /// </summary>
         public override BoundingBox3D BoundingBox
@@ -314,6 +366,11 @@ namespace Cyvovo.Novapoint.Core
                 {
                     m_QuadriSpatialAttributeSet.Dispose();
                     m_QuadriSpatialAttributeSet = null;
+                }
+                if (null != m_QuadriLocationalAttributeSet)
+                {
+                    m_QuadriLocationalAttributeSet.Dispose();
+                    m_QuadriLocationalAttributeSet = null;
                 }
                 if (m_OwnsFeatureSet && null != m_QuadriFeatureSet)
                 {

@@ -73,25 +73,6 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// True when the query leaves out what lies in the shape.
-        /// </summary>
-        public bool Exclude
-        {
-            get
-            {
-                return m_Exclude;
-            }
-            set
-            {
-                if (value != m_Exclude)
-                {
-                    m_Exclude = value;
-                    NotifyChange();
-                }
-            }
-        }
-
-        /// <summary>
         /// How the shape takes features.
         /// </summary>
         public LocationFreeShapeType FreeShapeType
@@ -123,14 +104,14 @@ namespace Cyvovo.Novapoint.Core
         public override bool IsEqualLocationShape(QuadriLocationShapeBase other)
         {
             QuadriLocationFreeShape otherShape = other as QuadriLocationFreeShape;
-            return null != otherShape && otherShape.m_Exclude == m_Exclude && otherShape.m_FreeShapeType == m_FreeShapeType
+            return null != otherShape && otherShape.Exclude == Exclude && otherShape.m_FreeShapeType == m_FreeShapeType
                 && Equals(otherShape.m_Polygon, m_Polygon) && Equals(otherShape.m_LineString, m_LineString);
         }
 
         public override QuadriLocationShapeBase Clone()
         {
             QuadriLocationFreeShape clone = null != m_Polygon ? new QuadriLocationFreeShape(m_Polygon, m_Crs) : new QuadriLocationFreeShape(m_LineString, m_Crs);
-            clone.m_Exclude = m_Exclude;
+            clone.Exclude = Exclude;
             clone.m_FreeShapeType = m_FreeShapeType;
             return clone;
         }
@@ -138,7 +119,6 @@ namespace Cyvovo.Novapoint.Core
         private Polygon2D m_Polygon;
         private LineString2D m_LineString;
         private readonly ICrsData m_Crs;
-        private bool m_Exclude;
         private LocationFreeShapeType m_FreeShapeType;
     }
 }

@@ -32,6 +32,25 @@ namespace Cyvovo.Novapoint.Core
         public abstract LineString2D LineStringShape { get; }
 
         /// <summary>
+        /// True when the query leaves out what lies in the shape instead of taking it.
+        /// </summary>
+        public bool Exclude
+        {
+            get
+            {
+                return m_Exclude;
+            }
+            set
+            {
+                if (value != m_Exclude)
+                {
+                    m_Exclude = value;
+                    NotifyChange();
+                }
+            }
+        }
+
+        /// <summary>
         /// True when <paramref name="other"/> stands for the same place.
         /// </summary>
         public abstract bool IsEqualLocationShape(QuadriLocationShapeBase other);
@@ -52,5 +71,7 @@ namespace Cyvovo.Novapoint.Core
                 changed(this, EventArgs.Empty);
             }
         }
+
+        private bool m_Exclude;
     }
 }

@@ -7,7 +7,7 @@ namespace Cyvovo.Novapoint.Core
     /// Locational attribute set that keeps two dictionaries, index to attribute and attribute to
     /// index, which must stay mirrored.
     /// </summary>
-    public class QuadriLocationalAttributeList : QuadriBaseLocationalAttributeSet
+    public partial class QuadriLocationalAttributeList : QuadriBaseLocationalAttributeSet
     {
         private Dictionary<int, QuadriBaseLocationalAttribute> m_LocationalAttributes;
         private Dictionary<QuadriBaseLocationalAttribute, int> m_LocationalAttributeIndices;

@@ -203,6 +203,25 @@ namespace Cyvovo.Novapoint.Core
             return null;
         }
 
+        /// <summary>
+        /// True when the item is a version of a versioned object: it is valid from a start date.
+        /// </summary>
+        public Boolean IsVersion
+        {
+            get
+            {
+                return GetStartDate().HasValue;
+            }
+        }
+
+        /// <summary>
+        /// The date the item's version is valid from, or null for an item that is no version.
+        /// </summary>
+        protected virtual DateTime? GetStartDate()
+        {
+            return null;
+        }
+
         #region Constructors
         internal QuadriBaseObjectItem(QuadriModel quadriModel, QuadriProjectBase project) :
             base(quadriModel, project)

@@ -92,6 +92,115 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The box around the net element's points, or null when it has none.
+        /// </summary>
+        public override Cyvovo.Core.Math.BoundingBox3D BoundingBox
+        {
+            get
+            {
+                Cyvovo.Core.Math.BoundingBox3D box = null;
+                foreach (double[] point in NativeNetElement.Points)
+                {
+                    Cyvovo.Core.Math.Point3D p = new Cyvovo.Core.Math.Point3D(point[0], point[1], point.Length > 2 ? point[2] : 0.0);
+                    Cyvovo.Core.Math.BoundingBox3D pointBox = new Cyvovo.Core.Math.BoundingBox3D(p, p);
+                    box = null == box ? pointBox : box + pointBox;
+                }
+                return box;
+            }
+        }
+
+        /// <summary>
+        /// The ports of the net element.
+        /// </summary>
+        public QuadriPortSet Ports
+        {
+            get
+            {
+                nvdb.NetElementData netElement = NativeNetElement;
+                if (null == m_QuadriPortSet)
+                {
+                    m_QuadriPortSet = QuadriPortSet.Create(this, netElement.Ports);
+                }
+                return m_QuadriPortSet;
+            }
+        }
+
+        /// <summary>
+        /// Length of the net element in the plane (0 for a node).
+        /// </summary>
+        internal double Length2D
+        {
+            get
+            {
+                double[][] points = NativeNetElement.Points;
+                double length = 0.0;
+                for (int i = 1; i < points.Length; i++)
+                {
+                    double dx = points[i][0] - points[i - 1][0];
+                    double dy = points[i][1] - points[i - 1][1];
+                    length += Math.Sqrt(dx * dx + dy * dy);
+                }
+                return length;
+            }
+        }
+
+        /// <summary>
+        /// The net element connected to a port of this one, as a node or reference link of the project.
+        /// </summary>
+        internal QuadriNetElementItem GetNetElement(int netElementId)
+        {
+            nvdb.NetElementData netElement;
+            if (null == Project || !Project.NativeData.NetElements.TryGetValue(netElementId, out netElement))
+            {
+                return null;
+            }
+            return netElement.IsNode ? (QuadriNetElementItem)new QuadriNetNode(Model, Project, netElementId) : new QuadriRefLink(Model, Project, netElementId);
+        }
+
+        /// <summary>
+        /// True when a net element connected to a port of this one lies outside the model's area of interest.
+        /// </summary>
+        private protected bool AnyConnectedNetElementOutside()
+        {
+            foreach (nvdb.PortData port in NativeNetElement.Ports)
+            {
+                if (0 == port.ConnectedNetElementId)
+                {
+                    continue;
+                }
+                QuadriNetElementItem connected = GetNetElement(port.ConnectedNetElementId);
+                if (null != connected && connected.IsOutside)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Removes the net element from the project's database, and the connections of other net elements to its
+        /// ports.
+        /// </summary>
+        private protected void DeleteNetElement()
+        {
+            nvdb.NetElementData netElement = NativeNetElement;
+            foreach (nvdb.NetElementData other in Project.NativeData.NetElements.Values)
+            {
+                foreach (nvdb.PortData port in other.Ports)
+                {
+                    if (port.ConnectedNetElementId == netElement.Id)
+                    {
+                        port.ConnectedNetElementId = 0;
+                        port.ConnectedPortNumber = 0;
+                        other.IsDirty = true;
+                    }
+                }
+            }
+            Project.NativeData.NetElements.Remove(netElement.Id);
+            m_IsDeleted = true;
+        }
+
+        /// <summary>
         /// The net element as the project's database holds it.
         /// </summary>
         private protected nvdb.NetElementData NativeNetElement
@@ -133,10 +242,16 @@ namespace Cyvovo.Novapoint.Core
             {
                 m_QuadriNetElementSet.Dispose();
             }
+            if (disposing && null != m_QuadriPortSet)
+            {
+                m_QuadriPortSet.Dispose();
+            }
             m_QuadriNetElementSet = null;
+            m_QuadriPortSet = null;
             base.Dispose(disposing);
         }
 
+        private QuadriPortSet m_QuadriPortSet;
         private QuadriNetElementSet m_QuadriNetElementSet;
         private bool m_OwnsNetElementSet;
     }

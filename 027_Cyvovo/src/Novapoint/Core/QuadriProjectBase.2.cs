@@ -248,6 +248,23 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True when the stretch from <paramref name="start"/> to <paramref name="end"/> (0 to 1) of the net element
+        /// <paramref name="netElementId"/> lies within a section locked for editing.
+        /// </summary>
+        public bool IsInLockSection(int netElementId, double start, double end)
+        {
+            EnsureNotDisposed();
+            foreach (nvdb.LockSectionData lockSection in NativeData.LockSections)
+            {
+                if (lockSection.NetElementId == netElementId && Math.Min(start, end) >= lockSection.Start && Math.Max(start, end) <= lockSection.End)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// A net element set of the project that holds no net elements yet.
         /// </summary>
         public QuadriNetElementSet GetEmptyNetElementSet()

@@ -1,6 +1,5 @@
 using log4net;
 using nvdb;
-using QuadriBIMClientAPIModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
