@@ -8,7 +8,7 @@ namespace	Cyvovo.Novapoint.Core
 	/// <summary>
 	/// Wraps a native design curve segment set, exposing it as a typed pointer.
 	/// </summary>
-	public class QuadriDesignCurveSegmentSet : QuadriBaseSet
+	public partial class QuadriDesignCurveSegmentSet : QuadriBaseSet
 	{
 		#region Unsafe members
 		#endregion //Unsafe members

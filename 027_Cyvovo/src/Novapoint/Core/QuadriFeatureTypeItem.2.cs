@@ -74,6 +74,22 @@ namespace Cyvovo.Novapoint.Core
             return count;
         }
 
+        /// <summary>
+        /// The locational attribute types of the feature type, in id order.
+        /// </summary>
+        public QuadriLocationalAttributeTypeSet LocationalAttributeTypes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_QuadriLocationalAttributeTypeSet)
+                {
+                    m_QuadriLocationalAttributeTypeSet = QuadriLocationalAttributeTypeSet.Create(Model, Project, NativeType.LocationalAttributeTypes.Values);
+                }
+                return m_QuadriLocationalAttributeTypeSet;
+            }
+        }
+
         private nvdb.FeatureTypeData NativeType
         {
             get
@@ -89,6 +105,11 @@ namespace Cyvovo.Novapoint.Core
             {
                 m_QuadriAttributeTypeSet.Dispose();
                 m_QuadriAttributeTypeSet = null;
+            }
+            if (disposing && null != m_QuadriLocationalAttributeTypeSet)
+            {
+                m_QuadriLocationalAttributeTypeSet.Dispose();
+                m_QuadriLocationalAttributeTypeSet = null;
             }
             base.Dispose(disposing);
         }

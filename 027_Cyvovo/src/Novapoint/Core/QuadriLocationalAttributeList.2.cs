@@ -22,7 +22,7 @@ namespace Cyvovo.Novapoint.Core
             data.Feature = feature;
             return new QuadriLocationalAttributeList(quadriModel, project, objectPool,
                 nvdb.ObjectPool.Allocate<nvdb.LocationalAttributeSet>(objectPool, data),
-                nvdb.ObjectPool.Allocate<nvdb.LocationalAttributeTypeSet>(objectPool, types));
+                nvdb.ObjectPool.Allocate<nvdb.LocationalAttributeTypeSet>(objectPool, new List<nvdb.LocationalAttributeTypeData>(types.Values)));
         }
 
         public override unsafe QuadriBaseLocationalAttribute GetLocationalAttributeAt(int index)

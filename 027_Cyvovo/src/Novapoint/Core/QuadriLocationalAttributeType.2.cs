@@ -3,7 +3,7 @@
 namespace Cyvovo.Novapoint.Core
 {
     /// <summary>
-    /// The rest of QuadriLocationalAttributeType: the type of the locational attribute a native set points at.
+    /// The rest of QuadriLocationalAttributeType: the type of the locational attribute a native set points at, or a type of a feature type.
     /// </summary>
     public partial class QuadriLocationalAttributeType
     {
@@ -11,6 +11,12 @@ namespace Cyvovo.Novapoint.Core
             : base(quadriModel, project)
         {
             m_Id = nvdb.NativeStore.Get<nvdb.LocationalAttributeSetData>(locationalAttributeSet).CurrentItem.TypeId;
+        }
+
+        internal QuadriLocationalAttributeType(QuadriModel quadriModel, QuadriProjectBase project, nvdb.LocationalAttributeTypeData type)
+            : base(quadriModel, project)
+        {
+            m_Id = type.Id;
         }
     }
 }

@@ -96,8 +96,9 @@ namespace Cyvovo.Novapoint.Core
 
         /// <summary>
         /// Makes a reference link of <paramref name="netElementTypeId"/> along the first curve of
-        /// <paramref name="feature"/> and adds it to the set. The engine keeps curves as lines of points, so the
-        /// step and chord heights that would divide arcs change nothing.
+        /// <paramref name="feature"/> and adds it to the set: a top level link with ports at its start and end and
+        /// one part between them (of the type registry's first reference link part type). The engine keeps curves as
+        /// lines of points, so the step and chord heights that would divide arcs change nothing.
         /// </summary>
         public QuadriNetElementItem CreateFromFeature(QuadriFeatureItem feature, int netElementTypeId, bool useStep, double horizontalChordHeightOrStep, double verticalChordHeight)
         {
@@ -128,6 +129,23 @@ namespace Cyvovo.Novapoint.Core
             link.FeatureId = feature.FeatureId;
             link.Points = Array.ConvertAll(points, p => (double[])p.Clone());
             link.IsDirty = true;
+            nvdb.PortData startPort = new nvdb.PortData();
+            startPort.Number = 1;
+            nvdb.PortData endPort = new nvdb.PortData();
+            endPort.Number = 2;
+            endPort.Location = 1.0;
+            link.Ports.Add(startPort);
+            link.Ports.Add(endPort);
+            nvdb.RefLinkPartData part = new nvdb.RefLinkPartData();
+            part.Number = 1;
+            foreach (int partTypeId in data.Project.TypeRegistry.RefLinkPartTypes.Keys)
+            {
+                part.TypeId = partTypeId;
+                break;
+            }
+            part.StartPort = startPort.Number;
+            part.EndPort = endPort.Number;
+            link.Parts.Add(part);
             data.Project.NetElements.Add(link.Id, link);
             data.Add(link);
             return GetWrapper(link);
