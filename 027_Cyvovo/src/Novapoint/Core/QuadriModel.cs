@@ -5,6 +5,7 @@ using System.Threading;
 using Ionic.Zip;
 using log4net;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Log;
 
 namespace Cyvovo.Novapoint.Core
@@ -761,7 +762,7 @@ namespace Cyvovo.Novapoint.Core
         /// Create a selection which covers all features of this <see cref="QuadriModel"/>, and all locations of the features.
         /// </summary>
         /// <returns></returns>
-        public QuadriSelection CreateSelection()
+        public unsafe QuadriSelection CreateSelection()
         {
             Guid modelId = ModelId;
             return new QuadriSelection(GetSelectionPropertyFromTaskManager, (string)null, modelId);
@@ -789,7 +790,7 @@ namespace Cyvovo.Novapoint.Core
         /// <param name="quadriFeatureIdList">Two way mapping of feature ids</param>
         /// <param name="netElementIdList">Two way mapping of network element ids</param>
         /// <param name="copyArgs">Additional configuration of the copy project, features and signs</param>
-        public void CopyTaskModel(ITaskFolder sourceRoot, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
+        public unsafe void CopyTaskModel(ITaskFolder sourceRoot, ITaskFolder destination, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList netElementIdList, QuadriModelCopyArgs copyArgs)
         {
             if (null == sourceRoot)
             {
@@ -3243,6 +3244,30 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The features of the model that are in the result of no task definition.
+        /// </summary>
+        public IEnumerable<QuadriFeatureItem> FindFeaturesWithoutTasks()
+        {
+            HashSet<int> featuresInTasks = new HashSet<int>();
+            TaskRoot.ForEachTaskDefinition(definition =>
+            {
+                if (definition.HasSpecificResult && null != definition.LastExecution.ResultQuery)
+                {
+                    featuresInTasks.UnionWith(Project.GetFeatures(definition.LastExecution.ResultQuery, true).GetFeaturesIdList());
+                }
+            });
+            List<QuadriFeatureItem> featuresWithoutTasks = new List<QuadriFeatureItem>();
+            foreach (QuadriFeatureItem feature in Project.GetCompleteFeatureSet())
+            {
+                if (!featuresInTasks.Contains(feature.FeatureId))
+                {
+                    featuresWithoutTasks.Add(feature);
+                }
+            }
+            return featuresWithoutTasks;
+        }
+
+        /// <summary>
         /// Gets a value indicating whether this instance has NVDB file.
         /// False if the model has benn disposed.
         /// </summary>
@@ -3342,6 +3367,18 @@ namespace Cyvovo.Novapoint.Core
         public class ModelDoubleParentException : Exception
         {
             private string m_ModelFileName;
+
+            /// <summary>
+            /// Made for a task type found under a second parent in the model's task index.
+            /// </summary>
+            /// <param name="modelFileName">The model (empty when the task type belongs to none)</param>
+            /// <param name="firstPath">Path of the task type already in the index</param>
+            /// <param name="secondPath">Path of the task type added with the same id or guid</param>
+            public ModelDoubleParentException(string modelFileName, string firstPath, string secondPath)
+                : base(string.Format("The task '{0}' of the model '{1}' has the same id as the task '{2}'", secondPath, modelFileName, firstPath))
+            {
+                m_ModelFileName = modelFileName;
+            }
 
             /// <summary>
             /// The file name
