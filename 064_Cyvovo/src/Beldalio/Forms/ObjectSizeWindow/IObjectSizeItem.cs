@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.Collections;
+using Cyvovo.Novapoint.Forms.ObjectSizeWindow;
 
 namespace Cyvovo.Beldalio.Forms.ObjectSizeWindow {
     /// <summary>

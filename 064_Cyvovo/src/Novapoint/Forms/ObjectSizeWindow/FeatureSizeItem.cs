@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Beldalio.Forms.ObjectSizeWindow;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.Collections;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using QuadriBIMClientAPI.Model;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Beldalio.Forms.ObjectSizeWindow;
 using Cyvovo.Novapoint.Properties;
 
 namespace Cyvovo.Novapoint.Forms.ObjectSizeWindow

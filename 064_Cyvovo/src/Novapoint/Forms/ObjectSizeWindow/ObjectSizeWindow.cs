@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Cyvovo.Core.UI.Collections;
+using Cyvovo.Beldalio.Forms.ObjectSizeWindow;
 
 namespace Cyvovo.Novapoint.Forms.ObjectSizeWindow
 {
@@ -215,7 +216,7 @@ namespace Cyvovo.Novapoint.Forms.ObjectSizeWindow
             if (mode != m_FilterButtonMode)
             {
                 m_FilterButtonMode = mode;
-                m_FilterButton.Text = mode == FilterButtonMode.Filter ? Properties.Resources.Apply : Properties.Resources.Clear;
+                m_FilterButton.Text = mode == FilterButtonMode.Apply ? Properties.Resources.Apply : Properties.Resources.Clear;
             }
             m_FilterButton.Enabled = enableButton;
         }
