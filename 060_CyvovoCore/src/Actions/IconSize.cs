@@ -14,5 +14,8 @@ namespace Cyvovo.Core.Actions
         /// </summary>
         Smallest = 0,
         Largest = 3,
+
+        /// <summary>The size of the icons of menu items.</summary>
+        Menu = 0,
     }
 }

@@ -8,6 +8,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Forms;
 using Cyvovo.Novapoint.Properties;
+using ShowSuccessorTasksDialog = Cyvovo.Beldalio.Forms.ShowSuccessorTasksDialog;
 
 namespace Cyvovo.Novapoint
 {

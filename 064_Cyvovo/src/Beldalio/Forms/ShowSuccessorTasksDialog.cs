@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.IO;
@@ -16,6 +17,8 @@ using Cyvovo.Core.UI.Utils;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Properties;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 using Resources = Cyvovo.Novapoint.Properties.Resources;
 
 namespace Cyvovo.Beldalio.Forms
@@ -145,7 +148,7 @@ namespace Cyvovo.Beldalio.Forms
             // The set also serves as the visited set for the walk.
             var allPredecessors = new HashSet<QuadriTaskDefinition>();
             GetAllPredecessors( successor, allPredecessors );
-            allPredecessors.RemoveWhere( t => t.GetTaskVersionState() != TaskVersionState.NeedsUpgrade );
+            allPredecessors.RemoveWhere( t => t.GetTaskVersionState() != TaskVersionState.UpgradeRequired );
 
             using ( var dlg = new ShowSuccessorTasksDialog() )
             {
@@ -247,7 +250,7 @@ namespace Cyvovo.Beldalio.Forms
             if ( actionId == null )
                 throw new ArgumentNullException( nameof( actionId ) );
 
-            var action = Beldalio.Instance?.ActionManager.Find( actionId );
+            var action = ApplicationBase.Instance?.ActionManager.Find( actionId );
             if ( action == null )
             {
                 m_Log.Error( "RegisterTaskAction: Action with id '" + actionId + "' not found." );
@@ -294,6 +297,21 @@ namespace Cyvovo.Beldalio.Forms
         {
             var task = m_TaskGrid.SelectedTaskDefinitions.First();
             ShowPredecessors( task, this );
+        }
+
+        /// <summary>
+        /// Showing predecessors or successors needs a chosen task; each task action is enabled as
+        /// it allows itself to run on the chosen tasks.
+        /// </summary>
+        private void contextMenuStripGrid_Opening( object sender, CancelEventArgs e )
+        {
+            var anySelected = m_TaskGrid.SelectedTaskDefinitions.Any();
+            showPredecessorsToolStripMenuItem.Enabled = anySelected;
+            showSuccessorsToolStripMenuItem.Enabled = anySelected;
+
+            var target = GetActionTarget();
+            foreach ( var taskAction in m_TaskActions )
+                taskAction.Item2.Enabled = taskAction.Item1.IsAllowedToRun( target );
         }
 
         private void showSuccessorsToolStripMenuItem_Click( object sender, EventArgs e )

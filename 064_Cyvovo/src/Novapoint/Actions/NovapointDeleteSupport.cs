@@ -17,6 +17,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Environment = System.Environment;
 using GenericTaskSerializer = Cyvovo.Beldalio.Core.GenericTaskSerializer;
+using ShowSuccessorTasksDialog = Cyvovo.Beldalio.Forms.ShowSuccessorTasksDialog;
 
 namespace Cyvovo.Novapoint.Actions
 {

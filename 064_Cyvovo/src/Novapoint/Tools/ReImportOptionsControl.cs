@@ -48,10 +48,10 @@ namespace Cyvovo.Novapoint.Tools {
       if( m_Options.ReImportMethod == ImportProcessTaskSerializer.ReImportReadMethod.ReadAllFiles ) {
         m_ReadAllFilesRadioButton.Checked = true;
       }
-      else if( m_Options.ReImportMethod == ImportProcessTaskSerializer.ReImportReadMethod.ReadUpdatedAndNew ) {
+      else if( m_Options.ReImportMethod == ImportProcessTaskSerializer.ReImportReadMethod.ReadUpdatedAndNewFiles ) {
         m_ReadUpdatedAndNewRadioButton.Checked = true;
       }
-      else if( m_Options.ReImportMethod == ImportProcessTaskSerializer.ReImportReadMethod.ReadUpdatedNewAndDeleteMissing ) {
+      else if( m_Options.ReImportMethod == ImportProcessTaskSerializer.ReImportReadMethod.ReadAllUpdatedAndNewAndDeleteIfFileNoLongerPresent ) {
         m_ReadUpdatedAndNewDeleteMissingRadioButton.Checked = true;
       }
 
@@ -65,13 +65,13 @@ namespace Cyvovo.Novapoint.Tools {
         m_deleteExistingAttributesExceptGeneric_radioButton.Visible = true;
         m_DoShowDialogOnFinish_checkBox.Visible = true;
         switch( m_Options.MergeAttributeMethod ) {
-          case ImportProcessTaskSerializer.MergeAttributeMethod.KeepExistingAttributes:
+          case ImportProcessTaskSerializer.MergeAttributeMethod.KeepExisting:
             m_keepExistingAttributes_radioButton.Checked = true;
             break;
-          case ImportProcessTaskSerializer.MergeAttributeMethod.DeleteExistingAttributes:
+          case ImportProcessTaskSerializer.MergeAttributeMethod.DeleteExisting:
             m_deleteExistingAttributes_radioButton.Checked = true;
             break;
-          case ImportProcessTaskSerializer.MergeAttributeMethod.DeleteExistingAttributesExceptGeneric:
+          case ImportProcessTaskSerializer.MergeAttributeMethod.DeleteExceptExistingGeneric:
             m_deleteExistingAttributesExceptGeneric_radioButton.Checked = true;
             break;
         }
@@ -153,7 +153,7 @@ namespace Cyvovo.Novapoint.Tools {
 
     private void m_ReadUpdatedAndNewRadioButton_CheckedChanged( object sender, EventArgs e ) {
       if( m_ReadUpdatedAndNewRadioButton.Checked ) {
-        m_Options.ReImportMethod = ImportProcessTaskSerializer.ReImportReadMethod.ReadUpdatedAndNew;
+        m_Options.ReImportMethod = ImportProcessTaskSerializer.ReImportReadMethod.ReadUpdatedAndNewFiles;
         m_ReadAllFilesRadioButton.Checked = false;
         m_ReadUpdatedAndNewDeleteMissingRadioButton.Checked = false;
       }
@@ -162,7 +162,7 @@ namespace Cyvovo.Novapoint.Tools {
 
     private void m_ReadUpdatedAndNewDeleteMissingRadioButton_CheckedChanged( object sender, EventArgs e ) {
       if( m_ReadUpdatedAndNewDeleteMissingRadioButton.Checked ) {
-        m_Options.ReImportMethod = ImportProcessTaskSerializer.ReImportReadMethod.ReadUpdatedNewAndDeleteMissing;
+        m_Options.ReImportMethod = ImportProcessTaskSerializer.ReImportReadMethod.ReadAllUpdatedAndNewAndDeleteIfFileNoLongerPresent;
         m_ReadAllFilesRadioButton.Checked = false;
         m_ReadUpdatedAndNewRadioButton.Checked = false;
       }
@@ -192,15 +192,15 @@ namespace Cyvovo.Novapoint.Tools {
     /// </summary>
     void updateMergeAttributesPolicy() {
       if( m_keepExistingAttributes_radioButton.Checked ) {
-        m_Options.MergeAttributeMethod = ImportProcessTaskSerializer.MergeAttributeMethod.KeepExistingAttributes;
+        m_Options.MergeAttributeMethod = ImportProcessTaskSerializer.MergeAttributeMethod.KeepExisting;
         return;
       }
       if( m_deleteExistingAttributes_radioButton.Checked ) {
-        m_Options.MergeAttributeMethod = ImportProcessTaskSerializer.MergeAttributeMethod.DeleteExistingAttributes;
+        m_Options.MergeAttributeMethod = ImportProcessTaskSerializer.MergeAttributeMethod.DeleteExisting;
         return;
       }
       if( m_deleteExistingAttributesExceptGeneric_radioButton.Checked ) {
-        m_Options.MergeAttributeMethod = ImportProcessTaskSerializer.MergeAttributeMethod.DeleteExistingAttributesExceptGeneric;
+        m_Options.MergeAttributeMethod = ImportProcessTaskSerializer.MergeAttributeMethod.DeleteExceptExistingGeneric;
       }
     }
 
