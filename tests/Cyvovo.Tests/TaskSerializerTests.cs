@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.IO.TaskSerializers;
+using Cyvovo.Novapoint.Tools;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// A task of a serializer family written to a model's task file keeps the properties its serializer set.
+    /// </summary>
+    public class TaskSerializerTests
+    {
+        private static T ReadBack<T>(Func<T> create, Action<T> set) where T : TaskSerializerBase
+        {
+            string file = Path.Combine(Path.GetTempPath(), "TaskSerializerTests_" + Guid.NewGuid().ToString("N") + QuadriTaskTree.FileExtensionXml);
+            try
+            {
+                using (QuadriTaskTree tree = QuadriTaskTree.CreateNew(file))
+                {
+                    T serializer = create();
+                    serializer.Initialize(tree.Root.CreateTaskDefinition(serializer.Definition, "Task"));
+                    set(serializer);
+                    tree.Save();
+                }
+                using (QuadriTaskTree tree = QuadriTaskTree.CreateFromFile(file, FileAccess.Read))
+                {
+                    T serializer = create();
+                    serializer.Initialize(Assert.Single(tree.GetAllTaskDefinitions()));
+                    return serializer;
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ABoreholeDiagramTaskKeepsItsScales()
+        {
+            var serializer = ReadBack(() => new BoreholeDiagramSettingsTaskSerializer(), s => { s.ScaleqTqcMax = 20; s.ScalefTfcStep = 5; });
+            Assert.Equal(20, serializer.ScaleqTqcMax);
+            Assert.Equal(5, serializer.ScalefTfcStep);
+            Assert.Null(serializer.ScalefTfcMax);
+        }
+
+        [Fact]
+        public void AClassificationTaskKeepsItsCodes()
+        {
+            var serializer = ReadBack(() => new ClassifyObjectsTaskSerializer(), s => { s.DummyFunctionCode = "F9"; s.LocationFeatureMapping = "1=2"; });
+            Assert.Equal("F9", serializer.DummyFunctionCode);
+            Assert.Equal("1=2", serializer.LocationFeatureMapping);
+        }
+
+        [Fact]
+        public void AnImportProcessTaskKeepsItsFilesAndFormat()
+        {
+            var serializer = ReadBack(() => new ImportProcessTaskSerializer(), s => { s.FileNames = "a.sos"; s.FileFormat = "SOSI"; });
+            Assert.Equal("a.sos", serializer.FileNames);
+            Assert.Equal("SOSI", serializer.FileFormat);
+        }
+
+        [Fact]
+        public void AVolumeTaskKeepsItsMediumAndPhase()
+        {
+            var serializer = ReadBack(() => new VolumeCreatorTaskSerializer(), s => { s.Medium = 3; s.Phase = "Existing"; });
+            Assert.Equal(3, serializer.Medium);
+            Assert.Equal("Existing", serializer.Phase);
+        }
+
+        [Fact]
+        public void ATrenchTaskKeepsItsMedium()
+        {
+            var serializer = ReadBack(() => new TrenchTaskSerializer(), s => { s.Medium = 2; s.MediumText = "Water"; });
+            Assert.Equal(2, serializer.Medium);
+            Assert.Equal("Water", serializer.MediumText);
+        }
+    }
+}
