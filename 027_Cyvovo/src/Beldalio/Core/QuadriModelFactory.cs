@@ -103,9 +103,9 @@ namespace Cyvovo.Beldalio.Core {
                             case QuadriCreateModelArgs.CreationMethod.NewReference:
                                 modelCategory = QuadriModelCategory.Reference;
                                 break;
-                            // Reached only for NewLocal, which maps to a personal model.
+                            // Reached only for NewLocal, which makes a local model.
                             default:
-                                modelCategory = QuadriModelCategory.Personal;
+                                modelCategory = QuadriModelCategory.Local;
                                 break;
                         }
 
