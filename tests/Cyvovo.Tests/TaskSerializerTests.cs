@@ -79,5 +79,14 @@ namespace Cyvovo.Tests
             Assert.Equal(2, serializer.Medium);
             Assert.Equal("Water", serializer.MediumText);
         }
+
+        [Fact]
+        public void ATerrainSurfaceTaskKeepsItsCutModelSwitchesAndOrder()
+        {
+            var serializer = ReadBack(() => new TerrainDefinitionTaskSerializer(), s => { s.HighestSurface = false; s.UserDefinedOrderForOverlappingInstancesBasis = "2;1"; });
+            Assert.False(serializer.HighestSurface);
+            Assert.True(serializer.LowestSurface);
+            Assert.Equal("2;1", serializer.UserDefinedOrderForOverlappingInstancesBasis);
+        }
     }
 }
