@@ -1,3 +1,5 @@
+using Cyvovo.Novapoint.Forms;
+
 namespace Cyvovo.Beldalio.Forms
 {
     /// <summary>

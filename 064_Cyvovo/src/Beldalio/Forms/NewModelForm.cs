@@ -15,6 +15,7 @@ namespace Cyvovo.Beldalio.Forms
     using Cyvovo.Core.UI.Utils;
     using Cyvovo.Core.UI.Wizards;
     using Cyvovo.Core.UI.Wizards.Controls;
+    using Cyvovo.Novapoint.Forms;
     using Application = System.Windows.Forms.Application;
 
     /// <summary>
@@ -211,7 +212,7 @@ namespace Cyvovo.Beldalio.Forms
         {
             var fbd = BaseFolderBrowserHelper.Create();
             
-            var result = fbd.BrowseFolder(Beldalio.Instance.MainForm);
+            var result = fbd.BrowseFolder(ApplicationBase.Instance.MainForm);
             
             if (result == DialogResult.OK)
             {
@@ -224,7 +225,7 @@ namespace Cyvovo.Beldalio.Forms
 
         private void m_BrowseCRSFileButton_Click(object sender, EventArgs e)
         {
-            var fpolicies = new Cyvovo.Beldalio.Core.Toolkits.FileHandlingPolicies(Cyvovo.Core.ServiceManager.Instance);
+            var fpolicies = new Cyvovo.Novapoint.Core.Toolkits.FileHandlingPolicies(Cyvovo.Core.ServiceManager.Instance);
             string caption = Cyvovo.Novapoint.Properties.Resources.CustomCrs;
             OpenFileDialog ofd = fpolicies.CreateAndConfigureOpenDialogForFilesOnly(caption, true);
             ofd.Title = Cyvovo.Novapoint.Properties.Resources.SelectCustomCrsFile;

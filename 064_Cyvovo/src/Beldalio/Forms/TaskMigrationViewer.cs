@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Beldalio.Core;
 using Cyvovo.Beldalio.Properties;
+using Cyvovo.Novapoint.Forms;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 namespace Cyvovo.Beldalio.Forms

@@ -6,9 +6,10 @@ using System.Windows.Forms;
 using Cyvovo.Core.Templates;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.TaskUpgrading;
+using Cyvovo.Beldalio.Forms;
+using Cyvovo.Beldalio.TaskUpgrading;
 
 namespace Cyvovo.Novapoint.Forms
 {

@@ -16,6 +16,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Tasks;
 using Cyvovo.Novapoint.Toolkits;
+using Cyvovo.Beldalio.Forms;
 
 namespace Cyvovo.Novapoint.Forms
 {

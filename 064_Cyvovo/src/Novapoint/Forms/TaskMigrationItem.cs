@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.TaskUpgrading;
+using Cyvovo.Beldalio.Forms;
 
 namespace Cyvovo.Novapoint.Forms
 {

@@ -9,6 +9,8 @@ using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
+using Cyvovo.Beldalio.Forms;
+using Cyvovo.Beldalio.TaskUpgrading;
 
 namespace Cyvovo.Novapoint.Forms
 {
