@@ -97,6 +97,22 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The side of the reference link the extent lies on.
+        /// </summary>
+        public QuadriSidePosition SidePosition
+        {
+            get
+            {
+                return (QuadriSidePosition)NativeAttribute.SidePosition;
+            }
+            set
+            {
+                NativeAttribute.SidePosition = (int)value;
+                MarkChanged();
+            }
+        }
+
+        /// <summary>
         /// The extent as a section on its reference link.
         /// </summary>
         public override object GetValue()

@@ -82,6 +82,33 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Removes the locational attribute of <paramref name="locationalAttributeTypeId"/>; false when the set holds
+        /// none.
+        /// </summary>
+        public bool DeleteLocationalAttribute(int locationalAttributeTypeId)
+        {
+            EnsureNotDisposed();
+            nvdb.LocationalAttributeSetData data = NativeData;
+            int index = data.Items.FindIndex(l => l.TypeId == locationalAttributeTypeId);
+            if (index < 0)
+            {
+                return false;
+            }
+            QuadriBaseLocationalAttribute locationalAttribute;
+            if (m_LocationalAttributes.TryGetValue(data.Items[index], out locationalAttribute))
+            {
+                m_LocationalAttributes.Remove(data.Items[index]);
+                locationalAttribute.Dispose();
+            }
+            data.Items.RemoveAt(index);
+            if (null != data.Feature)
+            {
+                data.Feature.IsDirty = true;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// True when a locational attribute of <paramref name="locationalAttributes"/> (or an extent a list extent
         /// holds) lies on, or runs through, the net element <paramref name="netElementId"/>.
         /// </summary>

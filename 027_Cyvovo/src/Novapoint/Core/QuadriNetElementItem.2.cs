@@ -114,6 +114,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True when the net element is locked read-only.
+        /// </summary>
+        public bool IsReadOnly
+        {
+            get
+            {
+                return NativeNetElement.IsReadOnly;
+            }
+        }
+
+        /// <summary>
         /// The ports of the net element.
         /// </summary>
         public QuadriPortSet Ports

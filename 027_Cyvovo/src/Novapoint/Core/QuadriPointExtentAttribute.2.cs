@@ -52,6 +52,38 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The side of the reference link the extent lies on.
+        /// </summary>
+        public QuadriSidePosition SidePosition
+        {
+            get
+            {
+                return (QuadriSidePosition)NativeAttribute.SidePosition;
+            }
+            set
+            {
+                NativeAttribute.SidePosition = (int)value;
+                MarkChanged();
+            }
+        }
+
+        /// <summary>
+        /// The direction along the reference link the extent is given.
+        /// </summary>
+        public QuadriDirection Direction
+        {
+            get
+            {
+                return (QuadriDirection)NativeAttribute.Direction;
+            }
+            set
+            {
+                NativeAttribute.Direction = (int)value;
+                MarkChanged();
+            }
+        }
+
+        /// <summary>
         /// The extent as a position on its reference link.
         /// </summary>
         public override object GetValue()

@@ -34,6 +34,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Length of the link in the plane, in metres.
+        /// </summary>
+        public double Length
+        {
+            get
+            {
+                return Length2D;
+            }
+        }
+
+        /// <summary>
         /// The parts of the link, in the order the link holds them.
         /// </summary>
         public QuadriRefLinkPartSet GetRefLinkParts()

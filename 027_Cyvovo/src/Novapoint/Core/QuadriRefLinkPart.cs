@@ -61,6 +61,29 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Length of the stretch of the reference link the part runs along, in metres.
+        /// </summary>
+        public double Length
+        {
+            get
+            {
+                return Math.Abs(EndPort.Location - StartPort.Location) * m_quadriRefLink.Length;
+            }
+        }
+
+        /// <summary>
+        /// True when the part's reference link is locked read-only.
+        /// </summary>
+        public bool IsReadOnly
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return m_quadriRefLink.IsReadOnly;
+            }
+        }
+
+        /// <summary>
         /// The date the part's version is valid from, or null.
         /// </summary>
         public DateTime? StartDate
