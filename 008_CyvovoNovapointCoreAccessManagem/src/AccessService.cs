@@ -43,8 +43,6 @@ namespace Cyvovo.Novapoint.Core.AccessManagement.Web
         private const string RefreshTokenFilename = "userdata.bin";
 
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        private const string JwksUrl_Staging = "https://stage.id.brimetocloud.com/.well-known/jwks.json";
-        private const string JwksUrl_Prod = "https://id.brimeto.com/.well-known/jwks.json";
         private const string Invalid_Refresh_Token = "Invalid refresh token"; // See https://stage.id.brimetocloud.com/.well-known/openid-configuration - grant_types_supported
 
         internal AccessService(IAccessServiceConfiguration configuration, IAccessManager manager)
@@ -429,15 +427,7 @@ namespace Cyvovo.Novapoint.Core.AccessManagement.Web
             {
                 if (m_jwks != null) return m_jwks;
 
-                string url;
-                if (Staging)
-                {
-                    url = JwksUrl_Staging;
-                }
-                else // prod
-                {
-                    url = JwksUrl_Prod;
-                }
+                string url = BrimetoIdBaseAddress + "/.well-known/jwks.json";
 
                 m_Log.Debug($"Downloading JWKS from '{url}'.");
                 
@@ -780,18 +770,10 @@ namespace Cyvovo.Novapoint.Core.AccessManagement.Web
         }
 
         // Additional data
-        public string BrimetoIdBaseAddress
-        {
-            get
-            {
-                if (Staging)
-                {
-                    return "https://stage.id.brimetocloud.com";
-                }
-
-                return "https://id.brimeto.com";
-            }
-        } // staging = "https://stage.id.brimetocloud.com"; //? prod = "https://id.brimeto.com";
+        /// <summary>
+        /// The environment's Brimeto ID address (the BrimetoIdUrl setting).
+        /// </summary>
+        public string BrimetoIdBaseAddress => ApplicationBase.Instance.Environment.EnvironmentInfo.BrimetoIdUrl;
 
         public static string BrimetoIdClientId
         {

@@ -104,6 +104,11 @@ namespace Cyvovo.Core.Application {
     public bool BrimetoIdStaging { get; private set; }
 
     /// <summary>
+    /// The Brimeto ID (identity service) address the sign-in talks to.
+    /// </summary>
+    public string BrimetoIdUrl { get; private set; }
+
+    /// <summary>
     /// The Analytics Service Identifier being used.
     /// </summary>
     public string AnalyticsServiceIdentifier { get; private set; }
@@ -228,6 +233,8 @@ namespace Cyvovo.Core.Application {
       } else {
         throw new InvalidOperationException("Unsupported Brimeto ID environment '" + brimetoIdEnvironment + "'.");
       }
+
+      BrimetoIdUrl = GetOrThrow(config, "BrimetoIdUrl");
 
       // Analytics service identifier
       AnalyticsServiceIdentifier = GetOrThrow(config, "AnalyticsServiceIdentifier");
