@@ -6,6 +6,8 @@ using Newtonsoft.Json.Linq;
 using log4net;
 using Brimeto.Connect.WorkspaceApi;
 using Brimeto.Connect.WorkspaceApi.APIs;
+using Cyvovo.Novapoint.Extensions.ConnectApplications;
+using Avatars = Cyvovo.Novapoint.Extensions.ConnectApplications.Avatars;
 
 namespace Cyvovo.Beldalio.Extensions.ConnectApplications
 {

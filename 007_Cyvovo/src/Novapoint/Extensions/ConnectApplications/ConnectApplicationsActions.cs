@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.Menus;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.OSG;
 
