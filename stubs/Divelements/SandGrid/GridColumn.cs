@@ -98,6 +98,24 @@ namespace Divelements.SandGrid
             }
         }
 
+        /// <summary>Draws the column's cell of a row itself; false lets the row draw its value.</summary>
+        protected internal virtual bool DrawCell(Rendering.RenderingContext context, GridRow row, Rectangle bounds)
+        {
+            return false;
+        }
+
+        /// <summary>A left press in the column's cell of a row (grid coordinates); true when the column handled it.</summary>
+        protected internal virtual bool OnCellMouseDown(GridRow row, Rectangle bounds, Point location)
+        {
+            return false;
+        }
+
+        /// <summary>The column's own tooltip at a point of a row's cell (grid coordinates); null lets the row give it.</summary>
+        protected internal virtual string GetCellTooltipText(GridRow row, Rectangle bounds, Point location)
+        {
+            return null;
+        }
+
         /// <summary>Shows a cell value as text.</summary>
         protected internal virtual string FormatValue(object value, string nullRepresentation)
         {

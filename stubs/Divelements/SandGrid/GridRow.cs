@@ -209,6 +209,9 @@ namespace Divelements.SandGrid
                 var bounds = grid.GetCellBounds(this, column);
                 if (position.X < bounds.X || position.X >= bounds.Right)
                     continue;
+                var own = column.GetCellTooltipText(this, bounds, position);
+                if (own != null)
+                    return own;
                 var text = column.FormatValue(GetCellValue(column), grid.NullRepresentation);
                 var index = column.Index;
                 var font = index >= 0 && index < Cells.Count && Cells[index].Font != null ? Cells[index].Font : Font;
@@ -418,7 +421,7 @@ namespace Divelements.SandGrid
                     : cell != null && !cell.ForeColor.IsEmpty ? cell.ForeColor
                     : !column.ForeColor.IsEmpty && column.ForeColorSource == CellForeColorSource.Explicit ? column.ForeColor
                     : !ForeColor.IsEmpty ? ForeColor : SystemColors.WindowText;
-                if (cell != null && cell.Draw(context, cellBounds, foreColor))
+                if (column.DrawCell(context, this, cellBounds) || cell != null && cell.Draw(context, cellBounds, foreColor))
                     continue;
                 var value = GetCellValue(column);
                 var image = GetCellImage(column) ?? value as Image;

@@ -924,6 +924,11 @@ namespace Divelements.SandGrid
                 return;
             }
             var column = ColumnAt(row, e.Location);
+            if (e.Button == MouseButtons.Left && column != null && column.OnCellMouseDown(row, GetCellBounds(row, column), gridPoint))
+            {
+                Invalidate();
+                return;
+            }
             var cell = column != null && column.Index < row.Cells.Count ? row.Cells[column.Index] : null;
             var wasSelected = row.Selected && SelectedElements.Count == 1;
             if (e.Button == MouseButtons.Left || !row.Selected)
@@ -988,6 +993,8 @@ namespace Divelements.SandGrid
             {
                 m_ToolTipText = text;
                 m_ToolTip.SetToolTip(this, text);
+                // A cell that draws a part under the mouse differently (a hot button) is drawn anew.
+                Invalidate();
             }
         }
 

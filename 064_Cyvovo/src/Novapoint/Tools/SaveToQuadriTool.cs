@@ -12,6 +12,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Properties;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Tools;
+using Cyvovo.Core.UI;
 using Cyvovo.Core.UnitConfiguration;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.ImExNovapoint;
