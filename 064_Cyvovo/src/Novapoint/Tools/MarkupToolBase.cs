@@ -11,7 +11,6 @@ using Cyvovo.Core.Settings;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
-using MessageBox = Cyvovo.Core.UI.Forms.MessageBox;
 
 namespace Cyvovo.Novapoint.Tools
 {

@@ -1,7 +1,6 @@
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Core.UI.Forms.EmbeddedControls;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {

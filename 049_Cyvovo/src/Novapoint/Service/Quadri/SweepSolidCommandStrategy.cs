@@ -18,7 +18,6 @@ using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Core.Modeler.Extrusion;
 using EN = Cyvovo.Core.EventNotification;
 using WAITTOWIN = Cyvovo.Core.Forms;
-using WAITTOMAC = Cyvovo.Core.UI.DataWindows;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

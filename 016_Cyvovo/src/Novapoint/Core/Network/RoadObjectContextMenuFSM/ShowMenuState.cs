@@ -11,7 +11,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.UI.Controls;
 using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.Network.RoadObjectContextMenuFSM
