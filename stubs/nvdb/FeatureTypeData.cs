@@ -4,12 +4,13 @@ namespace nvdb
 {
     using System.Collections.Generic;
 
-    /// <summary>A feature type: its id, its name, whether the engine derives its features, its attribute types by id, and its locational attribute types by id.</summary>
+    /// <summary>A feature type: its id, its name, whether the engine derives its features, its category (0 plain, 1 leader line, 2 sub-model elements), its attribute types by id, and its locational attribute types by id.</summary>
     public sealed class FeatureTypeData
     {
         public int Id;
         public string Name = string.Empty;
         public bool IsDerived;
+        public int Category;
         public readonly SortedDictionary<int, AttributeTypeData> AttributeTypes = new SortedDictionary<int, AttributeTypeData>();
         public readonly SortedDictionary<int, LocationalAttributeTypeData> LocationalAttributeTypes = new SortedDictionary<int, LocationalAttributeTypeData>();
     }

@@ -10,7 +10,7 @@ namespace nvdb
     /// <summary>
     /// A type registry: its identity (id, owner, producer, standard and version) and its feature types.
     /// Its file is XML: a TypeRegistry element with those attributes, holding FeatureType elements
-    /// (id, name, derived) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue), which may hold LegalValue
+    /// (id, name, derived, category) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue), which may hold LegalValue
     /// elements (id, text) and, for a struct, AttributeType elements of their own; and FeatureTypeGroup elements (id,
     /// name) holding Member elements (the id of a feature type); AttributeType elements of the registry itself, with a
     /// shape attribute (the kind, e.g. MEDIUM), are the shape attribute types every feature has. A FeatureType may also
@@ -59,6 +59,8 @@ namespace nvdb
                 featureType.Id = int.Parse(featureTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
                 featureType.Name = featureTypeElement.GetAttribute("name");
                 featureType.IsDerived = featureTypeElement.GetAttribute("derived") == "true";
+                if (featureTypeElement.HasAttribute("category"))
+                    featureType.Category = int.Parse(featureTypeElement.GetAttribute("category"), CultureInfo.InvariantCulture);
                 ReadAttributeTypes(featureTypeElement, featureType.AttributeTypes);
                 ReadLocationalAttributeTypes(featureTypeElement, featureType.LocationalAttributeTypes);
                 registry.FeatureTypes.Add(featureType.Id, featureType);

@@ -78,5 +78,38 @@ namespace Cyvovo.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void AFeatureAddedAfterTheModelWasSavedIsSavedWithTheBinder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "BinderTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Catalogue.xml");
+            File.WriteAllText(registryFile, Registry);
+            string binderFile = Path.Combine(folder, "Project" + Binder.FileExtension);
+            try
+            {
+                using (Binder binder = new Binder(binderFile))
+                {
+                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+                    model.Save();
+                    binder.Models.Add(model);
+                    binder.ActiveModel = model;
+                    model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                    Assert.True(binder.Save(null));
+                }
+
+                using (Binder binder = new Binder(binderFile))
+                {
+                    binder.Load(null, null);
+                    QuadriModel model = Assert.IsType<QuadriModel>(Assert.Single(binder.Models));
+                    Assert.Equal(1, model.Project.GetCompleteFeatureSet().Count);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

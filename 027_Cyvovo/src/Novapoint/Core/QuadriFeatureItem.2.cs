@@ -312,6 +312,36 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The read-only features of the project whose association attribute points at this feature: deleting it
+        /// would change them, so they prevent the delete.
+        /// </summary>
+        public QuadriFeatureSet GetReadOnlyAssociatedFeaturesThatPreventDelete()
+        {
+            int featureId = FeatureId;
+            nvdb.ProjectData project = Project.NativeData;
+            List<nvdb.FeatureData> features = new List<nvdb.FeatureData>();
+            foreach (nvdb.FeatureData other in project.Features.Values)
+            {
+                nvdb.FeatureTypeData type = project.TypeRegistry.FeatureTypes[other.FeatureTypeId];
+                if (other.Id == featureId || !(other.IsReadOnly || type.IsDerived))
+                {
+                    continue;
+                }
+                foreach (nvdb.AttributeTypeData attributeType in type.AttributeTypes.Values)
+                {
+                    object value;
+                    if (0 != attributeType.AssociatedFeatureTypeId && other.Attributes.TryGetValue(attributeType.Id, out value)
+                        && value is int && featureId == (int)value)
+                    {
+                        features.Add(other);
+                        break;
+                    }
+                }
+            }
+            return QuadriFeatureSet.Create(Model, Project, features);
+        }
+
+        /// <summary>
         /// Address of the native feature set that holds this feature.
         /// </summary>
         public unsafe IntPtr GetFeatureSetPtr()

@@ -33,6 +33,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The kind of the feature type.
+        /// </summary>
+        public QuadriFeatureTypeCategory Category
+        {
+            get
+            {
+                return (QuadriFeatureTypeCategory)NativeType.Category;
+            }
+        }
+
+        /// <summary>
         /// The plain attribute types of the feature type.
         /// </summary>
         public QuadriAttributeTypeSet AttributeTypes

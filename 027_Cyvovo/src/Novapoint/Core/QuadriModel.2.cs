@@ -427,6 +427,61 @@ namespace Cyvovo.Novapoint.Core
 
         #endregion
 
+        #region Undo
+
+        /// <summary>
+        /// Turns the recording of changes for undo on or off (a tool turns it on while it edits).
+        /// </summary>
+        public void ActivateUndo(bool active)
+        {
+            m_UndoActive = active;
+        }
+
+        /// <summary>
+        /// True while changes to the model are recorded for undo.
+        /// </summary>
+        public bool IsUndoActive()
+        {
+            return m_UndoActive;
+        }
+
+        /// <summary>
+        /// Starts recording the changes of the operation <paramref name="operationName"/> as one undo step; a
+        /// recording begun inside another belongs to the outer one.
+        /// </summary>
+        public void UndoBeginRecordChanges(string operationName)
+        {
+            if (0 == m_UndoRecordDepth++)
+            {
+                m_UndoOperationName = operationName;
+            }
+        }
+
+        /// <summary>
+        /// Ends the recording <see cref="UndoBeginRecordChanges"/> started.
+        /// </summary>
+        public void UndoEndRecordChanges()
+        {
+            if (m_UndoRecordDepth > 0)
+            {
+                m_UndoRecordDepth--;
+            }
+        }
+
+        /// <summary>
+        /// The name of the operation last recorded for undo, or null when none was.
+        /// </summary>
+        public string UndoGetOperationName()
+        {
+            return m_UndoOperationName;
+        }
+
+        private bool m_UndoActive;
+        private int m_UndoRecordDepth;
+        private string m_UndoOperationName;
+
+        #endregion
+
         /// <summary>
         /// The rest of ModelPreValidationExcetion: made for the model file that failed the check.
         /// </summary>

@@ -2372,6 +2372,11 @@ namespace Cyvovo.Novapoint.Core
         internal void NotifyObjectAdded(IObjectBase objectItem, bool isTemporary)
         {
             EnsureNotDisposed();
+            // A change for good leaves the model modified, so that it is saved (also inside a batch).
+            if (!isTemporary)
+            {
+                SetModified(true);
+            }
             // During a batch, object notifications are dropped, not queued. Listeners get only the
             // single batch-performed event at the end.
             if (0 == m_BatchUpdateCount)
@@ -2390,6 +2395,10 @@ namespace Cyvovo.Novapoint.Core
         internal void NotifyObjectRemoved(IObjectBase objectItem, bool isTemporary)
         {
             EnsureNotDisposed();
+            if (!isTemporary)
+            {
+                SetModified(true);
+            }
             if (0 == m_BatchUpdateCount)
             {
                 ObjectModelEventArgs args = new ObjectModelEventArgs(objectItem);

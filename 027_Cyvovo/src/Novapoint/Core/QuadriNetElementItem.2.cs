@@ -114,6 +114,35 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True when the net element is no version read from the model server: it was made in this model, whether
+        /// or not it has been saved since.
+        /// </summary>
+        public bool IsNewOrLocallyNew
+        {
+            get
+            {
+                return !NativeNetElement.StartDate.HasValue;
+            }
+        }
+
+        /// <summary>
+        /// The features of the project with a locational attribute on this net element (a link, or a node).
+        /// </summary>
+        public QuadriFeatureSet GetAllFeatures()
+        {
+            int netElementId = NetElementId;
+            System.Collections.Generic.List<nvdb.FeatureData> features = new System.Collections.Generic.List<nvdb.FeatureData>();
+            foreach (nvdb.FeatureData feature in Project.NativeData.Features.Values)
+            {
+                if (QuadriLocationalAttributeSet.AnyOnNetElement(feature.LocationalAttributes, netElementId))
+                {
+                    features.Add(feature);
+                }
+            }
+            return QuadriFeatureSet.Create(Model, Project, features);
+        }
+
+        /// <summary>
         /// True when the net element is locked read-only.
         /// </summary>
         public bool IsReadOnly

@@ -152,6 +152,22 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Deletes every net element of the set from the project (a link frees the features on it first).
+        /// </summary>
+        public void DeleteNetElements()
+        {
+            List<nvdb.NetElementData> data = NativeData;
+            foreach (QuadriNetElementItem item in data.ConvertAll(GetWrapper))
+            {
+                if (item.IsAlive)
+                {
+                    ((Cyvovo.Core.Model.IDeletableObject)item).Delete();
+                }
+            }
+            data.Clear();
+        }
+
+        /// <summary>
         /// Locks every net element of the set read-only (the result of a read-only task), or releases the lock.
         /// </summary>
         public void DebugSetReadOnly(bool readOnly)

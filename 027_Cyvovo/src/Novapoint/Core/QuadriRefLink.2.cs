@@ -53,23 +53,6 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The features of the project with a locational attribute on this link.
-        /// </summary>
-        public QuadriFeatureSet GetAllFeatures()
-        {
-            int netElementId = NetElementId;
-            List<nvdb.FeatureData> features = new List<nvdb.FeatureData>();
-            foreach (nvdb.FeatureData feature in Project.NativeData.Features.Values)
-            {
-                if (QuadriLocationalAttributeSet.AnyOnNetElement(feature.LocationalAttributes, netElementId))
-                {
-                    features.Add(feature);
-                }
-            }
-            return QuadriFeatureSet.Create(Model, Project, features);
-        }
-
-        /// <summary>
         /// Deletes the link: the features on it lose their locational attributes on it first.
         /// </summary>
         public void Delete()
