@@ -84,6 +84,44 @@ namespace Cyvovo.Core.UI.Forms
         }
 
         /// <summary>
+        /// Opens the form: it is shown, and the driver places it.
+        /// </summary>
+        public void Open()
+        {
+            Show();
+        }
+
+        /// <summary>
+        /// Tells <see cref="OnOpen"/> when the form opens and <see cref="OnClose"/> when it closes.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+            {
+                OnOpen(new FormOpenEventArgs());
+            }
+            else
+            {
+                OnClose();
+            }
+        }
+
+        /// <summary>
+        /// Called when the form has opened.
+        /// </summary>
+        protected virtual void OnOpen(FormOpenEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Called when the form has closed (hidden).
+        /// </summary>
+        protected virtual void OnClose()
+        {
+        }
+
+        /// <summary>
         /// The plugin classes the configuration gives the form; made by <see cref="InitializePlugins"/>.
         /// </summary>
         public List<Type> PluginTypes { get; } = new List<Type>();

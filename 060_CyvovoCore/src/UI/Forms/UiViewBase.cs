@@ -10,6 +10,18 @@ namespace Cyvovo.Core.UI.Forms
             TopLevel = false;
         }
 
+        public UiViewBase(string text)
+            : this()
+        {
+            Text = text;
+        }
+
+        public UiViewBase(string text, string id)
+            : this(text)
+        {
+            ID = id;
+        }
+
         /// <summary>
         /// Whether the layout puts the view on the screen.
         /// </summary>
