@@ -15,6 +15,12 @@ namespace Cyvovo.Core.UI.Forms
             ID = id;
         }
 
+        public UiWindowDefinition(string id, Type windowType)
+            : this(id)
+        {
+            WindowType = windowType;
+        }
+
         public string ID { get; }
 
         public string Text { get; set; }
