@@ -1,6 +1,7 @@
 using System.Resources;
 using log4net;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Resources;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Novapoint.Core;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 

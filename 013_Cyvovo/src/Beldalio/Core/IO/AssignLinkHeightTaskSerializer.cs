@@ -1,5 +1,6 @@
 using System;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Novapoint.Core;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 

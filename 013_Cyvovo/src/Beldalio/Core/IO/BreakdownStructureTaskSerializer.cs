@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;

@@ -1,5 +1,6 @@
 using System;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 
@@ -90,91 +91,91 @@ namespace Cyvovo.Beldalio.Core.IO
         /// The connect nodes task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_ConnectNodesPropertyDefinition =
-            new TaskPropertyDefinition(CONNECTNODES_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_CONNECTNODES_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_CONNECTNODES_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            new TaskPropertyDefinition(CONNECTNODES_PROPERTY, Resources.NETWORKTOPOLOGY_CONNECTNODES_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_CONNECTNODES_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
         /// <summary>
         /// The connect network level task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_ConnectNetworkLevelPropertyDefinition =
-            new TaskPropertyDefinition(CONNECTNETWORKLEVEL_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_CONNECTNETWORKLEVEL_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_CONNECTNETWORKLEVEL_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            new TaskPropertyDefinition(CONNECTNETWORKLEVEL_PROPERTY, Resources.NETWORKTOPOLOGY_CONNECTNETWORKLEVEL_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_CONNECTNETWORKLEVEL_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
         /// <summary>
         /// The sew new links task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_SewNewLinksPropertyDefinition =
-            new TaskPropertyDefinition(SEWNEWLINKS_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_SEWNEWLINKS_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_SEWNEWLINKS_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            new TaskPropertyDefinition(SEWNEWLINKS_PROPERTY, Resources.NETWORKTOPOLOGY_SEWNEWLINKS_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_SEWNEWLINKS_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
         /// <summary>
         /// The mark closer node task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_MarkCloserNodePropertyDefinition =
-            new TaskPropertyDefinition(MARKCLOSERNODE_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_MARKCLOSERNODE_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_MARKCLOSERNODE_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            new TaskPropertyDefinition(MARKCLOSERNODE_PROPERTY, Resources.NETWORKTOPOLOGY_MARKCLOSERNODE_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_MARKCLOSERNODE_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
         /// <summary>
         /// The closer node distance task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_CloserNodeDistancePropertyDefinition =
-            new TaskPropertyDefinition(CLOSERNODEDISTANCE_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_CLOSERNODEDISTANCE_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_CLOSERNODEDISTANCE_PROPERTY_DESCRIPTION, TaskPropertyType.Double);
+            new TaskPropertyDefinition(CLOSERNODEDISTANCE_PROPERTY, Resources.NETWORKTOPOLOGY_CLOSERNODEDISTANCE_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_CLOSERNODEDISTANCE_PROPERTY_DESCRIPTION, TaskPropertyType.Double);
 
         /// <summary>
         /// The mark task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_MarkPropertyDefinition =
-            new TaskPropertyDefinition(MARK_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_MARK_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_MARK_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            new TaskPropertyDefinition(MARK_PROPERTY, Resources.NETWORKTOPOLOGY_MARK_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_MARK_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
         /// <summary>
         /// The adjust snap task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_AdjustSnapPropertyDefinition =
-            new TaskPropertyDefinition(ADJUSTSNAP_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_ADJUSTSNAP_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_ADJUSTSNAP_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            new TaskPropertyDefinition(ADJUSTSNAP_PROPERTY, Resources.NETWORKTOPOLOGY_ADJUSTSNAP_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_ADJUSTSNAP_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
         /// <summary>
         /// The snap distance task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_SnapDistancePropertyDefinition =
-            new TaskPropertyDefinition(SNAPDISTANCE_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_SNAPDISTANCE_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_SNAPDISTANCE_PROPERTY_DESCRIPTION, TaskPropertyType.Double);
+            new TaskPropertyDefinition(SNAPDISTANCE_PROPERTY, Resources.NETWORKTOPOLOGY_SNAPDISTANCE_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_SNAPDISTANCE_PROPERTY_DESCRIPTION, TaskPropertyType.Double);
 
         /// <summary>
         /// The port search factor task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_PortSearchFactorPropertyDefinition =
-            new TaskPropertyDefinition(PORTSEARCHFACTOR_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_PORTSEARCHFACTOR_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_PORTSEARCHFACTOR_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
+            new TaskPropertyDefinition(PORTSEARCHFACTOR_PROPERTY, Resources.NETWORKTOPOLOGY_PORTSEARCHFACTOR_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_PORTSEARCHFACTOR_PROPERTY_DESCRIPTION, TaskPropertyType.Integer);
 
         /// <summary>
         /// The snap to vertex only task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_SnapToVertexOnlyPropertyDefinition =
-            new TaskPropertyDefinition(SNAPTOVERTEXONLY_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_SNAPTOVERTEXONLY_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_SNAPTOVERTEXONLY_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            new TaskPropertyDefinition(SNAPTOVERTEXONLY_PROPERTY, Resources.NETWORKTOPOLOGY_SNAPTOVERTEXONLY_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_SNAPTOVERTEXONLY_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
         /// <summary>
         /// The ring curves allowed task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_RingCurvesAllowedPropertyDefinition =
-            new TaskPropertyDefinition(RINGCURVESALLOWED_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_RINGCURVESALLOWED_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_RINGCURVESALLOWED_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            new TaskPropertyDefinition(RINGCURVESALLOWED_PROPERTY, Resources.NETWORKTOPOLOGY_RINGCURVESALLOWED_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_RINGCURVESALLOWED_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
         /// <summary>
         /// The check node placement task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_CheckNodePlacementPropertyDefinition =
-            new TaskPropertyDefinition(CHECKNODEPLACEMENT_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_CHECKNODEPLACEMENT_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_CHECKNODEPLACEMENT_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            new TaskPropertyDefinition(CHECKNODEPLACEMENT_PROPERTY, Resources.NETWORKTOPOLOGY_CHECKNODEPLACEMENT_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_CHECKNODEPLACEMENT_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
         /// <summary>
         /// The node placement tolerance task property definition
         /// </summary>
         private readonly static TaskPropertyDefinition m_NodePlacementTolerancePropertyDefinition =
-            new TaskPropertyDefinition(NODEPLACEMENTTOLERANCE_PROPERTY, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_NODEPLACEMENTTOLERANCE_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_NODEPLACEMENTTOLERANCE_PROPERTY_DESCRIPTION, TaskPropertyType.Double);
+            new TaskPropertyDefinition(NODEPLACEMENTTOLERANCE_PROPERTY, Resources.NETWORKTOPOLOGY_NODEPLACEMENTTOLERANCE_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_NODEPLACEMENTTOLERANCE_PROPERTY_DESCRIPTION, TaskPropertyType.Double);
 
         /// <summary>
         /// testForZeroLengthLineExtent;
         /// </summary>
         private readonly static TaskPropertyDefinition m_testForZeroLengthLineExtent =
-            new TaskPropertyDefinition(TESTFORZEROLENGTHLINEEXTENT, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_TESTFORZEROLENGTHLINEEXTENT_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_TESTFORZEROLENGTHLINEEXTENT_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
+            new TaskPropertyDefinition(TESTFORZEROLENGTHLINEEXTENT, Resources.NETWORKTOPOLOGY_TESTFORZEROLENGTHLINEEXTENT_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_TESTFORZEROLENGTHLINEEXTENT_PROPERTY_DESCRIPTION, TaskPropertyType.Boolean);
 
         /// <summary>
         /// minimumLineExtentLength
         /// </summary>
         private readonly static TaskPropertyDefinition m_mininumLineExtentLength =
-            new TaskPropertyDefinition(MININUMLINEEXTENTLENGTH, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_MININUMLINEEXTENTLENGTH_PROPERTY_CAPTION, Cyvovo.Beldalio.Core.IO.Properties.Resources.NETWORKTOPOLOGY_MININUMLINEEXTENTLENGTH_PROPERTY_DESCRIPTION, TaskPropertyType.Double);
+            new TaskPropertyDefinition(MININUMLINEEXTENTLENGTH, Resources.NETWORKTOPOLOGY_MININUMLINEEXTENTLENGTH_PROPERTY_CAPTION, Resources.NETWORKTOPOLOGY_MININUMLINEEXTENTLENGTH_PROPERTY_DESCRIPTION, TaskPropertyType.Double);
         #endregion
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using System.Drawing;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;

@@ -1,4 +1,5 @@
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Novapoint.Core;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 

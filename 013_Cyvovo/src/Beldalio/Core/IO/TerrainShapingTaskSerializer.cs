@@ -6,6 +6,7 @@ using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Novapoint.Core;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 

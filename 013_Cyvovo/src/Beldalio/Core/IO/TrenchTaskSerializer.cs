@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;

@@ -3,6 +3,7 @@ using Cyvovo.Core.UI.Utils;
 using System.Collections.ObjectModel;
 using DrawingImage = System.Drawing.Image;
 using Cyvovo.Beldalio.Core.IO.Properties;
+using Resources = Cyvovo.Novapoint.Core.IO.Properties.Resources;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
