@@ -35,12 +35,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jtp(m_native);
+				double result = global::structure.Module1.jtp(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jto(m_native, value);
+				global::structure.Module1.jto(m_native, value);
 			}
 		}
 
@@ -48,12 +48,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jtn(m_native);
+				double result = global::structure.Module1.jtn(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jtm(m_native, value);
+				global::structure.Module1.jtm(m_native, value);
 			}
 		}
 
@@ -61,12 +61,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jtl(m_native);
+				double result = global::structure.Module1.jtl(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jtk(m_native, value);
+				global::structure.Module1.jtk(m_native, value);
 			}
 		}
 
@@ -74,12 +74,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jtj(m_native);
+				double result = global::structure.Module1.jtj(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jti(m_native, value);
+				global::structure.Module1.jti(m_native, value);
 			}
 		}
 
@@ -87,12 +87,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jth(m_native);
+				double result = global::structure.Module1.jth(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jtg(m_native, value);
+				global::structure.Module1.jtg(m_native, value);
 			}
 		}
 
@@ -100,12 +100,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jtf(m_native);
+				double result = global::structure.Module1.jtf(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jte(m_native, value);
+				global::structure.Module1.jte(m_native, value);
 			}
 		}
 
@@ -113,12 +113,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jtd(m_native);
+				double result = global::structure.Module1.jtd(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jtc(m_native, value);
+				global::structure.Module1.jtc(m_native, value);
 			}
 		}
 
@@ -126,12 +126,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jtb(m_native);
+				double result = global::structure.Module1.jtb(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jta(m_native, value);
+				global::structure.Module1.jta(m_native, value);
 			}
 		}
 
@@ -139,12 +139,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jsz(m_native);
+				double result = global::structure.Module1.jsz(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jsy(m_native, value);
+				global::structure.Module1.jsy(m_native, value);
 			}
 		}
 
@@ -152,12 +152,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jsx(m_native);
+				double result = global::structure.Module1.jsx(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jsw(m_native, value);
+				global::structure.Module1.jsw(m_native, value);
 			}
 		}
 
@@ -165,12 +165,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jsv(m_native);
+				double result = global::structure.Module1.jsv(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jsu(m_native, value);
+				global::structure.Module1.jsu(m_native, value);
 			}
 		}
 
@@ -178,12 +178,12 @@ namespace structure
 		{
 			get
 			{
-				double result = global::Module1.jst(m_native);
+				double result = global::structure.Module1.jst(m_native);
 				return result;
 			}
 			set
 			{
-				global::Module1.jss(m_native, value);
+				global::structure.Module1.jss(m_native, value);
 			}
 		}
 
@@ -196,13 +196,13 @@ namespace structure
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = global::Module1.jsr(m_native);
+				bool result = global::structure.Module1.jsr(m_native);
 				return result;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				global::Module1.jsq(m_native, value);
+				global::structure.Module1.jsq(m_native, value);
 			}
 		}
 
@@ -211,13 +211,13 @@ namespace structure
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool result = global::Module1.jsp(m_native);
+				bool result = global::structure.Module1.jsp(m_native);
 				return result;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				global::Module1.jso(m_native, value);
+				global::structure.Module1.jso(m_native, value);
 			}
 		}
 

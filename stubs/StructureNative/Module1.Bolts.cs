@@ -3,7 +3,7 @@
 // Each value is kept in the group's NativeRecord.
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
-public static unsafe partial class Module1
+public unsafe partial class Module1
 {
     /// <summary>RockSupportBoltGroup.GetObjectId: the group's model object id.</summary>
     public static long kvz(CBasePlanDrawingElement* @this) => @this->GetDomObjPtr()->GetObjectId();

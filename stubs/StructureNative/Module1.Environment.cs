@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
-public static unsafe partial class Module1
+public unsafe partial class Module1
 {
     /// <summary>INovaPointEnviroment.NpEnGetAppPath: the program folder, without a trailing separator.</summary>
     public static char* hpz(CNovaPointEnviroment* @this) => NewString(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/'));

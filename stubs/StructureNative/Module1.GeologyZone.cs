@@ -3,7 +3,7 @@
 // live in the registration's NativeRecord.
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
-public static unsafe partial class Module1
+public unsafe partial class Module1
 {
     /// <summary>CGeologyZone.GetZoneType</summary>
     public static int lbf(CGeologyRegistration* @this) => NativeRecord.Get<int>(@this, "ZoneType");

@@ -4,7 +4,7 @@
 using System;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
-public static unsafe partial class Module1
+public unsafe partial class Module1
 {
     private static bool s_defaultRelativeToNorth;
 

@@ -13,7 +13,7 @@ using System.Xml.Linq;
 using Microsoft.Win32;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
-public static unsafe partial class Module1
+public unsafe partial class Module1
 {
     private const string RecentProjectsKey = @"Software\Brimeto\Novapoint\0.0\Tunnel";
     private const int RecentProjectsCount = 10;

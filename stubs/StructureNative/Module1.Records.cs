@@ -3,7 +3,7 @@
 // global functions their wrappers in 058_structure call.
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
-public static unsafe partial class Module1
+public unsafe partial class Module1
 {
     /// <summary>Deletes a CGeoPoint (GeoPoint.WDispose); frees it when bit 0 of the flags is set.</summary>
     public static void* hnd(CGeoPoint* @this, uint flags)

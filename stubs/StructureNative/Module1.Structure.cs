@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
-public static unsafe partial class Module1
+public unsafe partial class Module1
 {
     /// <summary>The library's version: 3.1.</summary>
     private const int MajorVersion = 3, MinorVersion = 1;

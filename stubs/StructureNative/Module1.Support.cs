@@ -3,7 +3,7 @@
 // wrappers in 058_structure call. Each value is kept in the element's NativeRecord.
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
-public static unsafe partial class Module1
+public unsafe partial class Module1
 {
     /// <summary>BaseShotCrete.GetProcessCode</summary>
     public static char* ksy(CBaseShotCrete* @this) => NativeRecord.GetText(@this, "ProcessCode");

@@ -14,7 +14,7 @@ using System.IO;
 using System.Xml.Linq;
 using Microsoft.Win32;
 
-public static partial class Module1
+public partial class Module1
 {
     private const string TunnelKey = @"Software\Brimeto\Novapoint\0.0\Tunnel";
 

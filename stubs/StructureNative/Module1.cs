@@ -2,7 +2,7 @@
 // 058_structure call by the names the C++/CLI compiler gave them.
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
-public static unsafe partial class Module1
+public unsafe partial class Module1
 {
     /// <summary>
     /// A native wide string as text.
