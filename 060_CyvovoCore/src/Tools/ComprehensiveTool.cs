@@ -153,7 +153,7 @@ namespace Cyvovo.Core.Tools
         /// This method is invoked when the tool is confirmed, and checks if user wants to confirm or not
         /// </summary>
         /// <remarks>User confirmation MUST be done here</remarks>
-        protected internal virtual void Confirm(ref bool doConfirm)
+        protected virtual void Confirm(ref bool doConfirm)
         {
             // doConfirm is not changed here; an override has to set it false to stop confirmation.
             Confirm();
@@ -191,7 +191,7 @@ namespace Cyvovo.Core.Tools
         /// It's the tool's current state that determines if the model changes can be confirmed or not. 
         /// </summary>
         /// <returns>True if it's possible to call the ConfirmNow() method.</returns>
-        protected internal virtual bool CanConfirm()
+        protected virtual bool CanConfirm()
         {
             // By default a read-only tool can never confirm.
             return !ReadOnly;
@@ -202,10 +202,19 @@ namespace Cyvovo.Core.Tools
         /// Can stop cancel.
         /// </summary>
         /// <returns>True if the tool should be cancelled.</returns>
-        protected internal virtual bool QueryCancel()
+        protected virtual bool QueryCancel()
         {
             return true;
         }
+
+        /// <summary>
+        /// Lets the ToolManager confirm and cancel a tool, whose Confirm, CanConfirm and QueryCancel are protected.
+        /// </summary>
+        internal void InvokeConfirm(ref bool doConfirm) => Confirm(ref doConfirm);
+
+        internal bool InvokeCanConfirm() => CanConfirm();
+
+        internal bool InvokeQueryCancel() => QueryCancel();
 
         #endregion
 
@@ -214,7 +223,7 @@ namespace Cyvovo.Core.Tools
         /// <summary>
         /// When a tool is entered (activated), all subtools are notified that their parent tool is activating.
         /// </summary>
-        protected internal override void Enter()
+        protected override void Enter()
         {
             base.Enter();
             // Base activation runs first, then every subtool is told, in list order.
@@ -225,7 +234,7 @@ namespace Cyvovo.Core.Tools
         /// <summary>
         /// When a tool is exited, we must make sure that all subtools are deactivated.
         /// </summary>
-        protected internal override void Exit()
+        protected override void Exit()
         {
             Exit(true);
         }

@@ -39,7 +39,7 @@ namespace Cyvovo.Core.Tools
         /// <summary>
         /// When a tool is exited, we must exit the previously activated interaction controller.
         /// </summary>
-        protected internal override void Exit()
+        protected override void Exit()
         {
             // The controller is released before base exit, so it is not left active after the tool
             // leaves.

@@ -167,7 +167,7 @@ namespace Cyvovo.Core.Tools
 		/// <remarks>
 		/// For internal use within ToolManager only.
 		/// </remarks>
-		protected internal virtual void Enter()
+		protected virtual void Enter()
 		{
 			// IsActive is set before the event is raised, so handlers already read the new value.
 			IsActive = true;
@@ -177,7 +177,7 @@ namespace Cyvovo.Core.Tools
 		/// <remarks>
 		/// For internal use within ToolManager only.
 		/// </remarks>
-		protected internal virtual void OnBeforeEnter(ToolActivationArgs args, ref bool cancel)
+		protected virtual void OnBeforeEnter(ToolActivationArgs args, ref bool cancel)
 		{
 			// To make the method signature slightly less awkward, a ref is used as a return value
 			// instead of a bool. This way the client doesn't have to investigate the return value
@@ -190,11 +190,20 @@ namespace Cyvovo.Core.Tools
 		/// <remarks>
 		/// For internal use within ToolManager only.
 		/// </remarks>
-		protected internal virtual void Exit()
+		protected virtual void Exit()
 		{
 			IsActive = false;
 			OnIsActiveChanged();
 		}
+
+		/// <summary>
+		/// Lets the ToolManager enter, exit and ask a tool, whose Enter, OnBeforeEnter and Exit are protected.
+		/// </summary>
+		internal void InvokeEnter() => Enter();
+
+		internal void InvokeOnBeforeEnter(ToolActivationArgs args, ref bool cancel) => OnBeforeEnter(args, ref cancel);
+
+		internal void InvokeExit() => Exit();
 
 		/// <summary>
 		/// Inform the tool that it's parent tool is activating.

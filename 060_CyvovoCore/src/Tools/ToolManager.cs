@@ -310,7 +310,7 @@ namespace Cyvovo.Core.Tools
         public void ConfirmActiveComprehensiveTool()
         {
             var currentActiveComprehensive = ActiveComprehensiveTool;
-            if (currentActiveComprehensive != null && currentActiveComprehensive.CanConfirm())
+            if (currentActiveComprehensive != null && currentActiveComprehensive.InvokeCanConfirm())
             {
                 var tool = ActiveTool;
                 if (tool != currentActiveComprehensive)
@@ -323,7 +323,7 @@ namespace Cyvovo.Core.Tools
                 // The ref value starts as true and means "go ahead"; only if Confirm leaves it
                 // true are Confirmed, the pop and the exited notification run, in that order.
                 bool cancel = true;
-                currentActiveComprehensive.Confirm(ref cancel);
+                currentActiveComprehensive.InvokeConfirm(ref cancel);
                 if (cancel)
                 {
                     currentActiveComprehensive.Confirmed();
@@ -336,7 +336,7 @@ namespace Cyvovo.Core.Tools
         public async Task ConfirmActiveComprehensiveToolAsync()
         {
             var currentActiveComprehensive = ActiveComprehensiveTool;
-            if (currentActiveComprehensive != null && currentActiveComprehensive.CanConfirm())
+            if (currentActiveComprehensive != null && currentActiveComprehensive.InvokeCanConfirm())
             {
                 if (ActiveTool != currentActiveComprehensive)
                 {
@@ -364,7 +364,7 @@ namespace Cyvovo.Core.Tools
         public bool CanConfirmActiveComprehensiveTool()
         {
             var currentActiveComprehensive = ActiveComprehensiveTool;
-            return currentActiveComprehensive != null && currentActiveComprehensive.CanConfirm();
+            return currentActiveComprehensive != null && currentActiveComprehensive.InvokeCanConfirm();
         }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace Cyvovo.Core.Tools
                 return true;
             }
 
-            if (!currentActiveComprehensive.QueryCancel())
+            if (!currentActiveComprehensive.InvokeQueryCancel())
             {
                 return false;
             }
@@ -406,7 +406,7 @@ namespace Cyvovo.Core.Tools
         public bool CancelActiveTool()
         {
             // Assuming that a comprehensive tool takes care of canceling it's subtools internally.
-            if (ActiveTool is ComprehensiveTool comprehensive && !comprehensive.QueryCancel())
+            if (ActiveTool is ComprehensiveTool comprehensive && !comprehensive.InvokeQueryCancel())
             {
                 return false;
             }
@@ -431,7 +431,7 @@ namespace Cyvovo.Core.Tools
         private void PushTool(ToolBase tool, ToolActivationArgs args)
         {
             var cancel = false;
-            tool.OnBeforeEnter(args, ref cancel);
+            tool.InvokeOnBeforeEnter(args, ref cancel);
 
             // A tool that refuses entry is neither pushed nor given args, so in Activate the
             // previous tool may already have been popped, leaving the stack one shorter.
@@ -445,7 +445,7 @@ namespace Cyvovo.Core.Tools
             tool.CurrentActivationArgs = args;
             m_ToolStack.Push(tool);
             m_Log.Debug($"Tool '{tool}' pushed");
-            tool.Enter();
+            tool.InvokeEnter();
             NotifyActiveToolChanged();
         }
 
@@ -455,7 +455,7 @@ namespace Cyvovo.Core.Tools
             if (m_ToolStack.Count > 0)
             {
                 tool = m_ToolStack.Pop();
-                tool.Exit();
+                tool.InvokeExit();
                 // The args are cleared after Exit, so Exit overrides can still read them.
                 tool.CurrentActivationArgs = null;
                 m_Log.Debug($"Tool '{tool}' popped");

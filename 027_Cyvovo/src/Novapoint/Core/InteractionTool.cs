@@ -58,7 +58,7 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>Entering the tool starts its interaction.</summary>
-        protected internal override void Enter()
+        protected override void Enter()
         {
             base.Enter();
             if (InteractionController != null)

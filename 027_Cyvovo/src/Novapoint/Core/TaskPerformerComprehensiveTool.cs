@@ -506,7 +506,7 @@ namespace Cyvovo.Novapoint.Core
 		}
 
 
-		protected internal override void Enter()
+		protected override void Enter()
 		{
 			base.Enter();
 
@@ -524,7 +524,7 @@ namespace Cyvovo.Novapoint.Core
 				m_taskAttachmentFiles=m_Helper.TaskSerializer.GetBlobAttachmentListProperty(TaskTypeDefinition.TaskInfoAttachmentListPropertyDefinition);
 			}
 		}
-		protected internal override void Exit()
+		protected override void Exit()
 		{
 			m_Log.DebugFormat("Exit tool {0}", ToolID);
 			// The helper is reset before base.Exit, and attachments are cleaned up before the
@@ -548,7 +548,7 @@ namespace Cyvovo.Novapoint.Core
 			}
 		}
 
-		protected internal override bool CanConfirm()
+		protected override bool CanConfirm()
 		{
 			if (!base.CanConfirm())
 				return false;

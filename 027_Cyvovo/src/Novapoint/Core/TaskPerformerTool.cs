@@ -424,14 +424,14 @@ namespace Cyvovo.Novapoint.Core
 		}
 
 
-		protected internal override void Enter()
+		protected override void Enter()
 		{
 			base.Enter();
 
 			if (((ITaskCreator)this).CreatorIsActive())
 				m_Helper.TaskName = null;
 		}
-		protected internal override void Exit()
+		protected override void Exit()
 		{
 			// The helper state is reset before base.Exit runs. Options are reset only after it
 			// returns.
