@@ -1,5 +1,5 @@
 using System;
-using structure.CyvoVo.Beldalio.DomainSupport.Structure;
+using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
@@ -16,7 +16,7 @@ namespace structure
         /// Protected, so derived wrappers reach the native bolt directly without going through
         /// GetNative.
         /// </summary>
-        protected unsafe structure.CyvoVo.Beldalio.DomainSupport.Structure.CBaseBolt* m_native;
+        protected unsafe CyvoVo.Novapoint.DomainSupport.Structure.CBaseBolt* m_native;
 
         #region operations
         // construction/destruction

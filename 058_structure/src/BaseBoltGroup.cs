@@ -1,5 +1,5 @@
 using System;
-using structure.CyvoVo.Beldalio.DomainSupport.Structure;
+using CyvoVo.Novapoint.DomainSupport.Structure;
 using static structure.BoltDefinitionsTypes;
 
 namespace structure
@@ -14,7 +14,7 @@ namespace structure
         protected bool m_disposed;
         protected bool m_bdeleteUnmanaged;
 
-        protected unsafe structure.CyvoVo.Beldalio.DomainSupport.Structure.CBaseBoltGroup* m_native;
+        protected unsafe CyvoVo.Novapoint.DomainSupport.Structure.CBaseBoltGroup* m_native;
 
         #region operations
         // construction/destruction

@@ -1,5 +1,5 @@
 using System;
-using structure.CyvoVo.Beldalio.DomainSupport.Structure;
+using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
@@ -13,7 +13,7 @@ namespace structure
         private bool m_disposed;
         private bool m_bdeleteUnmanaged;
 
-        private unsafe structure.CyvoVo.Beldalio.DomainSupport.Structure.CBaseDesignedBase* m_native;
+        private unsafe CyvoVo.Novapoint.DomainSupport.Structure.CBaseDesignedBase* m_native;
 
         #region operations
         // construction/destruction

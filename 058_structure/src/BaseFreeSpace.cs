@@ -1,5 +1,5 @@
 using System;
-using structure.CyvoVo.Beldalio.DomainSupport.Structure;
+using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
@@ -12,11 +12,11 @@ namespace structure
         private bool m_disposed;
         private bool m_bdeleteUnmanaged;
 
-        private unsafe structure.CyvoVo.Beldalio.DomainSupport.Structure.CBaseFreeSpace* m_native;
+        private unsafe CyvoVo.Novapoint.DomainSupport.Structure.CBaseFreeSpace* m_native;
 
         #region operations
         // construction/destruction
-        public unsafe BaseFreeSpace(structure.CyvoVo.Beldalio.DomainSupport.Structure.CBaseFreeSpace* nativeFreeSpace)
+        public unsafe BaseFreeSpace(CyvoVo.Novapoint.DomainSupport.Structure.CBaseFreeSpace* nativeFreeSpace)
         {
             m_native = nativeFreeSpace;
             m_disposed = false;

@@ -13,13 +13,13 @@ namespace structure
         /// Every call forwards this pointer unchanged, so it must stay valid for as long as the
         /// wrapper is used.
         /// </summary>
-        private unsafe CyvoVo.Beldalio.DomainSupport.Structure.CBasePolyLine* m_native;
+        private unsafe CyvoVo.Novapoint.DomainSupport.Structure.CBasePolyLine* m_native;
         private bool m_disposed;
         private bool m_bdeleteUnmanaged;
 
         #region operations
         // construction/destruction
-        public unsafe BasePolyLine(structure.CyvoVo.Beldalio.DomainSupport.Structure.CBasePolyLine* native)
+        public unsafe BasePolyLine(CyvoVo.Novapoint.DomainSupport.Structure.CBasePolyLine* native)
         {
             m_native = native;
             m_disposed = false;
@@ -68,7 +68,7 @@ namespace structure
         {
             bool returnCode;
             // pPoint must not be null, because its native pointer is read before the native call.
-            structure.CyvoVo.Beldalio.DomainSupport.Structure.CBaseSectPoint* native = pPoint.GetNative();
+            CyvoVo.Novapoint.DomainSupport.Structure.CBaseSectPoint* native = pPoint.GetNative();
             returnCode = NativeMethods.CBasePolyLine_PointInsidePolygon(m_native, native);
             return returnCode;
 

@@ -1,5 +1,5 @@
 using System;
-using structure.CyvoVo.Beldalio.DomainSupport.Structure;
+using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
@@ -11,7 +11,7 @@ namespace structure
     {
         private bool m_disposed;
         private bool m_bdeleteUnmanaged;
-        private unsafe structure.CyvoVo.Beldalio.DomainSupport.Structure.CBaseRoadProfile* m_native;
+        private unsafe CyvoVo.Novapoint.DomainSupport.Structure.CBaseRoadProfile* m_native;
         #region operations
         // construction/destruction
         public unsafe BaseRoadProfile(CBaseRoadProfile* nativeRoadProfile)

@@ -7,7 +7,7 @@ using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
-    public unsafe class Module1 : global::Module1
+    public unsafe partial class Module1 : global::Module1
     {
         /// <summary>CAreaCalculationResult.GetFreeSpaceArea</summary>
         public static double jtp(CAreaCalculationResult* @this) => NativeRecord.Get<double>(@this, "FreeSpaceArea");

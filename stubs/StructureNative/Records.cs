@@ -87,4 +87,23 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CGeologyRockBoundary { private int m_handle; }
 
     public struct CWaterFrostInterval { private int m_handle; }
+
+    public struct CAssociatedFileCollection { private int m_handle; }
+
+    public struct CBaseCurbStone { private int m_handle; }
+
+    public struct CCurbStoneLibrary { private int m_handle; }
+
+    public struct CProfileLibrary { private int m_handle; }
+
+    public struct CBaseBolt { private int m_handle; }
+
+    public struct CBaseSectPoint { private int m_handle; }
+
+    public struct CBasePolyLine { private int m_handle; }
+
+    /// <summary>
+    /// The native stream a library's XML attributes are written to.
+    /// </summary>
+    public struct SwitchingStream { private int m_handle; }
 }

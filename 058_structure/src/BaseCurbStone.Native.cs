@@ -1,0 +1,18 @@
+using CyvoVo.Novapoint.DomainSupport.Structure;
+
+namespace structure
+{
+    public partial class BaseCurbStone
+    {
+        /// <summary>
+        /// Frees the native curb stone once, and only when this wrapper owns it.
+        /// </summary>
+        private unsafe void WDispose(bool disposing)
+        {
+            if (!m_disposed && m_native != null && m_bdeleteUnmanaged)
+                NativeHeap.Delete(m_native);
+            m_native = null;
+            m_disposed = true;
+        }
+    }
+}
