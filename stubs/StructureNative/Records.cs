@@ -106,4 +106,8 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     /// The native stream a library's XML attributes are written to.
     /// </summary>
     public struct SwitchingStream { private int m_handle; }
+
+    public struct CBaseBoltGroup { private int m_handle; }
+
+    public struct CBaseFreeSpace { private int m_handle; }
 }

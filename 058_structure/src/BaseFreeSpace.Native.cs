@@ -1,0 +1,26 @@
+using CyvoVo.Novapoint.DomainSupport.Structure;
+
+namespace structure
+{
+    public partial class BaseFreeSpace
+    {
+        /// <summary>
+        /// The native class of the element.
+        /// </summary>
+        public string ImplementationName
+        {
+            get { return "CBaseFreeSpace"; }
+        }
+
+        /// <summary>
+        /// Frees the native free space zone once, and only when this wrapper owns it.
+        /// </summary>
+        private unsafe void WDispose(bool disposing)
+        {
+            if (!m_disposed && m_native != null && m_bdeleteUnmanaged)
+                NativeHeap.Delete(m_native);
+            m_native = null;
+            m_disposed = true;
+        }
+    }
+}
