@@ -143,7 +143,7 @@ namespace Cyvovo.Core.Tools
         /// This method is invoked when the tool is confirmed, and checks if user wants to confirm or not
         /// </summary>
         /// <remarks>User confirmation MUST be done here</remarks>
-        protected internal virtual async Task<bool> ConfirmAsync()
+        protected virtual async Task<bool> ConfirmAsync()
         {
             //Nothing to do here by default. Via events, other components (e.g., UIs) can still listen to confirmation.
             return true;
@@ -208,9 +208,11 @@ namespace Cyvovo.Core.Tools
         }
 
         /// <summary>
-        /// Lets the ToolManager confirm and cancel a tool, whose Confirm, CanConfirm and QueryCancel are protected.
+        /// Lets the ToolManager confirm and cancel a tool, whose Confirm, ConfirmAsync, CanConfirm and QueryCancel are protected.
         /// </summary>
         internal void InvokeConfirm(ref bool doConfirm) => Confirm(ref doConfirm);
+
+        internal Task<bool> InvokeConfirmAsync() => ConfirmAsync();
 
         internal bool InvokeCanConfirm() => CanConfirm();
 

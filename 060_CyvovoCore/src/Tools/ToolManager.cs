@@ -346,7 +346,7 @@ namespace Cyvovo.Core.Tools
                 bool cancel = true;
                 // ConfirmAsync returning true means go ahead, as in the synchronous path. The
                 // stack is not locked while awaiting, so other activations can interleave.
-                cancel = await currentActiveComprehensive.ConfirmAsync(); 
+                cancel = await currentActiveComprehensive.InvokeConfirmAsync(); 
                 if (cancel)
                 {
                     currentActiveComprehensive.Confirmed();
