@@ -1,5 +1,10 @@
 using System;
 using System.IO;
+using System.Threading;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Core.Application;
+using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core.Licensing;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
@@ -10,19 +15,52 @@ using Xunit;
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// A task of a serializer family written to a model's task file keeps the properties its serializer set.
+    /// A task of a serializer family, of the task type the program's configuration registers, written to a model's
+    /// task file keeps the properties its serializer set.
     /// </summary>
-    public class TaskSerializerTests
+    public class TaskSerializerTests : IDisposable
     {
+        private readonly bool m_Configured;
+
+        public TaskSerializerTests()
+        {
+            if (!QuadriModel.IsConfigured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "TaskSerializerTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+                m_Configured = true;
+            }
+            ApplicationBase application = ApplicationBase.Instance;
+            if (application?.UI == null)
+            {
+                application = new RibbonConfigurationTests.TestApplication();
+                Assert.True(application.Start(new string[0]));
+            }
+            if (application.Environment == null)
+            {
+                application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+            }
+            Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
+        }
+
+        public void Dispose()
+        {
+            if (m_Configured)
+            {
+                QuadriModel.Unconfigure();
+            }
+        }
+
         private static T ReadBack<T>(Func<T> create, Action<T> set) where T : TaskSerializerBase
         {
+            TaskTypeDefinition registered = GenericTaskSerializer.FindTaskTypeDefinition(create().Definition.Tag);
+            Assert.NotNull(registered);
             string file = Path.Combine(Path.GetTempPath(), "TaskSerializerTests_" + Guid.NewGuid().ToString("N") + QuadriTaskTree.FileExtensionXml);
             try
             {
                 using (QuadriTaskTree tree = QuadriTaskTree.CreateNew(file))
                 {
                     T serializer = create();
-                    serializer.Initialize(tree.Root.CreateTaskDefinition(serializer.Definition, "Task"));
+                    serializer.Initialize(tree.Root.CreateTaskDefinition(registered, "Task"));
                     set(serializer);
                     tree.Save();
                 }
