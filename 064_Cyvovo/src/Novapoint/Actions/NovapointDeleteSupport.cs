@@ -1,4 +1,3 @@
-using Novapoint;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Selection;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Divelements.SandGrid;
 using Divelements.SandGrid.Specialized;
-using Unis.QuadriModel.UI;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.SandGrid;
 using Cyvovo.Novapoint.Core.UI.Properties;
@@ -151,6 +150,11 @@ namespace Cyvovo.Novapoint.Core.UI
 			get { return queryGrid.Rows.OfType<TaskGridRow>().Select( row => row.TaskDefinition ); }
 		}
 
+		/// <summary>
+		/// The name of the form that shows the grid.
+		/// </summary>
+		public new string Parent { get; set; }
+
 		#endregion
 
 		#region Public Methods
@@ -159,6 +163,50 @@ namespace Cyvovo.Novapoint.Core.UI
 		{
 			EnsureInitialized();
 			return m_GridSetup.GetTaskTypeDefinitionName( taskTypeTag );
+		}
+
+		/// <summary>
+		/// The menu the grid opens on a right click.
+		/// </summary>
+		public void SetupContextMenu( ContextMenuStrip contextMenu )
+		{
+			queryGrid.ContextMenuStrip = contextMenu;
+		}
+
+		public string getColumnNameText()
+		{
+			return ColumnName.HeaderText;
+		}
+
+		public string getColumnTypeText()
+		{
+			return ColumnType.HeaderText;
+		}
+
+		public string getColumnDateModifiedText()
+		{
+			return ColumnDateModified.HeaderText;
+		}
+
+		public string getColumnPathText()
+		{
+			return ColumnPath.HeaderText;
+		}
+
+		/// <summary>
+		/// Drops down a menu of the grid's columns below the mouse; a click shows or hides that column.
+		/// </summary>
+		public void ShowColumnChooser()
+		{
+			var menu = new ContextMenuStrip();
+			foreach( GridColumn column in queryGrid.Columns )
+			{
+				var item = new ToolStripMenuItem( column.HeaderText ) { Checked = column.Visible };
+				item.Click += ( sender, e ) => column.Visible = !column.Visible;
+				menu.Items.Add( item );
+			}
+			menu.Closed += ( sender, e ) => BeginInvoke( new Action( menu.Dispose ) );
+			menu.Show( queryGrid, queryGrid.PointToClient( Cursor.Position ) );
 		}
 
 		#endregion
