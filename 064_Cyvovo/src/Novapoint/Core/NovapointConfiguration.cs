@@ -157,6 +157,33 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>The installed conversion rules of the current configuration.</summary>
         public static string GetCurrentConfigConversionRuleFolder() => Path.Combine(CurrentConfigFolder, "Conversion");
 
+        /// <summary>
+        /// The conversion rule files (*.xml) the filter lets through, from the folders of its
+        /// category, or from the user's folder alone.
+        /// </summary>
+        public static List<string> GetConversionFiles(ConversionFileFilter filter, bool userFolderOnly)
+        {
+            return FindConversionFiles(filter, userFolderOnly ? new[] { GetUserConversionFolder() } : filter.Folders(null));
+        }
+
+        /// <summary>
+        /// The conversion rule files (*.xml) the filter lets through, from the folders of its
+        /// category, the project rule folders given included.
+        /// </summary>
+        public static List<string> GetConversionFiles(ConversionFileFilter filter, IEnumerable<string> projectRuleFolders)
+        {
+            return FindConversionFiles(filter, filter.Folders(projectRuleFolders));
+        }
+
+        private static List<string> FindConversionFiles(ConversionFileFilter filter, IEnumerable<string> folders)
+        {
+            return folders.Where(Directory.Exists)
+                .SelectMany(f => Directory.GetFiles(f, "*.xml").OrderBy(n => n, StringComparer.OrdinalIgnoreCase))
+                .Distinct(StringComparer.OrdinalIgnoreCase)
+                .Where(f => filter.Matches(new Cyvovo.Novapoint.Core.IO.ConversionFileInfo(f)))
+                .ToList();
+        }
+
         /// <summary>The revision of the program: the version of its assembly.</summary>
         public static string GetNovapointRevision() => AssemblyVersion();
 

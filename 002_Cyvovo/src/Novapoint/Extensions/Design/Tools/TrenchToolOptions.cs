@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.IO.ConversionFileInfo;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using log4net;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
-using Cyvovo.Novapoint.Core.IO.ConversionFileInfo;
 using Cyvovo.Novapoint.Core.IO.ConversionModel;
 using Cyvovo.Novapoint.Core.IO.ConversionUI.Common;
 using Cyvovo.Novapoint.Core.IO.ConversionUI.Common.Tools.Utilities;

@@ -14,7 +14,6 @@ using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.Configuration;
-using Cyvovo.Novapoint.Core.IO.ConversionFileInfo;
 using Cyvovo.Novapoint.Core.IO.ConversionModel;
 using Cyvovo.Novapoint.Core.IO.ConversionUI;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;

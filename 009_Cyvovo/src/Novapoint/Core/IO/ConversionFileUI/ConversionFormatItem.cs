@@ -4,7 +4,6 @@ using System.Linq;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Models;
-using Cyvovo.Novapoint.Core.IO.ConversionFileInfo;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {

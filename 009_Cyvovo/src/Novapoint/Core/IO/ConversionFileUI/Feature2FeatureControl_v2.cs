@@ -8,7 +8,6 @@ using log4net;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain.MappingTables;
-using Cyvovo.Novapoint.Core.IO.ConversionFileInfo;
 using Cyvovo.Novapoint.Core.IO.ConversionModel;
 using Cyvovo.Novapoint.Core.IO.ConversionUI;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;

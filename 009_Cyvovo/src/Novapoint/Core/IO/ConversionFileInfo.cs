@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
+using log4net;
+
+namespace Cyvovo.Novapoint.Core.IO
+{
+    /// <summary>
+    /// What a conversion rule file tells of itself: its name and description, the formats and
+    /// versions it converts from and to, and the feature catalogue of each side (its id, owner,
+    /// producer, model version and compatibility). They are the attributes of the rule file's root
+    /// element, read when the info is made and written back by <see cref="SaveConversionFileInfo"/>.
+    /// </summary>
+    public class ConversionFileInfo
+    {
+        private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        /// <summary>The catalogue versions a rule applies to, beside the one it was written for.</summary>
+        public enum CompatibilityEnum
+        {
+            Exact,
+            Forward,
+            Backward,
+            Both,
+            Compatible,
+            HighQuality,
+            ActiveFeatureCatalog
+        }
+
+        /// <summary>The root element's attributes, by name.</summary>
+        private readonly Dictionary<string, string> m_Attributes = new Dictionary<string, string>();
+
+        public ConversionFileInfo(string fullFilename)
+        {
+            FullFilename = fullFilename;
+            if (!Exists)
+            {
+                return;
+            }
+
+            try
+            {
+                using (var reader = XmlReader.Create(fullFilename, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore }))
+                {
+                    reader.MoveToContent();
+                    while (reader.MoveToNextAttribute())
+                    {
+                        m_Attributes[reader.Name] = reader.Value;
+                    }
+                }
+            }
+            catch (XmlException e)
+            {
+                m_Log.Warn($"Conversion rule file '{fullFilename}' could not be read", e);
+            }
+        }
+
+        /// <summary>The info of each file.</summary>
+        public static List<ConversionFileInfo> GetConversionFileInfo(IEnumerable<string> files)
+        {
+            return files.Select(f => new ConversionFileInfo(f)).ToList();
+        }
+
+        public string FullFilename { get; }
+
+        /// <summary>The file's name without its folder.</summary>
+        public string Filename => Path.GetFileName(FullFilename);
+
+        public bool Exists => File.Exists(FullFilename);
+
+        public string Name
+        {
+            get => Get("name");
+            set => Set("name", value);
+        }
+
+        public string Description
+        {
+            get => Get("desc");
+            set => Set("desc", value);
+        }
+
+        public string SourceFormat
+        {
+            get => Get("sourceFormat");
+            set => Set("sourceFormat", value);
+        }
+
+        public string SourceVersion
+        {
+            get => Get("sourceVersion");
+            set => Set("sourceVersion", value);
+        }
+
+        public string DestinationFormat
+        {
+            get => Get("destinationFormat");
+            set => Set("destinationFormat", value);
+        }
+
+        public string DestinationVersion
+        {
+            get => Get("destinationVersion");
+            set => Set("destinationVersion", value);
+        }
+
+        /// <summary>The id of the source side's feature catalogue (type registry), as written.</summary>
+        public string SourceFeatureCatalog => Get("sourceFeatureCatalog");
+
+        /// <summary>The id of the destination side's feature catalogue (type registry), as written.</summary>
+        public string DestinationFeatureCatalog => Get("destinationFeatureCatalog");
+
+        /// <summary>The id of the source side's feature catalogue; 0 when none is set.</summary>
+        public int SourceFeatureCatalogPid
+        {
+            get => GetInt("sourceFeatureCatalog");
+            set => Set("sourceFeatureCatalog", value.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The id of the destination side's feature catalogue; 0 when none is set.</summary>
+        public int DestinationFeatureCatalogPid
+        {
+            get => GetInt("destinationFeatureCatalog");
+            set => Set("destinationFeatureCatalog", value.ToString(CultureInfo.InvariantCulture));
+        }
+
+        public string SourceModelVersion
+        {
+            get => Get("sourceModelVersion");
+            set => Set("sourceModelVersion", value);
+        }
+
+        public string DestinationModelVersion
+        {
+            get => Get("destinationModelVersion");
+            set => Set("destinationModelVersion", value);
+        }
+
+        public CompatibilityEnum SourceCompatibility
+        {
+            get => GetCompatibility("sourceCompatibility");
+            set => Set("sourceCompatibility", value.ToString());
+        }
+
+        public CompatibilityEnum DestinationCompatibility
+        {
+            get => GetCompatibility("destinationCompatibility");
+            set => Set("destinationCompatibility", value.ToString());
+        }
+
+        /// <summary>The owner of the destination side's feature catalogue.</summary>
+        public string DestinationOwner => Get("destinationOwner");
+
+        /// <summary>The producer of the destination side's feature catalogue.</summary>
+        public string DestinationProducer => Get("destinationProducer");
+
+        /// <summary>
+        /// True when both formats are set and each side names its feature catalogue, by id or by
+        /// owner and producer: the editor needs both catalogues.
+        /// </summary>
+        public bool IsPropertiesSet =>
+            !string.IsNullOrEmpty(SourceFormat) && !string.IsNullOrEmpty(DestinationFormat)
+            && (SourceFeatureCatalogPid != 0 || HasOwnerAndProducer("source"))
+            && (DestinationFeatureCatalogPid != 0 || HasOwnerAndProducer("destination"));
+
+        /// <summary>The source side takes the feature catalogue of this owner and producer.</summary>
+        public void SetDynamicSourceFeatureCatalogue(string owner, string producer)
+        {
+            Set("sourceOwner", owner);
+            Set("sourceProducer", producer);
+        }
+
+        /// <summary>The destination side takes the feature catalogue of this owner and producer.</summary>
+        public void SetDynamicDestinationFeatureCatalogue(string owner, string producer)
+        {
+            Set("destinationOwner", owner);
+            Set("destinationProducer", producer);
+        }
+
+        /// <summary>
+        /// Writes the info into the rule file's root element, keeping its rules; a file that does
+        /// not exist yet is made with no rules.
+        /// </summary>
+        public void SaveConversionFileInfo()
+        {
+            var document = new XmlDocument();
+            if (Exists)
+            {
+                document.Load(FullFilename);
+            }
+            else
+            {
+                document.AppendChild(document.CreateXmlDeclaration("1.0", "UTF-8", null));
+                document.AppendChild(document.CreateElement("ConversionFile"));
+            }
+
+            foreach (var attribute in m_Attributes)
+            {
+                if (string.IsNullOrEmpty(attribute.Value))
+                {
+                    document.DocumentElement.RemoveAttribute(attribute.Key);
+                }
+                else
+                {
+                    document.DocumentElement.SetAttribute(attribute.Key, attribute.Value);
+                }
+            }
+
+            document.Save(FullFilename);
+        }
+
+        private bool HasOwnerAndProducer(string side) =>
+            !string.IsNullOrEmpty(Get(side + "Owner")) && !string.IsNullOrEmpty(Get(side + "Producer"));
+
+        private string Get(string name) => m_Attributes.TryGetValue(name, out var value) ? value : string.Empty;
+
+        private int GetInt(string name) => int.TryParse(Get(name), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value : 0;
+
+        private CompatibilityEnum GetCompatibility(string name) =>
+            Enum.TryParse(Get(name), true, out CompatibilityEnum value) ? value : CompatibilityEnum.Exact;
+
+        private void Set(string name, string value) => m_Attributes[name] = value ?? string.Empty;
+    }
+}
