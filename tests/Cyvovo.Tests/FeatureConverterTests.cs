@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Threading;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// Conversion rules: the rule files a conversion finds by its formats, and a model's features converted into
+    /// another model by a rule file.
+    /// </summary>
+    public class FeatureConverterTests : IDisposable
+    {
+        private readonly bool m_Configured;
+        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "FeatureConverterTests_" + Guid.NewGuid().ToString("N"));
+
+        public FeatureConverterTests()
+        {
+            Directory.CreateDirectory(m_Folder);
+            if (!QuadriModel.IsConfigured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "FeatureConverterTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+                m_Configured = true;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (m_Configured)
+            {
+                QuadriModel.Unconfigure();
+            }
+            Directory.Delete(m_Folder, true);
+        }
+
+        private const string Registry =
+            "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"FeatureConverterTests\">" +
+            "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"101\" name=\"Number\" valueType=\"VALUE_STRING_T\" /></FeatureType>" +
+            "<FeatureType id=\"2\" name=\"Street\"><AttributeType id=\"201\" name=\"Label\" valueType=\"VALUE_STRING_T\" /></FeatureType>" +
+            "<FeatureType id=\"3\" name=\"Fence\" />" +
+            "</TypeRegistry>";
+
+        // Roads become streets, their number mapped to a label; a rule of another type that is not active.
+        private const string Rules =
+            "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" +
+            "<ConversionFile name=\"Roads to streets\" sourceFormat=\"SOSI\" destinationFormat=\"QuadriModel\">\n" +
+            "  <Feature2FeatureTable>\n" +
+            "    <F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>\n" +
+            "    <F2FTableEntry desFeatureTypeId=\"2\" active=\"false\"><SourceFeatureTypeId>3</SourceFeatureTypeId></F2FTableEntry>\n" +
+            "  </Feature2FeatureTable>\n" +
+            "  <FeatureAttribute2FeatureAttributeTable>\n" +
+            "    <FA2FATableEntry>\n" +
+            "      <SourceFeatureTypeId>1</SourceFeatureTypeId>\n" +
+            "      <SourceFeatureAttributeTypeId typeID=\"101\" />\n" +
+            "      <DestinationFeatureTypeId>2</DestinationFeatureTypeId>\n" +
+            "      <DestinationFeatureAttributeTypeId typeID=\"201\" />\n" +
+            "      <MappingValues><MappValueEntry src=\"ST42\" des=\"Main street\" /></MappingValues>\n" +
+            "    </FA2FATableEntry>\n" +
+            "  </FeatureAttribute2FeatureAttributeTable>\n" +
+            "</ConversionFile>\n";
+
+        [Fact]
+        public void AConversionFindsTheRuleFilesOfItsFormatsInTheRuleFolders()
+        {
+            File.WriteAllText(Path.Combine(m_Folder, "Roads.xml"), Rules);
+            File.WriteAllText(Path.Combine(m_Folder, "Dwg.xml"), "<ConversionFile sourceFormat=\"DWG\" destinationFormat=\"QuadriModel\" />");
+            var projectRules = new ConversionFileFilter(null, null, null, null, ConversionFileFilter.ConversionRuleCategoryEnum.ProjectRule);
+            Assert.Equal(2, NovapointConfiguration.GetConversionFiles(projectRules, new[] { m_Folder }).Count);
+
+            var sosiRules = new ConversionFileFilter("sosi", "QuadriModel", "4.5", null, ConversionFileFilter.ConversionRuleCategoryEnum.ProjectRule);
+            Assert.Equal(new[] { Path.Combine(m_Folder, "Roads.xml") }, NovapointConfiguration.GetConversionFiles(sosiRules, new[] { m_Folder }));
+
+            var info = new ConversionFileInfo(Path.Combine(m_Folder, "Roads.xml"));
+            Assert.Equal("Roads to streets", info.Name);
+            Assert.False(info.IsPropertiesSet);
+            info.SourceFeatureCatalogPid = 7;
+            info.SetDynamicDestinationFeatureCatalogue("Qg4", "FeatureConverterTests");
+            info.SaveConversionFileInfo();
+            var saved = new ConversionFileInfo(info.FullFilename);
+            Assert.True(saved.IsPropertiesSet);
+            Assert.Equal("7", saved.SourceFeatureCatalog);
+            Assert.Equal("Qg4", saved.DestinationOwner);
+        }
+
+        [Fact]
+        public void AModelsFeaturesAreConvertedByTheRulesOfTheirTypeAndTheConvertedOnesLeaveTheSource()
+        {
+            string registryFile = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(registryFile, Registry);
+            string ruleFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(ruleFile, Rules);
+            QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriModel destination = QuadriModel.CreateNew(Path.Combine(m_Folder, "Destination" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureSet features = source.Project.GetEmptyFeatureSet();
+            QuadriFeatureItem road = features.CreateNewFeature(1);
+            road.Name = "E6";
+            road.Attributes.CreateNewAttribute(101).SetValue("ST42");
+            features.CreateNewFeature(3);
+
+            new QuadriConverter().Convert(source, destination, new QuadriConverterArgs(ruleFile, true));
+
+            QuadriFeatureSet converted = destination.Project.GetCompleteFeatureSet();
+            Assert.Equal(1, converted.Count);
+            QuadriFeatureItem street = converted.GetItemFromIndex(0);
+            Assert.Equal(2, street.FeatureTypeId);
+            Assert.Equal("E6", street.Name);
+            Assert.Equal("Main street", street.Attributes.GetAttribute(201).GetValue());
+            QuadriFeatureSet left = source.Project.GetCompleteFeatureSet();
+            Assert.Equal(1, left.Count);
+            Assert.Equal(3, left.GetItemFromIndex(0).FeatureTypeId);
+            source.Dispose();
+            destination.Dispose();
+        }
+    }
+}
