@@ -685,6 +685,14 @@ namespace structure
 			return result;
 		}
 
+		/// <summary>
+		/// The road model the face's chainages refer to.
+		/// </summary>
+		public unsafe void SetRoadModelPath(string path)
+		{
+			NativeMethods.CString_SetText(m_native, "RoadModel", path);
+		}
+
 		public unsafe string GetTubeName()
 		{
 			string result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CFace_GetTubeName(m_native)));
@@ -766,6 +774,50 @@ namespace structure
 		{
 			string result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CShift_GetName(m_native)));
 			return result;
+		}
+
+		public unsafe void SetName(string name)
+		{
+			NativeMethods.CString_SetText(m_native, "Name", name);
+		}
+
+		public unsafe void SetComment(string comment)
+		{
+			NativeMethods.CString_SetText(m_native, "Comment", comment);
+		}
+
+		/// <summary>
+		/// The name of the task whose diary the shift was logged in.
+		/// </summary>
+		public unsafe void SetParentTaskName(string taskName)
+		{
+			NativeMethods.CString_SetText(m_native, "ParentTaskName", taskName);
+		}
+
+		/// <summary>
+		/// When the shift began; DateTime.MinValue when not given.
+		/// </summary>
+		public unsafe DateTime GetFromDateTime()
+		{
+			return NativeMethods.CShift_GetFromDateTime(m_native);
+		}
+
+		public unsafe void SetFromDateTime(DateTime time)
+		{
+			NativeMethods.CShift_SetFromDateTime(m_native, time);
+		}
+
+		/// <summary>
+		/// When the shift ended; DateTime.MinValue when not given.
+		/// </summary>
+		public unsafe DateTime GetToDateTime()
+		{
+			return NativeMethods.CShift_GetToDateTime(m_native);
+		}
+
+		public unsafe void SetToDateTime(DateTime time)
+		{
+			NativeMethods.CShift_SetToDateTime(m_native, time);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -882,6 +934,52 @@ namespace structure
 		public unsafe void SetDiaryGUID(string taskGuid)
 		{
 			NativeMethods.CDiary_SetTaskGUID(m_native, taskGuid);
+		}
+
+		/// <summary>
+		/// The task the diary belongs to; "" for a diary of its own file.
+		/// </summary>
+		public unsafe string GetDiaryGUID()
+		{
+			return NativeMethods.CDiary_GetTaskGUID(m_native);
+		}
+
+		/// <summary>
+		/// The name of the design task whose tunnel the diary logs.
+		/// </summary>
+		public unsafe void SetDesignTaskName(string taskName)
+		{
+			NativeMethods.CDiary_SetDesignTaskName(m_native, taskName);
+		}
+
+		/// <summary>
+		/// Adds the diary's days (DiaryItem) to the list; they stay the diary's.
+		/// </summary>
+		public unsafe void GetDiaryItems(ArrayList items)
+		{
+			foreach (IntPtr item in NativeMethods.CDiary_GetDiaryItems(m_native))
+				items.Add(new DiaryItem((NativeStructure.CDiaryItem*)item, false));
+		}
+
+		/// <summary>
+		/// The diary's days become the DiaryItems of the list, in its order (an item of another
+		/// diary moves into this one).
+		/// </summary>
+		public unsafe void SetDiaryItems(ArrayList items)
+		{
+			IntPtr[] natives = new IntPtr[items.Count];
+			for (int i = 0; i < items.Count; i++)
+				natives[i] = (IntPtr)((DiaryItem)items[i]).GetNative();
+			NativeMethods.CDiary_SetDiaryItems(m_native, natives);
+		}
+
+		/// <summary>
+		/// Adds the diary's tunnel faces (Face) to the list; they stay the diary's.
+		/// </summary>
+		public unsafe void GetFaces(ArrayList faces)
+		{
+			foreach (IntPtr face in NativeMethods.CDiary_GetFaces(m_native))
+				faces.Add(new Face((NativeStructure.CFace*)face, false));
 		}
 
 		/// <summary>
@@ -1041,6 +1139,38 @@ namespace structure
 		{
 			m_native = native;
 			m_deleteNative = deleteNative;
+		}
+
+		/// <summary>
+		/// A new day of the diary, not yet among its days: the diary's SetDiaryItems puts it there.
+		/// </summary>
+		public unsafe DiaryItem(Diary parent) : this(NativeMethods.CDiaryItem_New(parent.GetNative()), false)
+		{
+		}
+
+		public unsafe void SetDateTime(DateTime day)
+		{
+			NativeMethods.CDiaryItem_SetDateTime(m_native, day);
+		}
+
+		/// <summary>
+		/// Adds the day's shifts (Shift) to the list; they stay the day's.
+		/// </summary>
+		public unsafe void GetShifts(ArrayList shifts)
+		{
+			foreach (IntPtr shift in NativeMethods.CDiaryItem_GetShifts(m_native))
+				shifts.Add(new Shift((NativeStructure.CShift*)shift, false));
+		}
+
+		/// <summary>
+		/// The day's shifts become the Shifts of the list, in its order.
+		/// </summary>
+		public unsafe void SetShifts(ArrayList shifts)
+		{
+			IntPtr[] natives = new IntPtr[shifts.Count];
+			for (int i = 0; i < shifts.Count; i++)
+				natives[i] = (IntPtr)((Shift)shifts[i]).GetNative();
+			NativeMethods.CDiaryItem_SetShifts(m_native, natives);
 		}
 
 		private void FinalDispose()

@@ -387,6 +387,75 @@ namespace structure
 
         #endregion
 
+        #region Diary contents
+
+        /// <summary>
+        /// The task of the active model the diary belongs to; "" when it is a file of its own.
+        /// </summary>
+        public static string CDiary_GetTaskGUID(CDiary* diary) => NativeRecord.Get<string>(diary, "TaskGUID") ?? "";
+
+        public static void CDiary_SetDesignTaskName(CDiary* diary, string name) => NativeRecord.Set(diary, "DesignTaskName", name ?? "");
+
+        public static IntPtr[] CDiary_GetDiaryItems(CDiary* diary) => Children(diary, "DiaryItems").ToArray();
+
+        /// <summary>
+        /// The diary's items become the given ones, in their order; an item of another diary moves
+        /// into this one.
+        /// </summary>
+        public static void CDiary_SetDiaryItems(CDiary* diary, IntPtr[] items)
+        {
+            foreach (IntPtr item in items)
+            {
+                CDiary* old = CDiaryItem_GetParent((CDiaryItem*)item);
+                if (old != null && old != diary)
+                    Children(old, "DiaryItems").Remove(item);
+                NativeRecord.Set((void*)item, "Parent", (IntPtr)diary);
+            }
+            NativeRecord.Set(diary, "DiaryItems", new List<IntPtr>(items));
+        }
+
+        public static IntPtr[] CDiary_GetFaces(CDiary* diary) => Children(diary, "Faces").ToArray();
+
+        /// <summary>
+        /// A new diary item of the diary, not yet among its items (SetDiaryItems puts it there).
+        /// </summary>
+        public static CDiaryItem* CDiaryItem_New(CDiary* parent)
+        {
+            CDiaryItem* item = CDiaryItem_New();
+            NativeRecord.Set(item, "Parent", (IntPtr)parent);
+            return item;
+        }
+
+        public static void CDiaryItem_SetDateTime(CDiaryItem* item, DateTime day) => NativeRecord.Set(item, "DateTime", day);
+
+        public static IntPtr[] CDiaryItem_GetShifts(CDiaryItem* item) => Children(item, "Shifts").ToArray();
+
+        /// <summary>
+        /// The item's shifts become the given ones, in their order.
+        /// </summary>
+        public static void CDiaryItem_SetShifts(CDiaryItem* item, IntPtr[] shifts) => NativeRecord.Set(item, "Shifts", new List<IntPtr>(shifts));
+
+        /// <summary>
+        /// When the shift began; DateTime.MinValue when not given.
+        /// </summary>
+        public static DateTime CShift_GetFromDateTime(CShift* shift) => NativeRecord.Get<DateTime>(shift, "FromDateTime");
+
+        public static void CShift_SetFromDateTime(CShift* shift, DateTime time) => NativeRecord.Set(shift, "FromDateTime", time);
+
+        /// <summary>
+        /// When the shift ended; DateTime.MinValue when not given.
+        /// </summary>
+        public static DateTime CShift_GetToDateTime(CShift* shift) => NativeRecord.Get<DateTime>(shift, "ToDateTime");
+
+        public static void CShift_SetToDateTime(CShift* shift, DateTime time) => NativeRecord.Set(shift, "ToDateTime", time);
+
+        /// <summary>
+        /// Gives one of the object's texts (e.g. a shift's "Name"), read back through CString_GetString.
+        /// </summary>
+        public static void CString_SetText(void* owner, string name, string text) => NativeRecord.Set(NativeRecord.Part<CString>(owner, name), "Text", text ?? "");
+
+        #endregion
+
         /// <summary>
         /// A list of child objects kept by a diary or diary item, made empty when first asked for.
         /// </summary>
