@@ -34,7 +34,21 @@ namespace structure
             /// Sentinel, not a real localization type; adding a type means raising this value to
             /// keep the range check true.
             /// </summary>
-            BOLT_LOCALIZATION_TYPE_MAX_VALUE = 6
+            BOLT_LOCALIZATION_TYPE_MAX_VALUE = 6,
+
+            // The same types under the names the bolt factory and the bolt dialog use (a bolt placed
+            // by its own point has no reference axis).
+            BoltLocalizationDef_PointXY = BOLT_LOCALIZATION_TYPE_NONE,
+            BoltLocalizationDef_HorOffSetVertAxis = BOLT_LOCALIZATION_TYPE_HOR_OFFSET_VERT_AXIS_ROAD_REF,
+            BoltLocalizationDef_OffSetNormAxis = BOLT_LOCALIZATION_TYPE_OFFSET_NORM_AXIS_ROAD_REF,
+            BoltLocalizationDef_OffSymmAxis = BOLT_LOCALIZATION_TYPE_OFFSET_TUNNEL_SYMMETRY_AXIS,
+            BoltLocalizationDef_AngleVertAxisRoadRef = BOLT_LOCALIZATION_TYPE_ANGLE_VERT_AXIS_ROAD_REF,
+            BoltLocalizationDef_AngleVertAxisArcCentrePoint = BOLT_LOCALIZATION_TYPE_ANGLE_VERT_AXIS_ARC_CENTER_POINT,
+            BT_BOLT_AXISHOROFFSETVERTAXISATROADREF = BOLT_LOCALIZATION_TYPE_HOR_OFFSET_VERT_AXIS_ROAD_REF,
+            BT_BOLT_AXISOFFSETFROMNORMAXISATROADREF = BOLT_LOCALIZATION_TYPE_OFFSET_NORM_AXIS_ROAD_REF,
+            BT_BOLT_AXISOFFSETFROMSYMMAXIS = BOLT_LOCALIZATION_TYPE_OFFSET_TUNNEL_SYMMETRY_AXIS,
+            BT_BOLT_AXISANGLEFROMVERTAXISATROADREF = BOLT_LOCALIZATION_TYPE_ANGLE_VERT_AXIS_ROAD_REF,
+            BT_BOLT_AXISANGLEFROMVERTAXISATARCCENTREPOINT = BOLT_LOCALIZATION_TYPE_ANGLE_VERT_AXIS_ARC_CENTER_POINT
         };
 
         /// <summary>
