@@ -17,5 +17,12 @@ namespace Cyvovo.Core.UI
         Start = Near,
         Right = Far,
         Auto = None,
+        Begin = Near,
+        Default = Near,
+        JustifyLeft = Near,
+        JustifyTop = Near,
+        End = Far,
+        CenterAlign = Center,
+        Inner = Center,
     }
 }

@@ -10,6 +10,11 @@ namespace Cyvovo.Core.UI
         TwoRows, 
         ThreeRows,
         /// <summary>Items flow in as many rows as they need.</summary>
-        Flow
+        Flow,
+        // Files of other versions name some values by other names: those stand for the same value.
+        NormalAndIconText = Default,
+        Horizontal = OneRow,
+        TwoPerColumn = TwoRows,
+        Triple = ThreeRows,
     }
 }

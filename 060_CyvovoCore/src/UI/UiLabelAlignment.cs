@@ -13,5 +13,7 @@ namespace Cyvovo.Core.UI
         FarLeft = Near,
         Right = Far,
         FarRight = Far,
+        AboveImage = Near,
+        MiddleCenter = Far,
     }
 }

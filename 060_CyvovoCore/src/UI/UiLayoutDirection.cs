@@ -12,5 +12,8 @@ namespace Cyvovo.Core.UI
         Horisontal = Horizontal,
         Down = Vertical,
         TopToBottom = Vertical,
+        LeftToRight = Horizontal,
+        HorizontalTopToBottom = Horizontal,
+        VerticalLeftToRight = Vertical,
     }
 }

@@ -21,5 +21,16 @@ namespace Cyvovo.Core.UI
         TextCenterImage = Underneath,
         SeparateLine = Underneath,
         BelowText = TextAboveImage,
+        TextRightOfImage = Beside,
+        TextToRightOfImage = Beside,
+        TextBesideImage = Beside,
+        SmartContent = Beside,
+        TextBelow = Underneath,
+        Beneath = Underneath,
+        UnderImage = Underneath,
+        OverTextBelow = Underneath,
+        Vertical = Underneath,
+        ChunkPicture = Underneath,
+        AboveImage = TextAboveImage,
     }
 }

@@ -38,7 +38,7 @@ namespace Cyvovo.Novapoint.Tools
         {
             m_DisplayedFormats = new Dictionary<UiRibbonChunkItem, ImExNovapointFormatAdapterBase>();
             RibbonChunkItem = new UiRibbonChunk(RibbonResources.SaveFormatChunk);
-            RibbonChunkItem.ItemsLayout = UiItemsLayout.NormalAndIconText;
+            ((UiRibbonChunk)RibbonChunkItem).ItemsLayout = UiItemsLayout.NormalAndIconText;
 
             // Definition of Stakeout and Format chunk
             var stripForStakeoutAndFormat = new UiStripLayout()

@@ -25,7 +25,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
             m_isUpdating = true;
 
             RibbonChunkItem = new UiRibbonChunk(Cyvovo.Novapoint.Core.PresentAs.ResourceFiles.RibbonResources.Accuracy_Label);
-            RibbonChunkItem.ItemsLayout = UiItemsLayout.Horizontal;
+            ((UiRibbonChunk)RibbonChunkItem).ItemsLayout = UiItemsLayout.Horizontal;
 
             var outerStripLayout = new UiStripLayout();
             outerStripLayout.LayoutDirection = UiLayoutDirection.Horizontal;
