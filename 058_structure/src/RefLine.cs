@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using CyvoVo.Novapoint.DomainSupport.Structure;
@@ -7,8 +8,9 @@ namespace structure
 {
 	/// <summary>
 	/// Wraps a native reference line: the line the tunnel is laid out along, with its number, its
-	/// chainage range and the elements placed on it. Elements added to the line are copied in; the
-	/// wrappers handed out for the line's elements do not own them.
+	/// chainage range and the elements placed on it. Rock support elements added to the line are copied
+	/// in, free space zones are taken as they are; the wrappers handed out for the line's elements do
+	/// not own them.
 	/// </summary>
 	public class RefLine : IDisposable
 	{
@@ -203,6 +205,77 @@ namespace structure
 		public static void SetTerrainFilePath(string terrainFile, string roadProjectFile)
 		{
 			NativeMethods.CBaseRefLine_SetTerrainFilePath(terrainFile, roadProjectFile);
+		}
+
+		#region Free space
+
+		/// <summary>
+		/// Adds to the list the free space zones (BaseFreeSpace) whose chainage range holds the
+		/// chainage; they stay the line's.
+		/// </summary>
+		public unsafe void GetFreeSpaces(double chainage, ArrayList freeSpaces)
+		{
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseFreeSpace"))
+			{
+				CBaseFreeSpace* zone = (CBaseFreeSpace*)element;
+				if (NativeMethods.BFS_GetFromChainage(zone) <= chainage && chainage <= NativeMethods.BFS_GetToChainage(zone))
+					freeSpaces.Add(new BaseFreeSpace(zone));
+			}
+		}
+
+		/// <summary>
+		/// Puts the zone itself on the line, which holds it from then on; false for a wrapper
+		/// without a zone.
+		/// </summary>
+		public unsafe bool AddFreeSpace(BaseFreeSpace freeSpace)
+		{
+			if (freeSpace == null || freeSpace.Native == null)
+				return false;
+			NativeMethods.CBaseRefLine_AttachElement(m_native, "CBaseFreeSpace", freeSpace.Native);
+			return true;
+		}
+
+		/// <summary>
+		/// The line's zone takes the values of the edited copy; false, with the reason, when the
+		/// line does not hold the zone.
+		/// </summary>
+		public unsafe bool UpdateFreeSpace(BaseFreeSpace original, BaseFreeSpace edited, ref string error)
+		{
+			if (original == null || edited == null || Array.IndexOf(NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseFreeSpace"), (IntPtr)original.Native) < 0)
+			{
+				error = "The free space zone is not on reference line " + GetRefLineNo() + ".";
+				return false;
+			}
+			NativeRecord.CopyValues(edited.Native, original.Native);
+			return true;
+		}
+
+		/// <summary>
+		/// Whether another zone of the line than the given one shares part of the chainage range
+		/// (zones may meet end to end).
+		/// </summary>
+		public unsafe bool IsFreeSpaceOverlappingInRange(BaseFreeSpace freeSpace, double fromChainage, double toChainage)
+		{
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseFreeSpace"))
+			{
+				CBaseFreeSpace* zone = (CBaseFreeSpace*)element;
+				if (freeSpace != null && zone == freeSpace.Native)
+					continue;
+				if (NativeMethods.BFS_GetFromChainage(zone) < toChainage && fromChainage < NativeMethods.BFS_GetToChainage(zone))
+					return true;
+			}
+			return false;
+		}
+
+		#endregion Free space
+
+		/// <summary>
+		/// Takes off the line, and frees, every element of the native kind (e.g. "CBaseFreeSpace");
+		/// every caller passes false for the second argument.
+		/// </summary>
+		public unsafe void RemoveAllElementsOfType(string kind, bool flag)
+		{
+			NativeMethods.CBaseRefLine_RemoveAllElements(m_native, kind);
 		}
 
 		#region Rock support

@@ -98,6 +98,18 @@ namespace structure
         }
 
         /// <summary>
+        /// Puts the element itself on the line, after the others of its kind: from then on the
+        /// line holds it and frees it.
+        /// </summary>
+        public static void CBaseRefLine_AttachElement(CBaseRefLine* line, string kind, void* element)
+        {
+            Dictionary<string, List<IntPtr>> elements = Elements(line);
+            if (!elements.ContainsKey(kind))
+                elements[kind] = new List<IntPtr>();
+            elements[kind].Add((IntPtr)element);
+        }
+
+        /// <summary>
         /// Takes one element of the given kind off the line and frees it; false if the line does
         /// not hold it.
         /// </summary>

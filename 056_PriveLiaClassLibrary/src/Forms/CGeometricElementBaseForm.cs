@@ -32,7 +32,11 @@ namespace PriveLiaClassLibrary.Forms
             DLG_STATE_CHANGES_IN_DLG = 4,
             DLG_STATE_INVALIDINPUT = 5,
             DLG_STATE_TERMINATED = 6,
-            DLG_STATE_MAX = 7
+            DLG_STATE_MAX = 7,
+
+            // The same states under the names the free space dialog uses.
+            ChangesApplied = DLG_STATE_CHANGES_APPLIED,
+            ChangesNotApplied = DLG_STATE_CHANGES_IN_DLG
         };
 
         public delegate void ElementChangeHandler(double dChainageNo);

@@ -52,7 +52,7 @@ namespace PriveLiaClassLibrary.Interfaces
 
         public string Description { get; private set; }
 
-        public string ElementDescription { get; private set; }
+        public string ElementDescription { get; set; }
 
         public long ID { get; private set; }
     }
