@@ -17,6 +17,8 @@ namespace Cyvovo.Beldalio.Extensions.Design
     using Cyvovo.Beldalio.Extensions.Design.Tools;
     using Cyvovo.Novapoint.Core.IO;
     using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
+    using Cyvovo.Novapoint.Extensions.Design.Tools;
+    using Cyvovo.Novapoint.Core;
     using AppBase = Cyvovo.Core.Application.ApplicationBase;
 
     /// <summary>

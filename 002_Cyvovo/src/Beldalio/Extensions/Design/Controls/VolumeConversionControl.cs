@@ -7,6 +7,7 @@ using Cyvovo.Beldalio.Extensions.Design.Misc;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
 using Cyvovo.Novapoint.Extensions.Design.Controls;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Controls
 {

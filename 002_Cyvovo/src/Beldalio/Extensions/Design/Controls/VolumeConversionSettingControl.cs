@@ -13,6 +13,7 @@ using Cyvovo.Beldalio.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Design.Controls;
+using Cyvovo.Novapoint.Extensions.Design.Misc;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Controls
 {

@@ -15,6 +15,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Controls
     using Cyvovo.Beldalio.Extensions.Design.Core.IO.NewConversionFiles;
     using Cyvovo.Novapoint.Core;
     using Cyvovo.Novapoint.Core.Modeler.Quantity;
+    using Cyvovo.Novapoint.Extensions.Design.Misc;
     using QuadriModelApi = Cyvovo.Beldalio.Core.QuadriModelApi;
 
     public class VolumeSettingDialog : TaskSettingDialogBase

@@ -8,6 +8,7 @@ using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Misc
 {

@@ -5,7 +5,9 @@ using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.Misc;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Beldalio.Core.IO;
-using Cyvovo.Beldalio.Core.IO.ConversionFileDomain;
+using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
+using Cyvovo.Novapoint.Extensions.Design.Misc;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Misc
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.Modeler.Quantity;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Misc
 {

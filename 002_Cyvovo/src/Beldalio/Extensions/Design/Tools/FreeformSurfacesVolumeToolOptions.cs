@@ -9,6 +9,7 @@ using Cyvovo.Novapoint.Core.Tools.Main;
 using System.IO;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core;
 using BeldalioConfiguration = Cyvovo.Novapoint.Core.NovapointConfiguration;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools

@@ -34,6 +34,8 @@ using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.Tools.Controls;
 using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools

@@ -10,6 +10,7 @@ using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

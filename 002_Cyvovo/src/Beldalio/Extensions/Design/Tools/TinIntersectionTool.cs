@@ -10,6 +10,8 @@ using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Modeler.Quantity;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

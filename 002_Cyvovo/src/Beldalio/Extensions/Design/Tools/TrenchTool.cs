@@ -17,6 +17,8 @@ using Cyvovo.Novapoint.Extensions.Design.Handlers;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using SW = Cyvovo.Beldalio.Core.Modeler.Quantity.LayerManager;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools

@@ -2,6 +2,7 @@ using log4net;
 using System.Reflection;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Core.IO;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core.Tools;
 using System.Xml;
+using Cyvovo.Novapoint.Core;
 
 
 

@@ -8,6 +8,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using System.Reflection;
+using Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Templates
 {

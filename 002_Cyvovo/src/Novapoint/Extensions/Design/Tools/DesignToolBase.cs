@@ -10,6 +10,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Toolkits;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

@@ -35,6 +35,7 @@ using Cyvovo.Novapoint.UI.ReportWindows;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Extensions.Design.Misc;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

@@ -13,6 +13,7 @@ using Cyvovo.Novapoint.Extensions.Design.Handlers;
 using Cyvovo.Novapoint.Extensions.Design.TaskPerformers;
 using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 using Cyvovo.Novapoint.Extensions.Design.Utilities;
+using Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

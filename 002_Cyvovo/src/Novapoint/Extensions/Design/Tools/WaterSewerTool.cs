@@ -17,6 +17,7 @@ using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
+using Cyvovo.Beldalio.Extensions.Design;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

@@ -23,6 +23,8 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
     using System.Drawing;
     using Cyvovo.Novapoint.Core.IO.TaskSerializers;
     using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
+    using Cyvovo.Novapoint.Core;
+    using Cyvovo.Novapoint.Extensions.Design.Tools;
 
     /// <summary>
     /// A ribbon control for selecting the alignment and showing its chainage range for tools.

@@ -12,6 +12,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
 using log4net;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
+using Cyvovo.Novapoint.Core;
 
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI

@@ -15,6 +15,7 @@ using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonReso
 using Cyvovo.Beldalio.Utilities;
 using Cyvovo.Beldalio.Core.Configuration;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
 {

@@ -18,6 +18,8 @@ using Cyvovo.Beldalio.Extensions.Design.Controls;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Extensions.Design.Controls;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
 

@@ -4,6 +4,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Extensions.Design.Controls;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Extensions.Design.Controls;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
 {

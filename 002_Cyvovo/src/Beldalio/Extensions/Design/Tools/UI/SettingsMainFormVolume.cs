@@ -5,6 +5,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
+using Cyvovo.Novapoint.Core.Tools.Controls;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
 {

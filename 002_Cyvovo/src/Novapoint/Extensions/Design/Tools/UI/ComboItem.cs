@@ -4,6 +4,7 @@ using Cyvovo.Core.UI.UiRibbonSearchableCombo;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.Utils;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Core.UI;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {

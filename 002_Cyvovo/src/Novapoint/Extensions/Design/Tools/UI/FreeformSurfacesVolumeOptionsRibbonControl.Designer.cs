@@ -8,6 +8,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Tools;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {

@@ -27,6 +27,7 @@ using Cyvovo.Novapoint.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Core.Interfaces;
 using Cyvovo.ReferenceSystems;
 using Cyvovo.ReferenceSystems.Services;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 using Direction = Cyvovo.Core.ReferenceSystems.Direction;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI

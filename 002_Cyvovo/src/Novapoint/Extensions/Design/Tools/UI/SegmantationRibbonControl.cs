@@ -14,6 +14,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using log4net;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {

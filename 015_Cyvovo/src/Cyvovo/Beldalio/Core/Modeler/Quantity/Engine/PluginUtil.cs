@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 
 namespace Cyvovo.Beldalio.Core.Modeler.Quantity.Engine
 {

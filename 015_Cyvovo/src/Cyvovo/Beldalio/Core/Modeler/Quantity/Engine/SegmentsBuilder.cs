@@ -5,6 +5,7 @@ using System.Runtime;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.InteropServices;
 using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 
 namespace Cyvovo.Beldalio.Core.Modeler.Quantity.Engine
 {

@@ -11,6 +11,7 @@ using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Model;
 using Cyvovo.Novapoint.Core.Modeler.Sections;
+using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 using BoundarySections = Cyvovo.Novapoint.Core.Modeler.Quantity.Model.BoundarySections;
 using CrossSection = Cyvovo.Novapoint.Core.Modeler.Quantity.Model.CrossSection;
 using Double = System.Double;

@@ -3,6 +3,7 @@ using Novapoint.Core.IO.FeatureConverter.FeatureMetaDatas;
 using Novapoint.Core.IO.FeatureConverter.Iterators;
 using Novapoint.Core.IO.XmlDataGateWay;
 using Novapoint.Core.QuadriModel;
+using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
 {
