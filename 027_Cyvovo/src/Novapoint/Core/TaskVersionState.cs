@@ -9,6 +9,10 @@ namespace Cyvovo.Novapoint.Core
         OK,
         TooNew,
         UpgradeRequired,
-        MajorUpgradeRequired
+        MajorUpgradeRequired,
+        /// <summary>The design extension's name for <see cref="UpgradeRequired"/>: the task needs an upgrade before it is started.</summary>
+        OutOfDate = UpgradeRequired,
+        /// <summary>The design extension's name for <see cref="MajorUpgradeRequired"/>: the task must be upgraded in its design program.</summary>
+        IncompatibleWithAutoCAD = MajorUpgradeRequired
     }
 }

@@ -10,6 +10,8 @@ using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Controls
 {
+	using Novapoint = Cyvovo.Novapoint;
+
 	public partial class VolumeSimplifyConversionForm : Form
 	{
 		#region "Private variables"

@@ -26,6 +26,8 @@ using Cyvovo.Beldalio.Core.Modeler.Quantity;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     /// <summary>
     /// The CalculateSurfaceIntersectionLine Tool Class
     /// The tool calculates the intersection lines between two selections of surfaces

@@ -39,6 +39,8 @@ using Cyvovo.Beldalio.Extensions.Design.Misc;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     /// <summary>
     ///     <para>
     ///         This tool calculates the volume from a Triangular Irregular Network (TIN), which is a set of selected input surfaces.

@@ -7,6 +7,8 @@ using System.Windows.Forms;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     /// <summary>
     /// Settings control for choosing whether the national plan id is issued at country, county or
     /// municipality level. County and municipality each use a pair of combo boxes, one for numbers

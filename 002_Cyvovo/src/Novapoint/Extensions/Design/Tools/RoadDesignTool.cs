@@ -1,6 +1,6 @@
 using log4net;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Core.UI.OSG;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI.OSG;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -29,6 +29,8 @@ using Cyvovo.Novapoint.Extensions.Design.TaskPerformers;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     public class WaterwayDesignTool : RoadToolBase
     {
         private static ILog m_Log;

@@ -5,6 +5,8 @@ using Cyvovo.Novapoint.Core.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.Options
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     public class TinIntersectionToolOptions : AttachedProjectFileToolOptions, Novapoint.Core.Tools.IFeatureTypeToolOptions
     {
         public enum OutputType

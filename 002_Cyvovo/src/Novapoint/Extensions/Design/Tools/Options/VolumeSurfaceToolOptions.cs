@@ -4,6 +4,8 @@ using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.Options
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     public class VolumeSurfaceToolOptions : AttachedProjectFileToolOptions, Novapoint.Core.Tools.IFeatureTypeToolOptions
     {
         public enum OutputType

@@ -3,7 +3,6 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
-using Cyvovo.Novapoint.Extensions.Design.Tools.UI.Options;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {

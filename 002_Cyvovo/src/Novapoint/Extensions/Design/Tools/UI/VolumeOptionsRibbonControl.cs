@@ -4,7 +4,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.Extensions;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.UnitTransformation;
 using Cyvovo.Novapoint.Extensions.Design.Properties;

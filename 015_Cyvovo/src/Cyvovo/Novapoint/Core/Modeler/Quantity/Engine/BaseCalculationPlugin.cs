@@ -1,5 +1,5 @@
 using Novapoint.Core.CommonTools;
-using Novapoint.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 using Quadri.Math;
 using Quadri.Math.Bodies;
 using Quadri.Math.Lines;

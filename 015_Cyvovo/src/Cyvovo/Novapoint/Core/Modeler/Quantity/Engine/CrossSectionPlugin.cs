@@ -1,5 +1,5 @@
 using Novapoint.Core.IO.VolumeDefinitionHandler;
-using Novapoint.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 using Quadri.Math;
 using System;
 using Cyvovo.Core.Exceptions;

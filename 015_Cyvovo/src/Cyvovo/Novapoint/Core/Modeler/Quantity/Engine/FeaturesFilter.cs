@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Novapoint.Core.IO.FeatureConverter.FeatureMetaDatas;
 using Novapoint.Core.IO.FeatureConverter.Iterators;
 using Novapoint.Core.IO.XmlDataGateWay;
-using Novapoint.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine

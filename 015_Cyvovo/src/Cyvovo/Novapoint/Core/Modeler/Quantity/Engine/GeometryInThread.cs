@@ -1,4 +1,4 @@
-using Novapoint.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 using nvdb;
 using Quadri.DocumentServiceWrapper;
 using System.Runtime.CompilerServices;

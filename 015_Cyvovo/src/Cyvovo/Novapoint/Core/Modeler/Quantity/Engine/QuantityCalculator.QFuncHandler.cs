@@ -1,5 +1,5 @@
 using Novapoint.Core.IO.FeatureConverter.Iterators;
-using Novapoint.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 using System.Collections.Generic;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine

@@ -1,0 +1,42 @@
+using System;
+
+namespace Cyvovo.Novapoint.Core.Tools.Utilities
+{
+    /// <summary>
+    /// Moves the queries kept in a task into the query sub-tools that show and run them.
+    /// </summary>
+    public static class SelectObjectsUtils
+    {
+        /// <summary>
+        /// Gives <paramref name="options"/> a copy of the task's stored <paramref name="query"/> (an empty selection
+        /// when the task has none) to run on <paramref name="model"/>; the query can only be looked at while the task
+        /// is read-only. The options tell their listeners once.
+        /// </summary>
+        /// <param name="query">The query stored in the task, or null.</param>
+        /// <param name="options">The options of the query sub-tool.</param>
+        /// <param name="model">The model the query runs on.</param>
+        /// <param name="taskDefinition">The task the query belongs to, or null while none is made.</param>
+        public static void ApplyQueryToFeatureQueryToolOptions(QuadriSelection query, FeatureQueryToolOptions options,
+            QuadriModel model, QuadriTaskDefinition taskDefinition)
+        {
+            if (options == null)
+                throw new ArgumentNullException(nameof(options));
+
+            var selection = new QuadriSelection();
+            if (query != null)
+                selection.Assign(query);
+
+            options.BeginUpdate();
+            try
+            {
+                options.CurrentModel = model;
+                options.SelectionQuery = selection;
+                options.ReadOnly = taskDefinition != null && taskDefinition.ReadOnly;
+            }
+            finally
+            {
+                options.EndUpdate();
+            }
+        }
+    }
+}

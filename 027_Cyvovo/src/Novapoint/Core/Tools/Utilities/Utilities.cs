@@ -1,0 +1,29 @@
+using System;
+
+namespace Cyvovo.Novapoint.Core.Tools.Utilities
+{
+    /// <summary>
+    /// Rounding of chainages to a number of decimals, up or down, as the design tools show and
+    /// compare them.
+    /// </summary>
+    public static class Utilities
+    {
+        /// <summary>
+        /// Rounds <paramref name="value"/> up to <paramref name="decimals"/> decimals.
+        /// </summary>
+        public static double Raise(double value, int decimals)
+        {
+            double scale = Math.Pow(10, decimals);
+            return Math.Ceiling(Math.Round(value * scale, 6)) / scale;
+        }
+
+        /// <summary>
+        /// Rounds <paramref name="value"/> down to <paramref name="decimals"/> decimals.
+        /// </summary>
+        public static double Floor(double value, int decimals)
+        {
+            double scale = Math.Pow(10, decimals);
+            return Math.Floor(Math.Round(value * scale, 6)) / scale;
+        }
+    }
+}
