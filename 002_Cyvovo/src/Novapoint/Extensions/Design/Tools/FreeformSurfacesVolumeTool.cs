@@ -35,9 +35,12 @@ using Cyvovo.Novapoint.UI.ReportWindows;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Extensions.Design.Misc;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     /// <summary>
     ///     <para>
     ///         This tool calculates the volume from a Triangular Irregular Network (TIN), which is a set of selected input surfaces.
