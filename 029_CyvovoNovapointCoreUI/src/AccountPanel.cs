@@ -209,6 +209,16 @@ namespace Cyvovo.Novapoint.Core.UI
             });
         }
 
+        private void SignIn()
+        {
+            SignInAsync(Cyvovo.Core.Application.ApplicationBase.AccessManager.SignIn);
+        }
+
+        private void SwitchUser()
+        {
+            SignInAsync(Cyvovo.Core.Application.ApplicationBase.AccessManager.SwitchUser);
+        }
+
         private bool SignOut()
         {
             IAccessManager accessManager = Cyvovo.Core.Application.ApplicationBase.AccessManager;

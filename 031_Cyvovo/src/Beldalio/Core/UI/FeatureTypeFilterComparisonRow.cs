@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Divelements.SandGrid;
 using Cyvovo.Core.UI.SandGrid;
-using Cyvovo.Beldalio.Core.UI.Properties;
+using Cyvovo.Novapoint.Core.UI.Properties;
 using System.Linq;
 
 namespace Cyvovo.Beldalio.Core.UI

@@ -4,7 +4,7 @@ using QuadriModelSelectionInterops;
 using System;
 using System.Collections.Generic;
 using Cyvovo.Core.UI.SandGrid;
-using Cyvovo.Beldalio.Core.UI.Properties;
+using Cyvovo.Novapoint.Core.UI.Properties;
 using System.Windows.Forms;
 
 namespace Cyvovo.Beldalio.Core.UI

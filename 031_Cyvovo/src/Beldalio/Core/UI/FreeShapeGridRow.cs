@@ -1,7 +1,7 @@
 using System;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.Rendering.Helper;
-using Cyvovo.Beldalio.Core.UI.Properties;
+using Cyvovo.Novapoint.Core.UI.Properties;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

@@ -7,7 +7,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.QuadriModel;
-using Cyvovo.Beldalio.Core.UI.Properties;
+using Cyvovo.Novapoint.Core.UI.Properties;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

@@ -9,7 +9,7 @@ using Divelements.SandGrid;
 using Divelements.SandGrid.Specialized;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.UI.Properties;
+using Cyvovo.Novapoint.Core.UI.Properties;
 
 namespace Cyvovo.Beldalio.Core.UI
 {
