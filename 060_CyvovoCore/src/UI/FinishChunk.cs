@@ -60,7 +60,7 @@ namespace Cyvovo.Core.UI
         /// </summary>
         private void AddCancelButton()
         {
-            CancelButton = new UiRibbonButton(Properties.Resources.FinishChunkCancelText, "CancelRibbonButton")
+            CancelButton = new UiRibbonButton(Cyvovo.Core.Properties.Resources.FinishChunkCancelText, "CancelRibbonButton")
             {
                 Style = UiRibbonButton.ButtonStyle.Normal,
                 Action = UiRibbonToolManager.CancelComprehensiveAction,
@@ -73,7 +73,7 @@ namespace Cyvovo.Core.UI
         }
         private void AddFinishButton()
         {
-            FinishButton = new UiRibbonButton(Properties.Resources.FinishButtonText, "FinishRibbonButton")
+            FinishButton = new UiRibbonButton(Cyvovo.Core.Properties.Resources.FinishButtonText, "FinishRibbonButton")
             {
                 Style = UiRibbonButton.ButtonStyle.Normal,
                 Action = UiRibbonToolManager.FinishComprehensiveAction,
@@ -90,7 +90,7 @@ namespace Cyvovo.Core.UI
         /// </summary>
         private void AddFinishButtonAsync()
         {
-            FinishButton = new UiRibbonButton(Properties.Resources.FinishButtonText, "FinishRibbonButton")
+            FinishButton = new UiRibbonButton(Cyvovo.Core.Properties.Resources.FinishButtonText, "FinishRibbonButton")
             {
                 Style = UiRibbonButton.ButtonStyle.Normal,
                 Action = UiRibbonToolManager.FinishComprehensiveActionAsync,
