@@ -207,6 +207,85 @@ namespace structure
 			NativeMethods.CBaseRefLine_SetTerrainFilePath(terrainFile, roadProjectFile);
 		}
 
+		#region Inner tunnel profiles and road surfaces
+
+		/// <summary>
+		/// The first inner tunnel profile along the line (the one starting at the lowest chainage);
+		/// null when the line has none.
+		/// </summary>
+		public unsafe IBaseInnerTunnelProfileWrapper GetFirstInnerTunnelProfile()
+		{
+			BaseInnerTunnelProfile first = null;
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseInnerTunnelProfile"))
+			{
+				BaseInnerTunnelProfile profile = new BaseInnerTunnelProfile();
+				profile.NativeProfile = element;
+				if (first == null || profile.FromChainage < first.FromChainage)
+					first = profile;
+			}
+			return first;
+		}
+
+		/// <summary>
+		/// Puts the profile itself on the line, which holds it from then on: 1 when added, 0 for a
+		/// profile the line cannot hold.
+		/// </summary>
+		public unsafe int AddInnerTunnelProfile(IBaseInnerTunnelProfileWrapper profile)
+		{
+			BaseInnerTunnelProfile innerProfile = profile as BaseInnerTunnelProfile;
+			if (innerProfile == null)
+				return 0;
+			NativeMethods.CBaseRefLine_AttachElement(m_native, "CBaseInnerTunnelProfile", (void*)innerProfile.NativeProfile);
+			return 1;
+		}
+
+		/// <summary>
+		/// Gives a line without a road model a placeholder road profile at its start (a level road
+		/// surface with the points -1, 0 and 1).
+		/// </summary>
+		public unsafe void AddDummyRoadProfile()
+		{
+			NativeMethods.CBaseRefLine_AddDummyRoadProfile(m_native);
+		}
+
+		/// <summary>
+		/// Adds to the list the numbers of the road surface points (as doubles, ascending) that every
+		/// road profile governing the chainage range has: the profiles within the range and the last
+		/// one before it.
+		/// </summary>
+		public unsafe void GetSurfaceNosBetween(double fromChainage, double toChainage, ArrayList surfaceNos)
+		{
+			List<IntPtr> governing = new List<IntPtr>();
+			IntPtr before = IntPtr.Zero;
+			foreach (IntPtr profile in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseRoadProfile"))
+			{
+				double chainage = NativeRecord.Get<double>((void*)profile, "Chainage");
+				if (chainage >= fromChainage && chainage <= toChainage)
+					governing.Add(profile);
+				else if (chainage < fromChainage && (before == IntPtr.Zero || chainage > NativeRecord.Get<double>((void*)before, "Chainage")))
+					before = profile;
+			}
+			if (before != IntPtr.Zero)
+				governing.Add(before);
+
+			SortedSet<double> common = null;
+			foreach (IntPtr profile in governing)
+			{
+				SortedSet<double> numbers = new SortedSet<double>();
+				foreach (IntPtr point in NativeRecord.Get<List<IntPtr>>((void*)profile, "RoadSurface") ?? new List<IntPtr>())
+					numbers.Add(NativeRecord.Get<double>((void*)point, "No"));
+				if (common == null)
+					common = numbers;
+				else
+					common.IntersectWith(numbers);
+			}
+			if (common != null)
+				foreach (double number in common)
+					surfaceNos.Add(number);
+		}
+
+		#endregion Inner tunnel profiles and road surfaces
+
 		#region Free space
 
 		/// <summary>

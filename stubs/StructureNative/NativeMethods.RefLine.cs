@@ -110,6 +110,28 @@ namespace structure
         }
 
         /// <summary>
+        /// Puts on the line, at its start, a placeholder road profile for a line that has no road
+        /// model: a level road surface 7 m wide with its points numbered -1 (left edge), 0 (the
+        /// line) and 1 (right edge).
+        /// </summary>
+        public static void CBaseRefLine_AddDummyRoadProfile(CBaseRefLine* line)
+        {
+            byte* profile = NativeRecord.New<byte>();
+            NativeRecord.Set(profile, "Chainage", CBaseRefLine_GetFromChainage(line));
+            List<IntPtr> surface = new List<IntPtr>();
+            for (int no = -1; no <= 1; no++)
+            {
+                CBaseSectPoint* point = NativeRecord.New<CBaseSectPoint>();
+                global::Module1.kru(point, no);
+                global::Module1.krn(point, 3.5 * no);
+                global::Module1.krl(point, 0.0);
+                surface.Add((IntPtr)point);
+            }
+            NativeRecord.Set(profile, "RoadSurface", surface);
+            CBaseRefLine_AttachElement(line, "CBaseRoadProfile", profile);
+        }
+
+        /// <summary>
         /// Takes one element of the given kind off the line and frees it; false if the line does
         /// not hold it.
         /// </summary>

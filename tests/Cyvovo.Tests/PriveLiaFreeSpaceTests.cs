@@ -1,4 +1,6 @@
 using System.Collections;
+using PriveLia.Forms;
+using PriveLiaClassLibrary.Interfaces;
 using structure;
 using Xunit;
 
@@ -10,6 +12,35 @@ namespace Cyvovo.Tests
     /// </summary>
     public class PriveLiaFreeSpaceTests
     {
+        [Fact]
+        public void TheFreeSpaceDialogMakesANewZoneOverTheInnerTunnelProfileAndPutsItOnTheLine()
+        {
+            Structure tunnel = new Structure();
+            RefLine line = new RefLine(1);
+            line.SetFromChainage(0.0);
+            line.SetToChainage(500.0);
+            line.AddDummyRoadProfile();
+            BaseInnerTunnelProfile profile = new BaseInnerTunnelProfile();
+            profile.FromChainage = 20.0;
+            profile.ToChainage = 400.0;
+            Assert.Equal(1, line.AddInnerTunnelProfile(profile));
+            tunnel.AddRefLine(line, 1);
+
+            using (FreeSpaceForm dialog = new FreeSpaceForm())
+            {
+                var refLineElement = new CManagedStructuredElement(line, "E6", "CBaseRefLine", 0.0, 500.0, 1, 0.0, 0, "", "", 0);
+                Assert.True(dialog.CreateNewElement(refLineElement, tunnel, ""));
+                Assert.Equal((20.0, 400.0), (dialog.GeometricElement.FromChainage, dialog.GeometricElement.ToChainage));
+
+                dialog.DialogState = PriveLiaClassLibrary.Forms.CGeometricElementBaseForm.DialogState_e.ChangesNotApplied;
+                Assert.True(dialog.ApplyElementChanges());
+            }
+            ArrayList zones = new ArrayList();
+            tunnel.GetRefLinePtr(1).GetFreeSpaces(200.0, zones);
+            BaseFreeSpace zone = (BaseFreeSpace)Assert.Single(zones.ToArray());
+            Assert.Equal((20.0, 400.0), (zone.GetFromChainage(), zone.GetToChainage()));
+        }
+
         [Fact]
         public void ZonesAreFoundByChainageMayMeetButNotOverlapAndTakeTheirEditedCopy()
         {

@@ -1,0 +1,13 @@
+namespace structure
+{
+    /// <summary>
+    /// An inner tunnel profile of a reference line: the clear profile of the tunnel over a chainage
+    /// range.
+    /// </summary>
+    public interface IBaseInnerTunnelProfileWrapper
+    {
+        double FromChainage { get; }
+
+        double ToChainage { get; }
+    }
+}
