@@ -1066,7 +1066,17 @@ namespace Cyvovo.Novapoint.Tools
         {
             ReadAllFiles,
             ReadUpdatedAndNewFiles,
-            ReadAllUpdatedAndNewAndDeleteIfFileNoLongerPresent
+            ReadAllUpdatedAndNewAndDeleteIfFileNoLongerPresent,
+            // The names the import tools and reader settings use for the same three methods.
+            FullReImport = ReadAllFiles,
+            DoNotUpdateReImport = ReadAllFiles,
+            ReImportNewAndModified = ReadUpdatedAndNewFiles,
+            UpdatePartial = ReadUpdatedAndNewFiles,
+            ChangedFilesOnly = ReadUpdatedAndNewFiles,
+            Merge = ReadUpdatedAndNewFiles,
+            ReImportNewAndDeletedAndModified = ReadAllUpdatedAndNewAndDeleteIfFileNoLongerPresent,
+            Files = ReadAllUpdatedAndNewAndDeleteIfFileNoLongerPresent,
+            NoRead = ReadAllUpdatedAndNewAndDeleteIfFileNoLongerPresent
         }
 
         /// <summary>
@@ -1078,6 +1088,11 @@ namespace Cyvovo.Novapoint.Tools
             DeleteExisting,
             KeepExisting,
             DeleteExceptExistingGeneric,
+            // The names the import tools and reader settings use for the same three methods.
+            Merge = DeleteExisting,
+            AugmentWinnerCriteria = DeleteExisting,
+            KeepCurrentAttributes = KeepExisting,
+            Complimentary = DeleteExceptExistingGeneric,
         }
         #endregion
         #endregion Property Definitions

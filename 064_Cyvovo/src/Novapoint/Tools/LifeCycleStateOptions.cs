@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Cyvovo.Novapoint.Tools
 {
@@ -19,6 +20,9 @@ namespace Cyvovo.Novapoint.Tools
         public bool FeatureExistance { get; set; }
 
         public string Phase { get; set; }
+
+        /// <summary>The phase values the phase is chosen from, as the reader options share them.</summary>
+        public List<string> PhaseValueList { get; set; }
 
         public DateTime StartDate { get; set; }
 

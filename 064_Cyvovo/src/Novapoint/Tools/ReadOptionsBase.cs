@@ -9,7 +9,13 @@ namespace Cyvovo.Novapoint.Tools
     {
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        public enum AttributeOrigns { UserDefined = 0, FormatDefined = 1, Undefined = 2 }
+        public enum AttributeOrigns
+        {
+            UserDefined = 0, FormatDefined = 1, Undefined = 2,
+            // The names the format readers and the task serializer use for the same origins.
+            AttrFromUsers = UserDefined, Interface = UserDefined, ReadSettings = UserDefined, FromQualityAttributes = UserDefined,
+            FromResource = FormatDefined, FromUserOptions = FormatDefined
+        }
 
         public ReadOptionsBase()
         {
