@@ -114,6 +114,11 @@ namespace Cyvovo.Novapoint.Core
             {
                 return NativeFeature.VersionEndDate;
             }
+            set
+            {
+                NativeFeature.VersionEndDate = value;
+                NativeFeature.IsDirty = true;
+            }
         }
 
         /// <summary>

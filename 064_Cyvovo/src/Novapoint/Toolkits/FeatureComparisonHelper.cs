@@ -121,7 +121,7 @@ namespace Cyvovo.Novapoint.Toolkits
         /// counts as having no id if it lacks the metadata struct, the identifier struct, or either
         /// sub-attribute.
         /// </summary>
-        private static Dictionary<string, List<int>> GetItemsWithExternalIdentifiers(List<QuadriFeatureItem> featuresToCheck, out int featuresWithNoId)
+        internal static Dictionary<string, List<int>> GetItemsWithExternalIdentifiers(List<QuadriFeatureItem> featuresToCheck, out int featuresWithNoId)
         {
             List<QuadriFeatureItem> featuresWithNoIdAtt = new List<QuadriFeatureItem>();
             Dictionary<string, List<int>> itemsWithExternalIdentifier = new Dictionary<string, List<int>>();
