@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.Model;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Toolkits;
+using Cyvovo.Novapoint.Tools;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// Importing files into a model: the tasks a read makes for its files, the files read before, and what a re-run
+    /// of an import deletes from the destination model.
+    /// </summary>
+    public class ImportTests : IDisposable
+    {
+        private const string Registry =
+            "<TypeRegistry id=\"11\" name=\"Survey\" standard=\"Test\" owner=\"Qg4\" producer=\"ImportTests\">" +
+            "<FeatureType id=\"1\" name=\"Point\" />" +
+            "</TypeRegistry>";
+
+        private readonly bool m_Configured;
+        private readonly DataManager m_DataManager = new DataManager();
+        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ImportTests_" + Guid.NewGuid().ToString("N"));
+
+        public ImportTests()
+        {
+            if (!QuadriModel.IsConfigured)
+            {
+                m_DataManager.RegisterModelFactory(new QuadriModelFactory());
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ImportTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry(), DataManager = m_DataManager, UserLoggerProvider = new EmptyUserLogProvider() });
+                m_Configured = true;
+            }
+            m_DataManager.CurrentModelSet = new ModelSet();
+            Directory.CreateDirectory(m_Folder);
+        }
+
+        public void Dispose()
+        {
+            if (m_Configured)
+            {
+                QuadriModel.Unconfigure();
+            }
+            Directory.Delete(m_Folder, true);
+        }
+
+        private QuadriModel NewModel()
+        {
+            string registryFile = Path.Combine(m_Folder, "Survey.xml");
+            File.WriteAllText(registryFile, Registry);
+            QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Survey" + Guid.NewGuid().ToString("N") + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            m_DataManager.CurrentModelSet.Models.Add(model);
+            return model;
+        }
+
+        [Fact]
+        public void AFileTaskMakesItsFileReadBeforeByNameWhateverItsFolder()
+        {
+            QuadriModel model = NewModel();
+            QuadriTaskDefinition task = ImportFileTaskAndFeatureToolkit.CreateEmptyTaskForFile(model, Path.Combine(m_Folder, "Road.kof"));
+            var serializer = new ImportProcessTaskSerializer();
+            serializer.InitializeNormal(task);
+            serializer.FileNames = Path.Combine(m_Folder, "Road.kof") + ";" + Path.Combine(m_Folder, "Rail.kof");
+
+            var files = new[] { Path.Combine("elsewhere", "Road.kof"), Path.Combine(m_Folder, "River.kof") };
+            Assert.Equal("Road.kof", task.Name);
+            Assert.Equal(new List<string> { files[0] }, ImportFileTaskAndFeatureToolkit.GetPreviouslyReadFiles(files, model));
+            Assert.Equal(new[] { files[1] }, ImportFileTaskAndFeatureToolkit.GetFilesNotImportedBefore(files, model));
+            Assert.Equal(m_Folder, ImportFileTaskAndFeatureToolkit.GetFilePropertiesFromTask(model.TaskRoot, files[0]).FilePath);
+            Assert.Null(ImportFileTaskAndFeatureToolkit.GetFilePropertiesFromTask(model.TaskRoot, files[1]));
+            model.Dispose();
+        }
+
+        [Fact]
+        public void AReRunDeletesWhatThePreviousImportGaveButTheReadOnlyObjects()
+        {
+            QuadriModel model = NewModel();
+            QuadriFeatureSet writable = model.Project.GetEmptyFeatureSet();
+            QuadriFeatureItem kept = writable.CreateNewFeature(1);
+            QuadriFeatureSet readOnly = model.Project.GetEmptyFeatureSet();
+            QuadriFeatureItem locked = readOnly.CreateNewFeature(1);
+            QuadriFeatureItem deleted = writable.CreateNewFeature(1);
+            QuadriFeatureQuery previousResult = QuadriFeatureQuery.CreateInstanceQuery(new[] { deleted, locked });
+            int deletedId = deleted.FeatureId;
+            readOnly.DebugSetReadOnly(true);
+
+            Assert.False(ImportFileTaskAndFeatureToolkit.CanDeletePreviousImportedFeatures(previousResult));
+            Assert.True(ImportFileTaskAndFeatureToolkit.DeletePreviousImportedFeatures(previousResult));
+            List<int> left = model.Project.GetCompleteFeatureSet().GetFeaturesIdList();
+            Assert.Contains(kept.FeatureId, left);
+            Assert.Contains(locked.FeatureId, left);
+            Assert.DoesNotContain(deletedId, left);
+            Assert.False(ImportFileTaskAndFeatureToolkit.DeletePreviousImportedFeatures(previousResult));
+            model.Dispose();
+        }
+    }
+}
