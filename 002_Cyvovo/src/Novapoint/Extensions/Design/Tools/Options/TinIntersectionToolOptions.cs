@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.Options
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     public class TinIntersectionToolOptions : AttachedProjectFileToolOptions, Novapoint.Core.Tools.IFeatureTypeToolOptions
     {
         public enum OutputType
