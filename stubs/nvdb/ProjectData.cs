@@ -53,83 +53,7 @@ namespace nvdb
             settings.Indent = true;
             string tempFileName = fileName + ".tmp";
             using (XmlWriter writer = XmlWriter.Create(tempFileName, settings))
-            {
-                writer.WriteStartElement("Project");
-                writer.WriteAttributeString("name", Name);
-                writer.WriteAttributeString("typeRegistryId", Str(TypeRegistry == null ? 0 : TypeRegistry.Id));
-                writer.WriteAttributeString("owner", TypeRegistry == null ? string.Empty : TypeRegistry.Owner);
-                writer.WriteAttributeString("producer", TypeRegistry == null ? string.Empty : TypeRegistry.Producer);
-                writer.WriteAttributeString("projectedCrs", Str(ProjectedCrsId));
-                writer.WriteAttributeString("verticalCrs", Str(VerticalCrsId));
-                writer.WriteAttributeString("compoundCrs", Str(CompoundCrsId));
-                writer.WriteAttributeString("crsLibrary", CrsLibrary ?? string.Empty);
-                writer.WriteAttributeString("unitSystem", Str(UnitSystem));
-                writer.WriteAttributeString("nextFeatureId", Str(NextFeatureId));
-                writer.WriteAttributeString("nextNetElementId", Str(NextNetElementId));
-                foreach (FeatureData feature in Features.Values)
-                {
-                    writer.WriteStartElement("Feature");
-                    writer.WriteAttributeString("id", Str(feature.Id));
-                    writer.WriteAttributeString("type", Str(feature.FeatureTypeId));
-                    writer.WriteAttributeString("guid", feature.Guid.ToString());
-                    writer.WriteAttributeString("name", feature.Name);
-                    writer.WriteAttributeString("tasks", string.Join(" ", feature.TaskIds));
-                    if (feature.IsReadOnly)
-                        writer.WriteAttributeString("readOnly", "true");
-                    if (feature.VersionStartDate.HasValue)
-                        writer.WriteAttributeString("start", feature.VersionStartDate.Value.ToString("o"));
-                    if (feature.VersionEndDate.HasValue)
-                        writer.WriteAttributeString("end", feature.VersionEndDate.Value.ToString("o"));
-                    WriteValues(writer, feature.Attributes);
-                    WriteLocationalAttributes(writer, feature.LocationalAttributes);
-                    writer.WriteEndElement();
-                }
-                foreach (NetElementData netElement in NetElements.Values)
-                {
-                    writer.WriteStartElement("NetElement");
-                    writer.WriteAttributeString("id", Str(netElement.Id));
-                    writer.WriteAttributeString("type", Str(netElement.NetElementTypeId));
-                    writer.WriteAttributeString("node", netElement.IsNode ? "true" : "false");
-                    writer.WriteAttributeString("feature", Str(netElement.FeatureId));
-                    writer.WriteAttributeString("level", Str(netElement.TopologyLevel));
-                    WriteDates(writer, netElement.StartDate, netElement.EndDate);
-                    if (netElement.IsReadOnly)
-                        writer.WriteAttributeString("readOnly", "true");
-                    foreach (double[] point in netElement.Points)
-                        writer.WriteElementString("P", string.Join(" ", Array.ConvertAll(point, c => c.ToString("R", CultureInfo.InvariantCulture))));
-                    foreach (PortData port in netElement.Ports)
-                    {
-                        writer.WriteStartElement("Port");
-                        writer.WriteAttributeString("number", Str(port.Number));
-                        writer.WriteAttributeString("location", port.Location.ToString("R", CultureInfo.InvariantCulture));
-                        writer.WriteAttributeString("to", Str(port.ConnectedNetElementId));
-                        writer.WriteAttributeString("toPort", Str(port.ConnectedPortNumber));
-                        writer.WriteEndElement();
-                    }
-                    foreach (RefLinkPartData part in netElement.Parts)
-                    {
-                        writer.WriteStartElement("Part");
-                        writer.WriteAttributeString("number", Str(part.Number));
-                        writer.WriteAttributeString("type", Str(part.TypeId));
-                        writer.WriteAttributeString("startPort", Str(part.StartPort));
-                        writer.WriteAttributeString("endPort", Str(part.EndPort));
-                        WriteDates(writer, part.StartDate, part.EndDate);
-                        WriteValues(writer, part.Attributes);
-                        WriteLocationalAttributes(writer, part.LocationalAttributes);
-                        writer.WriteEndElement();
-                    }
-                    writer.WriteEndElement();
-                }
-                foreach (LockSectionData lockSection in LockSections)
-                {
-                    writer.WriteStartElement("LockSection");
-                    writer.WriteAttributeString("netElement", Str(lockSection.NetElementId));
-                    writer.WriteAttributeString("start", lockSection.Start.ToString("R", CultureInfo.InvariantCulture));
-                    writer.WriteAttributeString("end", lockSection.End.ToString("R", CultureInfo.InvariantCulture));
-                    writer.WriteEndElement();
-                }
-                writer.WriteEndElement();
-            }
+                Write(writer, false);
             if (File.Exists(fileName))
                 File.Delete(fileName);
             File.Move(tempFileName, fileName);
@@ -145,6 +69,120 @@ namespace nvdb
                 netElement.IsDirty = false;
                 netElement.IsSaved = true;
             }
+        }
+
+        /// <summary>
+        /// A record of the content of the database (as <see cref="Save"/> writes it, with which features and net
+        /// elements changed since they were saved, and the ids of the features deleted), for
+        /// <see cref="Restore"/> to go back to; two records of the same content are equal.
+        /// </summary>
+        public string Record()
+        {
+            using (StringWriter text = new StringWriter(CultureInfo.InvariantCulture))
+            {
+                using (XmlWriter writer = XmlWriter.Create(text))
+                    Write(writer, true);
+                return text.ToString();
+            }
+        }
+
+        /// <summary>Puts the content of the database back as it was when <paramref name="record"/> was made.</summary>
+        public void Restore(string record)
+        {
+            XmlDocument document = new XmlDocument();
+            document.LoadXml(record);
+            Features.Clear();
+            DeletedFeatureIds.Clear();
+            NetElements.Clear();
+            LockSections.Clear();
+            Read(document.DocumentElement);
+            foreach (string id in document.DocumentElement.GetAttribute("deleted").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                DeletedFeatureIds.Add(Int(id));
+        }
+
+        private void Write(XmlWriter writer, bool withState)
+        {
+            writer.WriteStartElement("Project");
+            writer.WriteAttributeString("name", Name);
+            writer.WriteAttributeString("typeRegistryId", Str(TypeRegistry == null ? 0 : TypeRegistry.Id));
+            writer.WriteAttributeString("owner", TypeRegistry == null ? string.Empty : TypeRegistry.Owner);
+            writer.WriteAttributeString("producer", TypeRegistry == null ? string.Empty : TypeRegistry.Producer);
+            writer.WriteAttributeString("projectedCrs", Str(ProjectedCrsId));
+            writer.WriteAttributeString("verticalCrs", Str(VerticalCrsId));
+            writer.WriteAttributeString("compoundCrs", Str(CompoundCrsId));
+            writer.WriteAttributeString("crsLibrary", CrsLibrary ?? string.Empty);
+            writer.WriteAttributeString("unitSystem", Str(UnitSystem));
+            writer.WriteAttributeString("nextFeatureId", Str(NextFeatureId));
+            writer.WriteAttributeString("nextNetElementId", Str(NextNetElementId));
+            if (withState)
+                writer.WriteAttributeString("deleted", string.Join(" ", DeletedFeatureIds));
+            foreach (FeatureData feature in Features.Values)
+            {
+                writer.WriteStartElement("Feature");
+                writer.WriteAttributeString("id", Str(feature.Id));
+                writer.WriteAttributeString("type", Str(feature.FeatureTypeId));
+                writer.WriteAttributeString("guid", feature.Guid.ToString());
+                writer.WriteAttributeString("name", feature.Name);
+                writer.WriteAttributeString("tasks", string.Join(" ", feature.TaskIds));
+                if (feature.IsReadOnly)
+                    writer.WriteAttributeString("readOnly", "true");
+                if (withState)
+                    WriteState(writer, feature.IsDirty, feature.IsSaved);
+                if (feature.VersionStartDate.HasValue)
+                    writer.WriteAttributeString("start", feature.VersionStartDate.Value.ToString("o"));
+                if (feature.VersionEndDate.HasValue)
+                    writer.WriteAttributeString("end", feature.VersionEndDate.Value.ToString("o"));
+                WriteValues(writer, feature.Attributes);
+                WriteLocationalAttributes(writer, feature.LocationalAttributes);
+                writer.WriteEndElement();
+            }
+            foreach (NetElementData netElement in NetElements.Values)
+            {
+                writer.WriteStartElement("NetElement");
+                writer.WriteAttributeString("id", Str(netElement.Id));
+                writer.WriteAttributeString("type", Str(netElement.NetElementTypeId));
+                writer.WriteAttributeString("node", netElement.IsNode ? "true" : "false");
+                writer.WriteAttributeString("feature", Str(netElement.FeatureId));
+                writer.WriteAttributeString("level", Str(netElement.TopologyLevel));
+                WriteDates(writer, netElement.StartDate, netElement.EndDate);
+                if (netElement.IsReadOnly)
+                    writer.WriteAttributeString("readOnly", "true");
+                if (withState)
+                    WriteState(writer, netElement.IsDirty, netElement.IsSaved);
+                foreach (double[] point in netElement.Points)
+                    writer.WriteElementString("P", string.Join(" ", Array.ConvertAll(point, c => c.ToString("R", CultureInfo.InvariantCulture))));
+                foreach (PortData port in netElement.Ports)
+                {
+                    writer.WriteStartElement("Port");
+                    writer.WriteAttributeString("number", Str(port.Number));
+                    writer.WriteAttributeString("location", port.Location.ToString("R", CultureInfo.InvariantCulture));
+                    writer.WriteAttributeString("to", Str(port.ConnectedNetElementId));
+                    writer.WriteAttributeString("toPort", Str(port.ConnectedPortNumber));
+                    writer.WriteEndElement();
+                }
+                foreach (RefLinkPartData part in netElement.Parts)
+                {
+                    writer.WriteStartElement("Part");
+                    writer.WriteAttributeString("number", Str(part.Number));
+                    writer.WriteAttributeString("type", Str(part.TypeId));
+                    writer.WriteAttributeString("startPort", Str(part.StartPort));
+                    writer.WriteAttributeString("endPort", Str(part.EndPort));
+                    WriteDates(writer, part.StartDate, part.EndDate);
+                    WriteValues(writer, part.Attributes);
+                    WriteLocationalAttributes(writer, part.LocationalAttributes);
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+            }
+            foreach (LockSectionData lockSection in LockSections)
+            {
+                writer.WriteStartElement("LockSection");
+                writer.WriteAttributeString("netElement", Str(lockSection.NetElementId));
+                writer.WriteAttributeString("start", lockSection.Start.ToString("R", CultureInfo.InvariantCulture));
+                writer.WriteAttributeString("end", lockSection.End.ToString("R", CultureInfo.InvariantCulture));
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
         }
 
         /// <summary>The type registry id, owner and producer a database file was made with.</summary>
@@ -172,10 +210,17 @@ namespace nvdb
         {
             XmlDocument document = new XmlDocument();
             document.Load(fileName);
-            XmlElement root = document.DocumentElement;
             ProjectData project = new ProjectData();
             project.FileName = fileName;
             project.TypeRegistry = typeRegistry;
+            project.Read(document.DocumentElement);
+            EngineLog.Write("Project '{0}' read from '{1}' [{2} features, {3} net elements]", project.Name, fileName, project.Features.Count, project.NetElements.Count);
+            return project;
+        }
+
+        private void Read(XmlElement root)
+        {
+            ProjectData project = this;
             project.Name = root.GetAttribute("name");
             project.ProjectedCrsId = Int(root.GetAttribute("projectedCrs"));
             project.VerticalCrsId = Int(root.GetAttribute("verticalCrs"));
@@ -192,6 +237,7 @@ namespace nvdb
                 feature.Name = featureElement.GetAttribute("name");
                 feature.IsReadOnly = featureElement.GetAttribute("readOnly") == "true";
                 feature.IsSaved = true;
+                ReadState(featureElement, ref feature.IsDirty, ref feature.IsSaved);
                 foreach (string taskId in featureElement.GetAttribute("tasks").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                     feature.TaskIds.Add(Int(taskId));
                 if (featureElement.HasAttribute("start"))
@@ -212,6 +258,7 @@ namespace nvdb
                 netElement.FeatureId = Int(netElementElement.GetAttribute("feature"));
                 netElement.IsReadOnly = netElementElement.GetAttribute("readOnly") == "true";
                 netElement.IsSaved = true;
+                ReadState(netElementElement, ref netElement.IsDirty, ref netElement.IsSaved);
                 List<double[]> points = new List<double[]>();
                 foreach (XmlElement pointElement in netElementElement.SelectNodes("P"))
                     points.Add(Array.ConvertAll(pointElement.InnerText.Split(' '), c => double.Parse(c, CultureInfo.InvariantCulture)));
@@ -251,8 +298,21 @@ namespace nvdb
                 lockSection.End = double.Parse(lockElement.GetAttribute("end"), CultureInfo.InvariantCulture);
                 project.LockSections.Add(lockSection);
             }
-            EngineLog.Write("Project '{0}' read from '{1}' [{2} features, {3} net elements]", project.Name, fileName, project.Features.Count, project.NetElements.Count);
-            return project;
+        }
+
+        private static void WriteState(XmlWriter writer, bool isDirty, bool isSaved)
+        {
+            writer.WriteAttributeString("dirty", isDirty ? "true" : "false");
+            writer.WriteAttributeString("saved", isSaved ? "true" : "false");
+        }
+
+        private static void ReadState(XmlElement element, ref bool isDirty, ref bool isSaved)
+        {
+            if (element.HasAttribute("dirty"))
+            {
+                isDirty = element.GetAttribute("dirty") == "true";
+                isSaved = element.GetAttribute("saved") == "true";
+            }
         }
 
         /// <summary>

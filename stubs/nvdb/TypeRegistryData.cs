@@ -12,7 +12,8 @@ namespace nvdb
     /// Its file is XML: a TypeRegistry element with those attributes, holding FeatureType elements
     /// (id, name, derived, category) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue), which may hold LegalValue
     /// elements (id, text) and, for a struct, AttributeType elements of their own; and FeatureTypeGroup elements (id,
-    /// name) holding Member elements (the id of a feature type); AttributeType elements of the registry itself, with a
+    /// name) holding Member elements (the id of a feature type), and AttributeTypeGroup elements (id, name) holding Member
+    /// elements (the id of an attribute type); AttributeType elements of the registry itself, with a
     /// shape attribute (the kind, e.g. MEDIUM), are the shape attribute types every feature has. A FeatureType may also
     /// hold LocationalAttributeType elements (id, name, extent: Point, Line, List, NetNode or Turn; a List holds those
     /// it may contain); NetElementType elements (id, name, node) are the net element types, and RefLinkPartType
@@ -32,6 +33,7 @@ namespace nvdb
         public readonly SortedDictionary<int, FeatureTypeData> FeatureTypes = new SortedDictionary<int, FeatureTypeData>();
         public readonly SortedDictionary<string, AttributeTypeData> ShapeAttributeTypes = new SortedDictionary<string, AttributeTypeData>();
         public readonly SortedDictionary<int, KeyValuePair<string, List<int>>> FeatureTypeGroups = new SortedDictionary<int, KeyValuePair<string, List<int>>>();
+        public readonly SortedDictionary<int, KeyValuePair<string, List<int>>> AttributeTypeGroups = new SortedDictionary<int, KeyValuePair<string, List<int>>>();
         public readonly SortedDictionary<int, NetElementTypeData> NetElementTypes = new SortedDictionary<int, NetElementTypeData>();
         public readonly SortedDictionary<int, RefLinkPartTypeData> RefLinkPartTypes = new SortedDictionary<int, RefLinkPartTypeData>();
 
@@ -69,14 +71,8 @@ namespace nvdb
             ReadAttributeTypes(root, shapeAttributeTypes);
             foreach (XmlElement shapeElement in root.SelectNodes("AttributeType[@shape]"))
                 registry.ShapeAttributeTypes.Add(shapeElement.GetAttribute("shape"), shapeAttributeTypes[int.Parse(shapeElement.GetAttribute("id"), CultureInfo.InvariantCulture)]);
-            foreach (XmlElement groupElement in root.SelectNodes("FeatureTypeGroup"))
-            {
-                List<int> members = new List<int>();
-                foreach (XmlElement memberElement in groupElement.SelectNodes("Member"))
-                    members.Add(int.Parse(memberElement.GetAttribute("id"), CultureInfo.InvariantCulture));
-                registry.FeatureTypeGroups.Add(int.Parse(groupElement.GetAttribute("id"), CultureInfo.InvariantCulture),
-                    new KeyValuePair<string, List<int>>(groupElement.GetAttribute("name"), members));
-            }
+            ReadGroups(root, "FeatureTypeGroup", registry.FeatureTypeGroups);
+            ReadGroups(root, "AttributeTypeGroup", registry.AttributeTypeGroups);
             foreach (XmlElement netElementTypeElement in root.SelectNodes("NetElementType"))
             {
                 NetElementTypeData netElementType = new NetElementTypeData();
@@ -96,6 +92,18 @@ namespace nvdb
                 registry.RefLinkPartTypes.Add(partType.Id, partType);
             }
             return registry;
+        }
+
+        private static void ReadGroups(XmlElement parent, string elementName, SortedDictionary<int, KeyValuePair<string, List<int>>> groups)
+        {
+            foreach (XmlElement groupElement in parent.SelectNodes(elementName))
+            {
+                List<int> members = new List<int>();
+                foreach (XmlElement memberElement in groupElement.SelectNodes("Member"))
+                    members.Add(int.Parse(memberElement.GetAttribute("id"), CultureInfo.InvariantCulture));
+                groups.Add(int.Parse(groupElement.GetAttribute("id"), CultureInfo.InvariantCulture),
+                    new KeyValuePair<string, List<int>>(groupElement.GetAttribute("name"), members));
+            }
         }
 
         private static void ReadLocationalAttributeTypes(XmlElement parent, SortedDictionary<int, LocationalAttributeTypeData> locationalAttributeTypes)

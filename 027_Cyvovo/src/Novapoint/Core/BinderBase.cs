@@ -52,6 +52,7 @@ namespace Cyvovo.Novapoint.Core
         /// Load leaves the binder marked as modified and the new id reaches disk on the next save.
         /// </summary>
         private bool m_KeepModifiedAfterLoad;
+        private Cyvovo.Core.UI.Progress.IProgressItem m_LoadProgressItem;
 
         /// Undecided filename is decided by the user using the binder, set in SaveAs and should not 
         /// be used in Save This is also set by the CTor.
@@ -571,6 +572,27 @@ namespace Cyvovo.Novapoint.Core
                 loadingFailedCallback,
                 modelUpgradeCallback,
                 null);
+        }
+
+        /// <summary>
+        /// Loads the object models in from disk; a model upgraded while loading reports its upgrade to
+        /// <paramref name="progressItem"/>.
+        /// </summary>
+        public void Load(
+            ModelLoadingFailed loadingFailedCallback,
+            ModelUpgrade modelUpgradeCallback,
+            BinderProgressReport progressCallback,
+            Cyvovo.Core.UI.Progress.IProgressItem progressItem)
+        {
+            m_LoadProgressItem = progressItem;
+            try
+            {
+                Load(loadingFailedCallback, modelUpgradeCallback, progressCallback);
+            }
+            finally
+            {
+                m_LoadProgressItem = null;
+            }
         }
 
         /// <summary>

@@ -324,7 +324,7 @@ namespace Cyvovo.Novapoint.Core
                             //The user accepted that the model be upgraded, so let's do that
                             try
                             {
-                                QuadriModel.Upgrade(System.IO.Path.Combine(basePath, fileName));
+                                QuadriModel.Upgrade(System.IO.Path.Combine(basePath, fileName), m_LoadProgressItem);
 
                                 //The upgrade succeded, next time we loop around the while-loop
                                 //the upgrade should be done, and the model loaded

@@ -141,6 +141,40 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True for an enum attribute type (its values are one of its legal values).
+        /// </summary>
+        public bool IsEnumAttribute
+        {
+            get
+            {
+                return QuadriAttributeValueType.ENUM == ValueType;
+            }
+        }
+
+        /// <summary>
+        /// The attribute type group of the project's feature catalogue that holds this type; null when none does.
+        /// </summary>
+        public QuadriAttributeTypeGroup AttributeTypeGroup
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_AttributeTypeGroup)
+                {
+                    foreach (QuadriAttributeTypeGroup group in Project.AttributeTypeGroups)
+                    {
+                        if (group.AttributeTypes.Contains(m_Id))
+                        {
+                            m_AttributeTypeGroup = group;
+                            break;
+                        }
+                    }
+                }
+                return m_AttributeTypeGroup;
+            }
+        }
+
+        /// <summary>
         /// Fills the legal values of an enum attribute type once.
         /// </summary>
         private void EnsureLegalValues()

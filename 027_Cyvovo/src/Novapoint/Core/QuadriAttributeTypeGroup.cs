@@ -11,11 +11,12 @@ namespace Cyvovo.Novapoint.Core
     /// </summary>
     public class QuadriAttributeTypeGroup
     {
-        internal QuadriAttributeTypeGroup(Int32 id, String name, IEnumerable<Int32> attributeTypeIds)
+        internal QuadriAttributeTypeGroup(Int32 id, String name, IEnumerable<Int32> attributeTypeIds, QuadriAttributeTypeSet attributeTypeSet)
         {
             m_ID = id;
             m_Name = name;
             m_AttributeTypes = new List<Int32>(attributeTypeIds);
+            m_AttributeTypeSet = attributeTypeSet;
         }
 
         /// <summary>
@@ -51,6 +52,15 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
+        /// <summary>
+        /// The attribute type <paramref name="attributeTypeId"/> when it is one of the group's; false when it is not.
+        /// </summary>
+        public bool TryGetAttributeType(Int32 attributeTypeId, out QuadriAttributeType attributeType)
+        {
+            attributeType = m_AttributeTypes.Contains(attributeTypeId) ? m_AttributeTypeSet.Find(attributeTypeId) : null;
+            return null != attributeType;
+        }
+
         public override String ToString()
         {
             return m_Name;
@@ -59,5 +69,6 @@ namespace Cyvovo.Novapoint.Core
         private readonly Int32 m_ID;
         private readonly String m_Name;
         private readonly List<Int32> m_AttributeTypes;
+        private readonly QuadriAttributeTypeSet m_AttributeTypeSet;
     }
 }

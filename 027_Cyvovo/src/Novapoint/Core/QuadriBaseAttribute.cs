@@ -151,6 +151,14 @@ namespace Cyvovo.Novapoint.Core
         public abstract object GetValue();
 
         /// <summary>
+        /// Id of the attribute's type.
+        /// </summary>
+        public int GetId()
+        {
+            return AttributeTypeId;
+        }
+
+        /// <summary>
         /// Sets the value of the attribute.
         /// </summary>
         public abstract void SetValue(object value);

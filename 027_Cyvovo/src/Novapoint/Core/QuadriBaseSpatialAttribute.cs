@@ -119,6 +119,14 @@ namespace Cyvovo.Novapoint.Core
         #region Methods
 
         /// <summary>
+        /// Name of the attribute's spatial type.
+        /// </summary>
+        public string GetName()
+        {
+            return SpatialAttributeType.Name;
+        }
+
+        /// <summary>
         /// The geometry: the points (x, y, z) of each part.
         /// </summary>
         public virtual object GetValue()

@@ -83,6 +83,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The feature's guid (as <see cref="GUID"/>).
+        /// </summary>
+        public Guid Guid
+        {
+            get
+            {
+                return GUID;
+            }
+        }
+
+        /// <summary>
         /// Version of the feature.
         /// </summary>
         public int VersionID

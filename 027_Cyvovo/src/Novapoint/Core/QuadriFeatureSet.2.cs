@@ -138,6 +138,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Marks the features of the set changed since they were saved (so that the model saves them), or unchanged.
+        /// </summary>
+        public void SetDirty(bool dirty)
+        {
+            foreach (nvdb.FeatureData feature in NativeData)
+            {
+                feature.IsDirty = dirty;
+            }
+        }
+
+        /// <summary>
         /// The ids of the features of the set, in the set's order.
         /// </summary>
         public List<int> GetFeaturesIdList()

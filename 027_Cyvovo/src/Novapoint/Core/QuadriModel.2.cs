@@ -336,8 +336,50 @@ namespace Cyvovo.Novapoint.Core
                 {
                     copy.Attributes[attribute.Key] = CopyValue(attribute.Value);
                 }
+                CopyLocationalAttributes(source.LocationalAttributes, copy.LocationalAttributes, netElementIdList);
+                foreach (KeyValuePair<int, int> netElementIds in netElementIdList.Pairs)
+                {
+                    nvdb.NetElementData from, netElement;
+                    if (sourceFeatureSet.Project.NativeData.NetElements.TryGetValue(netElementIds.Key, out from) && from.FeatureId == featureId
+                        && destination.NetElements.TryGetValue(netElementIds.Value, out netElement))
+                    {
+                        netElement.FeatureId = copy.Id;
+                    }
+                }
                 featureIdList.Add(featureId, copy.Id);
                 destinationFeatureSet.AddFeature(copy);
+            }
+        }
+
+        /// <summary>
+        /// Copies the locational attributes of <paramref name="source"/> that lie on copied net elements into
+        /// <paramref name="destination"/>, on the copies (as <paramref name="netElementIdList"/> lists them).
+        /// </summary>
+        internal static void CopyLocationalAttributes(List<nvdb.LocationalAttributeData> source, List<nvdb.LocationalAttributeData> destination,
+            QuadriNetElementIdList netElementIdList)
+        {
+            foreach (nvdb.LocationalAttributeData from in source)
+            {
+                if (nvdb.ExtentType.List != from.ExtentType && !netElementIdList.Contains(from.NetElementId))
+                {
+                    continue;
+                }
+                nvdb.LocationalAttributeData copy = new nvdb.LocationalAttributeData();
+                copy.TypeId = from.TypeId;
+                copy.ExtentType = from.ExtentType;
+                copy.NetElementId = netElementIdList.GetNewId(from.NetElementId);
+                copy.Start = from.Start;
+                copy.End = from.End;
+                copy.Direction = from.Direction;
+                copy.SidePosition = from.SidePosition;
+                copy.EntryNetElementId = netElementIdList.GetNewId(from.EntryNetElementId);
+                copy.EntryStart = from.EntryStart;
+                copy.EntryEnd = from.EntryEnd;
+                copy.ExitNetElementId = netElementIdList.GetNewId(from.ExitNetElementId);
+                copy.ExitStart = from.ExitStart;
+                copy.ExitEnd = from.ExitEnd;
+                CopyLocationalAttributes(from.Items, copy.Items, netElementIdList);
+                destination.Add(copy);
             }
         }
 
@@ -345,7 +387,7 @@ namespace Cyvovo.Novapoint.Core
         /// A copy of an attribute value that shares nothing with it (geometry and struct or list values are copied
         /// through).
         /// </summary>
-        private static object CopyValue(object value)
+        internal static object CopyValue(object value)
         {
             double[][][] geometry = value as double[][][];
             if (null != geometry)
@@ -427,6 +469,22 @@ namespace Cyvovo.Novapoint.Core
 
         #endregion
 
+        /// <summary>
+        /// True when the model holds no features and no net elements.
+        /// </summary>
+        public bool IsEmpty()
+        {
+            EnsureNotDisposed();
+            nvdb.ProjectData project = m_QuadriProject.NativeData;
+            return 0 == project.Features.Count && 0 == project.NetElements.Count;
+        }
+
+        /// <summary>
+        /// Set when the user has agreed that the model is stored in the sqlite format from its next save on (the
+        /// engine stand-in stores one format, so the model is saved as before).
+        /// </summary>
+        public bool SaveAsSqlite { get; set; }
+
         #region Undo
 
         /// <summary>
@@ -454,6 +512,10 @@ namespace Cyvovo.Novapoint.Core
             if (0 == m_UndoRecordDepth++)
             {
                 m_UndoOperationName = operationName;
+                if (m_UndoActive)
+                {
+                    m_UndoSteps.Push(RecordContent());
+                }
             }
         }
 
@@ -476,9 +538,105 @@ namespace Cyvovo.Novapoint.Core
             return m_UndoOperationName;
         }
 
+        /// <summary>
+        /// True when an undo step is recorded (see <see cref="UndoBeginRecordChanges"/>) that <see cref="Undo"/> can
+        /// take back.
+        /// </summary>
+        public bool UndoHasRecordedChanges()
+        {
+            return m_UndoSteps.Count > 0;
+        }
+
+        /// <summary>
+        /// Takes back the last undo step: the model's content is put back as it was when the step began.
+        /// </summary>
+        public void Undo()
+        {
+            EnsureNotDisposed();
+            if (m_UndoSteps.Count > 0)
+            {
+                RestoreContent(m_UndoSteps.Pop());
+            }
+        }
+
+        /// <summary>
+        /// Starts recording the changes made to the model, so that <see cref="EndRecordChanges"/> can keep them or take
+        /// them all back; a recording begun inside another belongs to the outer one.
+        /// </summary>
+        public void BeginRecordChanges()
+        {
+            EnsureNotDisposed();
+            if (0 == m_RecordDepth++)
+            {
+                m_Recorded = RecordContent();
+            }
+        }
+
+        /// <summary>
+        /// Ends the recording <see cref="BeginRecordChanges"/> started; with <paramref name="revert"/> the changes made
+        /// since are taken back.
+        /// </summary>
+        public void EndRecordChanges(bool revert = false)
+        {
+            EnsureNotDisposed();
+            if (m_RecordDepth > 0 && 0 == --m_RecordDepth)
+            {
+                if (revert)
+                {
+                    RestoreContent(m_Recorded);
+                }
+                m_Recorded = null;
+            }
+        }
+
+        /// <summary>
+        /// True while changes are recorded and the model's content differs from what it was when the recording began.
+        /// </summary>
+        public bool HasRecordedChanges()
+        {
+            EnsureNotDisposed();
+            return null != m_Recorded && m_Recorded.Item1 != m_QuadriProject.NativeData.Record();
+        }
+
+        /// <summary>
+        /// Keeps the changes recorded so far: the recording goes on from the model as it is now.
+        /// </summary>
+        public void DiscardRecordedChanges()
+        {
+            EnsureNotDisposed();
+            if (null != m_Recorded)
+            {
+                m_Recorded = RecordContent();
+            }
+        }
+
+        /// <summary>
+        /// The model's content and whether it was modified, to be put back by <see cref="RestoreContent"/>.
+        /// </summary>
+        private Tuple<string, bool> RecordContent()
+        {
+            return Tuple.Create(m_QuadriProject.NativeData.Record(), Modified);
+        }
+
+        /// <summary>
+        /// Puts back the content <paramref name="record"/> holds, and tells the model's listeners it changed.
+        /// </summary>
+        private void RestoreContent(Tuple<string, bool> record)
+        {
+            m_QuadriProject.NativeData.Restore(record.Item1);
+            SetModified(record.Item2);
+            if (0 == m_BatchUpdateCount)
+            {
+                OnBatchUpdatePerformed(new ObjectModelBatchEventArgs());
+            }
+        }
+
         private bool m_UndoActive;
         private int m_UndoRecordDepth;
         private string m_UndoOperationName;
+        private readonly Stack<Tuple<string, bool>> m_UndoSteps = new Stack<Tuple<string, bool>>();
+        private int m_RecordDepth;
+        private Tuple<string, bool> m_Recorded;
 
         #endregion
 

@@ -1223,6 +1223,19 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Upgrade the model to the latest version if needed, telling <paramref name="progressItem"/> (when given)
+        /// which model is upgraded.
+        /// </summary>
+        public static void Upgrade(string quadriModelFileName, Cyvovo.Core.UI.Progress.IProgressItem progressItem)
+        {
+            if (null != progressItem)
+            {
+                progressItem.SetMessage(string.Format("Upgrading Quadri Model '{0}'...", Path.GetFileNameWithoutExtension(quadriModelFileName)));
+            }
+            Upgrade(quadriModelFileName);
+        }
+
+        /// <summary>
         /// Upgrade the model to the latest version if needed.
         /// </summary>
         /// <param name="quadriModelFileName">The file name of the QuadriModel</param>

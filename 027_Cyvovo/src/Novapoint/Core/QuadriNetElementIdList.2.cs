@@ -98,7 +98,7 @@ namespace Cyvovo.Novapoint.Core
             Pairs.Clear();
         }
 
-        private unsafe List<KeyValuePair<int, int>> Pairs
+        internal unsafe List<KeyValuePair<int, int>> Pairs
         {
             get
             {

@@ -35,6 +35,21 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The net element's type.
+        /// </summary>
+        public QuadriNetElementTypeItem NetElementTypeItem
+        {
+            get
+            {
+                if (null == m_NetElementTypeItem)
+                {
+                    m_NetElementTypeItem = new QuadriNetElementTypeItem(Model, Project, NetElementTypeId);
+                }
+                return m_NetElementTypeItem;
+            }
+        }
+
+        /// <summary>
         /// Whether the net element is a reference link or a node.
         /// </summary>
         public QuadriNetElementItemType NetElementType
@@ -290,13 +305,19 @@ namespace Cyvovo.Novapoint.Core
             {
                 m_QuadriPortSet.Dispose();
             }
+            if (disposing && null != m_NetElementTypeItem)
+            {
+                m_NetElementTypeItem.Dispose();
+            }
             m_QuadriNetElementSet = null;
             m_QuadriPortSet = null;
+            m_NetElementTypeItem = null;
             base.Dispose(disposing);
         }
 
         private QuadriPortSet m_QuadriPortSet;
         private QuadriNetElementSet m_QuadriNetElementSet;
         private bool m_OwnsNetElementSet;
+        private QuadriNetElementTypeItem m_NetElementTypeItem;
     }
 }

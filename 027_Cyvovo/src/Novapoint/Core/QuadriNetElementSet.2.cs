@@ -74,23 +74,75 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The ids of the net elements of the set, in the set's order.
+        /// </summary>
+        public List<int> GetNetElementIds()
+        {
+            List<int> ids = new List<int>();
+            foreach (nvdb.NetElementData netElement in NativeData)
+            {
+                ids.Add(netElement.Id);
+            }
+            return ids;
+        }
+
+        /// <summary>
         /// Copies the net elements of <paramref name="source"/> into this set's project, listing each old id with
-        /// its new one in <paramref name="netElementIdList"/>.
+        /// its new one in <paramref name="netElementIdList"/>: their geometry, level, dates, ports (connected to the
+        /// copies of the net elements they were connected to, else to none) and reference link parts (with their
+        /// attributes and their locational attributes on copied net elements). Each copy keeps the id of the feature
+        /// it was made from until that feature is copied too.
         /// </summary>
         public void CopyFrom(QuadriNetElementSet source, QuadriNetElementIdList netElementIdList)
         {
             nvdb.NetElementSetData data = NativeData;
+            List<nvdb.NetElementData> copies = new List<nvdb.NetElementData>();
             foreach (nvdb.NetElementData from in source.NativeData)
             {
                 nvdb.NetElementData copy = new nvdb.NetElementData();
                 copy.Id = data.Project.NextNetElementId++;
                 copy.NetElementTypeId = from.NetElementTypeId;
                 copy.IsNode = from.IsNode;
+                copy.FeatureId = from.FeatureId;
+                copy.TopologyLevel = from.TopologyLevel;
+                copy.StartDate = from.StartDate;
+                copy.EndDate = from.EndDate;
                 copy.Points = Array.ConvertAll(from.Points, p => (double[])p.Clone());
                 copy.IsDirty = true;
                 data.Project.NetElements.Add(copy.Id, copy);
                 data.Add(copy);
                 netElementIdList.Add(from.Id, copy.Id);
+                copies.Add(copy);
+            }
+            int index = 0;
+            foreach (nvdb.NetElementData from in source.NativeData)
+            {
+                nvdb.NetElementData copy = copies[index++];
+                foreach (nvdb.PortData port in from.Ports)
+                {
+                    nvdb.PortData portCopy = new nvdb.PortData();
+                    portCopy.Number = port.Number;
+                    portCopy.Location = port.Location;
+                    portCopy.ConnectedNetElementId = netElementIdList.GetNewId(port.ConnectedNetElementId);
+                    portCopy.ConnectedPortNumber = 0 == portCopy.ConnectedNetElementId ? 0 : port.ConnectedPortNumber;
+                    copy.Ports.Add(portCopy);
+                }
+                foreach (nvdb.RefLinkPartData part in from.Parts)
+                {
+                    nvdb.RefLinkPartData partCopy = new nvdb.RefLinkPartData();
+                    partCopy.Number = part.Number;
+                    partCopy.TypeId = part.TypeId;
+                    partCopy.StartPort = part.StartPort;
+                    partCopy.EndPort = part.EndPort;
+                    partCopy.StartDate = part.StartDate;
+                    partCopy.EndDate = part.EndDate;
+                    foreach (KeyValuePair<int, object> attribute in part.Attributes)
+                    {
+                        partCopy.Attributes[attribute.Key] = QuadriModel.CopyValue(attribute.Value);
+                    }
+                    QuadriModel.CopyLocationalAttributes(part.LocationalAttributes, partCopy.LocationalAttributes, netElementIdList);
+                    copy.Parts.Add(partCopy);
+                }
             }
         }
 

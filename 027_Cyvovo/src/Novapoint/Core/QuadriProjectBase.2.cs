@@ -32,7 +32,7 @@ namespace Cyvovo.Novapoint.Core
             nvdb.ObjectPool* crsPool = nvdb.ObjectPool.Create();
             m_CRS = new CoordinateSystemID(nvdb.ObjectPool.Allocate<nvdb.WorldReferenceSystem>(crsPool, NativeData), crsPool);
             m_FeatureTypeGroups = new QuadriFeatureTypeGroupCollection(quadriModel, this, NativeData.TypeRegistry);
-            m_AttributeTypeGroups = new QuadriAttributeTypeGroupCollection(quadriModel, this);
+            m_AttributeTypeGroups = new QuadriAttributeTypeGroupCollection(quadriModel, this, NativeData.TypeRegistry);
         }
 
         #endregion

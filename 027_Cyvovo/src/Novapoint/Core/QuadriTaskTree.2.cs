@@ -146,6 +146,83 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True when a task definition, or with <paramref name="removeFolders"/> a task folder, stands under more than
+        /// one parent folder (its id is found more than once in the tree). With <paramref name="repair"/> the places
+        /// found after the first are kept for <see cref="RepairTaskTypesWithMultipleParents"/> to take away.
+        /// </summary>
+        public bool HasTaskTypesWithMultipleParents(bool repair, bool removeFolders)
+        {
+            EnsureNotDisposed();
+            List<QuadriTaskType> laterPlaces = new List<QuadriTaskType>();
+            HashSet<int> seen = new HashSet<int>();
+            Queue<ITaskFolder> folderQueue = new Queue<ITaskFolder>();
+            folderQueue.Enqueue(Root);
+            while (folderQueue.Count != 0)
+            {
+                foreach (QuadriTaskType taskType in folderQueue.Dequeue().SubTaskTypes)
+                {
+                    ITaskFolder folder = taskType as ITaskFolder;
+                    if (!seen.Add(taskType.TaskTypeID))
+                    {
+                        if (null == folder || removeFolders)
+                            laterPlaces.Add(taskType);
+                    }
+                    else if (null != folder)
+                    {
+                        folderQueue.Enqueue(folder);
+                    }
+                }
+            }
+            if (repair)
+                m_TaskTypesWithMultipleParents = laterPlaces;
+            return laterPlaces.Count > 0;
+        }
+
+        /// <summary>
+        /// Takes the task types found by <see cref="HasTaskTypesWithMultipleParents"/> (asked to repair) out of every
+        /// parent folder but the first.
+        /// </summary>
+        public void RepairTaskTypesWithMultipleParents()
+        {
+            EnsureNotDisposed();
+            foreach (QuadriTaskType taskType in m_TaskTypesWithMultipleParents)
+            {
+                ITaskFolderInternal parent = taskType.ParentFolderInternal;
+                if (null != parent && parent.Helper.DeleteSubTask(taskType.TaskTypeID))
+                    m_Log.WarnFormat("Task type {0} ('{1}') taken out of its second parent folder '{2}'", taskType.TaskTypeID, taskType.Name, ((ITaskFolder)parent).Path);
+            }
+            m_TaskTypesWithMultipleParents = new List<QuadriTaskType>();
+        }
+
+        /// <summary>
+        /// Indexes every task type and task execution of the tree anew; a task type whose id or guid stands twice
+        /// throws a <see cref="QuadriModel.ModelDoubleParentException"/> naming both places.
+        /// </summary>
+        public void CheckForDuplicates()
+        {
+            EnsureNotDisposed();
+            QuadriTaskIndex index = new QuadriTaskIndex();
+            Queue<ITaskFolder> folderQueue = new Queue<ITaskFolder>();
+            folderQueue.Enqueue(Root);
+            while (folderQueue.Count != 0)
+            {
+                foreach (QuadriTaskType taskType in folderQueue.Dequeue().SubTaskTypes)
+                {
+                    index.Add(taskType);
+                    QuadriTaskDefinition definition = taskType as QuadriTaskDefinition;
+                    if (null != definition)
+                    {
+                        foreach (QuadriTaskExecution execution in definition.Executions)
+                            index.Add(execution);
+                    }
+                    ITaskFolder folder = taskType as ITaskFolder;
+                    if (null != folder)
+                        folderQueue.Enqueue(folder);
+                }
+            }
+        }
+
+        /// <summary>
         /// Wraps the native task manager <paramref name="data"/>: its root folder and the index of its task types.
         /// </summary>
         private unsafe void Attach(nvdb.TaskManagerData data)
@@ -163,6 +240,8 @@ namespace Cyvovo.Novapoint.Core
             m_AttachmentCleaner = new TaskAttachmentCleaner(this);
             m_Root = new QuadriTaskFolder(null, m_TaskIndex, nativeRoot, null, Model);
         }
+
+        private List<QuadriTaskType> m_TaskTypesWithMultipleParents = new List<QuadriTaskType>();
 
         private unsafe void ReleaseNative()
         {

@@ -9,6 +9,17 @@ namespace Cyvovo.Novapoint.Core
         OK,
         TooNew,
         UpgradeRequired,
-        MajorUpgradeRequired
+        MajorUpgradeRequired,
+
+        // The names other versions give these states.
+        Invalid = Unknown,
+        Old = UpgradeRequired,
+        OutOfDate = UpgradeRequired,
+        Requires_Version_Upgrade = UpgradeRequired,
+        NewerVersionExists = UpgradeRequired,
+        UpgradeAvailableAndStateOk = UpgradeRequired,
+        Archive = MajorUpgradeRequired,
+        IncompatibleWithAutoCAD = MajorUpgradeRequired,
+        Obsolete = MajorUpgradeRequired
     }
 }
