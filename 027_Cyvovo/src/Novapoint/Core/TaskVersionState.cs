@@ -10,16 +10,18 @@ namespace Cyvovo.Novapoint.Core
         TooNew,
         UpgradeRequired,
         MajorUpgradeRequired,
+        /// <summary>The design extension's name for <see cref="UpgradeRequired"/>: the task needs an upgrade before it is started.</summary>
+        OutOfDate = UpgradeRequired,
+        /// <summary>The design extension's name for <see cref="MajorUpgradeRequired"/>: the task must be upgraded in its design program.</summary>
+        IncompatibleWithAutoCAD = MajorUpgradeRequired,
 
         // The names other versions give these states.
         Invalid = Unknown,
         Old = UpgradeRequired,
-        OutOfDate = UpgradeRequired,
         Requires_Version_Upgrade = UpgradeRequired,
         NewerVersionExists = UpgradeRequired,
         UpgradeAvailableAndStateOk = UpgradeRequired,
         Archive = MajorUpgradeRequired,
-        IncompatibleWithAutoCAD = MajorUpgradeRequired,
         Obsolete = MajorUpgradeRequired
     }
 }
