@@ -13,6 +13,15 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>The design extension's name for <see cref="UpgradeRequired"/>: the task needs an upgrade before it is started.</summary>
         OutOfDate = UpgradeRequired,
         /// <summary>The design extension's name for <see cref="MajorUpgradeRequired"/>: the task must be upgraded in its design program.</summary>
-        IncompatibleWithAutoCAD = MajorUpgradeRequired
+        IncompatibleWithAutoCAD = MajorUpgradeRequired,
+
+        // The names other versions give these states.
+        Invalid = Unknown,
+        Old = UpgradeRequired,
+        Requires_Version_Upgrade = UpgradeRequired,
+        NewerVersionExists = UpgradeRequired,
+        UpgradeAvailableAndStateOk = UpgradeRequired,
+        Archive = MajorUpgradeRequired,
+        Obsolete = MajorUpgradeRequired
     }
 }
