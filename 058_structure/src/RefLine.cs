@@ -286,7 +286,7 @@ namespace structure
 
 		#endregion Inner tunnel profiles and road surfaces
 
-		#region Free space
+		#region Free space and designed bases
 
 		/// <summary>
 		/// Adds to the list the free space zones (BaseFreeSpace) whose chainage range holds the
@@ -294,12 +294,8 @@ namespace structure
 		/// </summary>
 		public unsafe void GetFreeSpaces(double chainage, ArrayList freeSpaces)
 		{
-			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseFreeSpace"))
-			{
-				CBaseFreeSpace* zone = (CBaseFreeSpace*)element;
-				if (NativeMethods.BFS_GetFromChainage(zone) <= chainage && chainage <= NativeMethods.BFS_GetToChainage(zone))
-					freeSpaces.Add(new BaseFreeSpace(zone));
-			}
+			foreach (IntPtr zone in ElementsAt("CBaseFreeSpace", chainage))
+				freeSpaces.Add(new BaseFreeSpace((CBaseFreeSpace*)zone));
 		}
 
 		/// <summary>
@@ -308,10 +304,7 @@ namespace structure
 		/// </summary>
 		public unsafe bool AddFreeSpace(BaseFreeSpace freeSpace)
 		{
-			if (freeSpace == null || freeSpace.Native == null)
-				return false;
-			NativeMethods.CBaseRefLine_AttachElement(m_native, "CBaseFreeSpace", freeSpace.Native);
-			return true;
+			return freeSpace != null && AttachElement("CBaseFreeSpace", freeSpace.Native);
 		}
 
 		/// <summary>
@@ -320,13 +313,7 @@ namespace structure
 		/// </summary>
 		public unsafe bool UpdateFreeSpace(BaseFreeSpace original, BaseFreeSpace edited, ref string error)
 		{
-			if (original == null || edited == null || Array.IndexOf(NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseFreeSpace"), (IntPtr)original.Native) < 0)
-			{
-				error = "The free space zone is not on reference line " + GetRefLineNo() + ".";
-				return false;
-			}
-			NativeRecord.CopyValues(edited.Native, original.Native);
-			return true;
+			return UpdateElement("CBaseFreeSpace", original == null ? null : original.Native, edited == null ? null : edited.Native, "free space zone", ref error);
 		}
 
 		/// <summary>
@@ -335,18 +322,86 @@ namespace structure
 		/// </summary>
 		public unsafe bool IsFreeSpaceOverlappingInRange(BaseFreeSpace freeSpace, double fromChainage, double toChainage)
 		{
-			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseFreeSpace"))
+			return IsElementOverlappingInRange("CBaseFreeSpace", freeSpace == null ? null : freeSpace.Native, fromChainage, toChainage);
+		}
+
+		/// <summary>
+		/// The designed base whose chainage range holds the chainage; null when there is none.
+		/// </summary>
+		public unsafe BaseDesignedBase GetDesignedBase(double chainage)
+		{
+			foreach (IntPtr designedBase in ElementsAt("CBaseDesignedBase", chainage))
+				return new BaseDesignedBase((CBaseDesignedBase*)designedBase);
+			return null;
+		}
+
+		/// <summary>
+		/// Puts the designed base itself on the line, which holds it from then on; false for a
+		/// wrapper without a base.
+		/// </summary>
+		public unsafe bool AddDesignedBase(BaseDesignedBase designedBase)
+		{
+			return designedBase != null && AttachElement("CBaseDesignedBase", designedBase.Native);
+		}
+
+		/// <summary>
+		/// The line's designed base takes the values of the edited copy; false, with the reason,
+		/// when the line does not hold the base.
+		/// </summary>
+		public unsafe bool UpdateDesignedBase(BaseDesignedBase original, BaseDesignedBase edited, ref string error)
+		{
+			return UpdateElement("CBaseDesignedBase", original == null ? null : original.Native, edited == null ? null : edited.Native, "designed base", ref error);
+		}
+
+		/// <summary>
+		/// Whether another designed base of the line than the given one shares part of the chainage
+		/// range (bases may meet end to end).
+		/// </summary>
+		public unsafe bool IsDesignedBaseOverlappingInRange(BaseDesignedBase designedBase, double fromChainage, double toChainage)
+		{
+			return IsElementOverlappingInRange("CBaseDesignedBase", designedBase == null ? null : designedBase.Native, fromChainage, toChainage);
+		}
+
+		/// <summary>
+		/// The line's elements of the kind whose chainage range holds the chainage.
+		/// </summary>
+		private unsafe List<IntPtr> ElementsAt(string kind, double chainage)
+		{
+			List<IntPtr> found = new List<IntPtr>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, kind))
+				if (NativeRecord.Get<double>((void*)element, "FromChainage") <= chainage && chainage <= NativeRecord.Get<double>((void*)element, "ToChainage"))
+					found.Add(element);
+			return found;
+		}
+
+		private unsafe bool AttachElement(string kind, void* element)
+		{
+			if (element == null)
+				return false;
+			NativeMethods.CBaseRefLine_AttachElement(m_native, kind, element);
+			return true;
+		}
+
+		private unsafe bool UpdateElement(string kind, void* original, void* edited, string what, ref string error)
+		{
+			if (original == null || edited == null || Array.IndexOf(NativeMethods.CBaseRefLine_GetElements(m_native, kind), (IntPtr)original) < 0)
 			{
-				CBaseFreeSpace* zone = (CBaseFreeSpace*)element;
-				if (freeSpace != null && zone == freeSpace.Native)
-					continue;
-				if (NativeMethods.BFS_GetFromChainage(zone) < toChainage && fromChainage < NativeMethods.BFS_GetToChainage(zone))
-					return true;
+				error = "The " + what + " is not on reference line " + GetRefLineNo() + ".";
+				return false;
 			}
+			NativeRecord.CopyValues(edited, original);
+			return true;
+		}
+
+		private unsafe bool IsElementOverlappingInRange(string kind, void* except, double fromChainage, double toChainage)
+		{
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, kind))
+				if ((void*)element != except && NativeRecord.Get<double>((void*)element, "FromChainage") < toChainage && fromChainage < NativeRecord.Get<double>((void*)element, "ToChainage"))
+					return true;
 			return false;
 		}
 
-		#endregion Free space
+		#endregion Free space and designed bases
 
 		/// <summary>
 		/// Takes off the line, and frees, every element of the native kind (e.g. "CBaseFreeSpace");

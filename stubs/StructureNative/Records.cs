@@ -110,4 +110,6 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CBaseBoltGroup { private int m_handle; }
 
     public struct CBaseFreeSpace { private int m_handle; }
+
+    public struct CBaseDesignedBase { private int m_handle; }
 }
