@@ -59,7 +59,7 @@ namespace nvdb
             {
                 writer.WriteStartElement("TaskTree");
                 writer.WriteAttributeString("nextId", NextId.ToString(CultureInfo.InvariantCulture));
-                WriteTaskType(writer, Root);
+                WriteTaskType(writer, Root, true);
                 writer.WriteEndElement();
             }
             if (File.Exists(fileName))
@@ -89,7 +89,18 @@ namespace nvdb
             return new TaskManagerData().ReadTaskType(element, null);
         }
 
-        private static void WriteTaskType(XmlWriter writer, TaskTypeData taskType)
+        /// <summary>The bytes <paramref name="taskType"/> takes in the task file, without the task types below it.</summary>
+        public static ulong GetStreamSize(TaskTypeData taskType)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (XmlWriter writer = XmlWriter.Create(stream, new XmlWriterSettings { Indent = true }))
+                    WriteTaskType(writer, taskType, false);
+                return (ulong)stream.Length;
+            }
+        }
+
+        private static void WriteTaskType(XmlWriter writer, TaskTypeData taskType, bool withChildren)
         {
             writer.WriteStartElement("TaskType");
             writer.WriteAttributeString("id", taskType.Id.ToString(CultureInfo.InvariantCulture));
@@ -114,8 +125,11 @@ namespace nvdb
                 task.Properties.Write(writer);
                 writer.WriteEndElement();
             }
-            foreach (TaskTypeData child in taskType.Children)
-                WriteTaskType(writer, child);
+            if (withChildren)
+            {
+                foreach (TaskTypeData child in taskType.Children)
+                    WriteTaskType(writer, child, true);
+            }
             writer.WriteEndElement();
         }
 
@@ -143,6 +157,8 @@ namespace nvdb
                 task.Id = int.Parse(taskElement.GetAttribute("id"), CultureInfo.InvariantCulture);
                 task.Time = DateTime.Parse(taskElement.GetAttribute("time"), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
                 task.Properties.Read(taskElement);
+                task.Properties.IsChanged = false;
+                task.IsNew = false;
                 taskType.Tasks.Add(task);
             }
             foreach (XmlElement childElement in element.SelectNodes("TaskType"))
@@ -154,6 +170,11 @@ namespace nvdb
         {
             taskType.IsNew = false;
             taskType.IsUpdated = false;
+            foreach (TaskData task in taskType.Tasks)
+            {
+                task.IsNew = false;
+                task.Properties.IsChanged = false;
+            }
             foreach (TaskTypeData child in taskType.Children)
                 MarkSaved(child);
         }

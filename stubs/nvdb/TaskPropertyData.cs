@@ -26,6 +26,9 @@ namespace nvdb
     {
         public readonly Dictionary<string, TaskPropertyValue> Values = new Dictionary<string, TaskPropertyValue>();
 
+        /// <summary>Whether a value was set since the values were last read or saved.</summary>
+        public bool IsChanged;
+
         /// <summary>The value of <paramref name="name"/> when it is of <paramref name="kind"/>, else null.</summary>
         public TaskPropertyValue Find(string name, string kind)
         {
@@ -44,6 +47,7 @@ namespace nvdb
             property.Kind = kind;
             property.Value = value;
             Values[name] = property;
+            IsChanged = true;
             return property;
         }
 

@@ -119,6 +119,14 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void ATunnelTaskKeepsItsProfiles()
+        {
+            var serializer = ReadBack(() => new TunnelTaskSerializer(), s => { s.FromProfile = 120.5; s.ToProfile = 480; });
+            Assert.Equal(120.5, serializer.FromProfile);
+            Assert.Equal(480, serializer.ToProfile);
+        }
+
+        [Fact]
         public void ATerrainSurfaceTaskKeepsItsCutModelSwitchesAndOrder()
         {
             var serializer = ReadBack(() => new TerrainDefinitionTaskSerializer(), s => { s.HighestSurface = false; s.UserDefinedOrderForOverlappingInstancesBasis = "2;1"; });

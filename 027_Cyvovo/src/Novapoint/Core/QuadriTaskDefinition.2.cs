@@ -35,6 +35,14 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Adds a new execution of the task and has <paramref name="taskSerializer"/> write to it.
+        /// </summary>
+        public QuadriTaskExecution CreateTaskExecution(TaskSerializerBase taskSerializer)
+        {
+            return TaskPerformerHelper.CreateTaskExecution(this, taskSerializer);
+        }
+
+        /// <summary>
         /// Removes the execution <paramref name="taskId"/>; ExecutionRemoved is raised before it goes.
         /// </summary>
         public bool DeleteTaskExecution(int taskId)
@@ -101,6 +109,6 @@ namespace Cyvovo.Novapoint.Core
             return removed;
         }
 
-        private const string PropertyNameExecutionName = "NAME";
+        internal const string PropertyNameExecutionName = "NAME";
     }
 }

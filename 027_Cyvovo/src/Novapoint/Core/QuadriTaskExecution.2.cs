@@ -22,6 +22,34 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The name the execution was made with; empty when it has none.
+        /// </summary>
+        public string Name
+        {
+            get { return Properties.get_StringProperties(QuadriTaskDefinition.PropertyNameExecutionName) ?? string.Empty; }
+        }
+
+        /// <summary>
+        /// Whether the execution is not yet in the task file.
+        /// </summary>
+        public unsafe bool IsNew
+        {
+            get { return NativeStore.Get<TaskData>(EnsureNativeTaskSet()).IsNew; }
+        }
+
+        /// <summary>
+        /// Whether a property of the execution, already in the task file, was set since the file was read or saved.
+        /// </summary>
+        public unsafe bool IsUpdated
+        {
+            get
+            {
+                TaskData task = NativeStore.Get<TaskData>(EnsureNativeTaskSet());
+                return !task.IsNew && task.Properties.IsChanged;
+            }
+        }
+
+        /// <summary>
         /// When the execution ran.
         /// </summary>
         public unsafe DateTime Time

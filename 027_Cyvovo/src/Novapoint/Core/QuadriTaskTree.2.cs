@@ -223,6 +223,32 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The bytes the task types take in the task file, of the new or changed ones only when
+        /// <paramref name="modifiedOnly"/>.
+        /// </summary>
+        public ulong GetStreamSize(bool modifiedOnly)
+        {
+            ulong size = 0;
+            foreach (nvdb.TaskTypeData taskType in AllNativeTaskTypes(RootData))
+            {
+                if (!modifiedOnly || taskType.IsNew || taskType.IsUpdated)
+                    size += nvdb.TaskManagerData.GetStreamSize(taskType);
+            }
+            return size;
+        }
+
+        /// <summary>
+        /// The bytes each task type (by its id) takes in the task file, without the task types below it.
+        /// </summary>
+        public Dictionary<int, ulong> GetAllStreamSizes()
+        {
+            Dictionary<int, ulong> sizes = new Dictionary<int, ulong>();
+            foreach (nvdb.TaskTypeData taskType in AllNativeTaskTypes(RootData))
+                sizes[taskType.Id] = nvdb.TaskManagerData.GetStreamSize(taskType);
+            return sizes;
+        }
+
+        /// <summary>
         /// Wraps the native task manager <paramref name="data"/>: its root folder and the index of its task types.
         /// </summary>
         private unsafe void Attach(nvdb.TaskManagerData data)
@@ -242,6 +268,27 @@ namespace Cyvovo.Novapoint.Core
         }
 
         private List<QuadriTaskType> m_TaskTypesWithMultipleParents = new List<QuadriTaskType>();
+
+        /// <summary>
+        /// The root folder's native task type.
+        /// </summary>
+        private nvdb.TaskTypeData RootData
+        {
+            get { return ((QuadriTaskType)Root).Data; }
+        }
+
+        /// <summary>
+        /// <paramref name="taskType"/> and every task type below it.
+        /// </summary>
+        private static IEnumerable<nvdb.TaskTypeData> AllNativeTaskTypes(nvdb.TaskTypeData taskType)
+        {
+            yield return taskType;
+            foreach (nvdb.TaskTypeData child in taskType.Children)
+            {
+                foreach (nvdb.TaskTypeData below in AllNativeTaskTypes(child))
+                    yield return below;
+            }
+        }
 
         private unsafe void ReleaseNative()
         {

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System.Runtime.InteropServices;
 using log4net;
 using nvdb;
@@ -197,6 +200,29 @@ namespace Cyvovo.Novapoint.Core
         /// </summary>
         public virtual void Validate()
         {
+        }
+
+        /// <summary>
+        /// The task type as JSON: its id, GUID, name, description, path and the values of its plain (text, number,
+        /// date and text list) properties by name.
+        /// </summary>
+        public virtual string GetAsJson()
+        {
+            JObject properties = new JObject();
+            foreach (KeyValuePair<string, TaskPropertyValue> property in Data.Properties.Values)
+            {
+                object value = property.Value.Value;
+                if (value is string || value is IEnumerable<string> || (null != value && value.GetType().IsPrimitive) || value is DateTime)
+                    properties[property.Key] = JToken.FromObject(value);
+            }
+            JObject json = new JObject();
+            json["TaskTypeID"] = TaskTypeID;
+            json["GUID"] = GUID;
+            json["Name"] = Name;
+            json["Description"] = Description;
+            json["Path"] = Path;
+            json["Properties"] = properties;
+            return json.ToString(Formatting.Indented);
         }
 
         public override string ToString()
