@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using log4net;
 using Cyvovo.Core.Model;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -289,6 +290,39 @@ namespace Cyvovo.Novapoint.Core
 		}
 
 		/// <summary>
+		/// Whether a temporary task (a trial run of the tool, taken back or applied later) is open.
+		/// </summary>
+		public bool IsTemporaryTaskPresent
+		{
+			get { return null != m_TemporaryTask && m_TemporaryTask.IsTemporaryTaskPresent; }
+		}
+
+		/// <summary>
+		/// Opens a temporary task: a temporary execution of the current task, or a new hidden task of the tool's task
+		/// name when there is none; its execution.
+		/// </summary>
+		public QuadriTaskExecution CreateTemporaryTask()
+		{
+			m_TemporaryTask = null != m_CurrentTaskDefinition
+				? TemporaryTaskHelper.StartEdit(m_CurrentTaskDefinition, m_TaskSerializer)
+				: TemporaryTaskHelper.StartNew(EnsureCurrentModel(), m_TaskSerializer, m_UseCompositeTaskDefinitions, m_TaskName);
+			return m_TemporaryTask.TemporaryTaskExecution;
+		}
+
+		/// <summary>
+		/// Takes the temporary task back.
+		/// </summary>
+		public void RollbackTemporaryTask()
+		{
+			if (null == m_TemporaryTask)
+			{
+				throw new InvalidOperationException("There is no temporary task to roll back");
+			}
+			m_TemporaryTask.Rollback();
+			m_TemporaryTask = null;
+		}
+
+		/// <summary>
 		/// Registers the tool as a performer of its task type.
 		/// </summary>
 		public void RegisterTaskPerformer(ITaskPerformer taskPerformer)
@@ -345,6 +379,7 @@ namespace Cyvovo.Novapoint.Core
 		private QuadriTaskDefinition m_TemplateTaskDefinition;
 		private string m_TemplateName;
 		private QuadriTaskTree m_TemplateTaskTree;
+		private TemporaryTaskHelper m_TemporaryTask;
 
 		private static readonly ILog m_Log = LogManager.GetLogger(typeof(TaskPerformerHelper));
 
