@@ -227,6 +227,20 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The inner tunnel profile whose chainage range holds the chainage; null when there is none.
+		/// </summary>
+		public unsafe IBaseInnerTunnelProfileWrapper GetInnerTunnelProfilePtr(double chainage)
+		{
+			foreach (IntPtr element in ElementsAt("CBaseInnerTunnelProfile", chainage))
+			{
+				BaseInnerTunnelProfile profile = new BaseInnerTunnelProfile();
+				profile.NativeProfile = element;
+				return profile;
+			}
+			return null;
+		}
+
+		/// <summary>
 		/// Puts the profile itself on the line, which holds it from then on: 1 when added, 0 for a
 		/// profile the line cannot hold.
 		/// </summary>

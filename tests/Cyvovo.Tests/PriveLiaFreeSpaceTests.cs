@@ -24,6 +24,8 @@ namespace Cyvovo.Tests
             profile.FromChainage = 20.0;
             profile.ToChainage = 400.0;
             Assert.Equal(1, line.AddInnerTunnelProfile(profile));
+            Assert.Equal(20.0, line.GetInnerTunnelProfilePtr(200.0).FromChainage);
+            Assert.Null(line.GetInnerTunnelProfilePtr(450.0));
             tunnel.AddRefLine(line, 1);
 
             using (FreeSpaceForm dialog = new FreeSpaceForm())

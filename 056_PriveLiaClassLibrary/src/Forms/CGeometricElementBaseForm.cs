@@ -34,9 +34,22 @@ namespace PriveLiaClassLibrary.Forms
             DLG_STATE_TERMINATED = 6,
             DLG_STATE_MAX = 7,
 
-            // The same states under the names the free space dialog uses.
+            // The same states under the names the element dialogs use: changes made in the dialog and
+            // not yet applied, and changes applied.
+            ChangesNotApplied = DLG_STATE_CHANGES_IN_DLG,
+            MODIFIED = DLG_STATE_CHANGES_IN_DLG,
+            Modified = DLG_STATE_CHANGES_IN_DLG,
+            changed = DLG_STATE_CHANGES_IN_DLG,
+            CHANGED = DLG_STATE_CHANGES_IN_DLG,
+            APPLY = DLG_STATE_CHANGES_IN_DLG,
+            DS_POSSIBLE_CHANGES = DLG_STATE_CHANGES_IN_DLG,
             ChangesApplied = DLG_STATE_CHANGES_APPLIED,
-            ChangesNotApplied = DLG_STATE_CHANGES_IN_DLG
+            SAVED = DLG_STATE_CHANGES_APPLIED,
+            Ready = DLG_STATE_CHANGES_APPLIED,
+            applied = DLG_STATE_CHANGES_APPLIED,
+            NOCHANGES = DLG_STATE_CHANGES_APPLIED,
+            OK = DLG_STATE_CHANGES_APPLIED,
+            DS_CHANGES_DONE = DLG_STATE_CHANGES_APPLIED
         };
 
         public delegate void ElementChangeHandler(double dChainageNo);
