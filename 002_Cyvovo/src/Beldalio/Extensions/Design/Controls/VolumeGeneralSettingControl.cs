@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 namespace Cyvovo.Beldalio.Extensions.Design.Controls

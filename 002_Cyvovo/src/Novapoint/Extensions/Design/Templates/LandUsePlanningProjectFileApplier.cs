@@ -43,7 +43,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Templates
                 LandUsePlanningTaskSerializer taskSerializer = new LandUsePlanningTaskSerializer();
                 // TemplatePath is the folder of the template file that was read. The conversion
                 // file names are combined with it.
-                taskSerializer.InitializeWithTemplate(taskCreator.TemplateTaskDefinition, projectFileInfo.TemplatePath);
+                taskSerializer.InitializeWithTemplate(((ITaskCreator)taskCreator).TemplateTaskDefinition, projectFileInfo.TemplatePath);
                 // When the project file exists, a selected plan standard is required.
                 if (projectFileInfo.SelectedPlanStandard == null)
                     throw new ArgumentException("No SelectedPlanStandard in LandUsePlanningProjectFileInfo", nameof(receiver));

@@ -6,7 +6,6 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Actions;
-using Cyvovo.Core.UI.Extensions;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {

@@ -48,7 +48,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
         private void BaseTypeSelecting_Changed(object sender, System.EventArgs e)
         {
             Options.BaseInputType = (baseTypeRadioButtonGroup.SelectedItem == 0)
-                ? VolumeCreatorToolOptions.InputType.Surface
+                ? VolumeCreatorToolOptions.InputType.Surfaces
                 : VolumeCreatorToolOptions.InputType.Elevation;
             // Lets the base elevation control react to the new input type.
             Options.NotifyChange();
@@ -62,7 +62,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
             if (Options != null)
             {
                 baseTypeRadioButtonGroup.SelectedItem =
-                    (Options.BaseInputType == VolumeCreatorToolOptions.InputType.Surface) ? 0 : 1;
+                    (Options.BaseInputType == VolumeCreatorToolOptions.InputType.Surfaces) ? 0 : 1;
             }
             else
             {

@@ -51,7 +51,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
             if (Options != null)
             {
                 comparisonTypeRadioButtonGroup.SelectedItem = (Options.ComparisonInputType ==
-                                                               VolumeCreatorToolOptions.InputType.Surface) ? 0 : 1;
+                                                               VolumeCreatorToolOptions.InputType.Surfaces) ? 0 : 1;
             }
             else
             {
@@ -78,7 +78,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
         private void comparisonTypeComboBox_Changed(object sender, System.EventArgs e)
         {
             // Any index other than 0 maps to Elevation.
-            Options.ComparisonInputType = (comparisonTypeRadioButtonGroup.SelectedItem == 0) ? VolumeCreatorToolOptions.InputType.Surface : VolumeCreatorToolOptions.InputType.Elevation;
+            Options.ComparisonInputType = (comparisonTypeRadioButtonGroup.SelectedItem == 0) ? VolumeCreatorToolOptions.InputType.Surfaces : VolumeCreatorToolOptions.InputType.Elevation;
             // Tells listeners such as the comparison elevation control to enable or disable
             // themselves.
             Options.NotifyChange();

@@ -1,6 +1,6 @@
 using System;
 
-namespace Cyvovo.Novapoint.Core.Tools.Utilities
+namespace Cyvovo.Novapoint.Core
 {
     /// <summary>
     /// Rounding of chainages to a number of decimals, up or down, as the design tools show and
