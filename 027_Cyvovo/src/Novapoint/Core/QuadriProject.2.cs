@@ -121,6 +121,14 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// False when the project was opened for reading only.
+        /// </summary>
+        public bool IsWriteable()
+        {
+            return !m_IsReadOnly;
+        }
+
+        /// <summary>
         /// True when the type registry of <paramref name="typeRegistryId"/>, producer and owner is installed.
         /// </summary>
         public static bool IsTypeRegistryInstalled(int typeRegistryId, string producer, string owner)
