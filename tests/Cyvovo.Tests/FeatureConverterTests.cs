@@ -113,5 +113,43 @@ namespace Cyvovo.Tests
             source.Dispose();
             destination.Dispose();
         }
+
+        // Roads numbered ST1 become streets; every other feature goes by the default conversion, which keeps attributes.
+        private const string RulesWithDefault =
+            "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" +
+            "<ConversionFile name=\"Roads by number\">\n" +
+            "  <Feature2FeatureTable>\n" +
+            "    <F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>1</SourceFeatureTypeId>" +
+            "<SourceShapeAttributeValue attributeName=\"Number\" value=\"ST1\" /></F2FTableEntry>\n" +
+            "  </Feature2FeatureTable>\n" +
+            "  <DefaultFeatureConversion featureTypeId=\"1\" keepAttributes=\"true\" />\n" +
+            "</ConversionFile>\n";
+
+        [Fact]
+        public void AFeatureNoRuleTakesGoesByTheDefaultConversionKeepingItsAttributes()
+        {
+            string registryFile = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(registryFile, Registry);
+            string ruleFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(ruleFile, RulesWithDefault);
+            QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriModel destination = QuadriModel.CreateNew(Path.Combine(m_Folder, "Destination" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureSet features = source.Project.GetEmptyFeatureSet();
+            features.CreateNewFeature(1).Attributes.CreateNewAttribute(101).SetValue("ST1");
+            features.CreateNewFeature(1).Attributes.CreateNewAttribute(101).SetValue("ST2");
+
+            new QuadriConverter().Convert(source, destination, new QuadriConverterArgs(ruleFile, false));
+
+            QuadriFeatureSet converted = destination.Project.GetCompleteFeatureSet();
+            Assert.Equal(2, converted.Count);
+            Assert.Equal(2, converted.GetItemFromIndex(0).FeatureTypeId);
+            QuadriFeatureItem kept = converted.GetItemFromIndex(1);
+            Assert.Equal(1, kept.FeatureTypeId);
+            Assert.Equal("ST2", kept.Attributes.GetAttribute(101).GetValue());
+            // Not asked to delete: the source keeps its features.
+            Assert.Equal(2, source.Project.GetCompleteFeatureSet().Count);
+            source.Dispose();
+            destination.Dispose();
+        }
     }
 }

@@ -19,7 +19,7 @@ using Cyvovo.Novapoint.Core.IO.ConversionUI;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 using Cyvovo.Novapoint.Core.Runtime;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
-using Cyvovo.Novapoint.Core.ConversionFileFilter;
+using static Cyvovo.Novapoint.Core.ConversionFileFilter;
 using Cyvovo.Novapoint.Core.IO.ConversionFileUI.Properties;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
