@@ -10,7 +10,12 @@ namespace Cyvovo.Core.IO
 		/// <summary>Writes only: nothing is opened through it.</summary>
 		Write,
 		/// <summary>Imports features into a model open in the program; it takes no reader settings.</summary>
-		FEATUREIMPORT
+		FEATUREIMPORT,
+		/// <summary>Reads from a geodata database server; its import has a policy of its own.</summary>
+		GudbServer,
+
+		// The name the import tools use for the same value.
+		FileBased = File
 	}
 
 	/// <summary>
@@ -28,8 +33,14 @@ namespace Cyvovo.Core.IO
 
 		// Files of other versions name some values by other names: those stand for the same value.
 		OK = Ok,
+		Success = Ok,
+		COMPLETED = Ok,
 		Failed = Error,
+		Fail = Error,
 		Cancelled = UserCanceled,
+		Cancel = UserCanceled,
+		Broken = Fatal,
+		FatalError = Fatal,
 	}
 
 	/// <summary>

@@ -132,6 +132,14 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True when the project's type registry has any shape attribute type.
+        /// </summary>
+        public bool IsShapeAttributeTypesDefined
+        {
+            get { return GetShapeAttributeTypes().Count > 0; }
+        }
+
+        /// <summary>
         /// True when the project's type registry has the shape attribute <paramref name="kind"/>.
         /// </summary>
         public bool IsShapeAttributeTypeDefined(QuadriShapeAttributeType kind)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using BrimetoCloud.Authentication.Desktop.Services;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
@@ -11,11 +10,8 @@ using Cyvovo.Core.IO;
 using Cyvovo.Core.UI.Utils;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Novapoint.IO.ConversionFileHandler.XmlImport;
+using Cyvovo.Novapoint.DoubletChecker;
 using Cyvovo.Novapoint.Tools;
-using Voucher = Novapoint.Core.IO.ConversionFileInfo.Voucher;
-using Log4Net;
-using ImExUtils = Cyvovo.Novapoint.Core.ImExUtils;
 using Path = System.IO.Path;
 
 namespace Cyvovo.Novapoint.ImExNovapoint

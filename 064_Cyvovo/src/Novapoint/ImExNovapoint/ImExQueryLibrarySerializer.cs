@@ -1,6 +1,5 @@
 namespace Cyvovo.Novapoint.ImExNovapoint
 {
-    using global::Novapoint.Core.IO.ConversionFileInfo;
     using Cyvovo.Novapoint.Core;
     using Cyvovo.Novapoint.Core.UI;
 

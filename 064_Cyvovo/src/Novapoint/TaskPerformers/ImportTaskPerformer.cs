@@ -17,6 +17,8 @@ using Cyvovo.Novapoint.Tools;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Core.IO.FeatureConverter;
+using Cyvovo.Beldalio.Toolkits;
+using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
 
 namespace Cyvovo.Novapoint.TaskPerformers 
 {

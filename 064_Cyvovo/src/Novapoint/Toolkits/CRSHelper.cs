@@ -6,6 +6,7 @@ using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.IO;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Tools;
+using Cyvovo.Beldalio.Toolkits;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

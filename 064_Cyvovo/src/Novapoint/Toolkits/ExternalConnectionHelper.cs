@@ -16,6 +16,7 @@ using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.TcConnect;
 using Cyvovo.Novapoint.TcConnect.TcService;
 using Cyvovo.Novapoint.Tools;
+using Cyvovo.Beldalio.Toolkits;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Tools;
+using Cyvovo.Beldalio.Toolkits;
+using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

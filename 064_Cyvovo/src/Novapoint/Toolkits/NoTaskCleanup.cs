@@ -1,6 +1,7 @@
 using log4net;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Beldalio.Toolkits;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

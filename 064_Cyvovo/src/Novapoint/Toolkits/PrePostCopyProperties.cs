@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Cyvovo.Novapoint.Tools;
 
 using Cyvovo.Novapoint.Core;
+using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
 
 namespace Cyvovo.Novapoint.Toolkits {
 

@@ -1,3 +1,5 @@
+using Cyvovo.Beldalio.Toolkits;
+
 namespace Cyvovo.Novapoint.Toolkits
 {
    /// <summary>

@@ -12,6 +12,7 @@ using Cyvovo.Novapoint.Tools;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
+using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

@@ -1,5 +1,7 @@
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Tools;
+using Cyvovo.Beldalio.Toolkits;
+using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

@@ -1,5 +1,6 @@
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Tools;
+using Cyvovo.Beldalio.Toolkits;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

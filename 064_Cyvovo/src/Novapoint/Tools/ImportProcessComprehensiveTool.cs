@@ -30,6 +30,8 @@ using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.TaskPerformers;
 using Cyvovo.Beldalio.DoubletChecker;
+using Cyvovo.Beldalio.Toolkits;
+using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
 
 namespace Cyvovo.Novapoint.Tools
 {
