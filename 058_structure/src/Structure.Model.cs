@@ -150,6 +150,31 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The most recently used tunnel project file with the files of its most recently used
+		/// structure: tunnel geometry, road model, terrain model and shift log. False, with every
+		/// name "", when there is no such project or it names no structure.
+		/// </summary>
+		public static bool GetMostRecentlyUsedFileNames(out string projectFile, out string tunnelGeometryFile, out string roadModelFile, out string terrainModelFile, out string shiftLogFile)
+		{
+			projectFile = tunnelGeometryFile = roadModelFile = terrainModelFile = shiftLogFile = "";
+			using (ProjectFile project = ProjectFile.LoadMostRecentlyUsed())
+			{
+				StructurePaths paths = project == null ? null : project.GetMostRecentlyUsedStructurePaths();
+				if (paths == null)
+					return false;
+				using (paths)
+				{
+					projectFile = project.GetFileName();
+					tunnelGeometryFile = paths.GetTunnelGeometryPath();
+					roadModelFile = paths.GetRoadModelPath();
+					terrainModelFile = paths.GetTerrainModelPath();
+					shiftLogFile = paths.GetShiftLogPath();
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
 		/// The active model's folder, ending in a separator ("" when no model is active).
 		/// </summary>
 		public static string GetCurrentModelPath()

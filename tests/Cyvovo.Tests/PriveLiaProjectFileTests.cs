@@ -7,7 +7,7 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The tunnel designer's project file: the structure paths saved and read back, the most
-    /// recently used project found again by the project handler.
+    /// recently used project and its most recent structure's files found again.
     /// </summary>
     public class PriveLiaProjectFileTests
     {
@@ -29,6 +29,9 @@ namespace Cyvovo.Tests
             handler.SetRecentlyUsedProjectFile(projectFile);
             Assert.Equal(projectFile, handler.GetMostRecentlyUsedProjectFile());
             Assert.Equal(Path.Combine(folder, "road.prj"), handler.GetMostRecentlyUsedRoadModelFile());
+            string mruProject, geometry, road, terrain, shiftLog;
+            Assert.True(structure.Structure.GetMostRecentlyUsedFileNames(out mruProject, out geometry, out road, out terrain, out shiftLog));
+            Assert.Equal((projectFile, Path.Combine(folder, "tunnel.xml"), Path.Combine(folder, "road.prj")), (mruProject, geometry, road));
 
             structure.ProjectFile read = structure.ProjectFile.Load(projectFile);
             Assert.Equal(2, read.GetNumberOfStructurePaths());
