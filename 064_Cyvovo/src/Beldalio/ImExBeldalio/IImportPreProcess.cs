@@ -1,4 +1,5 @@
 using Cyvovo.Beldalio.Core;
+using QuadriFeatureSet = Cyvovo.Novapoint.Core.QuadriFeatureSet;
 
 namespace Cyvovo.Beldalio.ImExBeldalio
 {

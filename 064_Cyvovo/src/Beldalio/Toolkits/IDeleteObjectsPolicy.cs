@@ -1,5 +1,6 @@
 using Cyvovo.Beldalio.Core;
 using System.Collections.Generic;
+using QuadriTaskDefinition = Cyvovo.Novapoint.Core.QuadriTaskDefinition;
 
 namespace Cyvovo.Beldalio.Toolkits
 {

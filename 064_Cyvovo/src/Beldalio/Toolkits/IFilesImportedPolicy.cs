@@ -1,7 +1,7 @@
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Tools;
 using System.Collections.ObjectModel;
-
+using QuadriTaskDefinition = Cyvovo.Novapoint.Core.QuadriTaskDefinition;
 
 namespace Cyvovo.Beldalio.Toolkits
 {

@@ -1,4 +1,5 @@
 using Cyvovo.Beldalio.Core;
+using ITaskType = Cyvovo.Novapoint.Core.ITaskType;
 
 namespace Cyvovo.Beldalio.Toolkits
 {

@@ -1,5 +1,8 @@
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Tools;
+using QuadriTaskDefinition = Cyvovo.Novapoint.Core.QuadriTaskDefinition;
+using OpenFileToolOptions = Cyvovo.Novapoint.Tools.OpenFileToolOptions;
+using TaskCreatorHelper = Cyvovo.Novapoint.Toolkits.TaskCreatorHelper;
 
 namespace Cyvovo.Beldalio.Toolkits
 {

@@ -12,6 +12,7 @@ using Cyvovo.Novapoint.Tools;
 using System.Reflection;
 using Cyvovo.Core.Application;
 using log4net;
+using Cyvovo.Beldalio.ImExBeldalio;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

@@ -31,6 +31,7 @@ using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.TcConnect.TcService;
 using System.Text;
 using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
+using Cyvovo.Beldalio.ImExBeldalio;
 
 namespace Cyvovo.Novapoint.Tools
 {

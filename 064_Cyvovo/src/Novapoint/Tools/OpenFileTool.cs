@@ -22,6 +22,7 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
+using Cyvovo.Beldalio.ImExBeldalio;
 
 namespace Cyvovo.Novapoint.Tools
 {

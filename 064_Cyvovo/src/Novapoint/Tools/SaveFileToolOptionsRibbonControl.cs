@@ -12,6 +12,7 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Properties;
 using System.Drawing.Text;
 using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
+using Cyvovo.Beldalio.ImExBeldalio;
 
 namespace Cyvovo.Novapoint.Tools
 {

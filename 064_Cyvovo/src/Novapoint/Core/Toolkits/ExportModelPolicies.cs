@@ -5,6 +5,7 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Tools;
 using Cyvovo.Novapoint.Toolkits;
+using Cyvovo.Beldalio.ImExBeldalio;
 
 namespace Cyvovo.Novapoint.Core.Toolkits
 {

@@ -21,6 +21,7 @@ using Cyvovo.Core.DataSource.QuadriProject;
 using System.Xml.Linq;
 using System.Collections;
 using System.Diagnostics;
+using Cyvovo.Beldalio.ImExBeldalio;
 
 namespace Cyvovo.Novapoint.ImportExport.GML
 {
