@@ -40,12 +40,12 @@ namespace Cyvovo.Novapoint.Toolkits
 
         /// <summary>
         /// A new import task named after the file, in the task root of the model, with an execution
-        /// for the read.
+        /// for the read, made now.
         /// </summary>
         public static QuadriTaskDefinition CreateEmptyTaskForFile(QuadriModel model, string file)
         {
             QuadriTaskDefinition task = model.TaskRoot.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, Path.GetFileName(file));
-            task.CreateNewExecution(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            task.CreateNewExecution(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")).Time = DateTime.Now;
             return task;
         }
 
@@ -56,7 +56,7 @@ namespace Cyvovo.Novapoint.Toolkits
         public static QuadriCompositeTaskDefinition CreateEmptyCompositeTaskForFile(QuadriModel model, string file)
         {
             QuadriCompositeTaskDefinition task = model.TaskRoot.CreateCompositeTaskDefinition(new ImportProcessTaskSerializer().Definition, Path.GetFileName(file));
-            task.CreateNewExecution(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            task.CreateNewExecution(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")).Time = DateTime.Now;
             return task;
         }
 
