@@ -59,6 +59,14 @@ namespace Cyvovo.Tests
 
                 Button(edit, "HomeUndoButton").PerformClick();
                 Assert.Equal("Quadri", textBox.Text);
+
+                // Away from the text box the focused window is asked for through Windows' user32,
+                // which Mono lacks: then there is nothing to undo.
+                var button = new Button { Text = "Quadri", Dock = DockStyle.Bottom };
+                form.Controls.Add(button);
+                button.Focus();
+                Application.DoEvents();
+                Assert.False(Button(edit, "HomeUndoButton").Action.IsAllowedToRun());
             }
         }
     }

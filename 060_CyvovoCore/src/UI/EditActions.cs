@@ -447,7 +447,7 @@ namespace Cyvovo.Core.UI
                 else
                 {
                     // Check if anything is focused so the delete button can be enabled.
-                    canDelete = WinAPI.GetFocus() != System.IntPtr.Zero;
+                    canDelete = GetFocusedWindow() != System.IntPtr.Zero;
                 }
             }
 
@@ -638,7 +638,7 @@ namespace Cyvovo.Core.UI
         /// <returns>The return value from the message</returns>
         private static int SendMessageToFocusedWin(int messageId)
         {
-            IntPtr hWnd = WinAPI.GetFocus();
+            IntPtr hWnd = GetFocusedWindow();
             // With no focused window the helper returns 0, which the callers read as "cannot" or
             // as no result.
             if (IntPtr.Zero != hWnd)
@@ -646,6 +646,20 @@ namespace Cyvovo.Core.UI
                 return WinAPI.SendMessage(hWnd, messageId, 0, 0);
             }
             return 0;
+        }
+
+        /// <summary>The focused window; zero where the Windows user32 library is not there (under Mono),
+        /// so that the edit commands then find no focused window.</summary>
+        private static IntPtr GetFocusedWindow()
+        {
+            try
+            {
+                return WinAPI.GetFocus();
+            }
+            catch (TypeLoadException)
+            {
+                return IntPtr.Zero;
+            }
         }
 
         /// <summary>Helper method to get the focused control from the UI manager and attempt to cast

@@ -260,7 +260,9 @@ namespace DevExpress.XtraBars.Ribbon
             foreach (var group in page.Groups.Where(g => g.Visible))
             {
                 var box = new GroupBox { Text = group.Text, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Enabled = group.Enabled };
-                var strip = new ToolStrip { Dock = DockStyle.Fill, GripStyle = ToolStripGripStyle.Hidden, AutoSize = true, CanOverflow = false };
+                box.MinimumSize = new Size(TextRenderer.MeasureText(group.Text, box.Font).Width + 12, 0);
+                // Placed, not docked: a docked strip gives the growing box no size to grow to.
+                var strip = new ToolStrip { Location = new Point(3, 16), GripStyle = ToolStripGripStyle.Hidden, AutoSize = true, CanOverflow = false };
                 foreach (var link in group.ItemLinks.Where(l => l.Visible))
                 {
                     if (link.BeginGroup && strip.Items.Count > 0) strip.Items.Add(new ToolStripSeparator());
