@@ -32,7 +32,7 @@ namespace Cyvovo.Novapoint.Core
             nvdb.ObjectPool* crsPool = nvdb.ObjectPool.Create();
             m_CRS = new CoordinateSystemID(nvdb.ObjectPool.Allocate<nvdb.WorldReferenceSystem>(crsPool, NativeData), crsPool);
             m_FeatureTypeGroups = new QuadriFeatureTypeGroupCollection(quadriModel, this, NativeData.TypeRegistry);
-            m_AttributeTypeGroups = new QuadriAttributeTypeGroupCollection(quadriModel, this);
+            m_AttributeTypeGroups = new QuadriAttributeTypeGroupCollection(quadriModel, this, NativeData.TypeRegistry);
         }
 
         #endregion
@@ -129,6 +129,14 @@ namespace Cyvovo.Novapoint.Core
                 m_shapeAttributeTypes = new QuadriShapeAttributeTypeSet(Model, this, NativeData.TypeRegistry.ShapeAttributeTypes);
             }
             return m_shapeAttributeTypes;
+        }
+
+        /// <summary>
+        /// True when the project's type registry has any shape attribute type.
+        /// </summary>
+        public bool IsShapeAttributeTypesDefined
+        {
+            get { return GetShapeAttributeTypes().Count > 0; }
         }
 
         /// <summary>
