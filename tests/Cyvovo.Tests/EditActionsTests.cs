@@ -22,10 +22,14 @@ namespace Cyvovo.Tests
                 application = new RibbonConfigurationTests.TestApplication();
                 Assert.True(application.Start(new string[0]));
             }
-            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
-            Assert.True(application.LoadConfiguration(path));
-
+            // Read once: another test may have given the application the viewer's configuration.
             UiRibbon ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
+            if (ribbon == null)
+            {
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
+                Assert.True(application.LoadConfiguration(path));
+                ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
+            }
             UiRibbonTab home = ribbon.FindRibbonTab("HomeTab");
             return home.RibbonChunks.Single(c => c.ID == "HomeEditChunk");
         }
