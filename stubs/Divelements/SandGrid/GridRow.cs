@@ -118,6 +118,13 @@ namespace Divelements.SandGrid
             RedrawNeeded();
         }
 
+        /// <summary>Shows the check box as the row's data says, without raising the check events.</summary>
+        protected void SetCheckedQuietly(bool value)
+        {
+            m_Checked = value;
+            RedrawNeeded();
+        }
+
         /// <summary>
         /// Called when the user clicks the check box: raises BeforeCheck into the arguments and,
         /// unless that cancels, toggles the check box.

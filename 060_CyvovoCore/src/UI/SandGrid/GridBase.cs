@@ -11,6 +11,7 @@ namespace Cyvovo.Core.UI.SandGrid
     public class GridBase : Divelements.SandGrid.SandGrid
     {
         private bool m_ShowSearchIconWatermark;
+        private string m_WatermarkText;
 
         public GridBase()
         {
@@ -37,6 +38,19 @@ namespace Cyvovo.Core.UI.SandGrid
         }
 
         /// <summary>
+        /// A faint text drawn in the middle of the grid while it shows no rows (e.g. what the grid lists).
+        /// </summary>
+        public string WatermarkText
+        {
+            get { return m_WatermarkText; }
+            set
+            {
+                m_WatermarkText = value;
+                Invalidate();
+            }
+        }
+
+        /// <summary>
         /// Makes the row the only selected one and the focused one, and scrolls it into view.
         /// </summary>
         public void SelectRow(GridRow row)
@@ -49,6 +63,11 @@ namespace Cyvovo.Core.UI.SandGrid
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            if (!string.IsNullOrEmpty(m_WatermarkText) && Rows.Count == 0)
+            {
+                TextRenderer.DrawText(e.Graphics, m_WatermarkText, Font, ClientRectangle, SystemColors.GrayText,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordBreak);
+            }
             if (m_ShowSearchIconWatermark)
             {
                 const int size = 24;

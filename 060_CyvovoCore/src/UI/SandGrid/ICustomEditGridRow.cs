@@ -13,5 +13,8 @@ namespace Cyvovo.Core.UI.SandGrid
         void BeforeEdit(GridBase grid, GridBeforeEditEventArgs e);
 
         void AfterEdit(GridBase grid, GridAfterEditEventArgs e);
+
+        /// <summary>The column whose cell is edited when the row is edited without naming a column.</summary>
+        GridColumn GetDefaultEditColumn();
     }
 }

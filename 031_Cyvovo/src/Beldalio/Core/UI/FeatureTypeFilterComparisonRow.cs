@@ -4,6 +4,8 @@ using Divelements.SandGrid;
 using Cyvovo.Core.UI.SandGrid;
 using Cyvovo.Novapoint.Core.UI.Properties;
 using System.Linq;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {
@@ -21,7 +23,7 @@ namespace Cyvovo.Beldalio.Core.UI
         /// is built.
         /// </summary>
         internal FeatureTypeFilterComparisonRow(QuadriFeatureFilter featureFilter, List<QuadriCompositeComparisonBase> compositeParents, QuadriCompositeComparisonBase compositeComparison,
-            NestedFeatureTypeFilterGridRow parent, Beldalio.Core.QuadriModel.QuadriModel model, bool hasParent, bool readOnly)
+            NestedFeatureTypeFilterGridRow parent, QuadriModel model, bool hasParent, bool readOnly)
         {
             if (parent == null)
             {
@@ -59,7 +61,7 @@ namespace Cyvovo.Beldalio.Core.UI
 
         public string AttributeTypeString { get; set; }
 
-        public Beldalio.Core.QuadriModel.QuadriModel Model { get; private set; }
+        public QuadriModel Model { get; private set; }
 
         public QuadriCompositeComparisonBase CompositeComparison { get; set; }
 

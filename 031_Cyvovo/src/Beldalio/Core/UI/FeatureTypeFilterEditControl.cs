@@ -10,6 +10,8 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Divelements.SandGrid;
 using log4net;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {
@@ -320,7 +322,7 @@ namespace Cyvovo.Beldalio.Core.UI
 		    }
 		    else
 		    {
-		        operatorButton.Text = Properties.Resources.Or;
+		        operatorButton.Text = Cyvovo.Novapoint.Core.UI.Properties.Resources.Or;
 		    }
 
             CreateAndAddValueUiComponent(filter, filterControlsTable, tableLayoutSettings, rowCounter, fc);
@@ -476,7 +478,7 @@ namespace Cyvovo.Beldalio.Core.UI
             }
             else
             {
-                binaryOperatorButton.Text = Properties.Resources.Or;
+                binaryOperatorButton.Text = Cyvovo.Novapoint.Core.UI.Properties.Resources.Or;
             }
 
             CreateAndAddValueUiComponent(filter, filterControlsTable, tableLayoutSettings, rowCounter, cc, ac);
@@ -497,9 +499,9 @@ namespace Cyvovo.Beldalio.Core.UI
 										int rowCounter,
 										QuadriFeatureComparisonBase fc)
 		{
-			ToolStripButton deleteButton = new ToolStripButton(Properties.Resources.removeButtonNormal);
+			ToolStripButton deleteButton = new ToolStripButton(Cyvovo.Novapoint.Core.UI.Properties.Resources.removeButtonNormal);
             deleteButton.Click += (e, i) => DeleteButtonClicked(filter, fc);
-            deleteButton.ToolTipText = Properties.Resources.DeleteFeatureFilterButtonTooltip;
+            deleteButton.ToolTipText = Cyvovo.Novapoint.Core.UI.Properties.Resources.DeleteFeatureFilterButtonTooltip;
 
 			filterControlsTable.Items.Add(deleteButton);
 
@@ -514,9 +516,9 @@ namespace Cyvovo.Beldalio.Core.UI
                                         QuadriCompositeComparisonBase cc,
                                         QuadriAttributeComparison ac)
 		{
-			ToolStripButton deleteButton = new ToolStripButton(Properties.Resources.removeButtonNormal);
+			ToolStripButton deleteButton = new ToolStripButton(Cyvovo.Novapoint.Core.UI.Properties.Resources.removeButtonNormal);
             deleteButton.Click += (e, i) => DeleteButtonClicked(filter, ccc, cc, ac);
-            deleteButton.ToolTipText = Properties.Resources.DeleteFeatureFilterButtonTooltip;
+            deleteButton.ToolTipText = Cyvovo.Novapoint.Core.UI.Properties.Resources.DeleteFeatureFilterButtonTooltip;
 
 			filterControlsTable.Items.Add(deleteButton);
 
@@ -997,7 +999,7 @@ namespace Cyvovo.Beldalio.Core.UI
 
             // Show the None resource text instead of an empty button.
             if (string.IsNullOrEmpty(text))
-                text = Properties.Resources.CellValue_None;
+                text = Cyvovo.Novapoint.Core.UI.Properties.Resources.CellValue_None;
 
             return text;
         }
@@ -1011,7 +1013,7 @@ namespace Cyvovo.Beldalio.Core.UI
             foreach (var op in QuadriFeatureComparisonBase.GetValidOperatorsForValueType(featureComparison.QuadriValueType))
             {
                 // The check image marks the current operator among those valid for the value type.
-                var img = op == featureComparison.Operator ? Properties.Resources.CheckAllImage : Properties.Resources.UncheckAllImage;
+                var img = op == featureComparison.Operator ? Cyvovo.Novapoint.Core.UI.Properties.Resources.CheckAllImage : Cyvovo.Novapoint.Core.UI.Properties.Resources.UncheckAllImage;
                 dropdown.Items.Add(QuadriFeatureComparisonOperatorHelper.ToString(op), img,
                     (e, i) => OperatorDropDownItemClicked(filter, featureComparison, op, isNewComparison));
             }
@@ -1028,7 +1030,7 @@ namespace Cyvovo.Beldalio.Core.UI
 
             foreach (var op in QuadriAttributeComparison.GetValidOperatorsForValueType((QuadriValueTypes)attributeComparison.QuadriValueType))
             {
-                var img = op == (QuadriBinaryOperator)attributeComparison.BinaryOperator ? Properties.Resources.CheckAllImage : Properties.Resources.UncheckAllImage;
+                var img = op == (QuadriBinaryOperator)attributeComparison.BinaryOperator ? Cyvovo.Novapoint.Core.UI.Properties.Resources.CheckAllImage : Cyvovo.Novapoint.Core.UI.Properties.Resources.UncheckAllImage;
                 dropdown.Items.Add(ComparisonTextHelper.GetTextForAttributeComparisonBinaryOperator(op), img,
                     (e, i) => OperatorDropDownItemClicked(filter, attributeComparison, compositeComparison, op, isNewComparison));
             }
@@ -1043,7 +1045,7 @@ namespace Cyvovo.Beldalio.Core.UI
 
             foreach (var op in QuadriAttributeComparison.GetValidOperatorsForValueType((QuadriValueTypes)attributeComparison.QuadriValueType))
             {
-                var img = op == (QuadriBinaryOperator)attributeComparison.BinaryOperator ? Properties.Resources.CheckAllImage : Properties.Resources.UncheckAllImage;
+                var img = op == (QuadriBinaryOperator)attributeComparison.BinaryOperator ? Cyvovo.Novapoint.Core.UI.Properties.Resources.CheckAllImage : Cyvovo.Novapoint.Core.UI.Properties.Resources.UncheckAllImage;
                 dropdown.Items.Add(ComparisonTextHelper.GetTextForAttributeComparisonBinaryOperator(op), img,
                     (e, i) => OperatorDropDownItemClicked(attributeComparison, op, isNewComparison));
             }
@@ -1086,7 +1088,7 @@ namespace Cyvovo.Beldalio.Core.UI
 			        ? (int)validValue.GetValue() == (int)fc.Value
 			        : validValue.Id == value;
 
-                var img = selected ? Properties.Resources.CheckAllImage : Properties.Resources.UncheckAllImage;
+                var img = selected ? Cyvovo.Novapoint.Core.UI.Properties.Resources.CheckAllImage : Cyvovo.Novapoint.Core.UI.Properties.Resources.UncheckAllImage;
 				dropdown.Items.Add(validValue.ToString(false), img, (e, i) => EnumValueDropDownItemClicked(filter, fc, validValue));
 			}
 
@@ -1105,7 +1107,7 @@ namespace Cyvovo.Beldalio.Core.UI
 
             foreach (var validValue in validValues)
             {
-                var img = validValue.Id == value ? Properties.Resources.CheckAllImage : Properties.Resources.UncheckAllImage;
+                var img = validValue.Id == value ? Cyvovo.Novapoint.Core.UI.Properties.Resources.CheckAllImage : Cyvovo.Novapoint.Core.UI.Properties.Resources.UncheckAllImage;
                 dropdown.Items.Add(validValue.ToString(false), img, (e, i) => EnumValueDropDownItemClicked(filter, attributeComparison, compositeComparison, validValue));
             }
 
@@ -1122,7 +1124,7 @@ namespace Cyvovo.Beldalio.Core.UI
 
             foreach (var validValue in validValues)
             {
-                var img = validValue.Id == value ? Properties.Resources.CheckAllImage : Properties.Resources.UncheckAllImage;
+                var img = validValue.Id == value ? Cyvovo.Novapoint.Core.UI.Properties.Resources.CheckAllImage : Cyvovo.Novapoint.Core.UI.Properties.Resources.UncheckAllImage;
                 dropdown.Items.Add(validValue.ToString(false), img, (e, i) => EnumValueDropDownItemClicked(attributeComparison, validValue));
             }
 
@@ -1136,10 +1138,10 @@ namespace Cyvovo.Beldalio.Core.UI
 
             var dropdown = new ToolStripDropDownMenu();
             
-		    dropdown.Items.Add(Properties.Resources.True, value ? Properties.Resources.CheckAllImage : Properties.Resources.UncheckAllImage,
+		    dropdown.Items.Add(Cyvovo.Novapoint.Core.UI.Properties.Resources.True, value ? Cyvovo.Novapoint.Core.UI.Properties.Resources.CheckAllImage : Cyvovo.Novapoint.Core.UI.Properties.Resources.UncheckAllImage,
                     (e, i) => BoolValueDropDownItemClicked(filter, fc, true));
 
-            dropdown.Items.Add(Properties.Resources.False, !value ? Properties.Resources.CheckAllImage : Properties.Resources.UncheckAllImage,
+            dropdown.Items.Add(Cyvovo.Novapoint.Core.UI.Properties.Resources.False, !value ? Cyvovo.Novapoint.Core.UI.Properties.Resources.CheckAllImage : Cyvovo.Novapoint.Core.UI.Properties.Resources.UncheckAllImage,
                     (e, i) => BoolValueDropDownItemClicked(filter, fc, false));
 
 		    return dropdown;
@@ -1152,10 +1154,10 @@ namespace Cyvovo.Beldalio.Core.UI
 
             var dropdown = new ToolStripDropDownMenu();
 
-            dropdown.Items.Add(Properties.Resources.True, value ? Properties.Resources.CheckAllImage : Properties.Resources.UncheckAllImage,
+            dropdown.Items.Add(Cyvovo.Novapoint.Core.UI.Properties.Resources.True, value ? Cyvovo.Novapoint.Core.UI.Properties.Resources.CheckAllImage : Cyvovo.Novapoint.Core.UI.Properties.Resources.UncheckAllImage,
                     (e, i) => BoolValueDropDownItemClicked(attributeComparison, true));
 
-            dropdown.Items.Add(Properties.Resources.False, !value ? Properties.Resources.CheckAllImage : Properties.Resources.UncheckAllImage,
+            dropdown.Items.Add(Cyvovo.Novapoint.Core.UI.Properties.Resources.False, !value ? Cyvovo.Novapoint.Core.UI.Properties.Resources.CheckAllImage : Cyvovo.Novapoint.Core.UI.Properties.Resources.UncheckAllImage,
                     (e, i) => BoolValueDropDownItemClicked(attributeComparison, false));
 
             return dropdown;

@@ -11,6 +11,8 @@ using Divelements.SandGrid.Rendering;
 using log4net;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 using GridRow = Divelements.SandGrid.GridRow;
 
 namespace Cyvovo.Beldalio.Core.UI
@@ -260,14 +262,14 @@ namespace Cyvovo.Beldalio.Core.UI
             // The filtered count line is added only when a task or location selection is in use.
             // Otherwise the {7} slot in the format stays empty.
             var filteredCountString = (IsOtherFilterPresent()) ? String.Format("{0}{1}: {2}", Environment.NewLine,
-                                                                               Properties.Resources.FeatureTypeGridRow_GetTooltipText_Features_matching_filter,
+                                                                               Cyvovo.Novapoint.Core.UI.Properties.Resources.FeatureTypeGridRow_GetTooltipText_Features_matching_filter,
                                                                                FilteredFeatureCount)
                 : null;
 
             tooltipText = String.Format("{1}: {2}{0}{3}: {4}{0}{5}: {6}{7}{0}{8}: {9}{0}{10}: {11}",
                              Environment.NewLine,
                              GridSetup.ColumnName.HeaderText, m_FeatureType.Name,
-                             Properties.Resources.FeatureTypeGridRow_Feature_Type_ID, m_FeatureType.FeatureTypeId,
+                             Cyvovo.Novapoint.Core.UI.Properties.Resources.FeatureTypeGridRow_Feature_Type_ID, m_FeatureType.FeatureTypeId,
                              GridSetup.ColumnGroups.HeaderText, GroupNames,
                              GridSetup.ColumnObjectCount.HeaderText, FeatureCount, filteredCountString,
                              GridSetup.ColumnModel.HeaderText, m_FeatureType.Model.Name);
@@ -330,8 +332,8 @@ namespace Cyvovo.Beldalio.Core.UI
                 // wrapped in parentheses.
                 string text = ((IsOtherFilterPresent()) ? string.Format("{0}/", FilteredFeatureCount) : string.Empty) + FeatureCount;
                 if (Setup.Selection.FeatureQuery.SelectedFeatureTypes.GetSelectionMode(m_FeatureType.FeatureTypeId) == FeatureTypeSelectionMode.ObjectSet)
-                    text = string.Format(Properties.Resources.CounterText_a_of_b, Setup.Selection.FeatureQuery.SelectedFeatureTypes[m_FeatureType.FeatureTypeId].FeatureInstanceIDs.Count, text);
-                text = string.Format(Properties.Resources.CounterText_a_of_b, this.m_attributeFilteredInstanceCount, text);
+                    text = string.Format(Cyvovo.Novapoint.Core.UI.Properties.Resources.CounterText_a_of_b, Setup.Selection.FeatureQuery.SelectedFeatureTypes[m_FeatureType.FeatureTypeId].FeatureInstanceIDs.Count, text);
+                text = string.Format(Cyvovo.Novapoint.Core.UI.Properties.Resources.CounterText_a_of_b, this.m_attributeFilteredInstanceCount, text);
                 text = string.Format("({0})", text);
                 Size size2 = IndependentText.MeasureText(context.Graphics, text, font, textFormat);
                 // The counter is drawn only if it fits entirely in the space after the name. It is
@@ -533,10 +535,10 @@ namespace Cyvovo.Beldalio.Core.UI
 
             // Order of the menu: version attribute section, attribute section, then shape
             // attributes without their own header.
-            contextMenu.Items.Add(new ToolStripMenuItem(Properties.Resources.MenuLabel_VersionAttributeTypes) { Enabled = false, Tag = "header" });
+            contextMenu.Items.Add(new ToolStripMenuItem(Cyvovo.Novapoint.Core.UI.Properties.Resources.MenuLabel_VersionAttributeTypes) { Enabled = false, Tag = "header" });
             CreateDropDownWithFeatureVersionAttributes(contextMenu);
 
-            contextMenu.Items.Add(new ToolStripMenuItem(Properties.Resources.MenuLabel_AttributeTypes) { Enabled = false, Tag = "header" });
+            contextMenu.Items.Add(new ToolStripMenuItem(Cyvovo.Novapoint.Core.UI.Properties.Resources.MenuLabel_AttributeTypes) { Enabled = false, Tag = "header" });
             CreateDropdownWithSubAttribute(FeatureType.AttributeTypes, contextMenu, 0, new FeatureTypeFilterContextMenuItem(null) { FeatureType = FeatureType });
 
             // Shape entries are offered only for types that have spatial attribute types.
@@ -557,7 +559,7 @@ namespace Cyvovo.Beldalio.Core.UI
                 QuadriShapeAttributeType shapeAttributeType = model.GetShapeTypeByIndex(j);
                 if (QuadriShapeAttributeComparison.IsSupportedAttributeType(shapeAttributeType))
                 {
-                    contextMenu.Items.Add(Properties.Resources.ResourceManager.GetString(shapeAttributeType.ToString()), null, delegate
+                    contextMenu.Items.Add(Cyvovo.Novapoint.Core.UI.Properties.Resources.ResourceManager.GetString(shapeAttributeType.ToString()), null, delegate
                     {
                         AddFeatureFilter(shapeAttributeType);
                     });
@@ -570,7 +572,7 @@ namespace Cyvovo.Beldalio.Core.UI
                     {
                         if (QuadriShapeAttributeComparison.IsSupportedAttributeType(structMember))
                         {
-                            contextMenu.Items.Add(Properties.Resources.ResourceManager.GetString(structMember.ToString()), null, delegate
+                            contextMenu.Items.Add(Cyvovo.Novapoint.Core.UI.Properties.Resources.ResourceManager.GetString(structMember.ToString()), null, delegate
                             {
                                 AddFeatureFilter(structMember);
                             });
@@ -586,7 +588,7 @@ namespace Cyvovo.Beldalio.Core.UI
             {
                 if (QuadriFeatureVersionComparison.IsSupportedAttributeType(attType))
                 {
-                    contextMenu.Items.Add(Properties.Resources.ResourceManager.GetString(attType.ToString()), null, delegate
+                    contextMenu.Items.Add(Cyvovo.Novapoint.Core.UI.Properties.Resources.ResourceManager.GetString(attType.ToString()), null, delegate
                     {
                         AddFeatureFilter(attType);
                     });
@@ -698,7 +700,7 @@ namespace Cyvovo.Beldalio.Core.UI
         {
             get
             {
-                if (m_FeatureType.Groups.Count == 0) return Properties.Resources.CellValue_None;
+                if (m_FeatureType.Groups.Count == 0) return Cyvovo.Novapoint.Core.UI.Properties.Resources.CellValue_None;
                 return string.Join(", ", m_FeatureType.Groups.Select(grooup => grooup.Name));
             }
         }
@@ -709,7 +711,7 @@ namespace Cyvovo.Beldalio.Core.UI
             {
                 if (m_GroupIndex < 0)
                 {
-                    return Properties.Resources.CellValue_None;
+                    return Cyvovo.Novapoint.Core.UI.Properties.Resources.CellValue_None;
                 }
                 return m_FeatureType.Groups[m_GroupIndex].Name;
             }

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {
@@ -36,7 +37,7 @@ namespace Cyvovo.Beldalio.Core.UI
             components = new Container();
             var resources = new System.ComponentModel.ComponentResourceManager(typeof(FeaturesByTypeControl));
             buttonBack = new System.Windows.Forms.Button();
-            gridSelection = new Cyvovo.Beldalio.Core.UI.QueryGrid();
+            gridSelection = new Cyvovo.Novapoint.Core.UI.QueryGrid();
             SuspendLayout();
             // 
             // buttonBack

@@ -1,11 +1,11 @@
 using Divelements.SandGrid;
-using Beldalio.Core.QuadriModel;
-using QuadriModelSelectionInterops;
 using System;
 using System.Collections.Generic;
 using Cyvovo.Core.UI.SandGrid;
 using Cyvovo.Novapoint.Core.UI.Properties;
 using System.Windows.Forms;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {
@@ -46,12 +46,12 @@ namespace Cyvovo.Beldalio.Core.UI
             gridSelection.Height = Height - Left;
         }
 
-        public void InitializeSingleModelSelection(Beldalio.Core.QuadriModel.QuadriModel quadriModel, QuadriModelSelectionInterops.QuadriSelection selectionQuery)
+        public void InitializeSingleModelSelection(QuadriModel quadriModel, QuadriSelection selectionQuery)
         {
             InitializeSingleModelSelection(quadriModel, selectionQuery, FeatureQuerySetupArgs.Empty);
         }
 
-        public void InitializeSingleModelSelection(Beldalio.Core.QuadriModel.QuadriModel quadriModel, QuadriModelSelectionInterops.QuadriSelection selectionQuery, FeatureQuerySetupArgs setupArgs)
+        public void InitializeSingleModelSelection(QuadriModel quadriModel, QuadriSelection selectionQuery, FeatureQuerySetupArgs setupArgs)
         {
             if (quadriModel == null)
             {

@@ -1,7 +1,8 @@
 using System;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.UI.Rendering.Helper;
 using Cyvovo.Novapoint.Core.UI.Properties;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

@@ -3,7 +3,8 @@ using Cyvovo.Core.CoordinateOperations;
 using System.Windows.Forms;
 using Divelements.SandGrid;
 using Cyvovo.Core.Selection;
-using Cyvovo.Beldalio.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {
@@ -14,7 +15,7 @@ namespace Cyvovo.Beldalio.Core.UI
     internal class ServerFeatureQuerySelectionController : FeatureQuerySelectionControllerBase
     {
         public ServerFeatureQuerySelectionController(QuadriSelection selectionQuery, ICrsData crs, bool readOnly)
-            : base(selectionQuery, crs, isTaskSupported: false, readOnly: readOnly)
+            : base(selectionQuery, crs, processBasedQuery: false, readOnly: readOnly)
         {
         }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Cyvovo.Beldalio.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

@@ -6,8 +6,9 @@ using Divelements.SandGrid.Specialized;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI.Properties;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

@@ -5,6 +5,8 @@ using Cyvovo.Core;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

@@ -10,6 +10,8 @@ using Divelements.SandGrid.Specialized;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core.UI.Properties;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

@@ -3,6 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Cyvovo.Core.Selection;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

@@ -4,6 +4,8 @@ using Divelements.SandGrid;
 using Divelements.SandGrid.Rendering;
 using Cyvovo.Core.UI.SandGrid;
 using Cyvovo.Novapoint.Core.UI.Properties;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

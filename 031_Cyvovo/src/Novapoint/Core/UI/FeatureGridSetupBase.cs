@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Divelements.SandGrid;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Core.Resources;
 using Cyvovo.Novapoint.Core.UI.Properties;
 
 namespace Cyvovo.Novapoint.Core.UI

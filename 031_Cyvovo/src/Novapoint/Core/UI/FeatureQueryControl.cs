@@ -3,10 +3,6 @@ using Divelements.SandGrid;
 
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Collections;
-using Cyvovo.Core.Messages;
-using Cyvovo.Novapoint.Core.QuadriModel;
-using Cyvovo.Novapoint.Core.Resources;
-using Cyvovo.Novapoint.Core.Selection;
 
 namespace Cyvovo.Novapoint.Core.UI
 {
@@ -53,7 +49,7 @@ namespace Cyvovo.Novapoint.Core.UI
 
             var modelQueryPairs = new[]
             {
-                new ModelQueryPair(quadriModel, selectionQuery)
+                new ModelQueryPair(quadriModel, selectionQuery, true)
             };
 
             // Removes setups from an earlier initialization before new ones are made.
@@ -66,7 +62,6 @@ namespace Cyvovo.Novapoint.Core.UI
                 modelQueryPairs,
                 setupArgs.ExcludedTaskTypes,
                 setupArgs.ExcludedTasks,
-                facetSelectablePredicate: null,
                 taskSelectablePredicate: setupArgs.TaskSelectablePredicate );
             // Content is loaded before the grid settings are applied, so grouping and sorting act
             // on loaded rows.
@@ -242,7 +237,7 @@ namespace Cyvovo.Novapoint.Core.UI
         {
             get
             {
-                return Novapoint.Core.UI.Properties.Resources.LocationShapeTypeFeature;
+                return Properties.Resources.LocationShapeTypeFeature;
             }
         }
 

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using log4net;
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

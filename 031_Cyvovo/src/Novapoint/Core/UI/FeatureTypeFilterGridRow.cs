@@ -1,3 +1,5 @@
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Core.UI;
 namespace Cyvovo.Novapoint.Core.UI
 {
     using System;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Resources;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

@@ -5,6 +5,7 @@ using Divelements.SandGrid;
 using Divelements.SandGrid.Rendering;
 using Divelements.SandGrid.Specialized;
 using Cyvovo.Core.UI.SandGrid;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

@@ -9,8 +9,7 @@ using Cyvovo.Core.UI.SandGrid;
 using log4net;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using Novapoint.UI.FilterBuilder;
-using Cyvovo.Novapoint.Resources;
+using Cyvovo.Beldalio.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Divelements.SandGrid;
 using Cyvovo.Core.UI.SandGrid;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

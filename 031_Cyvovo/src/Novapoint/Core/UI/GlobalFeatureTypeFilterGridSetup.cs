@@ -9,9 +9,8 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
-using Cyvovo.Novapoint.Core.Model;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI.Properties;
+using Cyvovo.Beldalio.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

@@ -14,6 +14,7 @@ using Cyvovo.Core.Interaction.Geometry;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.SandGrid;
+using Cyvovo.Beldalio.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.UI;
 

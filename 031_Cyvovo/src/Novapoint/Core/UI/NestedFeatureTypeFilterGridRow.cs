@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using log4net;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

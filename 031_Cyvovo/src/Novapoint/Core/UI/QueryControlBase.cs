@@ -19,7 +19,6 @@ namespace Cyvovo.Novapoint.Core.UI
 {
     using System.IO;
 
-    using Novapoint.Core.QuadriModel;
 
     public class QueryControlBase : UserControl
     {

@@ -39,6 +39,9 @@ namespace Cyvovo.Novapoint.Core.UI
 
 		#region Public features.
 
+		/// <summary>True to show the rows' check boxes grayed, for a query part that is not in use.</summary>
+		public bool CheckboxesGray { get; set; }
+
 		public QueryGridSetupBase ActiveSetup
 		{
 			get { return m_ActiveSetup; }

@@ -39,9 +39,9 @@ namespace Cyvovo.Novapoint.Core.UI
             m_Visibility = visibility;
         }
         /// <summary>
-        /// Passing a null columnImage gives the same result as the shorter constructors.
+        /// Passing a null image gives the same result as the shorter constructors.
         /// </summary>
-        public QueryGridColumnAttributes(string name, ColumnVisibility visibility, Image columnImage)
+        public QueryGridColumnAttributes(string name, ColumnVisibility visibility, Image image)
         {
             // Setting default column image to null.
             ColumnImage = null;
@@ -52,7 +52,7 @@ namespace Cyvovo.Novapoint.Core.UI
             }
             m_Name = name;
             m_Visibility = visibility;
-            ColumnImage = columnImage;
+            ColumnImage = image;
         }
 
         // Defaults.

@@ -81,6 +81,6 @@ namespace Cyvovo.Novapoint.Core.UI
         /// <summary>
         /// Performs a type-checked and null-checked cast from Grid to HostGrid.
         /// </summary>
-        protected QueryGrid HostGrid => (this.Grid as GridBase)?.SandGrid as QueryGrid;
+        protected QueryGrid HostGrid => this.Grid?.SandGrid as QueryGrid;
     }
 }

@@ -5,7 +5,6 @@ using Divelements.SandGrid;
 using Divelements.SandGrid.Rendering;
 using log4net;
 using Cyvovo.Core.Selection;
-using Cyvovo.Novapoint.Core.Resources;
 using Cyvovo.Novapoint.Core.UI.Properties;
 
 namespace Cyvovo.Novapoint.Core.UI

@@ -1,4 +1,5 @@
 using Cyvovo.Novapoint.Core.UI.Properties;
+using Cyvovo.Beldalio.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.UI
 {
@@ -49,7 +50,7 @@ namespace Cyvovo.Novapoint.Core.UI
 
 			m_FeatureTypeGridSetup = new FeatureTypeGridSetup
 			                         (
-			                          GridSelection, m_QueryController, modelQueries, multiSelect: false,
+			                          GridSelection, m_QueryController, modelQueries, instanceSupport: false,
 			                          setupArgs.FeatureTypeIndex, setupArgs.FeatureTypeIdsOfInterest);
 			// Stored grouping, sorting, view mode and hide-empty settings are restored;
 			// StoreSettings writes back the same five values.

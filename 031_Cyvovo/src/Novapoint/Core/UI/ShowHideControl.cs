@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Divelements.SandGrid;
 using System.Reflection;
 using Cyvovo.Novapoint.Core.UI.Properties;
+using Cyvovo.Beldalio.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

@@ -234,7 +234,7 @@ namespace Cyvovo.Novapoint.Core.UI
 				}
 
 				// draw date
-				if (GridSetup.ViewMode == ViewMode.List)
+				if (GridSetup.ViewMode == QueryGridViewModes.Compact)
 				{
 					string dateString;
 					var lastMod = TaskDefinition.LastModified;

@@ -22,6 +22,16 @@ namespace Cyvovo.Novapoint.Core.UI
             m_SelectedTasks = selectedTasks;
         }
 
+        /// <summary>
+        /// The selection is its set of tasks, never the whole model, so it never selects all;
+        /// assigned values are discarded as for the date of interest.
+        /// </summary>
+        public override bool SelectAll
+        {
+            get { return false; }
+            set { }
+        }
+
         public override bool TaskSelectionInUse
         {
             get { return true; }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using Divelements.SandGrid;
-using Qd.Pm.UI.Resources;
 using Cyvovo.Core.Utils;
 using Cyvovo.Core.UI.SandGrid;
 
@@ -129,7 +128,7 @@ namespace Cyvovo.Novapoint.Core.UI
 
 		public override string Title
 		{
-            get { return Novapoint.Core.UI.Properties.Resources.PageTitle_Tasks; }
+            get { return Properties.Resources.PageTitle_Tasks; }
 		}
 
 		#endregion //Public properties
@@ -175,7 +174,7 @@ namespace Cyvovo.Novapoint.Core.UI
 
 		protected override void InitializeColumns(List<GridColumn> columns)
 		{
-            m_ColumnName = new GridColumn(Novapoint.Core.UI.Properties.Resources.GridColumn_Name)
+            m_ColumnName = new GridColumn(Properties.Resources.GridColumn_Name)
 			{
 				AllowReorder = false,
                 AutoSize = ColumnAutoSizeMode.None,
@@ -189,7 +188,7 @@ namespace Cyvovo.Novapoint.Core.UI
 				Tag = new QueryGridColumnAttributes("Name", ColumnVisibility.Always)
 			};
 			m_ColumnDateModified = new Divelements.SandGrid.Specialized.GridDateTimeColumn(
-                Novapoint.Core.UI.Properties.Resources.GridColumn_DateModified, 80)
+                Properties.Resources.GridColumn_DateModified, 80)
 			{
 				DataFormatString = "{0:g}",   // General Date Format 
 				MinimumWidth = 10,
@@ -200,9 +199,9 @@ namespace Cyvovo.Novapoint.Core.UI
 				Width = 95,
                 ForeColorSource = CellForeColorSource.RowAlternatingGray,
 				ResizeBehavior = ElementResizeBehavior.ResizeCellContent,
-                Tag = new QueryGridColumnAttributes("DateModified", ColumnVisibility.WhenDetailView, Novapoint.Core.UI.Properties.Resources.QueryListing_GroupedByDateModified_16)
+                Tag = new QueryGridColumnAttributes("DateModified", ColumnVisibility.WhenDetailView, Properties.Resources.QueryListing_GroupedByDateModified_16)
 			};
-            m_ColumnType = new GridColumn(Novapoint.Core.UI.Properties.Resources.GridColumn_TaskType, 100)
+            m_ColumnType = new GridColumn(Properties.Resources.GridColumn_TaskType, 100)
 			{
 				AllowReorder = false,
 				MinimumWidth = 10,
@@ -211,9 +210,9 @@ namespace Cyvovo.Novapoint.Core.UI
 				AllowEditing = false,
 				AutoSortType = ColumnAutoSortType.Alphabetically,
                 ForeColorSource = CellForeColorSource.RowAlternatingGray,
-				Tag = new QueryGridColumnAttributes("Type", ColumnVisibility.WhenDetailViewAndNotGrouped, Novapoint.Core.UI.Properties.Resources.QueryListing_GroupedByType_16)
+				Tag = new QueryGridColumnAttributes("Type", ColumnVisibility.WhenDetailViewAndNotGrouped, Properties.Resources.QueryListing_GroupedByType_16)
 			};
-            m_ColumnPath = new GridColumn(Novapoint.Core.UI.Properties.Resources.GridColumn_Folder, 100)
+            m_ColumnPath = new GridColumn(Properties.Resources.GridColumn_Folder, 100)
 			{
 				AllowReorder = false,
 				MinimumWidth = 10,
@@ -222,9 +221,9 @@ namespace Cyvovo.Novapoint.Core.UI
 				AllowEditing = false,
 				AutoSortType = ColumnAutoSortType.Alphabetically,
                 ForeColorSource = CellForeColorSource.RowAlternatingGray,
-				Tag = new QueryGridColumnAttributes("Path", ColumnVisibility.WhenDetailViewAndNotGrouped, Novapoint.Core.UI.Properties.Resources.QueryListing_GroupedByFolder_16)
+				Tag = new QueryGridColumnAttributes("Path", ColumnVisibility.WhenDetailViewAndNotGrouped, Properties.Resources.QueryListing_GroupedByFolder_16)
 			};
-            m_ColumnModel = new GridColumn(Novapoint.Core.UI.Properties.Resources.GridColumn_Model, 80)
+            m_ColumnModel = new GridColumn(Properties.Resources.GridColumn_Model, 80)
 			{
 				AllowReorder = false,
 				MinimumWidth = 10,
@@ -234,15 +233,15 @@ namespace Cyvovo.Novapoint.Core.UI
 				AutoSortType = ColumnAutoSortType.Alphabetically,
 				Visible = false,
                 ForeColorSource = CellForeColorSource.RowAlternatingGray,
-				Tag = new QueryGridColumnAttributes("Model", ColumnVisibility.Never, Novapoint.Core.UI.Properties.Resources.QueryListing_GroupedByModel_16)
+				Tag = new QueryGridColumnAttributes("Model", ColumnVisibility.Never, Properties.Resources.QueryListing_GroupedByModel_16)
 			};
 
 			m_ColumnSelectionStatus = new Cyvovo.Core.UI.SandGrid.CheckStateGridColumn
 				{
-					HeaderText = Novapoint.Core.UI.Properties.Resources.GridColumn_SelectionStatus,
-					GroupHeadingTextChecked = Novapoint.Core.UI.Properties.Resources.SelectionStatusSelected,
-					GroupHeadingTextUnchecked = Novapoint.Core.UI.Properties.Resources.SelectionStatusNotSelected,
-					GroupHeadingTextIndeterminate = Novapoint.Core.UI.Properties.Resources.SelectionStatusPartySelected,
+					HeaderText = Properties.Resources.GridColumn_SelectionStatus,
+					GroupHeadingTextChecked = Properties.Resources.SelectionStatusSelected,
+					GroupHeadingTextUnchecked = Properties.Resources.SelectionStatusNotSelected,
+					GroupHeadingTextIndeterminate = Properties.Resources.SelectionStatusPartySelected,
 					Width = 30,
 					AllowReorder = false,
                     AutoSize = ColumnAutoSizeMode.None,
@@ -257,10 +256,10 @@ namespace Cyvovo.Novapoint.Core.UI
 			{
 				m_ButtonShowInstances = new GridRowButton
 					{
-                        NormalImage = Novapoint.Core.UI.Properties.Resources.detailViewImage,
-                        HotImage = Novapoint.Core.UI.Properties.Resources.moreDetailsHot,
-                        PressedImage = Novapoint.Core.UI.Properties.Resources.moreDetailsPressed,
-                        Size = Novapoint.Core.UI.Properties.Resources.detailViewImage.Size,
+                        NormalImage = Properties.Resources.detailViewImage,
+                        HotImage = Properties.Resources.moreDetailsHot,
+                        PressedImage = Properties.Resources.moreDetailsPressed,
+                        Size = Properties.Resources.detailViewImage.Size,
 						ToolTipText = "Show feature instances"
 					};
 

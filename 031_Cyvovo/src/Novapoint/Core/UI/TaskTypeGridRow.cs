@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Divelements.SandGrid;
-using Qd.Pm.UI.Resources;
-using Bravarel.Novapoint.Core.QuadriModel;
 using Cyvovo.Core.Utils;
 using Divelements.SandGrid.Specialized;
+using Cyvovo.Beldalio.Core.UI;
 
 namespace  Cyvovo.Novapoint.Core.UI
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Cyvovo.Beldalio.Core;
 
 
 namespace Cyvovo.Novapoint.Core.UI.Utils

@@ -3,6 +3,7 @@ using System.Drawing;
 using log4net;
 using System.Reflection;
 using System.Windows.Forms;
+using Cyvovo.Novapoint.Core.UI.Grid;
 
 namespace Cyvovo.Beldalio.Core.UI.Grid
 {

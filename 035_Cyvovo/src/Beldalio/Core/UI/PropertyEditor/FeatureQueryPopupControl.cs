@@ -10,6 +10,9 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using Cyvovo.Core.Application;
 using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.Core.UI.PropertyEditor;
 
 namespace Cyvovo.Beldalio.Core.UI.PropertyEditor
 {
@@ -194,7 +197,7 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor
                         else m_theEditor.Features = features;
                     }
                 };
-                qform.Text = Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.SelectFeatures;
+                qform.Text = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.SelectFeatures;
                 // The dialog is modeless and owned by the main form, so this method returns before
                 // the user finishes.
                 qform.Show(Cyvovo.Core.Application.ApplicationBase.Instance.UI.MainForm);

@@ -1,6 +1,7 @@
 using DevExpress.XtraBars.Docking;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.UI.PropertyEditor
 {

@@ -1,5 +1,7 @@
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
 {

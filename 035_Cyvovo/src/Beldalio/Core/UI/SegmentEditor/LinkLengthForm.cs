@@ -7,6 +7,8 @@ using Cyvovo.Beldalio.Core.NvdbTools.Queries;
 using Cyvovo.Beldalio.Core.Modeler.UserControls.DigitalMap;
 using Cyvovo.Beldalio.Core.QuadriProcessing;
 using Cyvovo.Beldalio.Modeler.Queries;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
 {

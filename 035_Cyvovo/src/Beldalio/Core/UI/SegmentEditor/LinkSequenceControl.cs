@@ -27,6 +27,12 @@ using Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq;
 using Cyvovo.Core.Resources;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.Application;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool;
 
 using InteractionTool = Cyvovo.Novapoint.Core.InteractionTool;
 
@@ -109,7 +115,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
 
             // Grey placeholder text. OnUserBeginEditSLRSQuery and UpdateStatus compare against and
             // restore this same resource string.
-            m_cbRouteDefBySLRS.Text = Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.EnterSRLSquery;
+            m_cbRouteDefBySLRS.Text = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.EnterSRLSquery;
             m_cbRouteDefBySLRS.ForeColor = SystemColors.GrayText;
 
             this.ResumeLayout();
@@ -118,27 +124,27 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
 
             // These menu items are built once and added again on each OnSettings call. Clearing
             // the menu does not dispose them, so their handlers stay attached.
-            m_mniShowLink = new ToolStripMenuItem(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ShowLink);
+            m_mniShowLink = new ToolStripMenuItem(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ShowLink);
             m_mniShowLink.Checked = m_segmentEditor.Settings.IncludeLink;
             m_mniShowLink.Click += this.OnShowLinkChanged;
 
-            m_mniDoesNotShowDividerBetweenLinkSeq = new ToolStripMenuItem(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ShowDividerBetweenLinkSeq);
+            m_mniDoesNotShowDividerBetweenLinkSeq = new ToolStripMenuItem(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ShowDividerBetweenLinkSeq);
             m_mniDoesNotShowDividerBetweenLinkSeq.Checked = m_segmentEditor.DoesNotMergeCellOverLinkSeq;
             m_mniDoesNotShowDividerBetweenLinkSeq.Click += this.OnShowLinkSeqDivider;
 
-            m_mniShowObjectStateIcon = new ToolStripMenuItem(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ShowObjectStateIcon);
+            m_mniShowObjectStateIcon = new ToolStripMenuItem(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ShowObjectStateIcon);
             m_mniShowObjectStateIcon.Checked = m_segmentEditor.ShowObjectStateIcon;
             m_mniShowObjectStateIcon.Click += this.OnShowObjectStateIcon;
 
-            m_mniShowFLA = new ToolStripMenuItem(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ShowFeatureLA);
+            m_mniShowFLA = new ToolStripMenuItem(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ShowFeatureLA);
             m_mniShowFLA.Checked = LinkSeqSettingManager.Instance.ShowSLRS;
             m_mniShowFLA.Click += this.OnShowFeatureLocAttribute;
 
-            m_mniHideHistoricalFeature = new ToolStripMenuItem(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.HideHistoricalFeature);
+            m_mniHideHistoricalFeature = new ToolStripMenuItem(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.HideHistoricalFeature);
             m_mniHideHistoricalFeature.Checked = m_segmentEditor.Settings.HideHistoricalFeature;
             m_mniHideHistoricalFeature.Click += this.OnHideHistoricalFeature;
 
-            m_mniShowPositionAsMeter = new ToolStripMenuItem(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ShowPositionAsMeter);
+            m_mniShowPositionAsMeter = new ToolStripMenuItem(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ShowPositionAsMeter);
             m_mniShowPositionAsMeter.Checked = LinkSeqSettingManager.Instance.ShowPositionAsMeter;
             m_mniShowPositionAsMeter.Click += this.OnShowPositionAsMeter;
         }
@@ -162,9 +168,9 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // count. For example, RowCount 7 shows "5 Rows", and a RowCount of 2 or less shows "0
             // Rows" rather than a negative number.
             if (m_segmentEditor.RowCount > 2)
-                str = string.Format("{0} {1}", m_segmentEditor.RowCount - 2, Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.Rows);
+                str = string.Format("{0} {1}", m_segmentEditor.RowCount - 2, Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.Rows);
             else
-                str = String.Format("0 {0}", Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.Rows);
+                str = String.Format("0 {0}", Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.Rows);
             if (motherFeature != null)
             {
                 m_btnAddLink.Visible = true;
@@ -215,7 +221,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // the query text the user typed instead of putting back the grey placeholder.
             if (!m_inDefineBySLRS)
             {
-                m_cbRouteDefBySLRS.Text = Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.EnterSRLSquery;
+                m_cbRouteDefBySLRS.Text = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.EnterSRLSquery;
                 m_cbRouteDefBySLRS.ForeColor = SystemColors.GrayText;
             }
 
@@ -283,7 +289,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
                     EditLocationalObjectInteractionController eloic =
                         new EditLocationalObjectInteractionController(new QuadriDateTime(DateTime.Now));
                     eloic.ReferenceFeatureTypeId = 0;
-                    m_editObjectTool = new InteractionTool(s_toolName, Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.EditFeatureToolModus, eloic);
+                    m_editObjectTool = new InteractionTool(s_toolName, Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.EditFeatureToolModus, eloic);
                     m_editObjectTool.IsActiveChanged += M_editObjectTool_IsActiveChanged;
                     toolMgr.Add(m_editObjectTool);
                 }
@@ -314,7 +320,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // Editing actions set the lock flag and icon first, so IsLockSelection reports locked
             // from then on.
             m_isLockSelection = true;
-            m_btnLockSelection.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.locked;
+            m_btnLockSelection.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.locked;
             m_segmentEditor.OnAutoNumber(sender, e);
         }
 
@@ -361,18 +367,18 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
                 if (TransactionManager.Ins.CanEditFeature(this, model))
                 {
                     if (m_segmentEditor.MotherFeature != null)
-                        return Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ChildLinkSeqTable_Edit;
-                    return Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.SegmentEditorObjects_Edit;
+                        return Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ChildLinkSeqTable_Edit;
+                    return Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.SegmentEditorObjects_Edit;
                 }
                 if (TransactionManager.Ins.CanEditLink(this, model))
                 {
                     if (m_segmentEditor.MotherFeature != null)
-                        return Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ChildLinkSeqTable_Edit;
-                    return Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.SegmentEditorNetwork_Edit;
+                        return Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ChildLinkSeqTable_Edit;
+                    return Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.SegmentEditorNetwork_Edit;
                 }
                 if (m_segmentEditor.MotherFeature != null)
-                    return Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ChildLinkSeqTable_View;
-                return Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.LinkSequenceTable_View;
+                    return Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ChildLinkSeqTable_View;
+                return Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.LinkSequenceTable_View;
             }
         }
 
@@ -412,7 +418,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
                 if (m_segmentEditor.IsLockMode())
                 {
                     m_isLockSelection = m_segmentEditor.IsLockMode();
-                    m_btnLockSelection.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.locked;
+                    m_btnLockSelection.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.locked;
                 }
             }
             else if (TransactionManager.Ins.CanEditLink(this, model))
@@ -439,7 +445,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
                 if (m_segmentEditor.IsLockMode())
                 {
                     m_isLockSelection = m_segmentEditor.IsLockMode();
-                    m_btnLockSelection.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.locked;
+                    m_btnLockSelection.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.locked;
                 }
             }
             else
@@ -496,7 +502,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         private void OnCreateNewFeature(object sender, EventArgs e)
         {
             m_isLockSelection = true;
-            m_btnLockSelection.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.locked;
+            m_btnLockSelection.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.locked;
             this.CreateNewFeature();
         }
 
@@ -609,8 +615,8 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             m_settingMenu.Items.Add(m_mniHideHistoricalFeature);
 
             m_settingMenu.Items.Add("-");
-            m_settingMenu.Items.Add(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.CreateNewSetting).Click += this.OnNewSettingSelected;
-            m_settingMenu.Items.Add(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ManageSetting).Click += this.OnManageSettingSelected;
+            m_settingMenu.Items.Add(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.CreateNewSetting).Click += this.OnNewSettingSelected;
+            m_settingMenu.Items.Add(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ManageSetting).Click += this.OnManageSettingSelected;
 
             Rectangle rc = m_btnDefinedFeatures.Bounds;
             Point pt = m_toolBar.PointToScreen(rc.Location);
@@ -738,7 +744,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
                     InteractionResultDelegate del = new InteractionResultDelegate(this.OnDefineSectionInteractionResult);
                     CreateRouteFSMInteractionController controller = new CreateRouteFSMInteractionController(del);
 
-                    m_createRefLinkSectionTool = new CreateRouteFSMTool(s_toolName, Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.CreateRouteToolModus, controller);
+                    m_createRefLinkSectionTool = new CreateRouteFSMTool(s_toolName, Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.CreateRouteToolModus, controller);
                     toolMgr.Add(m_createRefLinkSectionTool);
                 }
             }
@@ -809,10 +815,10 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // selection, replacing the rows.
             m_isLockSelection = !m_isLockSelection;
             if (m_isLockSelection)
-                m_btnLockSelection.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.locked;
+                m_btnLockSelection.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.locked;
             else
             {
-                m_btnLockSelection.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.unlocked;
+                m_btnLockSelection.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.unlocked;
                 m_segmentEditor.IsLockMode(false);
                 m_segmentEditor.LoadFromSelection(false, null, false);
             }
@@ -854,15 +860,15 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
 
         private void OnEmptySelectionSet(object sender, EventArgs e)
         {
-            if (VnMessageBox.Show(this, Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.RemoveSelectionAsk,
-                Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.Warning,
+            if (VnMessageBox.Show(this, Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.RemoveSelectionAsk,
+                Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.Warning,
                 MessageBoxButtons.YesNo) != DialogResult.Yes)
                 return;
             // Clearing the links empties the table, and the lock is released since nothing is left
             // to hold.
             m_segmentEditor.NetElements = null;
             m_isLockSelection = false;
-            m_btnLockSelection.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.unlocked;
+            m_btnLockSelection.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.unlocked;
         }
 
         private void OnNewRouteByQuery(Object sender, EventArgs e)
@@ -1179,7 +1185,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         private void OnCorrectFeatureVersion(object sender, EventArgs e)
         {
             m_isLockSelection = true;
-            m_btnLockSelection.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.locked;
+            m_btnLockSelection.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.locked;
             QuadriModel model = NetElements?.Model;
             if (model == null)
                 model = Binder.Current?.ActiveModel;
@@ -1350,7 +1356,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         {
             // The placeholder is cleared on entry. Any other text is selected so typing replaces
             // it.
-            if (m_cbRouteDefBySLRS.Text == Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.EnterSRLSquery)
+            if (m_cbRouteDefBySLRS.Text == Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.EnterSRLSquery)
                 m_cbRouteDefBySLRS.Text = string.Empty;
             else
                 m_cbRouteDefBySLRS.SelectAll();
@@ -1394,9 +1400,9 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             if(!SLRSInformationForm.ParseQuery( lrs, routeDef, out errMsg, out fromQuery, out toQuery))
             {
                 if(errMsg == null)
-                    VnMessageBox.Show(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.RouteDefEmpty);
+                    VnMessageBox.Show(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.RouteDefEmpty);
                 else
-                    VnMessageBox.Show(string.Format(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.UnableToParse, errMsg));
+                    VnMessageBox.Show(string.Format(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.UnableToParse, errMsg));
             }
             else
             {
@@ -1622,7 +1628,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnBack
             // 
             this.m_btnBack.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnBack.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.BackArrow;
+            this.m_btnBack.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.BackArrow;
             resources.ApplyResources(this.m_btnBack, "m_btnBack");
             this.m_btnBack.Name = "m_btnBack";
             this.m_btnBack.Click += new System.EventHandler(this.OnGoBack);
@@ -1630,7 +1636,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnLockSelection
             // 
             this.m_btnLockSelection.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnLockSelection.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.unlocked;
+            this.m_btnLockSelection.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.unlocked;
             resources.ApplyResources(this.m_btnLockSelection, "m_btnLockSelection");
             this.m_btnLockSelection.Name = "m_btnLockSelection";
             this.m_btnLockSelection.Click += new System.EventHandler(this.OnTrackSelectionChanged);
@@ -1639,7 +1645,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // 
             this.m_btnDefinedRefLinkSection.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.m_btnDefinedRefLinkSection.DropDown = this.m_linkSectionMenu;
-            this.m_btnDefinedRefLinkSection.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.Route_16;
+            this.m_btnDefinedRefLinkSection.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.Route_16;
             resources.ApplyResources(this.m_btnDefinedRefLinkSection, "m_btnDefinedRefLinkSection");
             this.m_btnDefinedRefLinkSection.Name = "m_btnDefinedRefLinkSection";
             this.m_btnDefinedRefLinkSection.ButtonClick += new System.EventHandler(this.OnSelectLinkSeq);
@@ -1665,7 +1671,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // 
             // appendToExistingSectionToolStripMenuItem
             // 
-            this.appendToExistingSectionToolStripMenuItem.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.AddLink_16;
+            this.appendToExistingSectionToolStripMenuItem.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.AddLink_16;
             this.appendToExistingSectionToolStripMenuItem.Name = "appendToExistingSectionToolStripMenuItem";
             resources.ApplyResources(this.appendToExistingSectionToolStripMenuItem, "appendToExistingSectionToolStripMenuItem");
             this.appendToExistingSectionToolStripMenuItem.Click += new System.EventHandler(this.OnAppendSelectionSection);
@@ -1705,7 +1711,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             this.m_btnAddLink.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
                 this.addLinkSequenceToolStripMenuItem,
                 this.addRouteFromMapToolStripMenuItem});
-            this.m_btnAddLink.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.AddLink_16;
+            this.m_btnAddLink.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.AddLink_16;
             resources.ApplyResources(this.m_btnAddLink, "m_btnAddLink");
             this.m_btnAddLink.Name = "m_btnAddLink";
             this.m_btnAddLink.ButtonClick += new System.EventHandler(this.OnAddExistingRefLink);
@@ -1718,7 +1724,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // 
             // addRouteFromMapToolStripMenuItem
             // 
-            this.addRouteFromMapToolStripMenuItem.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.AddLink_16;
+            this.addRouteFromMapToolStripMenuItem.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.AddLink_16;
             this.addRouteFromMapToolStripMenuItem.Name = "addRouteFromMapToolStripMenuItem";
             resources.ApplyResources(this.addRouteFromMapToolStripMenuItem, "addRouteFromMapToolStripMenuItem");
             this.addRouteFromMapToolStripMenuItem.Click += new System.EventHandler(this.OnAppendSelectionSection);
@@ -1726,7 +1732,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnDivRowByStationNumber
             // 
             this.m_btnDivRowByStationNumber.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnDivRowByStationNumber.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ChainageNumber;
+            this.m_btnDivRowByStationNumber.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ChainageNumber;
             resources.ApplyResources(this.m_btnDivRowByStationNumber, "m_btnDivRowByStationNumber");
             this.m_btnDivRowByStationNumber.Name = "m_btnDivRowByStationNumber";
             this.m_btnDivRowByStationNumber.Click += new System.EventHandler(this.OnDivideRowByStationNumber);
@@ -1734,7 +1740,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnDefinedFeatures
             // 
             this.m_btnDefinedFeatures.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnDefinedFeatures.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.Settings_16;
+            this.m_btnDefinedFeatures.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.Settings_16;
             resources.ApplyResources(this.m_btnDefinedFeatures, "m_btnDefinedFeatures");
             this.m_btnDefinedFeatures.Name = "m_btnDefinedFeatures";
             this.m_btnDefinedFeatures.Click += new System.EventHandler(this.OnSettings);
@@ -1754,7 +1760,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btbSwapView
             // 
             this.m_btbSwapView.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btbSwapView.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.ForwardArrow;
+            this.m_btbSwapView.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.ForwardArrow;
             resources.ApplyResources(this.m_btbSwapView, "m_btbSwapView");
             this.m_btbSwapView.Name = "m_btbSwapView";
             this.m_btbSwapView.Click += new System.EventHandler(this.OnSwapView);
@@ -1762,7 +1768,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnGotoFView
             // 
             this.m_btnGotoFView.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnGotoFView.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.SwapView_16;
+            this.m_btnGotoFView.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.SwapView_16;
             resources.ApplyResources(this.m_btnGotoFView, "m_btnGotoFView");
             this.m_btnGotoFView.Name = "m_btnGotoFView";
             this.m_btnGotoFView.Click += new System.EventHandler(this.OnSwitchToFeatureMode);
@@ -1775,7 +1781,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnAddFeature
             // 
             this.m_btnAddFeature.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnAddFeature.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.NewFeature_16;
+            this.m_btnAddFeature.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.NewFeature_16;
             resources.ApplyResources(this.m_btnAddFeature, "m_btnAddFeature");
             this.m_btnAddFeature.Name = "m_btnAddFeature";
             this.m_btnAddFeature.Click += new System.EventHandler(this.OnCreateNewFeature);
@@ -1783,7 +1789,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnNewVersion
             // 
             this.m_btnNewVersion.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnNewVersion.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.VersionNew_16;
+            this.m_btnNewVersion.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.VersionNew_16;
             resources.ApplyResources(this.m_btnNewVersion, "m_btnNewVersion");
             this.m_btnNewVersion.Name = "m_btnNewVersion";
             this.m_btnNewVersion.Click += new System.EventHandler(this.OnNewFeatureVersion);
@@ -1791,7 +1797,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnCorrectVersion
             // 
             this.m_btnCorrectVersion.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnCorrectVersion.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.VersionEdit_16;
+            this.m_btnCorrectVersion.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.VersionEdit_16;
             resources.ApplyResources(this.m_btnCorrectVersion, "m_btnCorrectVersion");
             this.m_btnCorrectVersion.Name = "m_btnCorrectVersion";
             this.m_btnCorrectVersion.Click += new System.EventHandler(this.OnCorrectFeatureVersion);
@@ -1799,7 +1805,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnEditLocationAttr
             // 
             this.m_btnEditLocationAttr.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnEditLocationAttr.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.NetworkEditSmall_16;
+            this.m_btnEditLocationAttr.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.NetworkEditSmall_16;
             resources.ApplyResources(this.m_btnEditLocationAttr, "m_btnEditLocationAttr");
             this.m_btnEditLocationAttr.Name = "m_btnEditLocationAttr";
             this.m_btnEditLocationAttr.Click += new System.EventHandler(this.OnEditLocationalAttribute);
@@ -1807,7 +1813,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnPutHistorical
             // 
             this.m_btnPutHistorical.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnPutHistorical.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.NetworkPutHistorically_16;
+            this.m_btnPutHistorical.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.NetworkPutHistorically_16;
             resources.ApplyResources(this.m_btnPutHistorical, "m_btnPutHistorical");
             this.m_btnPutHistorical.Name = "m_btnPutHistorical";
             this.m_btnPutHistorical.Click += new System.EventHandler(this.OnPutHistorical);
@@ -1815,7 +1821,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnAutoNumber
             // 
             this.m_btnAutoNumber.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnAutoNumber.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.AutoNumber_16;
+            this.m_btnAutoNumber.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.AutoNumber_16;
             resources.ApplyResources(this.m_btnAutoNumber, "m_btnAutoNumber");
             this.m_btnAutoNumber.Name = "m_btnAutoNumber";
             this.m_btnAutoNumber.Click += new System.EventHandler(this.OnAutoNumber);
@@ -1823,7 +1829,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // m_btnApply
             // 
             this.m_btnApply.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.m_btnApply.Image = global::Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.Apply_16;
+            this.m_btnApply.Image = global::Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.Apply_16;
             resources.ApplyResources(this.m_btnApply, "m_btnApply");
             this.m_btnApply.Name = "m_btnApply";
             this.m_btnApply.Click += new System.EventHandler(this.OnApply);

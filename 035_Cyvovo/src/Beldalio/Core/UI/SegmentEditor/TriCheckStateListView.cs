@@ -9,6 +9,7 @@ using System.Windows.Forms.VisualStyles;
 
 using System.Drawing.Design;
 using System.Security.Permissions;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor {
     /// <summary>

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Beldalio.Core.UI.Grid;
 #endregion
 
 namespace Cyvovo.Novapoint.Core.UI.Grid

@@ -36,6 +36,7 @@ using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor
 {

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor
 {

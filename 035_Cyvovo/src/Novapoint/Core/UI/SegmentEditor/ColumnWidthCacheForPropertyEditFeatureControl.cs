@@ -5,6 +5,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.Data;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

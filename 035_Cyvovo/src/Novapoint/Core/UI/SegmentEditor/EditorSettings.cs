@@ -7,6 +7,7 @@ using Cyvovo.Novapoint.Core.UI.ApplicationOptions;
 using Cyvovo.Core;
 using Cyvovo.Core.Model;
 using System.Collections.Generic;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

@@ -1,3 +1,4 @@
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {
     partial class EditorSettingsForm

@@ -28,6 +28,8 @@ using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Novapoint.Core.LinearReferenceSystem.Utils;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Model;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Kernel;
+using Cyvovo.Beldalio.Core.UI.Grid;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Utils;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

@@ -28,6 +28,8 @@ using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.Positioning;
 using Cyvovo.Novapoint.Core.QuadriModels;
 using Novapoint.Core.Resources.Support;
+using Cyvovo.Beldalio.Core.UI.Grid;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor {
     /// <summary>

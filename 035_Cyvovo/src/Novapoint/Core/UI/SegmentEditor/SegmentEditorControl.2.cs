@@ -7,6 +7,8 @@ using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
+using Cyvovo.Beldalio.Core.UI.Grid;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

@@ -17,6 +17,9 @@ using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Error;
 using Cyvovo.Novapoint.Core.UI.Grid;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Core.UI.Grid;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using Column = Cyvovo.Novapoint.Core.UI.Grid.Column;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor

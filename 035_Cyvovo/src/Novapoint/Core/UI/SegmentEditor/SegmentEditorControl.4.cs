@@ -20,7 +20,7 @@ using Novapoint.Core.UI.SegmentEditor;
 using Novapoint.Core.UI.SegmentEditor.Commons;
 using Novapoint.Core.UI.SegmentEditor.Controller;
 using Novapoint.Core.UI.SegmentEditor.Controls;
-using Novapoint.Core.UI.SegmentEditor.Properties;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Novapoint.Core.UI.SegmentEditor.Settings;
 using Novapoint.Core.UI.UIControl;
 using Novapoint.Core.UI.UIControl.Controller;
@@ -38,6 +38,7 @@ using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.Grid.Col;
 using Cyvovo.Novapoint.Core.UI.ObjectExplorer;
 using Cyvovo.Novapoint.Core.UI.Query.FeatureQuery;
+using Cyvovo.Beldalio.Core.UI.Grid;
 using static Cyvovo.Novapoint.Core.UI.NetworkInformationLoader;
 using UILanguage = Cyvovo.Core.System.Language;
 

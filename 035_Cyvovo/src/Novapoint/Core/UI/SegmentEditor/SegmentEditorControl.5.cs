@@ -14,6 +14,8 @@ using Cyvovo.Novapoint.Core.UI.Grid.DataGridViewWithGroupHeader;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Novapoint.Core.UI.Selection;
+using Cyvovo.Beldalio.Core.UI.Grid;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

@@ -22,6 +22,8 @@ using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls;
 using Cyvovo.Novapoint.Core.UI.OSGWindows;
 using Cyvovo.Novapoint.Core.UI.Classes;
 using Cyvovo.Novapoint.Core.UI.Grid;
+using Cyvovo.Beldalio.Core.UI.Grid;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {
 	public partial class SegmentEditorControl : UserControl

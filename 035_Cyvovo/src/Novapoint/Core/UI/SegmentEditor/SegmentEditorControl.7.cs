@@ -19,6 +19,8 @@ using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool;
 using Cyvovo.Novapoint.Modeler.TopologyNetwork;
+using Cyvovo.Beldalio.Core.UI.Grid;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls;
+using Cyvovo.Beldalio.Core.UI.Grid;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

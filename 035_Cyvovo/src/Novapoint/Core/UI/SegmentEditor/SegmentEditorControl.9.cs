@@ -25,6 +25,8 @@ using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Util;
 
 using DevExpress.XtraEditors.Controls;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Core.UI.Grid;
 
 
 

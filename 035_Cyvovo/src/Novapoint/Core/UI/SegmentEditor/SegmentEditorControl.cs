@@ -19,6 +19,7 @@ using Cyvovo.Novapoint.Core.UI.OSGWindows.NavigationWindows;
 using Cyvovo.Novapoint.Core.UI.PropWindows;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Error;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using IGUI = Cyvovo.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor

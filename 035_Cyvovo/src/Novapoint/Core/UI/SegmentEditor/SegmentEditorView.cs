@@ -17,6 +17,8 @@ using Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Specification;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Tool;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

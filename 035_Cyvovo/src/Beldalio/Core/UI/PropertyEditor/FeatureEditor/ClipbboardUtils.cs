@@ -16,6 +16,8 @@ using Beldalio.Core.Markup;
 using DevExpress.XtraGrid;
 using Beldalio.Core.OSGDatabase;
 using Cyvovo.Beldalio.Core.UI;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
 {
@@ -182,7 +184,7 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
             bool rowModified = false;
 
             // Nothing is changed when BeginEdit returns false.
-            if (Cyvovo.Beldalio.Core.UI.SegmentEditor.TransactionManager.Ins.BeginEdit(featureEditor, model, Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.Paste))
+            if (Cyvovo.Beldalio.Core.UI.SegmentEditor.TransactionManager.Ins.BeginEdit(featureEditor, model, Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.Paste))
             {
                 Template selectedTemplate = featureEditor.SelectedTemplate;
 
@@ -202,7 +204,7 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
                         object dtsObj = ConvertToDestinationCol(col, content);
                         if (dtsObj == null)
                         {
-                            userLog.WarnFormat(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.CannotSetValueToColumn, content, col.Caption);
+                            userLog.WarnFormat(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.CannotSetValueToColumn, content, col.Caption);
                             continue;
                         }
 
@@ -211,7 +213,7 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
                             Object bo = view.GetRow(i);
                             if (!dataPopulator.CanEditCell(bo, col, selectedTemplate))
                             {
-                                userLog.WarnFormat(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.CannotSetValueToColumn, content, col.Caption);
+                                userLog.WarnFormat(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.CannotSetValueToColumn, content, col.Caption);
                                 continue;
                             }
 

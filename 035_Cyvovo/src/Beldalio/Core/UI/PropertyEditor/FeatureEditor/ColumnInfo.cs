@@ -7,7 +7,8 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.BandedGrid;
 using Beldalio.Core.Modeler.TopologyNetwork;
-using Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
+using Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
 {

@@ -18,6 +18,11 @@ using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.FeatureEditor;
 using DevExpress.XtraEditors.Controls;
 using System.Linq;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI.PropertyEditor;
+using Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor;
 
 namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
 {

@@ -33,6 +33,7 @@ using Cyvovo.Beldalio.Core.UI.PropertyEditor;
 
 using Browser = Cyvovo.Beldalio.Core.UI.PropertyEditor;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.Tool
 {
@@ -199,11 +200,11 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.Tool
             string op = model.UndoGetOperationName();
             // An unnamed operation falls back to the generic undo tooltip.
             if (op == string.Empty)
-                op = Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.UndoTooltip;
+                op = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.UndoTooltip;
 
             // Tooltip is rebuilt only when its text differs.
             if (action.SuperToolTip == null || action.SuperToolTip.Description != op)
-                action.SuperToolTip = new SuperToolTip(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.UndoToolTipTitle, op);
+                action.SuperToolTip = new SuperToolTip(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.UndoToolTipTitle, op);
 
             bool can = model.UndoHasRecordedChanges();
             

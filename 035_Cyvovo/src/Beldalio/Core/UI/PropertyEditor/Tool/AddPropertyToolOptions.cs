@@ -6,6 +6,7 @@ using Cyvovo.Core.Properties;
 using Cyvovo.Core.Helper;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 
 
 namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.Tool

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog
 {

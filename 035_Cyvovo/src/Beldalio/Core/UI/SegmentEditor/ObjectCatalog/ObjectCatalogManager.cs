@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog
 {

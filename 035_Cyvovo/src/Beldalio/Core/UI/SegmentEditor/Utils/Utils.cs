@@ -24,6 +24,7 @@ using Cyvovo.Beldalio.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.UI.ApplicationOptions;
 using Cyvovo.Core.IO;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Utils
 {

@@ -5,6 +5,7 @@ using DevExpress.XtraGrid.Columns;
 using Cyvovo.Core.Application;
 using System;
 using System.Collections.Generic;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 {

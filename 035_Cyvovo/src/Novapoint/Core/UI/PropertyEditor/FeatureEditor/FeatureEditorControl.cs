@@ -23,6 +23,10 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using Logger = Cyvovo.Core.Log.UserLogManager;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor

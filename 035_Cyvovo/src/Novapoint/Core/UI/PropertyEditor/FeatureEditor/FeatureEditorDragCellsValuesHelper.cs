@@ -8,6 +8,8 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 {

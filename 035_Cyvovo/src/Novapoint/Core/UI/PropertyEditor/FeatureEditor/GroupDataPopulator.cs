@@ -7,6 +7,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 {

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using DevExpress.XtraGrid.Columns;
 using Cyvovo.Core.Application;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 {

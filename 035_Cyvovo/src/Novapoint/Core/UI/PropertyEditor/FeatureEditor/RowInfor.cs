@@ -4,6 +4,8 @@ using System.ComponentModel;
 using System.Linq;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using DevExpress.XtraGrid.Columns;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 {

@@ -7,6 +7,7 @@ using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using log4net;
 using System.Collections.Generic;
 using System.Reflection;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 {

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Globalization;
 using System.Reflection;
 using System.Xml;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 {

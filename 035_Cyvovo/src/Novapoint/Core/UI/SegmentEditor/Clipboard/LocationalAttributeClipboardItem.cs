@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.PropertyEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Clipboard
 {

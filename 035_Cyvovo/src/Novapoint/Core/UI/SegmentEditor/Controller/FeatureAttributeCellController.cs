@@ -4,6 +4,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.Controls;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller
 {

@@ -6,6 +6,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.ObjectCatalog;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller
 {

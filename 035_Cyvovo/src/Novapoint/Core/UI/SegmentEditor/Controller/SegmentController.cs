@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Core.Model;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Cyvovo.Core.Log;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Error;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Error
 {

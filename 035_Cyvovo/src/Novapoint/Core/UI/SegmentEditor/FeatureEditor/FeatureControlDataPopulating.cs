@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor
 {

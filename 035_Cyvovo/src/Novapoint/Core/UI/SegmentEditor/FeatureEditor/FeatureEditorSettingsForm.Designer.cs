@@ -1,3 +1,4 @@
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor
 {
     partial class FeatureEditorSettingsForm

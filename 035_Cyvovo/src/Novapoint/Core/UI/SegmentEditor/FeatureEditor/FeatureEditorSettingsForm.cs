@@ -9,6 +9,7 @@ using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Core.Configuration;
 using log4net;
 using System.Reflection;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor
 {

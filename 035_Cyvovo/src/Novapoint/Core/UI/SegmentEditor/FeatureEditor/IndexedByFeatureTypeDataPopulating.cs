@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Network;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor
 {

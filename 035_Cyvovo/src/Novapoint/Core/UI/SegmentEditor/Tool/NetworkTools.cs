@@ -21,6 +21,8 @@ using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Novapoint.Core.UI.OSGWindows;
 
 using Cyvovo.Novapoint.Core.UI.PropertyEditor;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Tool;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool
 {

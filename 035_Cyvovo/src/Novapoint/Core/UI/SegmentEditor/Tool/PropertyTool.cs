@@ -13,6 +13,7 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Model;
 
 using Cyvovo.Novapoint.Core.TaskList;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Tool;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool
 {

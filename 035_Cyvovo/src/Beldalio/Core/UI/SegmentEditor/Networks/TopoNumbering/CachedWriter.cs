@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 {

@@ -1,5 +1,7 @@
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Log;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 {
@@ -15,7 +17,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
             // Read-only features are logged to the user and left unchanged.
             if(f.ReadOnly)
             {
-                SegmentEditorControl.UserLog.Error(new UserLogItem(int.MaxValue, string.Format(Cyvovo.Beldalio.Core.UI.SegmentEditor.Properties.Resources.CannotModifyReadOnlyObject))
+                SegmentEditorControl.UserLog.Error(new UserLogItem(int.MaxValue, string.Format(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.CannotModifyReadOnlyObject))
                 {
                     Item = f
                 });

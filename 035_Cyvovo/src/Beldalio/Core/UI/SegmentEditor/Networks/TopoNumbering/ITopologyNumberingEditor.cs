@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 {

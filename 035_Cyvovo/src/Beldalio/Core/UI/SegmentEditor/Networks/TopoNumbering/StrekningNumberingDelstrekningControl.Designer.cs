@@ -1,3 +1,4 @@
+using Cyvovo.Novapoint.Core.UI;
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 {
     partial class StrekningNumberingDelstrekningControl

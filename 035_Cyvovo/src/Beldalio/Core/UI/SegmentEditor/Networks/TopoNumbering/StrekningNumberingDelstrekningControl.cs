@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 {

@@ -1,3 +1,4 @@
+using Cyvovo.Novapoint.Core;
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 {
 	public partial class StrekningNumberingSekvensControl : StrekningNumberingBaseControl

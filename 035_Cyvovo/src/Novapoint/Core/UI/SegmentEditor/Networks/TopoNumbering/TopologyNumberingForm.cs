@@ -7,6 +7,9 @@ using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Resources;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering
 {

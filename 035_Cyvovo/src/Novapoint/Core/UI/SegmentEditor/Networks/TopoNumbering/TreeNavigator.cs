@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering
 {
