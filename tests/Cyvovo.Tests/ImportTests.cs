@@ -97,5 +97,33 @@ namespace Cyvovo.Tests
             Assert.False(ImportFileTaskAndFeatureToolkit.DeletePreviousImportedFeatures(previousResult));
             model.Dispose();
         }
+
+        [Fact]
+        public void AReadAllReRunDeletesTheResultsOfTheTaskAndItsFileTasksAChangedFileOnlyItsOwn()
+        {
+            QuadriModel model = NewModel();
+            QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+            QuadriFeatureItem ofImport = features.CreateNewFeature(1);
+            QuadriFeatureItem ofRoad = features.CreateNewFeature(1);
+            QuadriFeatureItem ofRail = features.CreateNewFeature(1);
+            int importId = ofImport.FeatureId, roadId = ofRoad.FeatureId, railId = ofRail.FeatureId;
+            var import = ImportFileTaskAndFeatureToolkit.CreateEmptyCompositeTaskForFile(model, "Survey.kof");
+            import.LastExecution.ResultQuery = QuadriFeatureQuery.CreateInstanceQuery(new[] { ofImport });
+            QuadriTaskDefinition road = import.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Road.kof");
+            road.CreateNewExecution("road").ResultQuery = QuadriFeatureQuery.CreateInstanceQuery(new[] { ofRoad });
+            QuadriTaskDefinition rail = import.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Rail.kof");
+            rail.CreateNewExecution("rail").ResultQuery = QuadriFeatureQuery.CreateInstanceQuery(new[] { ofRail });
+
+            var deleted = new List<int>();
+            Assert.True(new DeleteObjectsSubLevel().DeleteFeaturesFromTasks(import, new List<int> { road.TaskTypeID }, ref deleted));
+            Assert.Equal(new List<int> { roadId }, deleted);
+            Assert.Equal(new List<int> { importId, railId }, model.Project.GetCompleteFeatureSet().GetFeaturesIdList());
+
+            deleted.Clear();
+            Assert.True(new DeleteObjectsTopLevel().DeleteFeaturesFromTasks(import, new List<int> { import.TaskTypeID }, ref deleted));
+            Assert.Equal(new List<int> { importId, railId }, deleted);
+            Assert.Empty(model.Project.GetCompleteFeatureSet().GetFeaturesIdList());
+            model.Dispose();
+        }
     }
 }

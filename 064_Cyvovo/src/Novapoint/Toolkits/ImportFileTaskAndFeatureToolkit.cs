@@ -502,7 +502,7 @@ namespace Cyvovo.Novapoint.Toolkits
             return (fileNames ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
-        private static Cyvovo.Core.Model.IObjectSet RunQuery(Cyvovo.Core.Model.IQuery query)
+        internal static Cyvovo.Core.Model.IObjectSet RunQuery(Cyvovo.Core.Model.IQuery query)
         {
             return query == null ? null : QuadriModel.ConfigurationParams.DataManager.RunQueryInMemory(query);
         }
