@@ -114,7 +114,7 @@ namespace PriveLia.RockSupport
         }
 
         [Browsable(false)]
-        public BoltTechnicalSpecification TechnicalSpecification
+        public structure.BoltTechnicalSpecification TechnicalSpecification
         {
             get
             {

@@ -1163,6 +1163,26 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Adds the day's blasted rounds (Round) to the list; they stay the day's.
+		/// </summary>
+		public unsafe void GetRounds(ArrayList rounds)
+		{
+			foreach (IntPtr round in NativeMethods.CDiaryItem_GetRounds(m_native))
+				rounds.Add(new Round((NativeStructure.CRound*)round, false));
+		}
+
+		/// <summary>
+		/// The day's rounds become the Rounds of the list, in its order.
+		/// </summary>
+		public unsafe void SetRounds(ArrayList rounds)
+		{
+			IntPtr[] natives = new IntPtr[rounds.Count];
+			for (int i = 0; i < rounds.Count; i++)
+				natives[i] = (IntPtr)((Round)rounds[i]).GetNative();
+			NativeMethods.CDiaryItem_SetRounds(m_native, natives);
+		}
+
+		/// <summary>
 		/// The day's shifts become the Shifts of the list, in its order.
 		/// </summary>
 		public unsafe void SetShifts(ArrayList shifts)

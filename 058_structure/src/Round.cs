@@ -25,6 +25,45 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The round's number (the blast number it is logged under).
+		/// </summary>
+		public unsafe string GetRoundNumber()
+		{
+			return NativeMethods.CRound_GetRoundNumber(m_native);
+		}
+
+		/// <summary>
+		/// When the round was blasted.
+		/// </summary>
+		public unsafe DateTime GetDate()
+		{
+			return NativeMethods.CRound_GetDate(m_native);
+		}
+
+		public unsafe double GetFromChainage()
+		{
+			return NativeMethods.CRound_GetFromChainage(m_native);
+		}
+
+		public unsafe double GetToChainage()
+		{
+			return NativeMethods.CRound_GetToChainage(m_native);
+		}
+
+		public unsafe string GetComment()
+		{
+			return NativeMethods.CRound_GetComment(m_native);
+		}
+
+		/// <summary>
+		/// The id of the face the round was blasted at.
+		/// </summary>
+		public unsafe long GetFaceId()
+		{
+			return NativeMethods.CRound_GetFaceId(m_native);
+		}
+
+		/// <summary>
 		/// Frees the native round once, and only when this wrapper owns it.
 		/// </summary>
 		public unsafe void WDispose()

@@ -454,6 +454,37 @@ namespace structure
         /// </summary>
         public static void CString_SetText(void* owner, string name, string text) => NativeRecord.Set(NativeRecord.Part<CString>(owner, name), "Text", text ?? "");
 
+        /// <summary>
+        /// The day's blasted rounds, in the order they were logged.
+        /// </summary>
+        public static IntPtr[] CDiaryItem_GetRounds(CDiaryItem* item) => Children(item, "Rounds").ToArray();
+
+        /// <summary>
+        /// The day's rounds become the given ones, in their order.
+        /// </summary>
+        public static void CDiaryItem_SetRounds(CDiaryItem* item, IntPtr[] rounds) => NativeRecord.Set(item, "Rounds", new List<IntPtr>(rounds));
+
+        /// <summary>
+        /// The round's number (the blast number it is logged under).
+        /// </summary>
+        public static string CRound_GetRoundNumber(CRound* round) => NativeRecord.Get<string>(round, "RoundNumber") ?? "";
+
+        /// <summary>
+        /// When the round was blasted.
+        /// </summary>
+        public static DateTime CRound_GetDate(CRound* round) => NativeRecord.Get<DateTime>(round, "Date");
+
+        public static double CRound_GetFromChainage(CRound* round) => NativeRecord.Get<double>(round, "FromChainage");
+
+        public static double CRound_GetToChainage(CRound* round) => NativeRecord.Get<double>(round, "ToChainage");
+
+        public static string CRound_GetComment(CRound* round) => NativeRecord.Get<string>(round, "Comment") ?? "";
+
+        /// <summary>
+        /// The face the round was blasted at (its face id).
+        /// </summary>
+        public static long CRound_GetFaceId(CRound* round) => NativeRecord.Get<long>(round, "FaceId");
+
         #endregion
 
         /// <summary>
