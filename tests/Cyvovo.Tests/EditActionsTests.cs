@@ -22,10 +22,14 @@ namespace Cyvovo.Tests
                 application = new RibbonConfigurationTests.TestApplication();
                 Assert.True(application.Start(new string[0]));
             }
-            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
-            Assert.True(application.LoadConfiguration(path));
-
+            // Read once: another test may have given the application the viewer's configuration.
             UiRibbon ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
+            if (ribbon == null)
+            {
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
+                Assert.True(application.LoadConfiguration(path));
+                ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
+            }
             UiRibbonTab home = ribbon.FindRibbonTab("HomeTab");
             return home.RibbonChunks.Single(c => c.ID == "HomeEditChunk");
         }
@@ -59,6 +63,14 @@ namespace Cyvovo.Tests
 
                 Button(edit, "HomeUndoButton").PerformClick();
                 Assert.Equal("Quadri", textBox.Text);
+
+                // Away from the text box the focused window is asked for through Windows' user32,
+                // which Mono lacks: then there is nothing to undo.
+                var button = new Button { Text = "Quadri", Dock = DockStyle.Bottom };
+                form.Controls.Add(button);
+                button.Focus();
+                Application.DoEvents();
+                Assert.False(Button(edit, "HomeUndoButton").Action.IsAllowedToRun());
             }
         }
     }
