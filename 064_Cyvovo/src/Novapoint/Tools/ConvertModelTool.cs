@@ -12,6 +12,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
+using QuadriModelBinder = Cyvovo.Novapoint.Core.Binder;
 
 namespace Cyvovo.Novapoint.Tools
 {
@@ -34,7 +35,7 @@ namespace Cyvovo.Novapoint.Tools
         public enum ProcessType
         { Import, Export, SaveToQuadri }
 
-        public ConvertModelTool():base(useOptions:true, toolOptions: new ConvertModelToolOptions())
+        public ConvertModelTool():base(true, new ConvertModelToolOptions())
         {}
         /// <summary>
         /// Gets tool options.
