@@ -12,6 +12,7 @@ using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.Collections;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.ImExNovapoint;
+using Cyvovo.Beldalio.ImExBeldalio;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Core.Application;
 
