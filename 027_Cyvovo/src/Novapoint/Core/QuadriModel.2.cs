@@ -183,6 +183,14 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Makes a new local model in <paramref name="quadriModelFileName"/>, as <see cref="CreateNew(string, QuadriProjectCreateArgs, QuadriModelCategory)"/>.
+        /// </summary>
+        public static QuadriModel CreateNew(string quadriModelFileName, QuadriProjectCreateArgs projectArgs)
+        {
+            return CreateNew(quadriModelFileName, projectArgs, QuadriModelCategory.Local);
+        }
+
+        /// <summary>
         /// Copies the sub-models, the project (features and net elements) and the task model of
         /// <paramref name="sourceModel"/> into this model, the tasks into <paramref name="destinationFolder"/> (the
         /// root when null); the old and new feature ids go to <paramref name="quadriFeatureIdList"/> and the new net

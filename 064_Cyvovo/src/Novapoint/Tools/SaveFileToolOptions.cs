@@ -38,9 +38,10 @@ namespace Cyvovo.Novapoint.Tools
     public class SaveFileToolOptions : ToolOptions
     {
         /// <summary>
-        /// Tells whether the output comes from a stored task or from the user's current selection.
+        /// Tells whether the output comes from a stored task or from the user's current selection;
+        /// FirstRun before any output was made.
         /// </summary>
-        public enum RunEnv { OutputFromTask, OutputSelected };
+        public enum RunEnv { FirstRun, OutputFromTask, OutputSelected };
 
         #region Fields
 

@@ -13,6 +13,7 @@ using Cyvovo.Novapoint.Properties;
 using System.Drawing.Text;
 using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 using Cyvovo.Beldalio.ImExBeldalio;
+using LastRunOption = Cyvovo.Novapoint.Tools.SaveFileToolOptions.RunEnv;
 
 namespace Cyvovo.Novapoint.Tools
 {

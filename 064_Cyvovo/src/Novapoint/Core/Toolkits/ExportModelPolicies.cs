@@ -6,6 +6,7 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Tools;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Beldalio.ImExBeldalio;
+using QuadriMetaModel = Cyvovo.Beldalio.Core.QuadriMetaModel;
 
 namespace Cyvovo.Novapoint.Core.Toolkits
 {
