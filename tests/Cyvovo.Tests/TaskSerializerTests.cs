@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using System.Xml;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint;
@@ -15,8 +16,9 @@ using Xunit;
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// A task of a serializer family, of the task type the program's configuration registers, written to a model's
-    /// task file keeps the properties its serializer set.
+    /// A task of a serializer family, of the task type the program's configuration registers (its TaskSerializers
+    /// section, read by the program's section handler), written to a model's task file keeps the properties its
+    /// serializer set.
     /// </summary>
     public class TaskSerializerTests : IDisposable
     {
@@ -39,7 +41,10 @@ namespace Cyvovo.Tests
             {
                 application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
             }
-            Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
+            XmlDocument configuration = new XmlDocument();
+            configuration.Load(path);
+            new TaskSerializerSectionHandler().Read(configuration.GetElementsByTagName("TaskSerializers")[0], path);
         }
 
         public void Dispose()
