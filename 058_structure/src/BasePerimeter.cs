@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 using SciaCoreWrapperForItfs.Model;
-using SCCoreWrapper;
 
 namespace structure
 {

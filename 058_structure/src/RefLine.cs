@@ -254,6 +254,49 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The perimeter whose chainage range holds the chainage; null when there is none.
+		/// </summary>
+		public unsafe IBasePerimeterWrapper GetPerimeter(double chainage)
+		{
+			foreach (IntPtr element in ElementsAt("CBasePerimeter", chainage))
+			{
+				BasePerimeter perimeter = new BasePerimeter();
+				perimeter.NativeProfile = element;
+				return perimeter;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Puts the perimeter itself on the line, which holds it from then on: 1 when added; 0 when
+		/// checkOverlap is set and another perimeter of the line shares part of its range, or for a
+		/// perimeter the line cannot hold.
+		/// </summary>
+		public unsafe int AddPerimeter(IBasePerimeterWrapper perimeter, bool checkOverlap)
+		{
+			BasePerimeter basePerimeter = perimeter as BasePerimeter;
+			if (basePerimeter == null || (checkOverlap && IsElementOverlappingInRange("CBasePerimeter", null, basePerimeter.FromChainage, basePerimeter.ToChainage)))
+				return 0;
+			NativeMethods.CBaseRefLine_AttachElement(m_native, "CBasePerimeter", (void*)basePerimeter.NativeProfile);
+			return 1;
+		}
+
+		/// <summary>
+		/// The chainage range the line's perimeters cover together (from the lowest start to the
+		/// highest end); left as given when the line has no perimeter.
+		/// </summary>
+		public unsafe void GetTotalPerimetersRange(ref double fromChainage, ref double toChainage)
+		{
+			IntPtr[] perimeters = NativeMethods.CBaseRefLine_GetElements(m_native, "CBasePerimeter");
+			for (int i = 0; i < perimeters.Length; i++)
+			{
+				double from = NativeRecord.Get<double>((void*)perimeters[i], "FromChainage"), to = NativeRecord.Get<double>((void*)perimeters[i], "ToChainage");
+				fromChainage = i == 0 ? from : Math.Min(fromChainage, from);
+				toChainage = i == 0 ? to : Math.Max(toChainage, to);
+			}
+		}
+
+		/// <summary>
 		/// Gives a line without a road model a placeholder road profile at its start (a level road
 		/// surface with the points -1, 0 and 1).
 		/// </summary>

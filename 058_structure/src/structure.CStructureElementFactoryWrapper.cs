@@ -29,6 +29,29 @@ namespace structure
       private CStructureElementFactoryWrapper(){
          return;
       }
+      /// <summary>
+      /// A new inner tunnel profile with its name and chainage range, on no line yet.
+      /// </summary>
+      public IBaseInnerTunnelProfileWrapper CreateInnerTunnelProfile(string name, double fromChainage, double toChainage)
+      {
+         BaseInnerTunnelProfile profile = new BaseInnerTunnelProfile();
+         profile.Name = name;
+         profile.FromChainage = fromChainage;
+         profile.ToChainage = toChainage;
+         return profile;
+      }
+
+      /// <summary>
+      /// A new perimeter with its name and chainage range, on no line yet.
+      /// </summary>
+      public IBasePerimeterWrapper CreatePerimeter(string name, double fromChainage, double toChainage)
+      {
+         BasePerimeter perimeter = new BasePerimeter();
+         perimeter.Name = name;
+         perimeter.FromChainage = fromChainage;
+         perimeter.ToChainage = toChainage;
+         return perimeter;
+      }
       public void Dispose(){
             this.Dispose(true);
             GC.SuppressFinalize(this);
