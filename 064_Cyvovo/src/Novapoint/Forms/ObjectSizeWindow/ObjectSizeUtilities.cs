@@ -4,6 +4,8 @@ using QuadriBIMClientAPI.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Beldalio.Forms.ObjectSizeWindow;
 using Cyvovo.Novapoint.Properties;
+using SpecialSizeItem = Cyvovo.Novapoint.Core.Server.UI.SpecialSizeItem;
+using TaskSizeItem = Cyvovo.Novapoint.Core.Server.UI.TaskSizeItem;
 
 namespace Cyvovo.Novapoint.Forms.ObjectSizeWindow
 {

@@ -1,8 +1,14 @@
+using System;
+using System.Collections.Generic;
+using Cyvovo.Beldalio.Forms.ObjectSizeWindow;
+using Cyvovo.Core.Model;
+using Cyvovo.Novapoint.Forms.ObjectSizeWindow;
+
 namespace Cyvovo.Novapoint.Core.Server.UI
 {
     internal class SpecialSizeItem : IObjectSizeItem
     {
-        MemorySize m_Size;
+        Forms.ObjectSizeWindow.MemorySize m_Size;
 
         public SpecialSizeItem()
         {
@@ -16,7 +22,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
 
         public string Name { get; set; }
 
-        public MemorySize Size
+        public Forms.ObjectSizeWindow.MemorySize Size
         {
             get
             {
@@ -32,6 +38,30 @@ namespace Cyvovo.Novapoint.Core.Server.UI
         }
 
         public string TypeName { get; set; }
+
+        /// <summary>
+        /// A special row (e.g. the overhead of the file) stands for no object of the model.
+        /// </summary>
+        public IObjectBase Object
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Whether every word is in the name or the category, in any case.
+        /// </summary>
+        public bool ContainsWords(IEnumerable<string> words)
+        {
+            foreach (string word in words)
+            {
+                if ((Name ?? string.Empty).IndexOf(word, StringComparison.InvariantCultureIgnoreCase) == -1 && (CategoryName ?? string.Empty).IndexOf(word, StringComparison.InvariantCultureIgnoreCase) == -1)
+                    return false;
+            }
+            return true;
+        }
 
         /// <summary>
         /// Special rows always have an empty status, so they never count as new or changed.

@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
 using QuadriBIMClientAPI.Model;
+using Cyvovo.Beldalio.Forms.ObjectSizeWindow;
+using Cyvovo.Core.Model;
+using Cyvovo.Novapoint.Forms.ObjectSizeWindow;
 
 namespace Cyvovo.Novapoint.Core.Server.UI
 {
@@ -8,7 +13,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
     public class TaskSizeItem : IObjectSizeItem
     {
         readonly QuadriTaskType m_TaskType;
-        MemorySize m_Size;
+        Forms.ObjectSizeWindow.MemorySize m_Size;
         QuadriItemServerState? m_Status;
 
         /// <summary>
@@ -43,7 +48,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
         }
 
         /// <inheritdoc />
-        public MemorySize Size
+        public Forms.ObjectSizeWindow.MemorySize Size
         {
             get
             {
@@ -112,6 +117,28 @@ namespace Cyvovo.Novapoint.Core.Server.UI
             {
                 return Resource1.TaskTypeName;
             }
+        }
+
+        /// <inheritdoc />
+        public IObjectBase Object
+        {
+            get
+            {
+                return m_TaskType;
+            }
+        }
+
+        /// <summary>
+        /// Whether every word is in the name or the type name, in any case.
+        /// </summary>
+        public bool ContainsWords(IEnumerable<string> words)
+        {
+            foreach (string word in words)
+            {
+                if (Name.IndexOf(word, StringComparison.InvariantCultureIgnoreCase) == -1 && TypeName.IndexOf(word, StringComparison.InvariantCultureIgnoreCase) == -1)
+                    return false;
+            }
+            return true;
         }
     }
 }
