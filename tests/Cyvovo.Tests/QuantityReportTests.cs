@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
@@ -9,7 +10,8 @@ using Xunit;
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// Quantity take-off: a quantity definition (Qfunc cell) of a template is read into function,
+    /// Quantity take-off: the cells of an Excel template that hold quantity definitions (Qfunc) are found
+    /// sheet by sheet, and a definition is read into function,
     /// feature types and parameters; a quantity result (tables of columns, one row a segment, and named
     /// properties) is written through NPOI into a copy of an Excel template, at the cells the
     /// table maps each column and property to; with no template it is written as CSV.
@@ -130,6 +132,49 @@ namespace Cyvovo.Tests
 
             interpreter.Interpret("Volume report");
             Assert.True(interpreter.IsEmptyDefinition());
+        }
+
+        [Fact]
+        public void TemplateCellsWithDefinitionsAreFoundOnEachSheet()
+        {
+            string template = Path.Combine(Path.GetTempPath(), "QuantityTemplateTest" + Guid.NewGuid().ToString("N") + ".xlsx");
+            using (var workbook = new XSSFWorkbook())
+            {
+                var first = workbook.CreateSheet("Volumes");
+                first.CreateRow(0).CreateCell(0).SetCellValue("Volume report");
+                first.CreateRow(2).CreateCell(1).SetCellValue("=Qfunc(Volume,FTID_100:Att_5|Asphalt:,\"m3\")");
+                workbook.CreateSheet("Segments").CreateRow(4).CreateCell(3).SetCellValue("=Qfunc(SegmentNo)");
+                using (var stream = File.Create(template))
+                    workbook.Write(stream);
+            }
+
+            var found = new List<QuantityTemplateInfo>();
+            var loader = new ExcelTemplatePlugin();
+            try
+            {
+                Assert.True(loader.LoadTemplate(template));
+                var info = new QuantityTemplateInfo();
+                for (bool sheet = loader.FirstSheet(); sheet; sheet = loader.NextSheet())
+                {
+                    for (bool cell = loader.FirstCell(); cell; cell = loader.NextCell())
+                    {
+                        loader.GetCellInfo(info);
+                        var interpreter = new QuantityDefinitionInterpreter();
+                        interpreter.Interpret(info.CellValue);
+                        if (!interpreter.IsEmptyDefinition())
+                            found.Add(new QuantityTemplateInfo(info));
+                    }
+                }
+            }
+            finally
+            {
+                loader.Dispose();
+                File.Delete(template);
+            }
+
+            Assert.Equal(2, found.Count);
+            Assert.Equal(new[] { 0, 2, 1 }, new[] { found[0].SheetIndex, found[0].RowIndex, found[0].ColumnIndex });
+            Assert.Equal(new[] { 1, 4, 3 }, new[] { found[1].SheetIndex, found[1].RowIndex, found[1].ColumnIndex });
         }
     }
 }

@@ -14,6 +14,10 @@ namespace Cyvovo.Core.Tools
     /// </summary>
     None = 0,
     ReadOnly = 1,
+    /// <summary>
+    /// The task is only calculated again (redone) from its stored input; its input is not edited.
+    /// </summary>
+    RedoOnly = 2,
 
     // Files of other versions name some values by other names: those stand for the same value.
     Normal = None,

@@ -33,6 +33,10 @@ namespace Cyvovo.Novapoint.Core
         LineString2D,
         Statistical,
         ReportDefinition,
-        Version
+        Version,
+        /// <summary>The design extension's name of the calculation basis query of a process-based task.</summary>
+        ProcessedBase = ProcessBasedInputQuery,
+        /// <summary>The design extension's name of the calculation basis query of a design task.</summary>
+        DesignSolution = NormalInputQuery
     }
 }

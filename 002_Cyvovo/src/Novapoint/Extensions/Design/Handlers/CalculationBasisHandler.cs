@@ -6,6 +6,7 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core.PresentAs;
+using TaskPerformerHelper = Cyvovo.Novapoint.Core.TaskPerformerHelper;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Handlers
 {

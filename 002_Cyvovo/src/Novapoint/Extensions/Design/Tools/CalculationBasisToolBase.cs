@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cyvovo.Core.IO.OSG;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;

@@ -1,5 +1,6 @@
 using System.Reflection;
 using log4net;
+using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Extensions.Design.TaskPerformers;
@@ -15,7 +16,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         public DistrictHeatingTool() : base(new DistrictHeatingToolOptions())
         {
             var opener = new DistrictHeatingOpener();
-            TaskPerformerRegistry.Register(opener);
+            Novapoint.TaskPerformerRegistry.Register(opener);
         }
 
         protected override TaskSerializerBase CreateTaskSerializer()

@@ -34,7 +34,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
             : base(new IntersectionToolOptions(), true)
         {
             m_Opener = new IntersectionOpener();
-            TaskPerformerRegistry.Register(m_Opener);
+            Novapoint.TaskPerformerRegistry.Register(m_Opener);
         }
 
         public new IntersectionToolOptions Options
