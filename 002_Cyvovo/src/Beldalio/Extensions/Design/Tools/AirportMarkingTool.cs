@@ -1,10 +1,8 @@
 using Cyvovo.Core;
-using Cyvovo.Core.Graph;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Novapoint.Core.Tools.TaskManagement;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Core;

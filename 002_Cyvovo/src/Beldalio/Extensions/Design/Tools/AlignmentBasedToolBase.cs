@@ -1,11 +1,10 @@
 using log4net;
 using Cyvovo.Core;
-using Cyvovo.Core.ReportSystem;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Beldalio.Core.Modeler;
+using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Novapoint.Core.Tools.TaskManagement;
 using Cyvovo.Core.Utils;
 using System.Reflection;
 using Cyvovo.Beldalio.Core;

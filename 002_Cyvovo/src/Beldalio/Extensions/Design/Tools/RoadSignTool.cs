@@ -1,7 +1,7 @@
+using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Core;
-using Cyvovo.Novapoint.Core.Tools.TaskManagement;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools

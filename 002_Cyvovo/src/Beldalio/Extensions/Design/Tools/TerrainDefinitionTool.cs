@@ -4,6 +4,7 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Beldalio.Extensions.Design.Tools.UI;

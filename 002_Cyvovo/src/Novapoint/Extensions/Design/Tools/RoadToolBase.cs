@@ -20,7 +20,6 @@ using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Controls;
 using Cyvovo.Novapoint.Core.Tools.Providers;

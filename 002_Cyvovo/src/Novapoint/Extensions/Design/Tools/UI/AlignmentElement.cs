@@ -2,7 +2,7 @@ using System;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {
-	using Cyvovo.Core.UI.UiRibbonSearchableCombo;
+	using static Cyvovo.Core.UI.UiRibbonSearchableCombo;
 	using Cyvovo.Core.UI;
 
 	/// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using Cyvovo.Core.UI.UiRibbonSearchableCombo;
+using static Cyvovo.Core.UI.UiRibbonSearchableCombo;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.Utils;
 using Cyvovo.Beldalio.Core;
