@@ -9,7 +9,6 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using Cyvovo.Core.Application;
-using Cyvovo.Beldalio.Core.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.PropertyEditor;

@@ -3,10 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Beldalio.Core.NvdbTools.Queries;
-using Cyvovo.Beldalio.Core.Modeler.UserControls.DigitalMap;
-using Cyvovo.Beldalio.Core.QuadriProcessing;
-using Cyvovo.Beldalio.Modeler.Queries;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI;
 

@@ -8,11 +8,8 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core;
 using System.Linq;
-using Cyvovo.Beldalio.Core.LinearReferences;
-using Beldalio.Core.UI;
-using Beldalio.Core.Modeler.TopologyNetwork;
+using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.Tool;
-using Cyvovo.Beldalio.Core.Tools;
 using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Core.UI;
@@ -20,11 +17,9 @@ using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering;
 using System.Reflection;
 using Cyvovo.Novapoint.Core.Network;
 using System.Linq.Expressions;
-using Cyvovo.Beldalio.Core.UI.SegmentEditor.Controls;
 using log4net;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq;
-using Cyvovo.Core.Resources;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core;
@@ -35,6 +30,7 @@ using Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool;
 
 using InteractionTool = Cyvovo.Novapoint.Core.InteractionTool;
+using Binder = Cyvovo.Novapoint.Core.Binder;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
 {

@@ -13,9 +13,6 @@ using Cyvovo.Beldalio.Core.UI.Grid;
 
 namespace Cyvovo.Novapoint.Core.UI.Grid
 {
-    public delegate void RowDraggedEventHandler(int startRow,int endRow,DataGridViewRow e);
-    public delegate void BeginDragRowEventHandler(DataGridViewRow startRow, ref bool cancel);
-    public delegate void DataGridViewCellIsMergedEventHandler(DataGridView dataGridView, CellIsMergedEventArgs e);
     
     /// <summary>
     /// All row of a DataGridViewEx control can be drag and dragged.

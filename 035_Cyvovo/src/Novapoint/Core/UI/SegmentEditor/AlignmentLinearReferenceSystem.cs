@@ -1,6 +1,6 @@
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {
-    using Novapoint.Core.UI.SegmentEditor;
+    using Cyvovo.Novapoint.Core.UI.SegmentEditor;
     using System.Text;
 
     /// <summary>

@@ -3,7 +3,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
     using System;
     using System.Windows.Forms;
     using log4net;
-    using Novapoint.Core.UI.SegmentEditor.Controller;
+    using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
 
     /// <summary>
     /// Store the value of a DataGridViewCell. Support un/redo operation. The way the value will be

@@ -3,7 +3,6 @@ using System.IO;
 using System.Xml;
 using Cyvovo.Novapoint.Core;
 using System.Collections;
-using Cyvovo.Novapoint.Core.UI.ApplicationOptions;
 using Cyvovo.Core;
 using Cyvovo.Core.Model;
 using System.Collections.Generic;

@@ -4,34 +4,12 @@ using System.Windows.Forms;
 
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Core.AppSupport;
-using Cyvovo.Novapoint.Core.QuadriLinkManager;
-using Cyvovo.Novapoint.Core.QuadriUtil;
 using System.Linq;
-using Cyvovo.CAD.Integration;
-using Cyvovo.Core.ObjectRenderSystem;
 using System.Drawing.Drawing2D;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Novapoint.Core.Database;
 using Cyvovo.Novapoint.Core.Network;
-using Cyvovo.Core.Domain;
-using Cyvovo.Novapoint.Core.QuadriLinkManager.Processes;
-using Cyvovo.Novapoint.Core.QuadriLinkManager.Processes.Core;
-using Cyvovo.Core.UI.Controllers;
-using Cyvovo.Core.UI.Expressions;
-using Cyvovo.Novapoint.Core.Database.Session;
-using Cyvovo.Novapoint.Core.QuadriLinkManager.Processes.ToolBoxItems;
-using Cyvovo.Novapoint.Core.QuadriAppSupport;
-using Cyvovo.Novapoint.Core.QuadriDataWindows;
-using Cyvovo.Novapoint.Core.Tools.SelectMarkedLinks;
-using Cyvovo.Novapoint.Core.Tools.ToolBar;
-using Cyvovo.Core.UI.TextLabel;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
-using Cyvovo.Core.UI.Application;
-using Cyvovo.Novapoint.Core.Selection;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Modeler.Topology.ModelView;
-using Cyvovo.Novapoint.Core.Modeler.Topology.ModelView;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

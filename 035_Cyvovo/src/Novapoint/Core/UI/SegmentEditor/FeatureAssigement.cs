@@ -3,10 +3,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using Novapoint.Core.CommonTools;
-using Novapoint.Core.LinearReferenceSystem;
-using Novapoint.Core.Math;
-using Novapoint.Core.UI;
+using Cyvovo.Novapoint.Core.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,17 +13,14 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.ExIconManager;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Core.UI.GridTree;
-using Cyvovo.Core.UI.Util;
 using VIA = Cyvovo.Core.Application;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {
     internal static class HighLighter
     {
-        private static ActionBase m_showPropAction = VIA.ApplicationBase.Instance.ActionManager.Find("Novapoint.Core.UI.PropertyPresentation.PropertyView.ShowProperties");
+        private static ActionBase m_showPropAction = VIA.ApplicationBase.Instance.ActionManager.Find("Cyvovo.Novapoint.Core.UI.PropertyPresentation.PropertyView.ShowProperties");
         public static void HightLight(ICollection<SelectedItemBase> objs)
         {
             SelectManager.Instance.MultipleItemsChosen(objs, ItemCombinationMethod.ReplaceItems);
@@ -298,7 +292,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
         {
             endDate = DateTime.MinValue;
             QuadriRefLinkPartSet partSet = modifiedRefLink.GetRefLinkParts();
-            Novapoint.Core.UI.SegmentEditor.Networks.RefLinkNetwork network = new Novapoint.Core.UI.SegmentEditor.Networks.RefLinkNetwork();
+            Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.RefLinkNetwork network = new Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.RefLinkNetwork();
             for (int i = 0; i < partSet.Count; i++)
             {
                 var part = partSet.GetItem(i);

@@ -1,7 +1,7 @@
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {
-    using Novapoint.Core.UI.SegmentEditor;
-    using Novapoint.Core.UI.SegmentEditor.FeatureEditor;
+    using Cyvovo.Novapoint.Core.UI.SegmentEditor;
+    using Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor;
     using System;
     using System.Collections.Generic;
     using System.IO;

@@ -27,7 +27,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
         private void LoadSettins()
         {
             // Without an active model the list stays empty.
-            var ptrModel = Novapoint.Core.Binder.Current?.ActiveModel;
+            var ptrModel = Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel;
             if (ptrModel == null)
                 return;
 
@@ -78,7 +78,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
         {
             var tooltag = NetworkToolIntegrator.Ins.FindActiveToolTag();
 
-            var ptrModel = Novapoint.Core.Binder.Current?.ActiveModel;
+            var ptrModel = Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel;
             if (ptrModel != null)
             {
                 // The placeholder row has no Tag, which OnAfterLabelEdit reads as a new setting.
@@ -119,7 +119,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                 }
                 else
                 {
-                    var activeModel = Novapoint.Core.Binder.Current?.ActiveModel;
+                    var activeModel = Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel;
 
                     // For select from model
                     var dlg = new Core.Tools.FeatureQueryForm();
@@ -166,7 +166,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
             if (m_lstSettings.SelectedItems.Count != 1)
                 return;
 
-            var ptrModel = Novapoint.Core.Binder.Current?.ActiveModel;
+            var ptrModel = Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel;
             if (ptrModel == null)
                 return;
 
@@ -222,7 +222,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
             if (m_lstSettings.SelectedItems.Count != 1)
                 return;
 
-            var ptrModel = Novapoint.Core.Binder.Current?.ActiveModel;
+            var ptrModel = Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel;
             if (ptrModel == null)
                 return;
 

@@ -4,7 +4,6 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
     using System;
     using System.Collections.Generic;
     using Cyvovo.Novapoint.Core;
-    using Cyvovo.Novapoint.Core.LinearReferences;
 
     /// <summary>
     /// Caches one road-reference system per project session for the life of the process.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using Cyvovo.Core.Application;
-using Cyvovo.Novapoint.Core.NVDBTools.OSG;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

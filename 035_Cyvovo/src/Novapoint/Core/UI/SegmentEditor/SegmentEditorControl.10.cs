@@ -4,30 +4,20 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.ApplicationOptions;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.UI;
 
-using Cyvovo.Core.ObjectRenderSystem;
 using System.Windows.Forms.VisualStyles;
 using Cyvovo.Core.Math;
 using System.ComponentModel;
 
 using Cyvovo.Core.Selection;
-using Cyvovo.Core.UI.Command;
 using Cyvovo.Novapoint.Core.UI.Grid;
-using Cyvovo.Novapoint.Core.UI.SegmentEditor.Models;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
-using Cyvovo.Novapoint.Core.UI.SegmentEditor.Utils;
-using Cyvovo.Novapoint.Core.UI.FeatureQueryControl;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool;
 using log4net;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
-using Cyvovo.Novapoint.Core.LinearReferenceSystem.Utils;
-using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Model;
-using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Kernel;
 using Cyvovo.Beldalio.Core.UI.Grid;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.Utils;
 

@@ -10,25 +10,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Application.Actions;
-using Cyvovo.Core.Data.Common;
-using Cyvovo.Core.Data.Filter;
-using Cyvovo.Core.Data.Filter.Expression;
-using Cyvovo.Core.DataWindow;
-using Cyvovo.Core.DataWindow.DataWindowColumnTypes;
 using Cyvovo.Core.Log;
-using Cyvovo.Novapoint.Core.NVDBTools;
-using Cyvovo.Novapoint.Core.QTManager;
-using Cyvovo.Novapoint.Core.UI.FeatureQueryControl;
-using Cyvovo.Novapoint.Core.UI.Log;
-using Cyvovo.Novapoint.Core.UI.Tools;
-using Cyvovo.Novapoint.QT.Commands;
-using Cyvovo.Core.UI.General;
-using Cyvovo.Core.Visualize.Common;
-using Cyvovo.Novapoint.Core.NVDBTools.OSG;
-using Cyvovo.Core.Application.Options;
 using DevExpress.Utils;
-using Cyvovo.Novapoint.Core.QuadriModel.Dynamisation;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Novapoint.Core.UI.LogItemsHandler;
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.UI.Grid;
-using Cyvovo.Novapoint.Core.UI.Grid.DataGridViewWithGroupHeader;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
-using Cyvovo.Novapoint.Core.UI.Selection;
 using Cyvovo.Beldalio.Core.UI.Grid;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 

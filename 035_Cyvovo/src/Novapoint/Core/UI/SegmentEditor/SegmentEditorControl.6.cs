@@ -13,14 +13,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
-using Cyvovo.Novapoint.Core.ContentProvider;
-using Cyvovo.Novapoint.Core.ContentProvider.TextStyle;
-using Cyvovo.Novapoint.Core.UI.SaveFileDialog;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Clipboard;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls;
-using Cyvovo.Novapoint.Core.UI.OSGWindows;
-using Cyvovo.Novapoint.Core.UI.Classes;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Beldalio.Core.UI.Grid;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
@@ -28,70 +23,6 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {
 	public partial class SegmentEditorControl : UserControl
 	{
-		private DataGridViewEx m_grid;
-
-		private ToolStripMenuItem mergeSelectedFeaturesToolStripMenuItem;
-
-		private ToolStripMenuItem linksLengthSummaryToolStripMenuItem;
-
-		private ToolStripMenuItem m_mnuCopyLocationalAttr;
-
-		private ToolStripMenuItem m_mnuPaste;
-
-		private ToolStripMenuItem hideToolStripMenuItem;
-
-		private ToolStripMenuItem m_mntPointExtent;
-
-		private ToolStripMenuItem m_mniResetLinksLengthByItsGeometrysLeng;
-
-		private ToolStripMenuItem m_mniGoToLocation;
-
-		private ToolStripMenuItem removeAllToolStripMenuItem;
-
-		private ToolStripMenuItem m_mniRemoveAllFeaturesLocationalAttrs;
-
-		private ToolStripMenuItem m_mniRemoveSelectedLocationalAttrs;
-
-		private ToolStripMenuItem removeNotSelectedRowsToolStripMenuItem;
-
-		private ToolStripMenuItem m_mniturnLocationalDirection;
-
-		private ToolStripMenuItem m_mniSplitRow;
-
-		protected readonly Color m_mergedColor;
-
-		protected QuadriNetElementSet m_objects;
-
-		protected QuadriNetElementSet m_saveObjs;
-
-		protected HashSet<int> m_featureOpenForEdit;
-
-		protected List<Tuple<int, int>> m_linkOpenForEdit;
-
-		protected int m_linkLColIndex;
-
-		protected int m_linkLaneColIndex;
-
-		protected int m_linkMeasureMethodColIndex;
-
-		protected int m_linkMeasureDateColIndex;
-
-		protected int m_maxLinkCol;
-
-		protected EditorSettings m_settings;
-
-		protected bool m_objModifiedByThisControl;
-
-		protected QuadriFeatureItem m_motherFeature;
-
-		public static List<QuadriFeatureItem> CopyFromFeatures;
-
-		public QuadriNetElementSet NetElements { get; set; }
-
-		protected IEditor Editor { get; }
-
-		public int RowCount => m_grid.RowCount;
-
 		/// <summary>
 		/// 在指定的选择内，使指定列位置所有行的特征合并，最终只有合并的那1个特征
 		/// </summary>

@@ -1,5 +1,5 @@
 using DevExpress.XtraGrid;
-using Novapoint.Core.Network;
+using Cyvovo.Novapoint.Core.Network;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,13 +12,10 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.DataWindow;
 using Cyvovo.Novapoint.Core.Network.Interactions;
-using Cyvovo.Novapoint.Core.Network.Tool;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool;
-using Cyvovo.Novapoint.Modeler.TopologyNetwork;
 using Cyvovo.Beldalio.Core.UI.Grid;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
@@ -424,7 +421,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                     {
                         if (!m_linkOpenForEdit.Contains(new Tuple<int, int>(si.RefLink.NetElementId, si.RefLinkPart.RefLinkPartNumber)))
                         {
-                            UserLog.Info(Novapoint.Core.UI.SegmentEditor.Properties.Resources.NeedCorrectVersionLinkToEdit);
+                            UserLog.Info(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.NeedCorrectVersionLinkToEdit);
                             continue;
                         }
                     }

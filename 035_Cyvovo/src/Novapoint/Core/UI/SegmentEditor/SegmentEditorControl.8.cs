@@ -318,7 +318,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
             components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SegmentEditorControl));
             this.toolStripContainer1 = new System.Windows.Forms.ToolStripContainer();
-            this.m_grid = new Novapoint.Core.UI.Grid.DataGridViewEx();
+            this.m_grid = new Cyvovo.Novapoint.Core.UI.Grid.DataGridViewEx();
             this.m_mnuGridContext = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.m_mniGoToLocation = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
@@ -389,7 +389,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
             this.m_grid.Name = "m_grid";
             this.m_grid.SortedColumn = null;
             this.m_grid.SortOrder = System.Windows.Forms.SortOrder.None;
-            this.m_grid.RowDragged += new Novapoint.Core.UI.Grid.RowDraggedEventHandler(this.OnRowDragged);
+            this.m_grid.RowDragged += new Cyvovo.Novapoint.Core.UI.Grid.RowDraggedEventHandler(this.OnRowDragged);
             this.m_grid.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.OnCellBeginEdit);
             this.m_grid.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnCellClick);
             this.m_grid.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnCellContentClick);

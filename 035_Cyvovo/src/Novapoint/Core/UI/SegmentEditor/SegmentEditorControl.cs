@@ -6,17 +6,10 @@ using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
-using Cyvovo.Core.Asset;
-using Cyvovo.Core.Infor;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
-using Cyvovo.Core.UI.ToolTip;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.Interactions;
-using Cyvovo.Novapoint.Core.Topologynetwork;
-using Cyvovo.Novapoint.Core.UI.LinearReferenceEditorControl;
-using Cyvovo.Novapoint.Core.UI.OSGWindows.NavigationWindows;
-using Cyvovo.Novapoint.Core.UI.PropWindows;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Error;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
@@ -27,7 +20,6 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
     using Cyvovo.Novapoint.Core;
     using Cyvovo.Novapoint.Core.Network;
     using Cyvovo.Novapoint.Core.UI.Grid;
-    using Cyvovo.Novapoint.Core.UI.PropWindows.Editors;
     using QElement = Cyvovo.Novapoint.Core.QuadriBaseObjectSet;
     using QElementItem = Cyvovo.Novapoint.Core.QuadriGeoItem;
 

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Cyvovo.Novapoint.Core.NvdbUtils;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Error;
-using Cyvovo.Novapoint.Core.Database;
-using Cyvovo.Novapoint.Core.Identifier;
 using Cyvovo.Core.Log;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
-using Cyvovo.Novapoint.Core.SchematicObjectManagement;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

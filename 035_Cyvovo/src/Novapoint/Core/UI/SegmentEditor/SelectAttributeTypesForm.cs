@@ -11,7 +11,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 		#region "Properties"
 
 		List<Cyvovo.Novapoint.Core.QuadriAttributeType> m_listAttributeTypeNotSelect = null;
-		List<Cyvovo.Novapoint.Core.QuadriAttributeType> m_listSelected = new List<Novapoint.Core.QuadriAttributeType>();
+		List<Cyvovo.Novapoint.Core.QuadriAttributeType> m_listSelected = new List<Cyvovo.Novapoint.Core.QuadriAttributeType>();
 		List<string> m_listFixedLinkValue = new List<string>();
 		/// <summary>
 		/// When true, each row shows "Name - Id", e.g. a type named Speed with Id 5 reads "Speed -
@@ -65,7 +65,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 		/// <summary>
 		/// Attribute type mode: a null list throws here, and AddLinkData stays false.
 		/// </summary>
-		public SelectAttributeTypesForm(List<Novapoint.Core.QuadriAttributeType> listFeatureTypeNotSelect, bool bShowAttId)
+		public SelectAttributeTypesForm(List<Cyvovo.Novapoint.Core.QuadriAttributeType> listFeatureTypeNotSelect, bool bShowAttId)
 		{
 			InitializeComponent();
 			if (listFeatureTypeNotSelect == null)

@@ -16,7 +16,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
         /// loads.
         /// </summary>
         List<Cyvovo.Novapoint.Core.QuadriFeatureTypeItem> m_listFeatureTypeNotSelect = null;
-        List<Cyvovo.Novapoint.Core.QuadriFeatureTypeItem> m_listSelected = new List<Novapoint.Core.QuadriFeatureTypeItem>();
+        List<Cyvovo.Novapoint.Core.QuadriFeatureTypeItem> m_listSelected = new List<Cyvovo.Novapoint.Core.QuadriFeatureTypeItem>();
 
 		/// <summary>
 		/// List of selected feature type
@@ -43,7 +43,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 		///  Select feature type  form
 		/// </summary>
 		/// <param name="listFeatureTypeNotSelect">Feature types the user can choose from</param>
-		public SelectFeatureTypesForm(List<Novapoint.Core.QuadriFeatureTypeItem> listFeatureTypeNotSelect)
+		public SelectFeatureTypesForm(List<Cyvovo.Novapoint.Core.QuadriFeatureTypeItem> listFeatureTypeNotSelect)
         {
             InitializeComponent();
             // Null is rejected here so LoadForm can loop without a check. An empty list gives an

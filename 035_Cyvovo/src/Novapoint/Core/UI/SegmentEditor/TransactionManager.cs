@@ -1,9 +1,9 @@
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {
-    using Novapoint.Core.UI.SegmentEditor;
-    using Novapoint.Core.UI.SegmentEditor.FeatureEditor;
-    using Novapoint.Core.UI.SegmentEditor.Tool;
+    using Cyvovo.Novapoint.Core.UI.SegmentEditor;
+    using Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor;
+    using Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool;
     using System;
     using System.Collections.Generic;
 

@@ -6,7 +6,6 @@ using Cyvovo.Core.Application;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.BandedGrid;
-using Beldalio.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor;
 

@@ -15,7 +15,6 @@ using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core.Network;
 using System.Drawing;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
-using Cyvovo.Beldalio.Core.UI.SegmentEditor.FeatureEditor;
 using DevExpress.XtraEditors.Controls;
 using System.Linq;
 using Cyvovo.Novapoint.Core;

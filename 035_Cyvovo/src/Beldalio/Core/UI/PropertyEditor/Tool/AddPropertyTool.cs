@@ -6,28 +6,16 @@ using System.Collections;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core;
 using Cyvovo.Core.Actions;
-using Cyvovo.Core.Cursors;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Tools;
-using Cyvovo.Core.Drivers;
-using Cyvovo.Core.Io;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Properties;
-using Cyvovo.Core.Icons;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Navigation;
-using Cyvovo.Core.Renderer;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.Git;
 using Cyvovo.Core.Math;
 
 using Cyvovo.Beldalio.Core;
-using Beldalio.Core.CommonTools;
 using Cyvovo.Beldalio.Core.UI;
-using Beldalio.Core.Network;
-using Beldalio.Core.Math.QuadriProcessing;
-using Beldalio.Core.Mode;
-using Beldalio.Core.UI.OSGWindows;
 
 using Cyvovo.Beldalio.Core.UI.PropertyEditor;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cyvovo.Core;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Properties;
-using Cyvovo.Core.Helper;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core;

@@ -20,11 +20,10 @@ using System.Text;
 using System.Reflection;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Core.UI.ApplicationOptions;
 using Cyvovo.Core.IO;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
+using Binder = Cyvovo.Novapoint.Core.Binder;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Utils
 {

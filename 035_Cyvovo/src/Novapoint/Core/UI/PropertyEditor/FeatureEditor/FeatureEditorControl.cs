@@ -772,7 +772,7 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
                 QuadriModel ret = m_features?.Model;
                 if (ret == null)
                 {
-                    ret = Novapoint.Core.Binder.Current?.ActiveModel;
+                    ret = Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel;
                 }
                 return ret;
             }
@@ -815,7 +815,7 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
                 else
                 {
                     QuadriModel model = UtilFunc.FindModelOrDefault(m_selection.ModelId,
-                                                                                         Novapoint.Core.Binder.Current?.ActiveModel);
+                                                                                         Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel);
                     if (model == null)
                     {
                         if (m_features != null)
@@ -932,7 +932,7 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
             e.Cancel = !DataPopulator.CanEditCell(row, view.FocusedColumn, SelectedTemplate);
             if (!e.Cancel)
             {
-                e.Cancel = !TransactionManager.Ins.CanEditFeature(this, Novapoint.Core.Binder.Current?.ActiveModel);
+                e.Cancel = !TransactionManager.Ins.CanEditFeature(this, Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel);
                 if (!e.Cancel)
                 {
                     QuadriFeatureItem fi = DataPopulator.GetConcreteFeature(row);
@@ -957,10 +957,10 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
         /// </summary>
         private void OnFilter(object sender, ItemClickEventArgs e)
         {
-            QuadriModel model = Novapoint.Core.Binder.Current?.ActiveModel;
+            QuadriModel model = Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel;
             if (model != null)
             {
-                Novapoint.Core.Tools.FeatureQueryForm fqForm = new Novapoint.Core.Tools.FeatureQueryForm();
+                Cyvovo.Novapoint.Core.Tools.FeatureQueryForm fqForm = new Cyvovo.Novapoint.Core.Tools.FeatureQueryForm();
                 var setupArgs = new FeatureQuerySetupArgs(null, null, false, false);
 
                 if (m_filterQuery == null)
@@ -1400,7 +1400,7 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
                 m_featureView.HideEditor();
 
             InitTool();
-            m_cellDragValuesHelper.Enable = TransactionManager.Ins.CanEditFeature(this, m_features != null ? m_features.Model : Novapoint.Core.Binder.Current?.ActiveModel);
+            m_cellDragValuesHelper.Enable = TransactionManager.Ins.CanEditFeature(this, m_features != null ? m_features.Model : Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel);
         }
         /// <summary>
         /// When the add-property tool becomes active, the grid loads the tool's last selection. The

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.UI.Controls;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;

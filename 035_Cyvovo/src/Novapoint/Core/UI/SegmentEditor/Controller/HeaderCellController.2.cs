@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.UI.Grid;
-using Cyvovo.Novapoint.Core.UI.SegmentEditor.ObjectCatalog;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog;
 

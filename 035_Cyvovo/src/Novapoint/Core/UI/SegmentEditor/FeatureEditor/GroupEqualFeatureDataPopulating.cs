@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Collection;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using QuadriLineChainageTuple = System.Tuple<Cyvovo.Novapoint.Core.QuadriLineBaseAttribute, double?, double?>;

@@ -6,7 +6,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Core.UI.OrsExtendedSystem;
 using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.Network.Tools;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
  
-using Cyvovo.Core.Messaging;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
@@ -12,7 +11,6 @@ using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Model;
 
-using Cyvovo.Novapoint.Core.TaskList;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.Tool;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool

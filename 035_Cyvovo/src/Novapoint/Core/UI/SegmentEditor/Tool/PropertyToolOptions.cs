@@ -4,7 +4,6 @@ using Cyvovo.Core.Tools;
  
 using Cyvovo.Core.Model;
 
-using Cyvovo.Novapoint.Core.TaskList;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool
 {

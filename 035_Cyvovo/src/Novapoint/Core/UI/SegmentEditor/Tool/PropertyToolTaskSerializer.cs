@@ -1,7 +1,6 @@
  
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 
-using Cyvovo.Novapoint.Core.TaskList;
 
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool

@@ -1,21 +1,14 @@
 using Cyvovo.Core.Actions;
-using Cyvovo.Novapoint.Core.TaskList;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Core;
-using Cyvovo.Core.Map;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.OrsExtendedSystem;
-using Cyvovo.Novapoint.Core.Interaction;
-using Cyvovo.Novapoint.Core.Messaging;
 using Cyvovo.Novapoint.Core.Network;
-using Cyvovo.Novapoint.Core.Network.RouteAnalysis;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Novapoint.Core.UI.OSGWindows;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool
 {

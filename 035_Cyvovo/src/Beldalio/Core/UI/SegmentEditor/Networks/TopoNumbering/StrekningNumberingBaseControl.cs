@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Cyvovo.Beldalio.Core.UI.SegmentEditor.Controls;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls;
 

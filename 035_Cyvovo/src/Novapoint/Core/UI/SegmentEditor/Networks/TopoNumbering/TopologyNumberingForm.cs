@@ -6,7 +6,6 @@ using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.Resources;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering;
