@@ -175,6 +175,15 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Takes the task's features (its tunnel structure, shift log and scanner data) out of the
+		/// active model, as a new import into the task starts from none; the task itself stays.
+		/// </summary>
+		public static void PurgeAllFeaturesOfTask(string taskGuid)
+		{
+			Module1.PurgeAllFeaturesOfTask(taskGuid);
+		}
+
+		/// <summary>
 		/// The active model's folder, ending in a separator ("" when no model is active).
 		/// </summary>
 		public static string GetCurrentModelPath()

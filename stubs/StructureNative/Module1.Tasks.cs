@@ -170,6 +170,22 @@ public partial class Module1
     public static string GetTaskStructureFile(string taskGuid) =>
         string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "" ? "" : Path.Combine(TaskFolder(taskGuid), "structure.xml");
 
+    /// <summary>
+    /// Structure.PurgeAllFeaturesOfTask: takes the task's features out of the model (its tunnel
+    /// structure, shift log and scanner data feature); the task itself stays.
+    /// </summary>
+    public static void PurgeAllFeaturesOfTask(string taskGuid)
+    {
+        if (string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "")
+            return;
+        foreach (string feature in new[] { "structure.xml", "diary.xml", "feature.xml" })
+        {
+            string file = Path.Combine(TaskFolder(taskGuid), feature);
+            if (File.Exists(file))
+                File.Delete(file);
+        }
+    }
+
     /// <summary>Structure.SetImportPath: keeps with the task the file it was last imported from.</summary>
     public static void SetTaskImportPath(string taskGuid, string file) => SetTaskAttribute(taskGuid, "ImportPath", file ?? "");
 

@@ -11,7 +11,7 @@ namespace Cyvovo.Tests
     /// <summary>
     /// The tunnel designer's file import into a task of the active model (the command line import's
     /// worker): a tunnel geometry file imported into a design task, and a file the task's kind does
-    /// not take refused.
+    /// not take refused; a task's features purged before a new import.
     /// </summary>
     public class PriveLiaImportTests
     {
@@ -50,6 +50,11 @@ namespace Cyvovo.Tests
                 var diary = new TunnelDCMProgressWorker(guid, file, "Diary", (int)structure.Structure.ApplicationModes.FILE_IMPORT);
                 diary.Execute();
                 Assert.Single(diary.DCMImportErrMsg);
+
+                // A new import into the task starts by taking its features out of the model.
+                structure.Structure.PurgeAllFeaturesOfTask(guid);
+                Assert.False(new structure.Structure().LoadStructure(guid, new ArrayList(), ref message, out status, null, 0));
+                Assert.Equal("E6 Tunnel A", structure.Structure.GetTaskName(guid));
             }
             finally
             {
