@@ -125,5 +125,33 @@ namespace Cyvovo.Tests
             Assert.Empty(model.Project.GetCompleteFeatureSet().GetFeaturesIdList());
             model.Dispose();
         }
+
+        [Fact]
+        public void TheLifeCyclePageWritesThePhaseAndEndDateChosenIntoTheReaderOptions()
+        {
+            var options = new LifeCycleStateOptions { PhaseValueList = new List<string> { "Design", "Existing" }, Phase = LifeCycleStateControl.PhasePIDs[0] };
+            using (var page = new LifeCycleStateControl(options))
+            {
+                var controls = new List<System.Windows.Forms.Control>();
+                var pending = new Stack<System.Windows.Forms.Control>(new[] { (System.Windows.Forms.Control)page });
+                while (pending.Count > 0)
+                {
+                    foreach (System.Windows.Forms.Control child in pending.Pop().Controls)
+                    {
+                        controls.Add(child);
+                        pending.Push(child);
+                    }
+                }
+                var existing = (System.Windows.Forms.RadioButton)controls.Find(c => c is System.Windows.Forms.RadioButton && c.Text == "Existing");
+                var until = (System.Windows.Forms.CheckBox)controls.Find(c => c is System.Windows.Forms.CheckBox && c.Text == "Valid until");
+                Assert.True(((System.Windows.Forms.RadioButton)controls.Find(c => c.Text == "Design")).Checked);
+
+                existing.Checked = true;
+                until.Checked = true;
+
+                Assert.Equal(LifeCycleStateControl.PhasePIDs[1], options.Phase);
+                Assert.True(options.IsEndDateSet);
+            }
+        }
     }
 }
