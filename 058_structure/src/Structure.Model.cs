@@ -63,6 +63,20 @@ namespace structure
 			return line == null ? null : new RefLine(line, false);
 		}
 
+		/// <summary>
+		/// Writes the task version (with a two-digit minor number) on every reference line and as the
+		/// task's version in the model; true when a line was written for another version before (the
+		/// structure then needs writing).
+		/// </summary>
+		public unsafe bool ConvertTaskVersion_DoubleDigit(string taskGuid, int major, int minor)
+		{
+			bool converted = false;
+			foreach (IntPtr line in Module1.RefLines(m_native).Values)
+				converted |= NativeMethods.CBaseRefLine_SetTaskVersion((CBaseRefLine*)line, major, minor);
+			Module1.SetTaskVersion(taskGuid, major, minor);
+			return converted;
+		}
+
 		public unsafe void SetName(string name)
 		{
 			NativeMethods.CStructure_SetName(m_native, name);

@@ -186,6 +186,10 @@ public partial class Module1
         }
     }
 
+    /// <summary>Structure.ConvertTaskVersion_DoubleDigit: the task version the model records for the task.</summary>
+    public static void SetTaskVersion(string taskGuid, int major, int minor) =>
+        SetTaskAttribute(taskGuid, "Version", string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}.{1:00}", major, minor));
+
     /// <summary>Structure.SetImportPath: keeps with the task the file it was last imported from.</summary>
     public static void SetTaskImportPath(string taskGuid, string file) => SetTaskAttribute(taskGuid, "ImportPath", file ?? "");
 

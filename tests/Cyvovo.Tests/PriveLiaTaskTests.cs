@@ -9,7 +9,8 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The tunnel designer's start checks against the active model: a task found, locked for this
-    /// program and released; a task held by someone else refused; no model active.
+    /// program and released; a task held by someone else refused; a task's version upgraded; no
+    /// model active.
     /// </summary>
     public class PriveLiaTaskTests
     {
@@ -32,6 +33,14 @@ namespace Cyvovo.Tests
                 Assert.Equal("E6 Tunnel A", structure.Structure.GetTaskName(guid));
                 Assert.Equal((int)structure.Structure.ApplicationModes.DESIGN_TUNNEL, structure.Structure.GetTaskCategory(guid));
                 Assert.Equal("", structure.Structure.IsVersionUpgradeRequired(guid, structure.Structure.GetMajorVersion(), structure.Structure.GetMinorVersion()));
+
+                // A version upgrade writes the new version on the task's lines and in the model.
+                var design = new structure.Structure();
+                design.AddRefLine(new structure.RefLine(1), 1);
+                Assert.True(design.ConvertTaskVersion_DoubleDigit(guid, 4, 2));
+                Assert.False(design.ConvertTaskVersion_DoubleDigit(guid, 4, 2));
+                Assert.Equal("E6 Tunnel A", structure.Structure.IsVersionUpgradeRequired(guid, 3, 9));
+                Assert.Equal("", structure.Structure.IsVersionUpgradeRequired(guid, 4, 2));
 
                 ArrayList locks = structure.Structure.LockAppropriateTasks(guid);
                 Assert.Equal(new ArrayList { guid }, locks);
