@@ -26,7 +26,11 @@ namespace PriveLiaClassLibrary.PointCloudImport
     /// <summary>
     /// write process.
     /// </summary>
-    Write = 1
+    Write = 1,
+
+    // The same processes under the names the main window uses.
+    OPEN = Read,
+    SAVE = Write
   }
   /// <summary>
   /// Progress worker class.
