@@ -6,8 +6,9 @@ namespace nvdb
     /// An attribute type: its id, its name, the type of its value and, for a spatial attribute, its spatial type
     /// (a bit position, -1 for a plain attribute); a struct attribute has sub-attribute types, a list attribute
     /// the one type of its elements, an enum attribute
-    /// its legal values (id and text), an association attribute the feature type it points at. Decimals, unit, format
-    /// and largest value say how a value is shown.
+    /// its legal values (id and text), an association attribute the feature type it points at and how the feature
+    /// relates to it (its affiliation, by name; empty for a plain reference). Decimals, unit, format and largest value
+    /// say how a value is shown.
     /// </summary>
     public sealed class AttributeTypeData
     {
@@ -23,6 +24,7 @@ namespace nvdb
         public string Format = string.Empty;
         public int? MaxValue;
         public int AssociatedFeatureTypeId;
+        public string Affiliation = string.Empty;
 
         /// <summary>True for an attribute that holds geometry.</summary>
         public bool IsSpatial

@@ -316,8 +316,8 @@ namespace nvdb
         }
 
         /// <summary>
-        /// Writes attribute values: a plain value as its text and type code, geometry as its parts of points, and a
-        /// struct or list (values by id or position) as the values it holds.
+        /// Writes attribute values: a plain value as its text and type code, geometry as its parts of points, a
+        /// struct or list (values by id or position) as the values it holds, and a blob as its file name and content.
         /// </summary>
         private static void WriteValues(XmlWriter writer, SortedDictionary<int, object> values)
         {
@@ -327,7 +327,14 @@ namespace nvdb
                 writer.WriteAttributeString("type", Str(attribute.Key));
                 double[][][] geometry = attribute.Value as double[][][];
                 SortedDictionary<int, object> subValues = attribute.Value as SortedDictionary<int, object>;
-                if (null != geometry)
+                BlobData blob = attribute.Value as BlobData;
+                if (null != blob)
+                {
+                    writer.WriteAttributeString("code", "Blob");
+                    writer.WriteAttributeString("file", blob.FileName);
+                    writer.WriteString(Convert.ToBase64String(blob.Content));
+                }
+                else if (null != geometry)
                 {
                     writer.WriteAttributeString("code", "Geometry");
                     foreach (double[][] part in geometry)
@@ -370,6 +377,10 @@ namespace nvdb
                         parts.Add(points.ToArray());
                     }
                     value = parts.ToArray();
+                }
+                else if (code == "Blob")
+                {
+                    value = new BlobData(attributeElement.GetAttribute("file"), Convert.FromBase64String(attributeElement.InnerText));
                 }
                 else if (code == "Values")
                 {

@@ -10,7 +10,8 @@ namespace nvdb
     /// <summary>
     /// A type registry: its identity (id, owner, producer, standard and version) and its feature types.
     /// Its file is XML: a TypeRegistry element with those attributes, holding FeatureType elements
-    /// (id, name, derived, category) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue), which may hold LegalValue
+    /// (id, name, superType, abstract, derived, category) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue,
+    /// associatedFeatureType, affiliation), which may hold LegalValue
     /// elements (id, text) and, for a struct, AttributeType elements of their own; and FeatureTypeGroup elements (id,
     /// name) holding Member elements (the id of a feature type), and AttributeTypeGroup elements (id, name) holding Member
     /// elements (the id of an attribute type); AttributeType elements of the registry itself, with a
@@ -61,6 +62,9 @@ namespace nvdb
                 featureType.Id = int.Parse(featureTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
                 featureType.Name = featureTypeElement.GetAttribute("name");
                 featureType.IsDerived = featureTypeElement.GetAttribute("derived") == "true";
+                featureType.IsAbstract = featureTypeElement.GetAttribute("abstract") == "true";
+                if (featureTypeElement.HasAttribute("superType"))
+                    featureType.SuperTypeId = int.Parse(featureTypeElement.GetAttribute("superType"), CultureInfo.InvariantCulture);
                 if (featureTypeElement.HasAttribute("category"))
                     featureType.Category = int.Parse(featureTypeElement.GetAttribute("category"), CultureInfo.InvariantCulture);
                 ReadAttributeTypes(featureTypeElement, featureType.AttributeTypes);
@@ -137,6 +141,7 @@ namespace nvdb
                 attributeType.Format = attributeTypeElement.GetAttribute("format");
                 if (attributeTypeElement.HasAttribute("associatedFeatureType"))
                     attributeType.AssociatedFeatureTypeId = int.Parse(attributeTypeElement.GetAttribute("associatedFeatureType"), CultureInfo.InvariantCulture);
+                attributeType.Affiliation = attributeTypeElement.GetAttribute("affiliation");
                 if (attributeTypeElement.HasAttribute("maxValue"))
                     attributeType.MaxValue = int.Parse(attributeTypeElement.GetAttribute("maxValue"), CultureInfo.InvariantCulture);
                 foreach (XmlElement legalValueElement in attributeTypeElement.SelectNodes("LegalValue"))

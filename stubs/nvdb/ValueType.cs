@@ -36,5 +36,6 @@ namespace nvdb
         VALUE_REFERENCEGEOMETRY_T,
         VALUE_TEXTLOCATION_T,
         VALUE_ASYMETRICHEIGHTACCURACY_T,
+        VALUE_BLOB_T,
     }
 }

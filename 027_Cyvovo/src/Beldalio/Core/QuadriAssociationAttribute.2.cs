@@ -3,7 +3,7 @@ using Cyvovo.Novapoint.Core;
 namespace Cyvovo.Beldalio.Core {
 
     /// <summary>
-    /// The rest of QuadriAssociationAttribute: the associated feature, kept as its id.
+    /// The rest of QuadriAssociationAttribute: the associated feature, kept as its id, and how the feature relates to it.
     /// </summary>
     public partial class QuadriAssociationAttribute {
 
@@ -17,6 +17,15 @@ namespace Cyvovo.Beldalio.Core {
             }
             set {
                 NativeValue = value;
+            }
+        }
+
+        /// <summary>
+        /// How the feature relates to the associated feature, as the feature catalogue declares it for the attribute's type.
+        /// </summary>
+        public QuadriAffiliationType AffiliationTypeForAssociatedFeature {
+            get {
+                return AttributeType.AffiliationType;
             }
         }
 

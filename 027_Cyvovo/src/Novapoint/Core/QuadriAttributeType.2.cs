@@ -1,5 +1,6 @@
 #nullable disable annotations
 
+using System;
 using System.Collections.Generic;
 
 namespace Cyvovo.Novapoint.Core
@@ -76,6 +77,8 @@ namespace Cyvovo.Novapoint.Core
                         return QuadriAttributeValueType.TIME;
                     case nvdb.ValueType.VALUE_DATETIME_T:
                         return QuadriAttributeValueType.DATETIME;
+                    case nvdb.ValueType.VALUE_BLOB_T:
+                        return QuadriAttributeValueType.Blob;
                     default:
                         return m_AttributeType.SubTypes.Count > 0 ? QuadriAttributeValueType.qSTRUCT : QuadriAttributeValueType.UNKNOWN_T;
                 }
@@ -138,6 +141,27 @@ namespace Cyvovo.Novapoint.Core
         {
             EnsureNotDisposed();
             return m_AttributeType.MaxValue;
+        }
+
+        /// <summary>
+        /// How a feature relates to the feature an association attribute of <paramref name="attributeType"/> points at.
+        /// </summary>
+        internal static QuadriAffiliationType AffiliationOf(nvdb.AttributeTypeData attributeType)
+        {
+            return string.IsNullOrEmpty(attributeType.Affiliation)
+                ? QuadriAffiliationType.Reference
+                : (QuadriAffiliationType)Enum.Parse(typeof(QuadriAffiliationType), attributeType.Affiliation);
+        }
+
+        /// <summary>
+        /// How a feature relates to the feature an association attribute of this type points at.
+        /// </summary>
+        internal QuadriAffiliationType AffiliationType
+        {
+            get
+            {
+                return AffiliationOf(m_AttributeType);
+            }
         }
 
         /// <summary>

@@ -50,6 +50,10 @@ namespace Cyvovo.Novapoint.Core
             {
                 return new QuadriStructAttribute(Model, Project, attributeSet, ensureAttributeCurrent);
             }
+            if (0 != attributeType.AssociatedFeatureTypeId)
+            {
+                return new Cyvovo.Beldalio.Core.QuadriAssociationAttribute(Model, Project, attributeSet, ensureAttributeCurrent);
+            }
 
             switch (attributeType.ValueType)
             {
@@ -75,6 +79,8 @@ namespace Cyvovo.Novapoint.Core
                     return new QuadriTimeAttribute(Model, Project, attributeSet, ensureAttributeCurrent);
                 case nvdb.ValueType.VALUE_DATETIME_T:
                     return new QuadriDateTimeAttribute(Model, Project, attributeSet, ensureAttributeCurrent);
+                case nvdb.ValueType.VALUE_BLOB_T:
+                    return new QuadriBlobAttribute(Model, Project, attributeSet, ensureAttributeCurrent);
                 default:
                     throw new NotSupportedException(string.Format("Attributes of value type {0} are not supported", attributeType.ValueType));
             }
@@ -103,6 +109,8 @@ namespace Cyvovo.Novapoint.Core
                     return string.Empty;
                 case nvdb.ValueType.VALUE_DATETIME_T:
                     return 0L;
+                case nvdb.ValueType.VALUE_BLOB_T:
+                    return new nvdb.BlobData(string.Empty, new byte[0]);
                 default:
                     return 0;
             }

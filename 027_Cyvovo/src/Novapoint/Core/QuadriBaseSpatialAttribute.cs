@@ -119,6 +119,14 @@ namespace Cyvovo.Novapoint.Core
         #region Methods
 
         /// <summary>
+        /// Id of the attribute's spatial type.
+        /// </summary>
+        public int GetId()
+        {
+            return AttributeTypeId;
+        }
+
+        /// <summary>
         /// Name of the attribute's spatial type.
         /// </summary>
         public string GetName()

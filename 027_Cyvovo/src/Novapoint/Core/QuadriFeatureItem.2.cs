@@ -358,6 +358,36 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The features this feature's association attributes of <paramref name="affiliationType"/> point at (its
+        /// parents in those associations).
+        /// </summary>
+        public QuadriFeatureSet GetAssociationParents(QuadriAffiliationType affiliationType)
+        {
+            nvdb.FeatureData feature = NativeFeature;
+            nvdb.ProjectData project = Project.NativeData;
+            List<nvdb.FeatureData> parents = new List<nvdb.FeatureData>();
+            foreach (nvdb.AttributeTypeData attributeType in project.TypeRegistry.FeatureTypes[feature.FeatureTypeId].AttributeTypes.Values)
+            {
+                object value;
+                nvdb.FeatureData parent;
+                if (0 != attributeType.AssociatedFeatureTypeId && affiliationType == QuadriAttributeType.AffiliationOf(attributeType)
+                    && feature.Attributes.TryGetValue(attributeType.Id, out value) && value is int && project.Features.TryGetValue((int)value, out parent))
+                {
+                    parents.Add(parent);
+                }
+            }
+            return QuadriFeatureSet.Create(Model, Project, parents);
+        }
+
+        /// <summary>
+        /// True when the feature is located on the network by at least one locational attribute.
+        /// </summary>
+        public bool HasLocationalAttributes()
+        {
+            return NativeFeature.LocationalAttributes.Count > 0;
+        }
+
+        /// <summary>
         /// Address of the native feature set that holds this feature.
         /// </summary>
         public unsafe IntPtr GetFeatureSetPtr()

@@ -297,6 +297,16 @@ namespace Cyvovo.Novapoint.Core
         /// </summary>
         public bool ValidateFeatures(bool dirtyOnly, bool updateFlags, bool includeReadOnly, out bool foundFatal)
         {
+            return ValidateFeatures(dirtyOnly, updateFlags, includeReadOnly, null, out foundFatal);
+        }
+
+        /// <summary>
+        /// Checks the features as <see cref="ValidateFeatures(bool, bool, bool, out bool)"/> does; each fault found is
+        /// added to <paramref name="results"/> when given: a feature of a type the catalogue does not hold as an error
+        /// (it is fatal), an attribute its type does not hold as a warning.
+        /// </summary>
+        internal bool ValidateFeatures(bool dirtyOnly, bool updateFlags, bool includeReadOnly, List<ValidationResult> results, out bool foundFatal)
+        {
             foundFatal = false;
             bool valid = true;
             nvdb.FeatureSetData data = NativeData;
@@ -312,6 +322,11 @@ namespace Cyvovo.Novapoint.Core
                 if (!featureValid)
                 {
                     foundFatal = true;
+                    if (null != results)
+                    {
+                        results.Add(new ValidationResult(Model, ValidationResult.MessageLevelEnum.Error, (int)ErrorCode.InvalidFeatureTypeId,
+                            string.Format("The feature type {0} is not in the feature catalogue", feature.FeatureTypeId), feature.Id, feature.FeatureTypeId, 0));
+                    }
                 }
                 else
                 {
@@ -320,6 +335,11 @@ namespace Cyvovo.Novapoint.Core
                         if (!featureType.AttributeTypes.ContainsKey(attributeTypeId))
                         {
                             featureValid = false;
+                            if (null != results)
+                            {
+                                results.Add(new ValidationResult(Model, ValidationResult.MessageLevelEnum.Warning, (int)ErrorCode.InvalidAttribute,
+                                    string.Format("The attribute type {0} is not one of the feature type's", attributeTypeId), feature.Id, feature.FeatureTypeId, attributeTypeId));
+                            }
                         }
                     }
                 }

@@ -33,6 +33,29 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True for an abstract feature type: no feature is made of it, other types specialise it.
+        /// </summary>
+        public Boolean IsAbstract
+        {
+            get
+            {
+                return NativeType.IsAbstract;
+            }
+        }
+
+        /// <summary>
+        /// The feature type this one specialises, or null when it specialises none.
+        /// </summary>
+        public QuadriFeatureTypeItem SuperType
+        {
+            get
+            {
+                QuadriFeatureTypeItem superType;
+                return 0 != NativeType.SuperTypeId && Project.FeatureTypes.TryGetValue(NativeType.SuperTypeId, out superType) ? superType : null;
+            }
+        }
+
+        /// <summary>
         /// The kind of the feature type.
         /// </summary>
         public QuadriFeatureTypeCategory Category

@@ -406,6 +406,39 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Checks the features as <see cref="ValidateDataSet(bool, bool, bool, bool, out bool)"/> does, writing nothing to
+        /// the user's log: what it finds is kept in <see cref="LastValidationResults"/>.
+        /// <paramref name="validationPerformed"/> tells whether the check ran.
+        /// </summary>
+        public bool ValidateDataSetNoUserLog(bool dirtyOnly, bool updateFlags, bool includeUnchanged, bool includeReadOnly, out bool validationPerformed)
+        {
+            EnsureNotDisposed();
+            List<ValidationResult> results = new List<ValidationResult>();
+            bool foundFatal;
+            bool valid;
+            using (QuadriFeatureSet features = GetCompleteFeatureSet())
+            {
+                valid = features.ValidateFeatures(dirtyOnly && !includeUnchanged, updateFlags, includeReadOnly, results, out foundFatal);
+            }
+            m_LastValidationResults = results;
+            validationPerformed = true;
+            return valid;
+        }
+
+        /// <summary>
+        /// What the last <see cref="ValidateDataSetNoUserLog"/> found (empty before it ran).
+        /// </summary>
+        public IList<ValidationResult> LastValidationResults
+        {
+            get
+            {
+                return m_LastValidationResults.AsReadOnly();
+            }
+        }
+
+        private List<ValidationResult> m_LastValidationResults = new List<ValidationResult>();
+
+        /// <summary>
         /// Deletes the features the flags name: those validation found incomplete, and those with no point inside the
         /// model's area of interest (the engine keeps no associations, so there are no invalid ones). Read-only
         /// features are kept unless <paramref name="cleanupReadOnlyObject"/>; with <paramref name="featureIds"/> only

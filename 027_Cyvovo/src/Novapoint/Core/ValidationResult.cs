@@ -97,6 +97,26 @@ namespace Cyvovo.Novapoint.Core
 			Info = 3
 		}
 
+		/// <summary>
+		/// A result for the feature <paramref name="featureId"/> of the type <paramref name="featureTypeId"/> in
+		/// <paramref name="model"/>, and its attribute type <paramref name="attributeTypeId"/> (0 for none).
+		/// </summary>
+		internal ValidationResult(QuadriModel model, MessageLevelEnum messageLevel, int errorCode, string messageText, int featureId, int featureTypeId, int attributeTypeId)
+		{
+			m_model = model;
+			m_messageLevel = messageLevel;
+			m_errorCode = errorCode;
+			m_messageText = messageText;
+			m_featureId = featureId;
+			m_featureTypeId = featureTypeId;
+			m_attributeTypeId = attributeTypeId;
+			m_details = new Dictionary<string, object>();
+			m_details[KEY_FEATURE_ID] = featureId;
+			m_details[KEY_FEATURE_TYPE_ID] = featureTypeId;
+			if (0 != attributeTypeId)
+				m_details[KEY_ATTRIBUTE_TYPE_ID] = attributeTypeId;
+		}
+
 		#region Properties
 		/// <summary>
 		/// (IUserLogItem) get the error code
