@@ -4,11 +4,12 @@ namespace nvdb
 {
     using System.Collections.Generic;
 
-    /// <summary>A feature type: its id, its name, the feature type it specialises (0 for none), whether it is abstract (no feature is made of it), whether the engine derives its features, its category (0 plain, 1 leader line, 2 sub-model elements), its attribute types by id, and its locational attribute types by id.</summary>
+    /// <summary>A feature type: its id, its name, its description, the feature type it specialises (0 for none), whether it is abstract (no feature is made of it), whether the engine derives its features, its category (0 plain, 1 leader line, 2 sub-model elements), its attribute types by id, and its locational attribute types by id.</summary>
     public sealed class FeatureTypeData
     {
         public int Id;
         public string Name = string.Empty;
+        public string Description = string.Empty;
         public int SuperTypeId;
         public bool IsAbstract;
         public bool IsDerived;

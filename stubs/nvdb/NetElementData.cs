@@ -3,7 +3,7 @@
 namespace nvdb
 {
     /// <summary>
-    /// A net element: its id, its net element type, whether it is a node (else a reference link), the feature it was
+    /// A net element: its id, its guid (its id across models), its net element type, whether it is a node (else a reference link), the feature it was
     /// made from (0 for none) its geometry, the points (x, y, z) of the link, and
     /// whether it changed since it was last saved (and was ever saved) and whether it is locked read-only; its topology
     /// level (0 for a top level link, higher for detailed links), its ports, the parts of a reference link, and the
@@ -12,6 +12,7 @@ namespace nvdb
     public sealed class NetElementData
     {
         public int Id;
+        public System.Guid Guid = System.Guid.NewGuid();
         public int NetElementTypeId;
         public bool IsNode;
         public int FeatureId;

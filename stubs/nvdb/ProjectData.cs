@@ -141,6 +141,7 @@ namespace nvdb
                 writer.WriteStartElement("NetElement");
                 writer.WriteAttributeString("id", Str(netElement.Id));
                 writer.WriteAttributeString("type", Str(netElement.NetElementTypeId));
+                writer.WriteAttributeString("guid", netElement.Guid.ToString());
                 writer.WriteAttributeString("node", netElement.IsNode ? "true" : "false");
                 writer.WriteAttributeString("feature", Str(netElement.FeatureId));
                 writer.WriteAttributeString("level", Str(netElement.TopologyLevel));
@@ -254,6 +255,8 @@ namespace nvdb
                 NetElementData netElement = new NetElementData();
                 netElement.Id = Int(netElementElement.GetAttribute("id"));
                 netElement.NetElementTypeId = Int(netElementElement.GetAttribute("type"));
+                if (netElementElement.HasAttribute("guid"))
+                    netElement.Guid = new Guid(netElementElement.GetAttribute("guid"));
                 netElement.IsNode = netElementElement.GetAttribute("node") == "true";
                 netElement.FeatureId = Int(netElementElement.GetAttribute("feature"));
                 netElement.IsReadOnly = netElementElement.GetAttribute("readOnly") == "true";

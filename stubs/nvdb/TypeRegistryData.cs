@@ -10,7 +10,7 @@ namespace nvdb
     /// <summary>
     /// A type registry: its identity (id, owner, producer, standard and version) and its feature types.
     /// Its file is XML: a TypeRegistry element with those attributes, holding FeatureType elements
-    /// (id, name, superType, abstract, derived, category) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue,
+    /// (id, name, description, superType, abstract, derived, category) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue,
     /// associatedFeatureType, affiliation), which may hold LegalValue
     /// elements (id, text) and, for a struct, AttributeType elements of their own; and FeatureTypeGroup elements (id,
     /// name) holding Member elements (the id of a feature type), and AttributeTypeGroup elements (id, name) holding Member
@@ -61,6 +61,7 @@ namespace nvdb
                 FeatureTypeData featureType = new FeatureTypeData();
                 featureType.Id = int.Parse(featureTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
                 featureType.Name = featureTypeElement.GetAttribute("name");
+                featureType.Description = featureTypeElement.GetAttribute("description");
                 featureType.IsDerived = featureTypeElement.GetAttribute("derived") == "true";
                 featureType.IsAbstract = featureTypeElement.GetAttribute("abstract") == "true";
                 if (featureTypeElement.HasAttribute("superType"))

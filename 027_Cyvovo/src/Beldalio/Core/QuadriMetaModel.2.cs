@@ -40,6 +40,30 @@ namespace Cyvovo.Beldalio.Core
     }
 
     /// <summary>
+    /// The attribute types of all the feature types of the feature catalogue, by id.
+    /// </summary>
+    public QuadriAttributeTypeSet AttributeTypes
+    {
+      get
+      {
+        EnsureNotDisposed();
+        if (null == m_AttributeTypes)
+        {
+          System.Collections.Generic.SortedDictionary<int, nvdb.AttributeTypeData> attributeTypes = new System.Collections.Generic.SortedDictionary<int, nvdb.AttributeTypeData>();
+          foreach (nvdb.FeatureTypeData featureType in m_Project.NativeData.TypeRegistry.FeatureTypes.Values)
+          {
+            foreach (nvdb.AttributeTypeData attributeType in featureType.AttributeTypes.Values)
+            {
+              attributeTypes[attributeType.Id] = attributeType;
+            }
+          }
+          m_AttributeTypes = QuadriAttributeTypeSet.Create(m_Project.Model, m_Project, attributeTypes);
+        }
+        return m_AttributeTypes;
+      }
+    }
+
+    /// <summary>
     /// The feature type groups of the feature catalogue.
     /// </summary>
     public QuadriFeatureTypeGroupCollection FeatureTypeGroups

@@ -138,6 +138,36 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The ids of the features of the set that have geometry none of whose points lies in <paramref name="window"/>.
+        /// </summary>
+        public List<int> FindFeatureIdsOutsideWindow(BoundingBox2D window)
+        {
+            List<int> ids = new List<int>();
+            foreach (nvdb.FeatureData feature in NativeData)
+            {
+                bool hasPoints = false;
+                bool inside = false;
+                foreach (object value in feature.Attributes.Values)
+                {
+                    double[][][] geometry = value as double[][][];
+                    if (null != geometry)
+                    {
+                        foreach (double[][] part in geometry)
+                        {
+                            hasPoints |= part.Length > 0;
+                            inside |= Array.Exists(part, point => QuadriNetElementSet.IsInWindow(point, window));
+                        }
+                    }
+                }
+                if (hasPoints && !inside)
+                {
+                    ids.Add(feature.Id);
+                }
+            }
+            return ids;
+        }
+
+        /// <summary>
         /// Marks the features of the set changed since they were saved (so that the model saves them), or unchanged.
         /// </summary>
         public void SetDirty(bool dirty)

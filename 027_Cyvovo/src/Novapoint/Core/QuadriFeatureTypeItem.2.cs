@@ -33,6 +33,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Description of the feature type, as the feature catalogue gives it.
+        /// </summary>
+        public String Description
+        {
+            get
+            {
+                return NativeType.Description;
+            }
+        }
+
+        /// <summary>
         /// True for an abstract feature type: no feature is made of it, other types specialise it.
         /// </summary>
         public Boolean IsAbstract

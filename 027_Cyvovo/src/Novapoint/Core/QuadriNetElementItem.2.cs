@@ -35,6 +35,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The net element's guid: its id across models.
+        /// </summary>
+        public Guid UUID
+        {
+            get
+            {
+                return NativeNetElement.Guid;
+            }
+        }
+
+        /// <summary>
         /// The net element's type.
         /// </summary>
         public QuadriNetElementTypeItem NetElementTypeItem

@@ -74,6 +74,30 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The ids of the net elements of the set none of whose points lies in <paramref name="window"/>.
+        /// </summary>
+        public List<int> FindNetElementIdsOutsideWindow(BoundingBox2D window)
+        {
+            List<int> ids = new List<int>();
+            foreach (nvdb.NetElementData netElement in NativeData)
+            {
+                if (netElement.Points.Length > 0 && !Array.Exists(netElement.Points, point => IsInWindow(point, window)))
+                {
+                    ids.Add(netElement.Id);
+                }
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// True when the point (x, y, z) lies in <paramref name="window"/>.
+        /// </summary>
+        internal static bool IsInWindow(double[] point, BoundingBox2D window)
+        {
+            return point[0] >= window.MinPoint.X && point[0] <= window.MaxPoint.X && point[1] >= window.MinPoint.Y && point[1] <= window.MaxPoint.Y;
+        }
+
+        /// <summary>
         /// The ids of the net elements of the set, in the set's order.
         /// </summary>
         public List<int> GetNetElementIds()

@@ -19,5 +19,8 @@ namespace Cyvovo.Novapoint.Core.Tools.Interactions
             : base(interactionResultDelegate)
         {
         }
+
+        /// <summary>The project the controller works on (the tools set it as their current model changes).</summary>
+        public QuadriProject CurrentProject { get; set; }
     }
 }
