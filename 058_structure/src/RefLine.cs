@@ -207,7 +207,86 @@ namespace structure
 			NativeMethods.CBaseRefLine_SetTerrainFilePath(terrainFile, roadProjectFile);
 		}
 
-		#region Free space
+		#region Inner tunnel profiles and road surfaces
+
+		/// <summary>
+		/// The first inner tunnel profile along the line (the one starting at the lowest chainage);
+		/// null when the line has none.
+		/// </summary>
+		public unsafe IBaseInnerTunnelProfileWrapper GetFirstInnerTunnelProfile()
+		{
+			BaseInnerTunnelProfile first = null;
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseInnerTunnelProfile"))
+			{
+				BaseInnerTunnelProfile profile = new BaseInnerTunnelProfile();
+				profile.NativeProfile = element;
+				if (first == null || profile.FromChainage < first.FromChainage)
+					first = profile;
+			}
+			return first;
+		}
+
+		/// <summary>
+		/// Puts the profile itself on the line, which holds it from then on: 1 when added, 0 for a
+		/// profile the line cannot hold.
+		/// </summary>
+		public unsafe int AddInnerTunnelProfile(IBaseInnerTunnelProfileWrapper profile)
+		{
+			BaseInnerTunnelProfile innerProfile = profile as BaseInnerTunnelProfile;
+			if (innerProfile == null)
+				return 0;
+			NativeMethods.CBaseRefLine_AttachElement(m_native, "CBaseInnerTunnelProfile", (void*)innerProfile.NativeProfile);
+			return 1;
+		}
+
+		/// <summary>
+		/// Gives a line without a road model a placeholder road profile at its start (a level road
+		/// surface with the points -1, 0 and 1).
+		/// </summary>
+		public unsafe void AddDummyRoadProfile()
+		{
+			NativeMethods.CBaseRefLine_AddDummyRoadProfile(m_native);
+		}
+
+		/// <summary>
+		/// Adds to the list the numbers of the road surface points (as doubles, ascending) that every
+		/// road profile governing the chainage range has: the profiles within the range and the last
+		/// one before it.
+		/// </summary>
+		public unsafe void GetSurfaceNosBetween(double fromChainage, double toChainage, ArrayList surfaceNos)
+		{
+			List<IntPtr> governing = new List<IntPtr>();
+			IntPtr before = IntPtr.Zero;
+			foreach (IntPtr profile in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseRoadProfile"))
+			{
+				double chainage = NativeRecord.Get<double>((void*)profile, "Chainage");
+				if (chainage >= fromChainage && chainage <= toChainage)
+					governing.Add(profile);
+				else if (chainage < fromChainage && (before == IntPtr.Zero || chainage > NativeRecord.Get<double>((void*)before, "Chainage")))
+					before = profile;
+			}
+			if (before != IntPtr.Zero)
+				governing.Add(before);
+
+			SortedSet<double> common = null;
+			foreach (IntPtr profile in governing)
+			{
+				SortedSet<double> numbers = new SortedSet<double>();
+				foreach (IntPtr point in NativeRecord.Get<List<IntPtr>>((void*)profile, "RoadSurface") ?? new List<IntPtr>())
+					numbers.Add(NativeRecord.Get<double>((void*)point, "No"));
+				if (common == null)
+					common = numbers;
+				else
+					common.IntersectWith(numbers);
+			}
+			if (common != null)
+				foreach (double number in common)
+					surfaceNos.Add(number);
+		}
+
+		#endregion Inner tunnel profiles and road surfaces
+
+		#region Free space and designed bases
 
 		/// <summary>
 		/// Adds to the list the free space zones (BaseFreeSpace) whose chainage range holds the
@@ -215,12 +294,8 @@ namespace structure
 		/// </summary>
 		public unsafe void GetFreeSpaces(double chainage, ArrayList freeSpaces)
 		{
-			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseFreeSpace"))
-			{
-				CBaseFreeSpace* zone = (CBaseFreeSpace*)element;
-				if (NativeMethods.BFS_GetFromChainage(zone) <= chainage && chainage <= NativeMethods.BFS_GetToChainage(zone))
-					freeSpaces.Add(new BaseFreeSpace(zone));
-			}
+			foreach (IntPtr zone in ElementsAt("CBaseFreeSpace", chainage))
+				freeSpaces.Add(new BaseFreeSpace((CBaseFreeSpace*)zone));
 		}
 
 		/// <summary>
@@ -229,10 +304,7 @@ namespace structure
 		/// </summary>
 		public unsafe bool AddFreeSpace(BaseFreeSpace freeSpace)
 		{
-			if (freeSpace == null || freeSpace.Native == null)
-				return false;
-			NativeMethods.CBaseRefLine_AttachElement(m_native, "CBaseFreeSpace", freeSpace.Native);
-			return true;
+			return freeSpace != null && AttachElement("CBaseFreeSpace", freeSpace.Native);
 		}
 
 		/// <summary>
@@ -241,13 +313,7 @@ namespace structure
 		/// </summary>
 		public unsafe bool UpdateFreeSpace(BaseFreeSpace original, BaseFreeSpace edited, ref string error)
 		{
-			if (original == null || edited == null || Array.IndexOf(NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseFreeSpace"), (IntPtr)original.Native) < 0)
-			{
-				error = "The free space zone is not on reference line " + GetRefLineNo() + ".";
-				return false;
-			}
-			NativeRecord.CopyValues(edited.Native, original.Native);
-			return true;
+			return UpdateElement("CBaseFreeSpace", original == null ? null : original.Native, edited == null ? null : edited.Native, "free space zone", ref error);
 		}
 
 		/// <summary>
@@ -256,18 +322,86 @@ namespace structure
 		/// </summary>
 		public unsafe bool IsFreeSpaceOverlappingInRange(BaseFreeSpace freeSpace, double fromChainage, double toChainage)
 		{
-			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseFreeSpace"))
+			return IsElementOverlappingInRange("CBaseFreeSpace", freeSpace == null ? null : freeSpace.Native, fromChainage, toChainage);
+		}
+
+		/// <summary>
+		/// The designed base whose chainage range holds the chainage; null when there is none.
+		/// </summary>
+		public unsafe BaseDesignedBase GetDesignedBase(double chainage)
+		{
+			foreach (IntPtr designedBase in ElementsAt("CBaseDesignedBase", chainage))
+				return new BaseDesignedBase((CBaseDesignedBase*)designedBase);
+			return null;
+		}
+
+		/// <summary>
+		/// Puts the designed base itself on the line, which holds it from then on; false for a
+		/// wrapper without a base.
+		/// </summary>
+		public unsafe bool AddDesignedBase(BaseDesignedBase designedBase)
+		{
+			return designedBase != null && AttachElement("CBaseDesignedBase", designedBase.Native);
+		}
+
+		/// <summary>
+		/// The line's designed base takes the values of the edited copy; false, with the reason,
+		/// when the line does not hold the base.
+		/// </summary>
+		public unsafe bool UpdateDesignedBase(BaseDesignedBase original, BaseDesignedBase edited, ref string error)
+		{
+			return UpdateElement("CBaseDesignedBase", original == null ? null : original.Native, edited == null ? null : edited.Native, "designed base", ref error);
+		}
+
+		/// <summary>
+		/// Whether another designed base of the line than the given one shares part of the chainage
+		/// range (bases may meet end to end).
+		/// </summary>
+		public unsafe bool IsDesignedBaseOverlappingInRange(BaseDesignedBase designedBase, double fromChainage, double toChainage)
+		{
+			return IsElementOverlappingInRange("CBaseDesignedBase", designedBase == null ? null : designedBase.Native, fromChainage, toChainage);
+		}
+
+		/// <summary>
+		/// The line's elements of the kind whose chainage range holds the chainage.
+		/// </summary>
+		private unsafe List<IntPtr> ElementsAt(string kind, double chainage)
+		{
+			List<IntPtr> found = new List<IntPtr>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, kind))
+				if (NativeRecord.Get<double>((void*)element, "FromChainage") <= chainage && chainage <= NativeRecord.Get<double>((void*)element, "ToChainage"))
+					found.Add(element);
+			return found;
+		}
+
+		private unsafe bool AttachElement(string kind, void* element)
+		{
+			if (element == null)
+				return false;
+			NativeMethods.CBaseRefLine_AttachElement(m_native, kind, element);
+			return true;
+		}
+
+		private unsafe bool UpdateElement(string kind, void* original, void* edited, string what, ref string error)
+		{
+			if (original == null || edited == null || Array.IndexOf(NativeMethods.CBaseRefLine_GetElements(m_native, kind), (IntPtr)original) < 0)
 			{
-				CBaseFreeSpace* zone = (CBaseFreeSpace*)element;
-				if (freeSpace != null && zone == freeSpace.Native)
-					continue;
-				if (NativeMethods.BFS_GetFromChainage(zone) < toChainage && fromChainage < NativeMethods.BFS_GetToChainage(zone))
-					return true;
+				error = "The " + what + " is not on reference line " + GetRefLineNo() + ".";
+				return false;
 			}
+			NativeRecord.CopyValues(edited, original);
+			return true;
+		}
+
+		private unsafe bool IsElementOverlappingInRange(string kind, void* except, double fromChainage, double toChainage)
+		{
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, kind))
+				if ((void*)element != except && NativeRecord.Get<double>((void*)element, "FromChainage") < toChainage && fromChainage < NativeRecord.Get<double>((void*)element, "ToChainage"))
+					return true;
 			return false;
 		}
 
-		#endregion Free space
+		#endregion Free space and designed bases
 
 		/// <summary>
 		/// Takes off the line, and frees, every element of the native kind (e.g. "CBaseFreeSpace");
