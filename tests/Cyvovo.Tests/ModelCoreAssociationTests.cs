@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Threading;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// A feature's parents in its associations (as the doublet check reads them): those its association attributes
+    /// point at, of the affiliation the feature catalogue declares for them.
+    /// </summary>
+    public class ModelCoreAssociationTests : IDisposable
+    {
+        private readonly bool m_Configured;
+
+        public ModelCoreAssociationTests()
+        {
+            if (!QuadriModel.IsConfigured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ModelCoreAssociationTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+                m_Configured = true;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (m_Configured)
+            {
+                QuadriModel.Unconfigure();
+            }
+        }
+
+        private const string Registry =
+            "<TypeRegistry id=\"8\" name=\"Drainage\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelCoreAssociationTests\">" +
+            "<FeatureType id=\"1\" name=\"Manhole\" />" +
+            "<FeatureType id=\"2\" name=\"Pipe\"><AttributeType id=\"201\" name=\"Manhole\" valueType=\"VALUE_INT_T\" associatedFeatureType=\"1\" affiliation=\"Owner\" /></FeatureType>" +
+            "</TypeRegistry>";
+
+        [Fact]
+        public void AFeaturesOwnerIsItsParentInItsOwnerAssociation()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ModelCoreAssociationTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string registryFile = Path.Combine(folder, "Drainage.xml");
+                File.WriteAllText(registryFile, Registry);
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Drainage" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                    QuadriFeatureItem manhole = features.CreateNewFeature(1);
+                    QuadriFeatureItem pipe = features.CreateNewFeature(2);
+                    pipe.Attributes.CreateNewAttribute(201).SetValue(manhole);
+
+                    QuadriFeatureSet owners = pipe.GetAssociationParents(QuadriAffiliationType.Owner);
+                    Assert.Equal(1, owners.Count);
+                    Assert.Equal(manhole.Guid, owners.GetItemFromIndex(0).Guid);
+                    Assert.Equal(QuadriAffiliationType.Owner, ((QuadriAssociationAttribute)pipe.Attributes.GetAttribute(201)).AffiliationTypeForAssociatedFeature);
+                    Assert.Equal(0, pipe.GetAssociationParents(QuadriAffiliationType.Reference).Count);
+                    Assert.Equal(0, manhole.GetAssociationParents(QuadriAffiliationType.Owner).Count);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
