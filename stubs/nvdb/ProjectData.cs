@@ -141,6 +141,7 @@ namespace nvdb
                 writer.WriteStartElement("NetElement");
                 writer.WriteAttributeString("id", Str(netElement.Id));
                 writer.WriteAttributeString("type", Str(netElement.NetElementTypeId));
+                writer.WriteAttributeString("guid", netElement.Guid.ToString());
                 writer.WriteAttributeString("node", netElement.IsNode ? "true" : "false");
                 writer.WriteAttributeString("feature", Str(netElement.FeatureId));
                 writer.WriteAttributeString("level", Str(netElement.TopologyLevel));
@@ -254,6 +255,8 @@ namespace nvdb
                 NetElementData netElement = new NetElementData();
                 netElement.Id = Int(netElementElement.GetAttribute("id"));
                 netElement.NetElementTypeId = Int(netElementElement.GetAttribute("type"));
+                if (netElementElement.HasAttribute("guid"))
+                    netElement.Guid = new Guid(netElementElement.GetAttribute("guid"));
                 netElement.IsNode = netElementElement.GetAttribute("node") == "true";
                 netElement.FeatureId = Int(netElementElement.GetAttribute("feature"));
                 netElement.IsReadOnly = netElementElement.GetAttribute("readOnly") == "true";
@@ -316,8 +319,8 @@ namespace nvdb
         }
 
         /// <summary>
-        /// Writes attribute values: a plain value as its text and type code, geometry as its parts of points, and a
-        /// struct or list (values by id or position) as the values it holds.
+        /// Writes attribute values: a plain value as its text and type code, geometry as its parts of points, a
+        /// struct or list (values by id or position) as the values it holds, and a blob as its file name and content.
         /// </summary>
         private static void WriteValues(XmlWriter writer, SortedDictionary<int, object> values)
         {
@@ -327,7 +330,14 @@ namespace nvdb
                 writer.WriteAttributeString("type", Str(attribute.Key));
                 double[][][] geometry = attribute.Value as double[][][];
                 SortedDictionary<int, object> subValues = attribute.Value as SortedDictionary<int, object>;
-                if (null != geometry)
+                BlobData blob = attribute.Value as BlobData;
+                if (null != blob)
+                {
+                    writer.WriteAttributeString("code", "Blob");
+                    writer.WriteAttributeString("file", blob.FileName);
+                    writer.WriteString(Convert.ToBase64String(blob.Content));
+                }
+                else if (null != geometry)
                 {
                     writer.WriteAttributeString("code", "Geometry");
                     foreach (double[][] part in geometry)
@@ -370,6 +380,10 @@ namespace nvdb
                         parts.Add(points.ToArray());
                     }
                     value = parts.ToArray();
+                }
+                else if (code == "Blob")
+                {
+                    value = new BlobData(attributeElement.GetAttribute("file"), Convert.FromBase64String(attributeElement.InnerText));
                 }
                 else if (code == "Values")
                 {

@@ -138,6 +138,36 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The ids of the features of the set that have geometry none of whose points lies in <paramref name="window"/>.
+        /// </summary>
+        public List<int> FindFeatureIdsOutsideWindow(BoundingBox2D window)
+        {
+            List<int> ids = new List<int>();
+            foreach (nvdb.FeatureData feature in NativeData)
+            {
+                bool hasPoints = false;
+                bool inside = false;
+                foreach (object value in feature.Attributes.Values)
+                {
+                    double[][][] geometry = value as double[][][];
+                    if (null != geometry)
+                    {
+                        foreach (double[][] part in geometry)
+                        {
+                            hasPoints |= part.Length > 0;
+                            inside |= Array.Exists(part, point => QuadriNetElementSet.IsInWindow(point, window));
+                        }
+                    }
+                }
+                if (hasPoints && !inside)
+                {
+                    ids.Add(feature.Id);
+                }
+            }
+            return ids;
+        }
+
+        /// <summary>
         /// Marks the features of the set changed since they were saved (so that the model saves them), or unchanged.
         /// </summary>
         public void SetDirty(bool dirty)
@@ -297,6 +327,16 @@ namespace Cyvovo.Novapoint.Core
         /// </summary>
         public bool ValidateFeatures(bool dirtyOnly, bool updateFlags, bool includeReadOnly, out bool foundFatal)
         {
+            return ValidateFeatures(dirtyOnly, updateFlags, includeReadOnly, null, out foundFatal);
+        }
+
+        /// <summary>
+        /// Checks the features as <see cref="ValidateFeatures(bool, bool, bool, out bool)"/> does; each fault found is
+        /// added to <paramref name="results"/> when given: a feature of a type the catalogue does not hold as an error
+        /// (it is fatal), an attribute its type does not hold as a warning.
+        /// </summary>
+        internal bool ValidateFeatures(bool dirtyOnly, bool updateFlags, bool includeReadOnly, List<ValidationResult> results, out bool foundFatal)
+        {
             foundFatal = false;
             bool valid = true;
             nvdb.FeatureSetData data = NativeData;
@@ -312,6 +352,11 @@ namespace Cyvovo.Novapoint.Core
                 if (!featureValid)
                 {
                     foundFatal = true;
+                    if (null != results)
+                    {
+                        results.Add(new ValidationResult(Model, ValidationResult.MessageLevelEnum.Error, (int)ErrorCode.InvalidFeatureTypeId,
+                            string.Format("The feature type {0} is not in the feature catalogue", feature.FeatureTypeId), feature.Id, feature.FeatureTypeId, 0));
+                    }
                 }
                 else
                 {
@@ -320,6 +365,11 @@ namespace Cyvovo.Novapoint.Core
                         if (!featureType.AttributeTypes.ContainsKey(attributeTypeId))
                         {
                             featureValid = false;
+                            if (null != results)
+                            {
+                                results.Add(new ValidationResult(Model, ValidationResult.MessageLevelEnum.Warning, (int)ErrorCode.InvalidAttribute,
+                                    string.Format("The attribute type {0} is not one of the feature type's", attributeTypeId), feature.Id, feature.FeatureTypeId, attributeTypeId));
+                            }
                         }
                     }
                 }
