@@ -259,9 +259,7 @@ namespace DevExpress.XtraBars.Ribbon
             var groups = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
             foreach (var group in page.Groups.Where(g => g.Visible))
             {
-                var box = new GroupBox { Text = group.Text, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Enabled = group.Enabled };
-                box.MinimumSize = new Size(TextRenderer.MeasureText(group.Text, box.Font).Width + 12, 0);
-                // Placed, not docked: a docked strip gives the growing box no size to grow to.
+                var box = new GroupBox { Text = group.Text, Enabled = group.Enabled };
                 var strip = new ToolStrip { Location = new Point(3, 16), GripStyle = ToolStripGripStyle.Hidden, AutoSize = true, CanOverflow = false };
                 foreach (var link in group.ItemLinks.Where(l => l.Visible))
                 {
@@ -270,6 +268,10 @@ namespace DevExpress.XtraBars.Ribbon
                     else strip.Items.Add(ShowLink(link, false));
                 }
                 box.Controls.Add(strip);
+                // The box is sized from its strip and its caption: a growing box does not follow a
+                // strip whose buttons are measured after it is laid out.
+                Size stripSize = strip.GetPreferredSize(Size.Empty);
+                box.Size = new Size(Math.Max(stripSize.Width, TextRenderer.MeasureText(group.Text, box.Font).Width) + 8, stripSize.Height + 22);
                 groups.Controls.Add(box);
             }
             tab.Controls.Add(groups);
