@@ -63,6 +63,20 @@ namespace structure
 			return line == null ? null : new RefLine(line, false);
 		}
 
+		/// <summary>
+		/// Writes the task version (with a two-digit minor number) on every reference line and as the
+		/// task's version in the model; true when a line was written for another version before (the
+		/// structure then needs writing).
+		/// </summary>
+		public unsafe bool ConvertTaskVersion_DoubleDigit(string taskGuid, int major, int minor)
+		{
+			bool converted = false;
+			foreach (IntPtr line in Module1.RefLines(m_native).Values)
+				converted |= NativeMethods.CBaseRefLine_SetTaskVersion((CBaseRefLine*)line, major, minor);
+			Module1.SetTaskVersion(taskGuid, major, minor);
+			return converted;
+		}
+
 		public unsafe void SetName(string name)
 		{
 			NativeMethods.CStructure_SetName(m_native, name);
@@ -172,6 +186,15 @@ namespace structure
 				}
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Takes the task's features (its tunnel structure, shift log and scanner data) out of the
+		/// active model, as a new import into the task starts from none; the task itself stays.
+		/// </summary>
+		public static void PurgeAllFeaturesOfTask(string taskGuid)
+		{
+			Module1.PurgeAllFeaturesOfTask(taskGuid);
 		}
 
 		/// <summary>
