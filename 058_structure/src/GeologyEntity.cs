@@ -37,8 +37,23 @@ namespace structure
 		GEOLOGY_ECCENTRIC,
 		GEOLOGY_DEPOSIT,
 		GEOLOGY_TRACK_EXPANSION,
+		// Geology as a whole, the item type the plan drawing selects before the user picks one.
+		GEO_GEOLOGY,
 		// The weakness zones under the names the geology registration's properties use.
 		eGeoEntityWeaknessZoneGT1 = eGeoEntityWeaknessZoneGT,
-		eGeoEntityWeaknessZoneLT1 = eGeoEntityWeaknessZoneLT
+		eGeoEntityWeaknessZoneLT1 = eGeoEntityWeaknessZoneLT,
+		// The kinds under the names the geology editor's tree and canvas use (none requested is 0).
+		GEO_NOGEO = eGeoEntityUndef,
+		ge_Crack = eGeoEntityCrack,
+		ge_CrackSet = eGeoEntityCrackSet,
+		ge_Foliation = eGeoEntityFoliation,
+		ge_GougeFault = eGeoEntityGougeFault,
+		ge_QValue = eGeoEntityQValue,
+		ge_RockBurstInterval = eGeoEntityRockBurstInterval,
+		ge_RockTypeArea = eGeoEntityRockTypeArea,
+		ge_RockTypeInterval = eGeoEntityRockTypeInterval,
+		ge_Text = eGeoEntityText,
+		ge_WeaknessZoneGT1 = eGeoEntityWeaknessZoneGT,
+		ge_WeaknessZoneLT1 = eGeoEntityWeaknessZoneLT
 	}
 }
