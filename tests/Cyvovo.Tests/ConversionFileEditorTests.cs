@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
+using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
 using Cyvovo.Novapoint.Core.IO.ConversionFileUI;
 using Xunit;
@@ -54,6 +56,19 @@ namespace Cyvovo.Tests
 
                 editor.Value = new AttributeValue("/AB(/i");
                 Assert.NotNull(editor.IsValid());
+            }
+        }
+        [Fact]
+        public void AFeatureGuidIsWrittenIn32DigitsOfTheQuadriNamespaceKeepingPrefixAndSuffix()
+        {
+            using (GUIDFormatForm form = new GUIDFormatForm(DestinationValueType.attribute, DestinationValueType.featureGUID, "guid|uuid|A-|-B|dns|base64"))
+            {
+                form.Show();
+                Application.DoEvents();
+                ((Button)form.AcceptButton).PerformClick();
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal("guid|uuid|A-|-B|quadri|32digits", form.Format);
             }
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
+using Cyvovo.Novapoint.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
 {
@@ -51,7 +52,7 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
             // Setting Checked here fires the CheckedChanged handlers, which write the choice back
             // into CurrentFormat, so the radio buttons and CurrentFormat stay in step.
             LoadFormat();
-            if(destinationShapetype == DestinationValueType.GUID)
+            if(destinationShapetype == DestinationValueType.featureGUID)
             {
                 m_rdo32Digits.Checked = true;
                 m_rdoQuadri.Checked = true;

@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {
