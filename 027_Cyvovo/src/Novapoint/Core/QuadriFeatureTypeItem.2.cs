@@ -33,6 +33,40 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Description of the feature type, as the feature catalogue gives it.
+        /// </summary>
+        public String Description
+        {
+            get
+            {
+                return NativeType.Description;
+            }
+        }
+
+        /// <summary>
+        /// True for an abstract feature type: no feature is made of it, other types specialise it.
+        /// </summary>
+        public Boolean IsAbstract
+        {
+            get
+            {
+                return NativeType.IsAbstract;
+            }
+        }
+
+        /// <summary>
+        /// The feature type this one specialises, or null when it specialises none.
+        /// </summary>
+        public QuadriFeatureTypeItem SuperType
+        {
+            get
+            {
+                QuadriFeatureTypeItem superType;
+                return 0 != NativeType.SuperTypeId && Project.FeatureTypes.TryGetValue(NativeType.SuperTypeId, out superType) ? superType : null;
+            }
+        }
+
+        /// <summary>
         /// The kind of the feature type.
         /// </summary>
         public QuadriFeatureTypeCategory Category
