@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Beldalio.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.Network
 {

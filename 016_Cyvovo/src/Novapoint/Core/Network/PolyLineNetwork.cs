@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Cyvovo.Core;
-using Cyvovo.Core.Resources;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Core.Modeler.ChangeSetResolvers;
-using Cyvovo.Novapoint.Core.Modeler.Location;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.Network
 {

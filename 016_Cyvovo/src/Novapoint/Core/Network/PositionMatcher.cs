@@ -1,12 +1,8 @@
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.Interactions;
-using Cyvovo.Novapoint.Core.Network.Operations;
-using Cyvovo.Novapoint.Core.Network.Operations.NetworkState;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Operations;
-using Cyvovo.Novapoint.Core.Tools.Validation;
 
 namespace Cyvovo.Novapoint.Core.Network
 {

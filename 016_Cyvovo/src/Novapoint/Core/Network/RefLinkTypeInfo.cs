@@ -1,10 +1,8 @@
 using System;
 using System.Reflection;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.Configuration.Standard;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.Network.Tools;
-using Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.Network
 {

@@ -9,19 +9,9 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Progress;
-using Cyvovo.Beldalio.Application;
-using Cyvovo.Beldalio.Core.UI.ClassificationPresentation;
-using Cyvovo.Beldalio.Core.Configuration;
 using Cyvovo.Novapoint.Core.NetworkTools;
 
-using Cyvovo.Beldalio.Core.CommonTools;
-using Cyvovo.Beldalio.Core.IO.TaskSerializers;
-using Cyvovo.Beldalio.Core.QuadriModel;
-using Cyvovo.Beldalio.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
 
-using Cyvovo.Beldalio.Core.UI.UserControls;
-using Cyvovo.Beldalio.Core.Resources;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

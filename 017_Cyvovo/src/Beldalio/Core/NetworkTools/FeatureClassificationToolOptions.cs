@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cyvovo.Core.Tools;
-using Cyvovo.Beldalio.Core.UI.ClassificationPresentation.Model;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.Tasks;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio;

@@ -1,13 +1,9 @@
 using System;
 using System.Linq;
-using Cyvovo.Beldalio.Core.IO.TaskSerializers;
 using log4net;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
-using Cyvovo.Beldalio.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
-using Cyvovo.Beldalio.Core.UI.ClassificationPresentation.Model;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -7,7 +7,6 @@ using log4net;
 
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Insertion;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Cyvovo.Core.Templates;
-using Novapoint.Core.Modeler.AutomaticFeatureProducer;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using Cyvovo.Core.Configuration;
-using Novapoint.Core.Modeler.AutomaticFeatureProducer;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -10,8 +10,6 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 using Cyvovo.Novapoint.Core.Network;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation.Model;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

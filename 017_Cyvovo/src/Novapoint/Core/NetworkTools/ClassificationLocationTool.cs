@@ -17,11 +17,8 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
-using Cyvovo.Core.ServiceProvider;
-using Cyvovo.Core.ServiceProvider.Registrar;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI.Progress;
-using Cyvovo.Core.UI.Ribbon;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 using Cyvovo.Novapoint.Core.Modeler;
@@ -32,11 +29,6 @@ using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Novapoint.Core.NetworkTools.Utils;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation.Model;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation.Tools;
-using Cyvovo.Novapoint.Core.UI.UserControls;
-using Cyvovo.Novapoint.Resources;
 using static Cyvovo.Novapoint.Core.NetworkTools.Utils.ModelUtil;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools

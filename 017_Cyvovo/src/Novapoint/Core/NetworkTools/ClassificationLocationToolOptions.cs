@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Cyvovo.Core.Logs;
 using Cyvovo.Core.Tools;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools

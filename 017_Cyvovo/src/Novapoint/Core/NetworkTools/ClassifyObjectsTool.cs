@@ -19,7 +19,6 @@ using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Novapoint.Core.NetworkTools.Utils;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Novapoint.Core.UI.UserControls;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

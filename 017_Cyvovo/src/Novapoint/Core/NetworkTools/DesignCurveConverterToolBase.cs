@@ -10,19 +10,11 @@ using Cyvovo.Core.Tools;
 
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.Modeler;
-using Cyvovo.Novapoint.Core.Modeler.Network.QST4;
-using Cyvovo.Novapoint.Core.Modeler.Network.QST4.Project;
-using Cyvovo.Novapoint.Core.Modeler.SpatialToNetworkFeature;
-using Cyvovo.Novapoint.Core.Modeler.SpatialToNetworkFeature.AlignmentConverter;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
-using Cyvovo.Novapoint.QuadriModelTool;
 using Cyvovo.Novapoint.UI;
-using Cyvovo.Novapoint.Task;
-using Cyvovo.Novapoint.UI.Tools.Utilities;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

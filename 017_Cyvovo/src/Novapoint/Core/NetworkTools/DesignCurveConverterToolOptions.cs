@@ -1,4 +1,3 @@
-using Cyvovo.Core.Shapes;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.IO;

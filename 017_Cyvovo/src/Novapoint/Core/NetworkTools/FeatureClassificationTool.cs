@@ -16,31 +16,15 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.Tools;
 
 using Cyvovo.Novapoint;
-using Cyvovo.Novapoint.Application;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.CommonTools;
 using Cyvovo.Novapoint.Core.Modeler;
-using Cyvovo.Novapoint.Core.Modeler.AutomaticFeatureProducer;
-using Cyvovo.Novapoint.Core.Modeler.SpatialToNetworkFeature;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.Modeler.PolygonOverlay;
 using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.Network.CoClass;
-using Cyvovo.Novapoint.Core.Tool;
-using Cyvovo.Novapoint.Core.TaskPerformer;
-using Cyvovo.Novapoint.Core.Tool.AutomaticFeatureProducer;
-using Cyvovo.Novapoint.Core.CommonTools.Complex;
 using Cyvovo.Novapoint.Core.NetworkTools.Utils;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI.ClassificationPresentation.Model;
-using Cyvovo.Novapoint.Core.Configuration;
-using Cyvovo.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 using Cyvovo.Novapoint.Core.UI.UserControls;
-using Cyvovo.Novapoint.Core.UI.DataWindows.AttributeHandling.CoClass;
-using Cyvovo.Novapoint.Resources;
-using Cyvovo.Core.Tools.Validation;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.IO.FileManagers;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
@@ -16,9 +15,6 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.Network.CoClass;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation.Model;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation.View;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation.ViewModel;
 
 using G = Cyvovo.Novapoint.Core.UI.ClassificationPresentation.Model.GenericClassificationNodeCategory;
 

@@ -10,7 +10,6 @@ using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Novapoint.Core.NetworkTools.Utils;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Novapoint.Core.UI.UserControls;
 
 using Cyvovo.Core;
 using Cyvovo.Core.Actions;

@@ -16,11 +16,9 @@ using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Novapoint.Core.Modeler.SpatialToNetworkFeature;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Novapoint.Core.NetworkTools.Utils;
-using Cyvovo.Novapoint.Core.UI.UserControls;
 
 using log4net;
 

@@ -1,12 +1,11 @@
 using log4net;
-using Novapoint.Wizard;
+using Cyvovo.Novapoint.Wizard;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
-using Cyvovo.Core.Algorithms;
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.Tools;
 

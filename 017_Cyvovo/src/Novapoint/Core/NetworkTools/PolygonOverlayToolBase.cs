@@ -11,7 +11,6 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
-using Cyvovo.Novapoint.Core.UI.UserControls;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -7,15 +7,11 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint;
 using Cyvovo.Core.Application;
 using System.Windows.Forms;
-using Cyvovo.Novapoint.Core.Geo.Selection;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 using System.IO;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Templates;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation.Model;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
-using Cyvovo.Novapoint.Core.NetworkTools.Views;
-using Cyvovo.Novapoint.Core.NetworkTools.Model.Features;
 using Cyvovo.Novapoint.Core.NetworkTools.Utils;
 using Cyvovo.Novapoint.Core.Network;
 

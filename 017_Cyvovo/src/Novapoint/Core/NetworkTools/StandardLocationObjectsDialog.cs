@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation.Model;
-using Cyvovo.Novapoint.Core.UI.ClassificationPresentation;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

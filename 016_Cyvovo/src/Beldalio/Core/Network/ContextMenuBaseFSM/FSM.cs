@@ -10,19 +10,11 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.Tools;
-using Cyvovo.Core.UI.ObjectRenderSystem.OSG;
-using Cyvovo.Core.UI.ObjectRenderSystem.OSG.osg;
-using Cyvovo.Core.UI.ObjectRenderSystem.OSG.osgUtil;
-using Cyvovo.Core.UI.ObjectRenderSystem.OSG.pick;
 using Cyvovo.Core.Math;
-using Cyvovo.Beldalio.Core.LinkInterface;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.Network.Tool;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Beldalio.Core.UI.OSG;
 using System.Collections.Generic;
-using Cyvovo.Core.Application.Model;
 using System.Linq;
 
 namespace Cyvovo.Novapoint.Core.Network.ContextMenuBaseFSM

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Selection;
-using Cyvovo.Beldalio.Core.Selection;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Model;

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Execution;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Tools.Interactions;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Core;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM;
 using Cyvovo.Core.Model;

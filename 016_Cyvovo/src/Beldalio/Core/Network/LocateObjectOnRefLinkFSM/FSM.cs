@@ -2,22 +2,15 @@ using System.Collections.Generic;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Templates;
-using Cyvovo.Core.UI.ObjectRenderSystem.OSG;
-using Cyvovo.Core.UI.ObjectRenderSystem.OSG.osg;
-using Cyvovo.Beldalio.Core.LinkInterface;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM;
 using Cyvovo.Novapoint.Core.Network.LocatePointsObjectOnRefLinkFSM;
 using Cyvovo.Novapoint.Core.Network.LocateTurnObjectOnRefLinkFSM;
-using Cyvovo.Beldalio.Core.UI.OSG;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Beldalio.Core.UI.OSGEditSystem;
 using Cyvovo.Core.Application;
 using log4net;
 using System;
 using System.Windows.Forms;
-using Cyvovo.Core.UI.ObjectRenderSystem.OSG.pick;
-using Cyvovo.Core.Application.Model;
 
 namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
 {

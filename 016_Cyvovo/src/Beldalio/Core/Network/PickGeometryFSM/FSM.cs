@@ -1,21 +1,15 @@
 using System;
-using Cyvovo.Beldalio.Core.UI.OSGEditing;
-using Cyvovo.Beldalio.Core.UI.OSG;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core.FSM;
 using Cyvovo.Beldalio.Core.UI;
 using System.Windows.Forms;
 using System.Threading;
-using Cyvovo.Beldalio.Core.NvdbTools;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Application;
 using Cyvovo.Core;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Core.Matrix;
 using Cyvovo.Core.Math;
 using System.Drawing;
-using Cyvovo.Beldalio.Core.QuadriModel;
-using Cyvovo.Core.Data.Exception;
 
 namespace Cyvovo.Novapoint.Core.Network.PickGeometryFSM
 {

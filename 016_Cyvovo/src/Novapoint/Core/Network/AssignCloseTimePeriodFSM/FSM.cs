@@ -5,8 +5,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.ObjectRenderSystem.Graphics;
-using Cyvovo.Novapoint.Core.FSM;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI;
 using System.Diagnostics;

@@ -7,7 +7,6 @@ using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Quadri.DataExchange;
 using Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM;
 
 namespace Cyvovo.Novapoint.Core.Network.ConnectDetailedRefLinkToRefLinkFSM

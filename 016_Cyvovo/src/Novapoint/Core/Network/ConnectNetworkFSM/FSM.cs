@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Server;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Server.Customer.Utilities;
-using Cyvovo.Core.UI.FormControls;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Novapoint.Core.Application;
-using Cyvovo.Novapoint.Core.Misc;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
 using Cyvovo.Novapoint.Core.UI;

@@ -2,7 +2,6 @@ using Cyvovo.Core.FSM;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
 
 namespace Cyvovo.Novapoint.Core.Network.CreateRouteFSM
 {

@@ -3,7 +3,6 @@ using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
 
 namespace Cyvovo.Novapoint.Core.Network.CreateRouteFSM
 {

@@ -1,7 +1,6 @@
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
 
 namespace Cyvovo.Novapoint.Core.Network.DeleteObjectFSM
 {

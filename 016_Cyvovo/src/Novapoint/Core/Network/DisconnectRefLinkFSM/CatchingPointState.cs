@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.UI.OSG;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
 
 namespace Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM
 {

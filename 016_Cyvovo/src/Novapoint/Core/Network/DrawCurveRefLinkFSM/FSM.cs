@@ -7,7 +7,6 @@ using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
-using Cyvovo.Core.UI.OSG;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
 namespace Cyvovo.Novapoint.Core.Network.DrawCurveRefLinkFSM

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UI;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 

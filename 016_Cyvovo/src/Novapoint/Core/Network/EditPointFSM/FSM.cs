@@ -7,7 +7,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.QuadriModel.Helper;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSGEditing;

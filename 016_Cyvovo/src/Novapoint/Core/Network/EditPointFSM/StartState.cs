@@ -6,7 +6,6 @@ namespace Cyvovo.Novapoint.Core.Network.EditPointFSM
     using Cyvovo.Core.Application;
     using Cyvovo.Core.Math;
     using Cyvovo.Novapoint.Core.UI;
-    using Cyvovo.Novapoint.Core.UI.OSGEditing;
     using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
     /// <summary>

@@ -6,7 +6,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Novapoint.Wizard;
+using Cyvovo.Novapoint.Wizard;
 using Cyvovo.Novapoint.Core.UI.OSG;
 using log4net.Core;
 

@@ -10,16 +10,11 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.FSM;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.OSGWindows;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
-using Cyvovo.Novapoint.Core.CommonTools;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Vectorizing;
 using Cyvovo.Core.Application;
 using ALand = Cyvovo.Novapoint.Core.QuadriModel.LatinAmerica;
 using log4net;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Wizard.RoadLink.Conversion;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM

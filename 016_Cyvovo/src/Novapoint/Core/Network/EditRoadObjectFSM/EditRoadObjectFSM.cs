@@ -12,22 +12,11 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.Commands;
-using Cyvovo.Core.UI.Commands.ObjectEditing;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Core.UI.OsgRender;
-using Cyvovo.Novapoint.Core.Model.TopologyNetwork;
-using Cyvovo.Novapoint.Core.Model.TreeView;
-using Cyvovo.Novapoint.Core.Model.ReferenceSystem;
 using Cyvovo.Novapoint.Core.Modeler;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.Attribute;
-using Cyvovo.Novapoint.Core.UI.FSM;
-using Cyvovo.Novapoint.Core.UI.OSGWindows;
 using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
-using Cyvovo.Core.Application.UnManagedObjectRelease;
-using Cyvovo.Novapoint.Core.Modeler.LinearReferenceSystem;
 
 using Point3D = Cyvovo.Core.Math.Point3D;
 

@@ -1,10 +1,6 @@
 using Cyvovo.Core.FSM;
-using Cyvovo.Novapoint.Core.Application;
-using Cyvovo.Novapoint.Core.CommonTools;
-using Cyvovo.Novapoint.Core.Misc;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.ObjectLists;
 using Cyvovo.Novapoint.Wizard;
 using log4net;
 using OSGEditing;

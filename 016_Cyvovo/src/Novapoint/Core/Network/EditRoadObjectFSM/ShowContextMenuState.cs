@@ -8,7 +8,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Novapoint.Core.Misc;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI;
 using OsgShapeStyles;

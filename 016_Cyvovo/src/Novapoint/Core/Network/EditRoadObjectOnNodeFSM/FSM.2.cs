@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using log4net;
 
-using Cyvovo.Core.NvdbServices;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.OsgEditing;
 using Cyvovo.Core.FSM;
 
-using Cyvovo.Novapoint.Core.LRS;
 using Cyvovo.Core.Selection;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSGWindows;
 using Cyvovo.Core.Application;
@@ -24,7 +20,6 @@ using Point = System.Drawing.Point;
 using Cyvovo.Core.Scene;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI.OSGEditing;
-using QuadriModel;
 using DataGateway;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM

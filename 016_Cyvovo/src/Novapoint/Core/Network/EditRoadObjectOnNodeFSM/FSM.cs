@@ -2,20 +2,16 @@ using System;
 using System.Collections.Generic;
 
 using System.Windows.Forms;
-using Cyvovo.Core.Animation;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
 using Cyvovo.Core.Selection;
-using Cyvovo.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Modeler;
-using Novapoint.Core.V2;
 using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM

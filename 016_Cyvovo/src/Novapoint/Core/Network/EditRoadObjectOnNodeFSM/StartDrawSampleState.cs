@@ -1,4 +1,3 @@
-using Cyvovo.Core.Libraries.Database;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
@@ -6,7 +5,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.Modeler;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM

@@ -2,26 +2,16 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using log4net;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Core.UI.OSGEditing;
-using Novapoint.Core.UI.OSGWindows;
-using Novapoint.Wizard;
+using Cyvovo.Novapoint.Wizard;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Editing;
 using Cyvovo.Core.Interaction;
-using Cyvovo.Core.Interfaces.Model.UI;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Modeler;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.UI.States.FileSystem;
-using Cyvovo.Core.UI.Templates;
-using Cyvovo.Core.UI.UserInterface;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Cyvovo.Novapoint.Core.Project;
 
 namespace Cyvovo.Novapoint.Core.Network.Interactions
 {

@@ -1,6 +1,5 @@
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.Network.SplitRoadObjectFSM;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 
 namespace Cyvovo.Novapoint.Core.Network.Interactions

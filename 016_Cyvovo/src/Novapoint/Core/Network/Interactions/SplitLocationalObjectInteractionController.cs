@@ -1,6 +1,5 @@
 using System;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 
 namespace Cyvovo.Novapoint.Core.Network.Interactions

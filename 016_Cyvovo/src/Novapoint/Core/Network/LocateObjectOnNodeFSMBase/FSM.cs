@@ -13,13 +13,10 @@ using Cyvovo.Core.Settings;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Core.Globalization;
-using Cyvovo.Core.Project;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
 using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Wizard;
-using Cyvovo.Novapoint.Core.Editing;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
 namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnNodeFSMBase

@@ -2,7 +2,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.FSM;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM;
 
 

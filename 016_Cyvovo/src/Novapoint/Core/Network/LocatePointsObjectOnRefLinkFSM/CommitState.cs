@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.FSM;
-using Cyvovo.Core.UI.Out.OsgVisual;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
 

@@ -1,18 +1,14 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Editing;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.LocationalHighLight;
 using Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSMBase;
-using Cyvovo.Novapoint.Core.Project;
 
 namespace Cyvovo.Novapoint.Core.Network.LocateTurnObjectOnRefLinkFSM
 {

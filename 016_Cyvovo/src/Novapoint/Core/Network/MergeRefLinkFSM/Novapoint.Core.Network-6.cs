@@ -8,7 +8,6 @@ namespace Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM
 	using Cyvovo.Core.Model;
 	using Cyvovo.Core.Selection;
 	using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-	using QuadriModel;
 	
 
 	#region	Generated code

@@ -5,21 +5,15 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using log4net;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Core.UI;
-using Novapoint.Core.UI.OSGEditing;
-using Novapoint.Core.UI.OSGWindows;
+using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Editing;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.UI.LocationalHighLight;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
-using Cyvovo.Novapoint.Core.Project;
 using Cyvovo.Novapoint.Core.Tools;
 
 namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM

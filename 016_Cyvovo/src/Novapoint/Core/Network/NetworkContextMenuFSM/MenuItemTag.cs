@@ -1,16 +1,9 @@
-using Novapoint.Core.Model.Query;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Core.UI.OSGEditing;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.UI.States.FileSystem;
-using Cyvovo.Core.UI.UserInterface;
-using Cyvovo.Novapoint.Core.Project;
 using Cyvovo.Core.Tools;
-using Cyvovo.Core.Editing;
 
 namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM
 {

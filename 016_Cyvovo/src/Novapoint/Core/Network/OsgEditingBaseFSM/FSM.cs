@@ -16,7 +16,6 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.FSM;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSG;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
 
 namespace Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM
 {

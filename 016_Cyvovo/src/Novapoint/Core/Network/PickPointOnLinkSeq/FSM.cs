@@ -6,32 +6,18 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.RegKeySystem;
-using Cyvovo.Core.CommandSystem;
-using Cyvovo.Core.Config;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.Visualisation;
-using Cyvovo.Core.Versioning;
 using Cyvovo.Core.Selection;
 
-using Cyvovo.Core.CQM.Parameters;
-using Cyvovo.Core.CQM.Parameters.Finders;
-using Cyvovo.Core.CQM.Values;
 using System.Windows.Forms;
 
 using Cyvovo.Novapoint.Core.UI;
-using Novapoint.Core.CommonTools;
-using Novapoint.Core.CommonTools.Snapping;
-using Novapoint.Core.CommonTools.ProjectManagement;
 
 using Cyvovo.Novapoint.Core.Modeler;
-using Cyvovo.Novapoint.Core.Modeler.Location;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Core.UI.OSGEditing;
-using Novapoint.Wizard;
+using Cyvovo.Novapoint.Wizard;
 using log4net;
 using log4net.Config;
 namespace Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq

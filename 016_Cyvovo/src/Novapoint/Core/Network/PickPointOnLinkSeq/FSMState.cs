@@ -9,18 +9,11 @@ using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;
 
-using Novapoint.Core.CommonTools.ProjectManagement;
-using Novapoint.Core.CommonTools;
 
-using Cyvovo.Novapoint.Core.Modeler.Location;
-using Cyvovo.Novapoint.Core.Modeler.Location.Findings;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Core.UI.OSGEditing;
 
 namespace Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq
 {
-    using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.EventMessaging;
 
     #region StartState
     public class StartState : FSMStartState

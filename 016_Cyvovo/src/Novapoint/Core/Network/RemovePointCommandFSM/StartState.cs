@@ -6,7 +6,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork; 

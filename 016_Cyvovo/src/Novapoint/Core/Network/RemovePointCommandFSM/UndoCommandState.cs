@@ -5,7 +5,6 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Network.RemovePointCommandFSM;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;

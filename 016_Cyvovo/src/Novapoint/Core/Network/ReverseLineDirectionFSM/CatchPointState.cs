@@ -1,11 +1,8 @@
 using System;
 
-using Cyvovo.Core.CommandWord;
-using Cyvovo.Core.Data;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Selection;
-using Cyvovo.Novapoint.Core.Model;
 namespace Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM
 {
 	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Resources;

@@ -2,7 +2,6 @@ using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.Model;
 namespace Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM
 {
 	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Resources;

@@ -6,10 +6,8 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Core.Model;
 using OsgWindow = Cyvovo.Novapoint.Core.UI.OSG.OsgWindow;
 using System.Windows.Forms;
-using Cyvovo.Core.Data;
 
 namespace Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM
 {

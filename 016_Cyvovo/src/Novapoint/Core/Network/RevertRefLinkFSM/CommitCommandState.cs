@@ -5,7 +5,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Application;
-using Cyvovo.Novapoint.Core.Modeler.LocateSystem;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
 namespace Cyvovo.Novapoint.Core.Network.RevertRefLinkFSM

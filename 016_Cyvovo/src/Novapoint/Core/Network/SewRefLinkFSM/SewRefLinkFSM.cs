@@ -6,9 +6,7 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Core.Model;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.Data;
 using OsgWindow = Cyvovo.Novapoint.Core.UI.OSG.OsgWindow;
 using System.Windows.Forms;
 

@@ -10,7 +10,6 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.Model;
 
 namespace Cyvovo.Novapoint.Core.Network.SewSegmentFSM
 {

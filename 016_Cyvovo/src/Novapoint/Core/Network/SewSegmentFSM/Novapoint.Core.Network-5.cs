@@ -10,32 +10,12 @@ namespace Cyvovo.Novapoint.Core.Network.SewSegmentFSM
 	using Cyvovo.Core.UI.ObjectRenderSystem;
 	using Cyvovo.Core.FSM;
 	using Cyvovo.Novapoint.Core.UI.OSG;
-	using Cyvovo.Novapoint.Core.Model;
-	using Cyvovo.Novapoint.Core.Compute;
 	using Cyvovo.Novapoint.Core.Network;
-	using Cyvovo.Core.Nvdb.Config;
-	using Cyvovo.Novapoint.Core.Network.OsgEditFSM;
 	using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
-	using Cyvovo.Novapoint.Core.Network.Commands.NetworkCreation;
-	using Cyvovo.Core.CommandRepository;
 	using Cyvovo.Core.Math;
-	using Cyvovo.Novapoint.Core.UI.OSGData;
-	using Cyvovo.Novapoint.Core.Modeler.RoadObject;
-	using Cyvovo.Novapoint.Core.Compute.NvdbType;
-	using Cyvovo.Core.Nvdb;
-	using Cyvovo.Core.LinearReferenceSystem;
-	using Cyvovo.Core.Nvdb.UI.FilterWindow;
-	using Cyvovo.Novapoint.Core.Network.BookMark;
 	using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-	using Cyvovo.Novapoint.Core.ModelUtilities;
-	using Cyvovo.Novapoint.Core.Network.NetworkCreationFSM;
-	using Cyvovo.Novapoint.Core.UI.NavigatorWindow;
-	using Cyvovo.Novapoint.Core.UI.ReferenceSystem;
-	using Cyvovo.Novapoint.Core.Common;
-	using QuadriModel;
 	using IfcNviOsm;
 	using Cyvovo.Novapoint.Core.ModelUtilities.Ifc;
-	using Novapoint.Core.QuadriModel;
 
 
 	internal class StartState : FSMStartState

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Cyvovo.Core.Application;
-using Cyvovo.Core.CommandWord;
-using Cyvovo.Core.Data;
 using Cyvovo.Core.FSM;
 namespace Cyvovo.Novapoint.Core.Network.SplitRefLinkPartFSM
 {

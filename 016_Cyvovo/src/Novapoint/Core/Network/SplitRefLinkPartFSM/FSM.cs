@@ -5,7 +5,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
-using Cyvovo.Core.UI.Helpers;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using color = System.Drawing.Color;
 

@@ -9,15 +9,10 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Core.Exception;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
-using Cyvovo.Novapoint.Core.UI.OSGWindows;
-using Cyvovo.Novapoint.Core.CommonTools;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Quadri;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Cyvovo.Core.Animation;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.UI.Out.OsgVisual;
 
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 

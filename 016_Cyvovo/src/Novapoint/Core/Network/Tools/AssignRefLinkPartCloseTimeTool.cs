@@ -1,9 +1,7 @@
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Controls.Selection;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Tools;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 
 namespace Cyvovo.Novapoint.Core.Network.Tools

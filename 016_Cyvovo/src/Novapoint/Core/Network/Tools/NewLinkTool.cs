@@ -1,10 +1,8 @@
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
-using Cyvovo.Core.Configuration.Standard;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.Network.Interactions;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 

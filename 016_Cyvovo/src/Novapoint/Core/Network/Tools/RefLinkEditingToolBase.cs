@@ -2,10 +2,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Tools;
-using Cyvovo.Core.UI.Services.Resources;
-using Cyvovo.Core.UI.Snap;
 using Cyvovo.Novapoint.Core.Network.Interactions;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.Tools;
 
 namespace Cyvovo.Novapoint.Core.Network.Tools

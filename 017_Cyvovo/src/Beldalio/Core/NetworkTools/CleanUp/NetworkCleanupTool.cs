@@ -2,11 +2,9 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
 {
     using Cyvovo.Core.Application;
     using Cyvovo.Core.Actions;
-    using Cyvovo.Core.Icon;
     using Cyvovo.Core.Log;
     using Cyvovo.Core.Math;
     using Cyvovo.Core.Tools;
-    using Cyvovo.Beldalio.Core.Tools;
     using Cyvovo.Core.UI.Progress;
 
     using System;
@@ -22,12 +20,10 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
 
     using System.IO;
     using Cyvovo.Core.UI;
-    using Cyvovo.Core.UI.PropertySystem;
     using VT = Cyvovo.Core.Templates;
     using VMP = Cyvovo.Beldalio.Core.Modeler.PolygonOverlay;
     using VIP = Cyvovo.Core.UI.PolygonOverlay;
 
-    using Cyvovo.Beldalio.Core.Tools.Utilities;
 
     /// <summary>
     /// Cleanup tool that runs the chosen network methods over the selected net elements, records

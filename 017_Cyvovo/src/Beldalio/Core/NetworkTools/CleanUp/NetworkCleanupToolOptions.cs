@@ -4,7 +4,6 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
     
     using Cyvovo.Core.Model;
     using Cyvovo.Core.Tools;
-    using Cyvovo.Beldalio.Core.Tools;
     
     /// <summary>
     /// Options for the cleanup tool; the factory is filled with the built-in methods until a

@@ -13,8 +13,6 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology.Options;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology.Utils;
-using Cyvovo.Beldalio.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.Topology
 {

@@ -3,7 +3,6 @@ using log4net;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology.Options;
-using Cyvovo.Beldalio.Core.Tools;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.Topology
 {

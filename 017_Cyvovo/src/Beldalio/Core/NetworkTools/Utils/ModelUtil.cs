@@ -1,6 +1,4 @@
 using System;
-using Cyvovo.Core.CoreDrawing.Feature;
-using Cyvovo.Beldalio.Core.UI.ClassificationPresentation.Model;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.Utils
 {

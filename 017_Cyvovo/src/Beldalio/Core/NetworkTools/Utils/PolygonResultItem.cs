@@ -1,6 +1,4 @@
-using Cyvovo.Core.CoreDrawing.Feature;
 using Cyvovo.Core.Math;
-using Cyvovo.Beldalio.Core.Modeler.PolygonOverlay;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.Utils
 {

@@ -1,4 +1,3 @@
-using Cyvovo.Core.CoreDrawing.Feature;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.Utils
 {

@@ -7,7 +7,7 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
-using QCBinder = Cyvovo.Novapoint.SpatialModel.Binder;
+using QCBinder = Cyvovo.Novapoint.Core.Binder;
 
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.AssignHeight

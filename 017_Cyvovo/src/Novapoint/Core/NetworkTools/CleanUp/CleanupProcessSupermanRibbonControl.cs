@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cyvovo.Core.Application;
-using Cyvovo.Novapoint.Core.CommonTools;
 using Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters;
 
 

@@ -6,7 +6,6 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.Actions;
 using log4net;
 using Cyvovo.Core.Log;
-using Cyvovo.Core.Resources;
 using Cyvovo.Core.Application;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.Utils

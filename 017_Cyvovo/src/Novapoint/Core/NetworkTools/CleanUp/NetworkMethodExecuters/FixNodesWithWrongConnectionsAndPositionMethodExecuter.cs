@@ -1,7 +1,7 @@
 using System.Xml;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Options;
-using QCBinder = Cyvovo.Novapoint.SpatialModel.Binder;
+using QCBinder = Cyvovo.Novapoint.Core.Binder;
 
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters

@@ -5,7 +5,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.NetworkTools.CleanUp.Options;
-using QCBinder = Cyvovo.Novapoint.SpatialModel.Binder;
+using QCBinder = Cyvovo.Novapoint.Core.Binder;
 
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters

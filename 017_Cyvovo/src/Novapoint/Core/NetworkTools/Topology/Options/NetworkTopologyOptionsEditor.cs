@@ -9,7 +9,6 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.Topology.Options
     using Cyvovo.Core.UI;
     using Novapoint.Core.CommonTools;
     using Novapoint.Core.Network;
-    using Cyvovo.Core.CommonResources;
 
     /// <summary>
     /// Settings dialog that adds a topology page and a geometry page, each only when its options
