@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using log4net;
 using nvdb;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Core.Model;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -13,7 +14,7 @@ namespace Cyvovo.Novapoint.Core
     /// Base of the task types of a task tree (folders and task definitions): wraps one native task type of the
     /// tree's task manager, and knows its parent folder, the tree's task index and the model.
     /// </summary>
-    public abstract class QuadriTaskType : QuadriPooledObject, ITaskType, ITaskTypeInternal
+    public abstract class QuadriTaskType : QuadriPooledObject, ITaskType, ITaskTypeInternal, IObjectBase
     {
         #region Construction
 
@@ -28,6 +29,28 @@ namespace Cyvovo.Novapoint.Core
             m_ParentFolder = parentTaskFolder;
             m_TaskIndex = taskIndex;
             m_TaskIndex.Add(this);
+        }
+
+        #endregion
+
+        #region IObjectBase
+
+        /// <summary>
+        /// Task types are ordered by their id; any other object comes first.
+        /// </summary>
+        public int CompareTo(IObjectBase other)
+        {
+            var taskType = other as QuadriTaskType;
+            return taskType == null ? 1 : TaskTypeID.CompareTo(taskType.TaskTypeID);
+        }
+
+        /// <summary>
+        /// A task type (as a selected object) is the task of its GUID in its model.
+        /// </summary>
+        public bool Equals(IObjectBase other)
+        {
+            var taskType = other as QuadriTaskType;
+            return taskType != null && taskType.Model == Model && taskType.GUID == GUID;
         }
 
         #endregion
