@@ -126,5 +126,38 @@ namespace Cyvovo.Tests
             }
             Directory.Delete(folder, true);
         }
+
+        [Fact]
+        public void StationsAlongARoadsAlignmentGiveSectionsOfItsLink()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "RefLinkTests_" + Guid.NewGuid().ToString("N"));
+            QuadriModel model;
+            NewModel(folder, out model);
+            using (model)
+            {
+                QuadriFeatureItem marking;
+                QuadriRefLink link = AddRoadAndMarking(model, out marking);
+                QuadriFeatureItem road = QuadriAlignment.Create(link).ReferenceFeature;
+                QuadriAlignment alignment = QuadriAlignment.Create(road);
+                Assert.Equal(link.NetElementId, alignment.RefLink.NetElementId);
+                Assert.Equal(0.0, alignment.StartStation, 6);
+                Assert.Equal(500.0, alignment.EndStation, 6);
+                Assert.Equal(0.25, alignment.ComputePosition(125.0), 6);
+
+                QuadriLocationRefLinkSection against = alignment.ConvertStationIntervalToReflinkSection(new QuadriAlignment.StationInterval { fromStation = 375.0, toStation = 125.0 });
+                Assert.Equal(link.NetElementId, against.NetElementId);
+                Assert.Equal(0.25, against.StartPosition, 6);
+                Assert.Equal(0.75, against.EndPosition, 6);
+                Assert.Equal(QuadriDirection.Backward, against.Direction);
+
+                QuadriLocationRefLinkSection markingSection = Assert.Single(QuadriLocationRefLinkSection.CreateMultipleFromFeature(marking));
+                Assert.Equal(0.25, markingSection.StartPosition, 6);
+                Assert.Equal(500.0, markingSection.NetElementLength, 6);
+                QuadriLocationRefLinkSection roadSection = Assert.Single(QuadriLocationRefLinkSection.CreateMultipleFromFeature(road));
+                Assert.Equal(1.0, roadSection.EndPosition - roadSection.StartPosition, 6);
+                Assert.Null(QuadriAlignment.Create(marking));
+            }
+            Directory.Delete(folder, true);
+        }
     }
 }

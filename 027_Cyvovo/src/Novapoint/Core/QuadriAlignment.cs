@@ -1,15 +1,143 @@
 #nullable disable annotations
 
+using System.Collections.Generic;
 using log4net;
 
 namespace Cyvovo.Novapoint.Core
 {
     /// <summary>
     /// An alignment: a reference link together with the feature (its reference feature, the alignment's line) it was
-    /// made from.
+    /// made from. A place along it is given by its station: its length along the link from the link's start.
     /// </summary>
     public class QuadriAlignment : QuadriBase
     {
+        /// <summary>
+        /// A stretch of an alignment between two stations (from the larger to the smaller one when it runs against the
+        /// alignment).
+        /// </summary>
+        public struct StationInterval
+        {
+            public double fromStation;
+            public double toStation;
+        }
+
+        /// <summary>
+        /// The alignment of the reference link made from <paramref name="feature"/> (its top level one), or null when
+        /// no link was made from it.
+        /// </summary>
+        public static QuadriAlignment Create(QuadriFeatureItem feature)
+        {
+            if (null == feature)
+            {
+                return null;
+            }
+            nvdb.NetElementData link = null;
+            foreach (nvdb.NetElementData netElement in feature.Project.NativeData.NetElements.Values)
+            {
+                if (!netElement.IsNode && netElement.FeatureId == feature.FeatureId && (null == link || netElement.TopologyLevel < link.TopologyLevel))
+                {
+                    link = netElement;
+                }
+            }
+            if (null == link)
+            {
+                return null;
+            }
+            return Create((QuadriRefLink)QuadriNetElementSet.Create(feature.Model, feature.Project, new[] { link }).GetItem(0));
+        }
+
+        /// <summary>
+        /// The alignments of the features of <paramref name="features"/> that reference links were made from.
+        /// </summary>
+        public static List<QuadriAlignment> CreateAll(QuadriFeatureSet features)
+        {
+            List<QuadriAlignment> alignments = new List<QuadriAlignment>();
+            if (null != features)
+            {
+                foreach (QuadriFeatureItem feature in features)
+                {
+                    QuadriAlignment alignment = Create(feature);
+                    if (null != alignment)
+                    {
+                        alignments.Add(alignment);
+                    }
+                }
+            }
+            return alignments;
+        }
+
+        /// <summary>
+        /// The station at the start of the alignment.
+        /// </summary>
+        public double StartStation
+        {
+            get
+            {
+                return ComputeStation(0.0);
+            }
+        }
+
+        /// <summary>
+        /// The station at the end of the alignment.
+        /// </summary>
+        public double EndStation
+        {
+            get
+            {
+                return ComputeStation(1.0);
+            }
+        }
+
+        /// <summary>
+        /// The station at the relative position <paramref name="relativePosition"/> (0 at the start of the reference
+        /// link, 1 at its end).
+        /// </summary>
+        public double ComputeStation(double relativePosition)
+        {
+            EnsureNotDisposed();
+            return relativePosition * m_RefLink.Length;
+        }
+
+        /// <summary>
+        /// The relative position on the reference link (0 at its start, 1 at its end) of the station
+        /// <paramref name="station"/>.
+        /// </summary>
+        public double ComputePosition(double station)
+        {
+            EnsureNotDisposed();
+            double length = m_RefLink.Length;
+            return 0.0 == length ? 0.0 : station / length;
+        }
+
+        /// <summary>
+        /// The stations of the ends of <paramref name="refLinkSection"/> (a section of the alignment's reference link),
+        /// from its start to its end.
+        /// </summary>
+        public StationInterval ConvertReflinkSectionToStationInterval(QuadriLocationRefLinkSection refLinkSection)
+        {
+            StationInterval interval = new StationInterval();
+            interval.fromStation = ComputeStation(refLinkSection.StartPosition);
+            interval.toStation = ComputeStation(refLinkSection.EndPosition);
+            return interval;
+        }
+
+        /// <summary>
+        /// The section of the alignment's reference link between the stations of <paramref name="interval"/>, running
+        /// along the link when the interval does, else against it.
+        /// </summary>
+        public QuadriLocationRefLinkSection ConvertStationIntervalToReflinkSection(StationInterval interval)
+        {
+            QuadriLocationRefLinkSection section = new QuadriLocationRefLinkSection();
+            section.NetElementId = m_RefLink.NetElementId;
+            section.NetElementLength = m_RefLink.Length;
+            double start = ComputePosition(interval.fromStation);
+            double end = ComputePosition(interval.toStation);
+            section.StartPosition = System.Math.Min(start, end);
+            section.EndPosition = System.Math.Max(start, end);
+            section.Direction = end < start ? QuadriDirection.Backward : QuadriDirection.Forward;
+            return section;
+        }
+
         /// <summary>
         /// The alignment of <paramref name="refLink"/>, or null when the link was made from no feature.
         /// </summary>

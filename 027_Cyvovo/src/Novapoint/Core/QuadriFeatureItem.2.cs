@@ -380,6 +380,24 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The net elements of the project that were made from the feature (e.g. the reference link of a road's centre
+        /// line).
+        /// </summary>
+        public QuadriNetElementSet GetConnectedNetElements()
+        {
+            int featureId = FeatureId;
+            List<nvdb.NetElementData> netElements = new List<nvdb.NetElementData>();
+            foreach (nvdb.NetElementData netElement in Project.NativeData.NetElements.Values)
+            {
+                if (netElement.FeatureId == featureId)
+                {
+                    netElements.Add(netElement);
+                }
+            }
+            return QuadriNetElementSet.Create(Model, Project, netElements);
+        }
+
+        /// <summary>
         /// True when the feature is located on the network by at least one locational attribute.
         /// </summary>
         public bool HasLocationalAttributes()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using log4net;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Exceptions;
@@ -10,6 +11,45 @@ namespace Cyvovo.Novapoint.Core
     /// </summary>
     public class QuadriLocationRefLinkSection : QuadriLocationShapeBase
     {
+        /// <summary>
+        /// The sections of the network <paramref name="feature"/> stands on: one for each of its line extents, or, for
+        /// a feature located by none, the whole of each reference link made from it.
+        /// </summary>
+        public static List<QuadriLocationRefLinkSection> CreateMultipleFromFeature(QuadriFeatureItem feature)
+        {
+            List<QuadriLocationRefLinkSection> sections = new List<QuadriLocationRefLinkSection>();
+            nvdb.ProjectData project = feature.Project.NativeData;
+            foreach (nvdb.LocationalAttributeData extent in project.Features[feature.FeatureId].LocationalAttributes)
+            {
+                nvdb.NetElementData netElement;
+                if (nvdb.ExtentType.Line == extent.ExtentType && project.NetElements.TryGetValue(extent.NetElementId, out netElement))
+                {
+                    QuadriLocationRefLinkSection section = new QuadriLocationRefLinkSection();
+                    section.NetElementId = extent.NetElementId;
+                    section.StartPosition = extent.Start;
+                    section.EndPosition = extent.End;
+                    section.NetElementLength = QuadriNetElementSet.Create(feature.Model, feature.Project, new[] { netElement }).GetItem(0).Length2D;
+                    sections.Add(section);
+                }
+            }
+            if (0 == sections.Count)
+            {
+                QuadriNetElementSet netElements = feature.GetConnectedNetElements();
+                for (int i = 0; i < netElements.Count; i++)
+                {
+                    QuadriNetElementItem netElement = netElements.GetItem(i);
+                    if (netElement is QuadriRefLink)
+                    {
+                        QuadriLocationRefLinkSection section = new QuadriLocationRefLinkSection();
+                        section.NetElementId = netElement.NetElementId;
+                        section.NetElementLength = netElement.Length2D;
+                        sections.Add(section);
+                    }
+                }
+            }
+            return sections;
+        }
+
         /// <summary>
         /// Create new location ref link
         /// </summary>

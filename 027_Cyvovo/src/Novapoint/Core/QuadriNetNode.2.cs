@@ -29,6 +29,23 @@ namespace Cyvovo.Novapoint.Core
             DeleteNetElement();
         }
 
+        /// <summary>
+        /// The net elements connected to the node through their ports or its own.
+        /// </summary>
+        public QuadriNetElementSet GetConnectedNetElements()
+        {
+            nvdb.NetElementData node = NativeNetElement;
+            System.Collections.Generic.List<nvdb.NetElementData> connected = new System.Collections.Generic.List<nvdb.NetElementData>();
+            foreach (nvdb.NetElementData other in Project.NativeData.NetElements.Values)
+            {
+                if (other != node && (other.Ports.Exists(port => port.ConnectedNetElementId == node.Id) || node.Ports.Exists(port => port.ConnectedNetElementId == other.Id)))
+                {
+                    connected.Add(other);
+                }
+            }
+            return QuadriNetElementSet.Create(Model, Project, connected);
+        }
+
         private bool AnyConnectedReflinkOutside()
         {
             return AnyConnectedNetElementOutside();
