@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using PriveLia.RockSupport;
 using Xunit;
 
@@ -7,7 +8,8 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// Geology registration as the geology and rock support form's property grid edits it: the
-    /// points a registration is placed by, and whether they place it as its location type needs.
+    /// points a registration is placed by, and whether they place it as its location type needs;
+    /// the geology editor's object tree, whose ticks choose what the plan drawing shows.
     /// </summary>
     public class PriveLiaGeologyTests
     {
@@ -24,6 +26,28 @@ namespace Cyvovo.Tests
             Assert.Equal(new[] { 1200.0, 1204.5 }, crack.GeoPoints.Select(p => p.ChainageNumber));
             Assert.Equal(new[] { 30.0, 60.0 }, crack.GeoPoints.Select(p => p.Angle));
             Assert.Equal(structure.GeologyEntity.eGeoEntityCrack, crack.Type);
+        }
+
+        [Fact]
+        public void ADrawButtonTicksItsKindInTheObjectTreeAndItsGroupIsGreyTillAllAreTicked()
+        {
+            using (var selector = new ObjectTypeSelector())
+            {
+                selector.Init();
+                TreeNode geology = selector.Nodes[0];
+                TreeNode crack = geology.Nodes.Cast<TreeNode>().Single(n => Equals(n.Tag, structure.GeologyEntity.ge_Crack));
+
+                selector.CheckButtonMappedBox("m_btnDrawCrack");
+                Assert.Equal(TriStateTreeView.CheckState.Checked, selector.GetChecked(crack));
+                Assert.Equal(TriStateTreeView.CheckState.GreyChecked, selector.GetChecked(geology));
+
+                foreach (TreeNode kind in geology.Nodes)
+                    selector.SetChecked(kind, TriStateTreeView.CheckState.Checked, true, true);
+                Assert.Equal(TriStateTreeView.CheckState.Checked, selector.GetChecked(geology));
+
+                selector.SetChecked(geology, TriStateTreeView.CheckState.Unchecked, true, false);
+                Assert.Equal(TriStateTreeView.CheckState.Unchecked, selector.GetChecked(crack));
+            }
         }
     }
 }
