@@ -153,5 +153,22 @@ namespace Cyvovo.Tests
                 Assert.True(options.IsEndDateSet);
             }
         }
+
+        [Fact]
+        public void ReaderSettingsReadAnUnsetReImportMethodAsAPartialUpdateAndKeepAStoredOne()
+        {
+            var options = new ReadOptionsBase();
+            options.GetLastReaderSettings("DWG");
+            Assert.Equal(ImportProcessTaskSerializer.ReImportReadMethod.ReadUpdatedAndNewFiles, options.ReImportOption.ReImportMethod);
+            Assert.Equal(ImportProcessTaskSerializer.MergeAttributeMethod.DeleteExisting, options.ReImportOption.MergeAttributeMethod);
+
+            options.ReImportOption.ReImportMethod = ImportProcessTaskSerializer.ReImportReadMethod.ReadAllUpdatedAndNewAndDeleteIfFileNoLongerPresent;
+            options.ReImportOption.MergeAttributeMethod = ImportProcessTaskSerializer.MergeAttributeMethod.KeepExisting;
+            options.StoreReaderSettings("DWG");
+            var again = new ReadOptionsBase();
+            again.GetLastReaderSettings("DWG");
+            Assert.Equal(ImportProcessTaskSerializer.ReImportReadMethod.ReadAllUpdatedAndNewAndDeleteIfFileNoLongerPresent, again.ReImportOption.ReImportMethod);
+            Assert.Equal(ImportProcessTaskSerializer.MergeAttributeMethod.KeepExisting, again.ReImportOption.MergeAttributeMethod);
+        }
     }
 }
