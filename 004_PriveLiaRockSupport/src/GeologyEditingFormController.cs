@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using PriveLiaClassLibrary;
-using PriveLia.RockSupport.structure;
+using structure;
 using PriveLia.RockSupport.Forms;
 
 using PriveLiaClassLibrary.Source;

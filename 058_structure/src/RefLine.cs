@@ -192,6 +192,30 @@ namespace structure
 			SetPlanDrawingFilter("BackgroundImage", (int)entity, show);
 		}
 
+		public void SetPlanDrawingDocumentationFilter(DocumentEntity entity, bool show)
+		{
+			SetPlanDrawingFilter("Documentation", (int)entity, show);
+		}
+
+		public void SetPlanDrawingBlastFilter(RockSupportIndex entity, bool show)
+		{
+			SetPlanDrawingFilter("Blast", (int)entity, show);
+		}
+
+		public void SetPlanDrawingAnnotationFilter(DrawingAnnotationEntity entity, bool show)
+		{
+			SetPlanDrawingFilter("Annotation", (int)entity, show);
+		}
+
+		/// <summary>
+		/// Whether the plan drawing shows one part (Q value, rock type, strike and dip...) of the
+		/// entities of a geology kind.
+		/// </summary>
+		public void SetPlanDrawingSubGeologyFilter(GeologyEntity entity, GeologySubEntity subEntity, bool show)
+		{
+			SetPlanDrawingFilter("Geology" + (int)entity + "_", (int)subEntity, show);
+		}
+
 		#endregion Plan drawing filters
 
 		/// <summary>
@@ -656,6 +680,62 @@ namespace structure
 		}
 
 		#endregion Rock support
+
+		#region Geology and documentation
+
+		/// <summary>
+		/// The line's elements of one native kind (kept by the line); with bSelected only those
+		/// selected on the plan drawing.
+		/// </summary>
+		private unsafe List<T> GetPlanDrawingElements<T>(string kind, Func<IntPtr, T> wrap, bool bSelected) where T : BaseSupportWrapper
+		{
+			List<T> result = new List<T>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, kind))
+			{
+				T item = wrap(element);
+				if (!bSelected || item.IsSelected())
+					result.Add(item);
+			}
+			return result;
+		}
+
+		public unsafe List<GeologyRegistration> GetAllGeology(bool bSelected)
+		{
+			return GetPlanDrawingElements("CGeologyRegistration", element => new GeologyRegistration((CGeologyRegistration*)element, false), bSelected);
+		}
+
+		public unsafe List<QInterval> GetAllQIntervals(bool bSelected)
+		{
+			return GetPlanDrawingElements("CQInterval", element => new QInterval((CQInterval*)element, false), bSelected);
+		}
+
+		public unsafe List<BaseSupportWrapper> GetAllDocuments(bool bSelected)
+		{
+			return GetPlanDrawingElements<BaseSupportWrapper>("CDocumentRegistration", element => new DocumentRegistration((CDocumentRegistration*)element, false), bSelected);
+		}
+
+		/// <summary>
+		/// The leakage points, areas and intervals on the line.
+		/// </summary>
+		public unsafe List<BaseSupportWrapper> GetAllLeakage(bool bSelected)
+		{
+			List<BaseSupportWrapper> all = GetPlanDrawingElements<BaseSupportWrapper>("CLeakagePoint", element => new LeakagePoint((CLeakagePoint*)element, false), bSelected);
+			all.AddRange(GetPlanDrawingElements<BaseSupportWrapper>("CLeakageArea", element => new LeakageArea((CLeakageArea*)element, false), bSelected));
+			all.AddRange(GetPlanDrawingElements<BaseSupportWrapper>("CLeakageInterval", element => new LeakageInterval((CLeakageInterval*)element, false), bSelected));
+			return all;
+		}
+
+		public unsafe List<BaseSupportWrapper> GetAllWaterFrostInterval(bool bSelected)
+		{
+			return GetPlanDrawingElements<BaseSupportWrapper>("CWaterFrostInterval", element => new WaterFrostInterval((CWaterFrostInterval*)element, false), bSelected);
+		}
+
+		public unsafe List<BaseSupportWrapper> GetAllBackgroundImages(bool bSelected)
+		{
+			return GetPlanDrawingElements<BaseSupportWrapper>("CBackgroundImage", element => new BackgroundImage((CBackgroundImage*)element, false), bSelected);
+		}
+
+		#endregion Geology and documentation
 
 		/// <summary>
 		/// Whether blasted rounds have been put on the line.
