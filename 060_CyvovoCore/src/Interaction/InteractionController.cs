@@ -80,6 +80,10 @@ namespace Cyvovo.Core.Interaction
         /// </summary>
         /// <value>The finished delegate.</value>
         public InteractionFinishedDelegate FinishedDelegate { set { m_FinishedDelegate = value; } }
+        /// <summary>
+        /// The text that tells the user what the interaction does (the tool that starts it sets its own).
+        /// </summary>
+        public string ModusText { get; set; }
         #endregion
         #region Private Members
         /// <summary>

@@ -16,6 +16,14 @@ namespace Cyvovo.Novapoint.Core.IO
 		/// <summary>
 		/// Distance
 		/// </summary>
-		Distance = 2
+		Distance = 2,
+		/// <summary>
+		/// From the feature's own geometry, with points at the chord heights
+		/// </summary>
+		FromFeature = 3,
+		NotSelected = Undefined,
+		FromTriangleVertices = Automatic,
+		DistanceSpecified = Distance,
+		PointsWithChordHeight = FromFeature
 	}
 }

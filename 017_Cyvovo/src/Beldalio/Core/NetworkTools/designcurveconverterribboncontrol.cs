@@ -12,6 +12,7 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Beldalio.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools

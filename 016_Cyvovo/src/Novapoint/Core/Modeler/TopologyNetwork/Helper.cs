@@ -43,5 +43,14 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
 
             return part.RefLink;
         }
+
+        /// <summary>
+        /// True when features of the locational attribute type are placed on a net node (rather than
+        /// at a point, along a stretch or as a turn on ref links).
+        /// </summary>
+        public static bool IsLocationalAttributeOnNetNode(QuadriLocationalAttributeType locationalAttributeType)
+        {
+            return locationalAttributeType.ExtentType == QuadriExtentType.NetNode;
+        }
     }
 }

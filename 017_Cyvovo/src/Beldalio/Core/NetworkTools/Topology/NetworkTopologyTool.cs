@@ -8,6 +8,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Beldalio.Core.Modeler;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology;

@@ -1,4 +1,5 @@
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology.Options;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.Topology.Utils
