@@ -9,6 +9,12 @@ namespace structure
    /// </summary>
    public partial class ErrorCode : IDisposable
    {
+      /// <summary>
+      /// What a scanner data triangulation answers instead of its triangle count when it builds
+      /// none: no data, no result file name, no result folder, no input files, no surface made.
+      /// </summary>
+      public const int NO_CONTENT = -1, NO_FILENAME = -2, NO_DIRECTORY = -3, NO_INPUT = -4, DO_BUILDROAD = -10;
+
       private bool m_disposed = false;
       private bool m_bdeleteUnmanaged = true;
       private unsafe CErrorCode* m_native;

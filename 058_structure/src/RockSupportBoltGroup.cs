@@ -74,6 +74,15 @@ namespace structure
             return returnValue;
         }
 
+        /// <summary>
+        /// The kind the plan drawing shows the group as: spiling bolts (put in at one chainage, as
+        /// the line sorts them) or rock bolts.
+        /// </summary>
+        public RockSupportIndex PlanDrawingTypeIndex()
+        {
+            return GetDirectionCode() == BoltDirection.Point ? RockSupportIndex.PDRT_HORIZONTALBOLT : RockSupportIndex.PDRT_BOLT;
+        }
+
         unsafe public void SetDirectionCode(BoltDirection directionCode)
         {
             // Converted by numeric value only, so BoltDirection must match the native enum number
