@@ -96,7 +96,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
                 {
                     this.WarningMessagelbl.Visible = true;
 
-                    this.WarningMessagelbl.Text = Properties.Resources.RefLinkPartReadonly;
+                    this.WarningMessagelbl.Text = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.RefLinkPartReadonly;
 
                     // With any read-only part, no approved length can be typed.
                     m_txtApprovedLen.ReadOnly = true;
@@ -107,7 +107,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
                     if (!sameMeasurements)
                     {
                         this.WarningMessagelbl.Visible = true;
-                        this.WarningMessagelbl.Text = Properties.Resources.DifferenceTypeOfMeasurement;
+                        this.WarningMessagelbl.Text = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.DifferenceTypeOfMeasurement;
                     }
                     else
                     {

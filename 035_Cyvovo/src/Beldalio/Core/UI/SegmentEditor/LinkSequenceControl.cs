@@ -1036,7 +1036,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             CreateRouteOnNetworkInteractionResult route = m_segmentEditor.Route;
             if (route == null)
             {
-                VnMessageBox.Show(Properties.Resources.TopologgyNunberingNeedRoute);
+                VnMessageBox.Show(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.TopologgyNunberingNeedRoute);
                 return;
             }
 
@@ -1109,7 +1109,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             CreateRouteOnNetworkInteractionResult route = m_segmentEditor.Route;
             if (route == null)
             {
-                VnMessageBox.Show(Properties.Resources.TopologgyNunberingNeedRoute);
+                VnMessageBox.Show(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.TopologgyNunberingNeedRoute);
                 return;
             }
 
@@ -1145,7 +1145,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             CreateRouteOnNetworkInteractionResult route = m_segmentEditor.Route;
             if (route == null)
             {
-                VnMessageBox.Show(Properties.Resources.TopologgyNunberingNeedRoute);
+                VnMessageBox.Show(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.TopologgyNunberingNeedRoute);
                 return;
             }
 
@@ -1158,7 +1158,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             // Numbering changes links, so the form opens only when links may be edited.
             if(!TransactionManager.Ins.CanEditLink(this, model))
             {
-                VnMessageBox.Show(Properties.Resources.NeedObjectTool);
+                VnMessageBox.Show(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.NeedObjectTool);
                 return;
             }
 
@@ -1523,7 +1523,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
                     case PickPointOnLinkSeqTool.PickPointActionEnum.FindChainageValue:
                         // false means the picked point is not on one of the loaded link sequences.
                         if(!m_segmentEditor.DivideRowByStationNumber(pickResult.RefLink, pickResult.Position, true))
-                            VnMessageBox.Show(Properties.Resources.PointOnNotSelectedLinkSeq);
+                            VnMessageBox.Show(Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.PointOnNotSelectedLinkSeq);
                         break;
                 }
             }

@@ -30,7 +30,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
         {
             public double Location = 0;
             public int Depth = 0;
-            public Cyvovo.Beldalio.Core.QuadriRefLink RefLink = null;
+            public Cyvovo.Novapoint.Core.QuadriRefLink RefLink = null;
             public List<Branch> SubBranches = null;
             public Branch Parent = null;
             public bool IsInvert = false;
@@ -132,13 +132,13 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
             }
         }
 
-        public bool BuildFromRoots(Cyvovo.Beldalio.Core.QuadriNetElementSet roots, RefLinkMatcher matcher)
+        public bool BuildFromRoots(Cyvovo.Novapoint.Core.QuadriNetElementSet roots, RefLinkMatcher matcher)
         {
             // Rebuilding replaces any earlier tree.
             Clear();      
             for (int i = 0, count = roots.Count; i < count; ++i)
             {
-                var refLink = roots.GetItem(i) as Cyvovo.Beldalio.Core.QuadriRefLink;
+                var refLink = roots.GetItem(i) as Cyvovo.Novapoint.Core.QuadriRefLink;
                 if (refLink == null)
                     continue;
                 // Attribute values are taken from each root link before matching, so only
@@ -174,34 +174,34 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
         /// Collects the query's ref link sections in order, merging back-to-back pieces on the same
         /// link and stopping at the first section not connected to the previous one.
         /// </summary>
-        List<Cyvovo.Beldalio.Core.QuadriLocationRefLinkSection> FindMainRoute(Cyvovo.Beldalio.Core.QuadriNetElementQuery query, Cyvovo.Beldalio.Core.QuadriNetElementSet lookupNetElement)
+        List<Cyvovo.Novapoint.Core.QuadriLocationRefLinkSection> FindMainRoute(Cyvovo.Novapoint.Core.QuadriNetElementQuery query, Cyvovo.Novapoint.Core.QuadriNetElementSet lookupNetElement)
         {
-            List<Cyvovo.Beldalio.Core.QuadriLocationRefLinkSection> result = new List<Cyvovo.Beldalio.Core.QuadriLocationRefLinkSection>();
-            Cyvovo.Beldalio.Core.QuadriLocationShapeCollection shapes = query.LocationShapes;
-            Cyvovo.Beldalio.Core.QuadriLocationRefLinkSection lastRlps = null;
+            List<Cyvovo.Novapoint.Core.QuadriLocationRefLinkSection> result = new List<Cyvovo.Novapoint.Core.QuadriLocationRefLinkSection>();
+            Cyvovo.Novapoint.Core.QuadriLocationShapeCollection shapes = query.LocationShapes;
+            Cyvovo.Novapoint.Core.QuadriLocationRefLinkSection lastRlps = null;
 
-            foreach (Cyvovo.Beldalio.Core.QuadriLocationShapeBase shp in shapes)
+            foreach (Cyvovo.Novapoint.Core.QuadriLocationShapeBase shp in shapes)
             {
-                if (shp.ShapeType == Cyvovo.Beldalio.Core.LocationShapeType.RefLinkSection)
+                if (shp.ShapeType == Cyvovo.Novapoint.Core.LocationShapeType.RefLinkSection)
                 {
                     bool bCanCombine = false;
-                    var rlps = (Cyvovo.Beldalio.Core.QuadriLocationRefLinkSection)shp;
+                    var rlps = (Cyvovo.Novapoint.Core.QuadriLocationRefLinkSection)shp;
                     if (lastRlps != null && lastRlps.NetElementId == rlps.NetElementId)
                     {
                         // For a backward section the end reached is its StartPosition, so ends are
                         // compared in travel direction.
-                        var lastEndPos = lastRlps.Direction == Cyvovo.Beldalio.Core.QuadriDirection.Backward ? lastRlps.StartPosition : lastRlps.EndPosition;
-                        var currStartPos = rlps.Direction == Cyvovo.Beldalio.Core.QuadriDirection.Backward ? rlps.EndPosition : rlps.StartPosition;
+                        var lastEndPos = lastRlps.Direction == Cyvovo.Novapoint.Core.QuadriDirection.Backward ? lastRlps.StartPosition : lastRlps.EndPosition;
+                        var currStartPos = rlps.Direction == Cyvovo.Novapoint.Core.QuadriDirection.Backward ? rlps.EndPosition : rlps.StartPosition;
 
                         if (lastEndPos == currStartPos)
                         {
                             bCanCombine = true;
                             // Extends the merged section on the side it travels toward; the
                             // section is a copy, so the query shapes stay unchanged.
-                            if (lastRlps.Direction != Cyvovo.Beldalio.Core.QuadriDirection.Backward)
-                                lastRlps.EndPosition = rlps.Direction == Cyvovo.Beldalio.Core.QuadriDirection.Backward ? rlps.StartPosition : rlps.EndPosition;
+                            if (lastRlps.Direction != Cyvovo.Novapoint.Core.QuadriDirection.Backward)
+                                lastRlps.EndPosition = rlps.Direction == Cyvovo.Novapoint.Core.QuadriDirection.Backward ? rlps.StartPosition : rlps.EndPosition;
                             else
-                                lastRlps.StartPosition = rlps.Direction == Cyvovo.Beldalio.Core.QuadriDirection.Backward ? rlps.StartPosition : rlps.EndPosition;
+                                lastRlps.StartPosition = rlps.Direction == Cyvovo.Novapoint.Core.QuadriDirection.Backward ? rlps.StartPosition : rlps.EndPosition;
                         }
                     }
 
@@ -212,7 +212,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
 
                         if (bConnected)
                         {
-                            var newRlps = new Cyvovo.Beldalio.Core.QuadriLocationRefLinkSection()
+                            var newRlps = new Cyvovo.Novapoint.Core.QuadriLocationRefLinkSection()
                             {
                                 NetElementId = rlps.NetElementId,
                                 StartPosition = rlps.StartPosition,
@@ -230,19 +230,19 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
             return result;
         }
 
-        public bool BuildFromRoute(Cyvovo.Beldalio.Core.QuadriModel model, Cyvovo.Beldalio.Core.QuadriNetElementQuery query, RefLinkMatcher matcher)
+        public bool BuildFromRoute(Cyvovo.Novapoint.Core.QuadriModel model, Cyvovo.Novapoint.Core.QuadriNetElementQuery query, RefLinkMatcher matcher)
         {
             Clear();
             var lookupNetElement = model.Project.GetNetElements(query, true);
             if (lookupNetElement.Count > 0)
             {
-                Cyvovo.Beldalio.Core.QuadriLocationShapeCollection shapes = query.LocationShapes;
+                Cyvovo.Novapoint.Core.QuadriLocationShapeCollection shapes = query.LocationShapes;
 
                 var mainRoute = FindMainRoute(query, lookupNetElement);
 
                 foreach (var rlps in mainRoute)
                 {
-                    var curRefLink = lookupNetElement.GetItemFromID(rlps.NetElementId) as Cyvovo.Beldalio.Core.QuadriRefLink;
+                    var curRefLink = lookupNetElement.GetItemFromID(rlps.NetElementId) as Cyvovo.Novapoint.Core.QuadriRefLink;
                     if (curRefLink != null)
                     {
                         double reli = rlps.StartPosition;
@@ -262,7 +262,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
                             continue;
                         Branch root = null;
 
-                        if (rlps.Direction == Cyvovo.Beldalio.Core.QuadriDirection.Backward)
+                        if (rlps.Direction == Cyvovo.Novapoint.Core.QuadriDirection.Backward)
                             root = new Branch() { RefLink = curRefLink, IsInvert = true, RelFrom = reli, RelTo = rele };
                         else
                             root = new Branch() { RefLink = curRefLink, IsInvert = false, RelFrom = reli, RelTo = rele };
@@ -329,7 +329,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
                 // Ports outside this branch's stretch do not branch off it.
                 if (!parent.IsInside(position))
                     continue;
-                var pConnectedPort = pPort.ConnectedPort as Cyvovo.Beldalio.Core.QuadriPort;
+                var pConnectedPort = pPort.ConnectedPort as Cyvovo.Novapoint.Core.QuadriPort;
                 // Only ports leading into an input port of a node are followed.
                 if (pConnectedPort == null || pConnectedPort.PortType != Cyvovo.Modeler.Base.iPortClassConstants.iPortClassInput)
                     continue;
@@ -344,7 +344,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
                         continue;
 
                     var pPairConnectedPort = pPairPort.ConnectedPort;
-                    var childRefLink = pPairConnectedPort?.NetElement as Cyvovo.Beldalio.Core.QuadriRefLink;
+                    var childRefLink = pPairConnectedPort?.NetElement as Cyvovo.Novapoint.Core.QuadriRefLink;
                     if (childRefLink == null)
                         continue;
                     var childLoc = pPairConnectedPort.Location;

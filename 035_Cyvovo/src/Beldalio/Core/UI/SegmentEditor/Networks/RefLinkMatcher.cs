@@ -17,7 +17,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
             public double RelEnd;
         }
 
-        public abstract List<RefLinkSection> GetMatchSegments(Cyvovo.Beldalio.Core.QuadriRefLink refLink, double relMinStart, double relMaxEnd);
+        public abstract List<RefLinkSection> GetMatchSegments(Cyvovo.Novapoint.Core.QuadriRefLink refLink, double relMinStart, double relMaxEnd);
         /// <summary>
         /// Clips start and end into the allowed range; false when nothing is left, e.g. 0.6-0.9
         /// clipped to 0-0.5 gives 0.6-0.5.
@@ -31,7 +31,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
 
             return start < end;
         }
-        public abstract void SetBaseRefLink(Cyvovo.Beldalio.Core.QuadriRefLink refLink);
+        public abstract void SetBaseRefLink(Cyvovo.Novapoint.Core.QuadriRefLink refLink);
     }
 
     public class SingleFeatureRefLinkMatcher : RefLinkMatcher
@@ -55,20 +55,20 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
 
         public Dictionary<int, object> AttrTypes { get { return m_attrTypes; } }
 
-        private Cyvovo.Beldalio.Core.QuadriFeatureQuery m_fQuery;
-        private Cyvovo.Beldalio.Core.QuadriFeatureSet GetFeatures(Cyvovo.Beldalio.Core.QuadriRefLink refLink)
+        private Cyvovo.Novapoint.Core.QuadriFeatureQuery m_fQuery;
+        private Cyvovo.Novapoint.Core.QuadriFeatureSet GetFeatures(Cyvovo.Novapoint.Core.QuadriRefLink refLink)
         {
             if (m_fQuery == null)
             {
-                m_fQuery = new Cyvovo.Beldalio.Core.QuadriFeatureQuery();
+                m_fQuery = new Cyvovo.Novapoint.Core.QuadriFeatureQuery();
                 m_fQuery.SelectAll = false;
                 var sels = m_fQuery.SelectedFeatureTypes;
-                sels.Add(m_fTypeId).SelectionMode = Cyvovo.Beldalio.Core.FeatureTypeSelectionMode.All;
+                sels.Add(m_fTypeId).SelectionMode = Cyvovo.Novapoint.Core.FeatureTypeSelectionMode.All;
             }
             return refLink.GetFeatures(m_fQuery);
         }
 
-        public override List<RefLinkSection> GetMatchSegments(Cyvovo.Beldalio.Core.QuadriRefLink refLink, double relMinStart, double relMaxEnd)
+        public override List<RefLinkSection> GetMatchSegments(Cyvovo.Novapoint.Core.QuadriRefLink refLink, double relMinStart, double relMaxEnd)
         {
             var features = GetFeatures(refLink);
             // Null rather than an empty list when no features are found.
@@ -88,7 +88,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
             return res;
         }
 
-        void AddSection(Cyvovo.Beldalio.Core.QuadriRefLink refLink, Cyvovo.Beldalio.Core.QuadriBaseLocationalAttributeSet locSet, ref List<RefLinkSection> res, double relMinStart, double relMaxEnd)
+        void AddSection(Cyvovo.Novapoint.Core.QuadriRefLink refLink, Cyvovo.Novapoint.Core.QuadriBaseLocationalAttributeSet locSet, ref List<RefLinkSection> res, double relMinStart, double relMaxEnd)
         {
             for(int i=0; i<locSet.Count; i++)
             {
@@ -100,17 +100,17 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
         /// <summary>
         /// List extents are walked recursively; only line sections on this same link add stretches.
         /// </summary>
-        void AddSection(Cyvovo.Beldalio.Core.QuadriRefLink refLink, Cyvovo.Beldalio.Core.QuadriBaseLocationalAttribute loc, ref List<RefLinkSection> res, double relMinStart, double relMaxEnd)
+        void AddSection(Cyvovo.Novapoint.Core.QuadriRefLink refLink, Cyvovo.Novapoint.Core.QuadriBaseLocationalAttribute loc, ref List<RefLinkSection> res, double relMinStart, double relMaxEnd)
         {
             var locSetType = loc.LocationalAttributeType;
-            if (locSetType.ExtentType == Cyvovo.Beldalio.Core.QuadriExtentType.ExtAttIsList)
+            if (locSetType.ExtentType == Cyvovo.Novapoint.Core.QuadriExtentType.ExtAttIsList)
             {
-                var list = ((Cyvovo.Beldalio.Core.QuadriListExtentAttribute)loc).List;
+                var list = ((Cyvovo.Novapoint.Core.QuadriListExtentAttribute)loc).List;
                 AddSection(refLink, list, ref res, relMinStart, relMaxEnd);
             }
-            else if (locSetType.ExtentType == Cyvovo.Beldalio.Core.QuadriExtentType.ExtAttIsLineSection)
+            else if (locSetType.ExtentType == Cyvovo.Novapoint.Core.QuadriExtentType.ExtAttIsLineSection)
             {
-                var lSec = (Cyvovo.Beldalio.Core.QuadriLineExtentAttribute)loc;
+                var lSec = (Cyvovo.Novapoint.Core.QuadriLineExtentAttribute)loc;
                 if (lSec.RefLink.Equals(refLink))
                 {
                     double start = lSec.Start;
@@ -131,7 +131,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
             foreach(var k in m_attrTypes.Keys.ToList())
                 m_attrTypes[k] = null;
         }
-        public override void SetBaseRefLink(Cyvovo.Beldalio.Core.QuadriRefLink refLink)
+        public override void SetBaseRefLink(Cyvovo.Novapoint.Core.QuadriRefLink refLink)
         {
             // Takes reference values from the first current feature on the link; keys it lacks
             // become null.
@@ -149,7 +149,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
                         var atSet = feature.Attributes;
                         foreach (var key in m_attrTypes.Keys.ToList())
                         {
-                            Cyvovo.Beldalio.Core.QuadriBaseAttribute at;
+                            Cyvovo.Novapoint.Core.QuadriBaseAttribute at;
                             if (atSet.TryGetAttribute(key, out at))
                                 m_attrTypes[key] = at.GetValue();
                             else
@@ -174,7 +174,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
         /// Every tracked attribute must equal the reference value; null matches only missing or
         /// null values. No tracked attributes matches any feature.
         /// </summary>
-        bool IsEqual(Cyvovo.Beldalio.Core.QuadriFeatureItem feature2Test)
+        bool IsEqual(Cyvovo.Novapoint.Core.QuadriFeatureItem feature2Test)
         {
             if (m_attrTypes == null || m_attrTypes.Count == 0)
                 return true;
@@ -182,7 +182,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
             var atSet = feature2Test.Attributes;
             foreach(var kvp in m_attrTypes)
             {
-                Cyvovo.Beldalio.Core.QuadriBaseAttribute at;
+                Cyvovo.Novapoint.Core.QuadriBaseAttribute at;
                 var attr_value = kvp.Value;
                 if (!atSet.TryGetAttribute(kvp.Key, out at))
                     at = null;

@@ -24,12 +24,12 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
 
         protected List<RlpNode> m_nextNodes = new List<RlpNode>();
         public double End = 0;
-        public Cyvovo.Beldalio.Core.QuadriRefLinkPart Rlp = null;
+        public Cyvovo.Novapoint.Core.QuadriRefLinkPart Rlp = null;
     }
 
     public class RefLinkNetwork
     {
-        public void AddRefLinkPart(Cyvovo.Beldalio.Core.QuadriRefLinkPart rlp, double start, double end)
+        public void AddRefLinkPart(Cyvovo.Novapoint.Core.QuadriRefLinkPart rlp, double start, double end)
         {
             RlpNode startNode;
             // Nodes created here are never stored in m_nodes, so later lookups by position do not
@@ -55,7 +55,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
         /// Depth-first walk collecting every path of parts not going past end; the first reachable
         /// next node extends currentPath, others fork a copy.
         /// </summary>
-        private void GetNext(RlpNode startNode, double end, List<List<Cyvovo.Beldalio.Core.QuadriRefLinkPart>> posibleResults, List<Cyvovo.Beldalio.Core.QuadriRefLinkPart> currentPath)
+        private void GetNext(RlpNode startNode, double end, List<List<Cyvovo.Novapoint.Core.QuadriRefLinkPart>> posibleResults, List<Cyvovo.Novapoint.Core.QuadriRefLinkPart> currentPath)
         {
             bool bAddToCurrPath = true;
             var nextNodes = startNode.NextNodes;
@@ -72,7 +72,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
                     }
                     else
                     {
-                        List<Cyvovo.Beldalio.Core.QuadriRefLinkPart> anotherPath = new List<Cyvovo.Beldalio.Core.QuadriRefLinkPart>(currentPath);
+                        List<Cyvovo.Novapoint.Core.QuadriRefLinkPart> anotherPath = new List<Cyvovo.Novapoint.Core.QuadriRefLinkPart>(currentPath);
                         posibleResults.Add(anotherPath);
                         anotherPath.Add(nn.Rlp);
                         GetNext(nn, end, posibleResults, anotherPath);
@@ -85,15 +85,15 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
                 posibleResults.Remove(currentPath);
         }
 
-        public List<Cyvovo.Beldalio.Core.QuadriRefLinkPart> GetRoute(double start, double end)
+        public List<Cyvovo.Novapoint.Core.QuadriRefLinkPart> GetRoute(double start, double end)
         {
             RlpNode startNode;
             // Null when no part starts at the given position.
             if (!m_nodes.TryGetValue(start, out startNode))
                 return null;
 
-            List<List<Cyvovo.Beldalio.Core.QuadriRefLinkPart>> posibleResults = new List<List<Cyvovo.Beldalio.Core.QuadriRefLinkPart>>();
-            List<Cyvovo.Beldalio.Core.QuadriRefLinkPart> currentPath = new List<Cyvovo.Beldalio.Core.QuadriRefLinkPart>();
+            List<List<Cyvovo.Novapoint.Core.QuadriRefLinkPart>> posibleResults = new List<List<Cyvovo.Novapoint.Core.QuadriRefLinkPart>>();
+            List<Cyvovo.Novapoint.Core.QuadriRefLinkPart> currentPath = new List<Cyvovo.Novapoint.Core.QuadriRefLinkPart>();
             posibleResults.Add(currentPath);
             GetNext(startNode, end, posibleResults, currentPath);
 

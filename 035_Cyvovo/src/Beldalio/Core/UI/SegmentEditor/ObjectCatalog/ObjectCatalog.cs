@@ -5,9 +5,9 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog
 {
     public class ObjectCatalog
     {
-        public Cyvovo.Beldalio.Core.QuadriAttributeType GetGlobalAttrType(int atId)
+        public Cyvovo.Novapoint.Core.QuadriAttributeType GetGlobalAttrType(int atId)
         {
-            Cyvovo.Beldalio.Core.QuadriAttributeType ret;
+            Cyvovo.Novapoint.Core.QuadriAttributeType ret;
             // Returns null for an id not in the index; callers must handle a missing attribute
             // type.
             if (GlobalAttrIndexer.TryGetValue(atId, out ret))
@@ -19,7 +19,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog
         /// <summary>
         /// Keyed by attribute type id across all groups of the project.
         /// </summary>
-        public Dictionary<int, Cyvovo.Beldalio.Core.QuadriAttributeType> GlobalAttrIndexer = new Dictionary<int, Cyvovo.Beldalio.Core.QuadriAttributeType>();
+        public Dictionary<int, Cyvovo.Novapoint.Core.QuadriAttributeType> GlobalAttrIndexer = new Dictionary<int, Cyvovo.Novapoint.Core.QuadriAttributeType>();
 
         /// <summary>
         /// Catalogue version the index was built from; a mismatch triggers a rebuild.

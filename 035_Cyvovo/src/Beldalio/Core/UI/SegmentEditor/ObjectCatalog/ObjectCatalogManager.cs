@@ -19,7 +19,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog
             m_objectCatalogByModel.Remove(e.Model.ModelId);
         }
 
-        public ObjectCatalog GetObjectCatalog(Cyvovo.Beldalio.Core.QuadriModel model)
+        public ObjectCatalog GetObjectCatalog(Cyvovo.Novapoint.Core.QuadriModel model)
         {
             ObjectCatalog cat = null;
             bool bNeedToUpdate = false;
@@ -56,7 +56,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog
             return cat;
         }
 
-        public Cyvovo.Beldalio.Core.QuadriAttributeType GetGlobalAttrType(Cyvovo.Beldalio.Core.QuadriModel model, int atId)
+        public Cyvovo.Novapoint.Core.QuadriAttributeType GetGlobalAttrType(Cyvovo.Novapoint.Core.QuadriModel model, int atId)
         {
             return GetObjectCatalog(model).GetGlobalAttrType(atId);
         }

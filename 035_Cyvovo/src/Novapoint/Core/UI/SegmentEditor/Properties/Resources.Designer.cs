@@ -1947,12 +1947,12 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        ///   Looks up a localized resource of type System.Drawing.Icon.
         /// </summary>
-        internal static System.Drawing.Bitmap topologynumbering1 {
+        internal static System.Drawing.Icon topologynumbering1 {
             get {
                 object obj = ResourceManager.GetObject("topologynumbering1", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ((System.Drawing.Icon)(obj));
             }
         }
         

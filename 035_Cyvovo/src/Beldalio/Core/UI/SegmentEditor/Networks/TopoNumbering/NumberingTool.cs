@@ -1,4 +1,5 @@
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 {
@@ -26,7 +27,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
             };
             Delstrekning = new NumberingTool()
             {
-                Name = Properties.Resources.NumberingDelstrekning,
+                Name = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.NumberingDelstrekning,
                 Visitor = new IncrementVisitorWithFixValueInBranch()
                 {
                     AttributeTypeId = 11284,
@@ -44,7 +45,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 
             Sekvens = new NumberingTool()
             {
-                Name = Properties.Resources.NumberingSekvens,
+                Name = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.NumberingSekvens,
                 Visitor = new IncrementVisitor()
                 {
                     AttributeTypeId = 11282,

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls;
+using Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 {
@@ -50,11 +51,11 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 			get { return this; }
 		}
 
-		public virtual void LoadTool(NumberingTool tool, Core.QuadriModel model)
+		public virtual void LoadTool(NumberingTool tool, QuadriModel model)
 		{
 			SingleFeatureRefLinkMatcher matcher = tool.Matcher as SingleFeatureRefLinkMatcher;
 			var featureTypeId = matcher.FeatureTypeId;
-			Core.QuadriFeatureTypeItem featureType;
+			QuadriFeatureTypeItem featureType;
 			// Unknown feature type: returns before any field is filled, so all inputs keep their
 			// current text.
 			if (!model.Project.FeatureTypes.TryGetValue(featureTypeId, out featureType)) return;
@@ -69,7 +70,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 			var options = tool.Options as OneFeatureTypeNavigateOptions;
 			if (options != null)
 			{
-				Core.QuadriFeatureTypeItem featureType2 = null;
+				QuadriFeatureTypeItem featureType2 = null;
 				if (model.Project.FeatureTypes.TryGetValue(options.FeatureTypeId, out featureType2))
 				{
 					var attrType = featureType2.AttributeTypes.Find(tool.Visitor.AttributeTypeId);

@@ -12,7 +12,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 
 		#region ITopologyNumberingEditor
 
-		public override void LoadTool(NumberingTool tool, Core.QuadriModel model)
+		public override void LoadTool(NumberingTool tool, QuadriModel model)
 		{
 			base.LoadTool(tool, model);
 

@@ -10,7 +10,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering
 
 		#region StrekningNumberingBaseControl
 
-		public override void LoadTool(NumberingTool tool, Core.QuadriModel model)
+		public override void LoadTool(NumberingTool tool, QuadriModel model)
 		{
 			base.LoadTool(tool, model);
 			var writer = tool.Visitor.Writer as CachedWriter;
