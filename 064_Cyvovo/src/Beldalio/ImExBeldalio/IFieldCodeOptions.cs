@@ -1,5 +1,6 @@
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
+using ObjectCodeIndexWrapper = Cyvovo.Novapoint.Core.IO.ObjectCodeIndexWrapper;
 
 namespace Cyvovo.Beldalio.ImExBeldalio
 {
