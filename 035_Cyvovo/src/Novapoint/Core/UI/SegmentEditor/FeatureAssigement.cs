@@ -20,7 +20,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {
     internal static class HighLighter
     {
-        private static ActionBase m_showPropAction = VIA.ApplicationBase.Instance.ActionManager.Find("Cyvovo.Novapoint.Core.UI.PropertyPresentation.PropertyView.ShowProperties");
+        private static ActionBase m_showPropAction = VIA.ApplicationBase.Instance.ActionManager.Find("Novapoint.Core.UI.PropertyPresentation.PropertyView.ShowProperties");
         public static void HightLight(ICollection<SelectedItemBase> objs)
         {
             SelectManager.Instance.MultipleItemsChosen(objs, ItemCombinationMethod.ReplaceItems);

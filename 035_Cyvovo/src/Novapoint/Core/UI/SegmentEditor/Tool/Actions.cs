@@ -13,7 +13,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool
             UiWindowManager wm = ApplicationBase.Instance.UI.WindowManager;
             // The window definition is found by its assembly-qualified type name string, so
             // renaming that class or its assembly breaks this lookup without any compile error.
-            UiWindowDefinition winDef = wm.FindWindowDefinitionByType("Cyvovo.Novapoint.Core.UI.SegmentEditor.SegmentEditorWindow, Cyvovo.Novapoint.Core.UI.SegmentEditor");
+            UiWindowDefinition winDef = wm.FindWindowDefinitionByType("Cyvovo.Novapoint.Core.UI.SegmentEditor.SegmentEditorWindow, Novapoint.Core.UI.SegmentEditor");
             NovapointCreator.Instance.OpenNewWindow(winDef, Properties.Resources.SegmentEditorWindowTitle);
         }
     }
