@@ -14,7 +14,7 @@ namespace Cyvovo.Novapoint.Core
     /// Base of the task types of a task tree (folders and task definitions): wraps one native task type of the
     /// tree's task manager, and knows its parent folder, the tree's task index and the model.
     /// </summary>
-    public abstract class QuadriTaskType : QuadriPooledObject, ITaskType, ITaskTypeInternal, IObjectBase
+    public abstract class QuadriTaskType : QuadriPooledObject, ITaskType, ITaskTypeInternal, ISelectableObject
     {
         #region Construction
 
