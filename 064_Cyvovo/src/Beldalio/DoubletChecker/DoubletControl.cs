@@ -111,7 +111,7 @@ namespace Cyvovo.Beldalio.DoubletChecker
             var max = importFeatures.Count();
 
             int i = 0;
-            ProgressManager.StartProgress(ProgressFlags.ProgressItem | ProgressFlags.ResponsiveCancel,
+            ApplicationBase.Instance.ProgressManager.StartProgress(ProgressFlags.ProgressItem | ProgressFlags.ResponsiveCancel,
                 progressItem =>
                 {
                     progressItem.StartSubprocess(100);
