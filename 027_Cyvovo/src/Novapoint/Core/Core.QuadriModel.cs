@@ -415,6 +415,32 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
+        /// <summary>
+        /// The feature types whose features can be made and edited: all but those the engine derives and the abstract
+        /// ones. Built on first access and cached, as <see cref="FeatureTypes"/> is.
+        /// </summary>
+        public virtual ReadOnlyDictionary<int, QuadriFeatureTypeItem> WritableFeatureTypes
+        {
+            get
+            {
+                this.EnsureNotDisposed();
+                if (null == this.m_WritableFeatureTypes)
+                {
+                    Dictionary<int, QuadriFeatureTypeItem> items = new Dictionary<int, QuadriFeatureTypeItem>();
+                    foreach (KeyValuePair<int, QuadriFeatureTypeItem> featureType in FeatureTypes)
+                    {
+                        if (!featureType.Value.IsDerived && !featureType.Value.IsAbstract)
+                        {
+                            items.Add(featureType.Key, featureType.Value);
+                        }
+                    }
+                    this.m_WritableFeatureTypes = new ReadOnlyDictionary<int, QuadriFeatureTypeItem>(items);
+                }
+
+                return this.m_WritableFeatureTypes;
+            }
+        }
+
         public bool AutomaticValidation
         {
             get

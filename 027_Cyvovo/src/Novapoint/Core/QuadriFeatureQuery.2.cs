@@ -45,6 +45,42 @@ namespace Cyvovo.Novapoint.Core
         #region Methods
 
         /// <summary>
+        /// The first date of the feature versions the query takes (null for no limit): a version that ended before it
+        /// is not in the result.
+        /// </summary>
+        public DateTime? StartDate { get; set; }
+
+        /// <summary>
+        /// The last date of the feature versions the query takes (null for no limit): a version that started after it
+        /// is not in the result.
+        /// </summary>
+        public DateTime? EndDate { get; set; }
+
+        /// <summary>
+        /// The date the feature versions are taken at (null for any): only a version valid at it is in the result.
+        /// </summary>
+        public DateTime? RefDate { get; set; }
+
+        /// <summary>
+        /// True when the version of <paramref name="feature"/> is within the query's dates.
+        /// </summary>
+        private bool IsInDates(nvdb.FeatureData feature)
+        {
+            DateTime? versionStart = feature.VersionStartDate;
+            DateTime? versionEnd = feature.VersionEndDate;
+            if (StartDate.HasValue && versionEnd.HasValue && versionEnd.Value < StartDate.Value)
+            {
+                return false;
+            }
+            if (EndDate.HasValue && versionStart.HasValue && versionStart.Value > EndDate.Value)
+            {
+                return false;
+            }
+            return !RefDate.HasValue
+                || ((!versionStart.HasValue || versionStart.Value <= RefDate.Value) && (!versionEnd.HasValue || versionEnd.Value > RefDate.Value));
+        }
+
+        /// <summary>
         /// True when <paramref name="feature"/> of <paramref name="project"/> is in the query's result: the query takes
         /// every feature, or picks the feature's whole type, or picks the feature itself (among the instances of its
         /// type, or of type 0, the instances of any type).
@@ -53,6 +89,10 @@ namespace Cyvovo.Novapoint.Core
         {
             EnsureNotDisposed();
             if (!SelectAllLocations && LocationShapes.Count > 0 && !IsInLocationShapes(feature))
+            {
+                return false;
+            }
+            if (!IsInDates(feature))
             {
                 return false;
             }
