@@ -8,7 +8,7 @@ namespace nvdb
     /// the one type of its elements, an enum attribute
     /// its legal values (id and text), an association attribute the feature type it points at and how the feature
     /// relates to it (its affiliation, by name; empty for a plain reference). Decimals, unit, format and largest value
-    /// say how a value is shown.
+    /// say how a value is shown; the limits (smallest and largest value, when the type has them) what a value may be.
     /// </summary>
     public sealed class AttributeTypeData
     {
@@ -23,6 +23,8 @@ namespace nvdb
         public string Unit = string.Empty;
         public string Format = string.Empty;
         public int? MaxValue;
+        public double? MinLimit;
+        public double? MaxLimit;
         public int AssociatedFeatureTypeId;
         public string Affiliation = string.Empty;
 

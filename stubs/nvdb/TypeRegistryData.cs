@@ -10,7 +10,7 @@ namespace nvdb
     /// <summary>
     /// A type registry: its identity (id, owner, producer, standard and version) and its feature types.
     /// Its file is XML: a TypeRegistry element with those attributes, holding FeatureType elements
-    /// (id, name, description, superType, abstract, derived, category) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, maxValue,
+    /// (id, name, description, superType, abstract, derived, category) that hold AttributeType elements (id, name, valueType, spatialType, list, decimals, unit, format, minValue, maxValue,
     /// associatedFeatureType, affiliation), which may hold LegalValue
     /// elements (id, text) and, for a struct, AttributeType elements of their own; and FeatureTypeGroup elements (id,
     /// name) holding Member elements (the id of a feature type), and AttributeTypeGroup elements (id, name) holding Member
@@ -143,8 +143,15 @@ namespace nvdb
                 if (attributeTypeElement.HasAttribute("associatedFeatureType"))
                     attributeType.AssociatedFeatureTypeId = int.Parse(attributeTypeElement.GetAttribute("associatedFeatureType"), CultureInfo.InvariantCulture);
                 attributeType.Affiliation = attributeTypeElement.GetAttribute("affiliation");
+                if (attributeTypeElement.HasAttribute("minValue"))
+                    attributeType.MinLimit = double.Parse(attributeTypeElement.GetAttribute("minValue"), CultureInfo.InvariantCulture);
                 if (attributeTypeElement.HasAttribute("maxValue"))
-                    attributeType.MaxValue = int.Parse(attributeTypeElement.GetAttribute("maxValue"), CultureInfo.InvariantCulture);
+                {
+                    attributeType.MaxLimit = double.Parse(attributeTypeElement.GetAttribute("maxValue"), CultureInfo.InvariantCulture);
+                    int maxValue;
+                    if (int.TryParse(attributeTypeElement.GetAttribute("maxValue"), NumberStyles.Integer, CultureInfo.InvariantCulture, out maxValue))
+                        attributeType.MaxValue = maxValue;
+                }
                 foreach (XmlElement legalValueElement in attributeTypeElement.SelectNodes("LegalValue"))
                     attributeType.LegalValues.Add(int.Parse(legalValueElement.GetAttribute("id"), CultureInfo.InvariantCulture), legalValueElement.InnerText);
                 ReadAttributeTypes(attributeTypeElement, attributeType.SubTypes);

@@ -12,6 +12,9 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>Gets the task types directly below this folder.</summary>
         IEnumerable<ITaskType> SubTaskTypes { get; }
 
+        /// <summary>Gets the task types deleted from below this folder.</summary>
+        IEnumerable<ITaskType> DeletedTaskTypes { get; }
+
         /// <summary>Gets the number of task types directly below this folder.</summary>
         int SubTaskTypeCount { get; }
 

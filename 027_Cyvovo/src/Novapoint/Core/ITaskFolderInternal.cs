@@ -11,9 +11,6 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>Gets the index of the task tree, to add and remove task types and executions.</summary>
         IWritableTaskIndex WritableTaskIndex { get; }
 
-        /// <summary>Gets the task types deleted from below this folder.</summary>
-        System.Collections.Generic.IEnumerable<ITaskType> DeletedTaskTypes { get; }
-
         /// <summary>Gets whether the folder is in a composite task definition.</summary>
         bool IsParentComposite { get; }
 

@@ -165,6 +165,42 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The smallest value an integer attribute of this type may have, or null when the type sets none.
+        /// </summary>
+        public int? GetIntMinValue()
+        {
+            EnsureNotDisposed();
+            return m_AttributeType.MinLimit.HasValue ? (int?)m_AttributeType.MinLimit.Value : null;
+        }
+
+        /// <summary>
+        /// The largest value an integer attribute of this type may have, or null when the type sets none.
+        /// </summary>
+        public int? GetIntMaxValue()
+        {
+            EnsureNotDisposed();
+            return m_AttributeType.MaxLimit.HasValue ? (int?)m_AttributeType.MaxLimit.Value : null;
+        }
+
+        /// <summary>
+        /// The smallest value a real attribute of this type may have, or null when the type sets none.
+        /// </summary>
+        public double? GetDoubleMinValue()
+        {
+            EnsureNotDisposed();
+            return m_AttributeType.MinLimit;
+        }
+
+        /// <summary>
+        /// The largest value a real attribute of this type may have, or null when the type sets none.
+        /// </summary>
+        public double? GetDoubleMaxValue()
+        {
+            EnsureNotDisposed();
+            return m_AttributeType.MaxLimit;
+        }
+
+        /// <summary>
         /// True for an enum attribute type (its values are one of its legal values).
         /// </summary>
         public bool IsEnumAttribute

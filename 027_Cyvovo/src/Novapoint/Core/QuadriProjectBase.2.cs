@@ -414,6 +414,50 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The net elements of the project whose ids <paramref name="netElementIds"/> names (ids it does not hold are
+        /// passed over), wrapped for <paramref name="model"/>.
+        /// </summary>
+        public QuadriNetElementSet GetNetElementSetFromIds(QuadriModel model, IEnumerable<int> netElementIds)
+        {
+            EnsureNotDisposed();
+            List<nvdb.NetElementData> netElements = new List<nvdb.NetElementData>();
+            foreach (int netElementId in netElementIds)
+            {
+                nvdb.NetElementData netElement;
+                if (NativeData.NetElements.TryGetValue(netElementId, out netElement))
+                {
+                    netElements.Add(netElement);
+                }
+            }
+            return QuadriNetElementSet.Create(model, this, netElements);
+        }
+
+        /// <summary>
+        /// Deletes the net element <paramref name="netElementId"/> (as deleting the link or node itself does); false
+        /// when the project holds no such net element.
+        /// </summary>
+        public bool DeleteNetElementById(int netElementId)
+        {
+            EnsureNotDisposed();
+            nvdb.NetElementData netElement;
+            if (!NativeData.NetElements.TryGetValue(netElementId, out netElement))
+            {
+                return false;
+            }
+            QuadriNetElementItem item = QuadriNetElementSet.Create(Model, this, new[] { netElement }).GetItem(0);
+            QuadriRefLink link = item as QuadriRefLink;
+            if (null != link)
+            {
+                link.Delete();
+            }
+            else
+            {
+                ((QuadriNetNode)item).Delete();
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Checks the features as <see cref="ValidateDataSet(bool, bool, bool, bool, out bool)"/> does, writing nothing to
         /// the user's log: what it finds is kept in <see cref="LastValidationResults"/>.
         /// <paramref name="validationPerformed"/> tells whether the check ran.
