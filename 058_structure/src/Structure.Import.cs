@@ -127,5 +127,21 @@ namespace structure
 		{
 			Module1.SetTaskDefinitionProperties(taskGuid, properties);
 		}
+
+		/// <summary>
+		/// Adds the task definition's named values to the list.
+		/// </summary>
+		public static void GetTaskDefinitionProperties(string taskGuid, List<KeyValuePair<string, string>> properties)
+		{
+			Module1.GetTaskDefinitionProperties(taskGuid, properties);
+		}
+
+		/// <summary>
+		/// Gives the task a file under a name (the scanner data's triangulated surface as its output file).
+		/// </summary>
+		public static void SetTaskAttachment(string taskGuid, string name, string file)
+		{
+			Module1.SetTaskAttachment(taskGuid, name, file);
+		}
 	}
 }

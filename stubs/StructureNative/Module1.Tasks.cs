@@ -7,9 +7,10 @@
 // (reserved) by writing who holds it into LockedBy; the temporary folder of task imports is Temp in
 // the model. A task's folder also holds its tunnel structure (structure.xml), its shift log
 // (diary.xml), the file it was last imported from (ImportPath) and its definition's named values
-// (<Property Name="" Value="" />).
+// (<Property Name="" Value="" />) and the files it holds under a name (<Attachment Name="" File="" />).
 using System;
 using System.Collections;
+using System.Linq;
 using System.IO;
 using System.Xml.Linq;
 using Microsoft.Win32;
@@ -242,6 +243,32 @@ public partial class Module1
         task.Elements("Property").Remove();
         foreach (System.Collections.Generic.KeyValuePair<string, string> property in properties)
             task.Add(new XElement("Property", new XAttribute("Name", property.Key), new XAttribute("Value", property.Value ?? "")));
+        task.Save(TaskFile(taskGuid));
+    }
+
+    /// <summary>
+    /// Structure.GetTaskDefinitionProperties: adds the task's named values to the list (none for an
+    /// unknown task).
+    /// </summary>
+    public static void GetTaskDefinitionProperties(string taskGuid, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> properties)
+    {
+        XElement task = ReadTask(taskGuid);
+        if (task == null)
+            return;
+        foreach (XElement property in task.Elements("Property"))
+            properties.Add(new System.Collections.Generic.KeyValuePair<string, string>((string)property.Attribute("Name"), (string)property.Attribute("Value")));
+    }
+
+    /// <summary>
+    /// Structure.SetTaskAttachment: the file the task holds under the name, in place of one it held.
+    /// </summary>
+    public static void SetTaskAttachment(string taskGuid, string name, string file)
+    {
+        XElement task = ReadTask(taskGuid);
+        if (task == null)
+            return;
+        task.Elements("Attachment").Where(attachment => (string)attachment.Attribute("Name") == name).Remove();
+        task.Add(new XElement("Attachment", new XAttribute("Name", name), new XAttribute("File", file ?? "")));
         task.Save(TaskFile(taskGuid));
     }
 
