@@ -13,6 +13,13 @@ namespace Cyvovo.Novapoint.Core.IO
 		/// Reference to rules contained in quadri.eml file
 		/// </summary>
 		ProcessTemplate = 5,
-		AutoCheckRule = 6
+		AutoCheckRule = 6,
+
+		// Files of other versions name some values by other names: those stand for the same value.
+		Import = ConversionRule,
+		Conversion = ConversionRule,
+		CONVERSION_RULE = ConversionRule,
+		ProjectRuleAfterImport = ConversionRule,
+		TaskTemplate = Template
     }
 }
