@@ -10,6 +10,9 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core.NetworkTools;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 
 
 

@@ -4,6 +4,10 @@ using log4net;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Core.IO.TaskSerializers;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

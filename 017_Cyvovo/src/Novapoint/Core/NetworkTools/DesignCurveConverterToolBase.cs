@@ -15,6 +15,7 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.UI;
+using Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -27,6 +27,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
 using System.Diagnostics;
+using Cyvovo.Core.UI.Forms;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -11,6 +11,7 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
+using Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

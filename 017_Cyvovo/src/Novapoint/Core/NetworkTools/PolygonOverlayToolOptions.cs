@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -14,6 +14,7 @@ using Cyvovo.Core.Templates;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core.NetworkTools.Utils;
 using Cyvovo.Novapoint.Core.Network;
+using Cyvovo.Novapoint.Core.Tools;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -16,6 +16,7 @@ using Cyvovo.Core.Application;
 using ALand = Cyvovo.Novapoint.Core.QuadriModel.LatinAmerica;
 using log4net;
 using Cyvovo.Novapoint.Core.Wizard.RoadLink.Conversion;
+using Cyvovo.Core.Model;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 {

@@ -1,3 +1,4 @@
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
 {
     using Cyvovo.Core.Application;

@@ -1,3 +1,4 @@
+using Cyvovo.Novapoint.Core.Tools;
 namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
 {
     using System.Collections.Generic;

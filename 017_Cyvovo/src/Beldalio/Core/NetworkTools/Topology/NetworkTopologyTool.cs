@@ -14,6 +14,7 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology.Options;
 using Cyvovo.Novapoint.Core.NetworkTools.Topology.Utils;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.Topology
 {

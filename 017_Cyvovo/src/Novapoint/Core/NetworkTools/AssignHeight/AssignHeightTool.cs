@@ -7,6 +7,7 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
+using Cyvovo.Beldalio.Core.IO;
 using QCBinder = Cyvovo.Novapoint.Core.Binder;
 
 
