@@ -6,6 +6,7 @@ namespace Cyvovo.Novapoint.Forms
     using Cyvovo.Core.Application;
     using Cyvovo.Core.Model;
     using Cyvovo.Novapoint.Core;
+    using Cyvovo.Novapoint.Core.Tools.Utilities;
 
     public partial class SaveTaskTemplateForm : Form
     {

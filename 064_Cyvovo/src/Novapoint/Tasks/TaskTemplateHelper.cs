@@ -10,6 +10,7 @@ using Cyvovo.Core.Selection;
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using System.IO;
 
 namespace Cyvovo.Novapoint.Tasks {

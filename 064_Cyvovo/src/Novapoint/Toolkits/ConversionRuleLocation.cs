@@ -1,6 +1,7 @@
 using System.IO;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

@@ -11,6 +11,7 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Tools;
 using Application = Cyvovo.Core.Application.ApplicationBase;

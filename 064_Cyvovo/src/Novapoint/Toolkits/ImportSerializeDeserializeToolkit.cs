@@ -19,6 +19,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Tools;

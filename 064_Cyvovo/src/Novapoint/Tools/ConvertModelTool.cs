@@ -10,6 +10,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
 using QuadriModelBinder = Cyvovo.Novapoint.Core.Binder;

@@ -17,7 +17,7 @@ namespace Cyvovo.Novapoint.Core.Tools.Utilities
         /// <summary>
         /// All project rule tasks of <paramref name="model"/>, at every level of its task tree; none without a model.
         /// </summary>
-        public static List<QuadriTaskDefinition> GetAllProjectRuleTasks(QuadriModel model)
+        public static List<QuadriTaskDefinition> GetAllProjectRuleTasks(this QuadriModel model)
         {
             if (model == null)
                 return new List<QuadriTaskDefinition>();
