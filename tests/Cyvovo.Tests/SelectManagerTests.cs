@@ -116,5 +116,31 @@ namespace Cyvovo.Tests
                 manager.ClearCurrentSelection();
             }
         }
+
+        [Fact]
+        public void ATaskToolsConditionDropsTheObjectsItDoesNotAllowFromTheSelection()
+        {
+            SelectManager manager = SelectManager.Instance;
+            manager.MultipleItemsChosen(new[] { 1, 2, 3, 4 }.Select(id => new SelectedItemBase(new Feature(id))), ItemCombinationMethod.Replace);
+            int reported = 0;
+            EventHandler<SelectionChangedEventArgs> handler = (sender, e) => reported++;
+            manager.CurrentSelectionChanged += handler;
+            try
+            {
+                // As the network edit tools do on entering: set their condition, then drop what it refuses.
+                manager.SelectCondition = new EvenCondition();
+                manager.ClearUnselectableItems();
+                manager.ClearUnselectableItems();
+
+                Assert.Equal(new[] { 2, 4 }, Ids(manager.CurrentSelection));
+                Assert.Equal(1, reported);
+            }
+            finally
+            {
+                manager.SelectCondition = null;
+                manager.CurrentSelectionChanged -= handler;
+                manager.ClearCurrentSelection();
+            }
+        }
     }
 }

@@ -17,5 +17,10 @@ namespace Cyvovo.Core.Actions
 
         /// <summary>The size of the icons of menu items.</summary>
         Menu = 0,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        IconSize14pix = Px16,
+        Regular = Px16,
+        LogicalTwo = Px32,
     }
 }

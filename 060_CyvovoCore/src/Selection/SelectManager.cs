@@ -108,6 +108,18 @@ namespace Cyvovo.Core.Selection
             SelectionChanged();
         }
 
+        /// <summary>Drops from the current selection the objects that the select condition does not allow.</summary>
+        public void ClearUnselectableItems()
+        {
+            List<IObjectBase> unselectable = m_CurrentSelection.AllObjectItems.Where(objectItem => !IsItemSelectable(objectItem)).ToList();
+            if (unselectable.Count == 0)
+                return;
+
+            foreach (IObjectBase objectItem in unselectable)
+                m_CurrentSelection.Remove(objectItem);
+            SelectionChanged();
+        }
+
         /// <summary>Combines a chosen object with the current selection.</summary>
         /// <param name="item">The chosen object.</param>
         /// <param name="method">How it is combined.</param>

@@ -354,6 +354,8 @@ namespace Cyvovo.Core.UI
             NotMinus = PositiveFloat,
             NotFloatingPointNumber = Integer,
             UnsignedInt = PositiveInteger,
+            Strict = Normal,
+            FlexibleDecimalNumber = Float,
         }
     }
 }
