@@ -65,10 +65,35 @@ namespace Cyvovo.Novapoint.Core.IO
             return files.Select(f => new ConversionFileInfo(f)).ToList();
         }
 
-        public string FullFilename { get; }
+        /// <summary>The rule file: its folder and its name.</summary>
+        public string FullFilename
+        {
+            get => Path.Combine(Folder, Filename);
+            set
+            {
+                Folder = Path.GetDirectoryName(value) ?? string.Empty;
+                Filename = Path.GetFileName(value) ?? string.Empty;
+            }
+        }
 
-        /// <summary>The file's name without its folder.</summary>
-        public string Filename => Path.GetFileName(FullFilename);
+        /// <summary>The folder the rule file is kept in.</summary>
+        public string Folder { get; set; } = string.Empty;
+
+        /// <summary>The file's name without its folder; empty while a new file has none yet.</summary>
+        public string Filename { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The rule file's full name, or for a file not named yet, a name in <see cref="Folder"/> made from <see cref="Name"/>.
+        /// </summary>
+        public string FullFilenameSuggestion =>
+            !string.IsNullOrEmpty(Filename) ? FullFilename
+                : Path.Combine(Folder, string.Concat(Name.Split(Path.GetInvalidFileNameChars())) + ".xml");
+
+        /// <summary>True when the rule file is to be stored on <see cref="ProjectRuleTask"/> rather than in a folder.</summary>
+        public bool SaveAsProjectRule { get; set; }
+
+        /// <summary>The project rule task the rule file is stored on when <see cref="SaveAsProjectRule"/> is set.</summary>
+        public QuadriTaskDefinition ProjectRuleTask { get; set; }
 
         public bool Exists => File.Exists(FullFilename);
 

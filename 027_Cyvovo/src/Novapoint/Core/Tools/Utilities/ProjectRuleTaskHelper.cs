@@ -89,6 +89,21 @@ namespace Cyvovo.Novapoint.Core.Tools.Utilities
             serializer.ApplyProjectRules(ProjectRuleType.ProcessTemplate, paths, basePath);
         }
 
+        /// <summary>
+        /// Adds the rule file of <paramref name="info"/>, under its suggested name, to the conversion rules of its project
+        /// rule task, and points the info at it.
+        /// </summary>
+        public static void SaveAsProjectRuleAttachement(ConversionFileInfo info)
+        {
+            var serializer = new ProjectRuleTaskSerializer();
+            serializer.Initialize(info.ProjectRuleTask);
+            var name = info.FullFilenameSuggestion;
+            var rules = (serializer.ConversionRules ?? new string[0]).ToList();
+            rules.Add(name);
+            info.FullFilename = name;
+            serializer.ConversionRules = rules.ToArray();
+        }
+
         private static string[] GetRuleFiles(ProjectRuleTaskSerializer serializer, ProjectRuleType type)
         {
             switch (type)
