@@ -28,11 +28,13 @@ namespace Cyvovo.Novapoint.Core.IO
             Both,
             Compatible,
             HighQuality,
-            ActiveFeatureCatalog
+            ActiveFeatureCatalog,
+            Read,
+            Write
         }
 
         /// <summary>The root element's attributes, by name.</summary>
-        private readonly Dictionary<string, string> m_Attributes = new Dictionary<string, string>();
+        private Dictionary<string, string> m_Attributes = new Dictionary<string, string>();
 
         public ConversionFileInfo(string fullFilename)
         {
@@ -96,6 +98,9 @@ namespace Cyvovo.Novapoint.Core.IO
         public QuadriTaskDefinition ProjectRuleTask { get; set; }
 
         public bool Exists => File.Exists(FullFilename);
+
+        /// <summary>True when the rule file is write protected.</summary>
+        public bool ReadOnly => Exists && (File.GetAttributes(FullFilename) & FileAttributes.ReadOnly) != 0;
 
         public string Name
         {
@@ -192,6 +197,24 @@ namespace Cyvovo.Novapoint.Core.IO
             && (SourceFeatureCatalogPid != 0 || HasOwnerAndProducer("source"))
             && (DestinationFeatureCatalogPid != 0 || HasOwnerAndProducer("destination"));
 
+        /// <summary>The owner of the source side's feature catalogue, when it is named by owner and producer.</summary>
+        public string SourceDynamicOwner => Get("sourceOwner");
+
+        /// <summary>The producer of the source side's feature catalogue, when it is named by owner and producer.</summary>
+        public string SourceDynamicProducer => Get("sourceProducer");
+
+        /// <summary>The owner of the destination side's feature catalogue, when it is named by owner and producer.</summary>
+        public string DestinationDynamicOwner => Get("destinationOwner");
+
+        /// <summary>The producer of the destination side's feature catalogue, when it is named by owner and producer.</summary>
+        public string DestinationDynamicProducer => Get("destinationProducer");
+
+        /// <summary>True when the source side's feature catalogue is named by owner and producer, not by id.</summary>
+        public bool IsSourceFromDynamicFc => SourceFeatureCatalogPid == 0 && HasOwnerAndProducer("source");
+
+        /// <summary>True when the destination side's feature catalogue is named by owner and producer, not by id.</summary>
+        public bool IsDestinationFromDynamicFc => DestinationFeatureCatalogPid == 0 && HasOwnerAndProducer("destination");
+
         /// <summary>The source side takes the feature catalogue of this owner and producer.</summary>
         public void SetDynamicSourceFeatureCatalogue(string owner, string producer)
         {
@@ -236,6 +259,20 @@ namespace Cyvovo.Novapoint.Core.IO
             }
 
             document.Save(FullFilename);
+        }
+
+        /// <summary>A copy of the info, to be given another file.</summary>
+        public ConversionFileInfo Clone()
+        {
+            var clone = (ConversionFileInfo)MemberwiseClone();
+            clone.m_Attributes = new Dictionary<string, string>(m_Attributes);
+            return clone;
+        }
+
+        /// <summary>Deletes the rule file.</summary>
+        public void Delete()
+        {
+            File.Delete(FullFilename);
         }
 
         private bool HasOwnerAndProducer(string side) =>
