@@ -50,6 +50,15 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
+        /// <summary>
+        /// The curve at <paramref name="index"/>.
+        /// </summary>
+        public QuadriCurve GetCurveAt(int index)
+        {
+            EnsureNotDisposed();
+            return new QuadriCurve(Model, Project, this, index);
+        }
+
         #region private member methods
 
         private Boolean HasUndefinedZ(LineString3D line)

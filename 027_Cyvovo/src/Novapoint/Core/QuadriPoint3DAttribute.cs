@@ -1,3 +1,4 @@
+using System.Linq;
 using nvdb;
 
 namespace Cyvovo.Novapoint.Core
@@ -25,6 +26,22 @@ namespace Cyvovo.Novapoint.Core
 		#endregion
 
 		#region Properties
+		/// <summary>
+		/// The points of the attribute: the points of all its parts, in order.
+		/// </summary>
+		public unsafe QuadriPointSet Points
+		{
+			get
+			{
+				EnsureNotDisposed();
+				if (null == m_Points)
+				{
+					nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+					m_Points = new QuadriPointSet(Model, Project, objectPool, nvdb.ObjectPool.Allocate<nvdb.PointSet>(objectPool, NativeGeometry.SelectMany(part => part).ToArray()));
+				}
+				return m_Points;
+			}
+		}
 		#endregion
 
 		#region Internal constructor/destructor
@@ -32,6 +49,16 @@ namespace Cyvovo.Novapoint.Core
 		internal unsafe QuadriPoint3DAttribute(QuadriModel quadriModel, QuadriProjectBase project, nvdb.SpatialAttributeSet* spatialAttributeSet, EnsureAttributeCurrent ensureAttributeCurrent)
 			: base(quadriModel, project, spatialAttributeSet, ensureAttributeCurrent)
 		{
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && null != m_Points)
+			{
+				m_Points.Dispose();
+				m_Points = null;
+			}
+			base.Dispose(disposing);
 		}
 		#endregion
 

@@ -14,5 +14,14 @@ namespace Cyvovo.Novapoint.Core
             : base(quadriModel, project, objectPool, (nvdb.GenericSet*)pointSet)
         {
         }
+
+        /// <summary>
+        /// The point at <paramref name="index"/>.
+        /// </summary>
+        public QuadriPoint GetPointAt(int index)
+        {
+            EnsureNotDisposed();
+            return new QuadriPoint(Model, Project, this, index);
+        }
     }
 }

@@ -1,4 +1,7 @@
+using System.Collections;
+using System.Linq;
 using System.Runtime.InteropServices;
+using Cyvovo.Core.Math;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -28,15 +31,54 @@ namespace Cyvovo.Novapoint.Core
 		#endregion
 
 		#region Internal functions
+		/// <summary>
+		/// The rings of the surface as the engine keeps them: the points (x, y, z) of the outer ring, then of each hole
+		/// </summary>
+		internal unsafe double[][][] NativeRings
+		{
+			get
+			{
+				this.EnsureNotDisposed();
+				return (double[][][])nvdb.NativeStore.Get<IList>(this.m_SurfaceSet.NativeSet)[this.m_IndexInSet];
+			}
+		}
 		#endregion
 
 		#region Public functions
+		/// <summary>
+		/// Get the kind of the surface's boundary: boundary curves (the outer ring, then the ring of each hole) when it has rings
+		/// </summary>
+		/// <returns>the boundary type of the surface</returns>
+		public QuadriSurfaceBoundaryType GetSurfaceBoundaryType()
+		{
+			return this.NativeRings.Length > 0 ? QuadriSurfaceBoundaryType.BOUNDARYCURVE_T : QuadriSurfaceBoundaryType.UNKNOWN_T;
+		}
+
+		/// <summary>
+		/// Get the outer ring of the surface's polygon
+		/// </summary>
+		/// <returns>the points of the outer ring, or null when the surface has no rings</returns>
+		public LineString3D GetPolygonAsLineString3D()
+		{
+			double[][][] rings = this.NativeRings;
+			if (rings.Length == 0)
+				return null;
+			return new LineString3D(rings[0].Select(p => new Point3D(p[0], p[1], p[2])));
+		}
 		#endregion
 
 		#region Properties
 		#endregion
 
 		#region Internal constructor/destructor
+		// Constructor
+		internal QuadriSurface(QuadriModel quadriModel, QuadriProjectBase project, QuadriSurfaceSet surfaceSet, int indexInSet)
+			: base(quadriModel, project)
+		{
+			this.m_SurfaceSet = surfaceSet;
+			this.m_IndexInSet = indexInSet;
+		}
+
 		/// <summary>
 		/// Release the resources held by this object
 		/// </summary>

@@ -24,6 +24,16 @@ namespace Cyvovo.Novapoint.Core
 		#endregion
 
 		#region Public functions
+		/// <summary>
+		/// Get the surface at the given index
+		/// </summary>
+		/// <param name="index">the index of the surface in the set</param>
+		/// <returns>the surface at the index</returns>
+		public QuadriSurface GetSurfaceAt(int index)
+		{
+			this.EnsureNotDisposed();
+			return new QuadriSurface(this.Model, this.Project, this, index);
+		}
 		#endregion
 
 		#region Properties

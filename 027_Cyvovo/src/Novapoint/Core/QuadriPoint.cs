@@ -1,0 +1,35 @@
+#nullable disable annotations
+
+using System.Collections;
+using Cyvovo.Core.Math;
+
+namespace Cyvovo.Novapoint.Core
+{
+    /// <summary>
+    /// One point of a point set: its coordinates (x, y, z) as the engine keeps them.
+    /// </summary>
+    public class QuadriPoint : QuadriBase
+    {
+        #region Data members
+        private QuadriPointSet m_PointSet;
+        private int m_IndexInSet;
+        #endregion
+
+        internal QuadriPoint(QuadriModel quadriModel, QuadriProjectBase project, QuadriPointSet pointSet, int indexInSet)
+            : base(quadriModel, project)
+        {
+            m_PointSet = pointSet;
+            m_IndexInSet = indexInSet;
+        }
+
+        /// <summary>
+        /// The point as a Point3D.
+        /// </summary>
+        public unsafe Point3D GetPoint3D()
+        {
+            EnsureNotDisposed();
+            double[] point = (double[])nvdb.NativeStore.Get<IList>(m_PointSet.NativeSet)[m_IndexInSet];
+            return new Point3D(point[0], point[1], point[2]);
+        }
+    }
+}
