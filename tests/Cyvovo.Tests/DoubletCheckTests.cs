@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.DoubletChecker;
 using Xunit;
@@ -19,7 +20,7 @@ namespace Cyvovo.Tests
 
         private const string Registry =
             "<TypeRegistry id=\"7\" name=\"Plans\" standard=\"Test\" owner=\"Qg4\" producer=\"DoubletCheckTests\">" +
-            "<FeatureType id=\"1\" name=\"Plan\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_STRING_T\" /></FeatureType>" +
+            "<FeatureType id=\"1\" name=\"Plan\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"102\" name=\"Position\" spatialType=\"1\" /></FeatureType>" +
             "</TypeRegistry>";
 
         public DoubletCheckTests()
@@ -65,6 +66,26 @@ namespace Cyvovo.Tests
             List<QuadriFeatureItem> found = rules.Filters(imported, stored);
 
             Assert.Equal(doublet.Guid, Assert.Single(found).Guid);
+        }
+
+        [Fact]
+        public void TheStoredFeatureAtTheImportedFeaturesPointIsFoundAsItsDoublet()
+        {
+            QuadriFeatureSet features = m_Model.Project.GetEmptyFeatureSet();
+            QuadriFeatureItem doublet = Located(features, new Point3D(100.05, 20, 5));
+            List<QuadriFeatureItem> stored = new List<QuadriFeatureItem> { Located(features, new Point3D(100.05, 20, 5.5)), doublet };
+            QuadriFeatureItem imported = Located(features, new Point3D(100.12, 20, 5));
+
+            List<QuadriFeatureItem> found = new FeatureRules { new FeatureRulePointCoordinate(102) }.Filters(imported, stored);
+
+            Assert.Equal(doublet.Guid, Assert.Single(found).Guid);
+        }
+
+        private QuadriFeatureItem Located(QuadriFeatureSet features, Point3D point)
+        {
+            QuadriFeatureItem plan = features.CreateNewFeature(1);
+            new ApplyPointGeometryCommand(plan, plan.FeatureType.SpatialAttributeTypes[0], point).Execute();
+            return plan;
         }
 
         [Fact]
