@@ -9,6 +9,9 @@ namespace Cyvovo.Core.IO.ConnectionService
 		/// FileSystem is zero, so it is the value of an unset field.
 		/// </summary>
 		FileSystem,
-		WebFeatureService
+		WebFeatureService,
+
+		// Files of other versions name some values by other names: those stand for the same value.
+		Wfs = WebFeatureService
 	}
 }
