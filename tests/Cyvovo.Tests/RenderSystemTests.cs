@@ -5,10 +5,13 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Configuration;
+using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Xunit;
 
@@ -127,7 +130,7 @@ namespace Cyvovo.Tests
 
         private sealed class LineHandler : IRenderHandler
         {
-            private Target m_Target;
+            private List<string> m_Drawn;
 
             public string Name { get { return "Line"; } }
             public string Description { get { return "Line"; } }
@@ -136,14 +139,14 @@ namespace Cyvovo.Tests
             public DrawingAttributes DrawingAttributes { get; set; }
             public ICollection<IObjectItem> AllDrawnObjects { get; set; }
             public DrawingRuleTreeNode DrawingRuleNode { get; set; }
-            public void BeginRendering(IRenderTarget renderTarget) { m_Target = (Target)renderTarget; }
-            public void EndRendering() { m_Target = null; }
+            public void BeginRendering(IRenderTarget renderTarget) { m_Drawn = renderTarget is Target target ? target.Drawn : ViewDrawn; }
+            public void EndRendering() { m_Drawn = null; }
             public bool CanRender(IObjectItem objectItem) { return true; }
             public void Dispose() { }
 
             public void Render(IObjectItem objectItem, RenderArgs args)
             {
-                m_Target.Drawn.Add(((Feature)objectItem).Id + ":" + ((LineAttributes)DrawingAttributes).Color);
+                m_Drawn.Add(((Feature)objectItem).Id + ":" + ((LineAttributes)DrawingAttributes).Color);
             }
         }
 
@@ -155,7 +158,7 @@ namespace Cyvovo.Tests
         }
 
         /// <summary>A render plug-in as the configuration names it: it draws lines on our target.</summary>
-        public sealed class LinePlugin : RenderPluginBase
+        public class LinePlugin : RenderPluginBase
         {
             public override bool AppliesTo(IRenderTarget target) { return target is Target; }
 
@@ -169,6 +172,21 @@ namespace Cyvovo.Tests
                 if (m_Factories == null)
                     m_Factories = new List<IRenderHandlerFactory> { new LineHandlerFactory() };
             }
+        }
+
+        /// <summary>What the line handlers drew into the views (the OSG render targets).</summary>
+        private static readonly List<string> ViewDrawn = new List<string>();
+
+        /// <summary>The line plug-in of the 3D view: its handlers draw into the view's scene.</summary>
+        public sealed class ViewLinePlugin : LinePlugin
+        {
+            public override bool AppliesTo(IRenderTarget target) { return target is Cyvovo.Novapoint.Core.UI.OSG.Osg3DRenderTarget; }
+        }
+
+        private sealed class ModelQuery : IQuery
+        {
+            public Guid ModelId { get; set; }
+            public IQuery Clone() { return new ModelQuery { ModelId = ModelId }; }
         }
 
         private static XmlElement Xml(string text)
@@ -215,6 +233,67 @@ namespace Cyvovo.Tests
             finally
             {
                 RenderManager.RenderPluginTypes.Remove(typeof(LinePlugin));
+            }
+        }
+
+        [Fact]
+        public void AViewOpenedOnAModelHandsEachObjectToItsRulesHandlerWithTheRulesAttributes()
+        {
+            // The viewer's configuration defines the views the program opens.
+            ApplicationBase application = ApplicationBase.Instance;
+            if (application?.UI == null)
+            {
+                application = new RibbonConfigurationTests.TestApplication();
+                Assert.True(application.Start(new string[0]));
+            }
+            const string view3D = "Cyvovo.Novapoint.Core.UI.OSG.Window3D";
+            if (application.UI.WindowManager.FindWindowDefinitionByType(view3D) == null)
+                Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
+            UiWindowDefinition definition = application.UI.WindowManager.FindWindowDefinitionByType(view3D);
+
+            string ruleFile = Path.GetTempFileName();
+            RenderManager.RenderPluginTypes.Add(typeof(ViewLinePlugin));
+            ViewDrawn.Clear();
+            UiWindowBase window = null;
+            System.Windows.Forms.Form host = null;
+            try
+            {
+                string condition = "<Condition ClassID=\"" + typeof(KindCondition).AssemblyQualifiedName + "\" Kind=\"{0}\"/>";
+                string rule = "<RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"{0}\">"
+                              + condition + "<RenderHandler Type=\"Line\" Color=\"{1}\"/></RuleNode>";
+                File.WriteAllText(ruleFile, "<RuleTree>" + string.Format(rule, "Road", "Red") + string.Format(rule, "Rail", "Blue") + "</RuleTree>");
+
+                // A model of four objects, already queried: the view shows what the query found.
+                var features = new FeatureSet();
+                features.AddItem(new Feature("Road", 1));
+                features.AddItem(new Feature("Rail", 2));
+                features.AddItem(new Feature("Road", 3));
+                features.AddItem(new Feature("River", 4));
+                var query = new ModelQuery { ModelId = Guid.NewGuid() };
+                var found = new QueryObjectSetPair(query, features) { NeedUpdate = false };
+                var data = new[] { new SourceDisplayDataPair(new QueryObjectSetPair(query), found) };
+
+                window = Cyvovo.Novapoint.Core.NovapointCreator.Instance.OpenNewWindow(definition, data, "Roads", ruleFile);
+                Assert.IsType<Cyvovo.Novapoint.Core.UI.OSG.Window3D>(window);
+                // Shown in the main window's documents, as the window driver does.
+                host = new System.Windows.Forms.Form();
+                window.Dock = System.Windows.Forms.DockStyle.Fill;
+                host.Controls.Add(window);
+                host.Show();
+                window.Open();
+
+                Assert.Equal(new[] { "1:Red", "2:Blue", "3:Red" }, ViewDrawn.OrderBy(s => s).ToArray());
+            }
+            finally
+            {
+                RenderManager.RenderPluginTypes.Remove(typeof(ViewLinePlugin));
+                if (window != null)
+                {
+                    application.UI.WindowManager.Windows.Remove(window);
+                    window.Dispose();
+                }
+                host?.Dispose();
+                File.Delete(ruleFile);
             }
         }
 

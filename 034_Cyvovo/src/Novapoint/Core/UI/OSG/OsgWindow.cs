@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using log4net;
+using Cyvovo.Core.Configuration;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.UI;
+using Cyvovo.Core.UI.Forms;
+using Cyvovo.Core.UI.ObjectRenderSystem;
+
+namespace Cyvovo.Novapoint.Core.UI.OSG
+{
+    /// <summary>
+    /// A view of models drawn by the OSG renderer (the plan view <see cref="Window2D"/> and the 3D
+    /// view <see cref="Window3D"/>): the window's render manager reads the window's drawing rule,
+    /// visits the objects of its data, matches each to its rules and hands it to their render
+    /// handlers, which draw it with the rule's drawing attributes into the window's render target.
+    /// The camera looks at the objects along its direction.
+    /// </summary>
+    public abstract class OsgWindow : GraphicalWindow
+    {
+        private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        private static readonly List<OsgWindow> s_OpenWindows = new List<OsgWindow>();
+
+        private readonly OsgRenderTargetBase m_OsgRenderTarget;
+        private DrawingRuleItem m_ReadDrawingRule;
+        private DateTime m_LastDataChange = DateTime.MinValue;
+
+        private Point3D m_Eye = new Point3D(0.0, 0.0, 1.0);
+        private Vec3D m_Direction = new Vec3D(0.0, 0.0, -1.0);
+        private Vec3D m_Up = new Vec3D(0.0, 1.0, 0.0);
+        private double m_Distance = 1.0;
+
+        /// <param name="renderTarget">The target the window's objects are drawn into.</param>
+        protected OsgWindow(OsgRenderTargetBase renderTarget)
+        {
+            m_OsgRenderTarget = renderTarget;
+            lock (s_OpenWindows)
+                s_OpenWindows.Add(this);
+        }
+
+        /// <summary>Gets the target the window's objects are drawn into, with the view's overlay.</summary>
+        public OsgRenderTargetBase OsgRenderTarget
+        {
+            get { return m_OsgRenderTarget; }
+        }
+
+        /// <summary>Asks every open OSG window to draw its scene again, as it is now.</summary>
+        public static void RequestRedraw()
+        {
+            OsgWindow[] windows;
+            lock (s_OpenWindows)
+                windows = s_OpenWindows.ToArray();
+            foreach (OsgWindow window in windows)
+            {
+                if (window.IsHandleCreated && window.InvokeRequired)
+                    window.BeginInvoke(new Action(window.Invalidate));
+                else
+                    window.Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// Draws the highlighted objects as highlighted (and those no longer in the set as before),
+        /// redrawing only the objects whose state changed.
+        /// </summary>
+        public void HighlightedObjectsChanged(ReadOnlySelectionSet highlightedObjects)
+        {
+            RenderManager.SetHighlightedObjects(highlightedObjects);
+            RenderManager.RenderUpdatedObjects(m_OsgRenderTarget, RenderManager.LastUpdateInfo);
+            Invalidate();
+        }
+
+        /// <summary>Moves the camera along the view, keeping its direction and distance, so that it looks at the point.</summary>
+        public void CenterToPoint(ref Point3D point)
+        {
+            m_Eye = point - m_Direction * m_Distance;
+            Invalidate();
+        }
+
+        /// <summary>Moves the camera so that all objects the window shows are in sight.</summary>
+        public override void ZoomToExtent()
+        {
+            BoundingBox3D extent = null;
+            foreach (IObjectSet objectSet in Data.Select(ObjectSetOf).Where(set => set != null))
+            {
+                BoundingBox3D box = objectSet.BoundingBox;
+                if (box != null && box.IsValid)
+                    extent = extent == null ? box : extent + box;
+            }
+            if (extent == null)
+                return;
+
+            double radius = System.Math.Max(extent.Size.Length / 2.0, 1.0);
+            m_Distance = DistanceToSee(radius);
+            m_Eye = extent.Center - m_Direction * m_Distance;
+            Invalidate();
+        }
+
+        /// <summary>Draws the objects again after the data the window shows has changed.</summary>
+        public override void RefreshView()
+        {
+            m_LastDataChange = DateTime.Now;
+            DrawScene();
+            base.RefreshView();
+        }
+
+        /// <summary>Gets the distance from which the camera sees a sphere of the radius whole.</summary>
+        protected abstract double DistanceToSee(double radius);
+
+        /// <summary>Points the camera: from where, along which direction, and which way is up.</summary>
+        protected void SetCamera(Point3D eye, Vec3D direction, Vec3D up)
+        {
+            m_Eye = eye;
+            if (direction.Length > 0.0)
+                m_Direction = direction.Normalize();
+            if (up.Length > 0.0)
+                m_Up = up.Normalize();
+            Invalidate();
+        }
+
+        protected override void OnOpen(FormOpenEventArgs e)
+        {
+            base.OnOpen(e);
+            DrawScene();
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            m_OsgRenderTarget.DrawingArea = new DrawingArea(ClientSize.Width, ClientSize.Height, DrawingAreaType.Window, null);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            DrawScene();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            lock (s_OpenWindows)
+                s_OpenWindows.Remove(this);
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Brings the scene up to date: reads the drawing rule when another one was set, and when the
+        /// rule or the data changed, visits the objects of each object set shown again and renders
+        /// them into the render target.
+        /// </summary>
+        private void DrawScene()
+        {
+            if (CurrentDrawingRule != null && CurrentDrawingRule != m_ReadDrawingRule)
+            {
+                m_ReadDrawingRule = CurrentDrawingRule;
+                var readArgs = new DrawingRuleTreeReadArgs { FactoryRegistry = RenderManager.RenderFactoryRegistry };
+                RenderManager.DrawingRuleTree.ReadFromXML(CurrentDrawingRule.FileName.FullName, readArgs);
+                m_Log.DebugFormat("{0} draws with {1}", Text, CurrentDrawingRule.FileName.FullName);
+            }
+
+            if (!RenderManager.NeedToRebuildDrawing(m_LastDataChange))
+                return;
+
+            RenderManager.PrepareRendering(true);
+            List<IObjectSet> objectSets = Data.Select(ObjectSetOf).Where(set => set != null).ToList();
+            for (int i = 0; i < objectSets.Count; i++)
+                RenderManager.BuildDrawing(objectSets[i], i == objectSets.Count - 1);
+            RenderManager.Render(m_OsgRenderTarget);
+        }
+
+        /// <summary>The object set shown for the data pair: its display set, run when it is not yet.</summary>
+        private static IObjectSet ObjectSetOf(SourceDisplayDataPair pair)
+        {
+            pair.EnsureDisplayQuery();
+            pair.Display.EnsureData();
+            return pair.Display.ObjectSet;
+        }
+    }
+}

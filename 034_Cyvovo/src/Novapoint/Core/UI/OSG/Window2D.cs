@@ -1,0 +1,37 @@
+using Cyvovo.Core.Math;
+
+namespace Cyvovo.Novapoint.Core.UI.OSG
+{
+    /// <summary>
+    /// The plan view: the objects of its data drawn by the OSG renderer, seen from above through an
+    /// orthogonal camera at a scale.
+    /// </summary>
+    public class Window2D : OsgWindow
+    {
+        private double m_ViewToWorldScale = 1.0;
+
+        public Window2D()
+            : base(new Osg2DRenderTarget())
+        {
+        }
+
+        /// <summary>
+        /// Points the orthogonal camera: from the view point along the direction, the up vector
+        /// upwards, one unit of the view showing the scale's units of the world.
+        /// </summary>
+        public void SetOrthogonalCameraViewpoint(Point3D viewPoint, Vec3D direction, Vec3D up, double viewToWorldScale)
+        {
+            if (viewToWorldScale > 0.0)
+                m_ViewToWorldScale = viewToWorldScale;
+            SetCamera(viewPoint, direction, up);
+        }
+
+        protected override double DistanceToSee(double radius)
+        {
+            // The orthogonal camera sees the same at any distance: the scale makes the sphere fit the view.
+            int viewSize = System.Math.Max(1, System.Math.Min(ClientSize.Width, ClientSize.Height));
+            m_ViewToWorldScale = 2.0 * radius / viewSize;
+            return 2.0 * radius;
+        }
+    }
+}
