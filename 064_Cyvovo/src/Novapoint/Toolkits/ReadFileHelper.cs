@@ -7,8 +7,11 @@ using System.Reflection;
 using log4net;
 using Cyvovo.Beldalio.Toolkits;
 using Cyvovo.Core.Application;
+using Cyvovo.Core.IO;
 using Cyvovo.Core.Log;
+using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Tools;
 using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
 
@@ -146,6 +149,60 @@ namespace Cyvovo.Novapoint.Toolkits
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Reads the files a re-run prepared in the reader options (without the reader's user interface) into the
+        /// options' model, as the open-file tool does for a user's selection. A failed read, or one that read no
+        /// file, marks the options fatal.
+        /// </summary>
+        public static void ReadFiles(ref OpenFileToolOptions fileOptions)
+        {
+            var policy = new FileHandlingPolicies(Cyvovo.Core.ServiceManager.Instance);
+            try
+            {
+                policy.EnsureBinder(fileOptions.Filenames);
+                ObjectModel model = fileOptions.Model;
+                var files = new Collection<string>(fileOptions.ReaderOptions.Files.Select(file => file.FullName).ToList());
+                List<string> versions = fileOptions.VersionForFilenames;
+                ReadOptionsBase readerOptions = fileOptions.ReaderOptions;
+                bool read = policy.OpenFiles(ref files, ref versions, fileOptions.Adapter, fileOptions.Version, fileOptions.SerializedAdapterOptions,
+                    ref model, ref readerOptions, false, fileOptions.IsMultiImportFromOrigin);
+                fileOptions.VersionForFilenames = versions;
+                if (!read || files.Count == 0)
+                {
+                    fileOptions.FatalError = true;
+                    return;
+                }
+
+                fileOptions.AreFilesRead = true;
+                fileOptions.ReaderOptions = readerOptions;
+                fileOptions.Model = model;
+                ImportTaskHelper.PreProcessImport(fileOptions);
+            }
+            catch (Exception ex) when (ex is QuadriModelException || ex is IOException)
+            {
+                ApplicationBase.GetUserLogger(MethodBase.GetCurrentMethod().DeclaringType).Error(Properties.Resources.UnableToOpenText, ex);
+                m_Log.Debug("Unable to read the files of the import", ex);
+                fileOptions.FatalError = true;
+            }
+        }
+
+        /// <summary>
+        /// After the open-file tool read the files: whether the features may be copied straight from the read
+        /// model, as a re-run decides after its read (the read model has the destination's catalogue standard
+        /// and version, and the format needs no conversion rules).
+        /// </summary>
+        public static void PerformFormatSpecificEvaluation(OpenFileToolOptions fileOptions)
+        {
+            if (fileOptions.Adapter == null || fileOptions.DestinationModel == null)
+            {
+                return;
+            }
+
+            fileOptions.AllowCopyFromFilesModel =
+                ImportTaskHelper.IsFilesAndDestinationModelEqual(fileOptions, fileOptions.DestinationModel)
+                && !fileOptions.Adapter.IsConversionRequired();
         }
 
         /// <summary>

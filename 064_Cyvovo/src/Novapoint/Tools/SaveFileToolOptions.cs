@@ -7,7 +7,6 @@ namespace Cyvovo.Novapoint.Tools
     using Cyvovo.Novapoint.Core;
     using Cyvovo.Core.Application;
     using System.Windows.Forms;
-    using CyvovoWebServices;
     using Cyvovo.Novapoint.ImExNovapoint;
     using System.ComponentModel;
     using Cyvovo.Core.Model;
@@ -20,13 +19,9 @@ namespace Cyvovo.Novapoint.Tools
     using Cyvovo.Core.Collections;
     using Divelements.SandGrid;
     using Cyvovo.Core.IO;
-    using QuadriBIMClientAPIModel.CrsCheckList;
-    using QuadriBIMClientAPIModel.Common;
     using Newtonsoft.Json;
     using AnalyticsReporter;
     using Cyvovo.Core.CoordinateOperations;
-    using QuadriBIMClientAPIModel.Projects;
-    using QuadriBIMClientAPIModel.Charts;
     using Cyvovo.Core.UnitTransformation;
     using Cyvovo.Core.UnitTransformationWrapper;
     using Cyvovo.Core.UnitConfiguration;
