@@ -1,6 +1,7 @@
 #nullable disable annotations
 
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using Cyvovo.Core.Math;
 
@@ -26,11 +27,55 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>
         /// The points of the curve, in order.
         /// </summary>
-        public unsafe LineString3D GetLineString3D()
+        public LineString3D GetLineString3D()
         {
-            EnsureNotDisposed();
-            double[][] points = (double[][])nvdb.NativeStore.Get<IList>(m_CurveSet.NativeSet)[m_IndexInSet];
-            return new LineString3D(points.Select(p => new Point3D(p[0], p[1], p[2])));
+            return new LineString3D(NativePoints.Select(p => new Point3D(p[0], p[1], p[2])));
+        }
+
+        /// <summary>
+        /// The points of the curve in the plane (their x and y), in order.
+        /// </summary>
+        public LineString2D GetLineString2D()
+        {
+            return new LineString2D(NativePoints.Select(p => new Point2D(p[0], p[1])));
+        }
+
+        /// <summary>
+        /// The kind of the curve: the engine keeps a curve as its points, so it is a line between two points or a
+        /// polyline through more.
+        /// </summary>
+        public QuadriCurveSegmentType CurveType
+        {
+            get
+            {
+                return NativePoints.Length == 2 ? QuadriCurveSegmentType.QUADRI_CURVE_SEGMENT_TYPE_LINE : QuadriCurveSegmentType.QUADRI_CURVE_SEGMENT_TYPE_POLYLINE;
+            }
+        }
+
+        /// <summary>
+        /// The spatial attributes that describe the curve besides its points (the points of an arc through three
+        /// points). The engine keeps a curve as its points alone, so the set holds the attributes stored with it: none.
+        /// </summary>
+        public unsafe QuadriSpatialAttributeSet AssociatedSpatialAttributes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                SortedDictionary<int, nvdb.AttributeTypeData> types = new SortedDictionary<int, nvdb.AttributeTypeData>();
+                nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+                return new QuadriSpatialAttributeSet(Model, Project, objectPool,
+                    nvdb.ObjectPool.Allocate<nvdb.SpatialAttributeSet>(objectPool, new nvdb.AttributeSetData(new SortedDictionary<int, object>(), types)),
+                    nvdb.ObjectPool.Allocate<nvdb.SpatialAttributeTypeSet>(objectPool, types));
+            }
+        }
+
+        private unsafe double[][] NativePoints
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return (double[][])nvdb.NativeStore.Get<IList>(m_CurveSet.NativeSet)[m_IndexInSet];
+            }
         }
     }
 }

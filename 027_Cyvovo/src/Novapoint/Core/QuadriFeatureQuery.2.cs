@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
@@ -60,6 +61,80 @@ namespace Cyvovo.Novapoint.Core
         /// The date the feature versions are taken at (null for any): only a version valid at it is in the result.
         /// </summary>
         public DateTime? RefDate { get; set; }
+
+        /// <summary>
+        /// Whether the result also takes the features that the picked features are associated with.
+        /// </summary>
+        public IncludeAssociatedFeatures IncludeAssociatedFeaturesInQuery { get; set; }
+
+        /// <summary>
+        /// The ids of the features the query picks one by one: the instances of type 0 (set by SetFeatureInstances)
+        /// and those picked among the instances of a feature type.
+        /// </summary>
+        public List<int> GetFeatureInstances()
+        {
+            EnsureNotDisposed();
+            List<int> ids = GetFeatureInstancesFromTypeQuery();
+            if (m_SelectedFeatureTypes.Contains(0) && m_SelectedFeatureTypes[0].SelectionMode == FeatureTypeSelectionMode.Instances)
+            {
+                ids.InsertRange(0, m_SelectedFeatureTypes[0].FeatureInstanceIDs);
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// The ids of the features the query picks among the instances of their feature type (type 0 left out).
+        /// </summary>
+        public List<int> GetFeatureInstancesFromTypeQuery()
+        {
+            EnsureNotDisposed();
+            List<int> ids = new List<int>();
+            foreach (SelectedFeatureType type in m_SelectedFeatureTypes)
+            {
+                if (0 != type.FeatureTypeId && type.SelectionMode == FeatureTypeSelectionMode.Instances)
+                {
+                    ids.AddRange(type.FeatureInstanceIDs);
+                }
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// The features of <paramref name="project"/> in the query's result: those it matches and, when it includes
+        /// associated features, the features their association attributes point at, and theirs in turn.
+        /// </summary>
+        internal List<nvdb.FeatureData> GetResult(QuadriProjectBase project)
+        {
+            nvdb.ProjectData data = project.NativeData;
+            List<nvdb.FeatureData> result = new List<nvdb.FeatureData>();
+            foreach (nvdb.FeatureData feature in data.Features.Values)
+            {
+                if (Matches(project, feature))
+                {
+                    result.Add(feature);
+                }
+            }
+            if (IncludeAssociatedFeaturesInQuery == IncludeAssociatedFeatures.None)
+            {
+                return result;
+            }
+
+            HashSet<int> taken = new HashSet<int>(result.Select(feature => feature.Id));
+            for (int i = 0; i < result.Count; i++)
+            {
+                foreach (nvdb.AttributeTypeData attributeType in data.TypeRegistry.FeatureTypes[result[i].FeatureTypeId].AttributeTypes.Values)
+                {
+                    object value;
+                    nvdb.FeatureData associated;
+                    if (0 != attributeType.AssociatedFeatureTypeId && result[i].Attributes.TryGetValue(attributeType.Id, out value)
+                        && value is int && data.Features.TryGetValue((int)value, out associated) && taken.Add(associated.Id))
+                    {
+                        result.Add(associated);
+                    }
+                }
+            }
+            return result;
+        }
 
         /// <summary>
         /// True when the version of <paramref name="feature"/> is within the query's dates.
@@ -206,6 +281,19 @@ namespace Cyvovo.Novapoint.Core
             nvdb.FeatureQueryData data = EnsureNative();
             data.Modes[featureTypeId] = (int)FeatureTypeSelectionMode.Instances;
             data.Instances[featureTypeId] = new List<int>(featureIds);
+        }
+
+        /// <summary>
+        /// Picks, for each feature type of <paramref name="featureIdsByType"/>, its listed features as its instances.
+        /// </summary>
+        public void SetFeatureInstancesByType(IDictionary<int, List<int>> featureIdsByType)
+        {
+            EnsureNotDisposed();
+            foreach (KeyValuePair<int, List<int>> ids in featureIdsByType)
+            {
+                SetFeatureInstancesByType(ids.Key, ids.Value);
+            }
+            UpdateManaged();
         }
 
         /// <summary>

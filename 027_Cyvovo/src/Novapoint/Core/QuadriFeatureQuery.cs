@@ -208,6 +208,7 @@ namespace Cyvovo.Novapoint.Core
       QuadriFeatureQuery clone = new QuadriFeatureQuery(this.ModelId);
       CloneFeatureQuery(NativeFeatureQuery, clone.NativeFeatureQuery);
       CloneLocationQuery(NativeLocationQuery, clone.NativeLocationQuery);
+      clone.IncludeAssociatedFeaturesInQuery = IncludeAssociatedFeaturesInQuery;
       clone.UpdateManaged();
       return clone;
     }

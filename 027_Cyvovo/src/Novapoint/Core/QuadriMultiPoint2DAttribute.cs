@@ -20,6 +20,33 @@ namespace Cyvovo.Novapoint.Core
             throw new InvalidOperationException();
         }
 
+        /// <summary>
+        /// The points of the attribute: one point set for each of its parts.
+        /// </summary>
+        public unsafe QuadriMultiPointSet MultiPoints
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_MultiPoints)
+                {
+                    nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+                    m_MultiPoints = new QuadriMultiPointSet(Model, Project, objectPool, nvdb.ObjectPool.Allocate<nvdb.MultiPointSet>(objectPool, NativeGeometry));
+                }
+                return m_MultiPoints;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && null != m_MultiPoints)
+            {
+                m_MultiPoints.Dispose();
+                m_MultiPoints = null;
+            }
+            base.Dispose(disposing);
+        }
+
         unsafe internal QuadriMultiPoint2DAttribute(QuadriModel quadriModel, QuadriProjectBase project, nvdb.SpatialAttributeSet* spatialAttributeSet, QuadriBaseSpatialAttribute.EnsureAttributeCurrent ensureAttributeCurrent)
             : base(quadriModel, project, spatialAttributeSet, ensureAttributeCurrent)
         {

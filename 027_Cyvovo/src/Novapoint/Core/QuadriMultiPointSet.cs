@@ -42,6 +42,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
 
+        /// <summary>
+        /// The points of the part at <paramref name="index"/>.
+        /// </summary>
+        public unsafe QuadriPointSet GetPointAt(int index)
+        {
+            EnsureNotDisposed();
+            double[][] points = (double[][])nvdb.NativeStore.Get<System.Collections.IList>(NativeSet)[index];
+            nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+            return new QuadriPointSet(Model, Project, objectPool, nvdb.ObjectPool.Allocate<nvdb.PointSet>(objectPool, points));
+        }
+
         #region Dispose/Finalize
 
         // Complicated way of taking care of the dispose/finalize problem. 

@@ -20,6 +20,33 @@ namespace Cyvovo.Novapoint.Core
             throw new InvalidOperationException();
         }
 
+        /// <summary>
+        /// The surfaces of the attribute: one surface for each of its parts, the part its outer ring.
+        /// </summary>
+        public unsafe QuadriMultiSurfaceSet MultiSurfaces
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_MultiSurfaces)
+                {
+                    nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+                    m_MultiSurfaces = new QuadriMultiSurfaceSet(Model, Project, objectPool, nvdb.ObjectPool.Allocate<nvdb.MultiSurfaceSet>(objectPool, NativeGeometry));
+                }
+                return m_MultiSurfaces;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && null != m_MultiSurfaces)
+            {
+                m_MultiSurfaces.Dispose();
+                m_MultiSurfaces = null;
+            }
+            base.Dispose(disposing);
+        }
+
         unsafe internal QuadriMultiSurface3DAttribute(QuadriModel quadriModel, QuadriProjectBase project, nvdb.SpatialAttributeSet* spatialAttributeSet, QuadriBaseSpatialAttribute.EnsureAttributeCurrent ensureAttributeCurrent)
             : base(quadriModel, project, spatialAttributeSet, ensureAttributeCurrent)
         {

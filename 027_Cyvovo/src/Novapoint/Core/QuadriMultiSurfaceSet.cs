@@ -40,6 +40,16 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
+        /// <summary>
+        /// The surface of the part at <paramref name="index"/>, as a set of one surface.
+        /// </summary>
+        public unsafe QuadriSurfaceSet GetSurfacesAt(int index)
+        {
+            EnsureNotDisposed();
+            double[][] ring = (double[][])nvdb.NativeStore.Get<System.Collections.IList>(NativeSet)[index];
+            return QuadriSurfaceSet.Create(Model, Project, new[] { new[] { ring } });
+        }
+
         #region Dispose/Finalize
 
         // Complicated way of taking care of the dispose/finalize problem. 

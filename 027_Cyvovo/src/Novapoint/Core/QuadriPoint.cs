@@ -31,5 +31,15 @@ namespace Cyvovo.Novapoint.Core
             double[] point = (double[])nvdb.NativeStore.Get<IList>(m_PointSet.NativeSet)[m_IndexInSet];
             return new Point3D(point[0], point[1], point[2]);
         }
+
+        /// <summary>
+        /// The point as a Point2D (its x and y).
+        /// </summary>
+        public unsafe Point2D GetPoint2D()
+        {
+            EnsureNotDisposed();
+            double[] point = (double[])nvdb.NativeStore.Get<IList>(m_PointSet.NativeSet)[m_IndexInSet];
+            return new Point2D(point[0], point[1]);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -29,6 +30,22 @@ namespace Cyvovo.Novapoint.Core
 		#endregion
 
 		#region Properties
+		/// <summary>
+		/// The points of the attribute: the points of all its parts, in order.
+		/// </summary>
+		public unsafe QuadriPointSet Points
+		{
+			get
+			{
+				EnsureNotDisposed();
+				if (null == m_Points)
+				{
+					nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+					m_Points = new QuadriPointSet(Model, Project, objectPool, nvdb.ObjectPool.Allocate<nvdb.PointSet>(objectPool, NativeGeometry.SelectMany(part => part).ToArray()));
+				}
+				return m_Points;
+			}
+		}
 		#endregion
 
 		#region Internal constructor/destructor
@@ -36,6 +53,16 @@ namespace Cyvovo.Novapoint.Core
 		internal unsafe QuadriPoint2DAttribute(QuadriModel quadriModel, QuadriProjectBase project, nvdb.SpatialAttributeSet* spatialAttributeSet, EnsureAttributeCurrent ensureAttributeCurrent)
 			: base(quadriModel, project, spatialAttributeSet, ensureAttributeCurrent)
 		{
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && null != m_Points)
+			{
+				m_Points.Dispose();
+				m_Points = null;
+			}
+			base.Dispose(disposing);
 		}
 		#endregion
 

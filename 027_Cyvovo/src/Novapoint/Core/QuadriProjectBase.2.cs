@@ -202,15 +202,7 @@ namespace Cyvovo.Novapoint.Core
                 throw new QuadriModelException((uint)ErrorCode.InvalidQueryType, ErrorMessages.EXCEPTION_INVALID_QUERY_TYPE);
             }
 
-            List<nvdb.FeatureData> result = new List<nvdb.FeatureData>();
-            foreach (nvdb.FeatureData feature in NativeData.Features.Values)
-            {
-                if (featureQuery.Matches(this, feature))
-                {
-                    result.Add(feature);
-                }
-            }
-            return QuadriFeatureSet.Create(Model, this, result);
+            return QuadriFeatureSet.Create(Model, this, featureQuery.GetResult(this));
         }
 
         /// <summary>

@@ -40,6 +40,17 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
+        /// <summary>
+        /// The ring at <paramref name="index"/>, as a curve set of one curve.
+        /// </summary>
+        public unsafe QuadriCurveSet GetCurveSetAt(int index)
+        {
+            EnsureNotDisposed();
+            double[][] ring = (double[][])nvdb.NativeStore.Get<System.Collections.IList>(NativeSet)[index];
+            nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+            return new QuadriCurveSet(Model, Project, objectPool, nvdb.ObjectPool.Allocate<nvdb.CurveSet>(objectPool, new[] { ring }));
+        }
+
         #region Dispose/Finalize
 
         // Complicated way of taking care of the dispose/finalize problem. 

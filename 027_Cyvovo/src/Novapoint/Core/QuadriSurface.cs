@@ -26,6 +26,11 @@ namespace Cyvovo.Novapoint.Core
 			if (!this.IsDisposed())
 			{
 				// Get rid of managed resources
+				if (null != this.m_SpatialPrimitives)
+				{
+					this.m_SpatialPrimitives.Dispose();
+					this.m_SpatialPrimitives = null;
+				}
 			}
 		}
 		#endregion
@@ -65,9 +70,36 @@ namespace Cyvovo.Novapoint.Core
 				return null;
 			return new LineString3D(rings[0].Select(p => new Point3D(p[0], p[1], p[2])));
 		}
+
+		/// <summary>
+		/// Get the outer ring of the surface's polygon in the plane
+		/// </summary>
+		/// <returns>the points (x, y) of the outer ring, or null when the surface has no rings</returns>
+		public LineString2D GetPolygonAsLineString2D()
+		{
+			double[][][] rings = this.NativeRings;
+			if (rings.Length == 0)
+				return null;
+			return new LineString2D(rings[0].Select(p => new Point2D(p[0], p[1])));
+		}
 		#endregion
 
 		#region Properties
+		/// <summary>
+		/// The boundary curves of the surface: its outer ring, then the ring of each hole
+		/// </summary>
+		public unsafe QuadriSpatialPrimitiveSet SpatialPrimitives
+		{
+			get
+			{
+				if (null == this.m_SpatialPrimitives)
+				{
+					nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+					this.m_SpatialPrimitives = new QuadriSpatialPrimitiveSet(this.Model, this.Project, objectPool, nvdb.ObjectPool.Allocate<nvdb.SpatialPrimitiveSet>(objectPool, this.NativeRings));
+				}
+				return this.m_SpatialPrimitives;
+			}
+		}
 		#endregion
 
 		#region Internal constructor/destructor

@@ -21,6 +21,33 @@ namespace Cyvovo.Novapoint.Core
             throw new InvalidOperationException();
         }
 
+        /// <summary>
+        /// The surfaces of the attribute: one surface of the attribute's rings, or none while it has no geometry.
+        /// </summary>
+        public QuadriSurfaceSet Surfaces
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_Surfaces)
+                {
+                    double[][][] geometry = NativeGeometry;
+                    m_Surfaces = QuadriSurfaceSet.Create(Model, Project, geometry.Length == 0 ? new double[0][][][] : new[] { geometry });
+                }
+                return m_Surfaces;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && null != m_Surfaces)
+            {
+                m_Surfaces.Dispose();
+                m_Surfaces = null;
+            }
+            base.Dispose(disposing);
+        }
+
         unsafe internal QuadriSurface2DAttribute(QuadriModel quadriModel, QuadriProjectBase project, nvdb.SpatialAttributeSet* spatialAttributeSet, QuadriBaseSpatialAttribute.EnsureAttributeCurrent ensureAttributeCurrent)
             : base(quadriModel, project, spatialAttributeSet, ensureAttributeCurrent)
         {

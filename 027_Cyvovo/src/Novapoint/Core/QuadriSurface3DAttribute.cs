@@ -25,7 +25,7 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>
         /// The surfaces of the attribute: one surface of the attribute's rings, or none while it has no geometry.
         /// </summary>
-        public unsafe QuadriSurfaceSet Surfaces
+        public QuadriSurfaceSet Surfaces
         {
             get
             {
@@ -33,9 +33,7 @@ namespace Cyvovo.Novapoint.Core
                 if (null == m_Surfaces)
                 {
                     double[][][] geometry = NativeGeometry;
-                    nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
-                    m_Surfaces = new QuadriSurfaceSet(Model, Project, objectPool,
-                        nvdb.ObjectPool.Allocate<nvdb.SurfaceSet>(objectPool, geometry.Length == 0 ? new double[0][][][] : new[] { geometry }));
+                    m_Surfaces = QuadriSurfaceSet.Create(Model, Project, geometry.Length == 0 ? new double[0][][][] : new[] { geometry });
                 }
                 return m_Surfaces;
             }

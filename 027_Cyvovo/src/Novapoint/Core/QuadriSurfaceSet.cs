@@ -21,6 +21,14 @@ namespace Cyvovo.Novapoint.Core
 		#endregion
 
 		#region Additional internal functions (in nvdb)
+		/// <summary>
+		/// A set of its own on <paramref name="surfaces"/>: the rings of each surface, its outer ring first.
+		/// </summary>
+		internal static unsafe QuadriSurfaceSet Create(QuadriModel quadriModel, QuadriProjectBase project, double[][][][] surfaces)
+		{
+			nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+			return new QuadriSurfaceSet(quadriModel, project, objectPool, nvdb.ObjectPool.Allocate<nvdb.SurfaceSet>(objectPool, surfaces));
+		}
 		#endregion
 
 		#region Public functions
