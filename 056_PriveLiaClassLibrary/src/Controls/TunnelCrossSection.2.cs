@@ -1,10 +1,5 @@
-using PriveLiaClassLibrary.Codecs;
 using PriveLiaClassLibrary.Forms;
-using PriveLiaClassLibrary.Printing;
 using PriveLiaClassLibrary.Source;
-using PriveLiaClassLibrary.Source.DerivedFromLXO;
-using Reinforcements;
-using Solution.Common.Library.ReinforcementInterface.freespace;
 using structure;
 using System;
 using System.Drawing;
@@ -224,6 +219,5 @@ namespace PriveLiaClassLibrary.Controls
         private BaseDrawAtt m_drawingAttributes = new BaseDrawAtt();
         private BaseDrawAtt m_drawingAttributesDB = new BaseDrawAtt();
 
-        private System.Windows.Forms.TextBox M_ShowState;
     }
 }

@@ -4,6 +4,8 @@ using structure;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+// Another version names this control's base CommonControl: here it is the control itself.
+using CommonControl = PriveLiaClassLibrary.Controls.TunnelCrossSection;
 namespace PriveLiaClassLibrary.Controls
 {
   public partial class TunnelCrossSection : UserControl

@@ -35,15 +35,10 @@ namespace PriveLiaClassLibrary.Controls {
 
         private ScrollBarInfo M_ScBI;
 
-        public struct GetExternalStruct
-        {
-            public string InterpretationType;
-            public string InterpretationWater;
-            public string InterpretationCracked;
-            public string Q;
-            public string HardnessRQD;
-            public string BlockSize;
-        };
+        /// <summary>
+        /// Hands the rock support dialog the owner's structure (its non-reference-line data).
+        /// </summary>
+        public delegate Structure GetExternalStruct();
 
         public enum GuiUpdateAction
         {
@@ -71,7 +66,7 @@ namespace PriveLiaClassLibrary.Controls {
         private int m_ID;
         private bool[] m_VisibilityState;
         private ArrayList m_ButtonsAndCheckBoxes;
-        private GetExternalStruct m_GES = new GetExternalStruct();
+        private GetExternalStruct m_GES;
 
         // CrossSection
         private System.Windows.Forms.CheckBox m_btnDistance;
