@@ -216,6 +216,38 @@ namespace structure
         }
 
         /// <summary>
+        /// A point of the window's client area (pixels) as a world point of the last drawing.
+        /// </summary>
+        public unsafe void ConvertToWorldCoordinate(IntPtr hWnd, ref double x, ref double y)
+        {
+            m_native->ConvertToWorldCoordinate(ref x, ref y);
+        }
+
+        /// <summary>
+        /// A world point as a point of the window's client area (pixels) in the last drawing.
+        /// </summary>
+        public unsafe void ConvertToScreenCoordinate(IntPtr hWnd, ref double x, ref double y)
+        {
+            m_native->ConvertToScreenCoordinate(ref x, ref y);
+        }
+
+        /// <summary>
+        /// The point the grid lines are counted from.
+        /// </summary>
+        public unsafe void SetGridReferencePoint(BaseSectPoint point)
+        {
+            m_native->SetGridReferencePoint(point.GetX(), point.GetY());
+        }
+
+        /// <summary>
+        /// How many settings differ from the other attributes; their names are added to sDiff.
+        /// </summary>
+        public unsafe int Diff(BaseDrawAtt other, string sDiff)
+        {
+            return m_native->Diff(other.m_native, ref sDiff);
+        }
+
+        /// <summary>
         /// Always passes 0 to the native call, so callers cannot choose that argument.
         /// </summary>
         public unsafe int GetMapModeScaling()

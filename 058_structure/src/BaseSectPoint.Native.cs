@@ -5,6 +5,14 @@ namespace structure
     public partial class BaseSectPoint
     {
         /// <summary>
+        /// A new section point (number, x and y 0) that this wrapper owns and frees.
+        /// </summary>
+        public unsafe BaseSectPoint() : this(NativeRecord.New<CBaseSectPoint>())
+        {
+            m_bdeleteUnmanaged = true;
+        }
+
+        /// <summary>
         /// Frees the native section point once, and only when this wrapper owns it.
         /// </summary>
         private unsafe void WDispose(bool disposing)

@@ -11,6 +11,9 @@ namespace structure
 		Face,
 		InsideTunnel,
 		CONSTRUCTIONLOCATION_AT_FACE = Face,
-		CONSTRUCTIONLOCATION_BEHIND_FACE = InsideTunnel
+		CONSTRUCTIONLOCATION_BEHIND_FACE = InsideTunnel,
+		// Files of other versions name some values by other names: those stand for the same value.
+		BOTH = Face,
+		BEFORE = InsideTunnel
 	}
 }

@@ -121,7 +121,11 @@ namespace structure
 			eGeoArea,
 			eGeoInterval,
 			// A line of points under the name the geology registration's properties use.
-			eGeoLocationTypeSegment = eGeoLine
+			eGeoLocationTypeSegment = eGeoLine,
+			// Files of other versions name some values by other names: those stand for the same value.
+			eSingleLocationType = eGeoPoint,
+			eDoubleLocationType = eGeoLine,
+			eMultiLocationType = eGeoArea
 		}
 
 		/// <summary>

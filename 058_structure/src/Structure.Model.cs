@@ -88,6 +88,14 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Lets go of the reference lines the structure was lent (AddRefLine) without freeing them.
+		/// </summary>
+		public unsafe void EmptyRefLineList()
+		{
+			NativeMethods.CStructure_EmptyRefLineList(m_native);
+		}
+
+		/// <summary>
 		/// Writes the structure to a tunnel geometry file; with no file name, to the one it was
 		/// read from.
 		/// </summary>

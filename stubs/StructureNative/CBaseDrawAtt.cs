@@ -3,6 +3,7 @@
 // NativeRecord, and the settings every view shares (device context width factor, global text size).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace CyvoVo.Novapoint.DomainSupport.Structure
 {
@@ -59,6 +60,67 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
         /// World to screen units of the last drawing made with these attributes; 0 until drawn.
         /// </summary>
         public double GetRatio() => NativeRecord.Get<double>(Self, "Ratio");
+
+        /// <summary>
+        /// A client area point (pixels) as a world point of the last drawing: the drawing keeps the
+        /// world point at the client area's top left corner and its ratio; world y runs upward.
+        /// Before the first drawing a pixel is a world unit.
+        /// </summary>
+        public void ConvertToWorldCoordinate(ref double x, ref double y)
+        {
+            double ratio = GetRatio() == 0 ? 1.0 : GetRatio();
+            x = NativeRecord.Get<double>(Self, "WorldLeft") + x / ratio;
+            y = NativeRecord.Get<double>(Self, "WorldTop") - y / ratio;
+        }
+
+        public void ConvertToScreenCoordinate(ref double x, ref double y)
+        {
+            double ratio = GetRatio() == 0 ? 1.0 : GetRatio();
+            x = (x - NativeRecord.Get<double>(Self, "WorldLeft")) * ratio;
+            y = (NativeRecord.Get<double>(Self, "WorldTop") - y) * ratio;
+        }
+
+        /// <summary>
+        /// What a drawing made with these attributes maps: the world point at the top left corner
+        /// and the pixels per world unit.
+        /// </summary>
+        public void SetWorldWindow(double worldLeft, double worldTop, double ratio)
+        {
+            NativeRecord.Set(Self, "WorldLeft", worldLeft);
+            NativeRecord.Set(Self, "WorldTop", worldTop);
+            NativeRecord.Set(Self, "Ratio", ratio);
+        }
+
+        public void SetGridReferencePoint(double x, double y)
+        {
+            NativeRecord.Set(Self, "GridReferenceX", x);
+            NativeRecord.Set(Self, "GridReferenceY", y);
+        }
+
+        /// <summary>
+        /// How many settings differ from the other attributes (the id aside); their names are
+        /// added to the text, one a line.
+        /// </summary>
+        public int Diff(CBaseDrawAtt* other, ref string diff)
+        {
+            Dictionary<string, object> mine = new Dictionary<string, object>(), theirs = new Dictionary<string, object>();
+            foreach (KeyValuePair<string, object> value in NativeHeap.Get<NativeRecord>(Self).Values)
+                mine[value.Key] = value.Value;
+            foreach (KeyValuePair<string, object> value in NativeHeap.Get<NativeRecord>(other).Values)
+                theirs[value.Key] = value.Value;
+            int count = 0;
+            foreach (string name in new HashSet<string>(mine.Keys).Union(theirs.Keys))
+            {
+                object a, b;
+                mine.TryGetValue(name, out a);
+                theirs.TryGetValue(name, out b);
+                if (name == "Id" || Equals(a, b))
+                    continue;
+                diff += name + "\r\n";
+                count++;
+            }
+            return count;
+        }
 
         public double GetMarginFactor() => NativeRecord.Get<double>(Self, "MarginFactor");
 

@@ -28,6 +28,11 @@ namespace structure
         public static string CStructure_GetName(CStructure* structure) => NativeRecord.Get<string>(structure, "Name") ?? "";
 
         /// <summary>
+        /// Forgets the structure's reference lines without freeing them (their owners keep them).
+        /// </summary>
+        public static void CStructure_EmptyRefLineList(CStructure* structure) => Module1.RefLines(structure).Clear();
+
+        /// <summary>
         /// Writes the structure (with its reference lines and their elements) to a tunnel geometry
         /// file; without a file name, to the file it was read from. False when it cannot be written.
         /// </summary>
