@@ -78,6 +78,11 @@ namespace Cyvovo.Core.Templates
             }
 
             public FileInfo File { get; }
+
+            /// <summary>
+            /// The file's path below the folder it was found in, e.g. "OtherLine\\Default.Template.xml".
+            /// </summary>
+            public string RelativeName { get; set; }
         }
     }
 }

@@ -33,6 +33,9 @@ namespace Cyvovo.Core.Tools
 		/// <summary>
 		/// Indicating that the tool is being set up for a task before it works on items.
 		/// </summary>
-		Init = 5
+		Init = 5,
+
+		// Files of other versions name some values by other names: those stand for the same value.
+		Normal = Create
 	}
 }

@@ -37,6 +37,8 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>The design extension's name of the calculation basis query of a process-based task.</summary>
         ProcessedBase = ProcessBasedInputQuery,
         /// <summary>The design extension's name of the calculation basis query of a design task.</summary>
-        DesignSolution = NormalInputQuery
+        DesignSolution = NormalInputQuery,
+        /// <summary>The field code task's name of its feature selection query.</summary>
+        Selection = NormalInputQuery
     }
 }

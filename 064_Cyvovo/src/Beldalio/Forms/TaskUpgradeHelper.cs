@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Forms
 {

@@ -14,6 +14,9 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.UserControls;
 
 namespace Cyvovo.Beldalio.UserControls
 {

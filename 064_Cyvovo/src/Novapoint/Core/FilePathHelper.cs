@@ -7,5 +7,10 @@ namespace Cyvovo.Novapoint.Core
     {
         /// <summary>The user's own conversion rules.</summary>
         public static string PathFeatureConversionUserDefined() => NovapointConfiguration.GetUserConversionFolder();
+
+        /// <summary>The user's own process templates, in the program's folder of the user's documents
+        /// (beside its worksets and binders).</summary>
+        public static string PathProcessTemplatesUserDefined() =>
+            System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), NovapointConfiguration.ConfigurationBaseFolder, "ProcessTemplates");
     }
 }

@@ -10,6 +10,7 @@ using Microsoft.Win32;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
+using TemplateItemInfoBase = Cyvovo.Core.Templates.TemplateManager.TemplateItemInfoBase;
 using Cyvovo.Novapoint.Properties;
 
 namespace Cyvovo.Novapoint.Core
@@ -182,6 +183,36 @@ namespace Cyvovo.Novapoint.Core
                 .Distinct(StringComparer.OrdinalIgnoreCase)
                 .Where(f => filter.Matches(new Cyvovo.Novapoint.Core.IO.ConversionFileInfo(f)))
                 .ToList();
+        }
+
+        /// <summary>The folder below a configuration folder, the user's folder and a project rule folder that holds
+        /// the task templates, one sub folder for each task type tag.</summary>
+        public const string ProjectRulesTaskTemplatesFolderTag = "TaskTemplates";
+
+        /// <summary>The installed task templates (template definition files, *.Template.xml) of the task type,
+        /// those of the current configuration first.</summary>
+        public static IEnumerable<TemplateItemInfoBase> GetTaskTemplateInfos(string taskTypeTag) =>
+            FindTaskTemplateInfos(taskTypeTag, new[] { CurrentConfigFolder, DefaultConfigFolder }.Distinct(StringComparer.OrdinalIgnoreCase));
+
+        /// <summary>The task templates of the task type that the user saved.</summary>
+        public static IEnumerable<TemplateItemInfoBase> GetUserTaskTemplateInfos(string taskTypeTag) =>
+            FindTaskTemplateInfos(taskTypeTag, new[] { UserConfigurationFolder });
+
+        /// <summary>The task templates of the task type that the project rule folders hold.</summary>
+        public static IEnumerable<TemplateItemInfoBase> GetProjectTaskTemplateInfos(string taskTypeTag, IEnumerable<string> projectRuleFolders) =>
+            FindTaskTemplateInfos(taskTypeTag, projectRuleFolders ?? new string[0]);
+
+        private static List<TemplateItemInfoBase> FindTaskTemplateInfos(string taskTypeTag, IEnumerable<string> baseFolders)
+        {
+            var infos = new List<TemplateItemInfoBase>();
+            foreach (var folder in baseFolders.Select(f => Path.Combine(f, ProjectRulesTaskTemplatesFolderTag, taskTypeTag ?? string.Empty)).Where(Directory.Exists))
+            {
+                foreach (var file in Directory.GetFiles(folder, "*.Template.xml", SearchOption.AllDirectories).OrderBy(n => n, StringComparer.OrdinalIgnoreCase))
+                {
+                    infos.Add(new TemplateItemInfoBase(new FileInfo(file)) { RelativeName = file.Substring(folder.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) });
+                }
+            }
+            return infos;
         }
 
         /// <summary>The revision of the program: the version of its assembly.</summary>

@@ -10,6 +10,7 @@ using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.TaskUpgrading;
 using Cyvovo.Beldalio.Forms;
 using Cyvovo.Beldalio.TaskUpgrading;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Forms
 {

@@ -12,6 +12,8 @@ using Cyvovo.Core.Templates;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Properties;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.TaskUpgrading;
 
 namespace Cyvovo.Novapoint.TaskUpgrading
 {

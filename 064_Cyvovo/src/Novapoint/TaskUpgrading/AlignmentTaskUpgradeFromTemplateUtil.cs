@@ -9,6 +9,7 @@ using Cyvovo.Novapoint.Properties;
 using Cyvovo.Core.Templates;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
+using Cyvovo.Beldalio.TaskUpgrading;
 
 namespace Cyvovo.Novapoint.TaskUpgrading
 {

@@ -2,9 +2,11 @@ using System.Collections.Generic;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Novapoint.TaskUpgrading
 {
+    using Novapoint = Cyvovo.Novapoint;
     /// <summary>
     /// Collects long-section and cross-section tasks per alignment feature id; other task kinds are
     /// visited but left out.

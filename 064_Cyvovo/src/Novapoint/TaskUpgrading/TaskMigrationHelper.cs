@@ -10,6 +10,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Properties;
 using System.IO;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.TaskUpgrading
 {

@@ -15,6 +15,7 @@ using Cyvovo.Novapoint.Service;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Beldalio.TaskUpgrading;
 
 namespace Cyvovo.Novapoint.TaskUpgrading
 {

@@ -9,6 +9,9 @@ using Cyvovo.Core.Templates;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Beldalio.TaskUpgrading;
 
 namespace Cyvovo.Novapoint.TaskUpgrading
 {

@@ -3,6 +3,7 @@ using System.Reflection;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service;
 using log4net;
+using Cyvovo.Beldalio.TaskUpgrading;
 
 namespace Cyvovo.Novapoint.TaskUpgrading
 {

@@ -246,7 +246,7 @@ namespace Cyvovo.Novapoint.Tasks {
       // Only the file name and its parent directory are checked, case-insensitively. Example:
       // "...\Novapoint_Default\Road.xml" matches through the directory name.
       var parts = fullFileName.Split(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-      var lastParts = parts.Reverse().Take(2);
+      var lastParts = parts.AsEnumerable().Reverse().Take(2);
       return lastParts.Any(str => str.IndexOf("default", StringComparison.OrdinalIgnoreCase) != -1);
     }
 

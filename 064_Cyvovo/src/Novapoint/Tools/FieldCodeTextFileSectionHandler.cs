@@ -55,5 +55,22 @@ namespace Cyvovo.Novapoint.Tools
 
       return codeSetTextFileInfo;
     }
+
+    /// <inheritdoc />
+    public override void Write(object obj, XmlWriter writer)
+    {
+      Write(obj, writer, null);
+    }
+
+    /// <inheritdoc />
+    public override void Write(object obj, XmlWriter writer, SectionWriteArgs args)
+    {
+      // The element holds nothing more than Read takes from it.
+      if (obj is FieldCodeTextFileInfo)
+      {
+        writer.WriteStartElement(TAG_FIELDCODE_TEXTFILE);
+        writer.WriteEndElement();
+      }
+    }
   }
 }

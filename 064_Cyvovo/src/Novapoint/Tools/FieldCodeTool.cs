@@ -7,6 +7,7 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using System.Linq;
 
 namespace Cyvovo.Novapoint.Tools

@@ -344,7 +344,13 @@ namespace Cyvovo.Novapoint.Core.IO
             Unknown = 0,
             FeatureTemplate = 1,
             SelectedFeatureType = 2,
-            ConnectToExisting = 3
+            ConnectToExisting = 3,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            TemplateQuadriXml = FeatureTemplate,
+            ImportFromQuaidri = FeatureTemplate,
+            TemplateUserInput = SelectedFeatureType,
+            ExistingDesignline = SelectedFeatureType
         }
 
         public CreationModes CreationMode

@@ -38,6 +38,7 @@ namespace DevExpress.XtraGrid.Views.Base
             OptionsView = new ColumnViewOptionsView();
             OptionsCustomization = new ColumnViewOptionsCustomization();
             OptionsSelection = new ColumnViewOptionsSelection();
+            OptionsFind = new ColumnViewOptionsFind();
         }
 
         public ColumnView(GridControl grid) : this()
@@ -56,6 +57,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public ColumnViewOptionsCustomization OptionsCustomization { get; private set; }
 
         public ColumnViewOptionsSelection OptionsSelection { get; private set; }
+
+        public ColumnViewOptionsFind OptionsFind { get; private set; }
 
         /// <summary>The shown columns, in order.</summary>
         public GridColumnReadOnlyCollection VisibleColumns
@@ -202,6 +205,14 @@ namespace DevExpress.XtraGrid.Views.Base
         public object GetRow(int rowHandle)
         {
             return IsValidRowHandle(rowHandle) ? m_source[m_shown[rowHandle]] : null;
+        }
+
+        /// <summary>The handle of the shown row that is the given row object, or InvalidRowHandle.</summary>
+        public int FindRow(object row)
+        {
+            for (int handle = 0; handle < m_shown.Count; handle++)
+                if (Equals(m_source[m_shown[handle]], row)) return handle;
+            return InvalidRowHandle;
         }
 
         public object GetFocusedRow()
@@ -425,6 +436,14 @@ namespace DevExpress.XtraGrid.Views.Base
         public void SelectRow(int rowHandle)
         {
             if (!IsValidRowHandle(rowHandle) || !m_selectedRows.Add(rowHandle)) return;
+            GridControl?.ShowSelection(this);
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(CollectionChangeAction.Add, rowHandle));
+        }
+
+        public void SelectCell(int rowHandle, GridColumn column)
+        {
+            if (!IsValidRowHandle(rowHandle) || column == null || m_selectedCells.Any(c => c.RowHandle == rowHandle && c.Column == column)) return;
+            m_selectedCells.Add(new GridCell(rowHandle, column));
             GridControl?.ShowSelection(this);
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(CollectionChangeAction.Add, rowHandle));
         }
