@@ -175,6 +175,26 @@ namespace Cyvovo.Novapoint.Core
             return FindConversionFiles(filter, filter.Folders(projectRuleFolders));
         }
 
+        /// <summary>
+        /// Finds a conversion rule file a task names by its file name alone: in the user's conversion
+        /// folder when it was saved from there, else in the project rule folders, then the installed
+        /// rules of the current configuration and of the default one. Null when none holds it.
+        /// </summary>
+        public static string GetConversionFileFullPath(string filename, IEnumerable<string> projectRuleFolders, bool notInUserFolder)
+        {
+            var folders = notInUserFolder
+                ? (projectRuleFolders ?? Enumerable.Empty<string>()).Concat(new[] { GetCurrentConfigConversionRuleFolder(), GetConversionFolder() })
+                : new[] { GetUserConversionFolder() };
+            var name = Path.GetFileName(filename);
+            return folders.Where(f => !string.IsNullOrEmpty(f))
+                .Select(f => Path.Combine(f, name))
+                .FirstOrDefault(File.Exists);
+        }
+
+        /// <summary>The export's name for <see cref="GetConversionFileFullPath"/>.</summary>
+        public static string FindConversionFileNameMatch(string filename, IEnumerable<string> projectRuleFolders, bool notInUserFolder) =>
+            GetConversionFileFullPath(filename, projectRuleFolders, notInUserFolder);
+
         private static List<string> FindConversionFiles(ConversionFileFilter filter, IEnumerable<string> folders)
         {
             return folders.Where(Directory.Exists)
