@@ -737,6 +737,226 @@ namespace structure
 
 		#endregion Geology and documentation
 
+		#region Plan drawing editing
+
+		/// <summary>
+		/// Selects at a plan drawing point (angle, chainage): mode 0 the nearest item within half
+		/// the width alone, 1 adds or takes it away, 2 clears the selection, 3 as 0.
+		/// </summary>
+		public unsafe void PlanDrawingSelection(IntPtr hWnd, BaseDrawAtt drawAtt, double x, double y, double width, int mode)
+		{
+			NativeMethods.CBaseRefLine_PlanDrawingSelection(m_native, x, y, width, mode);
+		}
+
+		public unsafe void PlanDrawingRectangleSelection(double x1, double y1, double x2, double y2)
+		{
+			NativeMethods.CBaseRefLine_PlanDrawingRectangleSelection(m_native, x1, y1, x2, y2);
+		}
+
+		/// <summary>
+		/// How many items of the kinds in the mask are selected: 2 rock support, 4 geology, 8 Q
+		/// intervals, 16 documents, 32 blast symbols, 64 leakage, 128 background images, 256 water
+		/// and frost intervals.
+		/// </summary>
+		public unsafe int PlanDrawingNumberOfSelectedItems(int mask)
+		{
+			return NativeMethods.CBaseRefLine_PlanDrawingNumberOfSelectedItems(m_native, mask);
+		}
+
+		/// <summary>
+		/// The selected items of the kinds in the mask (as PlanDrawingNumberOfSelectedItems counts
+		/// them; blast symbols are rounds, not among them).
+		/// </summary>
+		public List<BaseSupportWrapper> GetAllPlanDrawingElements(int mask)
+		{
+			List<BaseSupportWrapper> selected = new List<BaseSupportWrapper>();
+			if ((mask & NativeMethods.PlanRockSupport) != 0)
+				selected.AddRange(GetAllRockSupport(true));
+			if ((mask & NativeMethods.PlanGeology) != 0)
+				selected.AddRange(GetAllGeology(true));
+			if ((mask & NativeMethods.PlanQIntervals) != 0)
+				selected.AddRange(GetAllQIntervals(true));
+			if ((mask & NativeMethods.PlanDocuments) != 0)
+				selected.AddRange(GetAllDocuments(true));
+			if ((mask & NativeMethods.PlanLeakage) != 0)
+				selected.AddRange(GetAllLeakage(true));
+			if ((mask & NativeMethods.PlanBackgroundImages) != 0)
+				selected.AddRange(GetAllBackgroundImages(true));
+			if ((mask & NativeMethods.PlanWaterFrost) != 0)
+				selected.AddRange(GetAllWaterFrostInterval(true));
+			return selected;
+		}
+
+		public unsafe GeologyEntity PlanDrawingSelectedItemType()
+		{
+			return (GeologyEntity)NativeMethods.CBaseRefLine_PlanDrawingSelectedItemType(m_native);
+		}
+
+		/// <summary>
+		/// 1 when the one selected item has points the canvas can edit, else 0.
+		/// </summary>
+		public unsafe int PlanDrawingCanEditGeometry()
+		{
+			return NativeMethods.CBaseRefLine_PlanDrawingCanEditGeometry(m_native);
+		}
+
+		/// <summary>
+		/// The round numbers of the selected blast symbols.
+		/// </summary>
+		public unsafe List<string> PlanDrawingSelectedBlastNumbers()
+		{
+			return NativeMethods.CBaseRefLine_PlanDrawingSelectedBlastNumbers(m_native);
+		}
+
+		/// <summary>
+		/// Starts drawing a new item; the drawing's id.
+		/// </summary>
+		public unsafe int InteractiveBeginDrawing()
+		{
+			return NativeMethods.CBaseRefLine_InteractiveBeginDrawing(m_native);
+		}
+
+		public unsafe void InteractiveEndDrawing(int drawId)
+		{
+			NativeMethods.CBaseRefLine_InteractiveEndDrawing(m_native, drawId);
+		}
+
+		/// <summary>
+		/// How many points the drawing (or the edited item) has.
+		/// </summary>
+		public unsafe void InteractiveDrawingStatus(ref int numberOfPoints)
+		{
+			numberOfPoints = NativeMethods.CBaseRefLine_InteractiveDrawingStatus(m_native);
+		}
+
+		/// <summary>
+		/// Adds a point to the drawing; its index, or -10 where its segment would cross the drawing.
+		/// </summary>
+		public unsafe int InteractiveAddPoint(double x, double y, int drawId)
+		{
+			return NativeMethods.CBaseRefLine_InteractiveAddPoint(m_native, x, y, drawId);
+		}
+
+		public unsafe void InteractiveMovePoint(double x, double y, int drawId, int index)
+		{
+			NativeMethods.CBaseRefLine_InteractiveMovePoint(m_native, x, y, index);
+		}
+
+		public unsafe void InteractiveDeletePoint(int drawId, int index)
+		{
+			NativeMethods.CBaseRefLine_InteractiveDeletePoint(m_native, index);
+		}
+
+		/// <summary>
+		/// -1 with the point drawn or edited nearest (x, y) within the tolerance (its index, and
+		/// endStatus 1 for an end point); less than -1 without one.
+		/// </summary>
+		public unsafe int InteractiveQueryPositionHit(ref double x, ref double y, double tolerance, ref int index, ref int endStatus)
+		{
+			return NativeMethods.CBaseRefLine_InteractiveQueryPositionHit(m_native, ref x, ref y, tolerance, ref index, ref endStatus);
+		}
+
+		/// <summary>
+		/// -1 with the nearest point of a segment within the tolerance; less than -1 without one.
+		/// </summary>
+		public unsafe int InteractiveQueryLineHit(ref double x, ref double y, double tolerance)
+		{
+			return NativeMethods.CBaseRefLine_InteractiveQueryLineHit(m_native, ref x, ref y, tolerance);
+		}
+
+		/// <summary>
+		/// Inserts a point on the nearest segment (atEnd nonzero: beyond the nearest end); -1 with
+		/// its index.
+		/// </summary>
+		public unsafe int InteractiveInsertPoint(double x, double y, int atEnd, ref int index)
+		{
+			return NativeMethods.CBaseRefLine_InteractiveInsertPoint(m_native, x, y, atEnd, ref index);
+		}
+
+		/// <summary>
+		/// Starts editing (or moving) the selected item's points; -11 for a closed polygon.
+		/// </summary>
+		public unsafe int InteractiveBeginEdit(bool move, double x, double y)
+		{
+			return NativeMethods.CBaseRefLine_InteractiveBeginEdit(m_native, move);
+		}
+
+		public unsafe void InteractiveMoveEntity(double dx, double dy)
+		{
+			NativeMethods.CBaseRefLine_InteractiveMoveEntity(m_native, dx, dy);
+		}
+
+		/// <summary>
+		/// Ends the edit, keeping the points or (cancel) dropping them.
+		/// </summary>
+		public unsafe int InteractiveEndEdit(bool cancel)
+		{
+			return NativeMethods.CBaseRefLine_InteractiveEndEdit(m_native, cancel);
+		}
+
+		/// <summary>
+		/// Puts a geology registration of the kind made of the drawing on the line (an InteractiveCodes value).
+		/// </summary>
+		public unsafe int InteractiveCreateEntity(GeologyEntity entity)
+		{
+			return NativeMethods.CBaseRefLine_InteractiveCreateEntity(m_native, "CGeologyRegistration", (int)entity, (short)GeologyRegistration.GetGeometryRepresentationFromType(entity));
+		}
+
+		/// <summary>
+		/// Puts a document of the kind at the drawing's first point on the line.
+		/// </summary>
+		public unsafe int InteractiveCreateEntity(DocumentEntity entity)
+		{
+			return NativeMethods.CBaseRefLine_InteractiveCreateEntity(m_native, "CDocumentRegistration", (int)entity, (short)GeologyRegistration.eGeoLocationType.eGeoPoint);
+		}
+
+		/// <summary>
+		/// Puts a leakage point, area or interval, or a water and frost interval, made of the
+		/// drawing on the line.
+		/// </summary>
+		public unsafe int InteractiveCreateEntity(RockSupportIndex entity)
+		{
+			switch (entity)
+			{
+				case RockSupportIndex.PDRT_LEAKAGEPOINT:
+					return NativeMethods.CBaseRefLine_InteractiveCreateEntity(m_native, "CLeakagePoint", (int)entity, (short)GeologyRegistration.eGeoLocationType.eGeoPoint);
+				case RockSupportIndex.PDRT_LEAKAGEAREA:
+					return NativeMethods.CBaseRefLine_InteractiveCreateEntity(m_native, "CLeakageArea", (int)entity, (short)GeologyRegistration.eGeoLocationType.eGeoArea);
+				case RockSupportIndex.PDRT_LEAKAGEINTERVAL:
+					return NativeMethods.CBaseRefLine_InteractiveCreateEntity(m_native, "CLeakageInterval", (int)entity, (short)GeologyRegistration.eGeoLocationType.eGeoInterval);
+				case RockSupportIndex.PDRT_WATERFROSTINTERVAL:
+					return NativeMethods.CBaseRefLine_InteractiveCreateEntity(m_native, "CWaterFrostInterval", (int)entity, (short)GeologyRegistration.eGeoLocationType.eGeoInterval);
+				default:
+					return (int)InteractiveCodes.IC_GeometryNotIC3Wrapper;
+			}
+		}
+
+		/// <summary>
+		/// Takes the selected items off the line (blast symbols go with their rounds).
+		/// </summary>
+		public unsafe void InteractiveDeleteEntities(string repository, string backgroundRepository)
+		{
+			NativeMethods.CBaseRefLine_InteractiveDeleteEntities(m_native);
+		}
+
+		/// <summary>
+		/// Draws the selected item in front of (1) or behind (0) the others of its kind.
+		/// </summary>
+		public unsafe void InteractiveZOrder(int type)
+		{
+			NativeMethods.CBaseRefLine_InteractiveZOrder(m_native, type);
+		}
+
+		/// <summary>
+		/// What the drawing or edit holds, for an error report.
+		/// </summary>
+		public unsafe string GetDebugString()
+		{
+			return NativeMethods.CBaseRefLine_GetDebugString(m_native);
+		}
+
+		#endregion Plan drawing editing
+
 		/// <summary>
 		/// Whether blasted rounds have been put on the line.
 		/// </summary>
