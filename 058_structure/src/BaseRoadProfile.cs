@@ -1,5 +1,6 @@
 using System;
 using CyvoVo.Novapoint.DomainSupport.Structure;
+using structure.PolyLineNoDefs;
 
 namespace structure
 {

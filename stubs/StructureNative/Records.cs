@@ -100,6 +100,9 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
 
     public struct CBaseSectPoint { private int m_handle; }
 
+    /// <summary>A road model's cross-section at a chainage: its road surface and road base points.</summary>
+    public struct CBaseRoadProfile { private int m_handle; }
+
     public struct CBasePolyLine { private int m_handle; }
 
     /// <summary>
