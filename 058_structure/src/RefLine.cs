@@ -957,6 +957,107 @@ namespace structure
 
 		#endregion Plan drawing editing
 
+		#region Cross-section
+
+		/// <summary>
+		/// Builds the cross-section at the chainage for drawing; errorCode 0, or 1 on a line
+		/// without a road model.
+		/// </summary>
+		public unsafe void BuildInnerTunnelProfile(double chainage, ref int errorCode)
+		{
+			errorCode = NativeMethods.CBaseRefLine_BuildInnerTunnelProfile(m_native, chainage);
+		}
+
+		/// <summary>
+		/// Draws the line onto the canvas window's image with the drawing attributes (zoomed to the
+		/// window when one is given): the cross-section at fromChainage, or the plan drawing.
+		/// </summary>
+		public unsafe void DrawMe(IntPtr hWnd, IntPtr hDC, BaseDrawAtt drawAtt, Rectang window, double fromChainage, double toChainage)
+		{
+			System.Windows.Forms.PictureBox canvas = System.Windows.Forms.Control.FromHandle(hWnd) as System.Windows.Forms.PictureBox;
+			if (canvas == null || canvas.Image == null)
+				return;
+			System.Drawing.Rectangle? zoom = null;
+			if (window != null)
+				zoom = System.Drawing.Rectangle.FromLTRB(window.Left, window.Top, window.Right, window.Bottom);
+			using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(canvas.Image))
+				NativeMethods.CBaseRefLine_DrawMe(m_native, graphics, drawAtt.Native, canvas.Image.Width, canvas.Image.Height, zoom, fromChainage);
+		}
+
+		/// <summary>
+		/// The road profile in force at the chainage (the line keeps it); null without a road model.
+		/// </summary>
+		public unsafe BaseRoadProfile GetRoadProfilePtr(double chainage)
+		{
+			CBaseRoadProfile* profile = NativeMethods.CBaseRefLine_GetRoadProfile(m_native, chainage);
+			if (profile == null)
+				return null;
+			BaseRoadProfile roadProfile = new BaseRoadProfile(profile);
+			roadProfile.DoNotFreeUnmanagedResources();
+			return roadProfile;
+		}
+
+		/// <summary>
+		/// Where the grid's x is counted from: the reference line's road point (number 0) at the
+		/// line's start, else the line itself (0).
+		/// </summary>
+		public double GetGridXOrigo()
+		{
+			BaseRoadProfile profile = GetRoadProfilePtr(GetFromChainage());
+			BaseSectPoint point = profile == null ? null : profile.GetRoadPoint(0.0);
+			return point == null ? 0.0 : point.GetX();
+		}
+
+		/// <summary>
+		/// The point as seen in the chainage's direction whichever way the tunnel is blasted (x
+		/// mirrored on a line blasted against the chainage); a new point.
+		/// </summary>
+		public BaseSectPoint GetOnePointRegardlessToBlastDirection(BaseSectPoint point)
+		{
+			BaseSectPoint result = new BaseSectPoint();
+			result.SetNo(point.GetNo());
+			result.SetX(IsBlastDirectionInverted() ? -point.GetX() : point.GetX());
+			result.SetY(point.GetY());
+			return result;
+		}
+
+		/// <summary>
+		/// How many geology registrations lack their angle to the X axis.
+		/// </summary>
+		public unsafe int NumberOfInvalidAngles()
+		{
+			return NativeMethods.CBaseRefLine_NumberOfInvalidAngles(m_native);
+		}
+
+		/// <summary>
+		/// Works out the missing angles to the X axis from the road model; how many stay invalid
+		/// (fromChainage -1 without a road model).
+		/// </summary>
+		public unsafe int CalcXToAngle(IntPtr hWnd, IntPtr hDC, ref int fromChainage)
+		{
+			return NativeMethods.CBaseRefLine_CalcAngleToX(m_native, false, ref fromChainage);
+		}
+
+		/// <summary>
+		/// Works out every geology registration's angle to the X axis again.
+		/// </summary>
+		public unsafe void ReCalcAngleToX(IntPtr hWnd, IntPtr hDC)
+		{
+			int fromChainage = 0;
+			NativeMethods.CBaseRefLine_CalcAngleToX(m_native, true, ref fromChainage);
+		}
+
+		/// <summary>
+		/// Lays out the plan drawing between the chainages; the number of items in it (errorCode 0).
+		/// </summary>
+		public unsafe int CreatePlanDrawingPolyLines(double fromChainage, double toChainage, ref int errorCode, IntPtr hWnd)
+		{
+			errorCode = 0;
+			return NativeMethods.CBaseRefLine_CreatePlanDrawingPolyLines(m_native, fromChainage, toChainage);
+		}
+
+		#endregion Cross-section
+
 		/// <summary>
 		/// Whether blasted rounds have been put on the line.
 		/// </summary>

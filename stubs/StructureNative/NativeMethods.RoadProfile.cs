@@ -2,6 +2,7 @@
 // line (its chainage, its road surface points and its road base points, as section points).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
@@ -47,6 +48,65 @@ namespace structure
                 return y1 + (x - x1) / (x2 - x1) * (y2 - y1);
             }
             return null;
+        }
+
+        /// <summary>
+        /// The chainage the cross-section is built at: 0 when the line has a road profile to build
+        /// it on, else BuildNoRoadModel.
+        /// </summary>
+        public static int CBaseRefLine_BuildInnerTunnelProfile(CBaseRefLine* line, double chainage)
+        {
+            NativeRecord.Set(line, "ProfileChainage", chainage);
+            return CBaseRefLine_GetRoadProfile(line, chainage) == null ? BuildNoRoadModel : 0;
+        }
+
+        /// <summary>The error code of a cross-section asked for on a line without a road model.</summary>
+        public const int BuildNoRoadModel = 1;
+
+        /// <summary>
+        /// How many geology registrations have no angle to the X axis (the tunnel axis' direction
+        /// at their chainage) worked out.
+        /// </summary>
+        public static int CBaseRefLine_NumberOfInvalidAngles(CBaseRefLine* line) =>
+            CBaseRefLine_GetElements(line, "CGeologyRegistration").Count(registration => !NativeRecord.Has((void*)registration, "AngleToX"));
+
+        /// <summary>
+        /// Works out the angle to the X axis of the geology registrations without one (all, when
+        /// asked) from the road model: those outside the road model's chainages stay without; their
+        /// number. fromChainage is -1 on a line without a road model.
+        /// </summary>
+        public static int CBaseRefLine_CalcAngleToX(CBaseRefLine* line, bool all, ref int fromChainage)
+        {
+            IntPtr[] profiles = CBaseRefLine_GetElements(line, "CBaseRoadProfile");
+            if (profiles.Length == 0)
+            {
+                fromChainage = -1;
+                return CBaseRefLine_NumberOfInvalidAngles(line);
+            }
+            double from = profiles.Min(p => NativeRecord.Get<double>((void*)p, "Chainage"));
+            double to = Math.Max(CBaseRefLine_GetToChainage(line), profiles.Max(p => NativeRecord.Get<double>((void*)p, "Chainage")));
+            fromChainage = (int)from;
+            foreach (IntPtr registration in CBaseRefLine_GetElements(line, "CGeologyRegistration"))
+            {
+                if (!all && NativeRecord.Has((void*)registration, "AngleToX"))
+                    continue;
+                double chainage = NativeRecord.Get<double>((void*)registration, "FromChainage");
+                if (chainage >= from && chainage <= to)
+                    NativeRecord.Set((void*)registration, "AngleToX", CBaseRefLine_GetAxisDirectionAtChainage(line, chainage));
+                else
+                    NativeRecord.Clear((void*)registration, "AngleToX");
+            }
+            return CBaseRefLine_NumberOfInvalidAngles(line);
+        }
+
+        /// <summary>
+        /// The plan drawing's chainages (what it draws); the number of its items within them.
+        /// </summary>
+        public static int CBaseRefLine_CreatePlanDrawingPolyLines(CBaseRefLine* line, double from, double to)
+        {
+            NativeRecord.Set(line, "PlanDrawingFrom", from);
+            NativeRecord.Set(line, "PlanDrawingTo", to);
+            return PlanItems(line, ~0).Count(item => RangeOf(item.Value)[1] >= Math.Min(from, to) && RangeOf(item.Value)[0] <= Math.Max(from, to));
         }
 
         /// <summary>
