@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Xml;
 using log4net;
+using Cyvovo.Novapoint.Core.IO.ConversionModel;
 
 namespace Cyvovo.Novapoint.Core.IO
 {
@@ -181,6 +182,14 @@ namespace Cyvovo.Novapoint.Core.IO
             get => GetCompatibility("destinationCompatibility");
             set => Set("destinationCompatibility", value.ToString());
         }
+
+        /// <summary>The installed feature catalogues the source side can take (those serving its format).</summary>
+        public List<FeatureCatalogInfo> SourceFeatureCatalogInfos =>
+            FeatureCatalogInfo.GetFeatureCatalogInfos().Where(f => f.IsFor(SourceFormat)).ToList();
+
+        /// <summary>The installed feature catalogues the destination side can take (those serving its format).</summary>
+        public List<FeatureCatalogInfo> DestinationFeatureCatalogInfos =>
+            FeatureCatalogInfo.GetFeatureCatalogInfos().Where(f => f.IsFor(DestinationFormat)).ToList();
 
         /// <summary>The owner of the destination side's feature catalogue.</summary>
         public string DestinationOwner => Get("destinationOwner");
