@@ -151,5 +151,34 @@ namespace Cyvovo.Tests
             source.Dispose();
             destination.Dispose();
         }
+
+        [Fact]
+        public void ASelectionIsConvertedAloneAndTheSourceFeaturesItTookAreFoundAgain()
+        {
+            string registryFile = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(registryFile, Registry);
+            string ruleFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(ruleFile, Rules);
+            QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriModel destination = QuadriModel.CreateNew(Path.Combine(m_Folder, "Destination" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureSet features = source.Project.GetEmptyFeatureSet();
+            features.CreateNewFeature(1).Name = "E6";
+            QuadriFeatureItem selected = features.CreateNewFeature(1);
+            selected.Name = "E18";
+            QuadriFeatureSet selection = source.Project.GetEmptyFeatureSet();
+            selection.AddItem(selected);
+
+            var converter = new QuadriConverter(true);
+            converter.Convert(source, selection, destination, new QuadriConverterArgs(ruleFile, false, false, true));
+
+            QuadriFeatureSet converted = destination.Project.GetCompleteFeatureSet();
+            Assert.Equal(1, converted.Count);
+            Assert.Equal("E18", converted.GetItemFromIndex(0).Name);
+            var taken = (QuadriFeatureSet)source.RunQueryInMemory(converter.getSourceFeaturesResultQuery());
+            Assert.Equal(1, taken.Count);
+            Assert.Equal("E18", taken.GetItemFromIndex(0).Name);
+            source.Dispose();
+            destination.Dispose();
+        }
     }
 }
