@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using CyvoVo.Novapoint.DomainSupport.Structure;
@@ -12,6 +13,31 @@ namespace structure
         /// </summary>
         public unsafe BaseDesignedBase() : this(NativeMethods.BDDB_New())
         {
+        }
+
+        /// <summary>
+        /// The index-th cross-section point within the tolerance of a click at (x, y), picked for the
+        /// redesign (its x in hitX); false without one.
+        /// </summary>
+        public unsafe bool HitSectionPoint2(double x, double y, double tolerance, int index, ref double hitX)
+        {
+            return NativeMethods.BDDB_HitSectionPoint2(m_native, x, y, tolerance, index, ref hitX);
+        }
+
+        /// <summary>
+        /// Draws the cross-section at the chainage onto the canvas window's image, with the points a
+        /// redesign picks from while it goes on.
+        /// </summary>
+        public unsafe void DrawMe(IntPtr hWnd, IntPtr hDC, BaseDrawAtt drawAtt, Rectang window, bool designStarted, double chainage)
+        {
+            System.Windows.Forms.PictureBox canvas = System.Windows.Forms.Control.FromHandle(hWnd) as System.Windows.Forms.PictureBox;
+            if (canvas == null || canvas.Image == null)
+                return;
+            Rectangle? zoom = null;
+            if (window != null)
+                zoom = Rectangle.FromLTRB(window.Left, window.Top, window.Right, window.Bottom);
+            using (Graphics graphics = Graphics.FromImage(canvas.Image))
+                NativeMethods.BDDB_DrawMe(m_native, graphics, drawAtt.Native, canvas.Image.Width, canvas.Image.Height, zoom, designStarted, chainage);
         }
 
         /// <summary>

@@ -5,6 +5,7 @@
 // abandoned. Each value is kept in the base's NativeRecord.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Globalization;
 using CyvoVo.Novapoint.DomainSupport.Structure;
@@ -64,6 +65,8 @@ namespace structure
                 theoreticalBase |= (NativeRecord.Get<List<IntPtr>>((void*)profile, "RoadBase") ?? new List<IntPtr>()).Count > 0;
             if (!theoreticalBase)
                 return BDDB_NoTheoreticalBase;
+            // The line the base is designed on: its cross-sections offer the points to pick.
+            NativeRecord.Set(designedBase, "DesignLine", (IntPtr)line);
             if (BDDB_GetDesignMode(designedBase) || !NativeRecord.Transact(designedBase))
                 return -1;
             BDDB_SetDesignMode(designedBase, true);
@@ -134,6 +137,85 @@ namespace structure
             List<string> profiles = ExtraProfiles(designedBase);
             profiles.Add(ProfileText(chainage, points));
             NativeRecord.Set(designedBase, "UserExtraProfiles", profiles);
+        }
+
+        /// <summary>
+        /// The road surface and road base points of the design line's cross-section at the chainage
+        /// drawn last, within the tolerance of (x, y), nearest first.
+        /// </summary>
+        private static List<double[]> SectionPointsNear(CBaseDesignedBase* designedBase, double x, double y, double tolerance)
+        {
+            List<double[]> near = new List<double[]>();
+            CBaseRefLine* line = (CBaseRefLine*)NativeRecord.Get<IntPtr>(designedBase, "DesignLine");
+            CBaseRoadProfile* profile = line == null ? null : CBaseRefLine_GetRoadProfile(line, NativeRecord.Get<double>(designedBase, "DesignChainage"));
+            if (profile == null)
+                return near;
+            foreach (string layer in new[] { "RoadSurface", "RoadBase" })
+                foreach (IntPtr point in RoadPoints(profile, layer))
+                {
+                    double[] p = { global::Module1.kro((CBaseSectPoint*)point, 0.0), NativeRecord.Get<double>((void*)point, "Y") };
+                    if (Distance(p, x, y) <= tolerance)
+                        near.Add(p);
+                }
+            near.Sort((a, b) => Distance(a, x, y).CompareTo(Distance(b, x, y)));
+            return near;
+        }
+
+        /// <summary>
+        /// The index-th section point within the tolerance of a click (its x in hitX), picked for
+        /// that click: the points picked at the chainage become the user's extra profile there
+        /// (kept or undone with the redesign). False without such a point.
+        /// </summary>
+        public static bool BDDB_HitSectionPoint2(CBaseDesignedBase* designedBase, double x, double y, double tolerance, int index, ref double hitX)
+        {
+            List<double[]> near = SectionPointsNear(designedBase, x, y, tolerance);
+            if (index < 0 || index >= near.Count)
+                return false;
+            hitX = near[index][0];
+            double chainage = NativeRecord.Get<double>(designedBase, "DesignChainage");
+            Dictionary<string, double[]> picks = new Dictionary<string, double[]>(NativeRecord.Get<Dictionary<string, double[]>>(designedBase, "Picks") ?? new Dictionary<string, double[]>());
+            picks[string.Format(CultureInfo.InvariantCulture, "{0:R} {1:R} {2:R}", chainage, x, y)] = near[index];
+            NativeRecord.Set(designedBase, "Picks", picks);
+            List<PointF> points = picks.Where(pick => pick.Key.StartsWith(chainage.ToString("R", CultureInfo.InvariantCulture) + " "))
+                .Select(pick => new PointF((float)pick.Value[0], (float)pick.Value[1])).Distinct().OrderBy(point => point.X).ToList();
+            int existing = BDDB_FindProfileIndexOfExtraProfileA(designedBase, chainage);
+            if (existing < 0)
+                BDDB_AddUserExtraProfile(designedBase, chainage, points);
+            else
+                BDDB_UpdateUserExtraProfileAtIndex(designedBase, existing, chainage, points);
+            return true;
+        }
+
+        /// <summary>
+        /// Draws the design line's cross-section at the chainage with the points a redesign picks
+        /// from (those of the user's extra profile there filled).
+        /// </summary>
+        public static void BDDB_DrawMe(CBaseDesignedBase* designedBase, Graphics graphics, CBaseDrawAtt* att, int width, int height, Rectangle? zoomWindow, bool designStarted, double chainage)
+        {
+            NativeRecord.Set(designedBase, "DesignChainage", chainage);
+            CBaseRefLine* line = (CBaseRefLine*)NativeRecord.Get<IntPtr>(designedBase, "DesignLine");
+            if (line == null)
+                return;
+            CBaseRefLine_DrawMe(line, graphics, att, width, height, zoomWindow, chainage);
+            if (!designStarted)
+                return;
+            List<PointF> picked = new List<PointF>();
+            int existing = BDDB_FindProfileIndexOfExtraProfileA(designedBase, chainage);
+            if (existing >= 0)
+            {
+                double dummy;
+                BDDB_GetUserExtraProfileAtIndex(designedBase, existing, out dummy, picked);
+            }
+            float size = (float)(3 * Math.Max(1.0, att->GetSectPtFac()));
+            foreach (double[] p in SectionPointsNear(designedBase, 0, 0, double.MaxValue))
+            {
+                PointF screen = Screen(att, p[0], p[1]);
+                RectangleF mark = new RectangleF(screen.X - size, screen.Y - size, 2 * size, 2 * size);
+                if (picked.Any(q => Math.Abs(q.X - p[0]) < 1e-4 && Math.Abs(q.Y - p[1]) < 1e-4))
+                    graphics.FillRectangle(Brushes.Red, mark);
+                else
+                    graphics.DrawRectangle(Pens.Red, mark.X, mark.Y, mark.Width, mark.Height);
+            }
         }
 
         /// <summary>
