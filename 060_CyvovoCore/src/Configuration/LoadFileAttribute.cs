@@ -16,7 +16,12 @@ namespace Cyvovo.Core.Configuration
             /// <summary>
             /// A picture, such as a texture
             /// </summary>
-            Image
+            Image,
+
+            /// <summary>
+            /// A vector symbol (a metafile), in a symbol archive of the styles
+            /// </summary>
+            Symb
         }
 
         public LoadFileAttribute(FileType type)

@@ -232,6 +232,35 @@ namespace Cyvovo.Novapoint.Core.UI
             Paint(graphics, 100, 0x30);
         }
 
+        /// <summary>
+        /// Draws a line across the middle of a box of width by height in the colour, line weight and
+        /// dash pattern of the style (one pattern a third of the box wide); a dot is drawn as a short dash.
+        /// </summary>
+        private void Paint(Graphics graphics, int width, int height)
+        {
+            LineStyleWrapper lineStyle = LineStyle;
+            float penWidth = (float)System.Math.Max(1.0, System.Math.Min(m_lineWidth, height / 4.0));
+            using (var pen = new Pen(Color, penWidth))
+            {
+                if (null != lineStyle && lineStyle.Dashes.Count > 1)
+                {
+                    double patternLength = 0.0;
+                    foreach (double dash in lineStyle.Dashes)
+                        patternLength += System.Math.Abs(dash);
+                    if (patternLength > 0.0)
+                    {
+                        var pattern = new float[lineStyle.Dashes.Count + lineStyle.Dashes.Count % 2];
+                        for (int i = 0; i < lineStyle.Dashes.Count; i++)
+                            pattern[i] = (float)System.Math.Max(1.0, System.Math.Abs(lineStyle.Dashes[i]) / patternLength * width / 3.0 / penWidth);
+                        if (pattern.Length > lineStyle.Dashes.Count)
+                            pattern[pattern.Length - 1] = 1.0f;
+                        pen.DashPattern = pattern;
+                    }
+                }
+                graphics.DrawLine(pen, 0, height / 2, width, height / 2);
+            }
+        }
+
         [LocalizableDescription("Desc_Scale", "Novapoint.Core.UI.RenderPlugin", "Cyvovo.Novapoint.Core.UI.RenderPlugin"), LocalizableDisplayName("Scale", "Novapoint.Core.UI.RenderPlugin", "Cyvovo.Novapoint.Core.UI.RenderPlugin")]
         public double Scale
         {

@@ -446,8 +446,7 @@ namespace Cyvovo.Novapoint.Core.UI
         /// </summary>
         public static string GetSymbolFile(string symbolName)
         {
-            NovapointConfiguration novapointConfiguration = Novapoint.Novapoint.Instance.NovapointConfiguration;
-            return novapointConfiguration.TempFolder + @"\Styles" + @"\" + ApplicationBase.ApplicationVersion.ToString() + @"\" + symbolName;
+            return NovapointConfiguration.TempFolder + @"\Styles" + @"\" + ApplicationBase.ApplicationVersion.ToString() + @"\" + symbolName;
         }
 
         public override void PaintPreview(Graphics graphics)
@@ -462,8 +461,7 @@ namespace Cyvovo.Novapoint.Core.UI
         /// </summary>
         public virtual void PaintCommon(Graphics graphics, int width, int height)
         {
-            NovapointConfiguration novapointConfiguration = Novapoint.Novapoint.Instance.NovapointConfiguration;
-            string _path = novapointConfiguration.TempFolder + @"\Styles" + @"\" + ApplicationBase.ApplicationVersion.ToString() + @"\" + SymbolName;
+            string _path = NovapointConfiguration.TempFolder + @"\Styles" + @"\" + ApplicationBase.ApplicationVersion.ToString() + @"\" + SymbolName;
             try
             {
                 // The symbol has to be unpacked to the path before it can be loaded. If unpacking
