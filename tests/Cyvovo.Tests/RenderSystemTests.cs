@@ -153,7 +153,7 @@ namespace Cyvovo.Tests
         private sealed class LineHandlerFactory : IRenderHandlerFactory
         {
             public IRenderHandler CreateRenderHandler() { return new LineHandler(); }
-            public string RenderHandlerType { get { return "Line"; } }
+            public string RenderHandlerType { get { return "TestLine"; } }
             public string RenderHandlerDescription { get { return "Line"; } }
         }
 
@@ -164,7 +164,7 @@ namespace Cyvovo.Tests
 
             public override DrawingAttributes CreateDefaultDrawingAttributesForType(string renderHandlerType)
             {
-                return renderHandlerType == "Line" ? new LineAttributes() : null;
+                return renderHandlerType == "TestLine" ? new LineAttributes() : null;
             }
 
             protected override void ensureFactoriesInitialized()
@@ -213,7 +213,7 @@ namespace Cyvovo.Tests
                 {
                     string condition = "<Condition ClassID=\"" + typeof(KindCondition).AssemblyQualifiedName + "\" Kind=\"{0}\"/>";
                     string rule = "<RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"{0}\">"
-                                  + condition + "<RenderHandler Type=\"Line\" Color=\"{1}\"/></RuleNode>";
+                                  + condition + "<RenderHandler Type=\"TestLine\" Color=\"{1}\"/></RuleNode>";
                     manager.DrawingRuleTree.ReadFromXMLString(
                         "<RuleTree>" + string.Format(rule, "Road", "Red") + string.Format(rule, "Rail", "Blue") + "</RuleTree>",
                         new DrawingRuleTreeReadArgs { FactoryRegistry = manager.RenderFactoryRegistry });
@@ -260,7 +260,7 @@ namespace Cyvovo.Tests
             {
                 string condition = "<Condition ClassID=\"" + typeof(KindCondition).AssemblyQualifiedName + "\" Kind=\"{0}\"/>";
                 string rule = "<RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"{0}\">"
-                              + condition + "<RenderHandler Type=\"Line\" Color=\"{1}\"/></RuleNode>";
+                              + condition + "<RenderHandler Type=\"TestLine\" Color=\"{1}\"/></RuleNode>";
                 File.WriteAllText(ruleFile, "<RuleTree>" + string.Format(rule, "Road", "Red") + string.Format(rule, "Rail", "Blue") + "</RuleTree>");
 
                 // A model of four objects, already queried: the view shows what the query found.
@@ -447,6 +447,27 @@ namespace Cyvovo.Tests
             Assert.Equal(new[] { 2.5, 4, -0.5, 0, 7, 1.5 },
                 new[] { read.AbsoluteWidth, read.AbsoluteHeight, read.HorizontalAlign, read.VerticalAlign, read.PointSize, read.VerticalDistanceToObject });
             Assert.True(read.IsInWorldUnits);
+        }
+
+        [Fact]
+        public void ALineStyleRuleOfTheRenderPluginIsDrawnWithTheDashesOfItsDefinitionAtItsScale()
+        {
+            // The main render plug-in gives a rule of the LineStyle type its attributes; the definition
+            // is in the AutoCAD line type notation: the alignment field and a complex text element are no lengths.
+            var attributes = (Cyvovo.Novapoint.Core.UI.LineStyleDrawingAttrs)new Cyvovo.Novapoint.Core.UI.RenderPlugin().CreateDefaultDrawingAttributesForType("LineStyle");
+            var document = new XmlDocument();
+            document.LoadXml("<RenderHandler><Scale>2</Scale><LineStyle>A,2,-1,[\"GAS\",STANDARD,S=.1],-0.5</LineStyle></RenderHandler>");
+            attributes.ReadFromXML(document.DocumentElement);
+
+            Assert.Equal(new[] { 2.0, -1.0, -0.5 }, attributes.LineStyle.Dashes);
+            Assert.Equal(2.0, attributes.LineStyle.Scale);
+
+            // Saved with the rule and read back into a new one.
+            document.LoadXml(Saved(attributes));
+            var read = new Cyvovo.Novapoint.Core.UI.LineStyleDrawingAttrs();
+            read.ReadFromXML(document.DocumentElement);
+            Assert.Equal(new[] { 2.0, -1.0, -0.5 }, read.LineStyle.Dashes);
+            Assert.Equal(2.0, read.LineStyle.Scale);
         }
 
         [Fact]
