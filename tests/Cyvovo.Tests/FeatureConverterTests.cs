@@ -85,6 +85,27 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void ARuleFileRenamedAfterItsNameMovesAndACopyTakesTheNameSuggestedForIt()
+        {
+            string file = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(file, Rules);
+            var info = new ConversionFileInfo(file) { Name = "Streets" };
+            Assert.True(info.ShouldChangeFilename);
+            Assert.True(info.CanChangeFilename);
+            info.RenameFileToSuggestion();
+            Assert.Equal(Path.Combine(m_Folder, "Streets.xml"), info.FullFilename);
+            Assert.False(File.Exists(file));
+
+            var copy = new ConversionFileInfo(m_Folder, "SOSI", "4.5", "QuadriModel", null, string.Empty) { Name = "Streets copy" };
+            info.Copy(copy);
+            copy.SaveConversionFileInfo();
+            var files = ConversionFileInfo.GetConversionFiles(ConversionFileFilter.ConversionRuleCategoryEnum.ProjectRule, "SOSI", "QuadriModel", null, null, new[] { m_Folder });
+            Assert.Equal(2, files.Count);
+            Assert.Equal("Streets copy", files[Path.Combine(m_Folder, "Streets copy.xml")].Name);
+            Assert.Equal("4.5", files[Path.Combine(m_Folder, "Streets copy.xml")].SourceVersion);
+        }
+
+        [Fact]
         public void AModelsFeaturesAreConvertedByTheRulesOfTheirTypeAndTheConvertedOnesLeaveTheSource()
         {
             string registryFile = Path.Combine(m_Folder, "Roads.xml");

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Cyvovo.Core.Application;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Beldalio.Tools;
 using System.Linq;
 using System.Windows.Forms;

@@ -62,10 +62,53 @@ namespace Cyvovo.Novapoint.Core.IO
             }
         }
 
+        /// <summary>The info of a new rule file in <paramref name="folder"/> (not written until it is saved).</summary>
+        public ConversionFileInfo(string folder, string sourceFormat, string sourceVersion, string destinationFormat, string destinationVersion, string filename)
+        {
+            Folder = folder ?? string.Empty;
+            Filename = filename ?? string.Empty;
+            SourceFormat = sourceFormat;
+            SourceVersion = sourceVersion;
+            DestinationFormat = destinationFormat;
+            DestinationVersion = destinationVersion;
+        }
+
+        /// <summary>The info of a new rule file in <paramref name="folder"/> between formats without versions.</summary>
+        public ConversionFileInfo(string folder, string sourceFormat, string destinationFormat, string filename)
+            : this(folder, sourceFormat, null, destinationFormat, null, filename)
+        {
+        }
+
         /// <summary>The info of each file.</summary>
         public static List<ConversionFileInfo> GetConversionFileInfo(IEnumerable<string> files)
         {
             return files.Select(f => new ConversionFileInfo(f)).ToList();
+        }
+
+        /// <summary>The rule files of the category's folders (and the project rule folders given), by full name.</summary>
+        public static SortedList<string, ConversionFileInfo> GetConversionFiles(ConversionFileFilter.ConversionRuleCategoryEnum category, IEnumerable<string> projectRuleFolders)
+        {
+            return GetConversionFiles(category, null, null, null, null, projectRuleFolders);
+        }
+
+        /// <summary>The rule files between the formats (and versions, where given) in every rule folder, by full name.</summary>
+        public static SortedList<string, ConversionFileInfo> GetConversionFiles(string sourceFormat, string destinationFormat, string sourceVersion, string destinationVersion, IEnumerable<string> projectRuleFolders)
+        {
+            return GetConversionFiles(ConversionFileFilter.ConversionRuleCategoryEnum.All, sourceFormat, destinationFormat, sourceVersion, destinationVersion, projectRuleFolders);
+        }
+
+        /// <summary>The rule files between the formats (and versions, where given) in the category's folders, by full name.</summary>
+        public static SortedList<string, ConversionFileInfo> GetConversionFiles(ConversionFileFilter.ConversionRuleCategoryEnum category, string sourceFormat, string destinationFormat,
+            string sourceVersion, string destinationVersion, IEnumerable<string> projectRuleFolders)
+        {
+            var filter = new ConversionFileFilter(sourceFormat, destinationFormat, sourceVersion, destinationVersion, category);
+            var files = new SortedList<string, ConversionFileInfo>(StringComparer.OrdinalIgnoreCase);
+            foreach (string file in NovapointConfiguration.GetConversionFiles(filter, projectRuleFolders ?? Enumerable.Empty<string>()))
+            {
+                files[file] = new ConversionFileInfo(file);
+            }
+
+            return files;
         }
 
         /// <summary>The rule file: its folder and its name.</summary>
@@ -89,8 +132,36 @@ namespace Cyvovo.Novapoint.Core.IO
         /// The rule file's full name, or for a file not named yet, a name in <see cref="Folder"/> made from <see cref="Name"/>.
         /// </summary>
         public string FullFilenameSuggestion =>
-            !string.IsNullOrEmpty(Filename) ? FullFilename
-                : Path.Combine(Folder, string.Concat(Name.Split(Path.GetInvalidFileNameChars())) + ".xml");
+            !string.IsNullOrEmpty(Filename) ? FullFilename : NameSuggestion;
+
+        /// <summary>A file name in <see cref="Folder"/> made from <see cref="Name"/>.</summary>
+        private string NameSuggestion => Path.Combine(Folder, string.Concat(Name.Split(Path.GetInvalidFileNameChars())) + ".xml");
+
+        /// <summary>True when the rule file's name no longer follows its <see cref="Name"/>.</summary>
+        public bool ShouldChangeFilename =>
+            !string.IsNullOrEmpty(Filename) && !string.Equals(FullFilename, NameSuggestion, StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>True when no other file holds the name made from <see cref="Name"/>.</summary>
+        public bool CanChangeFilename => !File.Exists(NameSuggestion);
+
+        /// <summary>Renames the rule file to the name made from <see cref="Name"/>.</summary>
+        public void RenameFileToSuggestion()
+        {
+            string target = NameSuggestion;
+            File.Move(FullFilename, target);
+            FullFilename = target;
+        }
+
+        /// <summary>
+        /// Copies the rule file to <paramref name="destination"/>'s file (the name suggested for it
+        /// when it has none yet), which then names the copy.
+        /// </summary>
+        public void Copy(ConversionFileInfo destination)
+        {
+            string target = destination.FullFilenameSuggestion;
+            File.Copy(FullFilename, target);
+            destination.FullFilename = target;
+        }
 
         /// <summary>True when the rule file is to be stored on <see cref="ProjectRuleTask"/> rather than in a folder.</summary>
         public bool SaveAsProjectRule { get; set; }
@@ -137,6 +208,27 @@ namespace Cyvovo.Novapoint.Core.IO
         {
             get => Get("destinationVersion");
             set => Set("destinationVersion", value);
+        }
+
+        /// <summary>The version of the rule file's layout: 0 for a new file.</summary>
+        public int FileVersion
+        {
+            get => GetInt("fileVersion");
+            set => Set("fileVersion", value.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The source side's local feature catalogue file, when it takes one rather than an installed one.</summary>
+        public string SourceFeatureCatalogFileName
+        {
+            get => Get("sourceFeatureCatalogFileName");
+            set => Set("sourceFeatureCatalogFileName", value);
+        }
+
+        /// <summary>The destination side's local feature catalogue file, when it takes one rather than an installed one.</summary>
+        public string DestinationFeatureCatalogFileName
+        {
+            get => Get("destinationFeatureCatalogFileName");
+            set => Set("destinationFeatureCatalogFileName", value);
         }
 
         /// <summary>The id of the source side's feature catalogue (type registry), as written.</summary>
@@ -199,12 +291,12 @@ namespace Cyvovo.Novapoint.Core.IO
 
         /// <summary>
         /// True when both formats are set and each side names its feature catalogue, by id or by
-        /// owner and producer: the editor needs both catalogues.
+        /// owner and producer or by a local catalogue file: the editor needs both catalogues.
         /// </summary>
         public bool IsPropertiesSet =>
             !string.IsNullOrEmpty(SourceFormat) && !string.IsNullOrEmpty(DestinationFormat)
-            && (SourceFeatureCatalogPid != 0 || HasOwnerAndProducer("source"))
-            && (DestinationFeatureCatalogPid != 0 || HasOwnerAndProducer("destination"));
+            && (SourceFeatureCatalogPid != 0 || HasOwnerAndProducer("source") || !string.IsNullOrEmpty(SourceFeatureCatalogFileName))
+            && (DestinationFeatureCatalogPid != 0 || HasOwnerAndProducer("destination") || !string.IsNullOrEmpty(DestinationFeatureCatalogFileName));
 
         /// <summary>The owner of the source side's feature catalogue, when it is named by owner and producer.</summary>
         public string SourceDynamicOwner => Get("sourceOwner");
@@ -229,6 +321,40 @@ namespace Cyvovo.Novapoint.Core.IO
         {
             Set("sourceOwner", owner);
             Set("sourceProducer", producer);
+        }
+
+        /// <summary>The source side takes the feature catalogue of the owner and producer of <paramref name="featureCatalogue"/> (a model's).</summary>
+        public void SetDynamicSourceFeatureCatalogue(FeatureCatalogueInfo featureCatalogue)
+        {
+            SetDynamicSourceFeatureCatalogue(featureCatalogue?.Owner, featureCatalogue?.Producer);
+        }
+
+        /// <summary>Each side whose format info names its feature catalogue by owner and producer takes that one.</summary>
+        public void SetDynamicFeatureCatalogues(FormatInfo sourceInfo, FormatInfo destinationInfo)
+        {
+            if (!string.IsNullOrEmpty(sourceInfo?.Owner) && !string.IsNullOrEmpty(sourceInfo.Producer))
+            {
+                SetDynamicSourceFeatureCatalogue(sourceInfo.Owner, sourceInfo.Producer);
+            }
+
+            if (!string.IsNullOrEmpty(destinationInfo?.Owner) && !string.IsNullOrEmpty(destinationInfo.Producer))
+            {
+                SetDynamicDestinationFeatureCatalogue(destinationInfo.Owner, destinationInfo.Producer);
+            }
+        }
+
+        /// <summary>Each side whose format info takes a local feature catalogue file takes that file.</summary>
+        public void SetIfLocalFC(FormatInfo sourceInfo, FormatInfo destinationInfo)
+        {
+            if (!string.IsNullOrEmpty(sourceInfo?.FeatureCatalogFileName))
+            {
+                SourceFeatureCatalogFileName = sourceInfo.FeatureCatalogFileName;
+            }
+
+            if (!string.IsNullOrEmpty(destinationInfo?.FeatureCatalogFileName))
+            {
+                DestinationFeatureCatalogFileName = destinationInfo.FeatureCatalogFileName;
+            }
         }
 
         /// <summary>The destination side takes the feature catalogue of this owner and producer.</summary>
