@@ -42,6 +42,12 @@ namespace Cyvovo.Novapoint.Search
     public virtual string SearchStringPatternRegEx => null;
 
     /// <inheritdoc />
+    public Core.Search.SearchResultSet PerformSearch(string searchString)
+    {
+      return PerformSearchAsync(searchString, CancellationToken.None).GetAwaiter().GetResult();
+    }
+
+    /// <inheritdoc />
     public async Task<Core.Search.SearchResultSet> PerformSearchAsync(string searchString, CancellationToken cancellationToken)
     {
       // Checked before the client is built so a null string fails without any network work.
@@ -125,7 +131,7 @@ namespace Cyvovo.Novapoint.Search
             this,
             Enumerable.Empty<Core.Search.ISearchResultItem>(),
             Core.Search.SearchStatus.Error,
-            ex);
+            ex.Message);
         }
       }
     }

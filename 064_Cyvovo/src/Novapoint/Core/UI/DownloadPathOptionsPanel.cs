@@ -222,6 +222,15 @@ namespace Cyvovo.Novapoint.Core.UI
             }
         }
 
+        /// <summary>
+        /// A workset downloaded from the model server: its folder holds the server file of its model
+        /// (*.Server.xml).
+        /// </summary>
+        private static bool IsClassicWorksetFolder(DirectoryInfo folder)
+        {
+            return folder.GetFiles("*" + ServerXml.FileExtension, SearchOption.AllDirectories).Length > 0;
+        }
+
         private bool MoveAllDownloadFolders(string sourceFolder, string destinationFolder)
         {
             try
