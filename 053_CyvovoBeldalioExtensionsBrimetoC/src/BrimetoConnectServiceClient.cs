@@ -20,7 +20,7 @@ namespace Cyvovo.Beldalio.Extensions.BrimetoConnect
     /// identity services. The constructor's arguments must be the Brimeto-specific implementations;
     /// every later call relies on them.
     /// </summary>
-    public class BrimetoConnectServiceClient : IConnectionServiceClient
+    public class BrimetoConnectServiceClient : IFileConnectionServiceClient
     {
         #region Private Parameters
 
@@ -408,6 +408,92 @@ namespace Cyvovo.Beldalio.Extensions.BrimetoConnect
                 return await m_DataService.UploadFile(project, folder, fileName, bytes);
             }
         }
+
+        #region File connection
+
+        // The folder tree and ConnectAccessController reach the client through
+        // IFileConnectionServiceClient, on connected objects: the top-level objects are the
+        // projects, the objects below them folders. Connect needs a folder's project to reach its
+        // files, so the project of each folder listed is kept.
+        private readonly Dictionary<string, ConnectedProject> m_ProjectOfFolder = new Dictionary<string, ConnectedProject>();
+
+        private ConnectedProject ProjectOf(ConnectedObject obj)
+        {
+            return obj as ConnectedProject ?? m_ProjectOfFolder[obj.Id];
+        }
+
+        async Task<List<ConnectedObject>> IFileConnectionServiceClient.GetChildObjects(ConnectedObject rootObject, ConnectedObject parentObj)
+        {
+            ConnectedObject parent = await ((IFileConnectionServiceClient)this).UpdateChildObjects(rootObject, parentObj);
+            return parent.Children.ToList();
+        }
+
+        async Task<ConnectedObject> IFileConnectionServiceClient.UpdateChildObjects(ConnectedObject parentObject)
+        {
+            return await ((IFileConnectionServiceClient)this).UpdateChildObjects(ProjectOf(parentObject), parentObject);
+        }
+
+        async Task<ConnectedObject> IFileConnectionServiceClient.UpdateChildObjects(ConnectedObject projectObject, ConnectedObject parentObject)
+        {
+            var project = (ConnectedProject)projectObject;
+            ConnectedObject parent = parentObject is ConnectedFolder folder
+                ? await UpdateChildObjects(project, folder)
+                : await UpdateChildObjects(project);
+            foreach (ConnectedFolder child in parent.FolderList)
+            {
+                m_ProjectOfFolder[child.Id] = project;
+            }
+            return parent;
+        }
+
+        async Task<List<ConnectedFile>> IFileConnectionServiceClient.GetFiles(ConnectedObject rootObject, ConnectedObject selectedObject)
+        {
+            return selectedObject is ConnectedFolder folder
+                ? await GetFiles((ConnectedProject)rootObject, folder)
+                : await GetFiles((ConnectedProject)rootObject);
+        }
+
+        async Task<List<ConnectedFile>> IFileConnectionServiceClient.GetFiles(ConnectedObject selectedObject)
+        {
+            return await ((IFileConnectionServiceClient)this).GetFiles(ProjectOf(selectedObject), selectedObject);
+        }
+
+        async Task<List<SelectedFileInfo>> IFileConnectionServiceClient.DownloadFiles(IConnectedRoot rootInfo, List<SelectedFileInfo> filesInfo, string outPath)
+        {
+            var project = new ConnectedProject { Id = rootInfo.Id, Name = rootInfo.Name, Location = rootInfo.Location };
+            var files = filesInfo.Select(info => new ConnectedFile { Id = info.Id, Name = info.Name }).ToList();
+            List<Tuple<string, string>> downloaded = await DownloadFiles(files, project, outPath);
+            // The files are fetched by id, each in the revision the caller names.
+            for (int i = 0; i < downloaded.Count; i++)
+            {
+                filesInfo[i].FilePath = downloaded[i].Item1;
+            }
+            return filesInfo;
+        }
+
+        async Task<List<SelectedFileInfo>> IFileConnectionServiceClient.DownloadFiles(List<ConnectedFile> files, ConnectedObject selectedObject, string path)
+        {
+            List<Tuple<string, string>> downloaded = await DownloadFiles(files, ProjectOf(selectedObject), path);
+            return files.Select((file, i) => new SelectedFileInfo { Id = file.Id, Name = file.Name, FilePath = downloaded[i].Item1, Revision = downloaded[i].Item2 }).ToList();
+        }
+
+        async Task<SelectedFileInfo> IFileConnectionServiceClient.DownloadFile(ConnectedFile file, ConnectedObject selectedObject, string path)
+        {
+            Tuple<string, string> downloaded = await DownloadFile(file, ProjectOf(selectedObject), path);
+            return new SelectedFileInfo { Id = file.Id, Name = file.Name, FilePath = downloaded.Item1, Revision = downloaded.Item2 };
+        }
+
+        Task<IUploadedFileInfo> IFileConnectionServiceClient.UploadFile(ConnectedObject rootObject, ConnectedObject selectedObject, string filename, string path, string fileDescription, bool generatePrefix)
+        {
+            return UploadFile((ConnectedProject)rootObject, selectedObject as ConnectedFolder, filename, path, fileDescription, generatePrefix);
+        }
+
+        Task<IUploadedFileInfo> IFileConnectionServiceClient.UploadFile(ConnectedObject rootObject, ConnectedObject selectedObject, string filename, byte[] bytes, string fileDescription)
+        {
+            return UploadFile((ConnectedProject)rootObject, selectedObject as ConnectedFolder, filename, bytes, fileDescription);
+        }
+
+        #endregion
     }
 
     /// <summary>

@@ -157,8 +157,8 @@ namespace Cyvovo.Novapoint.TcConnect.TcService
         }
 
         /// <summary>
-        /// Downloads the files of the selected object into <see cref="OutputPathBase"/>; each
-        /// result carries the selection path.
+        /// Downloads the files of the selected object, from the top-level object they belong to,
+        /// into <see cref="OutputPathBase"/>; each result carries the selection path.
         /// </summary>
         private async Task<List<SelectedFileInfo>> Download(List<ConnectedFile> files)
         {
@@ -168,13 +168,9 @@ namespace Cyvovo.Novapoint.TcConnect.TcService
             }
 
             Directory.CreateDirectory(OutputPathBase);
-            List<SelectedFileInfo> downloaded = await m_Client.DownloadFiles(files, m_SelectedPath.Last(), OutputPathBase);
             var externalPath = m_SelectedPath.Select(obj => new ConnectedPath { Id = obj.Id, Name = obj.Name }).ToList();
-            foreach (SelectedFileInfo info in downloaded)
-            {
-                info.ExternalPath = info.ExternalPath ?? externalPath;
-            }
-            return downloaded;
+            var filesInfo = files.Select(file => new SelectedFileInfo { Id = file.Id, Name = file.Name, Revision = file.Sequence.ToString(), ExternalPath = externalPath }).ToList();
+            return await m_Client.DownloadFiles(GetSelectedRootInfo(), filesInfo, OutputPathBase);
         }
 
         /// <summary>
