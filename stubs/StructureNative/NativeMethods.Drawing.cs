@@ -164,5 +164,19 @@ namespace structure
                     graphics.DrawLines(drawing, interactive.Select(p => Screen(att, p[0], p[1])).ToArray());
             }
         }
+
+        /// <summary>
+        /// Draws a pavement (in the plain renderer): its road connection, curb stone and inclination
+        /// as text at the chainage.
+        /// </summary>
+        public static void CBasePavement_DrawMe(CBasePavement* pavement, Graphics graphics, CBaseDrawAtt* att, int width, int height, double chainage)
+        {
+            MapWorld(att, width, height, null, new RectangleF(-6f, -1f, 12f, 9f));
+            graphics.Clear(Color.White);
+            string text = string.Format(CultureInfo.CurrentCulture, "Chainage {0:0.000}\r\nPavement on road surface {1}\r\nInclination: {2}\r\nCurb stone: {3}",
+                chainage, NativeRecord.Get<double>(pavement, "RoadConnectionSurfaceNo"), global::Module1.kqh(pavement), NativeRecord.Has(pavement, "CurbStone") ? "yes" : "no");
+            using (Font font = new Font(FontFamily.GenericSansSerif, 9f * (float)CBaseDrawAtt.GetGlobalTextSizeAdjustment()))
+                graphics.DrawString(text, font, Brushes.Black, 4, 4);
+        }
     }
 }

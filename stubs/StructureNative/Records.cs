@@ -92,6 +92,22 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
 
     public struct CBaseCurbStone { private int m_handle; }
 
+    /// <summary>A pavement: its curb stone, the road surface it connects to and how it is inclined.</summary>
+    public struct CBasePavement
+    {
+        private int m_handle;
+
+        public enum RotationTypes
+        {
+            BASE_PAVEMENT_ROTATION_TYPE_INCLINATION_FIXVALUE = 1,
+            BASE_PAVEMENT_ROTATION_TYPE_INCLINATION_FIXVALUE_TUNNELROTATION = 2,
+            BASE_PAVEMENT_ROTATION_TYPE_INCLINATION_ROADSURFACEPOINTS = 3
+        }
+    }
+
+    /// <summary>Any structure element (a pavement, a profile...) as the element functions take it.</summary>
+    public struct CStructureElement { private int m_handle; }
+
     public struct CCurbStoneLibrary { private int m_handle; }
 
     public struct CProfileLibrary { private int m_handle; }
