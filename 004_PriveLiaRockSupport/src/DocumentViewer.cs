@@ -4,7 +4,8 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.ComponentModel;
-using Novapoint.NcdbObject;
+// Another version names the document registration's wrapper DCMWrapper.
+using DCMWrapper = structure.DocumentRegistration;
 
 using PriveLiaClassLibrary.Source;
 

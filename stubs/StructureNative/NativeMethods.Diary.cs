@@ -100,9 +100,48 @@ namespace structure
         public static void CDocumentRegistration_SetGeoPoint(CDocumentRegistration* registration, CGeoPoint* point)
         {
             NativeRecord.CopyValues(point, NativeRecord.Part<CGeoPoint>(registration, "GeoPoint"));
+            NativeRecord.Set(registration, "GeoPointSet", true);
         }
 
-        public static int CDocumentRegistration_GetNumberOfDocuments(CDocumentRegistration* registration) => NativeRecord.Get<int>(registration, "NumberOfDocuments");
+        public static int CDocumentRegistration_GetNumberOfDocuments(CDocumentRegistration* registration) => Documents(registration).Count;
+
+        /// <summary>
+        /// A new registration of the document kind, for the reference line with the number.
+        /// </summary>
+        public static CDocumentRegistration* CDocumentRegistration_New(int type, int refLineNo)
+        {
+            CDocumentRegistration* registration = NativeRecord.New<CDocumentRegistration>();
+            NativeRecord.Set(registration, "DocumentRegType", type);
+            NativeRecord.Set(registration, "RefLineNo", refLineNo);
+            return registration;
+        }
+
+        /// <summary>
+        /// The registration's documents, each as file, link, description and share; a new list each
+        /// time (so an undone change keeps the list it started with).
+        /// </summary>
+        private static List<string[]> Documents(CDocumentRegistration* registration) =>
+            new List<string[]>(NativeRecord.Get<List<string[]>>(registration, "Documents") ?? new List<string[]>());
+
+        public static void CDocumentRegistration_GetDocumentAt(CDocumentRegistration* registration, int index, out string file, out string link, out string description, out int share)
+        {
+            string[] document = Documents(registration)[index];
+            file = document[0];
+            link = document[1];
+            description = document[2];
+            share = int.Parse(document[3], System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        public static void CDocumentRegistration_AddDocument(CDocumentRegistration* registration, string file, string link, string description, int share)
+        {
+            List<string[]> documents = Documents(registration);
+            documents.Add(new[] { file, link, description, share.ToString(System.Globalization.CultureInfo.InvariantCulture) });
+            NativeRecord.Set(registration, "Documents", documents);
+        }
+
+        /// <summary>1 once the registration has its position, else 0.</summary>
+        public static int CDocumentRegistration_NumberOfPoints(CDocumentRegistration* registration) =>
+            NativeRecord.Has(registration, "GeoPointSet") || NativeRecord.Get<List<System.IntPtr>>(registration, "GeoPoints") != null ? 1 : 0;
 
         public static bool CDocumentRegistration_Transact(CDocumentRegistration* registration) => NativeRecord.Transact(registration);
 
