@@ -14,8 +14,9 @@ using Xunit;
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// The tools' access to Connect: the rerun of an import finds the project folder and file chosen
-    /// last time again and downloads the file, through the Connect client and the server stand-in.
+    /// The tools' access to Connect: reruns of an import and of an export find the project folder
+    /// chosen last time again, download the file read there or upload the file written, through the
+    /// Connect client and the server stand-in.
     /// </summary>
     public class ConnectAccessControllerTests
     {
@@ -89,6 +90,34 @@ namespace Cyvovo.Tests
                 // A folder that is gone gives nothing to read.
                 remembered.SelectedObjectList = new List<string> { "Drawings" };
                 Assert.Empty(new ConnectAccessController(client, remembered).GetFilesToReImportAsync().Result);
+            }
+        }
+
+        [Fact]
+        public void ABatchRerunOfAnExportUploadsTheWrittenFileIntoTheRememberedFolder()
+        {
+            using (var server = StartServer())
+            {
+                server.AddProject("Ring road", "europe");
+                var client = new SignedInClient(new BrimetoDataService(server.Address));
+                Assert.True(client.AuthenticateAndLogin().Result);
+                ConnectedProject project = client.GetProjects().Result.Single();
+                ConnectedFolder models = client.DataService.MakeFolderAsync(project, null, "Models").Result;
+
+                var remembered = new ConnectAccessControllerOptions
+                {
+                    SelectedProject = "Ring road",
+                    SelectedObjectList = new List<string> { "Models" },
+                    OutPutFileName = "road.dwg"
+                };
+                var controller = new ConnectAccessController(client, remembered);
+                string local = controller.GetSelectedFullPathOutputFileFromOptions();
+                Assert.Equal(Path.Combine(ConnectAccessController.GetExportPathBase(), "road.dwg"), local);
+                File.WriteAllText(local, "drawing");
+
+                Assert.True(controller.UploadFileAsBatch().Result.UploadedSuccessfully);
+                Assert.Equal("road.dwg", client.GetFiles(project, models).Result.Single().Name);
+                Assert.Equal(new List<string> { "Models" }, controller.GetObjectPathListFromSecond());
             }
         }
     }
