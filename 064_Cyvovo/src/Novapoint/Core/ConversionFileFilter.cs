@@ -25,7 +25,15 @@ namespace Cyvovo.Novapoint.Core
             /// <summary>The rules attached to the project.</summary>
             ProjectRule,
             /// <summary>Any rule a conversion of a model may use: every folder, as All.</summary>
-            Generic
+            Generic,
+            /// <summary>A rule in none of these folders.</summary>
+            UNKNOWN,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            INSTALLATION_CONVERSION_RULE = Default,
+            CONFIG_CONVERSION_RULE = Config,
+            USER_CONVERSION_RULE = User,
+            PROJECT_CONVERSION_RULE = ProjectRule
         }
 
         /// <summary>A filter that lets every rule file through.</summary>

@@ -175,6 +175,23 @@ namespace Cyvovo.Novapoint.Core
             return FindConversionFiles(filter, filter.Folders(projectRuleFolders));
         }
 
+        /// <summary>
+        /// Where a conversion rule file a task names (by a path that may no longer hold it) stands now: the
+        /// file of that name in the project rule folders (when asked), the user's conversion folder, the
+        /// current configuration's or the installed one, in that order. Null when none holds it.
+        /// </summary>
+        public static string GetConversionFileFullPath(string fileName, IEnumerable<string> projectRuleFolders, bool searchProjectRuleFolders)
+        {
+            string name = Path.GetFileName(fileName);
+            var folders = new List<string>();
+            if (searchProjectRuleFolders && projectRuleFolders != null)
+            {
+                folders.AddRange(projectRuleFolders);
+            }
+            folders.AddRange(new[] { GetUserConversionFolder(), GetCurrentConfigConversionRuleFolder(), GetConversionFolder() });
+            return folders.Where(f => !string.IsNullOrEmpty(f)).Select(f => Path.Combine(f, name)).FirstOrDefault(File.Exists);
+        }
+
         private static List<string> FindConversionFiles(ConversionFileFilter filter, IEnumerable<string> folders)
         {
             return folders.Where(Directory.Exists)

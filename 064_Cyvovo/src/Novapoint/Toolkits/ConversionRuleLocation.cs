@@ -2,6 +2,7 @@ using System.IO;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
+using static Cyvovo.Novapoint.Core.ConversionFileFilter;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

@@ -226,7 +226,7 @@ namespace Cyvovo.Novapoint.Toolkits
 							// The last argument is the inverse of defaultRule, so default rules
 							// and other rules are searched differently. The result may be null
 							// when nothing matches, and that case is handled below.
-							name = NovapointConfiguration.FindConversionFileNameMatch(name, ProjectRuleTaskHelper.GetProjectRuleFolders(ProjectRuleType.Conversion), !defaultRule);
+							name = NovapointConfiguration.GetConversionFileFullPath(name, ProjectRuleTaskHelper.GetProjectRuleFolders(ProjectRuleType.Conversion), !defaultRule);
 						}
 
 						// Only existing files are added; everything else is logged so the user

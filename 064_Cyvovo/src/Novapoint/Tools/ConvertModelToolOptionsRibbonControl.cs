@@ -11,6 +11,7 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Properties;
 using log4net;
 using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
+using Action = System.Action;
 
 namespace Cyvovo.Novapoint.Tools
 {
