@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.TcConnect.TcService;
 using Cyvovo.Novapoint.Toolkits;
 using System.Threading.Tasks;

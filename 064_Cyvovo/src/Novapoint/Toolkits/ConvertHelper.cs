@@ -13,6 +13,7 @@ using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Core.Tools;
 
 using Cyvovo.Novapoint.ImExNovapoint;
+using Cyvovo.Beldalio.ImExBeldalio;
 
 using Cyvovo.Novapoint.Properties;
 

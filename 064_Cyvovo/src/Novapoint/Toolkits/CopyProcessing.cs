@@ -9,6 +9,7 @@ using Cyvovo.Novapoint.DoubletChecker;
 
 namespace Cyvovo.Novapoint.Toolkits
 {
+    using Novapoint = Cyvovo.Novapoint;
     #region CopyProcessing
 
     /// <summary>

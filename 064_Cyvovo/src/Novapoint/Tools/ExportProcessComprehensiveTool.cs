@@ -28,6 +28,7 @@ using Cyvovo.Novapoint.Tools.Common;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.TcConnect.TcService;
 using System.Text;
 using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;

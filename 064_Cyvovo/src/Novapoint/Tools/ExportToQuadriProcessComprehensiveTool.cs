@@ -27,7 +27,6 @@ namespace Cyvovo.Novapoint.Tools
     using Cyvovo.Core.UnitConfiguration;
     using System.Collections.ObjectModel;
     using System.Linq;
-    using QuadriBIMClientAPIModel.CrsCheckList;
     using System.Threading.Tasks;
 
     /// <summary>
