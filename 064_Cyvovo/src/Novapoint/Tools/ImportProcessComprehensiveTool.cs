@@ -32,6 +32,9 @@ using Cyvovo.Novapoint.TaskPerformers;
 using Cyvovo.Beldalio.DoubletChecker;
 using Cyvovo.Beldalio.Toolkits;
 using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
+using QuadriAssociationAttribute = Cyvovo.Beldalio.Core.QuadriAssociationAttribute;
+using ISelectionOption = Cyvovo.Beldalio.Tools.ISelectionOption;
+using UiWindowDefinition = Cyvovo.Core.UI.Forms.UiWindowDefinition;
 
 namespace Cyvovo.Novapoint.Tools
 {
@@ -519,7 +522,7 @@ namespace Cyvovo.Novapoint.Tools
                 // destination match and the adapter needs no conversion rules.
                 fileOptions.AllowCopyFromFilesModel =
                     ImportTaskHelper.IsFilesAndDestinationModelEqual(fileOptions, DestinationModel) &&
-                    !adapter.IsConversionRequired();
+                    !typedAdapter.IsConversionRequired();
 
                 // Confirm needs files, plus either a direct copy or at least one rule file, and
                 // must not need a transformation that isn't available.
