@@ -230,8 +230,8 @@ namespace Cyvovo.Novapoint.TcConnect.TcService
         }
 
         /// <summary>
-        /// Rerun of an export: the remembered place is used again, or the user picks it anew when
-        /// asked to (or when it is gone).
+        /// Rerun of an export: the remembered place and name are used again, or the user picks
+        /// them anew when asked to (or when they are gone).
         /// </summary>
         public async Task<string> GetOrReselectFileAndLocation(bool showConnectorUi = false)
         {
@@ -243,11 +243,11 @@ namespace Cyvovo.Novapoint.TcConnect.TcService
             {
                 return string.Empty;
             }
-            if (!await FindRememberedPath())
+            if (string.IsNullOrEmpty(m_Options.OutPutFileName) || !await FindRememberedPath())
             {
                 return await SelectOutput(false);
             }
-            return GetSelectedFullPathOutputFileFromOptions() == null ? string.Empty : Path.GetFileName(m_Options.OutPutFileName);
+            return Path.GetFileName(GetSelectedFullPathOutputFileFromOptions());
         }
 
         private async Task<string> SelectOutput(bool preselect)
