@@ -28,6 +28,9 @@ namespace nvdb
         public int NextFeatureId = 1;
         public readonly SortedDictionary<int, FeatureData> Features = new SortedDictionary<int, FeatureData>();
         public readonly HashSet<int> DeletedFeatureIds = new HashSet<int>();
+        /// <summary>The features and net elements deleted since the project was opened, as they were when deleted.</summary>
+        public readonly SortedDictionary<int, FeatureData> DeletedFeatures = new SortedDictionary<int, FeatureData>();
+        public readonly SortedDictionary<int, NetElementData> DeletedNetElements = new SortedDictionary<int, NetElementData>();
         public readonly SortedDictionary<int, NetElementData> NetElements = new SortedDictionary<int, NetElementData>();
         public int NextNetElementId = 1;
         public readonly List<LockSectionData> LockSections = new List<LockSectionData>();
@@ -93,6 +96,8 @@ namespace nvdb
             document.LoadXml(record);
             Features.Clear();
             DeletedFeatureIds.Clear();
+            DeletedFeatures.Clear();
+            DeletedNetElements.Clear();
             NetElements.Clear();
             LockSections.Clear();
             Read(document.DocumentElement);
@@ -117,64 +122,9 @@ namespace nvdb
             if (withState)
                 writer.WriteAttributeString("deleted", string.Join(" ", DeletedFeatureIds));
             foreach (FeatureData feature in Features.Values)
-            {
-                writer.WriteStartElement("Feature");
-                writer.WriteAttributeString("id", Str(feature.Id));
-                writer.WriteAttributeString("type", Str(feature.FeatureTypeId));
-                writer.WriteAttributeString("guid", feature.Guid.ToString());
-                writer.WriteAttributeString("name", feature.Name);
-                writer.WriteAttributeString("tasks", string.Join(" ", feature.TaskIds));
-                if (feature.IsReadOnly)
-                    writer.WriteAttributeString("readOnly", "true");
-                if (withState)
-                    WriteState(writer, feature.IsDirty, feature.IsSaved);
-                if (feature.VersionStartDate.HasValue)
-                    writer.WriteAttributeString("start", feature.VersionStartDate.Value.ToString("o"));
-                if (feature.VersionEndDate.HasValue)
-                    writer.WriteAttributeString("end", feature.VersionEndDate.Value.ToString("o"));
-                WriteValues(writer, feature.Attributes);
-                WriteLocationalAttributes(writer, feature.LocationalAttributes);
-                writer.WriteEndElement();
-            }
+                WriteFeature(writer, feature, withState);
             foreach (NetElementData netElement in NetElements.Values)
-            {
-                writer.WriteStartElement("NetElement");
-                writer.WriteAttributeString("id", Str(netElement.Id));
-                writer.WriteAttributeString("type", Str(netElement.NetElementTypeId));
-                writer.WriteAttributeString("guid", netElement.Guid.ToString());
-                writer.WriteAttributeString("node", netElement.IsNode ? "true" : "false");
-                writer.WriteAttributeString("feature", Str(netElement.FeatureId));
-                writer.WriteAttributeString("level", Str(netElement.TopologyLevel));
-                WriteDates(writer, netElement.StartDate, netElement.EndDate);
-                if (netElement.IsReadOnly)
-                    writer.WriteAttributeString("readOnly", "true");
-                if (withState)
-                    WriteState(writer, netElement.IsDirty, netElement.IsSaved);
-                foreach (double[] point in netElement.Points)
-                    writer.WriteElementString("P", string.Join(" ", Array.ConvertAll(point, c => c.ToString("R", CultureInfo.InvariantCulture))));
-                foreach (PortData port in netElement.Ports)
-                {
-                    writer.WriteStartElement("Port");
-                    writer.WriteAttributeString("number", Str(port.Number));
-                    writer.WriteAttributeString("location", port.Location.ToString("R", CultureInfo.InvariantCulture));
-                    writer.WriteAttributeString("to", Str(port.ConnectedNetElementId));
-                    writer.WriteAttributeString("toPort", Str(port.ConnectedPortNumber));
-                    writer.WriteEndElement();
-                }
-                foreach (RefLinkPartData part in netElement.Parts)
-                {
-                    writer.WriteStartElement("Part");
-                    writer.WriteAttributeString("number", Str(part.Number));
-                    writer.WriteAttributeString("type", Str(part.TypeId));
-                    writer.WriteAttributeString("startPort", Str(part.StartPort));
-                    writer.WriteAttributeString("endPort", Str(part.EndPort));
-                    WriteDates(writer, part.StartDate, part.EndDate);
-                    WriteValues(writer, part.Attributes);
-                    WriteLocationalAttributes(writer, part.LocationalAttributes);
-                    writer.WriteEndElement();
-                }
-                writer.WriteEndElement();
-            }
+                WriteNetElement(writer, netElement, withState);
             foreach (LockSectionData lockSection in LockSections)
             {
                 writer.WriteStartElement("LockSection");
@@ -301,6 +251,89 @@ namespace nvdb
                 lockSection.End = double.Parse(lockElement.GetAttribute("end"), CultureInfo.InvariantCulture);
                 project.LockSections.Add(lockSection);
             }
+        }
+
+        /// <summary>The number of bytes <paramref name="feature"/> takes when written.</summary>
+        public static ulong GetStreamSize(FeatureData feature)
+        {
+            return GetStreamSize(writer => WriteFeature(writer, feature, false));
+        }
+
+        /// <summary>The number of bytes <paramref name="netElement"/> takes when written.</summary>
+        public static ulong GetStreamSize(NetElementData netElement)
+        {
+            return GetStreamSize(writer => WriteNetElement(writer, netElement, false));
+        }
+
+        private static ulong GetStreamSize(Action<XmlWriter> write)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (XmlWriter writer = XmlWriter.Create(stream))
+                    write(writer);
+                return (ulong)stream.Length;
+            }
+        }
+
+        private static void WriteFeature(XmlWriter writer, FeatureData feature, bool withState)
+        {
+            writer.WriteStartElement("Feature");
+            writer.WriteAttributeString("id", Str(feature.Id));
+            writer.WriteAttributeString("type", Str(feature.FeatureTypeId));
+            writer.WriteAttributeString("guid", feature.Guid.ToString());
+            writer.WriteAttributeString("name", feature.Name);
+            writer.WriteAttributeString("tasks", string.Join(" ", feature.TaskIds));
+            if (feature.IsReadOnly)
+                writer.WriteAttributeString("readOnly", "true");
+            if (withState)
+                WriteState(writer, feature.IsDirty, feature.IsSaved);
+            if (feature.VersionStartDate.HasValue)
+                writer.WriteAttributeString("start", feature.VersionStartDate.Value.ToString("o"));
+            if (feature.VersionEndDate.HasValue)
+                writer.WriteAttributeString("end", feature.VersionEndDate.Value.ToString("o"));
+            WriteValues(writer, feature.Attributes);
+            WriteLocationalAttributes(writer, feature.LocationalAttributes);
+            writer.WriteEndElement();
+        }
+
+        private static void WriteNetElement(XmlWriter writer, NetElementData netElement, bool withState)
+        {
+            writer.WriteStartElement("NetElement");
+            writer.WriteAttributeString("id", Str(netElement.Id));
+            writer.WriteAttributeString("type", Str(netElement.NetElementTypeId));
+            writer.WriteAttributeString("guid", netElement.Guid.ToString());
+            writer.WriteAttributeString("node", netElement.IsNode ? "true" : "false");
+            writer.WriteAttributeString("feature", Str(netElement.FeatureId));
+            writer.WriteAttributeString("level", Str(netElement.TopologyLevel));
+            WriteDates(writer, netElement.StartDate, netElement.EndDate);
+            if (netElement.IsReadOnly)
+                writer.WriteAttributeString("readOnly", "true");
+            if (withState)
+                WriteState(writer, netElement.IsDirty, netElement.IsSaved);
+            foreach (double[] point in netElement.Points)
+                writer.WriteElementString("P", string.Join(" ", Array.ConvertAll(point, c => c.ToString("R", CultureInfo.InvariantCulture))));
+            foreach (PortData port in netElement.Ports)
+            {
+                writer.WriteStartElement("Port");
+                writer.WriteAttributeString("number", Str(port.Number));
+                writer.WriteAttributeString("location", port.Location.ToString("R", CultureInfo.InvariantCulture));
+                writer.WriteAttributeString("to", Str(port.ConnectedNetElementId));
+                writer.WriteAttributeString("toPort", Str(port.ConnectedPortNumber));
+                writer.WriteEndElement();
+            }
+            foreach (RefLinkPartData part in netElement.Parts)
+            {
+                writer.WriteStartElement("Part");
+                writer.WriteAttributeString("number", Str(part.Number));
+                writer.WriteAttributeString("type", Str(part.TypeId));
+                writer.WriteAttributeString("startPort", Str(part.StartPort));
+                writer.WriteAttributeString("endPort", Str(part.EndPort));
+                WriteDates(writer, part.StartDate, part.EndDate);
+                WriteValues(writer, part.Attributes);
+                WriteLocationalAttributes(writer, part.LocationalAttributes);
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
         }
 
         private static void WriteState(XmlWriter writer, bool isDirty, bool isSaved)

@@ -67,5 +67,37 @@ namespace Cyvovo.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void AQueryThatIncludesAssociatedFeaturesTakesThoseItsFeaturesPointAt()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ModelCoreAssociationTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string registryFile = Path.Combine(folder, "Drainage.xml");
+                File.WriteAllText(registryFile, Registry);
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Drainage" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                    QuadriFeatureItem manhole = features.CreateNewFeature(1);
+                    features.CreateNewFeature(1);
+                    features.CreateNewFeature(2).Attributes.CreateNewAttribute(201).SetValue(manhole);
+
+                    QuadriFeatureQuery pipes = new QuadriFeatureQuery(model.ModelId);
+                    pipes.SelectedFeatureTypes.Add(2).SelectionMode = FeatureTypeSelectionMode.FullType;
+                    Assert.Equal(1, ((QuadriFeatureSet)model.RunQueryInMemory(pipes)).Count);
+
+                    pipes.IncludeAssociatedFeaturesInQuery = IncludeAssociatedFeatures.All;
+                    QuadriFeatureSet result = (QuadriFeatureSet)model.RunQueryInMemory(pipes);
+                    Assert.Equal(2, result.Count);
+                    Assert.Contains(manhole.FeatureId, result.GetFeaturesIdList());
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

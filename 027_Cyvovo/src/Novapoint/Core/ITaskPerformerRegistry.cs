@@ -19,5 +19,8 @@ namespace Cyvovo.Novapoint.Core
 
         /// <summary>Gets the performer of the task type with a tag and a verb, or null.</summary>
         ITaskPerformer FindTaskPerformer(string taskTypeTag, TaskPerformerVerb verb);
+
+        /// <summary>Gets the result provider of the task type with a tag, or null.</summary>
+        ITaskResultProvider FindTaskResultProvider(string taskTypeTag);
     }
 }

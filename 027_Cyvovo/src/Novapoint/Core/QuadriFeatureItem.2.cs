@@ -133,6 +133,16 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The number of bytes the feature takes in the model's file; with <paramref name="modifiedOnly"/> 0 while it
+        /// is unchanged.
+        /// </summary>
+        public ulong GetStreamSize(bool modifiedOnly)
+        {
+            nvdb.FeatureData feature = NativeFeature;
+            return modifiedOnly && !feature.IsDirty ? 0 : nvdb.ProjectData.GetStreamSize(feature);
+        }
+
+        /// <summary>
         /// The state of the feature against the model server.
         /// </summary>
         public QuadriItemServerState FeatureState
@@ -244,12 +254,34 @@ namespace Cyvovo.Novapoint.Core
             nvdb.FeatureData feature = NativeFeature;
             if (RemoveLocationalAttributes(feature.LocationalAttributes, netElementQuery) > 0)
             {
-                feature.IsDirty = true;
-                if (null != m_QuadriLocationalAttributeSet)
-                {
-                    m_QuadriLocationalAttributeSet.Dispose();
-                    m_QuadriLocationalAttributeSet = null;
-                }
+                LocationalAttributesChanged(feature);
+            }
+        }
+
+        /// <summary>
+        /// Removes all the feature's locational attributes.
+        /// </summary>
+        public void RemoveAllLocationalAttributes()
+        {
+            EnsureNotDisposed();
+            nvdb.FeatureData feature = NativeFeature;
+            if (feature.LocationalAttributes.Count > 0)
+            {
+                feature.LocationalAttributes.Clear();
+                LocationalAttributesChanged(feature);
+            }
+        }
+
+        /// <summary>
+        /// Marks <paramref name="feature"/> changed and lets LocationalAttributes read its locations again.
+        /// </summary>
+        private void LocationalAttributesChanged(nvdb.FeatureData feature)
+        {
+            feature.IsDirty = true;
+            if (null != m_QuadriLocationalAttributeSet)
+            {
+                m_QuadriLocationalAttributeSet.Dispose();
+                m_QuadriLocationalAttributeSet = null;
             }
         }
 
@@ -307,7 +339,8 @@ namespace Cyvovo.Novapoint.Core
             {
                 EnsureNotDisposed();
                 nvdb.FeatureData feature;
-                if (null == Project || !Project.NativeData.Features.TryGetValue(m_FeatureId, out feature))
+                if (null == Project || !(Project.NativeData.Features.TryGetValue(m_FeatureId, out feature)
+                    || Project.NativeData.DeletedFeatures.TryGetValue(m_FeatureId, out feature)))
                 {
                     throw new QuadriModelException((uint)ErrorCode.InvalidFeatureId, ErrorMessages.ERROR_INVALID_FEATURE_ID);
                 }

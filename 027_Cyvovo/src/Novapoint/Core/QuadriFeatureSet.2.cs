@@ -179,6 +179,14 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The number of bytes each feature of the set takes in the model's file, in the set's order.
+        /// </summary>
+        public List<ulong> GetAllStreamSizes()
+        {
+            return NativeData.ConvertAll<ulong>(nvdb.ProjectData.GetStreamSize);
+        }
+
+        /// <summary>
         /// The ids of the features of the set, in the set's order.
         /// </summary>
         public List<int> GetFeaturesIdList()
@@ -248,6 +256,47 @@ namespace Cyvovo.Novapoint.Core
             return item;
         }
 
+        /// <summary>
+        /// Makes a new feature in the project that is a copy of <paramref name="source"/> (its name, attribute values,
+        /// geometry and locations) and adds it to the set.
+        /// </summary>
+        public QuadriFeatureItem CreateFeatureCopy(QuadriFeatureItem source)
+        {
+            return CreateFeatureCopy(source, false);
+        }
+
+        /// <summary>
+        /// As CreateFeatureCopy above; with <paramref name="asNewVersion"/> the copy is a new version of the same
+        /// feature (it keeps the feature's lasting id).
+        /// </summary>
+        public QuadriFeatureItem CreateFeatureCopy(QuadriFeatureItem source, bool asNewVersion)
+        {
+            if (null == source)
+            {
+                throw new ArgumentNullException("source");
+            }
+
+            nvdb.ProjectData sourceProject = source.Project.NativeData;
+            nvdb.FeatureData from = sourceProject.Features[source.FeatureId];
+            QuadriFeatureItem item = CreateNewFeature(from.FeatureTypeId, false);
+            nvdb.FeatureData copy = NativeData.Project.Features[item.FeatureId];
+            copy.Name = from.Name;
+            if (asNewVersion)
+            {
+                copy.Guid = from.Guid;
+            }
+            foreach (KeyValuePair<int, object> attribute in from.Attributes)
+            {
+                copy.Attributes[attribute.Key] = QuadriModel.CopyValue(attribute.Value);
+            }
+            using (QuadriNetElementIdList sameNetElements = new QuadriNetElementIdList())
+            {
+                sameNetElements.AddRange(sourceProject.NetElements.Keys);
+                QuadriModel.CopyLocationalAttributes(from.LocationalAttributes, copy.LocationalAttributes, sameNetElements);
+            }
+            return item;
+        }
+
         public QuadriFeatureItem CreateNewFeature(QuadriFeatureTypeItem featureType, bool isTemporary)
         {
             if (null == featureType)
@@ -270,6 +319,7 @@ namespace Cyvovo.Novapoint.Core
             }
 
             QuadriFeatureItem item = GetWrapper(featureId);
+            data.Project.DeletedFeatures[featureId] = data[index];
             data.RemoveAt(index);
             data.Project.Features.Remove(featureId);
             data.Project.DeletedFeatureIds.Add(featureId);

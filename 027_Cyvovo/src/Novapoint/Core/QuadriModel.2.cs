@@ -198,13 +198,20 @@ namespace Cyvovo.Novapoint.Core
         /// </summary>
         public QuadriFeatureSet CopyModel(QuadriModel sourceModel, ITaskFolder destinationFolder, List<int> newNetElementIds, QuadriModelCopyArgs copyArgs, QuadriFeatureIdList quadriFeatureIdList)
         {
+            return CopyModel(sourceModel, destinationFolder, newNetElementIds, copyArgs, quadriFeatureIdList, new QuadriNetElementIdList());
+        }
+
+        /// <summary>
+        /// As CopyModel above; the old and new net element ids go to <paramref name="quadriNetElementIdList"/>.
+        /// </summary>
+        public QuadriFeatureSet CopyModel(QuadriModel sourceModel, ITaskFolder destinationFolder, List<int> newNetElementIds, QuadriModelCopyArgs copyArgs, QuadriFeatureIdList quadriFeatureIdList, QuadriNetElementIdList quadriNetElementIdList)
+        {
             if (null == destinationFolder)
             {
                 destinationFolder = TaskRoot;
             }
 
             CopySubModels(sourceModel);
-            QuadriNetElementIdList quadriNetElementIdList = new QuadriNetElementIdList();
             QuadriFeatureSet destinationFeatureSet = CopyProject(sourceModel.Project, Project, copyArgs, quadriFeatureIdList, quadriNetElementIdList);
             CopySubModelsMotherFeatures(sourceModel);
             CopyTaskModel(sourceModel.TaskRoot, destinationFolder, quadriFeatureIdList, quadriNetElementIdList, copyArgs);

@@ -38,7 +38,16 @@ namespace Cyvovo.Novapoint.Core
             ///             subfeatures to remain unchanged. </summary>
             MergeAll,
             /// <summary>   Merge specified features (attributes or geometry) onto existing feature.. </summary>
-            MergeUserDefined
+            MergeUserDefined,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            CreateNewGuids = Add,
+            CopyAsNew = Add,
+            AllRemovable = Add,
+            FeatureIdList = MergeUserDefined,
+            KeepGuidsDonotAugmentInAttributeMerging = MergeUserDefined,
+            KeepGuidsAugmentInAttributeMerging = MergeAll,
+            UseExternalId = MergeAll
         }
 
         /// <summary>   Handling of existing tasks when merging a model into another </summary>
@@ -60,7 +69,16 @@ namespace Cyvovo.Novapoint.Core
             /// <summary>
             /// Task types of the source replace those of the same name (or id) in the destination.
             /// </summary>
-            OverwriteSource
+            OverwriteSource,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            SelectedTaskTree = Add,
+            SelectedTasks = Add,
+            SelectedTasksOnly = Add,
+            CopySelected = Add,
+            AllTasks = Add,
+            CopyAll = Add,
+            MoveToRoot = Add
         };
 
         /// <summary>   Handling of existing network element properties and models when merging into a model </summary>
@@ -70,7 +88,13 @@ namespace Cyvovo.Novapoint.Core
             /// <summary>   Copy all network element as well as its properties </summary>
             All = 0,
             /// <summary>   Copy only those with continuous references (they are "connected") </summary>
-            ConnectedOnly
+            ConnectedOnly,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            SelectedTaskTree = All,
+            UseGuid = All,
+            SelectedFeatures = ConnectedOnly,
+            Selection = ConnectedOnly
         };
 
         /// <summary>   The type of Id to use for matching in the "Existing features" policy.</summary>
@@ -83,6 +107,12 @@ namespace Cyvovo.Novapoint.Core
             Guid,
             /// <summary>   Match features by old external ID and then GUID. </summary>
             ExternalIdThenGuid,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            Yes = Guid,
+            OnlyTypeOfId = Guid,
+            No = ExternalIdThenGuid,
+            TypeOfIdOrName = ExternalIdThenGuid
         };
 
         /// <summary>   Policy on how to handle attributes when merging a model with existing features </summary>
@@ -95,6 +125,12 @@ namespace Cyvovo.Novapoint.Core
             KeepExisting,
             /// <summary>   Delete existing attributes unless they are from the generic feature type </summary>
             DeleteExceptExistingGeneric,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            None = DeleteExisting,
+            Overwrite = DeleteExisting,
+            Keep = KeepExisting,
+            Complimentary = KeepExisting
         };
 
         /// <summary>

@@ -72,6 +72,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True when the net element was changed since the model was last saved.
+        /// </summary>
+        public bool IsDirty
+        {
+            get
+            {
+                return NativeNetElement.IsDirty;
+            }
+        }
+
+        /// <summary>
         /// The state of the net element against the model server.
         /// </summary>
         public QuadriItemServerState NetElementState
@@ -156,11 +167,21 @@ namespace Cyvovo.Novapoint.Core
         /// </summary>
         public QuadriFeatureSet GetAllFeatures()
         {
+            return GetFeatures(null);
+        }
+
+        /// <summary>
+        /// The features of the project with a locational attribute on this net element that are in the result of
+        /// <paramref name="query"/> (all of them when it is null).
+        /// </summary>
+        public QuadriFeatureSet GetFeatures(QuadriFeatureQuery query)
+        {
             int netElementId = NetElementId;
             System.Collections.Generic.List<nvdb.FeatureData> features = new System.Collections.Generic.List<nvdb.FeatureData>();
             foreach (nvdb.FeatureData feature in Project.NativeData.Features.Values)
             {
-                if (QuadriLocationalAttributeSet.AnyOnNetElement(feature.LocationalAttributes, netElementId))
+                if (QuadriLocationalAttributeSet.AnyOnNetElement(feature.LocationalAttributes, netElementId)
+                    && (null == query || query.Matches(Project, feature)))
                 {
                     features.Add(feature);
                 }
@@ -267,6 +288,7 @@ namespace Cyvovo.Novapoint.Core
                 }
             }
             Project.NativeData.NetElements.Remove(netElement.Id);
+            Project.NativeData.DeletedNetElements[netElement.Id] = netElement;
             m_IsDeleted = true;
         }
 
@@ -279,7 +301,8 @@ namespace Cyvovo.Novapoint.Core
             {
                 EnsureNotDisposed();
                 nvdb.NetElementData netElement;
-                if (null == Project || !Project.NativeData.NetElements.TryGetValue(m_NetElementId, out netElement))
+                if (null == Project || !(Project.NativeData.NetElements.TryGetValue(m_NetElementId, out netElement)
+                    || Project.NativeData.DeletedNetElements.TryGetValue(m_NetElementId, out netElement)))
                 {
                     throw new InvalidOperationException(string.Format("Net element {0} is not in the model", m_NetElementId));
                 }

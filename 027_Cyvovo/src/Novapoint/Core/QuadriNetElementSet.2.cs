@@ -31,6 +31,14 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The number of bytes each net element of the set takes in the model's file, in the set's order.
+        /// </summary>
+        public List<ulong> GetAllStreamSizes()
+        {
+            return NativeData.ConvertAll<ulong>(nvdb.ProjectData.GetStreamSize);
+        }
+
+        /// <summary>
         /// The box around the net elements, or null when they have no points.
         /// </summary>
         public override BoundingBox3D BoundingBox

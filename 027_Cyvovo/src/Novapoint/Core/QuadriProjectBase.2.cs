@@ -379,16 +379,37 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The features deleted from the project since it was opened.
+        /// </summary>
+        public QuadriFeatureSet GetDeletedFeatureSet()
+        {
+            EnsureNotDisposed();
+            return QuadriFeatureSet.Create(Model, this, NativeData.DeletedFeatures.Values);
+        }
+
+        /// <summary>
+        /// The net elements deleted from the project since it was opened.
+        /// </summary>
+        public QuadriNetElementSet GetDeletedNetElementSet()
+        {
+            EnsureNotDisposed();
+            return QuadriNetElementSet.Create(Model, this, NativeData.DeletedNetElements.Values);
+        }
+
+        /// <summary>
         /// Deletes the feature <paramref name="featureId"/>; false when the project has no such feature.
         /// </summary>
         public bool DeleteFeatureById(int featureId)
         {
             EnsureNotDisposed();
-            if (!NativeData.Features.Remove(featureId))
+            nvdb.FeatureData feature;
+            if (!NativeData.Features.TryGetValue(featureId, out feature))
             {
                 return false;
             }
+            NativeData.Features.Remove(featureId);
             NativeData.DeletedFeatureIds.Add(featureId);
+            NativeData.DeletedFeatures[featureId] = feature;
             m_IdToFeatureString.Remove(featureId);
             return true;
         }

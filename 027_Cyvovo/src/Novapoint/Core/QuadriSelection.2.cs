@@ -1,6 +1,7 @@
 #nullable disable annotations
 
 using System;
+using System.Linq;
 using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
@@ -11,6 +12,28 @@ namespace Cyvovo.Novapoint.Core
     /// </summary>
     public sealed partial class QuadriSelection
     {
+        /// <summary>
+        /// True when the selection picks single features only: its feature query takes neither all features nor
+        /// whole feature types, and it chooses no task definitions or feature type groups.
+        /// </summary>
+        public bool IsPureFeatureInstanceQuery()
+        {
+            if (IsNetElementQuery || FeatureQuery.SelectAll || ChoosenTaskDefinitionIds.Count > 0 || ChoosenFeatureTypeGroupIds.Count > 0)
+            {
+                return false;
+            }
+            return FeatureQuery.SelectedFeatureTypes.Any() && FeatureQuery.SelectedFeatureTypes.All(type => type.SelectionMode == FeatureTypeSelectionMode.Instances);
+        }
+
+        /// <summary>
+        /// Gives <paramref name="options"/> a copy of this selection to run on <paramref name="model"/> (see
+        /// SelectObjectsUtils.ApplyQueryToFeatureQueryToolOptions).
+        /// </summary>
+        public void ApplyQueryToFeatureQueryToolOptions(Tools.FeatureQueryToolOptions options, QuadriModel model, QuadriTaskDefinition taskDefinition)
+        {
+            Tools.Utilities.SelectObjectsUtils.ApplyQueryToFeatureQueryToolOptions(this, options, model, taskDefinition);
+        }
+
         /// <summary>
         /// Makes the chosen id sets and, when the selection is read from a provider, asks it for the selection
         /// property.

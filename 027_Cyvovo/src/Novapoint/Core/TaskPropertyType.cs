@@ -37,6 +37,8 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>The design extension's name of the calculation basis query of a process-based task.</summary>
         ProcessedBase = ProcessBasedInputQuery,
         /// <summary>The design extension's name of the calculation basis query of a design task.</summary>
-        DesignSolution = NormalInputQuery
+        DesignSolution = NormalInputQuery,
+        // Files of other versions name some values by other names: those stand for the same value.
+        AssetData = NormalInputQuery
     }
 }
