@@ -13,6 +13,33 @@ namespace Cyvovo.Novapoint.Core
     public partial class QuadriDesignCurve
     {
         /// <summary>
+        /// A design curve of its own along the points of <paramref name="geometry"/> (the parts one after another):
+        /// a straight horizontal segment between each two points, measured from 0 by length in the plane, without a
+        /// profile (the heights are the points' own).
+        /// </summary>
+        internal static unsafe QuadriDesignCurve Create(QuadriModel model, QuadriProjectBase project, double[][][] geometry)
+        {
+            nvdb.DesignCurveData data = new nvdb.DesignCurveData();
+            double measure = 0.0;
+            double[] previous = null;
+            foreach (double[][] part in geometry)
+            {
+                foreach (double[] point in part)
+                {
+                    if (null != previous)
+                    {
+                        double length = Math.Sqrt((point[0] - previous[0]) * (point[0] - previous[0]) + (point[1] - previous[1]) * (point[1] - previous[1]));
+                        data.HorizontalSegments.Add(new nvdb.DesignCurveSegmentData { StartMeasure = measure, EndMeasure = measure + length, Start = previous, End = point });
+                        measure += length;
+                    }
+                    previous = point;
+                }
+            }
+            nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+            return new QuadriDesignCurve(model, project, objectPool, nvdb.ObjectPool.Allocate<nvdb.DesignCurve>(objectPool, data));
+        }
+
+        /// <summary>
         /// The segments of the curve in the plane, in measure order.
         /// </summary>
         public QuadriDesignCurveSegmentSet HorizontalSegments

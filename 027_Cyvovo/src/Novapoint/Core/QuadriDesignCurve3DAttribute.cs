@@ -20,6 +20,32 @@ namespace Cyvovo.Novapoint.Core
             throw new InvalidOperationException();
         }
 
+        /// <summary>
+        /// The design curve of the attribute, along the points of its geometry.
+        /// </summary>
+        public QuadriDesignCurve DesignCurve
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_designCurve)
+                {
+                    m_designCurve = QuadriDesignCurve.Create(Model, Project, NativeGeometry);
+                }
+                return m_designCurve;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && null != m_designCurve)
+            {
+                m_designCurve.Dispose();
+                m_designCurve = null;
+            }
+            base.Dispose(disposing);
+        }
+
         unsafe internal QuadriDesignCurve3DAttribute(QuadriModel quadriModel, QuadriProjectBase project, nvdb.SpatialAttributeSet* spatialAttributeSet, QuadriBaseSpatialAttribute.EnsureAttributeCurrent ensureAttributeCurrent)
             : base(quadriModel, project, spatialAttributeSet, ensureAttributeCurrent)
         {

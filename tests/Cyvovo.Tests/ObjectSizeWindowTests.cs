@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Forms.ObjectSizeWindow;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The object size window's list of a model: its features and the features deleted since it was saved, each with
+    /// the size it takes in the model's file; a feature deleted before it was ever saved is not listed.
+    /// </summary>
+    public class ObjectSizeWindowTests : IDisposable
+    {
+        private readonly bool m_Configured;
+
+        public ObjectSizeWindowTests()
+        {
+            if (!QuadriModel.IsConfigured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ObjectSizeWindowTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+                m_Configured = true;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (m_Configured)
+            {
+                QuadriModel.Unconfigure();
+            }
+        }
+
+        private const string Registry =
+            "<TypeRegistry id=\"8\" name=\"Drainage\" standard=\"Test\" owner=\"Qg4\" producer=\"ObjectSizeWindowTests\">" +
+            "<FeatureType id=\"1\" name=\"Manhole\" />" +
+            "</TypeRegistry>";
+
+        [Fact]
+        public void AllItemsListTheSavedFeaturesDeletedSinceWithTheirSizes()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ObjectSizeWindowTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string registryFile = Path.Combine(folder, "Drainage.xml");
+                File.WriteAllText(registryFile, Registry);
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Drainage" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                    int kept = features.CreateNewFeature(1).FeatureId;
+                    int deleted = features.CreateNewFeature(1).FeatureId;
+                    model.Save(false);
+                    int neverSaved = features.CreateNewFeature(1).FeatureId;
+                    model.Project.DeleteFeatureById(deleted);
+                    model.Project.DeleteFeatureById(neverSaved);
+
+                    var (totalSize, items) = ObjectSizeUtilities.GetAllItems(model);
+                    var featureItems = items.Where(item => item.Object is QuadriFeatureItem).ToList();
+                    Assert.Equal(new[] { kept, deleted }, featureItems.Select(item => item.Id.Value).ToArray());
+                    Assert.Equal(QuadriItemServerState.Deleted.ToString(), featureItems[1].Status);
+                    Assert.True(featureItems.All(item => item.Size.Value > 0));
+                    Assert.True(totalSize >= featureItems[0].Size.Value + featureItems[1].Size.Value);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
