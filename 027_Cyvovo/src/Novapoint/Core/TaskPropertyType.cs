@@ -38,7 +38,9 @@ namespace Cyvovo.Novapoint.Core
         ProcessedBase = ProcessBasedInputQuery,
         /// <summary>The design extension's name of the calculation basis query of a design task.</summary>
         DesignSolution = NormalInputQuery,
-        // Files of other versions name some values by other names: those stand for the same value.
+        /// <summary>The field code task's name of its feature selection query.</summary>
+        Selection = NormalInputQuery,
+        /// <summary>The export tool's name of the feature selection query of an export preprocessing step.</summary>
         AssetData = NormalInputQuery
     }
 }
