@@ -32,6 +32,7 @@ namespace Cyvovo.Novapoint.TcConnect.TcService
         private readonly ConnectAccessControllerOptions m_Options;
         private List<ConnectedObject> m_SelectedPath = new List<ConnectedObject>();
         private string m_SelectedFilter;
+        private ConnectedFile m_SelectedFile;
         private string m_FileDescription = string.Empty;
         private List<string> m_AdditionalFiles = new List<string>();
 
@@ -117,10 +118,42 @@ namespace Cyvovo.Novapoint.TcConnect.TcService
 
         private async Task<List<SelectedFileInfo>> SelectAndDownloadFiles(bool preselect, bool allowMultiselect)
         {
-            var result = new List<SelectedFileInfo>();
+            List<ConnectedFile> files = await SelectFiles(preselect, allowMultiselect);
+            return files == null ? new List<SelectedFileInfo>() : await Download(files);
+        }
+
+        /// <summary>
+        /// The user picks a file in the folder tree; nothing is downloaded yet. The file's name and
+        /// revision, or empty strings when cancelled.
+        /// </summary>
+        public async Task<Tuple<string, string>> SelectFileFromTcAsync(List<string> adapterFilters)
+        {
+            m_Options.AdapterFilterList = adapterFilters;
+            m_SelectedFile = (await SelectFiles(false, false))?.FirstOrDefault();
+            return m_SelectedFile == null
+                ? Tuple.Create(string.Empty, string.Empty)
+                : Tuple.Create(m_SelectedFile.Name, m_SelectedFile.Sequence.ToString());
+        }
+
+        /// <summary>
+        /// Downloads the file picked by <see cref="SelectFileFromTcAsync"/>: its local path and
+        /// revision.
+        /// </summary>
+        public async Task<Tuple<string, string>> DownloadSelectedFile()
+        {
+            SelectedFileInfo file = (await Download(new List<ConnectedFile> { m_SelectedFile })).Single();
+            return Tuple.Create(file.FilePath, file.Revision);
+        }
+
+        /// <summary>
+        /// Signs in, shows the folder tree and returns the picked files, or null when the sign-in
+        /// or the dialog is cancelled.
+        /// </summary>
+        private async Task<List<ConnectedFile>> SelectFiles(bool preselect, bool allowMultiselect)
+        {
             if (!await m_Client.AuthenticateAndLogin())
             {
-                return result;
+                return null;
             }
 
             ProjectRoot projectRoot = await LoadProjectRoot();
@@ -133,12 +166,12 @@ namespace Cyvovo.Novapoint.TcConnect.TcService
             bool hasPreselection = preselect && Preselect(projectRoot, viewModel);
             if (!ShowDialog(projectRoot, viewModel, hasPreselection))
             {
-                return result;
+                return null;
             }
 
             m_SelectedPath = GetPath(projectRoot, projectRoot.SelectedChildObject ?? projectRoot.SelectedRootObject);
             m_SelectedFilter = viewModel.AdapterFilter;
-            return await Download(viewModel.SelectedFiles.ToList());
+            return viewModel.SelectedFiles.ToList();
         }
 
         private async Task<List<SelectedFileInfo>> FindAndDownloadFiles(bool isLoggedIn)

@@ -269,7 +269,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
       var fileAccessController = new ConnectAccessController(client, controllerOptions);
 
       // An empty or null result leaves the current Files untouched.
-      List<Tuple<string, string>> result = await fileAccessController.GetFilesToReImportAsync();
+      var result = await fileAccessController.GetFilesToReImportAsync();
       if (result == null || result.Count == 0)
       {
         return false;
@@ -278,7 +278,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
       // Files is refilled in place rather than replaced, so existing holders of the collection see
       // the new list.
       options.Files.Clear();
-      foreach (var file in result.Select(tuple => tuple.Item1).ToList())
+      foreach (var file in result.Select(file => file.FilePath).ToList())
       {
         options.Files.Add(file);
       }

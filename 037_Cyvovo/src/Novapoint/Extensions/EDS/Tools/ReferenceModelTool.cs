@@ -345,7 +345,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 			Options.Files = new System.Collections.ObjectModel.Collection<string> { result.Item1 };
 			files = Options.Files;
 			Options.ConnectedProject = connectAccessController.GetSelectedProjectName();
-			Options.ConnectedFolders = connectAccessController.GetObjectPathList();
+			Options.ConnectedFolders = connectAccessController.GetObjectPathListFromSecond();
 			Options.ImportFromConnection = true;
 			//Check extension
 			var extension = connectAccessController.GetSelectedFilter();
