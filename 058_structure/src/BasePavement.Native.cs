@@ -38,6 +38,8 @@ namespace structure
         /// </summary>
         public unsafe void DrawMe(IntPtr hWnd, IntPtr hDC, BaseDrawAtt drawAtt, Rectang window, double chainage)
         {
+            // The stand-in draws on the image itself: the device context lent goes back at once.
+            NativeMethods.ReleaseDeviceContext(hDC);
             System.Windows.Forms.PictureBox canvas = System.Windows.Forms.Control.FromHandle(hWnd) as System.Windows.Forms.PictureBox;
             if (canvas == null || canvas.Image == null)
                 return;

@@ -31,6 +31,13 @@ namespace structure
 		{
 		}
 
+		/// <summary>
+		/// Another wrapper of a line known by its handle (BaseNativeIP); it does not own the line.
+		/// </summary>
+		public unsafe RefLine(IntPtr native) : this((CBaseRefLine*)native, false)
+		{
+		}
+
 		public RefLine() : this(0)
 		{
 		}
@@ -441,6 +448,35 @@ namespace structure
 		public unsafe bool IsDesignedBaseOverlappingInRange(BaseDesignedBase designedBase, double fromChainage, double toChainage)
 		{
 			return IsElementOverlappingInRange("CBaseDesignedBase", designedBase == null ? null : designedBase.Native, fromChainage, toChainage);
+		}
+
+		/// <summary>
+		/// Whether the designed base's values can be kept on the line: a name, a chainage range of
+		/// some length within the line's, no other base overlapping; else why not, in the form the
+		/// structure's messages are written in.
+		/// </summary>
+		public bool ValidateDesignedBaseProperties(BaseDesignedBase designedBase, ref string message)
+		{
+			double from = designedBase.GetFromChainage(), to = designedBase.GetToChainage();
+			if (designedBase.GetName().Length == 0)
+				message = "The designed base has no name./e";
+			else if (to <= from)
+				message = "The designed base does not end after it starts./e";
+			else if (GetToChainage() > GetFromChainage() && (from < GetFromChainage() || to > GetToChainage()))
+				message = "The designed base lies outside the reference line./e";
+			else if (IsDesignedBaseOverlappingInRange(designedBase, from, to))
+				message = "The designed base overlaps another designed base./e";
+			else
+				return true;
+			return false;
+		}
+
+		/// <summary>
+		/// The native line as a handle (for a wrapper of the same line, RefLine(IntPtr)).
+		/// </summary>
+		public unsafe IntPtr BaseNativeIP
+		{
+			get { return (IntPtr)m_native; }
 		}
 
 		/// <summary>
@@ -974,6 +1010,8 @@ namespace structure
 		/// </summary>
 		public unsafe void DrawMe(IntPtr hWnd, IntPtr hDC, BaseDrawAtt drawAtt, Rectang window, double fromChainage, double toChainage)
 		{
+			// The stand-in draws on the image itself: the device context lent goes back at once.
+			NativeMethods.ReleaseDeviceContext(hDC);
 			System.Windows.Forms.PictureBox canvas = System.Windows.Forms.Control.FromHandle(hWnd) as System.Windows.Forms.PictureBox;
 			if (canvas == null || canvas.Image == null)
 				return;

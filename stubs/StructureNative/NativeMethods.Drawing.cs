@@ -16,6 +16,19 @@ namespace structure
 {
     public static unsafe partial class NativeMethods
     {
+        [System.Runtime.InteropServices.DllImport("gdiplus")]
+        private static extern int GdipReleaseDC(IntPtr graphics, IntPtr hdc);
+
+        /// <summary>
+        /// Gives back the device context the canvas lent for a drawing (its graphics stays busy
+        /// till then): under Mono the device context of an image's graphics is that graphics.
+        /// </summary>
+        public static void ReleaseDeviceContext(IntPtr hdc)
+        {
+            if (hdc != IntPtr.Zero)
+                GdipReleaseDC(hdc, hdc);
+        }
+
         /// <summary>
         /// Draws the line at the chainage onto the canvas's image (width by height pixels); a zoom
         /// window (pixels) zooms to it.

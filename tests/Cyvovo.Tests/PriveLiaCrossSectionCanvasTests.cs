@@ -7,8 +7,9 @@ using Xunit;
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// The cross-section canvas as the geology editor uses it: on the plan drawing a tool button
-    /// arms it, clicks draw the item and Enter puts it on the reference line.
+    /// The cross-section canvas as the tunnel designer and the geology editor use it: on the plan
+    /// drawing a tool button arms it, clicks draw the item and Enter puts it on the reference line;
+    /// on the cross-section a zoom box shows what it framed.
     /// </summary>
     public class PriveLiaCrossSectionCanvasTests
     {
@@ -16,6 +17,13 @@ namespace Cyvovo.Tests
         {
             typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        /// <summary>A click on a button of a form not shown (PerformClick needs it shown).</summary>
+        private static void Click(Control button)
+        {
+            button.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(button, new object[] { System.EventArgs.Empty });
         }
 
         [Fact]
@@ -54,6 +62,44 @@ namespace Cyvovo.Tests
                 Assert.True(geology[0].IsSelected());
                 Assert.True(selectionChanges > 0);
             }
+        }
+
+        [Fact]
+        public void AZoomBoxShowsWhatItFramedAndZoomExtentsShowsAllAgain()
+        {
+            using (var owner = new Form())
+            {
+                var line = new structure.RefLine(1);
+                line.AddDummyRoadProfile();
+                var canvas = new TunnelCrossSection(owner) { Size = new System.Drawing.Size(400, 300) };
+                owner.Controls.Add(canvas);
+                canvas.RefLine = line;
+                canvas.DrawingMode = 0;
+                int error = 0;
+                canvas.MyDrawingStrategy = PriveLiaClassLibrary.Source.CDrawStrategyFactory.Instance.CreateInnerTunnelProfileStrategy(canvas, line, 0.0, 0, ref error);
+                Assert.Equal(0, error);
+                PictureBox drawing = canvas.m_picTunnelCrossSection;
+                double whole = WorldWidth(canvas);
+
+                Click(canvas.ZoomButton);
+                Mouse(drawing, "OnMouseDown", 100, 100);
+                Mouse(drawing, "OnMouseMove", 200, 175);
+                Mouse(drawing, "OnMouseUp", 200, 175);
+                Assert.True(WorldWidth(canvas) < whole / 2);
+                Assert.False(canvas.ZoomButton.Checked);
+
+                Click(canvas.ZoomExtentButton);
+                Assert.Equal(whole, WorldWidth(canvas), 6);
+            }
+        }
+
+        /// <summary>How wide the canvas's view is in world units.</summary>
+        private static double WorldWidth(TunnelCrossSection canvas)
+        {
+            double left = 0, right = canvas.m_picTunnelCrossSection.Image.Width, y = 0;
+            canvas.DrawAttributes.ConvertToWorldCoordinate(canvas.m_picTunnelCrossSection.Handle, ref left, ref y);
+            canvas.DrawAttributes.ConvertToWorldCoordinate(canvas.m_picTunnelCrossSection.Handle, ref right, ref y);
+            return right - left;
         }
     }
 }

@@ -43,7 +43,11 @@ namespace PriveLiaClassLibrary.Controls {
         public enum GuiUpdateAction
         {
             GUA_SHOW = 0,
-            GUA_HIDE = 1
+            GUA_HIDE = 1,
+            // Files of other versions name some values by other names: those stand for the same value.
+            Show = GUA_SHOW,
+            Hide = GUA_HIDE,
+            ENABLE = GUA_SHOW
         };
 
         #region Menu codes
