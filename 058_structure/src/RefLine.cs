@@ -837,6 +837,20 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Shows the round on the plan drawing as a blast symbol under the number, over the
+		/// chainages, blasted ascending or not (the symbol of a round of that number changed).
+		/// </summary>
+		public unsafe void SetBlastSymbol(Round round, string roundNumber, double fromChainage, double toChainage, bool ascending)
+		{
+			NativeMethods.CBaseRefLine_SetBlastSymbol(m_native, round == null ? null : round.GetNative(), roundNumber, fromChainage, toChainage, ascending);
+		}
+
+		public unsafe void RemoveBlastSymbol(string roundNumber)
+		{
+			NativeMethods.CBaseRefLine_RemoveBlastSymbol(m_native, roundNumber);
+		}
+
+		/// <summary>
 		/// The round numbers of the selected blast symbols.
 		/// </summary>
 		public unsafe List<string> PlanDrawingSelectedBlastNumbers()

@@ -172,6 +172,16 @@ namespace structure
                     else
                         graphics.DrawLines(pen, points.Select(p => Screen(att, p[0], p[1])).ToArray());
                 }
+                // A blast symbol: its round's chainages across the drawing, with its number.
+                using (Font font = new Font(FontFamily.GenericSansSerif, 8f * (float)CBaseDrawAtt.GetGlobalTextSizeAdjustment()))
+                    foreach (IntPtr round in Rounds(line))
+                    {
+                        double[] range = RangeOf(round);
+                        PointF a = Screen(att, -180, range[1]), b = Screen(att, 180, range[0]);
+                        using (Pen pen = new Pen(IsSelected(round) ? Color.Red : Color.Orange) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dot })
+                            graphics.DrawRectangle(pen, Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Abs(b.X - a.X), Math.Max(1, Math.Abs(b.Y - a.Y)));
+                        graphics.DrawString(NativeRecord.Get<string>((void*)round, "RoundNumber") ?? "", font, Brushes.Orange, Math.Min(a.X, b.X) + 2, Math.Min(a.Y, b.Y) + 2);
+                    }
                 List<double[]> interactive = Interactive(line);
                 if (interactive.Count > 1)
                     graphics.DrawLines(drawing, interactive.Select(p => Screen(att, p[0], p[1])).ToArray());

@@ -71,8 +71,41 @@ namespace structure
             return count;
         }
 
-        private static List<IntPtr> SelectedRounds(CBaseRefLine* line) =>
-            (NativeRecord.Get<List<IntPtr>>(line, "Rounds") ?? new List<IntPtr>()).FindAll(IsSelected);
+        private static List<IntPtr> Rounds(CBaseRefLine* line)
+        {
+            if (!NativeRecord.Has(line, "Rounds"))
+                NativeRecord.Set(line, "Rounds", new List<IntPtr>());
+            return NativeRecord.Get<List<IntPtr>>(line, "Rounds");
+        }
+
+        private static List<IntPtr> SelectedRounds(CBaseRefLine* line) => Rounds(line).FindAll(IsSelected);
+
+        /// <summary>
+        /// The line's round (blast symbol) of the number takes the values; a copy of the round
+        /// given (or a new round) is put on the line when it has none of that number.
+        /// </summary>
+        public static void CBaseRefLine_SetBlastSymbol(CBaseRefLine* line, CRound* round, string roundNumber, double from, double to, bool ascending)
+        {
+            IntPtr symbol = Rounds(line).Find(r => (NativeRecord.Get<string>((void*)r, "RoundNumber") ?? "") == roundNumber);
+            if (symbol == IntPtr.Zero)
+            {
+                symbol = round == null ? (IntPtr)NativeRecord.New<CRound>() : (IntPtr)NativeRecord.Clone(round);
+                Rounds(line).Add(symbol);
+            }
+            NativeRecord.Set((void*)symbol, "RoundNumber", roundNumber ?? "");
+            NativeRecord.Set((void*)symbol, "FromChainage", from);
+            NativeRecord.Set((void*)symbol, "ToChainage", to);
+            NativeRecord.Set((void*)symbol, "BlastDirectionAscending", ascending);
+        }
+
+        public static void CBaseRefLine_RemoveBlastSymbol(CBaseRefLine* line, string roundNumber)
+        {
+            foreach (IntPtr symbol in Rounds(line).FindAll(r => (NativeRecord.Get<string>((void*)r, "RoundNumber") ?? "") == roundNumber))
+            {
+                Rounds(line).Remove(symbol);
+                NativeHeap.Delete((void*)symbol);
+            }
+        }
 
         /// <summary>The round numbers of the selected blast symbols.</summary>
         public static List<string> CBaseRefLine_PlanDrawingSelectedBlastNumbers(CBaseRefLine* line) =>
@@ -100,9 +133,14 @@ namespace structure
         public static void CBaseRefLine_PlanDrawingSelection(CBaseRefLine* line, double x, double y, double width, int mode)
         {
             List<KeyValuePair<string, IntPtr>> items = PlanItems(line, ~0);
+            // Blast symbols (rounds) are picked too, but not in mode 3.
+            if (mode != 3)
+                foreach (IntPtr round in Rounds(line))
+                    items.Add(new KeyValuePair<string, IntPtr>("CRound", round));
             if (mode == 2)
             {
                 items.ForEach(item => Select(item.Value, false));
+                Rounds(line).ForEach(round => Select(round, false));
                 return;
             }
             IntPtr nearest = IntPtr.Zero;

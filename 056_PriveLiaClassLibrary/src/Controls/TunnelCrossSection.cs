@@ -47,7 +47,9 @@ namespace PriveLiaClassLibrary.Controls {
             // Files of other versions name some values by other names: those stand for the same value.
             Show = GUA_SHOW,
             Hide = GUA_HIDE,
-            ENABLE = GUA_SHOW
+            ENABLE = GUA_SHOW,
+            eSelectGroup = GUA_SHOW,
+            eDeselectGroup = GUA_HIDE
         };
 
         #region Menu codes
