@@ -80,8 +80,18 @@ namespace DevExpress.XtraBars.Ribbon
 
         public BarEditItem SearchEditItem { get; private set; }
 
-        /// <summary>What the application button opens: a BackstageViewControl or a menu.</summary>
-        public object ApplicationButtonDropDownControl { get; set; }
+        /// <summary>What the application button opens: a BackstageViewControl or a menu. A backstage given here opens over this ribbon's form.</summary>
+        public object ApplicationButtonDropDownControl
+        {
+            get { return m_applicationButtonDropDownControl; }
+            set
+            {
+                m_applicationButtonDropDownControl = value;
+                if (value is BackstageViewControl backstage && backstage.OwnerControl != this) backstage.OwnerControl = this;
+            }
+        }
+
+        private object m_applicationButtonDropDownControl;
 
         public DefaultBoolean ShowApplicationButton { get; set; }
 
