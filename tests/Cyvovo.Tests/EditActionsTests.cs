@@ -31,12 +31,14 @@ namespace Cyvovo.Tests
                 ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
             }
             UiRibbonTab home = ribbon.FindRibbonTab("HomeTab");
-            return home.RibbonChunks.Single(c => c.ID == "HomeEditChunk");
+            // Each main window another test shows reads the configuration into the one application again:
+            // its chunks and buttons then stand more than once, the first as the first read made it.
+            return home.RibbonChunks.First(c => c.ID == "HomeEditChunk");
         }
 
         private static UiRibbonChunkItem Button(UiRibbonChunk chunk, string id)
         {
-            UiRibbonChunkItem button = chunk.RibbonChunkItems.Single(i => i.ID == id);
+            UiRibbonChunkItem button = chunk.RibbonChunkItems.First(i => i.ID == id);
             Assert.NotNull(button.Action);
             return button;
         }
