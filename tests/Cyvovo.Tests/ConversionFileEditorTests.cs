@@ -1,4 +1,9 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Threading;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
@@ -69,6 +74,47 @@ namespace Cyvovo.Tests
 
                 Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Equal("guid|uuid|A-|-B|quadri|32digits", form.Format);
+            }
+        }
+
+        [Fact]
+        public void TheEditorsFeatureCatalogListsTheTypesOfARegistryWithTheLegalValuesOfItsEnumeratedAttributes()
+        {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ConversionFileEditorTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
+
+            string registry = Path.Combine(Path.GetTempPath(), "ConversionFileEditorTests_" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(registry,
+                "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ConversionFileEditorTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\">" +
+                "<AttributeType id=\"101\" name=\"Surface\" valueType=\"VALUE_ENUM_T\"><LegalValue id=\"11\">Asphalt</LegalValue><LegalValue id=\"12\">Gravel</LegalValue></AttributeType>" +
+                "<AttributeType id=\"102\" name=\"Width\" valueType=\"VALUE_DOUBLE_T\" />" +
+                "</FeatureType>" +
+                "<FeatureType id=\"2\" name=\"Bridge\"><AttributeType id=\"102\" name=\"Width\" valueType=\"VALUE_DOUBLE_T\" /></FeatureType>" +
+                "</TypeRegistry>");
+            try
+            {
+                FeatureCatalog catalog = FeatureCatalog.PopulateFeatureCatalog(new QuadriMetaModel(registry));
+
+                Assert.Equal("Road", catalog.FeatureTypes.FindByFeatureTypePid(1).FeatureTypeName);
+                Assert.Equal(2, catalog.AttributeTypes.Rows.Count);
+                FeatureCatalog.AttributeTypesRow surface = catalog.AttributeTypes.FindByAttributeTypePid(101);
+                Assert.Equal(FeatureCatalog.AttributeTypesRow.AttributeTypesEnum.Enumeration, surface.AttributeTypeEnum);
+                Assert.Equal(new[] { "Asphalt", "Gravel" }, surface.GetEnumsRows().Select(e => e.Value).ToArray());
+                Assert.Equal("Gravel", catalog.Enums.FindByEnumPid("12").Value);
+                Assert.Equal(FeatureCatalog.AttributeTypesRow.AttributeTypesEnum.Real, catalog.AttributeTypes.FindByAttributeTypePid(102).AttributeTypeEnum);
+                Assert.Equal(new[] { 102 }, catalog.FeatureTypes.FindByFeatureTypePid(2).GetFeatureAttributeTypesRows().Select(r => r.AttributeTypesRow.AttributeTypePid).ToArray());
+            }
+            finally
+            {
+                File.Delete(registry);
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
             }
         }
     }

@@ -67,6 +67,18 @@ namespace Cyvovo.Novapoint.Core
             return attributeType;
         }
 
+        /// <summary>
+        /// The number of attribute types in the set.
+        /// </summary>
+        public override int Count
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return NativeData.Count;
+            }
+        }
+
         private unsafe SortedDictionary<Int32, nvdb.AttributeTypeData> NativeData
         {
             get

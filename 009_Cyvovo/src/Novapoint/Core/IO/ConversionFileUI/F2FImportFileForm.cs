@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
-using Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
+using static Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain.Import;
 using Cyvovo.Novapoint.Core.IO.ConversionFileUI.Properties;
 using log4net;

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using log4net;
 using Cyvovo.Novapoint.Core.Domain;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
-using Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
+using static Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain.Import;
 using Cyvovo.Novapoint.Core.IO.ConversionFileUI.Properties;
 

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors.DXErrorProvider;
 using log4net;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
-using Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
+using static Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain.MappingTables;
 using Cyvovo.Novapoint.Core.IO.ConversionModel;
 using Cyvovo.Novapoint.Core.IO.ConversionUI;

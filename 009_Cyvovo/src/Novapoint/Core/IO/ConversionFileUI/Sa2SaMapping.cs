@@ -5,7 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
-using Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
+using static Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
 using static Cyvovo.Novapoint.Core.IO.ConversionFileDomain.ConversionSet;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI

@@ -1,0 +1,459 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using Cyvovo.Beldalio.Core;
+
+namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
+{
+    /// <summary>
+    /// A feature catalogue as the conversion-file editor shows it: its feature types, attribute
+    /// types (with the value type each holds), the legal values of the enumerated ones, and which
+    /// attribute types each feature type has. Filled from a catalogue's meta model by
+    /// <see cref="PopulateFeatureCatalog"/>.
+    /// </summary>
+    public class FeatureCatalog : DataSet
+    {
+        public FeatureCatalog()
+        {
+            DataSetName = "FeatureCatalog";
+            FeatureTypes = new FeatureTypesDataTable();
+            AttributeTypes = new AttributeTypesDataTable();
+            Enums = new EnumsDataTable();
+            FeatureAttributeTypes = new FeatureAttributeTypesDataTable();
+            Tables.AddRange(new DataTable[] { FeatureTypes, AttributeTypes, Enums, FeatureAttributeTypes });
+            Relations.Add(AttributeTypesEnumsRelation, AttributeTypes.AttributeTypePidColumn, Enums.AttributeTypePidColumn);
+            Relations.Add(FeatureTypesAttributesRelation, FeatureTypes.FeatureTypePidColumn, FeatureAttributeTypes.FeatureTypePidColumn);
+            Relations.Add(AttributeTypesFeaturesRelation, AttributeTypes.AttributeTypePidColumn, FeatureAttributeTypes.AttributeTypePidColumn);
+        }
+
+        private const string AttributeTypesEnumsRelation = "AttributeTypes_Enums";
+        private const string FeatureTypesAttributesRelation = "FeatureTypes_FeatureAttributeTypes";
+        private const string AttributeTypesFeaturesRelation = "AttributeTypes_FeatureAttributeTypes";
+
+        public FeatureTypesDataTable FeatureTypes { get; }
+
+        public AttributeTypesDataTable AttributeTypes { get; }
+
+        public EnumsDataTable Enums { get; }
+
+        public FeatureAttributeTypesDataTable FeatureAttributeTypes { get; }
+
+        /// <summary>The id of the catalogue (its type registry).</summary>
+        public int PersistentID { get; set; }
+
+        public string Name { get; set; }
+
+        public string Owner { get; set; }
+
+        public string Producer { get; set; }
+
+        public override string ToString()
+        {
+            return PersistentID.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The catalogue of a meta model: every feature type, the attribute types of each (an
+        /// attribute type met again under another feature type is listed once) and the legal
+        /// values of the enumerated ones, by id.
+        /// </summary>
+        public static FeatureCatalog PopulateFeatureCatalog(QuadriMetaModel metaModel)
+        {
+            var catalog = new FeatureCatalog();
+            var info = metaModel.FeatureCatalogue;
+            if (info != null)
+            {
+                catalog.PersistentID = info.PersistentId;
+                catalog.Name = info.Name;
+                catalog.Owner = info.Owner;
+                catalog.Producer = info.Producer;
+            }
+
+            foreach (QuadriFeatureTypeItem featureType in metaModel.FeatureTypes.Values)
+            {
+                catalog.FeatureTypes.AddFeatureTypesRow(featureType.FeatureTypeId, featureType.Name);
+                var attributeTypes = featureType.AttributeTypes;
+                for (int i = 0; attributeTypes != null && i < attributeTypes.Count; i++)
+                {
+                    QuadriAttributeType attributeType = attributeTypes[i];
+                    if (catalog.AttributeTypes.FindByAttributeTypePid(attributeType.Id) == null)
+                    {
+                        catalog.AddAttributeType(attributeType);
+                    }
+
+                    catalog.FeatureAttributeTypes.AddFeatureAttributeTypesRow(featureType.FeatureTypeId, attributeType.Id);
+                }
+            }
+
+            catalog.AcceptChanges();
+            return catalog;
+        }
+
+        private void AddAttributeType(QuadriAttributeType attributeType)
+        {
+            var legalValues = attributeType.LegalValues;
+            bool isEnum = legalValues != null && legalValues.Count > 0;
+            AttributeTypes.AddAttributeTypesRow(attributeType.Id, attributeType.Name, isEnum ? AttributeTypesRow.AttributeTypesEnum.Enumeration : ToAttributeTypesEnum(attributeType.ValueType));
+            if (isEnum)
+            {
+                foreach (QuadriEnumValue value in legalValues)
+                {
+                    Enums.AddEnumsRow(value.Id.ToString(CultureInfo.InvariantCulture), Convert.ToString(value.GetValue(), CultureInfo.InvariantCulture), attributeType.Id);
+                }
+            }
+        }
+
+        /// <summary>The kind of value an attribute type of a model's value type holds.</summary>
+        private static AttributeTypesRow.AttributeTypesEnum ToAttributeTypesEnum(QuadriAttributeValueType valueType)
+        {
+            switch (valueType)
+            {
+                case QuadriAttributeValueType.vInt:
+                case QuadriAttributeValueType.INTEGER:
+                case QuadriAttributeValueType.INT32_T:
+                case QuadriAttributeValueType.INT16_T:
+                case QuadriAttributeValueType.SIGNED_T:
+                case QuadriAttributeValueType.UNSIGNED_T:
+                    return AttributeTypesRow.AttributeTypesEnum.Integer;
+                case QuadriAttributeValueType.vFloat:
+                case QuadriAttributeValueType.DOUBLE:
+                case QuadriAttributeValueType.DOUBLE_T:
+                case QuadriAttributeValueType.FLOAT_T:
+                    return AttributeTypesRow.AttributeTypesEnum.Real;
+                case QuadriAttributeValueType.vBool:
+                case QuadriAttributeValueType.BOOLEAN:
+                case QuadriAttributeValueType.BOOLEAN_T:
+                case QuadriAttributeValueType.Bool:
+                case QuadriAttributeValueType.Boolean:
+                    return AttributeTypesRow.AttributeTypesEnum.boolean;
+                case QuadriAttributeValueType.vDate:
+                case QuadriAttributeValueType.vShortDate:
+                case QuadriAttributeValueType.vDateTime:
+                case QuadriAttributeValueType.DATE:
+                case QuadriAttributeValueType.SHORTDATE:
+                case QuadriAttributeValueType.DATETIME:
+                case QuadriAttributeValueType.Date:
+                case QuadriAttributeValueType.DateTime:
+                    return AttributeTypesRow.AttributeTypesEnum.date;
+                case QuadriAttributeValueType.qLIST:
+                    return AttributeTypesRow.AttributeTypesEnum.list;
+                default:
+                    return AttributeTypesRow.AttributeTypesEnum.String;
+            }
+        }
+
+        /// <summary>A table of typed rows.</summary>
+        public abstract class TypedTable<TRow> : DataTable, IEnumerable<TRow>
+            where TRow : DataRow
+        {
+            protected TypedTable(string tableName)
+                : base(tableName)
+            {
+            }
+
+            public IEnumerator<TRow> GetEnumerator()
+            {
+                return Rows.Cast<TRow>().GetEnumerator();
+            }
+
+            IEnumerator IEnumerable.GetEnumerator()
+            {
+                return GetEnumerator();
+            }
+
+            protected override Type GetRowType()
+            {
+                return typeof(TRow);
+            }
+        }
+
+        public class FeatureTypesDataTable : TypedTable<FeatureTypesRow>
+        {
+            internal FeatureTypesDataTable()
+                : base("FeatureTypes")
+            {
+                FeatureTypePidColumn = Columns.Add("FeatureTypePid", typeof(int));
+                FeatureTypeNameColumn = Columns.Add("FeatureTypeName", typeof(string));
+                PrimaryKey = new[] { FeatureTypePidColumn };
+            }
+
+            public DataColumn FeatureTypePidColumn { get; }
+
+            public DataColumn FeatureTypeNameColumn { get; }
+
+            public FeatureTypesRow FindByFeatureTypePid(int featureTypePid)
+            {
+                return (FeatureTypesRow)Rows.Find(featureTypePid);
+            }
+
+            public FeatureTypesRow AddFeatureTypesRow(int featureTypePid, string featureTypeName)
+            {
+                var row = (FeatureTypesRow)NewRow();
+                row.FeatureTypePid = featureTypePid;
+                row.FeatureTypeName = featureTypeName;
+                Rows.Add(row);
+                return row;
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+            {
+                return new FeatureTypesRow(builder);
+            }
+        }
+
+        public class FeatureTypesRow : DataRow
+        {
+            internal FeatureTypesRow(DataRowBuilder builder)
+                : base(builder)
+            {
+            }
+
+            public int FeatureTypePid
+            {
+                get => (int)this["FeatureTypePid"];
+                set => this["FeatureTypePid"] = value;
+            }
+
+            public string FeatureTypeName
+            {
+                get => this["FeatureTypeName"] as string ?? string.Empty;
+                set => this["FeatureTypeName"] = value;
+            }
+
+            /// <summary>The attribute types the feature type has.</summary>
+            public FeatureAttributeTypesRow[] GetFeatureAttributeTypesRows()
+            {
+                return GetChildRows(FeatureTypesAttributesRelation).Cast<FeatureAttributeTypesRow>().ToArray();
+            }
+
+            public override string ToString()
+            {
+                return FeatureTypeName;
+            }
+        }
+
+        public class AttributeTypesDataTable : TypedTable<AttributeTypesRow>
+        {
+            internal AttributeTypesDataTable()
+                : base("AttributeTypes")
+            {
+                AttributeTypePidColumn = Columns.Add("AttributeTypePid", typeof(int));
+                AttributeTypeNameColumn = Columns.Add("AttributeTypeName", typeof(string));
+                Columns.Add("AttributeType", typeof(int));
+                PrimaryKey = new[] { AttributeTypePidColumn };
+            }
+
+            public DataColumn AttributeTypePidColumn { get; }
+
+            public DataColumn AttributeTypeNameColumn { get; }
+
+            public AttributeTypesRow FindByAttributeTypePid(int attributeTypePid)
+            {
+                return (AttributeTypesRow)Rows.Find(attributeTypePid);
+            }
+
+            public AttributeTypesRow AddAttributeTypesRow(int attributeTypePid, string attributeTypeName, AttributeTypesRow.AttributeTypesEnum attributeType)
+            {
+                var row = (AttributeTypesRow)NewRow();
+                row.AttributeTypePid = attributeTypePid;
+                row.AttributeTypeName = attributeTypeName;
+                row.AttributeTypeEnum = attributeType;
+                Rows.Add(row);
+                return row;
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+            {
+                return new AttributeTypesRow(builder);
+            }
+        }
+
+        public class AttributeTypesRow : DataRow
+        {
+            /// <summary>The kind of value an attribute type holds.</summary>
+            public enum AttributeTypesEnum
+            {
+                String,
+                Integer,
+                Real,
+                Decimal,
+                boolean,
+                date,
+                Enumeration,
+                list,
+                Picklist,
+                ImageFile,
+                Multimedia,
+                ExternalIdentifier,
+                Binding,
+                StringOrBinding,
+                Spatial,
+                SpatialCurve,
+                SpatialMultiCurve,
+
+                // Files of other versions name some values by other names: those stand for the same value.
+                INTEGER = Integer,
+                DOUBLE = Real,
+                Boolean = boolean
+            }
+
+            internal AttributeTypesRow(DataRowBuilder builder)
+                : base(builder)
+            {
+            }
+
+            public int AttributeTypePid
+            {
+                get => (int)this["AttributeTypePid"];
+                set => this["AttributeTypePid"] = value;
+            }
+
+            public string AttributeTypeName
+            {
+                get => this["AttributeTypeName"] as string ?? string.Empty;
+                set => this["AttributeTypeName"] = value;
+            }
+
+            public AttributeTypesEnum AttributeTypeEnum
+            {
+                get => (AttributeTypesEnum)(int)this["AttributeType"];
+                set => this["AttributeType"] = (int)value;
+            }
+
+            /// <summary>The legal values of an enumerated attribute type (none for another).</summary>
+            public EnumsRow[] GetEnumsRows()
+            {
+                return GetChildRows(AttributeTypesEnumsRelation).Cast<EnumsRow>().ToArray();
+            }
+
+            public override string ToString()
+            {
+                return AttributeTypeName;
+            }
+        }
+
+        public class EnumsDataTable : TypedTable<EnumsRow>
+        {
+            internal EnumsDataTable()
+                : base("Enums")
+            {
+                EnumPidColumn = Columns.Add("EnumPid", typeof(string));
+                ValueColumn = Columns.Add("Value", typeof(string));
+                AttributeTypePidColumn = Columns.Add("AttributeTypePid", typeof(int));
+                PrimaryKey = new[] { EnumPidColumn };
+            }
+
+            public DataColumn EnumPidColumn { get; }
+
+            public DataColumn ValueColumn { get; }
+
+            public DataColumn AttributeTypePidColumn { get; }
+
+            public EnumsRow FindByEnumPid(string enumPid)
+            {
+                return (EnumsRow)Rows.Find(enumPid);
+            }
+
+            public EnumsRow AddEnumsRow(string enumPid, string value, int attributeTypePid)
+            {
+                var row = (EnumsRow)NewRow();
+                row.EnumPid = enumPid;
+                row.Value = value;
+                row.AttributeTypePid = attributeTypePid;
+                Rows.Add(row);
+                return row;
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+            {
+                return new EnumsRow(builder);
+            }
+        }
+
+        public class EnumsRow : DataRow
+        {
+            internal EnumsRow(DataRowBuilder builder)
+                : base(builder)
+            {
+            }
+
+            /// <summary>The id of the legal value.</summary>
+            public string EnumPid
+            {
+                get => this["EnumPid"] as string ?? string.Empty;
+                set => this["EnumPid"] = value;
+            }
+
+            public string Value
+            {
+                get => this["Value"] as string ?? string.Empty;
+                set => this["Value"] = value;
+            }
+
+            public int AttributeTypePid
+            {
+                get => (int)this["AttributeTypePid"];
+                set => this["AttributeTypePid"] = value;
+            }
+
+            public override string ToString()
+            {
+                return Value;
+            }
+        }
+
+        public class FeatureAttributeTypesDataTable : TypedTable<FeatureAttributeTypesRow>
+        {
+            internal FeatureAttributeTypesDataTable()
+                : base("FeatureAttributeTypes")
+            {
+                FeatureTypePidColumn = Columns.Add("FeatureTypePid", typeof(int));
+                AttributeTypePidColumn = Columns.Add("AttributeTypePid", typeof(int));
+            }
+
+            public DataColumn FeatureTypePidColumn { get; }
+
+            public DataColumn AttributeTypePidColumn { get; }
+
+            public FeatureAttributeTypesRow AddFeatureAttributeTypesRow(int featureTypePid, int attributeTypePid)
+            {
+                var row = (FeatureAttributeTypesRow)NewRow();
+                row.FeatureTypePid = featureTypePid;
+                row.AttributeTypePid = attributeTypePid;
+                Rows.Add(row);
+                return row;
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+            {
+                return new FeatureAttributeTypesRow(builder);
+            }
+        }
+
+        public class FeatureAttributeTypesRow : DataRow
+        {
+            internal FeatureAttributeTypesRow(DataRowBuilder builder)
+                : base(builder)
+            {
+            }
+
+            public int FeatureTypePid
+            {
+                get => (int)this["FeatureTypePid"];
+                set => this["FeatureTypePid"] = value;
+            }
+
+            public int AttributeTypePid
+            {
+                get => (int)this["AttributeTypePid"];
+                set => this["AttributeTypePid"] = value;
+            }
+
+            /// <summary>The attribute type of the row.</summary>
+            public AttributeTypesRow AttributeTypesRow => (AttributeTypesRow)GetParentRow(AttributeTypesFeaturesRelation);
+        }
+    }
+}
