@@ -19,6 +19,9 @@ namespace nvdb
         public double End;
         public int Direction;
         public int SidePosition;
+        /// <summary>The lane of a line or point extent, as text, and the lanes it lies in.</summary>
+        public string Lane = string.Empty;
+        public List<string> Lanes = new List<string>();
         public int EntryNetElementId;
         public double EntryStart;
         public double EntryEnd;

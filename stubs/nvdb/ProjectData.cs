@@ -237,6 +237,9 @@ namespace nvdb
                     part.EndPort = Int(partElement.GetAttribute("endPort"));
                     part.StartDate = ReadDate(partElement, "start");
                     part.EndDate = ReadDate(partElement, "end");
+                    part.MeasurementMethod = Int(partElement.GetAttribute("measurementMethod"));
+                    part.DateOfMeasurement = ReadDate(partElement, "measured");
+                    ReadLanes(partElement, part.Lanes);
                     ReadValues(partElement, part.Attributes);
                     ReadLocationalAttributes(partElement, part.LocationalAttributes);
                     netElement.Parts.Add(part);
@@ -329,6 +332,10 @@ namespace nvdb
                 writer.WriteAttributeString("startPort", Str(part.StartPort));
                 writer.WriteAttributeString("endPort", Str(part.EndPort));
                 WriteDates(writer, part.StartDate, part.EndDate);
+                writer.WriteAttributeString("measurementMethod", Str(part.MeasurementMethod));
+                if (part.DateOfMeasurement.HasValue)
+                    writer.WriteAttributeString("measured", part.DateOfMeasurement.Value.ToString("o", CultureInfo.InvariantCulture));
+                WriteLanes(writer, part.Lanes);
                 WriteValues(writer, part.Attributes);
                 WriteLocationalAttributes(writer, part.LocationalAttributes);
                 writer.WriteEndElement();
@@ -464,6 +471,7 @@ namespace nvdb
                 writer.WriteAttributeString("end", locationalAttribute.End.ToString("R", CultureInfo.InvariantCulture));
                 writer.WriteAttributeString("direction", Str(locationalAttribute.Direction));
                 writer.WriteAttributeString("side", Str(locationalAttribute.SidePosition));
+                writer.WriteAttributeString("lane", locationalAttribute.Lane ?? string.Empty);
                 if (locationalAttribute.ExtentType == ExtentType.Turn)
                 {
                     writer.WriteAttributeString("entry", string.Join(" ", Str(locationalAttribute.EntryNetElementId),
@@ -471,9 +479,23 @@ namespace nvdb
                     writer.WriteAttributeString("exit", string.Join(" ", Str(locationalAttribute.ExitNetElementId),
                         locationalAttribute.ExitStart.ToString("R", CultureInfo.InvariantCulture), locationalAttribute.ExitEnd.ToString("R", CultureInfo.InvariantCulture)));
                 }
+                WriteLanes(writer, locationalAttribute.Lanes);
                 WriteLocationalAttributes(writer, locationalAttribute.Items);
                 writer.WriteEndElement();
             }
+        }
+
+        private static void WriteLanes(XmlWriter writer, List<string> lanes)
+        {
+            if (lanes != null)
+                foreach (string lane in lanes)
+                    writer.WriteElementString("Lane", lane);
+        }
+
+        private static void ReadLanes(XmlElement parent, List<string> lanes)
+        {
+            foreach (XmlElement element in parent.SelectNodes("Lane"))
+                lanes.Add(element.InnerText);
         }
 
         /// <summary>Reads the locational attributes WriteLocationalAttributes wrote.</summary>
@@ -489,6 +511,8 @@ namespace nvdb
                 locationalAttribute.End = double.Parse(element.GetAttribute("end"), CultureInfo.InvariantCulture);
                 locationalAttribute.Direction = Int(element.GetAttribute("direction"));
                 locationalAttribute.SidePosition = Int(element.GetAttribute("side"));
+                locationalAttribute.Lane = element.GetAttribute("lane");
+                ReadLanes(element, locationalAttribute.Lanes);
                 if (element.HasAttribute("entry"))
                 {
                     string[] entry = element.GetAttribute("entry").Split(' ');

@@ -18,6 +18,10 @@ namespace nvdb
         public int EndPort;
         public DateTime? StartDate;
         public DateTime? EndDate;
+        /// <summary>How the part's length was measured (a value of the catalogue's measurement methods), when, and the lanes it has.</summary>
+        public int MeasurementMethod;
+        public DateTime? DateOfMeasurement;
+        public List<string> Lanes = new List<string>();
         public readonly SortedDictionary<int, object> Attributes = new SortedDictionary<int, object>();
         public readonly List<LocationalAttributeData> LocationalAttributes = new List<LocationalAttributeData>();
     }

@@ -387,6 +387,8 @@ namespace Cyvovo.Novapoint.Core
                 copy.End = from.End;
                 copy.Direction = from.Direction;
                 copy.SidePosition = from.SidePosition;
+                copy.Lane = from.Lane;
+                copy.Lanes = new List<string>(from.Lanes);
                 copy.EntryNetElementId = netElementIdList.GetNewId(from.EntryNetElementId);
                 copy.EntryStart = from.EntryStart;
                 copy.EntryEnd = from.EntryEnd;

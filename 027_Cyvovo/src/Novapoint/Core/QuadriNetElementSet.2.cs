@@ -168,6 +168,9 @@ namespace Cyvovo.Novapoint.Core
                     partCopy.EndPort = part.EndPort;
                     partCopy.StartDate = part.StartDate;
                     partCopy.EndDate = part.EndDate;
+                    partCopy.MeasurementMethod = part.MeasurementMethod;
+                    partCopy.DateOfMeasurement = part.DateOfMeasurement;
+                    partCopy.Lanes = new List<string>(part.Lanes);
                     foreach (KeyValuePair<int, object> attribute in part.Attributes)
                     {
                         partCopy.Attributes[attribute.Key] = QuadriModel.CopyValue(attribute.Value);

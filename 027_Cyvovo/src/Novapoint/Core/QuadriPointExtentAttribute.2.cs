@@ -24,6 +24,38 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The lane of the extent, as text.
+        /// </summary>
+        public string Lane
+        {
+            get
+            {
+                return NativeAttribute.Lane;
+            }
+            set
+            {
+                NativeAttribute.Lane = value ?? string.Empty;
+                MarkChanged();
+            }
+        }
+
+        /// <summary>
+        /// The lanes the extent lies in.
+        /// </summary>
+        public System.Collections.Generic.List<string> Lanes
+        {
+            get
+            {
+                return NativeAttribute.Lanes;
+            }
+            set
+            {
+                NativeAttribute.Lanes = value ?? new System.Collections.Generic.List<string>();
+                MarkChanged();
+            }
+        }
+
+        /// <summary>
         /// Where the extent lies along its reference link (0 to 1).
         /// </summary>
         public double Location

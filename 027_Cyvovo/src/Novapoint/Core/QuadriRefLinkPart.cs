@@ -100,6 +100,54 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// How the part's length was measured: a value of the catalogue's measurement methods.
+        /// </summary>
+        public int MeasurementMethod
+        {
+            get
+            {
+                return NativePart.MeasurementMethod;
+            }
+            set
+            {
+                NativePart.MeasurementMethod = value;
+                m_quadriRefLink.MarkChanged();
+            }
+        }
+
+        /// <summary>
+        /// The date the part's length was measured, or null.
+        /// </summary>
+        public DateTime? DateOfMeasurement
+        {
+            get
+            {
+                return NativePart.DateOfMeasurement;
+            }
+            set
+            {
+                NativePart.DateOfMeasurement = value;
+                m_quadriRefLink.MarkChanged();
+            }
+        }
+
+        /// <summary>
+        /// The lanes of the part.
+        /// </summary>
+        public List<string> Lanes
+        {
+            get
+            {
+                return NativePart.Lanes;
+            }
+            set
+            {
+                NativePart.Lanes = value ?? new List<string>();
+                m_quadriRefLink.MarkChanged();
+            }
+        }
+
+        /// <summary>
         /// The date the part's version ended, or null while it is valid.
         /// </summary>
         public DateTime? EndDate

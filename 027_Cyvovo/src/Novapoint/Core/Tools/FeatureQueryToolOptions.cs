@@ -11,6 +11,23 @@ namespace Cyvovo.Novapoint.Core.Tools
         private QuadriSelection m_SelectionQuery;
         private QuadriModel m_CurrentModel;
         private bool m_ReadOnly;
+        private bool? m_DefaultSelectAllFeatures;
+
+        public FeatureQueryToolOptions()
+        {
+        }
+
+        /// <summary>
+        /// Options whose selection takes all features or none until it is changed, as
+        /// <paramref name="defaultSelectAllFeatures"/> says. The kind of task property the query is kept in
+        /// (<paramref name="taskPropertyType"/>) is not used here.
+        /// </summary>
+        public FeatureQueryToolOptions(bool defaultSelectAllFeatures, TaskPropertyType taskPropertyType)
+            : base(true)
+        {
+            m_DefaultSelectAllFeatures = defaultSelectAllFeatures;
+            Reset();
+        }
 
         public QuadriSelection SelectionQuery
         {
@@ -91,6 +108,10 @@ namespace Cyvovo.Novapoint.Core.Tools
         public override void Reset()
         {
             m_SelectionQuery = new QuadriSelection();
+            if (m_DefaultSelectAllFeatures.HasValue)
+            {
+                m_SelectionQuery.FeatureQuery.SelectAll = m_DefaultSelectAllFeatures.Value;
+            }
             m_CurrentModel = null;
             m_ReadOnly = false;
             CurrentFeatures = null;
