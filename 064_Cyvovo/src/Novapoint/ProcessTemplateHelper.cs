@@ -1,3 +1,4 @@
+using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core;
 using System.IO;
 using System;

@@ -39,6 +39,8 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>The design extension's name of the calculation basis query of a design task.</summary>
         DesignSolution = NormalInputQuery,
         /// <summary>The field code task's name of its feature selection query.</summary>
-        Selection = NormalInputQuery
+        Selection = NormalInputQuery,
+        /// <summary>The name other versions give the kind of a property that holds a geometry.</summary>
+        Geometry = LineString2D
     }
 }

@@ -1,5 +1,6 @@
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Templates;
+using Cyvovo.Novapoint.Tools;
 
 namespace Cyvovo.Beldalio.Tools {
   public class FieldCodeTextFileDataContainer : DataContainerBase
