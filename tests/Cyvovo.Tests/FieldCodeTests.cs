@@ -43,7 +43,7 @@ namespace Cyvovo.Tests
                 Assert.Equal("A", codes[0].Id);
                 Assert.Null(codes[1].Id);
                 Assert.Equal(new[] { "K/", "" }, codes[0].Elements.Select(e => e.Prefix + e.Postfix));
-                Assert.Equal(new[] { FieldCodeProperty.Code, FieldCodeProperty.Description }, codes[0].Elements.Select(e => e.FieldCodeValue.FieldCodeProperty));
+                Assert.Equal(new[] { "Code", "Description" }, codes[0].Elements.Select(e => e.FieldCodeValue.FieldCodeProperty.ToString()));
                 Assert.Same(set, codes[1].Elements.Single().FieldCodeValue.Task);
 
                 var view = (ColumnView)editor.Controls.Find("devExFieldCodeGridControl1", true).OfType<GridControl>().Single().MainView;

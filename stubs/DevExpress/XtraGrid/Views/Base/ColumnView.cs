@@ -29,6 +29,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private int m_focusedRowHandle = InvalidRowHandle;
         private GridColumn m_focusedColumn;
         private int m_lastRowCount;
+        private bool m_populating;
 
         public ColumnView()
         {
@@ -593,6 +594,13 @@ namespace DevExpress.XtraGrid.Views.Base
         internal override void DataChanged()
         {
             if (IsUpdating) return;
+            // A view without columns makes one for every field of the rows it is given.
+            if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns && DataSource != null && !m_populating)
+            {
+                m_populating = true;
+                try { PopulateColumns(); }
+                finally { m_populating = false; }
+            }
             var focusedRow = GetRow(m_focusedRowHandle);
             m_source.Clear();
             var source = DataSource;
