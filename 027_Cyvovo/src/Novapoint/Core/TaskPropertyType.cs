@@ -41,6 +41,8 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>The field code task's name of its feature selection query.</summary>
         Selection = NormalInputQuery,
         /// <summary>The name other versions give the kind of a property that holds a geometry.</summary>
-        Geometry = LineString2D
+        Geometry = LineString2D,
+        /// <summary>The export tool's name of the feature selection query of an export preprocessing step.</summary>
+        AssetData = NormalInputQuery
     }
 }
