@@ -987,6 +987,34 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Puts the blast symbols of the diary's rounds with the given numbers on the line, as the
+		/// shift log puts a round it adds: over the round's chainages, blasted the way its face is.
+		/// </summary>
+		public void CreateStructureElements(RefLine refLine, ArrayList roundNumbers)
+		{
+			ArrayList faces = new ArrayList();
+			GetFaces(faces);
+			ArrayList items = new ArrayList();
+			GetDiaryItems(items);
+			foreach (DiaryItem item in items)
+			{
+				ArrayList rounds = new ArrayList();
+				item.GetRounds(rounds);
+				foreach (Round round in rounds)
+				{
+					string number = round.GetRoundNumber();
+					if (!roundNumbers.Contains(number))
+						continue;
+					bool ascending = true;
+					foreach (Face face in faces)
+						if (face.GetFaceId() == round.GetFaceId())
+							ascending = face.GetBlastDirection() != BlastDirection.DESCENDING;
+					refLine.SetBlastSymbol(round, number, round.GetFromChainage(), round.GetToChainage(), ascending);
+				}
+			}
+		}
+
+		/// <summary>
 		/// Writes the diary to a shift log file; with no file name, to the one it was read from.
 		/// </summary>
 		public unsafe bool WriteXML(string fileName)

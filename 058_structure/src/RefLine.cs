@@ -122,6 +122,17 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The name of the road model's task (a road model in the model is named by its task's GUID);
+		/// the road model file's name when it names no task.
+		/// </summary>
+		public string GetRoadTaskName()
+		{
+			string road = GetPathToRoadGeom();
+			string name = road == "" ? "" : Module1.GetTaskName(road.Trim('{', '}'));
+			return name != "" ? name : System.IO.Path.GetFileNameWithoutExtension(road);
+		}
+
+		/// <summary>
 		/// The tunnel project file the line was opened from.
 		/// </summary>
 		public unsafe string GetPathToTunnelProject()
@@ -1003,6 +1014,40 @@ namespace structure
 		public unsafe string GetDebugString()
 		{
 			return NativeMethods.CBaseRefLine_GetDebugString(m_native);
+		}
+
+		/// <summary>
+		/// Writes what the line holds (GetDebugString) to the debug output.
+		/// </summary>
+		public void DebugAction()
+		{
+			System.Diagnostics.Debug.WriteLine(GetDebugString());
+		}
+
+		/// <summary>
+		/// The road model's sections on the line, one a line: the chainage and the numbers of its road
+		/// surface points, with a note on a section that does not lie after the one before it or has
+		/// no reference line point (number 0).
+		/// </summary>
+		public unsafe List<string> DebugDumpAndAnalyseRoadModel()
+		{
+			List<string> lines = new List<string>();
+			double previous = double.MinValue;
+			foreach (IntPtr profile in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseRoadProfile"))
+			{
+				double chainage = NativeRecord.Get<double>((void*)profile, "Chainage");
+				List<string> numbers = new List<string>();
+				foreach (IntPtr point in NativeRecord.Get<List<IntPtr>>((void*)profile, "RoadSurface") ?? new List<IntPtr>())
+					numbers.Add(Module1.krt((CBaseSectPoint*)point).ToString(System.Globalization.CultureInfo.InvariantCulture));
+				string line = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.000}: {1}", chainage, string.Join(" ", numbers));
+				if (chainage <= previous)
+					line += " (not after the section before)";
+				if (!numbers.Contains("0"))
+					line += " (no reference line point)";
+				lines.Add(line);
+				previous = chainage;
+			}
+			return lines;
 		}
 
 		#endregion Plan drawing editing

@@ -105,6 +105,16 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Writes a structure read from a task back to its task in the model (the task's files); a
+		/// structure read from a file is written with WriteXML by its owner. The stand-in shows no
+		/// progress.
+		/// </summary>
+		public bool SaveBinderAndModel(bool showProgress)
+		{
+			return GetTunnelTaskGUID() == "" || WriteXML(null);
+		}
+
+		/// <summary>
 		/// Reads the structure from its tunnel geometry file, laid out on the given road model.
 		/// Elements outside their reference line's chainage range are reported in chainageReport
 		/// (as "name: from - to").
