@@ -1052,6 +1052,151 @@ namespace structure
 
 		#endregion Plan drawing editing
 
+		#region LandXML
+
+		private static readonly System.Xml.Linq.XNamespace LandXml = "http://www.landxml.org/schema/LandXML-1.2";
+
+		/// <summary>
+		/// The road model's sections on the line in chainage order: each chainage with its road
+		/// surface points (kept by the line).
+		/// </summary>
+		private unsafe List<KeyValuePair<double, List<BaseSectPoint>>> RoadSurfaceSections()
+		{
+			List<KeyValuePair<double, List<BaseSectPoint>>> sections = new List<KeyValuePair<double, List<BaseSectPoint>>>();
+			foreach (IntPtr profile in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseRoadProfile"))
+			{
+				List<BaseSectPoint> points = new List<BaseSectPoint>();
+				foreach (IntPtr point in NativeRecord.Get<List<IntPtr>>((void*)profile, "RoadSurface") ?? new List<IntPtr>())
+					points.Add(new BaseSectPoint((CBaseSectPoint*)point));
+				sections.Add(new KeyValuePair<double, List<BaseSectPoint>>(NativeRecord.Get<double>((void*)profile, "Chainage"), points));
+			}
+			sections.Sort((a, b) => a.Key.CompareTo(b.Key));
+			return sections;
+		}
+
+		/// <summary>
+		/// The LandXML file's root, a new one when the file does not exist yet.
+		/// </summary>
+		private static System.Xml.Linq.XElement LoadLandXml(string fileName)
+		{
+			if (System.IO.File.Exists(fileName))
+				return System.Xml.Linq.XElement.Load(fileName);
+			return new System.Xml.Linq.XElement(LandXml + "LandXML", new System.Xml.Linq.XAttribute("version", "1.2"));
+		}
+
+		/// <summary>
+		/// The file's alignment of the given name, added when it has none.
+		/// </summary>
+		private static System.Xml.Linq.XElement LandXmlAlignment(System.Xml.Linq.XElement root, string name)
+		{
+			System.Xml.Linq.XElement alignments = root.Element(LandXml + "Alignments");
+			if (alignments == null)
+				root.Add(alignments = new System.Xml.Linq.XElement(LandXml + "Alignments"));
+			foreach (System.Xml.Linq.XElement existing in alignments.Elements(LandXml + "Alignment"))
+				if ((string)existing.Attribute("name") == name)
+					return existing;
+			System.Xml.Linq.XElement alignment = new System.Xml.Linq.XElement(LandXml + "Alignment", new System.Xml.Linq.XAttribute("name", name));
+			alignments.Add(alignment);
+			return alignment;
+		}
+
+		private static string LandXmlNumber(double value)
+		{
+			return value.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// Adds to the LandXML file (made when missing) the cross-section of the line at the
+		/// chainage, under the alignment named by the line's number: the road surface (offset and
+		/// height of each point) of the road model's section in force there, named by the
+		/// identifying name. 0 when written, -1 when the line has no road surface there or the file
+		/// cannot be read or written.
+		/// </summary>
+		public int AddProfileToLandXMLFile(string fileName, string identifyingName, double chainage)
+		{
+			KeyValuePair<double, List<BaseSectPoint>> section = RoadSurfaceSections().FindLast(s => s.Key <= chainage);
+			if (section.Value == null || section.Value.Count == 0)
+				return -1;
+			try
+			{
+				System.Xml.Linq.XElement root = LoadLandXml(fileName);
+				System.Xml.Linq.XElement alignment = LandXmlAlignment(root, GetRefLineNo().ToString(System.Globalization.CultureInfo.InvariantCulture));
+				System.Xml.Linq.XElement crossSects = alignment.Element(LandXml + "CrossSects");
+				if (crossSects == null)
+					alignment.Add(crossSects = new System.Xml.Linq.XElement(LandXml + "CrossSects"));
+				System.Xml.Linq.XElement surface = new System.Xml.Linq.XElement(LandXml + "DesignCrossSectSurf", new System.Xml.Linq.XAttribute("name", identifyingName ?? ""));
+				foreach (BaseSectPoint point in section.Value)
+					surface.Add(new System.Xml.Linq.XElement(LandXml + "CrossSectPnt", LandXmlNumber(point.GetX()) + " " + LandXmlNumber(point.GetY())));
+				crossSects.Add(new System.Xml.Linq.XElement(LandXml + "CrossSect", new System.Xml.Linq.XAttribute("sta", LandXmlNumber(chainage)),
+					new System.Xml.Linq.XAttribute("name", identifyingName ?? ""), surface));
+				root.Save(fileName);
+				return 0;
+			}
+			catch (Exception)
+			{
+				return -1;
+			}
+		}
+
+		/// <summary>
+		/// Takes the cross-sections at the chainage (to the millimetre) out of the LandXML file: their
+		/// number, or -1 when the file holds none there or cannot be read or written.
+		/// </summary>
+		public int DeleteProfileFromLandXMLFile(string fileName, double chainage)
+		{
+			try
+			{
+				System.Xml.Linq.XElement root = System.Xml.Linq.XElement.Load(fileName);
+				List<System.Xml.Linq.XElement> found = new List<System.Xml.Linq.XElement>();
+				foreach (System.Xml.Linq.XElement crossSect in root.Descendants(LandXml + "CrossSect"))
+					if ((string)crossSect.Attribute("sta") == LandXmlNumber(chainage))
+						found.Add(crossSect);
+				if (found.Count == 0)
+					return -1;
+				found.ForEach(crossSect => crossSect.Remove());
+				root.Save(fileName);
+				return found.Count;
+			}
+			catch (Exception)
+			{
+				return -1;
+			}
+		}
+
+		/// <summary>
+		/// Adds to the LandXML file (made when missing), under the alignment named by the line's
+		/// number, the line's longitudinal profile named by the identifying name: the height of the
+		/// reference line's road point (number 0) at each road model section from the chainage on.
+		/// 0 when written, -1 when no section there has that point or the file cannot be read or
+		/// written.
+		/// </summary>
+		public int AddLongitudinalProfileToLandXMLFile(string fileName, string identifyingName, double chainage)
+		{
+			System.Xml.Linq.XElement profAlign = new System.Xml.Linq.XElement(LandXml + "ProfAlign", new System.Xml.Linq.XAttribute("name", identifyingName ?? ""));
+			foreach (KeyValuePair<double, List<BaseSectPoint>> section in RoadSurfaceSections())
+			{
+				BaseSectPoint point = section.Value.Find(p => p.GetNo() == 0);
+				if (section.Key >= chainage && point != null)
+					profAlign.Add(new System.Xml.Linq.XElement(LandXml + "PVI", LandXmlNumber(section.Key) + " " + LandXmlNumber(point.GetY())));
+			}
+			if (!profAlign.HasElements)
+				return -1;
+			try
+			{
+				System.Xml.Linq.XElement root = LoadLandXml(fileName);
+				LandXmlAlignment(root, GetRefLineNo().ToString(System.Globalization.CultureInfo.InvariantCulture))
+					.Add(new System.Xml.Linq.XElement(LandXml + "Profile", new System.Xml.Linq.XAttribute("name", identifyingName ?? ""), profAlign));
+				root.Save(fileName);
+				return 0;
+			}
+			catch (Exception)
+			{
+				return -1;
+			}
+		}
+
+		#endregion LandXML
+
 		#region Cross-section
 
 		/// <summary>
