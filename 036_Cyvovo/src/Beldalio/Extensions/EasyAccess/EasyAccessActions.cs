@@ -8,7 +8,7 @@ namespace Cyvovo.Beldalio.Extensions.EasyAccess
     using Cyvovo.Core.UI;
     using Cyvovo.Core.UI.ObjectRenderSystem;
     using Cyvovo.Beldalio.Core.UI;
-    using Cyvovo.Beldalio.Core.UI.OSG;
+    using Cyvovo.Novapoint.Core.UI.OSG;
     using System.Windows.Forms;
     using System.IO;
     using System;

@@ -28,6 +28,7 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         private static readonly List<OsgWindow> s_OpenWindows = new List<OsgWindow>();
 
         private readonly OsgRenderTargetBase m_OsgRenderTarget;
+        private readonly ToolTip m_Tooltip = new ToolTip();
         private DrawingRuleItem m_ReadDrawingRule;
         private DateTime m_LastDataChange = DateTime.MinValue;
 
@@ -63,6 +64,28 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
                 else
                     window.Invalidate();
             }
+        }
+
+        /// <summary>Finds the open view whose overlay (HUD) it is; null when none.</summary>
+        internal static OsgWindow FindWindowOf(OsgHudRef hud)
+        {
+            lock (s_OpenWindows)
+                return s_OpenWindows.FirstOrDefault(window => window.m_OsgRenderTarget.HUD == hud);
+        }
+
+        /// <summary>Shows the text on the view's overlay at the offset (pixels) from the mouse, while the overlay is drawn.</summary>
+        internal void ShowTooltip(string text, int offsetX, int offsetY)
+        {
+            if (!m_OsgRenderTarget.EnableHUD)
+                return;
+            System.Drawing.Point mouse = PointToClient(Cursor.Position);
+            m_Tooltip.Show(text, this, mouse.X + offsetX, mouse.Y + offsetY);
+        }
+
+        /// <summary>Hides the tooltip shown on the view's overlay.</summary>
+        internal void HideTooltip()
+        {
+            m_Tooltip.Hide(this);
         }
 
         /// <summary>
@@ -146,6 +169,8 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         {
             lock (s_OpenWindows)
                 s_OpenWindows.Remove(this);
+            if (disposing)
+                m_Tooltip.Dispose();
             base.Dispose(disposing);
         }
 

@@ -13,6 +13,7 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         public Window2D()
             : base(new Osg2DRenderTarget())
         {
+            BackColor = OSGPlanWindowSettings.Default.BackgroundColor;
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         public Window3D()
             : base(new Osg3DRenderTarget())
         {
+            BackColor = OsgWindow3DSettings.Default.BackgroundColor;
         }
 
         /// <summary>
