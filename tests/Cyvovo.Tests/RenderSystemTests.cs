@@ -470,6 +470,57 @@ namespace Cyvovo.Tests
             Assert.Equal(2.0, read.LineStyle.Scale);
         }
 
+        /// <summary>A line handler that keeps the line strips it is handed.</summary>
+        private sealed class StripHandler : Cyvovo.Novapoint.Core.UI.LineRenderHandlerBase
+        {
+            public readonly List<string> Strips = new List<string>();
+            public override string Description { get { return Name; } }
+            public override bool CanRender(IObjectItem objectItem) { return true; }
+            public override void EndRendering() { }
+            public override bool BeginRenderObject(IObjectItem objectItem, RenderArgs args, TraversalType traversalType) { return true; }
+            public override void EndRenderObject(IObjectItem objectItem, TraversalType traversalType) { }
+            public override void beginDrawPrimitive(DrawPrimitiveType primitiveType) { Strips.Add(""); }
+            public override void vertex2D(double x, double y) { vertex3D(x, y, 0); }
+            public override void vertex3D(double x, double y, double z) { Strips[Strips.Count - 1] += "(" + x + " " + y + ")"; }
+            public override void vertex3DWithUndefinedZ(double x, double y, double z) { vertex3D(x, y, z); }
+            public override void vertex4D(double x, double y, double z, double w) { vertex3D(x, y, z); }
+            public override void index(uint index) { }
+            public override void endDrawPrimitive() { }
+            protected override Cyvovo.Novapoint.Core.UI.SymbolRenderHandlerBase createNewInstanceOfSymbolRenderHandler() { return null; }
+            protected override Cyvovo.Novapoint.Core.UI.TextRenderHandlerBase createNewInstanceOfTextRenderHandler() { return null; }
+        }
+
+        private sealed class DashedLineHandler : Cyvovo.Beldalio.Core.UI.LineStyleRenderHandlerBase
+        {
+            public StripHandler Lines { get { return (StripHandler)m_LineRenderHandler; } }
+            public override string Description { get { return Name; } }
+            public override bool CanRender(IObjectItem objectItem) { return true; }
+            public override void BeginRendering(IRenderTarget renderTarget) { }
+            protected override Cyvovo.Novapoint.Core.UI.LineRenderHandlerBase CreateLineHandler() { return new StripHandler(); }
+            protected override Cyvovo.Novapoint.Core.UI.PointRenderHandlerBase CreatePointHandler() { return null; }
+        }
+
+        [Fact]
+        public void ALineOfALineStyleRuleReachesTheLineHandlerAsTheDashesOfItsPattern()
+        {
+            var handler = new DashedLineHandler();
+            var document = new XmlDocument();
+            document.LoadXml("<RenderHandler><Scale>2</Scale><LineStyle>A,1.5,-0.5</LineStyle></RenderHandler>");
+            handler.DrawAttrs.ReadFromXML(document.DocumentElement);
+
+            // The line (0 0)-(10 0)-(10 2), as the geometry visitor hands it to the line style filter.
+            Cyvovo.Novapoint.Core.UI.RenderFilter lineStyleFilter = (Cyvovo.Novapoint.Core.UI.RenderFilter)handler.GetFilter().Next;
+            lineStyleFilter.beginDrawPrimitive(DrawPrimitiveType.LINE_STRIP);
+            lineStyleFilter.vertex3D(0, 0, 0);
+            lineStyleFilter.vertex3D(10, 0, 0);
+            lineStyleFilter.vertex3D(10, 2, 0);
+            lineStyleFilter.endDrawPrimitive();
+
+            // Dashes of 3 with gaps of 1 (the pattern at scale 2), the third one round the corner;
+            // what is left after the last gap is no dash.
+            Assert.Equal(new[] { "(0 0)(3 0)", "(4 0)(7 0)", "(8 0)(10 0)(10 1)" }, handler.Lines.Strips);
+        }
+
         [Fact]
         public void AHatchRuleIsSavedAsItsPatternDefinitionAndReadBackFromIt()
         {
