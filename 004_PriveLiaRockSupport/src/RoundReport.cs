@@ -10,7 +10,6 @@ using structure;
 using System.Text;
 using PriveLiaClassLibrary.Export;
 using PriveLiaClassLibrary.Source;
-using PriveLiaClassLibrary.Collections;
 
 namespace PriveLia.RockSupport
 {

@@ -703,6 +703,14 @@ namespace structure
 			return result;
 		}
 
+		/// <summary>
+		/// The tube (tunnel) the face is in.
+		/// </summary>
+		public unsafe void SetTubeName(string name)
+		{
+			NativeMethods.CString_SetText(m_native, "TubeName", name);
+		}
+
 		public unsafe string GetFaceName()
 		{
 			string result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CFace_GetFaceName(m_native)));
@@ -946,6 +954,18 @@ namespace structure
 		public unsafe string GetDiaryGUID()
 		{
 			return NativeMethods.CDiary_GetTaskGUID(m_native);
+		}
+
+		/// <summary>
+		/// Adds the tasks whose tunnel structures the diary logs (their GUIDs) to the list: the
+		/// diary's own task, whose structure the model keeps beside it; none for a diary of its own
+		/// file.
+		/// </summary>
+		public void GetDCMConnections(ArrayList connections)
+		{
+			string taskGuid = GetDiaryGUID();
+			if (taskGuid != "")
+				connections.Add(taskGuid);
 		}
 
 		/// <summary>

@@ -40,6 +40,19 @@ namespace structure
 			return NativeMethods.CRound_GetDate(m_native);
 		}
 
+		/// <summary>
+		/// The time of day the round was blasted (DateTime.MinValue when it was not logged).
+		/// </summary>
+		public unsafe DateTime GetTime()
+		{
+			return NativeRecord.Get<DateTime>(m_native, "Time");
+		}
+
+		public unsafe void SetTime(DateTime time)
+		{
+			NativeRecord.Set(m_native, "Time", time);
+		}
+
 		public unsafe double GetFromChainage()
 		{
 			return NativeMethods.CRound_GetFromChainage(m_native);
