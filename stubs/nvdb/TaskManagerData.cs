@@ -59,6 +59,10 @@ namespace nvdb
             {
                 writer.WriteStartElement("TaskTree");
                 writer.WriteAttributeString("nextId", NextId.ToString(CultureInfo.InvariantCulture));
+                // The root folder's name and description also stand on the document element: a list of
+                // task files (e.g. of process templates) shows each by those of its first element.
+                writer.WriteAttributeString("name", Root.Name);
+                writer.WriteAttributeString("description", Root.Description ?? string.Empty);
                 WriteTaskType(writer, Root, true);
                 writer.WriteEndElement();
             }
