@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using QuadriBIMClientAPI.Model;
+using ObjectSizeUtilities = Cyvovo.Novapoint.Forms.ObjectSizeWindow.ObjectSizeUtilities;
 
 namespace Cyvovo.Novapoint.Core.Server.UI
 {
@@ -114,7 +115,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
 		{
 			Clear();
 
-			QuadriFeatureSet modifiedFeatures = ObjectSizeUtilities.GetModifiedFeatures(m_Model, m_ItemsToShare);
+			QuadriFeatureSet modifiedFeatures = ObjectSizeUtilities.GetModifiedFeatures(m_Model, m_ItemsToShare, ct);
 			// A null set means the model has no project, so the summary stays empty.
 			if (modifiedFeatures == null)
 				return;
