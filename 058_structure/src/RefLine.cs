@@ -1342,11 +1342,36 @@ namespace structure
 		}
 
 		/// <summary>
-		/// Puts a copy of the scanner data on the line.
+		/// Puts a copy of the scanner data on the line. Its geometry (surface) file is marked as
+		/// new on the line until the edit ends (DeleteMarkedFiles).
 		/// </summary>
 		public unsafe void AddScannedData(ScannedData scannedData)
 		{
 			NativeMethods.CBaseRefLine_AddElement(m_native, "CScannedData", scannedData.GetNative());
+			if (scannedData.ResultFileName != "")
+				MarkedFiles().Add(scannedData.ResultFileName);
+		}
+
+		private unsafe List<string> MarkedFiles()
+		{
+			if (!NativeRecord.Has(m_native, "MarkedFiles"))
+				NativeRecord.Set(m_native, "MarkedFiles", new List<string>());
+			return NativeRecord.Get<List<string>>(m_native, "MarkedFiles");
+		}
+
+		/// <summary>
+		/// Ends an edit for the scanner data geometry files marked on the line (those of the sets
+		/// added in it): SCANDAT_GEOM_DEL.SAVE_THEM keeps them, DELETE_THEM deletes them. Either way
+		/// the marks are gone.
+		/// </summary>
+		public void DeleteMarkedFiles(int mode)
+		{
+			List<string> files = MarkedFiles();
+			if (mode == SCANDAT_GEOM_DEL.DELETE_THEM)
+				foreach (string file in files)
+					if (System.IO.File.Exists(file))
+						System.IO.File.Delete(file);
+			files.Clear();
 		}
 
 		/// <summary>

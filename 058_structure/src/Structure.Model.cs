@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
@@ -238,6 +239,28 @@ namespace structure
 		public unsafe string GetTunnelTaskGUID()
 		{
 			return NativeMethods.CStructure_GetTaskGUID(m_native);
+		}
+
+		/// <summary>
+		/// The tasks whose shift logs log the structure (their GUIDs): the structure's own task when
+		/// the model keeps a shift log beside its structure; none for a structure read from a file.
+		/// </summary>
+		public List<string> GetDCMDiaryGUIDs()
+		{
+			List<string> guids = new List<string>();
+			string taskGuid = GetTunnelTaskGUID();
+			if (taskGuid != "" && System.IO.File.Exists(Module1.GetTaskDiaryFile(taskGuid)))
+				guids.Add(taskGuid);
+			return guids;
+		}
+
+		/// <summary>
+		/// The name of the (first) shift log task of the structure; "" without one.
+		/// </summary>
+		public string GetDCMDiaryName()
+		{
+			List<string> guids = GetDCMDiaryGUIDs();
+			return guids.Count == 0 ? "" : GetTaskName(guids[0]);
 		}
 
 		/// <summary>

@@ -10,7 +10,8 @@ namespace Cyvovo.Tests
     /// <summary>
     /// Scanner data: the text format scripts that turn a point file into columns, saved and read
     /// back by the format manager the tunnel designer configures; a scanner's point files
-    /// triangulated into its surface.
+    /// triangulated into its surface; the surface file of a scanner added in an edit deleted or kept as
+    /// the edit ends.
     /// </summary>
     public class PriveLiaScannerDataTests
     {
@@ -105,6 +106,25 @@ namespace Cyvovo.Tests
             reader.ScriptsRoot = root;
             TunnelFormatManagerConfigurator.InitManager(reader);
             return reader;
+        }
+
+        [Fact]
+        public void ASurfaceFileOfAScannerAddedInADroppedEditIsDeletedAndKeptWhenSaved()
+        {
+            string dropped = Path.GetTempFileName(), saved = Path.GetTempFileName();
+            RefLine line = new RefLine(1);
+            ScannedData scanner = new ScannedData();
+            scanner.ResultFileName = dropped;
+            line.AddScannedData(scanner);
+            line.DeleteMarkedFiles(SCANDAT_GEOM_DEL.DELETE_THEM);
+            Assert.False(File.Exists(dropped));
+
+            scanner.ResultFileName = saved;
+            line.AddScannedData(scanner);
+            line.DeleteMarkedFiles(SCANDAT_GEOM_DEL.SAVE_THEM);
+            line.DeleteMarkedFiles(SCANDAT_GEOM_DEL.DELETE_THEM);
+            Assert.True(File.Exists(saved));
+            File.Delete(saved);
         }
     }
 }
