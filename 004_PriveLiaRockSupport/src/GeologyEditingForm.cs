@@ -660,7 +660,7 @@ public class GeologyEditingForm : Form
 			m_TabCtrl.SetShiftLogPageActive();
 			m_SplitContainerTopBottom.Visible = false;
 			m_SplitContainerLeftRight.Visible = false;
-			m_TabCtrl.PageShiftLog.DateSelector.EditBlastSymbol(text, bSelectRowTab: true);
+			m_TabCtrl.PageShiftLog.DateSelector.EditBlastSymbol(text, true);
 			m_ShiftLogControl.SetRoundAsActiveTab();
 			m_SplitContainerTopBottom.Visible = true;
 			m_SplitContainerLeftRight.Visible = true;
@@ -1390,11 +1390,11 @@ public class GeologyEditingForm : Form
 			// turn it on.
 			if (m_UserProjectPersistence.Get("DefaultRelativeToNorth").ToUpper().Trim() == "FALSE")
 			{
-				StrikeDip.SetDefaultRelativeToNorth(bVar: false);
+				StrikeDip.SetDefaultRelativeToNorth(false);
 			}
 			else
 			{
-				StrikeDip.SetDefaultRelativeToNorth(bVar: true);
+				StrikeDip.SetDefaultRelativeToNorth(true);
 			}
 			if (m_UserProjectPersistence.Exists("ExportLocation"))
 			{
@@ -2321,10 +2321,10 @@ public class GeologyEditingForm : Form
 			m_DrawControl.DoNotDraw = true;
 			m_DrawControl.MyDrawingStrategy = CDrawStrategyFactory.Instance.CreateInnerTunnelProfileStrategy(m_DrawControl, m_GlobalData.CurrRefLine, m_GlobalData.FromChainage, 0, ref lowerBound);
 			DCMLoadProgressForm dCMLoadProgressForm = new DCMLoadProgressForm();
-			((Control)dCMLoadProgressForm).Show(this);
+			((Form)dCMLoadProgressForm).Show(this);
 			dCMLoadProgressForm.Update(0, 5);
 			m_DrawControl.CreatePlanDrawingPolyLines(m_GlobalData.FromChainage, m_GlobalData.ToChainage, ref lowerBound);
-			((Control)dCMLoadProgressForm).Close();
+			((Form)dCMLoadProgressForm).Close();
 			((Component)(object)dCMLoadProgressForm).Dispose();
 			Activate();
 			// From here on the spin handlers push values into the drawing, not only redraw it.

@@ -1009,9 +1009,12 @@ namespace structure
 		/// <summary>
 		/// Puts the blast symbols of the diary's rounds with the given numbers on the line, as the
 		/// shift log puts a round it adds: over the round's chainages, blasted the way its face is.
+		/// False without a line to put them on.
 		/// </summary>
-		public void CreateStructureElements(RefLine refLine, ArrayList roundNumbers)
+		public bool CreateStructureElements(RefLine refLine, ArrayList roundNumbers)
 		{
+			if (refLine == null)
+				return false;
 			ArrayList faces = new ArrayList();
 			GetFaces(faces);
 			ArrayList items = new ArrayList();
@@ -1032,6 +1035,7 @@ namespace structure
 					refLine.SetBlastSymbol(round, number, round.GetFromChainage(), round.GetToChainage(), ascending);
 				}
 			}
+			return true;
 		}
 
 		/// <summary>

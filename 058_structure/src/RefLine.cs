@@ -42,6 +42,14 @@ namespace structure
 		{
 		}
 
+		/// <summary>
+		/// A copy of the line with copies of all its elements, owned by the new wrapper (as
+		/// CloneElement).
+		/// </summary>
+		public unsafe RefLine(RefLine other) : this(NativeMethods.CBaseRefLine_Clone(other.m_native), true)
+		{
+		}
+
 		public unsafe CBaseRefLine* Native
 		{
 			get { return m_native; }
