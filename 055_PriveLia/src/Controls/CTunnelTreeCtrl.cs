@@ -57,6 +57,7 @@ namespace PriveLia.Controls
         private readonly TreeView m_tree = new TreeView();
         private readonly TunnelCrossSection m_crossSection;
         private Structure m_structure;
+        private bool m_filling;
 
         public CTunnelTreeCtrl(Form owner, ImageList images, TunnelCrossSection crossSection)
         {
@@ -111,15 +112,27 @@ namespace PriveLia.Controls
                 }
             }
             m_tree.EndUpdate();
-            if (m_tree.Nodes.Count > 0)
-                m_tree.SelectedNode = m_tree.Nodes[0];
+            if (m_tree.Nodes.Count == 0)
+                return;
+            // The tree raises no AfterSelect before its window exists (the main window fills it
+            // while it is built), so the first line's range is handed on here.
+            m_filling = true;
+            m_tree.SelectedNode = m_tree.Nodes[0];
+            m_filling = false;
+            PickLine(m_tree.Nodes[0]);
         }
 
         private void m_tree_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            if (m_structure == null || e.Node == null || ChainageRange == null)
+            if (!m_filling)
+                PickLine(e.Node);
+        }
+
+        private void PickLine(TreeNode node)
+        {
+            if (m_structure == null || node == null || ChainageRange == null)
                 return;
-            int no = (int)e.Node.Tag;
+            int no = (int)node.Tag;
             RefLine line = m_structure.GetRefLinePtr(no);
             double current = m_crossSection != null ? m_crossSection.CurrentChainageNo : line.GetFromChainage();
             ChainageRange(this, new ChainageRangeEventArgs(no, line.GetFromChainage(), line.GetToChainage(), current));
