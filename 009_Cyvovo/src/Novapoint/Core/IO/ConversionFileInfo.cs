@@ -231,6 +231,27 @@ namespace Cyvovo.Novapoint.Core.IO
             set => Set("destinationFeatureCatalogFileName", value);
         }
 
+        /// <summary>The format of the program's own models, which a rule file can convert from or to.</summary>
+        public const string QuadriModelFormat = "QuadriModel";
+
+        /// <summary>The model formats a rule file can convert between beside those of the format adapters.</summary>
+        public static List<string> GetDefaultModelFormats()
+        {
+            return new List<string> { QuadriModelFormat };
+        }
+
+        /// <summary>True when the source format is read in versions.</summary>
+        public bool HasSourceVersion => ConversionAdapterFormat.HasReaderVersion(SourceFormat);
+
+        /// <summary>The versions the source format is read in.</summary>
+        public List<string> SourceVersions => ConversionAdapterFormat.ReaderVersions(SourceFormat);
+
+        /// <summary>True when the destination format is written in versions.</summary>
+        public bool HasDestinationVersion => ConversionAdapterFormat.HasWriterVersion(DestinationFormat);
+
+        /// <summary>The versions the destination format is written in.</summary>
+        public List<string> DestinationVersions => ConversionAdapterFormat.WriterVersion(DestinationFormat);
+
         /// <summary>The id of the source side's feature catalogue (type registry), as written.</summary>
         public string SourceFeatureCatalog => Get("sourceFeatureCatalog");
 

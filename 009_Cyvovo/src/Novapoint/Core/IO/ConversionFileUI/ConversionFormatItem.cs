@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Models;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO.ConversionModel;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {
