@@ -703,6 +703,14 @@ namespace structure
 			return result;
 		}
 
+		/// <summary>
+		/// The tube (tunnel) the face is in.
+		/// </summary>
+		public unsafe void SetTubeName(string name)
+		{
+			NativeMethods.CString_SetText(m_native, "TubeName", name);
+		}
+
 		public unsafe string GetFaceName()
 		{
 			string result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CFace_GetFaceName(m_native)));
@@ -949,6 +957,18 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Adds the tasks whose tunnel structures the diary logs (their GUIDs) to the list: the
+		/// diary's own task, whose structure the model keeps beside it; none for a diary of its own
+		/// file.
+		/// </summary>
+		public void GetDCMConnections(ArrayList connections)
+		{
+			string taskGuid = GetDiaryGUID();
+			if (taskGuid != "")
+				connections.Add(taskGuid);
+		}
+
+		/// <summary>
 		/// The name of the design task whose tunnel the diary logs.
 		/// </summary>
 		public unsafe void SetDesignTaskName(string taskName)
@@ -984,6 +1004,34 @@ namespace structure
 		{
 			foreach (IntPtr face in NativeMethods.CDiary_GetFaces(m_native))
 				faces.Add(new Face((NativeStructure.CFace*)face, false));
+		}
+
+		/// <summary>
+		/// Puts the blast symbols of the diary's rounds with the given numbers on the line, as the
+		/// shift log puts a round it adds: over the round's chainages, blasted the way its face is.
+		/// </summary>
+		public void CreateStructureElements(RefLine refLine, ArrayList roundNumbers)
+		{
+			ArrayList faces = new ArrayList();
+			GetFaces(faces);
+			ArrayList items = new ArrayList();
+			GetDiaryItems(items);
+			foreach (DiaryItem item in items)
+			{
+				ArrayList rounds = new ArrayList();
+				item.GetRounds(rounds);
+				foreach (Round round in rounds)
+				{
+					string number = round.GetRoundNumber();
+					if (!roundNumbers.Contains(number))
+						continue;
+					bool ascending = true;
+					foreach (Face face in faces)
+						if (face.GetFaceId() == round.GetFaceId())
+							ascending = face.GetBlastDirection() != BlastDirection.DESCENDING;
+					refLine.SetBlastSymbol(round, number, round.GetFromChainage(), round.GetToChainage(), ascending);
+				}
+			}
 		}
 
 		/// <summary>
