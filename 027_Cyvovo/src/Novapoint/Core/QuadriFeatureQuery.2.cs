@@ -87,16 +87,45 @@ namespace Cyvovo.Novapoint.Core
         /// </summary>
         public List<int> GetFeatureInstancesFromTypeQuery()
         {
+            return GetTypeInstancesMapFromTypeQuery().Values.SelectMany(ids => ids).ToList();
+        }
+
+        /// <summary>
+        /// The features the query picks among the instances of their feature type, by feature type (type 0 left out).
+        /// </summary>
+        public Dictionary<int, List<int>> GetTypeInstancesMapFromTypeQuery()
+        {
             EnsureNotDisposed();
-            List<int> ids = new List<int>();
+            Dictionary<int, List<int>> idsByType = new Dictionary<int, List<int>>();
             foreach (SelectedFeatureType type in m_SelectedFeatureTypes)
             {
                 if (0 != type.FeatureTypeId && type.SelectionMode == FeatureTypeSelectionMode.Instances)
                 {
-                    ids.AddRange(type.FeatureInstanceIDs);
+                    idsByType.Add(type.FeatureTypeId, new List<int>(type.FeatureInstanceIDs));
                 }
             }
-            return ids;
+            return idsByType;
+        }
+
+        /// <summary>
+        /// The ids of the feature types the query picks (whole, filtered or by instance).
+        /// </summary>
+        public List<int> FindListOfFeatureTypes()
+        {
+            EnsureNotDisposed();
+            return m_SelectedFeatureTypes.Select(type => type.FeatureTypeId).ToList();
+        }
+
+        /// <summary>
+        /// The features the query picks among the instances of <paramref name="featureTypeId"/> (none when it picks
+        /// that type otherwise, or not at all).
+        /// </summary>
+        public List<int> FindListOfFeatureInstancesByType(int featureTypeId)
+        {
+            EnsureNotDisposed();
+            return m_SelectedFeatureTypes.Contains(featureTypeId) && m_SelectedFeatureTypes[featureTypeId].SelectionMode == FeatureTypeSelectionMode.Instances
+                ? new List<int>(m_SelectedFeatureTypes[featureTypeId].FeatureInstanceIDs)
+                : new List<int>();
         }
 
         /// <summary>

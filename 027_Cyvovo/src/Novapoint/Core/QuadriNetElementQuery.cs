@@ -88,13 +88,13 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>
         /// Ids of the net elements whose sections the query's reference link section shapes name.
         /// </summary>
-        public ICollection<int> GetNetElementInstancesFromRefLinkSections()
+        public List<int> GetNetElementInstancesFromRefLinkSections()
         {
-            HashSet<int> ids = new HashSet<int>();
+            List<int> ids = new List<int>();
             foreach (QuadriLocationShapeBase shape in LocationShapes)
             {
                 QuadriLocationRefLinkSection section = shape as QuadriLocationRefLinkSection;
-                if (null != section)
+                if (null != section && !ids.Contains(section.NetElementId))
                 {
                     ids.Add(section.NetElementId);
                 }
