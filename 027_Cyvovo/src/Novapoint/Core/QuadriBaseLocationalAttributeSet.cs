@@ -34,6 +34,26 @@ namespace Cyvovo.Novapoint.Core
         /// </summary>
         public abstract QuadriBaseLocationalAttribute GetLocationalAttributeAt(int index);
 
+        /// <summary>
+        /// The locational attributes of the set, each followed by those in its list (for a list extent), and theirs
+        /// in turn.
+        /// </summary>
+        public List<QuadriBaseLocationalAttribute> GetThisAndSubLocationalAttributes()
+        {
+            List<QuadriBaseLocationalAttribute> locationalAttributes = new List<QuadriBaseLocationalAttribute>();
+            for (int i = 0; i < Count; i++)
+            {
+                QuadriBaseLocationalAttribute locationalAttribute = GetLocationalAttributeAt(i);
+                locationalAttributes.Add(locationalAttribute);
+                QuadriListExtentAttribute listExtent = locationalAttribute as QuadriListExtentAttribute;
+                if (null != listExtent)
+                {
+                    locationalAttributes.AddRange(listExtent.List.GetThisAndSubLocationalAttributes());
+                }
+            }
+            return locationalAttributes;
+        }
+
         ///<summary>
         /// Returns a pointer to the native locational attribute set.
         /// For internal use only.

@@ -239,6 +239,9 @@ namespace Cyvovo.Novapoint.Core
 
         public bool MatchByName { get { return this.m_MatchByName; } set { this.m_MatchByName = value; } }
 
+        /// <summary> Gets/sets whether net elements are matched by their lasting id (UUID) </summary>
+        public bool UseNetElementUUID { get; set; }
+
         /// <summary> Gets/sets a bool indicating if all items in the model is to be copied </summary>
         public bool SelectAll { get { return this.m_SelectAll; } set { this.m_SelectAll = value; } }
 

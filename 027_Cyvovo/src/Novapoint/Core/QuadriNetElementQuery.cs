@@ -86,6 +86,29 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Makes the query select where <paramref name="source"/> selects: all or not, all locations or not, and the
+        /// same area shapes (its geo selection).
+        /// </summary>
+        public void Assign(QuadriGeoBaseQuery source)
+        {
+            BeginUpdate();
+            try
+            {
+                SelectAll = source.SelectAll;
+                SelectAllLocations = source.SelectAllLocations;
+                LocationShapes.Clear();
+                foreach (QuadriLocationShapeBase shape in source.LocationShapes)
+                {
+                    LocationShapes.Add(shape.Clone());
+                }
+            }
+            finally
+            {
+                EndUpdate();
+            }
+        }
+
+        /// <summary>
         /// Ids of the net elements whose sections the query's reference link section shapes name.
         /// </summary>
         public List<int> GetNetElementInstancesFromRefLinkSections()

@@ -125,6 +125,36 @@ namespace Cyvovo.Novapoint.Core
             return true;
         }
 
+        /// <summary>
+        /// Gives the feature a copy of each spatial attribute of <paramref name="source"/> that its own type has,
+        /// replacing the geometry it held there.
+        /// </summary>
+        public void CreateFromSpatialAttribute(QuadriSpatialAttributeSet source)
+        {
+            EnsureNotDisposed();
+            nvdb.AttributeSetData data = NativeData;
+            nvdb.AttributeSetData from = source.NativeData;
+            foreach (Int32 attributeTypeId in source.GetAttributeTypeIds())
+            {
+                nvdb.AttributeTypeData attributeType;
+                if (!data.Types.TryGetValue(attributeTypeId, out attributeType) || !attributeType.IsSpatial)
+                {
+                    continue;
+                }
+                data.Values[attributeTypeId] = QuadriModel.CopyValue(from.Values[attributeTypeId]);
+                QuadriBaseSpatialAttribute attribute;
+                if (m_Attributes.TryGetValue(attributeTypeId, out attribute))
+                {
+                    m_Attributes.Remove(attributeTypeId);
+                    attribute.Dispose();
+                }
+                if (null != data.Feature)
+                {
+                    data.Feature.IsDirty = true;
+                }
+            }
+        }
+
         public override QuadriBaseSpatialAttribute GetAttributeAt(Int32 index)
         {
             EnsureNotDisposed();
