@@ -14,5 +14,17 @@ public enum FilterElementTypes
 	RoadRefSet,
 	FeatureVersionComparison,
 	StructComparison,
-	ListComparison
+	ListComparison,
+
+	// Files of other versions name some values by other names: those stand for the same value.
+	LogicalEntry = LogicalEntity,
+	Filter = LogicalEntity,
+	felLogical = LogicalEntity,
+	feQuadriFeatureFilter = LogicalEntity,
+	COMPARISON = FeatureComparison,
+	felFilter = FeatureComparison,
+	feQuadriFeatureComparison = FeatureComparison,
+	SUBQUERY = SubQuery,
+	LIST_COMPOSITE_ATTRIBUTE_COMPARISON = ListComparison,
+	STRUCT_COMPOSITE_ATTRIBUTE_COMPARISON = StructComparison
 }

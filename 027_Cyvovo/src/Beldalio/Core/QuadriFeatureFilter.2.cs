@@ -149,6 +149,31 @@ namespace Cyvovo.Beldalio.Core
         }
 
         /// <summary>
+        /// Number of parts of the filter of <paramref name="elementType"/>: nested filters, sub-queries or
+        /// comparisons of that kind.
+        /// </summary>
+        public int GetElementCount(FilterElementTypes elementType)
+        {
+            switch (elementType)
+            {
+                case FilterElementTypes.LogicalEntity:
+                    return m_LogicalEntries.Count;
+                case FilterElementTypes.SubQuery:
+                    return m_SubQueries.Count;
+                default:
+                    int count = 0;
+                    for (int i = 0; i < Elements.Count; i++)
+                    {
+                        if (getFilterElementType(i) == elementType)
+                        {
+                            count++;
+                        }
+                    }
+                    return count;
+            }
+        }
+
+        /// <summary>
         /// The kind of the comparison at <paramref name="index"/>.
         /// </summary>
         public FilterElementTypes getFilterElementType(int index)
@@ -177,6 +202,104 @@ namespace Cyvovo.Beldalio.Core
         {
             Elements[index] = comparison;
             NotifyChanged();
+        }
+
+        /// <summary>
+        /// Number of comparisons of the filter (as GetElementCount).
+        /// </summary>
+        public int Count
+        {
+            get
+            {
+                return GetElementCount();
+            }
+        }
+
+        /// <summary>
+        /// The list attribute comparison at <paramref name="index"/>, or null when the part there is another.
+        /// </summary>
+        public QuadriListAttributeComparison getListAttributeComparison(int index)
+        {
+            return Elements[index] as QuadriListAttributeComparison;
+        }
+
+        /// <summary>
+        /// The struct attribute comparison at <paramref name="index"/>, or null when the part there is another.
+        /// </summary>
+        public QuadriStructAttributeComparison getStructAttributeComparison(int index)
+        {
+            return Elements[index] as QuadriStructAttributeComparison;
+        }
+
+        /// <summary>
+        /// Replaces the part at <paramref name="index"/> with the list or struct attribute comparison
+        /// <paramref name="comparison"/>.
+        /// </summary>
+        public void setCompositeComparison(int index, QuadriCompositeComparisonBase comparison)
+        {
+            Elements[index] = comparison;
+            NotifyChanged();
+        }
+
+        /// <summary>
+        /// Adds the list attribute comparison <paramref name="comparison"/> to the filter.
+        /// </summary>
+        public void setListAttributeComparison(QuadriListAttributeComparison comparison)
+        {
+            AddComposite(comparison);
+        }
+
+        /// <summary>
+        /// Adds the struct attribute comparison <paramref name="comparison"/> to the filter.
+        /// </summary>
+        public void setStructAttributeComparison(QuadriStructAttributeComparison comparison)
+        {
+            AddComposite(comparison);
+        }
+
+        private void AddComposite(QuadriCompositeComparisonBase comparison)
+        {
+            if (null == comparison)
+            {
+                throw new ArgumentNullException("comparison");
+            }
+            Elements.Add(comparison);
+            NotifyChanged();
+        }
+
+        /// <summary>
+        /// Removes <paramref name="comparison"/> from the filter.
+        /// </summary>
+        public void RemoveFeatureComparison(QuadriFeatureComparisonBase comparison)
+        {
+            RemoveElement(comparison);
+        }
+
+        /// <summary>
+        /// Removes the list or struct attribute comparison <paramref name="comparison"/> from the filter.
+        /// </summary>
+        public void RemoveCompositeComparison(QuadriCompositeComparisonBase comparison)
+        {
+            RemoveElement(comparison);
+        }
+
+        private void RemoveElement(object element)
+        {
+            if (Elements.Remove(element))
+            {
+                NotifyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Removes this nested filter from the filter it is nested in.
+        /// </summary>
+        public void Remove()
+        {
+            if (null != m_parent && m_parent.m_LogicalEntries.Remove(this))
+            {
+                m_parent.NotifyChanged();
+            }
         }
 
         /// <summary>

@@ -64,10 +64,10 @@ namespace Cyvovo.Beldalio.Core
     {
 
       if ( typeof(QuadriListAttributeComparison) == comparison.GetType())
-        return IndexOf(comparison);
+        return Elements.IndexOf(comparison);
 
       if (typeof(QuadriStructAttributeComparison) == comparison.GetType())
-        return IndexOf(comparison);
+        return Elements.IndexOf(comparison);
 
 
       // If we didn't find The Item we'll return a Negative Number
