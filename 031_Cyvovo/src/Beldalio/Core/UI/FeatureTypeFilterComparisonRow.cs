@@ -23,7 +23,7 @@ namespace Cyvovo.Beldalio.Core.UI
         /// is built.
         /// </summary>
         internal FeatureTypeFilterComparisonRow(QuadriFeatureFilter featureFilter, List<QuadriCompositeComparisonBase> compositeParents, QuadriCompositeComparisonBase compositeComparison,
-            NestedFeatureTypeFilterGridRow parent, QuadriModel model, bool hasParent, bool readOnly)
+            NestedFeatureTypeFilterGridRow parent, QuadriModel model, bool showStructMemberButton, bool readOnly)
         {
             if (parent == null)
             {

@@ -555,7 +555,7 @@ namespace Cyvovo.Novapoint.Core.UI
 
         internal void CreateAndEditAttributeComparison(QuadriAttributeType attType, QuadriFeatureFilter selectedFilter, List<QuadriCompositeComparisonBase> compositeParents)
         {
-            QuadriAttributeComparison       comparison                = this.ComparisonHelper.CreateAttributetComparison(attType);
+            QuadriAttributeComparison       comparison                = ComparisonHelper.CreateAttributetComparison(attType);
             AttributeComparisonRow filterComparisonRow = new AttributeComparisonRow(selectedFilter, this, compositeParents, comparison, ReadOnly);
 
             NestedGrid.Rows.Add(filterComparisonRow);

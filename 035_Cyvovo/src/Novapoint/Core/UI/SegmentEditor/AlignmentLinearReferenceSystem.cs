@@ -1,3 +1,4 @@
+using UtilFunc = Cyvovo.Beldalio.Core.UI.SegmentEditor.UtilFunc;
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {
     using Cyvovo.Novapoint.Core.UI.SegmentEditor;

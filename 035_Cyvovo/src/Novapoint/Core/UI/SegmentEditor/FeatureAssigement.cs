@@ -15,6 +15,7 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using VIA = Cyvovo.Core.Application;
+using UtilFunc = Cyvovo.Beldalio.Core.UI.SegmentEditor.UtilFunc;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

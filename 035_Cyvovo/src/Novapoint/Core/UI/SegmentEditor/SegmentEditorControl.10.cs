@@ -20,6 +20,7 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Beldalio.Core.UI.Grid;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.Utils;
+using UtilFunc = Cyvovo.Beldalio.Core.UI.SegmentEditor.UtilFunc;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

@@ -22,6 +22,7 @@ using Cyvovo.Core.UI;
 using DevExpress.XtraEditors.Controls;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.UI.Grid;
+using UtilFunc = Cyvovo.Beldalio.Core.UI.SegmentEditor.UtilFunc;
 
 
 

@@ -5,6 +5,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Error;
+using UtilFunc = Cyvovo.Beldalio.Core.UI.SegmentEditor.UtilFunc;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

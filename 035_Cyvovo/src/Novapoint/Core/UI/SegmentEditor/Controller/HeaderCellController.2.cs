@@ -6,6 +6,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog;
+using UtilFunc = Cyvovo.Beldalio.Core.UI.SegmentEditor.UtilFunc;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller
 {

@@ -1,4 +1,5 @@
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
+using UtilFunc = Cyvovo.Beldalio.Core.UI.SegmentEditor.UtilFunc;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls
 {
