@@ -54,8 +54,8 @@ namespace Cyvovo.Novapoint.Core.UI
             // ToString, and null becomes an empty string.
             string valueItemText = string.Empty;
 
-            if (attributeComparison.QuadriValueType == QuadriValueTypes.BooleanAttr ||
-                attributeComparison.QuadriValueType == QuadriValueTypes.EnumAttr)
+            if ((QuadriValueTypes)attributeComparison.QuadriValueType == QuadriValueTypes.BooleanAttr ||
+                (QuadriValueTypes)attributeComparison.QuadriValueType == QuadriValueTypes.EnumAttr)
             {
                 return GetTextForEnumValueItem(attributeComparison, model);
             }
@@ -139,7 +139,7 @@ namespace Cyvovo.Novapoint.Core.UI
         {
             bool ok = false;
     
-            switch (attributeComparison.QuadriValueType)
+            switch ((QuadriValueTypes)attributeComparison.QuadriValueType)
             {
                 case QuadriValueTypes.EnumAttr:
                     ReadOnlyCollection<QuadriEnumValue> validVals = GetValidEnumValues(attributeComparison.AttributeTypeId, model);
@@ -179,9 +179,7 @@ namespace Cyvovo.Novapoint.Core.UI
                     attributeComparison.Value = string.Empty;
                     break;
                 case QuadriValueTypes.DateTime:
-                case QuadriValueTypes.DateTimeType:
                 case QuadriValueTypes.Date:
-                case QuadriValueTypes.Timestamp:
                     // Defaults to the local current time, so the result differs on every call.
                     attributeComparison.Value = new QuadriDateTime(DateTime.Now);
                     break;
