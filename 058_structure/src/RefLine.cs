@@ -42,6 +42,14 @@ namespace structure
 		{
 		}
 
+		/// <summary>
+		/// A copy of the line with copies of all its elements, owned by the new wrapper (as
+		/// CloneElement).
+		/// </summary>
+		public unsafe RefLine(RefLine other) : this(NativeMethods.CBaseRefLine_Clone(other.m_native), true)
+		{
+		}
+
 		public unsafe CBaseRefLine* Native
 		{
 			get { return m_native; }
@@ -119,6 +127,17 @@ namespace structure
 		public unsafe void SetPathToRoadGeom(string path)
 		{
 			NativeRecord.Set(m_native, "PathToRoadGeom", path ?? "");
+		}
+
+		/// <summary>
+		/// The name of the road model's task (a road model in the model is named by its task's GUID);
+		/// the road model file's name when it names no task.
+		/// </summary>
+		public string GetRoadTaskName()
+		{
+			string road = GetPathToRoadGeom();
+			string name = road == "" ? "" : Module1.GetTaskName(road.Trim('{', '}'));
+			return name != "" ? name : System.IO.Path.GetFileNameWithoutExtension(road);
 		}
 
 		/// <summary>
@@ -1005,7 +1024,186 @@ namespace structure
 			return NativeMethods.CBaseRefLine_GetDebugString(m_native);
 		}
 
+		/// <summary>
+		/// Writes what the line holds (GetDebugString) to the debug output.
+		/// </summary>
+		public void DebugAction()
+		{
+			System.Diagnostics.Debug.WriteLine(GetDebugString());
+		}
+
+		/// <summary>
+		/// The road model's sections on the line, one a line: the chainage and the numbers of its road
+		/// surface points, with a note on a section that does not lie after the one before it or has
+		/// no reference line point (number 0).
+		/// </summary>
+		public unsafe List<string> DebugDumpAndAnalyseRoadModel()
+		{
+			List<string> lines = new List<string>();
+			double previous = double.MinValue;
+			foreach (IntPtr profile in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseRoadProfile"))
+			{
+				double chainage = NativeRecord.Get<double>((void*)profile, "Chainage");
+				List<string> numbers = new List<string>();
+				foreach (IntPtr point in NativeRecord.Get<List<IntPtr>>((void*)profile, "RoadSurface") ?? new List<IntPtr>())
+					numbers.Add(Module1.krt((CBaseSectPoint*)point).ToString(System.Globalization.CultureInfo.InvariantCulture));
+				string line = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.000}: {1}", chainage, string.Join(" ", numbers));
+				if (chainage <= previous)
+					line += " (not after the section before)";
+				if (!numbers.Contains("0"))
+					line += " (no reference line point)";
+				lines.Add(line);
+				previous = chainage;
+			}
+			return lines;
+		}
+
 		#endregion Plan drawing editing
+
+		#region LandXML
+
+		private static readonly System.Xml.Linq.XNamespace LandXml = "http://www.landxml.org/schema/LandXML-1.2";
+
+		/// <summary>
+		/// The road model's sections on the line in chainage order: each chainage with its road
+		/// surface points (kept by the line).
+		/// </summary>
+		private unsafe List<KeyValuePair<double, List<BaseSectPoint>>> RoadSurfaceSections()
+		{
+			List<KeyValuePair<double, List<BaseSectPoint>>> sections = new List<KeyValuePair<double, List<BaseSectPoint>>>();
+			foreach (IntPtr profile in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseRoadProfile"))
+			{
+				List<BaseSectPoint> points = new List<BaseSectPoint>();
+				foreach (IntPtr point in NativeRecord.Get<List<IntPtr>>((void*)profile, "RoadSurface") ?? new List<IntPtr>())
+					points.Add(new BaseSectPoint((CBaseSectPoint*)point));
+				sections.Add(new KeyValuePair<double, List<BaseSectPoint>>(NativeRecord.Get<double>((void*)profile, "Chainage"), points));
+			}
+			sections.Sort((a, b) => a.Key.CompareTo(b.Key));
+			return sections;
+		}
+
+		/// <summary>
+		/// The LandXML file's root, a new one when the file does not exist yet.
+		/// </summary>
+		private static System.Xml.Linq.XElement LoadLandXml(string fileName)
+		{
+			if (System.IO.File.Exists(fileName))
+				return System.Xml.Linq.XElement.Load(fileName);
+			return new System.Xml.Linq.XElement(LandXml + "LandXML", new System.Xml.Linq.XAttribute("version", "1.2"));
+		}
+
+		/// <summary>
+		/// The file's alignment of the given name, added when it has none.
+		/// </summary>
+		private static System.Xml.Linq.XElement LandXmlAlignment(System.Xml.Linq.XElement root, string name)
+		{
+			System.Xml.Linq.XElement alignments = root.Element(LandXml + "Alignments");
+			if (alignments == null)
+				root.Add(alignments = new System.Xml.Linq.XElement(LandXml + "Alignments"));
+			foreach (System.Xml.Linq.XElement existing in alignments.Elements(LandXml + "Alignment"))
+				if ((string)existing.Attribute("name") == name)
+					return existing;
+			System.Xml.Linq.XElement alignment = new System.Xml.Linq.XElement(LandXml + "Alignment", new System.Xml.Linq.XAttribute("name", name));
+			alignments.Add(alignment);
+			return alignment;
+		}
+
+		private static string LandXmlNumber(double value)
+		{
+			return value.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// Adds to the LandXML file (made when missing) the cross-section of the line at the
+		/// chainage, under the alignment named by the line's number: the road surface (offset and
+		/// height of each point) of the road model's section in force there, named by the
+		/// identifying name. 0 when written, -1 when the line has no road surface there or the file
+		/// cannot be read or written.
+		/// </summary>
+		public int AddProfileToLandXMLFile(string fileName, string identifyingName, double chainage)
+		{
+			KeyValuePair<double, List<BaseSectPoint>> section = RoadSurfaceSections().FindLast(s => s.Key <= chainage);
+			if (section.Value == null || section.Value.Count == 0)
+				return -1;
+			try
+			{
+				System.Xml.Linq.XElement root = LoadLandXml(fileName);
+				System.Xml.Linq.XElement alignment = LandXmlAlignment(root, GetRefLineNo().ToString(System.Globalization.CultureInfo.InvariantCulture));
+				System.Xml.Linq.XElement crossSects = alignment.Element(LandXml + "CrossSects");
+				if (crossSects == null)
+					alignment.Add(crossSects = new System.Xml.Linq.XElement(LandXml + "CrossSects"));
+				System.Xml.Linq.XElement surface = new System.Xml.Linq.XElement(LandXml + "DesignCrossSectSurf", new System.Xml.Linq.XAttribute("name", identifyingName ?? ""));
+				foreach (BaseSectPoint point in section.Value)
+					surface.Add(new System.Xml.Linq.XElement(LandXml + "CrossSectPnt", LandXmlNumber(point.GetX()) + " " + LandXmlNumber(point.GetY())));
+				crossSects.Add(new System.Xml.Linq.XElement(LandXml + "CrossSect", new System.Xml.Linq.XAttribute("sta", LandXmlNumber(chainage)),
+					new System.Xml.Linq.XAttribute("name", identifyingName ?? ""), surface));
+				root.Save(fileName);
+				return 0;
+			}
+			catch (Exception)
+			{
+				return -1;
+			}
+		}
+
+		/// <summary>
+		/// Takes the cross-sections at the chainage (to the millimetre) out of the LandXML file: their
+		/// number, or -1 when the file holds none there or cannot be read or written.
+		/// </summary>
+		public int DeleteProfileFromLandXMLFile(string fileName, double chainage)
+		{
+			try
+			{
+				System.Xml.Linq.XElement root = System.Xml.Linq.XElement.Load(fileName);
+				List<System.Xml.Linq.XElement> found = new List<System.Xml.Linq.XElement>();
+				foreach (System.Xml.Linq.XElement crossSect in root.Descendants(LandXml + "CrossSect"))
+					if ((string)crossSect.Attribute("sta") == LandXmlNumber(chainage))
+						found.Add(crossSect);
+				if (found.Count == 0)
+					return -1;
+				found.ForEach(crossSect => crossSect.Remove());
+				root.Save(fileName);
+				return found.Count;
+			}
+			catch (Exception)
+			{
+				return -1;
+			}
+		}
+
+		/// <summary>
+		/// Adds to the LandXML file (made when missing), under the alignment named by the line's
+		/// number, the line's longitudinal profile named by the identifying name: the height of the
+		/// reference line's road point (number 0) at each road model section from the chainage on.
+		/// 0 when written, -1 when no section there has that point or the file cannot be read or
+		/// written.
+		/// </summary>
+		public int AddLongitudinalProfileToLandXMLFile(string fileName, string identifyingName, double chainage)
+		{
+			System.Xml.Linq.XElement profAlign = new System.Xml.Linq.XElement(LandXml + "ProfAlign", new System.Xml.Linq.XAttribute("name", identifyingName ?? ""));
+			foreach (KeyValuePair<double, List<BaseSectPoint>> section in RoadSurfaceSections())
+			{
+				BaseSectPoint point = section.Value.Find(p => p.GetNo() == 0);
+				if (section.Key >= chainage && point != null)
+					profAlign.Add(new System.Xml.Linq.XElement(LandXml + "PVI", LandXmlNumber(section.Key) + " " + LandXmlNumber(point.GetY())));
+			}
+			if (!profAlign.HasElements)
+				return -1;
+			try
+			{
+				System.Xml.Linq.XElement root = LoadLandXml(fileName);
+				LandXmlAlignment(root, GetRefLineNo().ToString(System.Globalization.CultureInfo.InvariantCulture))
+					.Add(new System.Xml.Linq.XElement(LandXml + "Profile", new System.Xml.Linq.XAttribute("name", identifyingName ?? ""), profAlign));
+				root.Save(fileName);
+				return 0;
+			}
+			catch (Exception)
+			{
+				return -1;
+			}
+		}
+
+		#endregion LandXML
 
 		#region Cross-section
 
@@ -1152,11 +1350,36 @@ namespace structure
 		}
 
 		/// <summary>
-		/// Puts a copy of the scanner data on the line.
+		/// Puts a copy of the scanner data on the line. Its geometry (surface) file is marked as
+		/// new on the line until the edit ends (DeleteMarkedFiles).
 		/// </summary>
 		public unsafe void AddScannedData(ScannedData scannedData)
 		{
 			NativeMethods.CBaseRefLine_AddElement(m_native, "CScannedData", scannedData.GetNative());
+			if (scannedData.ResultFileName != "")
+				MarkedFiles().Add(scannedData.ResultFileName);
+		}
+
+		private unsafe List<string> MarkedFiles()
+		{
+			if (!NativeRecord.Has(m_native, "MarkedFiles"))
+				NativeRecord.Set(m_native, "MarkedFiles", new List<string>());
+			return NativeRecord.Get<List<string>>(m_native, "MarkedFiles");
+		}
+
+		/// <summary>
+		/// Ends an edit for the scanner data geometry files marked on the line (those of the sets
+		/// added in it): SCANDAT_GEOM_DEL.SAVE_THEM keeps them, DELETE_THEM deletes them. Either way
+		/// the marks are gone.
+		/// </summary>
+		public void DeleteMarkedFiles(int mode)
+		{
+			List<string> files = MarkedFiles();
+			if (mode == SCANDAT_GEOM_DEL.DELETE_THEM)
+				foreach (string file in files)
+					if (System.IO.File.Exists(file))
+						System.IO.File.Delete(file);
+			files.Clear();
 		}
 
 		/// <summary>
