@@ -10,7 +10,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core.IO;
 using System.Drawing;
-using Cyvovo.Beldalio.Core.IO.ConversionFileDomain;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
+using Cyvovo.Novapoint.Core.IO.ConversionModel;
+using BeldalioConfiguration = Cyvovo.Novapoint.Core.NovapointConfiguration;
 using Cyvovo.Beldalio.Core.IO.ConversionFileUI.Properties;
 using Cyvovo.Beldalio.Core;
 
