@@ -14,6 +14,15 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The folder the registrations' document folders lie in, beside the tunnel geometry file
+		/// (as the geology editor's background image and blast file folders).
+		/// </summary>
+		public static string GetDocumentBaseDirectory()
+		{
+			return "Dokumenter";
+		}
+
+		/// <summary>
 		/// The registration's documents: a file in the registration's document folder under its
 		/// name (valued by its description); a linked file under "[n] name", valued by its path.
 		/// </summary>

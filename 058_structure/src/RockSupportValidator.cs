@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
@@ -149,6 +150,31 @@ namespace structure
 		public static unsafe bool IsValidProcessCodeBolts(RefLine refLine, BaseSupportWrapper element)
 		{
 			return refLine == null || NativeMethods.CBaseRefLine_IsProcessCodeConsistent(refLine.GetNative(), element.NativeElement, "ProcessCodeBolts", "TechnicalSpecification");
+		}
+
+		/// <summary>
+		/// The chainage ranges rock support is registered in: where the line has perimeters, those
+		/// that overlap or touch joined into one range (in chainage order); the gaps between the
+		/// ranges go to gaps.
+		/// </summary>
+		public static unsafe void GetValidChainageRanges(List<CDoublePair> ranges, List<CDoublePair> gaps, RefLine refLine)
+		{
+			List<CDoublePair> perimeters = new List<CDoublePair>();
+			foreach (IntPtr perimeter in NativeMethods.CBaseRefLine_GetElements(refLine.GetNative(), "CBasePerimeter"))
+				perimeters.Add(new CDoublePair(NativeRecord.Get<double>((void*)perimeter, "FromChainage"), NativeRecord.Get<double>((void*)perimeter, "ToChainage")));
+			perimeters.Sort((a, b) => a.First.CompareTo(b.First));
+			foreach (CDoublePair perimeter in perimeters)
+			{
+				CDoublePair last = ranges.Count == 0 ? null : ranges[ranges.Count - 1];
+				if (last != null && perimeter.First <= last.Second)
+				{
+					last.Second = Math.Max(last.Second, perimeter.Second);
+					continue;
+				}
+				if (last != null)
+					gaps.Add(new CDoublePair(last.Second, perimeter.First));
+				ranges.Add(new CDoublePair(perimeter.First, perimeter.Second));
+			}
 		}
 
 		/// <summary>
