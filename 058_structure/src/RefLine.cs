@@ -141,6 +141,17 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The name of the design task the line was read from (the task whose structure file is the
+		/// line's geometry file); "" for a line read from a file of its own.
+		/// </summary>
+		public string GetDesignTaskName()
+		{
+			string file = GetPathToGeometryFileName();
+			string folder = file == "" ? "" : System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(file));
+			return folder != "" && Module1.GetTaskStructureFile(folder) == file ? Module1.GetTaskName(folder) : "";
+		}
+
+		/// <summary>
 		/// The tunnel project file the line was opened from.
 		/// </summary>
 		public unsafe string GetPathToTunnelProject()

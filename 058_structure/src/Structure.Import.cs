@@ -30,7 +30,8 @@ namespace structure
 		}
 
 		/// <summary>
-		/// Reads the task's own structure from the active model. status is 1 when read.
+		/// Reads the task's own structure from the active model (its lines' geometry file being the
+		/// task's structure file). status is 1 when read.
 		/// </summary>
 		public unsafe bool LoadStructure(string taskGuid, ArrayList objarr, ref string message, out int status, DCMLoadProgressCallbackDelegate progress, int mode)
 		{
@@ -39,6 +40,8 @@ namespace structure
 			if (file == "" || !File.Exists(file) || !NativeMethods.CStructure_ReadXML(m_native, file, ""))
 				return false;
 			NativeMethods.CStructure_BindToTask(m_native, taskGuid);
+			foreach (System.IntPtr line in Module1.RefLines(m_native).Values)
+				new RefLine(line).SetPathToGeometryFileName(file);
 			if (progress != null)
 				progress(1, 1);
 			status = 1;

@@ -46,6 +46,7 @@ namespace Cyvovo.Tests
                 Assert.Equal(1, status);
                 Assert.Equal(guid, imported.GetTunnelTaskGUID());
                 Assert.Equal((1000.0, 1500.0), (imported.GetRefLinePtr(1).GetFromChainage(), imported.GetRefLinePtr(1).GetToChainage()));
+                Assert.Equal("E6 Tunnel A", imported.GetRefLinePtr(1).GetDesignTaskName());
 
                 var diary = new TunnelDCMProgressWorker(guid, file, "Diary", (int)structure.Structure.ApplicationModes.FILE_IMPORT);
                 diary.Execute();
