@@ -376,6 +376,8 @@ namespace PriveLia.RockSupport
             // so this should run once per control.
             AfterCheck += new TreeViewEventHandler(ObjectTypeSelector_AfterCheck);
             
+            // The checks restored here each raise NodeChecked; the owner draws once afterwards.
+            DoUpdateImage = false;
             SetupCheckMarks(m_geologyNode, string.Empty);
             SetupCheckMarks(m_rockSupportNode, string.Empty);
             SetupCheckMarks(m_documentNode, string.Empty);
@@ -383,7 +385,14 @@ namespace PriveLia.RockSupport
             SetupCheckMarks(m_leakageNode, string.Empty);
             SetupCheckMarks(m_blastNode, string.Empty);
             SetupCheckMarks(m_annotationNode, string.Empty);
+            DoUpdateImage = true;
         }
+
+        /// <summary>
+        /// Whether the owner should draw again when a node is checked: false while the saved check
+        /// marks are being restored.
+        /// </summary>
+        public bool DoUpdateImage { get; private set; } = true;
 
         /// <summary>
         /// Restores each node from its saved two-character value. Nodes with no entry default to

@@ -49,6 +49,49 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Reads the task's structure back from the model as stored and adds to problems, one a
+		/// feature, the geology registrations with a point lacking its chainage or angle and the rock
+		/// support elements lacking a chainage (as "kind: chainage"); one problem when it cannot be
+		/// read back.
+		/// </summary>
+		public void VerifyLoadStructure(string taskGuid, List<string> problems)
+		{
+			using (Structure stored = new Structure())
+			{
+				string message = "";
+				int status;
+				if (!stored.LoadStructure(taskGuid, new ArrayList(), ref message, out status, null, 0))
+				{
+					problems.Add("The stored structure could not be read: " + Module1.GetTaskStructureFile(taskGuid));
+					return;
+				}
+				for (int no = 1; stored.GetRefLinePtr(no) != null; no++)
+				{
+					RefLine line = stored.GetRefLinePtr(no);
+					foreach (GeologyRegistration registration in line.GetAllGeology(false))
+					{
+						ArrayList points = new ArrayList();
+						registration.GetGeoPoints(points);
+						foreach (GeoPoint point in points)
+							if (Missing(point.GetChainage()) || Missing(point.GetAngle()))
+							{
+								problems.Add(registration.GetType() + ": " + point.GetChainage());
+								break;
+							}
+					}
+					foreach (BaseSupportWrapper element in line.GetAllRockSupport(false))
+						if (Missing(element.GetFromChainage()) || Missing(element.GetToChainage()))
+							problems.Add(element.GetType().Name + ": " + element.GetFromChainage());
+				}
+			}
+		}
+
+		private static bool Missing(double value)
+		{
+			return double.IsNaN(value) || value == BaseSupportWrapper.UndefinedDoubleValue;
+		}
+
+		/// <summary>
 		/// The version of the library that wrote the tunnel file read ("" when the file does not say).
 		/// </summary>
 		public unsafe string GetGeometryFileVersion()
