@@ -1,6 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Cyvovo.Core.Application;
+using DevExpress.XtraBars.Ribbon;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core.Licensing;
 using Cyvovo.Novapoint.Core.Toolkits;
@@ -63,6 +66,56 @@ namespace Cyvovo.Tests
             for (int i = 0; i < 20; i++)
             {
                 Application.DoEvents();
+            }
+        }
+
+        /// <summary>
+        /// Watches the viewer started in its own application domain: once its main window is shown,
+        /// notes the ribbon's tabs and leaves by the program's Exit action.
+        /// </summary>
+        private class MainWindowProbe : MarshalByRefObject
+        {
+            public string[] Tabs { get; private set; }
+
+            public bool MainWindowClosed { get; private set; }
+
+            public void ExitWhenShown()
+            {
+                File.Delete(QuadriForWindowsForm.SessionFilename);
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (sender, e) =>
+                {
+                    var mainForm = ApplicationBase.Instance?.MainForm as QuadriForWindowsForm;
+                    if (mainForm == null || !mainForm.Visible)
+                        return;
+                    timer.Stop();
+                    Tabs = mainForm.Ribbon.Pages.Cast<RibbonPage>().Select(p => p.Text).ToArray();
+                    mainForm.FormClosed += (s, a) => MainWindowClosed = true;
+                    ApplicationBase.Exit();
+                };
+                timer.Start();
+            }
+        }
+
+        [Fact]
+        public void TheViewerStartsWithItsMainWindowAndRibbonAndExitsFromIt()
+        {
+            // The program runs as its own executable, beside its configuration.
+            string program = typeof(NovapointViewer).Assembly.Location;
+            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
+            try
+            {
+                var probe = (MainWindowProbe)domain.CreateInstanceAndUnwrap(typeof(MainWindowProbe).Assembly.FullName, typeof(MainWindowProbe).FullName);
+                probe.ExitWhenShown();
+                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+
+                Assert.Equal(new[] { "HOME", "VIEW" }, probe.Tabs);
+                Assert.True(probe.MainWindowClosed);
+                Assert.False(File.Exists(QuadriForWindowsForm.SessionFilename));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
             }
         }
 

@@ -20,6 +20,24 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The feature types the last result of this task selects as whole types (not instance by instance): every
+        /// feature of such a type belongs to the task. Empty while the task has no result.
+        /// </summary>
+        public List<int> getFeatureTypesToSubscribeTo()
+        {
+            var featureTypeIds = new List<int>();
+            QuadriFeatureQuery resultQuery = LastExecution?.ResultQuery;
+            if (resultQuery == null)
+                return featureTypeIds;
+            foreach (Cyvovo.Beldalio.Core.SelectedFeatureType selected in resultQuery.SelectedFeatureTypes)
+            {
+                if (selected.SelectionMode != FeatureTypeSelectionMode.Instances)
+                    featureTypeIds.Add(selected.FeatureTypeId);
+            }
+            return featureTypeIds;
+        }
+
+        /// <summary>
         /// Adds a new execution (run) of the task, named <paramref name="name"/>.
         /// </summary>
         public unsafe QuadriTaskExecution CreateNewExecution(string name)
