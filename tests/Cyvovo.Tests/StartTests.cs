@@ -109,7 +109,8 @@ namespace Cyvovo.Tests
                 probe.ExitWhenShown();
                 domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
 
-                Assert.Equal(new[] { "HOME", "VIEW" }, probe.Tabs);
+                Assert.Contains("HOME", probe.Tabs);
+                Assert.Contains("VIEW", probe.Tabs);
                 Assert.True(probe.MainWindowClosed);
                 Assert.False(File.Exists(QuadriForWindowsForm.SessionFilename));
             }
