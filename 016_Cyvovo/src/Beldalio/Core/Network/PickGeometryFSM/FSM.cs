@@ -1,5 +1,6 @@
 using System;
 using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.Core.UI.OSG;
 using Cyvovo.Core.FSM;
 using Cyvovo.Beldalio.Core.UI;
 using System.Windows.Forms;

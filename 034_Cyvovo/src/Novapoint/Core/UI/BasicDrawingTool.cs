@@ -4,7 +4,7 @@ using System.Linq;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.UI.OSG;
 
-namespace Cyvovo.Novapoint.Core.UI.OSGWindows
+namespace Cyvovo.Novapoint.Core.UI
 {
     /// <summary>
     /// The temporary drawing an editing tool makes over the view it works in: the points, lines and
@@ -21,12 +21,12 @@ namespace Cyvovo.Novapoint.Core.UI.OSGWindows
         private readonly Stack<Drawing> m_Undone = new Stack<Drawing>();
         private ulong m_LastId;
 
-        /// <summary>Draws a point (a dot of the size, in the colour).</summary>
+        /// <summary>Draws a point (a <see cref="Point3D"/>) as a dot of the size, in the colour.</summary>
         /// <param name="update">Whether the view draws it at once.</param>
         /// <returns>The id of the drawing; ulong.MaxValue when nothing was drawn.</returns>
-        public ulong point(OSGParamArgs args, Point3D point, double size, ValueType color, bool update)
+        public ulong point(OSGParamArgs args, ValueType point, double size, ValueType color, bool update)
         {
-            return Add(args, DrawingKind.Point, new List<Point3D> { point }, size, color, update);
+            return Add(args, DrawingKind.Point, new List<Point3D> { (Point3D)point }, size, color, update);
         }
 
         /// <summary>Draws a line through the points, in the colour.</summary>
@@ -38,10 +38,11 @@ namespace Cyvovo.Novapoint.Core.UI.OSGWindows
             return Add(args, DrawingKind.Line, new List<Point3D>(points), 1.0, color, update);
         }
 
-        /// <summary>Draws a line of the size across the direction line, through the point (e.g. where a line is split).</summary>
+        /// <summary>Draws a line of the size across the direction line, through the point (a <see cref="Point3D"/>, e.g. where a line is split).</summary>
         /// <returns>The id of the drawing; ulong.MaxValue when nothing was drawn.</returns>
-        public ulong crossLine(OSGParamArgs args, Point3D point, Line3D direction, double size, ValueType color, bool update)
+        public ulong crossLine(OSGParamArgs args, ValueType through, Line3D direction, double size, ValueType color, bool update)
         {
+            Point3D point = (Point3D)through;
             Vec3D along = direction.End - direction.Start;
             if (along.Length == 0.0)
                 return NotDrawn;
@@ -76,9 +77,10 @@ namespace Cyvovo.Novapoint.Core.UI.OSGWindows
             OsgWindow.RequestRedraw();
         }
 
-        /// <summary>Moves the drawing (a grip being dragged) to the point.</summary>
-        public void moveGrip(OSGParamArgs args, ulong id, Point3D point)
+        /// <summary>Moves the drawing (a grip being dragged) to the point (a <see cref="Point3D"/>).</summary>
+        public void moveGrip(OSGParamArgs args, ulong id, ValueType to)
         {
+            Point3D point = (Point3D)to;
             Drawing drawing = m_Drawings.FirstOrDefault(d => d.Id == id);
             if (args == null || drawing == null)
                 return;
