@@ -703,6 +703,14 @@ namespace structure
 			return result;
 		}
 
+		/// <summary>
+		/// The tube (tunnel) the face is in.
+		/// </summary>
+		public unsafe void SetTubeName(string name)
+		{
+			NativeMethods.CString_SetText(m_native, "TubeName", name);
+		}
+
 		public unsafe string GetFaceName()
 		{
 			string result = NativeMethods.ToManagedString(NativeMethods.CString_GetString(NativeMethods.CFace_GetFaceName(m_native)));
@@ -949,6 +957,18 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Adds the tasks whose tunnel structures the diary logs (their GUIDs) to the list: the
+		/// diary's own task, whose structure the model keeps beside it; none for a diary of its own
+		/// file.
+		/// </summary>
+		public void GetDCMConnections(ArrayList connections)
+		{
+			string taskGuid = GetDiaryGUID();
+			if (taskGuid != "")
+				connections.Add(taskGuid);
+		}
+
+		/// <summary>
 		/// The name of the design task whose tunnel the diary logs.
 		/// </summary>
 		public unsafe void SetDesignTaskName(string taskName)
@@ -989,9 +1009,12 @@ namespace structure
 		/// <summary>
 		/// Puts the blast symbols of the diary's rounds with the given numbers on the line, as the
 		/// shift log puts a round it adds: over the round's chainages, blasted the way its face is.
+		/// False without a line to put them on.
 		/// </summary>
-		public void CreateStructureElements(RefLine refLine, ArrayList roundNumbers)
+		public bool CreateStructureElements(RefLine refLine, ArrayList roundNumbers)
 		{
+			if (refLine == null)
+				return false;
 			ArrayList faces = new ArrayList();
 			GetFaces(faces);
 			ArrayList items = new ArrayList();
@@ -1012,6 +1035,7 @@ namespace structure
 					refLine.SetBlastSymbol(round, number, round.GetFromChainage(), round.GetToChainage(), ascending);
 				}
 			}
+			return true;
 		}
 
 		/// <summary>
