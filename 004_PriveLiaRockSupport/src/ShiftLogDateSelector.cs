@@ -68,7 +68,7 @@ namespace PriveLia.RockSupport
                 // be null, since GetDCMConnections is called on it.
                 bool dcmConn = false;
                 m_Diary = value;
-                if (GlobalData.GetSingleton().ApplicationMode == GlobalData.OperationMode.DCM)
+                if (GlobalData.GetSingleton().IsDCM)
                     dcmConn = true;
                 else
                 {
@@ -103,7 +103,7 @@ namespace PriveLia.RockSupport
                 {
                     rounds.Remove(round);
                     
-                    Diary.GetActiveRefLine().NotifyTubeRoundRemove(blastnum);
+                    Diary.GetActiveRefLine().RemoveBlastSymbol(blastnum);
                     item.SetRounds(new ArrayList(rounds.ToArray()));
                     
                     // Null tells listeners that no page is selected.

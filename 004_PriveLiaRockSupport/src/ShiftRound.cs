@@ -1038,7 +1038,7 @@ namespace PriveLia.RockSupport
 
                             //Remove all snaps to this round
 
-                            GlobalData.GetSingleton().CurrRefLine.NotifyTubeRoundRemove(round.GetRoundNumber());
+                            GlobalData.GetSingleton().CurrRefLine.RemoveBlastSymbol(round.GetRoundNumber());
 
                             m_VirtualData.Remove(round);
                             CommitVirtualData();
@@ -1529,7 +1529,7 @@ namespace PriveLia.RockSupport
                                         OnUpdateRound(args);
 
                                         //Update snaps for moved and renamed rounds
-                                        GlobalData.GetSingleton().CurrRefLine.NotifyTubeRoundRemove(roundNumber);
+                                        GlobalData.GetSingleton().CurrRefLine.RemoveBlastSymbol(roundNumber);
                                         // Snaps are moved by removing the old number and inserting
                                         // the new one. When the number did not change, both calls
                                         // use the same number.

@@ -1067,6 +1067,15 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The reference line the diary is tied to (SetRefLine), kept by its owner; null before.
+		/// </summary>
+		public unsafe RefLine GetActiveRefLine()
+		{
+			IntPtr line = NativeStructure.NativeRecord.Has(m_native, "RefLine") ? NativeStructure.NativeRecord.Get<IntPtr>(m_native, "RefLine") : IntPtr.Zero;
+			return line == IntPtr.Zero ? null : new RefLine(line);
+		}
+
+		/// <summary>
 		/// pRefLine must not be null, because GetNative is called on it unconditionally. Its native
 		/// pointer is passed on as the base reference-line type.
 		/// </summary>
