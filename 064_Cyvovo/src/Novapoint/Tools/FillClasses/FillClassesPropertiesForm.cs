@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.UnitTransformationWrapper;
+using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using System.IO;
