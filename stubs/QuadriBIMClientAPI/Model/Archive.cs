@@ -1,17 +1,15 @@
-// Stand-in for the model server client library (QuadriBIMClientAPI): a project on the server.
-using System;
-
+// Stand-in for the model server client library (QuadriBIMClientAPI): a model (archive) on the server, of one model schema.
 namespace QuadriBIMClientAPI.Model
 {
     public class Archive
     {
-        public Archive(Guid guid, string name)
+        public Archive(string guid, string name)
         {
             GUID = guid;
             Name = name;
         }
 
-        public Guid GUID { get; private set; }
+        public string GUID { get; private set; }
 
         public string Name { get; private set; }
     }

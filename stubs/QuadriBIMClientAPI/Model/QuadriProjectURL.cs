@@ -19,7 +19,7 @@ namespace QuadriBIMClientAPI.Model
         {
             var builder = new UriBuilder(m_ServerProperties.Address)
             {
-                Query = "schema=" + Uri.EscapeDataString(m_ServerProperties.ModelSchemaName ?? "") + "&project=" + m_Archive.GUID
+                Query = "schema=" + Uri.EscapeDataString(m_ServerProperties.ModelSchemaName ?? "") + "&model=" + m_Archive.GUID + "&project=" + m_ServerProperties.ProjectId
             };
             return builder.Uri.ToString();
         }

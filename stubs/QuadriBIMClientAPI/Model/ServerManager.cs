@@ -106,7 +106,7 @@ namespace QuadriBIMClientAPI.Model
             }
 
             string answer;
-            string query = "project=" + worksetProperties.ProjectId + "&workset=" + Uri.EscapeDataString(worksetProperties.WorksetId ?? quadriModelName);
+            string query = "project=" + worksetProperties.ProjectId + "&workset=" + Uri.EscapeDataString(worksetProperties.WorksetId != 0 ? worksetProperties.WorksetId.ToString(CultureInfo.InvariantCulture) : quadriModelName);
             HttpStatusCode status = Send(m_serverProperties, m_session, "receive", query, "", out answer);
             if (status == HttpStatusCode.NotFound)
             {
@@ -132,15 +132,16 @@ namespace QuadriBIMClientAPI.Model
             return ServerOperationStatusCodeEnum.SUCCESS;
         }
 
-        /// <summary>The project the session works in (the workset's project), named as on the server.</summary>
+        /// <summary>The model (archive) the session works in: that of the server properties' model schema.</summary>
         public Archive getArchive()
         {
             string answer;
-            if (m_session == null || Send(m_serverProperties, m_session, "archive", "project=" + m_serverProperties.ProjectId, "", out answer) != HttpStatusCode.OK)
+            if (m_session == null || Send(m_serverProperties, m_session, "archive", "schema=" + Uri.EscapeDataString(m_serverProperties.ModelSchemaName ?? ""), "", out answer) != HttpStatusCode.OK)
             {
                 return null;
             }
-            return new Archive(m_serverProperties.ProjectId, answer);
+            string[] fields = answer.Split('\t');
+            return new Archive(fields[0], fields[1]);
         }
 
         /// <summary>Starts the progress of the next operation from nothing.</summary>

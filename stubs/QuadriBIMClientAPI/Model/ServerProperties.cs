@@ -34,16 +34,17 @@ namespace QuadriBIMClientAPI.Model
 
         public string ProxyPort { get; set; }
 
-        public Guid ModelGuid { get; set; }
+        /// <summary>The model (archive) on the server, by its GUID.</summary>
+        public string ModelGuid { get; set; }
 
         /// <summary>The model schema on the server the model belongs to.</summary>
         public string ModelSchemaName { get; set; }
 
         /// <summary>The project on the server the workset belongs to.</summary>
-        public Guid ProjectId { get; set; }
+        public int ProjectId { get; set; }
 
-        /// <summary>The workset: this copy of the project on this machine.</summary>
-        public string WorksetId { get; set; }
+        /// <summary>The workset: this copy of the project on this machine; 0 while it holds no reservation.</summary>
+        public int WorksetId { get; set; }
 
         /// <summary>The server's address: scheme, name, port and web application.</summary>
         public Uri Address

@@ -17,14 +17,15 @@ namespace QuadriBIMClientAPI.Server
     {
         private class Project
         {
-            public Guid Guid;
+            public int Id;
             public string Name;
             public string Schema;
             public readonly List<string[]> ChangeSets = new List<string[]>();
         }
 
         private readonly object m_lock = new object();
-        private readonly Dictionary<string, string> m_schemas = new Dictionary<string, string>();
+        // model name and model (archive) GUID, by schema name
+        private readonly Dictionary<string, string[]> m_schemas = new Dictionary<string, string[]>();
         private readonly List<Project> m_projects = new List<Project>();
         private readonly Dictionary<string, string> m_sessions = new Dictionary<string, string>();
         // change sets each workset has received, by workset id
@@ -57,19 +58,19 @@ namespace QuadriBIMClientAPI.Server
         {
             lock (m_lock)
             {
-                m_schemas[schema] = modelName;
+                m_schemas[schema] = new[] { modelName, Guid.NewGuid().ToString() };
             }
         }
 
         /// <returns>The new project's id.</returns>
-        public Guid AddProject(string schema, string name)
+        public int AddProject(string schema, string name)
         {
-            var project = new Project { Guid = Guid.NewGuid(), Name = name, Schema = schema };
             lock (m_lock)
             {
+                var project = new Project { Id = m_projects.Count + 1, Name = name, Schema = schema };
                 m_projects.Add(project);
+                return project.Id;
             }
-            return project.Guid;
         }
 
         private void Serve()
@@ -138,10 +139,19 @@ namespace QuadriBIMClientAPI.Server
                         m_sessions.Remove(request.Headers["Session"]);
                         return "";
                     case "schemas":
-                        return string.Join("\n", m_schemas.Select(schema => schema.Key + "\t" + schema.Value));
+                        return string.Join("\n", m_schemas.Select(schema => schema.Key + "\t" + schema.Value[0]));
+                    case "archive":
+                        // the model of a schema: its GUID and name
+                        string[] model;
+                        if (!m_schemas.TryGetValue(request.QueryString["schema"] ?? "", out model))
+                        {
+                            status = HttpStatusCode.NotFound;
+                            return "No such model schema";
+                        }
+                        return model[1] + "\t" + model[0];
                 }
 
-                Project target = m_projects.FirstOrDefault(project => project.Guid.ToString() == request.QueryString["project"]);
+                Project target = m_projects.FirstOrDefault(project => project.Id.ToString(CultureInfo.InvariantCulture) == request.QueryString["project"]);
                 if (target == null)
                 {
                     status = HttpStatusCode.NotFound;
@@ -150,8 +160,6 @@ namespace QuadriBIMClientAPI.Server
 
                 switch (operation)
                 {
-                    case "archive":
-                        return target.Name;
                     case "share":
                         // first line: description; then one line a task: name TAB change
                         string[] lines = body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
@@ -159,7 +167,7 @@ namespace QuadriBIMClientAPI.Server
                         return target.ChangeSets.Count.ToString(CultureInfo.InvariantCulture);
                     case "receive":
                         // the change sets this workset has not received yet: one a block, blocks split by an empty line
-                        string workset = target.Guid + "/" + request.QueryString["workset"];
+                        string workset = target.Id + "/" + request.QueryString["workset"];
                         int received;
                         m_received.TryGetValue(workset, out received);
                         m_received[workset] = target.ChangeSets.Count;
