@@ -86,15 +86,38 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Makes the query select where <paramref name="source"/> selects: all or not, all locations or not, and the
+        /// same area shapes (its geo selection).
+        /// </summary>
+        public void Assign(QuadriGeoBaseQuery source)
+        {
+            BeginUpdate();
+            try
+            {
+                SelectAll = source.SelectAll;
+                SelectAllLocations = source.SelectAllLocations;
+                LocationShapes.Clear();
+                foreach (QuadriLocationShapeBase shape in source.LocationShapes)
+                {
+                    LocationShapes.Add(shape.Clone());
+                }
+            }
+            finally
+            {
+                EndUpdate();
+            }
+        }
+
+        /// <summary>
         /// Ids of the net elements whose sections the query's reference link section shapes name.
         /// </summary>
-        public ICollection<int> GetNetElementInstancesFromRefLinkSections()
+        public List<int> GetNetElementInstancesFromRefLinkSections()
         {
-            HashSet<int> ids = new HashSet<int>();
+            List<int> ids = new List<int>();
             foreach (QuadriLocationShapeBase shape in LocationShapes)
             {
                 QuadriLocationRefLinkSection section = shape as QuadriLocationRefLinkSection;
-                if (null != section)
+                if (null != section && !ids.Contains(section.NetElementId))
                 {
                     ids.Add(section.NetElementId);
                 }
