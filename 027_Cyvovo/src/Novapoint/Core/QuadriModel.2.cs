@@ -223,6 +223,38 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True when copying <paramref name="sourceModel"/> into this model (as CopyModel does with the same arguments)
+        /// changes no read-only object: <paramref name="nTasksLocked"/> counts the read-only task types of
+        /// <paramref name="destinationFolder"/> (the root when null) the copy would replace or merge into. The copy adds
+        /// net elements and leaves this model's own as they are, so <paramref name="nNetElementsLocked"/> gets none.
+        /// </summary>
+        public bool CanCopyModel(ref int nTasksLocked, ref int nNetElementsLocked, QuadriModel sourceModel, ITaskFolder destinationFolder,
+            List<int> newNetElementIds, QuadriModelCopyArgs copyArgs, QuadriFeatureIdList quadriFeatureIdList)
+        {
+            EnsureNotDisposed();
+            ITaskFolderInternal destination = (destinationFolder ?? (ITaskFolder)TaskRoot) as ITaskFolderInternal;
+            QuadriModelCopyArgs.CopyTaskMethod method = copyArgs.SelectedTaskCopyMethod;
+            if (null != destination && (QuadriModelCopyArgs.CopyTaskMethod.Replace == method || QuadriModelCopyArgs.CopyTaskMethod.OverwriteSource == method
+                || QuadriModelCopyArgs.CopyTaskMethod.UpdateMerge == method))
+            {
+                foreach (ITaskType subTaskType in sourceModel.TaskRoot.SubTaskTypes)
+                {
+                    QuadriTaskType source = subTaskType as QuadriTaskType;
+                    if (null == source || (null != copyArgs.SelectedTaskIds && !copyArgs.SelectedTaskIds.Contains(source.TaskTypeID)))
+                    {
+                        continue;
+                    }
+                    QuadriTaskType existing = destination.Helper.FindMatch(source, copyArgs.MatchByName);
+                    if (null != existing && existing.ReadOnly)
+                    {
+                        nTasksLocked++;
+                    }
+                }
+            }
+            return 0 == nTasksLocked && 0 == nNetElementsLocked;
+        }
+
+        /// <summary>
         /// Gives this model a sub-model for each sub-model of <paramref name="sourceModel"/> it lacks, with the same
         /// contents (its mother feature is linked once the features are copied).
         /// </summary>

@@ -279,7 +279,7 @@ namespace Cyvovo.Novapoint.Core
             return copy;
         }
 
-        private QuadriTaskType FindMatch(QuadriTaskType taskType, bool matchByName)
+        internal QuadriTaskType FindMatch(QuadriTaskType taskType, bool matchByName)
         {
             QuadriTaskDefinition definition = taskType as QuadriTaskDefinition;
             if (null != definition && !matchByName)
