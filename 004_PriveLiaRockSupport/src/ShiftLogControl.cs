@@ -7,7 +7,6 @@ using System.Collections;
 using structure;
 using PriveLiaClassLibrary.Source;
 using PriveLiaClassLibrary.Controls;
-using PriveLiaClassLibrary.Localization;
 using PriveLia.RockSupport.Properties;
 
 namespace PriveLia.RockSupport
@@ -104,7 +103,7 @@ namespace PriveLia.RockSupport
 
                 FillTabPanel(args.DiaryItem, bMultiLog);
 
-                if (GlobalData.GetSingleton().ApplicationMode == GlobalData.TunnelApplicationMode.ApplicationRockSupport)
+                if (GlobalData.GetSingleton().ApplicationMode == (int)structure.Structure.ApplicationModes.GEOLOGIC_REGISTRATION)
                 {
                     m_ShiftRound.Enabled = true;
                     m_ShiftRound.ReadOnly = ReadOnly;
@@ -238,7 +237,7 @@ namespace PriveLia.RockSupport
                 parnetPre = parent;
             }
 
-            if (GlobalData.GetSingleton().ApplicationMode == GlobalData.TunnelApplicationMode.ApplicationRockSupport)
+            if (GlobalData.GetSingleton().ApplicationMode == (int)structure.Structure.ApplicationModes.GEOLOGIC_REGISTRATION)
             {
                 m_ShiftRound.Enabled = true;
                 m_ShiftRound.ReadOnly = ReadOnly;
