@@ -26,7 +26,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         /// <summary>
         /// True for an empty cell value.
         /// </summary>
-        public static bool IsNull(object value)
+        public static bool IsNull(this object value)
         {
             return Cyvovo.Novapoint.Core.NetworkTools.Utils.Utils.IsNull(value);
         }
