@@ -30,7 +30,8 @@ namespace structure
 		}
 
 		/// <summary>
-		/// Reads the task's own structure from the active model. status is 1 when read.
+		/// Reads the task's own structure from the active model (its lines' geometry file being the
+		/// task's structure file). status is 1 when read.
 		/// </summary>
 		public unsafe bool LoadStructure(string taskGuid, ArrayList objarr, ref string message, out int status, DCMLoadProgressCallbackDelegate progress, int mode)
 		{
@@ -39,10 +40,55 @@ namespace structure
 			if (file == "" || !File.Exists(file) || !NativeMethods.CStructure_ReadXML(m_native, file, ""))
 				return false;
 			NativeMethods.CStructure_BindToTask(m_native, taskGuid);
+			foreach (System.IntPtr line in Module1.RefLines(m_native).Values)
+				new RefLine(line).SetPathToGeometryFileName(file);
 			if (progress != null)
 				progress(1, 1);
 			status = 1;
 			return true;
+		}
+
+		/// <summary>
+		/// Reads the task's structure back from the model as stored and adds to problems, one a
+		/// feature, the geology registrations with a point lacking its chainage or angle and the rock
+		/// support elements lacking a chainage (as "kind: chainage"); one problem when it cannot be
+		/// read back.
+		/// </summary>
+		public void VerifyLoadStructure(string taskGuid, List<string> problems)
+		{
+			using (Structure stored = new Structure())
+			{
+				string message = "";
+				int status;
+				if (!stored.LoadStructure(taskGuid, new ArrayList(), ref message, out status, null, 0))
+				{
+					problems.Add("The stored structure could not be read: " + Module1.GetTaskStructureFile(taskGuid));
+					return;
+				}
+				for (int no = 1; stored.GetRefLinePtr(no) != null; no++)
+				{
+					RefLine line = stored.GetRefLinePtr(no);
+					foreach (GeologyRegistration registration in line.GetAllGeology(false))
+					{
+						ArrayList points = new ArrayList();
+						registration.GetGeoPoints(points);
+						foreach (GeoPoint point in points)
+							if (Missing(point.GetChainage()) || Missing(point.GetAngle()))
+							{
+								problems.Add(registration.GetType() + ": " + point.GetChainage());
+								break;
+							}
+					}
+					foreach (BaseSupportWrapper element in line.GetAllRockSupport(false))
+						if (Missing(element.GetFromChainage()) || Missing(element.GetToChainage()))
+							problems.Add(element.GetType().Name + ": " + element.GetFromChainage());
+				}
+			}
+		}
+
+		private static bool Missing(double value)
+		{
+			return double.IsNaN(value) || value == BaseSupportWrapper.UndefinedDoubleValue;
 		}
 
 		/// <summary>
