@@ -379,6 +379,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The ids of the read-only features an editor has opened for correction (null while it has opened none).
+        /// </summary>
+        public List<int> FeatureIDsOpenForCorrection { get; set; }
+
+        /// <summary>
+        /// The read-only reference link parts an editor has opened for correction, as their reference link's net
+        /// element id and part number (null while it has opened none).
+        /// </summary>
+        public List<Tuple<int, int>> RefLinkPartIDsOpenForCorrection { get; set; }
+
+        /// <summary>
         /// The features deleted from the project since it was opened.
         /// </summary>
         public QuadriFeatureSet GetDeletedFeatureSet()
