@@ -29,6 +29,35 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions
             Append(other.RefLinkSections);
         }
 
+        /// <summary>
+        /// Adds the location shapes of <paramref name="query"/> to this result's sections; with no
+        /// sections yet, the query becomes them.
+        /// </summary>
+        public void Append(QuadriNetElementQuery query)
+        {
+            if (null == query)
+                return;
+            if (null == RefLinkSections)
+            {
+                RefLinkSections = query;
+                return;
+            }
+            foreach (QuadriLocationShapeBase shape in query.LocationShapes)
+                RefLinkSections.LocationShapes.Add(shape);
+        }
+
+        /// <summary>
+        /// A route made of the reference link sections <paramref name="sections"/>, in their order.
+        /// </summary>
+        public static CreateRouteOnNetworkInteractionResult CreateSectionSet(System.Collections.Generic.IEnumerable<QuadriLocationRefLinkSection> sections)
+        {
+            QuadriNetElementQuery query = new QuadriNetElementQuery();
+            query.SelectAllLocations = false;
+            foreach (QuadriLocationRefLinkSection section in sections)
+                query.LocationShapes.Add(section);
+            return new CreateRouteOnNetworkInteractionResult(query);
+        }
+
         public QuadriNetElementQuery RefLinkSections { get; set; }
 
         /// <summary>
