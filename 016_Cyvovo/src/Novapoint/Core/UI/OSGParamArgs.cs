@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.UI.OSG;
@@ -62,5 +64,26 @@ namespace Cyvovo.Novapoint.Core.UI
         /// Set by the handler to tell the view how the event was handled.
         /// </summary>
         public int ExitCode { get; set; }
+
+        private static readonly Dictionary<string, IntPtr> s_modelCaches = new Dictionary<string, IntPtr>();
+
+        /// <summary>
+        /// The renderer's cache of drawn model objects for the named view ("CAD" for the editing views), made on
+        /// first request and kept for the program's run.
+        /// </summary>
+        public static unsafe void* getModelCache(string name)
+        {
+            lock (s_modelCaches)
+            {
+                IntPtr cache;
+                if (!s_modelCaches.TryGetValue(name, out cache))
+                {
+                    cache = Marshal.AllocHGlobal(sizeof(ModelCache));
+                    *(ModelCache*)cache = new ModelCache();
+                    s_modelCaches[name] = cache;
+                }
+                return (void*)cache;
+            }
+        }
     }
 }

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 
@@ -51,6 +53,18 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         public static bool IsLocationalAttributeOnNetNode(QuadriLocationalAttributeType locationalAttributeType)
         {
             return locationalAttributeType.ExtentType == QuadriExtentType.NetNode;
+        }
+
+        /// <summary>
+        /// The world point a net node stands at (as the boxed point the editing machines pass on), or null when
+        /// the node has no point.
+        /// </summary>
+        public static ValueType GetPoint(QuadriNetNode node)
+        {
+            BoundingBox3D box = node.BoundingBox;
+            if (null == box)
+                return null;
+            return box.MinPoint;
         }
     }
 }

@@ -297,6 +297,31 @@ namespace Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM
 		{
 			showHighLight( snapableObject,true );
 		}
+		/// <summary>
+		/// Highlights the object of the entry; with showPoint set, also marks the point (or points) it is
+		/// reached at.
+		/// </summary>
+		public virtual void showHighLight(ObjectInfo snapableObject, bool showPoint)
+		{
+			if (null != snapableObject.refObjectItem)
+			{
+				OsgEditionHelper.HighLight(snapableObject.refObjectItem, true);
+			}
+			if (showPoint)
+			{
+				if (null != snapableObject.Positions && snapableObject.Positions.Count > 0)
+				{
+					foreach (Point3D position in snapableObject.Positions)
+					{
+						drawHighLightPoint(position);
+					}
+				}
+				else
+				{
+					drawHighLightPoint(snapableObject.Position);
+				}
+			}
+		}
 
 		public void EnableToolTip(bool enable)
 		{
@@ -445,6 +470,23 @@ namespace Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Adds the stretch of its ref link that the part runs along to the primary polylines, numbered after the
+		/// part and holding its port numbers. A point without a height is put at maxZ, on top of the view's scene.
+		/// </summary>
+		public void updatePrimaryEditingLine(QuadriRefLinkPart refLinkPart, double minZ, double maxZ)
+		{
+			List<Point3DInfo> points = new List<Point3DInfo>();
+			foreach (double[] point in refLinkPart.RefLink.GetPoints(refLinkPart.StartPort.Location, refLinkPart.EndPort.Location))
+			{
+				bool isZDefined = point.Length > 2 && !double.IsNaN(point[2]);
+				points.Add(new Point3DInfo(point[0], point[1], isZDefined ? point[2] : maxZ, isZDefined));
+			}
+			PrimaryPolylines.Add(new LineInfo(PrimaryPolylines.Count, refLinkPart.RefLinkPartNumber, points,
+				refLinkPart.StartPort.PortNumber, refLinkPart.EndPort.PortNumber));
+			refreshPrimaryRenderPolyLineIndex();
 		}
 
 		/// <summary>
@@ -923,6 +965,15 @@ namespace Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM
 			}
             return (PrimaryRenderPolyLineIDs[polyIndex]);
 		}
+
+        /// <summary>
+        /// Empties a view's cache of drawn model objects, so the next drawing builds them anew.
+        /// </summary>
+        private static unsafe void ClearModelCache(ModelCache* modelCache)
+        {
+            modelCache->ObjectCount = 0;
+            modelCache->Version++;
+        }
 
         public void drawHighLightPoint(ValueType point)
         {
