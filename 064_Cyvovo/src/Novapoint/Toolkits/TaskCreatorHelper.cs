@@ -353,7 +353,7 @@ namespace Cyvovo.Novapoint.Toolkits
                 return 0;
             }
 
-            QuadriFeatureSet resultFeatures = topTaskToUpdate.ResultQuery.GetFeatureInstances();
+            var resultFeatures = topTaskToUpdate.ResultQuery.GetFeatureInstances();
             taskSerializer.FeaturesImported = resultFeatures.Count;
             // Don't set FileNames or FileVersions here, since it might already exist moters
             // containing other or same file names.

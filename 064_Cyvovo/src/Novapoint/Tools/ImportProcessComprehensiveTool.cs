@@ -446,7 +446,7 @@ namespace Cyvovo.Novapoint.Tools
                     // Multi-import from origin is on only when the current task is a folder that
                     // holds at least one import sub task.
                     fileOptions.IsMultiImportFromOrigin = Helper.CurrentTaskDefinition is QuadriCompositeTaskDefinition folder
-                                                          && (folder.AnyImportSubTasks());
+                                                          && TaskCreatorHelper.AnyImportSubTasks(folder);
                 }
 
                 FileHandlingPolicies policy = new FileHandlingPolicies(ServiceManager.Instance);

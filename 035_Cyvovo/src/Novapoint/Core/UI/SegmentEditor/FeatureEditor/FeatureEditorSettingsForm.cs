@@ -749,11 +749,11 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor
 
                 QuadriAttributeTypeGroup atg = null;
                 m_curModel.Project.AttributeTypeGroups.TryGetGroup(kvp.Key, out atg);
-                if (atg != null && atg.AttributeTypeIds != null)
+                if (atg != null && atg.AttributeTypes != null)
                 {
                     // A group is reported only when it has no included attributes but its type
                     // group does have attributes. Groups that are empty in the project pass.
-                    if (kvp.Value.IncludedAttrTypes.Count == 0 && atg.AttributeTypeIds.Count > 0)
+                    if (kvp.Value.IncludedAttrTypes.Count == 0 && atg.AttributeTypes.Count > 0)
                     {
                         atgDontentAttr += string.Format("\n\t\"{0}\"", lvItem.Text);
                     }
