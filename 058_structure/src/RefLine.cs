@@ -1402,6 +1402,7 @@ namespace structure
 			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CScannedData"))
 			{
 				ScannedData data = new ScannedData((CScannedData*)element);
+				data.m_refLine = this;
 				if (includeInactive || data.IsActive)
 					result.Add(data);
 			}

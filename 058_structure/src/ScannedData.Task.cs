@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
@@ -27,6 +28,31 @@ namespace structure
         {
             get { return NativeMethods.CScannedData_GetTaskGuid(m_native); }
             set { NativeMethods.CScannedData_SetTaskGuid(m_native, value); }
+        }
+
+        /// <summary>
+        /// The line the scanner data was read from (GetAllScannedData); null before.
+        /// </summary>
+        internal RefLine m_refLine;
+
+        /// <summary>
+        /// Whether the scanned points still lie on the line they were read from: the scanner's name
+        /// with 1 when the chainages of its points lie within the line's chainage range (or it has
+        /// no points or no line), 0 when they reach past it, -1 when none lies on it.
+        /// </summary>
+        public Tuple<string, int> CheckRefLineIntegrity()
+        {
+            double from = FindFromChainageOfPoints(), to = FindToChainageOfPoints();
+            int state = 1;
+            if (m_refLine != null && to > from)
+            {
+                double lineFrom = m_refLine.GetFromChainage(), lineTo = m_refLine.GetToChainage();
+                if (to < lineFrom || from > lineTo)
+                    state = -1;
+                else if (from < lineFrom || to > lineTo)
+                    state = 0;
+            }
+            return Tuple.Create(ScannerName, state);
         }
 
         /// <summary>

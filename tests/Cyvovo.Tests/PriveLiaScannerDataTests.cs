@@ -11,7 +11,7 @@ namespace Cyvovo.Tests
     /// Scanner data: the text format scripts that turn a point file into columns, saved and read
     /// back by the format manager the tunnel designer configures; a scanner's point files
     /// triangulated into its surface; the surface file of a scanner added in an edit deleted or kept as
-    /// the edit ends.
+    /// the edit ends; a scanner whose points no longer lie on its line found when the tunnel is loaded.
     /// </summary>
     public class PriveLiaScannerDataTests
     {
@@ -125,6 +125,25 @@ namespace Cyvovo.Tests
             line.DeleteMarkedFiles(SCANDAT_GEOM_DEL.DELETE_THEM);
             Assert.True(File.Exists(saved));
             File.Delete(saved);
+        }
+
+        [Fact]
+        public void ScannerWhosePointsReachPastItsLineIsReportedAtLoad()
+        {
+            RefLine line = new RefLine(1);
+            line.SetFromChainage(90);
+            line.SetToChainage(110);
+            ScannedData scanner = new ScannedData();
+            scanner.ScannerName = "Scan 1";
+            Assert.Equal(0, scanner.SetScannedPoints(new List<CVector3d> { new CVector3d(100, 0, 5), new CVector3d(101, 1, 5), new CVector3d(102, 0, 6) }));
+            line.AddScannedData(scanner);
+            Assert.Equal(System.Tuple.Create("Scan 1", 1), line.GetAllScannedData(true)[0].CheckRefLineIntegrity());
+
+            line.SetToChainage(101);
+            Assert.Equal(0, line.GetAllScannedData(true)[0].CheckRefLineIntegrity().Item2);
+            line.SetFromChainage(50);
+            line.SetToChainage(60);
+            Assert.Equal(-1, line.GetAllScannedData(true)[0].CheckRefLineIntegrity().Item2);
         }
     }
 }
