@@ -66,5 +66,67 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 return null;
             return box.MinPoint;
         }
+
+        /// <summary>
+        /// The part of the ref link numbered refLinkPartNumber, or null when the link has no such part.
+        /// </summary>
+        public static QuadriRefLinkPart GetRefLinkPart(QuadriRefLink refLink, int refLinkPartNumber)
+        {
+            return refLink.GetRefLinkParts().GetItemFromID(refLinkPartNumber);
+        }
+
+        /// <summary>
+        /// The stretch of its ref link that the part runs along, as a line.
+        /// </summary>
+        public static LineString3D GetGeometry(QuadriRefLinkPart refLinkPart)
+        {
+            LineString3D line = new LineString3D();
+            foreach (double[] point in refLinkPart.RefLink.GetPoints(refLinkPart.StartPort.Location, refLinkPart.EndPort.Location))
+            {
+                line.Add(new Point3D(point[0], point[1], point.Length > 2 ? point[2] : 0.0));
+            }
+            return line;
+        }
+
+        /// <summary>
+        /// The port numbered portNumber, or null when the set has none.
+        /// </summary>
+        public static QuadriPort GetPort(QuadriPortSet ports, int portNumber)
+        {
+            return ports.GetItemFromNumber(portNumber);
+        }
+
+        /// <summary>
+        /// True when the point lies, in plan, inside the box the two corner points span (edges included).
+        /// </summary>
+        public static bool IsPointInsideBoundingBox(Point3D corner1, Point3D corner2, Point3D point)
+        {
+            return point.X >= System.Math.Min(corner1.X, corner2.X) && point.X <= System.Math.Max(corner1.X, corner2.X)
+                && point.Y >= System.Math.Min(corner1.Y, corner2.Y) && point.Y <= System.Math.Max(corner1.Y, corner2.Y);
+        }
+
+        /// <summary>
+        /// The net node connected to one of the ref link's ports that lies, in plan, within distance of the point;
+        /// the nearest when several do, null when none does.
+        /// </summary>
+        public static QuadriNetNode GetConnectedNetNodeAtPoint(QuadriRefLink refLink, ValueType point, double distance)
+        {
+            Point3D searchPoint = (Point3D)point;
+            QuadriNetNode result = null;
+            double nearest = distance;
+            QuadriPortSet ports = refLink.Ports;
+            for (int i = 0; i < ports.Count; i++)
+            {
+                QuadriPort connectedPort = ports.GetItem(i).ConnectedPort;
+                QuadriNetNode node = null == connectedPort ? null : connectedPort.NetElement as QuadriNetNode;
+                ValueType nodePoint = null == node ? null : GetPoint(node);
+                if (null != nodePoint && ((Point3D)nodePoint).Distance2D(searchPoint) <= nearest)
+                {
+                    nearest = ((Point3D)nodePoint).Distance2D(searchPoint);
+                    result = node;
+                }
+            }
+            return result;
+        }
     }
 }
