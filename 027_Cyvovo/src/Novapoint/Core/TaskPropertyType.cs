@@ -43,6 +43,12 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>The name other versions give the kind of a property that holds a geometry.</summary>
         Geometry = LineString2D,
         /// <summary>The export tool's name of the feature selection query of an export preprocessing step.</summary>
-        AssetData = NormalInputQuery
+        AssetData = NormalInputQuery,
+        /// <summary>The watershed tool's name of the query of its calculation basis.</summary>
+        Watershed = NormalInputQuery,
+        /// <summary>The intersection tool's name of the query of its alignments.</summary>
+        QueryAlignment = NormalInputQuery,
+        /// <summary>The water and sewer tool's name of the query of its trench calculation basis.</summary>
+        Make = NormalInputQuery
     }
 }

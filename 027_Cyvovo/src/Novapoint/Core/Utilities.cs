@@ -11,7 +11,7 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>
         /// Rounds <paramref name="value"/> up to <paramref name="decimals"/> decimals.
         /// </summary>
-        public static double Raise(double value, int decimals)
+        public static double Raise(this double value, int decimals)
         {
             double scale = Math.Pow(10, decimals);
             return Math.Ceiling(Math.Round(value * scale, 6)) / scale;
@@ -20,7 +20,7 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>
         /// Rounds <paramref name="value"/> down to <paramref name="decimals"/> decimals.
         /// </summary>
-        public static double Floor(double value, int decimals)
+        public static double Floor(this double value, int decimals)
         {
             double scale = Math.Pow(10, decimals);
             return Math.Floor(Math.Round(value * scale, 6)) / scale;

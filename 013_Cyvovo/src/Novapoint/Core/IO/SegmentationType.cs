@@ -16,6 +16,17 @@ namespace Cyvovo.Novapoint.Core.IO
 		/// <summary>
 		/// User defined migth be station or PK position
 		/// </summary>
-		UserDefined = 2
+		UserDefined = 2,
+
+		// Files of other versions name some values by other names: those stand for the same value.
+		UseAll = Undefined,
+		FullLength = Undefined,
+		UseSegment = Interval,
+		UseSegmentationStep = Interval,
+		Step = Interval,
+		Manual = Interval,
+		UseUserSegment = UserDefined,
+		UserDefinedSegments = UserDefined,
+		Quantity = UserDefined
 	}
 }

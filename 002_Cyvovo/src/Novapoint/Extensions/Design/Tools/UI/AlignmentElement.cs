@@ -4,6 +4,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {
 	using static Cyvovo.Core.UI.UiRibbonSearchableCombo;
 	using Cyvovo.Core.UI;
+	using Cyvovo.Novapoint.Core;
 
 	/// <summary>
 	/// Pairs a task definition with the combo group it belongs to; both are required.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using Novapoint.Extensions.Cyvovo.Core.UI.UserControls;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Collections;
