@@ -5,9 +5,12 @@ using Cyvovo.Beldalio.Extensions.Design.Controls;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Extensions.Design.Controls;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
 {
+    using Controls = Cyvovo.Novapoint.Extensions.Design.Controls;
+
     public partial class SettingsMainFormTerrainDefinition : TaskSettingDialogBase
     {
         TerrainDefinationPriorityUserControl m_TerrainDefinationPriorityUserControl;
