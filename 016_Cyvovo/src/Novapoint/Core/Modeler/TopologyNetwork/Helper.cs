@@ -128,5 +128,63 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             }
             return result;
         }
+
+        /// <summary>
+        /// The ref links connected to the net node, in the order of its ports.
+        /// </summary>
+        public static List<QuadriRefLink> GetConnectedRefLinks(QuadriNetNode node)
+        {
+            List<QuadriRefLink> refLinks = new List<QuadriRefLink>();
+            QuadriPortSet ports = node.Ports;
+            for (int i = 0; i < ports.Count; i++)
+            {
+                QuadriPort connectedPort = ports.GetItem(i).ConnectedPort;
+                QuadriRefLink refLink = null == connectedPort ? null : connectedPort.NetElement as QuadriRefLink;
+                if (null != refLink && !refLinks.Any(link => link.NetElementId == refLink.NetElementId))
+                    refLinks.Add(refLink);
+            }
+            return refLinks;
+        }
+
+        /// <summary>
+        /// True when the net node is connected to the ref link.
+        /// </summary>
+        public static bool IsConnected(QuadriRefLink refLink, QuadriNetNode node)
+        {
+            return GetConnectedRefLinks(node).Any(link => link.NetElementId == refLink.NetElementId);
+        }
+
+        /// <summary>
+        /// The net nodes that both ref links are connected to.
+        /// </summary>
+        public static List<QuadriNetNode> getConnectedNetNodes(QuadriRefLink refLink, QuadriRefLink otherRefLink)
+        {
+            List<QuadriNetNode> nodes = new List<QuadriNetNode>();
+            QuadriPortSet ports = refLink.Ports;
+            for (int i = 0; i < ports.Count; i++)
+            {
+                QuadriPort connectedPort = ports.GetItem(i).ConnectedPort;
+                QuadriNetNode node = null == connectedPort ? null : connectedPort.NetElement as QuadriNetNode;
+                if (null != node && IsConnected(otherRefLink, node) && !nodes.Any(n => n.NetElementId == node.NetElementId))
+                    nodes.Add(node);
+            }
+            return nodes;
+        }
+
+        /// <summary>
+        /// Where (0 to 1) along the ref link with the given id the net node is connected, or -1 when it is not
+        /// connected to that link.
+        /// </summary>
+        public static double GetNodeRelativeLength(QuadriNetNode node, int refLinkId)
+        {
+            QuadriPortSet ports = node.Ports;
+            for (int i = 0; i < ports.Count; i++)
+            {
+                QuadriPort connectedPort = ports.GetItem(i).ConnectedPort;
+                if (null != connectedPort && connectedPort.NetElement is QuadriRefLink && connectedPort.NetElement.NetElementId == refLinkId)
+                    return connectedPort.Location;
+            }
+            return -1;
+        }
     }
 }
