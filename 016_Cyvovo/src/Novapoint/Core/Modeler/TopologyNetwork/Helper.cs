@@ -186,5 +186,30 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             }
             return -1;
         }
+
+        /// <summary>
+        /// The numbers of the ref link's parts that start or end at a port connected to the net node.
+        /// </summary>
+        public static List<int> GetConnectedRefLinkPartNumbers(QuadriNetNode node, QuadriRefLink refLink)
+        {
+            List<int> portNumbers = new List<int>();
+            QuadriPortSet ports = refLink.Ports;
+            for (int i = 0; i < ports.Count; i++)
+            {
+                QuadriPort port = ports.GetItem(i);
+                if (null != port.ConnectedPort && port.ConnectedPort.NetElement is QuadriNetNode
+                    && port.ConnectedPort.NetElement.NetElementId == node.NetElementId)
+                    portNumbers.Add(port.PortNumber);
+            }
+            List<int> partNumbers = new List<int>();
+            QuadriRefLinkPartSet parts = refLink.GetRefLinkParts();
+            for (int i = 0; i < parts.Count; i++)
+            {
+                QuadriRefLinkPart part = parts.GetItem(i);
+                if (portNumbers.Contains(part.StartPort.PortNumber) || portNumbers.Contains(part.EndPort.PortNumber))
+                    partNumbers.Add(part.RefLinkPartNumber);
+            }
+            return partNumbers;
+        }
     }
 }
