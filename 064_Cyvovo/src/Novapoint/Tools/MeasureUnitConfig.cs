@@ -66,7 +66,7 @@ namespace Cyvovo.Novapoint.Tools
                 string s = Enum.GetName(typeof(QuadriMeasure), value);
                 // Every enum name must end in a two-character suffix; a shorter name would make
                 // Substring throw here.
-                s = s.Substring(0, s.Length - 2); // Removes trailing "_D" or "_I" or "_G"
+                s = "MEASURE_" + s.Substring(0, s.Length - 2); // Removes trailing "_D" or "_I" or "_G": the MEASURE_XXX string constant
                 // Add throws on a duplicate key, so two enum values that differ only in their
                 // suffix would break construction.
                 m_indexedQuadriMeasureType.Add(s, (QuadriMeasure)value);
@@ -377,7 +377,7 @@ namespace Cyvovo.Novapoint.Tools
                         else
                         {
                             string s = type.ToString();
-                            s = s.Substring(0, s.Length - 2); // Removes trailing "_D" or "_I" or "_G"
+                            s = "MEASURE_" + s.Substring(0, s.Length - 2); // Removes trailing "_D" or "_I" or "_G": the MEASURE_XXX string constant
                             m_availableMeasures.Add(new Measure((QuadriMeasure)value, s, GetName((QuadriMeasure)value)));
                         }
 
