@@ -303,6 +303,23 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         }
 
         /// <summary>
+        /// True when the section <paramref name="next"/> starts, in its direction, at the node where
+        /// the section <paramref name="last"/> ends; the links are looked up in <paramref name="netElements"/>.
+        /// </summary>
+        public static bool IsConnect(QuadriLocationRefLinkSection last, QuadriLocationRefLinkSection next, QuadriNetElementSet netElements)
+        {
+            QuadriNetElementItem lastLink = netElements.GetItemFromID(last.NetElementId);
+            QuadriNetElementItem nextLink = netElements.GetItemFromID(next.NetElementId);
+            if (lastLink == null || nextLink == null)
+                return false;
+            QuadriPort lastPort = FindPortAtLocation(lastLink.Ports, last.Direction == QuadriDirection.Backward ? last.StartPosition : last.EndPosition);
+            QuadriPort nextPort = FindPortAtLocation(nextLink.Ports, next.Direction == QuadriDirection.Backward ? next.EndPosition : next.StartPosition);
+            if (lastPort == null || nextPort == null || lastPort.ConnectedPort == null)
+                return false;
+            return IsConnectedTo(nextPort, lastPort.ConnectedPort.NetElement as QuadriNetNode);
+        }
+
+        /// <summary>
         /// The open model of the id, or the given model when none is open under that id.
         /// </summary>
         public static QuadriModel FindModelOrDefault(Guid modelId, QuadriModel defaultModel)

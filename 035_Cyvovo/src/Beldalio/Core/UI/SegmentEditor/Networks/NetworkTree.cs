@@ -330,8 +330,8 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks
                 if (!parent.IsInside(position))
                     continue;
                 var pConnectedPort = pPort.ConnectedPort as Cyvovo.Novapoint.Core.QuadriPort;
-                // Only ports leading into an input port of a node are followed.
-                if (pConnectedPort == null || pConnectedPort.PortType != Cyvovo.Modeler.Base.iPortClassConstants.iPortClassInput)
+                // Only ports leading into a port of a node are followed.
+                if (pConnectedPort == null || pConnectedPort.PortType != Cyvovo.Novapoint.Core.QuadriPortType.NodePort)
                     continue;
                 var netElement = pConnectedPort.NetElement;
                 var ports = netElement.Ports;
