@@ -1,10 +1,7 @@
-using Cyvovo.Core.CoreTypes;
-using Cyvovo.Core.Material;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Tools;
 using System;
 using System.Collections.Generic;
-using Cyvovo.Core.Enums;
 namespace Cyvovo.Novapoint.ImportExport
 {
 	/// <summary>
