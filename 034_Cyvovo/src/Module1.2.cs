@@ -1324,66 +1324,6 @@ internal partial class Module1
         ctc = 1 / cte;
     }
 
-    /// <summary>
-    /// Draws a filled triangle marker on a transparent square bitmap and saves it as a PNG in the
-    /// temp folder. Returns the path of the PNG file, or null when every save attempt has thrown.
-    /// The caller owns the returned file.
-    /// </summary>
-    internal static string CreateTriangleIconFile(Color color, float size, [MarshalAs(UnmanagedType.U1)] bool upwards)
-    {
-        double sizeValue = (double)size;
-        // The triangle's base spans 35% of the size (0.7 * 0.5). For a size of 20 that gives a
-        // width of about 7 pixels.
-        float triangleWidth = (float)(sizeValue * 0.699999988079071 * 0.5);
-        // The bitmap is square, with the requested size rounded to whole pixels. A size of 20.4
-        // gives 20 x 20, and a size below 0.5 rounds to 0.
-        int pixelSize = (int)Math.Round(sizeValue);
-        Bitmap bitmap = new Bitmap(pixelSize, pixelSize, PixelFormat.Format32bppArgb);
-        Graphics graphics = Graphics.FromImage(bitmap);
-        graphics.Clear(Color.Transparent);
-        SolidBrush brush = new SolidBrush(color);
-        float extent = (float)pixelSize;
-        // This centres the base horizontally. With an extent of 20 and a width of 7, the base runs
-        // from x = 6.5 to x = 13.5.
-        float left = (float)(((double)extent - (double)triangleWidth) * 0.5);
-        float right = (float)((double)left + (double)triangleWidth);
-        float center = extent * 0.5f;
-        // The apex is always at the bitmap centre, so only the base row changes. An upward marker
-        // has its base on the bottom row (pixelSize - 1), and a downward marker has it on row 1.
-        float baseY = upwards ? (float)(pixelSize - 1) : 1f;
-        PointF[] points = new PointF[] { new PointF(left, baseY), new PointF(right, baseY), new PointF(center, center) };
-        graphics.FillPolygon(brush, points);
-        // Each failed attempt is swallowed and the whole save-and-rename sequence runs again with
-        // a fresh temp name.
-        const int maxAttempts = 10;
-        for (int attempt = 0; attempt < maxAttempts; attempt++)
-        {
-            try
-            {
-                // GetTempFileName creates an empty file with a unique name, so Save overwrites
-                // that reserved file.
-                string tempFileName = Path.GetTempFileName();
-                bitmap.Save(tempFileName, ImageFormat.Png);
-                // The file is renamed to gain a .png extension, and the extension-less temp name
-                // is not kept. If a file with the new name already exists, Move throws and the
-                // loop tries again with another temp name.
-                string pngFileName = tempFileName + ".png";
-                File.Move(tempFileName, pngFileName);
-                // The Graphics object is disposed only on the successful path, just before
-                // returning.
-                if (graphics != null)
-                {
-                    ((IDisposable)graphics).Dispose();
-                }
-                return pngFileName;
-            }
-            catch (Exception)
-            {
-            }
-        }
-        return null;
-    }
-
     internal static void InitializeCtkSqrt()
     {
         ctk = Math.Sqrt(2);
