@@ -18,9 +18,6 @@ namespace Cyvovo.Novapoint.Core
         CustomSelection,
         Exclude,
         ExplicitQuery,
-        FeatureTypeSelectionModeAll,
-        FeatureTypeSelectionModeInstances,
-        FeatureTypeSelectionModeWithAttributes,
         Filter,
         Include,
         IncludeOnlySelectedFeatures,
@@ -29,7 +26,12 @@ namespace Cyvovo.Novapoint.Core
         ObjectSet,
         Selected,
         SelectionFilter,
-        fsmAttributeFilter,
-        fsmFeatureType
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        FeatureTypeSelectionModeAll = All,
+        FeatureTypeSelectionModeInstances = Instances,
+        FeatureTypeSelectionModeWithAttributes = Filtered,
+        fsmAttributeFilter = Filtered,
+        fsmFeatureType = FullType
     }
 }
