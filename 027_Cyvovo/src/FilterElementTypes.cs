@@ -26,5 +26,20 @@ public enum FilterElementTypes
 	feQuadriFeatureComparison = FeatureComparison,
 	SUBQUERY = SubQuery,
 	LIST_COMPOSITE_ATTRIBUTE_COMPARISON = ListComparison,
-	STRUCT_COMPOSITE_ATTRIBUTE_COMPARISON = StructComparison
+	STRUCT_COMPOSITE_ATTRIBUTE_COMPARISON = StructComparison,
+	LogicalEntityOrCounterSettings = LogicalEntity,
+	AND_OR = LogicalEntity,
+	ListAttributeComparison = ListComparison,
+	FilterElement_ListComparison = ListComparison,
+	StructAttributeComparison = StructComparison,
+	FilterElement_StructComparison = StructComparison,
+	SHPATTR_COMPARISON = ShapeAttributeComparison,
+	FilterElement_ShapeComparison = ShapeAttributeComparison,
+	VERSION_COMPARISON = FeatureVersionComparison,
+	FilterElement_FeatureVersionComparison = FeatureVersionComparison,
+	FilterElement_FeatureComparison = FeatureComparison,
+	List = ListComparison,
+	Struct = StructComparison,
+	// Any kind of part: GetElementCount counts them all.
+	NOT_DEFINED = -1
 }

@@ -31,6 +31,16 @@ namespace Cyvovo.Core.Math
                 // A chord over the angle 2*PI/n strays Radius * (1 - cos(PI/n)) from the circle.
                 n = System.Math.Max(n, (int)System.Math.Ceiling(System.Math.PI / System.Math.Acos(1.0 - tolerance / Radius)));
             }
+            return MakeLineString((uint)n);
+        }
+
+        /// <summary>
+        /// The circle as a closed chain of <paramref name="segmentCount"/> equal chords (at least three),
+        /// counter-clockwise from the point east of the centre, with the first point repeated at the end.
+        /// </summary>
+        public LineString2D MakeLineString(uint segmentCount)
+        {
+            int n = (int)System.Math.Max(3u, segmentCount);
             var result = new LineString2D();
             for (int i = 0; i < n; i++)
             {

@@ -40,6 +40,18 @@ namespace Divelements.SandGrid
             get { return OwnerGrid == null ? null : OwnerGrid.Host; }
         }
 
+        /// <summary>True when the element is among the grid's selected elements.</summary>
+        public bool Selected
+        {
+            get { return OwnerGrid != null && OwnerGrid.SelectedElements.Contains(this); }
+            set
+            {
+                if (OwnerGrid == null || value == Selected)
+                    return;
+                if (value) OwnerGrid.SelectedElements.Add(this); else OwnerGrid.SelectedElements.Remove(this);
+            }
+        }
+
         /// <summary>Asks the grid to draw the element again.</summary>
         public void RedrawNeeded()
         {

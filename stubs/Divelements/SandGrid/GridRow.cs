@@ -184,10 +184,16 @@ namespace Divelements.SandGrid
                 Host?.BeginEdit(this, column);
         }
 
-        /// <summary>Starts editing a cell of the row.</summary>
-        public void BeginEdit(GridColumn column)
+        /// <summary>Starts editing a cell of the row; false when the grid does not let it be edited.</summary>
+        public bool BeginEdit(GridColumn column)
         {
-            Host?.BeginEdit(this, column);
+            return Host?.BeginEdit(this, column) ?? false;
+        }
+
+        /// <summary>True when the row shows its expand button: it has nested rows, or rows not yet made.</summary>
+        public bool IsExpansionVisible()
+        {
+            return HasRows && OwnerGrid != null && OwnerGrid.ShowTreeButtons;
         }
 
         /// <summary>Expands the rows above this one and scrolls it into view.</summary>
@@ -254,18 +260,6 @@ namespace Divelements.SandGrid
                     if (value) grid.RaiseAfterExpand(args); else grid.RaiseAfterCollapse(args);
                     grid.RowsChanged();
                 }
-            }
-        }
-
-        /// <summary>True when the row is among the grid's selected elements.</summary>
-        public bool Selected
-        {
-            get { return OwnerGrid != null && OwnerGrid.SelectedElements.Contains(this); }
-            set
-            {
-                if (OwnerGrid == null || value == Selected)
-                    return;
-                if (value) OwnerGrid.SelectedElements.Add(this); else OwnerGrid.SelectedElements.Remove(this);
             }
         }
 

@@ -22,7 +22,11 @@ namespace Cyvovo.Beldalio.Core
       /// <summary>Value</summary>
       Value,
       /// <summary>Version type</summary>
-      FeatureVersionType
+      FeatureVersionType,
+
+      // Files of other versions name some values by other names: those stand for the same value.
+      Name = AttributeType,
+      VALUE = Value
     };
 
     /// <summary>

@@ -160,6 +160,8 @@ namespace Cyvovo.Beldalio.Core
                     return m_LogicalEntries.Count;
                 case FilterElementTypes.SubQuery:
                     return m_SubQueries.Count;
+                case FilterElementTypes.NOT_DEFINED:
+                    return m_LogicalEntries.Count + m_SubQueries.Count + Elements.Count;
                 default:
                     int count = 0;
                     for (int i = 0; i < Elements.Count; i++)
@@ -242,6 +244,15 @@ namespace Cyvovo.Beldalio.Core
         }
 
         /// <summary>
+        /// Adds the list or struct attribute comparison <paramref name="comparison"/> to the filter.
+        /// </summary>
+        public QuadriCompositeComparisonBase Create(QuadriCompositeComparisonBase comparison)
+        {
+            AddComposite(comparison);
+            return comparison;
+        }
+
+        /// <summary>
         /// Adds the list attribute comparison <paramref name="comparison"/> to the filter.
         /// </summary>
         public void setListAttributeComparison(QuadriListAttributeComparison comparison)
@@ -308,6 +319,14 @@ namespace Cyvovo.Beldalio.Core
         public int IndexOf(QuadriFeatureComparisonBase comparison)
         {
             return Elements.IndexOf(comparison);
+        }
+
+        /// <summary>
+        /// Position of <paramref name="subQuery"/> among the filter's sub-queries, or -1.
+        /// </summary>
+        public int IndexOf(QuadriSubQuery subQuery)
+        {
+            return m_SubQueries.IndexOf(subQuery);
         }
 
         /// <summary>

@@ -22,6 +22,17 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Short name of the feature type: the type registry gives a feature type one name, which is its short name too.
+        /// </summary>
+        public String ShortName
+        {
+            get
+            {
+                return Name;
+            }
+        }
+
+        /// <summary>
         /// True when the engine derives the features of this type (they cannot be edited).
         /// </summary>
         public Boolean IsDerived

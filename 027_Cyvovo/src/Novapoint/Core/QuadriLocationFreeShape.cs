@@ -70,6 +70,10 @@ namespace Cyvovo.Novapoint.Core
             {
                 return m_Crs;
             }
+            set
+            {
+                m_Crs = value;
+            }
         }
 
         /// <summary>
@@ -118,7 +122,7 @@ namespace Cyvovo.Novapoint.Core
 
         private Polygon2D m_Polygon;
         private LineString2D m_LineString;
-        private readonly ICrsData m_Crs;
+        private ICrsData m_Crs;
         private LocationFreeShapeType m_FreeShapeType;
     }
 }

@@ -51,6 +51,11 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The number of the shape in its query: its place among the query's shapes when it was added.
+        /// </summary>
+        public int Index { get; internal set; }
+
+        /// <summary>
         /// True when <paramref name="other"/> stands for the same place.
         /// </summary>
         public abstract bool IsEqualLocationShape(QuadriLocationShapeBase other);

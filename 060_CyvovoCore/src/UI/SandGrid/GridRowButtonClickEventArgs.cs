@@ -10,9 +10,10 @@ namespace Cyvovo.Core.UI.SandGrid
     {
         public GridRowButtonClickEventArgs(GridRow gridRow)
         {
-            GridRow = gridRow;
+            GridRow = gridRow as GridRowBase;
         }
 
-        public GridRow GridRow { get; }
+        /// <summary>The row the button was clicked in (the program's grids hold rows of <see cref="GridRowBase"/>).</summary>
+        public GridRowBase GridRow { get; }
     }
 }

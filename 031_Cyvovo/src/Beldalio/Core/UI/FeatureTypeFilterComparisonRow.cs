@@ -9,6 +9,8 @@ using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {
+    using QuadriFilterElementType = global::FilterElementTypes;
+
     /// <summary>
     /// Grid row under a nested filter row that names the attribute the filter's search applies to.
     /// </summary>

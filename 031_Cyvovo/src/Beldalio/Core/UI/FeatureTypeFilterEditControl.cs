@@ -704,7 +704,6 @@ namespace Cyvovo.Beldalio.Core.UI
             switch (valueType)
             {
                 case QuadriValueTypes.QuadriValueTypeEnum:
-                case QuadriValueTypes.QuadriValueTypeFlags:
                     var enumButton = new ToolStripDropDownButton(ComparisonTextHelper.GetTextForEnumValueItem(attributeComparison, Model));
 
                     enumButton.DropDown = CreateEnumDropdownWithValidValues(attributeComparison);
@@ -817,7 +816,6 @@ namespace Cyvovo.Beldalio.Core.UI
             switch (valueType)
 			{
 				case QuadriValueTypes.QuadriValueTypeEnum:
-                case QuadriValueTypes.QuadriValueTypeFlags:
                     var enumButton = new ToolStripDropDownButton(GetTextForValueItem(fc));
                     enumButton.DropDown = CreateEnumDropdownWithValidValues(filter, fc);
                         

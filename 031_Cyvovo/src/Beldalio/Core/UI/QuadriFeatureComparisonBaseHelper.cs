@@ -80,6 +80,24 @@ namespace Cyvovo.Beldalio.Core
         }
 
         /// <summary>
+        /// The legal values of an enum shape attribute (feature category, change or content type), or
+        /// null when the model has no such shape attribute.
+        /// </summary>
+        public ReadOnlyCollection<QuadriEnumValue> GetValidEnumValues(QuadriShapeAttributeType shapeAttributeType)
+        {
+            return Model?.Project.GetShapeAttributeTypes().Find(shapeAttributeType)?.LegalValues;
+        }
+
+        /// <summary>
+        /// The legal values of an enum version attribute: the catalogue keeps no value list for the
+        /// version attributes, so none is offered.
+        /// </summary>
+        public ReadOnlyCollection<QuadriEnumValue> GetValidEnumValues(QuadriBasisFeatureAttribute featureVersionAttribute)
+        {
+            return new ReadOnlyCollection<QuadriEnumValue>(new QuadriEnumValue[0]);
+        }
+
+        /// <summary>
         /// The feature type of the id in the model's catalogue, or null when it holds none.
         /// </summary>
         public QuadriFeatureTypeItem GetFeatureTypeFromMetaModel(int featureTypeId)

@@ -41,7 +41,7 @@ namespace Cyvovo.Novapoint.Core.UI
 
             // Existing filters are rebuilt only from the first logical entity of the root filter.
             // Any further logical entities are not shown.
-            if (rootFilter != null && rootFilter.GetElementCount(QuadriNGI.FilterElementTypes.LogicalEntityOrCounterSettings) > 0)
+            if (rootFilter != null && rootFilter.GetElementCount(FilterElementTypes.LogicalEntityOrCounterSettings) > 0)
             {
                 QuadriFeatureFilter logicalEntity = rootFilter.LogicalEntries[0];
                 this.NestedRows.Clear();
@@ -96,12 +96,12 @@ namespace Cyvovo.Novapoint.Core.UI
 
                 for (int j = 0; j < logicalSet.GetElementCount(); j++)
                 {
-                    if (logicalSet.getFilterElementType(j) == QuadriNGI.FilterElementTypes.ListAttributeComparison)
+                    if (logicalSet.getFilterElementType(j) == FilterElementTypes.ListAttributeComparison)
                     {
                         QuadriListAttributeComparison comparison = logicalSet.getListAttributeComparison(j);
                         nestedGridRow.AddListComparisonSubRows(logicalSet, comparison);
                     }
-                    else if (logicalSet.getFilterElementType(j) == QuadriNGI.FilterElementTypes.StructAttributeComparison)
+                    else if (logicalSet.getFilterElementType(j) == FilterElementTypes.StructAttributeComparison)
                     {
                         QuadriStructAttributeComparison comparison = logicalSet.getStructAttributeComparison(j);
                         nestedGridRow.AddStructComparisonSubRows(logicalSet, null, comparison);
@@ -199,7 +199,7 @@ namespace Cyvovo.Novapoint.Core.UI
                 string counterText = this.Setup.Model.Project.GetFeatureCount().ToString();
                 // Instance selection takes precedence over the attribute filter count. With
                 // neither, only the project's total is shown.
-                if (this.Setup.Selection.FeatureQuery.SelectedFeatureTypes.GetSelectionMode(0) == QuadriNGI.FeatureTypeSelectionMode.FeatureTypeSelectionModeInstances)
+                if (this.Setup.Selection.FeatureQuery.SelectedFeatureTypes.GetSelectionMode(0) == FeatureTypeSelectionMode.FeatureTypeSelectionModeInstances)
                 {
                     counterText = string.Format(Resources.CounterText_a_of_b, this.Setup.Selection.FeatureQuery.SelectedFeatureTypes[0].FeatureInstanceIDs.Count, counterText);
                 }
@@ -250,7 +250,7 @@ namespace Cyvovo.Novapoint.Core.UI
             }
 
             SelectedFeatureType sfType = query.SelectedFeatureTypes[(int)FEATURE_TYPE_ZERO];
-            if (sfType.SelectionMode != QuadriNGI.FeatureTypeSelectionMode.FeatureTypeSelectionModeWithAttributes)
+            if (sfType.SelectionMode != FeatureTypeSelectionMode.FeatureTypeSelectionModeWithAttributes)
             {
                 return null;
             }
@@ -278,7 +278,7 @@ namespace Cyvovo.Novapoint.Core.UI
                 // The selection mode is set before the feature type is added when it is missing.
                 // The mode is also set again on every new nested row, so an entry that already
                 // held "All" switches to attribute filtering here.
-                query.SelectedFeatureTypes.SetSelectionMode(FEATURE_TYPE_ZERO, QuadriNGI.FeatureTypeSelectionMode.FeatureTypeSelectionModeWithAttributes);
+                query.SelectedFeatureTypes.SetSelectionMode(FEATURE_TYPE_ZERO, FeatureTypeSelectionMode.FeatureTypeSelectionModeWithAttributes);
 
                 if (!(query.SelectedFeatureTypes.Contains(FEATURE_TYPE_ZERO)))
                 {
@@ -297,9 +297,9 @@ namespace Cyvovo.Novapoint.Core.UI
                 QuadriFeatureFilter logicalEntity = null;
                 // The first logical entity is reused if one exists, so filters added later join
                 // the existing group instead of starting a new one.
-                if (featureFilter.GetElementCount(QuadriNGI.FilterElementTypes.LogicalEntityOrCounterSettings) == 0)
+                if (featureFilter.GetElementCount(FilterElementTypes.LogicalEntityOrCounterSettings) == 0)
                 {
-                    logicalEntity = featureFilter.Create(QuadriNGI.FilterElementTypes.LogicalEntityOrCounterSettings) as QuadriFeatureFilter;
+                    logicalEntity = featureFilter.Create(FilterElementTypes.LogicalEntityOrCounterSettings) as QuadriFeatureFilter;
                 }
                 else
                 {
@@ -353,7 +353,7 @@ namespace Cyvovo.Novapoint.Core.UI
 
             // Only the selection mode goes back to "All". The feature type entry and its filter
             // object stay in the query.
-            query.SelectedFeatureTypes.SetSelectionMode((int)FEATURE_TYPE_ZERO, QuadriNGI.FeatureTypeSelectionMode.FeatureTypeSelectionModeAll);
+            query.SelectedFeatureTypes.SetSelectionMode((int)FEATURE_TYPE_ZERO, FeatureTypeSelectionMode.FeatureTypeSelectionModeAll);
         }
 
         public bool HasFeatureAttributeFilter()

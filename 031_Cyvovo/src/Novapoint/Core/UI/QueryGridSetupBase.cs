@@ -440,6 +440,12 @@ namespace Cyvovo.Novapoint.Core.UI
             m_Disposed = true;
             Deactivate();
             DisconnectEvents();
+            ReleaseManagedResources();
+        }
+
+        /// <summary>Releases the rows; a setup that holds more releases that too, then calls the base.</summary>
+        protected virtual void ReleaseManagedResources()
+        {
             foreach (IDisposable row in m_Rows.OfType<IDisposable>())
                 row.Dispose();
             m_Rows.Clear();
