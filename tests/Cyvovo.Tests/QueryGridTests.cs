@@ -3,6 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Interaction.Geometry;
+using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI;
 using Xunit;
@@ -19,7 +22,7 @@ namespace Cyvovo.Tests
 
         private const string Registry =
             "<TypeRegistry id=\"8\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"QueryGridTests\">" +
-            "<FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>";
+            "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>";
 
         private readonly bool m_Configured;
         private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "QueryGridTests_" + Guid.NewGuid().ToString("N"));
@@ -65,6 +68,49 @@ namespace Cyvovo.Tests
                 search.Text = "";
                 Assert.Equal(2, taskGrid.VisibleTaskDefinitions.Count());
             }
+        }
+
+        [Fact]
+        public void APolygonDrawnOnTheLocationPageTakesOnlyTheFeaturesInsideIt()
+        {
+            ApplicationBase application = ApplicationBase.Instance ?? new RibbonConfigurationTests.TestApplication();
+            string registryFile = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(registryFile, Registry);
+            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Located" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+            using (var control = new FeatureQueryControl())
+            {
+                QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                QuadriFeatureItem near = features.CreateNewFeature(1);
+                new ApplyLineGeometryCommand(near, near.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(10, 10, 0) })).Execute();
+                QuadriFeatureItem far = features.CreateNewFeature(1);
+                new ApplyLineGeometryCommand(far, far.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(100, 100, 0), new Point3D(110, 110, 0) })).Execute();
+                var selection = new QuadriSelection(model.ModelId);
+                selection.FeatureQuery.SelectAll = true;
+
+                control.InitializeSingleModelSelection(model, selection);
+                control.ActivePage = QueryControlBase.TabPages.Location;
+                var addShape = (ToolStripSplitButton)Descendants(control).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripItem>()).Single(i => i.Name == "toolStripSplitButtonAddLocationShape");
+                addShape.PerformButtonClick();
+
+                // The view hands the drawn corners to the active polygon interaction, which sends them back.
+                var draw = Assert.IsType<CreatePolygonController>(application.InteractionManager.ActiveController);
+                draw.Polygon3D.AddRange(new[] { new Point3D(-5, -5, 0), new Point3D(20, -5, 0), new Point3D(20, 20, 0), new Point3D(-5, 20, 0) });
+                draw.SendResult(draw.CreateInteractionResult());
+
+                Assert.Null(application.InteractionManager.ActiveController);
+                QuadriLocationFreeShape shape = Assert.IsType<QuadriLocationFreeShape>(Assert.Single(selection.FeatureQuery.LocationShapes));
+                Assert.Equal(5, shape.Shape.Count);
+                Assert.True(shape.Shape.IsClosed());
+                using (QuadriFeatureSet taken = model.Project.GetFeatures(selection, true))
+                {
+                    Assert.Equal(new[] { near.FeatureId }, taken.GetFeaturesIdList());
+                }
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
     }
 }
