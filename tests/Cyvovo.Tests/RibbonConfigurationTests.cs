@@ -86,7 +86,7 @@ namespace Cyvovo.Tests
         <RibbonTab ID=""HomeTab"" Text=""Home"">
           <RibbonChunk ID=""FileChunk"" Text=""File"">
             <RibbonButton ID=""SaveButton"" ActionID=""Cyvovo.Tests.RibbonConfigurationTests+Commands.Save"" ToolTip=""Save the model"" />
-            <RibbonButton ID=""HelpButton"" Text=""Help"" />
+            <RibbonButton ID=""HelpButton"" Text=""Help"" Style=""ToggleButton"" />
           </RibbonChunk>
         </RibbonTab>
         <RibbonTab ID=""ViewTab"" Text=""View"" />
@@ -135,6 +135,8 @@ namespace Cyvovo.Tests
             save.PerformClick();
             Assert.Equal(saved + 1, Commands.Saved);
             Assert.Equal("Help", chunk.RibbonChunkItems[1].Text);
+            // A style named as other versions name it is the same style.
+            Assert.Equal(UiRibbonButton.ButtonStyle.Toggle, ((UiRibbonButton)chunk.RibbonChunkItems[1]).Style);
         }
     }
 }

@@ -27,6 +27,14 @@ namespace Cyvovo.Core.Model
                 m_Items.Add(item);
         }
 
+        /// <summary>Adds the items; an object already in the set takes the new item's place.</summary>
+        /// <param name="items">The items.</param>
+        public void Merge(IEnumerable<SelectedItemBase> items)
+        {
+            foreach (SelectedItemBase item in items)
+                Add(item);
+        }
+
         /// <summary>Adds an object, selected as a whole.</summary>
         /// <param name="objectItem">The object.</param>
         public void Add(IObjectBase objectItem)

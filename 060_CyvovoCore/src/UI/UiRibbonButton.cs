@@ -33,6 +33,12 @@ namespace Cyvovo.Core.UI
 
             // Files of other versions name some values by other names: those stand for the same value.
             SplitDropDown = SplitButton,
+            ToggleButton = Toggle,
+            Large = Normal,
+            Image = Normal,
+            ImageAboveText = Normal,
+            ToolbarView = Normal,
+            FullDropDown = DropDownButton,
         }
 
         /// <summary>

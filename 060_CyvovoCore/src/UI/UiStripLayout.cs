@@ -9,6 +9,7 @@ namespace Cyvovo.Core.UI
     public class UiStripLayout : UiRibbonChunkItem
     {
         private UiItemJustification m_ItemJustification = UiItemJustification.Near;
+        private UiItemAlignment m_ItemAlignment = UiItemAlignment.Near;
 
         public UiStripLayout(string text, string id)
             : base(text, id)
@@ -28,6 +29,22 @@ namespace Cyvovo.Core.UI
                 if (value != m_ItemJustification)
                 {
                     m_ItemJustification = value;
+                    NotifyChange(ActionChangeType.Other);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Where the items stand across the layout direction.
+        /// </summary>
+        public UiItemAlignment ItemAlignment
+        {
+            get { return m_ItemAlignment; }
+            set
+            {
+                if (value != m_ItemAlignment)
+                {
+                    m_ItemAlignment = value;
                     NotifyChange(ActionChangeType.Other);
                 }
             }

@@ -1,4 +1,4 @@
-using Cyvovo.Core.UI.UiRibbonSearchableCombo;
+using static Cyvovo.Core.UI.UiRibbonSearchableCombo;
 using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Novapoint.Tools

@@ -34,7 +34,7 @@ using Cyvovo.Beldalio.Toolkits;
 using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
 using QuadriAssociationAttribute = Cyvovo.Beldalio.Core.QuadriAssociationAttribute;
 using ISelectionOption = Cyvovo.Beldalio.Tools.ISelectionOption;
-using UiWindowDefinition = Cyvovo.Core.UI.Forms.UiWindowDefinition;
+using UiWindowDefinition = Cyvovo.Core.UI.UiWindowDefinition;
 
 namespace Cyvovo.Novapoint.Tools
 {

@@ -842,7 +842,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools
         {
             if (e.ChangeType == FormChangeType.ChangeToForeground)
             {
-                DataWindow datawindow = ApplicationBase.Instance.FormManagement.ActiveForm as DataWindow;
+                DataWindow datawindow = ApplicationBase.Instance.UI.WindowManager.FindActiveWindow() as DataWindow;
                 bool hasSubModelQuery = false;
                 if (datawindow != null)
                 {

@@ -672,7 +672,7 @@ namespace Cyvovo.Novapoint.Extensions.Topics.Helpers
         
         public void OnTopicPointSelected(object sender, SelectionChangedEventArgs e)
         {
-            foreach (SelectedItemBase item in e.SelectionSet)
+            foreach (SelectedItemBase item in e.Selection)
             {
                 var topicMarker = item.ObjectItem as TopicItemMarker;
                 if (topicMarker != null)

@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Cyvovo.Core.UI.Forms;
 
-namespace Cyvovo.Core.UI.Forms
+namespace Cyvovo.Core.UI
 {
     /// <summary>
     /// A kind of window the configuration defines: its class, text, image and plugins. Windows of
