@@ -1,7 +1,8 @@
 // Stand-in for the model server program. It runs the model server stand-in (QuadriServer) on this machine
 // at the port and web application a model's servers XML file names, until Enter is pressed.
-//   QuadriServer.exe <name.Server.xml> [schema=model name ...] [schema/project name ...]
-// Each "schema=model name" adds a model schema, each "schema/project name" a project of that schema.
+//   QuadriServer.exe <name.Server.xml> [schema=model name@EPSG ...] [schema/project name ...]
+// Each "schema=model name@EPSG" adds a model schema (its model kept in that coordinate system), each
+// "schema/project name" a project of that schema.
 using System;
 using System.Globalization;
 using System.Xml;
@@ -14,7 +15,7 @@ namespace QuadriServer
         {
             if (args.Length == 0)
             {
-                Console.Error.WriteLine("QuadriServer.exe <name.Server.xml> [schema=model name ...] [schema/project name ...]");
+                Console.Error.WriteLine("QuadriServer.exe <name.Server.xml> [schema=model name@EPSG ...] [schema/project name ...]");
                 return 1;
             }
 
@@ -29,9 +30,11 @@ namespace QuadriServer
                 for (int i = 1; i < args.Length; i++)
                 {
                     int schemaEnd = args[i].IndexOf('=');
-                    if (schemaEnd > 0)
+                    int epsgStart = args[i].LastIndexOf('@');
+                    if (schemaEnd > 0 && epsgStart > schemaEnd)
                     {
-                        quadriServer.AddSchema(args[i].Substring(0, schemaEnd), args[i].Substring(schemaEnd + 1));
+                        quadriServer.AddSchema(args[i].Substring(0, schemaEnd), args[i].Substring(schemaEnd + 1, epsgStart - schemaEnd - 1),
+                            int.Parse(args[i].Substring(epsgStart + 1), CultureInfo.InvariantCulture), "");
                         continue;
                     }
                     int projectStart = args[i].IndexOf('/');

@@ -26,5 +26,11 @@ namespace Cyvovo.Core.Collections
         /// Unspecified change happened to the collection.
         /// </summary>
         Undefined,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Added = Add,
+        Removed = Remove,
+        Replaced = Replace,
+        CollectionClearing = Clear,
     }
 }

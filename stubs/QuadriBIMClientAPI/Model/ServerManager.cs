@@ -91,7 +91,7 @@ namespace QuadriBIMClientAPI.Model
                 return null;
             }
 
-            return Records(answer).ToDictionary(fields => fields[0], fields => new ModelSchemaInfo(fields[1]));
+            return Records(answer).ToDictionary(fields => fields[0], fields => new ModelSchemaInfo(fields[1], fields[2]));
         }
 
         /// <summary>
@@ -141,7 +141,41 @@ namespace QuadriBIMClientAPI.Model
                 return null;
             }
             string[] fields = answer.Split('\t');
-            return new Archive(fields[0], fields[1]);
+            return new Archive(fields[0], fields[1], new CoordRefSystem(int.Parse(fields[2], CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>What the server tells of itself and of the logged on user; null when not logged on.</summary>
+        public QuadriInstanceInfo getQuadriInstanceInfo()
+        {
+            string answer;
+            if (m_session == null || Send(m_serverProperties, m_session, "instance", "", "", out answer) != HttpStatusCode.OK)
+            {
+                return null;
+            }
+            string[] fields = answer.Split('\t');
+            return new QuadriInstanceInfo(fields[0], bool.Parse(fields[1]), bool.Parse(fields[2]));
+        }
+
+        /// <summary>The projects of the session's model schema, by name; null when not logged on.</summary>
+        public List<ServerProject> getProjectList()
+        {
+            string answer;
+            if (m_session == null || Send(m_serverProperties, m_session, "projects", "schema=" + Uri.EscapeDataString(m_serverProperties.ModelSchemaName ?? ""), "", out answer) != HttpStatusCode.OK)
+            {
+                return null;
+            }
+            return Records(answer).Select(ToProject).ToList();
+        }
+
+        /// <summary>The task type of this number (a project); null when the server has none or when not logged on.</summary>
+        public TaskType taskTypeGet(int id)
+        {
+            string answer;
+            if (m_session == null || Send(m_serverProperties, m_session, "tasktype", "project=" + id.ToString(CultureInfo.InvariantCulture), "", out answer) != HttpStatusCode.OK)
+            {
+                return null;
+            }
+            return Records(answer).Select(ToProject).FirstOrDefault();
         }
 
         /// <summary>Starts the progress of the next operation from nothing.</summary>
@@ -197,6 +231,11 @@ namespace QuadriBIMClientAPI.Model
                 m_progress = progress;
                 ServerCallback.Instance().SetProgress(progress);
             }
+        }
+
+        private static ServerProject ToProject(string[] fields)
+        {
+            return new ServerProject { Id = int.Parse(fields[0], CultureInfo.InvariantCulture), Name = fields[1] };
         }
 
         private static IEnumerable<string[]> Records(string answer)

@@ -24,10 +24,11 @@ namespace QuadriBIMClientAPI.Server
         }
 
         private readonly object m_lock = new object();
-        // model name and model (archive) GUID, by schema name
+        // model name, model (archive) GUID, the EPSG code of its coordinate system and comments, by schema name
         private readonly Dictionary<string, string[]> m_schemas = new Dictionary<string, string[]>();
         private readonly List<Project> m_projects = new List<Project>();
         private readonly Dictionary<string, string> m_sessions = new Dictionary<string, string>();
+        private readonly HashSet<string> m_administrators = new HashSet<string>();
         // change sets each workset has received, by workset id
         private readonly Dictionary<string, int> m_received = new Dictionary<string, int>();
         private readonly HttpListener m_listener = new HttpListener();
@@ -54,11 +55,22 @@ namespace QuadriBIMClientAPI.Server
             m_listener.Close();
         }
 
-        public void AddSchema(string schema, string modelName)
+        /// <param name="epsg">The EPSG code of the coordinate system the schema's model is kept in.</param>
+        /// <param name="comments">What the server says of the schema.</param>
+        public void AddSchema(string schema, string modelName, int epsg, string comments)
         {
             lock (m_lock)
             {
-                m_schemas[schema] = new[] { modelName, Guid.NewGuid().ToString() };
+                m_schemas[schema] = new[] { modelName, Guid.NewGuid().ToString(), epsg.ToString(CultureInfo.InvariantCulture), comments };
+            }
+        }
+
+        /// <summary>The user administers the server (the other users only work in its projects).</summary>
+        public void AddAdministrator(string userName)
+        {
+            lock (m_lock)
+            {
+                m_administrators.Add(userName);
             }
         }
 
@@ -138,8 +150,11 @@ namespace QuadriBIMClientAPI.Server
                     case "logoff":
                         m_sessions.Remove(request.Headers["Session"]);
                         return "";
+                    case "instance":
+                        // about text, whether some of a workset's tasks can be shared, whether the user administers the server
+                        return "Model server at " + Address + "\t" + bool.TrueString + "\t" + m_administrators.Contains(user);
                     case "schemas":
-                        return string.Join("\n", m_schemas.Select(schema => schema.Key + "\t" + schema.Value[0]));
+                        return string.Join("\n", m_schemas.Select(schema => schema.Key + "\t" + schema.Value[0] + "\t" + schema.Value[3]));
                     case "archive":
                         // the model of a schema: its GUID and name
                         string[] model;
@@ -148,7 +163,12 @@ namespace QuadriBIMClientAPI.Server
                             status = HttpStatusCode.NotFound;
                             return "No such model schema";
                         }
-                        return model[1] + "\t" + model[0];
+                        return model[1] + "\t" + model[0] + "\t" + model[2];
+                    case "projects":
+                        // the projects of a schema: id and name, ordered by name
+                        return string.Join("\n", m_projects.Where(project => project.Schema == request.QueryString["schema"])
+                            .OrderBy(project => project.Name, StringComparer.CurrentCultureIgnoreCase)
+                            .Select(project => project.Id.ToString(CultureInfo.InvariantCulture) + "\t" + project.Name));
                 }
 
                 Project target = m_projects.FirstOrDefault(project => project.Id.ToString(CultureInfo.InvariantCulture) == request.QueryString["project"]);
@@ -160,6 +180,8 @@ namespace QuadriBIMClientAPI.Server
 
                 switch (operation)
                 {
+                    case "tasktype":
+                        return target.Id.ToString(CultureInfo.InvariantCulture) + "\t" + target.Name;
                     case "share":
                         // first line: description; then one line a task: name TAB change
                         string[] lines = body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);

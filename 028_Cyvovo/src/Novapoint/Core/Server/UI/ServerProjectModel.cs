@@ -1,7 +1,5 @@
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Session;
 using Cyvovo.Core.Log;
-using Cyvovo.Core.Exception;
 using QuadriBIMClientAPI.Model;
 using Cyvovo.Core.Application;
 

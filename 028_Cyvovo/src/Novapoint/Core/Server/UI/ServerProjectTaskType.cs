@@ -8,13 +8,10 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.Model;
 using Cyvovo.Novapoint.UI;
-using Cyvovo.Novapoint.UI.FeatureQueryControl;
 using TaskType = QuadriBIMClientAPI.Model.TaskType;
-using Cyvovo.Core.Resources;
+using Polygon2D = Cyvovo.Core.Math.Polygon2D;
 using log4net;
-using Cyvovo.Novapoint.Core.Localization;
 
 namespace Cyvovo.Novapoint.Core.Server.UI
 {

@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using log4net;
 using QuadriBIMClientAPI.Model;
+using Cyvovo.Core.AccessManagement;
+using Cyvovo.Core.Application;
 
 namespace Cyvovo.Novapoint.Core.Server.UI
 {
@@ -84,6 +88,104 @@ namespace Cyvovo.Novapoint.Core.Server.UI
                 ProjectId = item.ProjectId,
                 WorksetId = item.WorksetId,
             };
+        }
+
+        /// <summary>
+        /// The folder of the server connections (one servers XML file a server, "&lt;name&gt;.Server.xml").
+        /// </summary>
+        public static string ServerConnectionsFolder => Path.Combine(EnvironmentBase.UserDataPath, "Servers");
+
+        /// <summary>
+        /// A server connection file.
+        /// </summary>
+        public class FileProperties
+        {
+            public FileProperties(string fullFileName)
+            {
+                FullFileName = fullFileName;
+            }
+
+            /// <summary>
+            /// The file's name with its extension, e.g. "Road.Server.xml".
+            /// </summary>
+            public string FileName => Path.GetFileName(FullFileName);
+
+            public string FullFileName { get; private set; }
+        }
+
+        /// <summary>
+        /// The server connection files, by name; none when the folder does not exist.
+        /// </summary>
+        public static List<FileProperties> MakeListOfServerPropertiesFiles()
+        {
+            if (!Directory.Exists(ServerConnectionsFolder))
+            {
+                return new List<FileProperties>();
+            }
+
+            return Directory.GetFiles(ServerConnectionsFolder, "*" + QuadriModel.ServerFileExtension)
+                .OrderBy(file => file, StringComparer.OrdinalIgnoreCase)
+                .Select(file => new FileProperties(file)).ToList();
+        }
+
+        /// <summary>
+        /// The index in the list of the connection to the server the model's workset comes from (the same server,
+        /// port and web application); -1 when the model has no server file or no connection names its server.
+        /// </summary>
+        /// <param name="quadriModelName">The model's name (see <see cref="GetQuadriModelNameFromQuadriModel"/>).</param>
+        /// <param name="serverPropertiesFiles">The connections.</param>
+        /// <param name="path">The connection's file; empty when none.</param>
+        /// <param name="schemaName">The model schema of the workset; empty when none.</param>
+        public static int FindServerPropertiesFileIdx(string quadriModelName, List<FileProperties> serverPropertiesFiles, out string path, out string schemaName)
+        {
+            path = string.Empty;
+            schemaName = string.Empty;
+            ServerProperties worksetProperties = getWorksetProperties(quadriModelName);
+            if (worksetProperties == null)
+            {
+                return -1;
+            }
+
+            schemaName = worksetProperties.ModelSchemaName ?? string.Empty;
+            for (int i = 0; i < serverPropertiesFiles.Count; i++)
+            {
+                ServerProperties serverProperties = ReadServerPropertiesFromFile(serverPropertiesFiles[i].FullFileName);
+                if (serverProperties != null && serverProperties.Address == worksetProperties.Address)
+                {
+                    path = serverPropertiesFiles[i].FullFileName;
+                    return i;
+                }
+            }
+
+            return -1;
+        }
+
+        /// <summary>
+        /// Logs on to the server as the user signed in to the program (signed in first when not yet); false when no
+        /// user is signed in afterwards or the server refuses the sign-in's token.
+        /// </summary>
+        /// <param name="serverProperties">The server.</param>
+        /// <param name="cancelled">True when the program's sign-in ended without a user.</param>
+        public static bool DoSingleSignOnLogin(ServerProperties serverProperties, out bool cancelled)
+        {
+            cancelled = false;
+            IAccessManager accessManager = ApplicationBase.AccessManager;
+            if (accessManager == null)
+            {
+                return false;
+            }
+
+            if (!accessManager.IsSignedIn)
+            {
+                accessManager.SignIn();
+                if (!accessManager.IsSignedIn)
+                {
+                    cancelled = true;
+                    return false;
+                }
+            }
+
+            return ServerManagerFactory.Instance().connect(accessManager.CurrentUser.SignInName, accessManager.CurrentSession.Id_token, serverProperties);
         }
     }
 }
