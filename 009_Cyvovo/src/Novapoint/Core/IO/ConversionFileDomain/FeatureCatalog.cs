@@ -154,6 +154,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             {
             }
 
+            /// <summary>The number of rows.</summary>
+            public int Count => Rows.Count;
+
             public IEnumerator<TRow> GetEnumerator()
             {
                 return Rows.Cast<TRow>().GetEnumerator();

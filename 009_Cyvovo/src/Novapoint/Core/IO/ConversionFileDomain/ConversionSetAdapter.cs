@@ -1,0 +1,296 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
+using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
+using log4net;
+
+namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
+{
+    /// <summary>
+    /// Moves the rules of a conversion file into a <see cref="ConversionSet"/> for the editor, and
+    /// the edited rules back into the file: changed rows update the entry they were read from
+    /// (what the set does not show stays as it was), new rows add entries, deleted rows remove theirs.
+    /// </summary>
+    public static class ConversionSetAdapter
+    {
+        private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        /// <summary>
+        /// The rules of a loaded conversion file; the feature type names of the catalogues are
+        /// kept beside the ids to sort the rules by.
+        /// </summary>
+        public static ConversionSet PopulateDataSet(ConversionFile conversionFile, ConversionFileInfo conversionFileInfo, FeatureCatalog sourceFeatureCatalog, FeatureCatalog destinationFeatureCatalog)
+        {
+            var set = new ConversionSet();
+            Feature2FeatureTable f2fTable = conversionFile.Feature2FeatureTable;
+            for (int i = 0; i < f2fTable.Count; i++)
+            {
+                var entry = (F2FTableEntry)f2fTable.getEntry(i);
+                var row = set.F2F.NewF2FRow();
+                row.Entry = entry;
+                row.F2FId = i;
+                if (entry.HasSourceFeatureTypeId)
+                {
+                    row.SourceFeatureTypeId = entry.SourceFeatureTypeId;
+                    row.SourceFeatureTypeSort = FeatureTypeName(sourceFeatureCatalog, entry.SourceFeatureTypeId);
+                }
+                if (entry.DesFeatureTypeId != 0)
+                {
+                    row.DestinationFeatureTypeId = entry.DesFeatureTypeId;
+                    row.DestinationFeatureTypeSort = FeatureTypeName(destinationFeatureCatalog, entry.DesFeatureTypeId);
+                }
+                row.Active = entry.Active;
+                if (entry.HasSourceShapeAttributeValue)
+                {
+                    row.SourceShapeAttributeName = entry.SourceShapeAttributeValue.Name;
+                    row.SourceShapeAttributeValue = entry.SourceShapeAttributeValue.Value;
+                }
+                row.MakeLocationalAttributes = entry.MakeLocationalAttributes;
+                row.CreateNetElement = entry.CreateNetElement;
+                row.AttributeForRelativeStart = entry.AttributeForRelativeStart;
+                row.AttributeForRelativeEnd = entry.AttributeForRelativeEnd;
+                row.AttributeForRelativeAssociation = entry.AttributeForRelativeAssociation;
+                row.AttributeForAbsoluteStart = entry.AttributeForAbsoluteStart;
+                row.AttributeForAbsoluteEnd = entry.AttributeForAbsoluteEnd;
+                set.F2F.AddF2FRow(row);
+
+                FeatureAttributeTypeIdCollection conditions = entry.SourceFeatureAttributeTypeIds;
+                for (int c = 0; c < conditions.Count; c++)
+                {
+                    FeatureAttributeTypeID condition = conditions.GetItem(c);
+                    var source = set.F2FSource.NewF2FSourceRow();
+                    source.F2FSourceId = set.F2FSource.Count;
+                    source.F2FId = row.F2FId;
+                    SetAttributePath(source, "AttributeType", condition);
+                    if (condition.NameValuePair != null)
+                        source.AttributeName = condition.NameValuePair.AttributeForNameValue;
+                    if (condition.Xml.HasAttribute("value"))
+                        source.AttributeValue = condition.Value;
+                    set.F2FSource.AddF2FSourceRow(source);
+                }
+
+                foreach (DestinationFeatureTypeId destinationId in entry.DestinationFeatureTypeIds.Items)
+                {
+                    var destination = set.F2FDestination.NewF2FDestinationRow();
+                    destination.F2FDestinationId = set.F2FDestination.Count;
+                    destination.F2FId = row.F2FId;
+                    destination.DestinationFeatureTypeId = destinationId.Id;
+                    set.F2FDestination.AddF2FDestinationRow(destination);
+                }
+            }
+
+            FeatureAttribute2FeatureAttributeTable fa2faTable = conversionFile.FeatureAttribute2FeatureAttributeTable;
+            for (int i = 0; i < fa2faTable.Count; i++)
+            {
+                var entry = (FA2FATableEntry)fa2faTable.getEntry(i);
+                var row = set.FA2FAs.NewFA2FAsRow();
+                row.Entry = entry;
+                row.Fa2faId = i;
+                if (entry.HasSourceFeatureTypeId)
+                {
+                    row.SourceFeatureTypeId = entry.SourceFeatureTypeId;
+                    row.SourceFeatureTypeSort = FeatureTypeName(sourceFeatureCatalog, entry.SourceFeatureTypeId);
+                }
+                row.SourceAttributeType = (int)entry.SourceType;
+                if (entry.HasSourceFeatureAttributeTypeId)
+                {
+                    SourceFeatureAttributeTypeId source = entry.SourceFeatureAttributeTypeId;
+                    SetAttributePath(row, "SourceAttributeType", source);
+                    if (source.NameValuePair != null)
+                        row.SourceAttributeName = source.NameValuePair.AttributeForNameValue;
+                    if (source.Xml.HasAttribute("value"))
+                        row.SourceAttributeValue = source.Value;
+                    if (source.Xml.HasAttribute("valueFormat"))
+                        row.SourceAttributeValueFormat = source.ValueFormat;
+                }
+                if (entry.HasDestinationFeatureTypeId)
+                {
+                    row.DestinationFeatureTypeId = entry.DestinationFeatureTypeId;
+                    row.DestinationFeatureTypeSort = FeatureTypeName(destinationFeatureCatalog, entry.DestinationFeatureTypeId);
+                }
+                row.DestinationAttributeType = (int)entry.DestinationType;
+                if (entry.HasDestinationFeatureAttributeTypeId)
+                {
+                    DestinationFeatureAttributeTypeId destination = entry.DestinationFeatureAttributeTypeId;
+                    SetAttributePath(row, "DestinationAttributeType", destination);
+                    if (destination.NameValuePair != null)
+                        row.DestinationAttributeName = destination.NameValuePair.AttributeForNameValue;
+                }
+                if (entry.Xml.HasAttribute("format"))
+                    row.Format = entry.Format;
+                if (entry.HasPlugin)
+                    row.Plugin = entry.Plugin;
+                if (entry.HasMappingValueTable)
+                {
+                    foreach (MappingValueEntry mapping in entry.MappingValueTable.Entries)
+                        row.MappingValues.Add(new MappingValue(mapping.SourceValue, mapping.DestinationValue));
+                }
+                set.FA2FAs.AddFA2FAsRow(row);
+            }
+
+            SpatialAttribute2SpatialAttributeTable sa2saTable = conversionFile.SpatialAttribute2SpatialAttributeTable;
+            for (int i = 0; i < sa2saTable.Count; i++)
+            {
+                var entry = (SA2SATableEntry)sa2saTable.getEntry(i);
+                var row = set.SA2SAs.NewSA2SAsRow();
+                row.Entry = entry;
+                row.Sa2saId = i;
+                row.SourceFeatureTypeId = entry.SourceFeatureTypeId;
+                row.SourceSpatialAttributeTypeId = entry.SourceSpatialAttributeTypeId;
+                row.DestinationFeatureTypeId = entry.DestinationFeatureTypeId;
+                row.DestinationSpatialAttributeTypeId = entry.DestinationSpatialAttributeTypeId;
+                set.SA2SAs.AddSA2SAsRow(row);
+            }
+
+            m_Log.DebugFormat("Conversion rules '{0}': {1} feature, {2} attribute and {3} spatial attribute rules read.",
+                conversionFileInfo?.FullFilename, set.F2F.Count, set.FA2FAs.Count, set.SA2SAs.Count);
+            set.AcceptChanges();
+            return set;
+        }
+
+        /// <summary>
+        /// Writes the edited rules into the conversion file (the caller saves the file). When the
+        /// feature rules were reordered, their entries are put in the order of the rows.
+        /// </summary>
+        public static void SaveDataSet(ConversionSet conversionSet, ConversionFile conversionFile, ConversionFileInfo conversionFileInfo, FeatureCatalog destinationFeatureCatalog, bool isReordered)
+        {
+            SaveTable(conversionSet.F2F, conversionFile.Feature2FeatureTable, (row, entry) => SaveF2F(conversionSet, (ConversionSet.F2FRow)row, (F2FTableEntry)entry));
+            SaveTable(conversionSet.FA2FAs, conversionFile.FeatureAttribute2FeatureAttributeTable, (row, entry) => SaveFA2FA((ConversionSet.FA2FAsRow)row, (FA2FATableEntry)entry));
+            SaveTable(conversionSet.SA2SAs, conversionFile.SpatialAttribute2SpatialAttributeTable, (row, entry) => SaveSA2SA((ConversionSet.SA2SAsRow)row, (SA2SATableEntry)entry));
+            if (isReordered)
+            {
+                foreach (ConversionSet.F2FRow row in conversionSet.F2F)
+                {
+                    XmlElement xml = row.Entry.Xml;
+                    xml.ParentNode.AppendChild(xml);
+                }
+            }
+            m_Log.DebugFormat("Conversion rules '{0}' written from the editor.", conversionFileInfo?.FullFilename);
+        }
+
+        private static void SaveTable(DataTable table, BaseTable fileTable, System.Action<ConversionSet.ConversionRow, BaseTableEntry> write)
+        {
+            foreach (ConversionSet.ConversionRow row in table.Rows.Cast<ConversionSet.ConversionRow>().ToList())
+            {
+                switch (row.RowState)
+                {
+                    case DataRowState.Deleted:
+                        if (row.Entry != null)
+                            fileTable.removeEntry((BaseTableEntry)row.Entry);
+                        row.Entry = null;
+                        break;
+                    case DataRowState.Added:
+                        row.Entry = (BaseTableEntry)fileTable.createEntry();
+                        write(row, (BaseTableEntry)row.Entry);
+                        break;
+                    case DataRowState.Modified:
+                        write(row, (BaseTableEntry)row.Entry);
+                        break;
+                }
+            }
+        }
+
+        private static void SaveF2F(ConversionSet conversionSet, ConversionSet.F2FRow row, F2FTableEntry entry)
+        {
+            entry.SourceFeatureTypeId = row.IsSourceFeatureTypeIdNull() ? 0 : row.SourceFeatureTypeId;
+            if (!row.IsDestinationFeatureTypeIdNull())
+                entry.DesFeatureTypeId = row.DestinationFeatureTypeId;
+            entry.Active = row.Active;
+
+            FeatureAttributeTypeIdCollection conditions = entry.SourceFeatureAttributeTypeIds;
+            while (conditions.Count > 0)
+                conditions.RemoveItem(0);
+            foreach (ConversionSet.F2FSourceRow source in row.GetF2FSourceRows())
+            {
+                FeatureAttributeTypeID condition = conditions.CreateItem();
+                WriteAttributePath(condition, source.AttributeTypeIds);
+                if (!source.IsAttributeValueNull())
+                    condition.Value = source.AttributeValue;
+            }
+        }
+
+        private static void SaveFA2FA(ConversionSet.FA2FAsRow row, FA2FATableEntry entry)
+        {
+            entry.SourceFeatureTypeId = row.IsSourceFeatureTypeIdNull() ? 0 : row.SourceFeatureTypeId;
+            if (!row.IsSourceAttributeTypeNull())
+                entry.SourceType = (SourceValueType)row.SourceAttributeType;
+            if (!row.IsSourceAttributeTypeIdNull())
+            {
+                SourceFeatureAttributeTypeId source = entry.SourceFeatureAttributeTypeId;
+                WriteAttributePath(source, row.SourceAttributeTypeIds);
+                if (!row.IsSourceAttributeValueNull())
+                    source.Value = row.SourceAttributeValue;
+                if (!row.IsSourceAttributeValueFormatNull())
+                    source.ValueFormat = row.SourceAttributeValueFormat;
+            }
+            if (!row.IsDestinationFeatureTypeIdNull())
+                entry.DestinationFeatureTypeId = row.DestinationFeatureTypeId;
+            if (!row.IsDestinationAttributeTypeNull())
+                entry.DestinationType = row.DestinationShapeTypeEnum;
+            if (!row.IsDestinationAttributeTypeIdNull())
+                WriteAttributePath(entry.DestinationFeatureAttributeTypeId, AttributePath(row, "DestinationAttributeType"));
+            if (!row.IsFormatNull())
+                entry.Format = row.Format;
+
+            if (row.MappingValues.Count == 0 && !entry.HasMappingValueTable)
+                return;
+            MappingValueTable mapping = entry.MappingValueTable;
+            foreach (MappingValueEntry old in mapping.Entries.ToList())
+                mapping.RemoveEntry(old);
+            foreach (MappingValue value in row.MappingValues)
+                mapping.AddEntry(value.SourceValue, value.DestinationValue);
+        }
+
+        private static void SaveSA2SA(ConversionSet.SA2SAsRow row, SA2SATableEntry entry)
+        {
+            entry.SourceFeatureTypeId = row.SourceFeatureTypeId;
+            entry.SourceSpatialAttributeTypeId = row.SourceSpatialAttributeTypeId;
+            entry.DestinationFeatureTypeId = row.DestinationFeatureTypeId;
+            entry.DestinationSpatialAttributeTypeId = row.DestinationSpatialAttributeTypeId;
+        }
+
+        /// <summary>Sets the columns prefix+"Id", prefix+"2Id".. from an attribute type id and its nested members.</summary>
+        private static void SetAttributePath(DataRow row, string prefix, FeatureAttributeTypeID attribute)
+        {
+            string[] columns = { prefix + "Id", prefix + "2Id", prefix + "3Id", prefix + "4Id", prefix + "5Id" };
+            for (int level = 0; attribute != null && level < columns.Length; level++)
+            {
+                row[columns[level]] = attribute.TypeID;
+                attribute = attribute.HasMember ? attribute.Member : null;
+            }
+        }
+
+        private static int[] AttributePath(DataRow row, string prefix)
+        {
+            var ids = new List<int>();
+            foreach (string column in new[] { prefix + "Id", prefix + "2Id", prefix + "3Id", prefix + "4Id", prefix + "5Id" })
+            {
+                if (row.IsNull(column))
+                    break;
+                ids.Add((int)row[column]);
+            }
+            return ids.ToArray();
+        }
+
+        /// <summary>Writes an attribute type path: the first id on the attribute, each next one on a member of the last.</summary>
+        private static void WriteAttributePath(FeatureAttributeTypeID attribute, int[] path)
+        {
+            for (int level = 0; level < path.Length; level++)
+            {
+                attribute.TypeID = path[level];
+                if (level + 1 < path.Length)
+                    attribute = attribute.Member;
+                else if (attribute.HasMember)
+                    attribute.Member = null;
+            }
+        }
+
+        private static string FeatureTypeName(FeatureCatalog catalog, int featureTypeId)
+        {
+            FeatureCatalog.FeatureTypesRow featureType = catalog?.FeatureTypes.FindByFeatureTypePid(featureTypeId);
+            return featureType != null ? featureType.FeatureTypeName : featureTypeId.ToString();
+        }
+    }
+}
