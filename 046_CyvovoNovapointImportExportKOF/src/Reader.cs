@@ -10,6 +10,7 @@ using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.ImExNovapoint;
+using Cyvovo.Novapoint.ImportExport.KOF.Properties;
 
 #pragma warning disable 1591
 
@@ -21,7 +22,7 @@ namespace Cyvovo.Novapoint.ImportExport.KOF
         {
         }
 
-        public override IObjectSet OnRead(Cyvovo.Core.IO.ImExFormatAdapterOptionsBase imExOptions)
+        protected override IObjectSet OnRead(Cyvovo.Core.IO.ImExFormatAdapterOptionsBase imExOptions)
         {
             return Read(imExOptions, this.Model);
         }
@@ -93,7 +94,7 @@ namespace Cyvovo.Novapoint.ImportExport.KOF
             query.SelectAllLocations = true;
             foreach(var iFtTypeId in dict.Keys)
             {
-                query.SelectedFeatureTypes.SetSelectionMode(iFtTypeId, FeatureTypeSelectionMode.Selected);
+                query.SelectedFeatureTypes.SetSelectionMode(iFtTypeId, FeatureTypeSelectionMode.Instances);
                 query.SelectedFeatureTypes[iFtTypeId].FeatureInstanceIDs.AddRange(dict[iFtTypeId]);
             }
             // The one query object serves as both the execution result and the serializer's

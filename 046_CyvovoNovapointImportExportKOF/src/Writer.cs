@@ -1,5 +1,7 @@
 using log4net;
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -8,7 +10,11 @@ using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.Progress;
+using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.ImExNovapoint;
+using Cyvovo.Novapoint.ImportExport.KOF.Properties;
+using Cyvovo.Novapoint.Toolkits;
 
 #pragma warning disable 1591
 
@@ -34,6 +40,85 @@ namespace Cyvovo.Novapoint.ImportExport.KOF
         private string m_exportedDirectory;
 
         private ILog log = null;
+
+        /// <summary>
+        /// Writes the features (the options' selection when it is to be used, else the whole model) to the KOF file
+        /// of the options: a point of a feature as a coordinate record (05), a curve as a line (09_91, its points,
+        /// 09_99), each with the feature's name and its Code attribute. KOF gives north (X) before east (Y).
+        /// </summary>
+        public override bool OnWrite(ImExFormatAdapterOptionsBase options)
+        {
+            var model = Model as QuadriModel;
+            if (model == null)
+            {
+                log.Warn("Model is null return from export!");
+                return false;
+            }
+            var writerOptions = options as ImExNovapointWriterOptions;
+            QuadriFeatureSet features = writerOptions != null && writerOptions.UseSelection && writerOptions.SelectedQuadriFeatures != null
+                ? writerOptions.SelectedQuadriFeatures
+                : model.Project.GetCompleteFeatureSet();
+
+            var lines = new List<string> { "-05 PPPPPPPPPP KKKKKKKK XXXXXXXX.XXX YYYYYYY.YYY ZZZZ.ZZZ" };
+            foreach (QuadriFeatureItem feature in ImportFileTaskAndFeatureToolkit.FeatureSetToList(features))
+            {
+                QuadriAttributeType codeType = Reader.FindAttributeType(feature.FeatureType, Reader.CodeAttributeName);
+                QuadriBaseAttribute codeAttribute;
+                string code = codeType != null && feature.Attributes.TryGetAttribute(codeType.Id, out codeAttribute) && codeAttribute.HasValue
+                    ? Convert.ToString(codeAttribute.GetValue(), CultureInfo.InvariantCulture)
+                    : string.Empty;
+                for (int i = 0; i < feature.SpatialAttributes.Count; i++)
+                {
+                    QuadriBaseSpatialAttribute spatial = feature.SpatialAttributes.GetAttributeAt(i);
+                    var points = spatial as QuadriPoint3DAttribute;
+                    var curves = spatial as QuadriCurve3DAttribute;
+                    if (points != null)
+                    {
+                        for (int p = 0; p < points.Points.Count; p++)
+                        {
+                            lines.Add(CoordinateRecord(feature.Name, code, points.Points.GetPointAt(p).GetPoint3D()));
+                        }
+                    }
+                    else if (curves != null)
+                    {
+                        for (int c = 0; c < curves.Curves.Count; c++)
+                        {
+                            lines.Add(" 09_91");
+                            foreach (Cyvovo.Core.Math.Point3D point in curves.Curves.GetCurveAt(c).GetLineString3D())
+                            {
+                                lines.Add(CoordinateRecord(feature.Name, code, point));
+                            }
+                            lines.Add(" 09_99");
+                        }
+                    }
+                }
+            }
+            try
+            {
+                File.WriteAllLines(options.FileInfo.FullName, lines, Reader.FileEncoding);
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                log.Error(string.Format(Resources.CannotWriteToFile, options.FileInfo.FullName), e);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A coordinate record: name (10 characters) and code (8) cut to their columns, north, east and height.
+        /// </summary>
+        private static string CoordinateRecord(string name, string code, Cyvovo.Core.Math.Point3D point)
+        {
+            return string.Format(CultureInfo.InvariantCulture, " 05 {0,-10} {1,-8} {2,12:F3} {3,11:F3} {4,8:F3}",
+                Cut(name, 10), Cut(code, 8), point.Y, point.X, point.Z);
+        }
+
+        private static string Cut(string text, int length)
+        {
+            text = text ?? string.Empty;
+            return text.Length > length ? text.Substring(0, length) : text;
+        }
 
         #region IDisposable implementation
 

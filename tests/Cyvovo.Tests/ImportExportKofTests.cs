@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.DoubletChecker;
+using Cyvovo.Novapoint.ImExNovapoint;
+using Cyvovo.Novapoint.Toolkits;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The KOF format: its adapter registered from the shipped import/export configuration, a KOF file read into a
+    /// model of the shipped KOF feature catalogue, written back and read again.
+    /// </summary>
+    public class ImportExportKofTests : IDisposable
+    {
+        private readonly bool m_Configured;
+        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ImportExportKofTests_" + Guid.NewGuid().ToString("N"));
+        private readonly List<QuadriModel> m_Models = new List<QuadriModel>();
+
+        public ImportExportKofTests()
+        {
+            if (!QuadriModel.IsConfigured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ImportExportKofTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+                m_Configured = true;
+            }
+            Directory.CreateDirectory(m_Folder);
+        }
+
+        public void Dispose()
+        {
+            m_Models.ForEach(m => m.Dispose());
+            if (m_Configured)
+            {
+                QuadriModel.Unconfigure();
+            }
+            Directory.Delete(m_Folder, true);
+        }
+
+        private static string Shipped(params string[] path)
+        {
+            return Path.Combine(new[] { AppDomain.CurrentDomain.BaseDirectory }.Concat(path).ToArray());
+        }
+
+        private QuadriModel NewKofModel()
+        {
+            QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Kof" + Guid.NewGuid().ToString("N") + QuadriModel.FileExtension),
+                new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local);
+            m_Models.Add(model);
+            return model;
+        }
+
+        private static ImExFormatAdapterBase KofAdapter()
+        {
+            var manager = new ImExAdapterManager();
+            foreach (object adapter in new ImExSectionHandler().Read(Shipped("Plugins", "ImportExport", "KOFConfig.xml")))
+            {
+                manager.RegisterAdapter(adapter as ImExFormatAdapterBase);
+            }
+            return Assert.Single(manager.FindAdaptersForExtension(".kof"));
+        }
+
+        private static List<QuadriFeatureItem> Read(ImExFormatAdapterBase adapter, QuadriModel model, string file)
+        {
+            ImExFormatReaderBase reader = adapter.CreateReader();
+            reader.Model = model;
+            ImExFormatAdapterOptionsBase options = adapter.CreateReaderOptions();
+            options.FileInfo = new FileInfo(file);
+            return ImportFileTaskAndFeatureToolkit.FeatureSetToList((QuadriFeatureSet)reader.Read(options));
+        }
+
+        [Fact]
+        public void AKofFileIsReadIntoAModelWrittenBackAndReadAgain()
+        {
+            ImExFormatAdapterBase adapter = KofAdapter();
+            Assert.Equal(9002, adapter.TypeRegistryID);
+            Assert.True(adapter.ReadEnabled && adapter.WriteEnabled);
+            string file = Path.Combine(m_Folder, "Survey.kof");
+            File.WriteAllLines(file, new[]
+            {
+                "-05 PPPPPPPPPP KKKKKKKK XXXXXXXX.XXX YYYYYYY.YYY ZZZZ.ZZZ",
+                " 05 P1         2000     6649000.125  599000.250   12.500",
+                " 09_91",
+                " 05 L1         3100     6649010.000  599010.000   10.000",
+                " 05 L2         3100     6649020.000  599015.000   11.000",
+                " 09_99",
+            });
+
+            QuadriModel model = NewKofModel();
+            List<QuadriFeatureItem> read = Read(adapter, model, file);
+
+            Assert.Equal(new[] { "P1", "L1" }, read.Select(f => f.Name));
+            Assert.Equal(new Point3D(599000.25, 6649000.125, 12.5), read[0].GetPoint3DFromSpatialAttribute(102));
+            Assert.Equal(new[] { new Point3D(599010, 6649010, 10), new Point3D(599015, 6649020, 11) }, read[1].GetCurve3DFromSpatialAttribute(202));
+            Assert.Equal("3100", read[1].Attributes.GetAttribute(201).GetValue());
+
+            ImExFormatWriterBase writer = adapter.CreateWriter();
+            writer.Model = model;
+            ImExNovapointWriterOptions writeOptions = ((ImExNovapointFormatAdapterBase)adapter).CreateWriterOptions();
+            writeOptions.FileInfo = new FileInfo(Path.Combine(m_Folder, "Written.kof"));
+            Assert.True(writer.Write(writeOptions));
+
+            List<QuadriFeatureItem> again = Read(adapter, NewKofModel(), writeOptions.FileInfo.FullName);
+            Assert.Equal(new[] { "P1", "L1" }, again.Select(f => f.Name));
+            Assert.Equal("2000", again[0].Attributes.GetAttribute(101).GetValue());
+            Assert.Equal(new Point3D(599000.25, 6649000.125, 12.5), again[0].GetPoint3DFromSpatialAttribute(102));
+            Assert.Equal(read[1].GetCurve3DFromSpatialAttribute(202), again[1].GetCurve3DFromSpatialAttribute(202));
+        }
+
+        [Fact]
+        public void AClosedLineEndsAtItsFirstPointAndAGroupsFeaturesGetTheGroupsTask()
+        {
+            string file = Path.Combine(m_Folder, "Groups.kof");
+            File.WriteAllLines(file, new[]
+            {
+                " 05 Outside    2000     100.000      200.000      1.000",
+                " 08 100",
+                " 09_91",
+                " 05 A          4000     0.000        0.000        0.000",
+                " 05 B          4000     0.000        10.000       0.000",
+                " 05 C          4000     10.000       10.000       0.000",
+                " 09_96",
+                " 05 Bad        4000     north        east",
+            });
+            QuadriModel model = NewKofModel();
+
+            List<QuadriFeatureItem> read = Read(KofAdapter(), model, file);
+
+            Assert.Equal(new[] { "Outside", "A" }, read.Select(f => f.Name));
+            LineString3D closed = read[1].GetCurve3DFromSpatialAttribute(202);
+            Assert.Equal(4, closed.Count);
+            Assert.Equal(closed[0], closed[3]);
+            ITaskFolder groups = model.TaskRoot.FindSubTaskFolder("Groups from KOF");
+            var group = (QuadriTaskDefinition)groups.FindSubTaskType("Group 100");
+            QuadriFeatureQuery query = group.LastExecution.ResultQuery;
+            Assert.Equal(new List<int> { read[1].FeatureId }, query.SelectedFeatureTypes[read[1].FeatureType.FeatureTypeId].FeatureInstanceIDs);
+            Assert.Null(groups.FindSubTaskType("Group 101"));
+        }
+    }
+}
