@@ -28,6 +28,18 @@ namespace structure {
             }
         }
 
+        /// <summary>
+        /// The angle the profile is turned by (its tunnel rotation), as the structure keeps it; 0
+        /// for a profile not turned.
+        /// </summary>
+        public virtual double RotAngle
+        {
+            get
+            {
+                unsafe { return CyvoVo.Novapoint.DomainSupport.Structure.NativeRecord.Get<double>((void*)NativeProfile, "RotAngle"); }
+            }
+        }
+
         public virtual String DetailedImplementationName
         {
             get

@@ -20,6 +20,63 @@ namespace structure
 			m_deleteNative = deleteNative;
 		}
 
+		/// <summary>
+		/// The collection's entries (records with "No" and "Name"), in the order added.
+		/// </summary>
+		private unsafe System.Collections.Generic.List<IntPtr> Items
+		{
+			get
+			{
+				System.Collections.Generic.List<IntPtr> items = NativeRecord.Get<System.Collections.Generic.List<IntPtr>>(m_native, "Items");
+				if (items == null)
+					NativeRecord.Set(m_native, "Items", items = new System.Collections.Generic.List<IntPtr>());
+				return items;
+			}
+		}
+
+		public int GetCrossConnProfileCount()
+		{
+			return Items.Count;
+		}
+
+		public unsafe CrossConnProfile GetCrossConnProfileAt(int index)
+		{
+			return new CrossConnProfile((CCrossConnProfile*)Items[index]);
+		}
+
+		/// <summary>
+		/// The entry with the number and name; null when the collection has none.
+		/// </summary>
+		public unsafe CrossConnProfile GetCrossConnProfile(int no, string name)
+		{
+			foreach (IntPtr item in Items)
+				if (NativeRecord.Get<int>((void*)item, "No") == no && (NativeRecord.Get<string>((void*)item, "Name") ?? "") == name)
+					return new CrossConnProfile((CCrossConnProfile*)item);
+			return null;
+		}
+
+		/// <summary>
+		/// Adds an entry with the number and name; false when the number is taken.
+		/// </summary>
+		public unsafe bool AddCrossConnProfile(int no, string name)
+		{
+			foreach (IntPtr item in Items)
+				if (NativeRecord.Get<int>((void*)item, "No") == no)
+					return false;
+			CCrossConnProfile* added = NativeRecord.New<CCrossConnProfile>();
+			NativeRecord.Set(added, "No", no);
+			NativeRecord.Set(added, "Name", name ?? "");
+			Items.Add((IntPtr)added);
+			return true;
+		}
+
+		public unsafe void RemoveCrossConnProfileAt(int index)
+		{
+			IntPtr item = Items[index];
+			Items.RemoveAt(index);
+			NativeHeap.Delete((void*)item);
+		}
+
 		public unsafe void Dispose()
 		{
 			if (m_deleteNative && m_native != null)

@@ -9,5 +9,6 @@ namespace structure
         double FromChainage { get; }
 
         double ToChainage { get; }
+        double RotAngle { get; }
     }
 }

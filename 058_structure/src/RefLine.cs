@@ -315,6 +315,30 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The area within the perimeter at the chainage down to the base (1 the contractual base, 2
+		/// the designed base): the perimeter keeps its outline down to each base (section points,
+		/// left to right, under "Outline" and the base's number), closed along the base. NaN where
+		/// the line has no perimeter there or the perimeter no outline to that base.
+		/// </summary>
+		public unsafe double CalculatePerimeterArea(double chainage, int baseType)
+		{
+			foreach (IntPtr element in ElementsAt("CBasePerimeter", chainage))
+			{
+				List<IntPtr> outline = NativeRecord.Get<List<IntPtr>>((void*)element, "Outline" + baseType);
+				if (outline == null || outline.Count < 3)
+					return double.NaN;
+				double area = 0;
+				for (int i = 0; i < outline.Count; i++)
+				{
+					CBaseSectPoint* u = (CBaseSectPoint*)outline[i], v = (CBaseSectPoint*)outline[(i + 1) % outline.Count];
+					area += Module1.kro(u, 0.0) * Module1.krm(v, 0.0) - Module1.kro(v, 0.0) * Module1.krm(u, 0.0);
+				}
+				return Math.Abs(area) / 2;
+			}
+			return double.NaN;
+		}
+
+		/// <summary>
 		/// The perimeter whose chainage range holds the chainage; null when there is none.
 		/// </summary>
 		public unsafe IBasePerimeterWrapper GetPerimeter(double chainage)
@@ -1217,6 +1241,16 @@ namespace structure
 		#endregion LandXML
 
 		#region Cross-section
+
+		/// <summary>
+		/// Writes the line's road model for the Leica RoadRunner field program into the file: 0 when
+		/// written, else an error code (the stand-in writes no RoadRunner files, see
+		/// NativeMethods.CBaseRefLine_CreateLeicaRoadRunnerBinaries).
+		/// </summary>
+		public unsafe int CreateLeicaRoadRunnerBinaries(string fileName)
+		{
+			return NativeMethods.CBaseRefLine_CreateLeicaRoadRunnerBinaries(m_native, fileName);
+		}
 
 		/// <summary>
 		/// Builds the cross-section at the chainage for drawing; errorCode 0, or 1 on a line

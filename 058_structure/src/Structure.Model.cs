@@ -132,6 +132,53 @@ namespace structure
 			return true;
 		}
 
+		/// <summary>
+		/// Lays reference line 1 on the road model when the structure has none; true when the
+		/// structure then has line 1, false when no road model is named or its file (or its
+		/// generated .GEN file) is missing. The stand-in reads no road model geometry: the new line
+		/// gets the placeholder road profile (RefLine.AddDummyRoadProfile).
+		/// </summary>
+		public bool CreateRefLinesFromRoadModel(string roadModel)
+		{
+			if (GetRefLinePtr(1) != null)
+				return true;
+			if (string.IsNullOrEmpty(roadModel) || !(System.IO.File.Exists(roadModel) || System.IO.File.Exists(roadModel + ".GEN")))
+				return false;
+			RefLine line = new RefLine(1);
+			line.SetPathToRoadGeom(roadModel);
+			line.AddDummyRoadProfile();
+			AddRefLine(line, 1);
+			return true;
+		}
+
+		/// <summary>
+		/// The chainages, on every reference line, of the road model's sections whose road surface
+		/// points (by number) differ from those of the section before.
+		/// </summary>
+		public unsafe List<double> GetRefLineChangedChainages()
+		{
+			List<double> changed = new List<double>();
+			foreach (IntPtr line in Module1.RefLines(m_native).Values)
+			{
+				SortedDictionary<double, string> sections = new SortedDictionary<double, string>();
+				foreach (IntPtr profile in NativeMethods.CBaseRefLine_GetElements((CBaseRefLine*)line, "CBaseRoadProfile"))
+				{
+					List<string> numbers = new List<string>();
+					foreach (IntPtr point in NativeRecord.Get<List<IntPtr>>((void*)profile, "RoadSurface") ?? new List<IntPtr>())
+						numbers.Add(Module1.krt((CBaseSectPoint*)point).ToString(System.Globalization.CultureInfo.InvariantCulture));
+					sections[NativeRecord.Get<double>((void*)profile, "Chainage")] = string.Join(" ", numbers);
+				}
+				string before = null;
+				foreach (KeyValuePair<double, string> section in sections)
+				{
+					if (before != null && section.Value != before)
+						changed.Add(section.Key);
+					before = section.Value;
+				}
+			}
+			return changed;
+		}
+
 		#region Tasks of the active model
 
 		/// <summary>

@@ -64,6 +64,17 @@ namespace structure
         public const int BuildNoRoadModel = 1;
 
         /// <summary>
+        /// The Leica RoadRunner files of the line's road model: a device's own binary format, which
+        /// this stand-in does not write. BuildNoRoadModel on a line without a road model, else
+        /// RoadRunnerNotWritten; no file is made.
+        /// </summary>
+        public static int CBaseRefLine_CreateLeicaRoadRunnerBinaries(CBaseRefLine* line, string fileName) =>
+            CBaseRefLine_GetElements(line, "CBaseRoadProfile").Length == 0 ? BuildNoRoadModel : RoadRunnerNotWritten;
+
+        /// <summary>The error code of RoadRunner files asked for (the stand-in writes none).</summary>
+        public const int RoadRunnerNotWritten = -1;
+
+        /// <summary>
         /// How many geology registrations have no angle to the X axis (the tunnel axis' direction
         /// at their chainage) worked out.
         /// </summary>

@@ -56,6 +56,10 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
 
     public struct CCrossConnProfileCollection { private int m_handle; }
 
+    public struct CNicheType { private int m_handle; }
+
+    public struct CCrossConnProfile { private int m_handle; }
+
     public struct CDataManager { private int m_handle; }
 
     public struct CRockSupportBoltGroup { private int m_handle; }
