@@ -358,7 +358,7 @@ namespace Cyvovo.Beldalio.Core.UI
             var selectedFeatureType = featureQuery.SelectedFeatureTypes[fType.FeatureTypeId];
             // A filter is returned only in Filter selection mode. Types that are not selected, or
             // are in Model or ObjectSet mode, return null.
-            if (selectedFeatureType.SelectionMode == FeatureTypeSelectionMode.Filter)
+            if (selectedFeatureType.SelectionMode == FeatureTypeSelectionMode.Filtered)
                 return selectedFeatureType.FeatureFilter;
 
             return null;
@@ -503,7 +503,7 @@ namespace Cyvovo.Beldalio.Core.UI
 
             var mode = featureQuery.SelectedFeatureTypes.GetSelectionMode(FeatureType.FeatureTypeId);
 
-            if (mode != FeatureTypeSelectionMode.Filter)
+            if (mode != FeatureTypeSelectionMode.Filtered)
                 return false;
 
             return true;
