@@ -108,6 +108,71 @@ namespace Cyvovo.Tests
             }
         }
 
+        [Fact]
+        public void ShowAndHideChecksTheTasksWhoseObjectsTheDisplayShows()
+        {
+            string registryFile = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(registryFile, Registry);
+            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Shown" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+            using (var showHide = new ShowHideControl())
+            {
+                ITaskFolder design = model.TaskRoot.CreateTaskFolder("Design");
+                int first = design.CreateTaskDefinition(Trench, "Trench 1").TaskTypeID;
+                int second = design.CreateTaskDefinition(Trench, "Trench 2").TaskTypeID;
+                var source = new QuadriSelection(model.ModelId);
+                var display = new QuadriSelection(model.ModelId);
+
+                showHide.Initialize(model, source, display);
+                showHide.SelectAll_Click();
+                Assert.Equal(new[] { first, second }, display.ChoosenTaskDefinitionIds.OrderBy(id => id));
+
+                showHide.UnselectAll_Click();
+                Assert.Empty(display.ChoosenTaskDefinitionIds);
+
+                showHide.InvertSelection_Click();
+                Assert.Equal(2, display.ChoosenTaskDefinitionIds.Count);
+                Assert.Empty(source.ChoosenTaskDefinitionIds);
+            }
+        }
+
+        [Fact]
+        public void CheckingAFeatureTypeAndFilteringOnItsAttributeTakesOnlyTheMatchingFeatures()
+        {
+            if (ApplicationBase.Instance == null)
+            {
+                new RibbonConfigurationTests.TestApplication();
+            }
+            string registryFile = Path.Combine(m_Folder, "Filtered.xml");
+            File.WriteAllText(registryFile,
+                "<TypeRegistry id=\"9\" name=\"Filtered\" standard=\"Test\" owner=\"Qg4\" producer=\"QueryGridTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"102\" name=\"Lanes\" valueType=\"VALUE_INT_T\" /></FeatureType>" +
+                "<FeatureType id=\"2\" name=\"Trench\" /></TypeRegistry>");
+            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Filtered" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+            using (var control = new FeatureQueryControl())
+            {
+                QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                QuadriFeatureItem unmarked = features.CreateNewFeature(1);
+                unmarked.Attributes.CreateNewAttribute(102).SetValue(0);
+                QuadriFeatureItem twoLanes = features.CreateNewFeature(1);
+                twoLanes.Attributes.CreateNewAttribute(102).SetValue(2);
+                features.CreateNewFeature(2);
+                var selection = new QuadriSelection(model.ModelId);
+
+                control.InitializeSingleModelSelection(model, selection);
+                control.ActivePage = QueryControlBase.TabPages.FeatureTypes;
+                Divelements.SandGrid.GridRow roadRow = Descendants(control).OfType<Divelements.SandGrid.SandGrid>().SelectMany(g => g.Rows.Cast<Divelements.SandGrid.GridRow>())
+                    .Single(r => (r.GetType().GetProperty("FeatureType")?.GetValue(r) as QuadriFeatureTypeItem)?.Name == "Road");
+                roadRow.Checked = true;
+                Assert.Equal(new[] { unmarked.FeatureId, twoLanes.FeatureId }, model.Project.GetFeatures(selection, true).GetFeaturesIdList().OrderBy(id => id));
+
+                // The row's menu entry of the attribute: a new comparison of it (Lanes = 0) is edited in the filter row.
+                QuadriFeatureTypeItem road = unmarked.FeatureType;
+                roadRow.GetType().GetMethod("AddFeatureFilter", new[] { typeof(QuadriAttributeType), typeof(FeatureTypeFilterContextMenuItem) })
+                    .Invoke(roadRow, new object[] { road.AttributeTypes.Find(102), new FeatureTypeFilterContextMenuItem(null) { FeatureType = road } });
+                Assert.Equal(new[] { unmarked.FeatureId }, model.Project.GetFeatures(selection, true).GetFeaturesIdList());
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));

@@ -70,16 +70,27 @@ namespace Cyvovo.Beldalio.Core
       switch (attributeType.ValueType)
       {
         case QuadriAttributeValueType.vInt:
+        case QuadriAttributeValueType.INTEGER:
         case QuadriAttributeValueType.vFloat:
+        case QuadriAttributeValueType.DOUBLE:
         case QuadriAttributeValueType.vBool:
+        case QuadriAttributeValueType.BOOLEAN:
         case QuadriAttributeValueType.vDate:
+        case QuadriAttributeValueType.DATE:
         case QuadriAttributeValueType.vTime:
+        case QuadriAttributeValueType.TIME:
         case QuadriAttributeValueType.vChar:
+        case QuadriAttributeValueType.CHAR:
         case QuadriAttributeValueType.vString:
+        case QuadriAttributeValueType.STRING:
         case QuadriAttributeValueType.vWString:
+        case QuadriAttributeValueType.WIDE_STRING:
         case QuadriAttributeValueType.vCode:
+        case QuadriAttributeValueType.ENUM:
         case QuadriAttributeValueType.vShortDate:
+        case QuadriAttributeValueType.SHORTDATE:
         case QuadriAttributeValueType.vDateTime:
+        case QuadriAttributeValueType.DATETIME:
           return true;
 
         default:

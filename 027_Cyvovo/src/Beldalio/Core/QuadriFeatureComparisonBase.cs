@@ -258,36 +258,47 @@ namespace Cyvovo.Beldalio.Core
       switch (attValueType)
       {
         case QuadriAttributeValueType.vInt:
+        case QuadriAttributeValueType.INTEGER:
           return QuadriValueTypes.VALUE_INT_T;
 
         case QuadriAttributeValueType.vFloat:
+        case QuadriAttributeValueType.DOUBLE:
           return QuadriValueTypes.VALUE_DOUBLE_T;
 
         case QuadriAttributeValueType.vBool:
+        case QuadriAttributeValueType.BOOLEAN:
           return QuadriValueTypes.VALUE_BOOL_T;
 
         case QuadriAttributeValueType.vDate:
+        case QuadriAttributeValueType.DATE:
           return QuadriValueTypes.VALUE_DATE_T;
 
         case QuadriAttributeValueType.vTime:
+        case QuadriAttributeValueType.TIME:
           return QuadriValueTypes.VALUE_TIME_T;
 
         case QuadriAttributeValueType.vChar:
+        case QuadriAttributeValueType.CHAR:
           return QuadriValueTypes.VALUE_CHAR_T;
 
         case QuadriAttributeValueType.vString:
+        case QuadriAttributeValueType.STRING:
           return QuadriValueTypes.VALUE_STRING_T;
 
         case QuadriAttributeValueType.vWString:
+        case QuadriAttributeValueType.WIDE_STRING:
           return QuadriValueTypes.VALUE_WSTRING_T;
 
         case QuadriAttributeValueType.vCode:
+        case QuadriAttributeValueType.ENUM:
           return QuadriValueTypes.VALUE_ENUM_T;
 
         case QuadriAttributeValueType.vShortDate:
+        case QuadriAttributeValueType.SHORTDATE:
           return QuadriValueTypes.VALUE_SHORTDATE_T;
 
         case QuadriAttributeValueType.vDateTime:
+        case QuadriAttributeValueType.DATETIME:
           return QuadriValueTypes.VALUE_DATETIME_T;
 
         default:

@@ -241,11 +241,12 @@ namespace Cyvovo.Novapoint.Core
     /// <param name="selectionMode">The selction mode to set.</param>
     public void SetSelectionMode(int featureTypeId, FeatureTypeSelectionMode selectionMode)
     {
-      // None is stored by removing the entry. Any value outside the four known modes throws
+      // None and Exclude are stored by removing the entry. Any value outside the four known modes throws
       // ArgumentException.
       switch (selectionMode)
       {
         case FeatureTypeSelectionMode.None:
+        case FeatureTypeSelectionMode.Exclude:
           Remove(featureTypeId);
           break;
         case FeatureTypeSelectionMode.All:

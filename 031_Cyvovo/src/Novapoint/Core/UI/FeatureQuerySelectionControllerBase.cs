@@ -71,6 +71,10 @@ namespace Cyvovo.Novapoint.Core.UI
             if (SelectionQuery.FeatureQuery.SelectAll)
 			    return CheckState.Unchecked;
 
+            // The query reads a type it does not hold as None (listed with no mode): such a type is not selected.
+            if (!FeatureTypeSelection.Contains(featureTypeItem.FeatureTypeId))
+                return CheckState.Unchecked;
+
             switch (FeatureTypeSelection.GetSelectionMode(featureTypeItem.FeatureTypeId))
                 {
                     case FeatureTypeSelectionMode.Include:

@@ -299,7 +299,7 @@ namespace Cyvovo.Novapoint.Core.UI
             // attribute itself is a tile list.
             if (attributeChain.Parent?.AttributeType != null &&
                 attributeChain.Parent.AttributeType.ValueType == QuadriAttributeValueType.TILE_LIST ||
-                attributeChain.AttributeType.ValueType == QuadriAttributeValueType.TILE_LIST)
+                attributeChain.AttributeType?.ValueType == QuadriAttributeValueType.TILE_LIST)
             {
                 // Add subquery before adding the comparison.
                 var subQuery = (QuadriSubQuery) LogicalEntity.Create(FilterElementTypes.SUBQUERY);
