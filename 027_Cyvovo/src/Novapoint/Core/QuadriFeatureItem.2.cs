@@ -353,6 +353,47 @@ namespace Cyvovo.Novapoint.Core
         #region Methods
 
         /// <summary>
+        /// Gives the feature the name, attribute values, geometry and locations of <paramref name="source"/> (a copy
+        /// of it kept elsewhere, e.g. in a backup model), keeping its own id and version.
+        /// </summary>
+        public void ReplaceFeature(QuadriFeatureItem source)
+        {
+            if (null == source)
+            {
+                throw new ArgumentNullException("source");
+            }
+            nvdb.FeatureData from = source.NativeFeature;
+            nvdb.FeatureData feature = NativeFeature;
+            feature.Name = from.Name;
+            feature.Attributes.Clear();
+            foreach (KeyValuePair<int, object> attribute in from.Attributes)
+            {
+                feature.Attributes[attribute.Key] = QuadriModel.CopyValue(attribute.Value);
+            }
+            feature.LocationalAttributes.Clear();
+            using (QuadriNetElementIdList sameNetElements = new QuadriNetElementIdList())
+            {
+                sameNetElements.AddRange(Project.NativeData.NetElements.Keys);
+                QuadriModel.CopyLocationalAttributes(from.LocationalAttributes, feature.LocationalAttributes, sameNetElements);
+            }
+            if (null != m_QuadriAttributeSet)
+            {
+                m_QuadriAttributeSet.Dispose();
+                m_QuadriAttributeSet = null;
+            }
+            if (null != m_QuadriSpatialAttributeSet)
+            {
+                m_QuadriSpatialAttributeSet.Dispose();
+                m_QuadriSpatialAttributeSet = null;
+            }
+            LocationalAttributesChanged(feature);
+            if (null != Model)
+            {
+                Model.NotifyObjectUpdated(this, false);
+            }
+        }
+
+        /// <summary>
         /// A feature may be deleted unless it is read-only.
         /// </summary>
         public bool CanBeDeleted()

@@ -22,6 +22,15 @@ namespace Cyvovo.Novapoint.Core
 
         #endregion
 
+        /// <summary>
+        /// The number of the project among those opened in this run of the program: the key of what is kept for
+        /// each opened project.
+        /// </summary>
+        public int SessionId
+        {
+            get { return m_ProjectNum; }
+        }
+
         #region Statics
 
         /// <summary>

@@ -316,6 +316,39 @@ namespace Cyvovo.Novapoint.Core.Network
 				resultLineNumber, resultPointIndex);
 		}
 
+		/// <summary>
+		/// Finds the points that lie within searchDistance (in plan) of searchPoint (a Point3D): each one's line
+		/// index, line number and point index. With nearestOnly just the nearest of them is given.
+		/// </summary>
+		public bool FindPointIndex(ValueType searchPoint, double searchDistance, bool nearestOnly,
+			List<int> resultLineIndex, List<int> resultLineNumber, List<int> resultPointIndex)
+		{
+			Point3D point = (Point3D)searchPoint;
+			double nearest = double.MaxValue;
+			for (int i = 0; i < this.Count; i++)
+			{
+				for (int j = 0; null != this[i] && j < this[i].Count; j++)
+				{
+					double distance = this[i][j].Distance2D(point);
+					if (distance > searchDistance || (nearestOnly && distance >= nearest))
+					{
+						continue;
+					}
+					if (nearestOnly)
+					{
+						nearest = distance;
+						resultLineIndex.Clear();
+						resultLineNumber.Clear();
+						resultPointIndex.Clear();
+					}
+					resultLineIndex.Add(i);
+					resultLineNumber.Add(this[i].Number);
+					resultPointIndex.Add(j);
+				}
+			}
+			return resultPointIndex.Count > 0;
+		}
+
 		public PolyLineInfo Clone()
 		{
 			PolyLineInfo line = new PolyLineInfo();

@@ -211,5 +211,111 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             }
             return partNumbers;
         }
+
+        /// <summary>
+        /// True when the two ref links (the same link twice for a link connected to itself) may be connected: both
+        /// can be edited and they do not already meet at a net node.
+        /// </summary>
+        public static bool CanConnectRefLinks(QuadriRefLink refLink, QuadriRefLink otherRefLink)
+        {
+            return IsEditable(refLink) && IsEditable(otherRefLink)
+                && (refLink.NetElementId == otherRefLink.NetElementId || 0 == getConnectedNetNodes(refLink, otherRefLink).Count);
+        }
+
+        /// <summary>
+        /// True when the ref link can be edited and is connected to a net node within distance of the position, where
+        /// it can be disconnected.
+        /// </summary>
+        public static bool CanDisconnectAtPosition(QuadriRefLink refLink, ValueType position, double distance)
+        {
+            return IsEditable(refLink) && null != GetConnectedNetNodeAtPoint(refLink, position, distance);
+        }
+
+        /// <summary>
+        /// True when the ref links can be sewn into one: two or more editable links of one topology level, each meeting
+        /// the one before it at a net node that no other link is connected to. With showMessage the user is told why not.
+        /// </summary>
+        public static bool CanSewRefLinks(List<QuadriRefLink> refLinks, bool showMessage)
+        {
+            string reason = null;
+            if (null == refLinks || refLinks.Count < 2)
+                reason = "Select two or more reference links to sew.";
+            for (int i = 0; null == reason && i < refLinks.Count; i++)
+            {
+                if (!IsEditable(refLinks[i]) || refLinks[i].TopologyLevel != refLinks[0].TopologyLevel)
+                    reason = "The reference links must be editable and of one topology level.";
+                else if (i > 0 && !getConnectedNetNodes(refLinks[i - 1], refLinks[i]).Any(node => 2 == GetConnectedRefLinks(node).Count))
+                    reason = "Each reference link must meet the one before it at a node no other link is connected to.";
+            }
+            return Allowed(reason, showMessage);
+        }
+
+        /// <summary>
+        /// True when the ref link parts can be sewn into one: two or more parts of one editable link and of one part
+        /// type, each starting at the port where the one before it ends. With showMessage the user is told why not.
+        /// </summary>
+        public static bool CanSewRefLinkParts(List<QuadriRefLinkPart> refLinkParts, bool showMessage)
+        {
+            string reason = null;
+            if (null == refLinkParts || refLinkParts.Count < 2)
+                reason = "Select two or more reference link parts to sew.";
+            for (int i = 1; null == reason && i < refLinkParts.Count; i++)
+            {
+                QuadriRefLinkPart before = refLinkParts[i - 1];
+                QuadriRefLinkPart part = refLinkParts[i];
+                if (part.RefLink.NetElementId != before.RefLink.NetElementId || !IsEditable(part.RefLink) || part.RefLinkPartType != before.RefLinkPartType)
+                    reason = "The parts must be of one editable reference link and of one part type.";
+                else if (part.StartPort.PortNumber != before.EndPort.PortNumber)
+                    reason = "Each part must start where the one before it ends.";
+            }
+            return Allowed(reason, showMessage);
+        }
+
+        /// <summary>
+        /// True when the net element lies in a section locked for editing between the two positions: a node where it
+        /// stands, a ref link along the stretch between the points nearest the positions.
+        /// </summary>
+        public static bool IsInLockSection(QuadriNetElementItem netElement, ValueType from, ValueType to)
+        {
+            QuadriRefLink refLink = netElement as QuadriRefLink;
+            if (null == refLink)
+                return netElement.Project.IsInLockSection(netElement.NetElementId, 0.0, 0.0);
+            return refLink.Project.IsInLockSection(refLink.NetElementId, GetRelativePosition(refLink, (Point3D)from), GetRelativePosition(refLink, (Point3D)to));
+        }
+
+        /// <summary>
+        /// Where (0 to 1 of its length in plan) along the ref link the point nearest to the given one lies.
+        /// </summary>
+        private static double GetRelativePosition(QuadriRefLink refLink, Point3D point)
+        {
+            List<double[]> points = refLink.GetPoints(0.0, 1.0);
+            double at = 0.0, best = 0.0, nearest = double.MaxValue;
+            for (int i = 1; i < points.Count; i++)
+            {
+                double dx = points[i][0] - points[i - 1][0], dy = points[i][1] - points[i - 1][1];
+                double segment = System.Math.Sqrt(dx * dx + dy * dy);
+                double t = segment > 0.0 ? System.Math.Max(0.0, System.Math.Min(1.0, ((point.X - points[i - 1][0]) * dx + (point.Y - points[i - 1][1]) * dy) / (segment * segment))) : 0.0;
+                double ex = points[i - 1][0] + t * dx - point.X, ey = points[i - 1][1] + t * dy - point.Y;
+                if (ex * ex + ey * ey < nearest)
+                {
+                    nearest = ex * ex + ey * ey;
+                    best = at + t * segment;
+                }
+                at += segment;
+            }
+            return at > 0.0 ? best / at : 0.0;
+        }
+
+        private static bool IsEditable(QuadriRefLink refLink)
+        {
+            return null != refLink && refLink.IsAlive && !refLink.IsReadOnly && !refLink.IsOutside;
+        }
+
+        private static bool Allowed(string reason, bool showMessage)
+        {
+            if (null != reason && showMessage)
+                System.Windows.Forms.MessageBox.Show(reason);
+            return null == reason;
+        }
     }
 }

@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Threading;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Math;
+using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI;
+using Xunit;
+using DeleteObjectFSM = Cyvovo.Novapoint.Core.Network.DeleteObjectFSM.FSM;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The network editing state machines driven through their events on a small road network: a road's reference
+    /// link with a road marking located on it.
+    /// </summary>
+    public class NetworkEditingMachineTests : IDisposable
+    {
+        private readonly bool m_Configured;
+        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "NetworkEditingMachineTests_" + Guid.NewGuid().ToString("N"));
+
+        public NetworkEditingMachineTests()
+        {
+            ApplicationBase application = ApplicationBase.Instance;
+            if (application?.UI == null)
+            {
+                application = new RibbonConfigurationTests.TestApplication();
+                Assert.True(application.Start(new string[0]));
+            }
+            if (application.DebugSettings == null)
+                application.DebugSettings = new NovapointDebugSettings(new NovapointCommandLineInterpreter(), new FeatureToggles());
+            if (!QuadriModel.IsConfigured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "NetworkEditingMachineTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+                m_Configured = true;
+            }
+            Directory.CreateDirectory(m_Folder);
+        }
+
+        public void Dispose()
+        {
+            if (m_Configured)
+            {
+                QuadriModel.Unconfigure();
+            }
+            Directory.Delete(m_Folder, true);
+        }
+
+        private const string Registry =
+            "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Qg4\" producer=\"NetworkEditingMachineTests\">" +
+            "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
+            "<FeatureType id=\"2\" name=\"Road marking\"><LocationalAttributeType id=\"201\" name=\"Location\" extent=\"Line\" /></FeatureType>" +
+            "<NetElementType id=\"1\" name=\"Reference link\" />" +
+            "<RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" />" +
+            "</TypeRegistry>";
+
+        /// <summary>A road along (0,0)-(300,400), its reference link, and a marking along its middle half.</summary>
+        private QuadriModel NewNetwork(out QuadriRefLink link, out QuadriFeatureItem marking)
+        {
+            string registryFile = Path.Combine(m_Folder, "Network.xml");
+            File.WriteAllText(registryFile, Registry);
+            QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Roads" + QuadriModel.FileExtension),
+                new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+            QuadriFeatureItem road = features.CreateNewFeature(1);
+            new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                new LineString3D(new[] { new Point3D(0, 0, 10), new Point3D(300, 400, 10) })).Execute();
+            link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+            marking = features.CreateNewFeature(2);
+            QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)marking.LocationalAttributes.CreateNewLocationalAttribute(201);
+            extent.RefLink = link;
+            extent.Start = 0.25;
+            extent.End = 0.75;
+            return model;
+        }
+
+        [Fact]
+        public void TheDeleteMachineDeletesTheLinkPickedInTheViewAndItsUndoBringsItBack()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    DeleteObjectFSM fsm = new DeleteObjectFSM(model, null, null);
+                    var finished = new System.Collections.Generic.List<string>();
+                    fsm.FSMFinished += (sender, e) => finished.Add(e.FSMEvent);
+
+                    // Nothing is selected or given: the machine takes what the click in the view hits, the link.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("cancel", click));
+
+                    Assert.Equal(new[] { "continue" }, finished);
+                    Assert.Null(fsm.SelectItem);
+                    Assert.Equal(0, model.Project.GetCompleteNetElementSet().Count);
+                    Assert.Equal(0, model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.Count);
+
+                    binder.EditManager.Undo();
+                    QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+                    Assert.Equal(1, netElements.Count);
+                    Assert.Equal(link.NetElementId, netElements.GetItem(0).NetElementId);
+                    Assert.Equal(1, model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.Count);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+    }
+}
