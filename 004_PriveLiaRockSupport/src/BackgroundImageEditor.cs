@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.ComponentModel;
-using Novapoint.NcdbObject;
 using PriveLiaClassLibrary.Source;
 
 namespace PriveLia.RockSupport

@@ -5,8 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using Novapoint.Environment.Wrapper;
-using StructureBaseClasses.Classes.Coordinates;
-using StructureBaseClasses.Classes.Geometry;
 
 namespace PriveLia.RockSupport
 {

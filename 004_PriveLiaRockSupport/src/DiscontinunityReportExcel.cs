@@ -62,7 +62,7 @@ namespace PriveLia.RockSupport
             // The return value of this call is discarded; the loop below calls it again.
             m_RefLine.GetAllGeology(false);
 
-            foreach (GeologyRegistration geo in m_RefLine.GetAllGeology(false))
+            foreach (structure.GeologyRegistration geo in m_RefLine.GetAllGeology(false))
             {
                
                 // Only geology type 4 (structural) and type 2 (rock) are collected. All other
@@ -72,7 +72,7 @@ namespace PriveLia.RockSupport
                     // Structural geology
                     case 4:
                         {
-                            StrikeDip sd2 = ((GeologyZone)(geo)).GetStrikeDip();
+                            StrikeDip sd2 = ((structure.GeologyZone)(geo)).GetStrikeDip();
                             key = sd2.GetChainage();
                             // SortedList keys must be unique. A duplicate chainage is nudged by
                             // multiples of 1e-6, so, for example, a second 250.0 is stored as
@@ -82,20 +82,20 @@ namespace PriveLia.RockSupport
                                 key = sd2.GetChainage() + (sameKeyCount++) * 0.000001;
                             }
 
-                            structureIntervals.Add(key, (GeologyZone)(geo));
+                            structureIntervals.Add(key, (structure.GeologyZone)(geo));
                             sameKeyCount = 0;
                         }
                         break;
                     case 2:
                         {
-                            StrikeDip sd2 = ((GeologyZone)(geo)).GetStrikeDip();
+                            StrikeDip sd2 = ((structure.GeologyZone)(geo)).GetStrikeDip();
                             key = sd2.GetChainage();
                             while (rockIntervals.ContainsKey(key))
                             {
                                 key = sd2.GetChainage() + (sameKeyCount++) * 0.000001;
                             }
 
-                            rockIntervals.Add(key, (GeologyZone)(geo));
+                            rockIntervals.Add(key, (structure.GeologyZone)(geo));
                             sameKeyCount = 0;
                         }
                         break;
@@ -135,7 +135,7 @@ namespace PriveLia.RockSupport
             Cell("C", 6, DateTime.Now.ToString());
             foreach (DictionaryEntry structEntry in structureIntervals) 
             {
-                GeologyZone gZone = (GeologyZone)structEntry.Value;
+                structure.GeologyZone gZone = (structure.GeologyZone)structEntry.Value;
                 StrikeDip strikeDip = gZone.GetStrikeDip();
 
                 /************************************
@@ -226,7 +226,7 @@ namespace PriveLia.RockSupport
 
             foreach (DictionaryEntry rockEntry in rockIntervals)
             {
-                GeologyZone gZone = (GeologyZone)rockEntry.Value;
+                structure.GeologyZone gZone = (structure.GeologyZone)rockEntry.Value;
                 StrikeDip strikeDip = gZone.GetStrikeDip();
 
                 if (fromProfile < strikeDip.GetChainage() && strikeDip.GetChainage() < toProfile)
@@ -300,10 +300,10 @@ namespace PriveLia.RockSupport
             // The search starts 1 mm past fromProfile, then steps forward one metre per iteration.
             double defaultChainageIntervall = 0.001;
             
-            List<QInterval> qIntervals = m_RefLine.GetAllQValueIntervals(0.0, fromProfile + defaultChainageIntervall);
+            List<structure.QInterval> qIntervals = m_RefLine.GetAllQValueIntervals(0.0, fromProfile + defaultChainageIntervall);
             int prevStart = qIntervals.Count;
             bool keepLooking = true;
-            List<QInterval> qIntervalsWithStart = m_RefLine.GetAllQValueIntervals(0.0, maxToChainage); ;
+            List<structure.QInterval> qIntervalsWithStart = m_RefLine.GetAllQValueIntervals(0.0, maxToChainage); ;
             IsNewFromProfile = false;
             // qIntervals[Count - 1] throws if no Q intervals exist up to this chainage.
             if (IsEndOfList && fromProfile + defaultChainageIntervall > qIntervals[qIntervals.Count - 1].GetToChainage())

@@ -20,7 +20,6 @@ using Syncfusion.Grid;
 
 using PriveLiaClassLibrary.Interfaces;
 using PriveLiaClassLibrary.Forms;
-using structure.Properties;
 
 
 namespace PriveLia.RockSupport

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using PriveLiaClassLibrary.Source;
 using structure;
 using System.IO;
-using PriveLia.RockSupport.CommonTools;
 using Syncfusion.Windows.Forms.Grid;
 
 namespace PriveLia.RockSupport {

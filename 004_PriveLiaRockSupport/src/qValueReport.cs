@@ -8,8 +8,6 @@ using structure;
 using PriveLiaClassLibrary.Export;
 using PriveLiaClassLibrary.Source;
 using System.Collections;
-using PriveLiaClassLibrary.StructureFacade;
-using PriveLiaClassLibrary.Collections;
 
 namespace PriveLia.RockSupport
 {
@@ -194,11 +192,11 @@ namespace PriveLia.RockSupport
                        
             int iPos = 9;
 
-            List<QInterval> intervals = m_RefLine.GetAllQValueIntervals(fromProfile, toProfile);
+            List<structure.QInterval> intervals = m_RefLine.GetAllQValueIntervals(fromProfile, toProfile);
             // SortedList keys on start chainage so rows come out in ascending chainage order; keys
             // must be unique, hence the offset below.
             SortedList qsortOrder = new SortedList();
-            foreach (QInterval q in intervals)
+            foreach (structure.QInterval q in intervals)
             {
                 dKey = q.GetFromChainage();
                 // Intervals with the same start chainage get a tiny offset, e.g. two at 120.0
@@ -212,7 +210,7 @@ namespace PriveLia.RockSupport
             }
             foreach (DictionaryEntry item in qsortOrder)
             {
-                QInterval q = (QInterval)item.Value;
+                structure.QInterval q = (structure.QInterval)item.Value;
 				//Only Qvalue interval in Qvalue start and end chainage
 				if (fromProfile <= q.GetFromChainage() && q.GetFromChainage() < toProfile
                     || (fromProfile < q.GetToChainage() && q.GetToChainage() < toProfile)

@@ -636,6 +636,31 @@ namespace structure
 			m_deleteNative = deleteNative;
 		}
 
+		private static long s_lastFaceId;
+
+		/// <summary>
+		/// A new face of its own (a diary takes it with SetFaces), with an id no face made before
+		/// has: the seconds since 2020 when made, or one above the last id given.
+		/// </summary>
+		public unsafe Face() : this(NativeStructure.NativeRecord.New<NativeStructure.CFace>(), true)
+		{
+			s_lastFaceId = Math.Max(s_lastFaceId + 1, (long)(DateTime.UtcNow - new DateTime(2020, 1, 1)).TotalSeconds);
+			*NativeMethods.CFace_GetFaceId(m_native) = s_lastFaceId;
+		}
+
+		/// <summary>
+		/// The diary takes the face: from then on the diary frees it.
+		/// </summary>
+		internal void DoNotFreeUnmanagedResources()
+		{
+			m_deleteNative = false;
+		}
+
+		public unsafe void SetFaceName(string name)
+		{
+			NativeMethods.CString_SetText(m_native, "FaceName", name);
+		}
+
 		private void FinalDispose()
 		{
 		}
@@ -998,6 +1023,32 @@ namespace structure
 		}
 
 		/// <summary>
+		/// The diary's tunnel faces become the Faces of the list, in its order; the diary holds them
+		/// from then on.
+		/// </summary>
+		public unsafe void SetFaces(ArrayList faces)
+		{
+			System.Collections.Generic.List<IntPtr> natives = new System.Collections.Generic.List<IntPtr>();
+			foreach (Face face in faces)
+			{
+				natives.Add((IntPtr)face.GetNative());
+				face.DoNotFreeUnmanagedResources();
+			}
+			NativeStructure.NativeRecord.Set(m_native, "Faces", natives);
+		}
+
+		/// <summary>
+		/// The name of the design task whose shift log the diary is (the task whose diary file it
+		/// was read from); "" for a diary read from a file of its own.
+		/// </summary>
+		public unsafe string GetDesignTaskName()
+		{
+			string file = NativeStructure.NativeRecord.Get<string>(m_native, "File") ?? "";
+			string folder = file == "" ? "" : System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(file));
+			return folder != "" && Module1.GetTaskDiaryFile(folder) == file ? Module1.GetTaskName(folder) : "";
+		}
+
+		/// <summary>
 		/// Adds the diary's tunnel faces (Face) to the list; they stay the diary's.
 		/// </summary>
 		public unsafe void GetFaces(ArrayList faces)
@@ -1036,6 +1087,20 @@ namespace structure
 				}
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Writes the diary as a shift log file of its own (the legacy project format), with the
+		/// folder its blast files go in made; the diary goes on being written where it was. False
+		/// when it cannot be written.
+		/// </summary>
+		public unsafe bool ExportToLegacyProjectFormat(string diaryFile, string blastFolder)
+		{
+			string own = NativeStructure.NativeRecord.Get<string>(m_native, "File");
+			System.IO.Directory.CreateDirectory(blastFolder);
+			bool written = WriteXML(diaryFile);
+			NativeStructure.NativeRecord.Set(m_native, "File", own ?? "");
+			return written;
 		}
 
 		/// <summary>
@@ -1234,6 +1299,18 @@ namespace structure
 		{
 			foreach (IntPtr round in NativeMethods.CDiaryItem_GetRounds(m_native))
 				rounds.Add(new Round((NativeStructure.CRound*)round, false));
+		}
+
+		/// <summary>
+		/// Puts the round last among the day's rounds; the day holds it from then on.
+		/// </summary>
+		public void AddRound(Round round)
+		{
+			ArrayList rounds = new ArrayList();
+			GetRounds(rounds);
+			rounds.Add(round);
+			SetRounds(rounds);
+			round.DoNotFreeUnmanagedResources();
 		}
 
 		/// <summary>

@@ -799,6 +799,23 @@ namespace structure
 			return GetPlanDrawingElements("CQInterval", element => new QInterval((CQInterval*)element, false), bSelected);
 		}
 
+		/// <summary>
+		/// The line's Q intervals that share part of the chainage range (or lie within it).
+		/// </summary>
+		public List<QInterval> GetAllQValueIntervals(double fromChainage, double toChainage)
+		{
+			return GetAllQIntervals(false).FindAll(q => q.GetFromChainage() <= toChainage && fromChainage <= q.GetToChainage());
+		}
+
+		/// <summary>
+		/// The name of the active model the line's task is in (its folder's name); "" without one.
+		/// </summary>
+		public string GetDCMModelName()
+		{
+			string model = Module1.GetCurrentModelPath();
+			return model == "" ? "" : System.IO.Path.GetFileName(model.TrimEnd(System.IO.Path.DirectorySeparatorChar, '/', '\\'));
+		}
+
 		public unsafe List<BaseSupportWrapper> GetAllDocuments(bool bSelected)
 		{
 			return GetPlanDrawingElements<BaseSupportWrapper>("CDocumentRegistration", element => new DocumentRegistration((CDocumentRegistration*)element, false), bSelected);
@@ -910,6 +927,64 @@ namespace structure
 		public unsafe List<string> PlanDrawingSelectedBlastNumbers()
 		{
 			return NativeMethods.CBaseRefLine_PlanDrawingSelectedBlastNumbers(m_native);
+		}
+
+		/// <summary>
+		/// The round numbers of the tube's rounds the line has been told of (NotifyTubeRoundInsert).
+		/// </summary>
+		private unsafe List<string> TubeRoundNumbers
+		{
+			get
+			{
+				List<string> numbers = NativeRecord.Get<List<string>>(m_native, "TubeRoundNumbers");
+				if (numbers == null)
+					NativeRecord.Set(m_native, "TubeRoundNumbers", numbers = new List<string>());
+				return numbers;
+			}
+		}
+
+		/// <summary>
+		/// A round of the number is put in the tube's shift log (or renumbered to it).
+		/// </summary>
+		public void NotifyTubeRoundInsert(string number)
+		{
+			TubeRoundNumbers.Add(number);
+		}
+
+		/// <summary>
+		/// Whether at most one round of the tube has the number.
+		/// </summary>
+		public bool CheckTubeRoundNumberUnique(string number)
+		{
+			return TubeRoundNumbers.FindAll(n => n == number).Count <= 1;
+		}
+
+		/// <summary>
+		/// Takes the round out of the tube: its number and its blast symbol.
+		/// </summary>
+		public void DCMDeleteRound(Round round)
+		{
+			TubeRoundNumbers.Remove(round.GetRoundNumber());
+			RemoveBlastSymbol(round.GetRoundNumber());
+		}
+
+		/// <summary>
+		/// Takes the face (by its id) out of the tube's faces the line holds.
+		/// </summary>
+		public unsafe void DCMDeleteFace(Face face)
+		{
+			List<IntPtr> faces = NativeRecord.Get<List<IntPtr>>(m_native, "Faces");
+			if (faces != null)
+				faces.RemoveAll(f => *NativeMethods.CFace_GetFaceId((CFace*)f) == face.GetFaceId());
+		}
+
+		/// <summary>
+		/// The chainages the line runs between (the range a round must lie in).
+		/// </summary>
+		public void GetDCMChainageNos(ref double fromChainage, ref double toChainage)
+		{
+			fromChainage = GetFromChainage();
+			toChainage = GetToChainage();
 		}
 
 		/// <summary>
@@ -1277,6 +1352,24 @@ namespace structure
 				zoom = System.Drawing.Rectangle.FromLTRB(window.Left, window.Top, window.Right, window.Bottom);
 			using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(canvas.Image))
 				NativeMethods.CBaseRefLine_DrawMe(m_native, graphics, drawAtt.Native, canvas.Image.Width, canvas.Image.Height, zoom, fromChainage);
+		}
+
+		/// <summary>
+		/// A picture of the line, of the size, drawn with the drawing attributes: the plan drawing
+		/// over the chainages (as CreatePlanDrawingPolyLines) or the cross-section at
+		/// fromChainage; mirrored left to right when asked. The original chainages of the range
+		/// (the drawing's before it was widened) are not drawn.
+		/// </summary>
+		public unsafe System.Drawing.Image CreateImage(BaseDrawAtt drawAtt, System.Drawing.Size size, double fromChainage, double toChainage, bool mirror, double originalFrom, double originalTo)
+		{
+			System.Drawing.Bitmap image = new System.Drawing.Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height));
+			if (drawAtt.GetDrawingMode() == (int)BaseRefLine.DrawingMode.ePlanDrawing)
+				NativeMethods.CBaseRefLine_CreatePlanDrawingPolyLines(m_native, fromChainage, toChainage);
+			using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(image))
+				NativeMethods.CBaseRefLine_DrawMe(m_native, graphics, drawAtt.Native, image.Width, image.Height, null, fromChainage);
+			if (mirror)
+				image.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);
+			return image;
 		}
 
 		/// <summary>

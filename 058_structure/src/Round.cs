@@ -19,6 +19,134 @@ namespace structure
 			m_deleteNative = deleteNative;
 		}
 
+		/// <summary>
+		/// The line a new round is made for: its chainages must lie within the line's.
+		/// </summary>
+		private RefLine m_refLine;
+
+		/// <summary>
+		/// The document types a round's files are filed under (each a folder of the blast
+		/// repository), in the order added.
+		/// </summary>
+		private static readonly System.Collections.Generic.List<string> s_fileTypeNames = new System.Collections.Generic.List<string>();
+
+		/// <summary>
+		/// A new round of its own on the line, for the diary item's day (DiaryItem.AddRound puts it
+		/// among the day's rounds).
+		/// </summary>
+		public unsafe Round(RefLine refLine, DiaryItem item) : this(NativeRecord.New<CRound>(), true)
+		{
+			m_refLine = refLine;
+			if (item != null && item.HasDateTime())
+				SetDate(item.GetDateTime());
+		}
+
+		/// <summary>
+		/// The day takes the round: from then on the day frees it.
+		/// </summary>
+		internal void DoNotFreeUnmanagedResources()
+		{
+			m_deleteNative = false;
+		}
+
+		public unsafe void SetRoundNumber(string number)
+		{
+			NativeRecord.Set(m_native, "RoundNumber", number ?? "");
+		}
+
+		public unsafe void SetDate(DateTime date)
+		{
+			NativeRecord.Set(m_native, "Date", date);
+		}
+
+		public unsafe void SetComment(string comment)
+		{
+			NativeRecord.Set(m_native, "Comment", comment ?? "");
+		}
+
+		public unsafe void SetFaceId(long faceId)
+		{
+			NativeRecord.Set(m_native, "FaceId", faceId);
+		}
+
+		/// <summary>
+		/// Whether the round was changed since the shift log last wrote it.
+		/// </summary>
+		public unsafe void Setdirty(bool dirty)
+		{
+			NativeRecord.Set(m_native, "Dirty", dirty);
+		}
+
+		/// <summary>
+		/// The way the round was blasted as the blast log gives it (1 to the right).
+		/// </summary>
+		public unsafe int GetBlastId()
+		{
+			return NativeRecord.Get<int>(m_native, "BlastId");
+		}
+
+		/// <summary>
+		/// Sets the chainage the round starts at; false (the chainage not set) when the round was
+		/// made for a line whose chainages do not hold it.
+		/// </summary>
+		public unsafe bool SetFromChainage(double chainage)
+		{
+			if (!OnLine(chainage))
+				return false;
+			NativeRecord.Set(m_native, "FromChainage", chainage);
+			return true;
+		}
+
+		/// <summary>
+		/// Sets the chainage the round ends at, as SetFromChainage.
+		/// </summary>
+		public unsafe bool SetToChainage(double chainage)
+		{
+			if (!OnLine(chainage))
+				return false;
+			NativeRecord.Set(m_native, "ToChainage", chainage);
+			return true;
+		}
+
+		private bool OnLine(double chainage)
+		{
+			return m_refLine == null || (chainage >= m_refLine.GetFromChainage() && chainage <= m_refLine.GetToChainage());
+		}
+
+		/// <summary>
+		/// The documents (photos, reports, drawings) filed with the round; they stay the round's.
+		/// </summary>
+		public unsafe AssociatedFileCollection GetAssociatedFileCollection()
+		{
+			return new AssociatedFileCollection(NativeRecord.Part<CAssociatedFileCollection>(m_native, "AssociatedFiles"));
+		}
+
+		public static int GetNumberOfFileTypeNames()
+		{
+			return s_fileTypeNames.Count;
+		}
+
+		/// <summary>
+		/// The folder name of the document type (its number as text when there is no such type).
+		/// </summary>
+		public static string GetFileTypeName(int index)
+		{
+			return index >= 0 && index < s_fileTypeNames.Count ? s_fileTypeNames[index] : index.ToString();
+		}
+
+		/// <summary>
+		/// The document type's name as shown; types are named by the user, so as GetFileTypeName.
+		/// </summary>
+		public static string GetLocalisedFileTypeName(int index)
+		{
+			return GetFileTypeName(index);
+		}
+
+		public static void AddFileTypeName(string name)
+		{
+			s_fileTypeNames.Add(name);
+		}
+
 		public unsafe CRound* GetNative()
 		{
 			return m_native;

@@ -179,6 +179,21 @@ namespace structure
 			return changed;
 		}
 
+		/// <summary>
+		/// Writes the structure as a tunnel geometry file of its own (the legacy project format),
+		/// with the folders its documents and background images go in made beside it; the
+		/// structure goes on being written where it was. False when it cannot be written.
+		/// </summary>
+		public unsafe bool ExportToLegacyProjectFormat(string geometryFile, string documentFolder, string backgroundFolder)
+		{
+			string own = NativeRecord.Get<string>(m_native, "GeometryFile");
+			System.IO.Directory.CreateDirectory(documentFolder);
+			System.IO.Directory.CreateDirectory(backgroundFolder);
+			bool written = WriteXML(geometryFile);
+			NativeRecord.Set(m_native, "GeometryFile", own ?? "");
+			return written;
+		}
+
 		#region Tasks of the active model
 
 		/// <summary>

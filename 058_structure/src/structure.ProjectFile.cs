@@ -87,6 +87,14 @@ namespace structure
             }
             Module1.ReplaceStructurePaths(m_Native, index, paths.GetNative());
          }
+         public unsafe void InsertStructurePathsAtIndex(int index, StructurePaths paths)
+         {
+            if (index > (int)Module1.lee(m_Native))
+            {
+               throw new IndexOutOfRangeException();
+            }
+            Module1.InsertStructurePaths(m_Native, index, paths.GetNative());
+         }
          /// <summary>
          /// The given paths become the first (most recently used) ones.
          /// </summary>

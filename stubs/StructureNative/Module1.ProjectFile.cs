@@ -193,6 +193,13 @@ public unsafe partial class Module1
         NativeRecord.Set(project, "Changed", true);
     }
 
+    /// <summary>ProjectFile.InsertStructurePathsAtIndex: a copy of the given paths goes in at the index.</summary>
+    public static void InsertStructurePaths(CProjectFile* project, int index, CStructurePaths* paths)
+    {
+        Paths(project).Insert(index, (IntPtr)NativeRecord.Clone(paths));
+        NativeRecord.Set(project, "Changed", true);
+    }
+
     /// <summary>
     /// ProjectFile.SetMostRecentlyUsedStructurePaths: a copy of the paths goes first; an entry with
     /// the same tunnel geometry file is taken out.

@@ -22,6 +22,7 @@ using PriveLiaClassLibrary.PointCloudImport;
 using PriveLiaClassLibrary.TunnelDCMImport;
 using PriveLia.Source;
 using PriveLia.RockSupport;
+using DoubleTextBox = PriveLiaClassLibrary.Controls.DoubleTextBox;
 
 namespace PriveLia.Forms
 {
