@@ -117,5 +117,30 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheMappingDialogEditsAPairAndHandsItBackOnOk()
+        {
+            var mapValues = new System.ComponentModel.BindingList<MapValue> { new MapValue("A", "1") };
+            var sources = new System.ComponentModel.BindingList<object> { "A", "B" };
+            var destinations = new System.ComponentModel.BindingList<object> { "1", "2" };
+            using (var dialog = new MapValueToEnum(mapValues, sources, destinations))
+            {
+                DataGridView grid = dialog.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<DataGridView>().Single();
+                // Mono's grid opens the new row's combo editor when the form shows (edit on enter) and then
+                // fails to clear the column's items: the cells are edited here without an editor.
+                grid.EditMode = DataGridViewEditMode.EditProgrammatically;
+                dialog.Show();
+                Assert.Equal(2, grid.Columns.Count);
+                Assert.Equal("1", grid.Rows[0].Cells[1].Value);
+
+                grid.Rows[0].Cells[1].Value = "2";
+                ((Button)dialog.AcceptButton).PerformClick();
+
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                Assert.Equal("2", mapValues[0].DestinationValue);
+                Assert.True(mapValues[0].Changed);
+            }
+        }
     }
 }

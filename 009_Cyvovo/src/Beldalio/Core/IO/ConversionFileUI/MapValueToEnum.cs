@@ -5,9 +5,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
-using Cyvovo.Beldalio.Core.IO.ConversionFileDomain;
+using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
+using Cyvovo.Novapoint.Core.IO.ConversionFileUI;
 using Cyvovo.Beldalio.Core.IO.ConversionFileUI.Properties;
-using Cyvovo.Beldalio.Core.QuadriModel.Physical;
 
 namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI {
     public class MapValueToEnum : Form {

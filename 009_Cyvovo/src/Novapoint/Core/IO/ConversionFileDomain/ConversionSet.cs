@@ -182,6 +182,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
         {
             public SA2SAsRow SA2SAsRow => (SA2SAsRow)GetParentRow(SA2SAShapeRelation);
 
+            /// <summary>The attribute type of the shape attribute's values (with its legal values), when a catalogue names it.</summary>
+            public FeatureCatalog.AttributeTypesRow ShapeAttributeType { get; set; }
+
             /// <summary>The value mapping of the shape attribute.</summary>
             public List<MappingValue> MappingValues { get; } = new List<MappingValue>();
         }
@@ -1075,7 +1078,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             {
                 Columns.Add("SAShapeAttributeId", typeof(int));
                 Columns.Add("Sa2saId", typeof(int));
-                Columns.Add("ShapeAttributeType", typeof(int));
+                Columns.Add("ShapeType", typeof(int));
                 Columns.Add("DestinationAttributeTypeId", typeof(int));
                 Columns.Add("DestinationAttributeType2Id", typeof(int));
                 Columns.Add("DestinationAttributeType3Id", typeof(int));
@@ -1089,7 +1092,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
 
             public DataColumn Sa2saIdColumn => Columns["Sa2saId"];
 
-            public DataColumn ShapeAttributeTypeColumn => Columns["ShapeAttributeType"];
+            public DataColumn ShapeTypeColumn => Columns["ShapeType"];
 
             public DataColumn DestinationAttributeTypeIdColumn => Columns["DestinationAttributeTypeId"];
 
@@ -1145,13 +1148,12 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
 
             public bool IsSa2saIdNull() => IsNull("Sa2saId");
 
-            public int ShapeAttributeType
+            /// <summary>What the shape attribute is (a <see cref="DestinationValueType"/>).</summary>
+            public int ShapeType
             {
-                get => Get<int>("ShapeAttributeType");
-                set => this["ShapeAttributeType"] = value;
+                get => Get<int>("ShapeType");
+                set => this["ShapeType"] = value;
             }
-
-            public bool IsShapeAttributeTypeNull() => IsNull("ShapeAttributeType");
 
             public int DestinationAttributeTypeId
             {

@@ -402,6 +402,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 set => this["AttributeTypePid"] = value;
             }
 
+            /// <summary>The value a rule stores for the legal value (its value).</summary>
+            public string Key => Value;
+
             public override string ToString()
             {
                 return Value;

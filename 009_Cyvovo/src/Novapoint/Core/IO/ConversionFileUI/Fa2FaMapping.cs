@@ -4,7 +4,8 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
-using Cyvovo.Novapoint.Core.IO.ConversionFileDomain.ConversionSet;
+using static Cyvovo.Novapoint.Core.IO.ConversionFileDomain.ConversionSet;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 using static Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI

@@ -1,11 +1,12 @@
 using System.ComponentModel;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {
     /// <summary>
     /// The form used to set the mapping rule between two values (input by the user).
     /// </summary>
-    /// <seealso cref="Cyvovo.Novapoint.Core.IO.ConversionFileUI.MapValueToEnum" />
+    /// <seealso cref="Cyvovo.Beldalio.Core.IO.ConversionFileUI.MapValueToEnum" />
     internal class MapValueToValue : MapValueToEnum
     {
         /// <summary>

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
 using static Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
 using static Cyvovo.Novapoint.Core.IO.ConversionFileDomain.ConversionSet;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {

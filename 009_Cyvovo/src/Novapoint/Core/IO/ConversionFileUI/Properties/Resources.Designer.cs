@@ -981,6 +981,33 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Edit value.
+        /// </summary>
+        internal static string EditAttributeValue_Text {
+            get {
+                return ResourceManager.GetString("EditAttributeValue_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string EditAttributeValue_OK {
+            get {
+                return ResourceManager.GetString("EditAttributeValue_OK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string EditAttributeValue_Cancel {
+            get {
+                return ResourceManager.GetString("EditAttributeValue_Cancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to New value.
         /// </summary>
         internal static string NewValue {
