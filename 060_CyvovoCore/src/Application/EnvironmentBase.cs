@@ -70,5 +70,10 @@ namespace Cyvovo.Core.Application
         public EnvironmentInfo EnvironmentInfo { get; set; }
 
         public FeatureToggles FeatureToggles { get; set; }
+
+        /// <summary>
+        /// Gets whether the program works without a signed-in user.
+        /// </summary>
+        public bool IsOfflineMode => !(ApplicationBase.AccessManager?.IsSignedIn ?? false);
     }
 }

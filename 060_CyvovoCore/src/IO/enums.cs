@@ -15,7 +15,8 @@ namespace Cyvovo.Core.IO
 		GudbServer,
 
 		// The name the import tools use for the same value.
-		FileBased = File
+		FileBased = File,
+		Read = File
 	}
 
 	/// <summary>

@@ -9,6 +9,11 @@ namespace Cyvovo.Core.Model
 		/// And is zero, so it is the combination used when none is set.
 		/// </summary>
 		And,
-		Or
+		Or,
+
+		// Files of other versions name some values by other names: those stand for the same value.
+		AND = And,
+		AND_Op = And,
+		OR_Op = Or
 	}
 }

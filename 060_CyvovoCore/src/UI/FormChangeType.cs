@@ -7,6 +7,12 @@ namespace Cyvovo.Core.UI
     {
         Activate,
         Deactivate,
-        Undefined
+        Undefined,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Activated = Activate,
+        ChangeToForeground = Activate,
+        Changed = Activate,
+        Close = Deactivate
     }
 }

@@ -7,6 +7,10 @@ namespace Cyvovo.Core.UI
     {
         None,
         BCFTopics,
-        OldTopics
+        OldTopics,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        BcfApi = BCFTopics,
+        BCFxml = OldTopics
     }
 }

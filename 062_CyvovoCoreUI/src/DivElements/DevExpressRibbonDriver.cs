@@ -2119,6 +2119,14 @@ namespace Cyvovo.Core.UI.DivElements
             return visibleStatus;
         }
 
+        /// <summary>
+        /// Closes the backstage view.
+        /// </summary>
+        public void CloseBackstage()
+        {
+            m_BackstageViewControl.Close();
+        }
+
         [ActionMethod("DEBUG: Traverse Active Ribbon Tab")]
         public void TraverseActiveRibbonTab()
         {

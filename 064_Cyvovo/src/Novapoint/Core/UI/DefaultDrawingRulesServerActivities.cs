@@ -31,13 +31,13 @@ namespace Cyvovo.Novapoint.Core.UI {
         }
 
         /// <summary>
-        /// Returns the selected rule's RelativeName, or the combo box text when no DrawingRuleItem
+        /// Returns the selected rule's RelativeDisplayName, or the combo box text when no DrawingRuleItem
         /// is selected, for example when the list is empty.
         /// </summary>
         protected string PresentationStyle3D {
             get {
                 if (comboBox3dPresentationStyles.SelectedItem is DrawingRuleItem b)
-                    return b.RelativeName;
+                    return b.RelativeDisplayName;
 
                 return comboBox3dPresentationStyles.Text;
             }
@@ -60,7 +60,7 @@ namespace Cyvovo.Novapoint.Core.UI {
         protected string PresentationStylePlan {
             get {
                 if (comboBoxPlanPresentationStyles.SelectedItem is DrawingRuleItem b)
-                    return b.RelativeName;
+                    return b.RelativeDisplayName;
 
                 return comboBoxPlanPresentationStyles.Text;
             }
@@ -84,7 +84,7 @@ namespace Cyvovo.Novapoint.Core.UI {
 
         /// <summary>
         /// Refills the combo box with every rule of the given type and selects the one whose
-        /// RelativeName matches drawingStyle, ignoring case.
+        /// RelativeDisplayName matches drawingStyle, ignoring case.
         /// </summary>
         static void FillDrawingStyles(ComboBox comboBox, DrawingRuleType drawingRuleType, string drawingStyle) {
             comboBox.Items.Clear();
@@ -92,7 +92,7 @@ namespace Cyvovo.Novapoint.Core.UI {
             foreach (var style in NovapointConfiguration.GetAllDrawingRules(drawingRuleType)) {
                 comboBox.Items.Add(style);
                 // On duplicate names the last match wins.
-                if (string.Compare(style.RelativeName, drawingStyle, true) == 0)
+                if (string.Compare(style.RelativeDisplayName, drawingStyle, true) == 0)
                     selecteditem = style;
             }
 

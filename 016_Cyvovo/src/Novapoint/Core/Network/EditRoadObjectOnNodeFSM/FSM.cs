@@ -227,7 +227,7 @@ namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM
             {
                 // If the active model cannot host this machine, editing is cleared and the
                 // not_active event leaves the machine.
-                if (!canActive(Cyvovo.Core.Application.ApplicationBase.Instance.Environment.ActiveModel))
+                if (!canActive(Cyvovo.Core.Application.ApplicationBase.DataManager.ActiveModel))
                 {
                     clearEditing();
                     Consume("not_active");
