@@ -26,5 +26,6 @@ public enum FilterElementTypes
 	feQuadriFeatureComparison = FeatureComparison,
 	SUBQUERY = SubQuery,
 	LIST_COMPOSITE_ATTRIBUTE_COMPARISON = ListComparison,
-	STRUCT_COMPOSITE_ATTRIBUTE_COMPARISON = StructComparison
+	STRUCT_COMPOSITE_ATTRIBUTE_COMPARISON = StructComparison,
+	Or = LogicalEntity
 }

@@ -24,7 +24,7 @@ namespace Cyvovo.Tests
     public class FieldCodeTests
     {
         /// <summary>The task creator a field code file is read for: it names the set the codes go into.</summary>
-        private class SetCreator : ITaskCreator
+        internal class SetCreator : ITaskCreator
         {
             public QuadriModel Model { get; set; }
             public TaskTypeDefinition TaskTypeDefinition { get; set; }

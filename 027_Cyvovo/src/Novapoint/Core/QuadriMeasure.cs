@@ -14,6 +14,9 @@ namespace Cyvovo.Novapoint.Core
         VOLUME_D,
         HEIGHT_D,
         WIDTH_D,
-        Sloping
+        Sloping,
+        NULL_D,
+        COUNT_I,
+        AMOUNT_OF_MONETARY_D
     }
 }

@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 using log4net;
 
+using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Core.Model;

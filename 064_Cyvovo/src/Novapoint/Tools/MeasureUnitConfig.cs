@@ -341,10 +341,10 @@ namespace Cyvovo.Novapoint.Tools
         /// <returns>Translation in current locale</returns>
         public static string GetName(QuadriMeasure quadriMeasure)
         {
-            Type enumType = typeof(QuadriMeasure);
-            // Resources are looked up by the full enum name, suffix included, not by the MEASURE_
-            // string.
-            return Properties.Resources.ResourceManager.GetString(enumType.GetEnumName(quadriMeasure));    
+            // Resources are keyed by the MEASURE_XXX string constant with "_T": the enum name without
+            // its two-character suffix.
+            string s = typeof(QuadriMeasure).GetEnumName(quadriMeasure);
+            return GetName("MEASURE_" + s.Substring(0, s.Length - 2));
         }
 
         public List<Measure> AvailableMeasures

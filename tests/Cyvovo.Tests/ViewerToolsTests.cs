@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Tools;
+using Cyvovo.Novapoint.Tools.FillClasses;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The application's own tools and their dialogs (064): the field code set tool's classes
+    /// properties form lists each code of a set with its quantity type, offers the quantity types a
+    /// code can take and takes a template's types where they differ.
+    /// </summary>
+    public class ViewerToolsTests
+    {
+        /// <summary>A field code set read from a field code file of the given lines into a new task tree.</summary>
+        private static QuadriCompositeTaskDefinition ReadSet(QuadriTaskTree tree, string folder, params string[] lines)
+        {
+            string codeFile = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(codeFile, new[] { "Code;Description;Measure;Unit" }.Concat(lines));
+            QuadriCompositeTaskDefinition set = tree.Root.CreateCompositeTaskDefinition(new FieldCodeSetTaskSerializer().Definition, "Road codes");
+            var creator = new FieldCodeTests.SetCreator { TemplateTaskDefinition = set };
+            new FieldCodeSetFromTextFileApplier().Apply(new FieldCodeTextFileInfo(new FileInfo(codeFile)) { NumColumn = 4 }, creator);
+            return set;
+        }
+
+        [Fact]
+        public void TheClassesPropertiesFormListsTheCodesQuantityTypesAndTakesATemplatesOtherTypes()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ViewerToolsTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string templateFile = Path.Combine(folder, "Template" + QuadriTaskTree.FileExtensionXml);
+            try
+            {
+                using (QuadriTaskTree template = QuadriTaskTree.CreateNew(templateFile))
+                {
+                    ReadSet(template, folder, "1000;Earthworks;MEASURE_VOLUME;m3", "2000;Pavement;MEASURE_AREA_3D;m2", "3000;Signs;MEASURE_COUNT;pcs");
+                    template.Save();
+                }
+
+                using (QuadriTaskTree tree = QuadriTaskTree.CreateNew(Path.Combine(folder, "Tasks" + QuadriTaskTree.FileExtensionXml)))
+                {
+                    QuadriCompositeTaskDefinition set = ReadSet(tree, folder, "1000;Earthworks;MEASURE_VOLUME;m3", "2000;Pavement;MEASURE_AREA_2D;m2", "3000;Signs;MEASURE_NULL;");
+                    using (var form = new FillClassesPropertiesForm(new FieldCodeSetToolOptions { CurrentCompositeTaskDefinition = set }))
+                    {
+                        var grid = (DataGridView)form.Controls.Find("classesDataGridView", true).Single();
+                        var types = (string[])((DataGridViewComboBoxColumn)grid.Columns["QuantityTypeColumn"]).DataSource;
+                        Assert.Equal(new[] { "Null", "2d-Length", "3d-Length", "2d-Area", "3d-Area", "Volume", "Count", "Amount of monetary" }, types);
+
+                        Func<ClassProperties[]> rows = () => ((BindingSource)grid.DataSource).Cast<ClassProperties>().ToArray();
+                        Assert.Equal(new[] { "1000", "2000", "3000" }, rows().Select(r => r.Code));
+                        Assert.Equal(new[] { "Volume", "2d-Area", "Null" }, rows().Select(r => r.MeasureType));
+
+                        form.AutoFillFromTemplate(new FileInfo(templateFile));
+                        Assert.Equal(new[] { "Volume", "3d-Area", "Count" }, rows().Select(r => r.MeasureType));
+                        Assert.Equal(new[] { "", "Modified", "Modified" }, rows().Select(r => r.Status));
+                        Assert.Equal("pcs", rows()[2].Unit);
+                    }
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
