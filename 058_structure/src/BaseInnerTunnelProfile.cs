@@ -40,6 +40,29 @@ namespace structure {
             }
         }
 
+        public virtual ProfileTypeDefs.ProfileTypes_e ProfileType
+        {
+            get { unsafe { return (ProfileTypeDefs.ProfileTypes_e)CyvoVo.Novapoint.DomainSupport.Structure.NativeRecord.Get<int>((void*)NativeProfile, "ProfileType"); } }
+            set { unsafe { CyvoVo.Novapoint.DomainSupport.Structure.NativeRecord.Set((void*)NativeProfile, "ProfileType", (int)value); } }
+        }
+
+        /// <summary>
+        /// Takes the shape of the other profile: its type and parameters; the profile keeps its
+        /// own name and chainage range.
+        /// </summary>
+        public virtual void CopyParameters(IAbstractProfileWrapper from)
+        {
+            CAbstractProfileWrapper source = from as CAbstractProfileWrapper;
+            if (source == null)
+                return;
+            string name = Name;
+            double fromChainage = FromChainage, toChainage = ToChainage;
+            unsafe { CyvoVo.Novapoint.DomainSupport.Structure.NativeRecord.CopyValues((void*)source.NativeProfile, (void*)NativeProfile); }
+            Name = name;
+            FromChainage = fromChainage;
+            ToChainage = toChainage;
+        }
+
         public virtual String DetailedImplementationName
         {
             get

@@ -6,6 +6,8 @@ namespace structure
     /// </summary>
     public interface IBaseInnerTunnelProfileWrapper
     {
+        ProfileTypeDefs.ProfileTypes_e ProfileType { get; set; }
+        void CopyParameters(IAbstractProfileWrapper from);
         double FromChainage { get; }
 
         double ToChainage { get; }

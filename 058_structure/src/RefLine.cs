@@ -78,6 +78,14 @@ namespace structure
 			m_bdeleteUnmanaged = true;
 		}
 
+		/// <summary>
+		/// The line's name (a line of its own, such as the profile library's preview line).
+		/// </summary>
+		public unsafe void SetName(string name)
+		{
+			NativeRecord.Set(m_native, "Name", name ?? "");
+		}
+
 		public unsafe int GetRefLineNo()
 		{
 			return NativeMethods.CBaseRefLine_GetRefLineNo(m_native);

@@ -42,6 +42,16 @@ namespace structure
       }
 
       /// <summary>
+      /// A new library profile with its name (of no type yet), in no library yet.
+      /// </summary>
+      public ILibraryProfileWrapper CreateLibraryProfile(string name)
+      {
+         LibraryProfile profile = new LibraryProfile();
+         profile.Name = name;
+         return profile;
+      }
+
+      /// <summary>
       /// A new perimeter with its name and chainage range, on no line yet.
       /// </summary>
       public IBasePerimeterWrapper CreatePerimeter(string name, double fromChainage, double toChainage)

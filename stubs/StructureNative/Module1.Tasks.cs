@@ -49,10 +49,13 @@ public partial class Module1
 
     /// <summary>
     /// Locks the task for this program. Returns the locked tasks; when it cannot, a list that starts
-    /// with "¤" followed by "#reason¤task name" (reasons: TaskMissing, LockedByOther).
+    /// with "¤" followed by "#reason¤task name" (reasons: TaskMissing, LockedByOther). A run on
+    /// files names no task ("") and locks none.
     /// </summary>
     public static ArrayList LockTask(string taskGuid)
     {
+        if (string.IsNullOrEmpty(taskGuid))
+            return new ArrayList();
         XElement task = ReadTask(taskGuid);
         if (task == null)
             return new ArrayList { "¤", "#TaskMissing¤" + taskGuid };

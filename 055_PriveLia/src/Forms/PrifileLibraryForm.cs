@@ -9,6 +9,7 @@ using PriveLiaClassLibrary.Source;
 using PriveLia.Properties;
 using Novapoint.Environment.Wrapper;
 using structure;
+using ProfileTypeDefs = structure.ProfileTypeDefs;
 
 
 namespace PriveLia.Forms

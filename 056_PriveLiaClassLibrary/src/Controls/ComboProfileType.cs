@@ -1,0 +1,63 @@
+using System;
+using System.Windows.Forms;
+using structure.ProfileTypeDefs;
+
+namespace PriveLiaClassLibrary.Controls
+{
+    /// <summary>
+    /// Picks the type of a tunnel profile's shape from the valid profile types (the "from library"
+    /// type only when offered), and tells when the user picks another.
+    /// </summary>
+    public class ComboProfileType : UserControl
+    {
+        public delegate void SelectedProfileTypeDelegate(ProfileTypes_e eNewType, string sProperName);
+
+        public event SelectedProfileTypeDelegate OnSelectedProfileTypeChanged;
+
+        private readonly ComboBox m_combo = new ComboBox();
+
+        private bool m_addFromLibrary = true;
+
+        public ComboProfileType()
+        {
+            m_combo.DropDownStyle = ComboBoxStyle.DropDownList;
+            m_combo.Dock = DockStyle.Fill;
+            m_combo.SelectedIndexChanged += delegate
+            {
+                if (OnSelectedProfileTypeChanged != null && m_combo.SelectedItem != null)
+                    OnSelectedProfileTypeChanged((ProfileTypes_e)m_combo.SelectedItem, m_combo.SelectedItem.ToString());
+            };
+            Controls.Add(m_combo);
+            FillTypes();
+        }
+
+        /// <summary>
+        /// Whether the "from library" type is offered.
+        /// </summary>
+        public bool AddFromLibrarProfileTypeOption
+        {
+            get { return m_addFromLibrary; }
+            set
+            {
+                m_addFromLibrary = value;
+                object selected = m_combo.SelectedItem;
+                FillTypes();
+                m_combo.SelectedItem = selected;
+            }
+        }
+
+        private void FillTypes()
+        {
+            m_combo.Items.Clear();
+            foreach (ProfileTypes_e type in Enum.GetValues(typeof(ProfileTypes_e)))
+                if (type > ProfileTypes_e.TYPE_PROFILE_INVALID_VALUE && type < ProfileTypes_e.TYPE_PROFILE_MAX_VALUE
+                    && (m_addFromLibrary || type != ProfileTypes_e.TYPE_PROFILE_FROMLIBRARY) && !m_combo.Items.Contains(type))
+                    m_combo.Items.Add(type);
+        }
+
+        public void SetSelectedProfileType(ProfileTypes_e type)
+        {
+            m_combo.SelectedItem = type;
+        }
+    }
+}

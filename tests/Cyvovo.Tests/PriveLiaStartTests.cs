@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using PriveLia.Forms;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The start of the tunnel designer: "Design x" (no task) opens the main window on the most
+    /// recently used tunnel project.
+    /// </summary>
+    public class PriveLiaStartTests
+    {
+        [Fact]
+        public void DesignOpensTheMainWindowOnTheMostRecentTunnelProject()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "tunnel-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string geometry = Path.Combine(folder, "tunnel.xml"), projectFile = Path.Combine(folder, "E6.tunnelproject");
+            using (var tunnel = new structure.Structure())
+            {
+                var line = new structure.RefLine(1);
+                line.SetFromChainage(1000);
+                line.SetToChainage(1250);
+                line.AddDummyRoadProfile();
+                tunnel.AddRefLine(line, 1);
+                Assert.True(tunnel.WriteXML(geometry));
+            }
+            structure.ProjectFile project = structure.ProjectFile.CreateNew(projectFile);
+            project.SetMostRecentlyUsedStructurePaths(new structure.StructurePaths(geometry, "", "", "", false));
+            Assert.True(project.Save());
+            structure.ProjectFile.SetMostRecentlyUsedPath(projectFile);
+
+            // As "Design x" starts it: the main window of the designer on no task.
+            PriveLiaClassLibrary.Source.GlobalData.GetSingleton().IsDCM = false;
+            try
+            {
+                using (var mainForm = new TunnelProfileGeometry())
+                {
+                    mainForm.Show();
+                    for (int i = 0; i < 20; i++)
+                        Application.DoEvents();
+
+                    Assert.Equal(1, mainForm.Structure.GetRefLinePtr(1).GetRefLineNo());
+                    Assert.Equal(1000.0, double.Parse(mainForm.Controls.Find("textBoxFirstChainage", true)[0].Text));
+                    Assert.Equal(1250.0, double.Parse(mainForm.Controls.Find("textBoxLastChainage", true)[0].Text));
+                    mainForm.Hide();
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
