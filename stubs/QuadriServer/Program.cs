@@ -40,7 +40,7 @@ namespace QuadriServer
                     int projectStart = args[i].IndexOf('/');
                     if (projectStart > 0)
                     {
-                        quadriServer.AddProject(args[i].Substring(0, projectStart), args[i].Substring(projectStart + 1));
+                        quadriServer.AddProject(args[i].Substring(0, projectStart), args[i].Substring(projectStart + 1), "");
                     }
                 }
 

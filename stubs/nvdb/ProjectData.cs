@@ -16,6 +16,9 @@ namespace nvdb
     /// </summary>
     public sealed class ProjectData
     {
+        /// <summary>The version of the project files (streams) this engine writes: their format is the first.</summary>
+        public const string StreamVersion = "1";
+
         public string Name = string.Empty;
         public string FileName;
         public TypeRegistryData TypeRegistry;

@@ -122,9 +122,33 @@ namespace QuadriBIMClientAPI.Model
             {
                 string[] lines = block.Split('\n');
                 var transaction = new Transaction(lines[0], lines[1], lines.Length > 2 ? lines[2] : "");
-                foreach (string[] task in lines.Skip(3).Select(line => line.Split('\t')))
+                foreach (string[] change in lines.Skip(3).Select(line => line.Split('\t')))
                 {
-                    transaction.TaskTypeList.Add(new TaskTypeChange(task[0], (ChangeTypeEnum)Enum.Parse(typeof(ChangeTypeEnum), task[1])));
+                    // a task: name TAB change; an object: "feature" or "netelement" TAB type TAB id TAB change
+                    if (change.Length == 2)
+                    {
+                        transaction.TaskTypeList.Add(new TaskTypeChange(change[0], (ChangeTypeEnum)Enum.Parse(typeof(ChangeTypeEnum), change[1])));
+                    }
+                    else if (change[0] == "feature")
+                    {
+                        FeatureTypeChange featureType = transaction.FeatureTypeList.FirstOrDefault(type => type.Name == change[1]);
+                        if (featureType == null)
+                        {
+                            featureType = new FeatureTypeChange(change[1]);
+                            transaction.FeatureTypeList.Add(featureType);
+                        }
+                        featureType.FeatureList.Add(new Feature(int.Parse(change[2], CultureInfo.InvariantCulture), (ChangeTypeEnum)Enum.Parse(typeof(ChangeTypeEnum), change[3])));
+                    }
+                    else
+                    {
+                        NetElementTypeChange netElementType = transaction.NetElementTypeList.FirstOrDefault(type => type.Name == change[1]);
+                        if (netElementType == null)
+                        {
+                            netElementType = new NetElementTypeChange(change[1]);
+                            transaction.NetElementTypeList.Add(netElementType);
+                        }
+                        netElementType.NetElementList.Add(new NetElement(int.Parse(change[2], CultureInfo.InvariantCulture), (ChangeTypeEnum)Enum.Parse(typeof(ChangeTypeEnum), change[3])));
+                    }
                 }
                 serverUpdates.TransactionList.Add(transaction);
                 ReportProgress(100.0 * serverUpdates.TransactionList.Count / blocks.Length);
@@ -154,6 +178,108 @@ namespace QuadriBIMClientAPI.Model
             }
             string[] fields = answer.Split('\t');
             return new QuadriInstanceInfo(fields[0], bool.Parse(fields[1]), bool.Parse(fields[2]));
+        }
+
+        /// <summary>
+        /// Makes a new workset of the workset properties' project (its number goes to their WorksetId) and downloads the
+        /// project's objects, in the model database's XML form, beside the workset's model ("&lt;model&gt;.Download.xml");
+        /// the project's reservations go to <paramref name="lockList"/>. The server keeps its objects in the coordinate
+        /// system of its model: a workset in another gets none (FAILED).
+        /// </summary>
+        /// <param name="quadriModelFullName">The workset's model, without its extension.</param>
+        public ServerOperationStatusCodeEnum downloadQuadriModel(string quadriModelFullName, ServerProperties worksetProperties, CoordRefSystem worksetCRS, out List<LockWrapper> lockList)
+        {
+            lockList = new List<LockWrapper>();
+            if (!isConnected(worksetProperties))
+            {
+                return ServerOperationStatusCodeEnum.NOT_CONNECTED;
+            }
+            Archive archive = getArchive();
+            if (archive == null || archive.CRS.CoordSys != worksetCRS.CoordSys)
+            {
+                return ServerOperationStatusCodeEnum.FAILED;
+            }
+
+            string answer;
+            HttpStatusCode status = Send(m_serverProperties, m_session, "download", "project=" + worksetProperties.ProjectId.ToString(CultureInfo.InvariantCulture), "", out answer);
+            if (status != HttpStatusCode.OK)
+            {
+                return status == HttpStatusCode.NotFound ? ServerOperationStatusCodeEnum.PROJECT_NOT_FOUND : ServerOperationStatusCodeEnum.FAILED;
+            }
+            int end = answer.IndexOf('\n');
+            worksetProperties.WorksetId = int.Parse(answer.Substring(0, end), CultureInfo.InvariantCulture);
+            string objects = answer.Substring(end + 1);
+            if (objects.Length > 0)
+            {
+                File.WriteAllText(quadriModelFullName + ".Download.xml", objects, Encoding.UTF8);
+            }
+            lockList = getListOfLocksIDsOnly();
+            return ServerOperationStatusCodeEnum.SUCCESS;
+        }
+
+        /// <summary>The user logged on, as a user of a project.</summary>
+        public User createLoggedInUser()
+        {
+            return new User(m_userName);
+        }
+
+        /// <summary>Saves the task type's users (those of a project) on the server.</summary>
+        public void taskTypeUpdate(TaskType taskType)
+        {
+            var project = taskType as ServerProject;
+            string answer;
+            Send(m_serverProperties, m_session, "tasktypeupdate", "project=" + taskType.Id.ToString(CultureInfo.InvariantCulture),
+                project == null ? "" : string.Join("\n", project.UserList.Select(user => user.Id)), out answer);
+        }
+
+        /// <summary>The feature catalogue the session's model schema uses; null when not logged on or the server has none.</summary>
+        public TypeRegistryInfoWrapper getTypeRegistryInfo()
+        {
+            string answer;
+            if (m_session == null || Send(m_serverProperties, m_session, "typeregistry", "schema=" + Uri.EscapeDataString(m_serverProperties.ModelSchemaName ?? ""), "", out answer) != HttpStatusCode.OK)
+            {
+                return null;
+            }
+            string[] fields = answer.Split('\t');
+            return new TypeRegistryInfoWrapper(int.Parse(fields[0], CultureInfo.InvariantCulture), fields[1], fields[2], fields[3],
+                DateTime.Parse(fields[4], CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind));
+        }
+
+        /// <summary>The reservations of the session's project (that of the server properties), with the tasks each holds.</summary>
+        public List<LockWrapper> getListOfLocksIDsOnly()
+        {
+            string answer;
+            if (m_session == null || Send(m_serverProperties, m_session, "locks", "project=" + m_serverProperties.ProjectId.ToString(CultureInfo.InvariantCulture), "", out answer) != HttpStatusCode.OK)
+            {
+                return new List<LockWrapper>();
+            }
+            return Records(answer).Select(fields =>
+            {
+                var lockWrapper = new LockWrapper(int.Parse(fields[0], CultureInfo.InvariantCulture), fields[1]);
+                lockWrapper.FeatureTypes.AddRange(fields[2].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Select(task => new LockedFeatureType(int.Parse(task, CultureInfo.InvariantCulture), LockTypeEnum.Task, true)));
+                return lockWrapper;
+            }).ToList();
+        }
+
+        /// <summary>The numbers of the reservations of the session's project.</summary>
+        public List<int> getListOfLockIds()
+        {
+            return getListOfLocksIDsOnly().Select(lockWrapper => lockWrapper.Id).ToList();
+        }
+
+        /// <summary>Releases what the workset has reserved.</summary>
+        public ServerOperationStatusCodeEnum unlockModel(string quadriModelName, ServerProperties worksetProperties)
+        {
+            if (!isConnected(worksetProperties))
+            {
+                return ServerOperationStatusCodeEnum.NOT_CONNECTED;
+            }
+            string answer;
+            HttpStatusCode status = Send(m_serverProperties, m_session, "unlock", "project=" + worksetProperties.ProjectId.ToString(CultureInfo.InvariantCulture) +
+                "&workset=" + worksetProperties.WorksetId.ToString(CultureInfo.InvariantCulture), "", out answer);
+            return status == HttpStatusCode.OK ? ServerOperationStatusCodeEnum.SUCCESS
+                : status == HttpStatusCode.NotFound ? ServerOperationStatusCodeEnum.PROJECT_NOT_FOUND : ServerOperationStatusCodeEnum.FAILED;
         }
 
         /// <summary>The projects of the session's model schema, by name; null when not logged on.</summary>
@@ -235,7 +361,15 @@ namespace QuadriBIMClientAPI.Model
 
         private static ServerProject ToProject(string[] fields)
         {
-            return new ServerProject { Id = int.Parse(fields[0], CultureInfo.InvariantCulture), Name = fields[1] };
+            var project = new ServerProject
+            {
+                Id = int.Parse(fields[0], CultureInfo.InvariantCulture), Name = fields[1], ServerGuid = fields[2], Description = fields[3], Incomplete = fields.Length < 5,
+            };
+            if (!project.Incomplete)
+            {
+                project.UserList.AddRange(fields[4].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(user => new User(user)));
+            }
+            return project;
         }
 
         private static IEnumerable<string[]> Records(string answer)

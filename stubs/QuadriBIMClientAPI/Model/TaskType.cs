@@ -14,6 +14,9 @@ namespace QuadriBIMClientAPI.Model
 
         public string Name { get; set; }
 
+        /// <summary>What the task type is for.</summary>
+        public string Description { get; set; }
+
         /// <summary>Where (area of interest) and in which coordinate system the task type's objects are.</summary>
         public SelectionCriteria SelectionCrit { get; set; }
     }

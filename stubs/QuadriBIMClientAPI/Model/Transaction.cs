@@ -11,6 +11,8 @@ namespace QuadriBIMClientAPI.Model
             UserName = userName;
             TaskDescription = taskDescription;
             TaskTypeList = new List<TaskTypeChange>();
+            FeatureTypeList = new List<FeatureTypeChange>();
+            NetElementTypeList = new List<NetElementTypeChange>();
         }
 
         /// <summary>When it was shared, as the server writes dates (round-trip, UTC).</summary>
@@ -22,9 +24,15 @@ namespace QuadriBIMClientAPI.Model
 
         public List<TaskTypeChange> TaskTypeList { get; private set; }
 
+        /// <summary>The objects changed, by feature type.</summary>
+        public List<FeatureTypeChange> FeatureTypeList { get; private set; }
+
+        /// <summary>The net elements changed, by net element type.</summary>
+        public List<NetElementTypeChange> NetElementTypeList { get; private set; }
+
         public bool IsEmpty()
         {
-            return TaskTypeList.Count == 0;
+            return TaskTypeList.Count == 0 && FeatureTypeList.Count == 0 && NetElementTypeList.Count == 0;
         }
     }
 }

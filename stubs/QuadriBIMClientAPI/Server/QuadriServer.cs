@@ -19,8 +19,15 @@ namespace QuadriBIMClientAPI.Server
         {
             public int Id;
             public string Name;
+            public string Description;
             public string Schema;
             public readonly List<string[]> ChangeSets = new List<string[]>();
+            public readonly List<string> Users = new List<string>();
+            // the project's objects in the model database's XML form; null for none
+            public string Objects;
+            // the tasks (task type ids) each workset has reserved, by workset id
+            public readonly Dictionary<int, List<int>> Locks = new Dictionary<int, List<int>>();
+            public readonly Dictionary<int, string> LockHolders = new Dictionary<int, string>();
         }
 
         private readonly object m_lock = new object();
@@ -29,6 +36,10 @@ namespace QuadriBIMClientAPI.Server
         private readonly List<Project> m_projects = new List<Project>();
         private readonly Dictionary<string, string> m_sessions = new Dictionary<string, string>();
         private readonly HashSet<string> m_administrators = new HashSet<string>();
+        // the feature catalogue of each schema: id, name, standard, version, date
+        private readonly Dictionary<string, string[]> m_featureCatalogues = new Dictionary<string, string[]>();
+        private readonly string m_guid = Guid.NewGuid().ToString();
+        private int m_lastWorksetId;
         // change sets each workset has received, by workset id
         private readonly Dictionary<string, int> m_received = new Dictionary<string, int>();
         private readonly HttpListener m_listener = new HttpListener();
@@ -65,6 +76,15 @@ namespace QuadriBIMClientAPI.Server
             }
         }
 
+        /// <summary>The feature catalogue (type registry) the schema's model is made with.</summary>
+        public void SetFeatureCatalogue(string schema, int id, string name, string standard, string version, DateTime date)
+        {
+            lock (m_lock)
+            {
+                m_featureCatalogues[schema] = new[] { id.ToString(CultureInfo.InvariantCulture), name, standard, version, date.ToString("o", CultureInfo.InvariantCulture) };
+            }
+        }
+
         /// <summary>The user administers the server (the other users only work in its projects).</summary>
         public void AddAdministrator(string userName)
         {
@@ -74,12 +94,22 @@ namespace QuadriBIMClientAPI.Server
             }
         }
 
-        /// <returns>The new project's id.</returns>
-        public int AddProject(string schema, string name)
+        /// <summary>The project's objects, in the model database's XML form, that a workset downloads.</summary>
+        public void SetProjectObjects(int projectId, string quadriXml)
         {
             lock (m_lock)
             {
-                var project = new Project { Id = m_projects.Count + 1, Name = name, Schema = schema };
+                m_projects.First(project => project.Id == projectId).Objects = quadriXml;
+            }
+        }
+
+        /// <param name="description">What the project is for.</param>
+        /// <returns>The new project's id.</returns>
+        public int AddProject(string schema, string name, string description)
+        {
+            lock (m_lock)
+            {
+                var project = new Project { Id = m_projects.Count + 1, Name = name, Description = description, Schema = schema };
                 m_projects.Add(project);
                 return project.Id;
             }
@@ -165,10 +195,18 @@ namespace QuadriBIMClientAPI.Server
                         }
                         return model[1] + "\t" + model[0] + "\t" + model[2];
                     case "projects":
-                        // the projects of a schema: id and name, ordered by name
+                        // the projects of a schema, ordered by name: id, name, the server's GUID and description
                         return string.Join("\n", m_projects.Where(project => project.Schema == request.QueryString["schema"])
                             .OrderBy(project => project.Name, StringComparer.CurrentCultureIgnoreCase)
-                            .Select(project => project.Id.ToString(CultureInfo.InvariantCulture) + "\t" + project.Name));
+                            .Select(project => project.Id.ToString(CultureInfo.InvariantCulture) + "\t" + project.Name + "\t" + m_guid + "\t" + project.Description));
+                    case "typeregistry":
+                        string[] catalogue;
+                        if (!m_featureCatalogues.TryGetValue(request.QueryString["schema"] ?? "", out catalogue))
+                        {
+                            status = HttpStatusCode.NotFound;
+                            return "No feature catalogue";
+                        }
+                        return string.Join("\t", catalogue);
                 }
 
                 Project target = m_projects.FirstOrDefault(project => project.Id.ToString(CultureInfo.InvariantCulture) == request.QueryString["project"]);
@@ -181,9 +219,51 @@ namespace QuadriBIMClientAPI.Server
                 switch (operation)
                 {
                     case "tasktype":
-                        return target.Id.ToString(CultureInfo.InvariantCulture) + "\t" + target.Name;
+                        // id, name, the server's GUID, description and the project's users
+                        return target.Id.ToString(CultureInfo.InvariantCulture) + "\t" + target.Name + "\t" + m_guid + "\t" + target.Description + "\t" + string.Join(",", target.Users);
+                    case "tasktypeupdate":
+                        // the project's users, one a line
+                        target.Users.Clear();
+                        target.Users.AddRange(body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+                        return "";
+                    case "download":
+                        // a new workset of the project: its id, then the project's objects
+                        return (++m_lastWorksetId).ToString(CultureInfo.InvariantCulture) + "\n" + (target.Objects ?? "");
+                    case "locks":
+                        // one line a reservation: workset id, who holds it and its tasks
+                        return string.Join("\n", target.Locks.Select(workset => workset.Key.ToString(CultureInfo.InvariantCulture) + "\t" +
+                            target.LockHolders[workset.Key] + "\t" + string.Join(",", workset.Value)));
+                    case "reserve":
+                        // the tasks (one id a line) for the workset (a new one when 0); refused with the tasks others hold
+                        int reservingWorkset = int.Parse(request.QueryString["workset"] ?? "0", CultureInfo.InvariantCulture);
+                        List<int> tasks = body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(task => int.Parse(task, CultureInfo.InvariantCulture)).ToList();
+                        List<string> heldByOthers = target.Locks.Where(workset => workset.Key != reservingWorkset)
+                            .SelectMany(workset => workset.Value.Intersect(tasks).Select(task => task.ToString(CultureInfo.InvariantCulture) + "\t" + target.LockHolders[workset.Key])).ToList();
+                        if (heldByOthers.Count > 0)
+                        {
+                            status = HttpStatusCode.Conflict;
+                            return string.Join("\n", heldByOthers);
+                        }
+                        if (reservingWorkset == 0)
+                        {
+                            reservingWorkset = ++m_lastWorksetId;
+                        }
+                        List<int> held;
+                        if (!target.Locks.TryGetValue(reservingWorkset, out held))
+                        {
+                            held = target.Locks[reservingWorkset] = new List<int>();
+                        }
+                        held.AddRange(tasks.Except(held));
+                        target.LockHolders[reservingWorkset] = user;
+                        return reservingWorkset.ToString(CultureInfo.InvariantCulture);
+                    case "unlock":
+                        int unlockedWorkset = int.Parse(request.QueryString["workset"] ?? "0", CultureInfo.InvariantCulture);
+                        target.Locks.Remove(unlockedWorkset);
+                        target.LockHolders.Remove(unlockedWorkset);
+                        return "";
                     case "share":
-                        // first line: description; then one line a task: name TAB change
+                        // first line: description; then one line a change: of a task (name TAB change) or of an object
+                        // ("feature" or "netelement" TAB type TAB id TAB change)
                         string[] lines = body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
                         target.ChangeSets.Add(new[] { DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture), user }.Concat(lines).ToArray());
                         return target.ChangeSets.Count.ToString(CultureInfo.InvariantCulture);

@@ -38,7 +38,7 @@ namespace Cyvovo.Novapoint.Core
         bool IsBranchReadOnly { get; }
 
         /// <summary>Gets the name of the user that has locked the task type, or an empty string.</summary>
-        string LockedByUser { get; }
+        string LockedByUser { get; set; }
 
         /// <summary>Gets whether the task type was created since the model was saved.</summary>
         bool IsNew { get; }

@@ -159,6 +159,21 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The feature's flags from the model server, by name: "ReadOnly" (True when only the server may change it).
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, string> Flags
+        {
+            set
+            {
+                string readOnly;
+                if (value.TryGetValue("ReadOnly", out readOnly))
+                {
+                    NativeFeature.IsReadOnly = bool.Parse(readOnly);
+                }
+            }
+        }
+
+        /// <summary>
         /// True when the feature has changed since the model was saved.
         /// </summary>
         public bool IsDirty

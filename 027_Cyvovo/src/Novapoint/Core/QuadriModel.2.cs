@@ -159,6 +159,29 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The operation that makes a workset of the objects of a project downloaded from the model server.
+        /// </summary>
+        /// <param name="quadriModelFullName">The workset's model, without its extension.</param>
+        /// <param name="projectId">The project on the server.</param>
+        /// <param name="qmmName">The server's web application.</param>
+        public static DownloadedModelOperation GetDownloadedModelOperation(string quadriModelFullName, int projectId, string qmmName)
+        {
+            return new DownloadedModelOperation(quadriModelFullName, projectId, qmmName);
+        }
+
+        /// <summary>
+        /// Points the model's project at another feature catalogue (type registry) and reads the model again; the
+        /// model is saved first, so that nothing is lost by the reading.
+        /// </summary>
+        public void PatchTypeRegistryIdAndReloadModel(int typeRegistryId)
+        {
+            EnsureNotDisposed();
+            Save(false);
+            QuadriProject.PatchTypeRegistryId(Path.ChangeExtension(FileName, null), typeRegistryId, m_QuadriProject.FeatureCatalogue.Producer);
+            ReloadModel();
+        }
+
+        /// <summary>
         /// Reads the project and the task tree again from the model's files.
         /// </summary>
         private void ReloadModel()

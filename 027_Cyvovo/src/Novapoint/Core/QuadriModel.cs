@@ -3946,6 +3946,14 @@ namespace Cyvovo.Novapoint.Core
             }
 
             /// <summary>
+            /// The version of the project streams the model engine of this build writes.
+            /// </summary>
+            public static string GetCompiledInternalStreamVersion()
+            {
+                return nvdb.ProjectData.StreamVersion;
+            }
+
+            /// <summary>
             /// Gets the internal stream version from file.
             /// </summary>
             /// <param name="fileName">Name of the file.</param>

@@ -190,6 +190,21 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The net element's flags from the model server, by name: "ReadOnly" (True when only the server may change it).
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, string> Flags
+        {
+            set
+            {
+                string readOnly;
+                if (value.TryGetValue("ReadOnly", out readOnly))
+                {
+                    NativeNetElement.IsReadOnly = bool.Parse(readOnly);
+                }
+            }
+        }
+
+        /// <summary>
         /// True when the net element is locked read-only.
         /// </summary>
         public bool IsReadOnly

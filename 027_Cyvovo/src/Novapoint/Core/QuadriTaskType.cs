@@ -155,7 +155,7 @@ namespace Cyvovo.Novapoint.Core
         public string LockedByUser
         {
             get { return Data.LockedByUser; }
-            internal set { Data.LockedByUser = value; }
+            set { Data.LockedByUser = value; }
         }
 
         /// <summary>

@@ -293,6 +293,55 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>Where a drawing rule theme the user saves is written, named after its alias.</summary>
         public static string GetThemeFileNameAndPathUserSave(string alias) => Path.Combine(UserConfigurationFolder, "DrawingRules", "Themes", alias + ".xml");
 
+        /// <summary>
+        /// The drawing rules of a kind: the files of the "DrawingRules\&lt;kind&gt;" folders of the user's, the current
+        /// and the default configuration, one of a name (the user's before the configuration's).
+        /// </summary>
+        /// <param name="drawingRuleType">The kind.</param>
+        /// <param name="subFolder">Only those of this sub folder of the kind's folders; null for all.</param>
+        /// <param name="includeUserRules">Whether the user's own drawing rules are among them.</param>
+        public static List<DrawingRuleItem> GetAllDrawingRules(DrawingRuleType drawingRuleType, string subFolder = null, bool includeUserRules = true)
+        {
+            var roots = new List<string>();
+            if (includeUserRules)
+            {
+                roots.Add(Path.Combine(UserConfigurationFolder, "DrawingRules", drawingRuleType.ToString()));
+            }
+            roots.Add(Path.Combine(CurrentConfigFolder, "DrawingRules", drawingRuleType.ToString()));
+            roots.Add(Path.Combine(DefaultConfigFolder, "DrawingRules", drawingRuleType.ToString()));
+
+            var rules = new List<DrawingRuleItem>();
+            foreach (string root in roots.Distinct(StringComparer.OrdinalIgnoreCase))
+            {
+                string folder = subFolder == null ? root : Path.Combine(root, subFolder);
+                if (!Directory.Exists(folder))
+                {
+                    continue;
+                }
+                foreach (string file in Directory.GetFiles(folder, "*.xml", SearchOption.AllDirectories))
+                {
+                    var rule = new DrawingRuleItem(new FileInfo(file), root, DrawingRuleItemType.DrawingRule);
+                    if (!rules.Any(other => string.Equals(other.RelativeDisplayName, rule.RelativeDisplayName, StringComparison.OrdinalIgnoreCase)))
+                    {
+                        rules.Add(rule);
+                    }
+                }
+            }
+            return rules;
+        }
+
+        /// <summary>
+        /// The drawing rule of a kind of this name (with its sub folder, e.g. "Road\Plan", or its file's name); null
+        /// when there is none.
+        /// </summary>
+        public static DrawingRuleItem FindDrawingRule(DrawingRuleType drawingRuleType, string name)
+        {
+            return GetAllDrawingRules(drawingRuleType).FirstOrDefault(rule =>
+                string.Equals(rule.RelativeDisplayName, name, StringComparison.OrdinalIgnoreCase) ||
+                string.Equals(rule.FileName.Name, name, StringComparison.OrdinalIgnoreCase) ||
+                string.Equals(rule.DisplayName, name, StringComparison.OrdinalIgnoreCase));
+        }
+
         public override string SettingsFilename => Path.Combine(UserConfigurationFolder, "UserSettings.xml");
 
         public override string LayoutFilename => Path.Combine(UserConfigurationFolder, "Layout.xml");

@@ -61,6 +61,12 @@ namespace Cyvovo.Novapoint.QuadriDCM
         private static readonly log4net.ILog m_Log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
+        /// The folder, under a server's folder of the download folder, that the worksets downloaded from the server
+        /// are put in.
+        /// </summary>
+        public const string JobFolderName = "Worksets";
+
+        /// <summary>
         /// Selects by last write time, not access time: a copy that is only opened still counts as
         /// unchanged. With days = 30, any file written more than 30 days before now (local time)
         /// qualifies; a negative value moves the cutoff into the future.

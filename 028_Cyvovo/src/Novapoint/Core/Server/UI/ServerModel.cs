@@ -16,7 +16,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
     {
         private static readonly ILog m_Log = LogManager.GetLogger(typeof(ServerModel));
 
-        private readonly List<ServerProjectTaskType> m_ServerProjects = new List<ServerProjectTaskType>();
+        private readonly List<ServerProjectModel> m_ServerProjects = new List<ServerProjectModel>();
         private readonly List<ServerProjectTaskType> m_FileExportProjects = new List<ServerProjectTaskType>();
         private ServerProjectInfoModel m_Info = ServerProjectInfoModel.Empty;
         private ServerProjectModel m_ActiveProject;
@@ -86,7 +86,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
         /// <summary>
         /// The server's projects of the model, read from the server at the first use after log on.
         /// </summary>
-        public IList<ServerProjectTaskType> ServerProjects
+        public ReadOnlyCollection<ServerProjectModel> ServerProjects
         {
             get
             {
@@ -280,7 +280,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
                 m_ServerProjects.AddRange(projects.Select(project => new ServerProjectModel(this, project)));
                 m_ProjectTreeDownloaded = true;
             }
-            m_ActiveProject = m_ServerProjects.Cast<ServerProjectModel>().FirstOrDefault(project => project.TaskType.Name == activeProjectName);
+            m_ActiveProject = m_ServerProjects.FirstOrDefault(project => project.TaskType.Name == activeProjectName);
             if (m_ActiveProject != null)
             {
                 m_ActiveProject.IsActive = true;
@@ -306,7 +306,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
         /// </summary>
         public ServerProjectModel FindServerModelForProject(ServerProject project)
         {
-            return ServerProjects.OfType<ServerProjectModel>().FirstOrDefault(serverProject => serverProject.IsWrapperForProject(project));
+            return ServerProjects.FirstOrDefault(serverProject => serverProject.IsWrapperForProject(project));
         }
 
         /// <summary>
@@ -319,7 +319,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
 
         private void ClearProjects()
         {
-            foreach (ServerProjectTaskType project in m_ServerProjects)
+            foreach (ServerProjectModel project in m_ServerProjects)
             {
                 project.RemoveTemporaryDrawingObjects();
             }

@@ -18,16 +18,19 @@ using Cyvovo.Core.Configuration;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Novapoint.QuadriDCM;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.UI.NovaPlan;
 using System.Runtime.CompilerServices;
 using Cyvovo.Novapoint.Tools.UI;
-using Novapoint.Core.Configuration;
 using Cyvovo.Core.Collections;
 using Polygon2D = Cyvovo.Core.Math.Polygon2D;
 using Point2D = Cyvovo.Core.Math.Point2D;
+using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
+using TaskLock = Cyvovo.Beldalio.Core.TaskLock;
+using WindowType = Cyvovo.Beldalio.Tools.UI.WindowType;
 
 namespace Cyvovo.Novapoint.Core.Server.UI
 {
+    using ProxyState = QuadriBIMClientAPI.Model.ProxyState;
+
     /// <summary>
     /// Static helpers behind the server commands: login, workset download, open and delete, lock
     /// release, receive logging and version checks. All state here is static and shared across

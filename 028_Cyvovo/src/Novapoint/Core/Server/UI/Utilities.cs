@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using log4net;
 using QuadriBIMClientAPI.Model;
 using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Application;
+using ObjectSizeUtilities = Cyvovo.Novapoint.Forms.ObjectSizeWindow.ObjectSizeUtilities;
 
 namespace Cyvovo.Novapoint.Core.Server.UI
 {
@@ -186,6 +188,123 @@ namespace Cyvovo.Novapoint.Core.Server.UI
             }
 
             return ServerManagerFactory.Instance().connect(accessManager.CurrentUser.SignInName, accessManager.CurrentSession.Id_token, serverProperties);
+        }
+        /// <summary>
+        /// Whether the server of the session has the workset's model and project; false when the model has no server
+        /// file.
+        /// </summary>
+        public static bool CheckProjectAndModelExistence(string quadriModelName)
+        {
+            ServerProperties worksetProperties = getWorksetProperties(quadriModelName);
+            if (worksetProperties == null)
+            {
+                return false;
+            }
+
+            Archive archive = ServerManagerFactory.Instance().getArchive();
+            if (archive == null || !string.Equals(archive.GUID, worksetProperties.ModelGuid, StringComparison.OrdinalIgnoreCase))
+            {
+                m_Log.WarnFormat("The server has no model {0} (the model of {1})", worksetProperties.ModelGuid, quadriModelName);
+                return false;
+            }
+            if (ServerManagerFactory.Instance().taskTypeGet(worksetProperties.ProjectId) == null)
+            {
+                m_Log.WarnFormat("The server has no project {0} (the project of {1})", worksetProperties.ProjectId, quadriModelName);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Whether a server operation on the model succeeded; a failure is told in the user log.
+        /// </summary>
+        public static bool CheckErrorCode(ServerOperationStatusCodeEnum status, string quadriModelName)
+        {
+            if (status == ServerOperationStatusCodeEnum.SUCCESS)
+            {
+                return true;
+            }
+
+            ApplicationBase.GetUserLogger(typeof(Utilities)).ErrorFormat("The server operation on {0} failed: {1}", Path.GetFileName(quadriModelName), status);
+            return false;
+        }
+
+        /// <summary>
+        /// Whether the model has changes not shared yet: new, changed or deleted objects or net elements, or new or
+        /// changed task executions.
+        /// </summary>
+        public static bool IsLocallyChanged(QuadriModel model)
+        {
+            QuadriFeatureSet features = ObjectSizeUtilities.GetModifiedFeatures(model, null, CancellationToken.None);
+            if (features != null && features.Count > 0)
+            {
+                return true;
+            }
+            QuadriNetElementSet netElements = ObjectSizeUtilities.GetModifiedNetElements(model, null);
+            if (netElements != null && netElements.Count > 0)
+            {
+                return true;
+            }
+            return ObjectSizeUtilities.CountDeletedFeatures(model, null) > 0 ||
+                   model.TaskTree.TaskIndex.All.OfType<QuadriTaskDefinition>().Any(ObjectSizeUtilities.HasNewOrModifiedTaskExecutions);
+        }
+
+        /// <summary>
+        /// Writes the workset's server properties to its server file, in place of what the file held.
+        /// </summary>
+        public static void SaveWorksetServerPropertiesToFile(string fileName, ServerProperties worksetProperties)
+        {
+            var item = new ServerItemProperties
+            {
+                Alias = Path.GetFileName(fileName).Replace(QuadriModel.ServerFileExtension, ""),
+                ServerName = worksetProperties.ServerName,
+                Port = worksetProperties.Port,
+                QMMName = worksetProperties.QMMName,
+                UserName = worksetProperties.UserName,
+                UseSSL = worksetProperties.UseSSL,
+                UseSSOLogin = worksetProperties.UseSSOLogin,
+                ProxySetting = (ProxyState)(int)worksetProperties.ProxySetting,
+                ProxyName = worksetProperties.ProxyName,
+                ProxyPort = worksetProperties.ProxyPort,
+                ModelSchemaName = worksetProperties.ModelSchemaName,
+                ModelGuid = worksetProperties.ModelGuid,
+                ProjectId = worksetProperties.ProjectId,
+            };
+            // the servers XML keeps the workset id of the file it replaces: the file is first written with the new one
+            File.WriteAllText(fileName, string.Format("<Servers><Server><Alias/><ServerName/><Port/><WorksetId>{0}</WorksetId></Server></Servers>", worksetProperties.WorksetId));
+            using (var serverXml = new ServerXml())
+            {
+                serverXml.Save(item, fileName);
+            }
+        }
+
+        /// <summary>
+        /// Deletes the folder with all it holds; the files that cannot be deleted (in use) are kept and added to
+        /// <paramref name="undeletedFiles"/>, with the folders holding them.
+        /// </summary>
+        public static void DeletePathRecursiveWithCallback(string path, List<string> undeletedFiles)
+        {
+            foreach (string file in Directory.GetFiles(path))
+            {
+                try
+                {
+                    File.SetAttributes(file, FileAttributes.Normal);
+                    File.Delete(file);
+                }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    m_Log.Warn("Could not delete " + file, ex);
+                    undeletedFiles.Add(file);
+                }
+            }
+            foreach (string folder in Directory.GetDirectories(path))
+            {
+                DeletePathRecursiveWithCallback(folder, undeletedFiles);
+            }
+            if (!undeletedFiles.Any(file => file.StartsWith(path, StringComparison.OrdinalIgnoreCase)))
+            {
+                Directory.Delete(path);
+            }
         }
     }
 }
