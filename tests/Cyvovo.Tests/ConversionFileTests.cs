@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Novapoint.Core.IO;
@@ -113,6 +114,63 @@ namespace Cyvovo.Tests
                 Assert.Single(mapping);
                 Assert.Equal("B", mapping[0].SourceValue);
                 Assert.Equal("3", mapping[0].DestinationValue);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ReorderedFeatureRulesAreSavedInTheirNewOrderWithTheirNestedConditions()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path,
+                    "<ConversionFile name=\"Order\"><Feature2FeatureTable>" +
+                    "<F2FTableEntry desFeatureTypeId=\"20\"><SourceFeatureTypeId>10</SourceFeatureTypeId></F2FTableEntry>" +
+                    "<F2FTableEntry desFeatureTypeId=\"21\"><SourceFeatureTypeId>11</SourceFeatureTypeId>" +
+                    "<SourceFeatureAttributeTypeId typeID=\"5\" value=\"old\" /></F2FTableEntry>" +
+                    "</Feature2FeatureTable></ConversionFile>");
+                var info = new ConversionFileInfo(path);
+                var file = new ConversionFile();
+                Assert.True(file.Load(path));
+                ConversionSet set = ConversionSetAdapter.PopulateDataSet(file, info, new FeatureCatalog(), new FeatureCatalog());
+
+                // The second rule moves first (as the grid's reorder mode leaves the rows) and tests a member of a struct attribute by an expression.
+                ConversionSet.F2FRow second = set.F2F.FindByF2FId(1);
+                ConversionSet.F2FSourceRow condition = second.GetF2FSourceRows()[0];
+                Assert.False(condition.IsExpression);
+                condition.AttributeTypeId = 6;
+                condition.AttributeType2Id = 61;
+                condition.AttributeValue = "/^E1/";
+                Assert.True(condition.IsExpression);
+                second.SetModified();
+                // The rules swap their contents, ids and all, parked on free ids first (as the grid's move does).
+                ConversionSet.F2FRow upperCopy = set.F2F.NewF2FRow();
+                upperCopy.CopyEverythingFrom(set.F2F[0]);
+                ConversionSet.F2FRow lowerCopy = set.F2F.NewF2FRow();
+                lowerCopy.CopyEverythingFrom(set.F2F[1]);
+                set.F2F[0].F2FId = 100;
+                set.F2F[1].F2FId = 101;
+                set.F2F[0].CopyEverythingFrom(lowerCopy);
+                set.F2F[1].CopyEverythingFrom(upperCopy);
+                Assert.Same(condition, set.F2F[0].GetF2FSourceRows().Single());
+                ConversionSetAdapter.SaveDataSet(set, file, info, new FeatureCatalog(), true);
+                file.Save(path);
+
+                var reloaded = new ConversionFile();
+                Assert.True(reloaded.Load(path));
+                var first = (F2FTableEntry)reloaded.Feature2FeatureTable.getEntry(0);
+                Assert.Equal(11, first.SourceFeatureTypeId);
+                Assert.Equal(10, ((F2FTableEntry)reloaded.Feature2FeatureTable.getEntry(1)).SourceFeatureTypeId);
+                FeatureAttributeTypeID saved = first.SourceFeatureAttributeTypeIds.GetItem(0);
+                Assert.Equal(1, first.SourceFeatureAttributeTypeIds.Count);
+                Assert.Equal(6, saved.TypeID);
+                Assert.True(saved.HasMember);
+                Assert.Equal(61, saved.Member.TypeID);
+                Assert.Equal("/^E1/", saved.Value);
             }
             finally
             {

@@ -58,11 +58,13 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             AbsoluteStart = new AbsoluteStartDataTable();
             AbsoluteEnd = new AbsoluteEndDataTable();
             Tables.AddRange(new DataTable[] { F2F, F2FSource, F2FDestination, FA2FAs, SA2SAs, SAShapeAttribute, GridSettings, FilterTypePids, FilterTypeGroupPids, RelativeStart, RelativeEnd, RelativeAssociations, AbsoluteStart, AbsoluteEnd });
-            Relations.Add(F2FSourceRelation, F2F.F2FIdColumn, F2FSource.F2FIdColumn);
-            Relations.Add(F2FDestinationRelation, F2F.F2FIdColumn, F2FDestination.F2FIdColumn);
+            // A feature rule's rows are found by its id; the id travels with the rule's content when
+            // the editor reorders the rules, so the relations do not cascade id changes.
+            Relations.Add(F2FSourceRelation, F2F.F2FIdColumn, F2FSource.F2FIdColumn, false);
+            Relations.Add(F2FDestinationRelation, F2F.F2FIdColumn, F2FDestination.F2FIdColumn, false);
             foreach (DataTable locational in new DataTable[] { RelativeStart, RelativeEnd, RelativeAssociations, AbsoluteStart, AbsoluteEnd })
             {
-                Relations.Add("F2F_" + locational.TableName, F2F.F2FIdColumn, locational.Columns["F2FId"]);
+                Relations.Add("F2F_" + locational.TableName, F2F.F2FIdColumn, locational.Columns["F2FId"], false);
             }
             Relations.Add(SA2SAShapeRelation, SA2SAs.Sa2saIdColumn, SAShapeAttribute.Sa2saIdColumn);
             Relations.Add(GridFilterTypesRelation, new[] { GridSettings.GroupTypeColumn, GridSettings.ColumnKeyColumn }, new[] { FilterTypePids.GroupTypeColumn, FilterTypePids.ColumnKeyColumn }, false);
@@ -119,6 +121,16 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 return (T)value;
             }
 
+            /// <summary>Sets the columns of the row to those of another row of the table, but the given ones.</summary>
+            protected void CopyValues(DataRow other, params string[] except)
+            {
+                foreach (DataColumn column in Table.Columns)
+                {
+                    if (!except.Contains(column.ColumnName))
+                        this[column] = other[column.ColumnName];
+                }
+            }
+
             /// <summary>The attribute type ids of a nested attribute path, from its top to the innermost one set.</summary>
             protected int[] AttributeTypePath(string prefix)
             {
@@ -135,6 +147,19 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
 
         public partial class F2FRow
         {
+            /// <summary>Takes the values of another rule (its id too) and the file entry they were read from.</summary>
+            public void CopyEverythingFrom(F2FRow other)
+            {
+                ItemArray = other.ItemArray;
+                Entry = other.Entry;
+            }
+
+            /// <summary>Takes the values of another rule but its id: a new rule like it.</summary>
+            public void CopyFrom(F2FRow other)
+            {
+                CopyValues(other, "F2FId");
+            }
+
             public F2FSourceRow[] GetF2FSourceRows() => GetChildRows(F2FSourceRelation).Cast<F2FSourceRow>().ToArray();
 
             public F2FDestinationRow[] GetF2FDestinationRows() => GetChildRows(F2FDestinationRelation).Cast<F2FDestinationRow>().ToArray();
@@ -152,17 +177,40 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
 
         public partial class F2FSourceRow
         {
+            /// <summary>Takes the values of another condition but its ids.</summary>
+            public void CopyFrom(F2FSourceRow other)
+            {
+                CopyValues(other, "F2FSourceId", "F2FId");
+            }
+
             public F2FRow F2FRow => (F2FRow)GetParentRow(F2FSourceRelation);
 
             /// <summary>The attribute type path the condition tests.</summary>
             public int[] AttributeTypeIds => AttributeTypePath("AttributeType");
 
             /// <summary>Whether the condition's value is a regular expression (/pattern/options) and not a plain value.</summary>
-            public bool IsExpression => !IsNull("AttributeValue") && new AttributeValue(AttributeValue).IsExpression;
+            public bool IsExpression => !IsNull("AttributeValue") && ConversionFileDomain.AttributeValue.IsRegEx(AttributeValue, false);
+        }
+
+        public partial class F2FDestinationRow
+        {
+            /// <summary>Takes the values of another destination but its ids.</summary>
+            public void CopyFrom(F2FDestinationRow other)
+            {
+                CopyValues(other, "F2FDestinationId", "F2FId");
+            }
         }
 
         public partial class FA2FAsRow
         {
+            /// <summary>Takes the values and mapping of another rule but its id: a new rule like it.</summary>
+            public void CopyFrom(FA2FAsRow other)
+            {
+                CopyValues(other, "Fa2faId");
+                MappingValues.Clear();
+                MappingValues.AddRange(other.MappingValues.Select(v => new MappingValue(v.SourceValue, v.DestinationValue)));
+            }
+
             /// <summary>The value mapping of the rule: each source value and the destination value it becomes.</summary>
             public List<MappingValue> MappingValues { get; } = new List<MappingValue>();
 

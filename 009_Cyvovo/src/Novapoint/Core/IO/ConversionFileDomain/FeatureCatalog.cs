@@ -157,6 +157,8 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             /// <summary>The number of rows.</summary>
             public int Count => Rows.Count;
 
+            public TRow this[int index] => (TRow)Rows[index];
+
             public IEnumerator<TRow> GetEnumerator()
             {
                 return Rows.Cast<TRow>().GetEnumerator();
