@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.NetworkTools.CleanUp;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The network clean-up tool's methods, as a clean-up template names them, run on made-up road links.
+    /// </summary>
+    public class NetworkCleanupTests : IDisposable
+    {
+        private readonly bool m_Configured;
+        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "NetworkCleanupTests_" + Guid.NewGuid().ToString("N"));
+
+        public NetworkCleanupTests()
+        {
+            if (!QuadriModel.IsConfigured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "NetworkCleanupTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+                m_Configured = true;
+            }
+            Directory.CreateDirectory(m_Folder);
+        }
+
+        public void Dispose()
+        {
+            if (m_Configured)
+            {
+                QuadriModel.Unconfigure();
+            }
+            Directory.Delete(m_Folder, true);
+        }
+
+        private const string Registry =
+            "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Qg4\" producer=\"NetworkCleanupTests\">" +
+            "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
+            "<NetElementType id=\"1\" name=\"Reference link\" />" +
+            "<RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" />" +
+            "</TypeRegistry>";
+
+        private static QuadriRefLink AddRoad(QuadriModel model, double x1, double y1, double x2, double y2)
+        {
+            QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+            new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                new LineString3D(new[] { new Point3D(x1, y1, 0), new Point3D(x2, y2, 0) })).Execute();
+            return (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+        }
+
+        private static void RunCleanup(string executer, QuadriModel model)
+        {
+            List<MethodExecuter> methods = MethodExecuterFactory.LoadFromXml(
+                "<CleanupMethods><Method classId=\"Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters." + executer + ", Cyvovo.Novapoint\" /></CleanupMethods>");
+            ((NetworkMethodExecuter)Assert.Single(methods)).RunCleanup(model.Project.GetCompleteNetElementSet());
+        }
+
+        private static List<QuadriNetNode> Nodes(QuadriModel model)
+        {
+            QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+            return Enumerable.Range(0, netElements.Count).Select(netElements.GetItem).OfType<QuadriNetNode>().ToList();
+        }
+
+        [Fact]
+        public void MissingNodesAreMadeWhereLinksEndAndLinksMeetingAtAPointShareOne()
+        {
+            string registryFile = Path.Combine(m_Folder, "Network.xml");
+            File.WriteAllText(registryFile, Registry);
+            Binder current = Binder.Current;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Roads" + QuadriModel.FileExtension),
+                new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+            {
+                binder.Models.Add(model);
+                binder.ActiveModel = model;
+                Binder.Current = binder;
+                try
+                {
+                    QuadriRefLink a = AddRoad(model, 0, 0, 100, 0);
+                    QuadriRefLink b = AddRoad(model, 100, 0, 100, 100);
+                    AddRoad(model, 200, 0, 300, 0);
+
+                    RunCleanup("CreateMissingNodesMethodExecuter", model);
+
+                    // Five link ends stand apart, two meet at (100, 0).
+                    List<QuadriNetNode> nodes = Nodes(model);
+                    Assert.Equal(5, nodes.Count);
+                    QuadriNetNode junction = Assert.Single(Helper.getConnectedNetNodes(a, b));
+                    Assert.Equal(new[] { a.NetElementId, b.NetElementId }, Helper.GetConnectedRefLinks(junction).Select(l => l.NetElementId));
+                    Assert.Equal(1.0, Helper.GetNodeRelativeLength(junction, a.NetElementId));
+                    Assert.Equal(0.0, Helper.GetNodeRelativeLength(junction, b.NetElementId));
+
+                    // A second run finds every end connected.
+                    RunCleanup("CreateMissingNodesMethodExecuter", model);
+                    Assert.Equal(5, Nodes(model).Count);
+
+                    // With link b gone the junction and b's far node keep ports connected to nothing, which the
+                    // other method takes off.
+                    b.Delete();
+                    RunCleanup("RemoveNullPortsOnNodeMethodExecuter", model);
+                    Assert.Equal(new[] { 1, 1, 0, 1, 1 }, Nodes(model).Select(n => n.Ports.Count));
+                    Assert.Equal(a.NetElementId, Helper.GetConnectedRefLinks(junction).Single().NetElementId);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+    }
+}
