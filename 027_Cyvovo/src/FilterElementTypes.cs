@@ -41,5 +41,6 @@ public enum FilterElementTypes
 	List = ListComparison,
 	Struct = StructComparison,
 	// Any kind of part: GetElementCount counts them all.
-	NOT_DEFINED = -1
+	NOT_DEFINED = -1,
+	Or = LogicalEntity
 }
