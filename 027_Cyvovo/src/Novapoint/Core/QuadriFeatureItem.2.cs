@@ -159,6 +159,21 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The feature's flags from the model server, by name: "ReadOnly" (True when only the server may change it).
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, string> Flags
+        {
+            set
+            {
+                string readOnly;
+                if (value.TryGetValue("ReadOnly", out readOnly))
+                {
+                    NativeFeature.IsReadOnly = bool.Parse(readOnly);
+                }
+            }
+        }
+
+        /// <summary>
         /// True when the feature has changed since the model was saved.
         /// </summary>
         public bool IsDirty
@@ -351,6 +366,47 @@ namespace Cyvovo.Novapoint.Core
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Gives the feature the name, attribute values, geometry and locations of <paramref name="source"/> (a copy
+        /// of it kept elsewhere, e.g. in a backup model), keeping its own id and version.
+        /// </summary>
+        public void ReplaceFeature(QuadriFeatureItem source)
+        {
+            if (null == source)
+            {
+                throw new ArgumentNullException("source");
+            }
+            nvdb.FeatureData from = source.NativeFeature;
+            nvdb.FeatureData feature = NativeFeature;
+            feature.Name = from.Name;
+            feature.Attributes.Clear();
+            foreach (KeyValuePair<int, object> attribute in from.Attributes)
+            {
+                feature.Attributes[attribute.Key] = QuadriModel.CopyValue(attribute.Value);
+            }
+            feature.LocationalAttributes.Clear();
+            using (QuadriNetElementIdList sameNetElements = new QuadriNetElementIdList())
+            {
+                sameNetElements.AddRange(Project.NativeData.NetElements.Keys);
+                QuadriModel.CopyLocationalAttributes(from.LocationalAttributes, feature.LocationalAttributes, sameNetElements);
+            }
+            if (null != m_QuadriAttributeSet)
+            {
+                m_QuadriAttributeSet.Dispose();
+                m_QuadriAttributeSet = null;
+            }
+            if (null != m_QuadriSpatialAttributeSet)
+            {
+                m_QuadriSpatialAttributeSet.Dispose();
+                m_QuadriSpatialAttributeSet = null;
+            }
+            LocationalAttributesChanged(feature);
+            if (null != Model)
+            {
+                Model.NotifyObjectUpdated(this, false);
+            }
+        }
 
         /// <summary>
         /// A feature may be deleted unless it is read-only.

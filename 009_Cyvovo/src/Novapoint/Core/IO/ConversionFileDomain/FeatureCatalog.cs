@@ -157,6 +157,8 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             /// <summary>The number of rows.</summary>
             public int Count => Rows.Count;
 
+            public TRow this[int index] => (TRow)Rows[index];
+
             public IEnumerator<TRow> GetEnumerator()
             {
                 return Rows.Cast<TRow>().GetEnumerator();
@@ -401,6 +403,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 get => (int)this["AttributeTypePid"];
                 set => this["AttributeTypePid"] = value;
             }
+
+            /// <summary>The value a rule stores for the legal value (its value).</summary>
+            public string Key => Value;
 
             public override string ToString()
             {
