@@ -34,7 +34,8 @@ namespace structure
 
         /// <summary>
         /// Writes the structure (with its reference lines and their elements) to a tunnel geometry
-        /// file; without a file name, to the file it was read from. False when it cannot be written.
+        /// file (its root TunnelGeometry, by which an import tells the file's kind); without a file
+        /// name, to the file it was read from. False when it cannot be written.
         /// </summary>
         public static bool CStructure_WriteXML(CStructure* structure, string fileName)
         {
@@ -44,7 +45,7 @@ namespace structure
                 return false;
             try
             {
-                new XElement("TunnelStructure", new XAttribute("Version", Module1.lvs() + "." + Module1.lvr()), NativeXml.Write(structure)).Save(fileName);
+                new XElement("TunnelGeometry", new XAttribute("Version", Module1.lvs() + "." + Module1.lvr()), NativeXml.Write(structure)).Save(fileName);
             }
             catch (Exception)
             {
