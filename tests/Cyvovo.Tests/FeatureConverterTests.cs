@@ -201,5 +201,44 @@ namespace Cyvovo.Tests
             source.Dispose();
             destination.Dispose();
         }
+
+        // Roads whose number starts with ST become streets, their number mapped by an expression; a road of another number stays.
+        private const string RulesWithConditions =
+            "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" +
+            "<ConversionFile name=\"Streets by number\">\n" +
+            "  <Feature2FeatureTable>\n" +
+            "    <F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>1</SourceFeatureTypeId>" +
+            "<SourceFeatureAttributeTypeId typeID=\"101\" value=\"/^st/i\" /></F2FTableEntry>\n" +
+            "  </Feature2FeatureTable>\n" +
+            "  <FeatureAttribute2FeatureAttributeTable>\n" +
+            "    <FA2FATableEntry><SourceFeatureTypeId>1</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"101\" />" +
+            "<DestinationFeatureTypeId>2</DestinationFeatureTypeId><DestinationFeatureAttributeTypeId typeID=\"201\" />" +
+            "<MappingValues><MappValueEntry src=\"/4[0-9]$/\" des=\"Forties\" /></MappingValues></FA2FATableEntry>\n" +
+            "  </FeatureAttribute2FeatureAttributeTable>\n" +
+            "</ConversionFile>\n";
+
+        [Fact]
+        public void ARuleTakesOnlyTheFeaturesWhoseAttributesMeetItsConditionsAndMapsValuesByExpression()
+        {
+            string registryFile = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(registryFile, Registry);
+            string ruleFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(ruleFile, RulesWithConditions);
+            QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriModel destination = QuadriModel.CreateNew(Path.Combine(m_Folder, "Destination" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureSet features = source.Project.GetEmptyFeatureSet();
+            features.CreateNewFeature(1).Attributes.CreateNewAttribute(101).SetValue("ST42");
+            features.CreateNewFeature(1).Attributes.CreateNewAttribute(101).SetValue("E6");
+            features.CreateNewFeature(1);
+
+            new QuadriConverter().Convert(source, destination, new QuadriConverterArgs(ruleFile, true));
+
+            QuadriFeatureSet converted = destination.Project.GetCompleteFeatureSet();
+            Assert.Equal(1, converted.Count);
+            Assert.Equal("Forties", converted.GetItemFromIndex(0).Attributes.GetAttribute(201).GetValue());
+            Assert.Equal(2, source.Project.GetCompleteFeatureSet().Count);
+            source.Dispose();
+            destination.Dispose();
+        }
     }
 }
