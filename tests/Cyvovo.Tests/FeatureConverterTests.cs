@@ -240,5 +240,39 @@ namespace Cyvovo.Tests
             source.Dispose();
             destination.Dispose();
         }
+
+        // A road's number becomes the street's name, and its name the street's label.
+        private const string RulesWithNames =
+            "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" +
+            "<ConversionFile name=\"Names\">\n" +
+            "  <Feature2FeatureTable><F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>\n" +
+            "  <FeatureAttribute2FeatureAttributeTable>\n" +
+            "    <FA2FATableEntry destinationType=\"featureName\"><SourceFeatureTypeId>1</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"101\" /></FA2FATableEntry>\n" +
+            "    <FA2FATableEntry sourceType=\"featureName\"><SourceFeatureAttributeTypeId typeID=\"0\" />" +
+            "<DestinationFeatureTypeId>2</DestinationFeatureTypeId><DestinationFeatureAttributeTypeId typeID=\"201\" /></FA2FATableEntry>\n" +
+            "  </FeatureAttribute2FeatureAttributeTable>\n" +
+            "</ConversionFile>\n";
+
+        [Fact]
+        public void ARuleWritesAnAttributeAsTheConvertedFeaturesNameAndTheNameAsAnAttribute()
+        {
+            string registryFile = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(registryFile, Registry);
+            string ruleFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(ruleFile, RulesWithNames);
+            QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriModel destination = QuadriModel.CreateNew(Path.Combine(m_Folder, "Destination" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureItem road = source.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+            road.Name = "E6";
+            road.Attributes.CreateNewAttribute(101).SetValue("ST42");
+
+            new QuadriConverter().Convert(source, destination, new QuadriConverterArgs(ruleFile, false));
+
+            QuadriFeatureItem street = destination.Project.GetCompleteFeatureSet().GetItemFromIndex(0);
+            Assert.Equal("ST42", street.Name);
+            Assert.Equal("E6", street.Attributes.GetAttribute(201).GetValue());
+            source.Dispose();
+            destination.Dispose();
+        }
     }
 }
