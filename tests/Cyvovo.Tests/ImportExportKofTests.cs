@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.DoubletChecker;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Toolkits;
+using Cyvovo.Novapoint.Tools;
+using Cyvovo.Novapoint.Core.Toolkits;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -141,6 +144,25 @@ namespace Cyvovo.Tests
             QuadriFeatureQuery query = group.LastExecution.ResultQuery;
             Assert.Equal(new List<int> { read[1].FeatureId }, query.SelectedFeatureTypes[read[1].FeatureType.FeatureTypeId].FeatureInstanceIDs);
             Assert.Null(groups.FindSubTaskType("Group 101"));
+        }
+
+        [Fact]
+        public void AReadKofFileIsTransformedIntoTheCrsChosenForIt()
+        {
+            string file = Path.Combine(m_Folder, "Utm32.kof");
+            File.WriteAllLines(file, new[] { " 05 P1         2000     6650000.000  600000.000   123.400" });
+            QuadriModel model = NewKofModel();
+            model.Project.CRS.SetEqual(new CrsData(25832, 5941, 0, "EPSG"));
+            QuadriFeatureItem point = Read(KofAdapter(), model, file).Single();
+            var options = new CrsOptions { ToCrs = new CrsData(25833, 5941, 0, "EPSG") };
+
+            Assert.True(FileToModelUtilities.PerformTransformation(ref model, ref options));
+
+            Assert.True(options.TransformationCompleted);
+            Assert.Equal(25833, model.Project.CRS.ProjectedCrsId);
+            Point3D moved = point.GetPoint3DFromSpatialAttribute(102).Value;
+            Assert.InRange(moved.X, 100000.0, 500000.0);
+            Assert.Equal(123.4, moved.Z, 9);
         }
     }
 }

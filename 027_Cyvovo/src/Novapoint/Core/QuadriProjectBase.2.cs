@@ -588,6 +588,15 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Moves every coordinate it can by the one operation from the project's CRS to another (heights with the
+        /// points) and takes on its CRS; returns how many could not be moved.
+        /// </summary>
+        public int TryCoordinateOperation(CoordinateOperation coordinateOperation)
+        {
+            return TryCoordinateOperation(coordinateOperation, null, true);
+        }
+
+        /// <summary>
         /// Moves every coordinate it can and returns how many could not be moved.
         /// </summary>
         public int TryCoordinateOperation(CoordinateOperation projectedCoordinateOperation, CoordinateOperation verticalCoordinateOperation, bool updateCrs)

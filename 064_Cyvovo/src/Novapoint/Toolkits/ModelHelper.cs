@@ -6,7 +6,7 @@ using System.Linq;
 using System.Reflection;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
-using DuplicateChecker = Cyvovo.Novapoint.Core.DuplicateObjectsController;
+using DuplicateChecker = Cyvovo.Novapoint.DoubletChecker;
 using Cyvovo.Novapoint.ImExNovapoint;
 using ProcessTasks = Cyvovo.Novapoint.Tools;
 using Cyvovo.Core.Application;
@@ -88,7 +88,7 @@ namespace Cyvovo.Novapoint.Toolkits
             if (options.Adapter.HasTypeRegistryDependentOnDestinationModel)
             {
                 if (options.DestinationModel != null) return GetProjectArgsFromModel(options.DestinationModel);
-                if (global::Novapoint.CurrentBinder?.ActiveModel != null) return GetProjectArgsFromModel(global::Novapoint.CurrentBinder.ActiveModel);
+                if (Novapoint.CurrentBinder?.ActiveModel != null) return GetProjectArgsFromModel(Novapoint.CurrentBinder.ActiveModel);
             }
 
             // A registry id of 0 means the adapter has no catalogue, so the default one is used.
@@ -458,9 +458,9 @@ namespace Cyvovo.Novapoint.Toolkits
         public static void AddToBinder(IModel model)
         {
             // Contains prevents the same model being added to the binder twice.
-            if (!global::Novapoint.CurrentBinder.Models.Contains(model))
+            if (!Novapoint.CurrentBinder.Models.Contains(model))
             {
-                global::Novapoint.CurrentBinder.Models.Add(model);
+                Novapoint.CurrentBinder.Models.Add(model);
             }
         }
 
