@@ -274,5 +274,35 @@ namespace Cyvovo.Tests
             source.Dispose();
             destination.Dispose();
         }
+
+        [Fact]
+        public void ASpatialAttributeRuleMovesTheGeometryToTheDestinationTypesSpatialAttribute()
+        {
+            string registryFile = Path.Combine(m_Folder, "Lines.xml");
+            File.WriteAllText(registryFile,
+                "<TypeRegistry id=\"8\" name=\"Lines\" standard=\"Test\" owner=\"Qg4\" producer=\"FeatureConverterTests\">" +
+                "<FeatureType id=\"1\" name=\"Pole\"><AttributeType id=\"102\" name=\"Position\" spatialType=\"1\" /></FeatureType>" +
+                "<FeatureType id=\"2\" name=\"Mast\"><AttributeType id=\"202\" name=\"Foot\" spatialType=\"1\" /></FeatureType>" +
+                "</TypeRegistry>");
+            string ruleFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(ruleFile,
+                "<ConversionFile name=\"Poles to masts\"><Feature2FeatureTable><F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
+                "<SpatialAttribute2SpatialAttributeTable><SA2SATableEntry><SourceFeatureTypeId>1</SourceFeatureTypeId><SourceSpatialAttributeTypeId>102</SourceSpatialAttributeTypeId>" +
+                "<DestinationFeatureTypeId>2</DestinationFeatureTypeId><DestinationSpatialAttributeTypeId>202</DestinationSpatialAttributeTypeId></SA2SATableEntry></SpatialAttribute2SpatialAttributeTable>" +
+                "</ConversionFile>");
+            QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriModel destination = QuadriModel.CreateNew(Path.Combine(m_Folder, "Destination" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureItem pole = source.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+            new ApplyPointGeometryCommand(pole, pole.FeatureType.SpatialAttributeTypes[0], new Cyvovo.Core.Math.Point3D(10, 20, 3)).Execute();
+
+            new QuadriConverter().Convert(source, destination, new QuadriConverterArgs(ruleFile, false));
+
+            QuadriFeatureItem mast = destination.Project.GetCompleteFeatureSet().GetItemFromIndex(0);
+            Assert.Equal(1, mast.SpatialAttributes.Count);
+            Assert.Equal(202, mast.SpatialAttributes.GetAttributeAt(0).AttributeTypeId);
+            Assert.True(mast.SpatialAttributes.TryGetAttribute(202, out _));
+            source.Dispose();
+            destination.Dispose();
+        }
     }
 }
