@@ -5,6 +5,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.UI;
 using Xunit;
 using DeleteObjectFSM = Cyvovo.Novapoint.Core.Network.DeleteObjectFSM.FSM;
@@ -28,6 +29,9 @@ namespace Cyvovo.Tests
                 application = new RibbonConfigurationTests.TestApplication();
                 Assert.True(application.Start(new string[0]));
             }
+            // The viewer's configuration registers the network editing machines' interaction handlers.
+            if (application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon") == null)
+                Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
             if (application.DebugSettings == null)
                 application.DebugSettings = new NovapointDebugSettings(new NovapointCommandLineInterpreter(), new FeatureToggles());
             if (!QuadriModel.IsConfigured)
@@ -76,7 +80,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheDeleteMachineDeletesTheLinkPickedInTheViewAndItsUndoBringsItBack()
+        public void TheDeleteToolsMachineDeletesTheLinkPickedInTheViewAndItsUndoBringsItBack()
         {
             Binder current = Binder.Current;
             QuadriRefLink link;
@@ -88,7 +92,11 @@ namespace Cyvovo.Tests
                 try
                 {
                     Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
-                    DeleteObjectFSM fsm = new DeleteObjectFSM(model, null, null);
+                    // The delete tool's controller becomes active: its handler starts the delete machine.
+                    ApplicationBase application = ApplicationBase.Instance;
+                    DeleteObjectInteractionController controller = new DeleteObjectInteractionController { CurrentModel = model };
+                    application.InteractionManager.Activate(controller);
+                    DeleteObjectFSM fsm = Assert.IsType<DeleteObjectFSM>(application.FsmManager.Current);
                     var finished = new System.Collections.Generic.List<string>();
                     fsm.FSMFinished += (sender, e) => finished.Add(e.FSMEvent);
 
@@ -99,6 +107,7 @@ namespace Cyvovo.Tests
 
                     Assert.Equal(new[] { "continue" }, finished);
                     Assert.Null(fsm.SelectItem);
+                    application.InteractionManager.Deactivate(controller);
                     Assert.Equal(0, model.Project.GetCompleteNetElementSet().Count);
                     Assert.Equal(0, model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.Count);
 
