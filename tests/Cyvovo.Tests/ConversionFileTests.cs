@@ -177,5 +177,40 @@ namespace Cyvovo.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void AConditionEditedAloneIsSavedKeepingWhatTheEditorDoesNotShow()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path,
+                    "<ConversionFile name=\"Codes\"><Feature2FeatureTable><F2FTableEntry desFeatureTypeId=\"20\"><SourceFeatureTypeId>10</SourceFeatureTypeId>" +
+                    "<SourceFeatureAttributeTypeId typeID=\"7\" value=\"1\"><NameValuePair typeID=\"7\" attributeForName=\"71\" attributeForValue=\"72\" attributeForNameValue=\"Owner\" /></SourceFeatureAttributeTypeId>" +
+                    "<SourceFeatureAttributeTypeId typeID=\"8\" value=\"x\" /></F2FTableEntry></Feature2FeatureTable></ConversionFile>");
+                var info = new ConversionFileInfo(path);
+                var file = new ConversionFile();
+                Assert.True(file.Load(path));
+                ConversionSet set = ConversionSetAdapter.PopulateDataSet(file, info, new FeatureCatalog(), new FeatureCatalog());
+                ConversionSet.F2FSourceRow[] conditions = set.F2F.FindByF2FId(0).GetF2FSourceRows();
+                Assert.Equal("Owner", conditions[0].AttributeName);
+
+                conditions[0].AttributeValue = "2";
+                conditions[1].Delete();
+                ConversionSetAdapter.SaveDataSet(set, file, info, new FeatureCatalog(), false);
+                file.Save(path);
+
+                var reloaded = new ConversionFile();
+                Assert.True(reloaded.Load(path));
+                FeatureAttributeTypeIdCollection saved = ((F2FTableEntry)reloaded.Feature2FeatureTable.getEntry(0)).SourceFeatureAttributeTypeIds;
+                Assert.Equal(1, saved.Count);
+                Assert.Equal("2", saved.GetItem(0).Value);
+                Assert.Equal("Owner", saved.GetItem(0).NameValuePair.AttributeForNameValue);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -61,6 +61,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 {
                     FeatureAttributeTypeID condition = conditions.GetItem(c);
                     var source = set.F2FSource.NewF2FSourceRow();
+                    source.Entry = condition;
                     source.F2FSourceId = set.F2FSource.Count;
                     source.F2FId = row.F2FId;
                     SetAttributePath(source, "AttributeType", condition);
@@ -156,6 +157,16 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
         /// </summary>
         public static void SaveDataSet(ConversionSet conversionSet, ConversionFile conversionFile, ConversionFileInfo conversionFileInfo, FeatureCatalog destinationFeatureCatalog, bool isReordered)
         {
+            // A rule whose conditions changed is written again, and so is the rule a condition left.
+            foreach (ConversionSet.F2FSourceRow source in conversionSet.F2FSource.Rows.Cast<ConversionSet.F2FSourceRow>().Where(r => r.RowState != DataRowState.Unchanged))
+            {
+                foreach (DataRowVersion version in new[] { DataRowVersion.Original, DataRowVersion.Current })
+                {
+                    ConversionSet.F2FRow rule = source.HasVersion(version) ? conversionSet.F2F.FindByF2FId((int)source["F2FId", version]) : null;
+                    if (rule != null && rule.RowState == DataRowState.Unchanged)
+                        rule.SetModified();
+                }
+            }
             SaveTable(conversionSet.F2F, conversionFile.Feature2FeatureTable, (row, entry) => SaveF2F(conversionSet, (ConversionSet.F2FRow)row, (F2FTableEntry)entry));
             SaveTable(conversionSet.FA2FAs, conversionFile.FeatureAttribute2FeatureAttributeTable, (row, entry) => SaveFA2FA((ConversionSet.FA2FAsRow)row, (FA2FATableEntry)entry));
             SaveTable(conversionSet.SA2SAs, conversionFile.SpatialAttribute2SpatialAttributeTable, (row, entry) => SaveSA2SA((ConversionSet.SA2SAsRow)row, (SA2SATableEntry)entry));
@@ -199,15 +210,29 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 entry.DesFeatureTypeId = row.DestinationFeatureTypeId;
             entry.Active = row.Active;
 
+            // A condition read from the rule is updated where it stands (what the set does not show,
+            // such as its name/value pair, stays); a new one is added; one no row holds leaves.
             FeatureAttributeTypeIdCollection conditions = entry.SourceFeatureAttributeTypeIds;
-            while (conditions.Count > 0)
-                conditions.RemoveItem(0);
+            var kept = new HashSet<XmlElement>();
             foreach (ConversionSet.F2FSourceRow source in row.GetF2FSourceRows())
             {
-                FeatureAttributeTypeID condition = conditions.CreateItem();
+                var condition = source.Entry as FeatureAttributeTypeID;
+                if (condition == null || condition.Xml.ParentNode != entry.Xml)
+                {
+                    condition = conditions.CreateItem();
+                    source.Entry = condition;
+                }
                 WriteAttributePath(condition, source.AttributeTypeIds);
-                if (!source.IsAttributeValueNull())
+                if (source.IsAttributeValueNull())
+                    condition.Xml.RemoveAttribute("value");
+                else
                     condition.Value = source.AttributeValue;
+                kept.Add(condition.Xml);
+            }
+            for (int i = conditions.Count - 1; i >= 0; i--)
+            {
+                if (!kept.Contains(conditions.GetItem(i).Xml))
+                    conditions.RemoveItem(i);
             }
         }
 
