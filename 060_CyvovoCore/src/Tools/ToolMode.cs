@@ -36,6 +36,7 @@ namespace Cyvovo.Core.Tools
 		Init = 5,
 
 		// Files of other versions name some values by other names: those stand for the same value.
-		Normal = Create
+		Normal = Create,
+		Modify = Edit
 	}
 }

@@ -460,7 +460,7 @@ namespace Cyvovo.Novapoint.Core
         /// The result of <paramref name="query"/> in the model: temporary objects for a temporary model query, the
         /// sub-model's result for a sub-model query, else the project's.
         /// </summary>
-        private IObjectSet RunQuery(IQuery query, bool fromMemory)
+        public IObjectSet RunQuery(IQuery query, bool fromMemory)
         {
             EnsureNotDisposed();
             TemporaryModelQuery temporaryQuery = query as TemporaryModelQuery;

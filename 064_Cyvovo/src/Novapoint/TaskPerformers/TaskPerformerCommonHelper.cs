@@ -18,7 +18,7 @@ namespace Cyvovo.Novapoint.TaskPerformers
             {
                 // With no target, the tasks come from the current selection. A target that is
                 // neither null nor a List<object> leaves the result null.
-                taskTypesList = SelectManager.Instance.CurrentSelection.Select(sItm => sItm.ObjectItem).ToList();
+                taskTypesList = SelectManager.Instance.CurrentSelection.Select(sItm => sItm.ObjectItem).ToList<object>();
             }
             else if (target is List<object>)
             {

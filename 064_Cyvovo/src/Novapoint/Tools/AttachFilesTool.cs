@@ -10,6 +10,7 @@ namespace Cyvovo.Novapoint.Tools
     using Cyvovo.Novapoint.Core;
     using Cyvovo.Novapoint.Core.IO;
     using Cyvovo.Novapoint.Core.Tools;
+    using Cyvovo.Novapoint.Core.Tools.Utilities;
     using Cyvovo.Novapoint.Properties;
 
     /// <summary>

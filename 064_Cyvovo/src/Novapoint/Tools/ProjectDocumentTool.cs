@@ -4,6 +4,7 @@ namespace Cyvovo.Novapoint.Tools
 
     using Cyvovo.Core.Selection;
     using Cyvovo.Core.Tools;
+    using Cyvovo.Beldalio.Core;
     using Cyvovo.Novapoint.Core;
     using Cyvovo.Novapoint.TaskPerformers;
 

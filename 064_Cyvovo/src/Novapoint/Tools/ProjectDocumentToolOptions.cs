@@ -2,6 +2,7 @@ using System.IO;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
+using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Properties;
 using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
