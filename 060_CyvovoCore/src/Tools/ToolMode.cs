@@ -37,6 +37,11 @@ namespace Cyvovo.Core.Tools
 
 		// Files of other versions name some values by other names: those stand for the same value.
 		Normal = Create,
-		Modify = Edit
+		New = Create,
+		MainMode = Create,
+		Execute = Create,
+		Modify = Edit,
+		Read = Select,
+		Prepare = Init
 	}
 }
