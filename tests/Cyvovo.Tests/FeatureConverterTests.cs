@@ -304,5 +304,29 @@ namespace Cyvovo.Tests
             source.Dispose();
             destination.Dispose();
         }
+
+        [Fact]
+        public void AFeatureNoRuleTakesKeepsItsTypeWhenTheRulesMatchSameTypes()
+        {
+            string registryFile = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(registryFile, Registry);
+            string ruleFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(ruleFile, Rules.Replace("<ConversionFile name=", "<ConversionFile matchSameTypeId=\"true\" deleteSourceIfMatchSameTypeId=\"true\" name="));
+            QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriModel destination = QuadriModel.CreateNew(Path.Combine(m_Folder, "Destination" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureItem street = source.Project.GetEmptyFeatureSet().CreateNewFeature(2);
+            street.Name = "Main street";
+            street.Attributes.CreateNewAttribute(201).SetValue("A1");
+
+            new QuadriConverter().Convert(source, destination, new QuadriConverterArgs(ruleFile, false));
+
+            QuadriFeatureItem kept = destination.Project.GetCompleteFeatureSet().GetItemFromIndex(0);
+            Assert.Equal(2, kept.FeatureTypeId);
+            Assert.Equal("Main street", kept.Name);
+            Assert.Equal("A1", kept.Attributes.GetAttribute(201).GetValue());
+            Assert.Equal(0, source.Project.GetCompleteFeatureSet().Count);
+            source.Dispose();
+            destination.Dispose();
+        }
     }
 }
