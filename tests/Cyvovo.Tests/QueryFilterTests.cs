@@ -30,5 +30,20 @@ namespace Cyvovo.Tests
             Assert.Equal(1, filter.Count);
             Assert.Equal(0, filter.GetElementCount(FilterElementTypes.ListComparison));
         }
+
+        [Fact]
+        public void ASubQuerysPlaceInAFilterTakesTheComparisonThatLeadsToItsFeatures()
+        {
+            QuadriFeatureFilter filter = new QuadriFeatureQuery().SelectedFeatureTypes.Add(2).FeatureFilter;
+            QuadriFeatureComparisonBase lanes = (QuadriFeatureComparisonBase)filter.Create(FilterElementTypes.FeatureComparison);
+            var subQuery = (QuadriSubQuery)filter.Create(FilterElementTypes.SubQuery);
+            Assert.Equal(1, filter.IndexOf(subQuery));
+
+            var contains = new QuadriFeatureComparison { AttributeTypeId = 301, Operator = QuadriFeatureComparisonOperators.CONTAINS };
+            filter.setFeatureComparison(filter.IndexOf(subQuery), contains);
+            Assert.Same(contains, subQuery.LinkComparison);
+            Assert.Same(lanes, filter.getFeatureComparison(0));
+            Assert.Equal(1, filter.GetElementCount());
+        }
     }
 }

@@ -105,6 +105,15 @@ namespace Cyvovo.Tests
                 {
                     Assert.Equal(new[] { near.FeatureId }, taken.GetFeaturesIdList());
                 }
+
+                // A circle drawn from the same button's menu is kept as a closed polygon of 60 chords.
+                addShape.DropDownItems.Cast<ToolStripItem>().Single(i => i.Name == "toolStripMenuItemAddLocationCircleShape").PerformClick();
+                var circle = Assert.IsType<CreateCircleController>(application.InteractionManager.ActiveController);
+                circle.Circle = new Circle2D(new Point2D(105, 105), 20);
+                circle.SendResult(circle.CreateInteractionResult());
+                QuadriLocationFreeShape round = Assert.IsType<QuadriLocationFreeShape>(selection.FeatureQuery.LocationShapes.Last());
+                Assert.Equal(61, round.Shape.Count);
+                Assert.True(round.Shape.IsClosed());
             }
         }
 
@@ -164,6 +173,11 @@ namespace Cyvovo.Tests
                     .Single(r => (r.GetType().GetProperty("FeatureType")?.GetValue(r) as QuadriFeatureTypeItem)?.Name == "Road");
                 roadRow.Checked = true;
                 Assert.Equal(new[] { unmarked.FeatureId, twoLanes.FeatureId }, model.Project.GetFeatures(selection, true).GetFeaturesIdList().OrderBy(id => id));
+                // Unchecking the type takes it out of the query again.
+                roadRow.Checked = false;
+                Assert.False(selection.FeatureQuery.SelectedFeatureTypes.Contains(1));
+                Assert.Empty(model.Project.GetFeatures(selection, true).GetFeaturesIdList());
+                roadRow.Checked = true;
 
                 // The row's menu entry of the attribute: a new comparison of it (Lanes = 0) is edited in the filter row.
                 QuadriFeatureTypeItem road = unmarked.FeatureType;

@@ -198,11 +198,20 @@ namespace Cyvovo.Beldalio.Core
         }
 
         /// <summary>
-        /// Replaces the comparison at <paramref name="index"/>.
+        /// Replaces the comparison at <paramref name="index"/>; at a sub-query's place (see IndexOf), sets the
+        /// comparison that leads to the sub-query's features.
         /// </summary>
         public void setFeatureComparison(int index, QuadriFeatureComparisonBase comparison)
         {
-            Elements[index] = comparison;
+            if (index >= Elements.Count)
+            {
+                // A sub-query's place: the comparison leads to its features.
+                m_SubQueries[index - Elements.Count].LinkComparison = comparison;
+            }
+            else
+            {
+                Elements[index] = comparison;
+            }
             NotifyChanged();
         }
 
@@ -322,11 +331,13 @@ namespace Cyvovo.Beldalio.Core
         }
 
         /// <summary>
-        /// Position of <paramref name="subQuery"/> among the filter's sub-queries, or -1.
+        /// Position of <paramref name="subQuery"/> among the filter's parts (the sub-queries are
+        /// numbered after the comparisons), or -1.
         /// </summary>
         public int IndexOf(QuadriSubQuery subQuery)
         {
-            return m_SubQueries.IndexOf(subQuery);
+            int index = m_SubQueries.IndexOf(subQuery);
+            return index < 0 ? -1 : Elements.Count + index;
         }
 
         /// <summary>

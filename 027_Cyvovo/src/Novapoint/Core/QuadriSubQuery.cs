@@ -37,6 +37,12 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The comparison of the filter's feature that leads to the sub-query's features (the list
+        /// attribute that holds them, compared with CONTAINS), or null.
+        /// </summary>
+        public QuadriFeatureComparisonBase LinkComparison { get; set; }
+
+        /// <summary>
         /// True when <paramref name="project"/> has a feature of the sub-query's type that its filter lets through.
         /// </summary>
         internal bool Matches(QuadriProjectBase project)
