@@ -211,7 +211,7 @@ namespace Cyvovo.Novapoint.Tools
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Cyvovo.Novapoint.Tools.AreaOfInterestValidationForm));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Cyvovo.Novapoint.Tools.AreaOfInterestInsertValidationForm));
             this.m_FormPanel = new System.Windows.Forms.Panel();
             this.m_ContinueOutsidePanel = new System.Windows.Forms.Panel();
             this.panel1 = new System.Windows.Forms.Panel();
