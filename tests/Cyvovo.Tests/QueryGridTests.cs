@@ -187,6 +187,43 @@ namespace Cyvovo.Tests
             }
         }
 
+        [Fact]
+        public void ASectionOfAReferenceLinkOnTheLocationPageTakesTheFeaturesLocatedOnIt()
+        {
+            string registryFile = Path.Combine(m_Folder, "Network.xml");
+            File.WriteAllText(registryFile,
+                "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Qg4\" producer=\"QueryGridTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
+                "<FeatureType id=\"2\" name=\"Road marking\"><LocationalAttributeType id=\"201\" name=\"Location\" extent=\"Line\" /></FeatureType>" +
+                "<NetElementType id=\"1\" name=\"Reference link\" /><RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" /></TypeRegistry>");
+            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Sections" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+            using (var control = new FeatureQueryControl())
+            {
+                QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                QuadriFeatureItem road = features.CreateNewFeature(1);
+                new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(300, 400, 0) })).Execute();
+                QuadriRefLink link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+                QuadriFeatureItem start = features.CreateNewFeature(2);
+                QuadriFeatureItem end = features.CreateNewFeature(2);
+                foreach (var placed in new[] { Tuple.Create(start, 0.1, 0.2), Tuple.Create(end, 0.7, 0.9) })
+                {
+                    var extent = (QuadriLineExtentAttribute)placed.Item1.LocationalAttributes.CreateNewLocationalAttribute(201);
+                    extent.RefLink = link;
+                    extent.Start = placed.Item2;
+                    extent.End = placed.Item3;
+                }
+                var selection = new QuadriSelection(model.ModelId);
+                selection.FeatureQuery.SelectedFeatureTypes.Add(2).SelectionMode = FeatureTypeSelectionMode.FullType;
+                selection.FeatureQuery.SelectAllLocations = false;
+                selection.FeatureQuery.LocationShapes.Add(new QuadriLocationRefLinkSection { NetElementId = link.NetElementId, StartPosition = 0.5, EndPosition = 1.0 });
+
+                control.InitializeSingleModelSelection(model, selection);
+                control.ActivePage = QueryControlBase.TabPages.Location;
+                Assert.Contains(Descendants(control).OfType<Divelements.SandGrid.SandGrid>().SelectMany(g => g.Rows.Cast<Divelements.SandGrid.GridRow>()), r => r.GetType().Name == "RefLinkSectionRow");
+                Assert.Equal(new[] { end.FeatureId }, model.Project.GetFeatures(selection, true).GetFeaturesIdList());
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));

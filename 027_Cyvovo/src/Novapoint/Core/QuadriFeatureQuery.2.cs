@@ -257,14 +257,15 @@ namespace Cyvovo.Novapoint.Core
             bool anyTaking = false;
             foreach (QuadriLocationShapeBase shape in LocationShapes)
             {
+                QuadriLocationRefLinkSection section = shape as QuadriLocationRefLinkSection;
                 Cyvovo.Core.Math.Polygon2D area = shape.Shape;
-                if (null == area)
+                if (null == area && null == section)
                 {
                     continue;
                 }
                 QuadriLocationFreeShape freeShape = shape as QuadriLocationFreeShape;
-                bool exclude = null != freeShape && freeShape.Exclude;
-                bool inside = HasPointInside(feature, area);
+                bool exclude = null != freeShape ? freeShape.Exclude : null != section && section.Exclude;
+                bool inside = null != section ? IsOnSection(feature.LocationalAttributes, section) : HasPointInside(feature, area);
                 if (exclude && inside)
                 {
                     return false;
@@ -276,6 +277,33 @@ namespace Cyvovo.Novapoint.Core
                 }
             }
             return taken || !anyTaking;
+        }
+
+        /// <summary>
+        /// True when one of the extents (or the extents of a list extent) lies on the section's net element within
+        /// the section: a point extent between its ends, a line extent overlapping it.
+        /// </summary>
+        private static bool IsOnSection(IEnumerable<nvdb.LocationalAttributeData> extents, QuadriLocationRefLinkSection section)
+        {
+            double from = Math.Min(section.StartPosition, section.EndPosition);
+            double to = Math.Max(section.StartPosition, section.EndPosition);
+            foreach (nvdb.LocationalAttributeData extent in extents)
+            {
+                if (nvdb.ExtentType.List == extent.ExtentType)
+                {
+                    if (IsOnSection(extent.Items, section))
+                    {
+                        return true;
+                    }
+                }
+                else if (extent.NetElementId == section.NetElementId
+                    && ((nvdb.ExtentType.Point == extent.ExtentType && extent.Start >= from && extent.Start <= to)
+                        || (nvdb.ExtentType.Line == extent.ExtentType && Math.Min(extent.Start, extent.End) <= to && Math.Max(extent.Start, extent.End) >= from)))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private static bool HasPointInside(nvdb.FeatureData feature, Cyvovo.Core.Math.Polygon2D area)
