@@ -835,7 +835,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools
                 double startChainage = double.NaN;
                 double endChainage = double.NaN;
 
-                if (Utilities.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
+                if (Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
                 {
                     if (Options.StartChainage < startChainage || Options.EndChainage > endChainage)
                     {
@@ -1734,7 +1734,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools
                 double startChainage = double.NaN;
                 double endChainage = double.NaN;
 
-                if (Utilities.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
+                if (Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
                 {
                     opts.StartChainage = startChainage;
                     opts.EndChainage = endChainage;

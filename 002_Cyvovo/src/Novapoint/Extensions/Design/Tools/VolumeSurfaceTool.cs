@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Novapoint.ImportExport.DwgImport;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;

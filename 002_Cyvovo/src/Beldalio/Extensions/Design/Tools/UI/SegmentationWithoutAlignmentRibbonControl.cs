@@ -304,7 +304,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
         {
             double startChainage = 0;
             double endChainage = 0;
-            Utilities.GetStartAndEndChainage(ref startChainage, ref endChainage, this.Options.CurrentModel, this.Options.AlignmentTaskId);
+            Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref startChainage, ref endChainage, this.Options.CurrentModel, this.Options.AlignmentTaskId);
 
             // The lookup throws KeyNotFoundException unless AlignmentTaskId was found while
             // PopulateUI walked the task tree.

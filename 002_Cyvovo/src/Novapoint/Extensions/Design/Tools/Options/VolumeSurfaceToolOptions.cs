@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.Options
 {

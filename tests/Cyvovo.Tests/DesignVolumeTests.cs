@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Modeler.Quantity;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The volume surface tool's engine: from a comparison and a base surface of a model, the heights of
+    /// the one above the other, made in a new model (and dumped as DXF when asked); the outer boundaries it
+    /// verifies and keeps limit the part it is made over.
+    /// </summary>
+    public class DesignVolumeTests : IDisposable
+    {
+        private readonly bool m_Configured;
+        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "DesignVolumeTests_" + Guid.NewGuid().ToString("N"));
+
+        public DesignVolumeTests()
+        {
+            Directory.CreateDirectory(m_Folder);
+            if (!QuadriModel.IsConfigured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "DesignVolumeTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+                m_Configured = true;
+            }
+            VolumeManager.GetInstance().Clear();
+        }
+
+        public void Dispose()
+        {
+            VolumeManager.GetInstance().Clear();
+            if (m_Configured)
+            {
+                QuadriModel.Unconfigure();
+            }
+            Directory.Delete(m_Folder, true);
+        }
+
+        /// <summary>Runs the action on a new model of a terrain catalogue (surfaces, boundary lines) installed as the program does.</summary>
+        private void WithModel(Action<QuadriModel> action)
+        {
+            File.WriteAllText(Path.Combine(m_Folder, "Terrain.xml"), "<TypeRegistry id=\"41\" name=\"Terrain\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignVolumeTests\">" +
+                "<FeatureType id=\"1\" name=\"Terrain surface\"><AttributeType id=\"101\" name=\"Surface\" spatialType=\"5\" /></FeatureType>" +
+                "<FeatureType id=\"2\" name=\"Boundary\"><AttributeType id=\"201\" name=\"Line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+            int defaultTypeRegistryId = QuadriProjectCreateArgs.DefaultTypeRegistryId;
+            string defaultOwner = QuadriProjectCreateArgs.DefaultOwner, defaultProducer = QuadriProjectCreateArgs.DefaultProducer;
+            QuadriModelFactory.InitNVDB("Qg4", "DesignVolumeTests", 41, m_Folder, "", "", "");
+            try
+            {
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Terrain" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryId = 41 }, QuadriModelCategory.Local))
+                {
+                    action(model);
+                }
+            }
+            finally
+            {
+                QuadriModelFactory.InitNVDB(defaultOwner, defaultProducer, defaultTypeRegistryId, null, "", "", "");
+            }
+        }
+
+        private static QuadriFeatureItem Surface(QuadriModel model, params Point3D[] ring)
+        {
+            QuadriFeatureItem surface = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+            var polygon = new Polygon3D();
+            polygon.AddRange(ring);
+            new ApplyPolygonGeometryCommand(surface, surface.FeatureType.SpatialAttributeTypes[0], polygon).Execute();
+            return surface;
+        }
+
+        private static QuadriFeatureItem Boundary(QuadriModel model, params double[] xy)
+        {
+            QuadriFeatureItem boundary = model.Project.GetEmptyFeatureSet().CreateNewFeature(2);
+            if (xy.Length > 0)
+            {
+                var line = new LineString3D();
+                for (int i = 0; i < xy.Length; i += 2)
+                    line.Add(new Point3D(xy[i], xy[i + 1], 0));
+                new ApplyLineGeometryCommand(boundary, boundary.FeatureType.SpatialAttributeTypes[0], line).Execute();
+            }
+            return boundary;
+        }
+
+        /// <summary>A flat comparison surface at 12 over 0..10 and a base plane z = 10 + x / 10 reaching beyond it.</summary>
+        private static void TwoSurfaces(QuadriModel model, out QuadriFeatureItem comparison, out QuadriFeatureItem basis)
+        {
+            comparison = Surface(model, new Point3D(0, 0, 12), new Point3D(10, 0, 12), new Point3D(10, 10, 12), new Point3D(0, 10, 12), new Point3D(0, 0, 12));
+            basis = Surface(model, new Point3D(-5, -5, 9.5), new Point3D(15, -5, 11.5), new Point3D(15, 15, 11.5), new Point3D(-5, 15, 9.5), new Point3D(-5, -5, 9.5));
+        }
+
+        private static QuadriFeatureSet Set(QuadriModel model, params QuadriFeatureItem[] features)
+        {
+            return model.Project.GetFeatures(QuadriFeatureQuery.CreateInstanceQuery(features), true);
+        }
+
+        [Fact]
+        public void TheVolumeSurfaceOfTwoSurfacesHoldsTheHeightsOfOneAboveTheOtherInANewModel()
+        {
+            string resultFile = Path.Combine(m_Folder, "Volume" + QuadriModel.FileExtension);
+            string dxfFile = Path.Combine(m_Folder, "Volume.dxf");
+            var resultQuery = new QuadriFeatureQuery();
+            Guid resultModelId = Guid.Empty;
+            WithModel(model =>
+            {
+                QuadriFeatureItem comparison, basis;
+                TwoSurfaces(model, out comparison, out basis);
+                VolumeManager manager = VolumeManager.GetInstance();
+                manager.SetToDumpDXFFile(dxfFile);
+                manager.CreateVolumeSurface(comparison, basis, ref resultQuery, model, resultFile);
+            });
+
+            using (QuadriModel result = QuadriModel.CreateFromExisting(resultFile))
+            {
+                Assert.Equal(result.ModelId, resultQuery.ModelId);
+                QuadriFeatureSet features = result.Project.GetCompleteFeatureSet();
+                Assert.Equal(2, features.Count);
+                double area = 0.0;
+                for (int i = 0; i < features.Count; i++)
+                {
+                    var surface = (QuadriSurface3DAttribute)features.GetItem(i).SpatialAttributes.GetAttribute(101);
+                    LineString3D ring = surface.Surfaces.GetSurfaceAt(0).GetPolygonAsLineString3D();
+                    foreach (Point3D corner in ring)
+                        Assert.Equal(12.0 - (10.0 + corner.X / 10.0), corner.Z, 9);
+                    area += System.Math.Abs((ring[1].X - ring[0].X) * (ring[2].Y - ring[0].Y) - (ring[2].X - ring[0].X) * (ring[1].Y - ring[0].Y)) / 2.0;
+                }
+                Assert.Equal(100.0, area, 9);
+            }
+            Assert.Equal(2, File.ReadAllLines(dxfFile).Count(line => line == "3DFACE"));
+        }
+
+        [Fact]
+        public void OuterBoundariesAreVerifiedAndOnlyTheValidOnesLimitTheVolumeSurface()
+        {
+            WithModel(model =>
+            {
+                QuadriFeatureItem comparison, basis;
+                TwoSurfaces(model, out comparison, out basis);
+                QuadriFeatureItem clockwise = Boundary(model, 20, 20, 20, 30, 30, 30, 20, 20);
+                QuadriFeatureItem counterClockwise = Boundary(model, -1, -1, 11, -1, 11, 11, -1, 11, -1, -1);
+                QuadriFeatureItem open = Boundary(model, -1, -1, 11, -1, 11, 11);
+                QuadriFeatureItem bowTie = Boundary(model, -1, -1, 11, 11, 11, -1, -1, 11, -1, -1);
+                QuadriFeatureItem none = Boundary(model);
+
+                VolumeManager manager = VolumeManager.GetInstance();
+                var statuses = new Dictionary<QuadriFeatureItem, BoundariesStatus>();
+                manager.VerifyAndKeepOuterBoundaries(ref statuses, Set(model, clockwise, counterClockwise, open, bowTie, none));
+                Assert.Equal(BoundariesStatus.ValidBoundaries, statuses.Single(s => s.Key.FeatureId == clockwise.FeatureId).Value);
+                Assert.Equal(BoundariesStatus.ValidNotClockwise, statuses.Single(s => s.Key.FeatureId == counterClockwise.FeatureId).Value);
+                Assert.Equal(BoundariesStatus.Unclosed, statuses.Single(s => s.Key.FeatureId == open.FeatureId).Value);
+                Assert.Equal(BoundariesStatus.SelfIntersected, statuses.Single(s => s.Key.FeatureId == bowTie.FeatureId).Value);
+                Assert.Equal(BoundariesStatus.BoundaryDefinitionProblem, statuses.Single(s => s.Key.FeatureId == none.FeatureId).Value);
+
+                // Both valid rings are kept: the surfaces lie inside the counter-clockwise one.
+                var resultQuery = new QuadriFeatureQuery();
+                manager.CreateVolumeSurface(comparison, basis, ref resultQuery, model, Path.Combine(m_Folder, "Inside" + QuadriModel.FileExtension));
+                Assert.Equal(2, resultQuery.GetFeatureInstances().Count);
+
+                // Only a ring away from the surfaces: nothing lies inside it.
+                statuses.Clear();
+                manager.VerifyAndKeepOuterBoundaries(ref statuses, Set(model, clockwise));
+                Assert.Equal(BoundariesStatus.ValidBoundaries, statuses.Single().Value);
+                manager.CreateVolumeSurface(comparison, basis, ref resultQuery, model, Path.Combine(m_Folder, "Outside" + QuadriModel.FileExtension));
+                Assert.Empty(resultQuery.GetFeatureInstances());
+            });
+        }
+    }
+}
