@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Core.Application;
+using Cyvovo.Novapoint.Forms;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Tools;
@@ -14,7 +16,8 @@ namespace Cyvovo.Tests
     /// <summary>
     /// The application's own tools and their dialogs (064): the field code set tool's classes
     /// properties form lists each code of a set with its quantity type, offers the quantity types a
-    /// code can take and takes a template's types where they differ.
+    /// code can take and takes a template's types where they differ; the extension manager lists
+    /// the program's extensions and switches one on by its check box.
     /// </summary>
     public class ViewerToolsTests
     {
@@ -27,6 +30,52 @@ namespace Cyvovo.Tests
             var creator = new FieldCodeTests.SetCreator { TemplateTaskDefinition = set };
             new FieldCodeSetFromTextFileApplier().Apply(new FieldCodeTextFileInfo(new FileInfo(codeFile)) { NumColumn = 4 }, creator);
             return set;
+        }
+
+        private class Extension : ExtensionBase
+        {
+            public int Activations;
+
+            public override void OnActivate() { Activations++; }
+
+            public override void OnDeactivate() { }
+        }
+
+        [Fact]
+        public void TheExtensionManagerListsTheExtensionsAndSwitchesOneOnByItsCheckBox()
+        {
+            var roads = new Extension { Name = "Roads" };
+            var bridges = new Extension { Name = "Bridges" };
+            ExtensionManager.Instance.Register(roads);
+            ExtensionManager.Instance.Register(bridges);
+            ExtensionManager.Instance.Activate(roads);
+            try
+            {
+                using (var form = new ExtensionManagerForm())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    var grid = (Divelements.SandGrid.SandGrid)form.Controls.Find("sandGrid1", true).Single();
+                    var rows = grid.Rows.Cast<Divelements.SandGrid.GridRow>().Where(r => r.Cells[0].Text == "Roads" || r.Cells[0].Text == "Bridges").ToList();
+                    Assert.Equal(2, rows.Count);
+                    Assert.True(rows.Single(r => r.Cells[0].Text == "Roads").Checked);
+                    var bridgesRow = rows.Single(r => r.Cells[0].Text == "Bridges");
+                    Assert.False(bridgesRow.Checked);
+
+                    bridgesRow.Checked = true;
+                    Assert.True(bridges.IsActive);
+                    Assert.Equal(1, bridges.Activations);
+                    Assert.Contains(bridges, ExtensionManager.Instance.Extensions);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                ExtensionManager.Instance.Deactivate(roads);
+                ExtensionManager.Instance.Deactivate(bridges);
+                ExtensionManager.Instance.Unregister(roads);
+                ExtensionManager.Instance.Unregister(bridges);
+            }
         }
 
         [Fact]
