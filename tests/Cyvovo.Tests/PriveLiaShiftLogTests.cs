@@ -50,5 +50,30 @@ namespace Cyvovo.Tests
             Assert.Contains("Blasted round 112", shift.GetComment());
             Assert.Equal(new DateTime(2026, 12, 1, 22, 0, 0), shift.GetFromDateTime());
         }
+
+        [Fact]
+        public void ARoundAddedToADayKeepsItsNumberUniqueAndItsChainagesOnTheLine()
+        {
+            var line = new RefLine(1);
+            line.SetFromChainage(1000);
+            line.SetToChainage(1250);
+            Diary diary = new Diary();
+            diary.SetRefLine(line);
+            DiaryItem day = new DiaryItem(diary);
+            day.SetDateTime(new DateTime(2026, 12, 1));
+            diary.SetDiaryItems(new ArrayList { day });
+
+            var round = new Round(line, day);
+            round.SetRoundNumber("12");
+            Assert.True(round.SetFromChainage(1010));
+            Assert.False(round.SetToChainage(1300));
+            Assert.Equal(0.0, round.GetToChainage());
+            day.AddRound(round);
+
+            Assert.False(ShiftRound.RoundNumberUnique(diary, "12", true));
+            Assert.True(ShiftRound.RoundNumberUnique(diary, "13", true));
+            Assert.True(ShiftRound.RoundNumberUnique(diary, "12", false));
+            Assert.Equal(new DateTime(2026, 12, 1), ((Round)RoundReport.GetRounds(diary).Single().Round).GetDate());
+        }
     }
 }
