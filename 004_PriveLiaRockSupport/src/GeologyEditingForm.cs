@@ -2505,7 +2505,13 @@ public class GeologyEditingForm : Form
 	{
 		int num = 0;
 		bool bUse = false;
-		num = MEBL_OpenSubKey(out var rKey, out var sMessage);
+		// Read before the key is held open below: under Mono, closing another writable handle of
+		// the key (as MEBL_GetBackupDirectory does) makes the one held unusable.
+		if (MEBL_GetBackupDirectory(out var sLocation, out var sMessage) == 0)
+		{
+			SafetyBackupDirectory = sLocation;
+		}
+		num = MEBL_OpenSubKey(out var rKey, out sMessage);
 		// The key is created when it cannot be opened, including when OpenSubKey returns null for
 		// a missing key.
 		if (num < 0 || rKey == null)
@@ -2516,10 +2522,6 @@ public class GeologyEditingForm : Form
 				NPTMessageBox.ShowNPTDialogBox(this, string.Format(Resource.MEBL_CannotRegisterSubKey, TunnelRegistryKey, num.ToString(), sMessage, num2.ToString(), sMessage2), Resource.strErrorHead, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return -2;
 			}
-		}
-		if (MEBL_GetBackupDirectory(out var sLocation, out sMessage) == 0)
-		{
-			SafetyBackupDirectory = sLocation;
 		}
 		// The loop reads the value, asks, writes, and reads again. It ends with 0 once the stored
 		// value reads back as a non-blank string. That includes DoNotBackup.

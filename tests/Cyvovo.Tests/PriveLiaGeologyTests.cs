@@ -49,5 +49,26 @@ namespace Cyvovo.Tests
                 Assert.Equal(TriStateTreeView.CheckState.Unchecked, selector.GetChecked(crack));
             }
         }
+
+        [Fact]
+        public void TheGeologyEditorFindsTheEmergencyBackupFolderTheUserChoseBefore()
+        {
+            const string key = @"Software\Brimeto\Novapoint\0.0\Tunnel";
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "backup-" + System.Guid.NewGuid().ToString("N"));
+            using (Microsoft.Win32.RegistryKey settings = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
+                settings.SetValue("SafetyBackupDirectory", folder);
+            try
+            {
+                using (var editor = new GeologyEditingForm())
+                {
+                    Assert.Equal(0, editor.MEBL_ManageEmergencyBackupLocation(false));
+                }
+            }
+            finally
+            {
+                using (Microsoft.Win32.RegistryKey settings = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
+                    settings.DeleteValue("SafetyBackupDirectory", false);
+            }
+        }
     }
 }
