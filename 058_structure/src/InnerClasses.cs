@@ -953,14 +953,16 @@ namespace structure
 		}
 
 		/// <summary>
-		/// Reads the diary from a shift log file and ties it to the reference line.
+		/// Reads the diary from a shift log file and ties it to the reference line (an import reads
+		/// it with no line, to none).
 		/// </summary>
 		public bool Load(string fileName, RefLine refLine)
 		{
 			int status = 0;
 			if (!Load(fileName, ref status, null))
 				return false;
-			SetRefLine(refLine);
+			if (refLine != null)
+				SetRefLine(refLine);
 			return true;
 		}
 

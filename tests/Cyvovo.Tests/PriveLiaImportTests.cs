@@ -64,5 +64,44 @@ namespace Cyvovo.Tests
                 Directory.Delete(model, true);
             }
         }
+
+        [Fact]
+        public void AShiftLogFileIsImportedIntoAShiftLogTask()
+        {
+            const string key = @"Software\Brimeto\Novapoint\0.0\Tunnel";
+            string model = Path.Combine(Path.GetTempPath(), "model-" + Guid.NewGuid().ToString("N"));
+            string guid = Guid.NewGuid().ToString();
+            string taskFile = Path.Combine(model, "{" + guid + "}", "task.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(taskFile));
+            new XElement("Task", new XAttribute("Name", "E6 Shift log"), new XAttribute("Category", (int)structure.Structure.ApplicationModes.SHIFTLOG_REGISTRATION),
+                new XAttribute("Version", "3.1"), new XAttribute("LockedBy", "")).Save(taskFile);
+            string file = Path.Combine(model, "diary.xml");
+            var diary = new structure.Diary();
+            var day = new structure.DiaryItem(diary);
+            day.SetDateTime(new DateTime(2026, 12, 1));
+            diary.SetDiaryItems(new ArrayList { day });
+            Assert.True(diary.WriteXML(file));
+            using (RegistryKey settings = Registry.CurrentUser.CreateSubKey(key))
+                settings.SetValue("CurrentModelPath", model);
+            try
+            {
+                var import = new TunnelDCMProgressWorker(guid, file, "Diary", (int)structure.Structure.ApplicationModes.FILE_IMPORT);
+                import.Execute();
+
+                Assert.Empty(import.DCMImportErrMsg);
+                var imported = new structure.Diary();
+                int status = 0;
+                Assert.True(imported.Load(guid, ref status, null));
+                ArrayList days = new ArrayList();
+                imported.GetDiaryItems(days);
+                Assert.Equal(new DateTime(2026, 12, 1), ((structure.DiaryItem)Assert.Single(days.ToArray())).GetDateTime());
+            }
+            finally
+            {
+                using (RegistryKey settings = Registry.CurrentUser.CreateSubKey(key))
+                    settings.DeleteValue("CurrentModelPath", false);
+                Directory.Delete(model, true);
+            }
+        }
     }
 }
