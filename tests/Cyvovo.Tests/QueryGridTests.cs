@@ -203,14 +203,18 @@ namespace Cyvovo.Tests
                 QuadriFeatureItem road = features.CreateNewFeature(1);
                 new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(300, 400, 0) })).Execute();
                 QuadriRefLink link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+                QuadriFeatureItem side = features.CreateNewFeature(1);
+                new ApplyLineGeometryCommand(side, side.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(300, 400, 0), new Point3D(600, 400, 0) })).Execute();
+                QuadriRefLink sideLink = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(side, 1);
                 QuadriFeatureItem start = features.CreateNewFeature(2);
                 QuadriFeatureItem end = features.CreateNewFeature(2);
-                foreach (var placed in new[] { Tuple.Create(start, 0.1, 0.2), Tuple.Create(end, 0.7, 0.9) })
+                QuadriFeatureItem elsewhere = features.CreateNewFeature(2);
+                foreach (var placed in new[] { Tuple.Create(start, link, 0.1, 0.2), Tuple.Create(end, link, 0.7, 0.9), Tuple.Create(elsewhere, sideLink, 0.7, 0.9) })
                 {
                     var extent = (QuadriLineExtentAttribute)placed.Item1.LocationalAttributes.CreateNewLocationalAttribute(201);
-                    extent.RefLink = link;
-                    extent.Start = placed.Item2;
-                    extent.End = placed.Item3;
+                    extent.RefLink = placed.Item2;
+                    extent.Start = placed.Item3;
+                    extent.End = placed.Item4;
                 }
                 var selection = new QuadriSelection(model.ModelId);
                 selection.FeatureQuery.SelectedFeatureTypes.Add(2).SelectionMode = FeatureTypeSelectionMode.FullType;
@@ -221,6 +225,11 @@ namespace Cyvovo.Tests
                 control.ActivePage = QueryControlBase.TabPages.Location;
                 Assert.Contains(Descendants(control).OfType<Divelements.SandGrid.SandGrid>().SelectMany(g => g.Rows.Cast<Divelements.SandGrid.GridRow>()), r => r.GetType().Name == "RefLinkSectionRow");
                 Assert.Equal(new[] { end.FeatureId }, model.Project.GetFeatures(selection, true).GetFeaturesIdList());
+
+                // A road as location: the network it stands on, its whole link here, not the other road's.
+                selection.FeatureQuery.LocationShapes.Clear();
+                selection.FeatureQuery.LocationShapes.Add(new QuadriLocationFeatureShape(road));
+                Assert.Equal(new[] { start.FeatureId, end.FeatureId }, model.Project.GetFeatures(selection, true).GetFeaturesIdList().OrderBy(id => id));
             }
         }
 

@@ -258,14 +258,17 @@ namespace Cyvovo.Novapoint.Core
             foreach (QuadriLocationShapeBase shape in LocationShapes)
             {
                 QuadriLocationRefLinkSection section = shape as QuadriLocationRefLinkSection;
+                QuadriLocationFeatureShape featureShape = shape as QuadriLocationFeatureShape;
                 Cyvovo.Core.Math.Polygon2D area = shape.Shape;
-                if (null == area && null == section)
+                if (null == area && null == section && (null == featureShape || null == featureShape.Feature))
                 {
                     continue;
                 }
                 QuadriLocationFreeShape freeShape = shape as QuadriLocationFreeShape;
                 bool exclude = null != freeShape ? freeShape.Exclude : null != section && section.Exclude;
-                bool inside = null != section ? IsOnSection(feature.LocationalAttributes, section) : HasPointInside(feature, area);
+                bool inside = null != section ? IsOnSection(feature.LocationalAttributes, section)
+                    : null != featureShape ? QuadriLocationRefLinkSection.CreateMultipleFromFeature(featureShape.Feature).Any(s => IsOnSection(feature.LocationalAttributes, s))
+                    : HasPointInside(feature, area);
                 if (exclude && inside)
                 {
                     return false;

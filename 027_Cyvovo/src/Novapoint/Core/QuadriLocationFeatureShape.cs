@@ -5,8 +5,9 @@ using Cyvovo.Core.Math;
 namespace Cyvovo.Novapoint.Core
 {
     /// <summary>
-    /// A location shape given by a feature: the query takes what lies where that feature lies. It
-    /// keeps the feature's type and id, so it stands for the feature after the feature item is gone.
+    /// A location shape given by a feature: the query takes what is located on the network the feature
+    /// stands on (its sections of reference links). It keeps the feature's type and id, by which the
+    /// location page names it.
     /// </summary>
     public class QuadriLocationFeatureShape : QuadriLocationShapeBase
     {
@@ -41,7 +42,7 @@ namespace Cyvovo.Novapoint.Core
         public int FeatureId { get; }
 
         /// <summary>
-        /// Null: the place is the feature's own geometry, not a polygon of the shape.
+        /// Null: the place is the network the feature stands on, not a polygon.
         /// </summary>
         public override Polygon2D Shape
         {
@@ -52,7 +53,7 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// Null: the place is the feature's own geometry, not a line of the shape.
+        /// Null: the place is the network the feature stands on, not a line.
         /// </summary>
         public override LineString2D LineStringShape
         {
