@@ -17,7 +17,8 @@ namespace Cyvovo.Tests
     /// The application's own tools and their dialogs (064): the field code set tool's classes
     /// properties form lists each code of a set with its quantity type, offers the quantity types a
     /// code can take and takes a template's types where they differ; the extension manager lists
-    /// the program's extensions and switches one on by its check box.
+    /// the program's extensions and switches one on by its check box; the window capture actions of
+    /// the View tab wait for a graphical window.
     /// </summary>
     public class ViewerToolsTests
     {
@@ -76,6 +77,26 @@ namespace Cyvovo.Tests
                 ExtensionManager.Instance.Unregister(roads);
                 ExtensionManager.Instance.Unregister(bridges);
             }
+        }
+
+        [Fact]
+        public void TheWindowCaptureActionsOfTheViewTabWaitForAGraphicalWindow()
+        {
+            ApplicationBase application = ApplicationBase.Instance;
+            if (application?.UI == null)
+            {
+                application = new RibbonConfigurationTests.TestApplication();
+                Assert.True(application.Start(new string[0]));
+            }
+            if (application.ActionManager.Find("Cyvovo.Novapoint.Tools.WindowCaptureAction") == null)
+            {
+                Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
+            }
+            var capture = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("ViewTab").RibbonChunks.First(c => c.ID == "ViewCaptureChunk");
+            Assert.Equal(new[] { "Cyvovo.Novapoint.Tools.WindowCaptureAction", "Cyvovo.Novapoint.Tools.WindowCaptureSettingsAction" }, capture.RibbonChunkItems.Select(b => b.Action.Id));
+            // No graphical window is active: neither the capture nor its settings may run.
+            Assert.Null(application.UI.WindowManager.FindActiveWindow() as Cyvovo.Core.UI.GraphicalWindow);
+            Assert.All(capture.RibbonChunkItems, b => Assert.False(b.Action.IsAllowedToRun()));
         }
 
         [Fact]
