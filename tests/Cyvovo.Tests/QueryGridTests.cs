@@ -233,6 +233,29 @@ namespace Cyvovo.Tests
             }
         }
 
+        [Fact]
+        public void AShapeAttributeComparisonInAFilterTakesTheFeaturesWithThatShapeValue()
+        {
+            string registryFile = Path.Combine(m_Folder, "Shapes.xml");
+            File.WriteAllText(registryFile,
+                "<TypeRegistry id=\"10\" name=\"Shapes\" standard=\"Test\" owner=\"Qg4\" producer=\"QueryGridTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"901\" name=\"Medium\" valueType=\"VALUE_INT_T\" /></FeatureType>" +
+                "<AttributeType id=\"901\" name=\"Medium\" valueType=\"VALUE_INT_T\" shape=\"Medium\" /></TypeRegistry>");
+            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Shapes" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+            {
+                QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                features.CreateNewFeature(1).Attributes.CreateNewAttribute(901).SetValue(1);
+                QuadriFeatureItem tunnel = features.CreateNewFeature(1);
+                tunnel.Attributes.CreateNewAttribute(901).SetValue(2);
+                var selection = new QuadriSelection(model.ModelId);
+                Cyvovo.Beldalio.Core.SelectedFeatureType roads = selection.FeatureQuery.SelectedFeatureTypes.Add(1);
+                roads.SelectionMode = FeatureTypeSelectionMode.Filtered;
+                roads.FeatureFilter.Create(new Cyvovo.Beldalio.Core.QuadriShapeAttributeComparison(QuadriShapeAttributeType.Medium) { Value = 2 });
+
+                Assert.Equal(new[] { tunnel.FeatureId }, model.Project.GetFeatures(selection, true).GetFeaturesIdList());
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));

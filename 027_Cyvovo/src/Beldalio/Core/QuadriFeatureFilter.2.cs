@@ -350,13 +350,26 @@ namespace Cyvovo.Beldalio.Core
             foreach (object element in Elements)
             {
                 QuadriFeatureComparison comparison = element as QuadriFeatureComparison;
-                if (null == comparison)
+                QuadriShapeAttributeComparison shapeComparison = element as QuadriShapeAttributeComparison;
+                int attributeTypeId;
+                if (null != comparison)
+                {
+                    attributeTypeId = comparison.AttributeTypeId;
+                }
+                else if (null != shapeComparison)
+                {
+                    // A shape attribute is kept on the feature under the attribute type the registry gives it.
+                    QuadriAttributeType shapeType = project.GetShapeAttributeTypes().Find(shapeComparison.ShapeAttributeType);
+                    attributeTypeId = null != shapeType ? shapeType.Id : -1;
+                }
+                else
                 {
                     throw new NotSupportedException(string.Format("Filter parts of type {0} can not be evaluated", element.GetType().Name));
                 }
+                QuadriFeatureComparisonBase part = (QuadriFeatureComparisonBase)element;
                 object value;
-                feature.Attributes.TryGetValue(comparison.AttributeTypeId, out value);
-                results.Add(Compare(value, comparison.Operator, comparison.Value));
+                feature.Attributes.TryGetValue(attributeTypeId, out value);
+                results.Add(Compare(value, part.Operator, part.Value));
             }
             foreach (QuadriFeatureFilter entry in m_LogicalEntries)
             {
