@@ -4,9 +4,8 @@ namespace structure
     /// An inner tunnel profile of a reference line: the clear profile of the tunnel over a chainage
     /// range.
     /// </summary>
-    public interface IBaseInnerTunnelProfileWrapper
+    public interface IBaseInnerTunnelProfileWrapper : IAbstractProfileWrapper
     {
-        ProfileTypeDefs.ProfileTypes_e ProfileType { get; set; }
         void CopyParameters(IAbstractProfileWrapper from);
         double FromChainage { get; }
 

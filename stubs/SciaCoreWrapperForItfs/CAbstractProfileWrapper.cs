@@ -52,6 +52,77 @@ namespace SciaCoreWrapperForItfs.Model
             set { NativeRecord.Set((void*)NativeProfile, "ToChainage", value); }
         }
 
+        // The parameters of a parametric profile's shape, kept in its record (0 or false until set).
+
+        /// <summary>Whether the walls are arcs (of WallRadius), not straight.</summary>
+        public bool CurvedWalls
+        {
+            get { return NativeRecord.Get<bool>((void*)NativeProfile, "CurvedWalls"); }
+            set { NativeRecord.Set((void*)NativeProfile, "CurvedWalls", value); }
+        }
+
+        /// <summary>Whether the roof is flat, not an arc (of RoofRadius).</summary>
+        public bool FlatRoof
+        {
+            get { return NativeRecord.Get<bool>((void*)NativeProfile, "FlatRoof"); }
+            set { NativeRecord.Set((void*)NativeProfile, "FlatRoof", value); }
+        }
+
+        /// <summary>Whether walls and roof meet in curves (of TransitionRadius).</summary>
+        public bool TransitionCurves
+        {
+            get { return NativeRecord.Get<bool>((void*)NativeProfile, "TransitionCurves"); }
+            set { NativeRecord.Set((void*)NativeProfile, "TransitionCurves", value); }
+        }
+
+        public double RoadWidth
+        {
+            get { return NativeRecord.Get<double>((void*)NativeProfile, "RoadWidth"); }
+            set { NativeRecord.Set((void*)NativeProfile, "RoadWidth", value); }
+        }
+
+        public double WallHeight
+        {
+            get { return NativeRecord.Get<double>((void*)NativeProfile, "WallHeight"); }
+            set { NativeRecord.Set((void*)NativeProfile, "WallHeight", value); }
+        }
+
+        public double WallRadius
+        {
+            get { return NativeRecord.Get<double>((void*)NativeProfile, "WallRadius"); }
+            set { NativeRecord.Set((void*)NativeProfile, "WallRadius", value); }
+        }
+
+        public double RoofRadius
+        {
+            get { return NativeRecord.Get<double>((void*)NativeProfile, "RoofRadius"); }
+            set { NativeRecord.Set((void*)NativeProfile, "RoofRadius", value); }
+        }
+
+        public double TransitionRadius
+        {
+            get { return NativeRecord.Get<double>((void*)NativeProfile, "TransitionRadius"); }
+            set { NativeRecord.Set((void*)NativeProfile, "TransitionRadius", value); }
+        }
+
+        public double ArcCenterHeight
+        {
+            get { return NativeRecord.Get<double>((void*)NativeProfile, "ArcCenterHeight"); }
+            set { NativeRecord.Set((void*)NativeProfile, "ArcCenterHeight", value); }
+        }
+
+        public double AngleAlpha
+        {
+            get { return NativeRecord.Get<double>((void*)NativeProfile, "AngleAlpha"); }
+            set { NativeRecord.Set((void*)NativeProfile, "AngleAlpha", value); }
+        }
+
+        public double DeltaAlpha
+        {
+            get { return NativeRecord.Get<double>((void*)NativeProfile, "DeltaAlpha"); }
+            set { NativeRecord.Set((void*)NativeProfile, "DeltaAlpha", value); }
+        }
+
         /// <summary>
         /// Lets go of the native profile, which stays with the reference line that holds it.
         /// </summary>

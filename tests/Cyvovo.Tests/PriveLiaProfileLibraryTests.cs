@@ -39,5 +39,33 @@ namespace Cyvovo.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void AnInnerProfileIsSavedInALibraryWithItsShapeUnderTheNameTyped()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "profiles-" + Guid.NewGuid().ToString("N") + ".xml");
+            Assert.True(new ProfileLibrary().WriteToFile(file));
+            IBaseInnerTunnelProfileWrapper inner = CStructureElementFactoryWrapper.GetInstance().CreateInnerTunnelProfile("E6 A", 1000, 1250);
+            inner.ProfileType = ProfileTypes_e.TYPE_PROFILE_PARAMETRIC;
+            inner.RoadWidth = 9.5;
+            inner.WallHeight = 4.2;
+            inner.FlatRoof = true;
+            try
+            {
+                using (var dialog = new PriveLia.Forms.LibrarySave())
+                {
+                    dialog.Setup(file, inner);
+                    dialog.Show();
+                    ((System.Windows.Forms.Button)dialog.Controls.Find("buttonSave", true)[0]).PerformClick();
+                }
+
+                ILibraryProfileWrapper saved = new ProfileLibrary(file).GetProfile("E6 A");
+                Assert.Equal((ProfileTypes_e.TYPE_PROFILE_PARAMETRIC, 9.5, 4.2, true), (saved.ProfileType, saved.RoadWidth, saved.WallHeight, saved.FlatRoof));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
