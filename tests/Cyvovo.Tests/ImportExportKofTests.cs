@@ -11,6 +11,7 @@ using Cyvovo.Novapoint.DoubletChecker;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Tools;
+using Cyvovo.Novapoint.Tools.Common;
 using Cyvovo.Novapoint.Core.Toolkits;
 using Xunit;
 
@@ -163,6 +164,30 @@ namespace Cyvovo.Tests
             Point3D moved = point.GetPoint3DFromSpatialAttribute(102).Value;
             Assert.InRange(moved.X, 100000.0, 500000.0);
             Assert.Equal(123.4, moved.Z, 9);
+        }
+        [Fact]
+        public void ClippingToAnAreaKeepsWhatIsInsideCutsALineAtTheEdgeAndDropsWhatIsOutside()
+        {
+            string file = Path.Combine(m_Folder, "Clip.kof");
+            File.WriteAllLines(file, new[]
+            {
+                " 05 In         2000     50.000       50.000       1.000",
+                " 05 Out        2000     50.000       150.000      1.000",
+                " 09_91",
+                " 05 L1         3100     50.000       50.000       0.000",
+                " 05 L2         3100     50.000       150.000      10.000",
+                " 09_99",
+            });
+            QuadriModel model = NewKofModel();
+            Read(KofAdapter(), model, file);
+            var area = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery() };
+            area.FeatureQuery.LocationShapes.Add(new QuadriLocationFreeShape(new Polygon2D(new[] { new Point2D(0, 0), new Point2D(100, 0), new Point2D(100, 100), new Point2D(0, 100) }), model.Project.CRS));
+
+            List<QuadriFeatureItem> clipped = ImportFileTaskAndFeatureToolkit.FeatureSetToList(ImExClipper.ClipAllFeatures(model, area));
+
+            Assert.Equal(new[] { "In", "L1" }, clipped.Select(f => f.Name).OrderBy(n => n));
+            Assert.Equal(new[] { new Point3D(50, 50, 0), new Point3D(100, 50, 5) }, clipped.Single(f => f.Name == "L1").GetCurve3DFromSpatialAttribute(202));
+            Assert.Equal(new[] { "In", "L1" }, ImportFileTaskAndFeatureToolkit.FeatureSetToList(model.Project.GetCompleteFeatureSet()).Select(f => f.Name).OrderBy(n => n));
         }
     }
 }

@@ -257,6 +257,21 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The features of the set that stand for themselves, in a set of their own, leaving out proxies (features
+        /// standing in for features of another model). The engine keeps no proxy features, so these are all of the set's.
+        /// </summary>
+        public QuadriFeatureSet GetNonProxyFeatures()
+        {
+            EnsureNotDisposed();
+            QuadriFeatureSet features = ((QuadriProjectBase)Project).GetEmptyFeatureSet();
+            for (int i = 0; i < Count; i++)
+            {
+                features.AddItem(GetItem(i));
+            }
+            return features;
+        }
+
+        /// <summary>
         /// Makes a new feature in the project that is a copy of <paramref name="source"/> (its name, attribute values,
         /// geometry and locations) and adds it to the set.
         /// </summary>

@@ -23,6 +23,35 @@ namespace Cyvovo.Novapoint.Core
 		#endregion
 
 		#region Public functions
+		/// <summary>
+		/// The kind of the solid: the engine keeps a solid as the surfaces that bound it.
+		/// </summary>
+		public QuadriSolidType GetSolidType()
+		{
+			EnsureNotDisposed();
+			return QuadriSolidType.Surface;
+		}
+
+		/// <summary>The number of parts of the solid.</summary>
+		public int GetSolidPartCount()
+		{
+			return Count;
+		}
+
+		/// <summary>The number of shells of a part.</summary>
+		public unsafe int GetShellCount(int solidPartIndex)
+		{
+			EnsureNotDisposed();
+			return ((System.Collections.IList)nvdb.NativeStore.Get<System.Collections.IList>(NativeSet)[solidPartIndex]).Count;
+		}
+
+		/// <summary>The surfaces of a shell of a part.</summary>
+		public unsafe QuadriSurfaceSet GetSurfaceAt(int solidPartIndex, int shellIndex)
+		{
+			EnsureNotDisposed();
+			var shells = (System.Collections.Generic.List<System.Collections.Generic.List<double[][][]>>)nvdb.NativeStore.Get<System.Collections.IList>(NativeSet)[solidPartIndex];
+			return QuadriSurfaceSet.Create(Model, Project, shells[shellIndex].ToArray());
+		}
 		#endregion
 
 		#region Properties

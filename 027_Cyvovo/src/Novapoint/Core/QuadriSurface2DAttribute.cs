@@ -38,12 +38,33 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
+        /// <summary>
+        /// The patches of the attribute's surfaces.
+        /// </summary>
+        public QuadriSurfacePatchSet Patches
+        {
+            get
+            {
+                EnsureNotDisposed();
+                if (null == m_Patches)
+                {
+                    m_Patches = Surfaces.SurfacePatches;
+                }
+                return m_Patches;
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && null != m_Surfaces)
             {
                 m_Surfaces.Dispose();
                 m_Surfaces = null;
+            }
+            if (disposing && null != m_Patches)
+            {
+                m_Patches.Dispose();
+                m_Patches = null;
             }
             base.Dispose(disposing);
         }

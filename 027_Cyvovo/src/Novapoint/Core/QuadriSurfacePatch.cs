@@ -55,12 +55,27 @@ namespace Cyvovo.Novapoint.Core
 		#endregion
 
 		#region Public functions
+		/// <summary>
+		/// The kind of the patch: the engine keeps a patch as the rings of a polygon, so it is a plane (polygon) patch.
+		/// </summary>
+		public QuadriSurfacePatchType GetSurfacePatchType()
+		{
+			this.EnsureNotDisposed();
+			return QuadriSurfacePatchType.SURFACEPATCH_POLYGON_T;
+		}
 		#endregion
 
 		#region Properties
 		#endregion
 
 		#region Internal constructor/destructor
+		internal QuadriSurfacePatch(QuadriModel quadriModel, QuadriProjectBase project, QuadriSurfacePatchSet surfacePatchSet, int indexInSet)
+			: base(quadriModel, project)
+		{
+			m_SurfacePatchSet = surfacePatchSet;
+			m_IndexInSet = indexInSet;
+		}
+
 		/// <summary>
 		/// Release the resources held by this object
 		/// </summary>

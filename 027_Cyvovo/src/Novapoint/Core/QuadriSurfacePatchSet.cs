@@ -30,6 +30,15 @@ namespace Cyvovo.Novapoint.Core
         }
         #endregion Constructors
 
+        /// <summary>
+        /// The patch at the given index of the set.
+        /// </summary>
+        public QuadriSurfacePatch GetSurfacePatchAt(int index)
+        {
+            EnsureNotDisposed();
+            return new QuadriSurfacePatch(Model, Project, this, index);
+        }
+
         unsafe internal nvdb.SurfacePatchSet* NativeSurfacePatchSet
         {
             get

@@ -42,6 +42,20 @@ namespace Cyvovo.Novapoint.Core
 			this.EnsureNotDisposed();
 			return new QuadriSurface(this.Model, this.Project, this, index);
 		}
+
+		/// <summary>
+		/// The patches of the surfaces: the engine keeps a surface as its rings, so each surface is one plane
+		/// (polygon) patch of those rings.
+		/// </summary>
+		public unsafe QuadriSurfacePatchSet SurfacePatches
+		{
+			get
+			{
+				this.EnsureNotDisposed();
+				nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+				return new QuadriSurfacePatchSet(this.Model, this.Project, objectPool, nvdb.ObjectPool.Allocate<nvdb.SurfacePatchSet>(objectPool, nvdb.NativeStore.Get<System.Collections.IList>(this.NativeSet)));
+			}
+		}
 		#endregion
 
 		#region Properties

@@ -5,7 +5,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
-using static Cyvovo.Novapoint.Core.Math.SpatialClipperWrapper;
+using static Cyvovo.Novapoint.Core.SpatialClipperWrapper;
 
 namespace Cyvovo.Novapoint.Tools.Common
 {
