@@ -159,7 +159,9 @@ namespace Cyvovo.Beldalio.Extensions.EDS.WmsCapabilitiesParser
             TimedOut,
             Error,
             AuthenticationRequired,
-            IncorrectVersion
+            IncorrectVersion,
+            // Files of other versions name some values by other names: those stand for the same value.
+            DownloadOk = Completed
         }
         #endregion
 

@@ -1,6 +1,7 @@
 namespace Cyvovo.Novapoint.Extensions.EDS.WmsCapabilitiesParser
 {
     using System;
+    using Cyvovo.Beldalio.Extensions.EDS.WmsCapabilitiesParser;
 
     /// <summary>
     /// Adds specific parameters for the Capabilities request type to the generic <see cref="RequestBuilder"/> class.

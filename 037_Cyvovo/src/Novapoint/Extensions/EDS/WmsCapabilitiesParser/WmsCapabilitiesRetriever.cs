@@ -1,6 +1,7 @@
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.AccessManagement;
 using System.Windows.Forms;
+using Cyvovo.Beldalio.Extensions.EDS.WmsCapabilitiesParser;
 
 namespace Cyvovo.Novapoint.Extensions.EDS.WmsCapabilitiesParser
 {
