@@ -18,7 +18,6 @@ using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Service;
 using Cyvovo.Novapoint.Service.Server;
-using IFile = Cyvovo.Novapoint.Core.Toolkits.IFile;
 using Novapoint = Cyvovo.Novapoint.Novapoint;
 using RibbonResources = Cyvovo.Beldalio.Properties.RibbonResources;
 
