@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Forms;
 using Cyvovo.Novapoint.Core;
@@ -125,6 +126,14 @@ namespace Cyvovo.Tests
                         Func<ClassProperties[]> rows = () => ((BindingSource)grid.DataSource).Cast<ClassProperties>().ToArray();
                         Assert.Equal(new[] { "1000", "2000", "3000" }, rows().Select(r => r.Code));
                         Assert.Equal(new[] { "Volume", "2d-Area", "Null" }, rows().Select(r => r.MeasureType));
+
+                        // A length or area type chosen for a code fills in its unit.
+                        form.Show();
+                        grid.CurrentCell = grid[3, 0];
+                        grid[3, 0].Value = "2d-Length";
+                        Assert.NotEmpty(rows()[0].Unit);
+                        Assert.Equal(new Units().Distance.GetUnitText(DistanceType.Default), rows()[0].Unit);
+                        Assert.Equal("Modified", rows()[0].Status);
 
                         form.AutoFillFromTemplate(new FileInfo(templateFile));
                         Assert.Equal(new[] { "Volume", "3d-Area", "Count" }, rows().Select(r => r.MeasureType));

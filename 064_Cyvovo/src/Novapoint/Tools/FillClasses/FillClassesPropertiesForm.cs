@@ -167,12 +167,12 @@ namespace Cyvovo.Novapoint.Tools.FillClasses {
             // the names MeasureUnitConfig returns.
             switch (this.classesDataGridView.CurrentCell?.Value?.ToString())
             {
-                case "Length 2D":
-                case "Length 3D":
+                case "2d-Length":
+                case "3d-Length":
                     updatedUnit = unitHelper.Distance.GetUnitText(DistanceType.Default);
                     break;
-                case "Area 2D":
-                case "Area 3D":
+                case "2d-Area":
+                case "3d-Area":
                     updatedUnit = unitHelper.Area.GetUnitText(AreaType.Default);
                     break;
                 case "Volume":
