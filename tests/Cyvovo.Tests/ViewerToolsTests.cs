@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Core.UnitTransformationWrapper;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Forms;
 using Cyvovo.Novapoint.Core;
@@ -92,8 +93,9 @@ namespace Cyvovo.Tests
             {
                 Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
             }
+            // Each main window another test shows reads the configuration again: the chunk's buttons may stand more than once.
             var capture = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("ViewTab").RibbonChunks.First(c => c.ID == "ViewCaptureChunk");
-            Assert.Equal(new[] { "Cyvovo.Novapoint.Tools.WindowCaptureAction", "Cyvovo.Novapoint.Tools.WindowCaptureSettingsAction" }, capture.RibbonChunkItems.Select(b => b.Action.Id));
+            Assert.Equal(new[] { "Cyvovo.Novapoint.Tools.WindowCaptureAction", "Cyvovo.Novapoint.Tools.WindowCaptureSettingsAction" }, capture.RibbonChunkItems.Select(b => b.Action.Id).Distinct());
             // No graphical window is active: neither the capture nor its settings may run.
             Assert.Null(application.UI.WindowManager.FindActiveWindow() as Cyvovo.Core.UI.GraphicalWindow);
             Assert.All(capture.RibbonChunkItems, b => Assert.False(b.Action.IsAllowedToRun()));
@@ -125,6 +127,14 @@ namespace Cyvovo.Tests
                         Func<ClassProperties[]> rows = () => ((BindingSource)grid.DataSource).Cast<ClassProperties>().ToArray();
                         Assert.Equal(new[] { "1000", "2000", "3000" }, rows().Select(r => r.Code));
                         Assert.Equal(new[] { "Volume", "2d-Area", "Null" }, rows().Select(r => r.MeasureType));
+
+                        // A length or area type chosen for a code fills in its unit.
+                        form.Show();
+                        grid.CurrentCell = grid[3, 0];
+                        grid[3, 0].Value = "2d-Length";
+                        Assert.NotEmpty(rows()[0].Unit);
+                        Assert.Equal(new Units().Distance.GetUnitText(DistanceType.Default), rows()[0].Unit);
+                        Assert.Equal("Modified", rows()[0].Status);
 
                         form.AutoFillFromTemplate(new FileInfo(templateFile));
                         Assert.Equal(new[] { "Volume", "3d-Area", "Count" }, rows().Select(r => r.MeasureType));
