@@ -618,7 +618,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
             {
                 double startChainage = double.NaN;
                 double endChainage = double.NaN;
-                if (Utilities.GetStartAndEndChainage(ref startChainage, ref endChainage, this.Options.CurrentModel, this.Options.ReferenceAlignmentTaskId))
+                if (Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref startChainage, ref endChainage, this.Options.CurrentModel, this.Options.ReferenceAlignmentTaskId))
                 {
                     this.Options.StartChainage = startChainage;
                     this.Options.EndChainage = endChainage;
@@ -937,7 +937,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
             {
                 double startChainage, endChainage;
                 startChainage = endChainage = double.NaN;
-                if (Utilities.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
+                if (Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
                 {
                     if (Options.StartChainage < startChainage || Options.EndChainage > endChainage)
                     {

@@ -429,7 +429,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
             {
                 double startChainage = double.NaN;
                 double endChainage = double.NaN;
-                if (Utilities.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
+                if (Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
                 {
                     Options.StartChainage = startChainage;
                     Options.EndChainage = endChainage;
@@ -635,7 +635,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
                 // Start of Workaround (VIA-2598)
                 double startChainage = double.NaN;
                 double endChainage = double.NaN;
-                if (Utilities.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
+                if (Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
                 {
                     if (Options.StartChainage < startChainage || Options.EndChainage > endChainage)
                     {

@@ -312,7 +312,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
                     {
                         double startChainage = double.NaN;
                         double endChainage = double.NaN;
-                        if (Utilities.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
+                        if (Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
                         {
                             Options.StartChainage = startChainage;
                             Options.EndChainage = endChainage;
@@ -398,7 +398,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 
                 // Without a resolvable start and end for the selected alignment, nothing is
                 // written to Options, although the localized text stays in the combo.
-                if (!Utilities.GetStartAndEndChainage(ref origStartChainage, ref origEndChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
+                if (!Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref origStartChainage, ref origEndChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
                 {
                     LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType).DebugFormat("StartAndEndChainage == null");
                     return;
@@ -465,7 +465,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 
                 double origStartChainage = double.NaN;
                 double origEndChainage = double.NaN;
-                if (!Utilities.GetStartAndEndChainage(ref origStartChainage, ref origEndChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
+                if (!Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref origStartChainage, ref origEndChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
                 {
                     LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType).DebugFormat("StartAndEndChainage == null");
                     return;
@@ -525,7 +525,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
                 {
                     double startChainage = double.NaN;
                     double endChainage = double.NaN;
-                    if (Utilities.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
+                    if (Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref startChainage, ref endChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
                     {
                         Options.StartChainage = startChainage;
                         Options.EndChainage = endChainage;
@@ -796,7 +796,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
                 double origEndChainage = double.NaN;
                 // In non-km mode the label is refreshed only when the alignment's range can be
                 // read. Otherwise the previous label stays.
-                if (Utilities.GetStartAndEndChainage(ref origStartChainage, ref origEndChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
+                if (Cyvovo.Novapoint.Tools.AlignmentHelper.GetStartAndEndChainage(ref origStartChainage, ref origEndChainage, Options.CurrentModel, Options.ReferenceAlignmentTaskId))
                 {
                     string start = string.Format("{0:0.000}", origStartChainage);
                     string end = string.Format("{0:0.000}", origEndChainage);
