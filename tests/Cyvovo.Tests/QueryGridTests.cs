@@ -203,14 +203,18 @@ namespace Cyvovo.Tests
                 QuadriFeatureItem road = features.CreateNewFeature(1);
                 new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(300, 400, 0) })).Execute();
                 QuadriRefLink link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+                QuadriFeatureItem side = features.CreateNewFeature(1);
+                new ApplyLineGeometryCommand(side, side.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(300, 400, 0), new Point3D(600, 400, 0) })).Execute();
+                QuadriRefLink sideLink = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(side, 1);
                 QuadriFeatureItem start = features.CreateNewFeature(2);
                 QuadriFeatureItem end = features.CreateNewFeature(2);
-                foreach (var placed in new[] { Tuple.Create(start, 0.1, 0.2), Tuple.Create(end, 0.7, 0.9) })
+                QuadriFeatureItem elsewhere = features.CreateNewFeature(2);
+                foreach (var placed in new[] { Tuple.Create(start, link, 0.1, 0.2), Tuple.Create(end, link, 0.7, 0.9), Tuple.Create(elsewhere, sideLink, 0.7, 0.9) })
                 {
                     var extent = (QuadriLineExtentAttribute)placed.Item1.LocationalAttributes.CreateNewLocationalAttribute(201);
-                    extent.RefLink = link;
-                    extent.Start = placed.Item2;
-                    extent.End = placed.Item3;
+                    extent.RefLink = placed.Item2;
+                    extent.Start = placed.Item3;
+                    extent.End = placed.Item4;
                 }
                 var selection = new QuadriSelection(model.ModelId);
                 selection.FeatureQuery.SelectedFeatureTypes.Add(2).SelectionMode = FeatureTypeSelectionMode.FullType;
@@ -221,6 +225,34 @@ namespace Cyvovo.Tests
                 control.ActivePage = QueryControlBase.TabPages.Location;
                 Assert.Contains(Descendants(control).OfType<Divelements.SandGrid.SandGrid>().SelectMany(g => g.Rows.Cast<Divelements.SandGrid.GridRow>()), r => r.GetType().Name == "RefLinkSectionRow");
                 Assert.Equal(new[] { end.FeatureId }, model.Project.GetFeatures(selection, true).GetFeaturesIdList());
+
+                // A road as location: the network it stands on, its whole link here, not the other road's.
+                selection.FeatureQuery.LocationShapes.Clear();
+                selection.FeatureQuery.LocationShapes.Add(new QuadriLocationFeatureShape(road));
+                Assert.Equal(new[] { start.FeatureId, end.FeatureId }, model.Project.GetFeatures(selection, true).GetFeaturesIdList().OrderBy(id => id));
+            }
+        }
+
+        [Fact]
+        public void AShapeAttributeComparisonInAFilterTakesTheFeaturesWithThatShapeValue()
+        {
+            string registryFile = Path.Combine(m_Folder, "Shapes.xml");
+            File.WriteAllText(registryFile,
+                "<TypeRegistry id=\"10\" name=\"Shapes\" standard=\"Test\" owner=\"Qg4\" producer=\"QueryGridTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"901\" name=\"Medium\" valueType=\"VALUE_INT_T\" /></FeatureType>" +
+                "<AttributeType id=\"901\" name=\"Medium\" valueType=\"VALUE_INT_T\" shape=\"Medium\" /></TypeRegistry>");
+            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Shapes" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+            {
+                QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                features.CreateNewFeature(1).Attributes.CreateNewAttribute(901).SetValue(1);
+                QuadriFeatureItem tunnel = features.CreateNewFeature(1);
+                tunnel.Attributes.CreateNewAttribute(901).SetValue(2);
+                var selection = new QuadriSelection(model.ModelId);
+                Cyvovo.Beldalio.Core.SelectedFeatureType roads = selection.FeatureQuery.SelectedFeatureTypes.Add(1);
+                roads.SelectionMode = FeatureTypeSelectionMode.Filtered;
+                roads.FeatureFilter.Create(new Cyvovo.Beldalio.Core.QuadriShapeAttributeComparison(QuadriShapeAttributeType.Medium) { Value = 2 });
+
+                Assert.Equal(new[] { tunnel.FeatureId }, model.Project.GetFeatures(selection, true).GetFeaturesIdList());
             }
         }
 
