@@ -5,7 +5,13 @@ using System.Net;
 using System.Net.Sockets;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.Model;
+using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
+using Cyvovo.Novapoint.Service.Communication;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.Communication;
 using Xunit;
@@ -14,8 +20,8 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The Novapoint server: a client on this machine connects, introduces itself and sends
-    /// commands; each is executed by the strategy the shipped Server.xml registers for it and
-    /// comes back with its result.
+    /// commands; each is executed by the strategy the shipped Server.xml registers for it (on the
+    /// active model of the current binder, for a model's command) and comes back with its result.
     /// </summary>
     public class NovapointServerTests
     {
@@ -90,6 +96,70 @@ namespace Cyvovo.Tests
                 Assert.False(second.Start(first.Port));
                 Assert.False(second.ServerStarted);
                 Assert.DoesNotContain(first.Port, NovapointServer.FindAvailablePorts());
+            }
+        }
+
+        [Fact]
+        public void ModelGuidCommandIsExecutedOnTheActiveModelOfTheCurrentBinder()
+        {
+            if (ApplicationBase.Instance == null)
+            {
+                new RibbonConfigurationTests.TestApplication();
+            }
+            bool configured = false;
+            if (!QuadriModel.IsConfigured)
+            {
+                var modelDataManager = new DataManager();
+                modelDataManager.RegisterModelFactory(new QuadriModelFactory());
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "NovapointServerTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry(), DataManager = modelDataManager, UserLoggerProvider = new EmptyUserLogProvider() });
+                configured = true;
+            }
+            string folder = Path.Combine(Path.GetTempPath(), "NovapointServerTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Catalogue.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"NovapointServerTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+            IDataManager dataManager = ApplicationBase.DataManager;
+            ModelSet previous = dataManager.CurrentModelSet;
+            var formatter = new BinaryFormatter();
+            try
+            {
+                using (var server = StartedServer())
+                using (var client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, server.Port);
+                    NetworkStream stream = client.GetStream();
+                    formatter.Serialize(stream, new ConnectedClient(4712, "acad"));
+
+                    // a model set that is no binder: no model to answer for
+                    dataManager.CurrentModelSet = new ModelSet();
+                    formatter.Serialize(stream, new GetQuadriModelGuidCommand());
+                    var noBinder = (GetQuadriModelGuidCommand)formatter.Deserialize(stream);
+                    Assert.Equal((int)Errors.NoProjectLoaded, noBinder.Result.ErrorCode);
+
+                    using (var binder = new Binder(Path.Combine(folder, "Project" + Binder.FileExtension)))
+                    {
+                        QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+                        model.Save();
+                        binder.Models.Add(model);
+                        binder.ActiveModel = model;
+                        dataManager.CurrentModelSet = binder;
+
+                        formatter.Serialize(stream, new GetQuadriModelGuidCommand());
+                        var answer = (GetQuadriModelGuidCommand)formatter.Deserialize(stream);
+                        Assert.Equal((int)Errors.NoErrors, answer.Result.ErrorCode);
+                        Assert.Equal(model.ModelId.ToString(), ((GetQuadriModelGuidCommandResult)answer.Result).QuadriModelGuid);
+                        dataManager.CurrentModelSet = previous;
+                    }
+                }
+            }
+            finally
+            {
+                dataManager.CurrentModelSet = previous;
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
+                Directory.Delete(folder, true);
             }
         }
     }
