@@ -30,15 +30,26 @@ namespace Cyvovo.Tests
 
         private static NovapointServer StartedServer()
         {
-            var server = new NovapointServer();
-            foreach (int port in NovapointServer.FindAvailablePorts())
+            // The server executes its commands on the synchronization context it is started on; the test thread
+            // waits for the answers, so it is started on none (a form made by an earlier test leaves one).
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try
             {
-                if (server.Start(ServerConfig, port))
+                var server = new NovapointServer();
+                foreach (int port in NovapointServer.FindAvailablePorts())
                 {
-                    return server;
+                    if (server.Start(ServerConfig, port))
+                    {
+                        return server;
+                    }
                 }
+                throw new InvalidOperationException("no free port");
             }
-            throw new InvalidOperationException("no free port");
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
         }
 
         [Fact]
