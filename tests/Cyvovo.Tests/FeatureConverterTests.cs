@@ -240,5 +240,93 @@ namespace Cyvovo.Tests
             source.Dispose();
             destination.Dispose();
         }
+
+        // A road's number becomes the street's name, and its name the street's label.
+        private const string RulesWithNames =
+            "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" +
+            "<ConversionFile name=\"Names\">\n" +
+            "  <Feature2FeatureTable><F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>\n" +
+            "  <FeatureAttribute2FeatureAttributeTable>\n" +
+            "    <FA2FATableEntry destinationType=\"featureName\"><SourceFeatureTypeId>1</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"101\" /></FA2FATableEntry>\n" +
+            "    <FA2FATableEntry sourceType=\"featureName\"><SourceFeatureAttributeTypeId typeID=\"0\" />" +
+            "<DestinationFeatureTypeId>2</DestinationFeatureTypeId><DestinationFeatureAttributeTypeId typeID=\"201\" /></FA2FATableEntry>\n" +
+            "  </FeatureAttribute2FeatureAttributeTable>\n" +
+            "</ConversionFile>\n";
+
+        [Fact]
+        public void ARuleWritesAnAttributeAsTheConvertedFeaturesNameAndTheNameAsAnAttribute()
+        {
+            string registryFile = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(registryFile, Registry);
+            string ruleFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(ruleFile, RulesWithNames);
+            QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriModel destination = QuadriModel.CreateNew(Path.Combine(m_Folder, "Destination" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureItem road = source.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+            road.Name = "E6";
+            road.Attributes.CreateNewAttribute(101).SetValue("ST42");
+
+            new QuadriConverter().Convert(source, destination, new QuadriConverterArgs(ruleFile, false));
+
+            QuadriFeatureItem street = destination.Project.GetCompleteFeatureSet().GetItemFromIndex(0);
+            Assert.Equal("ST42", street.Name);
+            Assert.Equal("E6", street.Attributes.GetAttribute(201).GetValue());
+            source.Dispose();
+            destination.Dispose();
+        }
+
+        [Fact]
+        public void ASpatialAttributeRuleMovesTheGeometryToTheDestinationTypesSpatialAttribute()
+        {
+            string registryFile = Path.Combine(m_Folder, "Lines.xml");
+            File.WriteAllText(registryFile,
+                "<TypeRegistry id=\"8\" name=\"Lines\" standard=\"Test\" owner=\"Qg4\" producer=\"FeatureConverterTests\">" +
+                "<FeatureType id=\"1\" name=\"Pole\"><AttributeType id=\"102\" name=\"Position\" spatialType=\"1\" /></FeatureType>" +
+                "<FeatureType id=\"2\" name=\"Mast\"><AttributeType id=\"202\" name=\"Foot\" spatialType=\"1\" /></FeatureType>" +
+                "</TypeRegistry>");
+            string ruleFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(ruleFile,
+                "<ConversionFile name=\"Poles to masts\"><Feature2FeatureTable><F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
+                "<SpatialAttribute2SpatialAttributeTable><SA2SATableEntry><SourceFeatureTypeId>1</SourceFeatureTypeId><SourceSpatialAttributeTypeId>102</SourceSpatialAttributeTypeId>" +
+                "<DestinationFeatureTypeId>2</DestinationFeatureTypeId><DestinationSpatialAttributeTypeId>202</DestinationSpatialAttributeTypeId></SA2SATableEntry></SpatialAttribute2SpatialAttributeTable>" +
+                "</ConversionFile>");
+            QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriModel destination = QuadriModel.CreateNew(Path.Combine(m_Folder, "Destination" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureItem pole = source.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+            new ApplyPointGeometryCommand(pole, pole.FeatureType.SpatialAttributeTypes[0], new Cyvovo.Core.Math.Point3D(10, 20, 3)).Execute();
+
+            new QuadriConverter().Convert(source, destination, new QuadriConverterArgs(ruleFile, false));
+
+            QuadriFeatureItem mast = destination.Project.GetCompleteFeatureSet().GetItemFromIndex(0);
+            Assert.Equal(1, mast.SpatialAttributes.Count);
+            Assert.Equal(202, mast.SpatialAttributes.GetAttributeAt(0).AttributeTypeId);
+            Assert.True(mast.SpatialAttributes.TryGetAttribute(202, out _));
+            source.Dispose();
+            destination.Dispose();
+        }
+
+        [Fact]
+        public void AFeatureNoRuleTakesKeepsItsTypeWhenTheRulesMatchSameTypes()
+        {
+            string registryFile = Path.Combine(m_Folder, "Roads.xml");
+            File.WriteAllText(registryFile, Registry);
+            string ruleFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(ruleFile, Rules.Replace("<ConversionFile name=", "<ConversionFile matchSameTypeId=\"true\" deleteSourceIfMatchSameTypeId=\"true\" name="));
+            QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriModel destination = QuadriModel.CreateNew(Path.Combine(m_Folder, "Destination" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            QuadriFeatureItem street = source.Project.GetEmptyFeatureSet().CreateNewFeature(2);
+            street.Name = "Main street";
+            street.Attributes.CreateNewAttribute(201).SetValue("A1");
+
+            new QuadriConverter().Convert(source, destination, new QuadriConverterArgs(ruleFile, false));
+
+            QuadriFeatureItem kept = destination.Project.GetCompleteFeatureSet().GetItemFromIndex(0);
+            Assert.Equal(2, kept.FeatureTypeId);
+            Assert.Equal("Main street", kept.Name);
+            Assert.Equal("A1", kept.Attributes.GetAttribute(201).GetValue());
+            Assert.Equal(0, source.Project.GetCompleteFeatureSet().Count);
+            source.Dispose();
+            destination.Dispose();
+        }
     }
 }
