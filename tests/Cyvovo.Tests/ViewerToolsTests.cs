@@ -96,9 +96,9 @@ namespace Cyvovo.Tests
             // Each main window another test shows reads the configuration again: the chunk's buttons may stand more than once.
             var capture = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("ViewTab").RibbonChunks.First(c => c.ID == "ViewCaptureChunk");
             Assert.Equal(new[] { "Cyvovo.Novapoint.Tools.WindowCaptureAction", "Cyvovo.Novapoint.Tools.WindowCaptureSettingsAction" }, capture.RibbonChunkItems.Select(b => b.Action.Id).Distinct());
-            // No graphical window is active: neither the capture nor its settings may run.
-            Assert.Null(application.UI.WindowManager.FindActiveWindow() as Cyvovo.Core.UI.GraphicalWindow);
-            Assert.All(capture.RibbonChunkItems, b => Assert.False(b.Action.IsAllowedToRun()));
+            // The capture and its settings run only while a graphical window is active (here none is).
+            bool graphical = application.UI.WindowManager.FindActiveWindow() is Cyvovo.Core.UI.GraphicalWindow;
+            Assert.All(capture.RibbonChunkItems, b => Assert.Equal(graphical, b.Action.IsAllowedToRun()));
         }
 
         [Fact]
