@@ -3,16 +3,22 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.IO;
+using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Server.UI;
 using QuadriBIMClientAPI.Model;
 using QuadriBIMClientAPI.Server;
 using Xunit;
+using Utilities = Cyvovo.Novapoint.Core.Server.UI.Utilities;
 
 namespace Cyvovo.Tests
 {
     /// <summary>
     /// The model server client: it logs on to the model server stand-in through a server connection file and lists
-    /// the server's models and their projects; a transaction with the server leaves a file beside the model while it
+    /// the server's models and their projects; a workset reserves and releases its tasks there; a transaction with the server leaves a file beside the model while it
     /// runs, so that an interrupted share can be recovered at the next start.
     /// </summary>
     public class ModelServerClientTests
@@ -118,6 +124,69 @@ namespace Cyvovo.Tests
                 {
                     File.Delete(connectionFile);
                 }
+            }
+        }
+
+        [Fact]
+        public void ATaskReservedForItsWorksetIsHeldByTheUserAndWritableUntilReleased()
+        {
+            if (ApplicationBase.Instance == null)
+            {
+                new RibbonConfigurationTests.TestApplication();
+            }
+            bool configured = false;
+            if (!QuadriModel.IsConfigured)
+            {
+                var dataManager = new DataManager();
+                dataManager.RegisterModelFactory(new QuadriModelFactory());
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ModelServerClientTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry(), DataManager = dataManager, UserLoggerProvider = new EmptyUserLogProvider() });
+                configured = true;
+            }
+            string folder = Path.Combine(Path.GetTempPath(), "ModelServerClientTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string connectionFile;
+            try
+            {
+                using (StartedServer(out connectionFile))
+                {
+                    ServerProperties server = Utilities.ReadServerPropertiesFromFile(connectionFile);
+                    server.ModelSchemaName = "Road";
+                    server.ProjectId = 2;
+                    Assert.True(ServerManagerFactory.Instance().connect("surveyor", "secret", server));
+                    server.ModelGuid = ServerManagerFactory.Instance().getArchive().GUID;
+                    server.UserName = "surveyor";
+
+                    string registryFile = Path.Combine(folder, "Catalogue.xml");
+                    File.WriteAllText(registryFile, "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelServerClientTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+                    using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                    {
+                        QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new TaskTypeDefinition("ReserveTestTrench", "Trench", "Trench of the test", new TaskPropertyDefinition[0]), "Trench 1");
+                        model.Save();
+                        string worksetName = Utilities.GetQuadriModelNameFromQuadriModel(model);
+                        Utilities.SaveWorksetServerPropertiesToFile(worksetName + QuadriModel.ServerFileExtension, server);
+
+                        Assert.True(Reserve.RunReserve(task, true));
+                        Assert.Equal("surveyor", task.LockedByUser);
+                        Assert.False(task.ReadOnly);
+                        Assert.Equal(1, Utilities.getWorksetProperties(worksetName).WorksetId);
+                        Assert.Equal(new[] { task.TaskTypeID }, ServerManagerFactory.Instance().getListOfLocksIDsOnly().Single().FeatureTypes.Select(held => held.Id).ToArray());
+
+                        Assert.True(Reserve.RunRelease(task, true));
+                        Assert.Equal("", task.LockedByUser);
+                        Assert.True(task.ReadOnly);
+                        Assert.Empty(ServerManagerFactory.Instance().getListOfLocksIDsOnly().Single().FeatureTypes);
+                    }
+                    ServerManagerFactory.Instance().logout();
+                }
+                File.Delete(connectionFile);
+            }
+            finally
+            {
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
+                Directory.Delete(folder, true);
             }
         }
     }

@@ -56,7 +56,14 @@ namespace QuadriBIMClientAPI.Model
             }
 
             string answer;
-            Send(m_serverProperties, m_session, "logoff", "", "", out answer);
+            try
+            {
+                Send(m_serverProperties, m_session, "logoff", "", "", out answer);
+            }
+            catch (ServerAccessException)
+            {
+                // a server that cannot be reached any more: the session ends here all the same
+            }
             m_session = null;
             m_userName = null;
         }
@@ -260,6 +267,50 @@ namespace QuadriBIMClientAPI.Model
                     .Select(task => new LockedFeatureType(int.Parse(task, CultureInfo.InvariantCulture), LockTypeEnum.Task, true)));
                 return lockWrapper;
             }).ToList();
+        }
+
+        /// <summary>
+        /// Reserves the tasks (by task type id) for the workset (which gets its number here when it has none: in its
+        /// WorksetId), or releases them. When other worksets hold some of the tasks, nothing is reserved and their
+        /// reservations (with those tasks) go to <paramref name="itemsLockedByAnotherUser"/>. The stand-in's reservations
+        /// hold tasks only: the task manager, the task lock mapping and the last two flags change nothing here, and no
+        /// change sets come with a reservation (<paramref name="serverUpdates"/> is empty).
+        /// </summary>
+        public ServerOperationStatusCodeEnum reserve(string quadriModelName, ServerProperties worksetProperties, IntPtr taskManager, bool release, List<int> taskTypeIds,
+            ref ServerUpdates serverUpdates, ref List<LockWrapper> itemsLockedByAnotherUser, ref List<LockWrapper> lockWrappersWithErrors,
+            Dictionary<int, List<int>> taskLockMapping, bool dependencies, bool releaseUnsharedTasks)
+        {
+            serverUpdates = new ServerUpdates();
+            itemsLockedByAnotherUser = new List<LockWrapper>();
+            lockWrappersWithErrors = new List<LockWrapper>();
+            if (!isConnected(worksetProperties))
+            {
+                return ServerOperationStatusCodeEnum.NOT_CONNECTED;
+            }
+
+            string answer;
+            HttpStatusCode status = Send(m_serverProperties, m_session, release ? "release" : "reserve",
+                "project=" + worksetProperties.ProjectId.ToString(CultureInfo.InvariantCulture) + "&workset=" + worksetProperties.WorksetId.ToString(CultureInfo.InvariantCulture),
+                string.Join("\n", taskTypeIds.Select(id => id.ToString(CultureInfo.InvariantCulture))), out answer);
+            if (status == HttpStatusCode.Conflict)
+            {
+                foreach (IGrouping<string, string[]> workset in Records(answer).GroupBy(fields => fields[0]))
+                {
+                    var held = new LockWrapper(int.Parse(workset.Key, CultureInfo.InvariantCulture), workset.First()[1]);
+                    held.FeatureTypes.AddRange(workset.Select(fields => new LockedFeatureType(int.Parse(fields[2], CultureInfo.InvariantCulture), LockTypeEnum.Task, true)));
+                    itemsLockedByAnotherUser.Add(held);
+                }
+                return ServerOperationStatusCodeEnum.FAILED;
+            }
+            if (status != HttpStatusCode.OK)
+            {
+                return status == HttpStatusCode.NotFound ? ServerOperationStatusCodeEnum.PROJECT_NOT_FOUND : ServerOperationStatusCodeEnum.FAILED;
+            }
+            if (!release)
+            {
+                worksetProperties.WorksetId = int.Parse(answer, CultureInfo.InvariantCulture);
+            }
+            return ServerOperationStatusCodeEnum.SUCCESS;
         }
 
         /// <summary>The numbers of the reservations of the session's project.</summary>

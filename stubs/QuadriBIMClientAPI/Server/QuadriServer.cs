@@ -235,10 +235,12 @@ namespace QuadriBIMClientAPI.Server
                             target.LockHolders[workset.Key] + "\t" + string.Join(",", workset.Value)));
                     case "reserve":
                         // the tasks (one id a line) for the workset (a new one when 0); refused with the tasks others hold
+                        // (one line a task: the holding workset, who holds it, the task)
                         int reservingWorkset = int.Parse(request.QueryString["workset"] ?? "0", CultureInfo.InvariantCulture);
                         List<int> tasks = body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(task => int.Parse(task, CultureInfo.InvariantCulture)).ToList();
                         List<string> heldByOthers = target.Locks.Where(workset => workset.Key != reservingWorkset)
-                            .SelectMany(workset => workset.Value.Intersect(tasks).Select(task => task.ToString(CultureInfo.InvariantCulture) + "\t" + target.LockHolders[workset.Key])).ToList();
+                            .SelectMany(workset => workset.Value.Intersect(tasks).Select(task => workset.Key.ToString(CultureInfo.InvariantCulture) + "\t" +
+                                target.LockHolders[workset.Key] + "\t" + task.ToString(CultureInfo.InvariantCulture))).ToList();
                         if (heldByOthers.Count > 0)
                         {
                             status = HttpStatusCode.Conflict;
@@ -256,6 +258,15 @@ namespace QuadriBIMClientAPI.Server
                         held.AddRange(tasks.Except(held));
                         target.LockHolders[reservingWorkset] = user;
                         return reservingWorkset.ToString(CultureInfo.InvariantCulture);
+                    case "release":
+                        // the tasks (one id a line) the workset no longer holds
+                        int releasingWorkset = int.Parse(request.QueryString["workset"] ?? "0", CultureInfo.InvariantCulture);
+                        List<int> released;
+                        if (target.Locks.TryGetValue(releasingWorkset, out released))
+                        {
+                            released.RemoveAll(task => body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Contains(task.ToString(CultureInfo.InvariantCulture)));
+                        }
+                        return "";
                     case "unlock":
                         int unlockedWorkset = int.Parse(request.QueryString["workset"] ?? "0", CultureInfo.InvariantCulture);
                         target.Locks.Remove(unlockedWorkset);
