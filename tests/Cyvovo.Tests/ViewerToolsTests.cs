@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -19,7 +20,7 @@ namespace Cyvovo.Tests
     /// properties form lists each code of a set with its quantity type, offers the quantity types a
     /// code can take and takes a template's types where they differ; the extension manager lists
     /// the program's extensions and switches one on by its check box; the window capture actions of
-    /// the View tab wait for a graphical window.
+    /// the View tab wait for a graphical window; the link connector's Set Link edits its links.
     /// </summary>
     public class ViewerToolsTests
     {
@@ -99,6 +100,65 @@ namespace Cyvovo.Tests
             // The capture and its settings run only while a graphical window is active (here none is).
             bool graphical = application.UI.WindowManager.FindActiveWindow() is Cyvovo.Core.UI.GraphicalWindow;
             Assert.All(capture.RibbonChunkItems, b => Assert.Equal(graphical, b.Action.IsAllowedToRun()));
+        }
+
+        [Fact]
+        public void TheLinkConnectorsSetLinkButtonAddsAndRemovesLinksAndACancelKeepsThem()
+        {
+            var options = new LinkConnectorToolOptions { Links = new List<string> { "Drawings/Bridge.pdf" } };
+            var control = new LinkConnectorRibbonToolOptionsControl();
+            // The options its tool would show it with (the tool's activation sets them).
+            typeof(Cyvovo.Core.UI.RibbonToolOptionsControl).GetProperty("Options").GetSetMethod(true).Invoke(control, new object[] { options });
+            var setLink = control.RibbonChunkItem.RibbonChunkItems.OfType<Cyvovo.Core.UI.UiRibbonButton>().Single();
+
+            Action<Action<LinksForm>> whenShown = edit =>
+            {
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (sender, e) =>
+                {
+                    LinksForm form = Application.OpenForms.OfType<LinksForm>().FirstOrDefault();
+                    if (form == null)
+                        return;
+                    timer.Stop();
+                    timer.Dispose();
+                    edit(form);
+                };
+                timer.Start();
+                setLink.PerformClick();
+            };
+            Func<LinksForm, string, Button> button = (form, name) => (Button)form.Controls.Find(name, true).Single();
+
+            // The dialog's idle loop asks every action whether it may run; the extension manager's asks the
+            // viewer application, which a test application is not: it stands aside meanwhile.
+            var actions = ApplicationBase.Instance?.ActionManager;
+            var extensionManager = actions?.Find("Cyvovo.Novapoint.Forms.LoadFormActions.ShowExtensionForm");
+            if (extensionManager != null)
+                actions.Remove(extensionManager);
+            try
+            {
+                whenShown(form =>
+                {
+                    form.Controls.Find("m_LinkText", true).Single().Text = "https://example.org/road.pdf";
+                    button(form, "m_AddButton").PerformClick();
+                    ((ListBox)form.Controls.Find("m_LinksList", true).Single()).SelectedIndex = 0;
+                    button(form, "m_RemoveButton").PerformClick();
+                    button(form, "m_OkButton").PerformClick();
+                });
+                Assert.Equal(new[] { "https://example.org/road.pdf" }, options.Links);
+
+                whenShown(form =>
+                {
+                    ((ListBox)form.Controls.Find("m_LinksList", true).Single()).SelectedIndex = 0;
+                    button(form, "m_RemoveButton").PerformClick();
+                    button(form, "m_CancelButton").PerformClick();
+                });
+                Assert.Equal(new[] { "https://example.org/road.pdf" }, options.Links);
+            }
+            finally
+            {
+                if (extensionManager != null)
+                    actions.Add(extensionManager);
+            }
         }
 
         [Fact]
