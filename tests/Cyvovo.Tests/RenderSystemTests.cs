@@ -639,5 +639,29 @@ namespace Cyvovo.Tests
 
             Assert.Equal(new[] { "section 0", "section 2", "Poly", "Poly", "section 3" }, recorder.Drawn);
         }
+    
+
+        [Fact]
+        public void AViewZoomedToABoxWritesASightThatLooksAtTheBoxCentreFromFarEnoughToSeeIt()
+        {
+            using (var window = new Cyvovo.Novapoint.Core.UI.OSG.Window3D())
+            {
+                IZoom zoom = window;
+                zoom.ZoomToExtent(new BoundingBox3D(new Point3D(0, 0, 0), new Point3D(100, 40, 10)));
+                var text = new StringWriter();
+                using (XmlWriter writer = XmlWriter.Create(text))
+                    zoom.WriteSightToXML(writer);
+
+                XmlElement sight = Xml(text.ToString());
+                double[] eye = sight.GetAttribute("Eye").Split(' ').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                double[] direction = sight.GetAttribute("Direction").Split(' ').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                double distance = double.Parse(sight.GetAttribute("Distance"), System.Globalization.CultureInfo.InvariantCulture);
+                double[] seen = Enumerable.Range(0, 3).Select(i => eye[i] + direction[i] * distance).ToArray();
+                Assert.Equal(new[] { 50.0, 20.0, 5.0 }, seen.Select(v => System.Math.Round(v, 6)).ToArray());
+                // The box's half diagonal seen within half the 45 degree field of view.
+                double halfDiagonal = System.Math.Sqrt(100 * 100 + 40 * 40 + 10 * 10) / 2.0;
+                Assert.True(halfDiagonal / distance <= System.Math.Sin(22.5 * System.Math.PI / 180.0) + 1e-9);
+            }
+        }
     }
 }

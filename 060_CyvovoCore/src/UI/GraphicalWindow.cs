@@ -54,6 +54,12 @@ namespace Cyvovo.Core.UI
         /// <summary>Moves the view so that all objects shown are in sight.</summary>
         public abstract void ZoomToExtent();
 
+        /// <summary>Moves the view so that the box is in sight.</summary>
+        public abstract void ZoomToExtent(Math.BoundingBox3D box);
+
+        /// <summary>Writes where the view looks from and along (its sight) as an element to the writer.</summary>
+        public abstract void WriteSightToXML(System.Xml.XmlWriter writer);
+
         /// <summary>Moves the view so that all objects shown are in sight.</summary>
         public void ZoomExtents()
         {

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using log4net;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO;
@@ -116,13 +118,28 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
                 if (box != null && box.IsValid)
                     extent = extent == null ? box : extent + box;
             }
-            if (extent == null)
-                return;
+            if (extent != null)
+                ZoomToExtent(extent);
+        }
 
-            double radius = System.Math.Max(extent.Size.Length / 2.0, 1.0);
+        /// <summary>Moves the camera, keeping its direction, so that the box is in sight.</summary>
+        public override void ZoomToExtent(BoundingBox3D box)
+        {
+            double radius = System.Math.Max(box.Size.Length / 2.0, 1.0);
             m_Distance = DistanceToSee(radius);
-            m_Eye = extent.Center - m_Direction * m_Distance;
+            m_Eye = box.Center - m_Direction * m_Distance;
             Invalidate();
+        }
+
+        /// <summary>Writes the camera as a Sight element: its eye, direction, up vector and distance to what it looks at.</summary>
+        public override void WriteSightToXML(XmlWriter writer)
+        {
+            writer.WriteStartElement("Sight");
+            writer.WriteAttributeString("Eye", Coordinates(m_Eye.X, m_Eye.Y, m_Eye.Z));
+            writer.WriteAttributeString("Direction", Coordinates(m_Direction.X, m_Direction.Y, m_Direction.Z));
+            writer.WriteAttributeString("Up", Coordinates(m_Up.X, m_Up.Y, m_Up.Z));
+            writer.WriteAttributeString("Distance", m_Distance.ToString("R", CultureInfo.InvariantCulture));
+            writer.WriteEndElement();
         }
 
         /// <summary>Draws the objects again after the data the window shows has changed.</summary>
@@ -197,6 +214,11 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             for (int i = 0; i < objectSets.Count; i++)
                 RenderManager.BuildDrawing(objectSets[i], i == objectSets.Count - 1);
             RenderManager.Render(m_OsgRenderTarget);
+        }
+
+        private static string Coordinates(double x, double y, double z)
+        {
+            return string.Format(CultureInfo.InvariantCulture, "{0:R} {1:R} {2:R}", x, y, z);
         }
 
         /// <summary>The object set shown for the data pair: its display set, run when it is not yet.</summary>
