@@ -57,7 +57,6 @@ namespace Cyvovo.Tests
                 using (var form = new ExtensionManagerForm())
                 {
                     form.Show();
-                    Application.DoEvents();
                     var grid = (Divelements.SandGrid.SandGrid)form.Controls.Find("sandGrid1", true).Single();
                     var rows = grid.Rows.Cast<Divelements.SandGrid.GridRow>().Where(r => r.Cells[0].Text == "Roads" || r.Cells[0].Text == "Bridges").ToList();
                     Assert.Equal(2, rows.Count);
