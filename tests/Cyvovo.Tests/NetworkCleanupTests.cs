@@ -53,10 +53,10 @@ namespace Cyvovo.Tests
             return (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
         }
 
-        private static void RunCleanup(string executer, QuadriModel model)
+        private static void RunCleanup(string executer, QuadriModel model, string options = "")
         {
             List<MethodExecuter> methods = MethodExecuterFactory.LoadFromXml(
-                "<CleanupMethods><Method classId=\"Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters." + executer + ", Cyvovo.Novapoint\" /></CleanupMethods>");
+                "<CleanupMethods><Method classId=\"Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters." + executer + ", Cyvovo.Novapoint\">" + options + "</Method></CleanupMethods>");
             ((NetworkMethodExecuter)Assert.Single(methods)).RunCleanup(model.Project.GetCompleteNetElementSet());
         }
 
@@ -66,18 +66,52 @@ namespace Cyvovo.Tests
             return Enumerable.Range(0, netElements.Count).Select(netElements.GetItem).OfType<QuadriNetNode>().ToList();
         }
 
-        [Fact]
-        public void MissingNodesAreMadeWhereLinksEndAndLinksMeetingAtAPointShareOne()
+        private QuadriModel NewModel(Binder binder)
         {
             string registryFile = Path.Combine(m_Folder, "Network.xml");
             File.WriteAllText(registryFile, Registry);
+            QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Roads" + QuadriModel.FileExtension),
+                new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+            binder.Models.Add(model);
+            binder.ActiveModel = model;
+            return model;
+        }
+
+        [Fact]
+        public void PointReductionDropsTheLinksPointsWithinTheTemplatesToleranceAndKeepsItsEnds()
+        {
             Binder current = Binder.Current;
             using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
-            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Roads" + QuadriModel.FileExtension),
-                new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+            using (QuadriModel model = NewModel(binder))
             {
-                binder.Models.Add(model);
-                binder.ActiveModel = model;
+                Binder.Current = binder;
+                try
+                {
+                    QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                    new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[]
+                    {
+                        new Point3D(0, 0, 0), new Point3D(50, 0.05, 0), new Point3D(100, 0, 0), new Point3D(150, 5, 0), new Point3D(200, 0, 0)
+                    })).Execute();
+                    QuadriRefLink link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+
+                    // 5 cm off the line goes, 5 m off stays; and with it the point the line bends at before it.
+                    RunCleanup("PointReductionMethodExecuter", model, "<PointReductionMethodExecuter><Tolerance>0.1</Tolerance></PointReductionMethodExecuter>");
+                    Assert.Equal(new[] { 0.0, 100.0, 150.0, 200.0 }, Helper.GetGeometry(link.GetRefLinkParts().GetItem(0)).Select(p => p.X));
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void MissingNodesAreMadeWhereLinksEndAndLinksMeetingAtAPointShareOne()
+        {
+            Binder current = Binder.Current;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewModel(binder))
+            {
                 Binder.Current = binder;
                 try
                 {

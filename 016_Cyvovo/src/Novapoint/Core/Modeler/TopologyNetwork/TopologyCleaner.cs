@@ -60,6 +60,101 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             }
         }
 
+        /// <summary>
+        /// Takes off the set's ref links the points that lie within tolerance (in plan) of the line through the points
+        /// kept around them (Douglas-Peucker); the ends stay. Gives each link with its number of points before and after.
+        /// </summary>
+        public static Dictionary<QuadriNetElementItem, KeyValuePair<int, int>> pointReduction(QuadriNetElementSet netElements, double tolerance)
+        {
+            Dictionary<QuadriNetElementItem, KeyValuePair<int, int>> result = new Dictionary<QuadriNetElementItem, KeyValuePair<int, int>>();
+            for (int i = 0; i < netElements.Count; i++)
+            {
+                QuadriRefLink refLink = netElements.GetItem(i) as QuadriRefLink;
+                if (null == refLink)
+                    continue;
+                nvdb.NetElementData link = refLink.Project.NativeData.NetElements[refLink.NetElementId];
+                int before = link.Points.Length;
+                if (before > 2)
+                {
+                    bool[] keep = new bool[before];
+                    keep[0] = keep[before - 1] = true;
+                    KeepFarthest(link.Points, 0, before - 1, tolerance, keep);
+                    List<double[]> kept = new List<double[]>();
+                    for (int j = 0; j < before; j++)
+                    {
+                        if (keep[j])
+                            kept.Add(link.Points[j]);
+                    }
+                    if (kept.Count < before)
+                    {
+                        link.Points = kept.ToArray();
+                        link.IsDirty = true;
+                    }
+                }
+                result[refLink] = new KeyValuePair<int, int>(before, link.Points.Length);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Takes off the set's net elements the port connections that do not hold: to a net element that is not in the
+        /// project, to a port it does not have or that is not connected back, or between two links or two nodes.
+        /// </summary>
+        public static void removeIllegalPortConnections(QuadriNetElementSet netElements)
+        {
+            for (int i = 0; i < netElements.Count; i++)
+            {
+                QuadriNetElementItem item = netElements.GetItem(i);
+                nvdb.ProjectData project = item.Project.NativeData;
+                nvdb.NetElementData netElement = project.NetElements[item.NetElementId];
+                foreach (nvdb.PortData port in netElement.Ports)
+                {
+                    if (0 == port.ConnectedNetElementId)
+                        continue;
+                    nvdb.NetElementData other;
+                    nvdb.PortData otherPort = project.NetElements.TryGetValue(port.ConnectedNetElementId, out other)
+                        ? other.Ports.Find(p => p.Number == port.ConnectedPortNumber) : null;
+                    if (null != otherPort && otherPort.ConnectedNetElementId == netElement.Id && otherPort.ConnectedPortNumber == port.Number
+                        && other.IsNode != netElement.IsNode)
+                        continue;
+                    if (null != otherPort && otherPort.ConnectedNetElementId == netElement.Id && otherPort.ConnectedPortNumber == port.Number)
+                    {
+                        otherPort.ConnectedNetElementId = otherPort.ConnectedPortNumber = 0;
+                        other.IsDirty = true;
+                    }
+                    port.ConnectedNetElementId = port.ConnectedPortNumber = 0;
+                    netElement.IsDirty = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Marks kept the point between first and last farthest from the line through them when it lies beyond
+        /// tolerance, and goes on on both sides of it.
+        /// </summary>
+        private static void KeepFarthest(double[][] points, int first, int last, double tolerance, bool[] keep)
+        {
+            double dx = points[last][0] - points[first][0], dy = points[last][1] - points[first][1];
+            double length = Math.Sqrt(dx * dx + dy * dy);
+            int farthest = -1;
+            double distance = tolerance;
+            for (int i = first + 1; i < last; i++)
+            {
+                double ex = points[i][0] - points[first][0], ey = points[i][1] - points[first][1];
+                double d = length > 0.0 ? Math.Abs(ex * dy - ey * dx) / length : Math.Sqrt(ex * ex + ey * ey);
+                if (d > distance)
+                {
+                    distance = d;
+                    farthest = i;
+                }
+            }
+            if (farthest < 0)
+                return;
+            keep[farthest] = true;
+            KeepFarthest(points, first, farthest, tolerance, keep);
+            KeepFarthest(points, farthest, last, tolerance, keep);
+        }
+
         private static nvdb.NetElementData FindNode(nvdb.ProjectData project, double[] point)
         {
             foreach (nvdb.NetElementData netElement in project.NetElements.Values)
