@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Threading;
+using System.Xml;
 using Cyvovo.Core.Application;
+using Cyvovo.Core.Interaction.Configuration;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
@@ -30,8 +32,10 @@ namespace Cyvovo.Tests
                 Assert.True(application.Start(new string[0]));
             }
             // The viewer's configuration registers the network editing machines' interaction handlers.
-            if (application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon") == null)
-                Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
+            string configuration = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
+            XmlDocument document = new XmlDocument();
+            document.Load(configuration);
+            new InteractionHandlersSectionHandler().Read(document.DocumentElement.GetElementsByTagName("InteractionHandlers")[0], configuration);
             if (application.DebugSettings == null)
                 application.DebugSettings = new NovapointDebugSettings(new NovapointCommandLineInterpreter(), new FeatureToggles());
             if (!QuadriModel.IsConfigured)
