@@ -49,7 +49,12 @@ namespace PriveLiaClassLibrary.Forms
             applied = DLG_STATE_CHANGES_APPLIED,
             NOCHANGES = DLG_STATE_CHANGES_APPLIED,
             OK = DLG_STATE_CHANGES_APPLIED,
-            DS_CHANGES_DONE = DLG_STATE_CHANGES_APPLIED
+            DS_CHANGES_DONE = DLG_STATE_CHANGES_APPLIED,
+            // Files of other versions name some values by other names: those stand for the same value.
+            editExistingElement = DLG_STATE_CHANGES_IN_DLG,
+            ciDS_ChangeSinceApplyMade = DLG_STATE_CHANGES_IN_DLG,
+            existingElements = DLG_STATE_CHANGES_APPLIED,
+            ciDS_ChangeSinceInitOrLastApply = DLG_STATE_CHANGES_APPLIED
         };
 
         public delegate void ElementChangeHandler(double dChainageNo);
