@@ -1499,11 +1499,48 @@ namespace structure
 		/// Puts a copy of the scanner data on the line. Its geometry (surface) file is marked as
 		/// new on the line until the edit ends (DeleteMarkedFiles).
 		/// </summary>
-		public unsafe void AddScannedData(ScannedData scannedData)
+		public unsafe bool AddScannedData(ScannedData scannedData)
 		{
 			NativeMethods.CBaseRefLine_AddElement(m_native, "CScannedData", scannedData.GetNative());
 			if (scannedData.ResultFileName != "")
 				MarkedFiles().Add(scannedData.ResultFileName);
+			return true;
+		}
+
+		/// <summary>
+		/// Adds to the list the scanner data of the line whose chainage range holds the chainage.
+		/// </summary>
+		public void GetScannedData(double chainage, ArrayList list)
+		{
+			foreach (ScannedData data in GetAllScannedData(true))
+				if (data.FromChainage <= chainage && chainage <= data.ToChainage)
+					list.Add(data);
+		}
+
+		/// <summary>
+		/// Adds to the list the scanner data of the line that reach into the chainage range.
+		/// </summary>
+		public void GetAllScannedData(double fromChainage, double toChainage, ArrayList list)
+		{
+			foreach (ScannedData data in GetAllScannedData(true))
+				if (data.FromChainage <= toChainage && fromChainage <= data.ToChainage)
+					list.Add(data);
+		}
+
+		/// <summary>
+		/// The line's scanner data with the original's scanner ID takes the values of the edited
+		/// copy (the line holds copies of what was added); false, with the reason, when there is none.
+		/// </summary>
+		public unsafe bool UpdateScannedData(ScannedData original, ScannedData edited, ref string error)
+		{
+			foreach (ScannedData data in GetAllScannedData(true))
+				if (original != null && edited != null && (data.GetNative() == original.GetNative() || data.ScannerID == original.ScannerID))
+				{
+					NativeRecord.CopyValues(edited.GetNative(), data.GetNative());
+					return true;
+				}
+			error = "The scanner data is not on reference line " + GetRefLineNo() + ".";
+			return false;
 		}
 
 		private unsafe List<string> MarkedFiles()

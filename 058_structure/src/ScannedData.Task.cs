@@ -72,5 +72,44 @@ namespace structure
         {
             return NativeMethods.CScannedData_MakeTaskFeature(m_native, taskGuid);
         }
+
+        /// <summary>
+        /// The number of the reference line the scanner data is on.
+        /// </summary>
+        public unsafe int RefLineNo
+        {
+            get { return NativeRecord.Get<int>(m_native, "RefLineNo"); }
+            set { NativeRecord.Set(m_native, "RefLineNo", value); }
+        }
+
+        /// <summary>
+        /// The description of the element in the tunnel tree ("" when none was given).
+        /// </summary>
+        public unsafe string ElementDescription
+        {
+            get { return NativeRecord.Get<string>(m_native, "ElementDescription") ?? ""; }
+            set { NativeRecord.Set(m_native, "ElementDescription", value ?? ""); }
+        }
+
+        /// <summary>
+        /// A copy of the scanner data (with its input files, points and surface), owned by the new wrapper.
+        /// </summary>
+        public unsafe ScannedData CloneElement()
+        {
+            ScannedData clone = new ScannedData(NativeMethods.CScannedData_Clone(m_native));
+            clone.FreeUnmanagedResources();
+            return clone;
+        }
+
+        /// <summary>
+        /// Writes the input point files with the format script each is read by, one tab-separated
+        /// pair a line.
+        /// </summary>
+        public void SaveInputData(string fileName)
+        {
+            using (System.IO.StreamWriter writer = new System.IO.StreamWriter(fileName))
+                foreach (FileScriptPair pair in GetAllInputFiles())
+                    writer.WriteLine(pair.FileName + "\t" + pair.ScriptName);
+        }
     }
 }

@@ -89,6 +89,18 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Makes the input point file names of the scanner data on the structure's lines relative to
+		/// the working folder where they lie in it (the debug button of the scanner data dialog).
+		/// </summary>
+		public unsafe void Test_RelativeFilenames()
+		{
+			foreach (IntPtr line in Module1.RefLines(m_native).Values)
+				foreach (ScannedData data in new RefLine((CBaseRefLine*)line, false).GetAllScannedData(true))
+					foreach (FileScriptPair pair in data.GetAllInputFiles())
+						pair.MakeRelativeFileName();
+		}
+
+		/// <summary>
 		/// Lets go of the reference lines the structure was lent (AddRefLine) without freeing them.
 		/// </summary>
 		public unsafe void EmptyRefLineList()

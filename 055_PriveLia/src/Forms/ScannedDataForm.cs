@@ -16,6 +16,8 @@ using PriveLiaClassLibrary.PointCloudImport;
 using structure;
 
 namespace PriveLia.Forms {
+    using FileScriptPair = structure.FileScriptPair;
+
 
     public class ScannedDataForm : CGeometricElementBaseForm {
         private const string RESULT_FILE_EXTENSION = "d3d";
