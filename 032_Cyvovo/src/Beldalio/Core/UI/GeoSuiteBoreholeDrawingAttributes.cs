@@ -5,6 +5,7 @@ using System.Xml;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Novapoint.Core.UI;
 
 namespace Cyvovo.Beldalio.Core.UI
 {

@@ -94,6 +94,15 @@ namespace Cyvovo.Novapoint.Core.UI
 			}
 		}
 
+		/// <summary>
+		/// Gets whether the base line has chainages: it follows its referenced geometry, not a
+		/// sketched line.
+		/// </summary>
+		public bool ChainagePossible
+		{
+			get { return !m_isSketchedBaseLine; }
+		}
+
 		public IObjectItem RefToGeometry
 		{
 			get { return m_refToGeometry; }
