@@ -28,5 +28,7 @@ namespace structure.NicheLocations
     , 	NICHE_LOCATION_RIGHT = 1
     , 	NICHE_LOCATION_TOP = 2  
     , 	NICHE_LOCATION_UNDEF = 3
+        // Files of other versions name some values by other names: those stand for the same value.
+    ,   eUndefined = NICHE_LOCATION_UNDEF
     }
 }

@@ -18,6 +18,8 @@ namespace structure.ProfileTypeDefs
         TYPE_PROFILE_FREEFORM = 9,
         TYPE_PROFILE_MAX_VALUE = 31,
         // Files of other versions name some values by other names: those stand for the same value.
-        InnerTunnel = TYPE_PROFILE_PARAMETRIC
+        InnerTunnel = TYPE_PROFILE_PARAMETRIC,
+        ProfileTypePerimeterParam = TYPE_PROFILE_PARAMETRIC,
+        ProfileTypePerimeterParamLeftRight = TYPE_PROFILE_LEFTRIGHT
     }
 }
