@@ -15,7 +15,7 @@ namespace Cyvovo.Tests
     /// External data sources: the WMS layer task reads the layers and coordinate systems a map server offers from its
     /// capabilities, fetched by the capabilities retriever from a small map server on this machine.
     /// </summary>
-    public class ExternalDataTests
+    public class ExternalDataSourceTests
     {
         /// <summary>
         /// A map server on loopback answering GetCapabilities in the one WMS version it speaks.
