@@ -49,5 +49,35 @@ namespace Cyvovo.Tests
             ScannedData applied = Assert.Single(tunnel.GetRefLinePtr(1).GetAllScannedData(true));
             Assert.Equal(("Scan 1", Color.Green.ToArgb()), (applied.ScannerName, applied.SectionColor.ToArgb()));
         }
+
+        [Fact]
+        public void TheLineFindsItsScannerDataByChainageAndRefusesToUpdateOneItDoesNotHold()
+        {
+            RefLine line = new RefLine(1);
+            Assert.True(line.AddScannedData(Scanner(1, 10.0, 100.0)));
+            Assert.True(line.AddScannedData(Scanner(2, 100.0, 300.0)));
+
+            System.Collections.ArrayList found = new System.Collections.ArrayList();
+            line.GetScannedData(50.0, found);
+            Assert.Equal(1, ((ScannedData)Assert.Single(found.ToArray())).ScannerID);
+            found.Clear();
+            line.GetAllScannedData(150.0, 400.0, found);
+            Assert.Equal(2, ((ScannedData)Assert.Single(found.ToArray())).ScannerID);
+
+            string error = "";
+            Assert.False(line.UpdateScannedData(Scanner(3, 0.0, 5.0), Scanner(3, 0.0, 6.0), ref error));
+            Assert.NotEqual("", error);
+            Assert.Equal(new[] { 100.0, 300.0 }, line.GetAllScannedData(true).Select(d => d.ToChainage));
+        }
+
+        private static ScannedData Scanner(int id, double from, double to)
+        {
+            ScannedData scanner = new ScannedData();
+            scanner.ScannerID = id;
+            scanner.IsActive = true;
+            scanner.FromChainage = from;
+            scanner.ToChainage = to;
+            return scanner;
+        }
     }
 }
