@@ -89,5 +89,33 @@ namespace Cyvovo.Tests
             Assert.Equal(3, (int)answer["id"]);
             Assert.StartsWith("Api not defined", (string)answer["error"]);
         }
+    
+
+        /// <summary>
+        /// A topic's saved camera (target, distance, pitch, yaw) opens as a viewer camera: the eye
+        /// is the target pushed back along the view direction, in metres, looking at the target.
+        /// </summary>
+        [Fact]
+        public void ATopicsCameraOpensAsAViewerCameraLookingAtItsTarget()
+        {
+            var helper = typeof(Cyvovo.Novapoint.Extensions.ConnectApplications.Avatars.AvatarTextObjectItem).Assembly
+                .GetType("Cyvovo.Novapoint.Extensions.ConnectApplications.Helpers.TopicsHelper");
+            var camera = new Brimeto.Connect.Client.Models.Camera
+            {
+                TargetX = 5000, TargetY = 2000, TargetZ = 0, Distance = 1000, Pitch = Math.PI / 2, Yaw = 0, ViewAngle = 0.8
+            };
+
+            object quadri = helper.GetMethod("ToQuadriCamera", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(null, new object[] { camera });
+
+            var position = (Cyvovo.Core.Math.Point3D)quadri.GetType().GetProperty("Position").GetValue(quadri);
+            var direction = (Cyvovo.Core.Math.Vec3D)quadri.GetType().GetProperty("Direction").GetValue(quadri);
+            Assert.Equal(5, position.X, 9);
+            Assert.Equal(1, position.Y, 9);
+            Assert.Equal(0, position.Z, 9);
+            Assert.Equal(0, direction.X, 9);
+            Assert.Equal(1, direction.Y, 9);
+            Assert.Equal(0.8, (double)quadri.GetType().GetProperty("FieldOfView").GetValue(quadri));
+        }
     }
 }
