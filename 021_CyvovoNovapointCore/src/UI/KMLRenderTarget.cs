@@ -8,7 +8,6 @@ using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.PresentAs.RibbonUI;
-using Cyvovo.Novapoint.Core.PresentAs.KML;
 
 
 namespace Cyvovo.Novapoint.Core.UI 

@@ -1,9 +1,8 @@
 using System;
-using Novapoint.Core.UI.CadStyles;
+using Cyvovo.Novapoint.Core.UI.CadStyles;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.UI.CadStyles;
 using Cyvovo.Novapoint.Core.UI;
 using System.Xml;
 using System.Windows.Forms;
@@ -36,6 +35,12 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Point
         }
 
         #endregion
+
+        public override bool CanRender(IObjectItem objectItem)
+        {
+            // The coordinates are transformed from the coordinate system of the object's model.
+            return objectItem is IModelBasedObject;
+        }
 
         #region "Draw PrimitiveType handling"
 
@@ -108,7 +113,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Point
             m_kmlRenderTarget.CreateSon(placemark, "description").InnerXml = "<![CDATA[<h4>" + objectItem.ToString() + "</h4>]]>";
             XmlElement point_xml = m_kmlRenderTarget.CreateSon(placemark, "Point");
             coordinateElement = m_kmlRenderTarget.CreateSon(point_xml, "coordinates");
-            CoordinateSystemID crsID = ((QuadriProjectBase)((IModelBasedObject)objectItem).Model as QuadriModel).Project.CRS;
+            CoordinateSystemID crsID = (((IModelBasedObject)objectItem).Model as QuadriModel).Project.CRS;
             // Unlike the other handlers, the placemark is already in the document when this check
             // runs, so a false result leaves a Placemark with empty coordinates.
             return m_kmlRenderTarget.EnsureTransformationAvailable(objectItem, crsID.ProjectedCrsId, crsID.VerticalCrsId);

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Xml;
+using Cyvovo.Core.CoordinateOperations;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin;
+using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.ImExNovapoint;
+using Cyvovo.Novapoint.Toolkits;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// Present as KML: the objects of a model drawn by the KML render plug-in's handlers into a
+    /// KML file, in geographic coordinates, each with the style of its drawing rule's colour.
+    /// </summary>
+    public class PresentAsKmlTests : IDisposable
+    {
+        private readonly bool m_Configured;
+        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "PresentAsKmlTests_" + Guid.NewGuid().ToString("N"));
+        private readonly List<QuadriModel> m_Models = new List<QuadriModel>();
+
+        public PresentAsKmlTests()
+        {
+            if (!QuadriModel.IsConfigured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "PresentAsKmlTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+                m_Configured = true;
+            }
+            Directory.CreateDirectory(m_Folder);
+        }
+
+        public void Dispose()
+        {
+            m_Models.ForEach(m => m.Dispose());
+            if (m_Configured)
+            {
+                QuadriModel.Unconfigure();
+            }
+            Directory.Delete(m_Folder, true);
+        }
+
+        private static string Shipped(params string[] path)
+        {
+            return Path.Combine(new[] { AppDomain.CurrentDomain.BaseDirectory }.Concat(path).ToArray());
+        }
+
+        /// <summary>A model in UTM zone 32 holding the points of the given KOF lines.</summary>
+        private List<QuadriFeatureItem> NewModelWith(params string[] kofLines)
+        {
+            QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Kml" + Guid.NewGuid().ToString("N") + QuadriModel.FileExtension),
+                new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local);
+            m_Models.Add(model);
+            model.Project.CRS.SetEqual(new CrsData(25832, 5941, 0, "EPSG"));
+            string file = Path.Combine(m_Folder, Guid.NewGuid().ToString("N") + ".kof");
+            File.WriteAllLines(file, kofLines);
+            var manager = new ImExAdapterManager();
+            foreach (object adapter in new ImExSectionHandler().Read(Shipped("Plugins", "ImportExport", "KOFConfig.xml")))
+            {
+                manager.RegisterAdapter(adapter as ImExFormatAdapterBase);
+            }
+            ImExFormatAdapterBase kof = manager.FindAdaptersForExtension(".kof").Single();
+            ImExFormatReaderBase reader = kof.CreateReader();
+            reader.Model = model;
+            ImExFormatAdapterOptionsBase options = kof.CreateReaderOptions();
+            options.FileInfo = new FileInfo(file);
+            return ImportFileTaskAndFeatureToolkit.FeatureSetToList((QuadriFeatureSet)reader.Read(options));
+        }
+
+        private static XmlNamespaceManager Kml(XmlDocument document)
+        {
+            var names = new XmlNamespaceManager(document.NameTable);
+            names.AddNamespace("k", "http://www.opengis.net/kml/2.2");
+            return names;
+        }
+
+        [Fact]
+        public void APointOfTheModelIsWrittenAsAPlacemarkInLongitudeAndLatitudeWithItsRulesColour()
+        {
+            QuadriFeatureItem point = NewModelWith(" 05 P1         2000     6650000.000  600000.000   123.400").Single();
+            var plugin = new KMLPlugin();
+            var target = new KMLRenderTarget { FilePath = Path.Combine(m_Folder, "points.kml") };
+            Assert.True(plugin.AppliesTo(target));
+            var handler = (RenderHandlerBase)plugin.GetRenderHandlerFactoryForType("Point").CreateRenderHandler();
+            handler.DrawingAttributes = new PointDrawingAttrs { Color = Color.FromArgb(255, 10, 20, 30) };
+
+            target.BeginRendering();
+            handler.BeginRendering(target);
+            Assert.True(handler.CanRender(point));
+            // Only what the alignment and pattern style traversals reach is written.
+            Assert.False(handler.BeginRenderObject(point, new RenderArgs(false, false), TraversalType.FEATURE_TRAVERSAL));
+            Assert.True(handler.BeginRenderObject(point, new RenderArgs(false, false), TraversalType.Alignment));
+            var draw = (IDrawBasicPrimitive)handler;
+            draw.beginDrawPrimitive(DrawPrimitiveType.POINTS);
+            draw.vertex3D(600000.0, 6650000.0, 123.4);
+            draw.endDrawPrimitive();
+            handler.EndRenderObject(point, TraversalType.Alignment);
+            // An object reached again in the same run is not written twice.
+            Assert.False(handler.BeginRenderObject(point, new RenderArgs(false, false), TraversalType.PatternStyle));
+            handler.EndRendering();
+            target.EndRendering();
+
+            var document = new XmlDocument();
+            document.Load(target.FilePath);
+            XmlNamespaceManager kml = Kml(document);
+            XmlNode placemark = document.SelectSingleNode("/k:kml/k:Document/k:Folder/k:Placemark", kml);
+            Assert.Equal(point.ToString(), placemark.SelectSingleNode("k:name", kml).InnerText);
+            // KML colours are alpha, blue, green, red.
+            Assert.Equal("#FF1E140A", placemark.SelectSingleNode("k:styleUrl", kml).InnerText);
+            Assert.Equal("FF1E140A", document.SelectSingleNode("/k:kml/k:Document/k:Style[@id='FF1E140A']/k:LineStyle/k:color", kml).InnerText);
+            double[] coordinates = placemark.SelectSingleNode("k:Point/k:coordinates", kml).InnerText.Trim()
+                .Split(',').Select(c => double.Parse(c, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            // 600 km east in UTM zone 32 lies east of its central meridian (9 degrees), near 60 degrees north.
+            Assert.InRange(coordinates[0], 9.5, 12.0);
+            Assert.InRange(coordinates[1], 59.5, 60.5);
+            Assert.Equal(123.4, coordinates[2], 6);
+        }
+    }
+}
