@@ -122,5 +122,40 @@ namespace Cyvovo.Tests
             Assert.InRange(coordinates[1], 59.5, 60.5);
             Assert.Equal(123.4, coordinates[2], 6);
         }
+
+        [Fact]
+        public void AWorldSymbolOfAPatternStyleIsWrittenAsOneLineForEachPairOfItsVertices()
+        {
+            QuadriFeatureItem point = NewModelWith(" 05 S1         2000     6650000.000  600000.000   10.000").Single();
+            var plugin = new KMLPlugin();
+            var target = new KMLRenderTarget { FilePath = Path.Combine(m_Folder, "pattern.kml") };
+            var handler = (RenderHandlerBase)plugin.GetRenderHandlerFactoryForType("PatternStyle").CreateRenderHandler();
+            handler.DrawingAttributes = plugin.CreateDefaultDrawingAttributesForType("PatternStyle");
+
+            target.BeginRendering();
+            handler.BeginRendering(target);
+            Assert.True(handler.BeginRenderObject(point, new RenderArgs(false, false), TraversalType.PatternStyle));
+            var draw = (IDrawBasicPrimitive)handler;
+            draw.beginDrawPrimitive(DrawPrimitiveType.SymbolWorld);
+            draw.vertex3D(600000.0, 6650000.0, 10.0);
+            draw.vertex3D(600010.0, 6650000.0, 10.0);
+            draw.vertex3D(600000.0, 6650010.0, 10.0);
+            draw.vertex3D(600010.0, 6650010.0, 10.0);
+            draw.vertex3D(600020.0, 6650020.0, 10.0); // a vertex without its pair draws nothing
+            draw.endDrawPrimitive();
+            handler.EndRenderObject(point, TraversalType.PatternStyle);
+            handler.EndRendering();
+            target.EndRendering();
+
+            var document = new XmlDocument();
+            document.Load(target.FilePath);
+            XmlNamespaceManager kml = Kml(document);
+            XmlNodeList lines = document.SelectNodes("/k:kml/k:Document/k:Folder/k:Placemark/k:MultiGeometry/k:LineString/k:coordinates", kml);
+            Assert.Equal(2, lines.Count);
+            foreach (XmlNode line in lines)
+            {
+                Assert.Equal(2, line.InnerText.Trim().Split('\n').Length);
+            }
+        }
     }
 }

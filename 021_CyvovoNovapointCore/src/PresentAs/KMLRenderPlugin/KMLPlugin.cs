@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.PatternStyle;
 using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Point;
 using Cyvovo.Novapoint.Core.UI;
 
@@ -19,8 +20,12 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin
         public override DrawingAttributes CreateDefaultDrawingAttributesForType(string renderHandlerType)
         {
             // Each factory keeps the default attributes of its handler type.
-            PointRenderHandlerFactory pointFactory = GetRenderHandlerFactoryForType(renderHandlerType) as PointRenderHandlerFactory;
-            return pointFactory != null ? pointFactory.DefaultDrawingAttributes : null;
+            IRenderHandlerFactory factory = GetRenderHandlerFactoryForType(renderHandlerType);
+            if (factory is PointRenderHandlerFactory)
+            {
+                return ((PointRenderHandlerFactory)factory).DefaultDrawingAttributes;
+            }
+            return factory is PatternStyleRenderHandlerFactory ? ((PatternStyleRenderHandlerFactory)factory).DefaultDrawingAttributes : null;
         }
 
         protected override void ensureFactoriesInitialized()
@@ -31,6 +36,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin
             }
             m_Factories = new List<IRenderHandlerFactory>();
             m_Factories.Add(new PointRenderHandlerFactory());
+            m_Factories.Add(new PatternStyleRenderHandlerFactory());
         }
     }
 }

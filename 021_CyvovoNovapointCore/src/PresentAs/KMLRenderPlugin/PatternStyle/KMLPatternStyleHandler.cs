@@ -1,12 +1,10 @@
 using System;
-using Novapoint.Core.Configuration.UI;
-using Novapoint.Core.UI.CadStyles;
+using Cyvovo.Novapoint.Core.UI.CadStyles;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.UI.CadStyles;
+using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Novapoint.Core.UI;
-using Novapoint.Core.UI.ObjectRenderProcessing;
 using System.Xml;
 using System.Runtime;
 
@@ -39,6 +37,12 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.PatternStyle
         }
 
         #endregion
+
+        public override bool CanRender(IObjectItem objectItem)
+        {
+            // The coordinates are transformed from the coordinate system of the object's model.
+            return objectItem is IModelBasedObject;
+        }
 
         #region "Draw PrimitiveType handling"
 
@@ -127,7 +131,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.PatternStyle
             {
                 return false;
             }
-            CoordinateSystemID crsID = ((QuadriProjectBase)((IModelBasedObject)objectItem).Model as QuadriModel).Project.CRS;
+            CoordinateSystemID crsID = (((IModelBasedObject)objectItem).Model as QuadriModel).Project.CRS;
             // An object with no available transformation is skipped before being marked rendered,
             // so a later traversal may still try it.
             if (!m_kmlRenderTarget.EnsureTransformationAvailable(objectItem, crsID.ProjectedCrsId, crsID.VerticalCrsId))
