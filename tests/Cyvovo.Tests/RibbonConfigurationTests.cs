@@ -69,6 +69,19 @@ namespace Cyvovo.Tests
             {
                 return new Form();
             }
+
+            /// <summary>
+            /// Gives a test application the viewer's configuration. The extension manager's action asks the viewer
+            /// application whether it may run, and every application of the test run asks its actions so while the
+            /// message loop idles: a test application, which is no viewer, sets that action aside.
+            /// </summary>
+            internal static void LoadViewerConfiguration(ApplicationBase application)
+            {
+                Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
+                var extensionManager = application.ActionManager.Find("Cyvovo.Novapoint.Forms.LoadFormActions.ShowExtensionForm");
+                if (extensionManager != null)
+                    application.ActionManager.Remove(extensionManager);
+            }
         }
 
         private const string Configuration = @"<?xml version=""1.0"" encoding=""utf-8""?>

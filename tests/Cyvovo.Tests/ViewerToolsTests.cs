@@ -91,7 +91,7 @@ namespace Cyvovo.Tests
             }
             if (application.ActionManager.Find("Cyvovo.Novapoint.Tools.WindowCaptureAction") == null)
             {
-                Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
+                RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application);
             }
             // Each main window another test shows reads the configuration again: the chunk's buttons may stand more than once.
             var capture = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("ViewTab").RibbonChunks.First(c => c.ID == "ViewCaptureChunk");
@@ -127,37 +127,23 @@ namespace Cyvovo.Tests
             };
             Func<LinksForm, string, Button> button = (form, name) => (Button)form.Controls.Find(name, true).Single();
 
-            // The dialog's idle loop asks every action whether it may run; the extension manager's asks the
-            // viewer application, which a test application is not: it stands aside meanwhile.
-            var actions = ApplicationBase.Instance?.ActionManager;
-            var extensionManager = actions?.Find("Cyvovo.Novapoint.Forms.LoadFormActions.ShowExtensionForm");
-            if (extensionManager != null)
-                actions.Remove(extensionManager);
-            try
+            whenShown(form =>
             {
-                whenShown(form =>
-                {
-                    form.Controls.Find("m_LinkText", true).Single().Text = "https://example.org/road.pdf";
-                    button(form, "m_AddButton").PerformClick();
-                    ((ListBox)form.Controls.Find("m_LinksList", true).Single()).SelectedIndex = 0;
-                    button(form, "m_RemoveButton").PerformClick();
-                    button(form, "m_OkButton").PerformClick();
-                });
-                Assert.Equal(new[] { "https://example.org/road.pdf" }, options.Links);
+                form.Controls.Find("m_LinkText", true).Single().Text = "https://example.org/road.pdf";
+                button(form, "m_AddButton").PerformClick();
+                ((ListBox)form.Controls.Find("m_LinksList", true).Single()).SelectedIndex = 0;
+                button(form, "m_RemoveButton").PerformClick();
+                button(form, "m_OkButton").PerformClick();
+            });
+            Assert.Equal(new[] { "https://example.org/road.pdf" }, options.Links);
 
-                whenShown(form =>
-                {
-                    ((ListBox)form.Controls.Find("m_LinksList", true).Single()).SelectedIndex = 0;
-                    button(form, "m_RemoveButton").PerformClick();
-                    button(form, "m_CancelButton").PerformClick();
-                });
-                Assert.Equal(new[] { "https://example.org/road.pdf" }, options.Links);
-            }
-            finally
+            whenShown(form =>
             {
-                if (extensionManager != null)
-                    actions.Add(extensionManager);
-            }
+                ((ListBox)form.Controls.Find("m_LinksList", true).Single()).SelectedIndex = 0;
+                button(form, "m_RemoveButton").PerformClick();
+                button(form, "m_CancelButton").PerformClick();
+            });
+            Assert.Equal(new[] { "https://example.org/road.pdf" }, options.Links);
         }
 
         [Fact]
