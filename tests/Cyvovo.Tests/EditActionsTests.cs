@@ -26,8 +26,7 @@ namespace Cyvovo.Tests
             UiRibbon ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
             if (ribbon == null)
             {
-                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
-                Assert.True(application.LoadConfiguration(path));
+                Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
                 ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
             }
             UiRibbonTab home = ribbon.FindRibbonTab("HomeTab");

@@ -31,7 +31,7 @@ namespace Cyvovo.Tests
             }
             // The viewer's configuration registers the network editing machines' interaction handlers.
             if (application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon") == null)
-                Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
+                Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
             if (application.DebugSettings == null)
                 application.DebugSettings = new NovapointDebugSettings(new NovapointCommandLineInterpreter(), new FeatureToggles());
             if (!QuadriModel.IsConfigured)

@@ -248,7 +248,7 @@ namespace Cyvovo.Tests
             }
             const string view3D = "Cyvovo.Novapoint.Core.UI.OSG.Window3D";
             if (application.UI.WindowManager.FindWindowDefinitionByType(view3D) == null)
-                Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
+                Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
             UiWindowDefinition definition = application.UI.WindowManager.FindWindowDefinitionByType(view3D);
 
             string ruleFile = Path.GetTempFileName();

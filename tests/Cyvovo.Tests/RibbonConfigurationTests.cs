@@ -1,12 +1,18 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using Cyvovo.Core;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
+using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Licensing;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -68,6 +74,49 @@ namespace Cyvovo.Tests
             protected override Form OnCreateMainForm()
             {
                 return new Form();
+            }
+
+            /// <summary>
+            /// As the viewer does at start, gives the application its environment and configures the
+            /// model (its task performer registry offered as a service), so the program's tools can be
+            /// made; disposing lets a model configured here go again.
+            /// </summary>
+            public static IDisposable ConfigureModel(ApplicationBase application)
+            {
+                if (application != null && application.Environment == null)
+                    application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+                if (QuadriModel.IsConfigured)
+                    return new ModelConfiguration(false);
+                var registry = new TaskPerformerRegistry();
+                if (ServiceManager.Instance.GetService(typeof(TaskPerformerRegistry)) == null)
+                    ServiceManager.Instance.AddService(typeof(TaskPerformerRegistry), registry);
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "TestApplication", MainThread = Thread.CurrentThread, TaskPerformerRegistry = registry, DataManager = application == null ? null : DataManager });
+                return new ModelConfiguration(true);
+            }
+
+            private sealed class ModelConfiguration : IDisposable
+            {
+                private readonly bool m_Configured;
+
+                public ModelConfiguration(bool configured)
+                {
+                    m_Configured = configured;
+                }
+
+                public void Dispose()
+                {
+                    if (m_Configured)
+                        QuadriModel.Unconfigure();
+                }
+            }
+
+            /// <summary>Reads the viewer's shipped configuration into the application, its model configured first.</summary>
+            public static bool LoadViewerConfiguration(ApplicationBase application)
+            {
+                using (ConfigureModel(application))
+                {
+                    return application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml"));
+                }
             }
         }
 

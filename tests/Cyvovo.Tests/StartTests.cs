@@ -124,6 +124,8 @@ namespace Cyvovo.Tests
         public void AWindowLeftOpenByAnEndedSessionMarksTheNextStartAsAbnormal()
         {
             File.Delete(QuadriForWindowsForm.SessionFilename);
+            // Each window reads the viewer's configuration into the application another test made: its tools need the model.
+            using (RibbonConfigurationTests.TestApplication.ConfigureModel(ApplicationBase.Instance))
             using (var crashed = new QuadriForWindowsForm())
             {
                 ShowAndPump(crashed);

@@ -91,7 +91,7 @@ namespace Cyvovo.Tests
             }
             if (application.ActionManager.Find("Cyvovo.Novapoint.Tools.WindowCaptureAction") == null)
             {
-                Assert.True(application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml")));
+                Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
             }
             // Each main window another test shows reads the configuration again: the chunk's buttons may stand more than once.
             var capture = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("ViewTab").RibbonChunks.First(c => c.ID == "ViewCaptureChunk");

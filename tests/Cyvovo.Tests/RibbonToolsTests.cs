@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.Tools;
+using Cyvovo.Core.UI;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Tools;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The tools of the viewer's shipped configuration: its Tools section makes each tool and the action its
+    /// ribbon button runs.
+    /// </summary>
+    public class RibbonToolsTests
+    {
+        [Fact]
+        public void ATaskToolButtonOfTheShippedRibbonStartsItsToolOnTheActiveModel()
+        {
+            ApplicationBase application = ApplicationBase.Instance;
+            if (application?.UI == null)
+            {
+                application = new RibbonConfigurationTests.TestApplication();
+                Assert.True(application.Start(new string[0]));
+            }
+            if (application.ToolManager.Get(typeof(FieldCodeSetTool).FullName) == null)
+                Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
+            UiRibbonChunk tools = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab").RibbonChunks.First(c => c.ID == "TasksToolsChunk");
+            UiRibbonChunkItem button = tools.RibbonChunkItems.First(i => i.ID == "TasksFieldCodeSetButton");
+            ToolBase tool = application.ToolManager.Get(typeof(FieldCodeSetTool).FullName);
+
+            // Without an active model the task tool cannot start.
+            Assert.False(button.Action.IsAllowedToRun());
+
+            string folder = Path.Combine(Path.GetTempPath(), "RibbonToolsTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Roads.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"RibbonToolsTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+            var models = new ModelSet();
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    try
+                    {
+                        Assert.True(button.Action.IsAllowedToRun());
+                        button.PerformClick();
+                        Assert.True(tool.IsActive);
+                        Assert.Same(tool, application.ToolManager.ActiveTool);
+                    }
+                    finally
+                    {
+                        application.ToolManager.CancelActiveTool();
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                    Assert.False(tool.IsActive);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
