@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml;
+using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
-using Cyvovo.Core.UI;
+using Cyvovo.Core.Tools.Configuration;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Tools;
 using Xunit;
@@ -13,7 +15,7 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The tools of the viewer's shipped configuration: its Tools section makes each tool and the action its
-    /// ribbon button runs.
+    /// ribbon button names.
     /// </summary>
     public class RibbonToolsTests
     {
@@ -26,14 +28,22 @@ namespace Cyvovo.Tests
                 application = new RibbonConfigurationTests.TestApplication();
                 Assert.True(application.Start(new string[0]));
             }
+            // The Tools section and the button as the shipped configuration gives them (the rest of it is not read
+            // into the shared test application: its actions would ask the viewer).
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
+            var configuration = new XmlDocument();
+            configuration.Load(path);
             if (application.ToolManager.Get(typeof(FieldCodeSetTool).FullName) == null)
-                Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
-            UiRibbonChunk tools = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab").RibbonChunks.First(c => c.ID == "TasksToolsChunk");
-            UiRibbonChunkItem button = tools.RibbonChunkItems.First(i => i.ID == "TasksFieldCodeSetButton");
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                    new ToolsSectionHandler().Read(configuration.GetElementsByTagName("Tools")[0], path);
+            }
+            XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksFieldCodeSetButton");
+            ActionBase action = application.ActionManager.Find(button.GetAttribute("ActionID"));
             ToolBase tool = application.ToolManager.Get(typeof(FieldCodeSetTool).FullName);
 
             // Without an active model the task tool cannot start.
-            Assert.False(button.Action.IsAllowedToRun());
+            Assert.False(action.IsAllowedToRun());
 
             string folder = Path.Combine(Path.GetTempPath(), "RibbonToolsTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -51,8 +61,8 @@ namespace Cyvovo.Tests
                     ApplicationBase.DataManager.CurrentModelSet = models;
                     try
                     {
-                        Assert.True(button.Action.IsAllowedToRun());
-                        button.PerformClick();
+                        Assert.True(action.IsAllowedToRun());
+                        action.Execute();
                         Assert.True(tool.IsActive);
                         Assert.Same(tool, application.ToolManager.ActiveTool);
                     }
