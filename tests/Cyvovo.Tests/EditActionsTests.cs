@@ -26,7 +26,7 @@ namespace Cyvovo.Tests
             UiRibbon ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
             if (ribbon == null)
             {
-                RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application);
+                Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
                 ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
             }
             UiRibbonTab home = ribbon.FindRibbonTab("HomeTab");
