@@ -157,5 +157,42 @@ namespace Cyvovo.Tests
                 Assert.Equal(2, line.InnerText.Trim().Split('\n').Length);
             }
         }
+
+        [Fact]
+        public void TheStripesOfAColourStripeAreWrittenAsPolygonsInTurnOfThePatternsColours()
+        {
+            QuadriFeatureItem point = NewModelWith(" 05 C1         2000     6650000.000  600000.000   10.000").Single();
+            var plugin = new KMLPlugin();
+            var target = new KMLRenderTarget { FilePath = Path.Combine(m_Folder, "stripes.kml") };
+            var handler = (RenderHandlerBase)plugin.GetRenderHandlerFactoryForType("ColorStripe").CreateRenderHandler();
+            handler.DrawingAttributes = new ColorStripeDrawingAttrs
+            {
+                ColorStripes = new List<ColorStripeItem> { new ColorStripeItem { Width = 1, Color = Color.Red }, new ColorStripeItem { Width = 2, Color = Color.Blue } }
+            };
+
+            target.BeginRendering();
+            handler.BeginRendering(target);
+            Assert.True(handler.BeginRenderObject(point, new RenderArgs(false, false), TraversalType.PatternStyle));
+            var draw = (IDrawBasicPrimitive)handler;
+            for (int stripe = 0; stripe < 3; stripe++)
+            {
+                draw.beginDrawPrimitive(DrawPrimitiveType.PolyLines);
+                draw.vertex3D(600000.0, 6650000.0 + stripe, 10.0);
+                draw.vertex3D(600010.0, 6650000.0 + stripe, 10.0);
+                draw.vertex3D(600010.0, 6650001.0 + stripe, 10.0);
+                draw.endDrawPrimitive();
+            }
+            handler.EndRenderObject(point, TraversalType.PatternStyle);
+            handler.EndRendering();
+            target.EndRendering();
+
+            var document = new XmlDocument();
+            document.Load(target.FilePath);
+            XmlNamespaceManager kml = Kml(document);
+            XmlNodeList placemarks = document.SelectNodes("/k:kml/k:Document/k:Folder/k:Placemark", kml);
+            Assert.Equal(new[] { "#FF0000FF", "#FFFF0000", "#FF0000FF" }, placemarks.Cast<XmlNode>().Select(p => p.SelectSingleNode("k:styleUrl", kml).InnerText).ToArray());
+            Assert.Equal(3, placemarks[0].SelectSingleNode("k:Polygon/k:outerBoundaryIs/k:LinearRing/k:coordinates", kml).InnerText.Trim().Split('\n').Length);
+            Assert.NotNull(document.SelectSingleNode("/k:kml/k:Document/k:Style[@id='FFFF0000']/k:PolyStyle", kml));
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.ColorStripe;
 using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.PatternStyle;
 using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Point;
 using Cyvovo.Novapoint.Core.UI;
@@ -25,6 +26,10 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin
             {
                 return ((PointRenderHandlerFactory)factory).DefaultDrawingAttributes;
             }
+            if (factory is ColorStripeHandlerFactory)
+            {
+                return ((ColorStripeHandlerFactory)factory).DefaultDrawingAttributes;
+            }
             return factory is PatternStyleRenderHandlerFactory ? ((PatternStyleRenderHandlerFactory)factory).DefaultDrawingAttributes : null;
         }
 
@@ -37,6 +42,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin
             m_Factories = new List<IRenderHandlerFactory>();
             m_Factories.Add(new PointRenderHandlerFactory());
             m_Factories.Add(new PatternStyleRenderHandlerFactory());
+            m_Factories.Add(new ColorStripeHandlerFactory());
         }
     }
 }

@@ -1,14 +1,13 @@
 using System;
-using Novapoint.Core.UI.CadStyles;
+using Cyvovo.Novapoint.Core.UI.CadStyles;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.UI.CadStyles;
+using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Novapoint.Core.UI;
 using System.Xml;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Novapoint.Core.PresentAs;
 
 namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.ColorStripe
 {
@@ -49,6 +48,12 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.ColorStripe
         }
 
         #endregion
+
+        public override bool CanRender(IObjectItem objectItem)
+        {
+            // The coordinates are transformed from the coordinate system of the object's model.
+            return objectItem is IModelBasedObject;
+        }
 
         #region "Draw PrimitiveType handling"
 
@@ -135,7 +140,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.ColorStripe
             {
                 return false;
             }
-            CoordinateSystemID crsID = ((QuadriProjectBase)((IModelBasedObject)objectItem).Model as QuadriModel).Project.CRS;
+            CoordinateSystemID crsID = (((IModelBasedObject)objectItem).Model as QuadriModel).Project.CRS;
             if (!m_kmlRenderTarget.EnsureTransformationAvailable(objectItem, crsID.ProjectedCrsId, crsID.VerticalCrsId))
             {
                 return false;
