@@ -5,43 +5,23 @@ using CyvoVo.Novapoint.DomainSupport.Structure;
 namespace structure
 {
 	/// <summary>
-	/// Wraps the structure's native collection of cross connection profiles. The collection belongs to its
-	/// structure unless the wrapper was made to own it.
+	/// Wraps the structure's native collection of cross connection profiles.
 	/// </summary>
-	public class CrossConnProfileCollection : IDisposable
+	public class CrossConnProfileCollection : NumberedRecordCollection
 	{
-		private unsafe CCrossConnProfileCollection* m_native;
-
-		private bool m_deleteNative;
-
 		public unsafe CrossConnProfileCollection(CCrossConnProfileCollection* native, [MarshalAs(UnmanagedType.U1)] bool deleteNative)
+			: base(native, deleteNative)
 		{
-			m_native = native;
-			m_deleteNative = deleteNative;
-		}
-
-		/// <summary>
-		/// The collection's entries (records with "No" and "Name"), in the order added.
-		/// </summary>
-		private unsafe System.Collections.Generic.List<IntPtr> Items
-		{
-			get
-			{
-				System.Collections.Generic.List<IntPtr> items = NativeRecord.Get<System.Collections.Generic.List<IntPtr>>(m_native, "Items");
-				if (items == null)
-					NativeRecord.Set(m_native, "Items", items = new System.Collections.Generic.List<IntPtr>());
-				return items;
-			}
 		}
 
 		public int GetCrossConnProfileCount()
 		{
-			return Items.Count;
+			return Count;
 		}
 
 		public unsafe CrossConnProfile GetCrossConnProfileAt(int index)
 		{
-			return new CrossConnProfile((CCrossConnProfile*)Items[index]);
+			return new CrossConnProfile((CCrossConnProfile*)ItemAt(index));
 		}
 
 		/// <summary>
@@ -49,40 +29,21 @@ namespace structure
 		/// </summary>
 		public unsafe CrossConnProfile GetCrossConnProfile(int no, string name)
 		{
-			foreach (IntPtr item in Items)
-				if (NativeRecord.Get<int>((void*)item, "No") == no && (NativeRecord.Get<string>((void*)item, "Name") ?? "") == name)
-					return new CrossConnProfile((CCrossConnProfile*)item);
-			return null;
+			IntPtr item = Find(no, name);
+			return item == IntPtr.Zero ? null : new CrossConnProfile((CCrossConnProfile*)item);
 		}
 
 		/// <summary>
 		/// Adds an entry with the number and name; false when the number is taken.
 		/// </summary>
-		public unsafe bool AddCrossConnProfile(int no, string name)
+		public bool AddCrossConnProfile(int no, string name)
 		{
-			foreach (IntPtr item in Items)
-				if (NativeRecord.Get<int>((void*)item, "No") == no)
-					return false;
-			CCrossConnProfile* added = NativeRecord.New<CCrossConnProfile>();
-			NativeRecord.Set(added, "No", no);
-			NativeRecord.Set(added, "Name", name ?? "");
-			Items.Add((IntPtr)added);
-			return true;
+			return Add<CCrossConnProfile>(no, name);
 		}
 
-		public unsafe void RemoveCrossConnProfileAt(int index)
+		public void RemoveCrossConnProfileAt(int index)
 		{
-			IntPtr item = Items[index];
-			Items.RemoveAt(index);
-			NativeHeap.Delete((void*)item);
-		}
-
-		public unsafe void Dispose()
-		{
-			if (m_deleteNative && m_native != null)
-				NativeHeap.Delete(m_native);
-			m_native = null;
-			GC.SuppressFinalize(this);
+			RemoveAt(index);
 		}
 	}
 }

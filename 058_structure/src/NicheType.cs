@@ -6,23 +6,11 @@ namespace structure
 	/// A niche type of the structure's collection (NicheTypeCollection): its number and name. The
 	/// type belongs to its collection.
 	/// </summary>
-	public class NicheType
+	public class NicheType : NumberedRecord
 	{
-		private unsafe CNicheType* m_native;
-
 		public unsafe NicheType(CNicheType* native)
+			: base(native)
 		{
-			m_native = native;
-		}
-
-		public unsafe int GetNo()
-		{
-			return NativeRecord.Get<int>(m_native, "No");
-		}
-
-		public unsafe string GetName()
-		{
-			return NativeRecord.Get<string>(m_native, "Name") ?? "";
 		}
 
 		/// <summary>
