@@ -8,6 +8,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.Tools.Configuration;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Tools;
 using Xunit;
 
@@ -22,25 +23,51 @@ namespace Cyvovo.Tests
         [Fact]
         public void ATaskToolButtonOfTheShippedRibbonStartsItsToolOnTheActiveModel()
         {
+            ApplicationBase application = ShippedTools(out XmlDocument configuration);
+            ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksFieldCodeSetButton", typeof(FieldCodeSetTool));
+        }
+
+        [Fact]
+        public void EveryShippedToolIsMadeAndADesignToolButtonStartsItsToolOnTheActiveModel()
+        {
+            ApplicationBase application = ShippedTools(out XmlDocument configuration);
+            // A tool whose constructor fails is only logged by the section: each must stand in the tool manager.
+            foreach (XmlElement entry in configuration.GetElementsByTagName("Tool"))
+            {
+                string toolID = entry.GetAttribute("ClassID").Split(',')[0];
+                Assert.True(application.ToolManager.Get(toolID) != null, toolID + " was not made");
+            }
+            ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksWatershedButton", typeof(WatershedTool));
+        }
+
+        /// <summary>
+        /// The application with the tools of the shipped Tools section (the rest of the configuration is not read
+        /// into the shared test application: its actions would ask the viewer).
+        /// </summary>
+        private static ApplicationBase ShippedTools(out XmlDocument configuration)
+        {
             ApplicationBase application = ApplicationBase.Instance;
             if (application?.UI == null)
             {
                 application = new RibbonConfigurationTests.TestApplication();
                 Assert.True(application.Start(new string[0]));
             }
-            // The Tools section and the button as the shipped configuration gives them (the rest of it is not read
-            // into the shared test application: its actions would ask the viewer).
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
-            var configuration = new XmlDocument();
+            configuration = new XmlDocument();
             configuration.Load(path);
             if (application.ToolManager.Get(typeof(FieldCodeSetTool).FullName) == null)
             {
                 using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
                     new ToolsSectionHandler().Read(configuration.GetElementsByTagName("Tools")[0], path);
             }
-            XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksFieldCodeSetButton");
+            return application;
+        }
+
+        private static void ButtonStartsItsToolOnTheActiveModel(ApplicationBase application, XmlDocument configuration, string buttonID, Type toolType)
+        {
+            XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == buttonID);
             ActionBase action = application.ActionManager.Find(button.GetAttribute("ActionID"));
-            ToolBase tool = application.ToolManager.Get(typeof(FieldCodeSetTool).FullName);
+            ToolBase tool = application.ToolManager.Get(toolType.FullName);
 
             // Without an active model the task tool cannot start.
             Assert.False(action.IsAllowedToRun());
