@@ -103,6 +103,20 @@ namespace QuadriBIMClientAPI.Server
             }
         }
 
+        /// <summary>A change set shared to the project by the user.</summary>
+        /// <param name="changes">One a change: of a task (name TAB change) or of an object ("feature" or "netelement" TAB
+        /// type TAB id TAB change), the change being Add, Update or Delete.</param>
+        /// <returns>The number of change sets the project has.</returns>
+        public int Share(int projectId, string user, string description, IEnumerable<string> changes)
+        {
+            lock (m_lock)
+            {
+                Project project = m_projects.First(candidate => candidate.Id == projectId);
+                project.ChangeSets.Add(new[] { DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture), user, description }.Concat(changes).ToArray());
+                return project.ChangeSets.Count;
+            }
+        }
+
         /// <param name="description">What the project is for.</param>
         /// <returns>The new project's id.</returns>
         public int AddProject(string schema, string name, string description)
@@ -276,8 +290,7 @@ namespace QuadriBIMClientAPI.Server
                         // first line: description; then one line a change: of a task (name TAB change) or of an object
                         // ("feature" or "netelement" TAB type TAB id TAB change)
                         string[] lines = body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-                        target.ChangeSets.Add(new[] { DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture), user }.Concat(lines).ToArray());
-                        return target.ChangeSets.Count.ToString(CultureInfo.InvariantCulture);
+                        return Share(target.Id, user, lines[0], lines.Skip(1)).ToString(CultureInfo.InvariantCulture);
                     case "receive":
                         // the change sets this workset has not received yet: one a block, blocks split by an empty line
                         string workset = target.Id + "/" + request.QueryString["workset"];
