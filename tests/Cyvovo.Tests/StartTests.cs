@@ -124,6 +124,8 @@ namespace Cyvovo.Tests
         public void AWindowLeftOpenByAnEndedSessionMarksTheNextStartAsAbnormal()
         {
             File.Delete(QuadriForWindowsForm.SessionFilename);
+            // Each window reads the viewer's configuration into the application another test made: its tools need the model.
+            using (RibbonConfigurationTests.TestApplication.ConfigureModel(ApplicationBase.Instance))
             using (var crashed = new QuadriForWindowsForm())
             {
                 ShowAndPump(crashed);
@@ -147,6 +149,9 @@ namespace Cyvovo.Tests
                 }
                 crashed.Hide();
             }
+            // The windows read the viewer's configuration into the test application: its extension manager's action
+            // stands aside there, as LoadViewerConfiguration has it.
+            ApplicationBase.Instance?.ActionManager.Remove("Cyvovo.Novapoint.Forms.LoadFormActions.ShowExtensionForm");
         }
     }
 }
