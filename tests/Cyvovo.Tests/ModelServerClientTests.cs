@@ -18,7 +18,8 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The model server client: it logs on to the model server stand-in through a server connection file and lists
-    /// the server's models and their projects; a workset reserves and releases its tasks there; a transaction with the server leaves a file beside the model while it
+    /// the server's models and their projects; a workset reserves and releases its tasks there and receives what is
+    /// shared to its project; a transaction with the server leaves a file beside the model while it
     /// runs, so that an interrupted share can be recovered at the next start.
     /// </summary>
     public class ModelServerClientTests
@@ -175,6 +176,70 @@ namespace Cyvovo.Tests
                         Assert.Equal("", task.LockedByUser);
                         Assert.True(task.ReadOnly);
                         Assert.Empty(ServerManagerFactory.Instance().getListOfLocksIDsOnly().Single().FeatureTypes);
+                    }
+                    ServerManagerFactory.Instance().logout();
+                }
+                File.Delete(connectionFile);
+            }
+            finally
+            {
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void AChangeSetSharedToTheProjectIsReceivedByTheWorksetOnce()
+        {
+            if (ApplicationBase.Instance == null)
+            {
+                new RibbonConfigurationTests.TestApplication();
+            }
+            bool configured = false;
+            if (!QuadriModel.IsConfigured)
+            {
+                var dataManager = new DataManager();
+                dataManager.RegisterModelFactory(new QuadriModelFactory());
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ModelServerClientTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry(), DataManager = dataManager, UserLoggerProvider = new EmptyUserLogProvider() });
+                configured = true;
+            }
+            string folder = Path.Combine(Path.GetTempPath(), "ModelServerClientTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string connectionFile;
+            try
+            {
+                using (QuadriServer quadriServer = StartedServer(out connectionFile))
+                {
+                    ServerProperties server = Utilities.ReadServerPropertiesFromFile(connectionFile);
+                    server.ModelSchemaName = "Road";
+                    server.ProjectId = 2;
+                    Assert.True(ServerManagerFactory.Instance().connect("surveyor", "secret", server));
+                    server.ModelGuid = ServerManagerFactory.Instance().getArchive().GUID;
+                    string registryFile = Path.Combine(folder, "Catalogue.xml");
+                    File.WriteAllText(registryFile, "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelServerClientTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+                    using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                    {
+                        Utilities.SaveWorksetServerPropertiesToFile(Utilities.GetQuadriModelNameFromQuadriModel(model) + QuadriModel.ServerFileExtension, server);
+                        quadriServer.Share(2, "designer", "New trench", new[] { "Trench 1\tAdd", "feature\tRoad\t7\tAdd", "feature\tRoad\t3\tDelete" });
+
+                        using (var receive = new QuadriDCMReceiveDialog(model))
+                        {
+                            Assert.True(receive.RunReceiveWithoutPreview());
+                            Transaction changeSet = Assert.Single(receive.CurrentServerUpdates.TransactionList);
+                            Assert.Equal("designer", changeSet.UserName);
+                            Assert.Equal("New trench", changeSet.TaskDescription);
+                            Assert.Equal("Trench 1", Assert.Single(changeSet.TaskTypeList).Name);
+                            FeatureTypeChange roads = Assert.Single(changeSet.FeatureTypeList);
+                            Assert.Equal(new[] { ChangeTypeEnum.Add, ChangeTypeEnum.Delete }, roads.FeatureList.Select(feature => feature.ChangeType).ToArray());
+                        }
+                        using (var again = new QuadriDCMReceiveDialog(model))
+                        {
+                            Assert.True(again.RunReceiveWithoutPreview());
+                            Assert.True(again.CurrentServerUpdates.IsEmpty());
+                        }
                     }
                     ServerManagerFactory.Instance().logout();
                 }
