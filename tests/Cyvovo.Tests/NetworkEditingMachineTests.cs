@@ -104,10 +104,13 @@ namespace Cyvovo.Tests
                     var finished = new System.Collections.Generic.List<string>();
                     fsm.FSMFinished += (sender, e) => finished.Add(e.FSMEvent);
 
-                    // Nothing is selected or given: the machine takes what the click in the view hits, the link.
+                    // Nothing is selected or given: a click that hits nothing leaves the machine waiting for a pick.
+                    Assert.True(fsm.Consume("cancel", new OSGParamArgs { MouseWorldCoords = new Point3D(900, 900, 10) }));
+                    Assert.Empty(finished);
+                    // The next click takes what it hits, the link.
                     OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
                     click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
-                    Assert.True(fsm.Consume("cancel", click));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
 
                     Assert.Equal(new[] { "continue" }, finished);
                     Assert.Null(fsm.SelectItem);

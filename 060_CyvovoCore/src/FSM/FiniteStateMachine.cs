@@ -142,10 +142,10 @@ namespace Cyvovo.Core.FSM
 
             CurrentArgs = envArgs;
 
-            // The initial action runs before the current state is set; if it throws, the machine
-            // keeps its previous current state.
-            m_InitialState.Execute(envArgs);
+            // The current state is moved before the initial action runs, as Consume does, so an
+            // initial action that consumes an event continues from the initial state.
             m_CurrentState = m_InitialState;
+            m_InitialState.Execute(envArgs);
         }
 
         /// <summary>

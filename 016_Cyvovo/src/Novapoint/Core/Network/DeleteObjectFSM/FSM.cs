@@ -72,7 +72,6 @@ namespace Cyvovo.Novapoint.Core.Network.DeleteObjectFSM
 
             // Picking repeats until a click hits an object.
             Register(objectSelectionState, new FSMTransition("Mouse1Released", objectSelectionState));
-            Register(objectSelectionState, new FSMTransition("MissingObject", objectSelectionState));
             Register(objectSelectionState, new FSMTransition("FoundObject", deleteObjectState));
 
             // Deletion always ends the machine; there is no retry after it.
