@@ -342,12 +342,12 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
                             fsm.RoadObject = roadObject;
                             // The sub machine takes on the parent's edit-after-finish choice.
                             subFsm.EditAfterFinish = fsm.EditAfterFinish;
-                            fsm.Consume(FSM.ISNOTLINEEXTENTTYPE_FSMEVENT, args);
+                            fsm.Consume(LocateObjectOnRefLinkFSM.FSM.ISNOTLINEEXTENTTYPE_FSMEVENT, args);
                             break;
 
                         default:
                             fsm.ShowToolTip(Resources.SelectFirstPosition);
-                            fsm.Consume(FSM.ISLINEEXTENTTYPE_FSMEVENT, args);
+                            fsm.Consume(LocateObjectOnRefLinkFSM.FSM.ISLINEEXTENTTYPE_FSMEVENT, args);
                             break;
 
                         case ManagedExtentType.Point:
@@ -357,7 +357,7 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
                             fsm.SubFSMInfo = fsmPoint;
                             fsm.RoadObject = roadObject;
                             fsmPoint.EditAfterFinish = fsm.EditAfterFinish;
-                            fsm.Consume(FSM.ISNOTLINEEXTENTTYPE_FSMEVENT, args);
+                            fsm.Consume(LocateObjectOnRefLinkFSM.FSM.ISNOTLINEEXTENTTYPE_FSMEVENT, args);
                             break;
                     }
                 }
@@ -438,7 +438,7 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
                             // machine in the commit-fail path.
                             if (!fsm.LHP.commit())
                             {
-                                fsm.Consume(FSM.COMMITFAIL_FSMEVENT, args);
+                                fsm.Consume(LocateObjectOnRefLinkFSM.FSM.COMMITFAIL_FSMEVENT, args);
                                 MessageBox.Show(Resources.CannotModifyLockSection);
                                 return;
                             }
@@ -460,7 +460,7 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
                             subFsm.FilterSnapableObjectByVisibility = fsm.FilterSnapableObjectByVisibility;
                             fsm.SubFSMInfo = subFsm;
                             fsm.RoadObject = roadObject;
-                            fsm.Consume(FSM.EDITLINEEXTENTS_FSMEVENT, args);
+                            fsm.Consume(LocateObjectOnRefLinkFSM.FSM.EDITLINEEXTENTS_FSMEVENT, args);
                         }
                         else
                         {
@@ -519,7 +519,7 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
                             fsm.LHP.removeLastLocation();
                         }
 
-                        fsm.Consume(FSM.NOSNAPOBJECT_FSMEVENT, args);
+                        fsm.Consume(LocateObjectOnRefLinkFSM.FSM.NOSNAPOBJECT_FSMEVENT, args);
                     }
                     else
                     {
