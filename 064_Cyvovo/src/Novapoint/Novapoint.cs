@@ -405,6 +405,20 @@ namespace Cyvovo.Novapoint
             }
         }
 
+        public static bool ServerToMemory
+        {
+            get
+            {
+                var argsObj = (ApplicationBase.Instance.CommandLine as NovapointCommandLineInterpreter);
+                if (argsObj == null)
+                {
+                    throw new NullReferenceException("Failed to create command line object. Check args!");
+                }
+
+                return (argsObj).ServerToMemory;
+            }
+        }
+
         public static bool StopShareOnValidationError
         {
             get

@@ -114,6 +114,9 @@ namespace Cyvovo.Novapoint
                 case "--serverloginstances":
                     ServerOperationLogInstances = true;
                     break;
+                case "--servertomemory":
+                    ServerToMemory = true;
+                    break;
                 case "-skipfeaturecatalogloaded":
                 case "--skipfeaturecatalogloaded":
                     SkipFeatureCatalogLoaded = true;
@@ -312,6 +315,11 @@ namespace Cyvovo.Novapoint
         private string m_SplashScreenImageFile = "";
 
         public bool ServerOperationLogInstances { get; set; } = false;
+
+        /// <summary>
+        /// Whether a share keeps the workset in memory only, without saving it to disk first.
+        /// </summary>
+        public bool ServerToMemory { get; set; } = false;
 
         public bool AllowImportWithValidationError { get; set; } = false;
 

@@ -7,6 +7,10 @@ namespace QuadriBIMClientAPI.Model
         ConnectionFailed,
         LoginFailed,
         LicenceNumberExceeded,
-        Expected
+        Expected,
+        ExceptionValidationMaxValueAssertionFailed,
+        ExceptionValidationMinValueAssertionFailed,
+        ExceptionValidationMaxPrecedingSumAssertionFailed,
+        ExceptionValidationMinFollowingSumAssertionFailed
     }
 }

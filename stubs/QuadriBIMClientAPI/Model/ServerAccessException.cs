@@ -14,6 +14,9 @@ namespace QuadriBIMClientAPI.Model
 
         public NvdbExceptionType nvdbExceptionType { get; private set; }
 
+        /// <summary>The log the server wrote of a refused share's invalid values; null when it wrote none.</summary>
+        public string logfileName { get; set; }
+
         /// <summary>How the program is to treat the error: expected refusals need no message.</summary>
         public ExceptionHandling exceptionHandling
         {

@@ -313,6 +313,105 @@ namespace QuadriBIMClientAPI.Model
             return ServerOperationStatusCodeEnum.SUCCESS;
         }
 
+        /// <summary>
+        /// The objects the tasks of the workset's project produced (affected) and changed (modified), by task type id, as
+        /// the server holds them. The stand-in server keeps the tasks of a project, not their result objects, so the maps
+        /// get nothing from it.
+        /// </summary>
+        public ServerOperationStatusCodeEnum downloadResultObjectsToTaskTypes(string quadriModelName, ServerProperties worksetProperties,
+            ref Dictionary<int, HashSet<int>> taskTypeIdAffectedEntities, ref Dictionary<int, HashSet<int>> taskTypeIdModifiedEntities)
+        {
+            taskTypeIdAffectedEntities = taskTypeIdAffectedEntities ?? new Dictionary<int, HashSet<int>>();
+            taskTypeIdModifiedEntities = taskTypeIdModifiedEntities ?? new Dictionary<int, HashSet<int>>();
+            return isConnected(worksetProperties) ? ServerOperationStatusCodeEnum.SUCCESS : ServerOperationStatusCodeEnum.NOT_CONNECTED;
+        }
+
+        /// <summary>
+        /// What sharing the tasks <paramref name="taskTypeIds"/> takes with it: those tasks with every task type below
+        /// them in the workset's task tree, and the features their results hold (affected or modified).
+        /// </summary>
+        public unsafe ItemsToShare getShareDependencies(string quadriModelName, IntPtr taskManager, List<int> taskTypeIds,
+            Dictionary<int, HashSet<int>> taskTypeIdAffectedEntities, Dictionary<int, HashSet<int>> taskTypeIdModifiedEntities)
+        {
+            var items = new ItemsToShare();
+            var selected = new HashSet<int>(taskTypeIds);
+            foreach (nvdb.TaskTypeData taskType in TaskTypes(nvdb.NativeStore.Get<nvdb.TaskManagerData>((void*)taskManager).Root))
+            {
+                for (nvdb.TaskTypeData above = taskType; above != null; above = above.Parent)
+                {
+                    if (selected.Contains(above.Id))
+                    {
+                        items.TaskTypeIDs.Add(taskType.Id);
+                        break;
+                    }
+                }
+            }
+            foreach (int id in items.TaskTypeIDs)
+            {
+                foreach (Dictionary<int, HashSet<int>> entities in new[] { taskTypeIdAffectedEntities, taskTypeIdModifiedEntities })
+                {
+                    HashSet<int> features;
+                    if (entities != null && entities.TryGetValue(id, out features))
+                    {
+                        items.FeatureIDs.UnionWith(features);
+                    }
+                }
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// Shares the workset's tasks (all, or those <paramref name="itemsToShare"/> names) to its project as one change
+        /// set with the description; the server tells which of them are new to the project and which changed, and
+        /// leaves out those it holds as they are. The server keeps the workset's task type ids, so none change
+        /// (<paramref name="taskTypeIdChangeDictionary"/> gets nothing); with <paramref name="logInstances"/> each task
+        /// sent is written to the session's share log. A refused share throws a ServerAccessException.
+        /// </summary>
+        public unsafe void saveExistingQuadriModel(string quadriModelName, ServerProperties worksetProperties, IntPtr taskManager, bool storeToDisk,
+            bool logInstances, string description, ItemsToShare itemsToShare, Dictionary<int, int> taskTypeIdChangeDictionary)
+        {
+            if (!isConnected(worksetProperties))
+            {
+                throw new ServerAccessException(NvdbExceptionType.ConnectionFailed, "Not logged on to the server " + worksetProperties.ServerName);
+            }
+            var lines = new List<string> { (description ?? "").Replace('\r', ' ').Replace('\n', ' ') };
+            foreach (nvdb.TaskTypeData taskType in TaskTypes(nvdb.NativeStore.Get<nvdb.TaskManagerData>((void*)taskManager).Root))
+            {
+                if (taskType.Parent != null && (itemsToShare == null || itemsToShare.TaskTypeIDs.Contains(taskType.Id)))
+                {
+                    string state = string.Join("|", taskType.Name, taskType.Description, taskType.Tasks.Count.ToString(CultureInfo.InvariantCulture),
+                        taskType.Tasks.Select(task => task.Time.Ticks).DefaultIfEmpty().Max().ToString(CultureInfo.InvariantCulture));
+                    lines.Add("task\t" + taskType.Guid + "\t" + state + "\t" + taskType.Name);
+                }
+            }
+            if (logInstances)
+            {
+                string logFile = Path.Combine(Path.GetTempPath(), "ServerShare_" + Path.GetFileName(quadriModelName) + ".log");
+                m_logFiles.Add(logFile);
+                File.AppendAllLines(logFile, lines);
+            }
+
+            string answer;
+            HttpStatusCode status = Send(m_serverProperties, m_session, "share", "project=" + worksetProperties.ProjectId.ToString(CultureInfo.InvariantCulture)
+                + "&workset=" + worksetProperties.WorksetId.ToString(CultureInfo.InvariantCulture), string.Join("\n", lines), out answer);
+            if (status != HttpStatusCode.OK)
+            {
+                throw new ServerAccessException(NvdbExceptionType.Unknown, "The server refused the share: " + answer);
+            }
+        }
+
+        private static IEnumerable<nvdb.TaskTypeData> TaskTypes(nvdb.TaskTypeData folder)
+        {
+            yield return folder;
+            foreach (nvdb.TaskTypeData child in folder.Children)
+            {
+                foreach (nvdb.TaskTypeData taskType in TaskTypes(child))
+                {
+                    yield return taskType;
+                }
+            }
+        }
+
         /// <summary>The numbers of the reservations of the session's project.</summary>
         public List<int> getListOfLockIds()
         {

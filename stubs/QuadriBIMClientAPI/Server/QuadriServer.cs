@@ -23,6 +23,8 @@ namespace QuadriBIMClientAPI.Server
             public string Schema;
             public readonly List<string[]> ChangeSets = new List<string[]>();
             public readonly List<string> Users = new List<string>();
+            // the state of each task shared to the project, by task GUID
+            public readonly Dictionary<string, string> Tasks = new Dictionary<string, string>();
             // the project's objects in the model database's XML form; null for none
             public string Objects;
             // the tasks (task type ids) each workset has reserved, by workset id
@@ -289,8 +291,22 @@ namespace QuadriBIMClientAPI.Server
                     case "share":
                         // first line: description; then one line a change: of a task (name TAB change) or of an object
                         // ("feature" or "netelement" TAB type TAB id TAB change)
+                        // ("feature" or "netelement" TAB type TAB id TAB change); a workset sends each task it shares as
+                        // "task" TAB GUID TAB state TAB name, taken as added when new to the project, as updated when its
+                        // state changed, and left out when the project holds it as it is
                         string[] lines = body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-                        return Share(target.Id, user, lines[0], lines.Skip(1)).ToString(CultureInfo.InvariantCulture);
+                        var changes = new List<string>();
+                        foreach (string[] change in lines.Skip(1).Select(line => line.Split('\t')))
+                        {
+                            string known;
+                            if (change[0] != "task")
+                                changes.Add(string.Join("\t", change));
+                            else if (!target.Tasks.TryGetValue(change[1], out known) || known != change[2])
+                                changes.Add(change[3] + "\t" + (known == null ? "Add" : "Update"));
+                            if (change[0] == "task")
+                                target.Tasks[change[1]] = change[2];
+                        }
+                        return Share(target.Id, user, lines[0], changes).ToString(CultureInfo.InvariantCulture);
                     case "receive":
                         // the change sets this workset has not received yet: one a block, blocks split by an empty line
                         string workset = target.Id + "/" + request.QueryString["workset"];

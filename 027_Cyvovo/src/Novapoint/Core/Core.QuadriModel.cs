@@ -330,7 +330,8 @@ namespace Cyvovo.Novapoint.Core
             /// </summary>
             RemoveIncompletedObject = 1u,
             RemoveOutsideObject = 2u,
-            RemoveInvalidAssociation = 4u
+            RemoveInvalidAssociation = 4u,
+            CleanupNetElements = 8u
         };
 
         private bool m_AutomaticValidation = false; // Default setting for automaticly validate project when new data are changed/added.

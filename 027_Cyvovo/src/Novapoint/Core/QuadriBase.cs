@@ -36,6 +36,19 @@ namespace Cyvovo.Novapoint.Core
 
         #endregion
 
+        /// <summary>
+        /// What the last validation of this object (a project's data set, a feature set) found; empty before one ran.
+        /// </summary>
+        public System.Collections.ObjectModel.ReadOnlyCollection<ValidationResult> LastValidationResults
+        {
+            get
+            {
+                return m_LastValidationResults.AsReadOnly();
+            }
+        }
+
+        private protected System.Collections.Generic.List<ValidationResult> m_LastValidationResults = new System.Collections.Generic.List<ValidationResult>();
+
         #region Properties
 
         /// <summary>

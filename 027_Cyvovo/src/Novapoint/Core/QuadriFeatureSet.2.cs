@@ -392,7 +392,10 @@ namespace Cyvovo.Novapoint.Core
         /// </summary>
         public bool ValidateFeatures(bool dirtyOnly, bool updateFlags, bool includeReadOnly, out bool foundFatal)
         {
-            return ValidateFeatures(dirtyOnly, updateFlags, includeReadOnly, null, out foundFatal);
+            List<ValidationResult> results = new List<ValidationResult>();
+            bool valid = ValidateFeatures(dirtyOnly, updateFlags, includeReadOnly, results, out foundFatal);
+            m_LastValidationResults = results;
+            return valid;
         }
 
         /// <summary>

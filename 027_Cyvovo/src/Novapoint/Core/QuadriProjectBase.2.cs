@@ -427,13 +427,16 @@ namespace Cyvovo.Novapoint.Core
 
         /// <summary>
         /// Checks the features against their types (see QuadriFeatureSet.ValidateFeatures). With
-        /// <paramref name="includeUnchanged"/> unchanged features are checked as well as changed ones.
+        /// <paramref name="includeUnchanged"/> unchanged features are checked as well as changed ones. What it finds
+        /// is kept in <see cref="QuadriBase.LastValidationResults"/>.
         /// </summary>
         public bool ValidateDataSet(bool dirtyOnly, bool updateFlags, bool includeUnchanged, bool includeReadOnly, out bool foundFatal)
         {
             using (QuadriFeatureSet features = GetCompleteFeatureSet())
             {
-                return features.ValidateFeatures(dirtyOnly && !includeUnchanged, updateFlags, includeReadOnly, out foundFatal);
+                bool valid = features.ValidateFeatures(dirtyOnly && !includeUnchanged, updateFlags, includeReadOnly, out foundFatal);
+                m_LastValidationResults = new List<ValidationResult>(features.LastValidationResults);
+                return valid;
             }
         }
 
@@ -502,17 +505,46 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// What the last <see cref="ValidateDataSetNoUserLog"/> found (empty before it ran).
+        /// The features that are not deleted but are located on a net element that is (by one of their locational
+        /// attributes), with the ids of those deleted net elements in <paramref name="deletedNetElementIds"/>.
         /// </summary>
-        public IList<ValidationResult> LastValidationResults
+        public QuadriFeatureSet GetFeaturesConnectedToDeletedNetElements(out List<int> deletedNetElementIds)
         {
-            get
+            EnsureNotDisposed();
+            nvdb.ProjectData project = NativeData;
+            List<nvdb.FeatureData> features = new List<nvdb.FeatureData>();
+            SortedSet<int> deleted = new SortedSet<int>();
+            foreach (nvdb.FeatureData feature in project.Features.Values)
             {
-                return m_LastValidationResults.AsReadOnly();
+                bool connected = false;
+                foreach (nvdb.LocationalAttributeData location in feature.LocationalAttributes)
+                {
+                    if (project.DeletedNetElements.ContainsKey(location.NetElementId))
+                    {
+                        deleted.Add(location.NetElementId);
+                        connected = true;
+                    }
+                }
+                if (connected)
+                {
+                    features.Add(feature);
+                }
             }
+            deletedNetElementIds = new List<int>(deleted);
+            return QuadriFeatureSet.Create(Model, this, features);
         }
 
-        private List<ValidationResult> m_LastValidationResults = new List<ValidationResult>();
+        /// <summary>
+        /// The changed features and net elements flagged to be kept while under construction, which may not be shared
+        /// yet. The model engine keeps no such flag (a feature or net element is never under construction here), so
+        /// both lists come back empty.
+        /// </summary>
+        public void GetChangedUnderConstructionPersistableObjects(out List<int> changedFeatureIds, out List<int> changedNetElementIds)
+        {
+            EnsureNotDisposed();
+            changedFeatureIds = new List<int>();
+            changedNetElementIds = new List<int>();
+        }
 
         /// <summary>
         /// Deletes the features the flags name: those validation found incomplete, and those with no point inside the

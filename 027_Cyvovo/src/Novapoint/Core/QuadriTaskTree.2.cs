@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -143,6 +144,69 @@ namespace Cyvovo.Novapoint.Core
                 }
             }
             return ok;
+        }
+
+        /// <summary>
+        /// Checks the result queries of the executions of the task definitions <paramref name="taskTypeIds"/> names
+        /// (all when null), as a share does: false when a query selects a feature type to pick instances of it but
+        /// picks none; <paramref name="typeMismatch"/> tells whether a result holds features of another type than its
+        /// query selects.
+        /// </summary>
+        public bool ValidateResultQueryTypesAndInstances(bool dirtyOnly, IEnumerable<int> taskTypeIds, out bool typeMismatch)
+        {
+            HashSet<int> only = null == taskTypeIds ? null : new HashSet<int>(taskTypeIds);
+            bool instancesGiven = true;
+            typeMismatch = false;
+            foreach (QuadriTaskDefinition definition in GetAllTaskDefinitions())
+            {
+                if (null != only && !only.Contains(definition.TaskTypeID))
+                    continue;
+                foreach (QuadriTaskExecution execution in definition.Executions)
+                {
+                    bool mismatch;
+                    execution.ValidateResultQueryTypesAndInstances(out mismatch);
+                    typeMismatch |= mismatch;
+                    QuadriFeatureQuery query = execution.ResultQuery;
+                    if (null != query && EmptyInstanceRequests(query).Count > 0)
+                        instancesGiven = false;
+                }
+            }
+            return instancesGiven;
+        }
+
+        /// <summary>
+        /// Takes out of every execution's result query the feature types it selects to pick instances of but picks
+        /// none of (such a request finds nothing, and a share refuses it).
+        /// </summary>
+        public void RepairQueriesWithEmptyFeatureRequestSets()
+        {
+            EnsureNotDisposed();
+            foreach (QuadriTaskDefinition definition in GetAllTaskDefinitions())
+            {
+                foreach (QuadriTaskExecution execution in definition.Executions)
+                {
+                    QuadriFeatureQuery query = execution.ResultQuery;
+                    if (null == query)
+                        continue;
+                    List<int> empty = EmptyInstanceRequests(query);
+                    if (empty.Count == 0)
+                        continue;
+                    m_Log.InfoFormat("Task '{0}': result query's empty instance requests of feature types {1} taken out", definition, string.Join(", ", empty));
+                    query.SelectedFeatureTypes.RemoveMultiple(empty);
+                    execution.ResultQuery = query;
+                }
+            }
+        }
+
+        private static List<int> EmptyInstanceRequests(QuadriFeatureQuery query)
+        {
+            List<int> empty = new List<int>();
+            foreach (SelectedFeatureType selected in query.SelectedFeatureTypes)
+            {
+                if (selected.SelectionMode == FeatureTypeSelectionMode.Instances && 0 == selected.FeatureInstanceIDs.Count)
+                    empty.Add(selected.FeatureTypeId);
+            }
+            return empty;
         }
 
         /// <summary>

@@ -420,7 +420,7 @@ namespace Cyvovo.Novapoint.Core
         public bool ValidateResultQueryTypesAndInstances([MarshalAs(UnmanagedType.U1)]bool dirtyOnly, [MarshalAs(UnmanagedType.U1)] out bool typeMismatch)
         {
             // Passes a null third argument, to an overload whose code is not part of this file.
-            return ValidateResultQueryTypesAndInstances(dirtyOnly, null, out typeMismatch);
+            return ValidateResultQueryTypesAndInstances(dirtyOnly, (ICollection<QuadriTaskDefinition>)null, out typeMismatch);
         }
 
         #region internal

@@ -12,6 +12,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
+using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
 
 namespace Cyvovo.Novapoint.Core.Server.UI
 {

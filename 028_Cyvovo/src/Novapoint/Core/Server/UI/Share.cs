@@ -6,13 +6,13 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using log4net;
-using Quadri.Foundation;
 using QuadriBIMClientAPI.Model;
 using ServerProperties = QuadriBIMClientAPI.Model.ServerProperties;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint;
+using TaskLock = Cyvovo.Beldalio.Core.TaskLock;
 
 namespace Cyvovo.Novapoint.Core.Server.UI
 {

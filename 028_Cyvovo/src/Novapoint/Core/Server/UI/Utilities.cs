@@ -250,6 +250,63 @@ namespace Cyvovo.Novapoint.Core.Server.UI
         }
 
         /// <summary>
+        /// Whether the task type has changes not shared yet: a task definition new or changed executions, a folder such
+        /// a task definition below it.
+        /// </summary>
+        public static bool TaskTypeHasChanges(QuadriTaskType taskType)
+        {
+            var definition = taskType as QuadriTaskDefinition;
+            if (definition != null && ObjectSizeUtilities.HasNewOrModifiedTaskExecutions(definition))
+            {
+                return true;
+            }
+            var folder = taskType as ITaskFolder;
+            bool changed = false;
+            folder?.ForEachTaskDefinition(below => changed |= ObjectSizeUtilities.HasNewOrModifiedTaskExecutions(below));
+            return changed;
+        }
+
+        /// <summary>
+        /// Whether objects or net elements the workset holds read-only (not reserved) were changed: such changes
+        /// cannot be shared.
+        /// </summary>
+        public static bool ChangesToReadOnlyObjects(QuadriModel model)
+        {
+            QuadriFeatureSet features = ObjectSizeUtilities.GetModifiedFeatures(model, null, CancellationToken.None);
+            for (int i = 0; features != null && i < features.Count; i++)
+            {
+                if (features.GetItem(i).ReadOnly)
+                {
+                    return true;
+                }
+            }
+            QuadriNetElementSet netElements = ObjectSizeUtilities.GetModifiedNetElements(model, null);
+            for (int i = 0; netElements != null && i < netElements.Count; i++)
+            {
+                if (netElements.GetItem(i).IsReadOnly)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Starts the server operation on the workset as a transaction (see TransactionControl); null when the model is
+        /// no workset of a server.
+        /// </summary>
+        public static TransactionControl CreateTransaction(QuadriModel model, ServerOperationEnum serverOperation, bool toMemory, bool shareAll, string title, string description)
+        {
+            ServerProperties worksetProperties = getWorksetProperties(model);
+            if (worksetProperties == null)
+            {
+                return null;
+            }
+            m_Log.InfoFormat("{0}: {1} of {2} ({3}, {4})", title, serverOperation, model.Name, shareAll ? "all" : "selected", toMemory ? "in memory" : "saved first");
+            return new TransactionControl(model.FileName, serverOperation, worksetProperties);
+        }
+
+        /// <summary>
         /// Writes the workset's server properties to its server file, in place of what the file held.
         /// </summary>
         public static void SaveWorksetServerPropertiesToFile(string fileName, ServerProperties worksetProperties)

@@ -1,0 +1,50 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using QuadriBIMClientAPI.Model;
+
+namespace Cyvovo.Novapoint.Core.Server.UI
+{
+    /// <summary>
+    /// Joins the user to a project of a server logged on to: the projects of those servers are listed, and the user
+    /// is added to the chosen one's users, so that its worksets can be opened.
+    /// </summary>
+    public class JoinProjectForm : Form
+    {
+        private readonly ListBox m_Projects = new ListBox { Dock = DockStyle.Fill };
+
+        public JoinProjectForm()
+        {
+            Text = "Join project";
+            ClientSize = new Size(400, 320);
+            MinimizeBox = MaximizeBox = false;
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            var join = new Button { Text = "Join", Enabled = false };
+            m_Projects.SelectedIndexChanged += (sender, e) => join.Enabled = m_Projects.SelectedItem != null;
+            join.Click += (sender, e) =>
+            {
+                Join((ServerProjectModel)m_Projects.SelectedItem);
+                DialogResult = DialogResult.OK;
+            };
+            buttons.Controls.AddRange(new Control[] { cancel, join });
+            Controls.Add(m_Projects);
+            Controls.Add(buttons);
+            CancelButton = cancel;
+            foreach (ServerModel serverModel in ServerModelManager.Instance.ServerModels.Where(model => model.IsLoggedOn))
+            {
+                foreach (ServerProjectModel project in serverModel.ServerProjects)
+                {
+                    m_Projects.Items.Add(project);
+                }
+            }
+            m_Projects.DisplayMember = "Name";
+        }
+
+        /// <summary>Adds the user logged on to the project's server to the project's users.</summary>
+        internal static void Join(ServerProjectModel project)
+        {
+            ServerUI.AddAdminUser((ServerProject)project.TaskType);
+        }
+    }
+}
