@@ -15,6 +15,8 @@ namespace structure
     , 	NICHE_SORTSEQUENCE_LOCATION_ASCENDING = 5
     , 	NICHE_SORTSEQUENCE_LOCATION_DESCENDING = 6
     , 	NICHE_SORTSEQUENCE_UNDEF= 7
+        // Files of other versions name some values by other names: those stand for the same value.
+    ,   eAscending = NICHE_SORTSEQUENCE_CHAINAGE_ASCENDING
     }
 }
 namespace structure.NicheLocations

@@ -582,6 +582,81 @@ namespace structure
 
 		#endregion Free space and designed bases
 
+		#region Niches and cross connections
+
+		/// <summary>
+		/// Whether the line is laid out for a railway (its tunnel rotates about the track, not the
+		/// road surface); a road line unless the road model says so.
+		/// </summary>
+		public unsafe bool IsRailRoad
+		{
+			get { return NativeRecord.Get<bool>(m_native, "IsRailRoad"); }
+		}
+
+		/// <summary>
+		/// Adds to the list the niche groups (NicheGroup) whose chainage range holds the chainage;
+		/// they stay the line's.
+		/// </summary>
+		public unsafe void GetNicheGroups(double chainage, ArrayList nicheGroups)
+		{
+			foreach (IntPtr group in ElementsAt("CNicheGroup", chainage))
+				nicheGroups.Add(new NicheGroup((CNicheGroup*)group));
+		}
+
+		/// <summary>
+		/// The line's niche group with the number; null when there is none.
+		/// </summary>
+		public unsafe NicheGroup GetNicheGroupByID(int id)
+		{
+			foreach (IntPtr group in NativeMethods.CBaseRefLine_GetElements(m_native, "CNicheGroup"))
+				if (NativeRecord.Get<int>((void*)group, "ID") == id)
+					return new NicheGroup((CNicheGroup*)group);
+			return null;
+		}
+
+		/// <summary>
+		/// Puts the group itself on the line, which holds it from then on; a group without a number
+		/// gets the next free one. False for a wrapper without a group.
+		/// </summary>
+		public unsafe bool AddNicheGroup(NicheGroup nicheGroup)
+		{
+			if (nicheGroup == null || nicheGroup.Native == null)
+				return false;
+			if (nicheGroup.GetID() == 0)
+			{
+				int last = 0;
+				foreach (IntPtr group in NativeMethods.CBaseRefLine_GetElements(m_native, "CNicheGroup"))
+					last = Math.Max(last, NativeRecord.Get<int>((void*)group, "ID"));
+				nicheGroup.SetID(last + 1);
+			}
+			return AttachElement("CNicheGroup", nicheGroup.Native);
+		}
+
+		/// <summary>
+		/// The line's niche group takes the values and niches of the edited copy; false, with the
+		/// reason, when the line does not hold the group.
+		/// </summary>
+		public unsafe bool UpdateNicheGroup(NicheGroup original, NicheGroup edited, ref string error)
+		{
+			return UpdateElement("CNicheGroup", original == null ? null : original.Native, edited == null ? null : edited.Native, "niche group", ref error);
+		}
+
+		/// <summary>
+		/// Takes over the task features of the elements removed from the copy of this line (which
+		/// the model is to delete when the line is saved); the copy keeps none.
+		/// </summary>
+		public unsafe void TransferDeletionPlaceHolders(RefLine copy)
+		{
+			List<string> removed = NativeMethods.CBaseRefLine_DeletedFeatureIDs(copy.m_native);
+			List<string> own = NativeMethods.CBaseRefLine_DeletedFeatureIDs(m_native);
+			foreach (string featureId in removed)
+				if (!own.Contains(featureId))
+					own.Add(featureId);
+			removed.Clear();
+		}
+
+		#endregion Niches and cross connections
+
 		/// <summary>
 		/// Takes off the line, and frees, every element of the native kind (e.g. "CBaseFreeSpace");
 		/// every caller passes false for the second argument.

@@ -140,6 +140,9 @@ namespace structure
             List<IntPtr> elements;
             if (!Elements(line).TryGetValue(kind, out elements) || !elements.Remove((IntPtr)element))
                 return false;
+            string featureId = NativeRecord.Get<string>(element, "DCMFeatureID");
+            if (!string.IsNullOrEmpty(featureId))
+                CBaseRefLine_DeletedFeatureIDs(line).Add(featureId);
             NativeHeap.Delete(element);
             return true;
         }
@@ -149,6 +152,16 @@ namespace structure
             foreach (IntPtr element in CBaseRefLine_GetElements(line, kind))
                 NativeHeap.Delete((void*)element);
             Elements(line).Remove(kind);
+        }
+
+        /// <summary>
+        /// The task features of the elements taken off the line, which the model is to delete.
+        /// </summary>
+        public static List<string> CBaseRefLine_DeletedFeatureIDs(CBaseRefLine* line)
+        {
+            if (!NativeRecord.Has(line, "DeletedFeatureIDs"))
+                NativeRecord.Set(line, "DeletedFeatureIDs", new List<string>());
+            return NativeRecord.Get<List<string>>(line, "DeletedFeatureIDs");
         }
 
         private static Dictionary<string, List<IntPtr>> Elements(CBaseRefLine* line)

@@ -112,6 +112,9 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     /// <summary>Any structure element (a pavement, a profile...) as the element functions take it.</summary>
     public struct CStructureElement { private int m_handle; }
 
+    /// <summary>A structure element as the element wrappers' base (CBaseStructureElementWrapper) holds it.</summary>
+    public struct IStructureElement { private int m_handle; }
+
     public struct CCurbStoneLibrary { private int m_handle; }
 
     public struct CProfileLibrary { private int m_handle; }
@@ -135,4 +138,8 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CBaseFreeSpace { private int m_handle; }
 
     public struct CBaseDesignedBase { private int m_handle; }
+
+    public struct CNicheGroup { private int m_handle; }
+
+    public struct CNiche { private int m_handle; }
 }

@@ -11,8 +11,9 @@ namespace PriveLia.Forms
     using Novapoint.Environment.Wrapper;
     using PriveLiaClassLibrary.Forms;
     using PriveLiaClassLibrary.Interfaces;
-    using PriveLiaClassLibrary.Props;
+    using PriveLiaClassLibrary.Properties;
     using structure;
+    using NicheLocations = structure.NicheLocations;
     using Syncfusion.Windows.Forms.Grid;
 
     /// <summary>
