@@ -3,10 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
+using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Server.UI;
 using QuadriBIMClientAPI.Model;
@@ -247,6 +249,78 @@ namespace Cyvovo.Tests
             }
             finally
             {
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void AWorksetsNewTaskIsSharedToItsProjectAsAddedAndOnceChangedAsUpdated()
+        {
+            if (ApplicationBase.Instance == null)
+            {
+                new RibbonConfigurationTests.TestApplication();
+            }
+            bool configured = false;
+            if (!QuadriModel.IsConfigured)
+            {
+                var dataManager = new DataManager();
+                dataManager.RegisterModelFactory(new QuadriModelFactory());
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ModelServerClientTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry(), DataManager = dataManager, UserLoggerProvider = new EmptyUserLogProvider() });
+                configured = true;
+            }
+            // a share reads the program's command line (whether to save first, to stop on validation errors)
+            PropertyInfo commandLine = typeof(ApplicationBase).GetProperty("CommandLine");
+            object testCommandLine = commandLine.GetValue(ApplicationBase.Instance);
+            commandLine.SetValue(ApplicationBase.Instance, new NovapointCommandLineInterpreter());
+            string folder = Path.Combine(Path.GetTempPath(), "ModelServerClientTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string connectionFile;
+            try
+            {
+                using (QuadriServer quadriServer = StartedServer(out connectionFile))
+                {
+                    quadriServer.SetFeatureCatalogue("Road", 9, "Roads", "Test", "1.0", new DateTime(2026, 1, 1));
+                    ServerProperties server = Utilities.ReadServerPropertiesFromFile(connectionFile);
+                    server.ModelSchemaName = "Road";
+                    server.ProjectId = 2;
+                    Assert.True(ServerManagerFactory.Instance().connect("surveyor", "secret", server));
+                    server.ModelGuid = ServerManagerFactory.Instance().getArchive().GUID;
+                    string registryFile = Path.Combine(folder, "Catalogue.xml");
+                    File.WriteAllText(registryFile, "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelServerClientTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+                    using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                    {
+                        QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new TaskTypeDefinition("ShareTestTrench", "Trench", "Trench of the test", new TaskPropertyDefinition[0]), "Trench 1");
+                        model.Save();
+                        Utilities.SaveWorksetServerPropertiesToFile(Utilities.GetQuadriModelNameFromQuadriModel(model) + QuadriModel.ServerFileExtension, server);
+
+                        ServerActions.ShareSelectedSilentlyAction(task);
+                        task.Name = "Trench 1 widened";
+                        ServerActions.ShareSelectedSilentlyAction(task);
+
+                        ServerUpdates shared;
+                        var observer = new ServerProperties { ServerName = server.ServerName, Port = server.Port, QMMName = server.QMMName, ProjectId = 2 };
+                        Assert.Equal(ServerOperationStatusCodeEnum.SUCCESS, ServerManagerFactory.Instance().getTransactionLog("Observer", observer, out shared));
+                        Assert.Equal(2, shared.TransactionList.Count);
+                        Assert.Equal("surveyor", shared.TransactionList[0].UserName);
+                        TaskTypeChange added = Assert.Single(shared.TransactionList[0].TaskTypeList);
+                        Assert.Equal("Trench 1", added.Name);
+                        Assert.Equal(ChangeTypeEnum.Add, added.ChangeType);
+                        TaskTypeChange updated = Assert.Single(shared.TransactionList[1].TaskTypeList);
+                        Assert.Equal("Trench 1 widened", updated.Name);
+                        Assert.Equal(ChangeTypeEnum.Update, updated.ChangeType);
+                        Assert.False(File.Exists(Path.ChangeExtension(model.FileName, "InTransaction")));
+                    }
+                    ServerManagerFactory.Instance().logout();
+                }
+                File.Delete(connectionFile);
+            }
+            finally
+            {
+                commandLine.SetValue(ApplicationBase.Instance, testCommandLine);
                 if (configured)
                 {
                     QuadriModel.Unconfigure();

@@ -112,16 +112,27 @@ namespace Cyvovo.Tests
 
             /// <summary>
             /// Reads the viewer's shipped configuration into the application, its model configured first. The
-            /// extension manager's action asks the viewer application whether it may run, and every application of
-            /// the test run asks its actions so while the message loop idles: a test application sets it aside.
+            /// extension manager's action and the server actions ask the viewer application whether they may run, and
+            /// every application of the test run asks its actions so while the message loop idles: a test application
+            /// sets them aside.
             /// </summary>
             public static bool LoadViewerConfiguration(ApplicationBase application)
             {
                 using (ConfigureModel(application))
                 {
                     bool loaded = application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml"));
-                    application.ActionManager.Remove("Cyvovo.Novapoint.Forms.LoadFormActions.ShowExtensionForm");
+                    SetViewerActionsAside(application);
                     return loaded;
+                }
+            }
+
+            /// <summary>Takes the actions that ask the viewer application whether they may run out of the application.</summary>
+            public static void SetViewerActionsAside(ApplicationBase application)
+            {
+                application.ActionManager.Remove("Cyvovo.Novapoint.Forms.LoadFormActions.ShowExtensionForm");
+                foreach (var action in application.ActionManager.Actions.Where(action => action.Id != null && action.Id.StartsWith("Cyvovo.Novapoint.Core.Server.UI.ServerActions.")).ToList())
+                {
+                    application.ActionManager.Remove(action);
                 }
             }
         }

@@ -150,8 +150,9 @@ namespace Cyvovo.Tests
                 crashed.Hide();
             }
             // The windows read the viewer's configuration into the test application: its extension manager's action
-            // stands aside there, as LoadViewerConfiguration has it.
-            ApplicationBase.Instance?.ActionManager.Remove("Cyvovo.Novapoint.Forms.LoadFormActions.ShowExtensionForm");
+            // and server actions stand aside there, as LoadViewerConfiguration has it.
+            if (ApplicationBase.Instance != null)
+                RibbonConfigurationTests.TestApplication.SetViewerActionsAside(ApplicationBase.Instance);
         }
     }
 }

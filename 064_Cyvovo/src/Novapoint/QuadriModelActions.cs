@@ -751,9 +751,10 @@ namespace Cyvovo.Novapoint
         internal static HashSet<QuadriFeatureItem> GetAllNonResultFeatureIds(QuadriModel qm, HashSet<int> resultFeatureIds, bool excludeReadOnlyFeatures, ref int readOnlyCount)
         {
             // The feature types returned by the root task definition are skipped. Features of
-            // those types never count as non-result objects.
+            // those types never count as non-result objects. A root that is a plain folder (no
+            // task definition) subscribes to none.
             var td = qm.TaskRoot.TaskIndex.FindTaskDefinition(qm.TaskRoot.TaskTypeID);
-            List<int> nonSubscribableFeatureIDs = td.getFeatureTypesToSubscribeTo();
+            List<int> nonSubscribableFeatureIDs = td != null ? td.getFeatureTypesToSubscribeTo() : new List<int>();
             var features = new HashSet<QuadriFeatureItem>();
             var completeFeatureSet = qm.Project.GetCompleteFeatureSet();
             for (int i = 0; i < completeFeatureSet.Count; i++)

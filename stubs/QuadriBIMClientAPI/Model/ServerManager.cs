@@ -124,7 +124,7 @@ namespace QuadriBIMClientAPI.Model
                 return ServerOperationStatusCodeEnum.FAILED;
             }
 
-            string[] blocks = answer.Split(new[] { "\n\n" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] blocks = answer.Split(new[] { "\n--\n" }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string block in blocks)
             {
                 string[] lines = block.Split('\n');

@@ -294,9 +294,9 @@ namespace QuadriBIMClientAPI.Server
                         // ("feature" or "netelement" TAB type TAB id TAB change); a workset sends each task it shares as
                         // "task" TAB GUID TAB state TAB name, taken as added when new to the project, as updated when its
                         // state changed, and left out when the project holds it as it is
-                        string[] lines = body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] lines = body.Split('\n');
                         var changes = new List<string>();
-                        foreach (string[] change in lines.Skip(1).Select(line => line.Split('\t')))
+                        foreach (string[] change in lines.Skip(1).Where(line => line.Length > 0).Select(line => line.Split('\t')))
                         {
                             string known;
                             if (change[0] != "task")
@@ -308,12 +308,12 @@ namespace QuadriBIMClientAPI.Server
                         }
                         return Share(target.Id, user, lines[0], changes).ToString(CultureInfo.InvariantCulture);
                     case "receive":
-                        // the change sets this workset has not received yet: one a block, blocks split by an empty line
+                        // the change sets this workset has not received yet: one a block, blocks split by a line "--"
                         string workset = target.Id + "/" + request.QueryString["workset"];
                         int received;
                         m_received.TryGetValue(workset, out received);
                         m_received[workset] = target.ChangeSets.Count;
-                        return string.Join("\n\n", target.ChangeSets.Skip(received).Select(changeSet => string.Join("\n", changeSet)));
+                        return string.Join("\n--\n", target.ChangeSets.Skip(received).Select(changeSet => string.Join("\n", changeSet)));
                 }
 
                 status = HttpStatusCode.NotFound;
