@@ -71,11 +71,14 @@ namespace Cyvovo.Tests
 
         /// <summary>
         /// Watches the viewer started in its own application domain: once its main window is shown,
-        /// notes the ribbon's tabs and leaves by the program's Exit action.
+        /// notes the ribbon's tabs and the windows shown (the start page, as the layout has it) and leaves by the
+        /// program's Exit action.
         /// </summary>
         private class MainWindowProbe : MarshalByRefObject
         {
             public string[] Tabs { get; private set; }
+
+            public string[] Windows { get; private set; }
 
             public bool MainWindowClosed { get; private set; }
 
@@ -90,6 +93,7 @@ namespace Cyvovo.Tests
                         return;
                     timer.Stop();
                     Tabs = mainForm.Ribbon.Pages.Cast<RibbonPage>().Select(p => p.Text).ToArray();
+                    Windows = ApplicationBase.Instance.UI.WindowManager.Windows.Where(w => w.Visible).Select(w => w.GetType().Name).ToArray();
                     mainForm.FormClosed += (s, a) => MainWindowClosed = true;
                     ApplicationBase.Exit();
                 };
@@ -111,6 +115,7 @@ namespace Cyvovo.Tests
 
                 Assert.Contains("HOME", probe.Tabs);
                 Assert.Contains("VIEW", probe.Tabs);
+                Assert.Contains("StartPage", probe.Windows);
                 Assert.True(probe.MainWindowClosed);
                 Assert.False(File.Exists(QuadriForWindowsForm.SessionFilename));
             }

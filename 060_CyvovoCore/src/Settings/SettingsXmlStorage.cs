@@ -83,7 +83,9 @@ namespace Cyvovo.Core.Settings
             {
                 var value = new SettingsPropertyValue(property);
                 string serialized;
-                if (category != null && category.TryGetValue(property.Name, out serialized))
+                // An empty text is no value of a number, flag or other non-text setting: it keeps its default.
+                if (category != null && category.TryGetValue(property.Name, out serialized) && serialized != null
+                    && (serialized.Length > 0 || property.PropertyType == typeof(string)))
                 {
                     value.SerializedValue = serialized;
                 }

@@ -358,9 +358,19 @@ namespace Cyvovo.Core.UI.DivElements
             return container;
         }
 
+        /// <summary>
+        /// Takes the windows' tabs down; the windows stay, so that the layout set next shows those it holds again (the
+        /// window manager clears the layout after its windows were read and added).
+        /// </summary>
         public override void ClearCurrentWindowLayout()
         {
-            CloseAllWindows();
+            foreach (KeyValuePair<UiWindowBase, TabPage> pair in m_Windows.ToList())
+            {
+                m_Windows.Remove(pair.Key);
+                pair.Value.Controls.Remove(pair.Key);
+                m_Documents.TabPages.Remove(pair.Value);
+                pair.Value.Dispose();
+            }
         }
 
         #endregion
