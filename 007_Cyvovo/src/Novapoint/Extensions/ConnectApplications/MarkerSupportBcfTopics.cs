@@ -450,7 +450,7 @@ namespace Cyvovo.Novapoint.Extensions.ConnectApplications
             {
                 m_Settings.UiControl.InvokeOnUiThreadIfRequired(() =>
                 {
-                    m_toolController = Topics.Tools.AddTopicPointFSM.AddTopicPointInteractionHandler.StartPickPoint(OnTopicPointAdded);
+                    m_toolController = Topics.Tools.AddTopicPointInteractionHandler.StartPickPoint(OnTopicPointAdded);
                 });
             }
         }
@@ -466,7 +466,7 @@ namespace Cyvovo.Novapoint.Extensions.ConnectApplications
                     // Stop before any start completes finds no controller and does nothing.
                     if (m_toolController != null)
                     {
-                        Topics.Tools.AddTopicPointFSM.AddTopicPointInteractionHandler.FinishPickPoint(m_toolController);
+                        Topics.Tools.AddTopicPointInteractionHandler.FinishPickPoint(m_toolController);
                         m_toolController = null;
                     }
 

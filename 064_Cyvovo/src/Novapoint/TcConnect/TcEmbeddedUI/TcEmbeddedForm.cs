@@ -11,6 +11,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Novapoint.TcConnect;
+using Cyvovo.Novapoint.Extensions.Topics;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Reflection;

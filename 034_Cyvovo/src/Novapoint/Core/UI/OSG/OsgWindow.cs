@@ -53,6 +53,24 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             get { return m_OsgRenderTarget; }
         }
 
+        /// <summary>Gets where the camera stands.</summary>
+        public Point3D CameraPosition
+        {
+            get { return m_Eye; }
+        }
+
+        /// <summary>Gets the direction the camera looks along.</summary>
+        public Vec3D CameraDirection
+        {
+            get { return m_Direction; }
+        }
+
+        /// <summary>Gets which way is up for the camera.</summary>
+        public Vec3D CameraUpVector
+        {
+            get { return m_Up; }
+        }
+
         /// <summary>Asks every open OSG window to draw its scene again, as it is now.</summary>
         public static void RequestRedraw()
         {

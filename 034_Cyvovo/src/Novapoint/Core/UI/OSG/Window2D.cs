@@ -16,6 +16,12 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             BackColor = OSGPlanWindowSettings.Default.BackgroundColor;
         }
 
+        /// <summary>Gets how many units of the world one unit of the view shows.</summary>
+        public double ScaleFactor
+        {
+            get { return m_ViewToWorldScale; }
+        }
+
         /// <summary>
         /// Points the orthogonal camera: from the view point along the direction, the up vector
         /// upwards, one unit of the view showing the scale's units of the world.

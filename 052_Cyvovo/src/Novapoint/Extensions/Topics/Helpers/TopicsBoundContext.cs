@@ -20,7 +20,7 @@ using Cyvovo.Core.UI.Forms;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.OSG;
 using Cyvovo.Novapoint.Extensions.Topics.Interfaces;
-using Cyvovo.Novapoint.Extensions.Topics.Properties;
+using Cyvovo.Beldalio.Extensions.Topics.Properties;
 using Cyvovo.Novapoint.Extensions.Topics.Tools;
 using Cyvovo.Novapoint.Extensions.Topics.Tools.AddTopicPointFSM;
 

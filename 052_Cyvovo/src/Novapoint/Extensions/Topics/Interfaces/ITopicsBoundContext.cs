@@ -1,22 +1,16 @@
 using CefSharp.WinForms;
 using CefSharp;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.Presentation;
 using log4net;
-using Cyvovo.Novapoint.Core.PresentationTools;
 using Cyvovo.Core.UI.Forms;
-using Topics_DAL.Services;
 using Topics_DAL.Models;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Extensions.Topics.Tools;
 using Cyvovo.Novapoint.Extensions.Topics.Tools.AddTopicPointFSM;
 using Cyvovo.Novapoint.Core.UI.OSG;
-using Cyvovo.Novapoint.Extensions.Topics.Properties;
+using Cyvovo.Beldalio.Extensions.Topics.Properties;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Interaction;
-using Cyvovo.Novapoint.Core.Configuration;
-using Cyvovo.Core.UI.Global;
-using Novapoint.Core.UI.OSGWindows;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 

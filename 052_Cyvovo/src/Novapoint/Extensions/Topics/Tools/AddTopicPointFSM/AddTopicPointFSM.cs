@@ -13,8 +13,7 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSG;
-using Cyvovo.Novapoint.Extensions.Topics.Properties;
-using CyvovoCommon.UI.Data;
+using Cyvovo.Beldalio.Extensions.Topics.Properties;
 
 namespace Cyvovo.Novapoint.Extensions.Topics.Tools.AddTopicPointFSM
 {
