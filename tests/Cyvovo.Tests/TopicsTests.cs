@@ -7,18 +7,24 @@ using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
+using Cyvovo.Core.UI;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Licensing;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSG;
+using Cyvovo.Novapoint.Extensions.ConnectApplications;
 using Cyvovo.Novapoint.Extensions.Topics.Tools;
+using Brimeto.Connect.Server;
+using Brimeto.Connect.WorkspaceApi.APIs;
 using Xunit;
 using AddTopicPointFSM = Cyvovo.Novapoint.Extensions.Topics.Tools.AddTopicPointFSM.FSM;
 
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// Topics: a topic point picked on a model, as the topics panel starts the marker tool.
+    /// Topics: a topic's saved view opened in the active 3D view, as the topics page asks through the
+    /// workspace API; a topic point picked on a model, as the topics panel starts the marker tool.
     /// </summary>
     public class TopicsTests : IDisposable
     {
@@ -33,6 +39,11 @@ namespace Cyvovo.Tests
                 application = new RibbonConfigurationTests.TestApplication();
                 Assert.True(application.Start(new string[0]));
             }
+            if (application.Environment == null)
+                application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+            // The addresses of the cloud services, as the start reads them (Environment.Default.config).
+            if (application.Environment.EnvironmentInfo == null)
+                application.Environment.EnvironmentInfo = new EnvironmentInfo(Environments.Default);
             if (application.DebugSettings == null)
                 application.DebugSettings = new NovapointDebugSettings(new NovapointCommandLineInterpreter(), new FeatureToggles());
             if (!QuadriModel.IsConfigured)
@@ -59,6 +70,52 @@ namespace Cyvovo.Tests
                 new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
             road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
             return model;
+        }
+
+        [Fact]
+        public void ATopicsSavedViewOpensInTheActive3DView()
+        {
+            ApplicationBase application = ApplicationBase.Instance;
+            // The Connect server stand-in, at the address of the BrimetoConnectApiUrl setting, with a topic's view.
+            using (var server = new ConnectServer(new Uri(application.Environment.EnvironmentInfo.BrimetoConnectApiUrl)))
+            using (var host = new System.Windows.Forms.Form())
+            using (var window = new Window3D())
+            {
+                server.Start();
+                var project = server.AddProject("Ring road", "europe");
+                var camera = new Brimeto.Connect.Client.Models.Camera { TargetX = 5000, TargetY = 2000, TargetZ = 0, Distance = 1000, Pitch = Math.PI / 2, Yaw = 0, ViewAngle = 0.8 };
+                string viewId = server.AddView(project.Identifier, "Crack in the wall", camera).Identifier;
+
+                // The view shown in the main window's documents and made the active window, as the window driver does.
+                application.UI.WindowManager.Windows.Add(window);
+                window.Dock = System.Windows.Forms.DockStyle.Fill;
+                host.Controls.Add(window);
+                try
+                {
+                    host.Show();
+                    typeof(UiWindowManager).GetMethod("ActivateWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(application.UI.WindowManager, new object[] { window });
+                    Assert.Same(window, application.UI.WindowManager.FindActiveWindow());
+
+                    // The topics panel's APIs, as it hands them to the page's workspace API client.
+                    var settings = new WorkspaceApiSettings { ProjectId = project.Identifier, AccessToken = "token-1", UiControl = host };
+                    var assembly = typeof(WorkspaceApiSettings).Assembly;
+                    const System.Reflection.BindingFlags any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+                    object viewSupport = Activator.CreateInstance(assembly.GetType("Cyvovo.Novapoint.Extensions.ConnectApplications.ViewSupportBcfTopics"), any, null, new object[] { settings }, null);
+                    var viewApi = (IViewApi)Activator.CreateInstance(assembly.GetType("Cyvovo.Novapoint.Extensions.ConnectApplications.ViewApi"), any, null, new[] { settings, viewSupport }, null);
+
+                    viewApi.SelectView(viewId, null).Wait();
+
+                    Assert.Equal(5, window.CameraPosition.X, 9);
+                    Assert.Equal(1, window.CameraPosition.Y, 9);
+                    Assert.Equal(1, window.CameraDirection.Y, 9);
+                    Assert.Equal(0.8, window.FieldOfView);
+                }
+                finally
+                {
+                    application.UI.WindowManager.Windows.Remove(window);
+                }
+            }
         }
 
         [Fact]

@@ -33,9 +33,22 @@ namespace Cyvovo.Core.UI
             ActionReport.InitiateViewGroupUsageReport(m_AnalyticsService, FullId);
         }
 
+        /// <summary>
+        /// An open view can always be hidden; a closed one shown only when it can be opened now.
+        /// </summary>
         public override bool IsAllowedToRun(object target)
         {
-            return !View.IsDisposed;
+            return !View.IsDisposed && (View.IsOpen || View.CanOpen());
+        }
+
+        /// <summary>
+        /// Refreshes the state shown in the UI: enabled when it may run, shown when the view's button is.
+        /// </summary>
+        public override void Update()
+        {
+            base.Update();
+            if (!View.IsDisposed)
+                Visible = View.IsVisible();
         }
     }
 }

@@ -8,6 +8,7 @@ namespace Brimeto.Connect.Client
             string projectPath = "projects/" + System.Uri.EscapeDataString(projectId) + "/";
             Files = new FilesClient(http, projectPath);
             Members = new MembersClient(http, projectPath);
+            Views = new ViewsClient(http, projectPath);
         }
 
         /// <summary>The project's folders and files.</summary>
@@ -15,5 +16,8 @@ namespace Brimeto.Connect.Client
 
         /// <summary>The project's members.</summary>
         public MembersClient Members { get; private set; }
+
+        /// <summary>The project's saved views.</summary>
+        public ViewsClient Views { get; private set; }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Brimeto Connect server. It runs on this machine (loopback), at the address the program's
-// settings name (BrimetoConnectApiUrl), and keeps its projects (with their members), folders and files in
-// memory; the client library (BrimetoConnectClient) talks to it over HTTP with JSON. Any access token that is
+// settings name (BrimetoConnectApiUrl), and keeps its projects (with their members and the saved views of
+// their topics), folders and files in memory; the client library (BrimetoConnectClient) talks to it over HTTP with JSON. Any access token that is
 // not empty is a user: the same token, the same user.
 using System;
 using System.Collections.Generic;
@@ -28,6 +28,7 @@ namespace Brimeto.Connect.Server
         private readonly object m_lock = new object();
         private readonly List<Project> m_projects = new List<Project>();
         private readonly Dictionary<string, List<ProjectMember>> m_members = new Dictionary<string, List<ProjectMember>>();
+        private readonly Dictionary<string, List<View>> m_views = new Dictionary<string, List<View>>();
         private readonly List<Entry> m_entries = new List<Entry>();
         private readonly Dictionary<string, User> m_users = new Dictionary<string, User>();
         private readonly HttpListener m_listener = new HttpListener();
@@ -70,10 +71,23 @@ namespace Brimeto.Connect.Server
             }
         }
 
+        /// <summary>Saves a view (a topic's viewpoint) in a project.</summary>
+        /// <returns>The view as saved, with its identifier.</returns>
+        public View AddView(string projectId, string name, Camera camera)
+        {
+            lock (m_lock)
+            {
+                var view = new View { Identifier = NewId(), Name = name, Camera = camera };
+                m_views[projectId].Add(view);
+                return view;
+            }
+        }
+
         private Project NewProject(Project project)
         {
             project.Identifier = NewId();
             m_members[project.Identifier] = new List<ProjectMember>();
+            m_views[project.Identifier] = new List<View>();
             Entry root = NewEntry(project.Identifier, null, "FOLDER", project.Name, null);
             project.RootFolderIdentifier = root.Item.Identifier;
             m_projects.Add(project);
@@ -186,6 +200,11 @@ namespace Brimeto.Connect.Server
                 if (path.Length == 3 && path[2] == "members" && method == "GET")
                 {
                     return Json(m_members[project.Identifier]);
+                }
+                if (path.Length == 4 && path[2] == "views" && method == "GET")
+                {
+                    View view = m_views[project.Identifier].FirstOrDefault(v => v.Identifier == path[3]);
+                    if (view != null) return Json(view);
                 }
                 List<Entry> entries = m_entries.Where(e => e.ProjectId == project.Identifier).ToList();
                 string name = request.QueryString["name"];

@@ -426,6 +426,11 @@ namespace Cyvovo.Novapoint.Core
             set { m_WorksetId = value; }
         }
 
+        /// <summary>
+        /// The Brimeto Connect project the model belongs to; empty for a model of no Connect project.
+        /// </summary>
+        public string TcpsProjectId { get; set; }
+
         public bool UseSSL
         {
             get { return m_UseSSL; }

@@ -46,6 +46,7 @@ namespace Cyvovo.Novapoint.Core
         private const string TAG_MODEL_GUID                 = "ModelGuid";
         private const string TAG_USER_NAME                  = "UserName";
         private const string TAG_PROJECT_ID                 = "ProjectId";
+        private const string TAG_TCPS_PROJECT_ID            = "TcpsProjectId";
         private const string TAG_SYNCHRONIZATION_ID         = "SynchronizationId";
         private const string TAG_WORKSET_ID                 = "WorksetId";
         private const string TAG_USE_SSL                    = "UseSSL";
@@ -293,6 +294,7 @@ namespace Cyvovo.Novapoint.Core
             properties.TimeoutReserve = GetIntegerOfXmlChildElement(serverElement, TAG_TIMEOUT_RESERVE, 0);
             properties.TimeoutReceive = GetIntegerOfXmlChildElement(serverElement, TAG_TIMEOUT_RECEIVE, 0);
             properties.ProjectId = GetIntegerOfXmlChildElement(serverElement, TAG_PROJECT_ID, 0);
+            properties.TcpsProjectId = GetTextOfXmlChildElement(serverElement, TAG_TCPS_PROJECT_ID);
             properties.WorksetId = GetIntegerOfXmlChildElement(serverElement, TAG_WORKSET_ID, 0); 
             properties.SynchronizationId = GetIntegerOfXmlChildElement(serverElement, TAG_SYNCHRONIZATION_ID, 0);
             // Same pattern as ProxySetting: an unknown provider name leaves the property at its
@@ -350,6 +352,7 @@ namespace Cyvovo.Novapoint.Core
             WriteXmlElement(xmlWriter, TAG_MODEL_SCHEMA_NAME,       serverProperties.ModelSchemaName);
             WriteXmlElement(xmlWriter, TAG_MODEL_GUID,              serverProperties.ModelGuid);
             WriteXmlElement(xmlWriter, TAG_PROJECT_ID,              serverProperties.ProjectId.ToString());
+            WriteXmlElement(xmlWriter, TAG_TCPS_PROJECT_ID,         serverProperties.TcpsProjectId);
             WriteXmlElement(xmlWriter, TAG_WORKSET_ID,              serverProperties.WorksetId.ToString());
             WriteXmlElement(xmlWriter, TAG_SYNCHRONIZATION_ID,      serverProperties.SynchronizationId.ToString());
             WriteXmlElement(xmlWriter, TAG_SSOLOGINPROVIDER,        Enum.GetName(typeof(SSOLoginProviders), serverProperties.SSOLoginProvider));

@@ -96,10 +96,33 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Holds back the change notices until the matching <see cref="EndUpdate"/>, which gives one
+        /// for all the changes made meanwhile.
+        /// </summary>
+        public void BeginUpdate()
+        {
+            m_UpdateCount++;
+        }
+
+        public void EndUpdate()
+        {
+            if (m_UpdateCount > 0 && --m_UpdateCount == 0 && m_ChangePending)
+            {
+                m_ChangePending = false;
+                NotifyChange();
+            }
+        }
+
+        /// <summary>
         /// Tells the model that the object has changed.
         /// </summary>
         protected void NotifyChange()
         {
+            if (m_UpdateCount > 0)
+            {
+                m_ChangePending = true;
+                return;
+            }
             if (null != m_Model && !m_Model.IsDisposed && m_Model.TemporaryObjects.Contains(this))
             {
                 m_Model.NotifyObjectUpdated(this, true);
@@ -121,5 +144,7 @@ namespace Cyvovo.Novapoint.Core
         private readonly int m_Id;
         private bool m_Enabled;
         private bool m_IsDisposed;
+        private int m_UpdateCount;
+        private bool m_ChangePending;
     }
 }

@@ -37,6 +37,31 @@ namespace Cyvovo.Core.UI.Forms
         /// </summary>
         public bool IsTestView { get; private set; }
 
+        /// <summary>
+        /// Whether the view can be opened now; its button is disabled while it cannot. A view can
+        /// unless it says otherwise.
+        /// </summary>
+        public virtual bool CanOpen()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Whether the view's button is shown.
+        /// </summary>
+        public virtual bool IsVisible()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Whether the view's button also stands on the Home tab.
+        /// </summary>
+        public virtual bool ShownInHomeTab
+        {
+            get { return false; }
+        }
+
         public void TestView(string testView)
         {
             bool isTestView;

@@ -17,11 +17,17 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.ConnectApplications;
+using Avatars = Cyvovo.Novapoint.Extensions.ConnectApplications.Avatars;
+using BeldalioConfiguration = Cyvovo.Novapoint.Core.NovapointConfiguration;
 using log4net;
 using Size = System.Drawing.Size;
 
 namespace Cyvovo.Beldalio.Extensions.ConnectApplications
 {
+	using Beldalio = Cyvovo.Novapoint.Novapoint;
+
 	/// <summary>
 	/// Docked panel hosting the live-sharing web page in a Chromium browser, with the workspace
 	/// interface answered by local handlers instead of the web service.

@@ -1,9 +1,6 @@
 using CefSharp;
 using CefSharp.WinForms;
 using log4net;
-using Novapoint.Core.CommonTools;
-using Novapoint.Core.Configuration;
-using Novapoint.Topics;
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -23,14 +20,17 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Tools.FeatureQueryTool;
 using Cyvovo.Novapoint.Extensions.ConnectApplications.Properties;
 using Cyvovo.Novapoint.Extensions.Topics;
-using Cyvovo.Novapoint.Extensions.Topics.Tools.AddTopicPointFSM;
+using Cyvovo.Novapoint.Extensions.Topics.Tools;
 using Button = System.Windows.Forms.Button;
 using Label = System.Windows.Forms.Label;
+using ToolOptions = Brimeto.Connect.WorkspaceApi.APIs.ToolOptions;
 
 namespace Cyvovo.Novapoint.Extensions.ConnectApplications {
+    using Cyvovo.Beldalio.Extensions.ConnectApplications;
+    using ExceptionHandler = Cyvovo.Beldalio.Extensions.ConnectApplications.ExceptionHandler;
+
     public class BcfTopicsView : ITopicsView {
         private UiViewBase _view;
 
@@ -215,7 +215,7 @@ namespace Cyvovo.Novapoint.Extensions.ConnectApplications {
                 return;
             }
 
-            var args = new ActivationArgs(true) { Target = quadriModel, ToolMode = ToolMode.Execute };
+            var args = new ToolActivationArgs(quadriModel, ToolMode.Execute);
 
             Action?.Execute(args);
         }

@@ -43,5 +43,10 @@ namespace Cyvovo.Novapoint.Extensions.ConnectApplications
         public WorkspaceAPIClient WorkspaceApiClient { get; set; }
 
         public bool IsLiveSharingDemo { get; set; }
+
+        /// <summary>
+        /// The viewer API of the client, which the extension API publishes through.
+        /// </summary>
+        internal ViewerApi ViewerApi { get; set; }
     }
 }

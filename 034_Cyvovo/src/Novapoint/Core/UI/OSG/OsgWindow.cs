@@ -10,6 +10,7 @@ using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
+using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;
@@ -147,6 +148,20 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             m_Distance = DistanceToSee(radius);
             m_Eye = box.Center - m_Direction * m_Distance;
             Invalidate();
+        }
+
+        /// <summary>Moves the camera, keeping its direction, so that the selected objects are in sight.</summary>
+        public void ZoomToSelection()
+        {
+            BoundingBox3D extent = null;
+            foreach (IObjectItem item in SelectManager.Instance.CurrentSelection.AllObjectItems.OfType<IObjectItem>())
+            {
+                BoundingBox3D box = item.BoundingBox;
+                if (box != null && box.IsValid)
+                    extent = extent == null ? box : extent + box;
+            }
+            if (extent != null)
+                ZoomToExtent(extent);
         }
 
         /// <summary>Writes the camera as a Sight element: its eye, direction, up vector and distance to what it looks at.</summary>

@@ -16,6 +16,12 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             BackColor = OsgWindow3DSettings.Default.BackgroundColor;
         }
 
+        /// <summary>Gets the field of view of the camera (degrees, vertically).</summary>
+        public double FieldOfView
+        {
+            get { return m_FieldOfView; }
+        }
+
         /// <summary>
         /// Points the perspective camera: from the view point along the direction, the up vector
         /// upwards, seeing the field of view (degrees, vertically).

@@ -1,0 +1,9 @@
+namespace Brimeto.Connect.WorkspaceApi.APIs
+{
+    /// <summary>
+    /// A plane the viewer cuts the models with.
+    /// </summary>
+    public class SectionPlane
+    {
+    }
+}
