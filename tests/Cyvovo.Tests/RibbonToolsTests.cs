@@ -44,7 +44,7 @@ namespace Cyvovo.Tests
         /// The application with the tools of the shipped Tools section (the rest of the configuration is not read
         /// into the shared test application: its actions would ask the viewer).
         /// </summary>
-        private static ApplicationBase ShippedTools(out XmlDocument configuration)
+        internal static ApplicationBase ShippedTools(out XmlDocument configuration)
         {
             ApplicationBase application = ApplicationBase.Instance;
             if (application?.UI == null)

@@ -30,10 +30,6 @@ namespace Cyvovo.Core.Tools
 		/// Indicating that the tools processed items will have an inspecting operation on the items.
 		/// </summary>
 		Select = 4,
-		/// <summary>
-		/// Indicating that the tool is being set up for a task before it works on items.
-		/// </summary>
-		Init = 5,
 
 		// Files of other versions name some values by other names: those stand for the same value.
 		Normal = Create,
@@ -42,6 +38,8 @@ namespace Cyvovo.Core.Tools
 		Execute = Create,
 		Modify = Edit,
 		Read = Select,
+		// A tool set up to perform a task edits that task.
+		Init = Edit,
 		Prepare = Init
 	}
 }

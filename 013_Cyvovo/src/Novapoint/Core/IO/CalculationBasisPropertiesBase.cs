@@ -28,13 +28,13 @@ namespace Cyvovo.Novapoint.Core.IO
 			true);
 
 		/// <summary>
-		/// Predecessor-aware variant; same key and captions, but stored as a STRING property.
+		/// Predecessor-aware variant; same key and captions, read as a selection like the other.
 		/// </summary>
 		private static readonly TaskPropertyDefinition m_CalculationBasisPredecessorAwarePropDef = new TaskPropertyDefinition(
 			CALCBASIS_PROPNAME,
 			Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_CAPTION,
 			Cyvovo.Novapoint.Core.IO.Properties.Resources.CALCBASIS_PROPERTY_DESCRIPTION,
-			TaskPropertyType.String,
+			TaskPropertyType.PredecessorAwareInputQuery,
 			true);
 
 		private static readonly TaskPropertyDefinition m_IllustrationObjectsPropDef = new TaskPropertyDefinition(

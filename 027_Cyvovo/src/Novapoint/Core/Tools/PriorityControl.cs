@@ -28,6 +28,7 @@ namespace Cyvovo.Novapoint.Core.Tools
         private readonly ListBox m_TaskList;
         private readonly CheckBox m_InstanceCheckBox;
         private readonly ListBox m_InstanceList;
+        private readonly Control m_InstanceButtons;
 
         /// <summary>
         /// Creates the page on <paramref name="options"/>.
@@ -52,7 +53,7 @@ namespace Cyvovo.Novapoint.Core.Tools
             m_InstanceList = new ListBox { Dock = DockStyle.Fill };
             foreach (QuadriFeatureItem feature in options.UserDefinedOrderForOverlappingInstances ?? new List<QuadriFeatureItem>())
                 m_InstanceList.Items.Add(new Entry(feature, feature.FeatureTypeName + " " + feature.FeatureId));
-            AddTable(layout, m_InstanceCheckBox, m_InstanceList);
+            m_InstanceButtons = AddTable(layout, m_InstanceCheckBox, m_InstanceList);
             Controls.Add(layout);
             Enabled = enabled;
         }
@@ -69,6 +70,15 @@ namespace Cyvovo.Novapoint.Core.Tools
                 if (m_TaskCheckBox != null)
                     m_TaskCheckBox.Checked = value;
             }
+        }
+
+        /// <summary>
+        /// Whether the order of the overlapping surfaces is shown (a page of the input tasks' order only hides it).
+        /// </summary>
+        protected bool InstanceTableVisible
+        {
+            get { return m_InstanceList.Visible; }
+            set { m_InstanceCheckBox.Visible = m_InstanceList.Visible = m_InstanceButtons.Visible = value; }
         }
 
         /// <summary>
@@ -91,7 +101,7 @@ namespace Cyvovo.Novapoint.Core.Tools
             m_Options.UserDefinedOrderForOverlappingInstances = instances;
         }
 
-        private static void AddTable(TableLayoutPanel layout, CheckBox checkBox, ListBox list)
+        private static Control AddTable(TableLayoutPanel layout, CheckBox checkBox, ListBox list)
         {
             var up = new Button { Text = "Up", AutoSize = true };
             var down = new Button { Text = "Down", AutoSize = true };
@@ -103,6 +113,7 @@ namespace Cyvovo.Novapoint.Core.Tools
             layout.Controls.Add(checkBox);
             layout.Controls.Add(list);
             layout.Controls.Add(buttons);
+            return buttons;
         }
 
         private static void Move(ListBox list, int step)

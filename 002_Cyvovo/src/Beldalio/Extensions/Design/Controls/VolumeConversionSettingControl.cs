@@ -6,8 +6,6 @@ using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;
 using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 using Cyvovo.Beldalio.Core.IO;
-using Cyvovo.Beldalio.Core.UI.Windows;
-using Cyvovo.Beldalio.Core.IO.ConversionModel;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Extensions.Design.Tools;

@@ -12,7 +12,6 @@ namespace Cyvovo.Beldalio.Extensions.Design.Controls
     using Cyvovo.Core.UI;
     using Cyvovo.Beldalio.Core;
     using Cyvovo.Beldalio.Core.Modeler.Quantity;
-    using Cyvovo.Beldalio.Extensions.Design.Core.IO.NewConversionFiles;
     using Cyvovo.Novapoint.Core;
     using Cyvovo.Novapoint.Core.Modeler.Quantity;
     using Cyvovo.Novapoint.Extensions.Design.Misc;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Misc;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;

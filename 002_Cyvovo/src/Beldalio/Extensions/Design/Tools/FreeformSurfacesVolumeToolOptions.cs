@@ -5,7 +5,6 @@ using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.IO.VolumeDefinitionHandler;
 using Cyvovo.Beldalio.Core.Modeler.Quantity;
 using Cyvovo.Beldalio.Extensions.Design.Misc;
-using Cyvovo.Novapoint.Core.Tools.Main;
 using System.IO;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Core.IO;

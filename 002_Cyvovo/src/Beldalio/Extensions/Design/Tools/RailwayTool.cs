@@ -22,7 +22,6 @@ using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core.UI.OSG;
-using Cyvovo.Beldalio.Extensions.Design.Controls.Report;
 using Cyvovo.Novapoint.Extensions.Design.Handlers;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Resources = Cyvovo.Novapoint.Extensions.Design.Properties.Resources;

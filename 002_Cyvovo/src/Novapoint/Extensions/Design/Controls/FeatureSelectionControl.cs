@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.LogManager;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Globalization;
 using Cyvovo.Core.CoordinateOperations;
-using Cyvovo.Novapoint.Extensions.Design.BAM.Station;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Core.Configuration;
 

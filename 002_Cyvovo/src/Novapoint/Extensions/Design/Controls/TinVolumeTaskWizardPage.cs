@@ -11,7 +11,6 @@ namespace Cyvovo.Novapoint.Extensions.Design.Controls
     using Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler.Entity;
     using Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler.Context;
     using Cyvovo.Novapoint.Extensions.Design.Templates;
-    using Cyvovo.Novapoint.Core.IO.XmlDataGateWay;
     using Cyvovo.Beldalio.Extensions.Design.Controls;
 
     /// <summary>

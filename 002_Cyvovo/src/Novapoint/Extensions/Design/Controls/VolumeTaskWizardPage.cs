@@ -5,7 +5,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.UI.Wizards.Controls;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.IO.VolumeDefinitionFileUtil;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
 using Cyvovo.Novapoint.Extensions.Design.Templates;

@@ -7,7 +7,6 @@ using Cyvovo.Core.Configuration;
 using Cyvovo.Core.Templates;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.IO.VolumeDefinitionFileUtil;
 using Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler.Context;
 using Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler.Entity;
 using Cyvovo.Novapoint.Core.Modeler.Quantity;

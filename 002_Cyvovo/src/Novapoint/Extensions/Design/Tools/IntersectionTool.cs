@@ -2,17 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
-using Cyvovo.Core.IO.OSG;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Configuration;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Extensions.Design.Handlers;
 using Cyvovo.Novapoint.Extensions.Design.TaskPerformers;
 using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
-using Cyvovo.Novapoint.Extensions.Design.Utilities;
 using Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools

@@ -6,9 +6,7 @@ using System.Windows.Forms;
 
 using Cyvovo.Novapoint.Core;
 
-using Cyvovo.Core.OutputHandler;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.EventService;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

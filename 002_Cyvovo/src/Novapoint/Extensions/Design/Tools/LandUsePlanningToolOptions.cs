@@ -1,7 +1,5 @@
-using Novapoint.Core.Configuration;
 using System;
 using System.Collections.Generic;
-using Cyvovo.Core.IO.Templates;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Tools;
 

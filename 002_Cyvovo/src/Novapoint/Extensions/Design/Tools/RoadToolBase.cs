@@ -11,7 +11,6 @@ using Cyvovo.Core;
 using Cyvovo.Core.Actions;
 using Action = System.Action;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.CustomAttributes;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
@@ -22,20 +21,15 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Controls;
-using Cyvovo.Novapoint.Core.Tools.Providers;
-using Cyvovo.Novapoint.Core.Tools.TaskSerializers;
-using Cyvovo.Novapoint.Core.UI.Wrappers;
 using Cyvovo.Novapoint.Extensions.Design.Controls;
 using Cyvovo.Novapoint.Extensions.Design.Handlers;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Extensions.Design.TaskPerformers;
 
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
-using Cyvovo.Novapoint.Extensions.Design.Gis;
 using Task = System.Threading.Tasks.Task;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Core.Log;
-using Cyvovo.Core.KeyValueStorage;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools

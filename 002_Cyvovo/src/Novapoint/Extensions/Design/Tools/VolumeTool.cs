@@ -23,7 +23,6 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.Tools;
 
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Novapoint.Core.IO.XmlDataGateWay;
 
 using Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler.Entity;
 

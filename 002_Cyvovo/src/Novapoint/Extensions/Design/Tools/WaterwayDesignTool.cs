@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using log4net;
-using Novapoint.Core.UI.ReportWindows;
 using Cyvovo.Core.Actions;
 using Action = System.Action;
 using Cyvovo.Core.Application;
@@ -22,8 +21,6 @@ using Cyvovo.Core.UI.Progress;
 using Cyvovo.Core.UnitTransformation;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.Modeler.Element;
-using Cyvovo.Novapoint.Core.Modeler.Configuration;
 using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 using Cyvovo.Novapoint.Extensions.Design.TaskPerformers;
 

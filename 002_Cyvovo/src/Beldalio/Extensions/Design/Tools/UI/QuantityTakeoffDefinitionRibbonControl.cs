@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
-using Cyvovo.Core.Presentation;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
@@ -12,8 +11,7 @@ using Cyvovo.Novapoint.Core.Tools;
 using Beldalio;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
-using Cyvovo.Beldalio.Utilities;
-using Cyvovo.Beldalio.Core.Configuration;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 
@@ -94,7 +92,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
                 var currentForm = sub as QuadriTaskDefinition;
                 if (null != currentForm)
                 {
-                    var taskTypeDefinition = TaskPerformerRegistry.FindTaskTypeDefinition(currentForm.TaskTypeTag);
+                    var taskTypeDefinition = Cyvovo.Novapoint.Novapoint.TaskPerformerRegistry.FindTaskTypeDefinition(currentForm.TaskTypeTag);
 
                     // Comparing the upper-cased name makes the match ignore case.
                     if (null != taskTypeDefinition && taskTypeDefinition.Name.ToUpper() == "CLASSIFICATION")

@@ -3,7 +3,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Extensions.Design.Controls;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonResources;
-using Cyvovo.Beldalio.Resources;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
 {
@@ -20,7 +19,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
 
         public VolumeMethodControl()
         {
-            m_SettingButton = new UiRibbonButton { Text = "", Padding = new System.Windows.Forms.Padding(3, 0, 0, 0), SvgImage = Cyvovo.Beldalio.Core.ConfigurationResources.Settings_svg };
+            m_SettingButton = new UiRibbonButton { Text = "", Padding = new System.Windows.Forms.Padding(3, 0, 0, 0), SvgImage = Cyvovo.Novapoint.Core.ConfigurationResources.Settings_svg };
 
             this.m_UseConversionRuleCheckBox = new UiRibbonCheckbox(RibbonResources.FreeformSurfacesDoUseConversionRules)
             {

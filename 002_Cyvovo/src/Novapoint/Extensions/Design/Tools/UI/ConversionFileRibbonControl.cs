@@ -12,7 +12,6 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.IO.ConversionFileUI;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Extensions.Design.Tools.Options;
-using Cyvovo.Novapoint.Extensions.Design.Tools.UI.Options;
 using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI

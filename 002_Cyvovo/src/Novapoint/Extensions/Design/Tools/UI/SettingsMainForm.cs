@@ -34,7 +34,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
         /// attributes. priorityControlOptions and isTaskUIOnly are used only in the cases that show
         /// the priority page.
         /// </summary>
-        public SettingsMainForm(int medium, string phase, PriorityControlOptions priorityControlOptions, GenericAttributeOptions genericOption, QuadriModel currentModel, SettingType settingType, bool isTaskUIOnly)
+        public SettingsMainForm(int medium, string phase, PriorityControlOptions priorityControlOptions, GenericAttributeOptions genericOption, QuadriModel currentModel, SettingType settingType, bool isTaskUIOnly = false)
         {
             // Must run first. It wires the save button and sets up splitContainer1 before any page
             // is added.

@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Cyvovo.Core;
-using Cyvovo.Core.IO.TaskSerializers;
-using Cyvovo.Core.QuadriModel;
-using Cyvovo.Core.QuadriModel.Quantification;
 
 namespace Cyvovo.Beldalio.Core.Modeler.Quantity
 {

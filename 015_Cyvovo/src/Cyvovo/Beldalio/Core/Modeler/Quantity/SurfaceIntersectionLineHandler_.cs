@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
 using Cyvovo.Beldalio.Core.IO.VolumeDefinitionHandler;
-using Cyvovo.Beldalio.Cyvovo.Beldalio.Core.Modeler.ServiceWrapper;
 
 namespace Cyvovo.Beldalio.Core.Modeler.Quantity
 {

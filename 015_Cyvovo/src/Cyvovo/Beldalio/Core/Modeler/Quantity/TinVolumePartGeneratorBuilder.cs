@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Cyvovo.Core;
-using Cyvovo.Beldalio.Cyvovo.Beldalio.Core.Modeler.TaskSerializers;
 
 namespace Cyvovo.Beldalio.Core.Modeler.Quantity
 {

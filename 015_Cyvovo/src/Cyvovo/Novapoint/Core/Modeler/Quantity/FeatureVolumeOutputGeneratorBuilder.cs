@@ -1,7 +1,6 @@
 using System;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Core.CommonTools;
 
 using Cyvovo.Core;
 

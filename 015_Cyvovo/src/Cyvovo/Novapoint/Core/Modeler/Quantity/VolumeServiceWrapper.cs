@@ -6,7 +6,6 @@ using log4net;
 using Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler;
 using Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler.Entity;
 
-using Cyvovo.Novapoint.Core.IO.QuadriModel;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity
 {

@@ -1,8 +1,5 @@
-using Novapoint.Core.CommonTools;
 using Cyvovo.Novapoint.Core;
 using Quadri.Math;
-using Quadri.Math.Bodies;
-using Quadri.Math.Lines;
 using Quadri.Math.Numbers;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System.IO;
 using System;
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Model;
-using Novapoint.Core.IO.SchemaGW.TaskSerializers;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine{public partial class CalculationManager:IDisposable{List<ValidationResult>m_invalidResults;Dictionary<string,int>m_qfuncCounter;List<MessageHandler>m_messageHandlers;public CalculationManager(){m_invalidResults=new List<ValidationResult>();m_qfuncCounter=new Dictionary<string,int>();m_messageHandlers=new List<MessageHandler>();}
 #region Public

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Novapoint.Core.IO.FeatureConverter.FeatureMetaDatas;
-using Novapoint.Core.IO.FeatureConverter.Iterators;
-using Novapoint.Core.IO.XmlDataGateWay;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
 

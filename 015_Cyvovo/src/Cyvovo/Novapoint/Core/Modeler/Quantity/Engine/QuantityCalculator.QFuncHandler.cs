@@ -1,4 +1,3 @@
-using Novapoint.Core.IO.FeatureConverter.Iterators;
 using Cyvovo.Novapoint.Core;
 using System.Collections.Generic;
 

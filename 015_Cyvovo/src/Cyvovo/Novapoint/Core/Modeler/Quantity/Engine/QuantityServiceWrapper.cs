@@ -3,13 +3,7 @@ using System.Collections.Generic;
 using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Model;
 using System.IO;
-using Novapoint.Core.QuantityEngine;
-using Novapoint.Core.QuantityEngine.BLL;
-using Cyvovo.Core.VUI.MessageBox;
-using Novapoint.Core.QuantityEngine.QmeMgr;
 using Cyvovo.Core.UI.Progress;
-using Novapoint.Core.CommonTools;
-using VolumeDefinition;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine {
 	public partial class QuantityServiceWrapper {

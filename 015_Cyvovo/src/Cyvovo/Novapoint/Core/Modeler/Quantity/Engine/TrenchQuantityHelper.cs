@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using Cyvovo.Core.Model;
 using System.IO;
-using QuanityReport.Modeler;
-using Cyvovo.Core.XmlDataObject;
 using System.Xml;
 
 using log4net;
 using System.Reflection;
-using Novapoint.Core.QuantityEngine.QmeMgr;
-using Novapoint.Core.QuantityEngine.BLL;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine {
 	/// <summary>

@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Model;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The design tools of the shipped Tools section, each performing its design task on a model made here.
+    /// </summary>
+    public class DesignToolsTests
+    {
+        [Fact]
+        public void TheIntersectionToolKeepsThePhaseChosenInItsSettingsInItsTask()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            var tool = (IntersectionTool)application.ToolManager.Get(typeof(IntersectionTool).FullName);
+            string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Roads.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+            var models = new ModelSet();
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    try
+                    {
+                        QuadriTaskDefinition task = model.TaskTree.Root.CreateCompositeTaskDefinition(new IntersectionTaskSerializer().Definition, "Crossing");
+                        tool.PerformTask(task);
+                        Assert.Same(tool, application.ToolManager.ActiveTool);
+                        Assert.Equal("Undefined", tool.Options.Phase);
+
+                        // The settings page offers the phases; the one chosen is the tool's once saved.
+                        var timer = new Timer { Interval = 50 };
+                        timer.Tick += (sender, e) =>
+                        {
+                            SettingsMainForm form = Application.OpenForms.OfType<SettingsMainForm>().FirstOrDefault();
+                            if (form == null)
+                                return;
+                            timer.Stop();
+                            timer.Dispose();
+                            var phases = Descendants(form).OfType<ComboBox>().Single();
+                            phases.SelectedItem = "Construction";
+                            Descendants(form).OfType<Button>().Single(b => b.Text == "Save to task").PerformClick();
+                        };
+                        timer.Start();
+                        tool.SelectSettings();
+                        Assert.Equal("Construction", tool.Options.Phase);
+
+                        // What the tool's confirm stores in its task (the confirm's usage report asks the viewer
+                        // application, which a test application is not).
+                        var helper = (TaskPerformerHelper)typeof(TaskPerformerComprehensiveTool).GetProperty("Helper", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool);
+                        typeof(IntersectionTool).GetMethod("StoreOptions", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(DesignTaskSerializerBase) }, null)
+                            .Invoke(tool, new object[] { helper.TaskSerializer });
+                        var serializer = new IntersectionTaskSerializer();
+                        serializer.Initialize(task);
+                        Assert.Equal("Construction", serializer.Phase);
+                    }
+                    finally
+                    {
+                        application.ToolManager.CancelActiveTool();
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        }
+    }
+}
