@@ -20,7 +20,7 @@ using Cyvovo.Novapoint.Properties;
 namespace Cyvovo.Novapoint.Toolkits
 {
     using Core.IO.FeatureConverter;
-    using global::Novapoint.Core.Modeler.SpatialToNetworkFeature;
+    using Core.Modeler.SpatialToNetworkFeature;
     using System;
     using System.Collections.Generic;
     using System.IO;

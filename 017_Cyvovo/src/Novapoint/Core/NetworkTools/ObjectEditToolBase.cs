@@ -17,6 +17,7 @@ using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.Modeler.SpatialToNetworkFeature;
 using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Novapoint.Core.NetworkTools.Utils;
 
