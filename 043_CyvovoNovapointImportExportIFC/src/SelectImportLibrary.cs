@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using Cyvovo.Beldalio.ImportExport.IFC;
 
 namespace Cyvovo.Novapoint.ImportExport.IFC
 {

@@ -164,6 +164,24 @@ namespace Cyvovo.Novapoint.Core
 			m_ParentTaskFolder = null;
 		}
 
+		/// <summary>
+		/// Puts <paramref name="taskSerializer"/> in the place of the serializer the tool had: the old one lets go of
+		/// its task, the new one reads the current task (if any) afresh.
+		/// </summary>
+		public void ResetTaskSerializer(TaskSerializerBase taskSerializer)
+		{
+			if (null == taskSerializer)
+			{
+				throw new ArgumentNullException("taskSerializer");
+			}
+			m_TaskSerializer.Uninitialize();
+			m_TaskSerializer = taskSerializer;
+			if (null != m_CurrentTaskDefinition)
+			{
+				m_TaskSerializer.Initialize(m_CurrentTaskDefinition);
+			}
+		}
+
 		public void SetTemplateTaskDefinition(QuadriTaskDefinition templateTaskDefinition)
 		{
 			m_TemplateTaskDefinition = templateTaskDefinition;
@@ -369,7 +387,7 @@ namespace Cyvovo.Novapoint.Core
 			return string.Format(CultureInfo.CurrentCulture, "{0} {1}", name, number);
 		}
 
-		private readonly TaskSerializerBase m_TaskSerializer;
+		private TaskSerializerBase m_TaskSerializer;
 		private readonly bool m_UseCompositeTaskDefinitions;
 		private readonly bool m_AllowMakingTasksWithRestrictedParents;
 		private readonly IDataManager m_DataManager;

@@ -1,4 +1,5 @@
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.ImExBeldalio
 {

@@ -1,4 +1,6 @@
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Tools;
 
 namespace Cyvovo.Beldalio.ImExBeldalio
 {

@@ -30,6 +30,7 @@ using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.TaskPerformers;
 using Cyvovo.Beldalio.DoubletChecker;
+using Cyvovo.Novapoint.DoubletChecker;
 using Cyvovo.Beldalio.Toolkits;
 using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition;
 using QuadriAssociationAttribute = Cyvovo.Beldalio.Core.QuadriAssociationAttribute;
