@@ -9,7 +9,15 @@ namespace Quadri.Math
         public enum CompareOperator
         {
             /// <summary>Equal within the tolerance.</summary>
-            Equal
+            Equal,
+            /// <summary>Greater by more than the tolerance.</summary>
+            GreaterThan,
+            /// <summary>Greater, or equal within the tolerance.</summary>
+            GreaterThanEquals,
+            /// <summary>Less by more than the tolerance.</summary>
+            LessThan,
+            /// <summary>Less, or equal within the tolerance.</summary>
+            LessThanEquals
         }
 
         /// <summary>
@@ -18,7 +26,20 @@ namespace Quadri.Math
         /// </summary>
         public static bool compare(double a, CompareOperator op, double b, double tolerance)
         {
-            return System.Math.Abs(a - b) <= tolerance;
+            bool equal = System.Math.Abs(a - b) <= tolerance;
+            switch (op)
+            {
+                case CompareOperator.GreaterThan:
+                    return !equal && a > b;
+                case CompareOperator.GreaterThanEquals:
+                    return equal || a > b;
+                case CompareOperator.LessThan:
+                    return !equal && a < b;
+                case CompareOperator.LessThanEquals:
+                    return equal || a < b;
+                default:
+                    return equal;
+            }
         }
     }
 }

@@ -1,6 +1,6 @@
 using Cyvovo.Novapoint.Core;
 using Quadri.Math;
-using Quadri.Math.Numbers;
+using static Quadri.Math.Numbers;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -9,11 +9,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Model;
 using Cyvovo.Novapoint.Core.Modeler.Sections;
 using Cyvovo.Beldalio.Core.Modeler.Quantity.Engine;
-using BoundarySections = Cyvovo.Novapoint.Core.Modeler.Quantity.Model.BoundarySections;
-using CrossSection = Cyvovo.Novapoint.Core.Modeler.Quantity.Model.CrossSection;
 using Double = System.Double;
-using Point = Cyvovo.Core.Math.Point;
-using Profile = Novapoint.Core.QuadriModel.Profile;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
 {
@@ -445,8 +441,8 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
       #endregion
 
       #region method body
-      if (Module1.CompareNumbers(station , CompareOperator.GreaterThanEquals , from , 0.005) &&
-        Module1.CompareNumbers(station , CompareOperator.LessThanEquals , to , 0.005))
+      if (Numbers.compare(station , CompareOperator.GreaterThanEquals , from , 0.005) &&
+        Numbers.compare(station , CompareOperator.LessThanEquals , to , 0.005))
         returnValue = true;
       #endregion
 
@@ -465,8 +461,8 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
       #endregion
 
       #region method body
-      if (Module1.CompareNumbers(station , CompareOperator.GreaterThan , from , 0.005) &&
-        Module1.CompareNumbers(station , CompareOperator.LessThan , to , 0.005))
+      if (Numbers.compare(station , CompareOperator.GreaterThan , from , 0.005) &&
+        Numbers.compare(station , CompareOperator.LessThan , to , 0.005))
         returnValue = true;
       #endregion
 
@@ -486,8 +482,8 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
       #endregion
 
       #region method body
-      if (Module1.CompareNumbers(stationOfFeature.to , CompareOperator.LessThan , boundarySegment.From , 0.005) ||
-        Module1.CompareNumbers(stationOfFeature.from , CompareOperator.GreaterThan , boundarySegment.To , 0.005))
+      if (Numbers.compare(stationOfFeature.to , CompareOperator.LessThan , boundarySegment.From , 0.005) ||
+        Numbers.compare(stationOfFeature.from , CompareOperator.GreaterThan , boundarySegment.To , 0.005))
         returnValue = true;
       #endregion
 
