@@ -11,6 +11,7 @@ using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.UI;
 using Xunit;
 using DeleteObjectFSM = Cyvovo.Novapoint.Core.Network.DeleteObjectFSM.FSM;
+using SewRefLinkFSM = Cyvovo.Novapoint.Core.Network.SewRefLinkFSM.FSM;
 
 namespace Cyvovo.Tests
 {
@@ -126,6 +127,68 @@ namespace Cyvovo.Tests
                 }
                 finally
                 {
+                    Binder.Current = current;
+                }
+            }
+        }
+        /// <summary>
+        /// The road of <see cref="NewNetwork"/> and a second one meeting it at (300,400), drawn the other way, their
+        /// ref links with nodes at their ends, and the marking moved to the middle half of the second link.
+        /// </summary>
+        private QuadriModel NewTwoLinkNetwork(out QuadriRefLink first, out QuadriRefLink second, out QuadriFeatureItem marking)
+        {
+            QuadriModel model = NewNetwork(out first, out marking);
+            QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+            QuadriFeatureItem road = features.CreateNewFeature(1);
+            new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                new LineString3D(new[] { new Point3D(300, 500, 10), new Point3D(300, 400, 10) })).Execute();
+            second = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+            ((QuadriLineExtentAttribute)marking.LocationalAttributes.GetLocationalAttributeAt(0)).RefLink = second;
+            first.GetRefLinkParts().GetItem(0).StartDate = second.GetRefLinkParts().GetItem(0).StartDate = new DateTime(2020, 1, 1);
+            Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.TopologyCleaner.createMissingNodes(model.Project.GetCompleteNetElementSet());
+            return model;
+        }
+
+        [Fact]
+        public void TheSewMachineJoinsTheSelectedLinksIntoTheFirstWithTheFeaturesOnThemAndUndoSplitsThemAgain()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    Assert.Equal(5, model.Project.GetCompleteNetElementSet().Count);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(first, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(second, Cyvovo.Core.Selection.ItemCombinationMethod.Add);
+                    // The machine starts as it is made, on the selected links, and ends once they are sewn.
+                    SewRefLinkFSM fsm = new SewRefLinkFSM(model, first, null, false);
+                    Assert.Equal("ExitSewState", fsm.CurrentState.Name);
+
+                    // One link of 600 m from (0,0) to (300,500) is left, with a node at either end; the node between goes.
+                    Assert.Equal(3, model.Project.GetCompleteNetElementSet().Count);
+                    Assert.True(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.IsAlive(first));
+                    Assert.False(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.IsAlive(second));
+                    Assert.Equal(600.0, first.Length, 6);
+                    Assert.Equal(2, first.GetRefLinkParts().Count);
+                    Assert.NotNull(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(300, 500, 10), 0.001));
+                    Assert.Null(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(300, 400, 10), 0.001));
+                    // The marking lay on the second link's middle half: 525 m to 575 m along the sewn one.
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(first.NetElementId, extent.RefLink.NetElementId);
+                    Assert.Equal(525.0 / 600.0, extent.Start, 6);
+                    Assert.Equal(575.0 / 600.0, extent.End, 6);
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(5, model.Project.GetCompleteNetElementSet().Count);
+                    Assert.Equal(500.0, first.Length, 6);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
                     Binder.Current = current;
                 }
             }

@@ -306,6 +306,14 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             return at > 0.0 ? best / at : 0.0;
         }
 
+        /// <summary>
+        /// True while the net element is in its model (not removed, as a link sewn into another is).
+        /// </summary>
+        public static bool IsAlive(QuadriNetElementItem netElement)
+        {
+            return null != netElement && netElement.IsAlive && netElement.Project.NativeData.NetElements.ContainsKey(netElement.NetElementId);
+        }
+
         private static bool IsEditable(QuadriRefLink refLink)
         {
             return null != refLink && refLink.IsAlive && !refLink.IsReadOnly && !refLink.IsOutside;

@@ -12,7 +12,6 @@ using System.Windows.Forms;
 
 namespace Cyvovo.Novapoint.Core.Network.SewRefLinkFSM
 {
-	using LinLogger		= Cyvovo.Core.Logger.Logger;
     using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Resources;
 
     /// <summary>
@@ -126,6 +125,19 @@ namespace Cyvovo.Novapoint.Core.Network.SewRefLinkFSM
 			: 
 			base("SewRefLink StartState")
 		{
+		}
+
+		/// <summary>
+		/// Takes the selected ref links, in the order they were selected, as the links to sew.
+		/// </summary>
+		protected override void ExecuteAction(FSMStateArgs args)
+		{
+			FSM fsm = this.FSM as FSM;
+			if (null != fsm && 0 == fsm.RefLinks.Count)
+			{
+				fsm.RefLinks.AddRange(Helper.GetSelectedRefLinks());
+				fsm.Consume("SewRefLinks", args);
+			}
 		}
 	}
     /// <summary>
