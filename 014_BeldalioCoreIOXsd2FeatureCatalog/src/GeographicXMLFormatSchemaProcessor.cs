@@ -20,6 +20,9 @@ using Beldalio.Core.IO.Xsd2FeatureCatalog.Properties;
 
 namespace Beldalio.Core.IO.Xsd2FeatureCatalog
 {
+    using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
+    using Xsd2FeatureCatalog = global::Novapoint.Core.IO.Xsd2FeatureCatalog.Xsd2FeatureCatalog;
+
     public abstract class GeographicXMLFormatSchemaProcessor
     {
         public static int BUGFIX_NUMBER = 25;

@@ -42,12 +42,16 @@ namespace nvdb
             return registry;
         }
 
-        /// <summary>Removes an installed type registry; false when none matched.</summary>
+        /// <summary>
+        /// Removes an installed type registry; true when none of that id, producer and owner is installed afterwards
+        /// (also when none was), as a catalogue that is made again first uninstalls the one before it.
+        /// </summary>
         public static bool Uninstall(int id, string producer, string owner)
         {
             lock (s_Lock)
             {
-                return s_Installed.RemoveAll(r => r.Id == id && r.Producer == producer && r.Owner == owner) > 0;
+                s_Installed.RemoveAll(r => r.Id == id && r.Producer == producer && r.Owner == owner);
+                return !s_Installed.Exists(r => r.Id == id && r.Producer == producer && r.Owner == owner);
             }
         }
 

@@ -123,7 +123,7 @@ namespace Cyvovo.Novapoint.Core
 
         /// <summary>
         /// Removes the installed type registry <paramref name="typeRegistryId"/> of <paramref name="owner"/> and
-        /// <paramref name="producer"/>; false when none was installed.
+        /// <paramref name="producer"/>; true when it is not installed afterwards (also when it was not before).
         /// </summary>
         public static bool UninstallTypeRegistry(int typeRegistryId, string owner, string producer)
         {

@@ -5,8 +5,10 @@ using System.Reflection;
 using System.Xml;
 using System.Xml.Schema;
 using Cyvovo.Core.Application;
-using Cyvovo.Novapoint.Core.IO.Quadri;
-using Novapoint.Core.IO.Xsd2FeatureCatalog.Schema;
+using Cyvovo.Beldalio.Core.IO.Quadri;
+using Beldalio.Core.IO.Xsd2FeatureCatalog;
+using Beldalio.Core.IO.Xsd2FeatureCatalog.Properties;
+using Beldalio.Core.IO.Xsd2FeatureCatalog.Schema;
 namespace Novapoint.Core.IO.Xsd2FeatureCatalog
 {
     /// <summary>

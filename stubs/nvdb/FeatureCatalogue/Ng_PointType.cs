@@ -1,0 +1,16 @@
+// Stand-in for the native model engine's feature catalogue API (the type registry as objects, built and saved).
+
+namespace Cyvovo.Beldalio.Core.IO.Quadri
+{
+    /// <summary>
+    /// A spatial attribute type of a 3D point.
+    /// </summary>
+    public class Ng_PointType : Nf_SpatialAttributeType
+    {
+
+        public override int SpatialType
+        {
+            get { return 1; }
+        }
+    }
+}
