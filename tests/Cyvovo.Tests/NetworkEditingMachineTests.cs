@@ -12,6 +12,7 @@ using Cyvovo.Novapoint.Core.UI;
 using Xunit;
 using DeleteObjectFSM = Cyvovo.Novapoint.Core.Network.DeleteObjectFSM.FSM;
 using SewRefLinkFSM = Cyvovo.Novapoint.Core.Network.SewRefLinkFSM.FSM;
+using SplitRefLinkFSM = Cyvovo.Novapoint.Core.Network.SplitRefLinkFSM.FSM;
 
 namespace Cyvovo.Tests
 {
@@ -189,6 +190,76 @@ namespace Cyvovo.Tests
                 finally
                 {
                     Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+        [Fact]
+        public void TheSplitMachineSplitsThePickedLinkAtTheHitPointWithANodeBetweenAndTheFeaturesBeyondGoOn()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.TopologyCleaner.createMissingNodes(model.Project.GetCompleteNetElementSet());
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)marking.LocationalAttributes.GetLocationalAttributeAt(0);
+                    extent.Start = 0.6;
+                    extent.End = 0.8;
+                    // The split tool's controller becomes active: its handler starts the split machine.
+                    ApplicationBase application = ApplicationBase.Instance;
+                    SplitRefLinkInteractionController controller = new SplitRefLinkInteractionController { CurrentModel = model, MinGeometricLength = 10.0 };
+                    application.InteractionManager.Activate(controller);
+                    SplitRefLinkFSM fsm = Assert.IsType<SplitRefLinkFSM>(application.FsmManager.Current);
+
+                    // A pick that hits the link at its middle is checked and waits to be confirmed.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("WaitForUserResponseState", fsm.CurrentState.Name);
+                    Assert.Equal(3, model.Project.GetCompleteNetElementSet().Count);
+                    Assert.True(fsm.Consume("FinishEditing", click));
+
+                    // Two links of 250 m meet at a new node at the point; the marking (300 m to 400 m) is on the second.
+                    QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+                    Assert.Equal(5, netElements.Count);
+                    Assert.Equal(250.0, link.Length, 6);
+                    QuadriRefLink rest = null;
+                    for (int i = 0; i < netElements.Count; i++)
+                    {
+                        if (netElements.GetItem(i) is QuadriRefLink other && other.NetElementId != link.NetElementId)
+                            rest = other;
+                    }
+                    Assert.NotNull(rest);
+                    Assert.Equal(250.0, rest.Length, 6);
+                    QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(link, new Point3D(150, 200, 10), 0.001);
+                    Assert.NotNull(node);
+                    Assert.True(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.IsConnected(rest, node));
+                    Assert.NotNull(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(rest, new Point3D(300, 400, 10), 0.001));
+                    extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(rest.NetElementId, extent.RefLink.NetElementId);
+                    Assert.Equal(0.2, extent.Start, 6);
+                    Assert.Equal(0.6, extent.End, 6);
+
+                    // A point closer to the link's end than the shortest part allows is refused.
+                    click = new OSGParamArgs { MouseWorldCoords = new Point3D(3, 4, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(3, 4, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.True(fsm.Consume("FinishEditing", click));
+                    Assert.Equal("EditSplitPointState", fsm.CurrentState.Name);
+                    Assert.Equal(5, model.Project.GetCompleteNetElementSet().Count);
+                    application.InteractionManager.Deactivate(controller);
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(3, model.Project.GetCompleteNetElementSet().Count);
+                    Assert.Equal(500.0, link.Length, 6);
+                }
+                finally
+                {
                     Binder.Current = current;
                 }
             }

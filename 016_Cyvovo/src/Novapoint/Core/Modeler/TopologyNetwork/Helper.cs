@@ -314,6 +314,77 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             return null != netElement && netElement.IsAlive && netElement.Project.NativeData.NetElements.ContainsKey(netElement.NetElementId);
         }
 
+        /// <summary>
+        /// Finds the part of the ref link the point lies on (in plan, within a centimetre): its index among the link's
+        /// parts, its number and the index of the part's vertex the point lies before. All are -1 when it lies on none.
+        /// </summary>
+        public static void FindRefLinkPart(QuadriRefLink refLink, ValueType point, ref int refLinkPartIndex, ref int refLinkPartNumber, ref int pointIndex)
+        {
+            refLinkPartIndex = refLinkPartNumber = pointIndex = -1;
+            if (null == refLink || null == point)
+                return;
+            double nearest = 0.01;
+            QuadriRefLinkPartSet parts = refLink.GetRefLinkParts();
+            for (int i = 0; i < parts.Count; i++)
+            {
+                double along;
+                int next;
+                double distance = Project(GetGeometry(parts.GetItem(i)), (Point3D)point, out along, out next);
+                if (distance <= nearest)
+                {
+                    nearest = distance;
+                    refLinkPartIndex = i;
+                    refLinkPartNumber = parts.GetItem(i).RefLinkPartNumber;
+                    pointIndex = next;
+                }
+            }
+        }
+
+        /// <summary>
+        /// True when splitting the part at the point leaves two pieces each at least minimumLength long (in plan) and
+        /// longer than nothing.
+        /// </summary>
+        public static bool TestSplitRefLink(QuadriRefLinkPart refLinkPart, ValueType point, double minimumLength)
+        {
+            if (null == refLinkPart || null == point)
+                return false;
+            LineString3D line = GetGeometry(refLinkPart);
+            double along, length = 0.0;
+            int next;
+            Project(line, (Point3D)point, out along, out next);
+            for (int i = 1; i < line.Count; i++)
+                length += line[i - 1].Distance2D(line[i]);
+            double shortest = System.Math.Max(minimumLength, 0.001);
+            return along >= shortest && length - along >= shortest;
+        }
+
+        /// <summary>
+        /// The distance in plan from the point to the line; along is how far along the line (in plan) the nearest point
+        /// lies, next the index of the vertex after it.
+        /// </summary>
+        private static double Project(LineString3D line, Point3D point, out double along, out int next)
+        {
+            double nearest = double.MaxValue, at = 0.0;
+            along = 0.0;
+            next = -1;
+            for (int i = 1; i < line.Count; i++)
+            {
+                double dx = line[i].X - line[i - 1].X, dy = line[i].Y - line[i - 1].Y;
+                double segment = System.Math.Sqrt(dx * dx + dy * dy);
+                double t = segment > 0.0 ? System.Math.Max(0.0, System.Math.Min(1.0, ((point.X - line[i - 1].X) * dx + (point.Y - line[i - 1].Y) * dy) / (segment * segment))) : 0.0;
+                double ex = line[i - 1].X + t * dx - point.X, ey = line[i - 1].Y + t * dy - point.Y;
+                double distance = System.Math.Sqrt(ex * ex + ey * ey);
+                if (distance <= nearest)
+                {
+                    nearest = distance;
+                    along = at + t * segment;
+                    next = i;
+                }
+                at += segment;
+            }
+            return nearest;
+        }
+
         private static bool IsEditable(QuadriRefLink refLink)
         {
             return null != refLink && refLink.IsAlive && !refLink.IsReadOnly && !refLink.IsOutside;

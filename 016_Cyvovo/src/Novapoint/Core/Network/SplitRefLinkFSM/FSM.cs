@@ -6,7 +6,9 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.UI;
 using color = System.Drawing.Color;
+using IEnvironment = Cyvovo.Core.Application.EnvironmentBase;
 
 
 namespace Cyvovo.Novapoint.Core.Network.SplitRefLinkFSM
@@ -254,11 +256,50 @@ namespace Cyvovo.Novapoint.Core.Network.SplitRefLinkFSM
         public StartState()
             : base("SplitRefLink StartState") { }
 
+        /// <summary>
+        /// A machine started at a point of the edited ref link checks that point at once; otherwise it waits for a
+        /// pick.
+        /// </summary>
+        protected override void ExecuteAction(FSMStateArgs args)
+        {
+            FSM fsm = FSM as FSM;
+            QuadriRefLink refLink = null == fsm ? null : Helper.ExtractRefLink(fsm.EditItem as Cyvovo.Core.Model.IObjectBase, true);
+            if (null != refLink && null != fsm.ActiveMouseCoord)
+            {
+                fsm.RefLink = refLink;
+                fsm.SplitPoint = fsm.ActiveMouseCoord;
+                fsm.ActiveMouseCoord = null;
+                fsm.Consume("CheckSplitPoint", args);
+            }
+        }
     }
     class CatchingPointState : FSMRegularState
     {
         public CatchingPointState()
             : base("CatchingPointState") { }
+
+        /// <summary>
+        /// Takes the first ref link the pick hit, and the point it hit it at, as the link and point to split at; a
+        /// pick that hits none leaves the machine waiting for the next.
+        /// </summary>
+        protected override void ExecuteAction(FSMStateArgs args)
+        {
+            FSM fsm = FSM as FSM;
+            OSGParamArgs osgArgs = args as OSGParamArgs;
+            if (null == fsm || null == osgArgs)
+                return;
+            foreach (IntersectionData hit in osgArgs.IntersectionInfo.IntersectedFeatures)
+            {
+                QuadriRefLink refLink = Helper.ExtractRefLink(hit.ObjectItem as Cyvovo.Core.Model.IObjectBase, true);
+                if (null != refLink)
+                {
+                    fsm.RefLink = refLink;
+                    fsm.SplitPoint = hit.IntersectionPoint;
+                    fsm.Consume("CheckSplitPoint", args);
+                    return;
+                }
+            }
+        }
     }
 
     class EditSplitPointState : FSMRegularState
