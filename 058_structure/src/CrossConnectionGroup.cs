@@ -7,7 +7,7 @@ namespace structure
     /// Wraps a native cross connection group pointer; the managed object never copies the native
     /// data, so every call goes straight to the pointer it was given.
     /// </summary>
-    public unsafe class CrossConnectionGroup : CBaseStructureElementWrapper
+    public unsafe partial class CrossConnectionGroup : CBaseStructureElementWrapper
     {
         private CyvoVo.Novapoint.DomainSupport.Structure.CCrossConnectionGroup* m_native;
         private bool m_deleteNative;

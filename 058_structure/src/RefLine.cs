@@ -642,6 +642,38 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Adds to the list the cross connection groups (CrossConnectionGroup) whose chainage range
+		/// holds the chainage; they stay the line's.
+		/// </summary>
+		public unsafe void GetCrossConnectionGroups(double chainage, ArrayList crossConnectionGroups)
+		{
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CCrossConnectionGroup"))
+			{
+				CrossConnectionGroup group = new CrossConnectionGroup((CCrossConnectionGroup*)element, false);
+				if (group.FromChainage <= chainage && chainage <= group.ToChainage)
+					crossConnectionGroups.Add(group);
+			}
+		}
+
+		/// <summary>
+		/// Puts the group itself on the line, which holds it from then on; false for a wrapper
+		/// without a group.
+		/// </summary>
+		public unsafe bool AddCrossConnectionGroup(CrossConnectionGroup crossConnectionGroup)
+		{
+			return crossConnectionGroup != null && AttachElement("CCrossConnectionGroup", crossConnectionGroup.GetNative());
+		}
+
+		/// <summary>
+		/// The line's cross connection group takes the values and connections of the edited copy;
+		/// false, with the reason, when the line does not hold the group.
+		/// </summary>
+		public unsafe bool UpdateCrossConnectionGroup(CrossConnectionGroup original, CrossConnectionGroup edited, ref string error)
+		{
+			return UpdateElement("CCrossConnectionGroup", original == null ? null : original.GetNative(), edited == null ? null : edited.GetNative(), "cross connection group", ref error);
+		}
+
+		/// <summary>
 		/// Takes over the task features of the elements removed from the copy of this line (which
 		/// the model is to delete when the line is saved); the copy keeps none.
 		/// </summary>

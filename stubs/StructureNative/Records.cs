@@ -142,4 +142,16 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CNicheGroup { private int m_handle; }
 
     public struct CNiche { private int m_handle; }
+
+    public struct CCrossConnectionGroup { private int m_handle; }
+
+    public struct CBaseCrossConnection { private int m_handle; }
+
+    /// <summary>The orders a cross connection group hands its connections out in.</summary>
+    public enum CrossConnectionSortSequence_e
+    {
+        CROSSCONNECTION_SORTSEQUENCE_DEFAULT = 0,
+        CROSSCONNECTION_SORTSEQUENCE_CHAINAGE_ASCENDING = 1,
+        CROSSCONNECTION_SORTSEQUENCE_CHAINAGE_DESCENDING = 2
+    }
 }

@@ -42,8 +42,10 @@ namespace PriveLiaClassLibrary.Controls
             m_lblInterval = new Label { Text = "Interval", Location = new Point(0, 75), Size = new Size(90, 20) };
             m_txtInterval = new CNumberTextBox { Location = new Point(95, 72), Size = new Size(90, 20), TabIndex = 3 };
             Controls.AddRange(new Control[] { m_lblName, m_txtName, m_lblFrom, m_txtFromChainage, m_lblTo, m_txtToChainage, m_lblInterval, m_txtInterval });
+            // Only the user's edits (in the box that has the focus) are reported: a value the dialog
+            // sets itself is not a change of the element.
             foreach (TextBox box in new TextBox[] { m_txtName, m_txtFromChainage, m_txtToChainage, m_txtInterval })
-                box.TextChanged += (sender, e) => SectionUpdated?.Invoke(this, EventArgs.Empty);
+                box.TextChanged += (sender, e) => { if (((TextBox)sender).Focused) SectionUpdated?.Invoke(this, EventArgs.Empty); };
             Size = new Size(280, 100);
         }
 

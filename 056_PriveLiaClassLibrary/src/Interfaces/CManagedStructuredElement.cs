@@ -44,6 +44,16 @@ namespace PriveLiaClassLibrary.Interfaces
 
         public double ToChainage { get; set; }
 
+        public void SetFromChainage(double chainage)
+        {
+            FromChainage = chainage;
+        }
+
+        public void SetToChainage(double chainage)
+        {
+            ToChainage = chainage;
+        }
+
         public int RefLineNo { get; private set; }
 
         public double Interval { get; set; }
