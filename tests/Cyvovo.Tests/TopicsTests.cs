@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
+using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;
@@ -10,7 +10,6 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Licensing;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSG;
 using Cyvovo.Novapoint.Extensions.ConnectApplications;
@@ -28,7 +27,7 @@ namespace Cyvovo.Tests
     /// </summary>
     public class TopicsTests : IDisposable
     {
-        private readonly bool m_Configured;
+        private readonly IDisposable m_Model;
         private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "TopicsTests_" + Guid.NewGuid().ToString("N"));
 
         public TopicsTests()
@@ -39,25 +38,18 @@ namespace Cyvovo.Tests
                 application = new RibbonConfigurationTests.TestApplication();
                 Assert.True(application.Start(new string[0]));
             }
-            if (application.Environment == null)
-                application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+            m_Model = RibbonConfigurationTests.TestApplication.ConfigureModel(application);
             // The addresses of the cloud services, as the start reads them (Environment.Default.config).
             if (application.Environment.EnvironmentInfo == null)
                 application.Environment.EnvironmentInfo = new EnvironmentInfo(Environments.Default);
             if (application.DebugSettings == null)
                 application.DebugSettings = new NovapointDebugSettings(new NovapointCommandLineInterpreter(), new FeatureToggles());
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "TopicsTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
             Directory.CreateDirectory(m_Folder);
         }
 
         public void Dispose()
         {
-            if (m_Configured)
-                QuadriModel.Unconfigure();
+            m_Model.Dispose();
             Directory.Delete(m_Folder, true);
         }
 
@@ -70,6 +62,43 @@ namespace Cyvovo.Tests
                 new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
             road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
             return model;
+        }
+
+        [Fact]
+        public void TheViewTabsBcfTopicsButtonOpensTheTopicsPanelOnceAModelIsOpen()
+        {
+            ApplicationBase application = ApplicationBase.Instance;
+            // The program sets up its access manager (sign-in) before it reads its configuration.
+            if (ApplicationBase.AccessManager == null)
+            {
+                typeof(AccessManagerBase).GetField("m_AccessManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                    .SetValue(null, new Moq.Mock<AccessManagerBase>().Object);
+            }
+            Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
+            Assert.NotNull(application.UI.RibbonManager.FindRibbonItem("ViewTab", "ViewsChunk", "Cyvovo.Core.UI.ViewGroupAction_BcfTopicsViewId"));
+            var action = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:BcfTopicsViewId"));
+            Assert.IsType<BcfTopicsViewContainer>(action.View);
+
+            ModelSet previous = ApplicationBase.DataManager.CurrentModelSet;
+            QuadriFeatureItem road;
+            using (QuadriModel model = NewModel(out road))
+            {
+                try
+                {
+                    // Topics belong to a model: without one the panel cannot be opened.
+                    ApplicationBase.DataManager.CurrentModelSet = new ModelSet();
+                    Assert.False(action.IsAllowedToRun());
+                    var models = new ModelSet();
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    Assert.True(action.IsAllowedToRun());
+                }
+                finally
+                {
+                    ApplicationBase.DataManager.CurrentModelSet = previous;
+                }
+            }
         }
 
         [Fact]
