@@ -63,7 +63,11 @@ namespace structure
             /// <summary>
             /// Sentinel after FREEEND; real end types are only 1 and 2.
             /// </summary>
-            BOLT_END_TYPE_MAX_VALUE = 3
+            BOLT_END_TYPE_MAX_VALUE = 3,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            BT_BOLT_ROCK_END = BOLT_END_TYPE_ROCKEND,
+            BT_BOLT_FREE_END = BOLT_END_TYPE_FREEEND
         };
 
         /// <summary>
@@ -84,7 +88,17 @@ namespace structure
             /// <summary>
             /// Sentinel; valid reference surfaces are 1 to 4.
             /// </summary>
-            BOLTEND_REFERENCE_SURFACE_MAX_VALUE = 5
+            BOLTEND_REFERENCE_SURFACE_MAX_VALUE = 5,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            IPT_BOLT_INNERTUNLPROF = BOLTEND_REFERENCE_SURFACE_INNER,
+            IPT_BOLT_PERIMETER = BOLTEND_REFERENCE_SURFACE_PERIMETER,
+
+            /// <summary>
+            /// The bolt end dialog's choice of a given distance from the inner profile (the dialog
+            /// turns it into the inner profile with that distance).
+            /// </summary>
+            IPT_BOLT_SPECIFIED_DIST_FROM_INNERTUNLPROF = 6
         };
 
         /// <summary>
@@ -104,7 +118,13 @@ namespace structure
             /// <summary>
             /// Sentinel; valid directions are 1 to 4.
             /// </summary>
-            BOLT_DIRECTION_MAX_VALUE = 5
+            BOLT_DIRECTION_MAX_VALUE = 5,
+
+            // Files of other versions name some values by other names: those stand for the same value.
+            BT_BOLT_VERTICAL = BOLT_DIRECTION_VERTICAL,
+            BT_BOLT_HORIZONTAL = BOLT_DIRECTION_HORIZONTAL,
+            BT_BOLT_ANGLEFOLLOWSTUNLPROF = BOLT_DIRECTION_FOLLOWS_TUNNEL_ROTATION,
+            BT_BOLT_NORMALTOPOINT = BOLT_DIRECTION_NORMAL_TO_TUNNEL_SURFACE
         };
     }
 }

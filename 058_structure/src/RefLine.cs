@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
@@ -688,6 +689,171 @@ namespace structure
 		}
 
 		#endregion Niches and cross connections
+
+		#region Bolt groups
+
+		/// <summary>
+		/// Adds to the list the bolt groups (BaseBoltGroup) whose chainage range holds the chainage;
+		/// they stay the line's.
+		/// </summary>
+		public unsafe void GetBoltGroups(double chainage, ArrayList boltGroups)
+		{
+			foreach (IntPtr group in ElementsAt("CBaseBoltGroup", chainage))
+				boltGroups.Add(new BaseBoltGroup((CBaseBoltGroup*)group));
+		}
+
+		/// <summary>
+		/// Puts the group itself on the line, which holds it from then on; false for a wrapper
+		/// without a group or when another group of the line overlaps its chainage range.
+		/// </summary>
+		public unsafe bool AddBoltGroup(BaseBoltGroup boltGroup)
+		{
+			if (boltGroup == null || IsBoltGroupOverlappingInRange(boltGroup, boltGroup.GetFromChainage(), boltGroup.GetToChainage()))
+				return false;
+			return AttachElement("CBaseBoltGroup", boltGroup.Native);
+		}
+
+		/// <summary>
+		/// The line's bolt group takes the values and bolts of the edited copy; false, with the
+		/// reason, when the line does not hold the group.
+		/// </summary>
+		public unsafe bool UpdateBoltGroup(BaseBoltGroup original, BaseBoltGroup edited, ref string error)
+		{
+			return UpdateElement("CBaseBoltGroup", original == null ? null : original.Native, edited == null ? null : edited.Native, "bolt group", ref error);
+		}
+
+		/// <summary>
+		/// Whether another bolt group of the line than the given one shares part of the chainage
+		/// range (groups may meet end to end).
+		/// </summary>
+		public unsafe bool IsBoltGroupOverlappingInRange(BaseBoltGroup boltGroup, double fromChainage, double toChainage)
+		{
+			return IsElementOverlappingInRange("CBaseBoltGroup", boltGroup == null ? null : boltGroup.Native, fromChainage, toChainage);
+		}
+
+		/// <summary>
+		/// Whether no bolt group of the line has the number; also gives the first free number and
+		/// the highest number in use (0 when there is no group).
+		/// </summary>
+		public unsafe bool IsAvailableBoltGroupNo(int groupNo, int* firstAvailable, int* highest)
+		{
+			List<int> numbers = BoltGroupNumbers();
+			*firstAvailable = FindFirstAvailableBoltGroupNo();
+			*highest = numbers.Count == 0 ? 0 : numbers.Max();
+			return !numbers.Contains(groupNo);
+		}
+
+		/// <summary>
+		/// The lowest positive number no bolt group of the line has.
+		/// </summary>
+		public int FindFirstAvailableBoltGroupNo()
+		{
+			List<int> numbers = BoltGroupNumbers();
+			int groupNo = 1;
+			while (numbers.Contains(groupNo))
+				groupNo++;
+			return groupNo;
+		}
+
+		/// <summary>
+		/// Whether the bolt group's values can be kept on the line: a chainage range that does not
+		/// end before it starts, within the line's, a positive number (whether another group has it
+		/// is asked by IsAvailableBoltGroupNo), no negative distance of a bolt end; else why not, in the form the structure's messages are
+		/// written in.
+		/// </summary>
+		public unsafe bool ValidateBoltGroupProperties(BaseBoltGroup boltGroup, ref string message)
+		{
+			double from = boltGroup.GetFromChainage(), to = boltGroup.GetToChainage();
+			int groupNo = (int)boltGroup.GetGroupNo();
+			if (to < from)
+				message = "The bolt group ends before it starts./e";
+			else if (GetToChainage() > GetFromChainage() && (from < GetFromChainage() || to > GetToChainage()))
+				message = "The bolt group lies outside the reference line./e";
+			else if (groupNo <= 0)
+				message = "The bolt group number must be positive./e";
+			else if (boltGroup.GetRockEndDistanceFromReferenceSurface() < 0 || boltGroup.GetFreeEndDistanceFromReferenceSurface() < 0)
+				message = "The distance of a bolt end from its reference surface must not be negative./e";
+			else
+				return true;
+			return false;
+		}
+
+		/// <summary>
+		/// Whether the bolts point out into the rock: the rock end lies on a reference surface
+		/// farther out than the free end's (inner profile, as built, perimeter, in that order
+		/// outwards), or on the same surface farther from it. The stand-in knows the order of the
+		/// surfaces, not the distances between them; a bolt end measured from the road surface is
+		/// not compared.
+		/// </summary>
+		public bool CheckBoltDirection(BaseBoltGroup boltGroup)
+		{
+			int rock = SurfaceOrder(boltGroup.GetBoltRockEndReferenceSurface()), free = SurfaceOrder(boltGroup.GetBoltFreeEndReferenceSurface());
+			if (rock < 0 || free < 0)
+				return true;
+			return rock > free || rock == free && boltGroup.GetRockEndDistanceFromReferenceSurface() > boltGroup.GetFreeEndDistanceFromReferenceSurface();
+		}
+
+		/// <summary>
+		/// Makes the inner tunnel profile the reference surface of the bolt end (0 the rock end, 1
+		/// the free end) of the group with the number; false when there is no profile or the group
+		/// does not have the number.
+		/// </summary>
+		public bool SetBoltGroupReferenceSurfacePolyLine(int boltEnd, int groupNo, BaseBoltGroup boltGroup, IBaseInnerTunnelProfileWrapper profile)
+		{
+			return profile != null && SetBoltGroupReferenceSurface(boltEnd, groupNo, boltGroup, "CBaseInnerTunnelProfile", profile.FromChainage);
+		}
+
+		/// <summary>
+		/// Makes the perimeter the reference surface of the bolt end (0 the rock end, 1 the free
+		/// end) of the group with the number; false when there is no perimeter or the group does
+		/// not have the number.
+		/// </summary>
+		public bool SetBoltGroupReferenceSurfacePolyLine(int boltEnd, int groupNo, BaseBoltGroup boltGroup, IBasePerimeterWrapper perimeter)
+		{
+			return perimeter != null && SetBoltGroupReferenceSurface(boltEnd, groupNo, boltGroup, "CBasePerimeter", perimeter.FromChainage);
+		}
+
+		/// <summary>
+		/// The group keeps which of the line's profiles (kind and start) its bolt end is measured from.
+		/// </summary>
+		private unsafe bool SetBoltGroupReferenceSurface(int boltEnd, int groupNo, BaseBoltGroup boltGroup, string kind, double fromChainage)
+		{
+			if (boltGroup == null || (int)boltGroup.GetGroupNo() != groupNo)
+				return false;
+			string end = boltEnd == 0 ? "RockEnd" : "FreeEnd";
+			NativeRecord.Set(boltGroup.Native, end + "ReferenceProfile", kind);
+			NativeRecord.Set(boltGroup.Native, end + "ReferenceProfileChainage", fromChainage);
+			return true;
+		}
+
+		private static int SurfaceOrder(BoltDefinitionsTypes.BoltEndReferenceSurfaceType_e surface)
+		{
+			switch (surface)
+			{
+				case BoltDefinitionsTypes.BoltEndReferenceSurfaceType_e.BOLTEND_REFERENCE_SURFACE_INNER:
+				case BoltDefinitionsTypes.BoltEndReferenceSurfaceType_e.IPT_BOLT_SPECIFIED_DIST_FROM_INNERTUNLPROF:
+					return 0;
+				case BoltDefinitionsTypes.BoltEndReferenceSurfaceType_e.BOLTEND_REFERENCE_SURFACE_AS_BUILT_PERIMETER:
+					return 1;
+				case BoltDefinitionsTypes.BoltEndReferenceSurfaceType_e.BOLTEND_REFERENCE_SURFACE_PERIMETER:
+					return 2;
+				default:
+					return -1;
+			}
+		}
+
+		/// <summary>
+		/// The numbers of the line's bolt groups.
+		/// </summary>
+		private unsafe List<int> BoltGroupNumbers()
+		{
+			List<int> numbers = new List<int>();
+			foreach (IntPtr group in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseBoltGroup"))
+				numbers.Add((int)NativeMethods.BBG_GetGroupNo((CBaseBoltGroup*)group));
+			return numbers;
+		}
+
+		#endregion Bolt groups
 
 		/// <summary>
 		/// Takes off the line, and frees, every element of the native kind (e.g. "CBaseFreeSpace");
