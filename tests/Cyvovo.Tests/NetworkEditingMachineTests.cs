@@ -13,6 +13,7 @@ using Xunit;
 using DeleteObjectFSM = Cyvovo.Novapoint.Core.Network.DeleteObjectFSM.FSM;
 using SewRefLinkFSM = Cyvovo.Novapoint.Core.Network.SewRefLinkFSM.FSM;
 using SplitRefLinkFSM = Cyvovo.Novapoint.Core.Network.SplitRefLinkFSM.FSM;
+using MoveNodeAlongRefLinkFSM = Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
 
 namespace Cyvovo.Tests
 {
@@ -260,6 +261,60 @@ namespace Cyvovo.Tests
                 }
                 finally
                 {
+                    Binder.Current = current;
+                }
+            }
+        }
+        [Fact]
+        public void TheMoveNodeMachineMovesTheNodeWhereTheMouseIsAlongALinkAndTheLinksAtItFollow()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)marking.LocationalAttributes.GetLocationalAttributeAt(0);
+                    extent.RefLink = first;
+                    extent.Start = 0.2;
+                    extent.End = 0.4;
+                    // The node where the two links meet is selected and the move tool's controller becomes active.
+                    QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(300, 400, 10), 0.001);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(node, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    ApplicationBase application = ApplicationBase.Instance;
+                    MoveNodeAlongRefLinkInteractionController controller = new MoveNodeAlongRefLinkInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, NetNode = node };
+                    application.InteractionManager.Activate(controller);
+                    MoveNodeAlongRefLinkFSM fsm = Assert.IsType<MoveNodeAlongRefLinkFSM>(application.FsmManager.Current);
+
+                    // The mouse over nothing leaves the node; over the first link half way it takes it there.
+                    Assert.True(fsm.Consume("MouseMove", new OSGParamArgs { MouseWorldCoords = new Point3D(900, 900, 10) }));
+                    Assert.Equal(new Point3D(300, 400, 10), (Point3D)fsm.CurrentPoint);
+                    OSGParamArgs move = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                    move.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(first, new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("MouseMove", move));
+                    Assert.Equal("CatchingCoordinates", fsm.CurrentState.GetType().Name);
+                    Assert.True(fsm.Consume("FinishEditing", move));
+                    application.InteractionManager.Deactivate(controller);
+
+                    // The first link ends at the node's new place, the second starts from there; the marking keeps its place.
+                    Assert.Equal(new Point3D(150, 200, 10), (Point3D)Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetPoint(node));
+                    Assert.Equal(250.0, first.Length, 6);
+                    Assert.Equal(Math.Sqrt(150.0 * 150.0 + 300.0 * 300.0), second.Length, 6);
+                    Assert.Equal(node.NetElementId, Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(second, new Point3D(150, 200, 10), 0.001).NetElementId);
+                    extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.4, extent.Start, 6);
+                    Assert.Equal(0.8, extent.End, 6);
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(500.0, first.Length, 6);
+                    Assert.Equal(100.0, second.Length, 6);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
                     Binder.Current = current;
                 }
             }

@@ -286,7 +286,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         /// <summary>
         /// Where (0 to 1 of its length in plan) along the ref link the point nearest to the given one lies.
         /// </summary>
-        private static double GetRelativePosition(QuadriRefLink refLink, Point3D point)
+        public static double GetRelativePosition(QuadriRefLink refLink, Point3D point)
         {
             List<double[]> points = refLink.GetPoints(0.0, 1.0);
             double at = 0.0, best = 0.0, nearest = double.MaxValue;
@@ -383,6 +383,40 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 at += segment;
             }
             return nearest;
+        }
+
+        /// <summary>
+        /// The numbers of the ref link's ports that are connected to the net node.
+        /// </summary>
+        public static List<int> GetConnectedPortNumberOnRefLink(QuadriNetNode netNode, QuadriRefLink refLink)
+        {
+            List<int> portNumbers = new List<int>();
+            QuadriPortSet ports = refLink.Ports;
+            for (int i = 0; i < ports.Count; i++)
+            {
+                QuadriPort port = ports.GetItem(i);
+                if (null != port.ConnectedPort && port.ConnectedPort.NetElement is QuadriNetNode && port.ConnectedPort.NetElement.NetElementId == netNode.NetElementId)
+                    portNumbers.Add(port.PortNumber);
+            }
+            return portNumbers;
+        }
+
+        /// <summary>
+        /// The numbers of the ref link's parts that start or end at the port, each with the end that does.
+        /// </summary>
+        public static List<KeyValuePair<int, AttachPortPos>> GetRefLinkPartNumbersUsingPort(QuadriRefLink refLink, int portNumber)
+        {
+            List<KeyValuePair<int, AttachPortPos>> partNumbers = new List<KeyValuePair<int, AttachPortPos>>();
+            QuadriRefLinkPartSet parts = refLink.GetRefLinkParts();
+            for (int i = 0; i < parts.Count; i++)
+            {
+                QuadriRefLinkPart part = parts.GetItem(i);
+                if (part.StartPort.PortNumber == portNumber)
+                    partNumbers.Add(new KeyValuePair<int, AttachPortPos>(part.RefLinkPartNumber, AttachPortPos.Start));
+                if (part.EndPort.PortNumber == portNumber)
+                    partNumbers.Add(new KeyValuePair<int, AttachPortPos>(part.RefLinkPartNumber, AttachPortPos.End));
+            }
+            return partNumbers;
         }
 
         private static bool IsEditable(QuadriRefLink refLink)

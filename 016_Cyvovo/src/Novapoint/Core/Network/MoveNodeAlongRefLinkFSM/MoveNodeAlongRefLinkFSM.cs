@@ -436,6 +436,20 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
             : base("MoveNodeAlongRefLink StartState")
         {
         }
+
+        /// <summary>
+        /// Starts from where the node stands, with the stretches of its links it may move along.
+        /// </summary>
+        protected override void ExecuteAction(FSMStateArgs args)
+        {
+            FSM fsm = FSM as FSM;
+            if (null != fsm && null != fsm.NetNode && null == fsm.CurrentPoint)
+            {
+                fsm.InitialPoint = fsm.CurrentPoint = Helper.GetPoint(fsm.NetNode);
+                fsm.ProvideMovableRange(fsm.NetNode);
+                fsm.startEditMode();
+            }
+        }
     }
 
     internal class CatchingCoordinates : FSMRegularState
@@ -534,6 +548,33 @@ namespace Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM
         public SnappingQuadriObjectDetectionState()
             : base("SnappingQuadriObjectDetectionState")
         {
+        }
+
+        /// <summary>
+        /// Takes the point where the mouse hits a link connected to the node, inside a stretch the node may move
+        /// along, as the node's new place on that link; elsewhere the node stays where it was.
+        /// </summary>
+        protected override void ExecuteAction(FSMStateArgs args)
+        {
+            FSM fsm = FSM as FSM;
+            OSGParamArgs osgArgs = args as OSGParamArgs;
+            if (null == fsm || null == osgArgs)
+                return;
+            foreach (IntersectionData hit in fsm.filterIntersectConnectedRefLinks(osgArgs.IntersectionInfo.IntersectedFeatures))
+            {
+                QuadriRefLink refLink = (QuadriRefLink)hit.ObjectItem;
+                double at = Helper.GetRelativePosition(refLink, hit.IntersectionPoint);
+                foreach (MovaleRange range in fsm.ConnectedRefLinkIDAndRange[refLink.NetElementId])
+                {
+                    if (range.Start < at && at < range.End)
+                    {
+                        fsm.ReferenceRefLink = refLink;
+                        fsm.CurrentPoint = hit.IntersectionPoint;
+                        fsm.Consume("continue", args);
+                        return;
+                    }
+                }
+            }
         }
     }
 
