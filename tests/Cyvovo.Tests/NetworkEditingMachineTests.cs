@@ -14,6 +14,7 @@ using DeleteObjectFSM = Cyvovo.Novapoint.Core.Network.DeleteObjectFSM.FSM;
 using SewRefLinkFSM = Cyvovo.Novapoint.Core.Network.SewRefLinkFSM.FSM;
 using SplitRefLinkFSM = Cyvovo.Novapoint.Core.Network.SplitRefLinkFSM.FSM;
 using MoveNodeAlongRefLinkFSM = Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
+using DrawRefLinkFSM = Cyvovo.Novapoint.Core.Network.DrawRefLinkFSM.FSM;
 
 namespace Cyvovo.Tests
 {
@@ -311,6 +312,66 @@ namespace Cyvovo.Tests
                     binder.EditManager.Undo();
                     Assert.Equal(500.0, first.Length, 6);
                     Assert.Equal(100.0, second.Length, 6);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+        private static OSGParamArgs Mouse(double x, double y)
+        {
+            return new OSGParamArgs { MouseWorldCoords = new Point3D(x, y, 10) };
+        }
+
+        [Fact]
+        public void TheDrawLinkMachineAddsALinkThroughThePointsClickedWithAPartOfTheToolsKind()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The draw tool's controller becomes active: its handler starts the draw machine.
+                    ApplicationBase application = ApplicationBase.Instance;
+                    DrawRefLinkInteractionController controller = new DrawRefLinkInteractionController
+                    {
+                        CurrentModel = model, StartDate = new QuadriDateTime(new DateTime(2024, 5, 1)), TopologyLevel = 1,
+                        RefLinkPartType = QuadriRefLinkPartType.MainPart, QualityMethod = 3, Lane = "1"
+                    };
+                    application.InteractionManager.Activate(controller);
+                    DrawRefLinkFSM fsm = Assert.IsType<DrawRefLinkFSM>(application.FsmManager.Current);
+
+                    // Three clicks: (0,0), then (300,0) and (300,400) after the mouse moved there; then the link is made.
+                    Assert.True(fsm.Consume("MouseMove", Mouse(0, 0)));
+                    Assert.True(fsm.Consume("Mouse1Released", Mouse(0, 0)));
+                    Assert.True(fsm.Consume("MouseMove", Mouse(300, 0)));
+                    Assert.True(fsm.Consume("Mouse1Released", Mouse(300, 0)));
+                    Assert.True(fsm.Consume("MouseMove", Mouse(300, 400)));
+                    Assert.True(fsm.Consume("Mouse1Released", Mouse(300, 400)));
+                    Assert.Equal(3, fsm.Points.Count);
+                    Assert.True(fsm.Consume("FinishEditing", Mouse(300, 400)));
+                    application.InteractionManager.Deactivate(controller);
+
+                    // The new link is selected: 700 m along the points, of topology level 1, with one main part from the date.
+                    QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+                    Assert.Equal(2, netElements.Count);
+                    QuadriRefLink drawn = Assert.IsType<QuadriRefLink>(Cyvovo.Core.Selection.SelectManager.Instance.CurrentSelection.FirstObjectItem);
+                    Assert.NotEqual(link.NetElementId, drawn.NetElementId);
+                    Assert.Equal(700.0, drawn.Length, 6);
+                    Assert.Equal(1, drawn.TopologyLevel);
+                    QuadriRefLinkPart part = drawn.GetRefLinkParts().GetItem(0);
+                    Assert.Equal(QuadriRefLinkPartType.MainPart, part.RefLinkPartType);
+                    Assert.Equal(new DateTime(2024, 5, 1), part.StartDate.Value.Date);
+                    Assert.Equal(3, part.MeasurementMethod);
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(1, model.Project.GetCompleteNetElementSet().Count);
                 }
                 finally
                 {

@@ -41,6 +41,14 @@ namespace Cyvovo.Novapoint.Core
             return GetWrapper(data[index].Id);
         }
 
+        /// <summary>
+        /// The net element type <paramref name="netElementTypeId"/> of the set, or null when the set does not hold it.
+        /// </summary>
+        public QuadriNetElementTypeItem GetItemFromID(int netElementTypeId)
+        {
+            return NativeData.Exists(type => type.Id == netElementTypeId) ? GetWrapper(netElementTypeId) : null;
+        }
+
         private unsafe List<nvdb.NetElementTypeData> NativeData
         {
             get

@@ -248,6 +248,15 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// All net element types of the project's type registry.
+        /// </summary>
+        public QuadriNetElementTypeSet GetCompleteNetElementTypeSet()
+        {
+            EnsureNotDisposed();
+            return QuadriNetElementTypeSet.Create(Model, this, NativeData.TypeRegistry.NetElementTypes.Values);
+        }
+
+        /// <summary>
         /// True when the stretch from <paramref name="start"/> to <paramref name="end"/> (0 to 1) of the net element
         /// <paramref name="netElementId"/> lies within a section locked for editing.
         /// </summary>

@@ -419,6 +419,49 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             return partNumbers;
         }
 
+        /// <summary>
+        /// The id of the first net element type of the project's type registry of the kind asked for (node or
+        /// link), or 0 when it has none.
+        /// </summary>
+        public static int FindNetElementTypeId(QuadriProjectBase project, QuadriNetElementItemType netElementType)
+        {
+            foreach (nvdb.NetElementTypeData type in project.NativeData.TypeRegistry.NetElementTypes.Values)
+            {
+                if (type.IsNode == (QuadriNetElementItemType.Node == netElementType))
+                    return type.Id;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// The point of the ref link where a link may be connected to it nearest (in plan) to the given one: the
+        /// nearest of its vertices (its ends and bends) within distance, else the nearest point along it; null when
+        /// the link has no line.
+        /// </summary>
+        public static ValueType GetNearestConnectionPoint(QuadriRefLink refLink, ValueType point, double distance)
+        {
+            if (null == refLink || null == point)
+                return null;
+            Point3D near = (Point3D)point;
+            LineString3D line = new LineString3D();
+            foreach (double[] vertex in refLink.GetPoints(0.0, 1.0))
+                line.Add(new Point3D(vertex[0], vertex[1], vertex.Length > 2 ? vertex[2] : 0.0));
+            Point3D nearestVertex = line.OrderBy(vertex => vertex.Distance2D(near)).FirstOrDefault();
+            if (line.Count > 0 && nearestVertex.Distance2D(near) <= distance)
+                return nearestVertex;
+            double along;
+            int next;
+            Project(line, near, out along, out next);
+            if (next < 1)
+                return line.Count > 0 ? (ValueType)line[0] : null;
+            Point3D from = line[next - 1], to = line[next];
+            double segment = from.Distance2D(to), run = 0.0;
+            for (int i = 1; i < next; i++)
+                run += line[i - 1].Distance2D(line[i]);
+            double t = segment > 0.0 ? (along - run) / segment : 0.0;
+            return new Point3D(from.X + t * (to.X - from.X), from.Y + t * (to.Y - from.Y), from.Z + t * (to.Z - from.Z));
+        }
+
         private static bool IsEditable(QuadriRefLink refLink)
         {
             return null != refLink && refLink.IsAlive && !refLink.IsReadOnly && !refLink.IsOutside;

@@ -22,6 +22,21 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         }
 
         /// <summary>
+        /// A command whose model is known only when it runs (from what an earlier command of its step made).
+        /// </summary>
+        protected TopologyNetworkCommand()
+        {
+        }
+
+        /// <summary>
+        /// The model the command edits.
+        /// </summary>
+        protected virtual QuadriModel Model
+        {
+            get { return m_Model; }
+        }
+
+        /// <summary>
         /// Makes the edit on the project's database.
         /// </summary>
         protected abstract void Apply(nvdb.ProjectData project);
@@ -34,22 +49,23 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             if (m_IsExecuted)
                 throw new InvalidOperationException("Execute can not be run twice");
 
-            bool undoActive = m_Model.IsUndoActive();
-            m_Model.ActivateUndo(true);
-            m_Model.UndoBeginRecordChanges(GetType().Name);
+            QuadriModel model = Model;
+            bool undoActive = model.IsUndoActive();
+            model.ActivateUndo(true);
+            model.UndoBeginRecordChanges(GetType().Name);
             try
             {
-                Apply(((QuadriProjectBase)m_Model.Project).NativeData);
+                Apply(((QuadriProjectBase)model.Project).NativeData);
             }
             catch
             {
-                m_Model.Undo();
+                model.Undo();
                 throw;
             }
             finally
             {
-                m_Model.UndoEndRecordChanges();
-                m_Model.ActivateUndo(undoActive);
+                model.UndoEndRecordChanges();
+                model.ActivateUndo(undoActive);
             }
             m_IsExecuted = true;
         }
@@ -61,7 +77,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         {
             if (m_IsExecuted)
             {
-                m_Model.Undo();
+                Model.Undo();
                 m_IsExecuted = false;
             }
         }

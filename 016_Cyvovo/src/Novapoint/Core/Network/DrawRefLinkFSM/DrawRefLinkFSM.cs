@@ -147,6 +147,39 @@ namespace Cyvovo.Novapoint.Core.Network.DrawRefLinkFSM
         }
 
         /// <summary>
+        /// Offers, beside the mouse, the network objects the pick hit to snap the next point to: a node at its point,
+        /// a link at its connection point nearest the mouse. Choosing one takes its point as the snap point and goes
+        /// on with "SnapPointSelected"; with nothing to offer the machine goes on with "NoSnapObject".
+        /// </summary>
+        public void showSnapMenu(OSGParamArgs oArgs)
+        {
+            m_SnapParamArgs = oArgs;
+            Cyvovo.Core.UI.Forms.UiWindowBase window = Cyvovo.Core.Application.ApplicationBase.Instance.UI.WindowManager.FindActiveWindow();
+            List<Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.ObjectInfo> snapObjects =
+                getSnapableObjects(oArgs.IntersectionInfo.IntersectedFeatures, oArgs.MouseWorldCoords, OsgEditionHelper.getScaledSnapDistance(oArgs));
+            m_contextMenu.Hide();
+            m_contextMenu.Items.Clear();
+            if (null == window || 0 == snapObjects.Count)
+            {
+                Consume("NoSnapObject", oArgs);
+                return;
+            }
+            foreach (Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.ObjectInfo snapObject in snapObjects)
+            {
+                ToolStripMenuItem item = new ToolStripMenuItem(Resources.SnapTo + " " + snapObject.Name);
+                item.Tag = snapObject;
+                item.Click += (sender, e) =>
+                {
+                    SnapPoint = ((Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.ObjectInfo)((ToolStripMenuItem)sender).Tag).Position;
+                    hideSnapMenu();
+                    Consume("SnapPointSelected", m_SnapParamArgs);
+                };
+                m_contextMenu.Items.Add(item);
+            }
+            m_contextMenu.Show(window, new Point(oArgs.MouseScreenX + 2, oArgs.MouseScreenY + 2));
+        }
+
+        /// <summary>
         /// Hides the snap menu.
         /// </summary>
         public void hideSnapMenu()
@@ -328,6 +361,20 @@ namespace Cyvovo.Novapoint.Core.Network.DrawRefLinkFSM
     internal class CatchPoint1State : Cyvovo.Core.FSM.FSMRegularState
     {
         public CatchPoint1State() : base("CatchPoint1State") { }
+
+        /// <summary>
+        /// Takes the point clicked as the link's first point and goes on.
+        /// </summary>
+        protected override void ExecuteAction(Cyvovo.Core.FSM.FSMStateArgs args)
+        {
+            FSM fsm = FSM as FSM;
+            OSGParamArgs oArgs = args as OSGParamArgs;
+            if (null != fsm && null != oArgs)
+            {
+                fsm.Points.Add(oArgs.MouseWorldCoords);
+                fsm.Consume("continue", args);
+            }
+        }
     }
 
     /// <summary>
@@ -336,6 +383,21 @@ namespace Cyvovo.Novapoint.Core.Network.DrawRefLinkFSM
     internal class SnapPoint1State : Cyvovo.Core.FSM.FSMRegularState
     {
         public SnapPoint1State() : base("SnapPoint1State") { }
+        protected SnapPoint1State(string name) : base(name) { }
+
+        /// <summary>
+        /// Takes the point snapped to as the link's next point and goes on.
+        /// </summary>
+        protected override void ExecuteAction(Cyvovo.Core.FSM.FSMStateArgs args)
+        {
+            FSM fsm = FSM as FSM;
+            if (null != fsm && null != fsm.SnapPoint)
+            {
+                fsm.Points.Add((Point3D)fsm.SnapPoint);
+                fsm.SnapPoint = null;
+                fsm.Consume("continue", args);
+            }
+        }
     }
 
     /// <summary>
@@ -382,7 +444,7 @@ namespace Cyvovo.Novapoint.Core.Network.DrawRefLinkFSM
     /// <summary>
     /// Acts as a join that handle snap point of N position.
     /// </summary>
-    internal class SnapPointNState : Cyvovo.Core.FSM.FSMRegularState
+    internal class SnapPointNState : SnapPoint1State
     {
         public SnapPointNState() : base("SnapPointNState") { }
     }

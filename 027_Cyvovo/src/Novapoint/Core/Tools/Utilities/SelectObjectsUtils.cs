@@ -38,5 +38,45 @@ namespace Cyvovo.Novapoint.Core.Tools.Utilities
                 options.EndUpdate();
             }
         }
+
+        /// <summary>
+        /// Gives <paramref name="options"/> a net element selection holding a copy of the task's stored
+        /// <paramref name="query"/> (an empty query when the task has none) to run on <paramref name="model"/>. The
+        /// options tell their listeners once.
+        /// </summary>
+        public static void ApplyQueryToNetElementQueryToolOptions(QuadriNetElementQuery query, NetElementQueryToolOptions options, QuadriModel model)
+        {
+            if (options == null)
+                throw new ArgumentNullException(nameof(options));
+
+            var selection = new QuadriSelection { IsNetElementQuery = true };
+            if (query != null)
+                selection.NetElementQuery = query;
+
+            options.BeginUpdate();
+            try
+            {
+                options.CurrentModel = model;
+                options.SelectionQuery = selection;
+            }
+            finally
+            {
+                options.EndUpdate();
+            }
+        }
+
+        /// <summary>
+        /// A net element query that selects the net elements of the selection, by their ids.
+        /// </summary>
+        public static QuadriNetElementQuery CreateNetElementQueryForSelection(Cyvovo.Core.Model.ReadOnlySelectionSet selection)
+        {
+            var netElements = new System.Collections.Generic.List<QuadriNetElementItem>();
+            foreach (Cyvovo.Core.Model.SelectedItemBase item in selection)
+            {
+                if (item.ObjectItem is QuadriNetElementItem netElement)
+                    netElements.Add(netElement);
+            }
+            return QuadriNetElementQuery.CreateInstanceQuery(netElements);
+        }
     }
 }

@@ -3,12 +3,9 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.Topology.Options
     using System;
     using System.Windows.Forms;
 
-    using CommonResources = Cyvovo.Core.CommonResources.Resources;
-    using LogCodes = Cyvovo.Core.LogCodes;
-    using Resources = Novapoint.Core.CommonTools.Resources;
+    using Resources = Cyvovo.Novapoint.Core.NetworkTools.Resources;
     using Cyvovo.Core.UI;
-    using Novapoint.Core.CommonTools;
-    using Novapoint.Core.Network;
+    using Cyvovo.Novapoint.Core.Network;
 
     /// <summary>
     /// Settings dialog that adds a topology page and a geometry page, each only when its options

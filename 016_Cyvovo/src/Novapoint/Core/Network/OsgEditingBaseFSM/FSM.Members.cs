@@ -16,5 +16,13 @@ namespace Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM
         public void DecorateDragger(bool decorate)
         {
         }
+
+        /// <summary>
+        /// The project new network objects are made in: the edited model's.
+        /// </summary>
+        public QuadriProjectBase FindProjectToEdit()
+        {
+            return null == m_EditModel ? null : m_EditModel.Project as QuadriProjectBase;
+        }
     }
 }

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using log4net;
+
+namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
+{
+    /// <summary>
+    /// Builds the topology of a road network: the ends of its ref links are connected to net nodes.
+    /// </summary>
+    public static class TopologyNetworkManager
+    {
+        private static readonly ILog m_Log = LogManager.GetLogger(typeof(TopologyNetworkManager));
+
+        /// <summary>
+        /// How the topology is built and the geometry checked.
+        /// </summary>
+        public class Options
+        {
+            /// <summary>
+            /// The ways of building the topology; the next generation builder is the one there is.
+            /// </summary>
+            public enum TopologyBuilderStrategy
+            {
+                NEXTGEN
+            }
+
+            public bool checkEndNode;
+            public bool testForRefLinkGeometryAngle;
+            public bool testForObjectHeightDeviation;
+            public double minimumAngleBetweenRefLinkGeometry;
+            public double maximumObjectHeightDeviation;
+            /// <summary>The shortest a ref link may be (in plan): a shorter one gets no topology.</summary>
+            public double minimumRefLinkGeometricLength;
+            public bool testIfRefLinkZIsMissing;
+            public double minimumRefLinkGeometricLengthBetweenCoordinates;
+            public bool testForRefLinkGeometryPlaneGap;
+            public bool testForRefLinkGeometryHeightGap;
+            public bool testForRefLinkGeometryPlaneGapVariation;
+            public bool testForRefLinkGeometryHeightGapVariation;
+            public double maximumRefLinkPlaneAngle;
+            public double maximumRefLinkHeightAngle;
+            public double maximumRefLinkPlaneAngleVariation;
+            public double maximumRefLinkHeightAngleVariation;
+            public bool testForRefLinkGeometryAscentAndDescent;
+            public double maximumAscentAndDescent;
+            public bool testForRefLinkGeometryAscentAndDescentVariation;
+            public double maximumAscentAndDescentVariation;
+            public bool validateGeometryAgainstAreaOfInterestPolygon;
+            public double duplicatedGeometryMeanDistanceThreshold;
+            public double duplicatedGeometryStandardDeviationThreshold;
+            public double bufferZoneAroundEndNodes;
+            /// <summary>How far (in plan) a link end may lie from a node, or from another link, and still be connected to it.</summary>
+            public double maxSnapDistance;
+            public double minimumDistanceBetweenObjects;
+            public double portSearchFactor;
+            public bool autoMerge;
+            public bool connectNetworkLevels;
+            public bool fullGeometryCheck;
+            public bool setMunicipality;
+            public bool ringCurvesAllowed;
+            public bool checkNodePlacement;
+            /// <summary>How far (in plan) apart link ends may lie and still be taken as one place for a node.</summary>
+            public double nodePlacementTolerance = 0.001;
+            public TopologyBuilderStrategy strategy;
+        }
+
+        /// <summary>
+        /// Connects every free end of the set's ref links (of at least the shortest length) to a net node: a node
+        /// within the snap distance, else a new node there, which the ends of other links there share; an end that
+        /// lies along another link of one topology level (away from its ends) gets a node there, on a new port of
+        /// that link. New nodes are valid from the date. True when every end is connected.
+        /// </summary>
+        public static bool BuildTopology(QuadriDateTime date, QuadriNetElementSet netElements, Options options)
+        {
+            if (null == netElements || 0 == netElements.Count)
+                return false;
+            nvdb.ProjectData project = netElements.GetItem(0).Project.NativeData;
+            double tolerance = Math.Max(options.maxSnapDistance, options.nodePlacementTolerance);
+            List<nvdb.NetElementData> links = new List<nvdb.NetElementData>();
+            for (int i = 0; i < netElements.Count; i++)
+            {
+                nvdb.NetElementData netElement = project.NetElements[netElements.GetItem(i).NetElementId];
+                if (!netElement.IsNode && netElement.Points.Length >= 2)
+                    links.Add(netElement);
+            }
+            bool connected = true;
+            foreach (nvdb.NetElementData link in links)
+            {
+                if (Length(link.Points) < options.minimumRefLinkGeometricLength)
+                {
+                    m_Log.WarnFormat("Reference link {0} is shorter than {1} m: it gets no topology", link.Id, options.minimumRefLinkGeometricLength);
+                    connected = false;
+                    continue;
+                }
+                foreach (nvdb.PortData port in link.Ports.Where(p => 0 == p.ConnectedNetElementId && (p.Location <= 0.0 || p.Location >= 1.0)).ToList())
+                {
+                    double[] end = port.Location <= 0.0 ? link.Points[0] : link.Points[link.Points.Length - 1];
+                    nvdb.NetElementData node = project.NetElements.Values.Where(n => n.IsNode && n.Points.Length > 0 && Distance(n.Points[0], end) <= tolerance)
+                        .OrderBy(n => Distance(n.Points[0], end)).FirstOrDefault();
+                    if (null == node)
+                    {
+                        node = AddNode(project, link.NetElementTypeId, end, date);
+                        ConnectAlong(project, links, link, node, end, tolerance);
+                    }
+                    Connect(link, port, node);
+                }
+            }
+            return connected;
+        }
+
+        /// <summary>
+        /// Puts the new node on a new port of the first other link of the same topology level it lies along (away
+        /// from that link's ends), where it lies.
+        /// </summary>
+        private static void ConnectAlong(nvdb.ProjectData project, List<nvdb.NetElementData> links, nvdb.NetElementData link, nvdb.NetElementData node, double[] point, double tolerance)
+        {
+            foreach (nvdb.NetElementData other in links.Where(l => l != link && l.TopologyLevel == link.TopologyLevel))
+            {
+                double length = Length(other.Points), run = 0.0;
+                for (int i = 1; i < other.Points.Length; i++)
+                {
+                    double[] from = other.Points[i - 1], to = other.Points[i];
+                    double segment = Distance(from, to);
+                    double t = segment > 0.0 ? Math.Max(0.0, Math.Min(1.0, ((point[0] - from[0]) * (to[0] - from[0]) + (point[1] - from[1]) * (to[1] - from[1])) / (segment * segment))) : 0.0;
+                    double[] nearest = { from[0] + t * (to[0] - from[0]), from[1] + t * (to[1] - from[1]) };
+                    double at = length > 0.0 ? (run + t * segment) / length : 0.0;
+                    if (Distance(nearest, point) <= tolerance && at * length > tolerance && (1.0 - at) * length > tolerance)
+                    {
+                        nvdb.PortData port = new nvdb.PortData { Number = other.Ports.Max(p => p.Number) + 1, Location = at };
+                        other.Ports.Add(port);
+                        Connect(other, port, node);
+                        return;
+                    }
+                    run += segment;
+                }
+            }
+        }
+
+        private static void Connect(nvdb.NetElementData link, nvdb.PortData port, nvdb.NetElementData node)
+        {
+            nvdb.PortData nodePort = new nvdb.PortData { Number = node.Ports.Count == 0 ? 1 : node.Ports.Max(p => p.Number) + 1, ConnectedNetElementId = link.Id, ConnectedPortNumber = port.Number };
+            node.Ports.Add(nodePort);
+            port.ConnectedNetElementId = node.Id;
+            port.ConnectedPortNumber = nodePort.Number;
+            link.IsDirty = node.IsDirty = true;
+        }
+
+        private static nvdb.NetElementData AddNode(nvdb.ProjectData project, int netElementTypeId, double[] point, QuadriDateTime date)
+        {
+            nvdb.NetElementTypeData nodeType = project.TypeRegistry.NetElementTypes.Values.FirstOrDefault(type => type.IsNode);
+            nvdb.NetElementData node = new nvdb.NetElementData
+            {
+                Id = project.NextNetElementId++, NetElementTypeId = null == nodeType ? netElementTypeId : nodeType.Id, IsNode = true,
+                Points = new[] { (double[])point.Clone() }, IsDirty = true
+            };
+            if (date.DateTime != DateTime.MinValue)
+                node.StartDate = date.DateTime;
+            project.NetElements.Add(node.Id, node);
+            return node;
+        }
+
+        private static double Length(double[][] points)
+        {
+            double length = 0.0;
+            for (int i = 1; i < points.Length; i++)
+                length += Distance(points[i - 1], points[i]);
+            return length;
+        }
+
+        private static double Distance(double[] from, double[] to)
+        {
+            double dx = to[0] - from[0], dy = to[1] - from[1];
+            return Math.Sqrt(dx * dx + dy * dy);
+        }
+    }
+}
