@@ -146,5 +146,44 @@ namespace Cyvovo.Tests
                 }
             }
         }
+        [Fact]
+        public void CrossingLinksGetAPortAtTheCrossingAndTheirPartsAreSplitThereFromTheTemplatesDate()
+        {
+            Binder current = Binder.Current;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewModel(binder))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    QuadriRefLink a = AddRoad(model, 0, 0, 100, 0);
+                    QuadriRefLink b = AddRoad(model, 25, -50, 25, 150);
+                    QuadriRefLink apart = AddRoad(model, 0, 10, 100, 10);
+                    RunCleanup("SplitRefLinkPartsAtIntersectionMethodExecuter", model,
+                        "<SplitRefLinkPartsAtIntersectionMethodExecuter><SplitReflinkPart>True</SplitReflinkPart><SplitDate>20240301</SplitDate></SplitRefLinkPartsAtIntersectionMethodExecuter>");
+                    // The road at y = 10 crosses the one at x = 25 too; the first road crosses it at (25, 0).
+                    Assert.Equal(new[] { 0.0, 0.25, 1.0 }, Enumerable.Range(0, a.Ports.Count).Select(i => a.Ports.GetItem(i).Location).OrderBy(l => l));
+                    Assert.Equal(new[] { 0.0, 0.25, 0.3, 1.0 }, Enumerable.Range(0, b.Ports.Count).Select(i => Math.Round(b.Ports.GetItem(i).Location, 9)).OrderBy(l => l));
+                    QuadriRefLinkPartSet parts = a.GetRefLinkParts();
+                    Assert.Equal(2, parts.Count);
+                    Assert.Equal(new[] { 0.0, 25.0 }, Helper.GetGeometry(parts.GetItem(0)).Select(p => p.X));
+                    Assert.Equal(new[] { 25.0, 100.0 }, Helper.GetGeometry(parts.GetItem(1)).Select(p => p.X));
+                    Assert.Null(parts.GetItem(0).StartDate);
+                    Assert.Equal(new DateTime(2024, 3, 1), parts.GetItem(1).StartDate.Value.Date);
+                    Assert.Equal(3, b.GetRefLinkParts().Count);
+                    Assert.Equal(2, apart.GetRefLinkParts().Count);
+
+                    // Run again, nothing more is split: the ports are there.
+                    RunCleanup("SplitRefLinkPartsAtIntersectionMethodExecuter", model,
+                        "<SplitRefLinkPartsAtIntersectionMethodExecuter><SplitReflinkPart>True</SplitReflinkPart><SplitDate>0</SplitDate></SplitRefLinkPartsAtIntersectionMethodExecuter>");
+                    Assert.Equal(2, a.GetRefLinkParts().Count);
+                    Assert.Equal(4, b.Ports.Count);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }
