@@ -9,7 +9,7 @@ namespace structure
     /// Same layout as BaseInnerTunnelProfile but internal; Type is 0 and the two string setters
     /// discard their values.
     /// </summary>
-    class BasePerimeter : CAbstractProfileWrapper, IBasePerimeterWrapper, IRefLineEditorObject
+    partial class BasePerimeter : CAbstractProfileWrapper, IBasePerimeterWrapper, IRefLineEditorObject
     {
 
         private void mev()

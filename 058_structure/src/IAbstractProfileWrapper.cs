@@ -20,5 +20,9 @@ namespace structure
         double ArcCenterHeight { get; set; }
         double AngleAlpha { get; set; }
         double DeltaAlpha { get; set; }
+        int TunnelRotationMode { get; set; }
+        int SelectionForStraightWalls { get; set; }
+        double RoadConnectionLeftPoint { get; set; }
+        double RoadConnectionRightPoint { get; set; }
     }
 }

@@ -376,6 +376,91 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Whether another perimeter of the line than the given one shares part of the chainage
+		/// range (perimeters may meet end to end).
+		/// </summary>
+		public unsafe bool IsPerimeterOverlappingInRange(IBasePerimeterWrapper perimeter, double fromChainage, double toChainage)
+		{
+			BasePerimeter basePerimeter = perimeter as BasePerimeter;
+			return IsElementOverlappingInRange("CBasePerimeter", basePerimeter == null ? null : (void*)basePerimeter.NativeProfile, fromChainage, toChainage);
+		}
+
+		/// <summary>
+		/// The line's perimeter takes the values of the edited copy; false, with the reason, when the
+		/// line does not hold the perimeter.
+		/// </summary>
+		public unsafe bool UpdatePerimeter(IBasePerimeterWrapper original, IBasePerimeterWrapper edited, ref string error)
+		{
+			BasePerimeter from = edited as BasePerimeter, to = original as BasePerimeter;
+			return UpdateElement("CBasePerimeter", to == null ? null : (void*)to.NativeProfile, from == null ? null : (void*)from.NativeProfile, "perimeter", ref error);
+		}
+
+		/// <summary>
+		/// Whether the perimeter's values can be kept on the line (1), else 0 with why, in the form
+		/// the structure's messages are written in: a chainage range of some length within the
+		/// line's, covered by inner tunnel profiles (a distance perimeter lies out from them), no
+		/// other perimeter overlapping, a distance perimeter's distance not negative. A left/right
+		/// perimeter over a range with a gap in the inner tunnel profiles gives 2 (the structure's
+		/// tunnel construction message 0).
+		/// </summary>
+		public long ValidatePerimeterProperties(IBasePerimeterWrapper perimeter, ref string message)
+		{
+			double from = perimeter.FromChainage, to = perimeter.ToChainage;
+			bool covered = InnerProfilesCover(from, to);
+			if (to <= from)
+				message = "The perimeter does not end after it starts./e";
+			else if (GetToChainage() > GetFromChainage() && (from < GetFromChainage() || to > GetToChainage()))
+				message = "The perimeter lies outside the reference line./e";
+			else if (IsPerimeterOverlappingInRange(perimeter, from, to))
+				message = "The perimeter overlaps another perimeter./e";
+			else if (perimeter.PerimeterType == PerimeterTypeDefs.PerimeterTypes_e.perimeterDistance && perimeter.Distance < 0)
+				message = "The distance of the perimeter from the inner tunnel profile must not be negative./e";
+			else if (!covered && perimeter.ProfileType == ProfileTypeDefs.ProfileTypes_e.ProfileTypePerimeterParamLeftRight)
+				return 2;
+			else if (!covered && perimeter.PerimeterType == PerimeterTypeDefs.PerimeterTypes_e.perimeterDistance)
+				message = "There is no inner tunnel profile over the whole perimeter./e";
+			else
+				return 1;
+			return 0;
+		}
+
+		/// <summary>
+		/// What kind of perimeter the inner tunnel profiles over the chainage range call for: 1 a
+		/// left/right perimeter (a profile there rotates its sides each on its own), 2 an ordinary
+		/// one; 0 when no inner tunnel profile lies in the range.
+		/// </summary>
+		public unsafe long InnerProfilePerimeterStatus(double fromChainage, double toChainage)
+		{
+			long status = 0;
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseInnerTunnelProfile"))
+			{
+				BaseInnerTunnelProfile profile = new BaseInnerTunnelProfile();
+				profile.NativeProfile = element;
+				if (profile.FromChainage > toChainage || profile.ToChainage < fromChainage)
+					continue;
+				if (profile.ProfileType == ProfileTypeDefs.ProfileTypes_e.TYPE_PROFILE_LEFTRIGHT)
+					return 1;
+				status = 2;
+			}
+			return status;
+		}
+
+		/// <summary>
+		/// Whether the line's inner tunnel profiles together cover the chainage range without a gap.
+		/// </summary>
+		private unsafe bool InnerProfilesCover(double fromChainage, double toChainage)
+		{
+			List<BaseInnerTunnelProfile> profiles = new List<BaseInnerTunnelProfile>();
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseInnerTunnelProfile"))
+				profiles.Add(new BaseInnerTunnelProfile { NativeProfile = element });
+			double reached = fromChainage;
+			foreach (BaseInnerTunnelProfile profile in profiles.OrderBy(profile => profile.FromChainage))
+				if (profile.FromChainage <= reached)
+					reached = Math.Max(reached, profile.ToChainage);
+			return reached >= toChainage;
+		}
+
+		/// <summary>
 		/// The chainage range the line's perimeters cover together (from the lowest start to the
 		/// highest end); left as given when the line has no perimeter.
 		/// </summary>

@@ -123,6 +123,34 @@ namespace SciaCoreWrapperForItfs.Model
             set { NativeRecord.Set((void*)NativeProfile, "DeltaAlpha", value); }
         }
 
+        /// <summary>How the profile turns with the road's crossfall (a tunnel rotation mode of the parameter editor).</summary>
+        public int TunnelRotationMode
+        {
+            get { return NativeRecord.Get<int>((void*)NativeProfile, "TunnelRotationMode"); }
+            set { NativeRecord.Set((void*)NativeProfile, "TunnelRotationMode", value); }
+        }
+
+        /// <summary>Which walls are straight (a wall type of the parameter editor).</summary>
+        public int SelectionForStraightWalls
+        {
+            get { return NativeRecord.Get<int>((void*)NativeProfile, "SelectionForStraightWalls"); }
+            set { NativeRecord.Set((void*)NativeProfile, "SelectionForStraightWalls", value); }
+        }
+
+        /// <summary>The number of the road surface point the profile's left side meets the road at.</summary>
+        public double RoadConnectionLeftPoint
+        {
+            get { return NativeRecord.Get<double>((void*)NativeProfile, "RoadConnectionLeftPoint"); }
+            set { NativeRecord.Set((void*)NativeProfile, "RoadConnectionLeftPoint", value); }
+        }
+
+        /// <summary>The number of the road surface point the profile's right side meets the road at.</summary>
+        public double RoadConnectionRightPoint
+        {
+            get { return NativeRecord.Get<double>((void*)NativeProfile, "RoadConnectionRightPoint"); }
+            set { NativeRecord.Set((void*)NativeProfile, "RoadConnectionRightPoint", value); }
+        }
+
         /// <summary>
         /// Lets go of the native profile, which stays with the reference line that holds it.
         /// </summary>

@@ -5,7 +5,12 @@ using System.Text;
 
 namespace PriveLiaClassLibrary.Source {
     public class TunnelConstructionMessages {
-        public enum MessageGroup : int { MESSAGEGROUP_TUNNELCONSTRUCTION = 0, MESSAGEGROUP_END }
+        public enum MessageGroup : int
+        {
+            MESSAGEGROUP_TUNNELCONSTRUCTION = 0, MESSAGEGROUP_END,
+            // Files of other versions name some values by other names: those stand for the same value.
+            TunnelConstructionMessages = MESSAGEGROUP_TUNNELCONSTRUCTION
+        }
         private static string[] m_Messages = {
             // Messages for TunnelConstructionIntervalCreationEventArgs
             "Cannot create a left-right independently " +

@@ -20,6 +20,7 @@ namespace structure.ProfileTypeDefs
         // Files of other versions name some values by other names: those stand for the same value.
         InnerTunnel = TYPE_PROFILE_PARAMETRIC,
         ProfileTypePerimeterParam = TYPE_PROFILE_PARAMETRIC,
-        ProfileTypePerimeterParamLeftRight = TYPE_PROFILE_LEFTRIGHT
+        ProfileTypePerimeterParamLeftRight = TYPE_PROFILE_LEFTRIGHT,
+        ProfileTypePerimeterParamLeft = TYPE_PROFILE_ASYMMETRIC
     }
 }
