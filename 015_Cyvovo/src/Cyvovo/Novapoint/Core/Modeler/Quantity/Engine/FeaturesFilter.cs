@@ -368,6 +368,32 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
 		}
 
 		/// <summary>
+		/// True when the attribute is the filter's (same type ID) and holds its value or one of its other
+		/// values: a struct by its sub-attribute, an enum by its ID or value, any other by its value as text.
+		/// </summary>
+		private bool IsAttributeValueEqual(QuadriBaseAttribute attribute, QuantityAttribute quantityAttribute)
+		{
+			if (attribute == null || attribute.AttributeType.Id != quantityAttribute.ID)
+			{
+				return false;
+			}
+			if (quantityAttribute.SubAttribute != null)
+			{
+				return VerifyStructValue(attribute, quantityAttribute.SubAttribute);
+			}
+			var values = new List<string> { quantityAttribute.Value };
+			values.AddRange(quantityAttribute.OtherValues);
+			foreach (string value in values)
+			{
+				if (attribute is QuadriEnumAttribute ? VerifyEnumValue(attribute, value) : global::System.Convert.ToString(attribute.GetValue()) == value)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// Matches a nested value by finding the sub-attribute with the filter's ID and comparing
 		/// it recursively; anything that is not a struct gives false.
 		/// </summary>
