@@ -142,5 +142,65 @@ namespace Cyvovo.Tests
                 Assert.True(mapValues[0].Changed);
             }
         }
+        [Fact]
+        public void AnAttributeTypeOffersInEachFeatureTypeOnlyTheLegalValuesItHasThere()
+        {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ConversionFileEditorTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
+            string registry = Path.Combine(Path.GetTempPath(), "ConversionFileEditorTests_" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(registry,
+                "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ConversionFileEditorTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"101\" name=\"Surface\" valueType=\"VALUE_ENUM_T\"><LegalValue id=\"11\">Asphalt</LegalValue><LegalValue id=\"12\">Gravel</LegalValue></AttributeType></FeatureType>" +
+                "<FeatureType id=\"2\" name=\"Bridge\"><AttributeType id=\"101\" name=\"Surface\" valueType=\"VALUE_ENUM_T\"><LegalValue id=\"12\">Gravel</LegalValue><LegalValue id=\"13\">Concrete</LegalValue></AttributeType></FeatureType>" +
+                "</TypeRegistry>");
+            try
+            {
+                FeatureCatalog catalog = FeatureCatalog.PopulateFeatureCatalog(new QuadriMetaModel(registry));
+
+                Assert.Equal(new[] { "Asphalt", "Concrete", "Gravel" }, catalog.AttributeTypes.FindByAttributeTypePid(101).GetEnumsRows().Select(e => e.Value).OrderBy(v => v).ToArray());
+                FeatureCatalog.AttributeTypesRow onBridge = catalog.FeatureTypes.FindByFeatureTypePid(2).GetFeatureAttributeTypesRows().Single().AttributeTypesRow;
+                EnumAttributeTypeConstrain allowed = onBridge.FindConstrainActiveFeatureType();
+                Assert.Equal(new[] { "Concrete", "Gravel" }, onBridge.GetEnumsRows().Where(allowed.IsValid).Select(e => e.Value).OrderBy(v => v).ToArray());
+            }
+            finally
+            {
+                File.Delete(registry);
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
+            }
+        }
+
+        [Fact]
+        public void AListReadAsNameValuePairsIsKnownByItsTypeAndGivesItsValueAttribute()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path,
+                    "<ConversionFile name=\"Volumes\"><FeatureAttribute2FeatureAttributeTable><FA2FATableEntry>" +
+                    "<SourceFeatureTypeId>10</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"1900006\">" +
+                    "<NameValuePair typeID=\"1900006\" attributeForName=\"1900003\" attributeForNameValue=\"Width\" attributeForValue=\"1900004\" />" +
+                    "</SourceFeatureAttributeTypeId><DestinationFeatureTypeId>20</DestinationFeatureTypeId></FA2FATableEntry>" +
+                    "</FeatureAttribute2FeatureAttributeTable></ConversionFile>");
+                var file = new ConversionFile();
+                Assert.True(file.Load(path));
+                ConversionSet set = ConversionSetAdapter.PopulateDataSet(file, new Cyvovo.Novapoint.Core.IO.ConversionFileInfo(path), new FeatureCatalog(), new FeatureCatalog());
+
+                Assert.Equal("Width", set.FA2FAs.FindByFa2faId(0).SourceAttributeName);
+                Assert.True(ConversionSetAdapter.IsAttributeNameValueList(1900006));
+                Assert.Equal(1900004, ConversionSetAdapter.GetAttributeValue(1900006));
+                Assert.False(ConversionSetAdapter.IsAttributeNameValueList(1900004));
+                Assert.Equal(1900004, ConversionSetAdapter.GetAttributeValue(1900004));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

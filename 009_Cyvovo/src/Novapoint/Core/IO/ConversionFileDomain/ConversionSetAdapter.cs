@@ -18,6 +18,48 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
+        /// The list attribute types the loaded rule files read as name-value pairs (an item's name attribute
+        /// picks it, its value attribute holds the value), each with its value attribute type.
+        /// </summary>
+        private static readonly Dictionary<int, int> s_NameValueLists = new Dictionary<int, int>();
+
+        /// <summary>
+        /// True when a rule file read the attribute type <paramref name="attributeTypePid"/> as a list of name-value
+        /// pairs.
+        /// </summary>
+        public static bool IsAttributeNameValueList(int attributeTypePid)
+        {
+            lock (s_NameValueLists)
+            {
+                return s_NameValueLists.ContainsKey(attributeTypePid);
+            }
+        }
+
+        /// <summary>
+        /// The attribute type that holds the values of the name-value list <paramref name="attributeTypePid"/> (the
+        /// attribute type itself when it is no such list).
+        /// </summary>
+        public static int GetAttributeValue(int attributeTypePid)
+        {
+            lock (s_NameValueLists)
+            {
+                int valueAttributeTypePid;
+                return s_NameValueLists.TryGetValue(attributeTypePid, out valueAttributeTypePid) ? valueAttributeTypePid : attributeTypePid;
+            }
+        }
+
+        private static void RegisterNameValueList(NameValuePair nameValuePair)
+        {
+            if (nameValuePair.TypeID != 0 && nameValuePair.AttributeForValue != 0)
+            {
+                lock (s_NameValueLists)
+                {
+                    s_NameValueLists[nameValuePair.TypeID] = nameValuePair.AttributeForValue;
+                }
+            }
+        }
+
+        /// <summary>
         /// The rules of a loaded conversion file; the feature type names of the catalogues are
         /// kept beside the ids to sort the rules by.
         /// </summary>
@@ -66,7 +108,10 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                     source.F2FId = row.F2FId;
                     SetAttributePath(source, "AttributeType", condition);
                     if (condition.NameValuePair != null)
+                    {
                         source.AttributeName = condition.NameValuePair.AttributeForNameValue;
+                        RegisterNameValueList(condition.NameValuePair);
+                    }
                     if (condition.Xml.HasAttribute("value"))
                         source.AttributeValue = condition.Value;
                     set.F2FSource.AddF2FSourceRow(source);
@@ -100,7 +145,10 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                     SourceFeatureAttributeTypeId source = entry.SourceFeatureAttributeTypeId;
                     SetAttributePath(row, "SourceAttributeType", source);
                     if (source.NameValuePair != null)
+                    {
                         row.SourceAttributeName = source.NameValuePair.AttributeForNameValue;
+                        RegisterNameValueList(source.NameValuePair);
+                    }
                     if (source.Xml.HasAttribute("value"))
                         row.SourceAttributeValue = source.Value;
                     if (source.Xml.HasAttribute("valueFormat"))
@@ -117,7 +165,10 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                     DestinationFeatureAttributeTypeId destination = entry.DestinationFeatureAttributeTypeId;
                     SetAttributePath(row, "DestinationAttributeType", destination);
                     if (destination.NameValuePair != null)
+                    {
                         row.DestinationAttributeName = destination.NameValuePair.AttributeForNameValue;
+                        RegisterNameValueList(destination.NameValuePair);
+                    }
                 }
                 if (entry.Xml.HasAttribute("format"))
                     row.Format = entry.Format;

@@ -84,7 +84,8 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                         catalog.AddAttributeType(attributeType);
                     }
 
-                    catalog.FeatureAttributeTypes.AddFeatureAttributeTypesRow(featureType.FeatureTypeId, attributeType.Id);
+                    FeatureAttributeTypesRow featureAttribute = catalog.FeatureAttributeTypes.AddFeatureAttributeTypesRow(featureType.FeatureTypeId, attributeType.Id);
+                    catalog.AddLegalValuesOf(featureAttribute, attributeType);
                 }
             }
 
@@ -104,6 +105,31 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                     Enums.AddEnumsRow(value.Id.ToString(CultureInfo.InvariantCulture), Convert.ToString(value.GetValue(), CultureInfo.InvariantCulture), attributeType.Id);
                 }
             }
+        }
+
+        /// <summary>
+        /// Notes the legal values <paramref name="attributeType"/> has in the feature type of
+        /// <paramref name="featureAttribute"/> (the same attribute type may allow other values in another feature
+        /// type), and lists those the catalogue does not hold yet among the attribute type's values.
+        /// </summary>
+        private void AddLegalValuesOf(FeatureAttributeTypesRow featureAttribute, QuadriAttributeType attributeType)
+        {
+            var legalValues = attributeType.LegalValues;
+            if (legalValues == null || legalValues.Count == 0)
+            {
+                return;
+            }
+            var enumPids = new List<string>();
+            foreach (QuadriEnumValue value in legalValues)
+            {
+                string enumPid = value.Id.ToString(CultureInfo.InvariantCulture);
+                enumPids.Add(enumPid);
+                if (!AttributeTypes.FindByAttributeTypePid(attributeType.Id).GetEnumsRows().Any(e => e.EnumPid == enumPid))
+                {
+                    Enums.AddEnumsRow(enumPid, Convert.ToString(value.GetValue(), CultureInfo.InvariantCulture), attributeType.Id);
+                }
+            }
+            featureAttribute.EnumPids = string.Join(",", enumPids);
         }
 
         /// <summary>The kind of value an attribute type of a model's value type holds.</summary>
@@ -334,6 +360,23 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 return GetChildRows(AttributeTypesEnumsRelation).Cast<EnumsRow>().ToArray();
             }
 
+            /// <summary>The feature type's use of the attribute type the row was last reached from.</summary>
+            internal FeatureAttributeTypesRow ActiveFeatureAttribute { get; set; }
+
+            /// <summary>
+            /// The legal values the attribute type allows in the active feature type (the one the row was last
+            /// reached from, see <see cref="FeatureAttributeTypesRow.AttributeTypesRow"/>); null when there is none or
+            /// the attribute type is not enumerated there.
+            /// </summary>
+            public EnumAttributeTypeConstrain FindConstrainActiveFeatureType()
+            {
+                if (ActiveFeatureAttribute == null || string.IsNullOrEmpty(ActiveFeatureAttribute.EnumPids))
+                {
+                    return null;
+                }
+                return new EnumAttributeTypeConstrain(ActiveFeatureAttribute.EnumPids.Split(','));
+            }
+
             public override string ToString()
             {
                 return AttributeTypeName;
@@ -420,6 +463,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             {
                 FeatureTypePidColumn = Columns.Add("FeatureTypePid", typeof(int));
                 AttributeTypePidColumn = Columns.Add("AttributeTypePid", typeof(int));
+                Columns.Add("EnumPids", typeof(string));
             }
 
             public DataColumn FeatureTypePidColumn { get; }
@@ -460,8 +504,26 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 set => this["AttributeTypePid"] = value;
             }
 
-            /// <summary>The attribute type of the row.</summary>
-            public AttributeTypesRow AttributeTypesRow => (AttributeTypesRow)GetParentRow(AttributeTypesFeaturesRelation);
+            /// <summary>The ids of the legal values the attribute type allows in the feature type (comma separated).</summary>
+            public string EnumPids
+            {
+                get => this["EnumPids"] as string;
+                set => this["EnumPids"] = value;
+            }
+
+            /// <summary>The attribute type of the row, which takes the row's feature type as its active one.</summary>
+            public AttributeTypesRow AttributeTypesRow
+            {
+                get
+                {
+                    var attributeType = (AttributeTypesRow)GetParentRow(AttributeTypesFeaturesRelation);
+                    if (attributeType != null)
+                    {
+                        attributeType.ActiveFeatureAttribute = this;
+                    }
+                    return attributeType;
+                }
+            }
         }
     }
 }
