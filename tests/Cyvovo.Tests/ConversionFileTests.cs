@@ -212,5 +212,39 @@ namespace Cyvovo.Tests
                 File.Delete(path);
             }
         }
+        [Fact]
+        public void TheRulesEditorSavesAnEditedRuleIntoTheFileOnOk()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path, RuleFile.Replace("<FeatureAttribute2FeatureAttributeTable>",
+                    "<Feature2FeatureTable><F2FTableEntry desFeatureTypeId=\"20\"><SourceFeatureTypeId>10</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
+                    "<FeatureAttribute2FeatureAttributeTable>"));
+                var info = new ConversionFileInfo(path);
+                var file = new ConversionFile();
+                Assert.True(file.Load(path));
+                ConversionSet set = ConversionSetAdapter.PopulateDataSet(file, info, new FeatureCatalog(), new FeatureCatalog());
+                using (var editor = new Cyvovo.Novapoint.Core.IO.ConversionFileUI.ConversionRulesForm(new Conversion(set, new FeatureCatalog(), new FeatureCatalog(), info)))
+                {
+                    editor.Show();
+                    var grid = editor.Controls.Find("F2F", true).OfType<System.Windows.Forms.DataGridView>().Single();
+                    // Edited as the grid's cell edits it: through the row it shows, the edit still open when OK is pressed.
+                    var shown = (System.Data.DataRowView)grid.Rows[0].DataBoundItem;
+                    shown.BeginEdit();
+                    shown["DestinationFeatureTypeId"] = 21;
+                    ((System.Windows.Forms.Button)editor.AcceptButton).PerformClick();
+                }
+
+                var reloaded = new ConversionFile();
+                Assert.True(reloaded.Load(path));
+                Assert.Equal(21, ((F2FTableEntry)reloaded.Feature2FeatureTable.getEntry(0)).DesFeatureTypeId);
+                Assert.Equal("1", ((FA2FATableEntry)reloaded.FeatureAttribute2FeatureAttributeTable.getEntry(0)).MappingValueTable.Entries[0].DestinationValue);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -71,6 +71,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             Relations.Add(GridFilterTypeGroupsRelation, new[] { GridSettings.GroupTypeColumn, GridSettings.ColumnKeyColumn }, new[] { FilterTypeGroupPids.GroupTypeColumn, FilterTypeGroupPids.ColumnKeyColumn }, false);
         }
 
+        /// <summary>The rule file the set was read from: its rows' entries stand in it.</summary>
+        public ConversionFile ConversionFile { get; internal set; }
+
         public F2FDataTable F2F { get; }
 
         public F2FSourceDataTable F2FSource { get; }

@@ -66,6 +66,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
         public static ConversionSet PopulateDataSet(ConversionFile conversionFile, ConversionFileInfo conversionFileInfo, FeatureCatalog sourceFeatureCatalog, FeatureCatalog destinationFeatureCatalog)
         {
             var set = new ConversionSet();
+            set.ConversionFile = conversionFile;
             Feature2FeatureTable f2fTable = conversionFile.Feature2FeatureTable;
             for (int i = 0; i < f2fTable.Count; i++)
             {
