@@ -286,7 +286,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         /// <summary>
         /// Where (0 to 1 of its length in plan) along the ref link the point nearest to the given one lies.
         /// </summary>
-        private static double GetRelativePosition(QuadriRefLink refLink, Point3D point)
+        public static double GetRelativePosition(QuadriRefLink refLink, Point3D point)
         {
             List<double[]> points = refLink.GetPoints(0.0, 1.0);
             double at = 0.0, best = 0.0, nearest = double.MaxValue;
@@ -383,6 +383,83 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 at += segment;
             }
             return nearest;
+        }
+
+        /// <summary>
+        /// The numbers of the ref link's ports that are connected to the net node.
+        /// </summary>
+        public static List<int> GetConnectedPortNumberOnRefLink(QuadriNetNode netNode, QuadriRefLink refLink)
+        {
+            List<int> portNumbers = new List<int>();
+            QuadriPortSet ports = refLink.Ports;
+            for (int i = 0; i < ports.Count; i++)
+            {
+                QuadriPort port = ports.GetItem(i);
+                if (null != port.ConnectedPort && port.ConnectedPort.NetElement is QuadriNetNode && port.ConnectedPort.NetElement.NetElementId == netNode.NetElementId)
+                    portNumbers.Add(port.PortNumber);
+            }
+            return portNumbers;
+        }
+
+        /// <summary>
+        /// The numbers of the ref link's parts that start or end at the port, each with the end that does.
+        /// </summary>
+        public static List<KeyValuePair<int, AttachPortPos>> GetRefLinkPartNumbersUsingPort(QuadriRefLink refLink, int portNumber)
+        {
+            List<KeyValuePair<int, AttachPortPos>> partNumbers = new List<KeyValuePair<int, AttachPortPos>>();
+            QuadriRefLinkPartSet parts = refLink.GetRefLinkParts();
+            for (int i = 0; i < parts.Count; i++)
+            {
+                QuadriRefLinkPart part = parts.GetItem(i);
+                if (part.StartPort.PortNumber == portNumber)
+                    partNumbers.Add(new KeyValuePair<int, AttachPortPos>(part.RefLinkPartNumber, AttachPortPos.Start));
+                if (part.EndPort.PortNumber == portNumber)
+                    partNumbers.Add(new KeyValuePair<int, AttachPortPos>(part.RefLinkPartNumber, AttachPortPos.End));
+            }
+            return partNumbers;
+        }
+
+        /// <summary>
+        /// The id of the first net element type of the project's type registry of the kind asked for (node or
+        /// link), or 0 when it has none.
+        /// </summary>
+        public static int FindNetElementTypeId(QuadriProjectBase project, QuadriNetElementItemType netElementType)
+        {
+            foreach (nvdb.NetElementTypeData type in project.NativeData.TypeRegistry.NetElementTypes.Values)
+            {
+                if (type.IsNode == (QuadriNetElementItemType.Node == netElementType))
+                    return type.Id;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// The point of the ref link where a link may be connected to it nearest (in plan) to the given one: the
+        /// nearest of its vertices (its ends and bends) within distance, else the nearest point along it; null when
+        /// the link has no line.
+        /// </summary>
+        public static ValueType GetNearestConnectionPoint(QuadriRefLink refLink, ValueType point, double distance)
+        {
+            if (null == refLink || null == point)
+                return null;
+            Point3D near = (Point3D)point;
+            LineString3D line = new LineString3D();
+            foreach (double[] vertex in refLink.GetPoints(0.0, 1.0))
+                line.Add(new Point3D(vertex[0], vertex[1], vertex.Length > 2 ? vertex[2] : 0.0));
+            Point3D nearestVertex = line.OrderBy(vertex => vertex.Distance2D(near)).FirstOrDefault();
+            if (line.Count > 0 && nearestVertex.Distance2D(near) <= distance)
+                return nearestVertex;
+            double along;
+            int next;
+            Project(line, near, out along, out next);
+            if (next < 1)
+                return line.Count > 0 ? (ValueType)line[0] : null;
+            Point3D from = line[next - 1], to = line[next];
+            double segment = from.Distance2D(to), run = 0.0;
+            for (int i = 1; i < next; i++)
+                run += line[i - 1].Distance2D(line[i]);
+            double t = segment > 0.0 ? (along - run) / segment : 0.0;
+            return new Point3D(from.X + t * (to.X - from.X), from.Y + t * (to.Y - from.Y), from.Z + t * (to.Z - from.Z));
         }
 
         private static bool IsEditable(QuadriRefLink refLink)
