@@ -168,5 +168,41 @@ namespace Cyvovo.Tests
                 Assert.Empty(resultQuery.GetFeatureInstances());
             });
         }
+        [Fact]
+        public void TheIntersectionLineOfTwoSurfacesIsMadeWhereTheirHeightsMeet()
+        {
+            WithModel(model =>
+            {
+                QuadriFeatureItem comparison, basis;
+                TwoSurfaces(model, out comparison, out basis);
+                // A flat surface at 10.5 over 0..10 meets the base plane z = 10 + x / 10 along x = 5.
+                QuadriFeatureItem flat = Surface(model, new Point3D(0, 0, 10.5), new Point3D(10, 0, 10.5), new Point3D(10, 10, 10.5), new Point3D(0, 10, 10.5), new Point3D(0, 0, 10.5));
+                Cyvovo.Beldalio.Core.Modeler.Quantity.SurfaceIntersectionLineHandler handler = Cyvovo.Beldalio.Core.Modeler.Quantity.SurfaceIntersectionLineHandler.GetInstance();
+                Dictionary<QuadriFeatureItem, Cyvovo.Beldalio.Core.Modeler.Quantity.IntersectionSurfaceStatus> first, second;
+                handler.VerifyFirstInputSurfaces(out first, Set(model, flat));
+                handler.VerifySecondInputSurfaces(out second, Set(model, basis));
+                Assert.Equal(Cyvovo.Beldalio.Core.Modeler.Quantity.IntersectionSurfaceStatus.OK, first.Single().Value);
+                Assert.Equal(Cyvovo.Beldalio.Core.Modeler.Quantity.IntersectionSurfaceStatus.OK, second.Single().Value);
+
+                handler.SetInputSurfaces(new List<int>(), new List<int>());
+                handler.GenerateIntersectionLines(2, model.Project);
+                QuadriFeatureQuery result = handler.CreateOutputQuery(model);
+                handler.Clear();
+
+                QuadriFeatureItem line = model.Project.GetFeatures(result, true).GetItem(0);
+                Assert.Single(result.GetFeatureInstances());
+                LineString3D points = ((QuadriCurve3DAttribute)line.SpatialAttributes.GetAttribute(201)).Curves.GetCurveAt(0).GetLineString3D();
+                Assert.All(points, p => Assert.Equal(5.0, p.X, 9));
+                Assert.All(points, p => Assert.Equal(10.5, p.Z, 9));
+                Assert.Equal(new[] { 0.0, 10.0 }, new[] { points.Min(p => p.Y), points.Max(p => p.Y) });
+
+                // The comparison surface at 12 lies above the base plane wherever both are: no line.
+                handler.VerifyFirstInputSurfaces(out first, Set(model, comparison));
+                handler.VerifySecondInputSurfaces(out second, Set(model, basis));
+                handler.GenerateIntersectionLines(2, model.Project);
+                Assert.Empty(handler.CreateOutputQuery(model).GetFeatureInstances());
+                handler.Clear();
+            });
+        }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
-using Cyvovo.Beldalio.Core.IO.VolumeDefinitionHandler;
 
 namespace Cyvovo.Beldalio.Core.Modeler.Quantity
 {

@@ -213,7 +213,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
         }
 
         /// <summary>The triangles of the feature's surface (its outer ring less its holes).</summary>
-        static List<Point3D[]> Triangles(QuadriFeatureItem feature)
+        internal static List<Point3D[]> Triangles(QuadriFeatureItem feature)
         {
             var triangles = new List<Point3D[]>();
             QuadriSpatialAttributeSet attributes = feature.SpatialAttributes;
@@ -239,7 +239,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
         }
 
         /// <summary>The height of the surface at (x, y), interpolated in the triangle it falls in.</summary>
-        static bool HeightAt(List<Point3D[]> triangles, double x, double y, out double height)
+        internal static bool HeightAt(List<Point3D[]> triangles, double x, double y, out double height)
         {
             const double tolerance = 1e-9;
             foreach (Point3D[] t in triangles)
