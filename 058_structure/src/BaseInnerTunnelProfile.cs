@@ -8,7 +8,7 @@ namespace structure {
     /// Base for inner tunnel profiles; Type is 0, CrucialParameters and Description ignore
     /// assignments, and only Name is forwarded to the base.
     /// </summary>
-    public class BaseInnerTunnelProfile : CAbstractProfileWrapper, IBaseInnerTunnelProfileWrapper, IRefLineEditorObject
+    public partial class BaseInnerTunnelProfile : CAbstractProfileWrapper, IBaseInnerTunnelProfileWrapper, IRefLineEditorObject
     {
 
         private void met()

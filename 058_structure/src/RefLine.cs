@@ -324,6 +324,105 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Whether another inner tunnel profile of the line than the given one shares part of the
+		/// chainage range (profiles may meet end to end).
+		/// </summary>
+		public unsafe bool IsInnerTunnelOverlappingInRange(IBaseInnerTunnelProfileWrapper profile, double fromChainage, double toChainage)
+		{
+			BaseInnerTunnelProfile innerProfile = profile as BaseInnerTunnelProfile;
+			return IsElementOverlappingInRange("CBaseInnerTunnelProfile", innerProfile == null ? null : (void*)innerProfile.NativeProfile, fromChainage, toChainage);
+		}
+
+		/// <summary>
+		/// The line's inner tunnel profile takes the values of the edited copy; false, with the
+		/// reason, when the line does not hold the profile.
+		/// </summary>
+		public unsafe bool UpdateInnerTunnelProfile(IBaseInnerTunnelProfileWrapper original, IBaseInnerTunnelProfileWrapper edited, ref string error)
+		{
+			BaseInnerTunnelProfile from = edited as BaseInnerTunnelProfile, to = original as BaseInnerTunnelProfile;
+			return UpdateElement("CBaseInnerTunnelProfile", to == null ? null : (void*)to.NativeProfile, from == null ? null : (void*)from.NativeProfile, "inner tunnel profile", ref error);
+		}
+
+		/// <summary>
+		/// Whether the inner tunnel profile's values can be kept on the line (1), else 0 with why,
+		/// in the form the structure's messages are written in: a chainage range of some length
+		/// within the line's, a profile type, no other inner tunnel profile overlapping, a turning
+		/// profile's turning points on the road and a free-form profile's template named.
+		/// </summary>
+		public int ValidateInnerProfileProperties(IBaseInnerTunnelProfileWrapper profile, ref string message)
+		{
+			double from = profile.FromChainage, to = profile.ToChainage;
+			if (to <= from)
+				message = "The inner tunnel profile does not end after it starts./e";
+			else if (GetToChainage() > GetFromChainage() && (from < GetFromChainage() || to > GetToChainage()))
+				message = "The inner tunnel profile lies outside the reference line./e";
+			else if (profile.ProfileType <= ProfileTypeDefs.ProfileTypes_e.TYPE_PROFILE_INVALID_VALUE || profile.ProfileType >= ProfileTypeDefs.ProfileTypes_e.TYPE_PROFILE_MAX_VALUE)
+				message = "The inner tunnel profile has no profile type./e";
+			else if (IsInnerTunnelOverlappingInRange(profile, from, to))
+				message = "The inner tunnel profile overlaps another inner tunnel profile./e";
+			else if (profile.TunnelRotationMode != 0 && profile.TunnelRotationLeftPoint > profile.TunnelRotationRightPoint)
+				message = "The left turning point of the inner tunnel profile lies right of its right turning point./e";
+			else if (profile.ProfileType == ProfileTypeDefs.ProfileTypes_e.TYPE_PROFILE_FREEFORM && profile.ProfileProperName.Length == 0)
+				message = "The free-form inner tunnel profile names no template./e";
+			else
+				return 1;
+			return 0;
+		}
+
+		/// <summary>
+		/// Makes each parametric perimeter of the line a left/right perimeter where the inner tunnel
+		/// profiles under it turn their sides each on its own, and an ordinary one where they do not:
+		/// 1 when done, 0 when a perimeter lies over both kinds of inner tunnel profile.
+		/// </summary>
+		public unsafe int SyncPerimeterTypesWithInnerProfileTypes()
+		{
+			int result = 1;
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBasePerimeter"))
+			{
+				BasePerimeter perimeter = new BasePerimeter { NativeProfile = element };
+				if (perimeter.PerimeterType != PerimeterTypeDefs.PerimeterTypes_e.perimeterParam)
+					continue;
+				bool leftRight = false, ordinary = false;
+				foreach (IntPtr innerElement in NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseInnerTunnelProfile"))
+				{
+					BaseInnerTunnelProfile inner = new BaseInnerTunnelProfile { NativeProfile = innerElement };
+					if (inner.FromChainage >= perimeter.ToChainage || inner.ToChainage <= perimeter.FromChainage)
+						continue;
+					if (inner.ProfileType == ProfileTypeDefs.ProfileTypes_e.TYPE_PROFILE_LEFTRIGHT)
+						leftRight = true;
+					else
+						ordinary = true;
+				}
+				if (leftRight && ordinary)
+					result = 0;
+				else if (leftRight)
+					perimeter.ProfileType = ProfileTypeDefs.ProfileTypes_e.ProfileTypePerimeterParamLeftRight;
+				else if (perimeter.ProfileType == ProfileTypeDefs.ProfileTypes_e.ProfileTypePerimeterParamLeftRight)
+					perimeter.ProfileType = ProfileTypeDefs.ProfileTypes_e.ProfileTypePerimeterParam;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The number of the road surface point on the line itself (offset 0) in the line's first
+		/// road profile: the point a profile turns about unless told otherwise; 0 (the reference
+		/// point's number) when the line has no road profile.
+		/// </summary>
+		public unsafe double GetRoadModelReferenceSurface()
+		{
+			IntPtr[] profiles = NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseRoadProfile");
+			if (profiles.Length > 0)
+			{
+				List<IntPtr> surface = NativeRecord.Get<List<IntPtr>>((void*)profiles[0], "RoadSurface");
+				if (surface != null)
+					foreach (IntPtr point in surface)
+						if (Module1.kro((CBaseSectPoint*)point, double.NaN) == 0.0)
+							return Module1.krt((CBaseSectPoint*)point);
+			}
+			return 0;
+		}
+
+		/// <summary>
 		/// The area within the perimeter at the chainage down to the base (1 the contractual base, 2
 		/// the designed base): the perimeter keeps its outline down to each base (section points,
 		/// left to right, under "Outline" and the base's number), closed along the base. NaN where

@@ -18,6 +18,8 @@ namespace PriveLiaClassLibrary.Controls
 
         private bool m_addFromLibrary = true;
 
+        private string m_freeFormName = "";
+
         public ComboProfileType()
         {
             m_combo.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -58,6 +60,36 @@ namespace PriveLiaClassLibrary.Controls
         public void SetSelectedProfileType(ProfileTypes_e type)
         {
             m_combo.SelectedItem = type;
+        }
+
+        /// <summary>
+        /// Selects the free-form type, made from the template of the name.
+        /// </summary>
+        public void SetSelectedFreeFormProfileType(string properName)
+        {
+            m_freeFormName = properName ?? "";
+            m_combo.SelectedItem = ProfileTypes_e.TYPE_PROFILE_FREEFORM;
+        }
+
+        /// <summary>
+        /// The name of the selected type: for the free-form type the name of its template.
+        /// </summary>
+        public string CurrentProfileName
+        {
+            get
+            {
+                if (m_combo.SelectedItem == null)
+                    return "";
+                return (ProfileTypes_e)m_combo.SelectedItem == ProfileTypes_e.TYPE_PROFILE_FREEFORM ? m_freeFormName : m_combo.SelectedItem.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Lists the profile types again (keeping the one selected).
+        /// </summary>
+        public void UpdateSelectableProfiles()
+        {
+            AddFromLibrarProfileTypeOption = m_addFromLibrary;
         }
     }
 }

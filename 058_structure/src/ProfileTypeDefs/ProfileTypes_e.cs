@@ -21,6 +21,10 @@ namespace structure.ProfileTypeDefs
         InnerTunnel = TYPE_PROFILE_PARAMETRIC,
         ProfileTypePerimeterParam = TYPE_PROFILE_PARAMETRIC,
         ProfileTypePerimeterParamLeftRight = TYPE_PROFILE_LEFTRIGHT,
-        ProfileTypePerimeterParamLeft = TYPE_PROFILE_ASYMMETRIC
+        ProfileTypePerimeterParamLeft = TYPE_PROFILE_ASYMMETRIC,
+        ciProfileTypeGeneralParametricProfile = TYPE_PROFILE_PARAMETRIC,
+        ciProfileTypeCurvedWalls = TYPE_PROFILE_LEFTRIGHT,
+        ciProfileTypeFreeForm = TYPE_PROFILE_FREEFORM,
+        ciProfileTypeFromLibrary = TYPE_PROFILE_FROMLIBRARY
     }
 }
