@@ -38,7 +38,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
                     m_Projects.Items.Add(project);
                 }
             }
-            m_Projects.DisplayMember = "Name";
+            m_Projects.Format += (sender, e) => e.Value = ((ServerProjectModel)e.ListItem).TaskType.Name;
         }
 
         /// <summary>Adds the user logged on to the project's server to the project's users.</summary>
