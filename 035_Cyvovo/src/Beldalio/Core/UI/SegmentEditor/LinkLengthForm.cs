@@ -36,7 +36,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
 
         private IContainer components = null;
 
-        public LinkLengthForm( List<Beldalio.Core.QuadriRefLinkPart> refLinkParts)
+        public LinkLengthForm( List<QuadriRefLinkPart> refLinkParts)
 		{
 			InitializeComponent();
 

@@ -4,6 +4,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
     using System;
     using System.Collections.Generic;
     using Cyvovo.Novapoint.Core;
+    using Cyvovo.Novapoint.Core.LinearReferences;
 
     /// <summary>
     /// Caches one road-reference system per project session for the life of the process.

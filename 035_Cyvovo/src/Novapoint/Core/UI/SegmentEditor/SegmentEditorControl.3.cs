@@ -18,7 +18,6 @@ using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.UI.Grid;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
-using Column = Cyvovo.Novapoint.Core.UI.Grid.Column;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 {

@@ -25,8 +25,6 @@ using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Beldalio.Core.UI.Grid;
-using static Cyvovo.Novapoint.Core.UI.NetworkInformationLoader;
-using UILanguage = Cyvovo.Core.System.Language;
 using UtilFunc = Cyvovo.Beldalio.Core.UI.SegmentEditor.UtilFunc;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor

@@ -21,7 +21,6 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
     using Cyvovo.Novapoint.Core.Network;
     using Cyvovo.Novapoint.Core.UI.Grid;
     using QElement = Cyvovo.Novapoint.Core.QuadriBaseObjectSet;
-    using QElementItem = Cyvovo.Novapoint.Core.QuadriGeoItem;
 
 
     public partial class SegmentEditorControl : UserControl

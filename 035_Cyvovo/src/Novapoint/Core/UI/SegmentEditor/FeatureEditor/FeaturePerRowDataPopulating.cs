@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
-using QuadriLineChainageTuple = System.Tuple<Cyvovo.Novapoint.Core.QuadriLineBaseAttribute, double?, double?>;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor
 {

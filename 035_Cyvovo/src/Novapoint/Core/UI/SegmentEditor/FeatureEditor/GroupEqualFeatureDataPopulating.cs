@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Selection;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
-using QuadriLineChainageTuple = System.Tuple<Cyvovo.Novapoint.Core.QuadriLineBaseAttribute, double?, double?>;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor
 {
