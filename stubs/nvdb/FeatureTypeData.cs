@@ -13,6 +13,9 @@ namespace nvdb
         public int SuperTypeId;
         public bool IsAbstract;
         public bool IsDerived;
+        /// <summary>Whether the catalogue locks the type's features against editing, and whether the type keeps its versions simply (one version, edited in place).</summary>
+        public bool IsReadOnly;
+        public bool IsSimpleVersionOn;
         public int Category;
         public readonly SortedDictionary<int, AttributeTypeData> AttributeTypes = new SortedDictionary<int, AttributeTypeData>();
         public readonly SortedDictionary<int, LocationalAttributeTypeData> LocationalAttributeTypes = new SortedDictionary<int, LocationalAttributeTypeData>();

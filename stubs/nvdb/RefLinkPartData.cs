@@ -21,6 +21,8 @@ namespace nvdb
         /// <summary>How the part's length was measured (a value of the catalogue's measurement methods), when, and the lanes it has.</summary>
         public int MeasurementMethod;
         public DateTime? DateOfMeasurement;
+        /// <summary>The part's measured length in metres, when one was given.</summary>
+        public double? MeasuredLength;
         public List<string> Lanes = new List<string>();
         public readonly SortedDictionary<int, object> Attributes = new SortedDictionary<int, object>();
         public readonly List<LocationalAttributeData> LocationalAttributes = new List<LocationalAttributeData>();

@@ -64,6 +64,8 @@ namespace nvdb
                 featureType.Description = featureTypeElement.GetAttribute("description");
                 featureType.IsDerived = featureTypeElement.GetAttribute("derived") == "true";
                 featureType.IsAbstract = featureTypeElement.GetAttribute("abstract") == "true";
+                featureType.IsReadOnly = featureTypeElement.GetAttribute("readOnly") == "true";
+                featureType.IsSimpleVersionOn = featureTypeElement.GetAttribute("simpleVersion") == "true";
                 if (featureTypeElement.HasAttribute("superType"))
                     featureType.SuperTypeId = int.Parse(featureTypeElement.GetAttribute("superType"), CultureInfo.InvariantCulture);
                 if (featureTypeElement.HasAttribute("category"))

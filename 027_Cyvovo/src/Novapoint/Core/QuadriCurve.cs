@@ -1,5 +1,6 @@
 #nullable disable annotations
 
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -66,6 +67,42 @@ namespace Cyvovo.Novapoint.Core
                 return new QuadriSpatialAttributeSet(Model, Project, objectPool,
                     nvdb.ObjectPool.Allocate<nvdb.SpatialAttributeSet>(objectPool, new nvdb.AttributeSetData(new SortedDictionary<int, object>(), types)),
                     nvdb.ObjectPool.Allocate<nvdb.SpatialAttributeTypeSet>(objectPool, types));
+            }
+        }
+
+        /// <summary>
+        /// The length of the curve in space.
+        /// </summary>
+        public double Length
+        {
+            get
+            {
+                return GetLineString3D().GetLength();
+            }
+        }
+
+        /// <summary>
+        /// The shape attributes kept with the curve (capture dates, quality, ...). The engine keeps a curve as its
+        /// points alone, so they are all unset.
+        /// </summary>
+        public QuadriShapeAttributeSet ShapeAttributes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return new QuadriShapeAttributeSet();
+            }
+        }
+
+        /// <summary>
+        /// The date the curve was made or last changed. The engine keeps a curve as its points alone, without a date.
+        /// </summary>
+        public DateTime? Date
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return null;
             }
         }
 

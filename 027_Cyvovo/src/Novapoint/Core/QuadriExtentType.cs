@@ -25,6 +25,9 @@ namespace Cyvovo.Novapoint.Core
         ExtAttIsList = List,
         Multiple = List,
         TURN = Turn,
-        TurnExtentType = Turn
+        TurnExtentType = Turn,
+        // Files of other versions name some values by other names: those stand for the same value.
+        LIST_OF_ATTRIBUTES = List,
+        RefAndNrefExtent = List
     }
 }

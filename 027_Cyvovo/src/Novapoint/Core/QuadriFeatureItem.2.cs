@@ -114,6 +114,11 @@ namespace Cyvovo.Novapoint.Core
             {
                 return NativeFeature.VersionStartDate;
             }
+            set
+            {
+                NativeFeature.VersionStartDate = value;
+                NativeFeature.IsDirty = true;
+            }
         }
 
         /// <summary>
@@ -129,6 +134,31 @@ namespace Cyvovo.Novapoint.Core
             {
                 NativeFeature.VersionEndDate = value;
                 NativeFeature.IsDirty = true;
+            }
+        }
+
+        /// <summary>
+        /// How many versions of the feature the project holds. The project's database keeps the current version of
+        /// each feature only (an older version is not kept beside it), so a feature the project holds has one.
+        /// </summary>
+        public int NumberOfFeatureVersions
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return Project.NativeData.Features.ContainsKey(m_FeatureId) ? 1 : 0;
+            }
+        }
+
+        /// <summary>
+        /// Removes the current version of the feature, so that the version before it becomes current. A feature
+        /// keeps at least one version: with no earlier version held, nothing can be removed.
+        /// </summary>
+        public void RemoveCurrentFeatureVersion()
+        {
+            if (NumberOfFeatureVersions < 2)
+            {
+                throw new InvalidOperationException(String.Format("Feature {0} has no earlier version to fall back to.", m_FeatureId));
             }
         }
 

@@ -66,6 +66,29 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True when the feature catalogue locks the features of this type against editing.
+        /// </summary>
+        public Boolean IsReadOnly
+        {
+            get
+            {
+                return NativeType.IsReadOnly;
+            }
+        }
+
+        /// <summary>
+        /// True when the type keeps its features' versions simply: a feature is edited in place, no new version is
+        /// made of it.
+        /// </summary>
+        public Boolean IsSimpleVersionOn
+        {
+            get
+            {
+                return NativeType.IsSimpleVersionOn;
+            }
+        }
+
+        /// <summary>
         /// The feature type this one specialises, or null when it specialises none.
         /// </summary>
         public QuadriFeatureTypeItem SuperType

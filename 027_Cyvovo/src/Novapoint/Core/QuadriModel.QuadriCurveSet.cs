@@ -59,6 +59,38 @@ namespace Cyvovo.Novapoint.Core
             return new QuadriCurve(Model, Project, this, index);
         }
 
+        /// <summary>
+        /// The length in space of all the set's curves together, or null when a curve has a point without a
+        /// defined height.
+        /// </summary>
+        public double? Get3DLength()
+        {
+            double length = 0;
+            for (int i = 0; i < Count; i++)
+            {
+                LineString3D line = GetCurveAt(i).GetLineString3D();
+                if (HasUndefinedZ(line))
+                {
+                    return null;
+                }
+                length += line.GetLength();
+            }
+            return length;
+        }
+
+        /// <summary>
+        /// The length in the plane of all the set's curves together.
+        /// </summary>
+        public double Get2DLength()
+        {
+            double length = 0;
+            for (int i = 0; i < Count; i++)
+            {
+                length += GetCurveAt(i).GetLineString2D().GetLength();
+            }
+            return length;
+        }
+
         #region private member methods
 
         private Boolean HasUndefinedZ(LineString3D line)

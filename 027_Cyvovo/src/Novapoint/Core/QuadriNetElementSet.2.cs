@@ -39,6 +39,33 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True while the set can still be read (it is not disposed).
+        /// </summary>
+        public bool IsAlive
+        {
+            get
+            {
+                return !IsDisposed();
+            }
+        }
+
+        /// <summary>
+        /// The ids of the features the net elements of the set were made from, each once, in the set's order.
+        /// </summary>
+        public List<int> GetFeatureIDs()
+        {
+            List<int> ids = new List<int>();
+            foreach (nvdb.NetElementData netElement in NativeData)
+            {
+                if (0 != netElement.FeatureId && !ids.Contains(netElement.FeatureId))
+                {
+                    ids.Add(netElement.FeatureId);
+                }
+            }
+            return ids;
+        }
+
+        /// <summary>
         /// The box around the net elements, or null when they have no points.
         /// </summary>
         public override BoundingBox3D BoundingBox

@@ -61,13 +61,20 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// Length of the stretch of the reference link the part runs along, in metres.
+        /// Length of the stretch of the reference link the part runs along, in metres: the measured length when one
+        /// was set, else the length along the link.
         /// </summary>
         public double Length
         {
             get
             {
-                return Math.Abs(EndPort.Location - StartPort.Location) * m_quadriRefLink.Length;
+                double? measured = NativePart.MeasuredLength;
+                return measured.HasValue ? measured.Value : Math.Abs(EndPort.Location - StartPort.Location) * m_quadriRefLink.Length;
+            }
+            set
+            {
+                NativePart.MeasuredLength = value;
+                m_quadriRefLink.MarkChanged();
             }
         }
 
@@ -156,6 +163,11 @@ namespace Cyvovo.Novapoint.Core
             {
                 return NativePart.EndDate;
             }
+            set
+            {
+                NativePart.EndDate = value;
+                m_quadriRefLink.MarkChanged();
+            }
         }
 
         /// <summary>
@@ -191,6 +203,52 @@ namespace Cyvovo.Novapoint.Core
                         nvdb.ObjectPool.Allocate<nvdb.AttributeTypeSet>(objectPool, types));
                 }
                 return m_QuadriAttributeSet;
+            }
+        }
+
+        /// <summary>
+        /// The plain attribute types of the part, those of its reference link part type.
+        /// </summary>
+        public QuadriAttributeTypeSet AttributeTypes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                SortedDictionary<int, nvdb.AttributeTypeData> types = new SortedDictionary<int, nvdb.AttributeTypeData>();
+                nvdb.RefLinkPartTypeData partType;
+                if (Project.NativeData.TypeRegistry.RefLinkPartTypes.TryGetValue(NativePart.TypeId, out partType))
+                {
+                    foreach (nvdb.AttributeTypeData attributeType in partType.AttributeTypes.Values)
+                    {
+                        if (!attributeType.IsSpatial)
+                        {
+                            types.Add(attributeType.Id, attributeType);
+                        }
+                    }
+                }
+                return QuadriAttributeTypeSet.Create(Model, Project, types);
+            }
+        }
+
+        /// <summary>
+        /// The spatial attributes (geometry) of the part, of the spatial attribute types of its reference link part
+        /// type.
+        /// </summary>
+        public unsafe QuadriSpatialAttributeSet SpatialAttributes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                nvdb.RefLinkPartData part = NativePart;
+                nvdb.RefLinkPartTypeData partType;
+                SortedDictionary<int, nvdb.AttributeTypeData> types = Project.NativeData.TypeRegistry.RefLinkPartTypes.TryGetValue(part.TypeId, out partType)
+                    ? partType.AttributeTypes
+                    : new SortedDictionary<int, nvdb.AttributeTypeData>();
+                nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+                nvdb.AttributeSetData data = new nvdb.AttributeSetData(part.Attributes, types);
+                return new QuadriSpatialAttributeSet(Model, Project, objectPool,
+                    nvdb.ObjectPool.Allocate<nvdb.SpatialAttributeSet>(objectPool, data),
+                    nvdb.ObjectPool.Allocate<nvdb.SpatialAttributeTypeSet>(objectPool, types));
             }
         }
 

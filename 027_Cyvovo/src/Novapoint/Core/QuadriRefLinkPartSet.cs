@@ -49,6 +49,45 @@ namespace Cyvovo.Novapoint.Core
             return null == NativeData.Find(p => p.Number == refLinkPartNumber) ? null : GetWrapper(refLinkPartNumber);
         }
 
+        /// <summary>
+        /// Makes a new version of the part numbered <paramref name="refLinkPartNumber"/> valid from
+        /// <paramref name="startDate"/>: the part's current version ends at that date, and a new part (the next
+        /// number of the link) takes over its type, ports, measurement, lanes and attributes from then on.
+        /// Returns the new part, or null when the set does not hold the part.
+        /// </summary>
+        public QuadriRefLinkPart CreateVersion(int refLinkPartNumber, DateTime startDate)
+        {
+            List<nvdb.RefLinkPartData> parts = NativeData;
+            nvdb.RefLinkPartData current = parts.Find(p => p.Number == refLinkPartNumber);
+            if (null == current)
+            {
+                return null;
+            }
+            nvdb.RefLinkPartData version = new nvdb.RefLinkPartData();
+            version.Number = 1;
+            foreach (nvdb.RefLinkPartData part in parts)
+            {
+                version.Number = Math.Max(version.Number, part.Number + 1);
+            }
+            version.TypeId = current.TypeId;
+            version.StartPort = current.StartPort;
+            version.EndPort = current.EndPort;
+            version.StartDate = startDate;
+            version.EndDate = current.EndDate;
+            version.MeasurementMethod = current.MeasurementMethod;
+            version.DateOfMeasurement = current.DateOfMeasurement;
+            version.MeasuredLength = current.MeasuredLength;
+            version.Lanes = new List<string>(current.Lanes);
+            foreach (KeyValuePair<int, object> attribute in current.Attributes)
+            {
+                version.Attributes[attribute.Key] = QuadriModel.CopyValue(attribute.Value);
+            }
+            current.EndDate = startDate;
+            parts.Add(version);
+            m_QuadriRefLink.MarkChanged();
+            return GetWrapper(version.Number);
+        }
+
         private unsafe List<nvdb.RefLinkPartData> NativeData
         {
             get

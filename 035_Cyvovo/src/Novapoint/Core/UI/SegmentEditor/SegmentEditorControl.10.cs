@@ -192,7 +192,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                     // The locational cell is adjusted here but not in CanSplitKmReference, so the
                     // two methods may pick different rows.
                     if (locationalCell is IMergableCell)
-                        locationalCell = m_grid[cell.ColumnIndex, cell.RowIndex + ((IMergableCell)locationalCell).RowSpan - 1];
+                        locationalCell = m_grid[cell.ColumnIndex, cell.RowIndex + (int)((IMergableCell)locationalCell).RowSpan - 1];
                 }
                 else if (cell.ColumnIndex > m_maxLinkCol)
                 {
@@ -429,7 +429,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                     {
                         // Network attributes and associations are rebuilt only for features whose
                         // location actually changed.
-                        bool hasChanged = append ? Utils.Utils.AppendToLocationalAttribute(CopyFromFeatures, item) : Utils.Utils.CopyLocationalAttributes(CopyFromFeatures, item);
+                        bool hasChanged = append ? Cyvovo.Beldalio.Core.UI.SegmentEditor.Utils.Utils.AppendToLocationalAttribute(CopyFromFeatures, item) : Cyvovo.Beldalio.Core.UI.SegmentEditor.Utils.Utils.CopyLocationalAttributes(CopyFromFeatures, item);
                         if (hasChanged)
                         {
                             NetworkCreator.SetAttributesFromNetwork(item, m_ReferenceFeatureTypeId);

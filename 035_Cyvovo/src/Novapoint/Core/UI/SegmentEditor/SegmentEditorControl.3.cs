@@ -148,7 +148,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 			FinalSetupCell(-1, -1);
 		}
 
-		private void FinalSetupCell(int startRow, int endRow)
+		private void FinalSetupCell(int startRow, int endRow = -1)
 		{
 			FinalSetupCell(startRow, endRow, this.m_maxLinkCol + 1, this.m_grid.ColumnCount - 1);
 			FinalSetupLinkCell(startRow, endRow, 0, this.m_maxLinkCol);
@@ -499,7 +499,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 								if (section.Direction == QuadriDirection.StartToEnd)
 									result.AddRange(all);
 								else
-									result.AddRange(all.Reverse());
+									result.AddRange(Enumerable.Reverse(all));
 							}
 						}
 					}

@@ -25,6 +25,7 @@ using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.Grid;
 using Cyvovo.Beldalio.Core.UI.Grid;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using UtilFunc = Cyvovo.Beldalio.Core.UI.SegmentEditor.UtilFunc;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
@@ -485,7 +486,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 
 
         SegmentInfor CreateSegmentInfor(QuadriRefLink refLink, QuadriRefLinkPart refLinkPart,
-           double relFrom, double relTo, QuadriFeatureItem feature)
+           double relFrom, double relTo, QuadriFeatureItem feature = null)
         {
             SegmentInfor rt = new SegmentInfor(refLink, refLinkPart, relFrom, relTo, feature);
 
@@ -510,7 +511,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                 IMergableCell mergagbleCell = cell as IMergableCell;
                 int colsSpan = 1;
                 if (mergagbleCell != null)
-                    colsSpan = mergagbleCell.ColSpan;
+                    colsSpan = (int)mergagbleCell.ColSpan;
 
                 // Moves i to the last column of a merged header cell so the loop's own increment
                 // lands on the next feature type group. Example: a cell at column 10 with ColSpan

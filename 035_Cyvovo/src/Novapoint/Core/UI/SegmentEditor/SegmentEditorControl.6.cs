@@ -710,15 +710,15 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 			// 主要编辑的网络要素集合
 			NetElements = elements;
 			// 用于编辑的特征列表及类型列表
-			List<int> k_list = m_objects.GetFeatureIDs() as List<int>;
+			List<int> k_list = m_objects?.GetFeatureIDs();
 			// Locks are only taken for plain editing with features present; in the mother view
 			// none are taken here.
 			if (k_list != null && k_list.Count > 0 && m_motherFeature == null)
-				TransactionManager.Ins.BeginEdits(Editor, NetElements?.Model.Project.QuadriMetaData.Locktables.GetValueTables("FeatureItem"), k_list);
+				TransactionManager.Ins.BeginEdit(Editor, NetElements.Model);
 			// 编辑器
-			m_settings = EditorSettings.Instance;
+			m_settings = EditorSettings.Default();
 			// 通过已选中的要素及设置，进行填充
-			FeedElements();
+			Reload(false);
 		}
 
 		public bool IsGridHandle(IntPtr handle)

@@ -98,7 +98,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 
                         IMergableCell mcell = cell0 as IMergableCell;
                         if (mcell != null)
-                            endCol = startCol + mcell.ColSpan - 1;
+                            endCol = startCol + (int)mcell.ColSpan - 1;
                         else
                             endCol = startCol;
                     }

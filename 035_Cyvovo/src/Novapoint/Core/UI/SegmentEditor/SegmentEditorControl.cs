@@ -561,7 +561,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
             m_grid.ResumeLayout();
         }
 
-        public void LoadFromRoute(QuadriModel model, CreateRouteOnNetworkInteractionResult routeResult, bool append)
+        public void LoadFromRoute(QuadriModel model, CreateRouteOnNetworkInteractionResult routeResult, bool append = false)
         {
             // The previous route is captured before ResetMotherMode clears it; when appending
             // without a stored route, one is rebuilt from the current segments.

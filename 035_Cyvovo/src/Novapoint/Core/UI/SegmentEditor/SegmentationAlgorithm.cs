@@ -19,7 +19,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
         protected List<SegmentInfor> m_segs = new List<SegmentInfor>();
 
 
-        public SegmentationAlgorithm(QuadriRefLink refLink)
+        public SegmentationAlgorithm(QuadriRefLink refLink = null)
         {        
             if (refLink != null)
                 SetRefLink(refLink, null);
@@ -29,7 +29,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
         /// Resets to a single range covering the whole link, clipped to includeSection. If the clip
         /// leaves nothing, the list stays empty.
         /// </summary>
-        public virtual void SetRefLink(QuadriRefLink refLink, QuadriLocationRefLinkSection includeSection)
+        public virtual void SetRefLink(QuadriRefLink refLink, QuadriLocationRefLinkSection includeSection = null)
         {
             m_segs.Clear();
             m_refLink = refLink;

@@ -13,11 +13,11 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
     /// </summary>
     public class SegmentationWithLinkAlgorithm : SegmentationAlgorithm
     {
-        public SegmentationWithLinkAlgorithm(QuadriRefLink refLink) : base(refLink)
+        public SegmentationWithLinkAlgorithm(QuadriRefLink refLink = null) : base(refLink)
         {
         }
 
-        public override void SetRefLink(QuadriRefLink refLink, QuadriLocationRefLinkSection includeSection)
+        public override void SetRefLink(QuadriRefLink refLink, QuadriLocationRefLinkSection includeSection = null)
         {
             base.SetRefLink(refLink, includeSection);
             AddRefLinkPart();

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 
 namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller
 {
