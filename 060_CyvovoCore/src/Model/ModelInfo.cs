@@ -59,8 +59,8 @@ namespace Cyvovo.Core.Model
         /// <summary>Initializes a new instance of the <see cref="ModelInfo"/> class.</summary>
         /// <param name="standard">The standard.</param>
         /// <param name="version">The version of the standard; null for any version.</param>
-        /// <param name="compatibility">Which other versions are accepted.</param>
-        public ModelInfo(string standard, Version version, CompatibilityFlags compatibility)
+        /// <param name="compatibility">Which other versions are accepted (by default only the same version).</param>
+        public ModelInfo(string standard, Version version, CompatibilityFlags compatibility = CompatibilityFlags.None)
         {
             Standard = standard ?? string.Empty;
             Version = version;

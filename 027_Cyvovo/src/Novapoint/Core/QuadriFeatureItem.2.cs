@@ -138,28 +138,65 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// How many versions of the feature the project holds. The project's database keeps the current version of
-        /// each feature only (an older version is not kept beside it), so a feature the project holds has one.
+        /// How many versions of the feature the project holds: the features that share its lasting id (a new version
+        /// is a copy that keeps it), this one among them.
         /// </summary>
         public int NumberOfFeatureVersions
         {
             get
             {
                 EnsureNotDisposed();
-                return Project.NativeData.Features.ContainsKey(m_FeatureId) ? 1 : 0;
+                return 1 + GetEarlierVersions().Count;
             }
         }
 
         /// <summary>
-        /// Removes the current version of the feature, so that the version before it becomes current. A feature
-        /// keeps at least one version: with no earlier version held, nothing can be removed.
+        /// Removes the current version of the feature: the feature takes back the name, values, locations and dates
+        /// of its latest earlier version, and that version's record leaves the project. A feature keeps at least one
+        /// version: with no earlier version held, nothing can be removed.
         /// </summary>
         public void RemoveCurrentFeatureVersion()
         {
-            if (NumberOfFeatureVersions < 2)
+            List<nvdb.FeatureData> earlier = GetEarlierVersions();
+            if (0 == earlier.Count)
             {
                 throw new InvalidOperationException(String.Format("Feature {0} has no earlier version to fall back to.", m_FeatureId));
             }
+            earlier.Sort((a, b) => Nullable.Compare(a.VersionStartDate, b.VersionStartDate));
+            nvdb.FeatureData previous = earlier[earlier.Count - 1];
+            nvdb.FeatureData current = NativeFeature;
+            nvdb.ProjectData project = Project.NativeData;
+            current.Name = previous.Name;
+            current.Attributes.Clear();
+            foreach (KeyValuePair<int, object> attribute in previous.Attributes)
+            {
+                current.Attributes[attribute.Key] = attribute.Value;
+            }
+            current.LocationalAttributes.Clear();
+            current.LocationalAttributes.AddRange(previous.LocationalAttributes);
+            current.VersionStartDate = previous.VersionStartDate;
+            current.VersionEndDate = previous.VersionEndDate;
+            current.IsDirty = true;
+            project.DeletedFeatures[previous.Id] = previous;
+            project.Features.Remove(previous.Id);
+            project.DeletedFeatureIds.Add(previous.Id);
+        }
+
+        /// <summary>
+        /// The records of the project's other versions of the feature (those that share its lasting id).
+        /// </summary>
+        private List<nvdb.FeatureData> GetEarlierVersions()
+        {
+            nvdb.FeatureData current = NativeFeature;
+            List<nvdb.FeatureData> versions = new List<nvdb.FeatureData>();
+            foreach (nvdb.FeatureData feature in Project.NativeData.Features.Values)
+            {
+                if (feature.Id != current.Id && feature.Guid == current.Guid && Guid.Empty != current.Guid)
+                {
+                    versions.Add(feature);
+                }
+            }
+            return versions;
         }
 
         /// <summary>

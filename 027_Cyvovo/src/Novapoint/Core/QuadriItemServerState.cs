@@ -23,7 +23,7 @@ namespace Cyvovo.Novapoint.Core
         SERVER_DELETED,
         None = Normal,
         Default = Normal,
-        DefaultServer = Normal,
+        DefaultServer = SkybarRefOnly,
         Empty = Normal,
         NonChanged = Normal,
         Unchanged = Normal,

@@ -43,6 +43,51 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Removes the extent at <paramref name="index"/>; the extents after it move one place down.
+        /// </summary>
+        public void DeleteLocationalAttributeAt(int index)
+        {
+            EnsureNotDisposed();
+            nvdb.LocationalAttributeSetData data = NativeData;
+            if (index < 0 || index >= data.Items.Count)
+            {
+                throw new ArgumentOutOfRangeException("index");
+            }
+            QuadriBaseLocationalAttribute removed = FindQuadriLocationalAttribute(index);
+            data.Items.RemoveAt(index);
+            Dictionary<int, QuadriBaseLocationalAttribute> byIndex = new Dictionary<int, QuadriBaseLocationalAttribute>();
+            foreach (KeyValuePair<int, QuadriBaseLocationalAttribute> entry in m_LocationalAttributes)
+            {
+                if (entry.Key != index)
+                {
+                    byIndex[entry.Key < index ? entry.Key : entry.Key - 1] = entry.Value;
+                }
+            }
+            m_LocationalAttributes = byIndex;
+            foreach (QuadriBaseLocationalAttribute wrapper in new List<QuadriBaseLocationalAttribute>(m_LocationalAttributeIndices.Keys))
+            {
+                int at = m_LocationalAttributeIndices[wrapper];
+                if (wrapper == removed)
+                {
+                    m_LocationalAttributeIndices.Remove(wrapper);
+                }
+                else if (at > index)
+                {
+                    m_LocationalAttributeIndices[wrapper] = at - 1;
+                }
+            }
+            if (null != removed)
+            {
+                removed.Dispose();
+            }
+            data.Current = Math.Min(data.Current, data.Items.Count - 1);
+            if (null != data.Feature)
+            {
+                data.Feature.IsDirty = true;
+            }
+        }
+
+        /// <summary>
         /// Adds an extent at the end of the list, of the first type the list may hold, on no net element yet.
         /// </summary>
         public QuadriBaseLocationalAttribute CreateNewLocationalAttribute()

@@ -65,6 +65,59 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The locational attribute of <paramref name="locationalAttributeTypeId"/>; false when the set holds none.
+        /// </summary>
+        public bool TryGetLocationalAttribute(int locationalAttributeTypeId, out QuadriBaseLocationalAttribute locationalAttribute)
+        {
+            locationalAttribute = GetLocationalAttribute(locationalAttributeTypeId);
+            return null != locationalAttribute;
+        }
+
+        /// <summary>
+        /// Adds a copy of the place of the line or point extent <paramref name="locationalAttribute"/> (of another
+        /// feature of the same type): as an extent of the list extent <paramref name="parentListId"/> when that is
+        /// not 0 (the list is made when the set has none), else as the set's locational attribute of its type.
+        /// </summary>
+        public QuadriBaseLocationalAttribute AppendLocationalAttribute(QuadriBaseLocationalAttribute locationalAttribute, int parentListId)
+        {
+            EnsureNotDisposed();
+            QuadriBaseLocationalAttribute copy;
+            if (0 != parentListId)
+            {
+                QuadriListExtentAttribute list = (GetLocationalAttribute(parentListId) ?? CreateNewLocationalAttribute(parentListId)) as QuadriListExtentAttribute;
+                if (null == list)
+                {
+                    throw new ArgumentException(string.Format("Locational attribute type {0} is no list extent", parentListId), "parentListId");
+                }
+                copy = list.List.CreateNewLocationalAttribute();
+            }
+            else
+            {
+                copy = CreateNewLocationalAttribute(locationalAttribute.GetId());
+            }
+            QuadriLineExtentAttribute fromLine = locationalAttribute as QuadriLineExtentAttribute;
+            QuadriLineExtentAttribute toLine = copy as QuadriLineExtentAttribute;
+            if (null != fromLine && null != toLine)
+            {
+                toLine.RefLink = fromLine.RefLink;
+                toLine.Start = fromLine.Start;
+                toLine.End = fromLine.End;
+                toLine.Direction = fromLine.Direction;
+                toLine.SidePosition = fromLine.SidePosition;
+            }
+            QuadriPointExtentAttribute fromPoint = locationalAttribute as QuadriPointExtentAttribute;
+            QuadriPointExtentAttribute toPoint = copy as QuadriPointExtentAttribute;
+            if (null != fromPoint && null != toPoint)
+            {
+                toPoint.RefLink = fromPoint.RefLink;
+                toPoint.Location = fromPoint.Location;
+                toPoint.Direction = fromPoint.Direction;
+                toPoint.SidePosition = fromPoint.SidePosition;
+            }
+            return copy;
+        }
+
+        /// <summary>
         /// Adds a locational attribute of <paramref name="locationalAttributeTypeId"/> (a type of the feature's type),
         /// on no net element yet.
         /// </summary>

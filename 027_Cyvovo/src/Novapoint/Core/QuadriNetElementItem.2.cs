@@ -190,10 +190,20 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The net element's flags from the model server, by name: "ReadOnly" (True when only the server may change it).
+        /// The net element's flags from the model server, by name: "ReadOnly" (True when only the server may change it);
+        /// read, also "New" (True for a net element new on the server) and "LocalNew" (True for one made here and not
+        /// yet sent).
         /// </summary>
         public System.Collections.Generic.Dictionary<string, string> Flags
         {
+            get
+            {
+                System.Collections.Generic.Dictionary<string, string> flags = new System.Collections.Generic.Dictionary<string, string>();
+                flags["ReadOnly"] = IsReadOnly.ToString();
+                flags["New"] = (QuadriItemServerState.New == NetElementState).ToString();
+                flags["LocalNew"] = (QuadriItemServerState.TempInserted == NetElementState).ToString();
+                return flags;
+            }
             set
             {
                 string readOnly;

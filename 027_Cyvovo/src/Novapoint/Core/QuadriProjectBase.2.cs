@@ -119,6 +119,26 @@ namespace Cyvovo.Novapoint.Core
         #region Methods
 
         /// <summary>
+        /// The plain attribute types the reference link part types of the project's type registry give their parts.
+        /// </summary>
+        public QuadriAttributeTypeSet GetRefLinkPartAttributeTypes()
+        {
+            EnsureNotDisposed();
+            SortedDictionary<int, nvdb.AttributeTypeData> types = new SortedDictionary<int, nvdb.AttributeTypeData>();
+            foreach (nvdb.RefLinkPartTypeData partType in NativeData.TypeRegistry.RefLinkPartTypes.Values)
+            {
+                foreach (nvdb.AttributeTypeData attributeType in partType.AttributeTypes.Values)
+                {
+                    if (!attributeType.IsSpatial)
+                    {
+                        types[attributeType.Id] = attributeType;
+                    }
+                }
+            }
+            return QuadriAttributeTypeSet.Create(Model, this, types);
+        }
+
+        /// <summary>
         /// The shape attribute types of the project's type registry.
         /// </summary>
         public QuadriShapeAttributeTypeSet GetShapeAttributeTypes()

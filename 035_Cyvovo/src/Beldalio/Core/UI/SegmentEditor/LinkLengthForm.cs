@@ -60,7 +60,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             if (m_refLinkPartsListOf != null)
             {
                 int meaurement = -1;
-                DateTime? measured = Tool.NetworkToolIntegrator.Ins.CurrentDate.Value;
+                DateTime? measured = Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool.NetworkToolIntegrator.Ins.CurrentDate.Value;
                 int count = 0;
                 bool sameMeasurements = true;
                 bool isReadOnly = false;
@@ -164,7 +164,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
                 // A valid approved length resets the date to the current date and the method to 1,
                 // and lets the method be edited.
                 MeasurementDtPicker.Format = DateTimePickerFormat.Short;
-                MeasurementDtPicker.Value = Tool.NetworkToolIntegrator.Ins.CurrentDate.Value;
+                MeasurementDtPicker.Value = Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool.NetworkToolIntegrator.Ins.CurrentDate.Value;
                 MeasurementDtPicker.Enabled = true;
                 TypeOfMeasurementTxt.Text = "1";
                 TypeOfMeasurementTxt.ReadOnly = false;

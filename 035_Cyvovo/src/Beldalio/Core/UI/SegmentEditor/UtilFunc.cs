@@ -320,6 +320,250 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         }
 
         /// <summary>
+        /// True when the NVDB network editor extension is installed beside the program (its configuration is there).
+        /// </summary>
+        public static bool IsNvdbExtension
+        {
+            get { return System.IO.File.Exists(System.IO.Path.Combine(Application.StartupPath, "Extensions", "NvdbNetworkEditor", "Configuration.xml")); }
+        }
+
+        /// <summary>
+        /// True when the feature may be edited against the model server: it is not yet on the server, or it is open
+        /// for correction in its project.
+        /// </summary>
+        public static bool CanEditServerFeature(QuadriFeatureItem feature)
+        {
+            if (feature.FeatureState == QuadriItemServerState.New || feature.FeatureState == QuadriItemServerState.TempInserted || feature.FeatureId <= 0)
+                return true;
+            List<int> open = feature.Project.FeatureIDsOpenForCorrection;
+            return open != null && open.Contains(feature.FeatureId);
+        }
+
+        /// <summary>
+        /// True when the flags of a net element mark it as new on the model server.
+        /// </summary>
+        public static bool IsNew(Dictionary<string, string> flags)
+        {
+            string value;
+            return flags != null && flags.TryGetValue("New", out value) && bool.TrueString.Equals(value, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// True when the flags of a net element mark it as made here and not yet sent to the model server.
+        /// </summary>
+        public static bool IsLocalNew(Dictionary<string, string> flags)
+        {
+            string value;
+            return flags != null && flags.TryGetValue("LocalNew", out value) && bool.TrueString.Equals(value, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The id and name of every attribute type the reference link parts of the model may have, or null without
+        /// a model.
+        /// </summary>
+        public static List<KeyValuePair<int, string>> GetRefLinkPartAttributeTypeSet(QuadriModel model)
+        {
+            if (model == null)
+                return null;
+            QuadriAttributeTypeSet types = model.Project.GetRefLinkPartAttributeTypes();
+            List<KeyValuePair<int, string>> result = new List<KeyValuePair<int, string>>();
+            for (int i = 0; i < types.Count; i++)
+                result.Add(new KeyValuePair<int, string>(types[i].Id, types[i].Name));
+            return result;
+        }
+
+        /// <summary>
+        /// Zooms the plan window (the active one, or the first open one that can zoom) to the feature; the window, or
+        /// null when no window can zoom or the feature has no place to show.
+        /// </summary>
+        public static IZoom ZoomToObjInPlanWindow(QuadriFeatureItem feature)
+        {
+            IZoom zoomer = GetActiveOrFirstOpenZoomer();
+            BoundingBox3D box = feature.BoundingBox;
+            if (zoomer == null || box == null)
+                return null;
+            zoomer.ZoomToExtent(box);
+            return zoomer;
+        }
+
+        /// <summary>
+        /// Checks the features before their edits are applied on <paramref name="date"/>: a feature's version must
+        /// not end before it starts nor start after the date, and each of its line extents must lie on a reference
+        /// link. Each fault is told in the log; false when there is any.
+        /// </summary>
+        public static bool Validate(QuadriFeatureSet features, DateTime date, Cyvovo.Core.Log.IUserLog log)
+        {
+            bool valid = true;
+            for (int i = 0; i < features.Count; i++)
+            {
+                QuadriFeatureItem feature = features.GetItem(i);
+                DateTime? start = feature.VersionStartDate;
+                DateTime? end = feature.VersionEndDate;
+                if ((start.HasValue && end.HasValue && end.Value < start.Value) || (start.HasValue && start.Value > date))
+                {
+                    log.Error(string.Format("{0}: the version is valid from {1} to {2}", feature, start, end));
+                    valid = false;
+                }
+                foreach (QuadriBaseLocationalAttribute loc in feature.LocationalAttributes.GetThisAndSubLocationalAttributes())
+                {
+                    QuadriLineExtentAttribute line = loc as QuadriLineExtentAttribute;
+                    if (line != null && line.RefLink == null)
+                    {
+                        log.Error(string.Format("{0}: a line location lies on no reference link", feature));
+                        valid = false;
+                    }
+                }
+            }
+            return valid;
+        }
+
+        /// <summary>
+        /// Makes a new version of the feature from <paramref name="startDate"/>: a copy that keeps its lasting id and
+        /// starts then, while the feature's own version ends then. The copy is added to
+        /// <paramref name="newFeatures"/>; a feature versioned as related to another (<paramref name="related"/>) also
+        /// to <paramref name="relatedDs"/>, made when null.
+        /// </summary>
+        public static QuadriFeatureItem NewFeatureVersion(QuadriFeatureItem feature, bool related, DateTime startDate, ref QuadriFeatureSet relatedDs, List<QuadriFeatureItem> newFeatures)
+        {
+            QuadriFeatureItem version = feature.Project.GetEmptyFeatureSet().CreateFeatureCopy(feature, true);
+            version.VersionStartDate = startDate;
+            version.VersionEndDate = feature.VersionEndDate;
+            feature.VersionEndDate = startDate;
+            newFeatures.Add(version);
+            if (related)
+            {
+                if (relatedDs == null)
+                    relatedDs = feature.Project.GetEmptyFeatureSet();
+                relatedDs.AddItem(version);
+            }
+            return version;
+        }
+
+        /// <summary>
+        /// Cuts the feature's line extent on the net element at <paramref name="relPos"/>: with
+        /// <paramref name="keepBefore"/> it keeps the part before the position, else the part after; the cut extent,
+        /// or null when no line extent of the feature runs over the position there.
+        /// </summary>
+        public static QuadriBaseLocationalAttribute RelocateLocation(QuadriFeatureItem feature, int netElementId, double relPos, bool keepBefore)
+        {
+            foreach (QuadriBaseLocationalAttribute loc in feature.LocationalAttributes.GetThisAndSubLocationalAttributes())
+            {
+                QuadriLineExtentAttribute line = loc as QuadriLineExtentAttribute;
+                if (line == null || line.RefLink == null || line.RefLink.NetElementId != netElementId)
+                    continue;
+                double from = Math.Min(line.Start, line.End);
+                double to = Math.Max(line.Start, line.End);
+                if (relPos <= from || to <= relPos)
+                    continue;
+                if (keepBefore)
+                    SetRange(line, from, relPos);
+                else
+                    SetRange(line, relPos, to);
+                return line;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Takes the feature off the stretches of the segments: a line extent that a segment covers wholly is
+        /// removed, one it covers in part is shortened (and one it cuts in the middle becomes two).
+        /// </summary>
+        public static void RemoveLocationalAttr(QuadriFeatureItem feature, IEnumerable<Cyvovo.Novapoint.Core.UI.SegmentEditor.SegmentInfor> segs)
+        {
+            foreach (Cyvovo.Novapoint.Core.UI.SegmentEditor.SegmentInfor seg in segs)
+            {
+                if (seg.RefLink != null)
+                    RemoveExtent(feature.LocationalAttributes, seg.RefLink.NetElementId, Math.Min(seg.RelFrom, seg.RelTo), Math.Max(seg.RelFrom, seg.RelTo));
+            }
+        }
+
+        private static void RemoveExtent(QuadriBaseLocationalAttributeSet set, int netElementId, double from, double to)
+        {
+            for (int i = set.Count - 1; i >= 0; i--)
+            {
+                QuadriBaseLocationalAttribute loc = set.GetLocationalAttributeAt(i);
+                QuadriListExtentAttribute list = loc as QuadriListExtentAttribute;
+                if (list != null)
+                {
+                    RemoveExtent(list.List, netElementId, from, to);
+                    continue;
+                }
+                QuadriLineExtentAttribute line = loc as QuadriLineExtentAttribute;
+                if (line == null || line.RefLink == null || line.RefLink.NetElementId != netElementId)
+                    continue;
+                double start = Math.Min(line.Start, line.End);
+                double end = Math.Max(line.Start, line.End);
+                if (to <= start || end <= from)
+                    continue;
+                bool keepBefore = start < from;
+                bool keepAfter = to < end;
+                if (keepBefore)
+                    SetRange(line, start, from);
+                else if (keepAfter)
+                    SetRange(line, to, end);
+                if (keepBefore && keepAfter)
+                {
+                    QuadriLocationalAttributeList parentList = set as QuadriLocationalAttributeList;
+                    QuadriLineExtentAttribute rest = (parentList != null
+                        ? parentList.CreateNewLocationalAttribute()
+                        : ((QuadriLocationalAttributeSet)set).CreateNewLocationalAttribute(line.GetId())) as QuadriLineExtentAttribute;
+                    rest.RefLink = line.RefLink;
+                    rest.Direction = line.Direction;
+                    rest.SidePosition = line.SidePosition;
+                    SetRange(rest, to, end);
+                }
+                else if (!keepBefore && !keepAfter)
+                {
+                    if (set is QuadriLocationalAttributeList)
+                        ((QuadriLocationalAttributeList)set).DeleteLocationalAttributeAt(i);
+                    else
+                        ((QuadriLocationalAttributeSet)set).DeleteLocationalAttribute(line.GetId());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets a line extent's range, keeping the order its start and end had.
+        /// </summary>
+        private static void SetRange(QuadriLineExtentAttribute line, double from, double to)
+        {
+            if (line.Start <= line.End)
+            {
+                line.Start = from;
+                line.End = to;
+            }
+            else
+            {
+                line.Start = to;
+                line.End = from;
+            }
+        }
+
+        /// <summary>
+        /// Turns the feature's line extents the other way along their links. With the NVDB extension the feature's
+        /// values that depend on the direction are read again, so it is added to <paramref name="featuresNeedReApply"/>.
+        /// </summary>
+        public static void TurnDirection(QuadriFeatureItem feature, bool isNvdbExtension, List<QuadriFeatureItem> featuresNeedReApply)
+        {
+            bool turned = false;
+            foreach (QuadriBaseLocationalAttribute loc in feature.LocationalAttributes.GetThisAndSubLocationalAttributes())
+            {
+                QuadriLineExtentAttribute line = loc as QuadriLineExtentAttribute;
+                if (line == null)
+                    continue;
+                if (line.Direction == QuadriDirection.Forward)
+                    line.Direction = QuadriDirection.Backward;
+                else if (line.Direction == QuadriDirection.Backward)
+                    line.Direction = QuadriDirection.Forward;
+                else
+                    continue;
+                turned = true;
+            }
+            if (turned && isNvdbExtension && !featuresNeedReApply.Contains(feature))
+                featuresNeedReApply.Add(feature);
+        }
+
+        /// <summary>
         /// The open model of the id, or the given model when none is open under that id.
         /// </summary>
         public static QuadriModel FindModelOrDefault(Guid modelId, QuadriModel defaultModel)

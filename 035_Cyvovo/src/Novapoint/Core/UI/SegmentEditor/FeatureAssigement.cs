@@ -293,7 +293,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
         {
             endDate = DateTime.MinValue;
             QuadriRefLinkPartSet partSet = modifiedRefLink.GetRefLinkParts();
-            Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.RefLinkNetwork network = new Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.RefLinkNetwork();
+            Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.RefLinkNetwork network = new Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.RefLinkNetwork();
             for (int i = 0; i < partSet.Count; i++)
             {
                 var part = partSet.GetItem(i);

@@ -249,7 +249,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
                     if (m_settings.IncludeLinkMea)
                     {
                         m_linkMeasureMethodColIndex = col++;
-                        var headerCellController = new LinkMeasurementHeaderCellController(Binder.Current?.ActiveModel, isLocationPlural: false);
+                        var headerCellController = new LinkMeasurementHeaderCellController(Binder.Current?.ActiveModel, false);
                         m_grid.Columns.Add(headerCellController.CreateColumn(m_linkMeasureMethodColIndex.ToString()));
                         DataGridViewCell c = new DataGridViewTextBoxCell();
                         row2.Cells[m_linkMeasureMethodColIndex] = c;

@@ -47,7 +47,8 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.ObjectCatalog
                     var atSet = atg.AttributeTypes;
                     for(int i=0; i<atSet.Count; i++)
                     {
-                        var at = atSet[i];
+                        Cyvovo.Novapoint.Core.QuadriAttributeType at;
+                        atg.TryGetAttributeType(atSet[i], out at);
                         // Add throws if two groups share an attribute type id.
                         cat.GlobalAttrIndexer.Add(at.Id, at);
                     }

@@ -188,6 +188,13 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Controller
             m_index = index;
         }
 
+        /// <summary>
+        /// The header of the L or the A column.
+        /// </summary>
+        public FeatureLAHeaderCellController(EnumLAType type) : this((int)type)
+        {
+        }
+
         public override void InitCell(DataGridViewCell cell)
         {
             base.InitCell(cell);
