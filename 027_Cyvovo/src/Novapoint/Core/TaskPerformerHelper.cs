@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using log4net;
 using Cyvovo.Core.Model;
@@ -269,6 +270,35 @@ namespace Cyvovo.Novapoint.Core
 				CreateTaskDefinition();
 			}
 			return CreateTaskExecution(m_CurrentTaskDefinition, m_TaskSerializer);
+		}
+
+		/// <summary>
+		/// Adds a new execution to the current task, as CreateNewTaskExecution above, whose result is
+		/// <paramref name="resultFeatures"/>.
+		/// </summary>
+		public QuadriTaskExecution CreateNewTaskExecution(IEnumerable<QuadriFeatureItem> resultFeatures)
+		{
+			QuadriTaskExecution execution = CreateNewTaskExecution();
+			Dictionary<int, List<int>> featureIdsByType = new Dictionary<int, List<int>>();
+			Guid modelId = Guid.Empty;
+			foreach (QuadriFeatureItem feature in resultFeatures)
+			{
+				List<int> ids;
+				if (!featureIdsByType.TryGetValue(feature.FeatureTypeId, out ids))
+				{
+					ids = new List<int>();
+					featureIdsByType.Add(feature.FeatureTypeId, ids);
+				}
+				ids.Add(feature.FeatureId);
+				if (null != feature.Model)
+				{
+					modelId = feature.Model.ModelId;
+				}
+			}
+			QuadriFeatureQuery query = new QuadriFeatureQuery(modelId);
+			query.SetFeatureInstancesByType(featureIdsByType);
+			execution.ResultQuery = query;
+			return execution;
 		}
 
 		/// <summary>

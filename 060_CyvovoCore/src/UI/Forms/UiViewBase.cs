@@ -33,6 +33,14 @@ namespace Cyvovo.Core.UI.Forms
         public bool IsCollapsed { get; set; }
 
         /// <summary>
+        /// Whether the view or one of its children has the focus.
+        /// </summary>
+        public bool IsActive
+        {
+            get { return ContainsFocus; }
+        }
+
+        /// <summary>
         /// Whether the view is only meant for testing (the TestView attribute of its configuration).
         /// </summary>
         public bool IsTestView { get; private set; }

@@ -284,7 +284,7 @@ namespace Cyvovo.Novapoint.Core.UI.Grid
 
             // WM_PAINT is fully taken over and WM_ERASEBKGND is swallowed, so the base never
             // erases or paints straight to the screen.
-            if (m.Msg == WM_PAINT)
+            if (m.Msg == WM_PAINT && NativeMethods.User32.IsPresent)
             {
                 MyPaint(ref m);
                 return;

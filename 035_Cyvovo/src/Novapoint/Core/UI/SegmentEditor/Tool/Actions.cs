@@ -14,7 +14,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool
             // The window definition is found by its assembly-qualified type name string, so
             // renaming that class or its assembly breaks this lookup without any compile error.
             UiWindowDefinition winDef = wm.FindWindowDefinitionByType("Cyvovo.Novapoint.Core.UI.SegmentEditor.SegmentEditorWindow, Novapoint.Core.UI.SegmentEditor");
-            NovapointCreator.Instance.OpenNewWindow(winDef, Properties.Resources.SegmentEditorWindowTitle);
+            NovapointCreator.Instance.OpenNewWindow(winDef, Cyvovo.Novapoint.Core.Binder.Current?.ActiveModel, Properties.Resources.SegmentEditorWindowTitle);
         }
     }
 }
