@@ -22,6 +22,73 @@ namespace Cyvovo.Novapoint.Core
                 }
                 return new QuadriNetNode(Model, Project, nodeId);
             }
+            set
+            {
+                NativeAttribute.NetElementId = null == value ? 0 : value.NetElementId;
+                MarkChanged();
+            }
+        }
+
+        /// <summary>
+        /// The net elements of the turn in its order: the reference link it comes from, the node, the reference link
+        /// it goes to (those the project holds).
+        /// </summary>
+        public QuadriNetElementSet NetElements
+        {
+            get
+            {
+                nvdb.LocationalAttributeData native = NativeAttribute;
+                System.Collections.Generic.List<nvdb.NetElementData> netElements = new System.Collections.Generic.List<nvdb.NetElementData>();
+                foreach (int id in new int[] { native.EntryNetElementId, native.NetElementId, native.ExitNetElementId })
+                {
+                    nvdb.NetElementData netElement;
+                    if (0 != id && Project.NativeData.NetElements.TryGetValue(id, out netElement))
+                    {
+                        netElements.Add(netElement);
+                    }
+                }
+                return QuadriNetElementSet.Create(Model, Project, netElements);
+            }
+        }
+
+        /// <summary>
+        /// Where on the reference link it comes from the turn lies (relative position).
+        /// </summary>
+        public double GetEntryLocation()
+        {
+            return NativeAttribute.EntryStart;
+        }
+
+        /// <summary>
+        /// Where on the reference link it goes to the turn lies (relative position).
+        /// </summary>
+        public double GetExitLocation()
+        {
+            return NativeAttribute.ExitStart;
+        }
+
+        /// <summary>
+        /// Puts the turn's entry at <paramref name="location"/> on <paramref name="refLink"/>.
+        /// </summary>
+        public void SetEntryLocation(QuadriRefLink refLink, double location)
+        {
+            nvdb.LocationalAttributeData native = NativeAttribute;
+            native.EntryNetElementId = null == refLink ? 0 : refLink.NetElementId;
+            native.EntryStart = CheckPosition(location, "location");
+            native.EntryEnd = native.EntryStart;
+            MarkChanged();
+        }
+
+        /// <summary>
+        /// Puts the turn's exit at <paramref name="location"/> on <paramref name="refLink"/>.
+        /// </summary>
+        public void SetExitLocation(QuadriRefLink refLink, double location)
+        {
+            nvdb.LocationalAttributeData native = NativeAttribute;
+            native.ExitNetElementId = null == refLink ? 0 : refLink.NetElementId;
+            native.ExitStart = CheckPosition(location, "location");
+            native.ExitEnd = native.ExitStart;
+            MarkChanged();
         }
 
         /// <summary>

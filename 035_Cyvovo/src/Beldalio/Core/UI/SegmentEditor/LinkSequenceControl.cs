@@ -13,6 +13,7 @@ using Cyvovo.Beldalio.Core.UI.SegmentEditor.Tool;
 using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Core.UI;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering;
 using System.Reflection;
 using Cyvovo.Novapoint.Core.Network;
@@ -660,7 +661,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             QuadriModel model = Binder.Current?.ActiveModel;
             if (model != null)
             {
-                Cyvovo.Beldalio.Core.Tools.FeatureQueryForm qf = new Cyvovo.Beldalio.Core.Tools.FeatureQueryForm();
+                Cyvovo.Novapoint.Core.Tools.FeatureQueryForm qf = new Cyvovo.Novapoint.Core.Tools.FeatureQueryForm();
                 FeatureQuerySetupArgs fqsa = new FeatureQuerySetupArgs(null, null, false, false, null);
                 QuadriSelection qsel = new QuadriSelection();
                 qf.Initialize(model, qsel, fqsa);
@@ -872,7 +873,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             QuadriModel model = Binder.Current?.ActiveModel;
             if (model != null)
             {
-                Cyvovo.Beldalio.Core.Tools.FeatureQueryForm qf = new Cyvovo.Beldalio.Core.Tools.FeatureQueryForm();
+                Cyvovo.Novapoint.Core.Tools.FeatureQueryForm qf = new Cyvovo.Novapoint.Core.Tools.FeatureQueryForm();
                 FeatureQuerySetupArgs fqsa = new FeatureQuerySetupArgs(null, null, false, false, null);
                 QuadriSelection qsel = new QuadriSelection();
                 qf.Initialize(model, qsel, fqsa);
@@ -1543,7 +1544,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LinkSequenceControl));
             this.m_layout = new System.Windows.Forms.TableLayoutPanel();
-            this.m_toolBar = new Cyvovo.Beldalio.Core.UI.SegmentEditor.Controls.ToolStripEx();
+            this.m_toolBar = new Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls.ToolStripEx();
             this.m_btnBack = new System.Windows.Forms.ToolStripButton();
             this.m_btnLockSelection = new System.Windows.Forms.ToolStripButton();
             this.m_btnDefinedRefLinkSection = new System.Windows.Forms.ToolStripSplitButton();

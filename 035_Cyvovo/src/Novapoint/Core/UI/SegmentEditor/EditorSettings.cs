@@ -315,7 +315,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
             // Historical features are hidden only while HideHistoricalFeature is set. The type
             // must also pass IsIncluded.
             return IsIncluded(feature.FeatureType) &&
-                (!HideHistoricalFeature || !Cyvovo.Novapoint.Core.Historical.IsHistorical(feature));
+                (!HideHistoricalFeature || !Historical.IsHistorical(feature));
         }
 
         public bool IsIncluded(QuadriFeatureTypeItem fType)

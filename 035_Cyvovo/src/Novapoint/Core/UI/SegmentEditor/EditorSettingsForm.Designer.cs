@@ -45,9 +45,9 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor
 			this.ckShowLocalAttributes = new System.Windows.Forms.CheckBox();
 			this.btCancel = new System.Windows.Forms.Button();
 			this.btSave = new System.Windows.Forms.Button();
-			this.listViewAttributes = new Cyvovo.Novapoint.Core.UI.SegmentEditor.TriCheckStateListView();
+			this.listViewAttributes = new Cyvovo.Beldalio.Core.UI.SegmentEditor.TriCheckStateListView();
 			this.m_isGlobalSetting = new System.Windows.Forms.CheckBox();
-			this.listViewFeatureTypes = new Cyvovo.Novapoint.Core.UI.SegmentEditor.TriCheckStateListView();
+			this.listViewFeatureTypes = new Cyvovo.Beldalio.Core.UI.SegmentEditor.TriCheckStateListView();
 			this.tableLayoutPanel1.SuspendLayout();
 			this.panel2.SuspendLayout();
 			this.panel3.SuspendLayout();

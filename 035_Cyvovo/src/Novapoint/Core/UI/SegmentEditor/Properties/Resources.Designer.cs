@@ -214,12 +214,11 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Icon.
+        ///   Looks up a localized string similar to Show object state icon.
         /// </summary>
-        internal static System.Drawing.Icon ShowObjectStateIcon {
+        internal static string ShowObjectStateIcon {
             get {
-                object obj = ResourceManager.GetObject("ShowObjectStateIcon", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
+                return ResourceManager.GetString("ShowObjectStateIcon", resourceCulture);
             }
         }
         
