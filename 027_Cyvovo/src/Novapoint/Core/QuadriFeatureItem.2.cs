@@ -138,8 +138,8 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// How many versions of the feature the project holds: the features that share its lasting id (a new version
-        /// is a copy that keeps it), this one among them.
+        /// How many versions of the feature the project holds: this one and its earlier versions, the ended features
+        /// that share its lasting id (a new version is a copy that keeps it, and the version before it ends).
         /// </summary>
         public int NumberOfFeatureVersions
         {
@@ -162,7 +162,7 @@ namespace Cyvovo.Novapoint.Core
             {
                 throw new InvalidOperationException(String.Format("Feature {0} has no earlier version to fall back to.", m_FeatureId));
             }
-            earlier.Sort((a, b) => Nullable.Compare(a.VersionStartDate, b.VersionStartDate));
+            earlier.Sort((a, b) => Nullable.Compare(a.VersionEndDate, b.VersionEndDate));
             nvdb.FeatureData previous = earlier[earlier.Count - 1];
             nvdb.FeatureData current = NativeFeature;
             nvdb.ProjectData project = Project.NativeData;
@@ -183,7 +183,8 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The records of the project's other versions of the feature (those that share its lasting id).
+        /// The records of the project's earlier versions of the feature: other features that share its lasting id and
+        /// have ended.
         /// </summary>
         private List<nvdb.FeatureData> GetEarlierVersions()
         {
@@ -191,7 +192,7 @@ namespace Cyvovo.Novapoint.Core
             List<nvdb.FeatureData> versions = new List<nvdb.FeatureData>();
             foreach (nvdb.FeatureData feature in Project.NativeData.Features.Values)
             {
-                if (feature.Id != current.Id && feature.Guid == current.Guid && Guid.Empty != current.Guid)
+                if (feature.Id != current.Id && feature.Guid == current.Guid && Guid.Empty != current.Guid && feature.VersionEndDate.HasValue)
                 {
                     versions.Add(feature);
                 }
