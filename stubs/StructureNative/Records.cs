@@ -112,6 +112,9 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     /// <summary>Any structure element (a pavement, a profile...) as the element functions take it.</summary>
     public struct CStructureElement { private int m_handle; }
 
+    /// <summary>A structure element as the element wrappers' base (CBaseStructureElementWrapper) holds it.</summary>
+    public struct IStructureElement { private int m_handle; }
+
     public struct CCurbStoneLibrary { private int m_handle; }
 
     public struct CProfileLibrary { private int m_handle; }
@@ -135,4 +138,20 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
     public struct CBaseFreeSpace { private int m_handle; }
 
     public struct CBaseDesignedBase { private int m_handle; }
+
+    public struct CNicheGroup { private int m_handle; }
+
+    public struct CNiche { private int m_handle; }
+
+    public struct CCrossConnectionGroup { private int m_handle; }
+
+    public struct CBaseCrossConnection { private int m_handle; }
+
+    /// <summary>The orders a cross connection group hands its connections out in.</summary>
+    public enum CrossConnectionSortSequence_e
+    {
+        CROSSCONNECTION_SORTSEQUENCE_DEFAULT = 0,
+        CROSSCONNECTION_SORTSEQUENCE_CHAINAGE_ASCENDING = 1,
+        CROSSCONNECTION_SORTSEQUENCE_CHAINAGE_DESCENDING = 2
+    }
 }
