@@ -56,6 +56,19 @@ namespace nvdb
         }
 
         /// <summary>
+        /// The installed type registries of <paramref name="producer"/> and <paramref name="owner"/>, by id.
+        /// </summary>
+        public static List<TypeRegistryData> FindAll(string producer, string owner)
+        {
+            lock (s_Lock)
+            {
+                List<TypeRegistryData> found = s_Installed.FindAll(r => r.Producer == producer && r.Owner == owner);
+                found.Sort((a, b) => a.Id.CompareTo(b.Id));
+                return found;
+            }
+        }
+
+        /// <summary>
         /// The installed type registry of <paramref name="id"/>, producer and owner, or null. Id 0 finds the latest
         /// (highest id) of that producer and owner.
         /// </summary>

@@ -122,6 +122,28 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// A new set of road references of the model, holding none.
+        /// </summary>
+        public QuadriRoadRefSet CreateRoadRefSet()
+        {
+            return QuadriRoadRefSet.Create(this, new List<int>());
+        }
+
+        /// <summary>
+        /// The feature catalogues (type registries) installed under <paramref name="owner"/> and
+        /// <paramref name="producer"/>, by id.
+        /// </summary>
+        public static List<FeatureCatalogueInfo> GetAvailableTypeRegistries(string owner, string producer)
+        {
+            List<FeatureCatalogueInfo> infos = new List<FeatureCatalogueInfo>();
+            foreach (nvdb.TypeRegistryData registry in nvdb.TypeRegistry.FindAll(producer, owner))
+            {
+                infos.Add(new FeatureCatalogueInfo(registry.Id, registry.Name, registry.Standard, registry.Version, registry.Date, registry.Owner, registry.Producer));
+            }
+            return infos;
+        }
+
+        /// <summary>
         /// Removes the installed type registry <paramref name="typeRegistryId"/> of <paramref name="owner"/> and
         /// <paramref name="producer"/>; true when it is not installed afterwards (also when it was not before).
         /// </summary>

@@ -1,6 +1,7 @@
 #nullable disable annotations
 
 using System;
+using System.Collections.Generic;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -9,6 +10,16 @@ namespace Cyvovo.Novapoint.Core
     /// </summary>
     public partial class QuadriRoadRefSet
     {
+        /// <summary>
+        /// A set of the road references (the features) of ids <paramref name="roadReferenceIds"/> of
+        /// <paramref name="model"/>, with a pool of its own.
+        /// </summary>
+        internal static unsafe QuadriRoadRefSet Create(QuadriModel model, List<int> roadReferenceIds)
+        {
+            nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+            return new QuadriRoadRefSet(model, objectPool, nvdb.ObjectPool.Allocate<nvdb.RoadRefSet>(objectPool, roadReferenceIds));
+        }
+
         /// <summary>
         /// The native road reference set; throws when it has been released.
         /// </summary>

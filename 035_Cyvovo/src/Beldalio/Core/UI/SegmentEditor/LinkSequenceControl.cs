@@ -29,6 +29,7 @@ using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool;
+using Cyvovo.Novapoint.Core.LinearReferences;
 
 using InteractionTool = Cyvovo.Novapoint.Core.InteractionTool;
 using Binder = Cyvovo.Novapoint.Core.Binder;
@@ -1403,8 +1404,8 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             }
             else
             {
-                LinearReferences.LinkPosition from = new LinearReferences.LinkPosition();
-                LinearReferences.LinkPosition to = new LinearReferences.LinkPosition();
+                LinkPosition from = new LinkPosition();
+                LinkPosition to = new LinkPosition();
                 List<QuadriLocationRefLinkSection> extents;
                 // If no position is found, nothing is loaded and the typed text stays.
                 if (SLRSInformationForm.FindPosition(lrs, fromQuery, ref from, toQuery, ref to, out extents))

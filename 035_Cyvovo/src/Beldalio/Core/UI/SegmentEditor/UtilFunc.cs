@@ -320,6 +320,31 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         }
 
         /// <summary>
+        /// The feature's first line or point location as the stations along its reference link (e.g.
+        /// "12: 100.000 - 250.000"), empty when it lies on none.
+        /// </summary>
+        public static string FormatFirstExtent(QuadriFeatureItem feature, AlignmentCache cache)
+        {
+            foreach (QuadriBaseLocationalAttribute loc in feature.LocationalAttributes.GetThisAndSubLocationalAttributes())
+            {
+                QuadriLineExtentAttribute line = loc as QuadriLineExtentAttribute;
+                if (line != null && line.RefLink != null)
+                {
+                    AlignmentWraper alignment = AlignmentCache.GetAlignment(line.RefLink, cache);
+                    return string.Format(CultureInfo.CurrentCulture, "{0}: {1:N3} - {2:N3}", line.RefLink.NetElementId,
+                        alignment.ComputeStation(line.Start), alignment.ComputeStation(line.End));
+                }
+                QuadriPointExtentAttribute point = loc as QuadriPointExtentAttribute;
+                if (point != null && point.RefLink != null)
+                {
+                    AlignmentWraper alignment = AlignmentCache.GetAlignment(point.RefLink, cache);
+                    return string.Format(CultureInfo.CurrentCulture, "{0}: {1:N3}", point.RefLink.NetElementId, alignment.ComputeStation(point.Location));
+                }
+            }
+            return string.Empty;
+        }
+
+        /// <summary>
         /// True when the NVDB network editor extension is installed beside the program (its configuration is there).
         /// </summary>
         public static bool IsNvdbExtension

@@ -24,6 +24,7 @@ using Cyvovo.Novapoint.Core.Tools.Interactions;
 using Cyvovo.Core.IO;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Binder = Cyvovo.Novapoint.Core.Binder;
+using BinderActions = Cyvovo.Novapoint.BinderActions;
 
 namespace Cyvovo.Beldalio.Core.UI.SegmentEditor.Utils
 {

@@ -624,7 +624,9 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor
             // logged at Debug level.
             for (int j = 0; j < atg.AttributeTypes.Count; ++j)
             {
-                QuadriAttributeType atype = atg.AttributeTypes[j];
+                QuadriAttributeType atype;
+                if (!atg.TryGetAttributeType(atg.AttributeTypes[j], out atype))
+                    continue;
                 if (listAT.Contains(atype.Id))
                     continue;
                 try
