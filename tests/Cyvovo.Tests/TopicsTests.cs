@@ -1,28 +1,33 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
+using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
+using Cyvovo.Core.UI;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSG;
+using Cyvovo.Novapoint.Extensions.ConnectApplications;
 using Cyvovo.Novapoint.Extensions.Topics.Tools;
+using Brimeto.Connect.Server;
+using Brimeto.Connect.WorkspaceApi.APIs;
 using Xunit;
 using AddTopicPointFSM = Cyvovo.Novapoint.Extensions.Topics.Tools.AddTopicPointFSM.FSM;
 
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// Topics: a topic point picked on a model, as the topics panel starts the marker tool.
+    /// Topics: a topic's saved view opened in the active 3D view, as the topics page asks through the
+    /// workspace API; a topic point picked on a model, as the topics panel starts the marker tool.
     /// </summary>
     public class TopicsTests : IDisposable
     {
-        private readonly bool m_Configured;
+        private readonly IDisposable m_Model;
         private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "TopicsTests_" + Guid.NewGuid().ToString("N"));
 
         public TopicsTests()
@@ -33,20 +38,18 @@ namespace Cyvovo.Tests
                 application = new RibbonConfigurationTests.TestApplication();
                 Assert.True(application.Start(new string[0]));
             }
+            m_Model = RibbonConfigurationTests.TestApplication.ConfigureModel(application);
+            // The addresses of the cloud services, as the start reads them (Environment.Default.config).
+            if (application.Environment.EnvironmentInfo == null)
+                application.Environment.EnvironmentInfo = new EnvironmentInfo(Environments.Default);
             if (application.DebugSettings == null)
                 application.DebugSettings = new NovapointDebugSettings(new NovapointCommandLineInterpreter(), new FeatureToggles());
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "TopicsTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
             Directory.CreateDirectory(m_Folder);
         }
 
         public void Dispose()
         {
-            if (m_Configured)
-                QuadriModel.Unconfigure();
+            m_Model.Dispose();
             Directory.Delete(m_Folder, true);
         }
 
@@ -59,6 +62,89 @@ namespace Cyvovo.Tests
                 new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
             road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
             return model;
+        }
+
+        [Fact]
+        public void TheViewTabsBcfTopicsButtonOpensTheTopicsPanelOnceAModelIsOpen()
+        {
+            ApplicationBase application = ApplicationBase.Instance;
+            // The program sets up its access manager (sign-in) before it reads its configuration.
+            if (ApplicationBase.AccessManager == null)
+            {
+                typeof(AccessManagerBase).GetField("m_AccessManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                    .SetValue(null, new Moq.Mock<AccessManagerBase>().Object);
+            }
+            Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
+            Assert.NotNull(application.UI.RibbonManager.FindRibbonItem("ViewTab", "ViewsChunk", "Cyvovo.Core.UI.ViewGroupAction_BcfTopicsViewId"));
+            var action = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:BcfTopicsViewId"));
+            Assert.IsType<BcfTopicsViewContainer>(action.View);
+
+            ModelSet previous = ApplicationBase.DataManager.CurrentModelSet;
+            QuadriFeatureItem road;
+            using (QuadriModel model = NewModel(out road))
+            {
+                try
+                {
+                    // Topics belong to a model: without one the panel cannot be opened.
+                    ApplicationBase.DataManager.CurrentModelSet = new ModelSet();
+                    Assert.False(action.IsAllowedToRun());
+                    var models = new ModelSet();
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    Assert.True(action.IsAllowedToRun());
+                }
+                finally
+                {
+                    ApplicationBase.DataManager.CurrentModelSet = previous;
+                }
+            }
+        }
+
+        [Fact]
+        public void ATopicsSavedViewOpensInTheActive3DView()
+        {
+            ApplicationBase application = ApplicationBase.Instance;
+            // The Connect server stand-in, at the address of the BrimetoConnectApiUrl setting, with a topic's view.
+            using (var server = new ConnectServer(new Uri(application.Environment.EnvironmentInfo.BrimetoConnectApiUrl)))
+            using (var host = new System.Windows.Forms.Form())
+            using (var window = new Window3D())
+            {
+                server.Start();
+                var project = server.AddProject("Ring road", "europe");
+                var camera = new Brimeto.Connect.Client.Models.Camera { TargetX = 5000, TargetY = 2000, TargetZ = 0, Distance = 1000, Pitch = Math.PI / 2, Yaw = 0, ViewAngle = 0.8 };
+                string viewId = server.AddView(project.Identifier, "Crack in the wall", camera).Identifier;
+
+                // The view shown in the main window's documents and made the active window, as the window driver does.
+                application.UI.WindowManager.Windows.Add(window);
+                window.Dock = System.Windows.Forms.DockStyle.Fill;
+                host.Controls.Add(window);
+                try
+                {
+                    host.Show();
+                    typeof(UiWindowManager).GetMethod("ActivateWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(application.UI.WindowManager, new object[] { window });
+                    Assert.Same(window, application.UI.WindowManager.FindActiveWindow());
+
+                    // The topics panel's APIs, as it hands them to the page's workspace API client.
+                    var settings = new WorkspaceApiSettings { ProjectId = project.Identifier, AccessToken = "token-1", UiControl = host };
+                    var assembly = typeof(WorkspaceApiSettings).Assembly;
+                    const System.Reflection.BindingFlags any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+                    object viewSupport = Activator.CreateInstance(assembly.GetType("Cyvovo.Novapoint.Extensions.ConnectApplications.ViewSupportBcfTopics"), any, null, new object[] { settings }, null);
+                    var viewApi = (IViewApi)Activator.CreateInstance(assembly.GetType("Cyvovo.Novapoint.Extensions.ConnectApplications.ViewApi"), any, null, new[] { settings, viewSupport }, null);
+
+                    viewApi.SelectView(viewId, null).Wait();
+
+                    Assert.Equal(5, window.CameraPosition.X, 9);
+                    Assert.Equal(1, window.CameraPosition.Y, 9);
+                    Assert.Equal(1, window.CameraDirection.Y, 9);
+                    Assert.Equal(0.8, window.FieldOfView);
+                }
+                finally
+                {
+                    application.UI.WindowManager.Windows.Remove(window);
+                }
+            }
         }
 
         [Fact]
