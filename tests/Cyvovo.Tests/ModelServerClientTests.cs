@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -12,6 +13,7 @@ using Cyvovo.Core.IO;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Server.UI;
+using Cyvovo.Novapoint.Core.Server.UI.SelectTasksToShareDialog;
 using QuadriBIMClientAPI.Model;
 using QuadriBIMClientAPI.Server;
 using Xunit;
@@ -297,7 +299,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void AWorksetsNewTaskIsSharedToItsProjectAsAddedAndOnceChangedAsUpdated()
+        public void AWorksetsNewTaskIsSharedToItsProjectAsAddedOnceChangedAsUpdatedAndFromTheShareDialogOnlyTheTasksCheckedThere()
         {
             if (ApplicationBase.Instance == null)
             {
@@ -339,11 +341,27 @@ namespace Cyvovo.Tests
                         ServerActions.ShareSelectedSilentlyAction(task);
                         task.Name = "Trench 1 widened";
                         ServerActions.ShareSelectedSilentlyAction(task);
+                        // the share dialog shares the tasks checked there only
+                        var trenchType = new TaskTypeDefinition("ShareTestTrench", "Trench", "Trench of the test", new TaskPropertyDefinition[0]);
+                        QuadriTaskDefinition second = model.TaskTree.Root.CreateTaskDefinition(trenchType, "Trench 2");
+                        QuadriTaskDefinition third = model.TaskTree.Root.CreateTaskDefinition(trenchType, "Trench 3");
+                        using (var dialog = new ShareSelectedTasksDialog(model, new List<QuadriTaskType> { second, third }, false))
+                        {
+                            dialog.Show();
+                            CheckedListBox tasks = dialog.Controls.OfType<CheckedListBox>().Single();
+                            Button share = dialog.Controls.OfType<Button>().Single(button => button.Text == "Share");
+                            tasks.SetItemChecked(1, false);
+                            dialog.Controls.OfType<TextBox>().Single().Text = "Second trench";
+                            Application.DoEvents();
+                            Assert.True(share.Enabled);
+                            share.PerformClick();
+                            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                        }
 
                         ServerUpdates shared;
                         var observer = new ServerProperties { ServerName = server.ServerName, Port = server.Port, QMMName = server.QMMName, ProjectId = 2 };
                         Assert.Equal(ServerOperationStatusCodeEnum.SUCCESS, ServerManagerFactory.Instance().getTransactionLog("Observer", observer, out shared));
-                        Assert.Equal(2, shared.TransactionList.Count);
+                        Assert.Equal(3, shared.TransactionList.Count);
                         Assert.Equal("surveyor", shared.TransactionList[0].UserName);
                         TaskTypeChange added = Assert.Single(shared.TransactionList[0].TaskTypeList);
                         Assert.Equal("Trench 1", added.Name);
@@ -351,6 +369,8 @@ namespace Cyvovo.Tests
                         TaskTypeChange updated = Assert.Single(shared.TransactionList[1].TaskTypeList);
                         Assert.Equal("Trench 1 widened", updated.Name);
                         Assert.Equal(ChangeTypeEnum.Update, updated.ChangeType);
+                        Assert.Equal("Second trench", shared.TransactionList[2].TaskDescription);
+                        Assert.Equal("Trench 2", Assert.Single(shared.TransactionList[2].TaskTypeList).Name);
                         Assert.False(File.Exists(Path.ChangeExtension(model.FileName, "InTransaction")));
                     }
                     ServerManagerFactory.Instance().logout();
