@@ -105,8 +105,16 @@ namespace Cyvovo.Tests
         public void ATopicsSavedViewOpensInTheActive3DView()
         {
             ApplicationBase application = ApplicationBase.Instance;
-            // The Connect server stand-in, at the address of the BrimetoConnectApiUrl setting, with a topic's view.
-            using (var server = new ConnectServer(new Uri(application.Environment.EnvironmentInfo.BrimetoConnectApiUrl)))
+            // The Connect server stand-in on a free port of this machine, which the BrimetoConnectApiUrl setting names, with a topic's view.
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            EnvironmentInfo environment = application.Environment.EnvironmentInfo;
+            var setting = typeof(EnvironmentInfo).GetProperty("BrimetoConnectApiUrl");
+            string configured = environment.BrimetoConnectApiUrl;
+            setting.SetValue(environment, "http://localhost:" + port + "/connect/api/");
+            using (var server = new ConnectServer(new Uri(environment.BrimetoConnectApiUrl)))
             using (var host = new System.Windows.Forms.Form())
             using (var window = new Window3D())
             {
@@ -143,6 +151,7 @@ namespace Cyvovo.Tests
                 finally
                 {
                     application.UI.WindowManager.Windows.Remove(window);
+                    setting.SetValue(environment, configured);
                 }
             }
         }
