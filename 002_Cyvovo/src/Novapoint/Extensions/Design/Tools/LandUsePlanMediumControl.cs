@@ -88,7 +88,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         public void FillControlValueList()
         {
             QuadriModel quadriModel = ApplicationBase.DataManager.ActiveModel as QuadriModel;
-            QuadriMetaModel quadriMetaModel = new QuadriMetaModel(quadriModel);
+            Cyvovo.Beldalio.Core.QuadriMetaModel quadriMetaModel = new Cyvovo.Beldalio.Core.QuadriMetaModel(quadriModel);
             QuadriAttributeType attType = quadriMetaModel.AttributeTypes.Find(2100030);
             if (attType != null)
             {

@@ -295,7 +295,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
             m_countyDictionary = new Dictionary<string, string>();
 
             Novapoint.Core.QuadriModel quadriModel = Cyvovo.Core.Application.ApplicationBase.DataManager.ActiveModel as Novapoint.Core.QuadriModel;
-            Novapoint.Core.QuadriMetaModel metaModel = new Novapoint.Core.QuadriMetaModel(quadriModel);
+            Cyvovo.Beldalio.Core.QuadriMetaModel metaModel = new Cyvovo.Beldalio.Core.QuadriMetaModel(quadriModel);
             Novapoint.Core.QuadriAttributeType type = metaModel.AttributeTypes.Find(2200125);
             if (type != null)
             {
@@ -321,7 +321,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
             m_municipalityDictionary = new Dictionary<string, string>();
 
             Novapoint.Core.QuadriModel quadriModel = Cyvovo.Core.Application.ApplicationBase.DataManager.ActiveModel as Novapoint.Core.QuadriModel;
-            Novapoint.Core.QuadriMetaModel metaModel = new Novapoint.Core.QuadriMetaModel(quadriModel);
+            Cyvovo.Beldalio.Core.QuadriMetaModel metaModel = new Cyvovo.Beldalio.Core.QuadriMetaModel(quadriModel);
             Novapoint.Core.QuadriAttributeType type = metaModel.AttributeTypes.Find(2200126);
             if (type != null)
             {

@@ -22,7 +22,6 @@ using Cyvovo.Core.UnitTransformation;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
-using Direction = Cyvovo.Core.ReferenceSystems.Direction;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {
