@@ -91,5 +91,10 @@ namespace Cyvovo.Beldalio.Extensions.EDS.WmsCapabilitiesParser
         /// Gets the SRS for the WmsLayer
         /// </summary>
         public IEnumerable<string> Srs => XElementLayer.Elements().Where(x => x.Name.LocalName.ToUpper() == "SRS" || x.Name.LocalName.ToUpper() == "CRS").Select(x => x.Value);
+
+        /// <summary>
+        /// Gets the bounding boxes of the WmsLayer, each in the coordinate system it names.
+        /// </summary>
+        public IEnumerable<WmsBoundingBox> BoundingBoxes => XElementLayer.Elements().Where(x => x.Name.LocalName == "BoundingBox").Select(x => new WmsBoundingBox(x));
     }
 }

@@ -5,12 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using log4net;
-using Novapoint.Core.UI;
 using Cyvovo.Novapoint.Extensions.EDS.Properties;
 using Cyvovo.Novapoint.Extensions.EDS.WmsCapabilitiesParser;
+using Cyvovo.Beldalio.Extensions.EDS.WmsCapabilitiesParser;
 using Divelements.SandGrid;
 using Cyvovo.Novapoint.Extensions.EDS.Tools;
-using Cyvovo.Novapoint.Utilities;
 using Divelements.SandGrid.Specialized;
 using Divelements.SandGrid.Rendering;
 
@@ -343,7 +342,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Controls
             UpdateCrsFromWmsLayers(capabilities.WmsLayers);
         }
 
-        private void UpdateCrsFromLayersBoundingBoxes(IEnumerable<Layer> layers)
+        private void UpdateCrsFromLayersBoundingBoxes(IEnumerable<WmsLayer> layers)
         {
             m_CrsInCaps.Clear();
 
@@ -354,8 +353,8 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Controls
                     m_CrsInCaps.Add(bbox.Srs);
                 }
 
-                if (layer.Layers.Any())
-                    UpdateCrsFromLayersBoundingBoxes(layer.Layers);
+                if (layer.WmsLayers.Any())
+                    UpdateCrsFromLayersBoundingBoxes(layer.WmsLayers);
             }
 
         }

@@ -9,6 +9,7 @@ using System.Reflection;
 using Cyvovo.Novapoint.Extensions.EDS.Properties;
 using Cyvovo.Novapoint.Extensions.EDS.Tools;
 using Cyvovo.Novapoint.Extensions.EDS.WmsCapabilitiesParser;
+using Cyvovo.Beldalio.Extensions.EDS.WmsCapabilitiesParser;
 using Image = System.Drawing.Image;
 
 
@@ -54,7 +55,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Controls
             base.OnToolActivated();
         }
 
-        protected override void OnOptionsSet(Core.Tools.ToolOptions options)
+        protected override void OnOptionsSet(Cyvovo.Core.Tools.ToolOptions options)
         {
             base.OnOptionsSet(options);
             ReadValuesFromOptions();
