@@ -151,6 +151,13 @@ namespace Cyvovo.Tests
                     Assert.Equal(1, window.CameraPosition.Y, 9);
                     Assert.Equal(1, window.CameraDirection.Y, 9);
                     Assert.Equal(0.8, window.FieldOfView);
+
+                    // The page reads the view's camera back, as it saves a new topic's view.
+                    var viewerApi = (IViewerApi)Activator.CreateInstance(assembly.GetType("Cyvovo.Novapoint.Extensions.ConnectApplications.ViewerApi"), any, null, new[] { settings, viewSupport }, null);
+                    Camera seen = viewerApi.GetCamera().Result;
+                    Assert.Equal(5, seen.Position.X, 9);
+                    Assert.Equal(1, seen.Position.Y, 9);
+                    Assert.Equal(Math.PI / 2, seen.Pitch, 9);
                 }
                 finally
                 {
