@@ -202,5 +202,32 @@ namespace Cyvovo.Tests
                 File.Delete(path);
             }
         }
+        [Fact]
+        public void TheConversionRulesButtonHasItsActionAndTheListOfRuleFilesOpensWithItsFilters()
+        {
+            Cyvovo.Core.Application.ApplicationBase application = Cyvovo.Core.Application.ApplicationBase.Instance;
+            if (application?.UI == null)
+            {
+                application = new RibbonConfigurationTests.TestApplication();
+                Assert.True(application.Start(new string[0]));
+            }
+            var ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
+            if (ribbon == null)
+            {
+                Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
+                ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
+            }
+            var conversion = ribbon.FindRibbonTab("TasksTab").RibbonChunks.First(c => c.ID == "TasksConversionChunk");
+            Assert.NotNull(conversion.RibbonChunkItems.First(i => i.ID == "TasksConversionRulesButton").Action);
+
+            using (var list = new ConversionFiles())
+            {
+                list.Show();
+                DataGridView grid = list.Controls.Find("gridConversionFiles", true).OfType<DataGridView>().Single();
+                Assert.True(grid.Visible);
+                Assert.Equal(new[] { "Source format", "Destination format", "Name" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray());
+                Assert.NotEmpty(list.Controls.Find("cmbSource", true).OfType<ComboBox>().Single().Items);
+            }
+        }
     }
 }

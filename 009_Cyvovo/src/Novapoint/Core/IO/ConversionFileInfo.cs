@@ -122,6 +122,9 @@ namespace Cyvovo.Novapoint.Core.IO
             }
         }
 
+        /// <summary>The file the rule's settings (this info) are read from and saved to: the rule file itself.</summary>
+        public string FullUserFilename => FullFilename;
+
         /// <summary>The folder the rule file is kept in.</summary>
         public string Folder { get; set; } = string.Empty;
 

@@ -6,10 +6,12 @@ using System.Reflection;
 using System.Windows.Forms;
 using log4net;
 using Cyvovo.Core.Application;
-using Cyvovo.Beldalio.Core.IO.ConversionFileDomain;
-using Cyvovo.Beldalio.Core.IO.ConversionFileInfo;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
+using Cyvovo.Novapoint.Core.IO.ConversionFileUI;
 using Cyvovo.Beldalio.Core.IO.ConversionFileUI.Properties;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 
 
 namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI

@@ -1,4 +1,5 @@
 using Cyvovo.Core.Actions;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {

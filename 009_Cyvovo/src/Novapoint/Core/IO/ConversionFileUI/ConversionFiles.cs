@@ -13,11 +13,10 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Core.Configuration;
+using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 using Cyvovo.Novapoint.Core.IO.ConversionModel;
-using Cyvovo.Novapoint.Core.IO.ConversionUI;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;
-using Cyvovo.Novapoint.Core.Runtime;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using static Cyvovo.Novapoint.Core.ConversionFileFilter;
 using Cyvovo.Novapoint.Core.IO.ConversionFileUI.Properties;
@@ -660,7 +659,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
         /// </summary>
         private void ConversionFileNew()
         {
-            if (!Cyvovo.Novapoint.Core.IO.ConversionFileUI.ConversionFileEdit.ValidUserConversionFolder())
+            if (!Common.ValidUserConversionFolder())
             {
                 return;
             }
@@ -760,7 +759,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
         /// </summary>
         private void ConversionFileCopy()
         {
-            if (!Cyvovo.Novapoint.Core.IO.ConversionFileUI.ConversionFileEdit.ValidUserConversionFolder())
+            if (!Common.ValidUserConversionFolder())
             {
                 return;
             }
