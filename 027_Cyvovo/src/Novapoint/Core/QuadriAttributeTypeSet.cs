@@ -48,6 +48,15 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The ids of the set's attribute types, in id order.
+        /// </summary>
+        public List<Int32> ToIdList()
+        {
+            EnsureNotDisposed();
+            return new List<Int32>(NativeData.Keys);
+        }
+
+        /// <summary>
         /// The attribute type <paramref name="attributeTypeId"/>, or null when the set has none.
         /// </summary>
         public QuadriAttributeType Find(Int32 attributeTypeId)

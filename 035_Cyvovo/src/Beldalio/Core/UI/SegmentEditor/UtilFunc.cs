@@ -66,7 +66,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         /// The first line extent of the feature on the reference link (on any link when refLink is
         /// null) that covers the relative position relPos (any extent when relPos is negative).
         /// </summary>
-        public static QuadriLineExtentAttribute FindLineExtent(QuadriFeatureItem feature, QuadriRefLink refLink, double relPos = -1d)
+        public static QuadriLineExtentAttribute FindLineExtent(this QuadriFeatureItem feature, QuadriRefLink refLink = null, double relPos = -1d)
         {
             if (feature == null)
                 return null;

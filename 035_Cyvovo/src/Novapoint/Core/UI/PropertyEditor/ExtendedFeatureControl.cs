@@ -153,7 +153,7 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor
           var at = col.Tag as ColumnInfo;
           // Attribute columns that come from a property set are held back here and listed under
           // the segment branch by LoadPset, so each such column appears in only one branch.
-          if (at != null && at.Type == ColumnInfo.ColumnType.ATTRIBUTE && ((AttributeTypeColumnInfo)at).IsFromPSet)
+          if (at != null && at.Type == ColumnInfo.TypeEnum.AttributeType && ((AttributeTypeColumnInfo)at).IsFromPSet)
           {
             psetCol.Add(col);
           }

@@ -180,7 +180,7 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
             bool rowModified = false;
 
             // Nothing is changed when BeginEdit returns false.
-            if (Cyvovo.Beldalio.Core.UI.SegmentEditor.TransactionManager.Ins.BeginEdit(featureEditor, model, Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.Paste))
+            if (Cyvovo.Novapoint.Core.UI.SegmentEditor.TransactionManager.Ins.BeginEdit(featureEditor, model, Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.Paste))
             {
                 Template selectedTemplate = featureEditor.SelectedTemplate;
 
@@ -249,7 +249,7 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
                 {
                     // EndEdit comes first, then the reload or refresh, then EndUpdate. This runs
                     // even when a cell throws.
-                    Cyvovo.Beldalio.Core.UI.SegmentEditor.TransactionManager.Ins.EndEdit(featureEditor, model);
+                    Cyvovo.Novapoint.Core.UI.SegmentEditor.TransactionManager.Ins.EndEdit(featureEditor, model);
                     if (rowModified)
                         featureEditor.Reload(ReloadReason.ObjectModified);
                     else

@@ -37,7 +37,7 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
         {
             PredefinedColInfo = new List<KeyValuePair<string, ColumnInfo[]>>();
             PredefinedColInfo.Add(new KeyValuePair<string, ColumnInfo[]>(Resources.Common, new[] { FeatureTypeName, FeatureName}));
-            PredefinedColInfo.Add(new KeyValuePair<string, ColumnInfo[]>(Resources.ChainageValues, new[] { SLRSPositionColumnInfo.StartStation, SLRSPositionColumnInfo.EndStation, SLRSLineNameColumnInfo.LinkSeqName, SLRSLaneColumnInfo.Lanes, SLRSSidePosColumnInfo.Side }));
+            PredefinedColInfo.Add(new KeyValuePair<string, ColumnInfo[]>(Resources.ChainageValues, new ColumnInfo[] { SLRSPositionColumnInfo.StartStation, SLRSPositionColumnInfo.EndStation, SLRSLineNameColumnInfo.LinkSeqName, SLRSLaneColumnInfo.Lanes, SLRSSidePosColumnInfo.Side }));
             PredefinedColInfo.Add(new KeyValuePair<string, ColumnInfo[]>(Resources.TaskGroup, new[] { TaskNameColumnInfo.TaskName }));
         }
 

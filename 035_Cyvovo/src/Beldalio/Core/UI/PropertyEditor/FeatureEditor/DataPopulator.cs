@@ -162,7 +162,9 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
                 var att = g.AttributeTypes;
                 for (int i = att.Count - 1; i >= 0; i--)
                 {
-                    var a = att[i];
+                    QuadriAttributeType a;
+                    if (!g.TryGetAttributeType(att[i], out a))
+                        continue;
                     aType2GroupType.Add(a.Id, new KeyValuePair<QuadriAttributeType, QuadriAttributeTypeGroup>(a, g));
                 }
             }

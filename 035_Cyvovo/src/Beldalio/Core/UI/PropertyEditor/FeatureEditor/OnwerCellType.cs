@@ -8,5 +8,9 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
         CellBelongToNoFeature = 0,
         CellBelongToFeatue = 1,
         CellBelongToExternalFeature = 2,
+        /// <summary>
+        /// The cell shows an attribute of the property set feature that the row's feature carries.
+        /// </summary>
+        CellBelongToFeatureUsingPset = 3,
     }
 }
