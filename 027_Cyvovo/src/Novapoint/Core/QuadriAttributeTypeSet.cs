@@ -48,12 +48,12 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The ids of the set's attribute types, in id order.
+        /// The ids of the set's attribute types.
         /// </summary>
-        public List<Int32> ToIdList()
+        public HashSet<Int32> ToIdList()
         {
             EnsureNotDisposed();
-            return new List<Int32>(NativeData.Keys);
+            return new HashSet<Int32>(NativeData.Keys);
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.PropertyEditor;
+using FeatureQueryForm = Cyvovo.Novapoint.Core.Tools.FeatureQueryForm;
 
 namespace Cyvovo.Beldalio.Core.UI.PropertyEditor
 {

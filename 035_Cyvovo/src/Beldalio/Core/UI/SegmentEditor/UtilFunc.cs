@@ -320,6 +320,32 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         }
 
         /// <summary>
+        /// A selection of exactly the features of the set (each feature type picked by its instances); an empty
+        /// selection without features.
+        /// </summary>
+        public static QuadriSelection CreateSelection(QuadriFeatureSet features)
+        {
+            if (features == null || features.Model == null)
+                return new QuadriSelection();
+            QuadriSelection selection = new QuadriSelection(features.Model.ModelId);
+            Dictionary<int, List<int>> featureIdsByType = new Dictionary<int, List<int>>();
+            for (int i = 0; i < features.Count; i++)
+            {
+                QuadriFeatureItem feature = features.GetItemFromIndex(i);
+                List<int> ids;
+                if (!featureIdsByType.TryGetValue(feature.FeatureTypeId, out ids))
+                {
+                    ids = new List<int>();
+                    featureIdsByType.Add(feature.FeatureTypeId, ids);
+                }
+                ids.Add(feature.FeatureId);
+            }
+            selection.FeatureQuery.SelectAll = false;
+            selection.FeatureQuery.SetFeatureInstancesByType(featureIdsByType);
+            return selection;
+        }
+
+        /// <summary>
         /// The feature's first line or point location as the stations along its reference link (e.g.
         /// "12: 100.000 - 250.000"), empty when it lies on none.
         /// </summary>

@@ -1419,7 +1419,7 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
             }
             else
             {
-                var addPropTool = tool as Cyvovo.Novapoint.Core.UI.PropertyEditor.Tool.AddPropertyTool;
+                var addPropTool = tool as Cyvovo.Beldalio.Core.UI.PropertyEditor.Tool.AddPropertyTool;
                 if (addPropTool == null)
                 {
                     m_featureView.RefreshData();
@@ -1921,7 +1921,7 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
             }
             else
             {
-                m_dataPopulator = Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor.DataPopulator.Ins;
+                m_dataPopulator = Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor.DataPopulator.Ins;
             }
 
             m_dataPopulator.ExternalPropIndexer = m_externalPropIndexer;

@@ -84,6 +84,32 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 			return null;
 		}
 
+		/// <summary>
+		/// The column a "column op value" condition tests, with its value as a number; null when the condition is not
+		/// of that form or its value is no number.
+		/// </summary>
+		private static string ExtractColAndValue(DevExpress.Data.Filtering.BinaryOperator condition, out double value)
+		{
+			value = double.NaN;
+			var property = condition.LeftOperand as DevExpress.Data.Filtering.OperandProperty;
+			var operand = condition.RightOperand as DevExpress.Data.Filtering.OperandValue;
+			if (property == null || operand == null)
+				return null;
+			try
+			{
+				value = Convert.ToDouble(operand.Value, System.Globalization.CultureInfo.InvariantCulture);
+			}
+			catch (FormatException)
+			{
+				return null;
+			}
+			catch (InvalidCastException)
+			{
+				return null;
+			}
+			return property.PropertyName;
+		}
+
 		private Nullable<double> m_startSection = null;
 		private Nullable<double> m_endSection = null;
 	}
