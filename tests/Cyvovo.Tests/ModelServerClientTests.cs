@@ -1,16 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Server.UI;
+using Cyvovo.Novapoint.Core.Server.UI.SelectTasksToShareDialog;
 using QuadriBIMClientAPI.Model;
 using QuadriBIMClientAPI.Server;
 using Xunit;
@@ -20,8 +23,8 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The model server client: it logs on to the model server stand-in through a server connection file and lists
-    /// the server's models and their projects; a workset reserves and releases its tasks there and receives what is
-    /// shared to its project; a transaction with the server leaves a file beside the model while it
+    /// the server's models and their projects (and joins one); a workset reserves and releases its tasks there, shares
+    /// them and receives what is shared to its project; a transaction with the server leaves a file beside the model while it
     /// runs, so that an interrupted share can be recovered at the next start.
     /// </summary>
     public class ModelServerClientTests
@@ -99,6 +102,44 @@ namespace Cyvovo.Tests
                     Assert.False(serverModel.IsLoggedOn);
                     Assert.Empty(serverModel.ServerProjects);
                     Assert.True(serverModel.HasBeenLoggedOnSuccessfullyInThisSession);
+                }
+                finally
+                {
+                    manager.ClearServers();
+                    File.Delete(connectionFile);
+                }
+            }
+        }
+
+        [Fact]
+        public void AProjectJoinedFromTheJoinFormHasTheUserLoggedOnAmongItsUsers()
+        {
+            string connectionFile;
+            using (StartedServer(out connectionFile))
+            {
+                ServerModelManager manager = ServerModelManager.Instance;
+                try
+                {
+                    manager.UpdateServersFromLocalCache();
+                    ServerModel serverModel = manager.FindModelFromFileName(new Utilities.FileProperties(connectionFile));
+                    Assert.True(serverModel.LogOn("surveyor", "secret"));
+                    manager.ExpandServer(serverModel);
+
+                    using (var form = new JoinProjectForm())
+                    {
+                        form.Show();
+                        ListBox projects = form.Controls.OfType<ListBox>().Single();
+                        Button join = form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(button => button.Text == "Join");
+                        Assert.False(join.Enabled);
+                        projects.SelectedItem = projects.Items.Cast<ServerProjectModel>().Single(project => project.TaskType.Name == "Project A");
+                        Assert.True(join.Enabled);
+                        join.PerformClick();
+                        Assert.Equal(DialogResult.OK, form.DialogResult);
+                    }
+
+                    var joined = (ServerProject)ServerManagerFactory.Instance().taskTypeGet(2);
+                    Assert.Equal(new[] { "surveyor" }, joined.UserList.Select(user => user.Id).ToArray());
+                    serverModel.LogOff(true);
                 }
                 finally
                 {
@@ -258,7 +299,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void AWorksetsNewTaskIsSharedToItsProjectAsAddedAndOnceChangedAsUpdated()
+        public void AWorksetsNewTaskIsSharedToItsProjectAsAddedOnceChangedAsUpdatedAndFromTheShareDialogOnlyTheTasksCheckedThere()
         {
             if (ApplicationBase.Instance == null)
             {
@@ -300,11 +341,27 @@ namespace Cyvovo.Tests
                         ServerActions.ShareSelectedSilentlyAction(task);
                         task.Name = "Trench 1 widened";
                         ServerActions.ShareSelectedSilentlyAction(task);
+                        // the share dialog shares the tasks checked there only
+                        var trenchType = new TaskTypeDefinition("ShareTestTrench", "Trench", "Trench of the test", new TaskPropertyDefinition[0]);
+                        QuadriTaskDefinition second = model.TaskTree.Root.CreateTaskDefinition(trenchType, "Trench 2");
+                        QuadriTaskDefinition third = model.TaskTree.Root.CreateTaskDefinition(trenchType, "Trench 3");
+                        using (var dialog = new ShareSelectedTasksDialog(model, new List<QuadriTaskType> { second, third }, false))
+                        {
+                            dialog.Show();
+                            CheckedListBox tasks = dialog.Controls.OfType<CheckedListBox>().Single();
+                            Button share = dialog.Controls.OfType<Button>().Single(button => button.Text == "Share");
+                            tasks.SetItemChecked(1, false);
+                            dialog.Controls.OfType<TextBox>().Single().Text = "Second trench";
+                            Application.DoEvents();
+                            Assert.True(share.Enabled);
+                            share.PerformClick();
+                            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                        }
 
                         ServerUpdates shared;
                         var observer = new ServerProperties { ServerName = server.ServerName, Port = server.Port, QMMName = server.QMMName, ProjectId = 2 };
                         Assert.Equal(ServerOperationStatusCodeEnum.SUCCESS, ServerManagerFactory.Instance().getTransactionLog("Observer", observer, out shared));
-                        Assert.Equal(2, shared.TransactionList.Count);
+                        Assert.Equal(3, shared.TransactionList.Count);
                         Assert.Equal("surveyor", shared.TransactionList[0].UserName);
                         TaskTypeChange added = Assert.Single(shared.TransactionList[0].TaskTypeList);
                         Assert.Equal("Trench 1", added.Name);
@@ -312,6 +369,8 @@ namespace Cyvovo.Tests
                         TaskTypeChange updated = Assert.Single(shared.TransactionList[1].TaskTypeList);
                         Assert.Equal("Trench 1 widened", updated.Name);
                         Assert.Equal(ChangeTypeEnum.Update, updated.ChangeType);
+                        Assert.Equal("Second trench", shared.TransactionList[2].TaskDescription);
+                        Assert.Equal("Trench 2", Assert.Single(shared.TransactionList[2].TaskTypeList).Name);
                         Assert.False(File.Exists(Path.ChangeExtension(model.FileName, "InTransaction")));
                     }
                     ServerManagerFactory.Instance().logout();

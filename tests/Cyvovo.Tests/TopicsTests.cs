@@ -78,6 +78,10 @@ namespace Cyvovo.Tests
             Assert.NotNull(application.UI.RibbonManager.FindRibbonItem("ViewTab", "ViewsChunk", "Cyvovo.Core.UI.ViewGroupAction_BcfTopicsViewId"));
             var action = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:BcfTopicsViewId"));
             Assert.IsType<BcfTopicsViewContainer>(action.View);
+            // The live sharing panel's button on the Home tab is shown only where its feature is turned on.
+            var liveSharing = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:LiveSharingViewId"));
+            liveSharing.Update();
+            Assert.Equal(application.Environment.FeatureToggles.EnableLiveSharing, liveSharing.Visible);
 
             ModelSet previous = ApplicationBase.DataManager.CurrentModelSet;
             QuadriFeatureItem road;
@@ -105,8 +109,16 @@ namespace Cyvovo.Tests
         public void ATopicsSavedViewOpensInTheActive3DView()
         {
             ApplicationBase application = ApplicationBase.Instance;
-            // The Connect server stand-in, at the address of the BrimetoConnectApiUrl setting, with a topic's view.
-            using (var server = new ConnectServer(new Uri(application.Environment.EnvironmentInfo.BrimetoConnectApiUrl)))
+            // The Connect server stand-in on a free port of this machine, which the BrimetoConnectApiUrl setting names, with a topic's view.
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            EnvironmentInfo environment = application.Environment.EnvironmentInfo;
+            var setting = typeof(EnvironmentInfo).GetProperty("BrimetoConnectApiUrl");
+            string configured = environment.BrimetoConnectApiUrl;
+            setting.SetValue(environment, "http://localhost:" + port + "/connect/api/");
+            using (var server = new ConnectServer(new Uri(environment.BrimetoConnectApiUrl)))
             using (var host = new System.Windows.Forms.Form())
             using (var window = new Window3D())
             {
@@ -143,6 +155,7 @@ namespace Cyvovo.Tests
                 finally
                 {
                     application.UI.WindowManager.Windows.Remove(window);
+                    setting.SetValue(environment, configured);
                 }
             }
         }
