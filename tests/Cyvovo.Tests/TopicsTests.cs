@@ -78,6 +78,10 @@ namespace Cyvovo.Tests
             Assert.NotNull(application.UI.RibbonManager.FindRibbonItem("ViewTab", "ViewsChunk", "Cyvovo.Core.UI.ViewGroupAction_BcfTopicsViewId"));
             var action = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:BcfTopicsViewId"));
             Assert.IsType<BcfTopicsViewContainer>(action.View);
+            // The live sharing panel's button on the Home tab is shown only where its feature is turned on.
+            var liveSharing = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:LiveSharingViewId"));
+            liveSharing.Update();
+            Assert.Equal(application.Environment.FeatureToggles.EnableLiveSharing, liveSharing.Visible);
 
             ModelSet previous = ApplicationBase.DataManager.CurrentModelSet;
             QuadriFeatureItem road;
@@ -147,6 +151,13 @@ namespace Cyvovo.Tests
                     Assert.Equal(1, window.CameraPosition.Y, 9);
                     Assert.Equal(1, window.CameraDirection.Y, 9);
                     Assert.Equal(0.8, window.FieldOfView);
+
+                    // The page reads the view's camera back, as it saves a new topic's view.
+                    var viewerApi = (IViewerApi)Activator.CreateInstance(assembly.GetType("Cyvovo.Novapoint.Extensions.ConnectApplications.ViewerApi"), any, null, new[] { settings, viewSupport }, null);
+                    Camera seen = viewerApi.GetCamera().Result;
+                    Assert.Equal(5, seen.Position.X, 9);
+                    Assert.Equal(1, seen.Position.Y, 9);
+                    Assert.Equal(Math.PI / 2, seen.Pitch, 9);
                 }
                 finally
                 {
