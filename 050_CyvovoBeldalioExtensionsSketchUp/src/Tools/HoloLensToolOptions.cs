@@ -1,5 +1,6 @@
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
+using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Core.IO.ConnectionModel;
 using Cyvovo.Core.Application;
 using log4net;

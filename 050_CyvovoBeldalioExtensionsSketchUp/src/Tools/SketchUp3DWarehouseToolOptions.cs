@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using Cyvovo.Core.Tools;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
+using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Beldalio.Extensions.SketchUp.Tools
 {

@@ -2,7 +2,6 @@ using Cyvovo.Core.UI.Forms;
 using Cyvovo.Beldalio;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Extensions.SketchUp.Controls.Helpers;
-using Cyvovo.Beldalio.Extensions.SketchUp.Service;
 using CefSharp;
 using CefSharp.WinForms;
 using System;
@@ -14,6 +13,7 @@ using System.Threading.Tasks;
 using Cyvovo.Beldalio.Extensions.SketchUp.Properties;
 using Control = System.Windows.Forms.Control;
 using Cyvovo.Core.Application;
+using BeldalioConfiguration = Cyvovo.Novapoint.Core.NovapointConfiguration;
 
 namespace Cyvovo.Beldalio.Extensions.SketchUp.Windows
 {
@@ -93,7 +93,7 @@ namespace Cyvovo.Beldalio.Extensions.SketchUp.Windows
       // An empty URL means nothing to load yet; UpdateUI then only flashes the progress bar.
       BrowserUrl = "";
 
-      if (Cyvovo.Beldalio.Beldalio.ShowDeveloperInfo)
+      if (ApplicationBase.Instance.DebugSettings.ShowDeveloperInfo)
       {
         var button = new System.Windows.Forms.Button { Text = "Dev Tools", Width = 40, AutoSize = true, Dock = System.Windows.Forms.DockStyle.Bottom };
         button.Click += devToolsButton_Click;

@@ -11,9 +11,9 @@ using System.Windows.Forms;
 using System.Windows.Threading;
 
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Extensions.SketchUp.Controls.Helpers;
-using Cyvovo.Novapoint.Extensions.SketchUp.Properties;
-using Cyvovo.Novapoint.Extensions.SketchUp.Tools;
+using Cyvovo.Beldalio.Extensions.SketchUp.Controls.Helpers;
+using Cyvovo.Beldalio.Extensions.SketchUp.Properties;
+using Cyvovo.Beldalio.Extensions.SketchUp.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.SketchUp.Controls;
 
