@@ -4,6 +4,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Extensions.SketchUp.Controls.Helpers;
 using Cyvovo.Beldalio.Extensions.SketchUp.Tools;
+using Cyvovo.Novapoint.Extensions.SketchUp.Controls;
 
 namespace Cyvovo.Beldalio.Extensions.SketchUp.Controls
 {

@@ -1,6 +1,6 @@
 using Cyvovo.Core.IO;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Extensions.SketchUp.Service;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Extensions.SketchUp.TaskSerializers
 {

@@ -10,12 +10,16 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Toolkits;
-using Cyvovo.Beldalio.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Toolkits;
+using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
+using BeldalioConfiguration = Cyvovo.Novapoint.Core.NovapointConfiguration;
 using Cyvovo.Beldalio.Extensions.SketchUp.TaskSerializers;
 using Cyvovo.Beldalio.ImExBeldalio;
 using Cyvovo.Beldalio.Tools;
+using Cyvovo.Novapoint.Tools;
+using ImExBeldalioFormatAdapterBase = Cyvovo.Novapoint.ImExNovapoint.ImExNovapointFormatAdapterBase;
 
 namespace Cyvovo.Beldalio.Extensions.SketchUp.Tools
 {

@@ -49,6 +49,12 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>The intersection tool's name of the query of its alignments.</summary>
         QueryAlignment = NormalInputQuery,
         /// <summary>The water and sewer tool's name of the query of its trench calculation basis.</summary>
-        Make = NormalInputQuery
+        Make = NormalInputQuery,
+        /// <summary>The map and SketchUp tasks' name of the query of the features they work on.</summary>
+        QuadriSelection = NormalInputQuery,
+        /// <summary>The map tools' name of the query of their target features.</summary>
+        FeatureQuery = NormalInputQuery,
+        /// <summary>The 3D Warehouse tool's name of the query of its reference point.</summary>
+        Input = NormalInputQuery
     }
 }
