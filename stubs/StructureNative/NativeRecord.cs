@@ -163,6 +163,8 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
                 return children.ConvertAll(child => (IntPtr)Clone((byte*)child));
             if (value is List<string> texts)
                 return new List<string>(texts);
+            if (value is System.Collections.ArrayList numbers)
+                return new System.Collections.ArrayList(numbers);
             if (value is Dictionary<int, IntPtr> numbered)
             {
                 Dictionary<int, IntPtr> copy = new Dictionary<int, IntPtr>();

@@ -6,6 +6,7 @@
 //     <Part Name="DataManager"><Record>...</Record></Part>
 //     <Cell Name="NumberOfBolts">4</Cell>
 //     <List Name="Faces"><Record>...</Record>...</List>
+//     <Numbers Name="Shape"><Number>0.5</Number>...</Numbers>
 //     <Lines><Record Key="1">...</Record></Lines>
 //     <Elements Kind="CBaseShotCrete"><Record>...</Record>...</Elements>
 //   </Record>
@@ -43,6 +44,8 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
                     foreach (KeyValuePair<string, List<IntPtr>> kind in elements)
                         record.Add(new XElement("Elements", new XAttribute("Name", value.Key), new XAttribute("Kind", kind.Key), kind.Value.ConvertAll(child => Write((void*)child))));
                 }
+                else if (value.Value is System.Collections.ArrayList numbers)
+                    record.Add(new XElement("Numbers", new XAttribute("Name", value.Key), numbers.Cast<object>().Select(number => new XElement("Number", Text(number)))));
                 else if (value.Value is List<string> texts)
                     record.Add(new XElement("Texts", new XAttribute("Name", value.Key), texts.ConvertAll(text => new XElement("Text", text))));
                 else if (value.Value != null && (value.Value.GetType().IsPrimitive && !(value.Value is IntPtr) || value.Value is string || value.Value is DateTime || value.Value is Enum))
@@ -77,6 +80,9 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
                         break;
                     case "List":
                         NativeRecord.Set(native, name, New(element.Elements("Record")));
+                        break;
+                    case "Numbers":
+                        NativeRecord.Set(native, name, new System.Collections.ArrayList(element.Elements("Number").Select(number => (object)double.Parse(number.Value, CultureInfo.InvariantCulture)).ToList()));
                         break;
                     case "Texts":
                         NativeRecord.Set(native, name, new List<string>(element.Elements("Text").Select(text => text.Value)));
