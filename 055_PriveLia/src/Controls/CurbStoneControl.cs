@@ -125,13 +125,15 @@ namespace PriveLia.Controls
         protected void m_cmbPavementConnectionPointIndex_SelectedIndexChanged(object sender, EventArgs e)
         {
             m_CurbStone.SetPavementConnectionPointIndex((sender as ComboBox).SelectedIndex);
-            RedrawDisplay(m_pnlDisplay.CreateGraphics());
+            using (Graphics g = m_pnlDisplay.CreateGraphics())
+                RedrawDisplay(g);
         }
 
         protected void m_cmbRoadConnectionPointIndex_SelectedIndexChanged(object sender, EventArgs e)
         {
             m_CurbStone.SetRoadConnectionPointIndex((sender as ComboBox).SelectedIndex);
-            RedrawDisplay(m_pnlDisplay.CreateGraphics());
+            using (Graphics g = m_pnlDisplay.CreateGraphics())
+                RedrawDisplay(g);
         }
 
         protected override void m_RemovePointMenuItem_Click(object sender, EventArgs e)
