@@ -13,6 +13,7 @@ using Cyvovo.Beldalio.Core.UI.SegmentEditor.Tool;
 using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.Network.Tools;
 using Cyvovo.Core.UI;
+using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering;
 using System.Reflection;
 using Cyvovo.Novapoint.Core.Network;
@@ -28,6 +29,7 @@ using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool;
+using Cyvovo.Novapoint.Core.LinearReferences;
 
 using InteractionTool = Cyvovo.Novapoint.Core.InteractionTool;
 using Binder = Cyvovo.Novapoint.Core.Binder;
@@ -660,7 +662,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             QuadriModel model = Binder.Current?.ActiveModel;
             if (model != null)
             {
-                Cyvovo.Beldalio.Core.Tools.FeatureQueryForm qf = new Cyvovo.Beldalio.Core.Tools.FeatureQueryForm();
+                Cyvovo.Novapoint.Core.Tools.FeatureQueryForm qf = new Cyvovo.Novapoint.Core.Tools.FeatureQueryForm();
                 FeatureQuerySetupArgs fqsa = new FeatureQuerySetupArgs(null, null, false, false, null);
                 QuadriSelection qsel = new QuadriSelection();
                 qf.Initialize(model, qsel, fqsa);
@@ -872,7 +874,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             QuadriModel model = Binder.Current?.ActiveModel;
             if (model != null)
             {
-                Cyvovo.Beldalio.Core.Tools.FeatureQueryForm qf = new Cyvovo.Beldalio.Core.Tools.FeatureQueryForm();
+                Cyvovo.Novapoint.Core.Tools.FeatureQueryForm qf = new Cyvovo.Novapoint.Core.Tools.FeatureQueryForm();
                 FeatureQuerySetupArgs fqsa = new FeatureQuerySetupArgs(null, null, false, false, null);
                 QuadriSelection qsel = new QuadriSelection();
                 qf.Initialize(model, qsel, fqsa);
@@ -1402,8 +1404,8 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             }
             else
             {
-                LinearReferences.LinkPosition from = new LinearReferences.LinkPosition();
-                LinearReferences.LinkPosition to = new LinearReferences.LinkPosition();
+                LinkPosition from = new LinkPosition();
+                LinkPosition to = new LinkPosition();
                 List<QuadriLocationRefLinkSection> extents;
                 // If no position is found, nothing is loaded and the typed text stays.
                 if (SLRSInformationForm.FindPosition(lrs, fromQuery, ref from, toQuery, ref to, out extents))
@@ -1543,7 +1545,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LinkSequenceControl));
             this.m_layout = new System.Windows.Forms.TableLayoutPanel();
-            this.m_toolBar = new Cyvovo.Beldalio.Core.UI.SegmentEditor.Controls.ToolStripEx();
+            this.m_toolBar = new Cyvovo.Novapoint.Core.UI.SegmentEditor.Controls.ToolStripEx();
             this.m_btnBack = new System.Windows.Forms.ToolStripButton();
             this.m_btnLockSelection = new System.Windows.Forms.ToolStripButton();
             this.m_btnDefinedRefLinkSection = new System.Windows.Forms.ToolStripSplitButton();
