@@ -50,11 +50,11 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor
         }
 
         /// <summary>
-        /// The features the editor shows.
+        /// The selection the editor shows the features of.
         /// </summary>
-        public QuadriFeatureSet CurrentSelection
+        public QuadriSelection CurrentSelection
         {
-            get { return m_editor.Features; }
+            get { return m_editor.Selection; }
         }
 
         protected override void OnClose()

@@ -1936,6 +1936,42 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Add properties.
+        /// </summary>
+        internal static string AddPropertyToolText {
+            get {
+                return ResourceManager.GetString("AddPropertyToolText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Adds property set features to the selected features and edits them in the property editor.
+        /// </summary>
+        internal static string AddPropertyToolTooltipDesc {
+            get {
+                return ResourceManager.GetString("AddPropertyToolTooltipDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Last modified features.
+        /// </summary>
+        internal static string LastModifiedFeatures {
+            get {
+                return ResourceManager.GetString("LastModifiedFeatures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The features the tool changed last.
+        /// </summary>
+        internal static string LastModifiedFeaturesDesc {
+            get {
+                return ResourceManager.GetString("LastModifiedFeaturesDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static System.Drawing.Bitmap SegmentEditor_32 {
