@@ -16,6 +16,8 @@ namespace nvdb
         public readonly System.Collections.Generic.SortedDictionary<int, string> LegalValues = new System.Collections.Generic.SortedDictionary<int, string>();
         public int Id;
         public string Name = string.Empty;
+        /// <summary>What the catalogue tells of the attribute type.</summary>
+        public string Description = string.Empty;
         public ValueType ValueType = ValueType.VALUE_NULL_T;
         public int SpatialType = -1;
         public bool IsList;

@@ -133,6 +133,7 @@ namespace nvdb
                 AttributeTypeData attributeType = new AttributeTypeData();
                 attributeType.Id = int.Parse(attributeTypeElement.GetAttribute("id"), CultureInfo.InvariantCulture);
                 attributeType.Name = attributeTypeElement.GetAttribute("name");
+                attributeType.Description = attributeTypeElement.GetAttribute("description");
                 if (attributeTypeElement.HasAttribute("valueType"))
                     attributeType.ValueType = (ValueType)Enum.Parse(typeof(ValueType), attributeTypeElement.GetAttribute("valueType"));
                 if (attributeTypeElement.HasAttribute("spatialType"))

@@ -42,6 +42,18 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// What the feature catalogue tells of the attribute type (empty when it tells nothing).
+        /// </summary>
+        public string Description
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return m_AttributeType.Description;
+            }
+        }
+
+        /// <summary>
         /// The type of the attribute's value.
         /// </summary>
         public QuadriAttributeValueType ValueType

@@ -227,7 +227,7 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
                                     int newFT = dataPopulator.FindExtentedFeatureTypeForColumn(col, selectedTemplate, model);
                                     if(newFT != 0)
                                     {
-                                        QuadriFeatureItem newFeature = Cyvovo.Beldalio.Core.Math.PropertySetFeatureWrapper.CreatePropertySetFeature(dataPopulator.GetConcreteFeature(bo), newFT, false);
+                                        QuadriFeatureItem newFeature = PropertySetFeatureWrapper.CreatePropertySetFeature(dataPopulator.GetConcreteFeature(bo), newFT, false);
                                         if (newFeature != null)
                                         {
                                             // A new property set row changes the row layout, so

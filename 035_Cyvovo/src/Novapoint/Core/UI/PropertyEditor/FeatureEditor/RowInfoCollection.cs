@@ -81,7 +81,7 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor
 							m_col, m_featureEditor.SelectedTemplate, component as Cyvovo.Novapoint.Core.QuadriModel);
 						if (typedFeatureType != 0)
 						{
-							var pset = Math.PropertySetFeatureWrapper.CreatePropertySetFeature(
+							var pset = PropertySetFeatureWrapper.CreatePropertySetFeature(
 								row.Feature, typedFeatureType, false);
 							if (pset != null)
 							{
