@@ -73,6 +73,14 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True when a net element of the set is locked read-only.
+        /// </summary>
+        public bool ContainsAnyReadOnlyItems()
+        {
+            return NativeData.Exists(netElement => netElement.IsReadOnly);
+        }
+
+        /// <summary>
         /// The net element <paramref name="netElementId"/> of the set, or null when the set does not hold it.
         /// </summary>
         public QuadriNetElementItem GetItemFromID(int netElementId)

@@ -22,8 +22,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
     using System.IO;
     using Cyvovo.Core.UI;
     using VT = Cyvovo.Core.Templates;
-    using VMP = Cyvovo.Beldalio.Core.Modeler.PolygonOverlay;
-    using VIP = Cyvovo.Core.UI.PolygonOverlay;
+    using IUserLogger = Cyvovo.Core.Log.IUserLog;
 
 
     /// <summary>
@@ -171,7 +170,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
             // rebuilds the factory's method list.
             foreach (VT.Template template in methodsCategory.Templates)
             {
-                VT.TemplateData data = templateManager.ReadTemplate(template.SourceFile);
+                VT.Template data = templateManager.ReadTemplate(template.SourceFile);
                 data.Apply(this);
             }
         }
@@ -274,7 +273,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.CleanUp
             m_doRunReturn = false;
             m_inRunDelegate = false;
             
-            ProgressManager.StartProgress(ProgressFlags.AllInProgressDialog, new WorkerDelegate(DoRunDelegate));
+            ApplicationBase.Instance.ProgressManager.StartProgress(ProgressFlags.AllInProgressDialog, new WorkerDelegate(DoRunDelegate));
             
             // Set after the progress run so a later call of the delegate returns at once instead
             // of running the methods again.
