@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Xml;
 using Cyvovo.Core.Application;
@@ -15,6 +16,7 @@ using SewRefLinkFSM = Cyvovo.Novapoint.Core.Network.SewRefLinkFSM.FSM;
 using SplitRefLinkFSM = Cyvovo.Novapoint.Core.Network.SplitRefLinkFSM.FSM;
 using MoveNodeAlongRefLinkFSM = Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
 using DrawRefLinkFSM = Cyvovo.Novapoint.Core.Network.DrawRefLinkFSM.FSM;
+using DisconnectRefLinkFSM = Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM.FSM;
 
 namespace Cyvovo.Tests
 {
@@ -372,6 +374,49 @@ namespace Cyvovo.Tests
 
                     binder.EditManager.Undo();
                     Assert.Equal(1, model.Project.GetCompleteNetElementSet().Count);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+        [Fact]
+        public void TheDisconnectMachineGivesTheSelectedLinkANodeOfItsOwnWhereThePickHitsTheNodeItShares()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(first, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    ApplicationBase application = ApplicationBase.Instance;
+                    DisconnectRefLinkInteractionController controller = new DisconnectRefLinkInteractionController { CurrentModel = model };
+                    application.InteractionManager.Activate(controller);
+                    DisconnectRefLinkFSM fsm = Assert.IsType<DisconnectRefLinkFSM>(application.FsmManager.Current);
+
+                    // A pick at the node the two links share disconnects the selected one there.
+                    OSGParamArgs click = Mouse(300, 400);
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(first, new Point3D(300, 400, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    application.InteractionManager.Deactivate(controller);
+
+                    Assert.Empty(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.getConnectedNetNodes(first, second));
+                    QuadriNetNode own = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(300, 400, 10), 0.001);
+                    Assert.NotNull(own);
+                    Assert.Equal(new[] { first.NetElementId }, Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedRefLinks(own).Select(link => link.NetElementId));
+                    Assert.Equal(6, model.Project.GetCompleteNetElementSet().Count);
+
+                    binder.EditManager.Undo();
+                    QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+                    Assert.Equal(5, netElements.Count);
+                    Assert.Single(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.getConnectedNetNodes(
+                        (QuadriRefLink)netElements.GetItemFromID(first.NetElementId), (QuadriRefLink)netElements.GetItemFromID(second.NetElementId)));
                 }
                 finally
                 {

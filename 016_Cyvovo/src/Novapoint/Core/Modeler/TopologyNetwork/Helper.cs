@@ -462,6 +462,15 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             return new Point3D(from.X + t * (to.X - from.X), from.Y + t * (to.Y - from.Y), from.Z + t * (to.Z - from.Z));
         }
 
+        /// <summary>
+        /// True when the ref link can be edited at the point: it is editable and does not lie in a section locked for
+        /// editing there.
+        /// </summary>
+        public static bool IsAbleToEdit(QuadriRefLink refLink, Point3D point)
+        {
+            return IsEditable(refLink) && !IsInLockSection(refLink, point, point);
+        }
+
         private static bool IsEditable(QuadriRefLink refLink)
         {
             return null != refLink && refLink.IsAlive && !refLink.IsReadOnly && !refLink.IsOutside;

@@ -32,10 +32,10 @@ namespace Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM
 
                 // The snap distance scales with the view, so the catch radius matches on-screen
                 // size.
-                double distance = Cyvovo.Novapoint.Core.UI.OSGEditing.OsgEditionHelper.getScaledSnapDistance(osgArg);
-                if (Cyvovo.Novapoint.Core.UI.OSGEditing.OsgEditionHelper.HasDisconnectableObjects(osgArg.IntersectionInfo.IntersectedFeatures, osgArg.MouseWorldCoords, distance))
+                double distance = Cyvovo.Novapoint.Core.Network.OsgEditionHelper.getScaledSnapDistance(osgArg);
+                if (Cyvovo.Novapoint.Core.Network.OsgEditionHelper.HasDisconnectableObjects(osgArg.IntersectionInfo.IntersectedFeatures, osgArg.MouseWorldCoords, distance))
                 {
-                    double scaledDistance = Cyvovo.Novapoint.Core.UI.OSGEditing.OsgEditionHelper.getScaledSnapDistance(osgArg);
+                    double scaledDistance = Cyvovo.Novapoint.Core.Network.OsgEditionHelper.getScaledSnapDistance(osgArg);
                     int i;
                     System.Collections.Generic.List<Cyvovo.Novapoint.Core.QuadriRefLink> keepRefLinks;
                     keepRefLinks = new System.Collections.Generic.List<Cyvovo.Novapoint.Core.QuadriRefLink>();

@@ -105,7 +105,7 @@ namespace Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM
         public override void clearEditing()
         {
             m_RefLinks.Clear();
-            Cyvovo.Novapoint.Core.UI.OSGEditing.OsgEditionHelper.EnableSelection(true,true);
+            Cyvovo.Novapoint.Core.Network.OsgEditionHelper.EnableSelection(true,true);
             clearCommands();
             EnableToolTip(false);
         }
