@@ -66,7 +66,7 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         /// The first line extent of the feature on the reference link (on any link when refLink is
         /// null) that covers the relative position relPos (any extent when relPos is negative).
         /// </summary>
-        public static QuadriLineExtentAttribute FindLineExtent(QuadriFeatureItem feature, QuadriRefLink refLink, double relPos = -1d)
+        public static QuadriLineExtentAttribute FindLineExtent(this QuadriFeatureItem feature, QuadriRefLink refLink = null, double relPos = -1d)
         {
             if (feature == null)
                 return null;
@@ -317,6 +317,32 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
             if (lastPort == null || nextPort == null || lastPort.ConnectedPort == null)
                 return false;
             return IsConnectedTo(nextPort, lastPort.ConnectedPort.NetElement as QuadriNetNode);
+        }
+
+        /// <summary>
+        /// A selection of exactly the features of the set (each feature type picked by its instances); an empty
+        /// selection without features.
+        /// </summary>
+        public static QuadriSelection CreateSelection(QuadriFeatureSet features)
+        {
+            if (features == null || features.Model == null)
+                return new QuadriSelection();
+            QuadriSelection selection = new QuadriSelection(features.Model.ModelId);
+            Dictionary<int, List<int>> featureIdsByType = new Dictionary<int, List<int>>();
+            for (int i = 0; i < features.Count; i++)
+            {
+                QuadriFeatureItem feature = features.GetItemFromIndex(i);
+                List<int> ids;
+                if (!featureIdsByType.TryGetValue(feature.FeatureTypeId, out ids))
+                {
+                    ids = new List<int>();
+                    featureIdsByType.Add(feature.FeatureTypeId, ids);
+                }
+                ids.Add(feature.FeatureId);
+            }
+            selection.FeatureQuery.SelectAll = false;
+            selection.FeatureQuery.SetFeatureInstancesByType(featureIdsByType);
+            return selection;
         }
 
         /// <summary>
