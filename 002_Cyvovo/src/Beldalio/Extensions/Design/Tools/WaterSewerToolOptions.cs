@@ -3,6 +3,7 @@ using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core.Tools;
 using System.Xml;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
 
 
 
@@ -76,7 +77,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools
             EndUpdate();
 
             Medium = 3;
-            Phase = EnumTypeHelper<Core.QuadriPhaseAttributeEnumType>.GetDescription(Core.QuadriPhaseAttributeEnumType.Planned);
+            Phase = EnumTypeHelper<QuadriPhaseAttributeEnumType>.GetDescription(QuadriPhaseAttributeEnumType.Planned);
             // This text carries the same code as Medium (3), so keep the two in step when changing
             // either.
             MediumText = "Underground[3]";
