@@ -98,5 +98,25 @@ namespace Cyvovo.Tests
                 Assert.Equal(QuadriSidePosition.RightSide, position.SidePosition);
             }
         }
+        [Fact]
+        public void ALineExtentAppliedFromItsEndToItsStartRunsBackwardAndTheCommandRunsOnce()
+        {
+            string registryFile = Path.Combine(m_Folder, "Network.xml");
+            File.WriteAllText(registryFile, Registry.Replace("extent=\"List\">", "extent=\"List\" />").Replace("<LocationalAttributeType id=\"202\" name=\"Stretch\" extent=\"Line\" /></LocationalAttributeType>", "<LocationalAttributeType id=\"203\" name=\"Along\" extent=\"Line\" />"));
+            QuadriProjectCreateArgs args = new QuadriProjectCreateArgs();
+            args.TypeRegistryFileName = registryFile;
+            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Markings" + QuadriModel.FileExtension), args, QuadriModelCategory.Local))
+            {
+                QuadriRefLink link = AddRoad(model, new Point3D(0, 0, 0), new Point3D(100, 0, 0));
+                QuadriFeatureItem marking = model.Project.GetEmptyFeatureSet().CreateNewFeature(2);
+                var command = new ApplyLocationalAttributesCommand(marking, link.NetElementId, 0.75, 0.25);
+                command.Execute();
+
+                QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)marking.LocationalAttributes.GetLocationalAttribute(203);
+                Assert.Equal(new[] { 0.25, 0.75 }, new[] { extent.Start, extent.End });
+                Assert.Equal(QuadriDirection.Backward, extent.Direction);
+                Assert.Throws<InvalidOperationException>(() => command.Execute());
+            }
+        }
     }
 }
