@@ -17,6 +17,9 @@ namespace PriveLia
 {
 	namespace Forms
 	{
+		// Inside PriveLia, Controls names PriveLia.Controls: the alias above is restated where it is used.
+		using Controls = PriveLiaClassLibrary.Controls;
+
 		/// <summary>
 		/// Summary description for PavementForm.
 		/// </summary>
@@ -1283,7 +1286,7 @@ namespace PriveLia
 				// The selected index is mapped back to the enum with +1, the reverse of line 908.
 				// The setter runs only when the value actually changes, so reselecting an item
 				// does not mark the dialog dirty.
-				if(MyCopyPavement.GetRotationType() != (PavementRotationTypes.PavementRotationType_e) (m_cmbRotation.SelectedIndex + 1))
+				if((PavementRotationTypes.PavementRotationType_e)MyCopyPavement.GetRotationType() != (PavementRotationTypes.PavementRotationType_e) (m_cmbRotation.SelectedIndex + 1))
 				{
 					DialogState = DialogState_e.APPLY;
 					

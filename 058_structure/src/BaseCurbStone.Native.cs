@@ -15,6 +15,16 @@ namespace structure
             return NativeRecord.Get<System.Collections.ArrayList>(m_native, "Shape");
         }
 
+        /// <summary>
+        /// A copy of the curb stone with its shape and connection points, owned by the new wrapper.
+        /// </summary>
+        public unsafe BaseCurbStone CloneElement()
+        {
+            BaseCurbStone copy = new BaseCurbStone(NativeRecord.Clone(m_native));
+            copy.m_bdeleteUnmanaged = true;
+            return copy;
+        }
+
         public unsafe string GetName()
         {
             return NativeRecord.Get<string>(m_native, "Name") ?? "";

@@ -127,6 +127,15 @@ namespace structure
         }
 
         /// <summary>
+        /// The profile's outline as a polyline (its own): empty until the profile's shape is worked
+        /// out into it.
+        /// </summary>
+        public unsafe BasePolyLine GetInnerTunnelProfilePolyLine()
+        {
+            return new BasePolyLine(NativeRecord.Part<CBasePolyLine>((void*)NativeProfile, "PolyLine"));
+        }
+
+        /// <summary>
         /// A copy of the profile with all its values, on no line yet.
         /// </summary>
         public unsafe IBaseInnerTunnelProfileWrapper CloneElement()

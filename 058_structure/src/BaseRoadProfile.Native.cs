@@ -24,5 +24,15 @@ namespace structure
             CBaseSectPoint* point = NativeMethods.BRPF_GetRoadPoint(m_native, no);
             return point == null ? null : new BaseSectPoint(point);
         }
+
+        /// <summary>
+        /// The road surface as a polyline: its points, left to right, are the profile's own.
+        /// </summary>
+        public unsafe BasePolyLine GetProfilePoly()
+        {
+            CBasePolyLine* line = NativeRecord.New<CBasePolyLine>();
+            NativeRecord.Set(line, "Points", new System.Collections.Generic.List<System.IntPtr>(NativeRecord.Get<System.Collections.Generic.List<System.IntPtr>>(m_native, "RoadSurface") ?? new System.Collections.Generic.List<System.IntPtr>()));
+            return new BasePolyLine(line);
+        }
     }
 }

@@ -28,5 +28,6 @@ namespace structure
         double RightWallRotationRightPoint { get; set; }
         bool FreeUnmanagedResources { set; }
         IBaseInnerTunnelProfileWrapper CloneElement();
+        BasePolyLine GetInnerTunnelProfilePolyLine();
     }
 }

@@ -1039,6 +1039,77 @@ namespace structure
 
 		#endregion Bolt groups
 
+		#region Pavements
+
+		/// <summary>
+		/// The pavement on the side (left or right) whose chainage range holds the chainage; null
+		/// when there is none.
+		/// </summary>
+		public unsafe BasePavement GetPavement(double chainage, bool left)
+		{
+			foreach (IntPtr pavement in ElementsAt("CBasePavement", chainage))
+				if (NativeRecord.Get<bool>((void*)pavement, "Left") == left)
+					return new BasePavement((CBasePavement*)pavement);
+			return null;
+		}
+
+		/// <summary>
+		/// Whether another pavement of the line on the same side than the given one shares part of
+		/// the chainage range (pavements may meet end to end).
+		/// </summary>
+		public unsafe bool IsPavementOverlappingInRange(BasePavement pavement, double fromChainage, double toChainage)
+		{
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CBasePavement"))
+				if ((CBasePavement*)element != pavement.Native && NativeRecord.Get<bool>((void*)element, "Left") == pavement.IsLeft()
+					&& NativeRecord.Get<double>((void*)element, "FromChainage") < toChainage && fromChainage < NativeRecord.Get<double>((void*)element, "ToChainage"))
+					return true;
+			return false;
+		}
+
+		/// <summary>
+		/// Puts the pavement itself on the line, which holds it from then on; false for a wrapper
+		/// without a pavement or when another pavement on its side overlaps its range.
+		/// </summary>
+		public unsafe bool AddPavement(BasePavement pavement)
+		{
+			if (pavement == null || pavement.Native == null || IsPavementOverlappingInRange(pavement, pavement.GetFromChainage(), pavement.GetToChainage()))
+				return false;
+			pavement.DoNotFreeUnmanagedResources();
+			return AttachElement("CBasePavement", pavement.Native);
+		}
+
+		/// <summary>
+		/// The line's pavement takes the values of the edited copy; false, with the reason, when the
+		/// line does not hold the pavement.
+		/// </summary>
+		public unsafe bool UpdatePavement(BasePavement original, BasePavement edited, ref string error)
+		{
+			return UpdateElement("CBasePavement", original == null ? null : original.Native, edited == null ? null : edited.Native, "pavement", ref error);
+		}
+
+		/// <summary>
+		/// Whether the pavement's values can be kept on the line: a chainage range of some length
+		/// within the line's, no other pavement on its side overlapping, no negative thickness or
+		/// curb stone width; else why not, in the form the structure's messages are written in.
+		/// </summary>
+		public bool ValidatePavementProperties(BasePavement pavement, ref string message)
+		{
+			double from = pavement.GetFromChainage(), to = pavement.GetToChainage();
+			if (to <= from)
+				message = "The pavement does not end after it starts./e";
+			else if (GetToChainage() > GetFromChainage() && (from < GetFromChainage() || to > GetToChainage()))
+				message = "The pavement lies outside the reference line./e";
+			else if (IsPavementOverlappingInRange(pavement, from, to))
+				message = "The pavement overlaps another pavement on its side./e";
+			else if (pavement.GetPavementSurfaceThickness() < 0 || pavement.GetCurbstoneWidth() < 0)
+				message = "The pavement's surface thickness and curb stone width must not be negative./e";
+			else
+				return true;
+			return false;
+		}
+
+		#endregion Pavements
+
 		/// <summary>
 		/// Takes off the line, and frees, every element of the native kind (e.g. "CBaseFreeSpace");
 		/// every caller passes false for the second argument.
