@@ -7,6 +7,7 @@ using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Beldalio.DoubletChecker;
 using Cyvovo.Novapoint.DoubletChecker;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Toolkits;
@@ -115,6 +116,46 @@ namespace Cyvovo.Tests
             Assert.Equal("2000", again[0].Attributes.GetAttribute(101).GetValue());
             Assert.Equal(new Point3D(599000.25, 6649000.125, 12.5), again[0].GetPoint3DFromSpatialAttribute(102));
             Assert.Equal(read[1].GetCurve3DFromSpatialAttribute(202), again[1].GetCurve3DFromSpatialAttribute(202));
+        }
+
+        [Fact]
+        public void AConversionFilesDoubletRulesForKofMatchAReadPointWithTheExistingOneOfTheSameCode()
+        {
+            string conversionFile = Path.Combine(m_Folder, "Rules.xml");
+            File.WriteAllText(conversionFile,
+                "<ConversionRules><DoubletCheck Enable=\"true\">" +
+                "<Adapter Name=\"DWG\"><NameRule FeatureTypeId=\"1\" /></Adapter>" +
+                "<Adapter Name=\"KOF\"><GeneralListRule FeatureTypeId=\"1\" ElementName=\"Code\" NameId=\"101\" />" +
+                "<MultipleStringAttributeRule FeatureTypeId=\"1\" AttributeTypeIds=\"101\" Enable=\"false\" /></Adapter>" +
+                "</DoubletCheck></ConversionRules>");
+            var settings = new DoubletSettings();
+            settings.LoadFromConversionFiles(new[] { conversionFile }, "KOF", true);
+
+            Assert.True(settings.HasDoubletCheck);
+            AdapterSetting kof = Assert.Single(settings.AdapterSettings);
+            Assert.Equal("KOF", kof.AdapterName);
+            var listSetting = Assert.IsType<FeatureRuleGeneralListSetting>(kof.RuleSettings[0]);
+            Assert.Equal("Code", listSetting.ElementName);
+            Assert.Equal(101, listSetting.NameId);
+            var multipleSetting = Assert.IsType<FeatureRuleMultipleStringAttributeSetting>(kof.RuleSettings[1]);
+            Assert.False(multipleSetting.Enable);
+
+            ImExFormatAdapterBase adapter = KofAdapter();
+            string existingFile = Path.Combine(m_Folder, "Existing.kof");
+            File.WriteAllLines(existingFile, new[] { " 05 P1         2000     6649000.000  599000.000   12.000", " 05 P2         2001     6649001.000  599001.000   12.000" });
+            string importFile = Path.Combine(m_Folder, "Import.kof");
+            File.WriteAllLines(importFile, new[] { " 05 P9         2001     6649002.000  599002.000   12.000", " 05 P8         2002     6649003.000  599003.000   12.000" });
+            List<QuadriFeatureItem> existing = Read(adapter, NewKofModel(), existingFile);
+            List<QuadriFeatureItem> imported = Read(adapter, NewKofModel(), importFile);
+
+            var byCode = new FeatureRuleGeneralList(listSetting, RuleTypeEnum.StandardReplace, listSetting.ElementName, StringComparison.OrdinalIgnoreCase);
+            Assert.Equal(new[] { "P2" }, byCode.Filter(imported[0], existing, out bool more).Select(f => f.Name));
+            Assert.True(more);
+            Assert.Empty(byCode.Filter(imported[1], existing, out more));
+            Assert.False(more);
+
+            var byCodes = new FeatureRuleMultipleStringAttribute(multipleSetting, RuleTypeEnum.OrReplace, multipleSetting.AttributeTypeIdList, StringComparison.OrdinalIgnoreCase);
+            Assert.Equal(new[] { "P2" }, byCodes.Filter(imported[0], existing, out more).Select(f => f.Name));
         }
 
         [Fact]

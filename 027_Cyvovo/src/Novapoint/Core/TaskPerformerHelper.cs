@@ -72,6 +72,18 @@ namespace Cyvovo.Novapoint.Core
 		}
 
 		/// <summary>
+		/// The network elements the last execution of the current task resulted in, or null.
+		/// </summary>
+		public QuadriNetElementQuery CurrentTaskNetElementResultQuery
+		{
+			get
+			{
+				QuadriTaskExecution execution = null == m_CurrentTaskDefinition ? null : m_CurrentTaskDefinition.LastExecution;
+				return null == execution ? null : execution.NetElementResultQuery;
+			}
+		}
+
+		/// <summary>
 		/// The name of the current task, or of the task the tool will make.
 		/// </summary>
 		public string TaskName

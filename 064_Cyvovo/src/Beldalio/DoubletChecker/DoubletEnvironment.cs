@@ -14,6 +14,16 @@ namespace Cyvovo.Beldalio.DoubletChecker
         public List<QuadriFeatureItem> ExistingFeatures = null;
         public CompareRules Rules = null;
 
+        /// <summary>
+        /// Which imports are checked for doublets, by which rules.
+        /// </summary>
+        public DoubletSettings Settings = new DoubletSettings();
+
+        /// <summary>
+        /// The attribute types the running check compares features by; null or empty: all of them.
+        /// </summary>
+        public IList<int> ComparedAttributeTypeIds;
+
         public IProgressItem ProgressItem;
         public int ProgressCount = 0;
         public int ProgressMax = 0;

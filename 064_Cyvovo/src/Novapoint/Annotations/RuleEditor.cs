@@ -59,7 +59,12 @@ namespace Cyvovo.Novapoint.DoubletChecker
         /// <summary>The object was deleted.</summary>
         Deleted = 3,
         /// <summary>Replace the database object with this object (delete and add)</summary>
-        Replace = 4
+        Replace = 4,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Unchanged = ExistingEqual,
+        Changed = ExistingDifferent,
+        Removed = Deleted
     }
 
     /// <summary>
@@ -70,7 +75,11 @@ namespace Cyvovo.Novapoint.DoubletChecker
         NONE,
         ADD,
         DELETE,
-        MERGE
+        MERGE,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        ReplaceExistingWithImport = ADD,
+        ExportExisting = DELETE
     }
 
     public enum PresentationLevelEnum
@@ -87,6 +96,10 @@ namespace Cyvovo.Novapoint.DoubletChecker
         CompleteOnOne = 1,
         Sequencial = 2,
         MoreRules = 3,
-        SkipRule = 4
+        SkipRule = 4,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        StandardReplace = Sequencial,
+        OrReplace = Alternative
     }
 }

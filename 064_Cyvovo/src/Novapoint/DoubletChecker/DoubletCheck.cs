@@ -39,6 +39,24 @@ namespace Cyvovo.Novapoint.DoubletChecker
         }
 
         /// <summary>
+        /// <see cref="Check(QuadriFeatureSet, QuadriFeatureSet, CompareRules)"/> comparing the features by the
+        /// attribute types <paramref name="attributeTypeIds"/> alone (all of them when it is empty).
+        /// </summary>
+        public static bool Check(QuadriFeatureSet importFeatureSet,
+            QuadriFeatureSet existingFeatureSet, CompareRules rules, IList<int> attributeTypeIds)
+        {
+            DoubletEnvironment.Instance.ComparedAttributeTypeIds = attributeTypeIds;
+            try
+            {
+                return Check(importFeatureSet, existingFeatureSet, rules);
+            }
+            finally
+            {
+                DoubletEnvironment.Instance.ComparedAttributeTypeIds = null;
+            }
+        }
+
+        /// <summary>
         /// Clears the shared environment, the previous task state and the register, so the next
         /// Check starts from empty state.
         /// </summary>

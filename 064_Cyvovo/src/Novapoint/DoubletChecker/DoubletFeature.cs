@@ -242,6 +242,10 @@ namespace Cyvovo.Novapoint.DoubletChecker
             for (var i = 0; i < ImportFeature.Attributes.Count; i++)
             {
                 var importAttribute = ImportFeature.Attributes.GetAttributeAt(i);
+                if (!IsCompared(importAttribute))
+                {
+                    continue;
+                }
 
                 QuadriBaseAttribute existingAttribute = null;
                 if (ExistingFeature != null)
@@ -270,7 +274,7 @@ namespace Cyvovo.Novapoint.DoubletChecker
             }
             // Matching is by attribute id, so an existing attribute already paired above is not
             // added a second time.
-            foreach (var existingAttribute in propertyList.Where((QuadriBaseAttribute existingAttribute) => !InDoubletAttributes(existingAttribute)))
+            foreach (var existingAttribute in propertyList.Where((QuadriBaseAttribute existingAttribute) => IsCompared(existingAttribute) && !InDoubletAttributes(existingAttribute)))
             {
                 var doubletAttribute = new DoubletAttribute(existingAttribute, changeStatus);
                 DoubletAttributes.Add(doubletAttribute);
@@ -423,11 +427,23 @@ namespace Cyvovo.Novapoint.DoubletChecker
 
         #region Private methods
 
+        private static bool IsCompared(QuadriBaseAttribute attribute)
+        {
+            IList<int> attributeTypeIds = DoubletEnvironment.Instance.ComparedAttributeTypeIds;
+            return attributeTypeIds == null || attributeTypeIds.Count == 0 || attributeTypeIds.Contains(attribute.AttributeType.Id);
+        }
+
         private static string FeatureName(QuadriFeatureItem feature)
         {
             if (feature == null)
             {
                 return string.Empty;
+            }
+            if (DoubletRegister.Register.NameAttributes.TryGetValue(feature.FeatureTypeId, out int nameAttributeTypeId)
+                && feature.Attributes != null && feature.Attributes.TryGetAttribute(nameAttributeTypeId, out QuadriBaseAttribute nameAttribute)
+                && nameAttribute != null)
+            {
+                return System.Convert.ToString(nameAttribute.GetValue(), System.Globalization.CultureInfo.CurrentCulture);
             }
             return feature.Name;
         }

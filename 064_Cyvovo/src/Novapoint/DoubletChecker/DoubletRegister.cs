@@ -14,6 +14,7 @@ namespace Cyvovo.Novapoint.DoubletChecker
         private DoubletRegister()
         {
             DoubletsByType = new Dictionary<int, DoubletFeatures>();
+            NameAttributes = new Dictionary<int, int>();
         }
 
         /// <summary>
@@ -34,6 +35,12 @@ namespace Cyvovo.Novapoint.DoubletChecker
         }
 
         public Dictionary<int, DoubletFeatures> DoubletsByType { get; set; }
+
+        /// <summary>
+        /// The attribute type whose value names the features of a feature type (feature type id to attribute
+        /// type id), as the doublet settings give it; a feature of a type not in it is named by its name.
+        /// </summary>
+        public Dictionary<int, int> NameAttributes { get; private set; }
 
         /// <summary>
         /// Creates the per-type bucket on first use. A feature added twice is stored twice, because

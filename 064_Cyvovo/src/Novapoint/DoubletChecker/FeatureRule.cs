@@ -22,6 +22,11 @@ namespace Cyvovo.Novapoint.DoubletChecker
 		#region Properties
 
 		public RuleTypeEnum RuleType { get; set; }
+
+		/// <summary>
+		/// The doublet setting the rule was made from, or null for a rule of the built-in rule sets.
+		/// </summary>
+		public Cyvovo.Beldalio.DoubletChecker.RuleSetting Setting { get; protected set; }
 		public int AttributeTypeId { get; set; }
 		public FeatureRules FeatureRules { get; set; }
 

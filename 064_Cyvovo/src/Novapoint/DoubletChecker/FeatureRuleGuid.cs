@@ -19,6 +19,15 @@ namespace Cyvovo.Novapoint.DoubletChecker
 		    RuleType = RuleTypeEnum.Alternative;
 		}
 
+	    /// <summary>
+	    /// The rule <paramref name="setting"/> describes.
+	    /// </summary>
+	    public FeatureRuleGuid(Cyvovo.Beldalio.DoubletChecker.RuleSetting setting)
+	        : this()
+	    {
+	        Setting = setting;
+	    }
+
 	    public override List<QuadriFeatureItem> Filter(QuadriFeatureItem feature, List<QuadriFeatureItem> existingFeatures, out bool moreRules)
 		{
 			moreRules = true;

@@ -24,6 +24,15 @@ namespace Cyvovo.Novapoint.DoubletChecker
         }
 
 
+        /// <summary>
+        /// The rule <paramref name="setting"/> describes.
+        /// </summary>
+        public FeatureRuleName(Cyvovo.Beldalio.DoubletChecker.RuleSetting setting, StringComparison stringComparison)
+            : this(stringComparison)
+        {
+            Setting = setting;
+        }
+
         public override List<QuadriFeatureItem> Filter(QuadriFeatureItem feature, List<QuadriFeatureItem> existingFeatures, out bool moreRules)
         {
             moreRules = true;

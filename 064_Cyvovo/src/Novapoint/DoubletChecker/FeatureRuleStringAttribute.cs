@@ -19,6 +19,15 @@ namespace Cyvovo.Novapoint.DoubletChecker
             m_StringComparison = stringComparison;
         }
 
+        /// <summary>
+        /// The rule <paramref name="setting"/> describes.
+        /// </summary>
+        public FeatureRuleStringAttribute(Cyvovo.Beldalio.DoubletChecker.RuleSetting setting, RuleTypeEnum ruleType, int typeId, StringComparison stringComparison)
+            : this(ruleType, typeId, stringComparison)
+        {
+            Setting = setting;
+        }
+
         public override List<QuadriFeatureItem> Filter(QuadriFeatureItem feature, List<QuadriFeatureItem> existingFeatures, out bool moreRules)
         {
             // Stays false unless something matches, which lets a MoreRules chain fall back when

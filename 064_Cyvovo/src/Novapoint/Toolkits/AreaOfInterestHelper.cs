@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Windows.Forms;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Model;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;
@@ -33,6 +36,43 @@ namespace Cyvovo.Novapoint.Toolkits
             evaluator.EvaluateAreaOfInterest(queryOptions);
             featuresOutside = evaluator.GetFeaturesOutside();
             netElementsOutside = evaluator.GetNetElementsOutside();
+        }
+
+        /// <summary>
+        /// Asks the user what becomes of the objects an import has outside the destination's area of interest
+        /// (<see cref="AreaOfInterestInsertValidationForm"/>): removed from the model read (the task keeps that
+        /// choice), kept, or the import stopped to look at the report. True when the import stops here.
+        /// </summary>
+        public static bool ResumeAfterHandelingOfDirty(QuadriModel model, List<int> featuresOutside, List<int> netElementsOutside,
+            List<IQuery> queries, ref OpenFileToolOptions fileOptions, ConvertModelToolOptions convertOptions,
+            AssignCrsToolOptions crsOptions, EDSTaskToolOptions edsOptions)
+        {
+            int outside = (featuresOutside?.Count ?? 0) + (netElementsOutside?.Count ?? 0);
+            if (outside == 0)
+            {
+                return false;
+            }
+
+            DialogResult result;
+            using (var form = new AreaOfInterestInsertValidationForm(outside))
+            {
+                result = form.ShowDialog(ApplicationBase.Instance.MainForm);
+            }
+            switch (result)
+            {
+                case DialogResult.Yes:
+                    fileOptions.RemoveFeaturesOutsideAoi = true;
+                    if (featuresOutside != null && featuresOutside.Count > 0)
+                    {
+                        ImportFileTaskAndFeatureToolkit.RemoveFeatures(featuresOutside, model);
+                    }
+                    return false;
+                case DialogResult.Ignore:
+                    fileOptions.RemoveFeaturesOutsideAoi = false;
+                    return false;
+                default:
+                    return true;
+            }
         }
 
         /// <summary>

@@ -36,6 +36,7 @@ using QuadriCompositeTaskDefinition = Cyvovo.Beldalio.Core.QuadriCompositeTaskDe
 using QuadriAssociationAttribute = Cyvovo.Beldalio.Core.QuadriAssociationAttribute;
 using ISelectionOption = Cyvovo.Beldalio.Tools.ISelectionOption;
 using UiWindowDefinition = Cyvovo.Core.UI.UiWindowDefinition;
+using IConnectToolOptions = Cyvovo.Core.IO.ConnectionService.IConnectOptions;
 
 namespace Cyvovo.Novapoint.Tools
 {
