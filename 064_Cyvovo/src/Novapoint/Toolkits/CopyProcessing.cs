@@ -6,6 +6,7 @@ using Cyvovo.Novapoint.Tools;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.DoubletChecker;
+using DoubletHelper = Cyvovo.Novapoint.Toolkits.GenericDoubletHelper;
 
 namespace Cyvovo.Novapoint.Toolkits
 {

@@ -280,6 +280,35 @@ namespace Cyvovo.Novapoint.Toolkits
         }
 
         /// <summary>
+        /// The existing features a DBS import removes: those removed or exported that are selected and not
+        /// replaced by a selected new or changed imported feature of the same GUID, and the selected unchanged
+        /// ones of feature type 1500007; each once.
+        /// </summary>
+        public static List<int> GetDbsFeaturesToRemove(Dictionary<int, DoubletFeatures> doubletsByType)
+        {
+            var removed = new List<int>();
+            foreach (DoubletFeatures doublets in doubletsByType.Values)
+            {
+                foreach (DoubletFeature doublet in doublets.Where(d => d.Selected && d.ExistingFeature != null))
+                {
+                    bool replaced = doublets.Any(d => d.Selected && d.ImportFeature != null
+                        && (d.ChangeStatus == ChangeStatusEnum.New
+                            || (d.ChangeStatus == ChangeStatusEnum.Changed && doublet.ImportAction == DoubletAction.ReplaceExistingWithImport))
+                        && d.ImportFeature.Guid == doublet.ExistingFeature.Guid);
+                    if ((doublet.ChangeStatus == ChangeStatusEnum.Removed || doublet.ExistingAction == DoubletAction.ExportExisting) && !replaced)
+                    {
+                        removed.Add(doublet.ExistingFeature.FeatureId);
+                    }
+                    if (doublet.ChangeStatus == ChangeStatusEnum.Unchanged && doublet.ExistingFeature.FeatureTypeId == 1500007)
+                    {
+                        removed.Add(doublet.ExistingFeature.FeatureId);
+                    }
+                }
+            }
+            return removed.Distinct().ToList();
+        }
+
+        /// <summary>
         /// Does the same as PostProcessDoublets but uses the Dbs doublet register from the file
         /// options.
         /// </summary>

@@ -9,7 +9,8 @@ using System.Reflection;
 using Cyvovo.Novapoint.Service;
 using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Tools;
-using ApplicationException = Cyvovo.Core.ApplicationException;
+using ApplicationException = System.ApplicationException;
+using Cyvovo.Beldalio.Tools;
 
 namespace Cyvovo.Novapoint.Tools
 {
