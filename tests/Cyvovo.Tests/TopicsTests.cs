@@ -176,7 +176,8 @@ namespace Cyvovo.Tests
                 ApplicationBase application = ApplicationBase.Instance;
                 SelectManager.Instance.ClearCurrentSelection();
                 // The topics panel registers the tool's handler and starts the pick when its page asks.
-                application.FsmInteractionManager.RegisterInteractionHandler(new AddTopicPointInteractionHandler());
+                var handler = new AddTopicPointInteractionHandler();
+                application.FsmInteractionManager.RegisterInteractionHandler(handler);
                 var results = new List<AddTopicPointResult>();
                 AddTopicPointController controller = AddTopicPointInteractionHandler.StartPickPoint(result => results.Add((AddTopicPointResult)result));
                 try
@@ -208,6 +209,7 @@ namespace Cyvovo.Tests
                 finally
                 {
                     AddTopicPointInteractionHandler.FinishPickPoint(controller);
+                    application.FsmInteractionManager.UnregisterInteractionHandler(handler);
                     SelectManager.Instance.ClearCurrentSelection();
                 }
             }
