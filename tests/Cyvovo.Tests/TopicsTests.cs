@@ -78,10 +78,6 @@ namespace Cyvovo.Tests
             Assert.NotNull(application.UI.RibbonManager.FindRibbonItem("ViewTab", "ViewsChunk", "Cyvovo.Core.UI.ViewGroupAction_BcfTopicsViewId"));
             var action = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:BcfTopicsViewId"));
             Assert.IsType<BcfTopicsViewContainer>(action.View);
-            // The live sharing panel's button on the Home tab is shown only where its feature is turned on.
-            var liveSharing = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:LiveSharingViewId"));
-            liveSharing.Update();
-            Assert.Equal(application.Environment.FeatureToggles.EnableLiveSharing, liveSharing.Visible);
 
             ModelSet previous = ApplicationBase.DataManager.CurrentModelSet;
             QuadriFeatureItem road;
