@@ -35,6 +35,8 @@ namespace nvdb
         public readonly SortedDictionary<string, AttributeTypeData> ShapeAttributeTypes = new SortedDictionary<string, AttributeTypeData>();
         public readonly SortedDictionary<int, KeyValuePair<string, List<int>>> FeatureTypeGroups = new SortedDictionary<int, KeyValuePair<string, List<int>>>();
         public readonly SortedDictionary<int, KeyValuePair<string, List<int>>> AttributeTypeGroups = new SortedDictionary<int, KeyValuePair<string, List<int>>>();
+        /// <summary>What the catalogue tells of its attribute type groups, by group id (those it tells of).</summary>
+        public readonly SortedDictionary<int, string> AttributeTypeGroupDescriptions = new SortedDictionary<int, string>();
         public readonly SortedDictionary<int, NetElementTypeData> NetElementTypes = new SortedDictionary<int, NetElementTypeData>();
         public readonly SortedDictionary<int, RefLinkPartTypeData> RefLinkPartTypes = new SortedDictionary<int, RefLinkPartTypeData>();
 
@@ -80,6 +82,8 @@ namespace nvdb
                 registry.ShapeAttributeTypes.Add(shapeElement.GetAttribute("shape"), shapeAttributeTypes[int.Parse(shapeElement.GetAttribute("id"), CultureInfo.InvariantCulture)]);
             ReadGroups(root, "FeatureTypeGroup", registry.FeatureTypeGroups);
             ReadGroups(root, "AttributeTypeGroup", registry.AttributeTypeGroups);
+            foreach (XmlElement groupElement in root.SelectNodes("AttributeTypeGroup[@description]"))
+                registry.AttributeTypeGroupDescriptions[int.Parse(groupElement.GetAttribute("id"), CultureInfo.InvariantCulture)] = groupElement.GetAttribute("description");
             foreach (XmlElement netElementTypeElement in root.SelectNodes("NetElementType"))
             {
                 NetElementTypeData netElementType = new NetElementTypeData();

@@ -33,6 +33,16 @@ namespace DevExpress.Utils
                 m_toolTip.SetToolTip(control, e.ToolTip);
         }
 
+        /// <summary>Shows the text at a point of the screen, over the active window, unless a BeforeShow handler cancels it.</summary>
+        public void ShowHint(string toolTip, System.Drawing.Point screenLocation)
+        {
+            var e = new ToolTipControllerShowEventArgs { ToolTip = toolTip };
+            BeforeShow?.Invoke(this, e);
+            Form window = Form.ActiveForm;
+            if (e.Show && window != null)
+                m_toolTip.Show(e.ToolTip, window, window.PointToClient(screenLocation));
+        }
+
         public void HideHint()
         {
             m_toolTip.RemoveAll();

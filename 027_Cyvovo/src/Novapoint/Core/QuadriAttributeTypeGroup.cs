@@ -11,8 +11,9 @@ namespace Cyvovo.Novapoint.Core
     /// </summary>
     public class QuadriAttributeTypeGroup
     {
-        internal QuadriAttributeTypeGroup(Int32 id, String name, IEnumerable<Int32> attributeTypeIds, QuadriAttributeTypeSet attributeTypeSet)
+        internal QuadriAttributeTypeGroup(Int32 id, String name, IEnumerable<Int32> attributeTypeIds, QuadriAttributeTypeSet attributeTypeSet, String description = null)
         {
+            m_Description = description ?? String.Empty;
             m_ID = id;
             m_Name = name;
             m_AttributeTypes = new List<Int32>(attributeTypeIds);
@@ -38,6 +39,17 @@ namespace Cyvovo.Novapoint.Core
             get
             {
                 return m_Name;
+            }
+        }
+
+        /// <summary>
+        /// What the feature catalogue tells of the group (empty when it tells nothing).
+        /// </summary>
+        public String Description
+        {
+            get
+            {
+                return m_Description;
             }
         }
 
@@ -68,6 +80,7 @@ namespace Cyvovo.Novapoint.Core
 
         private readonly Int32 m_ID;
         private readonly String m_Name;
+        private readonly String m_Description;
         private readonly List<Int32> m_AttributeTypes;
         private readonly QuadriAttributeTypeSet m_AttributeTypeSet;
     }

@@ -25,7 +25,9 @@ namespace Cyvovo.Novapoint.Core
             QuadriAttributeTypeSet attributeTypeSet = QuadriAttributeTypeSet.Create(quadriModel, project, attributeTypes);
             foreach (KeyValuePair<int, KeyValuePair<string, List<int>>> groupData in typeRegistry.AttributeTypeGroups)
             {
-                m_AttributeTypeGroups.Add(groupData.Key, new QuadriAttributeTypeGroup(groupData.Key, groupData.Value.Key, groupData.Value.Value, attributeTypeSet));
+                string description;
+                typeRegistry.AttributeTypeGroupDescriptions.TryGetValue(groupData.Key, out description);
+                m_AttributeTypeGroups.Add(groupData.Key, new QuadriAttributeTypeGroup(groupData.Key, groupData.Value.Key, groupData.Value.Value, attributeTypeSet, description));
             }
         }
     }

@@ -230,7 +230,7 @@ namespace Cyvovo.Novapoint.Core
         /// and, when it names task definitions, that one of them made. The task definitions are the ids of
         /// <paramref name="taskTree"/>'s index.
         /// </summary>
-        public QuadriFeatureSet GetFeaturesBySelection(QuadriSelection selection, QuadriTaskTree taskTree, bool fromMemory)
+        public QuadriFeatureSet GetFeaturesBySelection(QuadriSelection selection, QuadriTaskTree taskTree, bool fromMemory = false)
         {
             EnsureNotDisposed();
             QuadriFeatureSet features = GetFeatures(selection, fromMemory);

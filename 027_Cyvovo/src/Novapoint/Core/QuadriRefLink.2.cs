@@ -45,6 +45,36 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// The point of the link at <paramref name="relativePosition"/> (0 its start, 1 its end) of its length in the
+        /// plane, or null when the link has no points.
+        /// </summary>
+        public Cyvovo.Core.Math.Point3D? GetPointAt(double relativePosition)
+        {
+            double[][] points = NativeNetElement.Points;
+            if (null == points || 0 == points.Length)
+            {
+                return null;
+            }
+            double rest = Math.Max(0.0, Math.Min(1.0, relativePosition)) * Length2D;
+            for (int i = 1; i < points.Length; i++)
+            {
+                double dx = points[i][0] - points[i - 1][0];
+                double dy = points[i][1] - points[i - 1][1];
+                double step = Math.Sqrt(dx * dx + dy * dy);
+                if (rest <= step && step > 0)
+                {
+                    double t = rest / step;
+                    double z0 = points[i - 1].Length > 2 ? points[i - 1][2] : 0.0;
+                    double z1 = points[i].Length > 2 ? points[i][2] : 0.0;
+                    return new Cyvovo.Core.Math.Point3D(points[i - 1][0] + t * dx, points[i - 1][1] + t * dy, z0 + t * (z1 - z0));
+                }
+                rest -= step;
+            }
+            double[] last = points[points.Length - 1];
+            return new Cyvovo.Core.Math.Point3D(last[0], last[1], last.Length > 2 ? last[2] : 0.0);
+        }
+
+        /// <summary>
         /// The parts of the link, in the order the link holds them.
         /// </summary>
         public QuadriRefLinkPartSet GetRefLinkParts()

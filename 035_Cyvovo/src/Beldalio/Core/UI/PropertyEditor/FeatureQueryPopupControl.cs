@@ -40,6 +40,37 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor
         }
 
         /// <summary>
+        /// Lays the popup out: under one heading the button that opens the dynamic query, under the other the
+        /// gallery of the selections of the recently modified tasks (filled before each popup).
+        /// </summary>
+        private void InitControl()
+        {
+            m_layoutControl = new LayoutControl();
+            m_layoutControl.Dock = DockStyle.Fill;
+            m_root = m_layoutControl.Root;
+
+            Button dynamicQuery = new Button();
+            dynamicQuery.Text = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.SelectFeatures;
+            dynamicQuery.Click += DynamicQuery_Click;
+            m_selectMethodHeading = new LayoutControlGroup();
+            m_selectMethodHeading.Text = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.SelectFeatures;
+            m_selectMethodHeading.AddItem(string.Empty, dynamicQuery);
+
+            GalleryControl gallery = new GalleryControl();
+            m_recentlyTasksGroup = new GalleryItemGroup();
+            m_recentlyTasksGroup.Caption = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.RecentlyModifiedTasks;
+            gallery.Gallery.Groups.Add(m_recentlyTasksGroup);
+            m_recentlyTasksHeading = new LayoutControlGroup();
+            m_recentlyTasksHeading.Text = Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties.Resources.RecentlyModifiedTasks;
+            m_recentlyTasksHeading.AddItem(string.Empty, gallery);
+
+            m_root.Add(m_selectMethodHeading);
+            m_root.Add(m_recentlyTasksHeading);
+            Controls.Add(m_layoutControl);
+            BeforePopup += FeatureQueryPopupControl_BeforePopup;
+        }
+
+        /// <summary>
         /// Populate the popup control before it becomes visible.
         /// </summary>
         private void FeatureQueryPopupControl_BeforePopup(object sender, CancelEventArgs e)

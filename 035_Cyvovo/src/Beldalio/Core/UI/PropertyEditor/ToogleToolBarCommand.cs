@@ -21,6 +21,13 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor
             m_id = id;
         }
 
+        /// <summary>
+        /// A command of its own id: the one after the dock manager's last.
+        /// </summary>
+        public ToogleToolBarCommand() : this(System.Linq.Enumerable.Max(System.Linq.Enumerable.Cast<int>(System.Enum.GetValues(typeof(DockManagerStringId)))) + 1)
+        {
+        }
+
         public DockManagerStringId ThisId
         {
             get { return (DockManagerStringId)m_id; }

@@ -320,6 +320,22 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
         }
 
         /// <summary>
+        /// Puts a temporary marker on the reference link at the relative position <paramref name="pos"/> (telling the
+        /// station there) into the model's temporary objects; the marker, or null when the link has no points.
+        /// </summary>
+        public static LogItemMarker SetupChainageMarker(QuadriModel model, QuadriRefLink refLink, double pos)
+        {
+            Point3D? point = refLink.GetPointAt(pos);
+            if (!point.HasValue)
+                return null;
+            AlignmentWraper alignment = AlignmentCache.GetAlignment(refLink);
+            LogItemMarker marker = new LogItemMarker(model, point.Value,
+                alignment.ComputeStation(pos).ToString("N3", CultureInfo.CurrentCulture));
+            model.TemporaryObjects.AddTemporaryObject(marker);
+            return marker;
+        }
+
+        /// <summary>
         /// A selection of exactly the features of the set (each feature type picked by its instances); an empty
         /// selection without features.
         /// </summary>

@@ -1936,6 +1936,15 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Selections of recently modified tasks.
+        /// </summary>
+        internal static string RecentlyModifiedTasks {
+            get {
+                return ResourceManager.GetString("RecentlyModifiedTasks", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Add properties.
         /// </summary>
         internal static string AddPropertyToolText {
