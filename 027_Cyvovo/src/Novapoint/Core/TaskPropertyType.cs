@@ -55,6 +55,8 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>The map tools' name of the query of their target features.</summary>
         FeatureQuery = NormalInputQuery,
         /// <summary>The 3D Warehouse tool's name of the query of its reference point.</summary>
-        Input = NormalInputQuery
+        Input = NormalInputQuery,
+        /// <summary>The reference model task's name of the attachment holding its input file.</summary>
+        AttachmentFolder = Attachment
     }
 }

@@ -211,6 +211,24 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The compound coordinate system of the file..
+        /// </summary>
+        internal static string FileCompoundCrsId_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("FileCompoundCrsId_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Compound CRS.
+        /// </summary>
+        internal static string FileCompoundCrsId_PROPERTY_CAPTION {
+            get {
+                return ResourceManager.GetString("FileCompoundCrsId_PROPERTY_CAPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The file {0} already exists..
         /// </summary>
         internal static string FileExists {
@@ -229,6 +247,24 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The projected coordinate system of the file..
+        /// </summary>
+        internal static string FileProjectedCrsId_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("FileProjectedCrsId_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Projected CRS.
+        /// </summary>
+        internal static string FileProjectedCrsId_PROPERTY_CAPTION {
+            get {
+                return ResourceManager.GetString("FileProjectedCrsId_PROPERTY_CAPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The file {0} was read into a model to be transformed..
         /// </summary>
         internal static string FileReadIntoModelForTransformation {
@@ -243,6 +279,42 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         internal static string FileReadIntoReferenceModel {
             get {
                 return ResourceManager.GetString("FileReadIntoReferenceModel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The vertical coordinate system of the file..
+        /// </summary>
+        internal static string FileVerticalCrsId_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("FileVerticalCrsId_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Vertical CRS.
+        /// </summary>
+        internal static string FileVerticalCrsId_PROPERTY_CAPTION {
+            get {
+                return ResourceManager.GetString("FileVerticalCrsId_PROPERTY_CAPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Whether the file is read from a connected project..
+        /// </summary>
+        internal static string ImportFromConnect_PROPERTY_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("ImportFromConnect_PROPERTY_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import from connection.
+        /// </summary>
+        internal static string ImportFromConnections_PROPERTY_CAPTION {
+            get {
+                return ResourceManager.GetString("ImportFromConnections_PROPERTY_CAPTION", resourceCulture);
             }
         }
         
@@ -270,6 +342,24 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         internal static string InvalidUrl {
             get {
                 return ResourceManager.GetString("InvalidUrl", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Whether the file was transformed into the model's coordinate system..
+        /// </summary>
+        internal static string IsTransformed_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("IsTransformed_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Transformed.
+        /// </summary>
+        internal static string IsTransformed_PROPERTY_CAPTION {
+            get {
+                return ResourceManager.GetString("IsTransformed_PROPERTY_CAPTION", resourceCulture);
             }
         }
         
@@ -553,6 +643,15 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Previews a model from the model server..
+        /// </summary>
+        internal static string QuadriDcmPreviewTaskSerializer_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("QuadriDcmPreviewTaskSerializer_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Model server preview.
         /// </summary>
         internal static string QuadriDcmPreviewTaskSerializer_NAME {
@@ -580,11 +679,83 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to File format.
+        /// </summary>
+        internal static string RefModelAdapterFilterPropertyCaption {
+            get {
+                return ResourceManager.GetString("RefModelAdapterFilterPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The filter of the format the file is read with..
+        /// </summary>
+        internal static string RefModelAdapterFilterPropertyDescription {
+            get {
+                return ResourceManager.GetString("RefModelAdapterFilterPropertyDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The options the file is read with..
+        /// </summary>
+        internal static string RefModelAdapterOptionsDescription {
+            get {
+                return ResourceManager.GetString("RefModelAdapterOptionsDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Read options.
+        /// </summary>
+        internal static string RefModelAdapterOptionsPropertyCaption {
+            get {
+                return ResourceManager.GetString("RefModelAdapterOptionsPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The name of the reference model..
+        /// </summary>
+        internal static string RefModelNameDescription {
+            get {
+                return ResourceManager.GetString("RefModelNameDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Model name.
+        /// </summary>
+        internal static string RefModelNamePropertyCaption {
+            get {
+                return ResourceManager.GetString("RefModelNamePropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to File path.
         /// </summary>
         internal static string RefModelTaskFilePathPropertyCaption {
             get {
                 return ResourceManager.GetString("RefModelTaskFilePathPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The file read into the reference model..
+        /// </summary>
+        internal static string RefModelTaskFilePathPropertyDescription {
+            get {
+                return ResourceManager.GetString("RefModelTaskFilePathPropertyDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Adds a file as a reference model..
+        /// </summary>
+        internal static string RefModelTaskTypeDescription {
+            get {
+                return ResourceManager.GetString("RefModelTaskTypeDescription", resourceCulture);
             }
         }
         
@@ -697,11 +868,74 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Layers.
+        /// </summary>
+        internal static string TmsTaskLayersPropertyCaption {
+            get {
+                return ResourceManager.GetString("TmsTaskLayersPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The TMS layers shown..
+        /// </summary>
+        internal static string TmsTaskLayersPropertyDescription {
+            get {
+                return ResourceManager.GetString("TmsTaskLayersPropertyDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Target objects.
+        /// </summary>
+        internal static string TmsTaskTargetFeaturesPropertyCaption {
+            get {
+                return ResourceManager.GetString("TmsTaskTargetFeaturesPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The objects the map is draped on..
+        /// </summary>
+        internal static string TmsTaskTargetFeaturesPropertyDescription {
+            get {
+                return ResourceManager.GetString("TmsTaskTargetFeaturesPropertyDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Drapes a TMS map over the chosen objects..
+        /// </summary>
+        internal static string TmsTaskTypeDescription {
+            get {
+                return ResourceManager.GetString("TmsTaskTypeDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TMS.
+        /// </summary>
+        internal static string TmsTaskTypeName {
+            get {
+                return ResourceManager.GetString("TmsTaskTypeName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to TMS URL.
         /// </summary>
         internal static string TmsTaskUrlPropertyCaption {
             get {
                 return ResourceManager.GetString("TmsTaskUrlPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The address of the TMS server..
+        /// </summary>
+        internal static string TmsTaskUrlPropertyDescription {
+            get {
+                return ResourceManager.GetString("TmsTaskUrlPropertyDescription", resourceCulture);
             }
         }
         
@@ -897,6 +1131,24 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Coordinate system.
         /// </summary>
+        internal static string WmsTaskCrsPropertyCaption {
+            get {
+                return ResourceManager.GetString("WmsTaskCrsPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The coordinate system the map is asked in..
+        /// </summary>
+        internal static string WmsTaskCrsPropertyDescription {
+            get {
+                return ResourceManager.GetString("WmsTaskCrsPropertyDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Coordinate system.
+        /// </summary>
         internal static string WmsTaskCrsSetPropertyCaption {
             get {
                 return ResourceManager.GetString("WmsTaskCrsSetPropertyCaption", resourceCulture);
@@ -913,6 +1165,60 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Layers.
+        /// </summary>
+        internal static string WmsTaskLayersPropertyCaption {
+            get {
+                return ResourceManager.GetString("WmsTaskLayersPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The WMS layers shown..
+        /// </summary>
+        internal static string WmsTaskLayersPropertyDescription {
+            get {
+                return ResourceManager.GetString("WmsTaskLayersPropertyDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Target objects.
+        /// </summary>
+        internal static string WmsTaskTargetFeaturesPropertyCaption {
+            get {
+                return ResourceManager.GetString("WmsTaskTargetFeaturesPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The objects the map is draped on..
+        /// </summary>
+        internal static string WmsTaskTargetFeaturesPropertyDescription {
+            get {
+                return ResourceManager.GetString("WmsTaskTargetFeaturesPropertyDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Drapes a WMS map over the chosen objects..
+        /// </summary>
+        internal static string WmsTaskTypeDescription {
+            get {
+                return ResourceManager.GetString("WmsTaskTypeDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to WMS.
+        /// </summary>
+        internal static string WmsTaskTypeName {
+            get {
+                return ResourceManager.GetString("WmsTaskTypeName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to WMS URL.
         /// </summary>
         internal static string WmsTaskUrlPropertyCaption {
@@ -922,11 +1228,38 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The address of the WMS server..
+        /// </summary>
+        internal static string WmsTaskUrlPropertyDescription {
+            get {
+                return ResourceManager.GetString("WmsTaskUrlPropertyDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to No layer selected.
         /// </summary>
         internal static string WmtsSettingNoLayerSelected {
             get {
                 return ResourceManager.GetString("WmtsSettingNoLayerSelected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Style.
+        /// </summary>
+        internal static string WmtsSettingsLayerStylePropertyCaption {
+            get {
+                return ResourceManager.GetString("WmtsSettingsLayerStylePropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The style of the WMTS layer..
+        /// </summary>
+        internal static string WmtsSettingsLayerStylePropertyDescription {
+            get {
+                return ResourceManager.GetString("WmtsSettingsLayerStylePropertyDescription", resourceCulture);
             }
         }
         
@@ -976,11 +1309,74 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Format.
+        /// </summary>
+        internal static string WmtsTaskFormatPropertyCaption {
+            get {
+                return ResourceManager.GetString("WmtsTaskFormatPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The picture format of the tiles..
+        /// </summary>
+        internal static string WmtsTaskFormatPropertyDescription {
+            get {
+                return ResourceManager.GetString("WmtsTaskFormatPropertyDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Layer.
+        /// </summary>
+        internal static string WmtsTaskLayerPropertyCaption {
+            get {
+                return ResourceManager.GetString("WmtsTaskLayerPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The WMTS layer shown..
+        /// </summary>
+        internal static string WmtsTaskLayerPropertyDescription {
+            get {
+                return ResourceManager.GetString("WmtsTaskLayerPropertyDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Drapes a WMTS map over the chosen objects..
+        /// </summary>
+        internal static string WmtsTaskTypeDescription {
+            get {
+                return ResourceManager.GetString("WmtsTaskTypeDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to WMTS.
+        /// </summary>
+        internal static string WmtsTaskTypeName {
+            get {
+                return ResourceManager.GetString("WmtsTaskTypeName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to WMTS URL.
         /// </summary>
         internal static string WmtsTaskUrlPropertyCaption {
             get {
                 return ResourceManager.GetString("WmtsTaskUrlPropertyCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The address of the WMTS server..
+        /// </summary>
+        internal static string WmtsTaskUrlPropertyDescription {
+            get {
+                return ResourceManager.GetString("WmtsTaskUrlPropertyDescription", resourceCulture);
             }
         }
     }

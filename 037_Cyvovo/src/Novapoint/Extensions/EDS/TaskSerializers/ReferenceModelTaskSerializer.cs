@@ -1,7 +1,6 @@
 using System;
 
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Quadri;
 using Cyvovo.Novapoint.Extensions.EDS.Properties;
 
 namespace Cyvovo.Novapoint.Extensions.EDS.TaskSerializers

@@ -10,6 +10,8 @@ using System.Windows.Forms;
 
 namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 {
+  using Novapoint = Cyvovo.Novapoint;
+
   public class ReferenceModelConnectionsRibbonControl : RibbonToolOptionsControl
   {
     private UiStripLayout m_ButtonStripLayout;

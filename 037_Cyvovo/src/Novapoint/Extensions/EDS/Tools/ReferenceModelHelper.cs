@@ -142,8 +142,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
         IsTransformationNeeded = true,
         IsTransformationAvailable = true,
         Model = tempModel,
-        ToProjectedCrsId = options.RefModel.Project.CRS.ProjectedCrsId,
-        ToVerticalCrsId = options.RefModel.Project.CRS.VerticalCrsId,
+        ToCrs = options.RefModel.Project.CRS,
       };
       return crsOptions;
     }
@@ -320,7 +319,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
     internal static bool EvaluateFileCrs(string file, ReferenceModelToolOptions options)
     {
       CrsOptions crsOptions = new CrsOptions();
-      CrsData fileCrs = new CrsData();
+      Cyvovo.Core.CoordinateOperations.ICrsData fileCrs = new CrsData();
       if (FileToModelUtilities.EvaluateCRS(file, options.Adapter, ref crsOptions, ref fileCrs) == false)
       {
         return false;
@@ -336,7 +335,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
           fileCrs.ProjectedCrsId.ToString(), fileCrs.VerticalCrsId.ToString());
         return false;
       }
-      options.FileCrs = fileCrs;
+      options.FileCrs = (CrsData)fileCrs;
       options.CrsOptions = crsOptions;
       return true;
     }

@@ -10,7 +10,6 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Model;
 
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Core.Threading;
 using Cyvovo.Novapoint.Extensions.EDS.Properties;
 using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
 

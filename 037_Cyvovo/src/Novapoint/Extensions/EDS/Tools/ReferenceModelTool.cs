@@ -13,7 +13,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;
-using Cyvovo.Novapoint.Extensions.EDS.Bindings;
 using Cyvovo.Novapoint.Extensions.EDS.Properties;
 using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
 using Cyvovo.Novapoint.ImExNovapoint;
@@ -262,7 +261,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 			Options.ResetPrevSelection();
 			ImExNovapointFormatAdapterBase adapter0 = null;
 			Collection<string> files = null;
-			FileToModelUtilities.SelectFileAndAdapter(ref files, ref adapter0);
+			FileToModelUtilities.SelectFileAndAdapter(out files, out adapter0);
 
 			if (!files.Any())
 			{
