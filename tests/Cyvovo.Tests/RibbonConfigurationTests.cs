@@ -87,9 +87,10 @@ namespace Cyvovo.Tests
                     application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
                 if (QuadriModel.IsConfigured)
                     return new ModelConfiguration(false);
+                // Each application gets a registry of its own, as the viewer does at start: tools that register their
+                // task result providers when made register them once per registry.
                 var registry = new TaskPerformerRegistry();
-                if (ServiceManager.Instance.GetService(typeof(TaskPerformerRegistry)) == null)
-                    ServiceManager.Instance.AddService(typeof(TaskPerformerRegistry), registry);
+                ServiceManager.Instance.AddService(typeof(TaskPerformerRegistry), registry);
                 QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "TestApplication", MainThread = Thread.CurrentThread, TaskPerformerRegistry = registry, DataManager = application == null ? null : DataManager });
                 return new ModelConfiguration(true);
             }
