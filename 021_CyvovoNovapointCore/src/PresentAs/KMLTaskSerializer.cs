@@ -1,16 +1,7 @@
-using Cyvovo.Core.Batch;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.MapPublish;
-using Cyvovo.Core.ObjectSet;
 using Cyvovo.Core.Settings;
-using Novapoint.Core.Configuration.Connection.Project;
-using Novapoint.Core.IO.TaskSerializers;
 using Cyvovo.Novapoint.Core.PresentAs.RibbonUI;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Core.UI;
-using Novapoint.Core.UI.ObjectRenderProcessing;
-using Novapoint.Core.UI.RenderPlugin;
 using log4net;
 
 namespace Cyvovo.Novapoint.Core.PresentAs

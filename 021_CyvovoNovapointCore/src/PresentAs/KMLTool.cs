@@ -89,7 +89,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         List<string> pathList = new List<string>();
         // The stored path is a single serialized string; it is expanded here into the list form
         // the delivery options hold, mirroring SerializeConnectedObjects in ConfirmAsync.
-        Toolkits.ExportSerializeDeserializeToolkit.DeserializeConnectedObjects(taskSer.ConnectedObjectPath, ref pathList);
+        ExportSerializeDeserializeToolkit.DeserializeConnectedObjects(taskSer.ConnectedObjectPath, ref pathList);
         m_ExternalDeliveryTool.Options.ConnectedObjects = pathList;
 
         // DoExportToConnection is set after provider, project and objects, so the connection
@@ -215,7 +215,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
           string tempFile = string.Empty;
           // The object list is flattened into one string for the serializer; an empty list still
           // goes through the toolkit unchanged.
-          Toolkits.ExportSerializeDeserializeToolkit.SerializeConnectedObjects(ref tempFile, m_ExternalDeliveryTool.Options.ConnectedObjects);
+          ExportSerializeDeserializeToolkit.SerializeConnectedObjects(ref tempFile, m_ExternalDeliveryTool.Options.ConnectedObjects);
           taskSer.ConnectedObjectPath = tempFile;
         }
         else
@@ -463,7 +463,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
           System.Windows.Forms.MessageBox.Show(KMLResources.PleaseCreateAPlanViewToExport);
           return;
         }
-        DataManager dataManager = ApplicationBase.DataManager;
+        IDataManager dataManager = ApplicationBase.DataManager;
         if (Options.CurrentModel != null)
         {
           // The type filter lists every spatial kind, including non-spatial, so the preview set

@@ -294,6 +294,25 @@ namespace Cyvovo.Novapoint.Core
         public static string GetThemeFileNameAndPathUserSave(string alias) => Path.Combine(UserConfigurationFolder, "DrawingRules", "Themes", alias + ".xml");
 
         /// <summary>
+        /// The theme file a drawing rule of a kind names by its alias: the project's rule folders first, then the kind's
+        /// and the common theme folders of the user's, the current and the default configuration; null when none holds it.
+        /// </summary>
+        public static string FindDrawingRuleThemeFile(DrawingRuleType drawingRuleType, string alias, List<string> projectRuleFolders)
+        {
+            var candidates = new List<string>();
+            foreach (string folder in projectRuleFolders ?? new List<string>())
+            {
+                candidates.Add(Path.Combine(folder, "Themes", alias + ".xml"));
+            }
+            foreach (string root in new[] { UserConfigurationFolder, CurrentConfigFolder, DefaultConfigFolder })
+            {
+                candidates.Add(Path.Combine(root, "DrawingRules", drawingRuleType.ToString(), "Themes", alias + ".xml"));
+                candidates.Add(Path.Combine(root, "DrawingRules", "Themes", alias + ".xml"));
+            }
+            return candidates.FirstOrDefault(File.Exists);
+        }
+
+        /// <summary>
         /// The drawing rules of a kind: the files of the "DrawingRules\&lt;kind&gt;" folders of the user's, the current
         /// and the default configuration, one of a name (the user's before the configuration's).
         /// </summary>
