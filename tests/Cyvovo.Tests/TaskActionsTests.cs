@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using Cyvovo.Core.Actions;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Model;
+using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The task actions of the viewer's shipped ActionClasses: "show tasks of type" offers one sub action per
+    /// registered task type and one for any type, each allowed on a model that holds such tasks.
+    /// </summary>
+    public class TaskActionsTests
+    {
+        [Fact]
+        public void ShowTasksOfTypeOffersASubActionPerRegisteredTaskTypeAllowedWhereTheModelHoldsSuchTasks()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string id = typeof(ShowTasksOfTypeGroupAction).FullName;
+            if (application.ActionManager.Find(id) == null)
+            {
+                string classID = configuration.GetElementsByTagName("ActionClass").OfType<XmlElement>()
+                    .Select(entry => entry.GetAttribute("ClassID")).Single(entry => entry.StartsWith(id + ","));
+                application.ActionCreator.MakeActionsFromClass(Type.GetType(classID, true));
+            }
+
+            string folder = Path.Combine(Path.GetTempPath(), "TaskActionsTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Roads.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"TaskActionsTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+            var trench = new TaskTypeDefinition("ShowTasksTestTrench", "Trench", "Trench of the test", new TaskPropertyDefinition[0]);
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                {
+                    var registry = (TaskPerformerRegistry)Cyvovo.Novapoint.Novapoint.TaskPerformerRegistry;
+                    registry.Register(trench);
+                    try
+                    {
+                        var anyType = (ShowTasksOfTypeGroupAction.SubAction)application.ActionManager.Find(id + ":__ALL__");
+                        var ofTrench = (ShowTasksOfTypeGroupAction.SubAction)application.ActionManager.Find(id + ":ShowTasksTestTrench");
+                        Assert.Null(anyType.TaskTypeDefinition);
+                        Assert.Same(trench, ofTrench.TaskTypeDefinition);
+                        Assert.Equal("Trench", ofTrench.Text);
+                        Assert.Throws<ArgumentNullException>(() => ofTrench.Execute(null));
+
+                        using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                        {
+                            // Any type is offered on every model; a type only where the model holds a task of it.
+                            Assert.True(anyType.IsAllowedToRun(model));
+                            Assert.False(ofTrench.IsAllowedToRun(model));
+                            Assert.False(anyType.IsAllowedToRun(new object()));
+                            model.TaskTree.Root.CreateTaskDefinition(trench, "Trench 1");
+                            Assert.True(ofTrench.IsAllowedToRun(model));
+                        }
+                    }
+                    finally
+                    {
+                        registry.Unregister(trench);
+                    }
+                    // An unregistered task type loses its sub action.
+                    Assert.Null(application.ActionManager.Find(id + ":ShowTasksTestTrench"));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
