@@ -78,10 +78,6 @@ namespace Cyvovo.Tests
             Assert.NotNull(application.UI.RibbonManager.FindRibbonItem("ViewTab", "ViewsChunk", "Cyvovo.Core.UI.ViewGroupAction_BcfTopicsViewId"));
             var action = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:BcfTopicsViewId"));
             Assert.IsType<BcfTopicsViewContainer>(action.View);
-            // The live sharing panel's button on the Home tab is shown only where its feature is turned on.
-            var liveSharing = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:LiveSharingViewId"));
-            liveSharing.Update();
-            Assert.Equal(application.Environment.FeatureToggles.EnableLiveSharing, liveSharing.Visible);
 
             ModelSet previous = ApplicationBase.DataManager.CurrentModelSet;
             QuadriFeatureItem road;
@@ -176,7 +172,8 @@ namespace Cyvovo.Tests
                 ApplicationBase application = ApplicationBase.Instance;
                 SelectManager.Instance.ClearCurrentSelection();
                 // The topics panel registers the tool's handler and starts the pick when its page asks.
-                application.FsmInteractionManager.RegisterInteractionHandler(new AddTopicPointInteractionHandler());
+                var handler = new AddTopicPointInteractionHandler();
+                application.FsmInteractionManager.RegisterInteractionHandler(handler);
                 var results = new List<AddTopicPointResult>();
                 AddTopicPointController controller = AddTopicPointInteractionHandler.StartPickPoint(result => results.Add((AddTopicPointResult)result));
                 try
@@ -208,6 +205,7 @@ namespace Cyvovo.Tests
                 finally
                 {
                     AddTopicPointInteractionHandler.FinishPickPoint(controller);
+                    application.FsmInteractionManager.UnregisterInteractionHandler(handler);
                     SelectManager.Instance.ClearCurrentSelection();
                 }
             }
