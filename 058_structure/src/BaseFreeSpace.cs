@@ -132,10 +132,32 @@ namespace structure
         }
 
         /// <summary>
+        /// The element's number on its reference line, given by the line when it lists its elements.
+        /// </summary>
+        public unsafe long ID
+        {
+            get { return CyvoVo.Novapoint.DomainSupport.Structure.NativeRecord.Get<int>(m_native, "ID"); }
+        }
+
+        public double StartChainage
+        {
+            get { return GetFromChainage(); }
+            set { SetFromChainage(value); }
+        }
+
+        public double EndChainage
+        {
+            get { return GetToChainage(); }
+            set { SetToChainage(value); }
+        }
+
+        /// <summary>
         /// property name CrucialParams
         /// </summary>
         public virtual string CrucialParameters
         {
+            // the base kinds signal and require nothing of the others: no crucial parameters.
+            get { return string.Empty; }
             set
             {
             }
@@ -146,6 +168,7 @@ namespace structure
         /// </summary>
         public virtual string Description
         {
+            get { return GetElementDescription(); }
             set
             {
             }
@@ -156,6 +179,7 @@ namespace structure
         /// </summary>
         public virtual string Name
         {
+            get { return GetName(); }
             set
             {
             }

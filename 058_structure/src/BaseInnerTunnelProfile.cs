@@ -72,8 +72,30 @@ namespace structure {
             }
         }
 
+        /// <summary>
+        /// The element's number on its reference line, given by the line when it lists its elements.
+        /// </summary>
+        public unsafe long ID
+        {
+            get { return CyvoVo.Novapoint.DomainSupport.Structure.NativeRecord.Get<int>((void*)NativeProfile, "ID"); }
+        }
+
+        public double StartChainage
+        {
+            get { return FromChainage; }
+            set { FromChainage = value; }
+        }
+
+        public double EndChainage
+        {
+            get { return ToChainage; }
+            set { ToChainage = value; }
+        }
+
         public virtual String CrucialParameters
         {
+            // the base kinds signal and require nothing of the others: no crucial parameters.
+            get { return string.Empty; }
             set
             {
             }
@@ -81,6 +103,7 @@ namespace structure {
 
         public virtual String Description
         {
+            get { unsafe { return CyvoVo.Novapoint.DomainSupport.Structure.NativeRecord.Get<string>((void*)NativeProfile, "ElementDescription") ?? ""; } }
             set
             {
             }
@@ -89,6 +112,7 @@ namespace structure {
 
         public override string Name
         {
+            get { return base.Name; }
             set
             {
                 base.Name = value;

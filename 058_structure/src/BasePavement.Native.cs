@@ -26,11 +26,11 @@ namespace structure
         }
 
         /// <summary>
-        /// The native class of the element.
+        /// The native class of the element with its side: CBasePavementL or CBasePavementR.
         /// </summary>
         public virtual string DetailedImplementationName
         {
-            get { return "CBasePavement"; }
+            get { return IsLeft() ? "CBasePavementL" : "CBasePavementR"; }
         }
 
         /// <summary>

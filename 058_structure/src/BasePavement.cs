@@ -123,10 +123,32 @@ namespace structure
 		public virtual int Type => 0;
 
 		/// <summary>
+		/// The element's number on its reference line, given by the line when it lists its elements.
+		/// </summary>
+		public unsafe long ID
+		{
+		    get { return CyvoVo.Novapoint.DomainSupport.Structure.NativeRecord.Get<int>(m_native, "ID"); }
+		}
+
+		public double StartChainage
+		{
+		    get { return GetFromChainage(); }
+		    set { SetFromChainage(value); }
+		}
+
+		public double EndChainage
+		{
+		    get { return GetToChainage(); }
+		    set { SetToChainage(value); }
+		}
+
+		/// <summary>
 		/// In this base class the setters ignore the value.
 		/// </summary>
 		public virtual string CrucialParameters
 		{
+		    // the base kinds signal and require nothing of the others: no crucial parameters.
+		    get { return string.Empty; }
 			set
 			{
 			}
@@ -134,6 +156,7 @@ namespace structure
 
 		public virtual string Description
 		{
+		    get { return GetElementDescription(); }
 			set
 			{
 			}
@@ -141,6 +164,7 @@ namespace structure
 
 		public virtual string Name
 		{
+		    get { return GetName(); }
 			set
 			{
 			}

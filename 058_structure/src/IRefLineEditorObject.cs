@@ -16,10 +16,19 @@ namespace structure
         /// </summary>
         string DetailedImplementationName { get; }
 
-        string CrucialParameters { set; }
+        /// <summary>
+        /// The element's number on its reference line, unique among the line's elements.
+        /// </summary>
+        long ID { get; }
 
-        string Description { set; }
+        double StartChainage { get; set; }
 
-        string Name { set; }
+        double EndChainage { get; set; }
+
+        string CrucialParameters { get; set; }
+
+        string Description { get; set; }
+
+        string Name { get; set; }
     }
 }

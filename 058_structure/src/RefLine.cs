@@ -767,6 +767,127 @@ namespace structure
 
 		#endregion Free space and designed bases
 
+		#region Reference line editor
+
+		/// <summary>
+		/// The kinds of element the reference line editor lists, in the order it fetches them.
+		/// </summary>
+		private static readonly string[] C_EDITORKINDS = { "CBaseInnerTunnelProfile", "CBasePerimeter", "CBasePavement", "CBaseFreeSpace", "CBaseDesignedBase", "CBaseBoltGroup" };
+
+		/// <summary>
+		/// The line's elements of the given kinds (native class names) as the reference line editor
+		/// shows them, each numbered on the line. Kinds held in groups (niches, cross connections)
+		/// have no editor element in this structure, so only the line's own elements are listed
+		/// whatever the depth.
+		/// </summary>
+		public unsafe List<IRefLineEditorObject> GetAllElements(ArrayList implementationNames, int depth)
+		{
+			NumberEditorElements();
+			List<IRefLineEditorObject> elements = new List<IRefLineEditorObject>();
+			foreach (string kind in implementationNames)
+				if (Array.IndexOf(C_EDITORKINDS, kind) >= 0)
+					foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, kind))
+						elements.Add(EditorObject(kind, element));
+			return elements;
+		}
+
+		/// <summary>
+		/// The stretches of road surface along the line: each road profile governs from its chainage
+		/// to the next profile's (the last one to the line's end), numbered from 1 along the line.
+		/// </summary>
+		public unsafe List<IRefLineEditorObject> GetAllSurfaces()
+		{
+			List<double> chainages = NativeMethods.CBaseRefLine_GetElements(m_native, "CBaseRoadProfile")
+				.Select(profile => NativeRecord.Get<double>((void*)profile, "Chainage")).OrderBy(chainage => chainage).ToList();
+			List<IRefLineEditorObject> surfaces = new List<IRefLineEditorObject>();
+			for (int i = 0; i < chainages.Count; i++)
+				surfaces.Add(new RefLineSurface(i + 1, chainages[i], i + 1 < chainages.Count ? chainages[i + 1] : Math.Max(chainages[i], GetToChainage())));
+			return surfaces;
+		}
+
+		/// <summary>
+		/// Puts on the line a copy of its element numbered id, under the name and over the chainage
+		/// range, and returns the copy's number; 0 when the line holds no such element.
+		/// </summary>
+		public unsafe long CreateNewElementBasedOnID(string name, double fromChainage, double toChainage, int id)
+		{
+			string kind;
+			IntPtr source = FindEditorElement(id, out kind);
+			if (source == IntPtr.Zero)
+				return 0;
+			byte* copy = NativeMethods.CBaseRefLine_AddElement(m_native, kind, (byte*)source);
+			NativeRecord.Set(copy, "Name", name);
+			NativeRecord.Set(copy, "FromChainage", fromChainage);
+			NativeRecord.Set(copy, "ToChainage", toChainage);
+			NativeRecord.Set(copy, "ID", 0);
+			NumberEditorElements();
+			return NativeRecord.Get<int>(copy, "ID");
+		}
+
+		/// <summary>
+		/// Takes the line's element numbered id off the line; false when the line holds none.
+		/// </summary>
+		public unsafe bool RemoveElementByID(long id)
+		{
+			string kind;
+			IntPtr element = FindEditorElement(id, out kind);
+			return element != IntPtr.Zero && NativeMethods.CBaseRefLine_RemoveElement(m_native, kind, (void*)element);
+		}
+
+		private unsafe IntPtr FindEditorElement(long id, out string kind)
+		{
+			NumberEditorElements();
+			foreach (string editorKind in C_EDITORKINDS)
+				foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, editorKind))
+					if (NativeRecord.Get<int>((void*)element, "ID") == id)
+					{
+						kind = editorKind;
+						return element;
+					}
+			kind = null;
+			return IntPtr.Zero;
+		}
+
+		/// <summary>
+		/// Gives every editor element of the line without a number the next one after the highest.
+		/// </summary>
+		private unsafe void NumberEditorElements()
+		{
+			int last = 0;
+			foreach (string kind in C_EDITORKINDS)
+				foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, kind))
+					last = Math.Max(last, NativeRecord.Get<int>((void*)element, "ID"));
+			foreach (string kind in C_EDITORKINDS)
+				foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, kind))
+					if (NativeRecord.Get<int>((void*)element, "ID") == 0)
+						NativeRecord.Set((void*)element, "ID", ++last);
+		}
+
+		private unsafe IRefLineEditorObject EditorObject(string kind, IntPtr element)
+		{
+			switch (kind)
+			{
+				case "CBaseInnerTunnelProfile":
+					BaseInnerTunnelProfile profile = new BaseInnerTunnelProfile();
+					profile.NativeProfile = element;
+					return profile;
+				case "CBasePerimeter":
+					BasePerimeter perimeter = new BasePerimeter();
+					perimeter.NativeProfile = element;
+					return perimeter;
+				case "CBasePavement":
+					return new BasePavement((CBasePavement*)element);
+				case "CBaseFreeSpace":
+					return new BaseFreeSpace((CBaseFreeSpace*)element);
+				case "CBaseDesignedBase":
+					return new BaseDesignedBase((CBaseDesignedBase*)element);
+				default:
+					return new BaseBoltGroup((CBaseBoltGroup*)element);
+			}
+		}
+
+		#endregion Reference line editor
+
 		#region Niches and cross connections
 
 		/// <summary>
