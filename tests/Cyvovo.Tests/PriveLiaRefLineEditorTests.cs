@@ -1,7 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using PriveLia.Controls;
 using PriveLia.Forms;
 using PriveLia.Source;
@@ -13,7 +15,7 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The reference line editor: lists the line's elements by kind over the line's range, and
-    /// takes off the line (by its number) an element no longer in the editor.
+    /// takes off the line (by its number) an element removed in the editor.
     /// </summary>
     public class PriveLiaRefLineEditorTests
     {
@@ -48,7 +50,14 @@ namespace Cyvovo.Tests
                 Assert.Equal((100.0, 200.0), (freeSpace.FromChainage, freeSpace.ToChainage));
                 Assert.False(presenter.HasContentChanged);
 
-                items.Remove(freeSpace.ID);
+                // Shown and drawn; the zone clicked in its row and taken out with the tool bar's Remove.
+                editor.Show();
+                Application.DoEvents();
+                PointF inZone = presenter.WorldToControl(new PointD(150.0, (int)GraphRectangle.ItemType.FREESPACE + 0.4));
+                typeof(RefLinePresenter).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(presenter, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)inZone.X, (int)inZone.Y, 0) });
+                ((ToolStrip)presenter.PresenterTools.Controls[0]).Items["tsbRemove"].PerformClick();
+                Assert.Equal(new[] { GraphRectangle.ItemType.INNERPROFILE }, presenter.Elements.Values.Select(item => item.ItemType).ToArray());
                 Assert.True(presenter.HasContentChanged);
                 Assert.True(editor.ApplyElementChanges());
                 Assert.False(presenter.HasContentChanged);
