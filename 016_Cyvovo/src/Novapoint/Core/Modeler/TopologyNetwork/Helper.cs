@@ -471,6 +471,75 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             return IsEditable(refLink) && !IsInLockSection(refLink, point, point);
         }
 
+        /// <summary>
+        /// True when the feature is placed on the network by at least one locational attribute.
+        /// </summary>
+        public static bool HasLocationalAttributes(QuadriFeatureItem feature)
+        {
+            return feature.LocationalAttributes.Count > 0;
+        }
+
+        /// <summary>
+        /// True when the feature's locations may be changed: it is not read-only and, with a reference feature type
+        /// given, each of its locations lies on a net element made from a feature of that type.
+        /// </summary>
+        public static bool CanModifyLocationalAttribute(QuadriFeatureItem feature, int? referenceFeatureTypeId)
+        {
+            if (feature.ReadOnly)
+                return false;
+            if (null == referenceFeatureTypeId)
+                return true;
+            nvdb.ProjectData project = feature.Project.NativeData;
+            foreach (nvdb.LocationalAttributeData extent in project.Features[feature.FeatureId].LocationalAttributes)
+            {
+                nvdb.NetElementData netElement;
+                nvdb.FeatureData reference;
+                if (project.NetElements.TryGetValue(extent.NetElementId, out netElement)
+                    && project.Features.TryGetValue(netElement.FeatureId, out reference)
+                    && reference.FeatureTypeId != referenceFeatureTypeId.Value)
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// True when the feature has locational attributes and all of them lie within a lock section.
+        /// </summary>
+        public static bool HasLocationalAttributesInLockSection(QuadriFeatureItem feature)
+        {
+            return HasLocationalAttributes(feature) && feature.IsInLockSection();
+        }
+
+        /// <summary>
+        /// True when the ref link part has locational attributes and all of them lie within a lock section.
+        /// </summary>
+        public static bool HasLocationalAttributesInLockSection(QuadriRefLinkPart refLinkPart)
+        {
+            QuadriLocationalAttributeSet attributes = refLinkPart.LocationalAttributes;
+            if (attributes.Count == 0)
+                return false;
+            for (int i = 0; i < attributes.Count; i++)
+            {
+                if (!attributes.GetLocationalAttributeAt(i).IsInLockSection())
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// True when one of the ref link's parts has locational attributes that all lie within a lock section.
+        /// </summary>
+        public static bool HasLocationalAttributesInLockSection(QuadriRefLink refLink)
+        {
+            QuadriRefLinkPartSet parts = refLink.GetRefLinkParts();
+            for (int i = 0; i < parts.Count; i++)
+            {
+                if (HasLocationalAttributesInLockSection(parts.GetItem(i)))
+                    return true;
+            }
+            return false;
+        }
+
         private static bool IsEditable(QuadriRefLink refLink)
         {
             return null != refLink && refLink.IsAlive && !refLink.IsReadOnly && !refLink.IsOutside;

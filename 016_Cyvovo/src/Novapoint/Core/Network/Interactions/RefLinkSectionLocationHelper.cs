@@ -6,6 +6,14 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions
     public partial class RefLinkSectionLocationHelper : LocationalHelper
     {
         /// <summary>
+        /// A helper for sections of the ref links of <paramref name="model"/>.
+        /// </summary>
+        public RefLinkSectionLocationHelper(QuadriModel model)
+            : base(model)
+        {
+        }
+
+        /// <summary>
         /// The U1 marshalling makes the return a single byte when this bool crosses into native
         /// code.
         /// </summary>
