@@ -17,7 +17,7 @@ namespace Cyvovo.Novapoint.Core.Network
         }
         public unsafe void AddRefLink(QuadriRefLink refLink)
         {
-            nvdb.NetElementSet* netElementSetPtr = (nvdb.NetElementSet*)refLink.GetNetElementSetPtr().ToPointer();
+            nvdb.NetElementSet* netElementSetPtr = (nvdb.NetElementSet*)refLink.EnsureNetElementSetPtr().ToPointer();
             AddRefLink_(m_impl, netElementSetPtr);
             // Keeps refLink reachable until the native call returns, so its finalizer cannot free
             // the element set while the pointer is still in use.
