@@ -124,6 +124,48 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void ALineOfTheModelIsWrittenAsALineStringPlacemarkWithItsRulesColour()
+        {
+            QuadriFeatureItem line = NewModelWith(" 09_91",
+                " 05 L1         3100     6650000.000  600000.000   10.000",
+                " 05 L2         3100     6650100.000  600050.000   12.000",
+                " 09_99").Single();
+            var plugin = new KMLPlugin();
+            var target = new KMLRenderTarget { FilePath = Path.Combine(m_Folder, "lines.kml") };
+            var handler = (RenderHandlerBase)plugin.GetRenderHandlerFactoryForType("Line").CreateRenderHandler();
+            handler.DrawingAttributes = new LineDrawingAttrs { Color = Color.FromArgb(255, 200, 100, 0) };
+
+            target.BeginRendering();
+            handler.BeginRendering(target);
+            Assert.True(handler.CanRender(line));
+            Assert.False(handler.BeginRenderObject(line, new RenderArgs(false, false), TraversalType.FEATURE_TRAVERSAL));
+            // A line no reference link was made from has no stations to mark.
+            Assert.True(handler.BeginRenderObject(line, new RenderArgs(false, false), TraversalType.Alignment));
+            var draw = (IDrawBasicPrimitive)handler;
+            draw.beginDrawPrimitive(DrawPrimitiveType.PolyLines);
+            draw.vertex3D(600000.0, 6650000.0, 10.0);
+            draw.vertex3D(600050.0, 6650100.0, 12.0);
+            draw.endDrawPrimitive();
+            handler.EndRenderObject(line, TraversalType.Alignment);
+            handler.EndRendering();
+            target.EndRendering();
+
+            var document = new XmlDocument();
+            document.Load(target.FilePath);
+            XmlNamespaceManager kml = Kml(document);
+            XmlNode placemark = document.SelectSingleNode("/k:kml/k:Document/k:Folder/k:Placemark", kml);
+            Assert.Equal(line.ToString(), placemark.SelectSingleNode("k:name", kml).InnerText);
+            Assert.Equal("#FF0064C8", placemark.SelectSingleNode("k:styleUrl", kml).InnerText);
+            string[] vertices = placemark.SelectSingleNode("k:LineString/k:coordinates", kml).InnerText.Trim().Split('\n');
+            Assert.Equal(2, vertices.Length);
+            double[] last = vertices[1].Trim().Split(',').Select(c => double.Parse(c, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            Assert.InRange(last[0], 9.5, 12.0);
+            Assert.InRange(last[1], 59.5, 60.5);
+            Assert.Equal(12.0, last[2], 6);
+            Assert.Single(document.SelectNodes("/k:kml/k:Document/k:Folder/k:Placemark", kml).Cast<XmlNode>());
+        }
+
+        [Fact]
         public void AWorldSymbolOfAPatternStyleIsWrittenAsOneLineForEachPairOfItsVertices()
         {
             QuadriFeatureItem point = NewModelWith(" 05 S1         2000     6650000.000  600000.000   10.000").Single();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.ColorStripe;
+using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Line;
 using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.PatternStyle;
 using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Point;
 using Cyvovo.Novapoint.Core.UI;
@@ -26,6 +27,10 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin
             {
                 return ((PointRenderHandlerFactory)factory).DefaultDrawingAttributes;
             }
+            if (factory is LineRenderHandlerFactory)
+            {
+                return ((LineRenderHandlerFactory)factory).DefaultDrawingAttributes;
+            }
             if (factory is ColorStripeHandlerFactory)
             {
                 return ((ColorStripeHandlerFactory)factory).DefaultDrawingAttributes;
@@ -41,6 +46,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin
             }
             m_Factories = new List<IRenderHandlerFactory>();
             m_Factories.Add(new PointRenderHandlerFactory());
+            m_Factories.Add(new LineRenderHandlerFactory());
             m_Factories.Add(new PatternStyleRenderHandlerFactory());
             m_Factories.Add(new ColorStripeHandlerFactory());
         }

@@ -1,9 +1,8 @@
 using System;
-using Novapoint.Core.UI.CadStyles;
+using Cyvovo.Novapoint.Core.UI.CadStyles;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
-using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.UI.CadStyles;
 using Cyvovo.Novapoint.Core.UI;
 using System.Xml;
 using System.Windows.Forms;
@@ -34,6 +33,12 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Line
         }
 
         #endregion
+
+        public override bool CanRender(IObjectItem objectItem)
+        {
+            // The coordinates are transformed from the coordinate system of the object's model.
+            return objectItem is IModelBasedObject;
+        }
 
         #region "Draw PrimitiveType handling"
 
@@ -86,7 +91,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Line
             {
                 return false;
             }
-            CoordinateSystemID crsID = ((QuadriProjectBase)((IModelBasedObject)objectItem).Model as QuadriModel).Project.CRS;
+            CoordinateSystemID crsID = (((IModelBasedObject)objectItem).Model as QuadriModel).Project.CRS;
             if (!m_kmlRenderTarget.EnsureTransformationAvailable(objectItem, crsID.ProjectedCrsId, crsID.VerticalCrsId))
             {
                 return false;
@@ -112,7 +117,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Line
             // stations.
             if (item != null)
             {
-                QuadriAlignment quadriAlignment = QuadriAlignmentHelper.GetAlignment(item);
+                QuadriAlignment quadriAlignment = QuadriAlignment.Create(item);
                 QuadriNetElementSet quadriNetElementSet = item.GetConnectedNetElements();
                 if (quadriAlignment != null && quadriNetElementSet.Count > 0)
                 {
@@ -124,15 +129,13 @@ namespace Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin.Line
                     while (true)
                     { // Loop all the pos along the alignment and plot back tic post 
                         //Render backPoint
-                        double backX = 0;
-                        double backY = 0;
-                        double backZ = 0;
                         double posAlongAlignment = quadriAlignment.ComputePosition(currentStation);
                         // A station whose coordinates cannot be computed ends the whole station
                         // loop, so later stations are not plotted.
-                        if (!quadriRefLink.CalculateCoordinatesForRelativePosition(posAlongAlignment, out backX, out backY, out backZ))
+                        Point3D? back = quadriRefLink.GetPointAt(posAlongAlignment);
+                        if (back == null)
                             break;
-                        CreatePointPlacemark(currentStation, backX, backY, backZ);
+                        CreatePointPlacemark(currentStation, back.Value.X, back.Value.Y, back.Value.Z);
                         // The end station is plotted before the loop stops, so the last marker
                         // always sits at EndStation when its coordinates resolve.
                         if (isEnd)
