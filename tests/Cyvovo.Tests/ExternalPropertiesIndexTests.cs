@@ -82,7 +82,7 @@ namespace Cyvovo.Tests
                 {
                     index.SetExternalFTypeIds(new[] { 3 });
                     IExternalPropertiesIndexerDataProvider provider = index.CreateDataProvider();
-                    provider.AddFeature(marking);
+                    provider.AddFeature(road);
                     index.SetFeatureTypeIds(new Dictionary<int, List<int>> { { 2, new List<int> { marking.FeatureId } } });
                     index.Build(provider);
 

@@ -476,7 +476,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         /// </summary>
         public static bool HasLocationalAttributes(QuadriFeatureItem feature)
         {
-            return feature.LocationalAttributes.Count > 0;
+            return feature.HasLocationalAttributes();
         }
 
         /// <summary>
