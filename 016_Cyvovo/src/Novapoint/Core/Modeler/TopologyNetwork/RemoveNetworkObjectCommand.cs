@@ -1,5 +1,4 @@
 using System;
-using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Model;
 
 namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
@@ -9,10 +8,9 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
     /// features located on it first) or a ref link part. The model's content before the removal is kept as an undo
     /// step, which <see cref="Undo"/> puts back.
     /// </summary>
-    public class RemoveNetworkObjectCommand : ICommand
+    public class RemoveNetworkObjectCommand : TopologyNetworkCommand
     {
         private readonly QuadriBaseObjectItem m_Item;
-        private bool m_IsExecuted;
 
         public RemoveNetworkObjectCommand(QuadriFeatureItem feature)
             : this((QuadriBaseObjectItem)feature)
@@ -39,45 +37,19 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         }
 
         /// <summary>
-        /// Removes the object. A command runs at most once.
+        /// The model of the object removed.
         /// </summary>
-        public void Execute()
+        protected override QuadriModel Model
         {
-            if (m_IsExecuted)
-                throw new InvalidOperationException("Execute can not be run twice");
-
-            QuadriModel model = m_Item.Model;
-            bool undoActive = model.IsUndoActive();
-            model.ActivateUndo(true);
-            model.UndoBeginRecordChanges(GetType().Name);
-            try
-            {
-                ((IDeletableObject)m_Item).Delete();
-            }
-            catch
-            {
-                // The step of a removal that failed is taken off again.
-                model.Undo();
-                throw;
-            }
-            finally
-            {
-                model.UndoEndRecordChanges();
-                model.ActivateUndo(undoActive);
-            }
-            m_IsExecuted = true;
+            get { return m_Item.Model; }
         }
 
         /// <summary>
-        /// Puts the model back as it was before the removal.
+        /// Removes the object.
         /// </summary>
-        public void Undo()
+        protected override void Apply(nvdb.ProjectData project)
         {
-            if (m_IsExecuted)
-            {
-                m_Item.Model.Undo();
-                m_IsExecuted = false;
-            }
+            ((IDeletableObject)m_Item).Delete();
         }
     }
 }
