@@ -7,6 +7,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Forms;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -66,6 +67,54 @@ namespace Cyvovo.Tests
                     }
                     // An unregistered task type loses its sub action.
                     Assert.Null(application.ActionManager.Find(id + ":ShowTasksTestTrench"));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    
+
+        [Fact]
+        public void TheConvertAlignmentsButtonRunsOnTheActiveModelOfTheBinderAndItsDialogIsMade()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksConvertAlignmentsButton");
+            string id = button.GetAttribute("ActionID");
+            if (application.ActionManager.Find(id) == null)
+            {
+                string classID = configuration.GetElementsByTagName("ActionClass").OfType<XmlElement>()
+                    .Select(entry => entry.GetAttribute("ClassID")).Single(entry => entry.StartsWith(typeof(ConvertTaskDefinitionAction).FullName + ","));
+                application.ActionCreator.MakeActionsFromClass(Type.GetType(classID, true));
+            }
+            ActionBase action = application.ActionManager.Find(id);
+            Assert.False(action.IsAllowedToRun());
+
+            string folder = Path.Combine(Path.GetTempPath(), "TaskActionsTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Roads.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"TaskActionsTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (Binder binder = new Binder(Path.Combine(folder, "Project" + Binder.FileExtension)))
+                {
+                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+                    binder.Models.Add(model);
+                    binder.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = binder;
+                    try
+                    {
+                        Assert.True(action.IsAllowedToRun());
+                        using (var dialog = new ConvertAlignmentsToNonAlignmentsDialog())
+                            Assert.Equal("Convert alignments to non-alignments", dialog.Text);
+                    }
+                    finally
+                    {
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
                 }
             }
             finally

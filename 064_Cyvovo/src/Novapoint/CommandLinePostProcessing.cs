@@ -14,6 +14,7 @@ using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Server.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Toolkits;
+using GenericTaskSerializer = Cyvovo.Beldalio.Core.GenericTaskSerializer;
 
 namespace Cyvovo.Novapoint
 {

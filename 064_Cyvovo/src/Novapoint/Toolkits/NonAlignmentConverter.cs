@@ -12,6 +12,7 @@ using static Cyvovo.Core.Templates.TemplateManager;
 using System;
 using Cyvovo.Novapoint.Properties;
 using log4net;
+using TaskTemplateInfo = Cyvovo.Beldalio.Core.TaskTemplateInfo;
 
 namespace Cyvovo.Novapoint.Toolkits
 {
