@@ -7,8 +7,10 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.Tools.Configuration;
+using Cyvovo.Core;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
+using Cyvovo.Novapoint.Extensions.EDS.Tools;
 using Cyvovo.Novapoint.Tools;
 using Xunit;
 
@@ -38,6 +40,25 @@ namespace Cyvovo.Tests
                 Assert.True(application.ToolManager.Get(toolID) != null, toolID + " was not made");
             }
             ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksWatershedButton", typeof(WatershedTool));
+        }
+
+        [Fact]
+        public void TheReferenceModelButtonStartsItsToolAndAToolMadeAgainKeepsTheRegisteredResultProvider()
+        {
+            ApplicationBase application = ShippedTools(out XmlDocument configuration);
+            ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksReferenceModelButton", typeof(ReferenceModelTool));
+
+            // A configuration read again in one process makes the tool again: the registry keeps the first provider.
+            using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+            {
+                var registry = new TaskPerformerRegistry();
+                ServiceManager.Instance.AddService(typeof(TaskPerformerRegistry), registry);
+                new ReferenceModelTool();
+                ITaskResultProvider provider = registry.FindTaskResultProvider("ReferenceModel");
+                Assert.NotNull(provider);
+                new ReferenceModelTool();
+                Assert.Same(provider, registry.FindTaskResultProvider("ReferenceModel"));
+            }
         }
 
         /// <summary>
