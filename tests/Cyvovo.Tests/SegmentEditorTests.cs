@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
+using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
@@ -66,6 +68,25 @@ namespace Cyvovo.Tests
             extent.Start = 0.25;
             extent.End = 0.75;
             return model;
+        }
+
+        /// <summary>
+        /// The editor builds its grid and menus from its resources. Filling it with a link needs
+        /// Assembly.GetEntryAssembly (its settings file), which a test domain does not have.
+        /// </summary>
+        [Fact]
+        public void TheEditorOpensWithItsGridAndSplitCommand()
+        {
+            if (ApplicationBase.Instance == null)
+            {
+                new RibbonConfigurationTests.TestApplication();
+            }
+            using (SegmentEditorControl editor = new SegmentEditorControl())
+            {
+                Assert.Equal(DockStyle.Fill, editor.Grid.Dock);
+                ToolStripItem split = Assert.Single(editor.Grid.ContextMenuStrip.Items.Find("m_mniSplitRow", false));
+                Assert.Equal("Split row", split.Text);
+            }
         }
 
         [Fact]
