@@ -6,6 +6,7 @@ using Cyvovo.Core.Interaction;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core.Licensing;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -20,6 +21,13 @@ namespace Cyvovo.Tests
         /// <summary>The application the machines run in: its FSM and interaction managers.</summary>
         private sealed class TestApplication : ApplicationBase
         {
+            /// <summary>As the viewer has from its start, the application has its environment: the actions ask its
+            /// feature toggles on every idle update.</summary>
+            public TestApplication()
+            {
+                Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+            }
+
             public override void OnStart(CommandLineInterpreter commandLine)
             {
             }

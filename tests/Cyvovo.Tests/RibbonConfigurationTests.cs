@@ -47,6 +47,13 @@ namespace Cyvovo.Tests
         /// </summary>
         internal class TestApplication : ApplicationBase
         {
+            /// <summary>As the viewer has from its start, the application has its environment: the actions ask its
+            /// feature toggles on every idle update.</summary>
+            public TestApplication()
+            {
+                Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+            }
+
             public override void OnStart(CommandLineInterpreter commandLine)
             {
             }

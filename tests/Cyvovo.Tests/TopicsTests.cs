@@ -78,6 +78,22 @@ namespace Cyvovo.Tests
             Assert.NotNull(application.UI.RibbonManager.FindRibbonItem("ViewTab", "ViewsChunk", "Cyvovo.Core.UI.ViewGroupAction_BcfTopicsViewId"));
             var action = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:BcfTopicsViewId"));
             Assert.IsType<BcfTopicsViewContainer>(action.View);
+            // The live sharing panel's button on the Home tab is shown only where its feature is turned on.
+            var liveSharing = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:LiveSharingViewId"));
+            FeatureToggles toggles = application.Environment.FeatureToggles;
+            try
+            {
+                application.Environment.FeatureToggles = new FeatureToggles();
+                liveSharing.Update();
+                Assert.False(liveSharing.Visible);
+                application.Environment.FeatureToggles.OverrideValue("EnableLiveSharing", true);
+                liveSharing.Update();
+                Assert.True(liveSharing.Visible);
+            }
+            finally
+            {
+                application.Environment.FeatureToggles = toggles;
+            }
 
             ModelSet previous = ApplicationBase.DataManager.CurrentModelSet;
             QuadriFeatureItem road;

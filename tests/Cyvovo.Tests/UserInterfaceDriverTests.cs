@@ -11,6 +11,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.DivElements;
 using Cyvovo.Core.UI.Driver;
 using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core.Licensing;
 using DevExpress.XtraBars.Ribbon;
 using Moq;
 using Xunit;
@@ -29,6 +30,13 @@ namespace Cyvovo.Tests
         private class DriverApplication : ApplicationBase
         {
             private readonly ApplicationClientArea m_ClientArea = new ApplicationClientArea { Dock = DockStyle.Fill };
+
+            /// <summary>As the viewer has from its start, the application has its environment: the actions ask its
+            /// feature toggles on every idle update.</summary>
+            public DriverApplication()
+            {
+                Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+            }
 
             public override void OnStart(CommandLineInterpreter commandLine)
             {
