@@ -2,17 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Microsoft.Win32;
 using CyvoVo.Novapoint.DomainSupport.Structure;
 
 namespace structure
 {
     public partial class CurbStoneLibrary
     {
-        private const string RecentLibrariesKey = @"Software\Brimeto\Novapoint\0.0\Tunnel";
-
-        private const int RecentLibrariesCount = 10;
-
         /// <summary>
         /// A new, empty library (of no file yet).
         /// </summary>
@@ -66,22 +61,12 @@ namespace structure
         /// </summary>
         public static List<string> GetMostRecentlyUsedFileNames()
         {
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RecentLibrariesKey))
-            {
-                string[] files = key == null ? null : key.GetValue("RecentlyUsedCurbStoneLibraries") as string[];
-                return files == null ? new List<string>() : new List<string>(files);
-            }
+            return ProfileLibrary.GetRecentFiles("RecentlyUsedCurbStoneLibraries");
         }
 
         public static void SetMostRecentlyUsedFileName(string libraryFile)
         {
-            List<string> files = GetMostRecentlyUsedFileNames();
-            files.RemoveAll(f => string.Equals(f, libraryFile, StringComparison.OrdinalIgnoreCase));
-            files.Insert(0, libraryFile);
-            if (files.Count > RecentLibrariesCount)
-                files.RemoveRange(RecentLibrariesCount, files.Count - RecentLibrariesCount);
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RecentLibrariesKey))
-                key.SetValue("RecentlyUsedCurbStoneLibraries", files.ToArray(), RegistryValueKind.MultiString);
+            ProfileLibrary.SetRecentFile("RecentlyUsedCurbStoneLibraries", libraryFile);
         }
 
         /// <summary>

@@ -119,22 +119,38 @@ namespace structure
         /// </summary>
         public static List<string> GetMostRecentlyUsedFileNames()
         {
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RecentLibrariesKey))
-            {
-                string[] files = key == null ? null : key.GetValue("RecentlyUsedProfileLibraries") as string[];
-                return files == null ? new List<string>() : new List<string>(files);
-            }
+            return GetRecentFiles("RecentlyUsedProfileLibraries");
         }
 
         public static void SetMostRecentlyUsedFileName(string libraryFile)
         {
-            List<string> files = GetMostRecentlyUsedFileNames();
+            SetRecentFile("RecentlyUsedProfileLibraries", libraryFile);
+        }
+
+        /// <summary>
+        /// The library files of the registry value (profile or curb stone libraries), the last used first.
+        /// </summary>
+        internal static List<string> GetRecentFiles(string valueName)
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RecentLibrariesKey))
+            {
+                string[] files = key == null ? null : key.GetValue(valueName) as string[];
+                return files == null ? new List<string>() : new List<string>(files);
+            }
+        }
+
+        /// <summary>
+        /// Puts the file first in the registry value's list of library files, which keeps the last ten.
+        /// </summary>
+        internal static void SetRecentFile(string valueName, string libraryFile)
+        {
+            List<string> files = GetRecentFiles(valueName);
             files.RemoveAll(f => string.Equals(f, libraryFile, StringComparison.OrdinalIgnoreCase));
             files.Insert(0, libraryFile);
             if (files.Count > RecentLibrariesCount)
                 files.RemoveRange(RecentLibrariesCount, files.Count - RecentLibrariesCount);
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RecentLibrariesKey))
-                key.SetValue("RecentlyUsedProfileLibraries", files.ToArray(), RegistryValueKind.MultiString);
+                key.SetValue(valueName, files.ToArray(), RegistryValueKind.MultiString);
         }
 
         /// <summary>
