@@ -92,12 +92,12 @@ namespace Cyvovo.Tests
             {
                 if (application != null && application.Environment == null)
                     application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
-                if (QuadriModel.IsConfigured)
-                    return new ModelConfiguration(false);
-                // Each application gets a registry of its own, as the viewer does at start: tools that register their
-                // task result providers when made register them once per registry.
+                // Each configuration read gets a registry of its own, as the viewer's one read at start does: tools
+                // that register their task result providers when made register them once per registry.
                 var registry = new TaskPerformerRegistry();
                 ServiceManager.Instance.AddService(typeof(TaskPerformerRegistry), registry);
+                if (QuadriModel.IsConfigured)
+                    return new ModelConfiguration(false);
                 QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "TestApplication", MainThread = Thread.CurrentThread, TaskPerformerRegistry = registry, DataManager = application == null ? null : DataManager });
                 return new ModelConfiguration(true);
             }

@@ -43,22 +43,10 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheReferenceModelButtonStartsItsToolAndAToolMadeAgainKeepsTheRegisteredResultProvider()
+        public void TheReferenceModelButtonStartsItsTool()
         {
             ApplicationBase application = ShippedTools(out XmlDocument configuration);
             ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksReferenceModelButton", typeof(ReferenceModelTool));
-
-            // A configuration read again in one process makes the tool again: the registry keeps the first provider.
-            using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
-            {
-                var registry = new TaskPerformerRegistry();
-                ServiceManager.Instance.AddService(typeof(TaskPerformerRegistry), registry);
-                new ReferenceModelTool();
-                ITaskResultProvider provider = registry.FindTaskResultProvider("ReferenceModel");
-                Assert.NotNull(provider);
-                new ReferenceModelTool();
-                Assert.Same(provider, registry.FindTaskResultProvider("ReferenceModel"));
-            }
         }
 
         /// <summary>

@@ -33,11 +33,10 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 			: base(new ReferenceModelToolOptions())
 		{
 			// The result provider is registered with the task performer registry only when that
-			// service exists and holds none for reference model tasks yet (the registry refuses a
-			// second); otherwise the tool still works but results are not registered.
+			// service exists; otherwise the tool still works but results are not registered.
 			m_TaskResultProvider = new ReferenceModelTaskResultProvider(m_ReferenceModelManager);
 			var taskPerformerRegistry = ServiceManager.Instance.GetService(typeof(TaskPerformerRegistry)) as TaskPerformerRegistry;
-			if (taskPerformerRegistry != null && taskPerformerRegistry.FindTaskResultProvider(m_TaskResultProvider.TaskTypeDefinition) == null)
+			if (taskPerformerRegistry != null)
 			{
 				taskPerformerRegistry.Register(m_TaskResultProvider);
 			}
