@@ -66,6 +66,11 @@ namespace Cyvovo.Core.IO.Quadri.ConversionFileHandler
         refLinkPartAttribute,
         netElementTemporary,
         netElementUnderConstruction,
-        netElementUnderConstructionPersistable
+        netElementUnderConstructionPersistable,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Attribute = attribute,
+        ObjectId = featureGUID,
+        GEOMETRY_VALUE = attribute
     }
 }

@@ -229,5 +229,84 @@ namespace Cyvovo.Tests
                 Assert.NotEmpty(list.Controls.Find("cmbSource", true).OfType<ComboBox>().Single().Items);
             }
         }
+    
+
+        [Fact]
+        public void TheEditorMapsTheModelsValuesToTheLegalValuesOfTheDestinationAndSavesTheMapping()
+        {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ConversionFileEditorTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
+            string folder = Path.Combine(Path.GetTempPath(), "ConversionFileEditorTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registry = Path.Combine(folder, "Registry.xml");
+            File.WriteAllText(registry,
+                "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ConversionFileEditorTests\">" +
+                "<FeatureType id=\"10\" name=\"Road\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_STRING_T\" /></FeatureType>" +
+                "<FeatureType id=\"20\" name=\"Street\"><AttributeType id=\"201\" name=\"Surface\" valueType=\"VALUE_ENUM_T\"><LegalValue id=\"11\">Asphalt</LegalValue><LegalValue id=\"12\">Gravel</LegalValue></AttributeType></FeatureType>" +
+                "</TypeRegistry>");
+            string rules = Path.Combine(folder, "Rules.xml");
+            File.WriteAllText(rules,
+                "<ConversionFile name=\"Surfaces\"><FeatureAttribute2FeatureAttributeTable><FA2FATableEntry>" +
+                "<SourceFeatureTypeId>10</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"101\" />" +
+                "<DestinationFeatureTypeId>20</DestinationFeatureTypeId><DestinationFeatureAttributeTypeId typeID=\"201\" />" +
+                "<MappingValues><MappValueEntry src=\"A\" des=\"Asphalt\" /></MappingValues></FA2FATableEntry></FeatureAttribute2FeatureAttributeTable></ConversionFile>");
+            QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registry }, QuadriModelCategory.Local);
+            QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+            features.CreateNewFeature(10).Attributes.CreateNewAttribute(101).SetValue("A");
+            features.CreateNewFeature(10).Attributes.CreateNewAttribute(101).SetValue("B");
+            object[] offered = null;
+            EventHandler mapInDialog = null;
+            mapInDialog = (s, e) =>
+            {
+                MapValueToEnum dialog = Application.OpenForms.OfType<MapValueToEnum>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                Application.Idle -= mapInDialog;
+                DataGridView grid = dialog.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<DataGridView>().Single();
+                grid.EditMode = DataGridViewEditMode.EditProgrammatically;
+                offered = ((DataGridViewComboBoxColumn)grid.Columns[0]).Items.Cast<object>().ToArray();
+                // Rows by the destination's legal values: A (as saved) to Asphalt, and Gravel, which B now takes.
+                Assert.Equal("A", grid.Rows[0].Cells[0].Value);
+                grid.Rows[1].Cells[0].Value = "B";
+                ((Button)dialog.AcceptButton).PerformClick();
+            };
+            try
+            {
+                FeatureCatalog catalog = FeatureCatalog.PopulateFeatureCatalog(new QuadriMetaModel(registry));
+                var info = new Cyvovo.Novapoint.Core.IO.ConversionFileInfo(rules);
+                var file = new ConversionFile();
+                Assert.True(file.Load(rules));
+                ConversionSet set = ConversionSetAdapter.PopulateDataSet(file, info, catalog, catalog);
+                using (var editor = new ConversionRulesForm(new Conversion(set, catalog, catalog, info) { SourceModel = model }))
+                {
+                    editor.Show();
+                    Application.Idle += mapInDialog;
+                    var rulesGrid = (DataGridView)editor.Controls.Find("FA2FAs", true).Single();
+                    rulesGrid.CurrentCell = rulesGrid.Rows[0].Cells[rulesGrid.Columns.Count - 1];
+                    ((TabControl)rulesGrid.Parent.Parent).SelectedTab = (TabPage)rulesGrid.Parent;
+                    rulesGrid.Parent.Controls.OfType<Button>().Single().PerformClick();
+                    ((Button)editor.AcceptButton).PerformClick();
+                }
+
+                Assert.Contains("B", offered);
+                var reloaded = new ConversionFile();
+                Assert.True(reloaded.Load(rules));
+                var mapping = ((FA2FATableEntry)reloaded.FeatureAttribute2FeatureAttributeTable.getEntry(0)).MappingValueTable.Entries;
+                Assert.Equal(new[] { "A=Asphalt", "B=Gravel" }, mapping.Select(m => m.SourceValue + "=" + m.DestinationValue).OrderBy(m => m).ToArray());
+            }
+            finally
+            {
+                Application.Idle -= mapInDialog;
+                model.Dispose();
+                Directory.Delete(folder, true);
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
+            }
+        }
     }
 }

@@ -80,6 +80,7 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI {
             foreach (DataGridViewRow row in gridMapValues.Rows) {
                 UpdateRow(row);
             }
+            gridMapValues.EditMode = DataGridViewEditMode.EditOnEnter;
         }
 
         void OnAddingNew(object sender, AddingNewEventArgs e) {
@@ -265,7 +266,9 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI {
             gridMapValues.BackgroundColor = SystemColors.Control;
             gridMapValues.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             gridMapValues.Columns.AddRange(new DataGridViewColumn[] { colSource, colDestination });
-            gridMapValues.EditMode = DataGridViewEditMode.EditOnEnter;
+            // Edits on enter once loaded (see MapValueToEnum_Load): Mono's grid, editing on enter when its handle is
+            // made, would hold the new row's combo editor open and fail to change the columns' items on load.
+            gridMapValues.EditMode = DataGridViewEditMode.EditProgrammatically;
             gridMapValues.Name = "gridMapValues";
             gridMapValues.RowHeadersVisible = false;
             gridMapValues.RowTemplate.Height = 24;

@@ -31,7 +31,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
         /// A value with its format. A kind other than 0 marks a special entry of a value list
         /// (such as the entry that opens the value editor), never equal to a typed value.
         /// </summary>
-        public AttributeValue(string value, string format, int kind)
+        public AttributeValue(string value, string format, int kind = 0)
         {
             Value = value ?? string.Empty;
             Format = format ?? string.Empty;

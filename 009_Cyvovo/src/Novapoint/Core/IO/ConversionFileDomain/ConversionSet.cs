@@ -124,6 +124,12 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 return (T)value;
             }
 
+            /// <summary>Whether the columns of the row hold those of another row of the table, but the given ones.</summary>
+            protected bool SameValues(DataRow other, params string[] except)
+            {
+                return Table.Columns.Cast<DataColumn>().All(column => except.Contains(column.ColumnName) || Equals(this[column], other[column.ColumnName]));
+            }
+
             /// <summary>Sets the columns of the row to those of another row of the table, but the given ones.</summary>
             protected void CopyValues(DataRow other, params string[] except)
             {
@@ -140,7 +146,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 var ids = new List<int>();
                 foreach (string column in new[] { prefix + "Id", prefix + "2Id", prefix + "3Id", prefix + "4Id", prefix + "5Id" })
                 {
-                    if (IsNull(column))
+                    if (IsNull(column) || (int)this[column] < 0)
                         break;
                     ids.Add((int)this[column]);
                 }
@@ -222,6 +228,20 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
 
             /// <summary>The source attribute type path the rule reads.</summary>
             public int[] SourceAttributeTypeIds => AttributeTypePath("SourceAttributeType");
+
+            /// <summary>Whether the rule reads and writes as <paramref name="other"/> does (its id, sort keys and mark apart).</summary>
+            public bool Equal(FA2FAsRow other) => SameValues(other, "Fa2faId", "SourceFeatureTypeSort", "DestinationFeatureTypeSort", "EqualNo");
+
+            /// <summary>The attribute type (the last of its path) the rule reads in <paramref name="catalog"/>; null when it names none there.</summary>
+            public FeatureCatalog.AttributeTypesRow SourceAttributeTypeRow(FeatureCatalog catalog) => LastOf(AttributeTypePath("SourceAttributeType"), catalog);
+
+            /// <summary>The attribute type (the last of its path) the rule writes in <paramref name="catalog"/>; null when it names none there.</summary>
+            public FeatureCatalog.AttributeTypesRow DestinationAttributeTypeRow(FeatureCatalog catalog) => LastOf(AttributeTypePath("DestinationAttributeType"), catalog);
+
+            private static FeatureCatalog.AttributeTypesRow LastOf(int[] path, FeatureCatalog catalog)
+            {
+                return path.Length == 0 || catalog == null ? null : catalog.AttributeTypes.FindByAttributeTypePid(path[path.Length - 1]);
+            }
         }
 
         public partial class SA2SAsRow

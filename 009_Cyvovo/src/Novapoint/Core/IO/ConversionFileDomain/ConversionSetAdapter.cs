@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -22,6 +23,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
         /// picks it, its value attribute holds the value), each with its value attribute type.
         /// </summary>
         private static readonly Dictionary<int, int> s_NameValueLists = new Dictionary<int, int>();
+
+        /// <summary>The name attribute type of each name-value list of <see cref="s_NameValueLists"/>.</summary>
+        private static readonly Dictionary<int, int> s_NameAttributes = new Dictionary<int, int>();
 
         /// <summary>
         /// True when a rule file read the attribute type <paramref name="attributeTypePid"/> as a list of name-value
@@ -48,6 +52,19 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             }
         }
 
+        /// <summary>
+        /// The attribute type that holds the names of the name-value list <paramref name="attributeTypePid"/> (the
+        /// attribute type itself when it is no such list).
+        /// </summary>
+        public static int GetAttributeName(int attributeTypePid)
+        {
+            lock (s_NameValueLists)
+            {
+                int nameAttributeTypePid;
+                return s_NameAttributes.TryGetValue(attributeTypePid, out nameAttributeTypePid) ? nameAttributeTypePid : attributeTypePid;
+            }
+        }
+
         private static void RegisterNameValueList(NameValuePair nameValuePair)
         {
             if (nameValuePair.TypeID != 0 && nameValuePair.AttributeForValue != 0)
@@ -55,6 +72,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 lock (s_NameValueLists)
                 {
                     s_NameValueLists[nameValuePair.TypeID] = nameValuePair.AttributeForValue;
+                    s_NameAttributes[nameValuePair.TypeID] = nameValuePair.AttributeForName;
                 }
             }
         }
@@ -344,7 +362,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             var ids = new List<int>();
             foreach (string column in new[] { prefix + "Id", prefix + "2Id", prefix + "3Id", prefix + "4Id", prefix + "5Id" })
             {
-                if (row.IsNull(column))
+                if (row.IsNull(column) || (int)row[column] < 0)
                     break;
                 ids.Add((int)row[column]);
             }
@@ -362,6 +380,124 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 else if (attribute.HasMember)
                     attribute.Member = null;
             }
+        }
+
+        /// <summary>An attribute type (path) offered in a rule's attribute combo box; -1 stands for no further member.</summary>
+        public class AttributeComboItem
+        {
+            public AttributeComboItem(FeatureCatalog.AttributeTypesRow attributeType)
+            {
+                Id = attributeType.AttributeTypePid;
+                AttributeFullName = attributeType.AttributeTypeName;
+            }
+
+            public int Id { get; }
+
+            public int Id2 { get; } = -1;
+
+            public int Id3 { get; } = -1;
+
+            public int Id4 { get; } = -1;
+
+            public int Id5 { get; } = -1;
+
+            public string AttributeFullName { get; }
+
+            public override string ToString()
+            {
+                return AttributeFullName;
+            }
+        }
+
+        /// <summary>
+        /// The attribute types a rule can name: those of the feature type <paramref name="featureTypeId"/> (-1: of
+        /// every feature type) that the column's filter (<paramref name="gridSettings"/>: its checked types and type
+        /// groups, when it has any) lets through, spatial ones or not as <paramref name="spatial"/> asks, by name; the
+        /// type <paramref name="attributeTypeId"/> the rule names is offered even when filtered out. The catalogue
+        /// holds no locational attribute types: asked for them, none are offered.
+        /// </summary>
+        public static List<AttributeComboItem> GetAttributeComboItems(int featureTypeId, int attributeTypeId, ConversionSet.GridSettingsRow gridSettings,
+            FeatureCatalog featureCatalog, bool spatial, bool locational)
+        {
+            IEnumerable<FeatureCatalog.AttributeTypesRow> attributeTypes = featureTypeId < 0
+                ? featureCatalog.AttributeTypes
+                : featureCatalog.FeatureTypes.FindByFeatureTypePid(featureTypeId)?.GetFeatureAttributeTypesRows().Select(f => f.AttributeTypesRow)
+                  ?? Enumerable.Empty<FeatureCatalog.AttributeTypesRow>();
+            HashSet<int> filter = FilteredTypes(gridSettings, pid => featureCatalog.AttributeTypeGroups.FindByAttributeTypeGroupPid(pid)?.GetAttributeTypesRows().Select(a => a.AttributeTypePid));
+            return attributeTypes
+                .Where(a => a.AttributeTypePid == attributeTypeId || (!locational && a.IsSpatialAttribute == spatial && (filter == null || filter.Contains(a.AttributeTypePid))))
+                .Distinct()
+                .OrderBy(a => a.AttributeTypeName, StringComparer.CurrentCulture)
+                .Select(a => new AttributeComboItem(a))
+                .ToList();
+        }
+
+        /// <summary>
+        /// Adds to a rule column's feature type list (and its ids) the feature types of <paramref name="featureCatalog"/>
+        /// the column's filter (<paramref name="gridSetting"/>: its checked types and type groups, when it has any) lets
+        /// through, by name, those listed already left as they are.
+        /// </summary>
+        public static void AddDefaultFeatureTypes(ConversionSet.GridSettingsRow gridSetting, FeatureCatalog featureCatalog,
+            List<FeatureCatalog.FeatureTypesRow> featureTypes, Dictionary<int, int> featureTypePids)
+        {
+            HashSet<int> filter = FilteredTypes(gridSetting, pid => featureCatalog.FeatureTypeGroups.FirstOrDefault(g => g.FeatureTypeGroupPid == pid)?.GetFeatureTypesRows().Select(f => f.FeatureTypePid));
+            foreach (FeatureCatalog.FeatureTypesRow featureType in featureCatalog.FeatureTypes.OrderBy(f => f.FeatureTypeName, StringComparer.CurrentCulture))
+            {
+                if ((filter == null || filter.Contains(featureType.FeatureTypePid)) && !featureTypePids.ContainsKey(featureType.FeatureTypePid))
+                {
+                    featureTypePids.Add(featureType.FeatureTypePid, featureType.FeatureTypePid);
+                    featureTypes.Add(featureType);
+                }
+            }
+        }
+
+        /// <summary>The type ids a column's filter lets through (its types and those of its groups); null when it filters none.</summary>
+        private static HashSet<int> FilteredTypes(ConversionSet.GridSettingsRow gridSetting, Func<int, IEnumerable<int>> typesOfGroup)
+        {
+            if (gridSetting == null || (!gridSetting.IsSettingUseFilterNull() && !gridSetting.SettingUseFilter))
+            {
+                return null;
+            }
+            var types = new HashSet<int>(gridSetting.GetFilterTypePidsRows().Select(t => t.TypePid));
+            foreach (ConversionSet.FilterTypeGroupPidsRow group in gridSetting.GetFilterTypeGroupPidsRows())
+            {
+                types.UnionWith(typesOfGroup(group.TypeGroupPid) ?? Enumerable.Empty<int>());
+            }
+            return types.Count == 0 ? null : types;
+        }
+
+        /// <summary>
+        /// Marks the attribute rules that read and write as another does (<see cref="ConversionSet.FA2FAsRow.Equal"/>):
+        /// each group of equal rules gets its number (from 1) in EqualNo, the others 0. Gives how many rules are marked.
+        /// </summary>
+        public static int Fa2FaCheckForDuplicateRows(ConversionSet conversionSet)
+        {
+            var rules = conversionSet.FA2FAs.Where(r => r.RowState != DataRowState.Deleted).ToList();
+            var marks = new int[rules.Count];
+            int group = 0;
+            int marked = 0;
+            for (int i = 0; i < rules.Count; i++)
+            {
+                for (int j = i + 1; j < rules.Count; j++)
+                {
+                    if (marks[j] == 0 && rules[i].Equal(rules[j]))
+                    {
+                        if (marks[i] == 0)
+                        {
+                            marks[i] = ++group;
+                            marked++;
+                        }
+                        marks[j] = marks[i];
+                        marked++;
+                    }
+                }
+            }
+            for (int i = 0; i < rules.Count; i++)
+            {
+                if (rules[i].EqualNo != marks[i] || rules[i].IsEqualNoNull())
+                    rules[i].EqualNo = marks[i];
+            }
+            return marked;
         }
 
         private static string FeatureTypeName(FeatureCatalog catalog, int featureTypeId)

@@ -23,7 +23,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             AttributeTypes = new AttributeTypesDataTable();
             Enums = new EnumsDataTable();
             FeatureAttributeTypes = new FeatureAttributeTypesDataTable();
-            Tables.AddRange(new DataTable[] { FeatureTypes, AttributeTypes, Enums, FeatureAttributeTypes });
+            FeatureTypeGroups = new FeatureTypeGroupsDataTable();
+            AttributeTypeGroups = new AttributeTypeGroupsDataTable();
+            Tables.AddRange(new DataTable[] { FeatureTypes, AttributeTypes, Enums, FeatureAttributeTypes, FeatureTypeGroups, AttributeTypeGroups });
             Relations.Add(AttributeTypesEnumsRelation, AttributeTypes.AttributeTypePidColumn, Enums.AttributeTypePidColumn);
             Relations.Add(FeatureTypesAttributesRelation, FeatureTypes.FeatureTypePidColumn, FeatureAttributeTypes.FeatureTypePidColumn);
             Relations.Add(AttributeTypesFeaturesRelation, AttributeTypes.AttributeTypePidColumn, FeatureAttributeTypes.AttributeTypePidColumn);
@@ -40,6 +42,12 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
         public EnumsDataTable Enums { get; }
 
         public FeatureAttributeTypesDataTable FeatureAttributeTypes { get; }
+
+        /// <summary>The catalogue's feature type groups (a feature type may stand in several).</summary>
+        public FeatureTypeGroupsDataTable FeatureTypeGroups { get; }
+
+        /// <summary>The catalogue's attribute type groups.</summary>
+        public AttributeTypeGroupsDataTable AttributeTypeGroups { get; }
 
         /// <summary>The id of the catalogue (its type registry).</summary>
         public int PersistentID { get; set; }
@@ -72,6 +80,11 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 catalog.Producer = info.Producer;
             }
 
+            foreach (QuadriFeatureTypeGroup group in metaModel.FeatureTypeGroups)
+            {
+                catalog.FeatureTypeGroups.AddFeatureTypeGroupsRow(group.ID, group.Name, group.FeatureTypes);
+            }
+
             foreach (QuadriFeatureTypeItem featureType in metaModel.FeatureTypes.Values)
             {
                 catalog.FeatureTypes.AddFeatureTypesRow(featureType.FeatureTypeId, featureType.Name);
@@ -97,7 +110,14 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
         {
             var legalValues = attributeType.LegalValues;
             bool isEnum = legalValues != null && legalValues.Count > 0;
-            AttributeTypes.AddAttributeTypesRow(attributeType.Id, attributeType.Name, isEnum ? AttributeTypesRow.AttributeTypesEnum.Enumeration : ToAttributeTypesEnum(attributeType.ValueType));
+            AttributeTypesRow row = AttributeTypes.AddAttributeTypesRow(attributeType.Id, attributeType.Name, isEnum ? AttributeTypesRow.AttributeTypesEnum.Enumeration : ToAttributeTypesEnum(attributeType.ValueType));
+            QuadriAttributeTypeGroup group = attributeType.AttributeTypeGroup;
+            if (group != null)
+            {
+                AttributeTypeGroupsRow groupRow = AttributeTypeGroups.FindByAttributeTypeGroupPid(group.ID)
+                    ?? AttributeTypeGroups.AddAttributeTypeGroupsRow(group.ID, group.Name);
+                row.AttributeTypeGroupPid = groupRow.AttributeTypeGroupPid;
+            }
             if (isEnum)
             {
                 foreach (QuadriEnumValue value in legalValues)
@@ -274,6 +294,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 AttributeTypePidColumn = Columns.Add("AttributeTypePid", typeof(int));
                 AttributeTypeNameColumn = Columns.Add("AttributeTypeName", typeof(string));
                 Columns.Add("AttributeType", typeof(int));
+                Columns.Add("AttributeTypeGroupPid", typeof(int));
                 PrimaryKey = new[] { AttributeTypePidColumn };
             }
 
@@ -328,7 +349,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 // Files of other versions name some values by other names: those stand for the same value.
                 INTEGER = Integer,
                 DOUBLE = Real,
-                Boolean = boolean
+                Boolean = boolean,
+                @int = Integer,
+                @double = Real
             }
 
             internal AttributeTypesRow(DataRowBuilder builder)
@@ -353,6 +376,20 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 get => (AttributeTypesEnum)(int)this["AttributeType"];
                 set => this["AttributeType"] = (int)value;
             }
+
+            /// <summary>The id of the attribute type group that holds the type (-1 when none does).</summary>
+            public int AttributeTypeGroupPid
+            {
+                get => this["AttributeTypeGroupPid"] is int pid ? pid : -1;
+                set => this["AttributeTypeGroupPid"] = value;
+            }
+
+            /// <summary>Whether the type holds a geometry (a spatial attribute).</summary>
+            public bool IsSpatialAttribute => AttributeTypeEnum == AttributeTypesEnum.Spatial
+                || AttributeTypeEnum == AttributeTypesEnum.SpatialCurve || AttributeTypeEnum == AttributeTypesEnum.SpatialMultiCurve;
+
+            /// <summary>Whether a rule file reads the (list) attribute type as name-value pairs.</summary>
+            public bool IsAttributeNameValueList => ConversionSetAdapter.IsAttributeNameValueList(AttributeTypePid);
 
             /// <summary>The legal values of an enumerated attribute type (none for another).</summary>
             public EnumsRow[] GetEnumsRows()
@@ -523,6 +560,101 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                     }
                     return attributeType;
                 }
+            }
+        }
+    
+
+        public class FeatureTypeGroupsDataTable : TypedTable<FeatureTypeGroupsRow>
+        {
+            internal FeatureTypeGroupsDataTable()
+                : base("FeatureTypeGroups")
+            {
+                PrimaryKey = new[] { Columns.Add("FeatureTypeGroupPid", typeof(int)) };
+                Columns.Add("FeatureTypeGroupName", typeof(string));
+                Columns.Add("FeatureTypePids", typeof(string));
+            }
+
+            public FeatureTypeGroupsRow AddFeatureTypeGroupsRow(int featureTypeGroupPid, string featureTypeGroupName, IEnumerable<int> featureTypePids)
+            {
+                var row = (FeatureTypeGroupsRow)NewRow();
+                row["FeatureTypeGroupPid"] = featureTypeGroupPid;
+                row["FeatureTypeGroupName"] = featureTypeGroupName;
+                row["FeatureTypePids"] = string.Join(",", featureTypePids.Select(pid => pid.ToString(CultureInfo.InvariantCulture)));
+                Rows.Add(row);
+                return row;
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+            {
+                return new FeatureTypeGroupsRow(builder);
+            }
+        }
+
+        public class FeatureTypeGroupsRow : DataRow
+        {
+            internal FeatureTypeGroupsRow(DataRowBuilder builder)
+                : base(builder)
+            {
+            }
+
+            public int FeatureTypeGroupPid => (int)this["FeatureTypeGroupPid"];
+
+            public string FeatureTypeGroupName => this["FeatureTypeGroupName"] as string ?? string.Empty;
+
+            /// <summary>The catalogue's feature types of the group.</summary>
+            public FeatureTypesRow[] GetFeatureTypesRows()
+            {
+                var featureTypes = ((FeatureCatalog)Table.DataSet).FeatureTypes;
+                return ((this["FeatureTypePids"] as string) ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Select(pid => featureTypes.FindByFeatureTypePid(int.Parse(pid, CultureInfo.InvariantCulture)))
+                    .Where(row => row != null).ToArray();
+            }
+        }
+
+        public class AttributeTypeGroupsDataTable : TypedTable<AttributeTypeGroupsRow>
+        {
+            internal AttributeTypeGroupsDataTable()
+                : base("AttributeTypeGroups")
+            {
+                PrimaryKey = new[] { Columns.Add("AttributeTypeGroupPid", typeof(int)) };
+                Columns.Add("AttributeTypeGroupName", typeof(string));
+            }
+
+            public AttributeTypeGroupsRow FindByAttributeTypeGroupPid(int attributeTypeGroupPid)
+            {
+                return (AttributeTypeGroupsRow)Rows.Find(attributeTypeGroupPid);
+            }
+
+            public AttributeTypeGroupsRow AddAttributeTypeGroupsRow(int attributeTypeGroupPid, string attributeTypeGroupName)
+            {
+                var row = (AttributeTypeGroupsRow)NewRow();
+                row["AttributeTypeGroupPid"] = attributeTypeGroupPid;
+                row["AttributeTypeGroupName"] = attributeTypeGroupName;
+                Rows.Add(row);
+                return row;
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+            {
+                return new AttributeTypeGroupsRow(builder);
+            }
+        }
+
+        public class AttributeTypeGroupsRow : DataRow
+        {
+            internal AttributeTypeGroupsRow(DataRowBuilder builder)
+                : base(builder)
+            {
+            }
+
+            public int AttributeTypeGroupPid => (int)this["AttributeTypeGroupPid"];
+
+            public string AttributeTypeGroupName => this["AttributeTypeGroupName"] as string ?? string.Empty;
+
+            /// <summary>The catalogue's attribute types of the group.</summary>
+            public AttributeTypesRow[] GetAttributeTypesRows()
+            {
+                return ((FeatureCatalog)Table.DataSet).AttributeTypes.Where(row => row.AttributeTypeGroupPid == AttributeTypeGroupPid).ToArray();
             }
         }
     }

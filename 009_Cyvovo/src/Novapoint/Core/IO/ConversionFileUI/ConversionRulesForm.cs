@@ -79,29 +79,18 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
         }
 
         /// <summary>
-        /// Edits the value mapping of the chosen attribute rule in the mapping dialog; its pairs replace the rule's
-        /// when the dialog closes with OK.
+        /// Edits the value mapping of the chosen attribute rule in the mapping dialog (<see cref="Fa2FaMapping"/>: the
+        /// source model's values and the legal values of the rule's attribute types offered); its pairs replace the
+        /// rule's when the dialog closes with OK. A rule whose attribute types the catalogues do not name has none.
         /// </summary>
         private void EditMappingValues()
         {
             var rule = (m_AttributeRules.CurrentRow?.DataBoundItem as DataRowView)?.Row as ConversionSet.FA2FAsRow;
-            if (rule == null)
+            FeatureCatalog.AttributeTypesRow source = rule?.SourceAttributeTypeRow(m_Conversion.SourceFeatureCatalog);
+            FeatureCatalog.AttributeTypesRow destination = rule?.DestinationAttributeTypeRow(m_Conversion.DestinationFeatureCatalog);
+            if (source != null && destination != null)
             {
-                return;
-            }
-            var pairs = new BindingList<MapValue>(rule.MappingValues.Select(v => new MapValue(v.SourceValue, v.DestinationValue)).ToList());
-            using (var dialog = new MapValueToValue(pairs, new BindingList<object>(), new BindingList<object>()))
-            {
-                if (dialog.ShowDialog(this) != DialogResult.OK)
-                {
-                    return;
-                }
-            }
-            rule.MappingValues.Clear();
-            rule.MappingValues.AddRange(pairs.Where(p => !string.IsNullOrEmpty(p.SourceValue)).Select(p => new MappingValue(p.SourceValue, p.DestinationValue)));
-            if (rule.RowState == DataRowState.Unchanged)
-            {
-                rule.SetModified();
+                new Fa2FaMapping(source, destination, rule, m_Conversion.SourceModel);
             }
         }
 

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using DevExpress.XtraBars;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
-using Cyvovo.Novapoint.Core.QuadriModel;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {
@@ -586,9 +586,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
                 // The sort and attribute type text columns start as empty strings rather than
                 // null.
                 newRow.SourceFeatureTypeSort = string.Empty;
-                newRow.SourceAttributeType = string.Empty;
+                newRow.SourceAttributeType = (int)SourceValueType.unknown;
                 newRow.DestinationFeatureTypeSort = string.Empty;
-                newRow.DestinationAttributeType = string.Empty;
+                newRow.DestinationAttributeType = (int)DestinationValueType.unknown;
                 m_conversion.ConversionSet.FA2FAs.AddFA2FAsRow(newRow);
 
                 foreach (DataGridViewRow row in gridFA2FAs.Rows)
@@ -1611,7 +1611,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
         /// id list gives "12|5".
         /// </summary>
         private List<string> GetAttributeValues(int featureCatalogPersistentId, int featureTypeId,
-                List<int> attributeTypeIds)
+                IEnumerable<int> attributeTypeIds)
         {
             var conditionString = string.Empty;
             conditionString = attributeTypeIds.Aggregate(conditionString,

@@ -81,11 +81,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
                 // Pairs with either side unset are dropped rather than stored half-filled.
                 if(mapValue.DestinationValue == null || mapValue.SourceValue == null)
                     continue;
-                // Text and Number destinations, and Enum2Value rules, store the destination string
-                // as entered; the other cases translate an enum id to its key.
-                if (m_fa2Fa.DestinationShapeTypeEnum ==
-                    Cyvovo.Core.IO.Quadri.ConversionFileHandler.DestinationValueType.Text || m_fa2Fa.DestinationShapeTypeEnum == Cyvovo.Core.IO.Quadri.ConversionFileHandler.DestinationValueType.Number ||
-                    m_mappingType == MappingType.Enum2Value )
+                // Text and Number destinations (no legal values), and Enum2Value rules, store the destination
+                // string as entered; the other cases translate an enum id to its key.
+                if (m_mappingType == MappingType.Value2Value || m_mappingType == MappingType.Enum2Value)
                 {
                     fa2Fa.MappingValues.Add(new MappingValue(mapValue.SourceValue, mapValue.DestinationValue));
                 }

@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using ConversionDomain = Cyvovo.Novapoint.Core.IO.ConversionFileDomain.ConversionSet;
 using FeatureCatalogDomain = Cyvovo.Novapoint.Core.IO.ConversionFileDomain.FeatureCatalog;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
 using Cyvovo.Novapoint.Core.IO.ConversionFileUI.Properties;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {

@@ -1,5 +1,6 @@
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
 using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {

@@ -9,6 +9,7 @@ using Cyvovo.Novapoint.Core.IO.ConversionFileUI.Properties;
 using log4net;
 using System.Drawing;
 using Cyvovo.Core.IO.Quadri.ConversionFileHandler;
+using Cyvovo.Beldalio.Core.IO.ConversionFileUI;
 
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {
