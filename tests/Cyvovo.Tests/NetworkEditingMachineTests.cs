@@ -17,6 +17,7 @@ using SplitRefLinkFSM = Cyvovo.Novapoint.Core.Network.SplitRefLinkFSM.FSM;
 using MoveNodeAlongRefLinkFSM = Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
 using DrawRefLinkFSM = Cyvovo.Novapoint.Core.Network.DrawRefLinkFSM.FSM;
 using DisconnectRefLinkFSM = Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM.FSM;
+using NetworkContextMenuFSM = Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM.FSM;
 
 namespace Cyvovo.Tests
 {
@@ -417,6 +418,61 @@ namespace Cyvovo.Tests
                     Assert.Equal(5, netElements.Count);
                     Assert.Single(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.getConnectedNetNodes(
                         (QuadriRefLink)netElements.GetItemFromID(first.NetElementId), (QuadriRefLink)netElements.GetItemFromID(second.NetElementId)));
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheNetworkContextMenuOffersItsToolsOnTheLinkRightClickedAndItsSplitEntrySplitsTheLinkThere()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.TopologyCleaner.createMissingNodes(model.Project.GetCompleteNetElementSet());
+                    ApplicationBase application = ApplicationBase.Instance;
+                    Cyvovo.Novapoint.Core.Network.Tools.SplitRefLinkTool split = new Cyvovo.Novapoint.Core.Network.Tools.SplitRefLinkTool("SplitRefLink", "Split ref link") { CurrentModel = model };
+                    ((SplitRefLinkInteractionController)split.InteractionController).MinGeometricLength = 10.0;
+                    NetworkContextMenuInteractionController controller = new NetworkContextMenuInteractionController
+                    {
+                        CurrentModel = model, OperateDate = new QuadriDateTime(new DateTime(2024, 1, 1)), SplitRefLinkTool = split
+                    };
+                    application.InteractionManager.Activate(controller);
+                    NetworkContextMenuFSM fsm = Assert.IsType<NetworkContextMenuFSM>(application.FsmManager.Current);
+
+                    // A right click on the link and its node at the start: the link comes first, with the tools given.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), ScaleFactor = 0.5 };
+                    QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(link, new Point3D(0, 0, 10), 0.001);
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(node, new Point3D(150, 200, 10), 2));
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 3));
+                    Assert.True(fsm.Consume("Mouse3Released", click));
+                    Assert.Equal("ShowMenuState", fsm.CurrentState.Name);
+                    Assert.Equal(new[] { link.ToString(), node.ToString() }, fsm.ContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Select(item => item.Text));
+                    System.Windows.Forms.ToolStripMenuItem linkMenu = (System.Windows.Forms.ToolStripMenuItem)fsm.ContextMenu.Items[0];
+                    Assert.Equal(new[] { "Split ref link", "Delete" }, linkMenu.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Select(item => item.Text));
+                    // The station of the point along the link, 250 m of 500 m, beside the link's text.
+                    Assert.Equal("Station number: 250.0", Cyvovo.Novapoint.Core.Network.OsgEditionHelper.GetStationNumberAsString(click.IntersectionInfo.IntersectedFeatures, click.ScaleFactor, 150, 200, "Station number", false));
+
+                    // Its split entry selects the link at the point and starts the split machine, which splits it there.
+                    linkMenu.DropDownItems[0].PerformClick();
+                    SplitRefLinkFSM splitFsm = Assert.IsType<SplitRefLinkFSM>(application.FsmManager.Current);
+                    Assert.True(splitFsm.Consume("Mouse1Released", click));
+                    Assert.True(splitFsm.Consume("FinishEditing", click));
+                    Assert.Equal(5, model.Project.GetCompleteNetElementSet().Count);
+                    Assert.Equal(250.0, link.Length, 6);
+                    application.ToolManager.CancelActiveTool();
+                    application.InteractionManager.Deactivate(controller);
                 }
                 finally
                 {

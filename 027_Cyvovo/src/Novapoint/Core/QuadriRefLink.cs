@@ -95,6 +95,28 @@ namespace Cyvovo.Novapoint.Core
             return parents;
         }
 
+        /// <summary>
+        /// Retrieves the detailed links located on this link: those that have it among their parents.
+        /// </summary>
+        public QuadriNetElementSet GetDetailedNetElements()
+        {
+            QuadriNetElementSet detailed = Project.GetEmptyNetElementSet();
+            QuadriNetElementSet netElements = Project.GetCompleteNetElementSet();
+            for (int i = 0; i < netElements.Count; i++)
+            {
+                QuadriNetElementSet parents = netElements.GetItem(i) is QuadriRefLink refLink ? refLink.GetParents() : null;
+                for (int j = 0; null != parents && j < parents.Count; j++)
+                {
+                    if (parents.GetItem(j).NetElementId == NetElementId)
+                    {
+                        detailed.AddItem(netElements.GetItem(i));
+                        break;
+                    }
+                }
+            }
+            return detailed;
+        }
+
         /// <returns>Can return <code>false</code> although this object could be deleted.</returns>
         [return: MarshalAs(UnmanagedType.U1)]
         public sealed override bool CanBeDeleted()

@@ -349,6 +349,51 @@ namespace Cyvovo.Novapoint.Core.Network
         /// The unsigned cast makes negative IDs count as locational. For example, -1 becomes
         /// 4294967295, which passes the threshold, while 999999 does not.
         /// </summary>
+        /// <summary>
+        /// The text of the first reference link hit (not an ended one), or empty when none is hit.
+        /// </summary>
+        public static string GetRoadRefInfo(System.Collections.Generic.List<Cyvovo.Novapoint.Core.UI.IntersectionData> intersectedItems, double x, double y) {
+            System.Collections.Generic.List<QuadriRefLink> refLinks = GetIntersectRefLinks(intersectedItems, true);
+            return refLinks.Count > 0 ? refLinks[0].ToString() : string.Empty;
+        }
+        /// <summary>
+        /// "label: station" of the point (x, y) on the first reference link hit: its distance in the plane from
+        /// the link's start, with more decimals the closer the view (world units per pixel). Empty when no link
+        /// is hit (noRoadRef: the caller found no link text).
+        /// </summary>
+        public static string GetStationNumberAsString(System.Collections.Generic.List<Cyvovo.Novapoint.Core.UI.IntersectionData> intersectedItems, double scaleFactor, double x, double y, string label, bool noRoadRef) {
+            System.Collections.Generic.List<QuadriRefLink> refLinks = GetIntersectRefLinks(intersectedItems, true);
+            if (noRoadRef || refLinks.Count == 0) {
+                return string.Empty;
+            }
+            double station = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetRelativePosition(refLinks[0], new Cyvovo.Core.Math.Point3D(x, y, 0.0)) * refLinks[0].Length;
+            int decimals = scaleFactor >= 1.0 || scaleFactor <= 0.0 ? 0 : scaleFactor >= 0.1 ? 1 : 2;
+            return string.Format("{0}: {1}", label, station.ToString("F" + decimals));
+        }
+        /// <summary>
+        /// The hit on a reference link or on what lies on one (a part, with ignoreRefs only such) and its point:
+        /// the first such hit with findAtFirstIntersect, else the one whose point is nearest to the given one.
+        /// The key is null when there is none.
+        /// </summary>
+        public static System.Collections.Generic.KeyValuePair<Cyvovo.Novapoint.Core.UI.IntersectionData, Cyvovo.Core.Math.Point3D> FindNearestIntersectLinkOrPart(System.Collections.Generic.List<Cyvovo.Novapoint.Core.UI.IntersectionData> intersectedItems, Cyvovo.Core.Math.Point3D point, bool findAtFirstIntersect, bool ignoreRefs) {
+            System.Collections.Generic.KeyValuePair<Cyvovo.Novapoint.Core.UI.IntersectionData, Cyvovo.Core.Math.Point3D> found = default(System.Collections.Generic.KeyValuePair<Cyvovo.Novapoint.Core.UI.IntersectionData, Cyvovo.Core.Math.Point3D>);
+            double nearest = double.MaxValue;
+            foreach (Cyvovo.Novapoint.Core.UI.IntersectionData data in intersectedItems) {
+                if ((ignoreRefs && data.ObjectItem is QuadriRefLink) || null == Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.ExtractRefLink(data.ObjectItem)) {
+                    continue;
+                }
+                double dx = data.IntersectionPoint.X - point.X, dy = data.IntersectionPoint.Y - point.Y, dz = data.IntersectionPoint.Z - point.Z;
+                double distance = dx * dx + dy * dy + dz * dz;
+                if (distance < nearest) {
+                    nearest = distance;
+                    found = new System.Collections.Generic.KeyValuePair<Cyvovo.Novapoint.Core.UI.IntersectionData, Cyvovo.Core.Math.Point3D>(data, data.IntersectionPoint);
+                    if (findAtFirstIntersect) {
+                        break;
+                    }
+                }
+            }
+            return found;
+        }
         public static bool IsLocationalGeometry(int geometryID) {
             return (uint)geometryID >= 1000000u;
         }

@@ -89,7 +89,7 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
                 }
                 refLink = objectItem as QuadriRefLink;
                 if(null != refLink) {
-                    pointItem = new Cyvovo.Core.Model.PointSelectedItem(refLink, ActiveCoord);
+                    pointItem = new Cyvovo.Core.Model.PointSelectedItem(refLink, (Cyvovo.Core.Math.Point3D)ActiveCoord);
                     selection.Add(pointItem);
                 }
             }
@@ -122,7 +122,7 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
                 }
                 refLinkPart = objectItem as QuadriRefLinkPart;
                 if(null != refLinkPart) {
-                    pointItem = new Cyvovo.Core.Model.PointSelectedItem(refLinkPart, ActiveCoord);
+                    pointItem = new Cyvovo.Core.Model.PointSelectedItem(refLinkPart, (Cyvovo.Core.Math.Point3D)ActiveCoord);
                     selection.Add(pointItem);
                 }
             }
@@ -131,6 +131,12 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
                 Cyvovo.Core.Selection.SelectManager.Instance.MultipleItemsChosen(selection, Cyvovo.Core.Selection.ItemCombinationMethod.SetCurrent);
                 Cyvovo.Core.Selection.SelectManager.Instance.EndUpdate();
             }
+        }
+        /// <summary>
+        /// Makes the object, picked at the menu's point, the only one selected.
+        /// </summary>
+        public void selectObject(Cyvovo.Core.Model.ISelectableObject selectable) {
+            Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(new Cyvovo.Core.Model.PointSelectedItem(selectable, (Cyvovo.Core.Math.Point3D)ActiveCoord), Cyvovo.Core.Selection.ItemCombinationMethod.SetCurrent);
         }
         public override void OnPropertyChanged(string propName, object propValue) {
             // Setting the "gvFile" property reloads the state graph from the given file path.
@@ -370,6 +376,82 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
 
     internal class ShowMenuState: Cyvovo.Core.FSM.FSMRegularState {
         public ShowMenuState() : base("ShowMenuState") {}
+
+        /// <summary>
+        /// Offers, beside the mouse of the menu's point, each object picked there (reference links first): on a
+        /// link its edit, split, sew, merge, reverse, revert, connect, disconnect and history tools, on a part its
+        /// sew and split tools, on a node its move and disconnect tools, on a feature its location tool; each
+        /// object can be deleted; the tools making new objects come last.
+        /// </summary>
+        protected override void ExecuteAction(Cyvovo.Core.FSM.FSMStateArgs args) {
+            FSM fsm = FSM as FSM;
+            Cyvovo.Novapoint.Core.UI.OSGParamArgs paramArgs = null == fsm ? null : fsm.ActiveArgs;
+            if(null == paramArgs) {
+                FSM.Reset();
+                return;
+            }
+            fsm.ActiveCoord = paramArgs.MouseWorldCoords;
+            System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<Cyvovo.Core.Model.SelectedItemBase, int>> objects = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<Cyvovo.Core.Model.SelectedItemBase, int>>();
+            fsm.ReorderSelectionSet(paramArgs.IntersectionInfo.IntersectedFeatures, new global::RefLinkFirstComparator(), objects);
+            fsm.EditableObjects = objects;
+            fsm.ContextMenu.Hide();
+            fsm.ContextMenu.Items.Clear();
+            foreach(System.Collections.Generic.KeyValuePair<Cyvovo.Core.Model.SelectedItemBase, int> entry in objects) {
+                Cyvovo.Core.Model.IObjectBase item = entry.Key.ObjectItem;
+                System.Windows.Forms.ToolStripMenuItem objectMenu = new System.Windows.Forms.ToolStripMenuItem(entry.Key.ToString());
+                objectMenu.Tag = entry;
+                objectMenu.MouseEnter += HighLightObjectsInContextMenu_Select;
+                if(item is QuadriRefLink) {
+                    addObjectItem(objectMenu, Resources.Edit, entry, fsm.EditNetworkTool, SelectedEditObjectContextMenu_Click);
+                    addToolItem(objectMenu, Resources.SplitRefLink, new MenuItemTag(fsm.SplitRefLinkTool, true, true));
+                    addToolItem(objectMenu, Resources.SewRefLinks, new MenuItemTag(fsm.SewRefLinksTool));
+                    addToolItem(objectMenu, Resources.Merge, new MenuItemTag(fsm.MergeRefLinkTool, true, true));
+                    addToolItem(objectMenu, Resources.DirectionReversed, new MenuItemTag(fsm.ReverseDirectionTool, true, true));
+                    addToolItem(objectMenu, Resources.RevertRefLink, new MenuItemTag(fsm.RevertReflinkTool, true, true));
+                    addToolItem(objectMenu, Resources.Connect, new MenuItemTag(fsm.ConnectNetworkTool, true, true));
+                    addToolItem(objectMenu, Resources.Disconnect, new MenuItemTag(fsm.DisconnectNetworkTool));
+                    addToolItem(objectMenu, Resources.PutHistory, new MenuItemTag(fsm.PutHistoryTool, true, true));
+                } else if(item is QuadriRefLinkPart) {
+                    addToolItem(objectMenu, Resources.SewRefLinkParts, new MenuItemTag(fsm.SewRefLinkPartsTool, false, false));
+                    addToolItem(objectMenu, Resources.SplitRefLinkPart, new MenuItemTag(fsm.SplitRefLinkPartTool, false, false));
+                } else if(item is QuadriNetNode) {
+                    addObjectItem(objectMenu, Resources.Move, entry, fsm.MoveNodeTool, SelectedMoveObjectContextMenu_Click);
+                    addToolItem(objectMenu, Resources.Disconnect, new MenuItemTag(fsm.DisconnectNetworkTool));
+                } else if(item is QuadriFeatureItem) {
+                    addObjectItem(objectMenu, Resources.Edit, entry, fsm.EditLocationalTool, SelectedEditLocationalObjectContextMenu_Click);
+                }
+                System.Windows.Forms.ToolStripMenuItem deleteItem = new System.Windows.Forms.ToolStripMenuItem(Resources.Delete);
+                deleteItem.Tag = entry;
+                deleteItem.Click += SelectedDeleteObjectContextMenu_Click;
+                objectMenu.DropDownItems.Add(deleteItem);
+                fsm.ContextMenu.Items.Add(objectMenu);
+            }
+            if(null != fsm.NewObjectTools && fsm.NewObjectTools.Count > 0) {
+                fsm.ContextMenu.Items.Add(setupNonObjectContextMenu());
+            }
+            Cyvovo.Core.UI.Forms.UiWindowBase window = Cyvovo.Core.Application.ApplicationBase.Instance.UI.WindowManager.FindActiveWindow();
+            if(null != window && fsm.ContextMenu.Items.Count > 0) {
+                fsm.ContextMenu.Show(window, new System.Drawing.Point(paramArgs.MouseScreenX + 2, paramArgs.MouseScreenY + 2));
+            }
+        }
+
+        private void addObjectItem(System.Windows.Forms.ToolStripMenuItem objectMenu, string text, System.Collections.Generic.KeyValuePair<Cyvovo.Core.Model.SelectedItemBase, int> entry, Cyvovo.Core.Tools.ToolBase tool, System.EventHandler click) {
+            if(null != tool) {
+                System.Windows.Forms.ToolStripMenuItem menuItem = new System.Windows.Forms.ToolStripMenuItem(text);
+                menuItem.Tag = entry;
+                menuItem.Click += click;
+                objectMenu.DropDownItems.Add(menuItem);
+            }
+        }
+
+        private void addToolItem(System.Windows.Forms.ToolStripMenuItem objectMenu, string text, MenuItemTag tag) {
+            if(null != tag.ToolToActivate) {
+                System.Windows.Forms.ToolStripMenuItem menuItem = new System.Windows.Forms.ToolStripMenuItem(text);
+                menuItem.Tag = tag;
+                menuItem.Click += SelectedSubOperationContextMenu_Click;
+                objectMenu.DropDownItems.Add(menuItem);
+            }
+        }
 
         protected System.Windows.Forms.ToolStripMenuItem setupNonObjectContextMenu() {
             System.Windows.Forms.ToolStripMenuItem newMenuItem;

@@ -1,0 +1,29 @@
+namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
+{
+    /// <summary>
+    /// Takes from a ref link part the locational attributes that place it (a detailed link's part) on other ref links.
+    /// </summary>
+    public class RemoveLocationalAttributeCommand : TopologyNetworkCommand
+    {
+        private readonly int m_RefLinkId;
+        private readonly int m_RefLinkPartNumber;
+
+        public RemoveLocationalAttributeCommand(QuadriRefLinkPart refLinkPart)
+            : base(refLinkPart.RefLink.Model)
+        {
+            m_RefLinkId = refLinkPart.RefLink.NetElementId;
+            m_RefLinkPartNumber = refLinkPart.RefLinkPartNumber;
+        }
+
+        protected override void Apply(nvdb.ProjectData project)
+        {
+            nvdb.NetElementData link = project.NetElements[m_RefLinkId];
+            nvdb.RefLinkPartData part = link.Parts.Find(p => p.Number == m_RefLinkPartNumber);
+            if (null != part && part.LocationalAttributes.Count > 0)
+            {
+                part.LocationalAttributes.Clear();
+                link.IsDirty = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Cyvovo.Novapoint.Core.Network.Interactions;
+
+namespace Cyvovo.Novapoint.Core.Network.Tools
+{
+    /// <summary>
+    /// Tool for splitting a ref link in two at a picked point; it runs the split machine through its own
+    /// <see cref="SplitRefLinkInteractionController"/>.
+    /// </summary>
+    public class SplitRefLinkTool : InteractionTool
+    {
+        public SplitRefLinkTool(string toolId, string modusText)
+            : base(toolId, modusText, new SplitRefLinkInteractionController())
+        {
+        }
+    }
+}
