@@ -18,6 +18,7 @@ using MoveNodeAlongRefLinkFSM = Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLi
 using DrawRefLinkFSM = Cyvovo.Novapoint.Core.Network.DrawRefLinkFSM.FSM;
 using DisconnectRefLinkFSM = Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM.FSM;
 using NetworkContextMenuFSM = Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM.FSM;
+using RevertRefLinkFSM = Cyvovo.Novapoint.Core.Network.RevertRefLinkFSM.FSM;
 
 namespace Cyvovo.Tests
 {
@@ -473,6 +474,64 @@ namespace Cyvovo.Tests
                     Assert.Equal(250.0, link.Length, 6);
                     application.ToolManager.CancelActiveTool();
                     application.InteractionManager.Deactivate(controller);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheRevertMachineMakesALinkOfEachPartOfThePickedLinkConnectedByANodeBetweenAndUndoBringsTheLinkBack()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // One link of two parts (500 m and 100 m), sewn from the two, with nothing located on it.
+                    new Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.RemoveNetworkObjectCommand(marking).Execute();
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(first, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(second, Cyvovo.Core.Selection.ItemCombinationMethod.Add);
+                    new SewRefLinkFSM(model, first, null, false);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Assert.Equal(2, first.GetRefLinkParts().Count);
+                    Assert.Equal(3, model.Project.GetCompleteNetElementSet().Count);
+
+                    // The revert tool's controller becomes active; a click on the link reverts it.
+                    ApplicationBase application = ApplicationBase.Instance;
+                    RevertRefLinkInteractionController controller = new RevertRefLinkInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model };
+                    application.InteractionManager.Activate(controller);
+                    RevertRefLinkFSM fsm = Assert.IsType<RevertRefLinkFSM>(application.FsmManager.Current);
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(first, new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    // Two links, of 500 m and 100 m, each of one part, meet at a new node at (300,400); the old link goes.
+                    Assert.False(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.IsAlive(first));
+                    QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+                    Assert.Equal(5, netElements.Count);
+                    QuadriRefLink[] links = Enumerable.Range(0, netElements.Count).Select(i => netElements.GetItem(i)).OfType<QuadriRefLink>().OrderByDescending(l => l.Length).ToArray();
+                    Assert.Equal(new[] { 500.0, 100.0 }, links.Select(l => Math.Round(l.Length, 6)));
+                    Assert.All(links, l => Assert.Equal(1, l.GetRefLinkParts().Count));
+                    QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(links[0], new Point3D(300, 400, 10), 0.001);
+                    Assert.NotNull(node);
+                    Assert.True(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.IsConnected(links[1], node));
+                    Assert.NotNull(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(links[0], new Point3D(0, 0, 10), 0.001));
+                    Assert.NotNull(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(links[1], new Point3D(300, 500, 10), 0.001));
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(3, model.Project.GetCompleteNetElementSet().Count);
+                    QuadriRefLink back = Assert.IsType<QuadriRefLink>(model.Project.GetCompleteNetElementSet().GetItemFromID(first.NetElementId));
+                    Assert.Equal(600.0, back.Length, 6);
                 }
                 finally
                 {

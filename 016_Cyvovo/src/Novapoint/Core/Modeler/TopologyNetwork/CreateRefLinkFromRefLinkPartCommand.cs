@@ -6,7 +6,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
     /// <summary>
     /// Makes a ref link of each part of one ref link: the new link runs along the stretch of the part, with one part
     /// like it (its type, dates, measurement, lanes and attributes). The new links are connected where the parts
-    /// ended: to the node the old link was connected to there, else to a new node between them.
+    /// ended: to the node the old link was connected to there (in its place), else to a new node between them.
     /// </summary>
     public class CreateRefLinkFromRefLinkPartCommand : TopologyNetworkCommand
     {
@@ -70,8 +70,15 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 }
                 nodes[location] = node;
             }
-            nvdb.PortData nodePort = new nvdb.PortData { Number = node.Ports.Count == 0 ? 1 : node.Ports.Max(p => p.Number) + 1, ConnectedNetElementId = newLink.Id, ConnectedPortNumber = portNumber };
-            node.Ports.Add(nodePort);
+            // The node's port to the old link there goes to the first new link; the next one gets a port of its own.
+            nvdb.PortData nodePort = node.Ports.FirstOrDefault(p => p.ConnectedNetElementId == link.Id && link.Ports.Any(o => o.Number == p.ConnectedPortNumber && o.Location == location));
+            if (null == nodePort)
+            {
+                nodePort = new nvdb.PortData { Number = node.Ports.Count == 0 ? 1 : node.Ports.Max(p => p.Number) + 1 };
+                node.Ports.Add(nodePort);
+            }
+            nodePort.ConnectedNetElementId = newLink.Id;
+            nodePort.ConnectedPortNumber = portNumber;
             node.IsDirty = true;
             newLink.Ports.Add(new nvdb.PortData { Number = portNumber, Location = portNumber == 1 ? 0.0 : 1.0, ConnectedNetElementId = node.Id, ConnectedPortNumber = nodePort.Number });
         }

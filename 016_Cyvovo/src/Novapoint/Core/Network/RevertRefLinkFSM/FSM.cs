@@ -7,6 +7,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+using IEnvironment = Cyvovo.Core.Application.EnvironmentBase;
 
 namespace Cyvovo.Novapoint.Core.Network.RevertRefLinkFSM
 {
