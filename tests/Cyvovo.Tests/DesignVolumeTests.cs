@@ -204,5 +204,35 @@ namespace Cyvovo.Tests
                 handler.Clear();
             });
         }
+
+        [Fact]
+        public void TheTinIntersectionMakesTheRegionWhereTheFirstSurfacesLieAboveAndTheLineWhereTheyMeet()
+        {
+            WithModel(model =>
+            {
+                QuadriFeatureItem comparison, basis;
+                TwoSurfaces(model, out comparison, out basis);
+                // A flat surface at 10.5 over 0..10 lies above the base plane z = 10 + x / 10 where x < 5.
+                QuadriFeatureItem flat = Surface(model, new Point3D(0, 0, 10.5), new Point3D(10, 0, 10.5), new Point3D(10, 10, 10.5), new Point3D(0, 10, 10.5), new Point3D(0, 0, 10.5));
+                int before = model.Project.GetCompleteFeatureSet().Count;
+
+                VolumeServiceWrapper.CreateRegionFromSurfaces(Set(model, flat), Set(model, basis), 1);
+                VolumeServiceWrapper.CreateIntersectionLineStringFromSurfaces(Set(model, flat), Set(model, basis), 2);
+
+                QuadriFeatureSet features = model.Project.GetCompleteFeatureSet();
+                Assert.Equal(before + 2, features.Count);
+                QuadriFeatureItem region = features.GetItem(before), line = features.GetItem(before + 1);
+                LineString3D ring = ((QuadriSurface3DAttribute)region.SpatialAttributes.GetAttribute(101)).Surfaces.GetSurfaceAt(0).GetPolygonAsLineString3D();
+                Assert.Equal(new[] { 0.0, 5.0, 0.0, 10.0 }, new[] { ring.Min(p => p.X), ring.Max(p => p.X), ring.Min(p => p.Y), ring.Max(p => p.Y) }.Select(v => System.Math.Round(v, 9)));
+                Assert.All(ring, p => Assert.Equal(10.5, p.Z, 9));
+                LineString3D points = ((QuadriCurve3DAttribute)line.SpatialAttributes.GetAttribute(201)).Curves.GetCurveAt(0).GetLineString3D();
+                Assert.All(points, p => Assert.Equal(5.0, p.X, 9));
+                Assert.Equal(new[] { 0.0, 10.0 }, new[] { points.Min(p => p.Y), points.Max(p => p.Y) }.Select(v => System.Math.Round(v, 9)));
+
+                // The comparison surface at 12 lies above the base plane wherever both are: one region, no line.
+                VolumeServiceWrapper.CreateIntersectionLineStringFromSurfaces(Set(model, comparison), Set(model, basis), 2);
+                Assert.Equal(before + 2, model.Project.GetCompleteFeatureSet().Count);
+            });
+        }
     }
 }
