@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using NetTopologySuite.Geometries;
+using NetTopologySuite.LinearReferencing;
+using NetTopologySuite.Operation.Buffer;
 using NetTopologySuite.Operation.Overlay;
 using NetTopologySuite.Operation.OverlayNG;
 using Cyvovo.Core.Math;
@@ -49,6 +51,50 @@ namespace Cyvovo.Novapoint.Core
             {
                 return false;
             }
+            Clip(source, area, false, result, resultMap, resultIds, inputActions);
+            return true;
+        }
+
+        /// <summary>
+        /// Clips the features of <paramref name="source"/> to the stretch <paramref name="section"/> of the reference
+        /// link of <paramref name="alignment"/>: the area between the lines square to the link at the section's ends,
+        /// out as far as the features reach. A feature wholly inside is copied into <paramref name="result"/>, the
+        /// inside parts of a cut one become new features there; each mapped from its source in
+        /// <paramref name="resultMap"/>. False when the link has no stretch there.
+        /// </summary>
+        public static bool ClipFeatureSet(QuadriFeatureSet source, QuadriAlignment alignment, QuadriLocationRefLinkSection section, QuadriFeatureSet result, QuadriFeatureIdList resultMap)
+        {
+            double[][] points = alignment.RefLink.Project.NativeData.NetElements[alignment.RefLink.NetElementId].Points;
+            if (points == null || points.Length < 2)
+            {
+                return false;
+            }
+            LineString link = m_Factory.CreateLineString(points.Select(ToCoordinate).ToArray());
+            var stretch = new LengthIndexedLine(link).ExtractLine(section.StartPosition * link.Length, section.EndPosition * link.Length) as LineString;
+            if (stretch == null || stretch.Length == 0.0)
+            {
+                return false;
+            }
+            Envelope extent = new Envelope(link.EnvelopeInternal);
+            BoundingBox3D box = source.BoundingBox;
+            if (box != null)
+            {
+                extent.ExpandToInclude(box.MinPoint.X, box.MinPoint.Y);
+                extent.ExpandToInclude(box.MaxPoint.X, box.MaxPoint.Y);
+            }
+            double reach = System.Math.Sqrt(extent.Width * extent.Width + extent.Height * extent.Height) + 1.0;
+            Geometry area = stretch.Buffer(reach, new BufferParameters { EndCapStyle = EndCapStyle.Flat });
+            Clip(source, area, true, result, resultMap, new List<Tuple<int, FeatureClipAction>>(), new Dictionary<int, FeatureClipAction>());
+            return true;
+        }
+
+        /// <summary>
+        /// Clips each feature of <paramref name="source"/> to <paramref name="area"/>; a feature wholly inside is
+        /// copied only with <paramref name="copyUnchanged"/>.
+        /// </summary>
+        private static void Clip(QuadriFeatureSet source, Geometry area, bool copyUnchanged, QuadriFeatureSet result, QuadriFeatureIdList resultMap,
+            List<Tuple<int, FeatureClipAction>> resultIds, Dictionary<int, FeatureClipAction> inputActions)
+        {
             for (int i = 0; i < source.Count; i++)
             {
                 QuadriFeatureItem feature = source.GetItem(i);
@@ -66,6 +112,10 @@ namespace Cyvovo.Novapoint.Core
                 if (!anyInside || allInside)
                 {
                     inputActions[feature.FeatureId] = anyInside ? FeatureClipAction.Unchanged : FeatureClipAction.NoClip;
+                    if (anyInside && copyUnchanged)
+                    {
+                        resultMap.Add(feature.FeatureId, result.CreateFeatureCopy(feature).FeatureId);
+                    }
                     continue;
                 }
                 inputActions[feature.FeatureId] = FeatureClipAction.UpdateAndCreateNew;
@@ -87,14 +137,13 @@ namespace Cyvovo.Novapoint.Core
                     resultIds.Add(new Tuple<int, FeatureClipAction>(copy.FeatureId, FeatureClipAction.UpdateAndCreateNew));
                 }
             }
-            return true;
         }
 
         /// <summary>
         /// The parts of a geometry inside the area: for points and curves one geometry of the inside points or
         /// curve pieces, for a surface one geometry (rings) for each inside polygon; none when nothing is inside.
         /// </summary>
-        private static List<double[][][]> Clip(QuadriSpatialType type, double[][][] geometry, Polygon area)
+        private static List<double[][][]> Clip(QuadriSpatialType type, double[][][] geometry, Geometry area)
         {
             var pieces = new List<double[][][]>();
             if (geometry.Length == 0)

@@ -11,6 +11,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint.Properties;
+using Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor;
 
 #endregion
 

@@ -83,6 +83,23 @@ namespace Cyvovo.Beldalio.Core.UI.PropertyEditor.FeatureEditor
             return copies;
         }
 
+        /// <summary>
+        /// True when <paramref name="feature"/> lies along <paramref name="section"/> as a property set feature does: a
+        /// line location of it on the section's reference link overlaps the section.
+        /// </summary>
+        public static bool IsPset(QuadriFeatureItem feature, QuadriLocationRefLinkSection section)
+        {
+            foreach (QuadriLineExtentAttribute line in GetLines(feature))
+            {
+                if (line.RefLink.NetElementId == section.NetElementId
+                    && System.Math.Max(line.Start, line.End) > section.StartPosition && System.Math.Min(line.Start, line.End) < section.EndPosition)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         private static List<QuadriLineExtentAttribute> GetLines(QuadriFeatureItem feature)
         {
             List<QuadriLineExtentAttribute> lines = new List<QuadriLineExtentAttribute>();
