@@ -540,5 +540,70 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheContextMenusMergeEntryOnTwoPartsMeetingAtThePointMergesTheSecondIntoTheFirstOnceConfirmedAndUndoSplitsThemAgain()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // One link of two parts, 500 m and 100 m, meeting at (300,400).
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(first, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(second, Cyvovo.Core.Selection.ItemCombinationMethod.Add);
+                    new SewRefLinkFSM(model, first, null, false);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    QuadriRefLinkPartSet parts = first.GetRefLinkParts();
+                    Assert.Equal(2, parts.Count);
+
+                    ApplicationBase application = ApplicationBase.Instance;
+                    Cyvovo.Novapoint.Core.Network.Tools.MergeRefLinkTool merge = new Cyvovo.Novapoint.Core.Network.Tools.MergeRefLinkTool("Merge", "Merge", new MergeRefLinkInteractionController()) { CurrentModel = model };
+                    NetworkContextMenuInteractionController controller = new NetworkContextMenuInteractionController
+                    {
+                        CurrentModel = model, OperateDate = new QuadriDateTime(new DateTime(2024, 1, 1)), MergeRefLinkTool = merge
+                    };
+                    application.InteractionManager.Activate(controller);
+                    NetworkContextMenuFSM fsm = Assert.IsType<NetworkContextMenuFSM>(application.FsmManager.Current);
+
+                    // A right click on the first part offers it with its merge entry.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(parts.GetItem(0), new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("Mouse3Released", click));
+                    System.Windows.Forms.ToolStripMenuItem partMenu = Assert.IsType<System.Windows.Forms.ToolStripMenuItem>(Assert.Single(fsm.ContextMenu.Items.Cast<object>()));
+                    Assert.Equal(new[] { "Merge", "Delete" }, partMenu.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Select(item => item.Text));
+
+                    // Its merge entry selects the part and starts the merge machine on it; a pick on the second part
+                    // (which meets it) waits to be confirmed.
+                    partMenu.DropDownItems[0].PerformClick();
+                    Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM.FSM mergeFsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM.FSM>(application.FsmManager.Current);
+                    Assert.Equal(parts.GetItem(0).RefLinkPartNumber, mergeFsm.TargetRefLinkPart.RefLinkPartNumber);
+                    click = new OSGParamArgs { MouseWorldCoords = new Point3D(300, 450, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(parts.GetItem(1), new Point3D(300, 450, 10), 1));
+                    Assert.True(mergeFsm.Consume("Mouse1Released", click));
+                    Assert.Equal("MergingRefLinksState", mergeFsm.CurrentState.Name);
+                    Assert.Equal(2, first.GetRefLinkParts().Count);
+                    Assert.True(mergeFsm.Consume("FinishEditing", click));
+
+                    // One part of 600 m is left on the link.
+                    Assert.Equal(1, first.GetRefLinkParts().Count);
+                    Assert.Equal(600.0, first.GetRefLinkParts().GetItem(0).Length, 6);
+                    application.ToolManager.CancelActiveTool();
+                    application.InteractionManager.Deactivate(controller);
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(2, first.GetRefLinkParts().Count);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

@@ -379,8 +379,8 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
 
         /// <summary>
         /// Offers, beside the mouse of the menu's point, each object picked there (reference links first): on a
-        /// link its edit, split, sew, merge, reverse, revert, connect, disconnect and history tools, on a part its
-        /// sew and split tools, on a node its move and disconnect tools, on a feature its location tool; each
+        /// link its edit, split, sew, reverse, revert, connect, disconnect and history tools, on a part its
+        /// sew, split and merge tools, on a node its move and disconnect tools, on a feature its location tool; each
         /// object can be deleted; the tools making new objects come last.
         /// </summary>
         protected override void ExecuteAction(Cyvovo.Core.FSM.FSMStateArgs args) {
@@ -405,7 +405,6 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
                     addObjectItem(objectMenu, Resources.Edit, entry, fsm.EditNetworkTool, SelectedEditObjectContextMenu_Click);
                     addToolItem(objectMenu, Resources.SplitRefLink, new MenuItemTag(fsm.SplitRefLinkTool, true, true));
                     addToolItem(objectMenu, Resources.SewRefLinks, new MenuItemTag(fsm.SewRefLinksTool));
-                    addToolItem(objectMenu, Resources.Merge, new MenuItemTag(fsm.MergeRefLinkTool, true, true));
                     addToolItem(objectMenu, Resources.DirectionReversed, new MenuItemTag(fsm.ReverseDirectionTool, true, true));
                     addToolItem(objectMenu, Resources.RevertRefLink, new MenuItemTag(fsm.RevertReflinkTool, true, true));
                     addToolItem(objectMenu, Resources.Connect, new MenuItemTag(fsm.ConnectNetworkTool, true, true));
@@ -414,6 +413,7 @@ namespace Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM {
                 } else if(item is QuadriRefLinkPart) {
                     addToolItem(objectMenu, Resources.SewRefLinkParts, new MenuItemTag(fsm.SewRefLinkPartsTool, false, false));
                     addToolItem(objectMenu, Resources.SplitRefLinkPart, new MenuItemTag(fsm.SplitRefLinkPartTool, false, false));
+                    addToolItem(objectMenu, Resources.Merge, new MenuItemTag(fsm.MergeRefLinkTool, false, false));
                 } else if(item is QuadriNetNode) {
                     addObjectItem(objectMenu, Resources.Move, entry, fsm.MoveNodeTool, SelectedMoveObjectContextMenu_Click);
                     addToolItem(objectMenu, Resources.Disconnect, new MenuItemTag(fsm.DisconnectNetworkTool));

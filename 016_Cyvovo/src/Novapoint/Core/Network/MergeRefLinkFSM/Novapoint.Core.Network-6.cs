@@ -8,6 +8,7 @@ namespace Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM
 	using Cyvovo.Core.Model;
 	using Cyvovo.Core.Selection;
 	using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+	using IApplication = Cyvovo.Core.Application.EnvironmentBase;
 	
 
 	#region	Generated code
@@ -158,12 +159,9 @@ public class FSM : OsgEditingBaseFSM.FSM
 			return false;
 		}
 		
-		// The check passes the part's native RefLinkPartSet pointer to the overload that takes it.
-		unsafe
-		{
-			nvdb.RefLinkPartSet* refLinkPartSet = (nvdb.RefLinkPartSet*)refLinkPart.GetRefLinkPartSetPtr();
-			return isValidRefLinkPart(refLinkPartSet);
-		}
+		// The part's native set is only a handle in this tree: the part is checked through its
+		// wrapper, a part of a link still in the model that may be edited.
+		return Helper.IsAlive(refLinkPart.RefLink) && !refLinkPart.IsReadOnly;
 	}
 	
 		#endregion
@@ -219,6 +217,28 @@ namespace Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM
 		/// Default constructor
 		/// </summary>
 		public StartState() : base("MergeRefLink StartState") {}
+
+		/// <summary>
+		/// Takes the first two selected parts as the target and the source; with both, the merge goes on.
+		/// </summary>
+		protected override void ExecuteAction(FSMStateArgs args)
+		{
+			FSM myFSM = this.FSM as FSM;
+			if (null != myFSM)
+			{
+				List<QuadriRefLinkPart> parts = new List<QuadriRefLinkPart>(System.Linq.Enumerable.OfType<QuadriRefLinkPart>(SelectManager.Instance.CurrentSelection.AllObjectItems));
+				myFSM.TargetRefLinkPart = parts.Count > 0 && myFSM.isValidRefLinkPart(parts[0]) ? parts[0] : null;
+				myFSM.SourceRefLinkPart = parts.Count > 1 && myFSM.isValidRefLinkPart(parts[1]) ? parts[1] : null;
+				if (null != myFSM.SourceRefLinkPart && null != myFSM.TargetRefLinkPart)
+				{
+					myFSM.Consume("SourceSelected", args);
+				}
+				else
+				{
+					myFSM.ShowToolTip(null == myFSM.TargetRefLinkPart ? Resources.SelectFirstSegment : Resources.SelectSecondSegmentToSew);
+				}
+			}
+		}
 	}
 
 	
@@ -228,6 +248,30 @@ namespace Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM
 		/// Default constructor
 		/// </summary>
 		public SelectingSourceRefLinkState() : base("SelectingSourceRefLinkState") {}
+
+		/// <summary>
+		/// The part a pick hits becomes the target, or, once there is one, the source; with both, the merge goes on.
+		/// </summary>
+		protected override unsafe void ExecuteAction(FSMStateArgs args)
+		{
+			FSM myFSM = this.FSM as FSM;
+			Cyvovo.Novapoint.Core.UI.OSGParamArgs osgArgs = args as Cyvovo.Novapoint.Core.UI.OSGParamArgs;
+			if (null == myFSM || null == osgArgs)
+				return;
+			QuadriRefLinkPart picked = null;
+			bool isLocationalGeometry = false;
+			if (OsgEditionHelper.GetIntersectRefLinkPart(osgArgs.IntersectionInfo.IntersectedFeatures, ref picked, &isLocationalGeometry) && myFSM.isValidRefLinkPart(picked))
+			{
+				if (null == myFSM.TargetRefLinkPart)
+					myFSM.TargetRefLinkPart = picked;
+				else if (!picked.Equals(myFSM.TargetRefLinkPart))
+					myFSM.SourceRefLinkPart = picked;
+			}
+			if (null != myFSM.TargetRefLinkPart && null != myFSM.SourceRefLinkPart)
+				myFSM.Consume("SourceSelected", args);
+			else
+				myFSM.ShowToolTip(null == myFSM.TargetRefLinkPart ? Resources.SelectFirstSegmentAgain : Resources.SelectSecondSegmentAgain);
+		}
 	}
 
 	
@@ -237,6 +281,26 @@ namespace Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM
 		/// Default constructor
 		/// </summary>
 		public MergingRefLinksState() : base("MergingRefLinksState") { }
+
+		/// <summary>
+		/// Parts of one link that meet wait for the merge to be confirmed; any other source is dropped.
+		/// </summary>
+		protected override void ExecuteAction(FSMStateArgs args)
+		{
+			FSM myFSM = this.FSM as FSM;
+			if (null == myFSM)
+				return;
+			QuadriRefLinkPart target = myFSM.TargetRefLinkPart, source = myFSM.SourceRefLinkPart;
+			if (target.RefLink.NetElementId == source.RefLink.NetElementId
+				&& (target.EndPort.Location == source.StartPort.Location || source.EndPort.Location == target.StartPort.Location))
+			{
+				myFSM.ShowToolTip(Resources.EnterToFinishMerge);
+				return;
+			}
+			myFSM.SourceRefLinkPart = null;
+			myFSM.ShowToolTip(Resources.MergeRefLinkParts_SourceMustBeEndRefLinkPart);
+			myFSM.Consume("InvalidSource", args);
+		}
 	}
 
 	
