@@ -14,6 +14,9 @@ using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Server.UI;
 using Cyvovo.Novapoint.Core.Server.UI.SelectTasksToShareDialog;
+using Cyvovo.Novapoint.Core.Server.UI.Tools;
+using Cyvovo.Core.Model;
+using System.Xml;
 using QuadriBIMClientAPI.Model;
 using QuadriBIMClientAPI.Server;
 using Xunit;
@@ -384,6 +387,101 @@ namespace Cyvovo.Tests
                 {
                     QuadriModel.Unconfigure();
                 }
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TheShareToolSharesTheTasksChosenInItsDialogAsOneChangeSetWithTheDescriptionAskedFor()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            var tool = (ShareToServerComprehensiveTool)application.ToolManager.Get(typeof(ShareToServerComprehensiveTool).FullName);
+            PropertyInfo commandLine = typeof(ApplicationBase).GetProperty("CommandLine");
+            object testCommandLine = commandLine.GetValue(ApplicationBase.Instance);
+            commandLine.SetValue(ApplicationBase.Instance, new NovapointCommandLineInterpreter());
+            string folder = Path.Combine(Path.GetTempPath(), "ModelServerClientTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string connectionFile;
+            var models = new ModelSet();
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriServer quadriServer = StartedServer(out connectionFile))
+                {
+                    quadriServer.SetFeatureCatalogue("Road", 9, "Roads", "Test", "1.0", new DateTime(2026, 1, 1));
+                    ServerProperties server = Utilities.ReadServerPropertiesFromFile(connectionFile);
+                    server.ModelSchemaName = "Road";
+                    server.ProjectId = 2;
+                    Assert.True(ServerManagerFactory.Instance().connect("surveyor", "secret", server));
+                    server.ModelGuid = ServerManagerFactory.Instance().getArchive().GUID;
+                    string registryFile = Path.Combine(folder, "Catalogue.xml");
+                    File.WriteAllText(registryFile, "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelServerClientTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+                    using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                    {
+                        var trenchType = new TaskTypeDefinition("ShareTestTrench", "Trench", "Trench of the test", new TaskPropertyDefinition[0]);
+                        model.TaskTree.Root.CreateTaskDefinition(trenchType, "Trench 1");
+                        model.TaskTree.Root.CreateTaskDefinition(trenchType, "Trench 2");
+                        model.Save();
+                        Utilities.SaveWorksetServerPropertiesToFile(Utilities.GetQuadriModelNameFromQuadriModel(model) + QuadriModel.ServerFileExtension, server);
+                        models.Models.Add(model);
+                        models.ActiveModel = model;
+                        ApplicationBase.DataManager.CurrentModelSet = models;
+                        try
+                        {
+                            application.ToolManager.Activate(tool, tool.CreateActivationArgs(model));
+                            Assert.Same(tool, application.ToolManager.ActiveTool);
+                            var options = (ShareToolOptions)tool.Options;
+                            Assert.True(options.ShareAll);
+
+                            // the tool's dialog: the tasks with changes, all checked while the tool shares all
+                            using (var dialog = new SelectTasksToShareDialog(options))
+                            {
+                                dialog.Show();
+                                CheckedListBox tasks = dialog.Controls.OfType<CheckedListBox>().Single();
+                                Assert.Equal(2, tasks.CheckedItems.Count);
+                                tasks.SetItemChecked(tasks.Items.Cast<QuadriTaskType>().ToList().FindIndex(task => task.Name == "Trench 1"), false);
+                                dialog.Controls.OfType<Button>().Single(button => button.Text == "OK").PerformClick();
+                                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                            }
+                            Assert.False(options.ShareAll);
+                            Assert.Equal(1, options.TasksToShareCount);
+
+                            // the confirm asks for the change set's description
+                            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                            timer.Tick += (sender, e) =>
+                            {
+                                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Controls.OfType<TextBox>().Any(box => box.Multiline));
+                                if (form == null)
+                                    return;
+                                timer.Stop();
+                                timer.Dispose();
+                                form.Controls.OfType<TextBox>().Single().Text = "Second trench only";
+                                form.Controls.OfType<Button>().Single(button => button.Text == "OK").PerformClick();
+                            };
+                            timer.Start();
+                            application.ToolManager.ConfirmActiveComprehensiveTool();
+                            Assert.False(tool.IsActive);
+                        }
+                        finally
+                        {
+                            application.ToolManager.CancelActiveTool();
+                            ApplicationBase.DataManager.CurrentModelSet = null;
+                        }
+
+                        ServerUpdates shared;
+                        var observer = new ServerProperties { ServerName = server.ServerName, Port = server.Port, QMMName = server.QMMName, ProjectId = 2 };
+                        Assert.Equal(ServerOperationStatusCodeEnum.SUCCESS, ServerManagerFactory.Instance().getTransactionLog("Observer", observer, out shared));
+                        Transaction changeSet = Assert.Single(shared.TransactionList);
+                        Assert.Equal("Second trench only", changeSet.TaskDescription);
+                        Assert.Equal("Trench 2", Assert.Single(changeSet.TaskTypeList).Name);
+                    }
+                    ServerManagerFactory.Instance().logout();
+                }
+                File.Delete(connectionFile);
+            }
+            finally
+            {
+                commandLine.SetValue(ApplicationBase.Instance, testCommandLine);
                 Directory.Delete(folder, true);
             }
         }

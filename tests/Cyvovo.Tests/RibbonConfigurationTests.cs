@@ -138,7 +138,7 @@ namespace Cyvovo.Tests
             public static void SetViewerActionsAside(ApplicationBase application)
             {
                 application.ActionManager.Remove("Cyvovo.Novapoint.Forms.LoadFormActions.ShowExtensionForm");
-                foreach (var action in application.ActionManager.Actions.Where(action => action.Id != null && action.Id.StartsWith("Cyvovo.Novapoint.Core.Server.UI.ServerActions.")).ToList())
+                foreach (var action in application.ActionManager.Actions.Where(action => action.Id != null && (action.Id.StartsWith("Cyvovo.Novapoint.Core.Server.UI.ServerActions.") || action.Id == "Cyvovo.Novapoint.Core.Server.UI.Tools.ShareToServerComprehensiveTool")).ToList())
                 {
                     application.ActionManager.Remove(action);
                 }

@@ -68,6 +68,7 @@ namespace Cyvovo.Tests
             {
                 using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
                     new ToolsSectionHandler().Read(configuration.GetElementsByTagName("Tools")[0], path);
+                RibbonConfigurationTests.TestApplication.SetViewerActionsAside(application);
             }
             return application;
         }

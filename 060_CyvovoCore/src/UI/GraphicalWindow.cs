@@ -60,6 +60,9 @@ namespace Cyvovo.Core.UI
         /// <summary>Writes where the view looks from and along (its sight) as an element to the writer.</summary>
         public abstract void WriteSightToXML(System.Xml.XmlWriter writer);
 
+        /// <summary>Shows these object sets instead of those shown, drawn with the drawing rule of that name.</summary>
+        public abstract void RefreshView(List<SourceDisplayDataPair> data, string drawingRuleName);
+
         /// <summary>Moves the view so that all objects shown are in sight.</summary>
         public void ZoomExtents()
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 using IO = Cyvovo.Beldalio.Core.IO;
 
 namespace Cyvovo.Beldalio.Service.Quadri

@@ -8,6 +8,10 @@ namespace Cyvovo.Beldalio.Tools.UI
         PlanWindow,
         Window3D,
         Section,
-        Unknown
+        Unknown,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        Map = PlanWindow,
+        ThreeDimensions = Window3D
     }
 }

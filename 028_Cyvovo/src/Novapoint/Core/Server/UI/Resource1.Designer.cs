@@ -353,6 +353,12 @@ namespace Cyvovo.Novapoint.Core.Server.UI {
             }
         }
 
+        internal static string ReleaseReservationsAfterShare {
+            get {
+                return ResourceManager.GetString("ReleaseReservationsAfterShare", resourceCulture);
+            }
+        }
+
         internal static string ShareSelectedTitle {
             get {
                 return ResourceManager.GetString("ShareSelectedTitle", resourceCulture);

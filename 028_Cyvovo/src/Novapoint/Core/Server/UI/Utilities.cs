@@ -267,6 +267,18 @@ namespace Cyvovo.Novapoint.Core.Server.UI
         }
 
         /// <summary>
+        /// What a share of <paramref name="itemsToShare"/> sends, for a window to show: a query of its features and
+        /// one of its net elements in the model.
+        /// </summary>
+        public static List<object> GetObjectsToShare(QuadriModel model, ItemsToShare itemsToShare)
+        {
+            QuadriFeatureQuery features = new QuadriFeatureQuery(model.ModelId);
+            features.SelectAll = false;
+            features.SetFeatureInstances(itemsToShare.FeatureIDs);
+            return new List<object> { features, QuadriNetElementQuery.CreateInstanceQuery(model.ModelId, itemsToShare.NetElementIDs) };
+        }
+
+        /// <summary>
         /// Whether objects or net elements the workset holds read-only (not reserved) were changed: such changes
         /// cannot be shared.
         /// </summary>

@@ -183,6 +183,20 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             base.RefreshView();
         }
 
+        /// <summary>
+        /// Shows these object sets instead of those shown, drawn with the drawing rule of that name of the view's
+        /// kind; the rule drawn with stays when there is none of that name.
+        /// </summary>
+        public override void RefreshView(List<SourceDisplayDataPair> data, string drawingRuleName)
+        {
+            Data.Clear();
+            Data.AddRange(data);
+            DrawingRuleItem rule = NovapointConfiguration.FindDrawingRule(this is Window3D ? DrawingRuleType.Window3D : DrawingRuleType.Window2D, drawingRuleName);
+            if (rule != null)
+                CurrentDrawingRule = rule;
+            RefreshView();
+        }
+
         /// <summary>Gets the distance from which the camera sees a sphere of the radius whole.</summary>
         protected abstract double DistanceToSee(double radius);
 

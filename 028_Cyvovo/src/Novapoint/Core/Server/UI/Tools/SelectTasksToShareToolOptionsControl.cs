@@ -15,7 +15,6 @@ using MessageBox = System.Windows.Forms.MessageBox;
 using Application = System.Windows.Forms.Application;
 using Control = System.Windows.Forms.Control;
 using ControlBindingsCollection = System.Windows.Forms.ControlBindingsCollection;
-using ControlUtil = Cyvovo.Core.Application.ControlUtil;
 using ICollection = System.Collections.ICollection;
 using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;

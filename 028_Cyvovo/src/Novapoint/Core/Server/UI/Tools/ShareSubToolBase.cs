@@ -8,11 +8,11 @@ namespace Cyvovo.Novapoint.Core.Server.UI.Tools
         {
         }
 
-        public QuadriBIMClientAPI.QuadriModel CurrentModel
+        public QuadriModel CurrentModel
         {
             get
             {
-                QuadriBIMClientAPI.QuadriModel model = null;
+                QuadriModel model = null;
                 ShareToolOptions shareOptions = Options as ShareToolOptions;
                 if (shareOptions != null)
                 {

@@ -4,7 +4,6 @@ using System.Reflection;
 using log4net;
 using QuadriBIMClientAPI.Model;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.ComprehensiveTool.Run;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.UI.OSG;
 using Application = System.Windows.Forms.Application;
@@ -45,16 +44,16 @@ namespace Cyvovo.Novapoint.Core.Server.UI.Tools
             // cancel set false to indicate we are handling the null quadriModel Case
             cancel = false;
 
-            QuadriBIMClientAPI.QuadriModel quadriModel = null;
+            QuadriModel quadriModel = null;
             if (args != null)
             {
-                quadriModel = args.Target as QuadriBIMClientAPI.QuadriModel;
+                quadriModel = args.Target as QuadriModel;
             }
 
             // If the QuadriModel is null at this stage, we try resolving the same from the Active model
             if (quadriModel == null)
             {
-                quadriModel = ApplicationBase.DataManager.ActiveModel as QuadriBIMClientAPI.QuadriModel;
+                quadriModel = ApplicationBase.DataManager.ActiveModel as QuadriModel;
             }
 
             // if the quadriModel is still null throw an Exception, as there is no model present to which we could attach the share tool   
@@ -133,7 +132,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI.Tools
             subTools.Add(m_ListTool);
         }
 
-        protected QuadriBIMClientAPI.QuadriModel CurrentModel
+        protected QuadriModel CurrentModel
         {
             get
             {
@@ -173,7 +172,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI.Tools
         }
 
 
-        private bool CanSaveBeCompleted(QuadriBIMClientAPI.QuadriModel quadriModel)
+        private bool CanSaveBeCompleted(QuadriModel quadriModel)
         {
             return true;
         }

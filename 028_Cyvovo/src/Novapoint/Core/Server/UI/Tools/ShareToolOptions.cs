@@ -18,6 +18,7 @@ using Cyvovo.Novapoint.Core.Server.UI.SelectTasksToShareDialog;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Tools.UI;
+using WindowType = Cyvovo.Beldalio.Tools.UI.WindowType;
 
 namespace Cyvovo.Novapoint.Core.Server.UI.Tools
 {

@@ -3,10 +3,7 @@ using QuadriBIMClientAPI;
 using Cyvovo.Core;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.UI;
-using Cyvovo.Novapoint.Core.Resources;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.FeatureQueryControl;
-using Cyvovo.Novapoint.Core.UI.FeatureQueryControl.Consumers;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Tools.UI;
 

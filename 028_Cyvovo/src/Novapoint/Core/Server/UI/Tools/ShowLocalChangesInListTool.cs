@@ -1,4 +1,5 @@
 using QuadriBIMClientAPI;
+using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.UI;
@@ -7,7 +8,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI.Tools
 {
     public class ShowLocalChangesInListTool : ShareSubToolBase
     {
-        private QuadriBIMClientAPI.QuadriSelection m_Selection;
+        private QuadriSelection m_Selection;
 
         public ShowLocalChangesInListTool()
             : base(true, new ShareToolOptions())
@@ -44,7 +45,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI.Tools
             m_Selection = changeListWindow.TaskSelection;            
         }
 
-        public QuadriBIMClientAPI.QuadriSelection Selection
+        public QuadriSelection Selection
         {
             get
             {
