@@ -627,6 +627,12 @@ namespace Beldalio.Core.IO.Xsd2FeatureCatalog
         {
         }
 
+        /// <summary>
+        /// The server remote schemas are fetched from (the application setting XsdSchemaServer, e.g. an address on
+        /// this machine): a schema's address is asked there by its path. Unset, a schema is fetched where it names.
+        /// </summary>
+        public static string SchemaServer { get; set; } = System.Configuration.ConfigurationManager.AppSettings["XsdSchemaServer"];
+
         static public StreamReader OpenReader(Uri schemaUri, bool isImplicit, List<string> searchPaths)
         {
             string lcAbsUri = schemaUri.AbsoluteUri.ToLower();
@@ -639,7 +645,8 @@ namespace Beldalio.Core.IO.Xsd2FeatureCatalog
                 {
                     try
                     {
-                        HttpWebRequest req = WebRequest.Create(schemaUri) as HttpWebRequest;
+                        Uri fetchUri = string.IsNullOrEmpty(SchemaServer) ? schemaUri : new Uri(new Uri(SchemaServer), schemaUri.PathAndQuery);
+                        HttpWebRequest req = WebRequest.Create(fetchUri) as HttpWebRequest;
                         HttpWebResponse resp = req.GetResponse() as HttpWebResponse;
                         if (req.ContentLength > 0)
                         {

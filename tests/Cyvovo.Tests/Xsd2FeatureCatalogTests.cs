@@ -115,5 +115,70 @@ namespace Cyvovo.Tests
                 }
             }
         }
+    
+
+        [Fact]
+        public void ASchemaImportedFromTheWebIsFetchedFromTheSchemaServerOfTheSettingAndCached()
+        {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "Xsd2FeatureCatalogTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
+            string remote = "http://schemas.example.org/roads/" + Guid.NewGuid().ToString("N") + "/base.xsd";
+            // The base types of the schema, imported from the web address; the roads themselves in a file here.
+            string baseSchema = Schema.Replace("<xs:element name=\"Road\" type=\"r:RoadType\" /><xs:element name=\"Sign\" type=\"r:SignType\" />", string.Empty);
+            string schemaFile = Path.Combine(Path.GetTempPath(), "Xsd2FeatureCatalogTests_" + Guid.NewGuid().ToString("N") + ".xsd");
+            File.WriteAllText(schemaFile,
+                "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" xmlns:r=\"urn:test:roads\" xmlns:m=\"urn:test:main\" targetNamespace=\"urn:test:main\" elementFormDefault=\"qualified\">" +
+                "<xs:import namespace=\"urn:test:roads\" schemaLocation=\"" + remote + "\" />" +
+                "<xs:element name=\"Road\" type=\"r:RoadType\" /></xs:schema>");
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add("http://localhost:" + port + "/");
+            server.Start();
+            string asked = null;
+            server.BeginGetContext(result =>
+            {
+                System.Net.HttpListenerContext context = server.EndGetContext(result);
+                asked = context.Request.Url.AbsolutePath;
+                byte[] body = System.Text.Encoding.UTF8.GetBytes(baseSchema);
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }, null);
+            string setting = GeographicXMLFormatSchemaProcessor.SchemaServer;
+            GeographicXMLFormatSchemaProcessor.SchemaServer = "http://localhost:" + port + "/";
+            GeographicXMLFormatSchemaProcessor.FCPidAndPath installed = null;
+            try
+            {
+                RoadSchemaProcessor processor = new RoadSchemaProcessor();
+                processor.AddXsdSchemaLocation(new Uri(schemaFile));
+                installed = processor.InstallOrUpdateFeatureCatalog();
+
+                Assert.Equal(new Uri(remote).AbsolutePath, asked);
+                Assert.True(File.Exists(GeographicXMLFormatSchemaProcessor.UriToLocalFileName(new Uri(remote))));
+                QuadriMetaModel metaModel = new QuadriMetaModel("Qg4", "XSDTEST", installed.Pid);
+                Assert.Contains(metaModel.FeatureTypes.Values, f => f.Name.EndsWith("Road"));
+            }
+            finally
+            {
+                GeographicXMLFormatSchemaProcessor.SchemaServer = setting;
+                server.Close();
+                File.Delete(schemaFile);
+                File.Delete(GeographicXMLFormatSchemaProcessor.UriToLocalFileName(new Uri(remote)));
+                if (null != installed)
+                {
+                    File.Delete(installed.Path);
+                    File.Delete(installed.Path + ".hash");
+                }
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
+            }
+        }
     }
 }
