@@ -39,7 +39,10 @@ namespace Cyvovo.Novapoint.Core.Toolkits
         /// Implicit values: Automatic is 0, Manual is 1.
         /// </summary>
         Automatic,
-        Manual
+        Manual,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        NoDialogOrErrorBox = Automatic
     }
 }
 

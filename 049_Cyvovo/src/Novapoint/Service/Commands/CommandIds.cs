@@ -21,5 +21,7 @@ namespace Cyvovo.Novapoint.Service.Commands
         public const int GetTerrainModelCommand = 14;
         public const int DesignShapeFeatures = 15;
         public const int ShowTaskResult = 16;
+        public const int ImportFromFile = 17;
+        public const int LongSectionPresentationTask = 18;
     }
 }

@@ -11,9 +11,7 @@ using nvdb;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Core;
 using Cyvovo.Novapoint.Core.LinearReferences;
-using Cyvovo.Novapoint.Core.Quantity;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Core.LinearReferences.Images;
 using Cyvovo.Novapoint.Service.Server;
 #endregion
 

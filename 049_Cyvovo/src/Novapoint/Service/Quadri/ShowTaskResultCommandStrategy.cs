@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Core.QuadriAPI;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Core;

@@ -8,5 +8,7 @@ namespace Cyvovo.Novapoint.Service.Quadri
     /// </summary>
     public abstract class SpatialAttributeReader : ServerCommandInvokerStrategy
     {
+        /// <summary>The strategy's logger, named after the strategy.</summary>
+        protected log4net.ILog cmg;
     }
 }

@@ -1,4 +1,3 @@
-using Cyvovo.Core.QuadriAPI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;

@@ -1707,7 +1707,7 @@ namespace Cyvovo.Novapoint.Core.Toolkits
         }
 
         public bool OpenFile(string file, string version, ImExFormatAdapterBase adapter, ObjectModel model,
-            bool isMultiFromOrigin)
+            bool isMultiFromOrigin = false)
         {
             return OpenFiles(new Collection<string>() { file }, new List<string>() { version }, adapter, string.Empty,
                 ref model, isMultiFromOrigin);
