@@ -47,7 +47,9 @@ namespace Cyvovo.Tests
         {
             File.WriteAllText(Path.Combine(m_Folder, "Terrain.xml"), "<TypeRegistry id=\"41\" name=\"Terrain\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignVolumeTests\">" +
                 "<FeatureType id=\"1\" name=\"Terrain surface\"><AttributeType id=\"101\" name=\"Surface\" spatialType=\"5\" /></FeatureType>" +
-                "<FeatureType id=\"2\" name=\"Boundary\"><AttributeType id=\"201\" name=\"Line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+                "<FeatureType id=\"2\" name=\"Boundary\"><AttributeType id=\"201\" name=\"Line\" spatialType=\"3\" /></FeatureType>" +
+                "<FeatureType id=\"3\" name=\"Volume\"><AttributeType id=\"301\" name=\"Volume\" valueType=\"VALUE_DOUBLE_T\" /><AttributeType id=\"302\" name=\"Region\" spatialType=\"5\" /></FeatureType>" +
+                "<FeatureType id=\"4\" name=\"Formation\"><AttributeType id=\"401\" name=\"Surface\" spatialType=\"5\" /></FeatureType></TypeRegistry>");
             int defaultTypeRegistryId = QuadriProjectCreateArgs.DefaultTypeRegistryId;
             string defaultOwner = QuadriProjectCreateArgs.DefaultOwner, defaultProducer = QuadriProjectCreateArgs.DefaultProducer;
             QuadriModelFactory.InitNVDB("Qg4", "DesignVolumeTests", 41, m_Folder, "", "", "");
@@ -66,7 +68,12 @@ namespace Cyvovo.Tests
 
         private static QuadriFeatureItem Surface(QuadriModel model, params Point3D[] ring)
         {
-            QuadriFeatureItem surface = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+            return Surface(model, 1, ring);
+        }
+
+        private static QuadriFeatureItem Surface(QuadriModel model, int featureTypeId, params Point3D[] ring)
+        {
+            QuadriFeatureItem surface = model.Project.GetEmptyFeatureSet().CreateNewFeature(featureTypeId);
             var polygon = new Polygon3D();
             polygon.AddRange(ring);
             new ApplyPolygonGeometryCommand(surface, surface.FeatureType.SpatialAttributeTypes[0], polygon).Execute();
@@ -234,5 +241,54 @@ namespace Cyvovo.Tests
                 Assert.Equal(before + 2, model.Project.GetCompleteFeatureSet().Count);
             });
         }
-    }
+    
+
+        /// <summary>The volume tool's computation, open to the test.</summary>
+        private class TestVolumeTool : Cyvovo.Novapoint.Extensions.Design.Tools.VolumeTool
+        {
+            public bool Compute(List<SegmentVolumes> result, QuadriFeatureSet features, double gridSize, string report, List<Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler.Entity.VolumeDefinition> definitions, QuadriFeatureItem alignment, double step)
+            {
+                return CreateVolumes(result, features, gridSize, gridSize > 0, report, definitions, alignment, step, alignment != null, true, true, new Moq.Mock<Cyvovo.Core.UI.Progress.IProgressItem>().Object);
+            }
+        }
+
+        [Fact]
+        public void TheVolumeToolComputesTheFillAndCutOfTwoSurfacesOfAVolumeDefinitionFileIntoItsReportAndVolumeFeatures()
+        {
+            string definitionFile = Path.Combine(m_Folder, "Terrain" + Cyvovo.Novapoint.Core.IO.VolumeDefinitionFileUtil.FileExtension);
+            File.WriteAllText(definitionFile, "<VolumeDefinitionFile ShortDescription=\"Terrain\" Group=\"Road\">" +
+                "<VolumeDefinition Name=\"Fill\"><VolumeFeature FeatureTypeID=\"3\" ValueAttributeTypeID=\"301\" SpatialAttributeTypeID=\"302\" /><TopSurface FeatureTypeID=\"1\" /><BottomSurface FeatureTypeID=\"4\" /></VolumeDefinition>" +
+                "<VolumeDefinition Name=\"Cut\"><VolumeFeature FeatureTypeID=\"3\" ValueAttributeTypeID=\"301\" SpatialAttributeTypeID=\"302\" /><TopSurface FeatureTypeID=\"4\" /><BottomSurface FeatureTypeID=\"1\" /></VolumeDefinition></VolumeDefinitionFile>");
+            var found = Cyvovo.Novapoint.Core.IO.VolumeDefinitionFileUtil.VolumeDefinitionFileScanner.ScanVolumeDefinitionFiles(
+                new Dictionary<string, Cyvovo.Novapoint.Core.IO.VolumeDefinitionFileUtil.VolumeDefinitionFileType> { { m_Folder, Cyvovo.Novapoint.Core.IO.VolumeDefinitionFileUtil.VolumeDefinitionFileType.ProjectFolder } });
+            Assert.Equal(definitionFile, found.VolumeDefinitionInfos["Road"].Single().FilePath);
+            var definitions = new Cyvovo.Novapoint.Core.IO.XmlVolumeDefinitionReader().CreateVolumeDefinitions(definitionFile);
+            string report = Path.Combine(m_Folder, "Volumes.csv");
+            WithModel(model =>
+            {
+                // A flat surface at 10.5 over 0..10 above a formation z = 10 + x / 10: fill where x < 5, cut where x > 5.
+                QuadriFeatureItem flat = Surface(model, 1, new Point3D(0, 0, 10.5), new Point3D(10, 0, 10.5), new Point3D(10, 10, 10.5), new Point3D(0, 10, 10.5), new Point3D(0, 0, 10.5));
+                QuadriFeatureItem formation = Surface(model, 4, new Point3D(-5, -5, 9.5), new Point3D(15, -5, 11.5), new Point3D(15, 15, 11.5), new Point3D(-5, 15, 9.5), new Point3D(-5, -5, 9.5));
+                var tool = new TestVolumeTool();
+                var result = new List<SegmentVolumes>();
+                Assert.True(tool.Compute(result, Set(model, flat, formation), 0.0, report, definitions, null, 0.0));
+
+                Assert.Equal(new[] { 12.5, 12.5 }, result.Single().Volumes.Select(v => System.Math.Round(v.Value, 9)));
+                Assert.Equal(new[] { "Segment;Start;End;Fill;Cut;Total", "1;;;12.500;12.500;25.000" }, File.ReadAllLines(report));
+                Assert.Equal(2, result.Single().VolumeFeatureIds.Count);
+                QuadriFeatureSet all = model.Project.GetCompleteFeatureSet();
+                var volumes = Enumerable.Range(0, all.Count).Select(all.GetItem).Where(f => f.FeatureTypeId == 3).ToList();
+                Assert.Equal(new[] { 12.5, 12.5 }, volumes.Select(f => System.Math.Round(((QuadriDoubleAttribute)f.Attributes.GetAttribute(301)).Value, 9)));
+
+                // The grid method reads the heights at the cells' centres; segments of 5 along a line at y = 5 split the fill from the cut.
+                QuadriFeatureItem alignment = Boundary(model, 0, 5, 10, 5);
+                result.Clear();
+                Assert.True(tool.Compute(result, Set(model, flat, formation), 1.0, report, definitions, alignment, 5.0));
+                Assert.Equal(2, result.Count);
+                Assert.Equal(new[] { 12.5, 0.0 }, result[0].Volumes.Select(v => System.Math.Round(v.Value, 9)));
+                Assert.Equal(new[] { 0.0, 12.5 }, result[1].Volumes.Select(v => System.Math.Round(v.Value, 9)));
+                Assert.Equal("2;5.000;10.000;0.000;12.500;12.500", File.ReadAllLines(report)[2]);
+            });
+        }
+}
 }

@@ -16,6 +16,11 @@ namespace Cyvovo.Novapoint.Core.IO
 		/// <summary>
 		/// Grid
 		/// </summary>
-		Grid = 2
+		Grid = 2,
+		// Files of other versions name some values by other names: those stand for the same value.
+		SigradGeometryTypeMany = Tin,
+		GridBased = Grid,
+		TriangleSurface = Tin,
+		GridSurface = Grid
     }
 }

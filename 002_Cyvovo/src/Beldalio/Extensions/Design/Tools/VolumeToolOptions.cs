@@ -3,6 +3,8 @@ using System.Reflection;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

@@ -28,6 +28,7 @@ using Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler.Entity;
 
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 
 
@@ -209,7 +210,10 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
                 Options.FeatureSelection = m_FeatureQueryTool.Options.SelectionQuery;
                 QuadriFeatureSet current = m_FeatureQueryTool.Options.RunCurrentQuery(true);
                 
-                SelectManager.Instance.MultipleItemsChosen(m_FeatureQueryTool.Options.CurrentFeatures, ItemCombinationMethod.NewSelection);
+                var chosen = new SelectionSet();
+                for (int i = 0; i < current.Count; i++)
+                    chosen.Add(current.GetItem(i));
+                SelectManager.Instance.MultipleItemsChosen(chosen, ItemCombinationMethod.NewSelection);
 
                 
                 int minimumSize = ComputeMinimumGridSize(current, maxNumberOfRays);

@@ -78,5 +78,21 @@ namespace Cyvovo.Novapoint.Core.Tools.Utilities
             }
             return QuadriNetElementQuery.CreateInstanceQuery(netElements);
         }
-    }
+    
+
+        /// <summary>
+        /// An instance query of the features of the set whose ids are given (ids the set lacks are left out).
+        /// </summary>
+        public static QuadriFeatureQuery CreateQueryForFeatures(QuadriFeatureSet features, System.Collections.Generic.List<int> featureIds)
+        {
+            var chosen = new System.Collections.Generic.List<QuadriFeatureItem>();
+            for (int i = 0; i < features.Count; i++)
+            {
+                QuadriFeatureItem feature = features.GetItem(i);
+                if (featureIds.Contains(feature.FeatureId))
+                    chosen.Add(feature);
+            }
+            return QuadriFeatureQuery.CreateInstanceQuery(chosen);
+        }
+}
 }

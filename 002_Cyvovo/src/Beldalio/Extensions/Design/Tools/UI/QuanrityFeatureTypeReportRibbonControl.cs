@@ -13,6 +13,8 @@ using Cyvovo.Beldalio.Core;
 using log4net;
 using Cyvovo.Beldalio.Extensions.Design.Properties;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Extensions.Design.Tools;
+using ConfigurationResources = Cyvovo.Novapoint.Core.ConfigurationResources;
 
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI

@@ -4,6 +4,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 {
@@ -61,7 +62,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
             };
             mainStrip.RibbonChunkItems.Add(new UiRibbonLabel(Properties.RibbonResources.VolumeMethodRibbonControl_GeometryTypeLabel)
 			{
-				SuperToolTip = new Core.Actions.SuperToolTip(
+				SuperToolTip = new Cyvovo.Core.Actions.SuperToolTip(
 					Properties.RibbonResources.VolumeMethodRibbonControl_GeometryTypeTooltip,
 					Properties.RibbonResources.VolumeMethodRibbonControl_GeometryTypeDescription)
 			});
@@ -69,7 +70,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 			// tooltip.
 			mainStrip.RibbonChunkItems.Add(m_GridSizeCaption = new UiRibbonLabel(Properties.RibbonResources.VolumeMethodRibbonControl_GridSizeLabel)
 			{
-	            SuperToolTip = new Core.Actions.SuperToolTip(
+	            SuperToolTip = new Cyvovo.Core.Actions.SuperToolTip(
 					Properties.RibbonResources.VolumeMethodRibbonControl_GridSizeTooltip,
 					Properties.RibbonResources.VolumeMethodRibbonControl_GridSizeDescription1 + "\n" +
 				    string.Format(Properties.RibbonResources.VolumeMethodRibbonControl_GridSizeDescription2,m_MinimumGridSize))
@@ -271,7 +272,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 					m_GridSizeCombo.Enabled = false;
                     // A triangle surface has no grid, so the size combo is disabled and its
                     // tooltip is replaced with the text that applies to that case.
-                    this.m_GridSizeCaption.SuperToolTip = new Core.Actions.SuperToolTip(
+                    this.m_GridSizeCaption.SuperToolTip = new Cyvovo.Core.Actions.SuperToolTip(
                         Properties.RibbonResources.VolumeMethodRibbonControl_GridSizeTooltip,
                         Properties.RibbonResources.VolumeMethodRibbonControl_GridSizeDescription3);
                     Options.MethodSurfaceGeometryType = SurfaceGeometryType.TriangleSurface;
@@ -281,7 +282,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
 					m_GridSizeCombo.Enabled = true;
                     // Restore the same tooltip the constructor builds, using the current minimum
                     // grid size.
-                    this.m_GridSizeCaption.SuperToolTip = new Core.Actions.SuperToolTip(
+                    this.m_GridSizeCaption.SuperToolTip = new Cyvovo.Core.Actions.SuperToolTip(
                         Properties.RibbonResources.VolumeMethodRibbonControl_GridSizeTooltip,
                         Properties.RibbonResources.VolumeMethodRibbonControl_GridSizeDescription1 + "\n" +
                         string.Format(Properties.RibbonResources.VolumeMethodRibbonControl_GridSizeDescription2,m_MinimumGridSize));

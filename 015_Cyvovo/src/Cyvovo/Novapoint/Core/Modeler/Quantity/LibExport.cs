@@ -41,6 +41,19 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
         {
             nvdb.FeatureSetData first = nvdb.NativeStore.Get<nvdb.FeatureSetData>(surfaces1);
             List<Piece> pieces = Overlay(Triangles(first), Triangles(nvdb.NativeStore.Get<nvdb.FeatureSetData>(surfaces2)));
+            int attributeTypeId = SpatialAttributeType(first.Project, featureTypeId, Surface3D, Surface2D);
+            List<List<List<Point3D>>> regions = Regions(pieces);
+            foreach (List<List<Point3D>> rings in regions)
+                first.Project.CreateFeature(featureTypeId).Attributes[attributeTypeId] = rings.Select(r => Raw(r, true)).ToArray();
+            m_Log.DebugFormat("{0} regions of feature type {1} from {2} pieces", regions.Count, featureTypeId, pieces.Count);
+        }
+
+        /// <summary>
+        /// The regions (outer ring, then the holes inside it) the parts of the pieces where the first
+        /// surface lies above the second make together: the edges two parts share drop out.
+        /// </summary>
+        internal static List<List<List<Point3D>>> Regions(IEnumerable<Piece> pieces)
+        {
             var edges = new Dictionary<string, Point3D[]>();
             foreach (Piece piece in pieces)
             {
@@ -62,14 +75,20 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
             var holes = new List<List<Point3D>>();
             foreach (List<Point3D> ring in Chain(edges.Values.ToList(), true))
                 (Area(ring) > 0 ? outers : holes).Add(ring);
-            int attributeTypeId = SpatialAttributeType(first.Project, featureTypeId, Surface3D, Surface2D);
+            var regions = new List<List<List<Point3D>>>();
             foreach (List<Point3D> outer in outers)
             {
-                var rings = new List<double[][]> { Raw(outer, true) };
-                rings.AddRange(holes.Where(h => Inside(outer, h[0])).Select(h => Raw(h, true)));
-                first.Project.CreateFeature(featureTypeId).Attributes[attributeTypeId] = rings.ToArray();
+                var rings = new List<List<Point3D>> { outer };
+                rings.AddRange(holes.Where(h => Inside(outer, h[0])));
+                regions.Add(rings);
             }
-            m_Log.DebugFormat("{0} regions of feature type {1} from {2} pieces", outers.Count, featureTypeId, pieces.Count);
+            return regions;
+        }
+
+        /// <summary>Whether the point lies in the region (inside its outer ring, outside its holes).</summary>
+        internal static bool Inside(List<List<Point3D>> region, Point3D point)
+        {
+            return Inside(region[0], point) && !region.Skip(1).Any(hole => Inside(hole, point));
         }
 
         /// <summary>
@@ -91,11 +110,12 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
         }
 
         /// <summary>
-        /// The volume between two surfaces given by their triangles: <paramref name="above"/> where the
-        /// first lies above the second, <paramref name="below"/> where it lies below; the area they overlap.
-        /// With a grid size above 0 the heights are read at the centre of each grid cell instead.
+        /// The volume between two surfaces (the pieces of their overlay): <paramref name="above"/> where
+        /// the first lies above the second, <paramref name="below"/> where it lies below, of the pieces
+        /// whose centre the filter takes; the area they cover. With a grid size above 0 the heights are
+        /// read at the centre of each grid cell over the first surface instead.
         /// </summary>
-        internal static double Volumes(List<Point3D[]> first, List<Point3D[]> second, double gridSize, out double above, out double below)
+        internal static double Volumes(List<Piece> pieces, List<Point3D[]> first, List<Point3D[]> second, double gridSize, Func<Point3D, bool> filter, out double above, out double below)
         {
             above = below = 0.0;
             double area = 0.0;
@@ -110,7 +130,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
                     for (double y = minY + gridSize / 2; y < maxY; y += gridSize)
                     {
                         double z1, z2;
-                        if (!VolumeManager.HeightAt(first, x, y, out z1) || !VolumeManager.HeightAt(second, x, y, out z2))
+                        if (!filter(new Point3D(x, y, 0.0)) || !VolumeManager.HeightAt(first, x, y, out z1) || !VolumeManager.HeightAt(second, x, y, out z2))
                             continue;
                         double d = (z1 - z2) * gridSize * gridSize;
                         if (d > 0) above += d; else below -= d;
@@ -119,7 +139,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
                 }
                 return area;
             }
-            foreach (Piece piece in Overlay(first, second))
+            foreach (Piece piece in pieces.Where(p => filter(p.Centre)))
             {
                 double a, b;
                 area += piece.Volumes(out a, out b);
@@ -170,7 +190,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
         }
 
         /// <summary>The pieces of the overlay: every first triangle cut by every second one it overlaps.</summary>
-        static List<Piece> Overlay(List<Point3D[]> first, List<Point3D[]> second)
+        internal static List<Piece> Overlay(List<Point3D[]> first, List<Point3D[]> second)
         {
             var pieces = new List<Piece>();
             foreach (Point3D[] a in first)
@@ -377,7 +397,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
         /// A convex piece of the overlay (counter-clockwise): its corners at the first surface's heights
         /// and the height difference (first less second) at each corner.
         /// </summary>
-        class Piece
+        internal class Piece
         {
             readonly List<Point3D> m_Corners;
             readonly List<double> m_Differences;
@@ -386,6 +406,12 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
             {
                 m_Corners = corners;
                 m_Differences = differences;
+            }
+
+            /// <summary>The mean of the corners (inside, as the piece is convex).</summary>
+            public Point3D Centre
+            {
+                get { return new Point3D(m_Corners.Average(p => p.X), m_Corners.Average(p => p.Y), m_Corners.Average(p => p.Z)); }
             }
 
             /// <summary>The part where the first surface lies above the second (empty when none).</summary>

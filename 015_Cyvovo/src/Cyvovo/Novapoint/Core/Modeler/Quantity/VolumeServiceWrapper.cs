@@ -9,7 +9,7 @@ using Cyvovo.Novapoint.Core.IO.VolumeDefinitionHandler.Entity;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity
 {
-    public class VolumeServiceWrapper
+    public partial class VolumeServiceWrapper
     {
         private static ILog Logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
