@@ -17,6 +17,8 @@ using SplitRefLinkFSM = Cyvovo.Novapoint.Core.Network.SplitRefLinkFSM.FSM;
 using MoveNodeAlongRefLinkFSM = Cyvovo.Novapoint.Core.Network.MoveNodeAlongRefLinkFSM.FSM;
 using DrawRefLinkFSM = Cyvovo.Novapoint.Core.Network.DrawRefLinkFSM.FSM;
 using DisconnectRefLinkFSM = Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM.FSM;
+using NetworkContextMenuFSM = Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM.FSM;
+using RevertRefLinkFSM = Cyvovo.Novapoint.Core.Network.RevertRefLinkFSM.FSM;
 
 namespace Cyvovo.Tests
 {
@@ -417,6 +419,184 @@ namespace Cyvovo.Tests
                     Assert.Equal(5, netElements.Count);
                     Assert.Single(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.getConnectedNetNodes(
                         (QuadriRefLink)netElements.GetItemFromID(first.NetElementId), (QuadriRefLink)netElements.GetItemFromID(second.NetElementId)));
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheNetworkContextMenuOffersItsToolsOnTheLinkRightClickedAndItsSplitEntrySplitsTheLinkThere()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.TopologyCleaner.createMissingNodes(model.Project.GetCompleteNetElementSet());
+                    ApplicationBase application = ApplicationBase.Instance;
+                    Cyvovo.Novapoint.Core.Network.Tools.SplitRefLinkTool split = new Cyvovo.Novapoint.Core.Network.Tools.SplitRefLinkTool("SplitRefLink", "Split ref link") { CurrentModel = model };
+                    ((SplitRefLinkInteractionController)split.InteractionController).MinGeometricLength = 10.0;
+                    NetworkContextMenuInteractionController controller = new NetworkContextMenuInteractionController
+                    {
+                        CurrentModel = model, OperateDate = new QuadriDateTime(new DateTime(2024, 1, 1)), SplitRefLinkTool = split
+                    };
+                    application.InteractionManager.Activate(controller);
+                    NetworkContextMenuFSM fsm = Assert.IsType<NetworkContextMenuFSM>(application.FsmManager.Current);
+
+                    // A right click on the link and its node at the start: the link comes first, with the tools given.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), ScaleFactor = 0.5 };
+                    QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(link, new Point3D(0, 0, 10), 0.001);
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(node, new Point3D(150, 200, 10), 2));
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 3));
+                    Assert.True(fsm.Consume("Mouse3Released", click));
+                    Assert.Equal("ShowMenuState", fsm.CurrentState.Name);
+                    Assert.Equal(new[] { link.ToString(), node.ToString() }, fsm.ContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Select(item => item.Text));
+                    System.Windows.Forms.ToolStripMenuItem linkMenu = (System.Windows.Forms.ToolStripMenuItem)fsm.ContextMenu.Items[0];
+                    Assert.Equal(new[] { "Split ref link", "Delete" }, linkMenu.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Select(item => item.Text));
+                    // The station of the point along the link, 250 m of 500 m, beside the link's text.
+                    Assert.Equal("Station number: 250.0", Cyvovo.Novapoint.Core.Network.OsgEditionHelper.GetStationNumberAsString(click.IntersectionInfo.IntersectedFeatures, click.ScaleFactor, 150, 200, "Station number", false));
+
+                    // Its split entry selects the link at the point and starts the split machine, which splits it there.
+                    linkMenu.DropDownItems[0].PerformClick();
+                    SplitRefLinkFSM splitFsm = Assert.IsType<SplitRefLinkFSM>(application.FsmManager.Current);
+                    Assert.True(splitFsm.Consume("Mouse1Released", click));
+                    Assert.True(splitFsm.Consume("FinishEditing", click));
+                    Assert.Equal(5, model.Project.GetCompleteNetElementSet().Count);
+                    Assert.Equal(250.0, link.Length, 6);
+                    application.ToolManager.CancelActiveTool();
+                    application.InteractionManager.Deactivate(controller);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheRevertMachineMakesALinkOfEachPartOfThePickedLinkConnectedByANodeBetweenAndUndoBringsTheLinkBack()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // One link of two parts (500 m and 100 m), sewn from the two, with nothing located on it.
+                    new Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.RemoveNetworkObjectCommand(marking).Execute();
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(first, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(second, Cyvovo.Core.Selection.ItemCombinationMethod.Add);
+                    new SewRefLinkFSM(model, first, null, false);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Assert.Equal(2, first.GetRefLinkParts().Count);
+                    Assert.Equal(3, model.Project.GetCompleteNetElementSet().Count);
+
+                    // The revert tool's controller becomes active; a click on the link reverts it.
+                    ApplicationBase application = ApplicationBase.Instance;
+                    RevertRefLinkInteractionController controller = new RevertRefLinkInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model };
+                    application.InteractionManager.Activate(controller);
+                    RevertRefLinkFSM fsm = Assert.IsType<RevertRefLinkFSM>(application.FsmManager.Current);
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(first, new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    // Two links, of 500 m and 100 m, each of one part, meet at a new node at (300,400); the old link goes.
+                    Assert.False(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.IsAlive(first));
+                    QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+                    Assert.Equal(5, netElements.Count);
+                    QuadriRefLink[] links = Enumerable.Range(0, netElements.Count).Select(i => netElements.GetItem(i)).OfType<QuadriRefLink>().OrderByDescending(l => l.Length).ToArray();
+                    Assert.Equal(new[] { 500.0, 100.0 }, links.Select(l => Math.Round(l.Length, 6)));
+                    Assert.All(links, l => Assert.Equal(1, l.GetRefLinkParts().Count));
+                    QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(links[0], new Point3D(300, 400, 10), 0.001);
+                    Assert.NotNull(node);
+                    Assert.True(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.IsConnected(links[1], node));
+                    Assert.NotNull(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(links[0], new Point3D(0, 0, 10), 0.001));
+                    Assert.NotNull(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(links[1], new Point3D(300, 500, 10), 0.001));
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(3, model.Project.GetCompleteNetElementSet().Count);
+                    QuadriRefLink back = Assert.IsType<QuadriRefLink>(model.Project.GetCompleteNetElementSet().GetItemFromID(first.NetElementId));
+                    Assert.Equal(600.0, back.Length, 6);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheContextMenusMergeEntryOnTwoPartsMeetingAtThePointMergesTheSecondIntoTheFirstOnceConfirmedAndUndoSplitsThemAgain()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // One link of two parts, 500 m and 100 m, meeting at (300,400).
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(first, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(second, Cyvovo.Core.Selection.ItemCombinationMethod.Add);
+                    new SewRefLinkFSM(model, first, null, false);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    QuadriRefLinkPartSet parts = first.GetRefLinkParts();
+                    Assert.Equal(2, parts.Count);
+
+                    ApplicationBase application = ApplicationBase.Instance;
+                    Cyvovo.Novapoint.Core.Network.Tools.MergeRefLinkTool merge = new Cyvovo.Novapoint.Core.Network.Tools.MergeRefLinkTool("Merge", "Merge", new MergeRefLinkInteractionController()) { CurrentModel = model };
+                    NetworkContextMenuInteractionController controller = new NetworkContextMenuInteractionController
+                    {
+                        CurrentModel = model, OperateDate = new QuadriDateTime(new DateTime(2024, 1, 1)), MergeRefLinkTool = merge
+                    };
+                    application.InteractionManager.Activate(controller);
+                    NetworkContextMenuFSM fsm = Assert.IsType<NetworkContextMenuFSM>(application.FsmManager.Current);
+
+                    // A right click on the first part offers it with its merge entry.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(parts.GetItem(0), new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("Mouse3Released", click));
+                    System.Windows.Forms.ToolStripMenuItem partMenu = Assert.IsType<System.Windows.Forms.ToolStripMenuItem>(Assert.Single(fsm.ContextMenu.Items.Cast<object>()));
+                    Assert.Equal(new[] { "Merge", "Delete" }, partMenu.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Select(item => item.Text));
+
+                    // Its merge entry selects the part and starts the merge machine on it; a pick on the second part
+                    // (which meets it) waits to be confirmed.
+                    partMenu.DropDownItems[0].PerformClick();
+                    Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM.FSM mergeFsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.MergeRefLinkFSM.FSM>(application.FsmManager.Current);
+                    Assert.Equal(parts.GetItem(0).RefLinkPartNumber, mergeFsm.TargetRefLinkPart.RefLinkPartNumber);
+                    click = new OSGParamArgs { MouseWorldCoords = new Point3D(300, 450, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(parts.GetItem(1), new Point3D(300, 450, 10), 1));
+                    Assert.True(mergeFsm.Consume("Mouse1Released", click));
+                    Assert.Equal("MergingRefLinksState", mergeFsm.CurrentState.Name);
+                    Assert.Equal(2, first.GetRefLinkParts().Count);
+                    Assert.True(mergeFsm.Consume("FinishEditing", click));
+
+                    // One part of 600 m is left on the link.
+                    Assert.Equal(1, first.GetRefLinkParts().Count);
+                    Assert.Equal(600.0, first.GetRefLinkParts().GetItem(0).Length, 6);
+                    application.ToolManager.CancelActiveTool();
+                    application.InteractionManager.Deactivate(controller);
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(2, first.GetRefLinkParts().Count);
                 }
                 finally
                 {
