@@ -183,6 +183,18 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Makes a new version of the feature from <paramref name="startDate"/>: what it was until then is kept as its
+        /// earlier version (a copy with its lasting id, ended at that date), and the feature goes on as the new one.
+        /// </summary>
+        public void CreateFeatureVersion(DateTime startDate)
+        {
+            QuadriFeatureItem earlier = Project.GetEmptyFeatureSet().CreateFeatureCopy(this, true);
+            earlier.VersionStartDate = VersionStartDate;
+            earlier.VersionEndDate = startDate;
+            VersionStartDate = startDate;
+        }
+
+        /// <summary>
         /// The records of the project's earlier versions of the feature: other features that share its lasting id and
         /// have ended.
         /// </summary>

@@ -79,7 +79,13 @@ namespace Cyvovo.Novapoint.DoubletChecker
 
         // Files of other versions name some values by other names: those stand for the same value.
         ReplaceExistingWithImport = ADD,
-        ExportExisting = DELETE
+        ExportExisting = DELETE,
+        Merge = MERGE,
+
+        /// <summary>
+        /// A merge that first ends the existing feature's version: the merged values start a new version of it.
+        /// </summary>
+        MergeAttributes = MERGE + 1
     }
 
     public enum PresentationLevelEnum

@@ -318,6 +318,11 @@ namespace Cyvovo.Novapoint.DoubletChecker
         public DoubletAction ImportAction { get; set; }
         public DoubletAction ExistingAction { get; set; }
 
+        /// <summary>
+        /// Told before and after the doublet is merged, or null when nothing is to be told.
+        /// </summary>
+        public IRuleEventHandler RuleEventHandler { get; set; }
+
         public bool HasReplaceStatus
         {
             get => m_HasReplaceStatus;

@@ -10,6 +10,8 @@ using Cyvovo.Novapoint.DoubletChecker;
 
 namespace Cyvovo.Novapoint.Toolkits
 {
+    using Novapoint = Cyvovo.Novapoint;
+
     public static class GenericDoubletHelper
     {
         /// <summary>
@@ -178,11 +180,11 @@ namespace Cyvovo.Novapoint.Toolkits
         {
             destinationModel.BeginUpdate();
             DateTime iFeatVrsBeginDate = DateTime.Now;
-            if (properties?.TaskDefinition != null)
+            if (properties.TaskDefinition != null)
             {
                 if (properties.TaskDefinition.Properties.ContainsDateProperty("FEATURES_STARTDATE"))
                 {
-                    if (!DateTime.TryParseExact(properties.TaskDefinition.Properties.DateProperties["FEATURES_STARTDATE"].ToString(), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out iFeatVrsBeginDate))
+                    if (!DateTime.TryParseExact(properties.TaskDefinition.Properties.get_DateProperties("FEATURES_STARTDATE").ToString(), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out iFeatVrsBeginDate))
                     {
                         iFeatVrsBeginDate = DateTime.Now;
                     }
