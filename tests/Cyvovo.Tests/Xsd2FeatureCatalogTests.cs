@@ -90,7 +90,7 @@ namespace Cyvovo.Tests
                 QuadriFeatureTypeItem roadType = metaModel.FeatureTypes.Values.Single(f => f.Name.EndsWith("Road"));
                 Assert.Equal(QuadriSpatialType.CURVE3D_T, roadType.SpatialAttributeTypes[0].SpatialType);
                 FeatureCatalog catalog = FeatureCatalog.PopulateFeatureCatalog(metaModel);
-                FeatureCatalog.FeatureTypesRow[] featureTypes = catalog.FeatureTypes.Rows.Cast<FeatureCatalog.FeatureTypesRow>().ToArray();
+                FeatureCatalog.FeatureTypesRow[] featureTypes = catalog.FeatureTypes.Where(f => f.FeatureTypePid != FeatureCatalog.NoFeatureTypePid).ToArray();
                 Assert.Equal(new[] { "Road", "Sign" }, featureTypes.Select(f => f.FeatureTypeName).Where(n => !n.StartsWith("_____")).Select(n => n.Split(':').Last()).OrderBy(n => n).ToArray());
                 Assert.Contains(featureTypes, f => f.FeatureTypeName == "_____CatalogueSource: " + new Uri(schemaFile));
 

@@ -224,7 +224,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             public List<MappingValue> MappingValues { get; } = new List<MappingValue>();
 
             /// <summary>What the rule writes at the destination.</summary>
-            public DestinationValueType DestinationShapeTypeEnum => (DestinationValueType)DestinationAttributeType;
+            public DestinationValueType DestinationShapeTypeEnum => (DestinationValueType)DestinationShapeType;
 
             /// <summary>The source attribute type path the rule reads.</summary>
             public int[] SourceAttributeTypeIds => AttributeTypePath("SourceAttributeType");
@@ -755,7 +755,8 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 Columns.Add("SourceAttributeType4Id", typeof(int));
                 Columns.Add("SourceAttributeType5Id", typeof(int));
                 Columns.Add("SourceAttributeName", typeof(string));
-                Columns.Add("SourceAttributeType", typeof(int));
+                Columns.Add("SourceAttributeType", typeof(string));
+                Columns.Add("SourceShapeType", typeof(int));
                 Columns.Add("SourceAttributeValue", typeof(string));
                 Columns.Add("SourceAttributeValueFormat", typeof(string));
                 Columns.Add("DestinationFeatureTypeId", typeof(int));
@@ -765,7 +766,8 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 Columns.Add("DestinationAttributeType4Id", typeof(int));
                 Columns.Add("DestinationAttributeType5Id", typeof(int));
                 Columns.Add("DestinationAttributeName", typeof(string));
-                Columns.Add("DestinationAttributeType", typeof(int));
+                Columns.Add("DestinationAttributeType", typeof(string));
+                Columns.Add("DestinationShapeType", typeof(int));
                 Columns.Add("Format", typeof(string));
                 Columns.Add("Plugin", typeof(string));
                 Columns.Add("SourceFeatureTypeSort", typeof(string));
@@ -912,13 +914,21 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
 
             public bool IsSourceAttributeNameNull() => IsNull("SourceAttributeName");
 
-            public int SourceAttributeType
+            /// <summary>The attribute type path the rule reads, by name.</summary>
+            public string SourceAttributeType
             {
-                get => Get<int>("SourceAttributeType");
+                get => Get<string>("SourceAttributeType");
                 set => this["SourceAttributeType"] = value;
             }
 
-            public bool IsSourceAttributeTypeNull() => IsNull("SourceAttributeType");
+            /// <summary>What the rule reads at the source (a <see cref="SourceValueType"/>).</summary>
+            public int SourceShapeType
+            {
+                get => Get<int>("SourceShapeType");
+                set => this["SourceShapeType"] = value;
+            }
+
+            public bool IsSourceShapeTypeNull() => IsNull("SourceShapeType");
 
             public string SourceAttributeValue
             {
@@ -992,13 +1002,21 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
 
             public bool IsDestinationAttributeNameNull() => IsNull("DestinationAttributeName");
 
-            public int DestinationAttributeType
+            /// <summary>The attribute type path the rule writes, by name.</summary>
+            public string DestinationAttributeType
             {
-                get => Get<int>("DestinationAttributeType");
+                get => Get<string>("DestinationAttributeType");
                 set => this["DestinationAttributeType"] = value;
             }
 
-            public bool IsDestinationAttributeTypeNull() => IsNull("DestinationAttributeType");
+            /// <summary>What the rule writes at the destination (a <see cref="DestinationValueType"/>).</summary>
+            public int DestinationShapeType
+            {
+                get => Get<int>("DestinationShapeType");
+                set => this["DestinationShapeType"] = value;
+            }
+
+            public bool IsDestinationShapeTypeNull() => IsNull("DestinationShapeType");
 
             public string Format
             {

@@ -158,11 +158,12 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                     row.SourceFeatureTypeId = entry.SourceFeatureTypeId;
                     row.SourceFeatureTypeSort = FeatureTypeName(sourceFeatureCatalog, entry.SourceFeatureTypeId);
                 }
-                row.SourceAttributeType = (int)entry.SourceType;
+                row.SourceShapeType = (int)entry.SourceType;
                 if (entry.HasSourceFeatureAttributeTypeId)
                 {
                     SourceFeatureAttributeTypeId source = entry.SourceFeatureAttributeTypeId;
                     SetAttributePath(row, "SourceAttributeType", source);
+                    row.SourceAttributeType = AttributePathName(sourceFeatureCatalog, row.SourceAttributeTypeIds);
                     if (source.NameValuePair != null)
                     {
                         row.SourceAttributeName = source.NameValuePair.AttributeForNameValue;
@@ -178,11 +179,12 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                     row.DestinationFeatureTypeId = entry.DestinationFeatureTypeId;
                     row.DestinationFeatureTypeSort = FeatureTypeName(destinationFeatureCatalog, entry.DestinationFeatureTypeId);
                 }
-                row.DestinationAttributeType = (int)entry.DestinationType;
+                row.DestinationShapeType = (int)entry.DestinationType;
                 if (entry.HasDestinationFeatureAttributeTypeId)
                 {
                     DestinationFeatureAttributeTypeId destination = entry.DestinationFeatureAttributeTypeId;
                     SetAttributePath(row, "DestinationAttributeType", destination);
+                    row.DestinationAttributeType = AttributePathName(destinationFeatureCatalog, AttributePath(row, "DestinationAttributeType"));
                     if (destination.NameValuePair != null)
                     {
                         row.DestinationAttributeName = destination.NameValuePair.AttributeForNameValue;
@@ -309,8 +311,8 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
         private static void SaveFA2FA(ConversionSet.FA2FAsRow row, FA2FATableEntry entry)
         {
             entry.SourceFeatureTypeId = row.IsSourceFeatureTypeIdNull() ? 0 : row.SourceFeatureTypeId;
-            if (!row.IsSourceAttributeTypeNull())
-                entry.SourceType = (SourceValueType)row.SourceAttributeType;
+            if (!row.IsSourceShapeTypeNull())
+                entry.SourceType = (SourceValueType)row.SourceShapeType;
             if (!row.IsSourceAttributeTypeIdNull())
             {
                 SourceFeatureAttributeTypeId source = entry.SourceFeatureAttributeTypeId;
@@ -322,7 +324,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             }
             if (!row.IsDestinationFeatureTypeIdNull())
                 entry.DestinationFeatureTypeId = row.DestinationFeatureTypeId;
-            if (!row.IsDestinationAttributeTypeNull())
+            if (!row.IsDestinationShapeTypeNull())
                 entry.DestinationType = row.DestinationShapeTypeEnum;
             if (!row.IsDestinationAttributeTypeIdNull())
                 WriteAttributePath(entry.DestinationFeatureAttributeTypeId, AttributePath(row, "DestinationAttributeType"));
@@ -498,6 +500,12 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                     rules[i].EqualNo = marks[i];
             }
             return marked;
+        }
+
+        /// <summary>An attribute type path by the names of its types (their ids where the catalogue names none), dot separated.</summary>
+        private static string AttributePathName(FeatureCatalog catalog, int[] path)
+        {
+            return string.Join(".", path.Select(id => catalog?.AttributeTypes.FindByAttributeTypePid(id)?.AttributeTypeName ?? id.ToString()));
         }
 
         private static string FeatureTypeName(FeatureCatalog catalog, int featureTypeId)

@@ -29,7 +29,12 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             Relations.Add(AttributeTypesEnumsRelation, AttributeTypes.AttributeTypePidColumn, Enums.AttributeTypePidColumn);
             Relations.Add(FeatureTypesAttributesRelation, FeatureTypes.FeatureTypePidColumn, FeatureAttributeTypes.FeatureTypePidColumn);
             Relations.Add(AttributeTypesFeaturesRelation, AttributeTypes.AttributeTypePidColumn, FeatureAttributeTypes.AttributeTypePidColumn);
+            // The empty entry of the editor's feature type lists (a rule naming no feature type).
+            FeatureTypes.AddFeatureTypesRow(NoFeatureTypePid, string.Empty);
         }
+
+        /// <summary>The id of the catalogue's empty feature type entry.</summary>
+        public const int NoFeatureTypePid = -1;
 
         private const string AttributeTypesEnumsRelation = "AttributeTypes_Enums";
         private const string FeatureTypesAttributesRelation = "FeatureTypes_FeatureAttributeTypes";

@@ -586,9 +586,9 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
                 // The sort and attribute type text columns start as empty strings rather than
                 // null.
                 newRow.SourceFeatureTypeSort = string.Empty;
-                newRow.SourceAttributeType = (int)SourceValueType.unknown;
+                newRow.SourceAttributeType = string.Empty;
                 newRow.DestinationFeatureTypeSort = string.Empty;
-                newRow.DestinationAttributeType = (int)DestinationValueType.unknown;
+                newRow.DestinationAttributeType = string.Empty;
                 m_conversion.ConversionSet.FA2FAs.AddFA2FAsRow(newRow);
 
                 foreach (DataGridViewRow row in gridFA2FAs.Rows)
