@@ -83,9 +83,9 @@ namespace Cyvovo.Core.Settings
             {
                 var value = new SettingsPropertyValue(property);
                 string serialized;
-                // An empty text is no value of a number, flag or other non-text setting: it keeps its default.
-                if (category != null && category.TryGetValue(property.Name, out serialized) && serialized != null
-                    && (serialized.Length > 0 || property.PropertyType == typeof(string)))
+                // An empty text is no value: the setting keeps its default (Mono hands a setting never read
+                // to the save as an empty text).
+                if (category != null && category.TryGetValue(property.Name, out serialized) && !string.IsNullOrEmpty(serialized))
                 {
                     value.SerializedValue = serialized;
                 }

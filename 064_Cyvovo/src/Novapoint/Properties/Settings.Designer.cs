@@ -1011,7 +1011,7 @@ namespace Cyvovo.Novapoint.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("0B4cKJJcXax9Be1aWZxIZ5r5LiY6F4yBMTwt/cnx6jc=")]
         public string CyKeyProduction {
             get {
                 return ((string)(this["CyKeyProduction"]));
@@ -1023,7 +1023,7 @@ namespace Cyvovo.Novapoint.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("CoYETXh0RZCV7+Z9e/jHLKKpmpUzrwbIsEB2EQO63cw=")]
         public string CyKeyStaging {
             get {
                 return ((string)(this["CyKeyStaging"]));
@@ -5943,7 +5943,7 @@ namespace Cyvovo.Novapoint.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("yFX+Lm+t8QtBMU0qSRqZoDJrI9ntsNeLkwAiT1t2sSw=")]
         public string SmKeyProduction {
             get {
                 return ((string)(this["SmKeyProduction"]));
@@ -5955,7 +5955,7 @@ namespace Cyvovo.Novapoint.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("1Odh7kLY6MNhYGPAY5neflCPLayuoCZhX/bvHgTyQc4=")]
         public string SmKeyStaging {
             get {
                 return ((string)(this["SmKeyStaging"]));
