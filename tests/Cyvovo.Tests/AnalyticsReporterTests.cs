@@ -1,6 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using AnalyticsReporter;
+using Cyvovo.Core.Application;
+using Cyvovo.Novapoint;
 using AnalyticsReporter.ServiceProviders.Gainsight.Universal;
 using GainsightPX;
 using GainsightPX.Model;
@@ -65,6 +70,65 @@ namespace Cyvovo.Tests
 
             Assert.Equal(new[] { "UNKNOWN_EVENT", "Tool_In_Use" }, client.Pending.Select(e => e.Key));
             Assert.Equal("Measure", client.Pending[1].Value["ToolInUse"]);
+        }
+    
+        /// <summary>
+        /// Watches the viewer started in its own application domain: once its main window is shown, identifies
+        /// the user (as a sign-in does), leaves by the Home tab's Exit action and notes what the analytics
+        /// client was given for it.
+        /// </summary>
+        private class ActionReportProbe : MarshalByRefObject
+        {
+            public string Product { get; private set; }
+            public string[] Reported { get; private set; }
+            public string Error { get; private set; }
+
+            public void ExitWhenShown()
+            {
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (sender, e) =>
+                {
+                    if (ApplicationBase.Instance?.MainForm == null || !ApplicationBase.Instance.MainForm.Visible)
+                        return;
+                    timer.Stop();
+                    try
+                    {
+                        ApplicationBase.Instance.ActionManager.GetAnalyticsService().IdentifyUser("Some.User@Example.com");
+                        var client = (GainsightPXClient)Gainsight.Client;
+                        ApplicationBase.Instance.ActionManager.Find("Cyvovo.Core.Application.ApplicationBase.Exit").Execute();
+                        var reported = client.Pending.Concat(client.Sent).Single(p => p.Key == "Application.ApplicationBase.Exit").Value;
+                        Reported = new[] { reported["EventCategory"], reported["AppName"], reported["AppVersion"] }.Select(v => v?.ToString()).ToArray();
+                        Product = Application.ProductName + " " + Application.ProductVersion;
+                    }
+                    catch (Exception ex)
+                    {
+                        Error = ex.ToString();
+                        ApplicationBase.Exit();
+                    }
+                };
+                timer.Start();
+            }
+        }
+
+        [Fact]
+        public void TheStartedViewerReportsAnActionRunToTheAnalyticsServiceWithTheAppValues()
+        {
+            string program = typeof(NovapointViewer).Assembly.Location;
+            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
+            try
+            {
+                var probe = (ActionReportProbe)domain.CreateInstanceAndUnwrap(typeof(ActionReportProbe).Assembly.FullName, typeof(ActionReportProbe).FullName);
+                probe.ExitWhenShown();
+                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+
+                Assert.True(probe.Error == null, probe.Error);
+                Assert.Equal("Exit", probe.Reported[0]);
+                Assert.Equal(probe.Product, probe.Reported[1] + " " + probe.Reported[2]);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
     }
 }
