@@ -39,7 +39,10 @@ namespace Cyvovo.Novapoint.Core.Toolkits
         /// Implicit values: Automatic is 0, Manual is 1.
         /// </summary>
         Automatic,
-        Manual
+        Manual,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        NoDialogOrErrorBox = Automatic
     }
 }
 
@@ -79,7 +82,13 @@ namespace Cyvovo.Novapoint.DoubletChecker
 
         // Files of other versions name some values by other names: those stand for the same value.
         ReplaceExistingWithImport = ADD,
-        ExportExisting = DELETE
+        ExportExisting = DELETE,
+        Merge = MERGE,
+
+        /// <summary>
+        /// A merge that first ends the existing feature's version: the merged values start a new version of it.
+        /// </summary>
+        MergeAttributes = MERGE + 1
     }
 
     public enum PresentationLevelEnum
