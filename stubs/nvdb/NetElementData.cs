@@ -25,5 +25,7 @@ namespace nvdb
         public System.DateTime? StartDate;
         public System.DateTime? EndDate;
         public bool IsReadOnly;
+        /// <summary>The field code (numeric) of the net element: the kind of line it is, e.g. the type of the alignment it was made from.</summary>
+        public int FieldCodeNumeric;
     }
 }

@@ -10,6 +10,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Communication;
 using Cyvovo.Novapoint.Service.Server;
@@ -161,6 +162,86 @@ namespace Cyvovo.Tests
                         Assert.Equal(model.ModelId.ToString(), ((GetQuadriModelGuidCommandResult)answer.Result).QuadriModelGuid);
                         dataManager.CurrentModelSet = previous;
                     }
+                }
+            }
+            finally
+            {
+                dataManager.CurrentModelSet = previous;
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TaskAttachmentCommandIsAnsweredWithTheFileOfTheTaskAsAskedFor()
+        {
+            if (ApplicationBase.Instance == null)
+            {
+                new RibbonConfigurationTests.TestApplication();
+            }
+            bool configured = false;
+            if (!QuadriModel.IsConfigured)
+            {
+                var modelDataManager = new DataManager();
+                modelDataManager.RegisterModelFactory(new QuadriModelFactory());
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "NovapointServerTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry(), DataManager = modelDataManager, UserLoggerProvider = new EmptyUserLogProvider() });
+                configured = true;
+            }
+            string folder = Path.Combine(Path.GetTempPath(), "NovapointServerTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Catalogue.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"NovapointServerTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+            string soilFile = Path.Combine(folder, "Layers.snd");
+            File.WriteAllText(soilFile, "soil layers");
+            IDataManager dataManager = ApplicationBase.DataManager;
+            ModelSet previous = dataManager.CurrentModelSet;
+            var formatter = new BinaryFormatter();
+            try
+            {
+                using (var server = StartedServer())
+                using (var client = new TcpClient())
+                using (var binder = new Binder(Path.Combine(folder, "Project" + Binder.FileExtension)))
+                {
+                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+                    QuadriTaskDefinition soil = model.TaskTree.Root.CreateTaskDefinition(new SoilDataInterpretationTaskSerializer().Definition, "Soil");
+                    var serializer = new SoilDataInterpretationTaskSerializer();
+                    serializer.Initialize(soil.CreateNewExecution("Interpretation"));
+                    serializer.ApplyMainProjectFile(soilFile);
+                    QuadriTaskDefinition noFile = model.TaskTree.Root.CreateTaskDefinition(new SoilDataInterpretationTaskSerializer().Definition, "No file");
+                    noFile.CreateNewExecution("Interpretation");
+                    model.Save();
+                    binder.Models.Add(model);
+                    binder.ActiveModel = model;
+                    dataManager.CurrentModelSet = binder;
+
+                    client.Connect(IPAddress.Loopback, server.Port);
+                    NetworkStream stream = client.GetStream();
+                    formatter.Serialize(stream, new ConnectedClient(4713, "acad"));
+
+                    formatter.Serialize(stream, new GetTaskAttachmentCommand { TaskGUID = soil.GUID, PathAndExtensionFlag = GetTaskAttachmentCommand.PathWithExtension });
+                    var path = (GetTaskAttachmentCommandResult)((GetTaskAttachmentCommand)formatter.Deserialize(stream)).Result;
+                    Assert.Equal(0, path.ErrorCode);
+                    Assert.Equal("Layers.snd", Path.GetFileName(path.AttachmentFile));
+                    Assert.True(File.Exists(path.AttachmentFile));
+
+                    formatter.Serialize(stream, new GetTaskAttachmentCommand { TaskGUID = soil.GUID, PathAndExtensionFlag = GetTaskAttachmentCommand.PathWithoutExtension });
+                    var withoutExtension = (GetTaskAttachmentCommandResult)((GetTaskAttachmentCommand)formatter.Deserialize(stream)).Result;
+                    Assert.Equal(Path.ChangeExtension(path.AttachmentFile, null), withoutExtension.AttachmentFile);
+
+                    formatter.Serialize(stream, new GetTaskAttachmentCommand { TaskGUID = soil.GUID, PathAndExtensionFlag = GetTaskAttachmentCommand.FilenameWithoutExtension });
+                    Assert.Equal("Layers", ((GetTaskAttachmentCommandResult)((GetTaskAttachmentCommand)formatter.Deserialize(stream)).Result).AttachmentFile);
+
+                    // a task without the file, and no task: told apart by their codes, with no file
+                    formatter.Serialize(stream, new GetTaskAttachmentCommand { TaskGUID = noFile.GUID });
+                    var notFound = (GetTaskAttachmentCommandResult)((GetTaskAttachmentCommand)formatter.Deserialize(stream)).Result;
+                    Assert.Equal(-1100, notFound.ErrorCode);
+                    Assert.Equal("", notFound.AttachmentFile);
+                    formatter.Serialize(stream, new GetTaskAttachmentCommand { TaskGUID = Guid.NewGuid() });
+                    Assert.Equal(-1200, ((GetTaskAttachmentCommand)formatter.Deserialize(stream)).Result.ErrorCode);
+                    dataManager.CurrentModelSet = previous;
                 }
             }
             finally

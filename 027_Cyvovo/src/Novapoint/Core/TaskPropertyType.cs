@@ -57,6 +57,10 @@ namespace Cyvovo.Novapoint.Core
         /// <summary>The 3D Warehouse tool's name of the query of its reference point.</summary>
         Input = NormalInputQuery,
         /// <summary>The reference model task's name of the attachment holding its input file.</summary>
-        AttachmentFolder = Attachment
+        AttachmentFolder = Attachment,
+
+        // Files of other versions name some values by other names: those stand for the same value.
+        TaskPropertySelection = NormalInputQuery,
+        TaskPropertyInteger = Integer
     }
 }

@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using Cyvovo.Beldalio.Service.Quadri;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Service.Quadri
 {

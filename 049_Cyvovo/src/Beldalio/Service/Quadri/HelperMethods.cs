@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core;
-using IO = Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Beldalio.Core.IO;
+using IO = Cyvovo.Novapoint.Core.IO;
+using BeldalioConfiguration = Cyvovo.Novapoint.Core.NovapointConfiguration;
+using TaskType = nvdb.TaskTypeStates;
 
 namespace Cyvovo.Beldalio.Service.Quadri
 {
@@ -104,11 +107,11 @@ namespace Cyvovo.Beldalio.Service.Quadri
       else if (tag == "BridgeDesign")
         ts = new IO.BridgeTaskSerializer();      
       else if (tag == "WaterSewerDesign")
-        ts = new IO.WaterSewerTaskSerializer();      
+        ts = new WaterSewerTaskSerializer();      
       else if (tag == "TrenchDesign")
-        ts = new IO.TrenchTaskSerializer();  
+        ts = new TrenchTaskSerializer();  
       else if (tag == "LandUsePlanning")
-        ts = new IO.LandUsePlanningTaskSerializer();
+        ts = new LandUsePlanningTaskSerializer();
       else if (tag == "SurfaceTool")
         ts = new IO.GroundSurfaceTaskSerializer();
       else if (tag == "TunnelShiftLog")
@@ -124,7 +127,7 @@ namespace Cyvovo.Beldalio.Service.Quadri
       else if (tag == "RoadMarking")
         ts = new IO.RoadMarkingTaskSerializer();
       else if (tag == "TunnelGeologyAndRockSupport")
-        ts = new IO.TunnelGeologyAndRockSupportTaskSerializer();
+        ts = new TunnelGeologyAndRockSupportTaskSerializer();
       else if (tag == "TunnelScannerData")
         ts = new IO.TunnelScannerDataTaskSerializer();
       else if (tag == "DistrictHeatingDesign")
@@ -144,7 +147,7 @@ namespace Cyvovo.Beldalio.Service.Quadri
       else if (tag == "WaterwayDesign")
         ts = new IO.WaterwayTaskSerializer();
       else if (tag == "IntersectionDesign")
-        ts = new IO.IntersectionTaskSerializer();
+        ts = new IntersectionTaskSerializer();
       else if (tag == "GeoSuiteSoilDataInterpretation")
         ts = new IO.SoilDataInterpretationTaskSerializer();
       else if (tag == "GeneralDesign")
@@ -231,7 +234,7 @@ namespace Cyvovo.Beldalio.Service.Quadri
       return attachmentPath;
     }
 
-    public static QuadriTaskDefinition GetTaskDefinitionById(System.Guid taskGUID, Cyvovo.Beldalio.Core.QuadriModel model)
+    public static QuadriTaskDefinition GetTaskDefinitionById(System.Guid taskGUID, QuadriModel model)
     {
       QuadriTaskDefinition taskdef = model.TaskTree.TaskIndex.FindTaskDefinition(taskGUID);
       return taskdef;
@@ -241,7 +244,7 @@ namespace Cyvovo.Beldalio.Service.Quadri
     /// Builds a fresh generic serializer on every call. Names compare ordinally and
     /// case-sensitively, and the first match is used. A null execution or no match gives null.
     /// </summary>
-    public static object GetTaskPropertiesValue(string propertyName, Cyvovo.Beldalio.Core.QuadriTaskExecution taskExecution)
+    public static object GetTaskPropertiesValue(string propertyName, QuadriTaskExecution taskExecution)
     {
         object value = null;
         if (null != taskExecution)
@@ -249,7 +252,7 @@ namespace Cyvovo.Beldalio.Service.Quadri
             Cyvovo.Beldalio.Core.GenericTaskSerializer taskSerializer = 
                 new Cyvovo.Beldalio.Core.GenericTaskSerializer(taskExecution.Definition.TaskTypeTag);
             taskSerializer.Initialize(taskExecution);
-            foreach (Cyvovo.Beldalio.Core.TaskPropertyDefinition taskPropertyDefinition in taskSerializer.Definition.Properties)
+            foreach (TaskPropertyDefinition taskPropertyDefinition in taskSerializer.Definition.Properties)
             {
                 if (taskPropertyDefinition.Name == propertyName)
                 {
@@ -265,14 +268,14 @@ namespace Cyvovo.Beldalio.Service.Quadri
     /// Mirrors GetTaskPropertiesValue. An unknown name or a null execution is ignored without
     /// error.
     /// </summary>
-    public static void SetTaskPropertiesValue(string propertyName, object value, Cyvovo.Beldalio.Core.QuadriTaskExecution taskExecution)
+    public static void SetTaskPropertiesValue(string propertyName, object value, QuadriTaskExecution taskExecution)
     {
         if (null != taskExecution)
         {
             Cyvovo.Beldalio.Core.GenericTaskSerializer taskSerializer =
                 new Cyvovo.Beldalio.Core.GenericTaskSerializer(taskExecution.Definition.TaskTypeTag);
             taskSerializer.Initialize(taskExecution);
-            foreach (Cyvovo.Beldalio.Core.TaskPropertyDefinition taskPropertyDefinition in taskSerializer.Definition.Properties)
+            foreach (TaskPropertyDefinition taskPropertyDefinition in taskSerializer.Definition.Properties)
             {
                 if (taskPropertyDefinition.Name == propertyName)
                 {
@@ -494,6 +497,105 @@ namespace Cyvovo.Beldalio.Service.Quadri
                 return TaskType.TaskVersionState.Archived;
         }
         return TaskType.TaskVersionState.None;
+    }
+
+    /// <summary>
+    /// The attributes of feature <paramref name="in_featureID"/> of the task's results as name and value, in the
+    /// order of their types; the project is the sub model <paramref name="projectGuid"/>, or the model's own for
+    /// an empty GUID. False when the task, the project or the feature is not there.
+    /// </summary>
+    public static unsafe bool GetAttributes(QuadriModel model, Guid taskGUID, int in_featureID, nvdb.ObjectPool* pool, List<KeyValuePair<string, string>> out_attribs, Guid projectGuid)
+    {
+      QuadriTaskDefinition taskdef = model.TaskTree.TaskIndex.FindTaskDefinition(taskGUID);
+      QuadriProjectBase project = projectGuid == Guid.Empty ? model.Project : FindProjectFromModel(model, projectGuid.ToString());
+      nvdb.FeatureData feature;
+      if (null == taskdef || null == project || !project.NativeData.Features.TryGetValue(in_featureID, out feature) || !feature.TaskIds.Contains(taskdef.TaskTypeID))
+        return false;
+
+      nvdb.FeatureTypeData featureType;
+      project.NativeData.TypeRegistry.FeatureTypes.TryGetValue(feature.FeatureTypeId, out featureType);
+      foreach (KeyValuePair<int, object> attribute in feature.Attributes)
+      {
+        nvdb.AttributeTypeData attributeType = null;
+        if (null != featureType)
+          featureType.AttributeTypes.TryGetValue(attribute.Key, out attributeType);
+        string legalValue = null;
+        if (null != attributeType && attribute.Value is int)
+          attributeType.LegalValues.TryGetValue((int)attribute.Value, out legalValue);
+        out_attribs.Add(new KeyValuePair<string, string>(null != attributeType ? attributeType.Name : attribute.Key.ToString(),
+          legalValue ?? Convert.ToString(attribute.Value, System.Globalization.CultureInfo.InvariantCulture)));
+      }
+      return true;
+    }
+
+    /// <summary>
+    /// Makes the features of the set results of the task. False for a set of another model's project.
+    /// </summary>
+    public static unsafe bool AddFeatureToActiveTask(QuadriModel model, QuadriTaskDefinition taskdef, nvdb.FeatureSet* features)
+    {
+      nvdb.FeatureSetData featureSet = nvdb.NativeStore.Get<nvdb.FeatureSetData>(features);
+      if (featureSet.Project != model.Project.NativeData)
+        return false;
+
+      foreach (nvdb.FeatureData feature in featureSet)
+      {
+        if (feature.TaskIds.Add(taskdef.TaskTypeID))
+          feature.IsDirty = true;
+      }
+      return true;
+    }
+
+    /// <summary>Sets how the geometry was measured (its medium).</summary>
+    public static unsafe bool SetShapeAttributeMedium(nvdb.ShapeAttributeSet* shapeAttributes, string medium)
+    {
+      ShapeAttributesOf(shapeAttributes).Medium = medium;
+      return true;
+    }
+
+    /// <summary>Sets the process history of the geometry.</summary>
+    public static unsafe bool SetShapeAttributeProcessHistory(nvdb.ShapeAttributeSet* shapeAttributes, string processHistory)
+    {
+      ShapeAttributesOf(shapeAttributes).ProcessHistory = processHistory;
+      return true;
+    }
+
+    private static unsafe nvdb.ShapeAttributeSetData ShapeAttributesOf(nvdb.ShapeAttributeSet* shapeAttributes)
+    {
+      nvdb.ShapeAttributeSetData data = 0 == shapeAttributes->Handle ? new nvdb.ShapeAttributeSetData() : nvdb.NativeStore.Get<nvdb.ShapeAttributeSetData>(shapeAttributes);
+      nvdb.NativeStore.Keep(ref shapeAttributes->Handle, data);
+      return data;
+    }
+
+    /// <summary>
+    /// Locates each feature of the set on each net element of the set, from measure <paramref name="start"/> to
+    /// <paramref name="end"/> in lane <paramref name="lane"/> (none when empty). False when a set is empty.
+    /// </summary>
+    public static unsafe bool setLocation(nvdb.FeatureSet* features, nvdb.NetElementSet* netElements, double start, double end, string lane)
+    {
+      nvdb.FeatureSetData featureSet = nvdb.NativeStore.Get<nvdb.FeatureSetData>(features);
+      nvdb.NetElementSetData netElementSet = nvdb.NativeStore.Get<nvdb.NetElementSetData>(netElements);
+      if (0 == featureSet.Count || 0 == netElementSet.Count)
+        return false;
+
+      foreach (nvdb.FeatureData feature in featureSet)
+      {
+        foreach (nvdb.NetElementData netElement in netElementSet)
+        {
+          feature.LocationalAttributes.Add(new nvdb.LocationalAttributeData { ExtentType = start == end ? nvdb.ExtentType.Point : nvdb.ExtentType.Line, NetElementId = netElement.Id, Start = start, End = end, Lane = lane });
+        }
+        feature.IsDirty = true;
+      }
+      return true;
+    }
+
+    /// <summary>Gives the net elements the field code of the alignment type they were made from.</summary>
+    public static unsafe void SetFieldCodeNumeric(int alignmentType, nvdb.NetElementSet* netElements)
+    {
+      foreach (nvdb.NetElementData netElement in nvdb.NativeStore.Get<nvdb.NetElementSetData>(netElements))
+      {
+        netElement.FieldCodeNumeric = alignmentType;
+        netElement.IsDirty = true;
+      }
     }
 
     //------------------------------ Private methods
