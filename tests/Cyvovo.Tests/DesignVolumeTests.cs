@@ -290,5 +290,48 @@ namespace Cyvovo.Tests
                 Assert.Equal("2;5.000;10.000;0.000;12.500;12.500", File.ReadAllLines(report)[2]);
             });
         }
+
+        [Fact]
+        public void TheQuantityTakeoffOfTwoSurfacesAndALineFillsTheTemplatesDefinitionsSegmentBySegment()
+        {
+            string name = "QuantityTakeoffTest" + Guid.NewGuid().ToString("N");
+            string template = Path.Combine(m_Folder, name + ".xlsx");
+            using (var workbook = new NPOI.XSSF.UserModel.XSSFWorkbook())
+            {
+                var row = workbook.CreateSheet("Quantities").CreateRow(1);
+                row.CreateCell(0).SetCellValue("=Qfunc(SegmentNo)");
+                row.CreateCell(1).SetCellValue("=Qfunc(Volume,FTID_1,FTID_4)");
+                row.CreateCell(2).SetCellValue("=Qfunc(Area2D,FTID_1)");
+                row.CreateCell(3).SetCellValue("=Qfunc(Length2D,FTID_2)*2");
+                using (var stream = File.Create(template))
+                    workbook.Write(stream);
+            }
+            string report = Path.Combine(Path.GetTempPath(), name + "_Quantity-report.xlsx");
+            try
+            {
+                WithModel(model =>
+                {
+                    // The flat surface at 10.5 lies above the formation z = 10 + x / 10 where x < 5; the line along y = 2 splits 0..10 at 5.
+                    QuadriFeatureItem flat = Surface(model, 1, new Point3D(0, 0, 10.5), new Point3D(10, 0, 10.5), new Point3D(10, 10, 10.5), new Point3D(0, 10, 10.5), new Point3D(0, 0, 10.5));
+                    QuadriFeatureItem formation = Surface(model, 4, new Point3D(-5, -5, 9.5), new Point3D(15, -5, 11.5), new Point3D(15, 15, 11.5), new Point3D(-5, 15, 9.5), new Point3D(-5, -5, 9.5));
+                    QuadriFeatureItem line = Boundary(model, 0, 2, 4, 2, 10, 2);
+                    var info = new Cyvovo.Novapoint.Core.Modeler.Quantity.Engine.QuantityReportInfo { InterestingFeatures = Set(model, flat, formation, line), AlignmentFeature = line, SegmentationStep = 5.0 };
+                    Assert.True(Cyvovo.Novapoint.Core.Modeler.Quantity.Engine.QuantityServiceWrapper.BuildQuantityReport(template, name, new List<Cyvovo.Novapoint.Core.Modeler.Quantity.Engine.QuantityReportInfo> { info }, null));
+                });
+
+                using (var stream = File.OpenRead(report))
+                {
+                    var sheet = new NPOI.XSSF.UserModel.XSSFWorkbook(stream).GetSheetAt(0);
+                    Assert.Equal(new[] { 1.0, 2.0 }, new[] { sheet.GetRow(1).GetCell(0).NumericCellValue, sheet.GetRow(2).GetCell(0).NumericCellValue });
+                    Assert.Equal(new[] { 12.5, 0.0 }, new[] { sheet.GetRow(1).GetCell(1).NumericCellValue, sheet.GetRow(2).GetCell(1).NumericCellValue }.Select(v => System.Math.Round(v, 9)));
+                    Assert.Equal(100.0, sheet.GetRow(1).GetCell(2).NumericCellValue + sheet.GetRow(2).GetCell(2).NumericCellValue, 9);
+                    Assert.Equal(new[] { "4*2", "6*2" }, new[] { sheet.GetRow(1).GetCell(3).CellFormula, sheet.GetRow(2).GetCell(3).CellFormula });
+                }
+            }
+            finally
+            {
+                File.Delete(report);
+            }
+        }
 }
 }

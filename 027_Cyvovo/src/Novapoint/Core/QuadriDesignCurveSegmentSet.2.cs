@@ -45,5 +45,15 @@ namespace Cyvovo.Novapoint.Core
             }
             return segments[index];
         }
+
+        /// <summary>
+        /// The segment at <paramref name="index"/>, as a curve set of one curve from its start to its end.
+        /// </summary>
+        public unsafe QuadriCurveSet GetCurveSetAt(int index)
+        {
+            nvdb.DesignCurveSegmentData segment = GetSegment(index);
+            nvdb.ObjectPool* objectPool = nvdb.ObjectPool.Create();
+            return new QuadriCurveSet(Model, Project, objectPool, nvdb.ObjectPool.Allocate<nvdb.CurveSet>(objectPool, new[] { new[] { segment.Start, segment.End } }));
+        }
     }
 }

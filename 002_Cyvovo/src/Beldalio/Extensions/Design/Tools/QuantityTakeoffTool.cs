@@ -21,6 +21,7 @@ using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Core.IO;
+using BeldalioCreator = Cyvovo.Novapoint.Core.NovapointCreator;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

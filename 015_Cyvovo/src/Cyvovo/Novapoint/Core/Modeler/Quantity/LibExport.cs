@@ -414,6 +414,35 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
                 get { return new Point3D(m_Corners.Average(p => p.X), m_Corners.Average(p => p.Y), m_Corners.Average(p => p.Z)); }
             }
 
+            /// <summary>
+            /// The part of the piece on the side of the line through <paramref name="origin"/> that
+            /// <paramref name="direction"/> points to (null when none is).
+            /// </summary>
+            public Piece Clip(Point3D origin, Point3D direction)
+            {
+                var corners = new List<Point3D>();
+                var differences = new List<double>();
+                for (int i = 0; i < m_Corners.Count; i++)
+                {
+                    int j = (i + 1) % m_Corners.Count;
+                    double si = (m_Corners[i].X - origin.X) * direction.X + (m_Corners[i].Y - origin.Y) * direction.Y;
+                    double sj = (m_Corners[j].X - origin.X) * direction.X + (m_Corners[j].Y - origin.Y) * direction.Y;
+                    if (si >= 0)
+                    {
+                        corners.Add(m_Corners[i]);
+                        differences.Add(m_Differences[i]);
+                    }
+                    if ((si >= 0) != (sj >= 0))
+                    {
+                        double t = si / (si - sj);
+                        Point3D p = m_Corners[i], q = m_Corners[j];
+                        corners.Add(new Point3D(p.X + t * (q.X - p.X), p.Y + t * (q.Y - p.Y), p.Z + t * (q.Z - p.Z)));
+                        differences.Add(m_Differences[i] + t * (m_Differences[j] - m_Differences[i]));
+                    }
+                }
+                return corners.Count >= 3 && Math.Abs(Area(corners)) > Tolerance * Tolerance ? new Piece(corners, differences) : null;
+            }
+
             /// <summary>The part where the first surface lies above the second (empty when none).</summary>
             public List<Point3D> Above()
             {

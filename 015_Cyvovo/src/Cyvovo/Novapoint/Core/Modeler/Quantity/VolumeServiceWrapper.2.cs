@@ -69,7 +69,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
                 for (int k = 0; k < valid.Count; k++)
                 {
                     VolumeDefinition definition = valid[k];
-                    List<LibExport.Piece> pieces = overlays[k].Where(p => inSegment(p.Centre)).ToList();
+                    List<LibExport.Piece> pieces = alignment == null ? overlays[k] : InSegment(overlays[k], alignment, segments[index].From - options.StartStationOfAlign, segments[index].To - options.StartStationOfAlign, inSegment);
                     double above, below;
                     LibExport.Volumes(pieces, surfaces[k][0], surfaces[k][1], gridSize, inSegment, out above, out below);
                     segmentVolumes.Volumes.Add(new Volume { VolumeType = k, MaterialType = definition.VolumeFeature.MaterialAttributeValue, Value = above });
@@ -102,7 +102,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
             return Math.Max(1, (int)Math.Ceiling(Math.Sqrt(width * height / maxNumberOfRays) * 100.0));
         }
 
-        static unsafe nvdb.FeatureSetData Native(QuadriFeatureSet features)
+        internal static unsafe nvdb.FeatureSetData Native(QuadriFeatureSet features)
         {
             return nvdb.NativeStore.Get<nvdb.FeatureSetData>(LibExport.PointerToFeatureSet(features.FeatureSetPtr));
         }
@@ -177,8 +177,46 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
             return ids;
         }
 
+        /// <summary>
+        /// The pieces cut at the lines square to the alignment at the segment's ends (from and to
+        /// along it), the parts the segment holds.
+        /// </summary>
+        internal static List<LibExport.Piece> InSegment(List<LibExport.Piece> pieces, List<Point3D> alignment, double from, double to, Func<Point3D, bool> inSegment)
+        {
+            Point3D start, startDirection, end, endDirection;
+            At(alignment, from, out start, out startDirection);
+            At(alignment, to, out end, out endDirection);
+            var result = new List<LibExport.Piece>();
+            foreach (LibExport.Piece piece in pieces)
+            {
+                LibExport.Piece part = piece.Clip(start, startDirection);
+                part = part == null ? null : part.Clip(end, new Point3D(-endDirection.X, -endDirection.Y, 0.0));
+                if (part != null && inSegment(part.Centre))
+                    result.Add(part);
+            }
+            return result;
+        }
+
+        /// <summary>The point at the length along the line and the line's direction there.</summary>
+        static void At(List<Point3D> line, double along, out Point3D point, out Point3D direction)
+        {
+            point = line[0];
+            direction = new Point3D(1.0, 0.0, 0.0);
+            for (int i = 1; i < line.Count; i++)
+            {
+                double dx = line[i].X - line[i - 1].X, dy = line[i].Y - line[i - 1].Y, length = Math.Sqrt(dx * dx + dy * dy);
+                if (length == 0.0)
+                    continue;
+                direction = new Point3D(dx / length, dy / length, 0.0);
+                point = new Point3D(line[i - 1].X + dx * Math.Min(along, length) / length, line[i - 1].Y + dy * Math.Min(along, length) / length, 0.0);
+                if (along <= length)
+                    return;
+                along -= length;
+            }
+        }
+
         /// <summary>The points of the alignment's first curve, or null.</summary>
-        static List<Point3D> Alignment(QuadriFeatureItem alignment)
+        internal static List<Point3D> Alignment(QuadriFeatureItem alignment)
         {
             if (alignment == null)
                 return null;
@@ -197,7 +235,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
             return null;
         }
 
-        static double Length(List<Point3D> line)
+        internal static double Length(List<Point3D> line)
         {
             double length = 0.0;
             for (int i = 1; i < line.Count; i++)
@@ -206,7 +244,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity
         }
 
         /// <summary>The length along the line to the point of it nearest to p (in the plane).</summary>
-        static double Station(List<Point3D> line, Point3D p)
+        internal static double Station(List<Point3D> line, Point3D p)
         {
             double best = Double.MaxValue, station = 0.0, along = 0.0;
             for (int i = 1; i < line.Count; i++)

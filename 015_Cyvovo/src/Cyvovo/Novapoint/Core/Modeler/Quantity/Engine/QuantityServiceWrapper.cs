@@ -4,6 +4,7 @@ using Cyvovo.Core.Exceptions;
 using Cyvovo.Core.Model;
 using System.IO;
 using Cyvovo.Core.UI.Progress;
+using QMEClient = Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 
 namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine {
 	public partial class QuantityServiceWrapper {
