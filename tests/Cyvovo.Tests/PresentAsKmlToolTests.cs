@@ -1,8 +1,15 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
 using Cyvovo.Core.Application;
+using Cyvovo.Core.CoordinateOperations;
+using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
+using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin;
+using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.PresentAs;
 using Xunit;
@@ -60,6 +67,105 @@ namespace Cyvovo.Tests
             }
             finally
             {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TheConfirmRendersTheChosenRuleIntoTheFileSavedAndKeepsItInTheTask()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            var tool = (KMLTool)application.ToolManager.Get(typeof(KMLTool).FullName);
+            string folder = Path.Combine(Path.GetTempPath(), "PresentAsKmlToolTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string shipped = AppDomain.CurrentDomain.BaseDirectory;
+            bool plugin = !RenderManager.RenderPluginTypes.Contains(typeof(KMLPlugin));
+            if (plugin)
+                RenderManager.RenderPluginTypes.Add(typeof(KMLPlugin));
+            var models = new ModelSet();
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Points" + QuadriModel.FileExtension),
+                    new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(shipped, "Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
+                {
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    model.Project.CRS.SetEqual(new CrsData(25832, 5941, 0, "EPSG"));
+                    string kof = Path.Combine(folder, "points.kof");
+                    File.WriteAllLines(kof, new[] { " 05 P1         2000     6650000.000  600000.000   123.400" });
+                    var manager = new ImExAdapterManager();
+                    foreach (object adapter in new ImExSectionHandler().Read(Path.Combine(shipped, "Plugins", "ImportExport", "KOFConfig.xml")))
+                        manager.RegisterAdapter(adapter as ImExFormatAdapterBase);
+                    ImExFormatAdapterBase kofAdapter = manager.FindAdaptersForExtension(".kof").Single();
+                    ImExFormatReaderBase reader = kofAdapter.CreateReader();
+                    reader.Model = model;
+                    ImExFormatAdapterOptionsBase readOptions = kofAdapter.CreateReaderOptions();
+                    readOptions.FileInfo = new FileInfo(kof);
+                    var points = (QuadriFeatureSet)reader.Read(readOptions);
+                    string rule = Path.Combine(folder, "Points.xml");
+                    File.WriteAllText(rule, "<RuleTree><RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"Points\">" +
+                        "<RenderHandler Type=\"Point\"><Color A=\"255\" R=\"10\" G=\"20\" B=\"30\" /></RenderHandler></RuleNode></RuleTree>");
+                    try
+                    {
+                        QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new KMLTaskSerializer().Definition, "Points as KML");
+                        var stored = new KMLTaskSerializer();
+                        stored.Initialize(task);
+                        stored.PlanView = "Plan 1";
+                        tool.PerformTask(task);
+                        // What the plan view and rule chosen in the tool's options give.
+                        tool.Options.XMLFileDrawingRulePath = rule;
+                        tool.Options.PresentationTaskFeatures = points;
+
+                        string output = Path.Combine(folder, "Points.kml");
+                        string shown = null;
+                        var timer = new Timer { Interval = 50 };
+                        timer.Tick += (sender, e) =>
+                        {
+                            // The save dialog (a form of Mono's file dialog); any other form (a message) is closed, failing the test.
+                            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                            if (dialog == null)
+                                return;
+                            timer.Stop();
+                            if (dialog.GetType().Name != "DialogForm")
+                            {
+                                shown = dialog.Text + ": " + string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
+                                dialog.Close();
+                                return;
+                            }
+                            Control[] all = dialog.Controls.Cast<Control>().ToArray();
+                            all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = output;
+                            all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                        };
+                        timer.Start();
+                        application.ToolManager.ConfirmActiveComprehensiveToolAsync().GetAwaiter().GetResult();
+                        timer.Dispose();
+                        Assert.Null(shown);
+
+                        Assert.NotSame(tool, application.ToolManager.ActiveTool);
+                        var saved = new KMLTaskSerializer();
+                        saved.Initialize(task);
+                        Assert.Equal(output, saved.OutputKmlFile);
+                        var document = new XmlDocument();
+                        document.Load(output);
+                        var kml = new XmlNamespaceManager(document.NameTable);
+                        kml.AddNamespace("k", "http://www.opengis.net/kml/2.2");
+                        // The file of the rule's render target, in the plan view the task keeps.
+                        Assert.NotNull(document.SelectSingleNode("/k:kml/k:Document/k:Folder", kml));
+                        Assert.Equal("Plan 1", saved.PlanView);
+                    }
+                    finally
+                    {
+                        application.ToolManager.CancelActiveTool();
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+            finally
+            {
+                if (plugin)
+                    RenderManager.RenderPluginTypes.Remove(typeof(KMLPlugin));
                 Directory.Delete(folder, true);
             }
         }

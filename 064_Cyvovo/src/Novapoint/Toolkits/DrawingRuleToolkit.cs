@@ -21,23 +21,15 @@ namespace Cyvovo.Novapoint.Toolkits
         }
 
         /// <summary>
-        /// Only the five listed rule types are accepted. Any other value throws before any settings
-        /// are built.
+        /// Every kind of drawing rule the configuration holds is accepted (its rules and themes are kept under the
+        /// kind's name); a value that names no kind throws before any settings are built.
         /// </summary>
         public static DrawingRuleTreeReadArgs CreateDrawingRuleTreeReadArgs(DrawingRuleType drawingRuleType, List<string> projectRuleFolders)
         {
-            switch (drawingRuleType)
+            if (!Enum.IsDefined(typeof(DrawingRuleType), drawingRuleType))
             {
-                case DrawingRuleType.TwoDeeObject:
-                case DrawingRuleType.ThreeDeeObject:
-                case DrawingRuleType.TwoDeeNetElement:
-                case DrawingRuleType.ThreeDeeNetElement:
-                case DrawingRuleType.User:
-                    break;
-                default:
-                    throw new ArgumentOutOfRangeException("drawingRuleType");
+                throw new ArgumentOutOfRangeException("drawingRuleType");
             }
-
 
             // The path provider captures the rule type and folders, so the alias is resolved
             // lazily each time a branch is read. The window name is the enum's name.
