@@ -139,7 +139,10 @@ namespace Cyvovo.Tests
                             all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
                         };
                         timer.Start();
+                        // The file dialog moves the current folder to the file's: the runner's relative paths need it back.
+                        string current = Environment.CurrentDirectory;
                         application.ToolManager.ConfirmActiveComprehensiveToolAsync().GetAwaiter().GetResult();
+                        Environment.CurrentDirectory = current;
                         timer.Dispose();
                         Assert.Null(shown);
 
