@@ -176,7 +176,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TaskAttachmentCommandIsAnsweredWithTheFileOfTheTaskAsAskedFor()
+        public void TaskAttachmentCommandsAnswerTheFileOfATaskAndTheTasksOfAFileAsAskedFor()
         {
             if (ApplicationBase.Instance == null)
             {
@@ -241,6 +241,14 @@ namespace Cyvovo.Tests
                     Assert.Equal("", notFound.AttachmentFile);
                     formatter.Serialize(stream, new GetTaskAttachmentCommand { TaskGUID = Guid.NewGuid() });
                     Assert.Equal(-1200, ((GetTaskAttachmentCommand)formatter.Deserialize(stream)).Result.ErrorCode);
+
+                    // the tasks of a file, searched through the task tree: by name, whatever its folder and extension
+                    formatter.Serialize(stream, new FindTasksOfAttachmentCommand { File = @"D:\Other\layers.xml", PathAndExtensionFlag = (long)FindTasksOfAttachmentCommand.PathAndExtensionCompareModes.FileNameNoExtension });
+                    var found = (FindTasksOfAttachmentCommandResult)((FindTasksOfAttachmentCommand)formatter.Deserialize(stream)).Result;
+                    Assert.Equal(0, found.ErrorCode);
+                    Assert.Equal(new[] { soil.GUID.ToString().ToUpper() }, found.TaskGUIDList.ToArray());
+                    formatter.Serialize(stream, new FindTasksOfAttachmentCommand { File = @"D:\Other\layers.xml", PathAndExtensionFlag = (long)FindTasksOfAttachmentCommand.PathAndExtensionCompareModes.FullPathAndExtension });
+                    Assert.Empty(((FindTasksOfAttachmentCommandResult)((FindTasksOfAttachmentCommand)formatter.Deserialize(stream)).Result).TaskGUIDList);
                     dataManager.CurrentModelSet = previous;
                 }
             }

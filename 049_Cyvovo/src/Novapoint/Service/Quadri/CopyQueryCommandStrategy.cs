@@ -4,6 +4,8 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {
@@ -88,6 +90,23 @@ namespace Cyvovo.Novapoint.Service.Quadri
           }
         }
       }
+    }
+
+    /// <summary>
+    /// The query (selection property) of that name of the task's last execution, or of its first execution holding
+    /// one; null when it has none.
+    /// </summary>
+    private QuadriSelection GetSourceQuery(QuadriTaskDefinition taskDefinition, string queryName)
+    {
+      return HelperMethods.GetSelectionFromTask(queryName, taskDefinition);
+    }
+
+    /// <summary>
+    /// The query the source query is copied into, found as the source query is; null also when there is no task.
+    /// </summary>
+    private QuadriSelection GetTargetQuery(QuadriTaskDefinition taskDefinition, string queryName)
+    {
+      return null == taskDefinition ? null : HelperMethods.GetSelectionFromTask(queryName, taskDefinition);
     }
 
     /// <summary>

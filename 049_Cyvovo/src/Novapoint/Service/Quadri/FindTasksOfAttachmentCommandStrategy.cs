@@ -6,9 +6,8 @@ using System.Threading.Tasks;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Core;
-using Novapoint.Core.QuadriModel;
-using Cyvovo.Novapoint.Core.Ortophoto;
 using Cyvovo.Novapoint.Service.Quadri;
+using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {
@@ -145,6 +144,16 @@ namespace Cyvovo.Novapoint.Service.Quadri
             return path.ToUpper();
         }
 
+
+        /// <summary>
+        /// Returns whether a task definition below the folder, at any depth, matched; each match is appended.
+        /// </summary>
+        private bool CollectMatchedAttachmentPathTasks(ITaskFolder taskFolder, string attachment, int compareMode, List<string> taskGUIDs)
+        {
+            bool matchFound = false;
+            taskFolder.ForEachTaskDefinition(taskDefinition => matchFound |= CollectMatchedAttachmentPathTasks(taskDefinition, attachment, compareMode, taskGUIDs));
+            return matchFound;
+        }
 
         /// <summary>
         /// Returns whether this definition matched. Definitions with no attachment path are

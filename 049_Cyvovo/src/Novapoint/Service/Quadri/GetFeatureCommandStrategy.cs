@@ -15,6 +15,7 @@ using Cyvovo.Core.Sql;
 using System.Collections.Generic;
 using GetFeatureCommandResult = Cyvovo.Novapoint.Service.Commands.GetFeatureCommandResult;
 using log4net;
+using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

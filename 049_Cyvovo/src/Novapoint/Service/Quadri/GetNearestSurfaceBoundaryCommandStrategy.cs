@@ -33,6 +33,7 @@ using Cyvovo.Novapoint.Service.Commands.Decorators.Invoker;
 using Cyvovo.Novapoint.Service.Commands.Decorators.Invoker.Execute;
 using Cyvovo.Novapoint.Service.Commands.Decorators.Invoker.Deserialize;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

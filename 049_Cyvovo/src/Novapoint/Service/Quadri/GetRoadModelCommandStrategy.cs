@@ -2,14 +2,9 @@ using System;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using log4net;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core;
-using Novapoint.QuadriModel.DataService;
-using Novapoint.QuadriModel.DataService.DataReader;
-using Novapoint.QuadriModel.DataService.DataReaderFactory;
 using System.IO;
-using Novapoint.Core.QuadriModel.XML;
-using Cyvovo.Core.QuadriModel.XML;
+using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -3,10 +3,9 @@ using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Service.QtReference;
 using Cyvovo.Core;
-using Cyvovo.Novapoint.Core.LinearReferences.Images;
 using log4net;
+using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -17,6 +17,7 @@ using Cyvovo.Novapoint.Service.Commands;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 using System.Diagnostics.CodeAnalysis;
+using Cyvovo.Beldalio.Service.Quadri;
 using Section = Cyvovo.Novapoint.Core.LinearReferences.Images.Section;
 using ObjectSection = Cyvovo.Novapoint.Core.LinearReferences.Images.ObjectSection;
 using ComposedSection = Cyvovo.Novapoint.Service.Commands.GetSectionCommand.ComposedSection;

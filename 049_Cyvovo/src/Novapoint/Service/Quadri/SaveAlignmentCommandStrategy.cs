@@ -7,6 +7,7 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Service.Commands;
 using log4net;
+using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

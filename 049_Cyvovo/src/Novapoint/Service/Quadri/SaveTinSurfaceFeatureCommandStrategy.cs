@@ -8,6 +8,7 @@ using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Toolkits;
 
 using log4net;
+using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {

@@ -16,6 +16,7 @@ using HelperMethods = Cyvovo.Novapoint.HelperMethods;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using Cyvovo.Core.Modeler.Extrusion;
+using Cyvovo.Beldalio.Service.Quadri;
 using EN = Cyvovo.Core.EventNotification;
 using WAITTOWIN = Cyvovo.Core.Forms;
 

@@ -1,8 +1,8 @@
-using Cyvovo.Core.QuadriAPI;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
+using Cyvovo.Beldalio.Service.Quadri;
 
 namespace Cyvovo.Novapoint.Service.Quadri
 {
