@@ -232,7 +232,7 @@ namespace Cyvovo.Tests
     
 
         [Fact]
-        public void TheEditorMapsTheModelsValuesToTheLegalValuesOfTheDestinationAndSavesTheMapping()
+        public void TheEditorsAttributeRulesMapTheLegalValuesOfTheSourceToThoseOfTheDestinationAndSaveTheMapping()
         {
             bool configured = !QuadriModel.IsConfigured;
             if (configured)
@@ -244,7 +244,7 @@ namespace Cyvovo.Tests
             string registry = Path.Combine(folder, "Registry.xml");
             File.WriteAllText(registry,
                 "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ConversionFileEditorTests\">" +
-                "<FeatureType id=\"10\" name=\"Road\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_STRING_T\" /></FeatureType>" +
+                "<FeatureType id=\"10\" name=\"Road\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_ENUM_T\"><LegalValue id=\"1\">A</LegalValue><LegalValue id=\"2\">B</LegalValue></AttributeType></FeatureType>" +
                 "<FeatureType id=\"20\" name=\"Street\"><AttributeType id=\"201\" name=\"Surface\" valueType=\"VALUE_ENUM_T\"><LegalValue id=\"11\">Asphalt</LegalValue><LegalValue id=\"12\">Gravel</LegalValue></AttributeType></FeatureType>" +
                 "</TypeRegistry>");
             string rules = Path.Combine(folder, "Rules.xml");
@@ -255,9 +255,8 @@ namespace Cyvovo.Tests
                 "<MappingValues><MappValueEntry src=\"A\" des=\"Asphalt\" /></MappingValues></FA2FATableEntry></FeatureAttribute2FeatureAttributeTable></ConversionFile>");
             QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Source" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registry }, QuadriModelCategory.Local);
             QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
-            features.CreateNewFeature(10).Attributes.CreateNewAttribute(101).SetValue("A");
-            features.CreateNewFeature(10).Attributes.CreateNewAttribute(101).SetValue("B");
-            object[] offered = null;
+            features.CreateNewFeature(10).Attributes.CreateNewAttribute(101).SetValue("1");
+            features.CreateNewFeature(10).Attributes.CreateNewAttribute(101).SetValue("2");
             EventHandler mapInDialog = null;
             mapInDialog = (s, e) =>
             {
@@ -267,10 +266,9 @@ namespace Cyvovo.Tests
                 Application.Idle -= mapInDialog;
                 DataGridView grid = dialog.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<DataGridView>().Single();
                 grid.EditMode = DataGridViewEditMode.EditProgrammatically;
-                offered = ((DataGridViewComboBoxColumn)grid.Columns[0]).Items.Cast<object>().ToArray();
-                // Rows by the destination's legal values: A (as saved) to Asphalt, and Gravel, which B now takes.
-                Assert.Equal("A", grid.Rows[0].Cells[0].Value);
-                grid.Rows[1].Cells[0].Value = "B";
+                // A row by each legal value of the source: A to Asphalt (as saved), and B, which now becomes Gravel.
+                Assert.Equal(new object[] { "1", "11", "2", "" }, new[] { grid.Rows[0].Cells[0].Value, grid.Rows[0].Cells[1].Value, grid.Rows[1].Cells[0].Value, grid.Rows[1].Cells[1].Value });
+                grid.Rows[1].Cells[1].Value = "12";
                 ((Button)dialog.AcceptButton).PerformClick();
             };
             try
@@ -283,19 +281,25 @@ namespace Cyvovo.Tests
                 using (var editor = new ConversionRulesForm(new Conversion(set, catalog, catalog, info) { SourceModel = model }))
                 {
                     editor.Show();
+                    var rulesGrid = (DataGridView)editor.Controls.Find("gridFA2FAs", true).Single();
+                    Control pages = rulesGrid;
+                    while (!(pages is TabControl))
+                        pages = pages.Parent;
+                    ((TabControl)pages).SelectedIndex = 1;
+                    Assert.Equal("Code", rulesGrid.Rows[0].Cells["SourceAttributeType"].Value);
+                    // The rule's mapping cell clicked, as the user does.
+                    DataGridViewColumn mappingColumn = rulesGrid.Columns["ColMapping"];
+                    rulesGrid.CurrentCell = rulesGrid.Rows[0].Cells[mappingColumn.Index];
                     Application.Idle += mapInDialog;
-                    var rulesGrid = (DataGridView)editor.Controls.Find("FA2FAs", true).Single();
-                    rulesGrid.CurrentCell = rulesGrid.Rows[0].Cells[rulesGrid.Columns.Count - 1];
-                    ((TabControl)rulesGrid.Parent.Parent).SelectedTab = (TabPage)rulesGrid.Parent;
-                    rulesGrid.Parent.Controls.OfType<Button>().Single().PerformClick();
+                    typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(rulesGrid, new object[] { new DataGridViewCellEventArgs(mappingColumn.Index, 0) });
                     ((Button)editor.AcceptButton).PerformClick();
                 }
 
-                Assert.Contains("B", offered);
                 var reloaded = new ConversionFile();
                 Assert.True(reloaded.Load(rules));
                 var mapping = ((FA2FATableEntry)reloaded.FeatureAttribute2FeatureAttributeTable.getEntry(0)).MappingValueTable.Entries;
-                Assert.Equal(new[] { "A=Asphalt", "B=Gravel" }, mapping.Select(m => m.SourceValue + "=" + m.DestinationValue).OrderBy(m => m).ToArray());
+                Assert.Equal(new[] { "1=Asphalt", "2=Gravel" }, mapping.Select(m => m.SourceValue + "=" + m.DestinationValue).OrderBy(m => m).ToArray());
             }
             finally
             {

@@ -224,8 +224,12 @@ namespace Cyvovo.Tests
                 var info = new ConversionFileInfo(path);
                 var file = new ConversionFile();
                 Assert.True(file.Load(path));
-                ConversionSet set = ConversionSetAdapter.PopulateDataSet(file, info, new FeatureCatalog(), new FeatureCatalog());
-                using (var editor = new Cyvovo.Novapoint.Core.IO.ConversionFileUI.ConversionRulesForm(new Conversion(set, new FeatureCatalog(), new FeatureCatalog(), info)))
+                // The catalogues name the feature types the rules name.
+                var catalog = new FeatureCatalog();
+                catalog.FeatureTypes.AddFeatureTypesRow(10, "Road");
+                catalog.FeatureTypes.AddFeatureTypesRow(20, "Street");
+                ConversionSet set = ConversionSetAdapter.PopulateDataSet(file, info, catalog, catalog);
+                using (var editor = new Cyvovo.Novapoint.Core.IO.ConversionFileUI.ConversionRulesForm(new Conversion(set, catalog, catalog, info)))
                 {
                     editor.Show();
                     var grid = editor.Controls.Find("F2F", true).OfType<System.Windows.Forms.DataGridView>().Single();

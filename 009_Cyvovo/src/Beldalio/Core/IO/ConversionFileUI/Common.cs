@@ -203,8 +203,7 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
                     // Assigning a new cell into the grid replaces the old one, so the ref
                     // parameter is pointed at the new cell to keep the caller from working on a
                     // detached cell.
-                    grid[cellAttributeValue.ColumnIndex,
-                         cellAttributeValue.RowIndex] = comboCell;
+                    ReplaceCell(grid, cellAttributeValue, comboCell);
                     cellAttributeValue = comboCell;
                     // The empty entry lets the user clear the value; the current value is added as
                     // well so the combo cell does not reject a value that is not in its item list.
@@ -247,8 +246,7 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
                             comboCell.ValueMember = "EnumPid";
                             comboCell.FlatStyle = FlatStyle.Flat;
                             comboCell.Sorted = true;
-                            grid[cellAttributeValue.ColumnIndex,
-                                 cellAttributeValue.RowIndex] = comboCell;
+                            ReplaceCell(grid, cellAttributeValue, comboCell);
                             cellAttributeValue = comboCell;
                         }
 
@@ -306,8 +304,7 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
                             comboCell.Value = cellAttributeValue.Value;
                             comboCell.FlatStyle = FlatStyle.Flat;
                             comboCell.Sorted = true;
-                            grid[cellAttributeValue.ColumnIndex,
-                                 cellAttributeValue.RowIndex] = comboCell;
+                            ReplaceCell(grid, cellAttributeValue, comboCell);
                             cellAttributeValue = comboCell;
                             comboCell.Items.Add(string.Empty);
                             if (cellAttributeValue.Value != null)
@@ -324,8 +321,7 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
                     if (cellAttributeValue is DataGridViewComboBoxCell)
                     {
                         var changeCel = new DataGridViewTextBoxCell();
-                        grid[cellAttributeValue.ColumnIndex,
-                              cellAttributeValue.RowIndex] = changeCel;
+                        ReplaceCell(grid, cellAttributeValue, changeCel);
                         changeCel.Value = string.Empty;
                         cellAttributeValue = changeCel;
                     }
@@ -448,8 +444,7 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
                             comboCell.ValueMember = "EnumPid";
                             comboCell.FlatStyle = FlatStyle.Flat;
                             comboCell.Sorted = true;
-                            grid[cellAttributeValue.ColumnIndex,
-                                 cellAttributeValue.RowIndex] = comboCell;
+                            ReplaceCell(grid, cellAttributeValue, comboCell);
                             cellAttributeValue = comboCell;
                         }
 
@@ -498,8 +493,7 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
                         if (cellAttributeValue is DataGridViewComboBoxCell)
                         {
                             var changeCel = new DataGridViewTextBoxCell();
-                            grid[cellAttributeValue.ColumnIndex,
-                                 cellAttributeValue.RowIndex] = changeCel;
+                            ReplaceCell(grid, cellAttributeValue, changeCel);
                             changeCel.Value = string.Empty;
                             cellAttributeValue = changeCel;
                         }
@@ -950,6 +944,21 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
         /// exception occurred. The caller must use the returned cell, because the grid may now hold
         /// a new cell in place of the one passed in.
         /// </summary>
+        /// <summary>
+        /// Puts <paramref name="newCell"/> in the place of <paramref name="cell"/> in its row. Mono's grid inserts a
+        /// cell set by index before the one there instead of replacing it: the cell pushed on is taken out again.
+        /// </summary>
+        private static void ReplaceCell(DataGridView grid, DataGridViewCell cell, DataGridViewCell newCell)
+        {
+            int columnIndex = cell.ColumnIndex;
+            DataGridViewRow row = grid.Rows[cell.RowIndex];
+            grid[columnIndex, cell.RowIndex] = newCell;
+            if (row.Cells.Count > grid.Columns.Count && row.Cells[columnIndex + 1] == cell)
+            {
+                row.Cells.RemoveAt(columnIndex + 1);
+            }
+        }
+
         public static DataGridViewComboBoxCell CellComboBoxReadOnly(DataGridViewCell cell, bool readOnly,
                                                                     DataGridView grid)
         {
@@ -977,8 +986,7 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
                         comboCell.Sorted = true;
                         comboCell.DisplayStyleForCurrentCellOnly = true;
                         comboCell.ValueType = typeof(string);
-                        grid[cell.ColumnIndex,
-                             cell.RowIndex] = comboCell;
+                        ReplaceCell(grid, cell, comboCell);
                         cell = comboCell;
                     }
 
@@ -1038,8 +1046,7 @@ namespace Cyvovo.Beldalio.Core.IO.ConversionFileUI
                         comboCell.FlatStyle = FlatStyle.Flat;
                         comboCell.Sorted = true;
                         comboCell.DisplayStyleForCurrentCellOnly = true;
-                        grid[cell.ColumnIndex,
-                             cell.RowIndex] = comboCell;
+                        ReplaceCell(grid, cell, comboCell);
                         cell = comboCell;
                     }
 

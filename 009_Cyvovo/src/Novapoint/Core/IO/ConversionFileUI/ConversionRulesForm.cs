@@ -12,16 +12,15 @@ using Cyvovo.Novapoint.Core.IO.ConversionFileDomain;
 namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 {
     /// <summary>
-    /// The rules of a conversion file: its feature, attribute and spatial attribute rules, each in a grid that edits
-    /// them, with the value mapping of the chosen attribute rule; OK writes them into the rule file (a read-only file
-    /// is left as it is), Cancel drops the edits.
+    /// The rules of a conversion file: its feature and spatial attribute rules, each in a grid that edits them, and its
+    /// attribute rules in their control (<see cref="Fa2FaControl"/>: the value mapping of each in its mapping dialog);
+    /// OK writes them into the rule file (a read-only file is left as it is), Cancel drops the edits.
     /// </summary>
     public class ConversionRulesForm : Form
     {
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private readonly Conversion m_Conversion;
-        private readonly DataGridView m_AttributeRules;
         private readonly System.Collections.Generic.List<DataGridView> m_Grids = new System.Collections.Generic.List<DataGridView>();
 
         public ConversionRulesForm(Conversion conversion)
@@ -34,12 +33,10 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
 
             var pages = new TabControl { Dock = DockStyle.Fill };
             pages.TabPages.Add(Page("Feature rules", Grid(rules.F2F)));
-            m_AttributeRules = Grid(rules.FA2FAs);
-            var mapValues = new Button { Text = "Map values...", Dock = DockStyle.Bottom, Height = 28 };
-            mapValues.Click += (s, e) => EditMappingValues();
-            TabPage attributePage = Page("Attribute rules", m_AttributeRules);
-            attributePage.Controls.Add(mapValues);
-            pages.TabPages.Add(attributePage);
+            var attributeRules = new Fa2FaControl { Dock = DockStyle.Fill, ReadOnly = conversion.ConversionFileInfo.ReadOnly };
+            attributeRules.InitControl(conversion);
+            m_Grids.AddRange(attributeRules.Controls.Find("gridFA2FAs", true).OfType<DataGridView>());
+            pages.TabPages.Add(Page("Attribute rules", attributeRules));
             pages.TabPages.Add(Page("Spatial attribute rules", Grid(rules.SA2SAs)));
 
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Width = 90 };
@@ -76,22 +73,6 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
                 }
             };
             return grid;
-        }
-
-        /// <summary>
-        /// Edits the value mapping of the chosen attribute rule in the mapping dialog (<see cref="Fa2FaMapping"/>: the
-        /// source model's values and the legal values of the rule's attribute types offered); its pairs replace the
-        /// rule's when the dialog closes with OK. A rule whose attribute types the catalogues do not name has none.
-        /// </summary>
-        private void EditMappingValues()
-        {
-            var rule = (m_AttributeRules.CurrentRow?.DataBoundItem as DataRowView)?.Row as ConversionSet.FA2FAsRow;
-            FeatureCatalog.AttributeTypesRow source = rule?.SourceAttributeTypeRow(m_Conversion.SourceFeatureCatalog);
-            FeatureCatalog.AttributeTypesRow destination = rule?.DestinationAttributeTypeRow(m_Conversion.DestinationFeatureCatalog);
-            if (source != null && destination != null)
-            {
-                new Fa2FaMapping(source, destination, rule, m_Conversion.SourceModel);
-            }
         }
 
         /// <summary>Writes the edited rules into the rule file.</summary>
