@@ -605,5 +605,111 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheCreateRouteMachineGivesTheWayAlongTheNetworkBetweenThePointsPickedOnTwoLinks()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    ApplicationBase application = ApplicationBase.Instance;
+                    CreateRouteOnNetworkInteractionResult route = null;
+                    CreateRouteFSMInteractionController controller = new CreateRouteFSMInteractionController(result => route = (CreateRouteOnNetworkInteractionResult)result) { CurrentModel = model };
+                    application.InteractionManager.Activate(controller);
+                    Cyvovo.Novapoint.Core.Network.CreateRouteFSM.FSM fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.CreateRouteFSM.FSM>(application.FsmManager.Current);
+                    Assert.Equal("StartState", fsm.CurrentState.Name);
+
+                    // A pick beside the links adds nothing; one on the middle of each link adds a point there.
+                    OSGParamArgs miss = new OSGParamArgs { MouseWorldCoords = new Point3D(900, 900, 10) };
+                    Assert.True(fsm.Consume("Mouse1Released", miss));
+                    Assert.Equal("PickPointState", fsm.CurrentState.Name);
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(first, new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("PickedPointState", fsm.CurrentState.Name);
+                    click = new OSGParamArgs { MouseWorldCoords = new Point3D(300, 450, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(second, new Point3D(300, 450, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.True(fsm.Consume("FinishEditing", click));
+
+                    // The way runs from the middle of the first link to its end at the node, then from the node back
+                    // along the second to its middle.
+                    Assert.NotNull(route);
+                    QuadriLocationRefLinkSection[] sections = route.RefLinkSections.LocationShapes.Cast<QuadriLocationRefLinkSection>().ToArray();
+                    Assert.Equal(new[] { first.NetElementId, second.NetElementId }, sections.Select(section => section.NetElementId));
+                    Assert.Equal(0.5, sections[0].StartPosition, 6);
+                    Assert.Equal(1.0, sections[0].EndPosition, 6);
+                    Assert.Equal(QuadriDirection.Backward, sections[1].Direction);
+                    Assert.Equal(0.5, sections[1].StartPosition, 6);
+                    application.InteractionManager.Deactivate(controller);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheLocateMachinePlacesTheFeatureAlongTheStretchPickedOnTheLinkInItsLockSection()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            string file;
+            using (QuadriModel made = NewNetwork(out link, out marking))
+            {
+                made.Save();
+                file = made.FileName;
+            }
+            // The link is locked for editing along its first nine tenths (as the model server hands out sections).
+            foreach (string data in Directory.GetFiles(m_Folder, "*", SearchOption.AllDirectories).Where(f => File.ReadAllText(f).Contains("</Project>")))
+                File.WriteAllText(data, File.ReadAllText(data).Replace("</Project>", "<LockSection netElement=\"" + link.NetElementId + "\" start=\"0\" end=\"0.9\" /></Project>"));
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = QuadriModel.CreateFromExisting(file))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    link = (QuadriRefLink)model.Project.GetCompleteNetElementSet().GetItemFromID(link.NetElementId);
+                    marking = model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId);
+                    QuadriLocationalAttributeType type = marking.FeatureType.LocationalAttributeTypes[0];
+                    Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.FSM fsm = new Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.FSM(
+                        model, new System.Collections.Generic.List<Cyvovo.Core.Model.IObjectItem> { marking }, type, new QuadriDateTime(new DateTime(2024, 1, 1)), null);
+                    fsm.EditAfterFinish = false;
+                    fsm.Reset();
+                    Assert.Equal("StartState", fsm.CurrentState.Name);
+
+                    // A pick past the lock section adds nothing; the stretch from a fifth to four fifths, confirmed.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(285, 380, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(285, 380, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("PickPointState", fsm.CurrentState.Name);
+                    click = new OSGParamArgs { MouseWorldCoords = new Point3D(60, 80, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(60, 80, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("PickedPointState", fsm.CurrentState.Name);
+                    click = new OSGParamArgs { MouseWorldCoords = new Point3D(240, 320, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(240, 320, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.True(fsm.Consume("FinishEditing", click));
+                    Assert.Equal("ExitLocateObjectOnRefLinkState", fsm.CurrentState.Name);
+
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.2, extent.Start, 6);
+                    Assert.Equal(0.8, extent.End, 6);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

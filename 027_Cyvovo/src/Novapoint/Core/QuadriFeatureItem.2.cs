@@ -227,10 +227,19 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The feature's flags from the model server, by name: "ReadOnly" (True when only the server may change it).
+        /// The feature's flags from the model server, by name: "ReadOnly" (True when only the server may change it);
+        /// read, also "LocallyNew" (True for a feature made here and never saved).
         /// </summary>
         public System.Collections.Generic.Dictionary<string, string> Flags
         {
+            get
+            {
+                return new System.Collections.Generic.Dictionary<string, string>
+                {
+                    { "ReadOnly", NativeFeature.IsReadOnly.ToString() },
+                    { "LocallyNew", (!NativeFeature.IsSaved).ToString() }
+                };
+            }
             set
             {
                 string readOnly;

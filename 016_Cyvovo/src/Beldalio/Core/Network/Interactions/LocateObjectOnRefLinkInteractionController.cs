@@ -148,7 +148,7 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions
       for (int i = 0; i < Objects.Count; i++)
       {
         int? reference = ReferenceFeatureTypeId;
-        if (false == Helper.CanModifyLocationalAttribute(Objects[i], reference))
+        if (false == Helper.CanModifyLocationalAttribute(Objects[i] as QuadriFeatureItem, reference))
         {
           return false;
         }

@@ -532,6 +532,30 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
             }
         }
 
+        /// <summary>
+        /// The last location goes to the object chosen; the machine goes on with it.
+        /// </summary>
+        private void ClickMenuItem(object sender, EventArgs e)
+        {
+            FSM fsm = FSM as FSM;
+            ObjectInfo target = ((ToolStripItem)sender).Tag as ObjectInfo;
+            if (null != fsm && null != target)
+            {
+                fsm.snapLastPoint(target);
+                fsm.Consume(LocateObjectOnRefLinkFSM.FSM.SELECTEDSNAPOBJECT_FSMEVENT, fsm.LastValidOsgArgs);
+            }
+        }
+
+        private void HoverMenuItem(object sender, EventArgs e)
+        {
+            FSM fsm = FSM as FSM;
+            ObjectInfo target = ((ToolStripItem)sender).Tag as ObjectInfo;
+            if (null != fsm && null != target)
+            {
+                fsm.showHighLight(target);
+            }
+        }
+
         private void LeaveMenuItem(object sender, EventArgs e)
         {
             ILog logger = LogManager.GetLogger(typeof(FSM));
@@ -570,6 +594,31 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
         public PickPointState()
             : base("PickPointState")
         {
+        }
+
+        /// <summary>
+        /// A pick on a ref link adds a location there; the machine goes on with it as a picked point.
+        /// </summary>
+        protected override void ExecuteAction(FSMStateArgs args)
+        {
+            FSM fsm = FSM as FSM;
+            OSGParamArgs pargs = args as OSGParamArgs;
+            if (null != fsm && null != pargs)
+            {
+                if (null == fsm.LHP)
+                    fsm.createLocationalHelper();
+                QuadriRefLink refLink = fsm.getNearestIntersectRefLink(pargs, true, fsm.IsEditingRoadRef);
+                if (null != refLink)
+                {
+                    fsm.LHP.addLocation(refLink.NetElementId, Helper.GetRelativePosition(refLink, pargs.MouseWorldCoords));
+                    fsm.LHP.draw(pargs, fsm.DrawingTool);
+                    fsm.Consume("PickedPoint", args);
+                }
+                else
+                {
+                    fsm.ShowToolTip(Resources.PickOnLinkAgain);
+                }
+            }
         }
     }
 

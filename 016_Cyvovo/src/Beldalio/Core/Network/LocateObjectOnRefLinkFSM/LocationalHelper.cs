@@ -1,11 +1,16 @@
 using System.Collections.Generic;
+using System.Linq;
+using Cyvovo.Core.Interaction;
+using Cyvovo.Core.Model;
+using Cyvovo.Novapoint.Core.UI;
 
-namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
+namespace Cyvovo.Novapoint.Core.Network
 {
     /// <summary>
     /// Gathers locations (a net element and a relative position, 0 to 1, on it) in a model and makes the extents
     /// they stand for into a query of ref link sections: each location a point, or, for line extents, the shortest
-    /// way along the network from each location to the next.
+    /// way along the network from each location to the next. Made for objects (features), it places them on the
+    /// net elements by their locational attribute type once committed.
     /// </summary>
     public class LocationalHelper
     {
@@ -26,6 +31,11 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
 
         private readonly QuadriModel m_model;
         private readonly List<KeyValuePair<int, double>> m_locations = new List<KeyValuePair<int, double>>();
+        private readonly List<IObjectItem> m_objects = new List<IObjectItem>();
+        private readonly QuadriLocationalAttributeType m_locationalAttributeType;
+        private readonly Stack<List<KeyValuePair<int, double>>> m_undo = new Stack<List<KeyValuePair<int, double>>>();
+        private readonly Stack<List<KeyValuePair<int, double>>> m_redo = new Stack<List<KeyValuePair<int, double>>>();
+        private int m_activeGrip = -1;
 
         /// <summary>
         /// A helper for locations on the net elements of <paramref name="model"/>.
@@ -36,19 +46,200 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM
         }
 
         /// <summary>
-        /// True while the helper holds a location.
+        /// A helper placing the objects on the net elements of their model by locational attributes of the type.
         /// </summary>
-        public virtual bool isActive()
+        public LocationalHelper(List<IObjectItem> objects, int? referenceFeatureTypeId, QuadriLocationalAttributeType locationalAttributeType)
+            : this(null == objects || 0 == objects.Count ? null : objects[0].Model as QuadriModel)
         {
-            return m_locations.Count > 0;
+            if (null != objects)
+                m_objects.AddRange(objects.Where(item => null != item));
+            m_locationalAttributeType = locationalAttributeType;
+        }
+
+        public LocationalHelper(IObjectItem objectItem, int? referenceFeatureTypeId)
+            : this(new List<IObjectItem> { objectItem }, referenceFeatureTypeId, null)
+        {
+        }
+
+        public LocationalHelper(List<IObjectItem> objects, int? referenceFeatureTypeId)
+            : this(objects, referenceFeatureTypeId, null)
+        {
         }
 
         /// <summary>
-        /// The kind of extent the locations make.
+        /// True while a grip (a location taken to be moved) is held.
+        /// </summary>
+        public bool isGripActive()
+        {
+            return m_activeGrip >= 0 && m_activeGrip < m_locations.Count;
+        }
+
+        /// <summary>
+        /// The net element the held grip lies on, -1 when none is held.
+        /// </summary>
+        public int getActiveNetElementId()
+        {
+            return isGripActive() ? m_locations[m_activeGrip].Key : -1;
+        }
+
+        /// <summary>
+        /// Moves the held grip to the position (0 to 1) on its net element; the move can be undone.
+        /// </summary>
+        public void moveActiveGrip(double position)
+        {
+            if (!isGripActive())
+                return;
+            m_undo.Push(new List<KeyValuePair<int, double>>(m_locations));
+            m_redo.Clear();
+            m_locations[m_activeGrip] = new KeyValuePair<int, double>(m_locations[m_activeGrip].Key, position);
+        }
+
+        /// <summary>
+        /// Takes back the last move of a grip.
+        /// </summary>
+        public void undo()
+        {
+            if (m_undo.Count > 0)
+            {
+                m_redo.Push(new List<KeyValuePair<int, double>>(m_locations));
+                m_locations.Clear();
+                m_locations.AddRange(m_undo.Pop());
+            }
+        }
+
+        /// <summary>
+        /// Makes again the last move taken back.
+        /// </summary>
+        public void redo()
+        {
+            if (m_redo.Count > 0)
+            {
+                m_undo.Push(new List<KeyValuePair<int, double>>(m_locations));
+                m_locations.Clear();
+                m_locations.AddRange(m_redo.Pop());
+            }
+        }
+
+        /// <summary>
+        /// Lets go of the held grip.
+        /// </summary>
+        public void releaseLock()
+        {
+            m_activeGrip = -1;
+        }
+
+        /// <summary>
+        /// True while the helper holds a location; placing objects by a locational attribute type, while it has
+        /// objects to place.
+        /// </summary>
+        public virtual bool isActive()
+        {
+            return null != m_locationalAttributeType ? m_objects.Count > 0 : m_locations.Count > 0;
+        }
+
+        /// <summary>
+        /// The kind of extent the locations make: that of the locational attribute type the objects are placed by.
         /// </summary>
         protected virtual Extent.ExtentType ExtentType
         {
-            get { return Extent.ExtentType.POINT; }
+            get
+            {
+                return null != m_locationalAttributeType && Modeler.TopologyNetwork.ManagedExtentType.Line == Modeler.TopologyNetwork.Helper.GetExtentType(m_locationalAttributeType)
+                    ? Extent.ExtentType.LINE : Extent.ExtentType.POINT;
+            }
+        }
+
+        /// <summary>
+        /// Takes back the last location added.
+        /// </summary>
+        public void removeLastLocation()
+        {
+            if (m_locations.Count > 0)
+                m_locations.RemoveAt(m_locations.Count - 1);
+            if (m_activeGrip >= m_locations.Count)
+                m_activeGrip = -1;
+        }
+
+        /// <summary>
+        /// The extents the locations make: each location for points, the stretch through them once it has an end.
+        /// </summary>
+        public int countExtents()
+        {
+            if (Extent.ExtentType.POINT == ExtentType)
+                return m_locations.Count;
+            return hasActiveExtentEnd() ? 1 : 0;
+        }
+
+        /// <summary>
+        /// True once a stretch (a line extent) is started.
+        /// </summary>
+        public bool isExtentActive()
+        {
+            return Extent.ExtentType.LINE == ExtentType && m_locations.Count > 0;
+        }
+
+        /// <summary>
+        /// True when the stretch started has an end (a second location).
+        /// </summary>
+        public bool hasActiveExtentEnd()
+        {
+            return isExtentActive() && m_locations.Count > 1;
+        }
+
+        /// <summary>
+        /// Draws the locations (a dot at each) and, for a stretch, the line between following locations on one net
+        /// element, with the drawing tool in the view of the arguments.
+        /// </summary>
+        public void draw(OSGParamArgs args, BasicDrawingTool drawingTool)
+        {
+            if (null == m_model || null == drawingTool)
+                return;
+            QuadriNetElementSet netElements = m_model.Project.GetCompleteNetElementSet();
+            List<Cyvovo.Core.Math.Point3D> stretch = new List<Cyvovo.Core.Math.Point3D>();
+            int stretchLink = 0;
+            foreach (KeyValuePair<int, double> location in m_locations)
+            {
+                Cyvovo.Core.Math.Point3D? point = (netElements.GetItemFromID(location.Key) as QuadriRefLink)?.GetPointAt(location.Value);
+                if (null == point)
+                    continue;
+                drawingTool.point(args, point.Value, 5.0, System.Drawing.Color.Red, false);
+                if (location.Key != stretchLink)
+                    stretch.Clear();
+                stretchLink = location.Key;
+                stretch.Add(point.Value);
+                if (Extent.ExtentType.LINE == ExtentType)
+                    drawingTool.polyline(args, stretch, System.Drawing.Color.Red, false);
+            }
+        }
+
+        /// <summary>
+        /// Places each object (feature) on the net elements by the locations: a point extent at the location (the
+        /// last one for a single point), or a line extent over the stretch, which must lie on one net element. The
+        /// placements are one undo step; the locations are then cleared. False when nothing could be placed.
+        /// </summary>
+        public bool commit()
+        {
+            List<QuadriFeatureItem> features = m_objects.OfType<QuadriFeatureItem>().ToList();
+            if (0 == features.Count || 0 == m_locations.Count)
+                return false;
+            List<ICommand> commands = new List<ICommand>();
+            foreach (QuadriFeatureItem feature in features)
+            {
+                if (Extent.ExtentType.LINE == ExtentType)
+                {
+                    if (!hasActiveExtentEnd() || m_locations.Any(location => location.Key != m_locations[0].Key))
+                        return false;
+                    commands.Add(new ApplyLocationalAttributesCommand(feature, m_locations[0].Key, m_locations[0].Value, m_locations[m_locations.Count - 1].Value));
+                }
+                else
+                {
+                    foreach (KeyValuePair<int, double> location in m_locations)
+                        commands.Add(new ApplyLocationalAttributesCommand(feature, location.Key, location.Value));
+                }
+            }
+            Binder.Current.EditManager.Execute(new CompositeCommand(commands));
+            m_locations.Clear();
+            return true;
         }
 
         /// <summary>

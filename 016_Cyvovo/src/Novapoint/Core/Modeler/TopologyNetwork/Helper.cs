@@ -551,5 +551,218 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 System.Windows.Forms.MessageBox.Show(reason);
             return null == reason;
         }
+
+        /// <summary>
+        /// The kind of placement a locational attribute type makes; a list is several points when all its parts are
+        /// points, else a stretch.
+        /// </summary>
+        public static ManagedExtentType GetExtentType(QuadriLocationalAttributeType locationalAttributeType)
+        {
+            switch (locationalAttributeType.ExtentType)
+            {
+                case QuadriExtentType.Point:
+                    return ManagedExtentType.Point;
+                case QuadriExtentType.Turn:
+                    return ManagedExtentType.Turn;
+                case QuadriExtentType.NetNode:
+                    return ManagedExtentType.NetNode;
+                case QuadriExtentType.List:
+                    QuadriLocationalAttributeTypeSet parts = locationalAttributeType.SubLocationalAttributeTypes;
+                    bool points = null != parts && parts.Count > 0;
+                    for (int i = 0; points && i < parts.Count; i++)
+                        points = QuadriExtentType.Point == ((QuadriLocationalAttributeType)parts.GetItem(i)).ExtentType;
+                    return points ? ManagedExtentType.MultiPoint : ManagedExtentType.Line;
+                default:
+                    return ManagedExtentType.Line;
+            }
+        }
+
+        /// <summary>
+        /// The ends of the features placed on the ref link (a point extent's point, a line extent's start and end)
+        /// within distance of the point, at most maxSnapCount, nearest first.
+        /// </summary>
+        public static List<ObjectInfo> getSnapableLocationalObjects(QuadriRefLink refLink, Point3D point, double snapDistance, int maxSnapCount)
+        {
+            List<ObjectInfo> found = new List<ObjectInfo>();
+            findLocationalObjects(found, refLink);
+            return found.Where(info => info.Position.Distance2D(point) <= snapDistance)
+                .OrderBy(info => info.Position.Distance2D(point)).Take(maxSnapCount).ToList();
+        }
+
+        /// <summary>
+        /// Adds the ends of the features placed on the ref link (a point extent's point, a line extent's start and
+        /// end), each with where along the link it lies.
+        /// </summary>
+        public static void findLocationalObjects(List<ObjectInfo> objects, QuadriRefLink refLink)
+        {
+            QuadriFeatureSet features = refLink.GetAllFeatures();
+            for (int i = 0; null != features && i < features.Count; i++)
+            {
+                QuadriFeatureItem feature = features.GetItem(i);
+                foreach (double position in ExtentEnds(feature.LocationalAttributes, refLink.NetElementId))
+                {
+                    Point3D? onLink = refLink.GetPointAt(position);
+                    if (null != onLink)
+                        objects.Add(new ObjectInfo(feature, refLink, onLink.Value, position, feature.ToString()));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds the ports of the ref link, where along it they lie.
+        /// </summary>
+        public static void findPorts(List<ObjectInfo> objects, QuadriRefLink refLink)
+        {
+            QuadriPortSet ports = refLink.Ports;
+            for (int i = 0; i < ports.Count; i++)
+            {
+                QuadriPort port = ports.GetItem(i);
+                Point3D? onLink = refLink.GetPointAt(port.Location);
+                if (null != onLink)
+                    objects.Add(new ObjectInfo(refLink, refLink, onLink.Value, port.Location, port.ToString()) { refPort = port, ObjectTemType = ObjectInfo.ItemType.Port });
+            }
+        }
+
+        /// <summary>
+        /// Where along the net element the extents of the set lying on it start and end (a point extent: its place).
+        /// </summary>
+        private static List<double> ExtentEnds(QuadriLocationalAttributeSet extents, int netElementId)
+        {
+            List<double> ends = new List<double>();
+            for (int j = 0; null != extents && j < extents.Count; j++)
+            {
+                QuadriBaseLocationalAttribute extent = extents.GetLocationalAttributeAt(j);
+                if (extent is QuadriLineExtentAttribute line && line.RefLink?.NetElementId == netElementId)
+                    ends.AddRange(new[] { line.Start, line.End });
+                else if (extent is QuadriPointExtentAttribute at && at.RefLink?.NetElementId == netElementId)
+                    ends.Add(at.Location);
+            }
+            return ends;
+        }
+
+        /// <summary>
+        /// The ids of the ref links the feature is placed on, each once.
+        /// </summary>
+        public static List<int> getAssociatedNetElement(QuadriFeatureItem feature)
+        {
+            return AssociatedNetElements(feature.LocationalAttributes);
+        }
+
+        /// <summary>
+        /// The ids of the ref links the (detailed) ref link part is placed on, each once.
+        /// </summary>
+        public static List<int> getAssociatedNetElement(QuadriRefLinkPart refLinkPart)
+        {
+            return AssociatedNetElements(refLinkPart.LocationalAttributes);
+        }
+
+        private static List<int> AssociatedNetElements(QuadriLocationalAttributeSet extents)
+        {
+            List<int> ids = new List<int>();
+            for (int j = 0; null != extents && j < extents.Count; j++)
+            {
+                QuadriBaseLocationalAttribute extent = extents.GetLocationalAttributeAt(j);
+                QuadriRefLink refLink = (extent as QuadriLineExtentAttribute)?.RefLink ?? (extent as QuadriPointExtentAttribute)?.RefLink;
+                if (null != refLink && !ids.Contains(refLink.NetElementId))
+                    ids.Add(refLink.NetElementId);
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// The number of line extents in the set.
+        /// </summary>
+        public static int CountLineExtent(QuadriLocationalAttributeSet extents)
+        {
+            int count = 0;
+            for (int j = 0; null != extents && j < extents.Count; j++)
+            {
+                if (extents.GetLocationalAttributeAt(j) is QuadriLineExtentAttribute)
+                    count++;
+            }
+            return count;
+        }
+
+        /// <summary>
+        /// Whether a snap goes to a line's vertices only (else anywhere along it); off unless set.
+        /// </summary>
+        public static bool IsSnapToVertexOnly { get; set; }
+
+        /// <summary>
+        /// The features of the reference type (but the excepted) whose line extent on a ref link connected to the
+        /// active one ends at the node joining them, where the active one is left between from and to.
+        /// </summary>
+        public static List<ObjectInfo> GetAppendableObjects(QuadriRefLink activeRefLink, double from, double to, List<int> exceptedFeatureIds, int? referenceFeatureTypeId)
+        {
+            List<ObjectInfo> found = new List<ObjectInfo>();
+            QuadriPortSet ports = activeRefLink.Ports;
+            for (int i = 0; i < ports.Count; i++)
+            {
+                QuadriPort connectedPort = ports.GetItem(i).ConnectedPort;
+                QuadriNetNode node = null == connectedPort ? null : connectedPort.NetElement as QuadriNetNode;
+                double at = ports.GetItem(i).Location;
+                if (null == node || (at > System.Math.Min(from, to) && at < System.Math.Max(from, to)))
+                    continue;
+                foreach (QuadriRefLink other in GetConnectedRefLinks(node).Where(link => link.NetElementId != activeRefLink.NetElementId))
+                    found.AddRange(GetAppendableObjectsAtPosition(other, GetNodeRelativeLength(node, other.NetElementId), exceptedFeatureIds, referenceFeatureTypeId));
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// The features of the reference type (but the excepted) whose line extent on the ref link starts or ends
+        /// at the position.
+        /// </summary>
+        public static List<ObjectInfo> GetAppendableObjectsAtPosition(QuadriRefLink refLink, double position, List<int> exceptedFeatureIds, int? referenceFeatureTypeId)
+        {
+            List<ObjectInfo> found = new List<ObjectInfo>();
+            QuadriFeatureSet features = refLink.GetAllFeatures();
+            for (int i = 0; null != features && i < features.Count; i++)
+            {
+                QuadriFeatureItem feature = features.GetItem(i);
+                if (exceptedFeatureIds.Contains(feature.FeatureId) || feature.FeatureTypeId != referenceFeatureTypeId)
+                    continue;
+                QuadriLocationalAttributeSet extents = feature.LocationalAttributes;
+                for (int j = 0; j < extents.Count; j++)
+                {
+                    QuadriLineExtentAttribute line = extents.GetLocationalAttributeAt(j) as QuadriLineExtentAttribute;
+                    Point3D? onLink = refLink.GetPointAt(position);
+                    if (null != line && line.RefLink?.NetElementId == refLink.NetElementId && null != onLink
+                        && (System.Math.Abs(line.Start - position) < 1e-9 || System.Math.Abs(line.End - position) < 1e-9))
+                        found.Add(new ObjectInfo(feature, refLink, onLink.Value, position, feature.ToString()));
+                }
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// The net nodes connected to the ref link within distance of the point, with where along the link they are
+        /// connected, at most maxSnapCount, nearest first.
+        /// </summary>
+        public static List<ObjectInfo> getConnectableObjects(QuadriRefLink refLink, Point3D point, double snapDistance, int maxSnapCount)
+        {
+            List<ObjectInfo> found = new List<ObjectInfo>();
+            QuadriPortSet ports = refLink.Ports;
+            for (int i = 0; i < ports.Count; i++)
+            {
+                QuadriPort connectedPort = ports.GetItem(i).ConnectedPort;
+                QuadriNetNode node = null == connectedPort ? null : connectedPort.NetElement as QuadriNetNode;
+                ValueType nodePoint = null == node ? null : GetPoint(node);
+                if (null != nodePoint && ((Point3D)nodePoint).Distance2D(point) <= snapDistance)
+                    found.Add(new ObjectInfo(node, refLink, (Point3D)nodePoint, ports.GetItem(i).Location, node.ToString()));
+            }
+            return found.OrderBy(info => info.Position.Distance2D(point)).Take(maxSnapCount).ToList();
+        }
+
+        /// <summary>
+        /// The objects gathered (by ref link) that lie, in plan, within distance of (x, y), nearest first.
+        /// </summary>
+        public static List<ObjectInfo> findSnapableObjectsAtPoint(Dictionary<int, List<ObjectInfo>> snapableObjects, double x, double y, double distance)
+        {
+            Point3D point = new Point3D(x, y, 0.0);
+            return snapableObjects.Values.SelectMany(objects => objects)
+                .Where(info => info.Position.Distance2D(point) <= distance)
+                .OrderBy(info => info.Position.Distance2D(point)).ToList();
+        }
     }
 }

@@ -5,6 +5,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+using IApplication = Cyvovo.Core.Application.EnvironmentBase;
 
 namespace Cyvovo.Novapoint.Core.Network.DrawRoundaboutFSM
 {

@@ -5,6 +5,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+using IEnvironment = Cyvovo.Core.Application.EnvironmentBase;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRefLinkContextMenuFSM
 {

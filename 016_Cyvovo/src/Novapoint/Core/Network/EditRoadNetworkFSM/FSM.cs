@@ -6,6 +6,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+using IEnvironment = Cyvovo.Core.Application.EnvironmentBase;
 using color = System.Drawing.Color;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRoadNetworkFSM

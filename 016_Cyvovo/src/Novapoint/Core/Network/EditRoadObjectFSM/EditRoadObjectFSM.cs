@@ -493,6 +493,16 @@ namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM
       return pickedItems;
     }
 
+    /// <summary>
+    /// The ref link (or link of a part) under the mouse whose hit lies nearest to the mouse, among the hits
+    /// outside lock sections (and on main links only, when asked); null when none.
+    /// </summary>
+    protected QuadriRefLink getNearestIntersectRefLink(OSGParamArgs pargs, bool excludeHistorical, bool allowOnlyMainRefLink)
+    {
+      var nearest = OsgEditionHelper.FindNearestIntersectLinkOrPart(getIntersectItems(pargs, allowOnlyMainRefLink), pargs.MouseWorldCoords, false, false);
+      return null == nearest.Key ? null : Helper.ExtractRefLink(nearest.Key.ObjectItem, excludeHistorical);
+    }
+
     protected List<QuadriRefLink> getIntersectRefLinks(OSGParamArgs pargs, bool excludeHistorical, bool allowOnlyMainRefLink)
     {
       if(null == pargs) { return new List<QuadriRefLink>(); }

@@ -23,13 +23,13 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions
             // The current local time stamps the edit as its modify date.
             QuadriDateTime modifyDate = new QuadriDateTime(System.DateTime.Now);
             // A controller of another type makes the cast yield null and the model lookup throw.
-            createRouteFSM = new Cyvovo.Novapoint.Core.Network.CreateRouteFSM.FSM(((ModelBasedInteractionControllerBase)controller).CurrentModel, null, null, modifyDate, (int?)null);
+            createRouteFSM = new Cyvovo.Novapoint.Core.Network.CreateRouteFSM.FSM(((ModelBasedInteractionControllerBase)controller).CurrentModel, (IObjectItem)null, null, modifyDate, (int?)null);
             // Snapping is optional and unfiltered, so any picked position is accepted.
             createRouteFSM.MustSnapToObject = false;
             createRouteFSM.SnapableObjectFilter = null;
             // The helper always reports active, so viewer events start a pick instead of aborting
             // it.
-            createRouteFSM.LHP = new RefLinkSectionLocationHelper(((ModelBasedInteractionControllerBase)controller).CurrentModel);
+            createRouteFSM.LHP = new RefLinkSectionLocationHelper((QuadriModel)((ModelBasedInteractionControllerBase)controller).CurrentModel);
             return createRouteFSM;
         }
     }

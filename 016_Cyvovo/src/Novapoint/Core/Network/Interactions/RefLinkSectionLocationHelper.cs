@@ -39,7 +39,7 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions
         /// <summary>
         /// Extents are whole lines, not points.
         /// </summary>
-        protected override Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.LocationalHelper.Extent.ExtentType ExtentType
+        protected override LocationalHelper.Extent.ExtentType ExtentType
         {
             get
             {

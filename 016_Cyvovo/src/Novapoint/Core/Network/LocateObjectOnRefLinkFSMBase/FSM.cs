@@ -386,6 +386,53 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSMBase {
             return OsgEditionHelper.GetIntersectRefLinks(inters, excludeHistorical);
         }
 
+        /// <summary>
+        /// The ref link (or link of a part) under the mouse whose hit lies nearest to the mouse, among the hits
+        /// outside lock sections (and on main links only, when asked); null when none.
+        /// </summary>
+        public QuadriRefLink getNearestIntersectRefLink(Cyvovo.Novapoint.Core.UI.OSGParamArgs pargs, bool excludeHistorical, bool allowOnlyMainRefLink) {
+            if(pargs == null)
+                return null;
+            var nearest = OsgEditionHelper.FindNearestIntersectLinkOrPart(getIntersectItems(pargs, allowOnlyMainRefLink), pargs.MouseWorldCoords, false, false);
+            return null == nearest.Key ? null : Helper.ExtractRefLink(nearest.Key.ObjectItem, excludeHistorical);
+        }
+
+        /// <summary>
+        /// Gathers, under the ref link's id, the objects on it near the point that a location can snap to.
+        /// </summary>
+        public void collectSnapableObjects(QuadriRefLink refLink, Point3D point, double snapDistance) {
+            SnapableObjects[refLink.NetElementId] = getSnapableObjects(refLink, point, snapDistance);
+        }
+
+        /// <summary>
+        /// Offers the objects to snap to in the menu beside the mouse; each item holds its object.
+        /// </summary>
+        public void ShowMenu(ContextMenuStrip contextMenu, OSGParamArgs pargs, Point position, UiWindowBase activeWindow, List<ObjectInfo> snapableObjects, EventHandler clickMenuItem, EventHandler hoverMenuItem, EventHandler leaveMenuItem, ToolStripDropDownClosedEventHandler closedMenu) {
+            contextMenu.Hide();
+            contextMenu.Items.Clear();
+            foreach(ObjectInfo snapableObject in snapableObjects) {
+                ToolStripMenuItem item = new ToolStripMenuItem(Resources.SnapTo + " " + snapableObject.Name);
+                item.Tag = snapableObject;
+                item.Click += clickMenuItem;
+                item.MouseEnter += hoverMenuItem;
+                item.MouseLeave += leaveMenuItem;
+                contextMenu.Items.Add(item);
+            }
+            contextMenu.Closed -= closedMenu;
+            contextMenu.Closed += closedMenu;
+            contextMenu.Show(activeWindow, position);
+        }
+
+        /// <summary>
+        /// Adds a location at the object snapped to: on the ref link it was found on, where it lies along it.
+        /// </summary>
+        protected void addSnapPoint(ObjectInfo targetObject) {
+            QuadriRefLink refLink = targetObject.refObjectItem as QuadriRefLink ?? targetObject.parentObjectItem as QuadriRefLink;
+            if(null != refLink) {
+                LHP.addLocation(refLink.NetElementId, targetObject.HasRelativePosition ? targetObject.RelativePosition : Helper.GetRelativePosition(refLink, targetObject.Position));
+            }
+        }
+
         protected virtual List<Cyvovo.Novapoint.Core.UI.IntersectionData> getIntersectItems(Cyvovo.Novapoint.Core.UI.OSGParamArgs pargs, bool allowOnlyMainRefLink) {
             Point3D worldCoords = pargs.MouseWorldCoords;
             var result = OsgEditionHelper.FilterItemsInLockSection(pargs.IntersectionInfo.IntersectedFeatures, worldCoords);
