@@ -19,6 +19,8 @@ using DrawRefLinkFSM = Cyvovo.Novapoint.Core.Network.DrawRefLinkFSM.FSM;
 using DisconnectRefLinkFSM = Cyvovo.Novapoint.Core.Network.DisconnectRefLinkFSM.FSM;
 using NetworkContextMenuFSM = Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM.FSM;
 using RevertRefLinkFSM = Cyvovo.Novapoint.Core.Network.RevertRefLinkFSM.FSM;
+using ConnectNetworkFSM = Cyvovo.Novapoint.Core.Network.ConnectNetworkFSM.FSM;
+using SplitRefLinkPartFSM = Cyvovo.Novapoint.Core.Network.SplitRefLinkPartFSM.FSM;
 
 namespace Cyvovo.Tests
 {
@@ -704,6 +706,110 @@ namespace Cyvovo.Tests
                     QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
                     Assert.Equal(0.2, extent.Start, 6);
                     Assert.Equal(0.8, extent.End, 6);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheConnectMachineJoinsTheSelectedLinksByANodeWhereTheyCrossAndUndoTakesItAway()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // A second road from (0,400) to (300,0) crosses the first at (150,200); both have nodes at their ends.
+                    QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                    new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                        new LineString3D(new[] { new Point3D(0, 400, 10), new Point3D(300, 0, 10) })).Execute();
+                    QuadriRefLink crossing = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+                    Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.TopologyCleaner.createMissingNodes(model.Project.GetCompleteNetElementSet());
+                    Assert.Equal(6, model.Project.GetCompleteNetElementSet().Count);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(link, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(crossing, Cyvovo.Core.Selection.ItemCombinationMethod.Add);
+
+                    ApplicationBase application = ApplicationBase.Instance;
+                    ConnectRefLinkInteractionController controller = new ConnectRefLinkInteractionController { CurrentModel = model };
+                    application.InteractionManager.Activate(controller);
+                    ConnectNetworkFSM fsm = Assert.IsType<ConnectNetworkFSM>(application.FsmManager.Current);
+                    Assert.Equal(new Point3D(150, 200, 10), Assert.Single(fsm.IntersectedPoints));
+
+                    // A pick on one link only is refused; one on both, at the crossing, connects them there.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(60, 80, 10), ScaleFactor = 1.0 };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(60, 80, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("SelectConnectingPointState", fsm.CurrentState.Name);
+                    Assert.Equal(6, model.Project.GetCompleteNetElementSet().Count);
+                    click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), ScaleFactor = 1.0 };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(crossing, new Point3D(150, 200, 10), 2));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    application.InteractionManager.Deactivate(controller);
+
+                    Assert.Equal(7, model.Project.GetCompleteNetElementSet().Count);
+                    QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(link, new Point3D(150, 200, 10), 0.001);
+                    Assert.NotNull(node);
+                    Assert.True(Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.IsConnected(crossing, node));
+                    Assert.Equal(500.0, link.Length, 6);
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(6, model.Project.GetCompleteNetElementSet().Count);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheSplitPartMachineSplitsThePartPickedInTwoAtTheHitPointOnTheSameLink()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    ApplicationBase application = ApplicationBase.Instance;
+                    SplitRefLinkPartInteractionController controller = new SplitRefLinkPartInteractionController { CurrentModel = model, MinGeometricLength = 10.0 };
+                    application.InteractionManager.Activate(controller);
+                    SplitRefLinkPartFSM fsm = Assert.IsType<SplitRefLinkPartFSM>(application.FsmManager.Current);
+
+                    // A point too near the part's start is refused; one at the middle waits to be confirmed.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(3, 4, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(3, 4, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("EditSplitPointState", fsm.CurrentState.Name);
+                    click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("WaitForUserResponseState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("FinishEditing", click));
+                    application.InteractionManager.Deactivate(controller);
+
+                    // The link stays whole with two parts of 250 m, the second like the first.
+                    QuadriRefLinkPartSet parts = link.GetRefLinkParts();
+                    Assert.Equal(2, parts.Count);
+                    Assert.Equal(250.0, parts.GetItem(0).Length, 6);
+                    Assert.Equal(250.0, parts.GetItem(1).Length, 6);
+                    Assert.Equal(parts.GetItem(0).RefLinkPartType, parts.GetItem(1).RefLinkPartType);
+                    Assert.Equal(500.0, link.Length, 6);
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(1, link.GetRefLinkParts().Count);
                 }
                 finally
                 {

@@ -764,5 +764,30 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 .Where(info => info.Position.Distance2D(point) <= distance)
                 .OrderBy(info => info.Position.Distance2D(point)).ToList();
         }
+
+        /// <summary>
+        /// True when the two ref links may be connected (see <see cref="CanConnectRefLinks"/>) at the point: both
+        /// pass, in plan, within distance of it.
+        /// </summary>
+        public static bool CanConnectAtPosition(QuadriRefLink refLink, QuadriRefLink otherRefLink, Point3D point, double distance)
+        {
+            return CanConnectRefLinks(refLink, otherRefLink) && DistanceToLink(refLink, point) <= distance && DistanceToLink(otherRefLink, point) <= distance;
+        }
+
+        private static double DistanceToLink(QuadriRefLink refLink, Point3D point)
+        {
+            Point3D? nearest = refLink.GetPointAt(GetRelativePosition(refLink, point));
+            return null == nearest ? double.MaxValue : nearest.Value.Distance2D(point);
+        }
+
+        /// <summary>
+        /// True when the point lies on a part of the ref link, not at either end of it, and the link can be edited.
+        /// </summary>
+        public static bool CanSplitRefLinkPart(QuadriRefLink refLink, ValueType point)
+        {
+            int index = -1, number = -1, pointIndex = -1;
+            FindRefLinkPart(refLink, point, ref index, ref number, ref pointIndex);
+            return number >= 0 && IsEditable(refLink) && TestSplitRefLink(GetRefLinkPart(refLink, number), point, 0.0);
+        }
     }
 }

@@ -69,7 +69,7 @@ namespace Cyvovo.Novapoint.Core.Network.SplitRefLinkPartFSM
                             fsm.ShowToolTip(NetworkResMgr.CannotSplitAndDragToChangePosition);
                             fsm.Consume("InvalidSplitPoint");
                         }
-                        else if (!Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.TestSplitRefLinkPart
+                        else if (!Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.TestSplitRefLink
                             (reflinkPart, fsm.SplitPoint, fsm.MinimumRefLinkPartLength))
                         {
                             fsm.ShowToolTip(NetworkResMgr.WarningSplittingWillGenerateInvalidGeometry);
