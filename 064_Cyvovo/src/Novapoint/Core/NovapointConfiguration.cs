@@ -361,6 +361,25 @@ namespace Cyvovo.Novapoint.Core
                 string.Equals(rule.DisplayName, name, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>
+        /// The drawing rule of a kind of this name, the rules of the project's rule folders before the configuration's;
+        /// when there is none of the name, the first rule of the kind; null when the kind has none.
+        /// </summary>
+        public static DrawingRuleItem FindOrFirstDrawingRule(DrawingRuleType drawingRuleType, string name, List<string> projectRuleFolders = null)
+        {
+            var rules = new List<DrawingRuleItem>();
+            foreach (string folder in (projectRuleFolders ?? new List<string>()).Where(Directory.Exists))
+            {
+                rules.AddRange(Directory.GetFiles(folder, "*.xml").Select(file => new DrawingRuleItem(new FileInfo(file), folder, DrawingRuleItemType.DrawingRule)));
+            }
+            rules.AddRange(GetAllDrawingRules(drawingRuleType));
+            return rules.FirstOrDefault(rule => !string.IsNullOrEmpty(name) && (
+                       string.Equals(rule.RelativeDisplayName, name, StringComparison.OrdinalIgnoreCase) ||
+                       string.Equals(rule.FileName.Name, name, StringComparison.OrdinalIgnoreCase) ||
+                       string.Equals(rule.DisplayName, name, StringComparison.OrdinalIgnoreCase)))
+                   ?? rules.FirstOrDefault();
+        }
+
         public override string SettingsFilename => Path.Combine(UserConfigurationFolder, "UserSettings.xml");
 
         public override string LayoutFilename => Path.Combine(UserConfigurationFolder, "Layout.xml");

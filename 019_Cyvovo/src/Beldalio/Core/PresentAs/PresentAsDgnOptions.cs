@@ -1,7 +1,6 @@
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core.PresentAs;
 using Cyvovo.Novapoint.Core.UI.OSG;
-using Cyvovo.Beldalio.Core.QuadriModel;
 using System;
 using System.Drawing;
 

@@ -4,6 +4,7 @@ using Cyvovo.Novapoint.Core.PresentAs.ResourceFiles;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {
+    using Novapoint = Cyvovo.Novapoint;
     public class AttributeEditor : TaskSettingDialogBase
     {
         #region Declaration

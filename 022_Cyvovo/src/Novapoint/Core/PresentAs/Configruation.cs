@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using NovaPoint.PresentationTools;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {
@@ -128,7 +127,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                         {
                             QuadriFeatureTypeGroupCollection groupDic = ((QuadriProjectBase)model.Project).FeatureTypeGroups;
                             QuadriFeatureTypeGroup group = null;
-                            if (groupDic.TryGetGroup(int.Parse(node_groupId.InnerText), ref group))
+                            if (groupDic.TryGetGroup(int.Parse(node_groupId.InnerText), out group))
                             {
                                 return group.Name;
                             }

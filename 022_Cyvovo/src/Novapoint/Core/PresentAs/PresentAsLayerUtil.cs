@@ -1,6 +1,6 @@
 namespace Cyvovo.Novapoint.Core.PresentAs
 {
-    using Novapoint.Core.IO.TaskSerializers;
+    using Cyvovo.Novapoint.Core.IO.TaskSerializers;
     using System;
     using System.Xml;
     using Cyvovo.Novapoint;

@@ -1,6 +1,5 @@
 using System;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Core.IO.TaskSerializers;
+using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {
