@@ -19,6 +19,15 @@ namespace Cyvovo.Novapoint.ImportExport.KOF
         public override List<string> SupportedExportExtensions => FormatExtensionsString("kof");
 
         /// <summary>
+        /// The writer writes any feature as it stands (its name, its code attribute found by name, its points): an
+        /// export needs no conversion rules.
+        /// </summary>
+        public override bool IsExportConversionRequired()
+        {
+            return false;
+        }
+
+        /// <summary>
         /// The general reader options of the format: the serialized options given, else the last stored KOF reader
         /// settings.
         /// </summary>

@@ -9,6 +9,12 @@ namespace Cyvovo.Novapoint.Tools
     /// </summary>
     public class SetCrsToolOptions : AssignCrsToolOptions
     {
+        /// <summary>The system to export to starts unset, as the export's own options do.</summary>
+        public SetCrsToolOptions()
+        {
+            ToCrs = new CrsData();
+        }
+
         /// <summary>The export writes DBS (set by the export tool from its format).</summary>
         public bool IsDBS { get; set; }
 

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using Cyvovo.Core;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.IO;
+using Cyvovo.Core.Model;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.DoubletChecker;
+using Cyvovo.Novapoint.ImExNovapoint;
+using Cyvovo.Novapoint.Toolkits;
+using Cyvovo.Novapoint.Tools;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The import and export process tools of the shipped configuration with the KOF format of the shipped
+    /// import/export configuration.
+    /// </summary>
+    public class ImportExportProcessTests
+    {
+        private static string Shipped(params string[] path)
+        {
+            return Path.Combine(new[] { AppDomain.CurrentDomain.BaseDirectory }.Concat(path).ToArray());
+        }
+
+        private static ImExAdapterManager ShippedAdapters()
+        {
+            var manager = ServiceManager.Instance.GetService(typeof(ImExAdapterManager)) as ImExAdapterManager;
+            if (manager == null)
+            {
+                manager = new ImExAdapterManager();
+                ServiceManager.Instance.AddService(typeof(ImExAdapterManager), manager);
+            }
+            if (manager.FindAdapterWithSupportedFormatName("KOF") == null)
+            {
+                foreach (object adapter in new ImExSectionHandler().Read(Shipped("Plugins", "ImportExport", "KOFConfig.xml")))
+                    manager.RegisterAdapter(adapter as ImExFormatAdapterBase);
+            }
+            return manager;
+        }
+
+        private static List<QuadriFeatureItem> Read(QuadriModel model, string file)
+        {
+            ImExFormatAdapterBase adapter = ShippedAdapters().FindAdapterWithSupportedFormatName("KOF");
+            ImExFormatReaderBase reader = adapter.CreateReader();
+            reader.Model = model;
+            ImExFormatAdapterOptionsBase options = adapter.CreateReaderOptions();
+            options.FileInfo = new FileInfo(file);
+            return ImportFileTaskAndFeatureToolkit.FeatureSetToList((QuadriFeatureSet)reader.Read(options));
+        }
+
+        [Fact]
+        public void AnExportTaskOfTheExportButtonsToolWritesTheModelAsKofThatReadsBack()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string folder = Path.Combine(Path.GetTempPath(), "ImportExportProcessTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var models = new ModelSet();
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                {
+                    XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksExportButton");
+                    var tool = (ExportProcessComprehensiveTool)application.ToolManager.Get(button.GetAttribute("ActionID"));
+                    string input = Path.Combine(folder, "Survey.kof");
+                    File.WriteAllLines(input, new[]
+                    {
+                        " 05 P1         2000     6649000.125  599000.250   12.500",
+                        " 09_91",
+                        " 05 L1         3100     6649010.000  599010.000   10.000",
+                        " 05 L2         3100     6649020.000  599015.000   11.000",
+                        " 09_99",
+                    });
+                    using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Survey" + QuadriModel.FileExtension),
+                        new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
+                    {
+                        models.Models.Add(model);
+                        models.ActiveModel = model;
+                        ApplicationBase.DataManager.CurrentModelSet = models;
+                        List<QuadriFeatureItem> read = Read(model, input);
+
+                        QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ExportProcessTaskSerializer().Definition, "Survey as KOF");
+                        var stored = new ExportProcessTaskSerializer();
+                        stored.Initialize(task);
+                        stored.Format = "KOF";
+                        stored.FileName = Path.Combine(folder, "Exported.kof");
+                        stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
+                        task.CreateTaskExecution(stored);
+
+                        try
+                        {
+                            tool.PerformTask(task);
+                            Assert.Same(tool, application.ToolManager.ActiveTool);
+                            // The format list of the save step's options (not shown here) hands the stored format's adapter to the step.
+                            var save = (SaveFileTool)tool.FindToolOfType(typeof(SaveFileTool));
+                            save.Options.SelectedAdapter = (ImExNovapointFormatAdapterBase)ShippedAdapters().FindAdapterWithSupportedFormatName(save.Options.Format);
+                            // The stored file name is written to without the save dialog, as in a console session.
+                            save.Options.AutomaticSaveFileDialog = false;
+                            Assert.True(application.ToolManager.CanConfirmActiveComprehensiveTool());
+                            // The confirm runs on the window thread: its messages are handled while it runs.
+                            System.Threading.Tasks.Task confirm = application.ToolManager.ConfirmActiveComprehensiveToolAsync();
+                            DateTime end = DateTime.Now.AddSeconds(30);
+                            while (!confirm.IsCompleted && DateTime.Now < end)
+                                System.Windows.Forms.Application.DoEvents();
+                            Assert.True(confirm.IsCompleted);
+                        }
+                        finally
+                        {
+                            application.ToolManager.CancelActiveTool();
+                        }
+
+                        using (QuadriModel again = QuadriModel.CreateNew(Path.Combine(folder, "Again" + QuadriModel.FileExtension),
+                            new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
+                        {
+                            List<QuadriFeatureItem> back = Read(again, Path.Combine(folder, "Exported.kof"));
+                            Assert.Equal(new[] { "P1", "L1" }, back.Select(f => f.Name));
+                            Assert.Equal(read[0].GetPoint3DFromSpatialAttribute(102), back[0].GetPoint3DFromSpatialAttribute(102));
+                            Assert.Equal(read[1].GetCurve3DFromSpatialAttribute(202), back[1].GetCurve3DFromSpatialAttribute(202));
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                ApplicationBase.DataManager.CurrentModelSet = null;
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
