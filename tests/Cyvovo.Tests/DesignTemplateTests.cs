@@ -71,5 +71,39 @@ namespace Cyvovo.Tests
                 Assert.Throws<ArgumentException>(() => new DesignProjectFileApplier().Apply(new DesignProjectFileInfo(main), volume));
             }
         }
-    }
+    
+
+        [Fact]
+        public void AVolumeTaskTemplateGivesTheTaskItsDefinitionFileGridAndSegmentsAndTheInputTasksFeatures()
+        {
+            string definitionFile = Write("Road" + VolumeDefinitionFileUtil.FileExtension);
+            string registryFile = Write("Roads.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignTemplateTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+            {
+                QuadriTaskDefinition road = model.TaskTree.Root.CreateTaskDefinition(new RoadTaskSerializer().Definition, "Road");
+                TaskTypeDefinition definition = new VolumeTaskSerializer().Definition;
+                QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(definition, "Volume");
+                var basis = new QuadriSelection(model.ModelId);
+                basis.FeatureQuery.SelectAll = true;
+                var info = new VolumeTaskInfo
+                {
+                    InputTaskDefinition = road, CalculationBasis = basis, AlignmentTaskId = road.TaskTypeID, Start = 10, End = 90,
+                    GridSize = 2.9, Step = 20, SegmentType = SegmentationType.Step, CalculationMethod = SurfaceGeometryType.Grid,
+                    VolumeDefinition = definitionFile, VolumeDefGroupName = "Road"
+                };
+                var creator = new FieldCodeTests.SetCreator { TemplateTaskDefinition = task, TaskTypeDefinition = definition };
+                new VolumeTaskApplier().Apply(info, creator);
+
+                var serializer = new VolumeTaskSerializer();
+                serializer.Initialize(task);
+                Assert.Equal(definitionFile, serializer.DefinitionFile);
+                Assert.Equal(2, serializer.GridSize);
+                Assert.Equal(SurfaceGeometryType.Grid, serializer.SurfaceGeometryType);
+                Assert.Equal(20.0, serializer.SegmentationStep);
+                Assert.Contains(road.TaskTypeID, serializer.FeatureSelection.ChoosenTaskDefinitionIds);
+                Assert.Equal("Volume Task from Template", creator.TaskName);
+            }
+        }
+}
 }

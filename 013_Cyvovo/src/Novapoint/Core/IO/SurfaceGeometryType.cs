@@ -21,6 +21,7 @@ namespace Cyvovo.Novapoint.Core.IO
 		SigradGeometryTypeMany = Tin,
 		GridBased = Grid,
 		TriangleSurface = Tin,
-		GridSurface = Grid
+		GridSurface = Grid,
+		DTM = Tin
     }
 }

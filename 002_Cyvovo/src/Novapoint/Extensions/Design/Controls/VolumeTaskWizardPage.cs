@@ -9,6 +9,9 @@ using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Extensions.Design.Misc;
 using Cyvovo.Novapoint.Extensions.Design.Templates;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
+using VolumeDefinitionFileInfo = Cyvovo.Novapoint.Core.IO.VolumeDefinitionFileUtil.VolumeDefinitionFileInfo;
+using VolumeDefinitionFileCollection = Cyvovo.Novapoint.Core.IO.VolumeDefinitionFileUtil.VolumeDefinitionFiles;
+using VolumeDefinitionFileScanner = Cyvovo.Novapoint.Core.IO.VolumeDefinitionFileUtil.VolumeDefinitionFileScanner;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Controls
 {

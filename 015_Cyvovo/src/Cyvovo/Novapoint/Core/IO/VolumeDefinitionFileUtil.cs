@@ -23,7 +23,13 @@ namespace Cyvovo.Novapoint.Core.IO
         public enum VolumeDefinitionFileType
         {
             ProjectFolder,
-            Custom
+            Custom,
+            /// <summary>The program's default configuration.</summary>
+            Default,
+            /// <summary>The configuration in use.</summary>
+            Current,
+            /// <summary>The user's own folder.</summary>
+            UserDefined
         }
 
         /// <summary>A definition file: its path, descriptions, id and origin.</summary>
@@ -50,6 +56,19 @@ namespace Cyvovo.Novapoint.Core.IO
         /// <summary>Finds the definition files of folders.</summary>
         public static class VolumeDefinitionFileScanner
         {
+            /// <summary>
+            /// The definition files of the program's default configuration, of the configuration in use
+            /// and of the user's folder.
+            /// </summary>
+            public static VolumeDefinitionFiles ScanVolumeDefinitionFiles()
+            {
+                var folders = new Dictionary<string, VolumeDefinitionFileType>();
+                folders[NovapointConfiguration.DefaultConfigFolder] = VolumeDefinitionFileType.Default;
+                folders[NovapointConfiguration.CurrentConfigFolder] = VolumeDefinitionFileType.Current;
+                folders[NovapointConfiguration.GetUserVdfFolder()] = VolumeDefinitionFileType.UserDefined;
+                return ScanVolumeDefinitionFiles(folders);
+            }
+
             /// <summary>
             /// Reads the head of every definition file in the folders (a missing folder is skipped, a
             /// file that is no definition file too). A file without a number for its id gets the next

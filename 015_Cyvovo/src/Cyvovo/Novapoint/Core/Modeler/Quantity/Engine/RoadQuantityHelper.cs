@@ -43,7 +43,10 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
             BREAK = 2,
             CURVEMIDPOINT = 11,
             STRAIGHTLINEDISCOUNT = 21,
-            SPECIALROADBED = 31
+            SPECIALROADBED = 31,
+            // Files of other versions name some values by other names: those stand for the same value.
+            Plan = INVERVAL,
+            Absolute = INVERVAL
         }
 
         /// <summary>
