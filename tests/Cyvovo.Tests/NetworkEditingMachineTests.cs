@@ -817,5 +817,47 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheRoundaboutMachineAddsARingLinkRoundTheCentreThroughTheStartPointPicked()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    ApplicationBase application = ApplicationBase.Instance;
+                    Cyvovo.Novapoint.Core.Network.Interactions.DrawRoundaboutInteractionController controller = new Cyvovo.Novapoint.Core.Network.Interactions.DrawRoundaboutInteractionController
+                    {
+                        CurrentModel = model, StartDate = new QuadriDateTime(new DateTime(2024, 5, 1)), RefLinkPartType = QuadriRefLinkPartType.MainPart
+                    };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.DrawRoundaboutFSM.FSM>(application.FsmManager.Current);
+
+                    // The centre, then the start point 30 m east of it; confirmed.
+                    Assert.True(fsm.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(1000, 1000, 10) }));
+                    Assert.True(fsm.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(1030, 1000, 10) }));
+                    Assert.True(fsm.Consume("FinishEditing", new OSGParamArgs { MouseWorldCoords = new Point3D(1030, 1000, 10) }));
+                    application.InteractionManager.Deactivate(controller);
+
+                    // A new link runs round the circle from the start point back to it: close to 2 pi 30 m long.
+                    QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+                    Assert.Equal(2, netElements.Count);
+                    QuadriRefLink ring = Enumerable.Range(0, netElements.Count).Select(i => netElements.GetItem(i)).OfType<QuadriRefLink>().Single(l => l.NetElementId != link.NetElementId);
+                    Assert.InRange(ring.Length, 188.0, 188.5);
+                    Assert.Equal(new Point3D(1030, 1000, 10), ring.GetPointAt(0.0).Value);
+                    Assert.Equal(new Point3D(1030, 1000, 10), ring.GetPointAt(1.0).Value);
+                    Assert.Equal(1, ring.GetRefLinkParts().Count);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

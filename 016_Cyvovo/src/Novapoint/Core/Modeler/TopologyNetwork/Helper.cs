@@ -789,5 +789,15 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             FindRefLinkPart(refLink, point, ref index, ref number, ref pointIndex);
             return number >= 0 && IsEditable(refLink) && TestSplitRefLink(GetRefLinkPart(refLink, number), point, 0.0);
         }
+
+        /// <summary>
+        /// The selected ref links picked at a point, each with the point it was picked at, in selection order.
+        /// </summary>
+        public static List<KeyValuePair<QuadriRefLink, Point3D>> GetSelectedRefLinkWithPositions()
+        {
+            return SelectManager.Instance.CurrentSelection.OfType<PointSelectedItem>()
+                .Where(item => item.ObjectItem is QuadriRefLink)
+                .Select(item => new KeyValuePair<QuadriRefLink, Point3D>((QuadriRefLink)item.ObjectItem, item.Point)).ToList();
+        }
     }
 }

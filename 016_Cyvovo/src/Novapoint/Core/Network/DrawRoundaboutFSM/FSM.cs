@@ -113,6 +113,52 @@ namespace Cyvovo.Novapoint.Core.Network.DrawRoundaboutFSM
             EnableToolTip(false);
         }
 
+        /// <summary>
+        /// Draws the circle of the roundabout (round the centre, through the start point) and its radius.
+        /// </summary>
+        public void Draw()
+        {
+            if (null == CenterPoint || null == StartPoint)
+                return;
+            DrawingTool.clear();
+            m_CircleID = DrawingTool.polyline(LastValidOsgArgs, CirclePoints(), System.Drawing.Color.Red, false);
+            m_LineID = DrawingTool.polyline(LastValidOsgArgs, new System.Collections.Generic.List<Point3D> { (Point3D)CenterPoint, (Point3D)StartPoint }, System.Drawing.Color.Red, true);
+        }
+
+        /// <summary>
+        /// Adds the roundabout's ref link along the circle, from the start point round and back to it, with one part
+        /// of the type, valid from the machine's date, as one undo step.
+        /// </summary>
+        public void CreateRoundaboutRefLink(int geometryObjectType, QuadriRefLinkPartType refLinkPartType, int qualityMethod, double qualityAccuracy)
+        {
+            if (null == CenterPoint || null == StartPoint)
+                return;
+            QuadriProjectBase project = FindProjectToEdit();
+            QuadriNetElementTypeItem refLinkType = project.GetCompleteNetElementTypeSet().GetItemFromID(Helper.FindNetElementTypeId(project, QuadriNetElementItemType.NetElementTypeItem_RefLink));
+            Cyvovo.Core.Interaction.Future<QuadriNetElementItem> refLink = new Cyvovo.Core.Interaction.Future<QuadriNetElementItem>();
+            Cyvovo.Core.Interaction.Future<QuadriRefLinkPart> refLinkPart = new Cyvovo.Core.Interaction.Future<QuadriRefLinkPart>();
+            addCommandToExcute(new AddNetElementCommand(refLinkType, refLink));
+            addCommandToExcute(new AddRefLinkPartCommand(refLink, refLinkPartType, CirclePoints(), (QuadriDateTime)ModifyDate, geometryObjectType, qualityMethod, qualityAccuracy, refLinkPart, null));
+            if (0 != DetailedLevelTypeId && 0 != CategoryTypeId)
+                addCommandToExcute(new SetRefLinkPartAttributesCommand(refLinkPart, DetailedLevelTypeId, CategoryTypeId));
+            excuteCommands();
+        }
+
+        /// <summary>
+        /// The points of the circle round the centre through the start point (at its height), from the start point
+        /// round (counter-clockwise, in 36 steps) and back to it.
+        /// </summary>
+        private LineString3D CirclePoints()
+        {
+            Point3D center = (Point3D)CenterPoint, start = (Point3D)StartPoint;
+            double radius = start.Distance2D(center), angle = System.Math.Atan2(start.Y - center.Y, start.X - center.X);
+            LineString3D points = new LineString3D();
+            for (int i = 0; i < 36; i++)
+                points.Add(new Point3D(center.X + radius * System.Math.Cos(angle + i * System.Math.PI / 18), center.Y + radius * System.Math.Sin(angle + i * System.Math.PI / 18), start.Z));
+            points.Add(start);
+            return points;
+        }
+
         public void init()
         {
             IApplication app = ApplicationBase.Instance.Environment;
