@@ -90,7 +90,7 @@ namespace Cyvovo.Tests
                 QuadriFeatureTypeItem roadType = metaModel.FeatureTypes.Values.Single(f => f.Name.EndsWith("Road"));
                 Assert.Equal(QuadriSpatialType.CURVE3D_T, roadType.SpatialAttributeTypes[0].SpatialType);
                 FeatureCatalog catalog = FeatureCatalog.PopulateFeatureCatalog(metaModel);
-                FeatureCatalog.FeatureTypesRow[] featureTypes = catalog.FeatureTypes.Rows.Cast<FeatureCatalog.FeatureTypesRow>().ToArray();
+                FeatureCatalog.FeatureTypesRow[] featureTypes = catalog.FeatureTypes.Where(f => f.FeatureTypePid != FeatureCatalog.NoFeatureTypePid).ToArray();
                 Assert.Equal(new[] { "Road", "Sign" }, featureTypes.Select(f => f.FeatureTypeName).Where(n => !n.StartsWith("_____")).Select(n => n.Split(':').Last()).OrderBy(n => n).ToArray());
                 Assert.Contains(featureTypes, f => f.FeatureTypeName == "_____CatalogueSource: " + new Uri(schemaFile));
 
@@ -104,6 +104,71 @@ namespace Cyvovo.Tests
             finally
             {
                 File.Delete(schemaFile);
+                if (null != installed)
+                {
+                    File.Delete(installed.Path);
+                    File.Delete(installed.Path + ".hash");
+                }
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
+            }
+        }
+    
+
+        [Fact]
+        public void ASchemaImportedFromTheWebIsFetchedFromTheSchemaServerOfTheSettingAndCached()
+        {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "Xsd2FeatureCatalogTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
+            string remote = "http://schemas.example.org/roads/" + Guid.NewGuid().ToString("N") + "/base.xsd";
+            // The base types of the schema, imported from the web address; the roads themselves in a file here.
+            string baseSchema = Schema.Replace("<xs:element name=\"Road\" type=\"r:RoadType\" /><xs:element name=\"Sign\" type=\"r:SignType\" />", string.Empty);
+            string schemaFile = Path.Combine(Path.GetTempPath(), "Xsd2FeatureCatalogTests_" + Guid.NewGuid().ToString("N") + ".xsd");
+            File.WriteAllText(schemaFile,
+                "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" xmlns:r=\"urn:test:roads\" xmlns:m=\"urn:test:main\" targetNamespace=\"urn:test:main\" elementFormDefault=\"qualified\">" +
+                "<xs:import namespace=\"urn:test:roads\" schemaLocation=\"" + remote + "\" />" +
+                "<xs:element name=\"Road\" type=\"r:RoadType\" /></xs:schema>");
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add("http://localhost:" + port + "/");
+            server.Start();
+            string asked = null;
+            server.BeginGetContext(result =>
+            {
+                System.Net.HttpListenerContext context = server.EndGetContext(result);
+                asked = context.Request.Url.AbsolutePath;
+                byte[] body = System.Text.Encoding.UTF8.GetBytes(baseSchema);
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }, null);
+            string setting = GeographicXMLFormatSchemaProcessor.SchemaServer;
+            GeographicXMLFormatSchemaProcessor.SchemaServer = "http://localhost:" + port + "/";
+            GeographicXMLFormatSchemaProcessor.FCPidAndPath installed = null;
+            try
+            {
+                RoadSchemaProcessor processor = new RoadSchemaProcessor();
+                processor.AddXsdSchemaLocation(new Uri(schemaFile));
+                installed = processor.InstallOrUpdateFeatureCatalog();
+
+                Assert.Equal(new Uri(remote).AbsolutePath, asked);
+                Assert.True(File.Exists(GeographicXMLFormatSchemaProcessor.UriToLocalFileName(new Uri(remote))));
+                QuadriMetaModel metaModel = new QuadriMetaModel("Qg4", "XSDTEST", installed.Pid);
+                Assert.Contains(metaModel.FeatureTypes.Values, f => f.Name.EndsWith("Road"));
+            }
+            finally
+            {
+                GeographicXMLFormatSchemaProcessor.SchemaServer = setting;
+                server.Close();
+                File.Delete(schemaFile);
+                File.Delete(GeographicXMLFormatSchemaProcessor.UriToLocalFileName(new Uri(remote)));
                 if (null != installed)
                 {
                     File.Delete(installed.Path);
