@@ -285,7 +285,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs {
 				// found, or a non-struct attribute is hit before the last id, no name is produced
 				// for this part.
 				foreach (int typeId in AttributeTypeIds) {
-					if (attributes == null || !attributes.TryGetAttribute(typeId, ref attribute)) {
+					if (attributes == null || !attributes.TryGetAttribute(typeId, out attribute)) {
 						return null;
 					}
 					QuadriStructAttribute structAttribute = attribute as QuadriStructAttribute;
