@@ -2,7 +2,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.Network.Interactions;
 using Cyvovo.Novapoint.Core.Tools;
-using Cyvovo.Novapoint.Core.Tools.Operations;
 
 namespace Cyvovo.Novapoint.Core.Network
 {

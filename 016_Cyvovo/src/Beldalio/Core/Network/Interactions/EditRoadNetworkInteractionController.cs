@@ -190,7 +190,7 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions
           }
 
           // A ref link part with no end date is refused here.
-          QuadriDateTime endDate = rlp.EndDate;
+          QuadriDateTime endDate = new QuadriDateTime(rlp.EndDate ?? System.DateTime.MinValue);
           if (!endDate.HasValue)
           {
             return false;

@@ -5,7 +5,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core.Network.RoadObjectContextMenuFSM;
 using Cyvovo.Novapoint.Core.Network.Tools;
-using Cyvovo.Novapoint.Core.Tools.EventArgs;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 
 namespace Cyvovo.Novapoint.Core.Network.Interactions
