@@ -190,6 +190,9 @@ namespace nvdb
                 feature.Guid = new Guid(featureElement.GetAttribute("guid"));
                 feature.Name = featureElement.GetAttribute("name");
                 feature.IsReadOnly = featureElement.GetAttribute("readOnly") == "true";
+                feature.Phase = featureElement.GetAttribute("phase");
+                foreach (XmlElement property in featureElement.SelectNodes("GenericProperty"))
+                    feature.GenericProperties[property.GetAttribute("name")] = new KeyValuePair<string, string>(property.GetAttribute("type"), property.GetAttribute("value"));
                 feature.IsSaved = true;
                 ReadState(featureElement, ref feature.IsDirty, ref feature.IsSaved);
                 foreach (string taskId in featureElement.GetAttribute("tasks").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
@@ -291,6 +294,8 @@ namespace nvdb
             writer.WriteAttributeString("tasks", string.Join(" ", feature.TaskIds));
             if (feature.IsReadOnly)
                 writer.WriteAttributeString("readOnly", "true");
+            if (feature.Phase.Length > 0)
+                writer.WriteAttributeString("phase", feature.Phase);
             if (withState)
                 WriteState(writer, feature.IsDirty, feature.IsSaved);
             if (feature.VersionStartDate.HasValue)
@@ -298,6 +303,14 @@ namespace nvdb
             if (feature.VersionEndDate.HasValue)
                 writer.WriteAttributeString("end", feature.VersionEndDate.Value.ToString("o"));
             WriteValues(writer, feature.Attributes);
+            foreach (KeyValuePair<string, KeyValuePair<string, string>> property in feature.GenericProperties)
+            {
+                writer.WriteStartElement("GenericProperty");
+                writer.WriteAttributeString("name", property.Key);
+                writer.WriteAttributeString("type", property.Value.Key);
+                writer.WriteAttributeString("value", property.Value.Value);
+                writer.WriteEndElement();
+            }
             WriteLocationalAttributes(writer, feature.LocationalAttributes);
             writer.WriteEndElement();
         }

@@ -43,6 +43,15 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void TheDesignTabsVolumeQuantityAndSlopeSurfaceButtonsStartTheirTools()
+        {
+            ApplicationBase application = ShippedTools(out XmlDocument configuration);
+            ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksVolumeButton", typeof(VolumeTool));
+            ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksQuantityTakeoffButton", typeof(Cyvovo.Beldalio.Extensions.Design.Tools.QuantityTakeoffTool));
+            ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksSlopeSurfaceButton", typeof(Cyvovo.Beldalio.Extensions.Design.Tools.SlopeSurfaceTool));
+        }
+
+        [Fact]
         public void TheReferenceModelButtonStartsItsTool()
         {
             ApplicationBase application = ShippedTools(out XmlDocument configuration);

@@ -25,6 +25,8 @@ using System.IO;
 using System.Text;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Extensions.Design.Handlers;
+using QuadriModelBase = Cyvovo.Novapoint.Core.QuadriModel;
+using QuadriTaskDefinitionBase = Cyvovo.Novapoint.Core.QuadriTaskDefinition;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {

@@ -28,6 +28,8 @@ using Cyvovo.Novapoint.Extensions.Design.TaskPerformers;
 
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using Task = System.Threading.Tasks.Task;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
+using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Core.Log;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
@@ -440,7 +442,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
                     Log.Debug("Exe-file '" + fullPath + "' not found. Aborting Upgrade!");
                     return false;
                 }
-                var refTask = Novapoint.Model.TaskTree.TaskIndex.FindTaskDefinition(Options.ReferenceAlignmentTaskGuid);
+                var refTask = Model.TaskTree.TaskIndex.FindTaskDefinition(Options.ReferenceAlignmentTaskGuid);
                 if (refTask != null)
                     Options.ReferenceAlignmentTaskId = refTask.TaskTypeID;
                 else

@@ -29,6 +29,13 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine {
 		static readonly string[] TakeoffFunctions = { "Count", "Length2D", "Length3D", "Area2D", "Area3D" };
 
 		/// <summary>
+		/// Builds the report without a progress item to follow it.
+		/// </summary>
+		public static bool BuildQuantityReport(string templatePath, string taskName, List<QuantityReportInfo> reportInfomations) {
+			return BuildQuantityReport(templatePath, taskName, reportInfomations, null);
+		}
+
+		/// <summary>
 		/// Builds the report of the reports' features in the template (its name the task name and the
 		/// suffix) and returns its file; with callAPI the report is opened too.
 		/// </summary>

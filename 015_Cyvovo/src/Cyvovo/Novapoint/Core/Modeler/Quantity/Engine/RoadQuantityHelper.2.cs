@@ -13,6 +13,24 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
     /// </summary>
     public partial class RoadQuantityHelper
     {
+        /// <summary>
+        /// Logs as a warning each station of the task's station file that lies off its reference
+        /// alignment (before its start or past its end).
+        /// </summary>
+        public void ValidateStation(string taskGUID, QuadriModel model)
+        {
+            string fileName = TaskService.GetTaskAttachment(taskGUID, model);
+            if (fileName == null || !File.Exists(fileName))
+                return;
+            double start = GetStationStartFromAlignment(taskGUID, model);
+            double end = start + GetAlignmentLength(taskGUID, model);
+            foreach (KeyValuePair<double, StationType> station in ReadStations(fileName))
+            {
+                if (IsLessThan(station.Key, start, -0.0001) || IsMoreThan(station.Key, end, -0.0001))
+                    QuantityUserLogger.Logger.WarnFormat("Station {0:F3} lies off the alignment ({1:F3} - {2:F3})", station.Key, start, end);
+            }
+        }
+
         /// <summary>The chainages of the stations of the kind, in rising order.</summary>
         protected List<double> GetStations(string fileName, StationType type)
         {
