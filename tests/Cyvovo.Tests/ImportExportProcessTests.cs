@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Cyvovo.Core;
+using Cyvovo.Core.Actions;
+using Cyvovo.Core.Tools;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
@@ -128,6 +130,44 @@ namespace Cyvovo.Tests
             finally
             {
                 ApplicationBase.DataManager.CurrentModelSet = null;
+                Directory.Delete(folder, true);
+            }
+        }
+    
+
+        [Fact]
+        public void TheExportToModelFileButtonStartsItsToolOnTheActiveModel()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksExportToQuadriButton");
+            ActionBase action = application.ActionManager.Find(button.GetAttribute("ActionID"));
+            ToolBase tool = application.ToolManager.Get(typeof(ExportToQuadriProcessComprehensiveTool).FullName);
+            string folder = Path.Combine(Path.GetTempPath(), "ImportExportProcessTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Survey" + QuadriModel.FileExtension),
+                    new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
+                {
+                    var models = new ModelSet();
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    try
+                    {
+                        action.Execute();
+                        Assert.Same(tool, application.ToolManager.ActiveTool);
+                    }
+                    finally
+                    {
+                        application.ToolManager.CancelActiveTool();
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+            finally
+            {
                 Directory.Delete(folder, true);
             }
         }
