@@ -94,5 +94,17 @@ namespace Cyvovo.Novapoint.Core.Tools.Utilities
             }
             return QuadriFeatureQuery.CreateInstanceQuery(chosen);
         }
+
+        /// <summary>
+        /// Fills <paramref name="features"/> with the features of <paramref name="model"/> the selection chooses (what it
+        /// held before is dropped).
+        /// </summary>
+        public static void ApplyQueryToSelection(QuadriSelection selection, Cyvovo.Core.Model.SelectionSet features, QuadriModel model)
+        {
+            features.Clear();
+            QuadriFeatureSet chosen = model.Project.GetFeaturesBySelection(selection, model.TaskTree, false);
+            for (int i = 0; i < chosen.Count; i++)
+                features.Add(chosen.GetItem(i));
+        }
 }
 }
