@@ -1,3 +1,5 @@
+using Cyvovo.Novapoint.Core.PresentAs.Pdf3D;
+
 namespace Cyvovo.Beldalio.Core.PresentAs.Pdf3D.UI
 {
     public class PresentAsPdf3DOptionsTool : Cyvovo.Core.Tools.Tool
