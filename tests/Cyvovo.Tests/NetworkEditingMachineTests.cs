@@ -859,5 +859,46 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheSewPartsMachineSewsTheTwoSelectedPartsOfALinkIntoOneOnceConfirmed()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // One link of two parts (500 m and 100 m), both selected.
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(first, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(second, Cyvovo.Core.Selection.ItemCombinationMethod.Add);
+                    new SewRefLinkFSM(model, first, null, false);
+                    QuadriRefLinkPartSet parts = first.GetRefLinkParts();
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(parts.GetItem(1), Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(parts.GetItem(0), Cyvovo.Core.Selection.ItemCombinationMethod.Add);
+
+                    ApplicationBase application = ApplicationBase.Instance;
+                    SewRefLinkPartInteractionController controller = new SewRefLinkPartInteractionController { CurrentModel = model };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.SewSegmentFSM.FSM>(application.FsmManager.Current);
+                    Assert.Equal("SelectedStartCoordinate", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("FinishEditing", null));
+                    application.InteractionManager.Deactivate(controller);
+
+                    Assert.Equal(1, first.GetRefLinkParts().Count);
+                    Assert.Equal(600.0, first.GetRefLinkParts().GetItem(0).Length, 6);
+                    binder.EditManager.Undo();
+                    Assert.Equal(2, first.GetRefLinkParts().Count);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

@@ -799,5 +799,25 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 .Where(item => item.ObjectItem is QuadriRefLink)
                 .Select(item => new KeyValuePair<QuadriRefLink, Point3D>((QuadriRefLink)item.ObjectItem, item.Point)).ToList();
         }
+
+        /// <summary>
+        /// True when the two parts of the ref link meet: one ends where the other starts.
+        /// </summary>
+        public static bool IsContinueRefLinkPart(QuadriRefLink refLink, int refLinkPartNumber, int otherRefLinkPartNumber)
+        {
+            QuadriRefLinkPart part = GetRefLinkPart(refLink, refLinkPartNumber), other = GetRefLinkPart(refLink, otherRefLinkPartNumber);
+            return null != part && null != other
+                && (part.EndPort.Location == other.StartPort.Location || other.EndPort.Location == part.StartPort.Location);
+        }
+
+        /// <summary>
+        /// True when the two parts of the ref link can be sewn into one (see the list form), taken in their order
+        /// along the link.
+        /// </summary>
+        public static bool CanSewRefLinkParts(QuadriRefLink refLink, int refLinkPartNumber, int otherRefLinkPartNumber, bool showMessage)
+        {
+            List<QuadriRefLinkPart> parts = new List<QuadriRefLinkPart> { GetRefLinkPart(refLink, refLinkPartNumber), GetRefLinkPart(refLink, otherRefLinkPartNumber) };
+            return CanSewRefLinkParts(parts.OrderBy(part => part.StartPort.Location).ToList(), showMessage);
+        }
     }
 }

@@ -13,7 +13,6 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 
 namespace Cyvovo.Novapoint.Core.Network.SewSegmentFSM
 {
-	using LinLogger		= Cyvovo.Core.Logger.Logger;
 	using NetworkResMgr = Cyvovo.Novapoint.Core.Network.Resources;
 
     /// <summary>

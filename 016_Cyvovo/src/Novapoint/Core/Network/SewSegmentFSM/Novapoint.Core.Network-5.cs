@@ -14,8 +14,6 @@ namespace Cyvovo.Novapoint.Core.Network.SewSegmentFSM
 	using Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM;
 	using Cyvovo.Core.Math;
 	using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-	using IfcNviOsm;
-	using Cyvovo.Novapoint.Core.ModelUtilities.Ifc;
 
 
 	internal class StartState : FSMStartState
