@@ -312,5 +312,63 @@ namespace Cyvovo.Tests
                 }
             }
         }
+    
+
+        [Fact]
+        public void ARuleColumnsFilterOffersTheTypesCheckedAndThoseOfTheGroupsChecked()
+        {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ConversionFileEditorTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
+            string registry = Path.Combine(Path.GetTempPath(), "ConversionFileEditorTests_" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(registry,
+                "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ConversionFileEditorTests\">" +
+                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"101\" name=\"Width\" valueType=\"VALUE_DOUBLE_T\" /><AttributeType id=\"102\" name=\"Axis\" spatialType=\"3\" /></FeatureType>" +
+                "<FeatureType id=\"2\" name=\"Bridge\" /><FeatureType id=\"3\" name=\"Tunnel\" /><FeatureType id=\"4\" name=\"Sign\" />" +
+                "<FeatureTypeGroup id=\"50\" name=\"Structures\"><Member id=\"2\" /><Member id=\"3\" /></FeatureTypeGroup>" +
+                "</TypeRegistry>");
+            try
+            {
+                FeatureCatalog catalog = FeatureCatalog.PopulateFeatureCatalog(new QuadriMetaModel(registry));
+                var set = new ConversionSet();
+                ConversionSet.GridSettingsRow setting = set.GridSettings.GetGridSetting(ConversionSet.GroupTypeEnum.FA2FAs, "SourceFeatureTypeId");
+
+                // No type checked: every type, the empty entry listed once.
+                var types = new List<FeatureCatalog.FeatureTypesRow> { catalog.FeatureTypes.FindByFeatureTypePid(-1) };
+                var pids = new Dictionary<int, int> { { -1, -1 } };
+                ConversionSetAdapter.AddDefaultFeatureTypes(setting, catalog, types, pids);
+                Assert.Equal(new[] { -1, 2, 1, 4, 3 }, types.Select(t => t.FeatureTypePid).ToArray());
+
+                // Sign checked and the group of bridges and tunnels.
+                ConversionSet.FilterTypePidsRow sign = set.FilterTypePids.NewFilterTypePidsRow();
+                sign.GroupType = setting.GroupType;
+                sign.ColumnKey = setting.ColumnKey;
+                sign.TypePid = 4;
+                set.FilterTypePids.AddFilterTypePidsRow(sign);
+                ConversionSet.FilterTypeGroupPidsRow structures = set.FilterTypeGroupPids.NewFilterTypeGroupPidsRow();
+                structures.GroupType = setting.GroupType;
+                structures.ColumnKey = setting.ColumnKey;
+                structures.TypeGroupPid = 50;
+                set.FilterTypeGroupPids.AddFilterTypeGroupPidsRow(structures);
+                types = new List<FeatureCatalog.FeatureTypesRow>();
+                pids = new Dictionary<int, int>();
+                ConversionSetAdapter.AddDefaultFeatureTypes(setting, catalog, types, pids);
+                Assert.Equal(new[] { "Bridge", "Sign", "Tunnel" }, types.Select(t => t.FeatureTypeName).ToArray());
+
+                // A road's attribute types: the plain ones, or the spatial ones.
+                Assert.Equal(new[] { "Width" }, ConversionSetAdapter.GetAttributeComboItems(1, -1, null, catalog, false, false).Select(a => a.AttributeFullName).ToArray());
+                Assert.Equal(new[] { 102 }, ConversionSetAdapter.GetAttributeComboItems(1, -1, null, catalog, true, false).Select(a => a.Id).ToArray());
+            }
+            finally
+            {
+                File.Delete(registry);
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
+            }
+        }
     }
 }

@@ -456,12 +456,12 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
         /// <summary>The type ids a column's filter lets through (its types and those of its groups); null when it filters none.</summary>
         private static HashSet<int> FilteredTypes(ConversionSet.GridSettingsRow gridSetting, Func<int, IEnumerable<int>> typesOfGroup)
         {
-            if (gridSetting == null || (!gridSetting.IsSettingUseFilterNull() && !gridSetting.SettingUseFilter))
+            if (gridSetting == null)
             {
                 return null;
             }
-            var types = new HashSet<int>(gridSetting.GetFilterTypePidsRows().Select(t => t.TypePid));
-            foreach (ConversionSet.FilterTypeGroupPidsRow group in gridSetting.GetFilterTypeGroupPidsRows())
+            var types = new HashSet<int>(gridSetting.GetFilterTypePidsRows().Where(t => t.RowState != DataRowState.Deleted).Select(t => t.TypePid));
+            foreach (ConversionSet.FilterTypeGroupPidsRow group in gridSetting.GetFilterTypeGroupPidsRows().Where(g => g.RowState != DataRowState.Deleted))
             {
                 types.UnionWith(typesOfGroup(group.TypeGroupPid) ?? Enumerable.Empty<int>());
             }

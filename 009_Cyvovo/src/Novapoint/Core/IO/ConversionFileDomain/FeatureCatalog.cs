@@ -105,6 +105,17 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                     FeatureAttributeTypesRow featureAttribute = catalog.FeatureAttributeTypes.AddFeatureAttributeTypesRow(featureType.FeatureTypeId, attributeType.Id);
                     catalog.AddLegalValuesOf(featureAttribute, attributeType);
                 }
+                // The feature type's spatial attribute types (its geometries), as the kind of geometry each holds.
+                var spatialAttributeTypes = featureType.SpatialAttributeTypes;
+                for (int i = 0; spatialAttributeTypes != null && i < spatialAttributeTypes.Count; i++)
+                {
+                    QuadriSpatialAttributeType spatialAttributeType = spatialAttributeTypes[i];
+                    if (catalog.AttributeTypes.FindByAttributeTypePid(spatialAttributeType.Id) == null)
+                    {
+                        catalog.AttributeTypes.AddAttributeTypesRow(spatialAttributeType.Id, spatialAttributeType.Name, ToAttributeTypesEnum(spatialAttributeType.SpatialType));
+                    }
+                    catalog.FeatureAttributeTypes.AddFeatureAttributeTypesRow(featureType.FeatureTypeId, spatialAttributeType.Id);
+                }
             }
 
             catalog.AcceptChanges();
@@ -155,6 +166,25 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
                 }
             }
             featureAttribute.EnumPids = string.Join(",", enumPids);
+        }
+
+        /// <summary>The kind of geometry a spatial attribute type holds.</summary>
+        private static AttributeTypesRow.AttributeTypesEnum ToAttributeTypesEnum(QuadriSpatialType spatialType)
+        {
+            switch (spatialType)
+            {
+                case QuadriSpatialType.MULTICURVE_2D:
+                case QuadriSpatialType.MULTICURVE_3D:
+                    return AttributeTypesRow.AttributeTypesEnum.SpatialMultiCurve;
+                case QuadriSpatialType.CURVE2D_T:
+                case QuadriSpatialType.CURVE3D_T:
+                case QuadriSpatialType.DESIGN_CURVE_2D:
+                case QuadriSpatialType.DESIGN_CURVE_3D:
+                case QuadriSpatialType.PROFILE_CURVE_2D:
+                    return AttributeTypesRow.AttributeTypesEnum.SpatialCurve;
+                default:
+                    return AttributeTypesRow.AttributeTypesEnum.Spatial;
+            }
         }
 
         /// <summary>The kind of value an attribute type of a model's value type holds.</summary>
