@@ -13,6 +13,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.DoubletChecker;
+using Cyvovo.Beldalio.DoubletChecker;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Tools;
@@ -225,6 +226,55 @@ namespace Cyvovo.Tests
             finally
             {
                 ApplicationBase.DataManager.CurrentModelSet = null;
+                Directory.Delete(folder, true);
+            }
+        }
+    
+
+        [Fact]
+        public void TheCopyOfAnImportWithDoubletsRemovesTheReplacedExistingFeaturesButKeepsTheOnesMergedInto()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string folder = Path.Combine(Path.GetTempPath(), "ImportExportProcessTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "Points.kof");
+            File.WriteAllLines(file, new[] { " 05 P1         2000     0.000        0.000        0.000", " 05 P2         2000     1.000        1.000        0.000" });
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel existingModel = QuadriModel.CreateNew(Path.Combine(folder, "Existing" + QuadriModel.FileExtension),
+                    new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
+                using (QuadriModel importModel = QuadriModel.CreateNew(Path.Combine(folder, "Import" + QuadriModel.FileExtension),
+                    new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
+                {
+                    List<QuadriFeatureItem> existing = Read(existingModel, file);
+                    List<QuadriFeatureItem> imported = Read(importModel, file);
+                    var doublets = new DoubletFeatures();
+                    application.ProgressManager.StartProgress(Cyvovo.Core.UI.Progress.ProgressFlags.NoUpdate, item =>
+                    {
+                        DoubletEnvironment.Instance.ProgressItem = item;
+                        doublets.Add(new DoubletFeature(imported[0], existing[0]) { Selected = true, ImportAction = DoubletAction.ADD, ExistingAction = DoubletAction.DELETE });
+                        doublets.Add(new DoubletFeature(imported[1], existing[1]) { Selected = true, ImportAction = DoubletAction.Merge, ExistingAction = DoubletAction.DELETE });
+                        return true;
+                    });
+                    DoubletRegister.Register.DoubletsByType[existing[0].FeatureTypeId] = doublets;
+                    try
+                    {
+                        var copy = new CopyProcessGenericDoublets(new OpenFileToolOptions(), null);
+
+                        Assert.True(copy.PreCopyProcess());
+
+                        Assert.Equal(new List<int> { existing[0].FeatureId }, copy.PrePostCopyProperties.FeaturesToRemove);
+                        Assert.Equal(new[] { new KeyValuePair<int, int>(imported[1].FeatureId, existing[1].FeatureId) }, copy.PrePostCopyProperties.FeaturesToMerge);
+                    }
+                    finally
+                    {
+                        DoubletRegister.Register.DoubletsByType.Clear();
+                    }
+                }
+            }
+            finally
+            {
                 Directory.Delete(folder, true);
             }
         }
