@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
+using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Xunit;
@@ -43,13 +47,18 @@ namespace Cyvovo.Tests
         private const string Registry =
             "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Q2\" producer=\"SegmentEditorTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
-            "<FeatureType id=\"2\" name=\"Road marking\"><LocationalAttributeType id=\"201\" name=\"Location\" extent=\"Line\" /></FeatureType>" +
+            "<FeatureType id=\"2\" name=\"Road marking\"><AttributeType id=\"202\" name=\"Colour\" valueType=\"VALUE_STRING_T\" /><LocationalAttributeType id=\"201\" name=\"Location\" extent=\"Line\" /></FeatureType>" +
             "<NetElementType id=\"1\" name=\"Reference link\" />" +
             "<RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" />" +
             "</TypeRegistry>";
 
         /// <summary>A model with a road 500 m long, its reference link, and a marking from 25 % to 75 % of it.</summary>
         private QuadriModel NewModel(out QuadriRefLink link, out QuadriFeatureItem marking)
+        {
+            return NewModel(m_Folder, out link, out marking);
+        }
+
+        private static QuadriModel NewModel(string m_Folder, out QuadriRefLink link, out QuadriFeatureItem marking)
         {
             Directory.CreateDirectory(m_Folder);
             string registryFile = Path.Combine(m_Folder, "Network.xml");
@@ -114,5 +123,127 @@ namespace Cyvovo.Tests
                 Assert.Equal(0.75, rest.End, 6);
             }
         }
-    }
+            /// <summary>
+        /// A job run in the viewer started in an application domain of its own (the viewer is then the entry
+        /// assembly, under whose name the segment editor keeps its settings): once the main window is shown, it
+        /// makes the model, runs the job on it and leaves by Exit. What the job reads comes back as text.
+        /// </summary>
+        public abstract class ViewerJob : MarshalByRefObject
+        {
+            private readonly string m_JobFolder = Path.Combine(Path.GetTempPath(), "SegmentEditorJob_" + Guid.NewGuid().ToString("N"));
+
+            public string[] Result { get; protected set; }
+
+            public string Error { get; private set; }
+
+            public void RunWhenShown()
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (sender, e) =>
+                {
+                    Form mainForm = ApplicationBase.Instance?.MainForm;
+                    if (mainForm == null || !mainForm.Visible)
+                        return;
+                    timer.Stop();
+                    QuadriModel model = null;
+                    try
+                    {
+                        QuadriRefLink link;
+                        QuadriFeatureItem marking;
+                        model = NewModel(m_JobFolder, out link, out marking);
+                        using (var form = new Form())
+                        {
+                            form.Show();
+                            Run(form, link, marking);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        Error = ex.ToString();
+                    }
+                    finally
+                    {
+                        model?.Dispose();
+                        ApplicationBase.Exit();
+                        try { Directory.Delete(m_JobFolder, true); } catch (IOException) { }
+                    }
+                };
+                timer.Start();
+            }
+
+            /// <summary>The job, on a form shown to host its editor.</summary>
+            protected abstract void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking);
+
+            protected static string Describe(SegmentInfor segment)
+            {
+                string features = string.Join(";", segment.m_features.Values.SelectMany(f => f).Where(f => f != null).Select(f => f.FeatureType.Name));
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.##}-{1:0.##} {2}", segment.RelFrom, segment.RelTo, features).TrimEnd();
+            }
+
+            protected static string[] Segments(SegmentEditorControl editor)
+            {
+                return editor.Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Tag).OfType<SegmentInfor>().Select(Describe).ToArray();
+            }
+
+            /// <summary>The segment editor's view, its link sequence editor loaded with <paramref name="link"/>.</summary>
+            protected static SegmentEditorControl OpenEditor(Form host, QuadriRefLink link)
+            {
+                var view = new SegmentEditorView { Dock = DockStyle.Fill };
+                host.Controls.Add(view);
+                var linkSequence = (Cyvovo.Beldalio.Core.UI.SegmentEditor.LinkSequenceControl)view.GetActiveEditor();
+                linkSequence.LoadFrom(new IObjectBase[] { link }, false);
+                return linkSequence.Controls.Find("SegmentEditorControl", true).OfType<SegmentEditorControl>().Single();
+            }
+        }
+
+        /// <summary>
+        /// The user's segment editor settings, as the editor saves them under the program's name: the current one shows
+        /// every feature type.
+        /// </summary>
+        private const string UserSettings =
+            "<SegmentEditor><Settings currentSetting=\"All features\"><Setting name=\"All features\" /></Settings></SegmentEditor>";
+
+        private static string[] RunInViewer<T>() where T : ViewerJob
+        {
+            string program = typeof(NovapointViewer).Assembly.Location;
+            string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Cyvovo.Novapoint", "SegmentEditor", "Configuration.xml");
+            string saved = File.Exists(settings) ? File.ReadAllText(settings) : null;
+            Directory.CreateDirectory(Path.GetDirectoryName(settings));
+            File.WriteAllText(settings, UserSettings);
+            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
+            try
+            {
+                var job = (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
+                job.RunWhenShown();
+                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+                Assert.True(job.Error == null, job.Error);
+                return job.Result;
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                if (saved == null)
+                    File.Delete(settings);
+                else
+                    File.WriteAllText(settings, saved);
+            }
+        }
+
+        public class ListSegmentsJob : ViewerJob
+        {
+            protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
+            {
+                SegmentEditorControl editor = OpenEditor(host, link);
+                Result = Segments(editor);
+            }
+        }
+
+        [Fact]
+        public void TheEditorOpenedOnARoadLinkListsItsSegmentsCutWhereTheMarkingStartsAndEnds()
+        {
+            string[] segments = RunInViewer<ListSegmentsJob>();
+
+            Assert.Equal(new[] { "0-0.25", "0.25-0.75 Road marking", "0.75-1" }, segments);
+        }
+}
 }

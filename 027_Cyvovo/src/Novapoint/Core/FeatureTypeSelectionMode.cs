@@ -17,8 +17,7 @@ namespace Cyvovo.Novapoint.Core
         Exclude,
         ExplicitQuery,
         Model = 16,
-        ModelOverride,
-        ObjectSet,
+        ObjectSet = 18,
         Selected,
         SelectionFilter,
 
@@ -32,6 +31,7 @@ namespace Cyvovo.Novapoint.Core
         Include = FullType,
         Prefiltered = Filtered,
         Filter = Filtered,
-        IncludeOnlySelectedFeatures = Instances
+        IncludeOnlySelectedFeatures = Instances,
+        ModelOverride = FullType
     }
 }

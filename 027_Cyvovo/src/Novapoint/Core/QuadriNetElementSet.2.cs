@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using log4net;
 using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -97,6 +98,23 @@ namespace Cyvovo.Novapoint.Core
                 throw new ArgumentOutOfRangeException("index");
             }
             return GetWrapper(data[index]);
+        }
+
+        /// <summary>
+        /// Adds a net element of the same project to the set.
+        /// </summary>
+        public override void AddItem(IObjectBase objectItem)
+        {
+            QuadriNetElementItem netElement = objectItem as QuadriNetElementItem;
+            if (null == netElement)
+            {
+                throw new ArgumentException("Only net elements can be added to a net element set", "objectItem");
+            }
+            nvdb.NetElementSetData data = NativeData;
+            if (null == GetItemFromID(netElement.NetElementId))
+            {
+                data.Add(data.Project.NetElements[netElement.NetElementId]);
+            }
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core.UI.Grid;
@@ -14,6 +15,20 @@ namespace Cyvovo.Novapoint.Core.UI.Grid
         public MergableDataGridViewTextBoxCell()
         {
             m_Merging = new MergableSupporting(this);
+        }
+
+        /// <summary>
+        /// The type of the cell's values: a cell without a type of its own takes its column's, as Windows Forms
+        /// gives it (Mono's text cell answers object).
+        /// </summary>
+        public override Type ValueType
+        {
+            get
+            {
+                Type type = base.ValueType;
+                return (type == null || type == typeof(object)) && OwningColumn?.ValueType != null ? OwningColumn.ValueType : type;
+            }
+            set { base.ValueType = value; }
         }
 
         public uint ColSpan
