@@ -50,6 +50,7 @@ namespace Cyvovo.Tests
             "<FeatureType id=\"2\" name=\"Road marking\"><AttributeType id=\"202\" name=\"Colour\" valueType=\"VALUE_STRING_T\" /><LocationalAttributeType id=\"201\" name=\"Location\" extent=\"Line\" /></FeatureType>" +
             "<NetElementType id=\"1\" name=\"Reference link\" />" +
             "<RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" />" +
+            "<AttributeTypeGroup id=\"1\" name=\"Marking\"><Member id=\"202\" /></AttributeTypeGroup>" +
             "</TypeRegistry>";
 
         /// <summary>A model with a road 500 m long, its reference link, and a marking from 25 % to 75 % of it.</summary>
@@ -244,6 +245,69 @@ namespace Cyvovo.Tests
             string[] segments = RunInViewer<ListSegmentsJob>();
 
             Assert.Equal(new[] { "0-0.25", "0.25-0.75 Road marking", "0.75-1" }, segments);
+        }
+        public class SplitAndMergeJob : ViewerJob
+        {
+            protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
+            {
+                SegmentEditorControl editor = OpenEditor(host, link);
+                var result = new List<string>();
+
+                editor.DivideRowByStationNumber(link, 0.5, true);
+                result.AddRange(Segments(editor));
+                result.Add(link.GetAllFeatures().Count.ToString());
+
+                // The two pieces of the marking, selected in its column, merged by the grid's menu.
+                DataGridView grid = editor.Grid;
+                int colour = grid.Rows[1].Cells.Cast<DataGridViewCell>().First(c => "Colour".Equals(c.Value)).ColumnIndex;
+                grid.ClearSelection();
+                grid[colour, 3].Selected = true;
+                grid[colour, 4].Selected = true;
+                grid.ContextMenuStrip.Items.Find("mergeSelectedFeaturesToolStripMenuItem", true).Single().PerformClick();
+                result.AddRange(Segments(editor));
+                result.Add(link.GetAllFeatures().Count.ToString());
+                result.Add(marking.LocationalAttributes.Count.ToString());
+                Result = result.ToArray();
+            }
+        }
+
+        [Fact]
+        public void ASegmentSplitInTheEditorCutsItsMarkingInTwoAndMergingThePiecesGivesOneMarkingAgain()
+        {
+            string[] result = RunInViewer<SplitAndMergeJob>();
+
+            Assert.Equal(new[]
+            {
+                "0-0.25", "0.25-0.5 Road marking", "0.5-0.75 Road marking", "0.75-1", "2",
+                "0-0.25", "0.25-0.75 Road marking", "0.75-1", "1", "1"
+            }, result);
+        }
+
+        public class EditAttributeJob : ViewerJob
+        {
+            protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
+            {
+                var view = new Cyvovo.Beldalio.Core.UI.PropertyEditor.PropertyEditorView { Dock = DockStyle.Fill };
+                host.Controls.Add(view);
+                var editor = (Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor.FeatureEditorControl)view.Editor;
+                QuadriFeatureSet features = marking.Project.GetEmptyFeatureSet();
+                features.AddItem(marking);
+                editor.Features = features;
+                var grid = (DevExpress.XtraGrid.Views.Grid.GridView)editor.FeatureTable.MainView;
+                DevExpress.XtraGrid.Columns.GridColumn colour = grid.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Single(c => c.Caption == "Colour");
+
+                grid.SetRowCellValue(0, colour, "White");
+
+                Result = new[] { Convert.ToString(marking.Attributes.GetAttribute(202)?.GetValue()), Convert.ToString(grid.GetRowCellValue(0, colour)) };
+            }
+        }
+
+        [Fact]
+        public void AColourTypedIntoTheFeatureEditorsGridIsTheMarkingsAttribute()
+        {
+            string[] values = RunInViewer<EditAttributeJob>();
+
+            Assert.Equal(new[] { "White", "White" }, values);
         }
 }
 }

@@ -7,7 +7,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraBars
 {
-    public class PopupMenu : Component
+    public class PopupMenu : Component, ISupportInitialize
     {
         private ContextMenuStrip m_shown;
 
@@ -25,6 +25,15 @@ namespace DevExpress.XtraBars
         public PopupMenu(BarManager manager) : this()
         {
             Manager = manager;
+        }
+
+        /// <summary>A designer's initialisation bracket: the menu builds its links when shown, so there is nothing to defer.</summary>
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
         }
 
         public string Name { get; set; }

@@ -535,7 +535,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (column.UnboundType != UnboundColumnType.Bound || string.IsNullOrEmpty(column.FieldName))
                 return m_unbound.TryGetValue(Tuple.Create(row, column), out var value) ? value : null;
-            var property = TypeDescriptor.GetProperties(row)[column.FieldName];
+            var property = RowProperty(row, column.FieldName);
             if (property == null) return m_unbound.TryGetValue(Tuple.Create(row, column), out var v) ? v : null;
             var result = property.GetValue(row);
             return result == DBNull.Value ? null : result;
@@ -544,13 +544,19 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void SetFieldValue(object row, GridColumn column, object value)
         {
             var property = column.UnboundType == UnboundColumnType.Bound && !string.IsNullOrEmpty(column.FieldName)
-                ? TypeDescriptor.GetProperties(row)[column.FieldName] : null;
+                ? RowProperty(row, column.FieldName) : null;
             if (property == null || property.IsReadOnly)
             {
                 m_unbound[Tuple.Create(row, column)] = value;
                 return;
             }
             property.SetValue(row, ConvertTo(value, property.PropertyType));
+        }
+
+        /// <summary>A row's field: as the data source describes its rows (a typed list's own properties), else the row's.</summary>
+        private PropertyDescriptor RowProperty(object row, string fieldName)
+        {
+            return (DataSource is ITypedList ? ItemProperties(DataSource)[fieldName] : null) ?? TypeDescriptor.GetProperties(row)[fieldName];
         }
 
         private static object ConvertTo(object value, Type type)

@@ -137,7 +137,8 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
 
         /// <summary>
         /// Adds the locations of one feature to another's: the members of a list extent join the
-        /// target's list of that type, a single extent fills a type the target lacks.
+        /// target's list of that type, a single extent fills a type the target lacks or widens the target's line
+        /// extent on the same link.
         /// </summary>
         public static void AppendLocationalAttributes(QuadriLocationalAttributeSet target, QuadriLocationalAttributeSet source)
         {
@@ -157,6 +158,20 @@ namespace Cyvovo.Beldalio.Core.UI.SegmentEditor
                 else if (!target.ContainsLocationalAttribute(typeId))
                 {
                     CopyExtent(from, target.CreateNewLocationalAttribute(typeId));
+                }
+                else
+                {
+                    // The target's single line extent of the type, on the same link, reaches over both stretches.
+                    QuadriLineExtentAttribute fromLine = from as QuadriLineExtentAttribute;
+                    QuadriLineExtentAttribute toLine = target.GetLocationalAttribute(typeId) as QuadriLineExtentAttribute;
+                    if (fromLine != null && toLine != null && toLine.RefLink.Equals(fromLine.RefLink))
+                    {
+                        bool forward = toLine.Start <= toLine.End;
+                        double low = System.Math.Min(System.Math.Min(toLine.Start, toLine.End), System.Math.Min(fromLine.Start, fromLine.End));
+                        double high = System.Math.Max(System.Math.Max(toLine.Start, toLine.End), System.Math.Max(fromLine.Start, fromLine.End));
+                        toLine.Start = forward ? low : high;
+                        toLine.End = forward ? high : low;
+                    }
                 }
             }
         }

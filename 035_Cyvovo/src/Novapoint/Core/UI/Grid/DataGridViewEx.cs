@@ -136,6 +136,25 @@ namespace Cyvovo.Novapoint.Core.UI.Grid
             return (Point)m_convertCellToGridCoordMethod.Invoke(this, new Object[] { columnIndex, rowIndex, x, y });
         }
 
+        /// <summary>
+        /// A cell set into a row (row.Cells[i] = cell) takes the place of the cell there, as Windows Forms does it;
+        /// Mono's cell collection inserts it instead, so the cell it pushed to the right is taken out again.
+        /// </summary>
+        protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+        {
+            base.OnRowsAdded(e);
+            for (int i = e.RowIndex; i < e.RowIndex + e.RowCount && i < Rows.Count; i++)
+                Rows[i].Cells.CollectionChanged += OnRowCellsChanged;
+        }
+
+        private void OnRowCellsChanged(object sender, System.ComponentModel.CollectionChangeEventArgs e)
+        {
+            DataGridViewCellCollection cells = (DataGridViewCellCollection)sender;
+            DataGridViewCell cell = e.Element as DataGridViewCell;
+            if (e.Action == System.ComponentModel.CollectionChangeAction.Add && cell != null && cells.Count > ColumnCount && cell.ColumnIndex + 1 < cells.Count)
+                cells.RemoveAt(cell.ColumnIndex + 1);
+        }
+
         protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
         {
             DataGridViewCellMouseEventArgs de = TranslateCellMouseEventArgs(e);
