@@ -309,5 +309,69 @@ namespace Cyvovo.Tests
 
             Assert.Equal(new[] { "White", "White" }, values);
         }
+        private const string RoadNetworkRegistry =
+            "<TypeRegistry id=\"8\" name=\"Road network\" standard=\"Test\" owner=\"Q8\" producer=\"SegmentEditorTests\">" +
+            "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
+            "<FeatureType id=\"915\" name=\"Road reference\"><AttributeType id=\"11276\" name=\"Category\" valueType=\"VALUE_STRING_T\" />" +
+            "<AttributeType id=\"11277\" name=\"Number\" valueType=\"VALUE_INT_T\" /><AttributeType id=\"11278\" name=\"Phase\" valueType=\"VALUE_STRING_T\" />" +
+            "<LocationalAttributeType id=\"9151\" name=\"Location\" extent=\"Line\" /></FeatureType>" +
+            "<FeatureType id=\"916\" name=\"Subsection\"><AttributeType id=\"11281\" name=\"Section\" valueType=\"VALUE_INT_T\" />" +
+            "<AttributeType id=\"11282\" name=\"Sequence\" valueType=\"VALUE_INT_T\" /><AttributeType id=\"11284\" name=\"Subsection\" valueType=\"VALUE_INT_T\" />" +
+            "<LocationalAttributeType id=\"9161\" name=\"Location\" extent=\"Line\" /></FeatureType>" +
+            "<NetElementType id=\"1\" name=\"Reference link\" />" +
+            "<RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" />" +
+            "</TypeRegistry>";
+
+        private static QuadriFeatureItem Locate(QuadriFeatureSet features, int featureTypeId, int locationTypeId, QuadriRefLink link, double start, double end)
+        {
+            QuadriFeatureItem feature = features.CreateNewFeature(featureTypeId);
+            var extent = (QuadriLineExtentAttribute)feature.LocationalAttributes.CreateNewLocationalAttribute(locationTypeId);
+            extent.RefLink = link;
+            extent.Start = start;
+            extent.End = end;
+            return feature;
+        }
+
+        /// <summary>
+        /// The sequence numbering of the topology numbering form, run as its OK runs it: the road's subsections
+        /// along its reference link are numbered from the tool's start by its step, in the order of the link.
+        /// </summary>
+        [Fact]
+        public void TheSequenceNumberingNumbersARoadsSubsectionsInTheOrderOfItsLink()
+        {
+            Directory.CreateDirectory(m_Folder);
+            string registryFile = Path.Combine(m_Folder, "RoadNetwork.xml");
+            File.WriteAllText(registryFile, RoadNetworkRegistry);
+            var args = new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile };
+            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Network" + QuadriModel.FileExtension), args, QuadriModelCategory.Local))
+            {
+                QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                QuadriFeatureItem road = features.CreateNewFeature(1);
+                new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                    new LineString3D(new[] { new Point3D(0, 0, 10), new Point3D(300, 400, 10) })).Execute();
+                var link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+                QuadriFeatureItem reference = Locate(features, 915, 9151, link, 0, 1);
+                reference.Attributes.CreateNewAttribute(11276).SetValue("E");
+                reference.Attributes.CreateNewAttribute(11277).SetValue(6);
+                QuadriFeatureItem second = Locate(features, 916, 9161, link, 0.6, 1);
+                QuadriFeatureItem first = Locate(features, 916, 9161, link, 0, 0.6);
+                first.Attributes.CreateNewAttribute(11281).SetValue(1);
+                second.Attributes.CreateNewAttribute(11281).SetValue(1);
+                QuadriNetElementSet network = model.Project.GetEmptyNetElementSet();
+                network.AddItem(link);
+
+                Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering.NumberingTool tool = Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering.NumberingTool.Sekvens;
+                object start = ((Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering.IncrementVisitor)tool.Visitor).Start;
+                tool.Matcher.SetBaseRefLink(link);
+                tool.VisitCondition.SetBaseFeature(link, first);
+                tool.Matcher.UpdateBaseRefLinkWhileNavigating = false;
+                var tree = new Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.NetworkTree();
+                tree.BuildFromRoots(network, tool.Matcher);
+                new Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering.TreeNavigator().Navigate(tree, tool.Options, tool.VisitCondition, tool.Visitor);
+
+                Assert.Equal(start, first.Attributes.GetAttribute(11282).GetValue());
+                Assert.Equal((int)start + 1000, second.Attributes.GetAttribute(11282).GetValue());
+            }
+        }
 }
 }

@@ -13,8 +13,7 @@ namespace Cyvovo.Novapoint.Core
         Attributes,
         ByFeatureReferences,
         ByTasks,
-        CustomSelection,
-        Exclude,
+        Exclude = 11,
         ExplicitQuery,
         Model = 16,
         ObjectSet = 18,
@@ -32,6 +31,7 @@ namespace Cyvovo.Novapoint.Core
         Prefiltered = Filtered,
         Filter = Filtered,
         IncludeOnlySelectedFeatures = Instances,
-        ModelOverride = FullType
+        ModelOverride = FullType,
+        CustomSelection = FullType
     }
 }
