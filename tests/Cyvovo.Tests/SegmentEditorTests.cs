@@ -283,6 +283,33 @@ namespace Cyvovo.Tests
             }, result);
         }
 
+        public class NumberingFormJob : ViewerJob
+        {
+            protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
+            {
+                var view = new SegmentEditorView { Dock = DockStyle.Fill };
+                host.Controls.Add(view);
+                var linkSequence = (Cyvovo.Beldalio.Core.UI.SegmentEditor.LinkSequenceControl)view.GetActiveEditor();
+                QuadriNetElementSet network = link.Project.GetEmptyNetElementSet();
+                network.AddItem(link);
+                using (var form = new Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering.TopologyNumberingForm(link.Model, linkSequence, null, network))
+                {
+                    form.Show();
+                    ListView tools = form.Controls.Find("m_lstTools", true).OfType<ListView>().Single();
+                    Result = tools.Items.Cast<ListViewItem>().Select(i => i.Text)
+                        .Concat(new[] { tools.SelectedItems[0].Text, form.Controls.Find("m_txtFixValue", true).Single().Visible.ToString() }).ToArray();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheTopologyNumberingFormOpensOnTheEditorsNetworkWithItsSubsectionAndSequenceTools()
+        {
+            string[] tools = RunInViewer<NumberingFormJob>();
+
+            Assert.Equal(new[] { "Numbering delstrekning", "Numbering sekvens", "Numbering delstrekning", "True" }, tools);
+        }
+
         public class EditAttributeJob : ViewerJob
         {
             protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
