@@ -359,6 +359,29 @@ namespace Cyvovo.Tests
             return feature;
         }
 
+        /// <summary>A road's link with its road reference over it and two subsections (0-0.6, 0.6-1), made in reverse order.</summary>
+        private QuadriModel NewNetwork(out QuadriRefLink link, out QuadriFeatureItem first, out QuadriFeatureItem second)
+        {
+            Directory.CreateDirectory(m_Folder);
+            string registryFile = Path.Combine(m_Folder, "RoadNetwork.xml");
+            File.WriteAllText(registryFile, RoadNetworkRegistry);
+            var args = new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile };
+            QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Network" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
+            QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+            QuadriFeatureItem road = features.CreateNewFeature(1);
+            new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                new LineString3D(new[] { new Point3D(0, 0, 10), new Point3D(300, 400, 10) })).Execute();
+            link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+            QuadriFeatureItem reference = Locate(features, 915, 9151, link, 0, 1);
+            reference.Attributes.CreateNewAttribute(11276).SetValue("E");
+            reference.Attributes.CreateNewAttribute(11277).SetValue(6);
+            second = Locate(features, 916, 9161, link, 0.6, 1);
+            first = Locate(features, 916, 9161, link, 0, 0.6);
+            first.Attributes.CreateNewAttribute(11281).SetValue(1);
+            second.Attributes.CreateNewAttribute(11281).SetValue(1);
+            return model;
+        }
+
         /// <summary>
         /// The sequence numbering of the topology numbering form, run as its OK runs it: the road's subsections
         /// along its reference link are numbered from the tool's start by its step, in the order of the link.
@@ -366,24 +389,10 @@ namespace Cyvovo.Tests
         [Fact]
         public void TheSequenceNumberingNumbersARoadsSubsectionsInTheOrderOfItsLink()
         {
-            Directory.CreateDirectory(m_Folder);
-            string registryFile = Path.Combine(m_Folder, "RoadNetwork.xml");
-            File.WriteAllText(registryFile, RoadNetworkRegistry);
-            var args = new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile };
-            using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Network" + QuadriModel.FileExtension), args, QuadriModelCategory.Local))
+            QuadriRefLink link;
+            QuadriFeatureItem first, second;
+            using (QuadriModel model = NewNetwork(out link, out first, out second))
             {
-                QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
-                QuadriFeatureItem road = features.CreateNewFeature(1);
-                new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
-                    new LineString3D(new[] { new Point3D(0, 0, 10), new Point3D(300, 400, 10) })).Execute();
-                var link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
-                QuadriFeatureItem reference = Locate(features, 915, 9151, link, 0, 1);
-                reference.Attributes.CreateNewAttribute(11276).SetValue("E");
-                reference.Attributes.CreateNewAttribute(11277).SetValue(6);
-                QuadriFeatureItem second = Locate(features, 916, 9161, link, 0.6, 1);
-                QuadriFeatureItem first = Locate(features, 916, 9161, link, 0, 0.6);
-                first.Attributes.CreateNewAttribute(11281).SetValue(1);
-                second.Attributes.CreateNewAttribute(11281).SetValue(1);
                 QuadriNetElementSet network = model.Project.GetEmptyNetElementSet();
                 network.AddItem(link);
 
@@ -398,6 +407,33 @@ namespace Cyvovo.Tests
 
                 Assert.Equal(start, first.Attributes.GetAttribute(11282).GetValue());
                 Assert.Equal((int)start + 1000, second.Attributes.GetAttribute(11282).GetValue());
+            }
+        }
+
+        /// <summary>
+        /// The topology ordering form of the sequence tool: its OK walks the network as the numbering does and gives the
+        /// subsections' stretches in the order met, the route the segment editor is then loaded with.
+        /// </summary>
+        [Fact]
+        public void TheTopologyOrderingFormGivesTheSubsectionsStretchesInTheOrderOfTheLink()
+        {
+            QuadriRefLink link;
+            QuadriFeatureItem first, second;
+            using (QuadriModel model = NewNetwork(out link, out first, out second))
+            {
+                QuadriNetElementSet network = model.Project.GetEmptyNetElementSet();
+                network.AddItem(link);
+                var tool = Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering.NumberingTool.Sekvens;
+                using (var form = new Cyvovo.Novapoint.Core.UI.SegmentEditor.Networks.TopoNumbering.TopologyOrderingForm(model, null, null, network, tool))
+                {
+                    form.Show();
+                    form.Controls.Find("m_btnOk", true).OfType<Button>().Single().PerformClick();
+
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                    Assert.Equal(new[] { "0-0.6", "0.6-1" }, form.SortingOrder.OrderedBranches.Select(b => string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}-{1}", b.StartPosition, b.EndPosition)));
+                    form.Close();
+                }
+                Assert.IsType<Cyvovo.Beldalio.Core.UI.SegmentEditor.Networks.TopoNumbering.IncrementVisitor>(tool.Visitor);
             }
         }
 }
