@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cyvovo.Core.Tools;
+using Cyvovo.Novapoint.Tools;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -30,6 +30,7 @@ using Cyvovo.Novapoint.Core.NetworkTools.Utils;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
 using static Cyvovo.Novapoint.Core.NetworkTools.Utils.ModelUtil;
+using Cyvovo.Novapoint.Tools;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -25,6 +25,7 @@ using Cyvovo.Novapoint.Core.NetworkTools.Utils;
 using Cyvovo.Novapoint.Core.UI.ClassificationPresentation.Model;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 using Cyvovo.Novapoint.Core.UI.UserControls;
+using Cyvovo.Novapoint.Tools;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

@@ -17,6 +17,7 @@ using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.Network.CoClass;
 
 using G = Cyvovo.Novapoint.Core.UI.ClassificationPresentation.Model.GenericClassificationNodeCategory;
+using Cyvovo.Novapoint.Tools;
 
 
 namespace Cyvovo.Novapoint.Core.NetworkTools

@@ -15,6 +15,7 @@ using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Novapoint.Core.NetworkTools.Utils;
 using Cyvovo.Novapoint.Core.Network;
 using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Tools;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools
 {

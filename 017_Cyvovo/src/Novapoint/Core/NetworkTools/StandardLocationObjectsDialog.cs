@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using Cyvovo.Novapoint.Tools;
 
 
 namespace Cyvovo.Novapoint.Core.NetworkTools

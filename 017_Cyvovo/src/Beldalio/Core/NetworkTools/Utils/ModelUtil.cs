@@ -1,4 +1,5 @@
 using System;
+using Cyvovo.Novapoint.Tools;
 
 namespace Cyvovo.Novapoint.Core.NetworkTools.Utils
 {
