@@ -207,7 +207,7 @@ namespace Cyvovo.Novapoint.Core
         /// The features of the project in the result of <paramref name="query"/> (a feature query or a selection).
         /// The engine keeps every feature in memory, so <paramref name="fromMemory"/> changes nothing.
         /// </summary>
-        public QuadriFeatureSet GetFeatures(IQuery query, bool fromMemory)
+        public QuadriFeatureSet GetFeatures(IQuery query, bool fromMemory = false)
         {
             EnsureNotDisposed();
             if (null == query)

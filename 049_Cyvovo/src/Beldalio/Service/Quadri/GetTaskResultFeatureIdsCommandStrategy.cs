@@ -5,7 +5,7 @@ using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Beldalio.Service.Quadri;
 using System;
 using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.QuadriModel;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.Service.Quadri
 {
