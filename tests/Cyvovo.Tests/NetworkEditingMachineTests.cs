@@ -900,5 +900,47 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheCurveMachineAddsALinkAlongTheArcThroughTheThreePointsPicked()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    ApplicationBase application = ApplicationBase.Instance;
+                    Cyvovo.Novapoint.Core.Network.Interactions.DrawCurveRefLinkInteractionController controller = new Cyvovo.Novapoint.Core.Network.Interactions.DrawCurveRefLinkInteractionController
+                    {
+                        CurrentModel = model, StartDate = new QuadriDateTime(new DateTime(2024, 5, 1)), RefLinkPartType = QuadriRefLinkPartType.MainPart
+                    };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.DrawCurveRefLinkFSM.FSM>(application.FsmManager.Current);
+
+                    // A start, a middle and an end point on the circle of 100 m round (1000,1000); confirmed.
+                    Assert.True(fsm.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(1100, 1000, 10) }));
+                    Assert.True(fsm.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(1000, 1100, 10) }));
+                    Assert.True(fsm.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(900, 1000, 10) }));
+                    Assert.True(fsm.Consume("FinishEditing", new OSGParamArgs { MouseWorldCoords = new Point3D(900, 1000, 10) }));
+                    application.InteractionManager.Deactivate(controller);
+
+                    // A new link along the half circle from the start through the middle to the end: close to pi 100 m.
+                    QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+                    QuadriRefLink curve = Enumerable.Range(0, netElements.Count).Select(i => netElements.GetItem(i)).OfType<QuadriRefLink>().Single(l => l.NetElementId != link.NetElementId);
+                    Assert.InRange(curve.Length, 313.9, 314.2);
+                    Assert.Equal(new Point3D(1100, 1000, 10), curve.GetPointAt(0.0).Value);
+                    Assert.Equal(1100.0, curve.GetPointAt(0.5).Value.Y, 3);
+                    Assert.Equal(new Point3D(900, 1000, 10), curve.GetPointAt(1.0).Value);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

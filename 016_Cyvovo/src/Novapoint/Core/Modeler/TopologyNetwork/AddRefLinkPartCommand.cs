@@ -22,7 +22,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         private readonly string m_Lane;
 
         public AddRefLinkPartCommand(Future<QuadriNetElementItem> refLink, QuadriRefLinkPartType refLinkPartType, LineString3D line, QuadriDateTime startDate,
-            int geometryObjectType, int qualityMethod, double qualityAccuracy, Future<QuadriRefLinkPart> refLinkPart, string lane)
+            int geometryObjectType, int qualityMethod, double qualityAccuracy, Future<QuadriRefLinkPart> refLinkPart, string lane = null)
         {
             if (null == line || line.Count < 2)
             {

@@ -277,6 +277,64 @@ namespace Cyvovo.Novapoint.Core.Network.DrawCurveRefLinkFSM
                 DrawCircularCurve(previewCircularPoint, middlePoint, startPoint, color);
             }
         }
+        /// <summary>
+        /// True when the point lies, in plan, inside the rectangle the two corners span.
+        /// </summary>
+        private static bool IsInBoundary(Point3D corner, Point3D otherCorner, System.ValueType point)
+        {
+            return Helper.IsPointInsideBoundingBox(corner, otherCorner, (Point3D)point);
+        }
+
+        /// <summary>
+        /// True when going from the first point by the second to the third turns left (counter-clockwise) in plan.
+        /// </summary>
+        private static bool IsWindingDirection(Point3D first, Point3D second, System.ValueType third)
+        {
+            Point3D point = (Point3D)third;
+            return (second.X - first.X) * (point.Y - second.Y) - (second.Y - first.Y) * (point.X - second.X) >= 0.0;
+        }
+
+        /// <summary>
+        /// The points of the circular arc from the start through the middle point to the end, in steps of at most
+        /// five degrees, the height going evenly from the start's to the end's; the straight line when the three lie
+        /// on one.
+        /// </summary>
+        private static List<Point3D> GenCircularCurve(Point3D start, Point3D middle, Point3D end)
+        {
+            double d = 2.0 * (start.X * (middle.Y - end.Y) + middle.X * (end.Y - start.Y) + end.X * (start.Y - middle.Y));
+            if (System.Math.Abs(d) < 1e-12)
+                return new List<Point3D> { start, end };
+            double s2 = start.X * start.X + start.Y * start.Y, m2 = middle.X * middle.X + middle.Y * middle.Y, e2 = end.X * end.X + end.Y * end.Y;
+            double cx = (s2 * (middle.Y - end.Y) + m2 * (end.Y - start.Y) + e2 * (start.Y - middle.Y)) / d;
+            double cy = (s2 * (end.X - middle.X) + m2 * (start.X - end.X) + e2 * (middle.X - start.X)) / d;
+            double radius = System.Math.Sqrt((start.X - cx) * (start.X - cx) + (start.Y - cy) * (start.Y - cy));
+            double from = System.Math.Atan2(start.Y - cy, start.X - cx), through = System.Math.Atan2(middle.Y - cy, middle.X - cx), to = System.Math.Atan2(end.Y - cy, end.X - cx);
+            // The arc turns the way that passes the middle point: counter-clockwise when the middle lies before the end going so.
+            double ccw = Turn(from, to), ccwToMiddle = Turn(from, through);
+            double sweep = ccwToMiddle <= ccw ? ccw : ccw - 2.0 * System.Math.PI;
+            int steps = System.Math.Max(2, (int)System.Math.Ceiling(System.Math.Abs(sweep) / (System.Math.PI / 36)));
+            List<Point3D> points = new List<Point3D>();
+            for (int i = 0; i <= steps; i++)
+            {
+                double angle = from + sweep * i / steps;
+                points.Add(new Point3D(cx + radius * System.Math.Cos(angle), cy + radius * System.Math.Sin(angle), start.Z + (end.Z - start.Z) * i / steps));
+            }
+            points[0] = start;
+            points[steps] = end;
+            return points;
+        }
+
+        /// <summary>
+        /// The counter-clockwise turn (0 to 2 pi) from one angle to another.
+        /// </summary>
+        private static double Turn(double from, double to)
+        {
+            double turn = to - from;
+            while (turn < 0.0)
+                turn += 2.0 * System.Math.PI;
+            return turn;
+        }
+
         public void DrawCircularCurve(Cyvovo.Core.Math.Point3D startPoint, Cyvovo.Core.Math.Point3D middlePoint, Cyvovo.Core.Math.Point3D endPoint, System.ValueType color)
         {
             System.Collections.Generic.List<Cyvovo.Core.Math.Point3D> circlePoints;
@@ -341,7 +399,7 @@ namespace Cyvovo.Novapoint.Core.Network.DrawCurveRefLinkFSM
                 // Order matters: the element must be created before the part that fills its
                 // future.
                 addCommandToExcute(new AddNetElementCommand(netElementType, netElementItemFuture));
-                addCommandToExcute(new AddRefLinkPartCommand(netElementItemFuture, refLinkPartType, circlePoints, baseDate, geometryObjectType, qualityMethod, qualityAccuracy, refLinkPartFuture));
+                addCommandToExcute(new AddRefLinkPartCommand(netElementItemFuture, refLinkPartType, circlePoints, (QuadriDateTime)baseDate, geometryObjectType, qualityMethod, qualityAccuracy, refLinkPartFuture));
 
                 excuteCommands();
             }
