@@ -13,12 +13,10 @@ namespace Cyvovo.Novapoint.Core
         Attributes,
         ByFeatureReferences,
         ByTasks,
-        CustomSelection,
-        Exclude,
+        Exclude = 11,
         ExplicitQuery,
         Model = 16,
-        ModelOverride,
-        ObjectSet,
+        ObjectSet = 18,
         Selected,
         SelectionFilter,
 
@@ -32,6 +30,8 @@ namespace Cyvovo.Novapoint.Core
         Include = FullType,
         Prefiltered = Filtered,
         Filter = Filtered,
-        IncludeOnlySelectedFeatures = Instances
+        IncludeOnlySelectedFeatures = Instances,
+        ModelOverride = FullType,
+        CustomSelection = FullType
     }
 }
