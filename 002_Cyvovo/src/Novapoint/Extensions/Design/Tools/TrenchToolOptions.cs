@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Extensions.Design.Properties;
+using Cyvovo.Beldalio.Extensions.Design.Tools;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {
@@ -33,6 +34,9 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         }
 
         public GenericAttributeOptions GenericAttributeOption { get; }
+
+        /// <summary>The order in which overlapping features of the calculation basis are taken.</summary>
+        public PriorityControlOptions PriorityControlOptions { get; }
 
         public string Phase { get; set; }
 
