@@ -2,10 +2,7 @@ using System;
 
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
-using Novapoint.Core.QuadriModel;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-
-using Cyvovo.Novapoint.Extrusion;
 
 namespace Cyvovo.Novapoint.Core.UI
 {

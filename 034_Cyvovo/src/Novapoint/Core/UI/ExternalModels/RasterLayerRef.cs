@@ -16,6 +16,22 @@ namespace Cyvovo.Novapoint.Core.UI.ExternalModels
       ReleaseField();
     }
 
+    /// <summary>
+    /// Drops the held native layer reference; the wrapper then reads as not valid.
+    /// </summary>
+    private void ReleaseField()
+    {
+      _referenced = null;
+    }
+
+    /// <summary>
+    /// True while a native layer is referenced.
+    /// </summary>
+    public bool valid()
+    {
+      return null != _referenced;
+    }
+
     public IntPtr IntPtr { get => (IntPtr)(void*)_referenced; }
 
     public unsafe mwGIS.RasterLayer* GetRasterLayerPointer()

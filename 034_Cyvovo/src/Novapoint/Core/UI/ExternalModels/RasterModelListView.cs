@@ -22,6 +22,14 @@ namespace Cyvovo.Novapoint.Core.UI.ExternalModels
       ReleaseField();
     }
 
+    /// <summary>
+    /// Drops the held native view reference.
+    /// </summary>
+    private void ReleaseField()
+    {
+      _referenced = null;
+    }
+
     public IntPtr IntPtr { get => (IntPtr)(void*)_referenced; }
 
     public unsafe mwCache.View* op_MemberSelection()
@@ -97,6 +105,14 @@ namespace Cyvovo.Novapoint.Core.UI.ExternalModels
     private void DisposeUnManaged()
     {
       ReleaseField();
+    }
+
+    /// <summary>
+    /// Drops the held native display options reference.
+    /// </summary>
+    private void ReleaseField()
+    {
+      _referenced = null;
     }
 
     public IntPtr IntPtr { get => (IntPtr)(void*)_referenced; }
