@@ -9,7 +9,6 @@ using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.Configuration;
 
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.NovaXp;
 using Cyvovo.Novapoint.Core.PresentationTools;
 using Cyvovo.Novapoint.Core.PresentAs.TrimBIM;
 
@@ -20,12 +19,6 @@ using System.Diagnostics;
 using Cyvovo.Core.Plugins;
 using Cyvovo.Core.Actions;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.Actions;
-using Cyvovo.Novapoint.Core.UI.Forms;
-using Cyvovo.Novapoint.Core.PresentationSetup.BasicActions;
-using Cyvovo.Core.Resources;
-using Cyvovo.Core.Document;
-using NovapointException = Cyvovo.Novapoint.Core.NovapointException;
 using log4net;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
