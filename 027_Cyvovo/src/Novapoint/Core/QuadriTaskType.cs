@@ -65,6 +65,16 @@ namespace Cyvovo.Novapoint.Core
         public Guid GUID
         {
             get { return Data.Guid; }
+            set
+            {
+                // The task index finds task definitions by GUID: the task type leaves it under the old GUID and
+                // joins it again under the new one.
+                m_TaskIndex.Remove(this);
+                Data.Guid = value;
+                Data.IsUpdated = true;
+                m_TaskIndex.Add(this);
+                OnChanged(EventArgs.Empty);
+            }
         }
 
         public string Name
@@ -99,6 +109,12 @@ namespace Cyvovo.Novapoint.Core
         public DateTime Date
         {
             get { return Data.Date; }
+            set
+            {
+                Data.Date = value;
+                Data.IsUpdated = true;
+                OnChanged(EventArgs.Empty);
+            }
         }
 
         /// <summary>
