@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.EDS.Properties;
-using Cyvovo.Novapoint.Core.Quadri;
 
 namespace Cyvovo.Novapoint.Extensions.EDS.TaskSerializers
 {
@@ -127,8 +126,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.TaskSerializers
 											 Resources
 												 .WmsTaskTargetFeaturesPropertyDescription,
 											 TaskPropertyType.QuadriSelection,
-											 showInTaskPane: true,
-											 isOptional: false);
+											 browsable: true);
 
 			// This holds the preset CRS choices separately from the chosen CRS in WMSCRS, so a
 			// value can be picked that is not in the list.

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Net;
 using log4net;
 using Cyvovo.Core.Tools;
-using Cyvovo.Core.Tools.Serialization;
+using Cyvovo.Beldalio.Extensions.EDS.WmsCapabilitiesParser;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.EDS.WmsCapabilitiesParser;
 using Cyvovo.Novapoint.Terrain.WMS;

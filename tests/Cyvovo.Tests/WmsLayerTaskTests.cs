@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Web;
+using Cyvovo.Core;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI.ExternalModels;
+using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
+using Cyvovo.Novapoint.Extensions.EDS.Tools;
+using Cyvovo.Novapoint.Terrain.WMS;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// External data sources: a map layer task on a model made here gives a model of the map service, whose picture of
+    /// the model's area of interest is fetched from a small map server on this machine, and fetched again on a refresh.
+    /// </summary>
+    public class WmsLayerTaskTests
+    {
+        /// <summary>A map server on loopback: GetCapabilities answers one layer, any other request a picture it draws.</summary>
+        internal sealed class MapServer : IDisposable
+        {
+            private readonly HttpListener m_Listener = new HttpListener();
+            public readonly string Url;
+            public readonly List<Uri> Requests = new List<Uri>();
+
+            public MapServer()
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/maps";
+                probe.Stop();
+                m_Listener.Prefixes.Add(Url + "/");
+                m_Listener.Start();
+                new Thread(() =>
+                {
+                    while (m_Listener.IsListening)
+                    {
+                        HttpListenerContext context;
+                        try { context = m_Listener.GetContext(); } catch (Exception) { return; }
+                        lock (Requests)
+                            Requests.Add(context.Request.Url);
+                        byte[] bytes;
+                        if (HttpUtility.ParseQueryString(context.Request.Url.Query)["REQUEST"] == "GetCapabilities")
+                            bytes = Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><WMT_MS_Capabilities version=\"1.1.1\"><Capability><Layer><Title>Base</Title>" +
+                                "<SRS>EPSG:25832</SRS><Layer><Name>roads</Name><Title>Roads</Title></Layer></Layer></Capability></WMT_MS_Capabilities>");
+                        else
+                            using (var picture = new Bitmap(8, 8))
+                            using (var stream = new MemoryStream())
+                            {
+                                picture.SetPixel(1, 1, Color.Red);
+                                picture.Save(stream, ImageFormat.Png);
+                                bytes = stream.ToArray();
+                            }
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        context.Response.Close();
+                    }
+                }) { IsBackground = true }.Start();
+            }
+
+            public void Dispose() => m_Listener.Close();
+        }
+
+        [Fact]
+        public void AWmsTaskGivesTheMapOfTheAreaOfInterestAndARefreshFetchesItAgain()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out _);
+            string folder = Path.Combine(Path.GetTempPath(), "WmsLayerTaskTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Roads.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"WmsLayerTaskTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+            try
+            {
+                using (var server = new MapServer())
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    new WmsTool();
+                    model.Information.AreaOfInterest = new Polygon2D(new[] { new Point2D(1000, 2000), new Point2D(1100, 2000), new Point2D(1100, 2050), new Point2D(1000, 2050) });
+                    var serializer = new WmsTaskSerializer();
+                    QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(serializer.Definition, "Map");
+                    serializer.Initialize(task);
+                    serializer.WmsUrl = server.Url;
+                    serializer.WmsLayers = "roads";
+                    serializer.Crs = "EPSG:25832";
+                    serializer.TargetFeatures = new QuadriSelection(model.ModelId);
+
+                    // The tool made for the configuration answers the task's result: the query of the map model.
+                    var registry = (TaskPerformerRegistry)ServiceManager.Instance.GetService(typeof(TaskPerformerRegistry));
+                    var result = (TerrainModelQuery)registry.FindTaskResultProvider(WmsTaskSerializer.TAG).GetTaskResult(task);
+                    WmsModel wms = ApplicationBase.DataManager.Models.OfType<WmsModel>().Single(m => m.ModelId == result.ModelId);
+                    try
+                    {
+                        Assert.Equal(server.Url, wms.GetLayer(0).GetLeftPart(UriPartial.Path));
+                        wms.UpdateModel();
+                        string picture = wms.CreateDefaultQueries(true).Cast<TerrainModelQuery>().Single().BackgroundImageFullName;
+                        Assert.True(File.Exists(picture));
+                        using (var image = new Bitmap(picture))
+                            Assert.Equal(Color.Red.ToArgb(), image.GetPixel(1, 1).ToArgb());
+
+                        var query = HttpUtility.ParseQueryString(server.Requests.Last().Query);
+                        Assert.Equal("GetMap", query["REQUEST"]);
+                        Assert.Equal("roads", query["LAYERS"]);
+                        Assert.Equal("EPSG:25832", query["SRS"]);
+                        Assert.Equal(new[] { 1000.0, 2000.0, 1100.0, 2050.0 }, query["BBOX"].Split(',').Select(double.Parse));
+
+                        // The same task gives the same model; a refresh asks the server again.
+                        Assert.Equal(result.ModelId, ((TerrainModelQuery)registry.FindTaskResultProvider(WmsTaskSerializer.TAG).GetTaskResult(task)).ModelId);
+                        int asked = server.Requests.Count;
+                        wms.RefreshCacheDiskData();
+                        Assert.Equal(asked + 1, server.Requests.Count);
+                        Assert.True(File.Exists(picture));
+                    }
+                    finally
+                    {
+                        task.Delete();
+                    }
+                    Assert.DoesNotContain(wms, ApplicationBase.DataManager.Models);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
