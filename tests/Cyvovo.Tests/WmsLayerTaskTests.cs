@@ -17,6 +17,7 @@ using Cyvovo.Novapoint.Core.UI.ExternalModels;
 using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
 using Cyvovo.Novapoint.Extensions.EDS.Tools;
 using Cyvovo.Novapoint.Terrain.WMS;
+using Cyvovo.Novapoint.Terrain.WMTS;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -34,7 +35,7 @@ namespace Cyvovo.Tests
             public readonly string Url;
             public readonly List<Uri> Requests = new List<Uri>();
 
-            public MapServer()
+            public MapServer(string capabilities)
             {
                 var probe = new TcpListener(IPAddress.Loopback, 0);
                 probe.Start();
@@ -52,13 +53,13 @@ namespace Cyvovo.Tests
                             Requests.Add(context.Request.Url);
                         byte[] bytes;
                         if (HttpUtility.ParseQueryString(context.Request.Url.Query)["REQUEST"] == "GetCapabilities")
-                            bytes = Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><WMT_MS_Capabilities version=\"1.1.1\"><Capability><Layer><Title>Base</Title>" +
-                                "<SRS>EPSG:25832</SRS><Layer><Name>roads</Name><Title>Roads</Title></Layer></Layer></Capability></WMT_MS_Capabilities>");
+                            bytes = Encoding.UTF8.GetBytes(capabilities);
                         else
-                            using (var picture = new Bitmap(8, 8))
+                            using (var picture = new Bitmap(256, 256))
+                            using (Graphics graphics = Graphics.FromImage(picture))
                             using (var stream = new MemoryStream())
                             {
-                                picture.SetPixel(1, 1, Color.Red);
+                                graphics.Clear(Color.Red);
                                 picture.Save(stream, ImageFormat.Png);
                                 bytes = stream.ToArray();
                             }
@@ -71,8 +72,8 @@ namespace Cyvovo.Tests
             public void Dispose() => m_Listener.Close();
         }
 
-        [Fact]
-        public void AWmsTaskGivesTheMapOfTheAreaOfInterestAndARefreshFetchesItAgain()
+        /// <summary>Runs the check on a model made here with an area of interest from (1000, 2000) to (1100, 2050).</summary>
+        private static void OnModel(Action<ApplicationBase, QuadriModel> check)
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out _);
             string folder = Path.Combine(Path.GetTempPath(), "WmsLayerTaskTests_" + Guid.NewGuid().ToString("N"));
@@ -81,12 +82,27 @@ namespace Cyvovo.Tests
             File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"WmsLayerTaskTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
             try
             {
-                using (var server = new MapServer())
                 using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
                 using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
                 {
-                    new WmsTool();
                     model.Information.AreaOfInterest = new Polygon2D(new[] { new Point2D(1000, 2000), new Point2D(1100, 2000), new Point2D(1100, 2050), new Point2D(1000, 2050) });
+                    check(application, model);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void AWmsTaskGivesTheMapOfTheAreaOfInterestAndARefreshFetchesItAgain()
+        {
+            using (var server = new MapServer("<?xml version=\"1.0\"?><WMT_MS_Capabilities version=\"1.1.1\"><Capability><Layer><Title>Base</Title>" +
+                "<SRS>EPSG:25832</SRS><Layer><Name>roads</Name><Title>Roads</Title></Layer></Layer></Capability></WMT_MS_Capabilities>"))
+                OnModel((application, model) =>
+                {
+                    new WmsTool();
                     var serializer = new WmsTaskSerializer();
                     QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(serializer.Definition, "Map");
                     serializer.Initialize(task);
@@ -104,7 +120,6 @@ namespace Cyvovo.Tests
                         Assert.Equal(server.Url, wms.GetLayer(0).GetLeftPart(UriPartial.Path));
                         wms.UpdateModel();
                         string picture = wms.CreateDefaultQueries(true).Cast<TerrainModelQuery>().Single().BackgroundImageFullName;
-                        Assert.True(File.Exists(picture));
                         using (var image = new Bitmap(picture))
                             Assert.Equal(Color.Red.ToArgb(), image.GetPixel(1, 1).ToArgb());
 
@@ -126,12 +141,57 @@ namespace Cyvovo.Tests
                         task.Delete();
                     }
                     Assert.DoesNotContain(wms, ApplicationBase.DataManager.Models);
-                }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+                });
+        }
+
+        [Fact]
+        public void AWmtsTaskLaysTheTilesOfTheNearestZoomLevelTogetherIntoTheMapOfTheArea()
+        {
+            string matrix = "<TileMatrix><ows:Identifier>{0}</ows:Identifier><ScaleDenominator>{1}</ScaleDenominator><TopLeftCorner>0 3000</TopLeftCorner>" +
+                "<TileWidth>256</TileWidth><TileHeight>256</TileHeight><MatrixWidth>1000</MatrixWidth><MatrixHeight>1000</MatrixHeight></TileMatrix>";
+            using (var server = new MapServer("<?xml version=\"1.0\"?><Capabilities xmlns=\"http://www.opengis.net/wmts/1.0\" xmlns:ows=\"http://www.opengis.net/ows/1.1\" version=\"1.0.0\"><Contents>" +
+                "<Layer><ows:Title>Roads</ows:Title><ows:Identifier>roads</ows:Identifier><Style isDefault=\"true\"><ows:Identifier>default</ows:Identifier></Style>" +
+                "<Format>image/png</Format><TileMatrixSetLink><TileMatrixSet>utm</TileMatrixSet></TileMatrixSetLink></Layer>" +
+                "<TileMatrixSet><ows:Identifier>utm</ows:Identifier><ows:SupportedCRS>EPSG:25832</ows:SupportedCRS>" +
+                string.Format(matrix, "coarse", "3571.42857142857") + string.Format(matrix, "fine", "357.142857142857") + "</TileMatrixSet></Contents></Capabilities>"))
+                OnModel((application, model) =>
+                {
+                    new WmtsTool();
+                    var serializer = new WmtsTaskSerializer();
+                    QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(serializer.Definition, "Tiles");
+                    serializer.Initialize(task);
+                    serializer.WmtsUrl = server.Url;
+                    serializer.Layer = "roads";
+                    serializer.Style = "default";
+                    serializer.Format = "image/png";
+                    serializer.Crs = "EPSG:25832";
+                    serializer.TargetFeatures = new QuadriSelection(model.ModelId);
+
+                    var registry = (TaskPerformerRegistry)ServiceManager.Instance.GetService(typeof(TaskPerformerRegistry));
+                    var result = (TerrainModelQuery)registry.FindTaskResultProvider(WmtsTaskSerializer.TAG).GetTaskResult(task);
+                    WmtsModel wmts = ApplicationBase.DataManager.Models.OfType<WmtsModel>().Single(m => m.ModelId == result.ModelId);
+                    try
+                    {
+                        wmts.UpdateModel();
+
+                        // A pixel of 0.1 m is nearest 100 m over the picture; tiles of 25.6 m from (0, 3000): columns 39 to 42, rows 37 to 39.
+                        var tiles = server.Requests.Select(r => HttpUtility.ParseQueryString(r.Query)).Where(q => q["REQUEST"] == "GetTile").ToList();
+                        Assert.Equal(12, tiles.Count);
+                        Assert.All(tiles, q => Assert.Equal("fine", q["TILEMATRIX"]));
+                        Assert.All(tiles, q => Assert.Equal("utm", q["TILEMATRIXSET"]));
+                        Assert.Equal(new[] { 39, 40, 41, 42 }, tiles.Select(q => int.Parse(q["TILECOL"])).Distinct().OrderBy(c => c));
+                        Assert.Equal(new[] { 37, 38, 39 }, tiles.Select(q => int.Parse(q["TILEROW"])).Distinct().OrderBy(r => r));
+                        using (var image = new Bitmap(wmts.CreateDefaultQueries(true).Cast<TerrainModelQuery>().Single().BackgroundImageFullName))
+                        {
+                            Assert.Equal(new Size(1000, 500), image.Size);
+                            Assert.Equal(Color.Red.ToArgb(), image.GetPixel(999, 499).ToArgb());
+                        }
+                    }
+                    finally
+                    {
+                        task.Delete();
+                    }
+                });
         }
     }
 }

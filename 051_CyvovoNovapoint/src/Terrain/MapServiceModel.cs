@@ -96,22 +96,27 @@ namespace Cyvovo.Novapoint.Terrain
             OnReloadModelStarting(new ModelEventArgs(this));
             BoundingBox3D box = DefaultBoundingBox;
             var bounds = new BoundingBox2D(box.MinPoint.X, box.MinPoint.Y, box.MaxPoint.X, box.MaxPoint.Y);
-            Uri request = CreateImageRequest(layer, bounds);
             string folder = string.IsNullOrEmpty(CachePath) ? Path.GetTempPath() : CachePath;
             Directory.CreateDirectory(folder);
             string file = Path.Combine(folder, ModelId.ToString("N") + ".png");
-            using (var client = new WebClient())
-            {
-                m_Log.DebugFormat("Fetching map picture '{0}'", request);
-                client.DownloadFile(request, file);
-            }
+            FetchImage(layer, bounds, file);
             ImageFile = file;
             SetModified(false);
             OnReloadModelPerformed(new ModelEventArgs(this));
         }
 
-        /// <summary>Makes the request for the picture of the bounds from the service at the layer's address.</summary>
-        protected abstract Uri CreateImageRequest(Uri layer, BoundingBox2D bounds);
+        /// <summary>Fetches the picture of the bounds from the service at the layer's address into the file.</summary>
+        protected abstract void FetchImage(Uri layer, BoundingBox2D bounds, string file);
+
+        /// <summary>Downloads what the address answers into the file.</summary>
+        protected static void Download(Uri request, string file)
+        {
+            using (var client = new WebClient())
+            {
+                m_Log.DebugFormat("Fetching map picture '{0}'", request);
+                client.DownloadFile(request, file);
+            }
+        }
 
         /// <summary>Writes a number the way map services read it.</summary>
         protected static string Format(double value)

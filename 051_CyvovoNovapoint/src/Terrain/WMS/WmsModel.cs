@@ -23,7 +23,7 @@ namespace Cyvovo.Novapoint.Terrain.WMS
         /// <summary>Gets or sets the names of the layers drawn, separated by commas.</summary>
         public string SelectedLayer { get; set; }
 
-        protected override Uri CreateImageRequest(Uri layer, BoundingBox2D bounds)
+        protected override void FetchImage(Uri layer, BoundingBox2D bounds, string file)
         {
             var builder = new MapRequestBuilder(layer);
             builder.SetParam("LAYERS", SelectedLayer ?? string.Empty);
@@ -33,7 +33,7 @@ namespace Cyvovo.Novapoint.Terrain.WMS
             builder.SetParam("WIDTH", ImageSize.ToString());
             builder.SetParam("HEIGHT", ImageSize.ToString());
             builder.SetParam("FORMAT", "image/png");
-            return builder.Uri;
+            Download(builder.Uri, file);
         }
     }
 }

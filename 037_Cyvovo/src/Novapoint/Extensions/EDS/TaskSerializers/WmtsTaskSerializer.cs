@@ -150,8 +150,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.TaskSerializers
 											 Resources
 												 .WmsTaskTargetFeaturesPropertyDescription,
 											 TaskPropertyType.QuadriSelection,
-											 showInTaskPane: true,
-											 isOptional: false);
+											 browsable: true);
 
 			// The array order differs from the field order, with format before CRS, and it sets
 			// the order in which the properties are listed.

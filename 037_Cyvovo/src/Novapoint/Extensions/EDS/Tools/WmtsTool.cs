@@ -10,7 +10,6 @@ using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Interfaces;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
 using log4net;

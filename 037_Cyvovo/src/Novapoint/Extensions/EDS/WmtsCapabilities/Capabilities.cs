@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
@@ -220,9 +221,33 @@ namespace Cyvovo.Novapoint.Extensions.EDS.WmtsCapabilities
                     {
                         matrixSet.Identifier = itemElement.InnerText;
                     }
+                    else if (itemElement.Name == "TileMatrix")
+                    {
+                        matrixSet.TileMatrices.Add(parseTileMatrix(itemElement));
+                    }
                 }
             }
             return matrixSet;
+        }
+
+        /// <summary>
+        /// Parses information about one TileMatrix element of a TileMatrixSet in the Capabilities document of the WMTS service.
+        /// </summary>
+        /// <param name="element">TileMatrix element</param>
+        /// <returns></returns>
+        private TileMatrix parseTileMatrix(XmlElement element)
+        {
+            CultureInfo invariant = CultureInfo.InvariantCulture;
+            string[] corner = element["TopLeftCorner"].InnerText.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            return new TileMatrix
+            {
+                Identifier = element["ows:Identifier"].InnerText,
+                ScaleDenominator = double.Parse(element["ScaleDenominator"].InnerText, invariant),
+                TopLeftX = double.Parse(corner[0], invariant),
+                TopLeftY = double.Parse(corner[1], invariant),
+                TileWidth = int.Parse(element["TileWidth"].InnerText, invariant),
+                TileHeight = int.Parse(element["TileHeight"].InnerText, invariant)
+            };
         }
 
         /// <summary>

@@ -17,6 +17,11 @@ namespace Cyvovo.Novapoint.Extensions.EDS.WmtsCapabilities
         /// </summary>
         public string Identifier { get; internal set; }
 
+        /// <summary>
+        /// Gets the tile matrices (zoom levels) of the set.
+        /// </summary>
+        public System.Collections.Generic.List<TileMatrix> TileMatrices { get; } = new System.Collections.Generic.List<TileMatrix>();
+
         #endregion
     }
 }
