@@ -817,5 +817,88 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheRoundaboutMachineAddsARingLinkRoundTheCentreThroughTheStartPointPicked()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    ApplicationBase application = ApplicationBase.Instance;
+                    Cyvovo.Novapoint.Core.Network.Interactions.DrawRoundaboutInteractionController controller = new Cyvovo.Novapoint.Core.Network.Interactions.DrawRoundaboutInteractionController
+                    {
+                        CurrentModel = model, StartDate = new QuadriDateTime(new DateTime(2024, 5, 1)), RefLinkPartType = QuadriRefLinkPartType.MainPart
+                    };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.DrawRoundaboutFSM.FSM>(application.FsmManager.Current);
+
+                    // The centre, then the start point 30 m east of it; confirmed.
+                    Assert.True(fsm.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(1000, 1000, 10) }));
+                    Assert.True(fsm.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(1030, 1000, 10) }));
+                    Assert.True(fsm.Consume("FinishEditing", new OSGParamArgs { MouseWorldCoords = new Point3D(1030, 1000, 10) }));
+                    application.InteractionManager.Deactivate(controller);
+
+                    // A new link runs round the circle from the start point back to it: close to 2 pi 30 m long.
+                    QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+                    Assert.Equal(2, netElements.Count);
+                    QuadriRefLink ring = Enumerable.Range(0, netElements.Count).Select(i => netElements.GetItem(i)).OfType<QuadriRefLink>().Single(l => l.NetElementId != link.NetElementId);
+                    Assert.InRange(ring.Length, 188.0, 188.5);
+                    Assert.Equal(new Point3D(1030, 1000, 10), ring.GetPointAt(0.0).Value);
+                    Assert.Equal(new Point3D(1030, 1000, 10), ring.GetPointAt(1.0).Value);
+                    Assert.Equal(1, ring.GetRefLinkParts().Count);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheSewPartsMachineSewsTheTwoSelectedPartsOfALinkIntoOneOnceConfirmed()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // One link of two parts (500 m and 100 m), both selected.
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(first, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(second, Cyvovo.Core.Selection.ItemCombinationMethod.Add);
+                    new SewRefLinkFSM(model, first, null, false);
+                    QuadriRefLinkPartSet parts = first.GetRefLinkParts();
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(parts.GetItem(1), Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(parts.GetItem(0), Cyvovo.Core.Selection.ItemCombinationMethod.Add);
+
+                    ApplicationBase application = ApplicationBase.Instance;
+                    SewRefLinkPartInteractionController controller = new SewRefLinkPartInteractionController { CurrentModel = model };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.SewSegmentFSM.FSM>(application.FsmManager.Current);
+                    Assert.Equal("SelectedStartCoordinate", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("FinishEditing", null));
+                    application.InteractionManager.Deactivate(controller);
+
+                    Assert.Equal(1, first.GetRefLinkParts().Count);
+                    Assert.Equal(600.0, first.GetRefLinkParts().GetItem(0).Length, 6);
+                    binder.EditManager.Undo();
+                    Assert.Equal(2, first.GetRefLinkParts().Count);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

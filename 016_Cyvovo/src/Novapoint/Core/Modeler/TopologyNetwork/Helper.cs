@@ -789,5 +789,35 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             FindRefLinkPart(refLink, point, ref index, ref number, ref pointIndex);
             return number >= 0 && IsEditable(refLink) && TestSplitRefLink(GetRefLinkPart(refLink, number), point, 0.0);
         }
+
+        /// <summary>
+        /// The selected ref links picked at a point, each with the point it was picked at, in selection order.
+        /// </summary>
+        public static List<KeyValuePair<QuadriRefLink, Point3D>> GetSelectedRefLinkWithPositions()
+        {
+            return SelectManager.Instance.CurrentSelection.OfType<PointSelectedItem>()
+                .Where(item => item.ObjectItem is QuadriRefLink)
+                .Select(item => new KeyValuePair<QuadriRefLink, Point3D>((QuadriRefLink)item.ObjectItem, item.Point)).ToList();
+        }
+
+        /// <summary>
+        /// True when the two parts of the ref link meet: one ends where the other starts.
+        /// </summary>
+        public static bool IsContinueRefLinkPart(QuadriRefLink refLink, int refLinkPartNumber, int otherRefLinkPartNumber)
+        {
+            QuadriRefLinkPart part = GetRefLinkPart(refLink, refLinkPartNumber), other = GetRefLinkPart(refLink, otherRefLinkPartNumber);
+            return null != part && null != other
+                && (part.EndPort.Location == other.StartPort.Location || other.EndPort.Location == part.StartPort.Location);
+        }
+
+        /// <summary>
+        /// True when the two parts of the ref link can be sewn into one (see the list form), taken in their order
+        /// along the link.
+        /// </summary>
+        public static bool CanSewRefLinkParts(QuadriRefLink refLink, int refLinkPartNumber, int otherRefLinkPartNumber, bool showMessage)
+        {
+            List<QuadriRefLinkPart> parts = new List<QuadriRefLinkPart> { GetRefLinkPart(refLink, refLinkPartNumber), GetRefLinkPart(refLink, otherRefLinkPartNumber) };
+            return CanSewRefLinkParts(parts.OrderBy(part => part.StartPort.Location).ToList(), showMessage);
+        }
     }
 }
