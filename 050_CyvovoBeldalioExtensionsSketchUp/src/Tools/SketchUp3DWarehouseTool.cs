@@ -120,12 +120,13 @@ namespace Cyvovo.Beldalio.Extensions.SketchUp.Tools
             // Opens the preview through a ribbon control built here, importing into the active
             // model when it is a QuadriModel.
             var openModelTool = new OpenFileTool();
-            var toolOptionsRibbonControl = new OpenFileToolOptionsRibbonControl { Tool = openModelTool };
+            var toolOptionsRibbonControl = new OpenFileToolOptionsRibbonControl();
+            toolOptionsRibbonControl.Bind(new ToolAction(openModelTool));
 
             ((OpenFileToolOptions)toolOptionsRibbonControl.Tool.Options).DestinationModel =
                 ApplicationBase.DataManager.ActiveModel as QuadriModel;
 
-            toolOptionsRibbonControl.Options = toolOptionsRibbonControl.Tool.Options;
+            toolOptionsRibbonControl.Show();
 
             toolOptionsRibbonControl.EvaluateReadAndPreviewFiles(filePaths, adapter);
             return false;

@@ -280,7 +280,10 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
                 queryCollection.Remove("REQUEST");
                 queryCollection.Remove("VERSION");
 
-                success = System.Uri.TryCreate(uriResult.GetLeftPart(UriPartial.Path) + "?" + queryCollection.ToString(), UriKind.Absolute, out uriResult);
+                // Joined here: the collection's own ToString encodes through System.Web's encoder, which under Mono puts
+                // the web configuration in place of the program's (its appSettings are lost).
+                string query = string.Join("&", queryCollection.AllKeys.Select(k => k == null ? queryCollection[k] : k + "=" + Uri.EscapeDataString(queryCollection[k])));
+                success = System.Uri.TryCreate(uriResult.GetLeftPart(UriPartial.Path) + "?" + query, UriKind.Absolute, out uriResult);
             }
             return success;
         }

@@ -282,8 +282,10 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
                 queryParams.Remove("REQUEST");
                 queryParams.Remove("VERSION");
 
+                // Joined here: the collection's own ToString encodes through System.Web's encoder, which under Mono puts
+                // the web configuration in place of the program's (its appSettings are lost).
                 success = Uri.TryCreate(uriResult.GetLeftPart(UriPartial.Path) +
-                     (queryParams.Count > 0 ? "?" + queryParams.ToString() : ""), UriKind.Absolute,
+                     (queryParams.Count > 0 ? "?" + string.Join("&", queryParams.AllKeys.Select(k => k == null ? queryParams[k] : k + "=" + Uri.EscapeDataString(queryParams[k]))) : ""), UriKind.Absolute,
                        out uriResult);
             }
             return success;
