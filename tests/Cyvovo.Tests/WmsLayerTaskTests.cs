@@ -8,7 +8,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using System.Web;
 using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
@@ -52,7 +51,7 @@ namespace Cyvovo.Tests
                         lock (Requests)
                             Requests.Add(context.Request.Url);
                         byte[] bytes;
-                        if (HttpUtility.ParseQueryString(context.Request.Url.Query)["REQUEST"] == "GetCapabilities")
+                        if (Query(context.Request.Url.Query)["REQUEST"] == "GetCapabilities")
                             bytes = Encoding.UTF8.GetBytes(capabilities);
                         else
                             using (var picture = new Bitmap(256, 256))
@@ -70,6 +69,12 @@ namespace Cyvovo.Tests
             }
 
             public void Dispose() => m_Listener.Close();
+        }
+
+        /// <summary>The parameters of a request (not by System.Web, which under Mono takes the test's appSettings away).</summary>
+        private static Dictionary<string, string> Query(string query)
+        {
+            return query.TrimStart('?').Split('&').Select(p => p.Split('=')).Where(p => p.Length == 2).ToDictionary(p => Uri.UnescapeDataString(p[0]).ToUpperInvariant(), p => Uri.UnescapeDataString(p[1]));
         }
 
         /// <summary>Runs the check on a model made here with an area of interest from (1000, 2000) to (1100, 2050).</summary>
@@ -123,7 +128,7 @@ namespace Cyvovo.Tests
                         using (var image = new Bitmap(picture))
                             Assert.Equal(Color.Red.ToArgb(), image.GetPixel(1, 1).ToArgb());
 
-                        var query = HttpUtility.ParseQueryString(server.Requests.Last().Query);
+                        var query = Query(server.Requests.Last().Query);
                         Assert.Equal("GetMap", query["REQUEST"]);
                         Assert.Equal("roads", query["LAYERS"]);
                         Assert.Equal("EPSG:25832", query["SRS"]);
@@ -175,7 +180,7 @@ namespace Cyvovo.Tests
                         wmts.UpdateModel();
 
                         // A pixel of 0.1 m is nearest 100 m over the picture; tiles of 25.6 m from (0, 3000): columns 39 to 42, rows 37 to 39.
-                        var tiles = server.Requests.Select(r => HttpUtility.ParseQueryString(r.Query)).Where(q => q["REQUEST"] == "GetTile").ToList();
+                        var tiles = server.Requests.Select(r => Query(r.Query)).Where(q => q["REQUEST"] == "GetTile").ToList();
                         Assert.Equal(12, tiles.Count);
                         Assert.All(tiles, q => Assert.Equal("fine", q["TILEMATRIX"]));
                         Assert.All(tiles, q => Assert.Equal("utm", q["TILEMATRIXSET"]));

@@ -47,15 +47,10 @@ namespace Cyvovo.Beldalio.Extensions.EDS.WmsCapabilitiesParser
             get
             {
                 var builder = new UriBuilder(baseUri);
-                var query = HttpUtility.ParseQueryString(builder.Query);
-                foreach (var param in queryParameters)
-                {
-                    foreach (var key in query.AllKeys.Where(k => k != null && string.Equals(k, param.Key, StringComparison.OrdinalIgnoreCase)).ToList())
-                    {
-                        query.Remove(key);
-                    }
-                }
-                var parts = query.AllKeys.Select(k => k == null ? query[k] : k + "=" + Uri.EscapeDataString(query[k]))
+                // The address's own parameters are kept as written, but those this request sets. Not read through
+                // System.Web's HttpUtility: under Mono that puts the web configuration in place of the program's.
+                var parts = builder.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Where(p => !queryParameters.ContainsKey(Uri.UnescapeDataString(p.Split('=')[0])))
                     .Concat(queryParameters.Select(p => p.Key + "=" + Uri.EscapeDataString(p.Value)));
                 builder.Query = string.Join("&", parts);
                 return builder.Uri;

@@ -275,14 +275,10 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
             bool success = System.Uri.TryCreate(uri, UriKind.Absolute, out uriResult);
             if (success && uriResult != null)
             {
-                NameValueCollection queryCollection = System.Web.HttpUtility.ParseQueryString(uriResult.Query);
-                queryCollection.Remove("SERVICE");
-                queryCollection.Remove("REQUEST");
-                queryCollection.Remove("VERSION");
-
-                // Joined here: the collection's own ToString encodes through System.Web's encoder, which under Mono puts
-                // the web configuration in place of the program's (its appSettings are lost).
-                string query = string.Join("&", queryCollection.AllKeys.Select(k => k == null ? queryCollection[k] : k + "=" + Uri.EscapeDataString(queryCollection[k])));
+                // Not read through System.Web's HttpUtility: under Mono that puts the web configuration in place of the
+                // program's (its appSettings are lost).
+                string query = string.Join("&", uriResult.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Where(p => !new[] { "SERVICE", "REQUEST", "VERSION" }.Contains(Uri.UnescapeDataString(p.Split('=')[0]), StringComparer.OrdinalIgnoreCase)));
                 success = System.Uri.TryCreate(uriResult.GetLeftPart(UriPartial.Path) + "?" + query, UriKind.Absolute, out uriResult);
             }
             return success;

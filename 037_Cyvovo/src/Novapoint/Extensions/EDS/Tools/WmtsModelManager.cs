@@ -275,17 +275,13 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 
             if (success && null != uriResult)
             {
-                // Parameter names are removed exactly as written in capitals; a name in other case
-                // may stay if the collection matches case.
-                var queryParams = HttpUtility.ParseQueryString(uriResult.Query);
-                queryParams.Remove("SERVICE");
-                queryParams.Remove("REQUEST");
-                queryParams.Remove("VERSION");
+                // Not read through System.Web's HttpUtility: under Mono that puts the web configuration in place of the
+                // program's (its appSettings are lost).
+                var queryParams = uriResult.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Where(p => !new[] { "SERVICE", "REQUEST", "VERSION" }.Contains(Uri.UnescapeDataString(p.Split('=')[0]), StringComparer.OrdinalIgnoreCase)).ToList();
 
-                // Joined here: the collection's own ToString encodes through System.Web's encoder, which under Mono puts
-                // the web configuration in place of the program's (its appSettings are lost).
                 success = Uri.TryCreate(uriResult.GetLeftPart(UriPartial.Path) +
-                     (queryParams.Count > 0 ? "?" + string.Join("&", queryParams.AllKeys.Select(k => k == null ? queryParams[k] : k + "=" + Uri.EscapeDataString(queryParams[k]))) : ""), UriKind.Absolute,
+                     (queryParams.Count > 0 ? "?" + string.Join("&", queryParams) : ""), UriKind.Absolute,
                        out uriResult);
             }
             return success;
