@@ -23,5 +23,6 @@ namespace Cyvovo.Novapoint.Service.Commands
         public const int ShowTaskResult = 16;
         public const int ImportFromFile = 17;
         public const int LongSectionPresentationTask = 18;
+        public const int HandleTaskDefinitionStringListProperty = 19;
     }
 }

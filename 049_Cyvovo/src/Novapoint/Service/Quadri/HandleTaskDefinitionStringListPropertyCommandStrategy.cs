@@ -4,7 +4,7 @@ using Cyvovo.Novapoint.Service.Commands;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 using TaskPropertyDefinition = Cyvovo.Novapoint.Core.TaskPropertyDefinition;
 using QuadriTaskDefinition   = Cyvovo.Novapoint.Core.QuadriTaskDefinition;
-using GenericTaskSerializer  = Cyvovo.Novapoint.Core.GenericTaskSerializer;
+using GenericTaskSerializer  = Cyvovo.Beldalio.Core.GenericTaskSerializer;
 using QuadriTaskExecution    = Cyvovo.Novapoint.Core.QuadriTaskExecution;
 using QuadriModel            = Cyvovo.Novapoint.Core.QuadriModel;
 
