@@ -62,6 +62,7 @@ namespace Cyvovo.Novapoint.Core
         // Files of other versions name some values by other names: those stand for the same value.
         TaskPropertySelection = NormalInputQuery,
         TaskPropertyInteger = Integer,
-        OutputUI = NormalInputQuery
+        OutputUI = NormalInputQuery,
+        StringArray = StringList
     }
 }

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using log4net;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.UI.OSG.Rendering;
 using Cyvovo.Novapoint.Extensions.EDS.Properties;
 
 namespace Cyvovo.Novapoint.Extensions.EDS.TaskSerializers
