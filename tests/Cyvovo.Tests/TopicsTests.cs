@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Cyvovo.Core.AccessManagement;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Interaction;
@@ -8,6 +9,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
+using Cyvovo.Core.UI.Forms;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI;
@@ -74,6 +76,10 @@ namespace Cyvovo.Tests
                 typeof(AccessManagerBase).GetField("m_AccessManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                     .SetValue(null, new Moq.Mock<AccessManagerBase>().Object);
             }
+            // A view an earlier test's window took down with it is disposed, and its action no longer follows it:
+            // the configuration read below makes such a view anew.
+            foreach (UiViewBase disposed in application.UI.WindowManager.Views.Where(view => view.IsDisposed).ToList())
+                application.UI.WindowManager.Views.Remove(disposed);
             Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
             Assert.NotNull(application.UI.RibbonManager.FindRibbonItem("ViewTab", "ViewsChunk", "Cyvovo.Core.UI.ViewGroupAction_BcfTopicsViewId"));
             var action = Assert.IsType<ActivateViewAction>(application.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:BcfTopicsViewId"));
