@@ -63,6 +63,7 @@ namespace Cyvovo.Novapoint.Core
         TaskPropertySelection = NormalInputQuery,
         TaskPropertyInteger = Integer,
         OutputUI = NormalInputQuery,
-        STRING_LIST = StringList
+        STRING_LIST = StringList,
+        StringArray = StringList
     }
 }
