@@ -336,6 +336,45 @@ namespace Cyvovo.Tests
 
             Assert.Equal(new[] { "White", "White" }, values);
         }
+        /// <summary>
+        /// The Tasks tab's Segment Editor button of the shipped configuration, run on a model: it starts the
+        /// property tool, whose Enter opens the segment editor view the configuration's Views section made.
+        /// </summary>
+        public class SegmentEditorButtonJob : ViewerJob
+        {
+            protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
+            {
+                ApplicationBase application = ApplicationBase.Instance;
+                var configuration = new System.Xml.XmlDocument();
+                configuration.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml"));
+                System.Xml.XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<System.Xml.XmlElement>().Single(b => b.GetAttribute("ID") == "TasksSegmentEditorButton");
+                Cyvovo.Core.Actions.ActionBase action = application.ActionManager.Find(button.GetAttribute("ActionID"));
+                var models = new ModelSet();
+                models.Models.Add(link.Model);
+                models.ActiveModel = link.Model;
+                ApplicationBase.DataManager.CurrentModelSet = models;
+                try
+                {
+                    action.Execute();
+                    var tool = (Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool.PropertyTool)application.ToolManager.ActiveTool;
+                    Result = new[] { tool.IsActive.ToString(), tool.CanOpenSE().ToString(), application.UI.WindowManager.FindViewByType(typeof(SegmentEditorView))?.ID };
+                }
+                finally
+                {
+                    application.ToolManager.CancelActiveTool();
+                    ApplicationBase.DataManager.CurrentModelSet = null;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheShippedSegmentEditorButtonStartsThePropertyToolOnTheSegmentEditorViewOfTheConfiguration()
+        {
+            string[] result = RunInViewer<SegmentEditorButtonJob>();
+
+            Assert.Equal(new[] { "True", "True", "SegmentEditorViewId" }, result);
+        }
+
         private const string RoadNetworkRegistry =
             "<TypeRegistry id=\"8\" name=\"Road network\" standard=\"Test\" owner=\"Q8\" producer=\"SegmentEditorTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
