@@ -275,12 +275,11 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
             bool success = System.Uri.TryCreate(uri, UriKind.Absolute, out uriResult);
             if (success && uriResult != null)
             {
-                NameValueCollection queryCollection = System.Web.HttpUtility.ParseQueryString(uriResult.Query);
-                queryCollection.Remove("SERVICE");
-                queryCollection.Remove("REQUEST");
-                queryCollection.Remove("VERSION");
-
-                success = System.Uri.TryCreate(uriResult.GetLeftPart(UriPartial.Path) + "?" + queryCollection.ToString(), UriKind.Absolute, out uriResult);
+                // Not read through System.Web's HttpUtility: under Mono that puts the web configuration in place of the
+                // program's (its appSettings are lost).
+                string query = string.Join("&", uriResult.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Where(p => !new[] { "SERVICE", "REQUEST", "VERSION" }.Contains(Uri.UnescapeDataString(p.Split('=')[0]), StringComparer.OrdinalIgnoreCase)));
+                success = System.Uri.TryCreate(uriResult.GetLeftPart(UriPartial.Path) + "?" + query, UriKind.Absolute, out uriResult);
             }
             return success;
         }

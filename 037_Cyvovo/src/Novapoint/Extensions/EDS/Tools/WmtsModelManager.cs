@@ -275,15 +275,13 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 
             if (success && null != uriResult)
             {
-                // Parameter names are removed exactly as written in capitals; a name in other case
-                // may stay if the collection matches case.
-                var queryParams = HttpUtility.ParseQueryString(uriResult.Query);
-                queryParams.Remove("SERVICE");
-                queryParams.Remove("REQUEST");
-                queryParams.Remove("VERSION");
+                // Not read through System.Web's HttpUtility: under Mono that puts the web configuration in place of the
+                // program's (its appSettings are lost).
+                var queryParams = uriResult.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Where(p => !new[] { "SERVICE", "REQUEST", "VERSION" }.Contains(Uri.UnescapeDataString(p.Split('=')[0]), StringComparer.OrdinalIgnoreCase)).ToList();
 
                 success = Uri.TryCreate(uriResult.GetLeftPart(UriPartial.Path) +
-                     (queryParams.Count > 0 ? "?" + queryParams.ToString() : ""), UriKind.Absolute,
+                     (queryParams.Count > 0 ? "?" + string.Join("&", queryParams) : ""), UriKind.Absolute,
                        out uriResult);
             }
             return success;
