@@ -338,7 +338,7 @@ namespace Cyvovo.Tests
         }
         /// <summary>
         /// The Tasks tab's Segment Editor button of the shipped configuration, run on a model: it starts the
-        /// property tool, whose Enter opens the segment editor view the configuration's Views section made.
+        /// property tool on the segment editor view the configuration's Views section made, which turns to its feature editor.
         /// </summary>
         public class SegmentEditorButtonJob : ViewerJob
         {
@@ -353,16 +353,24 @@ namespace Cyvovo.Tests
                 models.Models.Add(link.Model);
                 models.ActiveModel = link.Model;
                 ApplicationBase.DataManager.CurrentModelSet = models;
+                var view = (SegmentEditorView)application.UI.WindowManager.FindViewByType(typeof(SegmentEditorView));
+                Control editor = null;
                 try
                 {
                     action.Execute();
                     var tool = (Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool.PropertyTool)application.ToolManager.ActiveTool;
-                    Result = new[] { tool.IsActive.ToString(), tool.CanOpenSE().ToString(), application.UI.WindowManager.FindViewByType(typeof(SegmentEditorView))?.ID };
+                    editor = view.GetActiveEditor();
+                    Result = new[] { tool.IsActive.ToString(), tool.CanOpenSE().ToString(), view.ID, editor.GetType().Name };
                 }
                 finally
                 {
                     application.ToolManager.CancelActiveTool();
                     ApplicationBase.DataManager.CurrentModelSet = null;
+                    // The tool's feature editor, taken off the view again, is disposed here: one finalized
+                    // as the domain unloads fails under Mono.
+                    view.ActivateLinkSeqControl(false);
+                    if (editor != null && editor != view.GetActiveEditor())
+                        editor.Dispose();
                 }
             }
         }
@@ -372,7 +380,7 @@ namespace Cyvovo.Tests
         {
             string[] result = RunInViewer<SegmentEditorButtonJob>();
 
-            Assert.Equal(new[] { "True", "True", "SegmentEditorViewId" }, result);
+            Assert.Equal(new[] { "True", "True", "SegmentEditorViewId", "FeatureControl" }, result);
         }
 
         private const string RoadNetworkRegistry =
