@@ -336,6 +336,53 @@ namespace Cyvovo.Tests
 
             Assert.Equal(new[] { "White", "White" }, values);
         }
+        /// <summary>
+        /// The Tasks tab's Segment Editor button of the shipped configuration, run on a model: it starts the
+        /// property tool on the segment editor view the configuration's Views section made, which turns to its feature editor.
+        /// </summary>
+        public class SegmentEditorButtonJob : ViewerJob
+        {
+            protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
+            {
+                ApplicationBase application = ApplicationBase.Instance;
+                var configuration = new System.Xml.XmlDocument();
+                configuration.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml"));
+                System.Xml.XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<System.Xml.XmlElement>().Single(b => b.GetAttribute("ID") == "TasksSegmentEditorButton");
+                Cyvovo.Core.Actions.ActionBase action = application.ActionManager.Find(button.GetAttribute("ActionID"));
+                var models = new ModelSet();
+                models.Models.Add(link.Model);
+                models.ActiveModel = link.Model;
+                ApplicationBase.DataManager.CurrentModelSet = models;
+                var view = (SegmentEditorView)application.UI.WindowManager.FindViewByType(typeof(SegmentEditorView));
+                Control editor = null;
+                try
+                {
+                    action.Execute();
+                    var tool = (Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool.PropertyTool)application.ToolManager.ActiveTool;
+                    editor = view.GetActiveEditor();
+                    Result = new[] { tool.IsActive.ToString(), tool.CanOpenSE().ToString(), view.ID, editor.GetType().Name };
+                }
+                finally
+                {
+                    application.ToolManager.CancelActiveTool();
+                    ApplicationBase.DataManager.CurrentModelSet = null;
+                    // The tool's feature editor, taken off the view again, is disposed here: one finalized
+                    // as the domain unloads fails under Mono.
+                    view.ActivateLinkSeqControl(false);
+                    if (editor != null && editor != view.GetActiveEditor())
+                        editor.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheShippedSegmentEditorButtonStartsThePropertyToolOnTheSegmentEditorViewOfTheConfiguration()
+        {
+            string[] result = RunInViewer<SegmentEditorButtonJob>();
+
+            Assert.Equal(new[] { "True", "True", "SegmentEditorViewId", "FeatureControl" }, result);
+        }
+
         private const string RoadNetworkRegistry =
             "<TypeRegistry id=\"8\" name=\"Road network\" standard=\"Test\" owner=\"Q8\" producer=\"SegmentEditorTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
