@@ -138,6 +138,71 @@ namespace Cyvovo.Tests
     
 
         [Fact]
+        public void AStoredKofImportTaskOfTheImportButtonsToolCanBeConfirmedWithItsFileFormatAndRules()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string folder = Path.Combine(Path.GetTempPath(), "ImportExportProcessTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var models = new ModelSet();
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                {
+                    XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksImportButton");
+                    var tool = (ImportProcessComprehensiveTool)application.ToolManager.Get(button.GetAttribute("ActionID"));
+                    string input = Path.Combine(folder, "Survey.kof");
+                    File.WriteAllLines(input, new[]
+                    {
+                        " 05 P1         2000     6649000.125  599000.250   12.500",
+                        " 09_91",
+                        " 05 L1         3100     6649010.000  599010.000   10.000",
+                        " 05 L2         3100     6649020.000  599015.000   11.000",
+                        " 09_99",
+                    });
+                    using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Survey" + QuadriModel.FileExtension),
+                        new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
+                    {
+                        models.Models.Add(model);
+                        models.ActiveModel = model;
+                        ApplicationBase.DataManager.CurrentModelSet = models;
+
+                        QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Survey");
+                        var stored = new ImportProcessTaskSerializer();
+                        stored.Initialize(task);
+                        // The wizard stores the format and the file dialog filter of the adapter it read with.
+                        stored.FileFormat = "KOF";
+                        stored.Filter = ShippedAdapters().FindAdapterWithSupportedFormatName("KOF").Filter;
+                        stored.FileNames = input;
+                        string rules = Path.Combine(folder, "Kof.xml");
+                        File.WriteAllText(rules, "<ConversionFile name=\"Kof\"><Feature2FeatureTable>" +
+                            "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
+                            "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry>" +
+                            "</Feature2FeatureTable></ConversionFile>");
+                        stored.SelectedConversionFile = rules + "?0;";
+                        task.CreateTaskExecution(stored);
+
+                        try
+                        {
+                            tool.PerformTask(task);
+                            Assert.Same(tool, application.ToolManager.ActiveTool);
+                            Assert.True(application.ToolManager.CanConfirmActiveComprehensiveTool());
+                        }
+                        finally
+                        {
+                            application.ToolManager.CancelActiveTool();
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                ApplicationBase.DataManager.CurrentModelSet = null;
+                Directory.Delete(folder, true);
+            }
+        }
+    
+
+        [Fact]
         public void TheExportToModelFileButtonStartsItsToolOnTheActiveModel()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
