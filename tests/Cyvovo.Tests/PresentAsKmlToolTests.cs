@@ -156,6 +156,11 @@ namespace Cyvovo.Tests
                         kml.AddNamespace("k", "http://www.opengis.net/kml/2.2");
                         // The file of the rule's render target, in the plan view the task keeps.
                         Assert.NotNull(document.SelectSingleNode("/k:kml/k:Document/k:Folder", kml));
+                        // The point read is drawn as a placemark at its place in longitude, latitude and height.
+                        string[] coordinates = document.SelectSingleNode("//k:Placemark/k:Point/k:coordinates", kml).InnerText.Trim().Split(',');
+                        Assert.Equal(3, coordinates.Length);
+                        Assert.InRange(double.Parse(coordinates[0], System.Globalization.CultureInfo.InvariantCulture), 10.7, 10.9);
+                        Assert.InRange(double.Parse(coordinates[1], System.Globalization.CultureInfo.InvariantCulture), 59.9, 60.1);
                         Assert.Equal("Plan 1", saved.PlanView);
                     }
                     finally

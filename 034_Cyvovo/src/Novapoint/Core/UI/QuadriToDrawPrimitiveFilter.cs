@@ -38,8 +38,17 @@ namespace Cyvovo.Novapoint.Core.UI
         public override unsafe void Process(IObjectItem objectItem, RenderArgs args)
         {
             QuadriFeatureItem feature = objectItem as QuadriFeatureItem;
-            if (null == feature || !BeginRenderObject(objectItem, args, TraversalType.FEATURE_TRAVERSAL))
+            if (null == feature)
                 return;
+            // Each handler draws only the traversal types it is made for: the feature is offered under
+            // each in turn and drawn under the first the chain takes.
+            TraversalType traversalType = TraversalType.FEATURE_TRAVERSAL;
+            while (!BeginRenderObject(objectItem, args, traversalType))
+            {
+                if (traversalType == TraversalType.flatTriangleSet)
+                    return;
+                traversalType++;
+            }
             try
             {
                 nvdb.FeatureSet* featureSet = (nvdb.FeatureSet*)feature.GetFeatureSetPtr();
@@ -55,7 +64,7 @@ namespace Cyvovo.Novapoint.Core.UI
             }
             finally
             {
-                EndRenderObject(objectItem, TraversalType.FEATURE_TRAVERSAL);
+                EndRenderObject(objectItem, traversalType);
             }
         }
     }
