@@ -9,7 +9,6 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
@@ -142,14 +141,6 @@ namespace Cyvovo.Tests
                 foreach (var action in application.ActionManager.Actions.Where(action => action.Id != null && (action.Id.StartsWith("Cyvovo.Novapoint.Core.Server.UI.ServerActions.") || action.Id == "Cyvovo.Novapoint.Core.Server.UI.Tools.ShareToServerComprehensiveTool")).ToList())
                 {
                     application.ActionManager.Remove(action);
-                }
-                // The share tool's options unhook themselves from the window manager of the application current when
-                // they are collected; the test run makes many applications, some without a user interface: the
-                // options made here are not finalized.
-                foreach (ToolBase tool in application.ToolManager.Tools.SelectMany(tool => new[] { tool }.Concat((tool as ComprehensiveTool)?.Tools ?? Enumerable.Empty<ToolBase>())))
-                {
-                    if (tool.Options is Cyvovo.Novapoint.Core.Server.UI.Tools.ShareToolOptions)
-                        GC.SuppressFinalize(tool.Options);
                 }
             }
         }

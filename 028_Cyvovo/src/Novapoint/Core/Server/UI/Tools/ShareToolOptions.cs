@@ -48,6 +48,9 @@ namespace Cyvovo.Novapoint.Core.Server.UI.Tools
 
         ~ShareToolOptions()
         {
+            // Options whose constructor found no user interface hooked nothing (a throw here ends the process).
+            if (ApplicationBase.Instance?.UI == null)
+                return;
             ApplicationBase.Instance.UI.WindowManager.WindowsChanged -= WindowManagerWindowsChanged;
             ApplicationBase.Instance.UI.WindowManager.ActiveWindowChanged -= WindowManagerActiveWindowChanged;
         }
