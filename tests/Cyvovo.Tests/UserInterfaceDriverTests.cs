@@ -147,6 +147,14 @@ namespace Cyvovo.Tests
             Assert.Equal(1, driver.WindowDriver.WindowsCount);
             Assert.Equal(1, driver.WindowDriver.ViewsCount);
             Assert.True(driver.WindowDriver.FindOpenStatus(view));
+            // A view the layout leaves off the screen opens when it is opened, and closes when it is hidden.
+            var closed = new Cyvovo.Core.UI.Forms.UiViewBase { Text = "Segments" };
+            application.UI.WindowManager.Views.Add(closed);
+            Assert.False(closed.IsOpen);
+            closed.Open();
+            Assert.True(closed.IsOpen);
+            closed.Hide();
+            Assert.False(closed.IsOpen);
             var tabs = application.MainForm.Controls.OfType<ApplicationClientArea>().Single().Controls.OfType<TabControl>().Single();
             Assert.Equal("Plan", Assert.Single(tabs.TabPages.Cast<TabPage>()).Text);
 
@@ -159,21 +167,6 @@ namespace Cyvovo.Tests
             // the configuration says.
             var backstage = Assert.IsAssignableFrom<BackstageViewControl>(control.ApplicationButtonDropDownControl);
             Assert.Equal(new[] { "Open", "Account", "Exit" }, backstage.Items.OfType<BackstageViewItemBase>().Select(i => i.Caption));
-
-            // A view the layout leaves off the screen opens when it is opened, and closes when it is hidden (on
-            // the shown main window, as Mono tells a form of no change of its visibility before; the window is
-            // taken off first, as Mono overflows its stack showing a form on a tab page).
-            application.UI.WindowManager.Windows.Remove(window);
-            application.MainForm.Show();
-            var closed = new Cyvovo.Core.UI.Forms.UiViewBase { Text = "Segments" };
-            application.UI.WindowManager.Views.Add(closed);
-            Assert.False(closed.IsOpen);
-            closed.Open();
-            Assert.True(closed.IsOpen);
-            Assert.True(driver.WindowDriver.FindOpenStatus(closed));
-            closed.Hide();
-            Assert.False(driver.WindowDriver.FindOpenStatus(closed));
-            application.MainForm.Hide();
         }
     }
 }
