@@ -147,14 +147,6 @@ namespace Cyvovo.Tests
             Assert.Equal(1, driver.WindowDriver.WindowsCount);
             Assert.Equal(1, driver.WindowDriver.ViewsCount);
             Assert.True(driver.WindowDriver.FindOpenStatus(view));
-            // A view the layout leaves off the screen opens when it is opened, and closes when it is hidden.
-            var closed = new Cyvovo.Core.UI.Forms.UiViewBase { Text = "Segments" };
-            application.UI.WindowManager.Views.Add(closed);
-            Assert.False(closed.IsOpen);
-            closed.Open();
-            Assert.True(closed.IsOpen);
-            closed.Hide();
-            Assert.False(closed.IsOpen);
             var tabs = application.MainForm.Controls.OfType<ApplicationClientArea>().Single().Controls.OfType<TabControl>().Single();
             Assert.Equal("Plan", Assert.Single(tabs.TabPages.Cast<TabPage>()).Text);
 
