@@ -15,6 +15,8 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.ExternalModels;
 using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
 using Cyvovo.Novapoint.Extensions.EDS.Tools;
+using Cyvovo.Novapoint.Terrain.Orthophoto;
+using Cyvovo.Novapoint.Terrain.TMS;
 using Cyvovo.Novapoint.Terrain.WMS;
 using Cyvovo.Novapoint.Terrain.WMTS;
 using Xunit;
@@ -27,7 +29,7 @@ namespace Cyvovo.Tests
     /// </summary>
     public class WmsLayerTaskTests
     {
-        /// <summary>A map server on loopback: GetCapabilities answers one layer, any other request a picture it draws.</summary>
+        /// <summary>A map server on loopback: GetCapabilities (or a tile map resource) answers the document given, any other request a picture it draws.</summary>
         internal sealed class MapServer : IDisposable
         {
             private readonly HttpListener m_Listener = new HttpListener();
@@ -51,7 +53,8 @@ namespace Cyvovo.Tests
                         lock (Requests)
                             Requests.Add(context.Request.Url);
                         byte[] bytes;
-                        if (Query(context.Request.Url.Query)["REQUEST"] == "GetCapabilities")
+                        Query(context.Request.Url.Query).TryGetValue("REQUEST", out string request);
+                        if (request == "GetCapabilities" || (request == null && !context.Request.Url.AbsolutePath.EndsWith(".png")))
                             bytes = Encoding.UTF8.GetBytes(capabilities);
                         else
                             using (var picture = new Bitmap(256, 256))
@@ -197,6 +200,97 @@ namespace Cyvovo.Tests
                         task.Delete();
                     }
                 });
+        }
+            [Fact]
+        public void ATmsTaskLaysTheTilesOfTheNearestTileSetOfItsMapTogether()
+        {
+            using (var server = new MapServer("<TileMap version=\"1.0.0\"><SRS>EPSG:25832</SRS><Origin x=\"0\" y=\"0\" />" +
+                "<TileFormat width=\"256\" height=\"256\" mime-type=\"image/png\" extension=\"png\" /><TileSets profile=\"none\">" +
+                "<TileSet units-per-pixel=\"1\" order=\"0\" /><TileSet units-per-pixel=\"0.1\" order=\"1\" /></TileSets></TileMap>"))
+                OnModel((application, model) =>
+                {
+                    new TmsTool();
+                    var serializer = new TmsTaskSerializer();
+                    QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(serializer.Definition, "Tiles");
+                    serializer.Initialize(task);
+                    serializer.TmsUrl = server.Url;
+                    serializer.TmsMap = 7;
+                    serializer.TargetFeatures = new QuadriSelection(model.ModelId);
+
+                    var registry = (TaskPerformerRegistry)ServiceManager.Instance.GetService(typeof(TaskPerformerRegistry));
+                    var result = (TerrainModelQuery)registry.FindTaskResultProvider(TmsTaskSerializer.TAG).GetTaskResult(task);
+                    TmsModel tms = ApplicationBase.DataManager.Models.OfType<TmsModel>().Single(m => m.ModelId == result.ModelId);
+                    try
+                    {
+                        tms.UpdateModel();
+
+                        // Tiles of 25.6 m from (0, 0), rows counted up: columns 39 to 42, rows 78 to 80 of map 7's finer set.
+                        var tiles = server.Requests.Select(r => r.AbsolutePath).Where(p => p.EndsWith(".png")).ToList();
+                        Assert.Equal(12, tiles.Count);
+                        Assert.All(tiles, p => Assert.StartsWith("/maps/7/1/", p));
+                        Assert.Contains("/maps/7/1/39/78.png", tiles);
+                        Assert.Contains("/maps/7/1/42/80.png", tiles);
+                        using (var image = new Bitmap(tms.CreateDefaultQueries(true).Cast<TerrainModelQuery>().Single().BackgroundImageFullName))
+                        {
+                            Assert.Equal(new Size(1000, 500), image.Size);
+                            Assert.Equal(Color.Red.ToArgb(), image.GetPixel(0, 0).ToArgb());
+                        }
+                    }
+                    finally
+                    {
+                        task.Delete();
+                    }
+                });
+        }
+
+        [Fact]
+        public void AnOrthophotoTaskPlacesThePicturesOfItsFolderByTheirWorldFiles()
+        {
+            OnModel((application, model) =>
+            {
+                string folder = Path.Combine(Path.GetTempPath(), "Orthophotos_" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                try
+                {
+                    // A picture of 100 by 50 pixels of 1 m whose upper left pixel is centred at (1000.5, 2049.5); one with no world file.
+                    foreach (string name in new[] { "photo.png", "unplaced.png" })
+                        using (var picture = new Bitmap(100, 50))
+                        using (Graphics graphics = Graphics.FromImage(picture))
+                        {
+                            graphics.Clear(name == "photo.png" ? Color.Blue : Color.Green);
+                            picture.Save(Path.Combine(folder, name), ImageFormat.Png);
+                        }
+                    File.WriteAllLines(Path.Combine(folder, "photo.pgw"), new[] { "1", "0", "0", "-1", "1000.5", "2049.5" });
+
+                    new OrthophotoTool();
+                    var serializer = new OrthophotoTaskSerializer();
+                    QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(serializer.Definition, "Photos");
+                    serializer.Initialize(task);
+                    serializer.OrthophotoPaths = new List<string> { folder };
+                    serializer.TargetFeatures = new QuadriSelection(model.ModelId);
+
+                    var registry = (TaskPerformerRegistry)ServiceManager.Instance.GetService(typeof(TaskPerformerRegistry));
+                    var result = (TerrainModelQuery)registry.FindTaskResultProvider(OrthophotoTaskSerializer.TAG).GetTaskResult(task);
+                    OrthophotoModel photos = ApplicationBase.DataManager.Models.OfType<OrthophotoModel>().Single(m => m.ModelId == result.ModelId);
+                    try
+                    {
+                        photos.UpdateModel();
+                        using (var image = new Bitmap(photos.CreateDefaultQueries(true).Cast<TerrainModelQuery>().Single().BackgroundImageFullName))
+                        {
+                            Assert.Equal(new Size(1024, 512), image.Size);
+                            Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(512, 256).ToArgb());
+                        }
+                    }
+                    finally
+                    {
+                        task.Delete();
+                    }
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
+            });
         }
     }
 }

@@ -58,6 +58,12 @@ namespace Cyvovo.Novapoint.Terrain
         /// <summary>Gets the picture last fetched, or null.</summary>
         public string ImageFile { get; private set; }
 
+        /// <summary>Gets the area the picture is fetched for: the default bounding box, or null when there is none.</summary>
+        protected virtual BoundingBox3D Area
+        {
+            get { return DefaultBoundingBox; }
+        }
+
         public override BoundingBox3D BoundingBox
         {
             get { return DefaultBoundingBox ?? new BoundingBox3D(); }
@@ -87,14 +93,14 @@ namespace Cyvovo.Novapoint.Terrain
         public void UpdateModel()
         {
             Uri layer = GetLayer(0);
-            if (layer == null || DefaultBoundingBox == null)
+            BoundingBox3D box = Area;
+            if (layer == null || box == null)
             {
                 m_Log.DebugFormat("Map model {0} not updated: no layer or no area", ModelId);
                 return;
             }
 
             OnReloadModelStarting(new ModelEventArgs(this));
-            BoundingBox3D box = DefaultBoundingBox;
             var bounds = new BoundingBox2D(box.MinPoint.X, box.MinPoint.Y, box.MaxPoint.X, box.MaxPoint.Y);
             string folder = string.IsNullOrEmpty(CachePath) ? Path.GetTempPath() : CachePath;
             Directory.CreateDirectory(folder);

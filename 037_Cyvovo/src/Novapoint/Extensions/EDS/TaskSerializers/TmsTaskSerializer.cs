@@ -135,12 +135,12 @@ namespace Cyvovo.Novapoint.Extensions.EDS.TaskSerializers
 															"Easy Access Project",
 															"Project..",
 															TaskPropertyType.String,
-															showInTaskPane: false);
+															browsable: false);
 			m_EAMapDefinition = new TaskPropertyDefinition(EAMAP_PROPERTY,
 															"Easy Access Map",
 															"Map..",
 															TaskPropertyType.String,
-															showInTaskPane: false);
+															browsable: false);
 
 
 			return new TaskTypeDefinition(TAG,

@@ -9,7 +9,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
     using Cyvovo.Core.Model;
     using Cyvovo.Core.Tools;
     using Cyvovo.Novapoint.Core;
-    using Cyvovo.Novapoint.Core.UI.ExternalModels;
+    using TerrainModel = Cyvovo.Novapoint.Terrain.MapServiceModel;
     using Cyvovo.Novapoint.Terrain.Orthophoto;
     internal class OrthophotoModelManager : IDisposable
     {

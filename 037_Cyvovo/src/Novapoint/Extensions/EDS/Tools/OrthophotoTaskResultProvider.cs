@@ -4,6 +4,7 @@ using log4net;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
+using ExternalModel = Cyvovo.Novapoint.Terrain.MapServiceModel;
 
 namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 {

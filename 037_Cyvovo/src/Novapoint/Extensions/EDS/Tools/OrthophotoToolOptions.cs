@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.UI.ExternalModels;
+using TerrainModel = Cyvovo.Novapoint.Terrain.MapServiceModel;
 
 namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 {

@@ -7,7 +7,7 @@ using log4net;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
-using Cyvovo.Novapoint.Core.UI.ExternalModels;
+using TerrainModel = Cyvovo.Novapoint.Terrain.MapServiceModel;
 
 namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 {

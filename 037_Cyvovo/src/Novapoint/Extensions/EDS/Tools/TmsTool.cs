@@ -8,7 +8,6 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
-using Cyvovo.Novapoint.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.EDS.Properties;
 using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
