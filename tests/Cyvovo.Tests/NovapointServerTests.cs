@@ -100,6 +100,24 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void MapRequestIsAnsweredByTheWmsStrategyAndRefusedWithoutTheNovapointProgram()
+        {
+            using (var server = StartedServer())
+            using (var client = new TcpClient())
+            {
+                var formatter = new BinaryFormatter();
+                client.Connect(IPAddress.Loopback, server.Port);
+                NetworkStream stream = client.GetStream();
+                formatter.Serialize(stream, new ConnectedClient(4714, "wms"));
+
+                formatter.Serialize(stream, new GetMapCommand { TaskName = "Plan", ImgWidth = 8, ImgHeight = 8 });
+                var answer = (GetMapCommandResult)((GetMapCommand)formatter.Deserialize(stream)).Result;
+                Assert.Equal(-1, answer.ErrorCode);
+                Assert.Null(answer.Image);
+            }
+        }
+
+        [Fact]
         public void StartOnATakenPortFailsSoTheNextPortIsTried()
         {
             using (var first = StartedServer())

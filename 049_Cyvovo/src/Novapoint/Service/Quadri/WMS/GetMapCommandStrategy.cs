@@ -8,18 +8,13 @@ using System.Diagnostics;
 using Cyvovo.Core;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO;
-using Cyvovo.Core.IO.TaskSerializers;
-using Cyvovo.Core.IO.TaskSerializers.Definitions;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Plugin;
 using Cyvovo.Novapoint.Service.Commands;
-using Cyvovo.Novapoint.Service.Commands.WMS;
 using Cyvovo.Novapoint.Service.Communication;
 using Cyvovo.Novapoint.Service.Server.CommandStrategies;
 
