@@ -147,6 +147,24 @@ namespace Cyvovo.Tests
             Assert.Equal(1, driver.WindowDriver.WindowsCount);
             Assert.Equal(1, driver.WindowDriver.ViewsCount);
             Assert.True(driver.WindowDriver.FindOpenStatus(view));
+            // A view the layout leaves off the screen opens when it is opened, and closes when it is hidden (docked
+            // on a shown form of its own: Mono tells a form on a form not shown of no change of its visibility).
+            DevExpress.XtraBars.Docking.DockManager docks = ((DivElementsDriver)driver).DevExDockManager;
+            Control mainForm = docks.Form;
+            using (var form = new Form())
+            {
+                docks.Form = form;
+                form.Show();
+                var closed = new Cyvovo.Core.UI.Forms.UiViewBase { Text = "Segments" };
+                application.UI.WindowManager.Views.Add(closed);
+                Assert.False(closed.IsOpen);
+                closed.Open();
+                Assert.True(closed.IsOpen);
+                closed.Hide();
+                Assert.False(closed.IsOpen);
+                application.UI.WindowManager.Views.Remove(closed);
+                docks.Form = mainForm;
+            }
             var tabs = application.MainForm.Controls.OfType<ApplicationClientArea>().Single().Controls.OfType<TabControl>().Single();
             Assert.Equal("Plan", Assert.Single(tabs.TabPages.Cast<TabPage>()).Text);
 

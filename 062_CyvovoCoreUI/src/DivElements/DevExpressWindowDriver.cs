@@ -24,6 +24,7 @@ namespace Cyvovo.Core.UI.DivElements
         private readonly HashSet<UiViewBase> m_OpenViews = new HashSet<UiViewBase>();
         private DockManager m_Manager;
         private TabControl m_Documents;
+        private bool m_Placing;
 
         /// <summary>
         /// Takes the dock manager and the client area of the main driver, once it has made them.
@@ -78,9 +79,11 @@ namespace Cyvovo.Core.UI.DivElements
             if (view != null && m_Views.TryGetValue(view, out panel))
             {
                 panel.Text = view.Text;
-                if ((e.ChangeType & ActionChangeType.Visible) != 0)
+                // Only the view's own Show or Hide opens or closes it, not the driver placing its panel. A closed
+                // view's Visible says false even once it is shown, as its panel is hidden.
+                if ((e.ChangeType & ActionChangeType.Visible) != 0 && !m_Placing)
                 {
-                    ShowPanel(view, view.Visible);
+                    ShowPanel(view, !m_OpenViews.Contains(view) || view.Visible);
                 }
             }
         }
@@ -97,17 +100,16 @@ namespace Cyvovo.Core.UI.DivElements
             Embed(view, panel);
             panel.Enter += (sender, e) => UiManager.WindowManager.ActivateView(view);
             m_Views.Add(view, panel);
-            view.Visible = true;
             ShowPanel(view, view.OnScreen);
         }
 
         /// <summary>
         /// Shows or hides the panel of the view (the panel's own Visible also says false while the
-        /// main window is not shown, so whether the view is open is kept apart).
+        /// main window is not shown, so whether the view is open is kept apart). The view's own
+        /// visibility follows, so that a later Show or Hide of it is a change the driver hears of.
         /// </summary>
         private void ShowPanel(UiViewBase view, bool open)
         {
-            m_Views[view].Visible = open;
             if (open)
             {
                 m_OpenViews.Add(view);
@@ -115,6 +117,16 @@ namespace Cyvovo.Core.UI.DivElements
             else
             {
                 m_OpenViews.Remove(view);
+            }
+            m_Placing = true;
+            try
+            {
+                view.Visible = open;
+                m_Views[view].Visible = open;
+            }
+            finally
+            {
+                m_Placing = false;
             }
         }
 

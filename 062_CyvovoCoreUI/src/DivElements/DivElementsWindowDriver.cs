@@ -87,7 +87,8 @@ namespace Cyvovo.Core.UI.DivElements
             CopyProperties(view, dockWindow);
             dockWindow.Closed += (sender, e) => view.Visible = false;
             m_Views.Add(view, dockWindow);
-            view.Visible = true;
+            // The view's own visibility says whether it is open, so that a later Open of it is a change heard here.
+            view.Visible = view.OnScreen;
             if (view.OnScreen)
             {
                 dockWindow.Open();

@@ -76,11 +76,12 @@ namespace Cyvovo.Core.UI.Forms
         public UiDriver Driver { get; set; }
 
         /// <summary>
-        /// Whether the form is open (shown by the driver, docked or floating).
+        /// Whether the form is open (shown by the driver, docked or floating): the window driver
+        /// that holds it knows, as its Visible also says false while the main window is not shown.
         /// </summary>
         public bool IsOpen
         {
-            get { return !IsDisposed && Visible; }
+            get { return !IsDisposed && (Driver?.WindowDriver?.FindOpenStatus(this) ?? Visible); }
         }
 
         /// <summary>
