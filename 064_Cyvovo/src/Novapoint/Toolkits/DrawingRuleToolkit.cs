@@ -21,15 +21,24 @@ namespace Cyvovo.Novapoint.Toolkits
         }
 
         /// <summary>
-        /// Every kind of drawing rule the configuration holds is accepted (its rules and themes are kept under the
-        /// kind's name); a value that names no kind throws before any settings are built.
+        /// Only the five listed rule types, and the render rules the KML presentation reads, are accepted. Any other
+        /// value throws before any settings are built.
         /// </summary>
         public static DrawingRuleTreeReadArgs CreateDrawingRuleTreeReadArgs(DrawingRuleType drawingRuleType, List<string> projectRuleFolders)
         {
-            if (!Enum.IsDefined(typeof(DrawingRuleType), drawingRuleType))
+            switch (drawingRuleType)
             {
-                throw new ArgumentOutOfRangeException("drawingRuleType");
+                case DrawingRuleType.TwoDeeObject:
+                case DrawingRuleType.ThreeDeeObject:
+                case DrawingRuleType.TwoDeeNetElement:
+                case DrawingRuleType.ThreeDeeNetElement:
+                case DrawingRuleType.User:
+                case DrawingRuleType.Render:
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException("drawingRuleType");
             }
+
 
             // The path provider captures the rule type and folders, so the alias is resolved
             // lazily each time a branch is read. The window name is the enum's name.
