@@ -658,29 +658,38 @@ namespace Cyvovo.Tests
             }
         }
 
-        [Fact]
-        public void TheLocateMachinePlacesTheFeatureAlongTheStretchPickedOnTheLinkInItsLockSection()
+        /// <summary>
+        /// The network of <see cref="NewNetwork"/>, saved and opened again with its link locked for editing along its
+        /// first nine tenths (as the model server hands out sections).
+        /// </summary>
+        private QuadriModel NewLockedNetwork(out QuadriRefLink link, out QuadriFeatureItem marking)
         {
-            Binder current = Binder.Current;
-            QuadriRefLink link;
-            QuadriFeatureItem marking;
             string file;
             using (QuadriModel made = NewNetwork(out link, out marking))
             {
                 made.Save();
                 file = made.FileName;
             }
-            // The link is locked for editing along its first nine tenths (as the model server hands out sections).
             foreach (string data in Directory.GetFiles(m_Folder, "*", SearchOption.AllDirectories).Where(f => File.ReadAllText(f).Contains("</Project>")))
                 File.WriteAllText(data, File.ReadAllText(data).Replace("</Project>", "<LockSection netElement=\"" + link.NetElementId + "\" start=\"0\" end=\"0.9\" /></Project>"));
+            QuadriModel model = QuadriModel.CreateFromExisting(file);
+            link = (QuadriRefLink)model.Project.GetCompleteNetElementSet().GetItemFromID(link.NetElementId);
+            marking = model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId);
+            return model;
+        }
+
+        [Fact]
+        public void TheLocateMachinePlacesTheFeatureAlongTheStretchPickedOnTheLinkInItsLockSection()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
             using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
-            using (QuadriModel model = QuadriModel.CreateFromExisting(file))
+            using (QuadriModel model = NewLockedNetwork(out link, out marking))
             {
                 Binder.Current = binder;
                 try
                 {
-                    link = (QuadriRefLink)model.Project.GetCompleteNetElementSet().GetItemFromID(link.NetElementId);
-                    marking = model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId);
                     QuadriLocationalAttributeType type = marking.FeatureType.LocationalAttributeTypes[0];
                     Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.FSM fsm = new Cyvovo.Novapoint.Core.Network.LocateObjectOnRefLinkFSM.FSM(
                         model, new System.Collections.Generic.List<Cyvovo.Core.Model.IObjectItem> { marking }, type, new QuadriDateTime(new DateTime(2024, 1, 1)), null);
@@ -940,6 +949,38 @@ namespace Cyvovo.Tests
                 {
                     Binder.Current = current;
                 }
+            }
+        }
+
+        [Fact]
+        public void TheSegmentEditorsPickMachineGivesTheLinkPickedAndWhereThePointLiesAlongIt()
+        {
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (QuadriModel model = NewLockedNetwork(out link, out marking))
+            {
+                ApplicationBase application = ApplicationBase.Instance;
+                Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq.PickPointOnLinkSeqResult picked = null;
+                PickPointOnLinkSeqInteractionController controller = new PickPointOnLinkSeqInteractionController(
+                    result => picked = (Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq.PickPointOnLinkSeqResult)result) { CurrentModel = model, CurrentProject = model.Project };
+                application.InteractionManager.Activate(controller);
+                var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq.FSM>(application.FsmManager.Current);
+
+                // A click beside the link, or on it past its lock section, waits for the next; one on the link in its
+                // lock section gives it and the point's place along it.
+                Assert.True(fsm.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(900, 900, 10) }));
+                OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(285, 380, 10) };
+                click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(285, 380, 10), 1));
+                Assert.True(fsm.Consume("Mouse1Released", click));
+                Assert.Equal("CatchPointState", fsm.CurrentState.Name);
+                Assert.Null(picked);
+                click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                Assert.True(fsm.Consume("Mouse1Released", click));
+                Assert.Equal("ExitLocatePointsObjectOnRefLinkState", fsm.CurrentState.Name);
+                application.InteractionManager.Deactivate(controller);
+                Assert.Equal(link.NetElementId, picked.RefLink.NetElementId);
+                Assert.Equal(0.5, picked.Position, 6);
             }
         }
     }

@@ -16,6 +16,15 @@ namespace Cyvovo.Novapoint.Core.UI
         }
 
         /// <summary>
+        /// A hit on the object taken over from a hit on another (a feature's hit made a hit on its ref link): its
+        /// point is set after.
+        /// </summary>
+        public IntersectionData(IObjectItem objectItem)
+            : this(objectItem, new Point3D(), 0)
+        {
+        }
+
+        /// <summary>
         /// The model object that was hit.
         /// </summary>
         public IObjectItem ObjectItem { get; }
@@ -23,7 +32,7 @@ namespace Cyvovo.Novapoint.Core.UI
         /// <summary>
         /// The world point where the ray hit it.
         /// </summary>
-        public Point3D IntersectionPoint { get; }
+        public Point3D IntersectionPoint { get; set; }
 
         /// <summary>
         /// The id of the drawing that was hit (a locational attribute's drawing has an id of a million or more).

@@ -8,6 +8,14 @@ namespace Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq
     public class PickPointOnLinkSeqLocationHelper : LocationalHelper
     {
         /// <summary>
+        /// A helper for the points picked on the net elements of the model.
+        /// </summary>
+        public PickPointOnLinkSeqLocationHelper(QuadriModel model)
+            : base(model)
+        {
+        }
+
+        /// <summary>
         /// Locational Extent Type
         /// </summary>
         protected override LocationalHelper.Extent.ExtentType ExtentType

@@ -7,9 +7,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.QuadriModel.Helper;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 

@@ -5,7 +5,6 @@ namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 	using System.Xml.Serialization;
 	using Cyvovo.Core.Application;
 	using Cyvovo.Core.Model;
-	using IfcNviOsm;
 	using Cyvovo.Core.Selection;
 	using Cyvovo.Core.FSM;
 	using Cyvovo.Core.UI.ObjectRenderSystem;
@@ -16,7 +15,6 @@ namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 	using Cyvovo.Novapoint.Core.Network;
 	using Cyvovo.Core.Exceptions;
 	using System.Windows;
-	using Novapoint.Core.QuadriModel;
 	
 	#region	Generated code
 

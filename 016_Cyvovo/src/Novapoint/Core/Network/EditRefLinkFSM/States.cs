@@ -11,11 +11,8 @@ using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.FSM;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.Vectorizing;
 using Cyvovo.Core.Application;
-using ALand = Cyvovo.Novapoint.Core.QuadriModel.LatinAmerica;
 using log4net;
-using Cyvovo.Novapoint.Core.Wizard.RoadLink.Conversion;
 using Cyvovo.Core.Model;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM

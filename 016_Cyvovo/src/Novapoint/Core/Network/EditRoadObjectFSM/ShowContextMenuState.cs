@@ -10,7 +10,6 @@ using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Novapoint.Core.UI;
-using OsgShapeStyles;
 using OSGEditing;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM

@@ -9,7 +9,6 @@ using Cyvovo.Core.FSM;
 
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core.UI;
-using Cyvovo.Novapoint.Core.UI.OSGWindows;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Novapoint.Wizard;
@@ -17,10 +16,7 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Single = System.Single;
 using Double = System.Double;
 using Point = System.Drawing.Point;
-using Cyvovo.Core.Scene;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
-using DataGateway;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM
 {

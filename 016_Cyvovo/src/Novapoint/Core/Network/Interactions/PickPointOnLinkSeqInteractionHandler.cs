@@ -8,8 +8,7 @@ using Cyvovo.Core.Interaction;
 using Cyvovo.Core.UI;
 using Cyvovo.Core.FSM;
 using Cyvovo.Novapoint.Core.Tools.Interactions;
-using Novapoint.Core.LinearReferenceSystem;
-using Novapoint.Core.Network.PickPointOnLinkSeq;
+using Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq;
 
 public class PickPointOnLinkSeqInteractionHandler:  ProjectBasedFSMInteractionHandlerBase
 {
@@ -31,7 +30,7 @@ public class PickPointOnLinkSeqInteractionHandler:  ProjectBasedFSMInteractionHa
         PickPointOnLinkSeqInteractionController contr  = interactionController as PickPointOnLinkSeqInteractionController;
 
         
-        FSM fsm = new FSM(contr.CurrentModel);
+        FSM fsm = new FSM(contr.CurrentModel as QuadriModel);
         
         // Both settings are copied onto the FSM once, when it is created, so later changes on the
         // controller do not reach it.

@@ -22,7 +22,7 @@ using log4net;
 using log4net.Config;
 namespace Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq
 {
-    using OsgEditionHelper = Cyvovo.Novapoint.Core.UI.OsgEditionHelper;
+    using OsgEditionHelper = Cyvovo.Novapoint.Core.Network.OsgEditionHelper;
     using PickGeometryFSM;
     
     /// <summary>
@@ -182,6 +182,46 @@ namespace Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq
 		public QuadriRefLink GetPickedRefLink(OSGParamArgs pargs, bool excludeHistorical)
 		{
 			return GetNearestIntersectRefLink(pargs, excludeHistorical, false);
+		}
+
+		/// <summary>
+		/// The ref link hit nearest to the mouse (a feature's ref link where no link is hit), or null.
+		/// </summary>
+		public QuadriRefLink GetNearestIntersectRefLink(OSGParamArgs pargs, bool excludeHistorical, bool allowOnlyMainRefLink)
+		{
+			if (pargs == null)
+				return null;
+			KeyValuePair<IntersectionData, Point3D> nearest = OsgEditionHelper.FindNearestIntersectLinkOrPart(
+				GetIntersectItems(pargs, allowOnlyMainRefLink, true), pargs.MouseWorldCoords, false, false);
+			return null == nearest.Key ? null : Helper.ExtractRefLink(nearest.Key.ObjectItem, excludeHistorical);
+		}
+
+		/// <summary>
+		/// Gathers, under the ref link's id, the objects on it near the point that the pick can snap to.
+		/// </summary>
+		public void CollectSnapableObjects(QuadriRefLink refLink, Point3D point, double snapDistance)
+		{
+			SnapableObjects[refLink.NetElementId] = GetSnapableObjects(refLink, point, snapDistance);
+		}
+
+		/// <summary>
+		/// Offers the objects to snap to in the menu at the position; each item holds its object.
+		/// </summary>
+		public void ShowMenu(ContextMenuStrip contextMenu, OSGParamArgs pargs, System.Drawing.Point position, UiWindowBase activeWindow, List<ObjectInfo> snapableObjects, EventHandler clickMenuItem, EventHandler hoverMenuItem, EventHandler leaveMenuItem, ToolStripDropDownClosedEventHandler closedMenu)
+		{
+			contextMenu.Hide();
+			contextMenu.Items.Clear();
+			foreach (ObjectInfo snapableObject in snapableObjects)
+			{
+				ToolStripMenuItem item = new ToolStripMenuItem(Resources.SnapTo + " " + snapableObject.Name + GetAdditionalSnapObjectText(snapableObject)) { Tag = snapableObject };
+				item.Click += clickMenuItem;
+				item.MouseEnter += hoverMenuItem;
+				item.MouseLeave += leaveMenuItem;
+				contextMenu.Items.Add(item);
+			}
+			contextMenu.Closed -= closedMenu;
+			contextMenu.Closed += closedMenu;
+			contextMenu.Show(activeWindow, position);
 		}
 
 		/// <summary>

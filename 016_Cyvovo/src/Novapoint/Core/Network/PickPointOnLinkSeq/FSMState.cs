@@ -76,6 +76,28 @@ namespace Cyvovo.Novapoint.Core.Network.PickPointOnLinkSeq
         {
         }
 
+        /// <summary>
+        /// Takes the ref link picked nearest to the mouse and where the point lies along it (0 to 1), and
+        /// commits; a pick that hits no link waits for the next.
+        /// </summary>
+        protected override void ExecuteAction(FSMStateArgs args)
+        {
+            FSM fsm = FSM as FSM;
+            OSGParamArgs pargs = args as OSGParamArgs;
+            if (null != fsm && null != pargs)
+            {
+                QuadriRefLink refLink = fsm.GetPickedRefLink(pargs, true);
+                if (null == refLink)
+                {
+                    fsm.ShowToolTip(fsm.Message);
+                    return;
+                }
+                fsm.PickedRefLink = refLink;
+                fsm.Position = Helper.GetRelativePosition(refLink, pargs.MouseWorldCoords);
+                fsm.Consume("PickedPoint");
+            }
+        }
+
 		private void LeaveContextMenuItem(Object sender, EventArgs e)
         {
             FSM fsm = FSM as FSM;

@@ -14,7 +14,6 @@ using Cyvovo.Core.FSM;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
-using Cyvovo.Novapoint.Core.Quadri;
 
 namespace Cyvovo.Novapoint.Core.Network.SplitRoadObjectFSM
 {
