@@ -58,6 +58,8 @@ namespace Cyvovo.Novapoint.Core
         Input = NormalInputQuery,
         /// <summary>The reference model task's name of the attachment holding its input file.</summary>
         AttachmentFolder = Attachment,
+        /// <summary>The location tool options' name of the kind of a property that holds a plain value.</summary>
+        Simple = String,
 
         // Files of other versions name some values by other names: those stand for the same value.
         TaskPropertySelection = NormalInputQuery,

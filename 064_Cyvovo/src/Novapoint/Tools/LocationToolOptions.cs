@@ -6,6 +6,7 @@ using Cyvovo.Core.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 
 namespace Cyvovo.Novapoint.Tools
 {

@@ -78,6 +78,20 @@ namespace Cyvovo.Novapoint.Core.Tools.Utilities
             }
             return QuadriNetElementQuery.CreateInstanceQuery(netElements);
         }
+
+        /// <summary>
+        /// A feature query that selects the features of the selection, as instances.
+        /// </summary>
+        public static QuadriFeatureQuery CreateQueryForSelection(Cyvovo.Core.Model.ReadOnlySelectionSet selection)
+        {
+            var features = new System.Collections.Generic.List<QuadriFeatureItem>();
+            foreach (Cyvovo.Core.Model.SelectedItemBase item in selection)
+            {
+                if (item.ObjectItem is QuadriFeatureItem feature)
+                    features.Add(feature);
+            }
+            return QuadriFeatureQuery.CreateInstanceQuery(features);
+        }
     
 
         /// <summary>
