@@ -1,7 +1,6 @@
-using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.IO;
-using Cyvovo.Beldalio.Extensions.SketchUp.Service;
-using Cyvovo.Beldalio.ImportExport;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.ImportExport;
 using Cyvovo.Core.IO;
 
 namespace Cyvovo.Beldalio.Extensions.SketchUp.TaskSerializers

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Cyvovo.Core.Tools;
-using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Extensions.SketchUp.Properties;
-using Cyvovo.Beldalio.ImportExport;
-using Version = Cyvovo.Beldalio.ImportExport.Version;
+using Cyvovo.Novapoint.ImportExport;
+using Version = Cyvovo.Novapoint.ImportExport.Version;
 using System.IO;
 
 

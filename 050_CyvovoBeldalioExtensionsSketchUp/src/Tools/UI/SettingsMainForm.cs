@@ -4,11 +4,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cyvovo.Core;
 using Cyvovo.Core.UI;
-using Cyvovo.Beldalio.Core;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Extensions.SketchUp.Properties;
-using Cyvovo.Beldalio.ImportExport;
-using Version = Cyvovo.Beldalio.ImportExport.Version;
+using Cyvovo.Novapoint.ImportExport;
+using Version = Cyvovo.Novapoint.ImportExport.Version;
 
 namespace Cyvovo.Beldalio.Extensions.SketchUp.Tools.UI
 {
