@@ -23,6 +23,9 @@ namespace QuadriBIMClientAPI.Model
         /// <summary>Raised when the server warns that its storage runs low.</summary>
         public event QuadriLowSpaceWarningDelegate QuadriLowSpaceWarning;
 
+        /// <summary>Raised when logging on to a server needs a user name and password.</summary>
+        public event CredentialsRequiredDelegate CredentialsRequired;
+
         /// <summary>
         /// Logs on to the server. False when the server refuses the user; a server that cannot be
         /// reached throws a ServerAccessException.
@@ -222,6 +225,87 @@ namespace QuadriBIMClientAPI.Model
             }
             lockList = getListOfLocksIDsOnly();
             return ServerOperationStatusCodeEnum.SUCCESS;
+        }
+
+        /// <summary>
+        /// The project a project address names (the server's address with the model schema, model and project, as
+        /// <see cref="QuadriProjectURL"/> writes it), logged on to its server with the user name and password
+        /// a listener of <see cref="CredentialsRequired"/> gives when not logged on there; null when none gives them. An address
+        /// naming no project throws a UriFormatException; a server that refuses the user or has no such project a
+        /// ServerAccessException.
+        /// </summary>
+        public ServerProject getServerProjectFromURI(string uri)
+        {
+            var address = new Uri(uri);
+            var parameters = address.Query.TrimStart('?').Split('&').Select(p => p.Split('=')).Where(p => p.Length == 2)
+                .ToDictionary(p => Uri.UnescapeDataString(p[0]), p => Uri.UnescapeDataString(p[1]));
+            int projectId;
+            string schema;
+            if (!parameters.TryGetValue("project", out string project) || !int.TryParse(project, NumberStyles.Integer, CultureInfo.InvariantCulture, out projectId)
+                || !parameters.TryGetValue("schema", out schema))
+            {
+                throw new UriFormatException("'" + uri + "' names no project of a model server");
+            }
+            parameters.TryGetValue("model", out string model);
+            var serverProperties = new ServerProperties
+            {
+                ServerName = address.Host, Port = address.Port.ToString(CultureInfo.InvariantCulture), QMMName = address.AbsolutePath.Trim('/'),
+                UseSSL = address.Scheme == Uri.UriSchemeHttps, ModelSchemaName = schema, ModelGuid = model, ProjectId = projectId,
+            };
+
+            if (!isConnected(serverProperties))
+            {
+                // Each listener is asked in turn until one gives a user name.
+                string userName = null, password = null;
+                foreach (CredentialsRequiredDelegate listener in CredentialsRequired?.GetInvocationList() ?? new Delegate[0])
+                {
+                    userName = m_userName;
+                    listener(ref userName, ref password);
+                    if (userName != null)
+                    {
+                        break;
+                    }
+                }
+                if (userName == null)
+                {
+                    return null;
+                }
+                if (!connect(userName, password, serverProperties))
+                {
+                    throw new ServerAccessException(NvdbExceptionType.LoginFailed, "The server " + serverProperties.Address + " refused the user " + userName);
+                }
+            }
+            m_serverProperties = serverProperties;
+            ServerProject serverProject = (getProjectList() ?? new List<ServerProject>()).FirstOrDefault(candidate => candidate.Id == projectId);
+            if (serverProject == null)
+            {
+                throw new ServerAccessException(NvdbExceptionType.Expected, "The server " + serverProperties.Address + " has no project " + projectId + " of " + schema);
+            }
+            return serverProject;
+        }
+
+        /// <summary>
+        /// Writes the objects of the project the selection selects into the model database file; the server keeps no
+        /// selection of the engine, so a selection with an engine's selection property behind it throws a
+        /// ServerAccessException, and one without (every object) gets them all.
+        /// </summary>
+        public void getData(string fileName, ServerProject project, SelectionCriteriaAdv selection)
+        {
+            if (selection != null && !selection.SelectsAll)
+            {
+                throw new ServerAccessException(NvdbExceptionType.Expected, "The server selects a project's objects by no selection property of the engine");
+            }
+            string answer;
+            if (m_session == null)
+            {
+                throw new ServerAccessException(NvdbExceptionType.LoginFailed, "Not logged on");
+            }
+            if (Send(m_serverProperties, m_session, "objects", "project=" + project.Id.ToString(CultureInfo.InvariantCulture), "", out answer) != HttpStatusCode.OK)
+            {
+                throw new ServerAccessException(NvdbExceptionType.Expected, answer);
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(fileName)));
+            File.WriteAllText(fileName, answer, Encoding.UTF8);
         }
 
         /// <summary>The user logged on, as a user of a project.</summary>

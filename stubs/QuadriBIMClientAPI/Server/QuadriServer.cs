@@ -245,6 +245,9 @@ namespace QuadriBIMClientAPI.Server
                     case "download":
                         // a new workset of the project: its id, then the project's objects
                         return (++m_lastWorksetId).ToString(CultureInfo.InvariantCulture) + "\n" + (target.Objects ?? "");
+                    case "objects":
+                        // the project's objects, without a workset
+                        return target.Objects ?? "";
                     case "locks":
                         // one line a reservation: workset id, who holds it and its tasks
                         return string.Join("\n", target.Locks.Select(workset => workset.Key.ToString(CultureInfo.InvariantCulture) + "\t" +

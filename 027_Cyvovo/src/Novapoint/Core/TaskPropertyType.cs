@@ -56,6 +56,8 @@ namespace Cyvovo.Novapoint.Core
         FeatureQuery = NormalInputQuery,
         /// <summary>The 3D Warehouse tool's name of the query of its reference point.</summary>
         Input = NormalInputQuery,
+        /// <summary>The model server preview task's name of its query of the server's objects.</summary>
+        ExternalSelection = ExternalQuery,
         /// <summary>The reference model task's name of the attachment holding its input file.</summary>
         AttachmentFolder = Attachment,
 

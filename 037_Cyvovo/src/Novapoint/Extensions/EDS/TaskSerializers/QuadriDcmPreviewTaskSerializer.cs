@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml.Linq;
 
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.Quadri;
 using Cyvovo.Novapoint.Extensions.EDS.Properties;
 
 namespace Cyvovo.Novapoint.Extensions.EDS.TaskSerializers
@@ -64,7 +63,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.TaskSerializers
         private static readonly TaskPropertyDefinition m_CacheIdDefinition = new TaskPropertyDefinition(CACHE_ID_PROPERTY,
            Resources.QuadriDcmPreview_CacheId_PROPERTY_CAPTION,
            Resources.QuadriDcmPreview_CacheId_PROPERTY_DESCRIPTION,
-            TaskPropertyType.String, showInTaskPane: true, isOptional: false);
+            TaskPropertyType.String, browsable: true);
 
         /// <summary>
         /// This property defines a "task type" parameter named <code>"PREVIEW_QUERY"</code>, which stores

@@ -325,7 +325,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 
             var fileName = options.CacheFileName;
 
-            var olderFileModelVersion = fileName.Replace(".gdd", ".QuadriModel");
+            var olderFileModelVersion = Path.ChangeExtension(fileName, QuadriModel.FileExtension);
             if (File.Exists(olderFileModelVersion)) {
                 File.Delete(olderFileModelVersion);
             }
@@ -385,7 +385,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 
             var fileName = previewOptions.CacheFileName;
 
-            var olderFileModelVersion = fileName.Replace(".gdd", ".QuadriModel");
+            var olderFileModelVersion = Path.ChangeExtension(fileName, QuadriModel.FileExtension);
             foreach (var model in _dataManager.Models) {
                 if (model is QuadriModel quadriModel) {
                     if (string.Compare(olderFileModelVersion, quadriModel.Information.FileName, true) == 0 ||

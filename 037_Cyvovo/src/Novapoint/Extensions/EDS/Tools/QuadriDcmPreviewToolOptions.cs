@@ -134,7 +134,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
         if (path == null)
           return null;
 
-        return System.IO.Path.Combine(path, @"PreviewModel.gdd");
+        return System.IO.Path.Combine(path, @"PreviewModel" + QuadriModel.GddFileExtension);
       }
     }
 
