@@ -110,6 +110,77 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         }
 
         /// <summary>
+        /// Gives the points of the net elements the height of the surfaces of the features the query selects in the
+        /// source model, where a surface lies under them in plan: every point, or only those without a height (no z
+        /// or NaN). A surface is taken as the triangles from the first point of its outer ring to each pair of
+        /// following points (exact for triangles and convex patches); the first one a point lies in gives its height.
+        /// A point under no surface keeps its height.
+        /// </summary>
+        public static void SetElevation(QuadriFeatureQuery sourceQuery, QuadriModel sourceModel, QuadriNetElementSet netElements, bool setElevationToAllPoints)
+        {
+            if (null == sourceModel || null == netElements || 0 == netElements.Count)
+                return;
+            var surfaces = new List<double[][]>();
+            QuadriFeatureSet features = sourceModel.RunQuery(sourceQuery) as QuadriFeatureSet;
+            nvdb.ProjectData source = sourceModel.Project.NativeData;
+            for (int i = 0; null != features && i < features.Count; i++)
+            {
+                nvdb.FeatureData feature = source.Features[features.GetItem(i).FeatureId];
+                SortedDictionary<int, nvdb.AttributeTypeData> types = source.TypeRegistry.FeatureTypes[feature.FeatureTypeId].AttributeTypes;
+                foreach (KeyValuePair<int, object> value in feature.Attributes)
+                {
+                    nvdb.AttributeTypeData type;
+                    double[][][] rings = value.Value as double[][][];
+                    if (null != rings && rings.Length > 0 && rings[0].Length >= 3 && types.TryGetValue(value.Key, out type) && type.IsSpatial
+                        && QuadriSpatialType.SURFACE3D_T == QuadriSpatialTypeHelper.ToManagedType((nvdb.SpatialType)type.SpatialType))
+                        surfaces.Add(rings[0]);
+                }
+            }
+            nvdb.ProjectData project = netElements.GetItem(0).Project.NativeData;
+            for (int i = 0; i < netElements.Count; i++)
+            {
+                nvdb.NetElementData netElement = project.NetElements[netElements.GetItem(i).NetElementId];
+                for (int p = 0; p < netElement.Points.Length; p++)
+                {
+                    double[] point = netElement.Points[p];
+                    if (!setElevationToAllPoints && point.Length >= 3 && !double.IsNaN(point[2]))
+                        continue;
+                    double z;
+                    if (!TryGetHeight(surfaces, point[0], point[1], out z))
+                        continue;
+                    netElement.Points[p] = new[] { point[0], point[1], z };
+                    netElement.IsDirty = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The height at (x, y) of the first surface that lies there in plan.
+        /// </summary>
+        private static bool TryGetHeight(List<double[][]> surfaces, double x, double y, out double z)
+        {
+            foreach (double[][] ring in surfaces)
+            {
+                for (int k = 1; k + 1 < ring.Length; k++)
+                {
+                    double[] a = ring[0], b = ring[k], c = ring[k + 1];
+                    double det = (b[1] - c[1]) * (a[0] - c[0]) + (c[0] - b[0]) * (a[1] - c[1]);
+                    if (Math.Abs(det) < 1e-12)
+                        continue;
+                    double u = ((b[1] - c[1]) * (x - c[0]) + (c[0] - b[0]) * (y - c[1])) / det;
+                    double v = ((c[1] - a[1]) * (x - c[0]) + (a[0] - c[0]) * (y - c[1])) / det;
+                    double w = 1.0 - u - v;
+                    if (u < -1e-9 || v < -1e-9 || w < -1e-9)
+                        continue;
+                    z = u * a[2] + v * b[2] + w * c[2];
+                    return true;
+                }
+            }
+            z = double.NaN;
+            return false;
+        }
+
+        /// <summary>
         /// Puts the new node on a new port of the first other link of the same topology level it lies along (away
         /// from that link's ends), where it lies.
         /// </summary>

@@ -172,7 +172,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.AssignHeight
             QuadriModel sourceModel = m_FeatureQueryTool.Options.CurrentModel;
             // Heights are read from the feature tool's model and written into the current model.
             QuadriModel targetModel = Helper.EnsureCurrentModel();
-			SelectionSet features = m_FeatureQueryTool.Options.CurrentFeatures;
+			QuadriFeatureSet features = m_FeatureQueryTool.Options.CurrentFeatures ?? m_FeatureQueryTool.Options.RunCurrentQuery(true);
 			SelectionSet networks = m_NetworkSelectionTool.Options.SelectedObjects;
 			QuadriFeatureQuery sourceQuery = SelectObjectsUtils.CreateQueryForSelection(features);
 			QuadriNetElementQuery targetQuery = SelectObjectsUtils.CreateNetElementQueryForSelection(networks);

@@ -78,7 +78,25 @@ namespace Cyvovo.Novapoint.Core.Tools.Utilities
             }
             return QuadriNetElementQuery.CreateInstanceQuery(netElements);
         }
-    
+
+        /// <summary>
+        /// A net element selection that selects the net elements of the selection, by their ids.
+        /// </summary>
+        public static QuadriSelection CreateNetElementSelectionForSelection(Cyvovo.Core.Model.ReadOnlySelectionSet selection)
+        {
+            return new QuadriSelection { IsNetElementQuery = true, NetElementQuery = CreateNetElementQueryForSelection(selection) };
+        }
+
+        /// <summary>
+        /// An instance query of the features of the set.
+        /// </summary>
+        public static QuadriFeatureQuery CreateQueryForSelection(QuadriFeatureSet features)
+        {
+            var chosen = new System.Collections.Generic.List<QuadriFeatureItem>();
+            for (int i = 0; i < features.Count; i++)
+                chosen.Add(features.GetItem(i));
+            return QuadriFeatureQuery.CreateInstanceQuery(chosen);
+        }
 
         /// <summary>
         /// An instance query of the features of the set whose ids are given (ids the set lacks are left out).
@@ -102,6 +120,13 @@ namespace Cyvovo.Novapoint.Core.Tools.Utilities
         public static void ApplyQueryToSelection(QuadriSelection selection, Cyvovo.Core.Model.SelectionSet features, QuadriModel model)
         {
             features.Clear();
+            if (selection.IsNetElementQuery)
+            {
+                QuadriNetElementSet netElements = model.Project.GetNetElementsBySelection(selection, null, false);
+                for (int i = 0; i < netElements.Count; i++)
+                    features.Add(netElements.GetItem(i));
+                return;
+            }
             QuadriFeatureSet chosen = model.Project.GetFeaturesBySelection(selection, model.TaskTree, false);
             for (int i = 0; i < chosen.Count; i++)
                 features.Add(chosen.GetItem(i));
