@@ -80,6 +80,20 @@ namespace Cyvovo.Novapoint.Core.Tools.Utilities
         }
 
         /// <summary>
+        /// A feature query that selects the features of the selection, as instances.
+        /// </summary>
+        public static QuadriFeatureQuery CreateQueryForSelection(Cyvovo.Core.Model.ReadOnlySelectionSet selection)
+        {
+            var features = new System.Collections.Generic.List<QuadriFeatureItem>();
+            foreach (Cyvovo.Core.Model.SelectedItemBase item in selection)
+            {
+                if (item.ObjectItem is QuadriFeatureItem feature)
+                    features.Add(feature);
+            }
+            return QuadriFeatureQuery.CreateInstanceQuery(features);
+        }
+
+        /// <summary>
         /// A net element selection that selects the net elements of the selection, by their ids.
         /// </summary>
         public static QuadriSelection CreateNetElementSelectionForSelection(Cyvovo.Core.Model.ReadOnlySelectionSet selection)
