@@ -1,5 +1,10 @@
+using System.Xml;
 using Cyvovo.Core.Actions;
+using Cyvovo.Core.Actions.Configuration;
+using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
+using log4net.Appender;
+using log4net.Repository.Hierarchy;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -70,6 +75,42 @@ namespace Cyvovo.Tests
             Assert.Equal(ActionChangeType.Text | ActionChangeType.Checked, changes);
             Assert.Equal("Store", item.Text);
             Assert.True(item.Checked);
+        }
+
+        [Fact]
+        public void ActionMethodRunsWithTheParameterItsConfigurationGives()
+        {
+            ApplicationBase application = ApplicationBase.Instance;
+            if (application?.UI == null)
+            {
+                application = new RibbonConfigurationTests.TestApplication();
+                Assert.True(application.Start(new string[0]));
+            }
+            string id = typeof(MiscActions).FullName + ".ShowMessage";
+            if (application.ActionManager.Find(id) == null)
+            {
+                application.ActionCreator.MakeActionsFromClass(typeof(MiscActions));
+            }
+            var configuration = new XmlDocument();
+            configuration.LoadXml("<Actions><Action ID=\"" + id + "\"><Param Name=\"message\">Model saved</Param></Action></Actions>");
+            new ActionsSectionHandler().Read(configuration.DocumentElement, "ActionTests");
+
+            // The message goes to the user log (log4net logs nothing until its repository is configured).
+            var log = new MemoryAppender();
+            var logger = (Logger)log4net.LogManager.GetLogger(typeof(MiscActions).Assembly, "UserLog." + typeof(MiscActions).FullName).Logger;
+            bool configured = logger.Hierarchy.Configured;
+            logger.Hierarchy.Configured = true;
+            logger.AddAppender(log);
+            try
+            {
+                application.ActionManager.Find(id).Execute();
+            }
+            finally
+            {
+                logger.RemoveAppender(log);
+                logger.Hierarchy.Configured = configured;
+            }
+            Assert.Equal("Model saved", Assert.Single(log.GetEvents()).RenderedMessage);
         }
 
         [Fact]

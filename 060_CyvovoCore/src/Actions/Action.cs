@@ -48,7 +48,7 @@ namespace Cyvovo.Core.Actions
             try
             {
                 m_Log.DebugFormat("Calling linked method {0}", LinkedMethod);
-                LinkedMethod.Invoke(m_LinkedObject, InitTargetParameters(LinkedMethod, target));
+                LinkedMethod.Invoke(m_LinkedObject, InitTargetParameters(LinkedMethod, target, Parameters));
                 ActionReport.InitiateUsageReport(m_AnalyticsService, FullId);
             }
             catch (Exception e)
@@ -73,7 +73,7 @@ namespace Cyvovo.Core.Actions
             {
                 return false;
             }
-            return (bool)AllowedToRunMethod.Invoke(allowedToRunObject, InitTargetParameters(AllowedToRunMethod, target));
+            return (bool)AllowedToRunMethod.Invoke(allowedToRunObject, InitTargetParameters(AllowedToRunMethod, target, Parameters));
         }
 
         private static readonly log4net.ILog m_Log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

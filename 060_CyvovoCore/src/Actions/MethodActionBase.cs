@@ -1,13 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 namespace Cyvovo.Core.Actions
 {
     /// <summary>
     /// Base for actions bound by reflection to a method marked with ActionMethod, with an optional
-    /// bool method that decides whether it may run.
+    /// bool method that decides whether it may run. The method's parameters other than the target
+    /// are the action's parameters, which the configuration sets (Param elements of its Action).
     /// </summary>
-    public abstract class MethodActionBase : ActionBase
+    public abstract class MethodActionBase : ActionBase, IParameterizedAction
     {
+        private readonly Dictionary<string, ActionParameter> m_Parameters = new Dictionary<string, ActionParameter>();
         public const string TARGET_PARAM_NAME = "target";
         protected MethodInfo LinkedMethod { get; } // this one is used by implementing classes
         protected MethodInfo AllowedToRunMethod { get; }
@@ -21,6 +24,13 @@ namespace Cyvovo.Core.Actions
         {
             ValidateLinkedMethod(linkedMethod);
             LinkedMethod = linkedMethod;
+            foreach (ParameterInfo parameter in linkedMethod.GetParameters())
+            {
+                if (parameter.Name != TARGET_PARAM_NAME)
+                {
+                    m_Parameters[parameter.Name] = new ActionParameter(parameter.ParameterType);
+                }
+            }
             ActionMethodAttribute = (ActionMethodAttribute)Attribute.GetCustomAttribute(linkedMethod, typeof(ActionMethodAttribute));
             string allowedToRunMethodName = ActionMethodAttribute.AllowedToRunMethodName;
             if (!string.IsNullOrEmpty(allowedToRunMethodName))
@@ -63,10 +73,26 @@ namespace Cyvovo.Core.Actions
             ToolTip = ActionMethodAttribute.DefaultToolTipText;
         }
 
+        public IDictionary<string, ActionParameter> Parameters
+        {
+            get { return m_Parameters; }
+        }
+
+        public void SetParameter(string name, string value)
+        {
+            m_Parameters[name].SetValue(value);
+        }
+
+        public void SetParameter(string name, object value)
+        {
+            m_Parameters[name].SetValue(value);
+        }
+
         /// <summary>
-        /// Returns null for a method with no parameters, which Invoke accepts for such a method.
+        /// Returns null for a method with no parameters, which Invoke accepts for such a method. A
+        /// parameter other than the target gets the value of the action's parameter of its name.
         /// </summary>
-        protected static object[] InitTargetParameters(MethodInfo method, object target)
+        protected static object[] InitTargetParameters(MethodInfo method, object target, IDictionary<string, ActionParameter> parameters = null)
         {
             object[] methodParameters = null;
             ParameterInfo[] methodParameterList = method.GetParameters();
@@ -81,7 +107,8 @@ namespace Cyvovo.Core.Actions
                     }
                     else
                     {
-                        methodParameters[i] = null;
+                        ActionParameter parameter;
+                        methodParameters[i] = parameters != null && parameters.TryGetValue(methodParameterList[i].Name, out parameter) ? parameter.Value : null;
                     }
                 }
             }
