@@ -983,5 +983,28 @@ namespace Cyvovo.Tests
                 Assert.Equal(0.5, picked.Position, 6);
             }
         }
+
+        [Fact]
+        public void TheReverseMachineLeavesALinkTheModelServerHasNumberedAsItIs()
+        {
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                ApplicationBase application = ApplicationBase.Instance;
+                ReverseRefLinkDirectionCommandInteractionController controller = new ReverseRefLinkDirectionCommandInteractionController { CurrentModel = model, CurrentRefLink = link };
+                application.InteractionManager.Activate(controller);
+                var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM.FSM>(application.FsmManager.Current);
+
+                // Only a link made here and not yet numbered (its id below zero) may be turned round: a click on this one
+                // is refused, and the link still runs from (0,0).
+                OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                Assert.True(fsm.Consume("Mouse1Released", click));
+                Assert.Equal("CatchPointState", fsm.CurrentState.Name);
+                application.InteractionManager.Deactivate(controller);
+                Assert.Equal(new Point3D(0, 0, 10), link.GetPointAt(0.0));
+            }
+        }
     }
 }
