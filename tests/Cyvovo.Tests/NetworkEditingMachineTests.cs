@@ -715,6 +715,11 @@ namespace Cyvovo.Tests
                     QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
                     Assert.Equal(0.2, extent.Start, 6);
                     Assert.Equal(0.8, extent.End, 6);
+
+                    // Undo puts the marking back where it lay.
+                    binder.EditManager.Undo();
+                    extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.25, extent.Start, 6);
                 }
                 finally
                 {

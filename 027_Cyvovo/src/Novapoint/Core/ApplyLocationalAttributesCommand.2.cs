@@ -16,7 +16,7 @@ namespace Cyvovo.Novapoint.Core
         /// Places the feature (or reference link part) on the network: a point extent at the location, a line extent
         /// from start to end, or a turn from the entry link (from start to the via node) to the exit link (from the
         /// node to end). A feature takes the first locational attribute type of its type of that kind, replacing
-        /// the one it has of that type. A command runs at most once.
+        /// the one it has of that type, as one undo step of the model. A command runs at most once.
         /// </summary>
         public virtual void Execute()
         {
@@ -25,7 +25,23 @@ namespace Cyvovo.Novapoint.Core
                 throw new InvalidOperationException("Execute can not be run twice");
             }
 
-            nvdb.ProjectData project = m_model.Project.NativeData;
+            bool undoActive = m_model.IsUndoActive();
+            m_model.ActivateUndo(true);
+            m_model.UndoBeginRecordChanges(GetType().Name);
+            try
+            {
+                Apply(m_model.Project.NativeData);
+            }
+            finally
+            {
+                m_model.UndoEndRecordChanges();
+                m_model.ActivateUndo(undoActive);
+            }
+            m_IsExecuted = true;
+        }
+
+        private void Apply(nvdb.ProjectData project)
+        {
             nvdb.ExtentType kind = 1 == m_eExtentType ? nvdb.ExtentType.Point : 2 == m_eExtentType ? nvdb.ExtentType.Line : nvdb.ExtentType.Turn;
             nvdb.LocationalAttributeData extent = new nvdb.LocationalAttributeData();
             extent.ExtentType = kind;
@@ -92,7 +108,6 @@ namespace Cyvovo.Novapoint.Core
             {
                 locations[index] = extent;
             }
-            m_IsExecuted = true;
         }
 
         /// <summary>

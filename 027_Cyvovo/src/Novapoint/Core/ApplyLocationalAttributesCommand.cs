@@ -210,6 +210,11 @@ namespace Cyvovo.Novapoint.Core
 
         public virtual void Undo()
         {
+            if (m_IsExecuted)
+            {
+                m_model.Undo();
+                m_IsExecuted = false;
+            }
         }
     }
 }
