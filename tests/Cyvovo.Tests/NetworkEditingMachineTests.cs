@@ -715,6 +715,11 @@ namespace Cyvovo.Tests
                     QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
                     Assert.Equal(0.2, extent.Start, 6);
                     Assert.Equal(0.8, extent.End, 6);
+
+                    // Undo puts the marking back where it lay.
+                    binder.EditManager.Undo();
+                    extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.25, extent.Start, 6);
                 }
                 finally
                 {
@@ -981,6 +986,29 @@ namespace Cyvovo.Tests
                 application.InteractionManager.Deactivate(controller);
                 Assert.Equal(link.NetElementId, picked.RefLink.NetElementId);
                 Assert.Equal(0.5, picked.Position, 6);
+            }
+        }
+
+        [Fact]
+        public void TheReverseMachineLeavesALinkTheModelServerHasNumberedAsItIs()
+        {
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                ApplicationBase application = ApplicationBase.Instance;
+                ReverseRefLinkDirectionCommandInteractionController controller = new ReverseRefLinkDirectionCommandInteractionController { CurrentModel = model, CurrentRefLink = link };
+                application.InteractionManager.Activate(controller);
+                var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM.FSM>(application.FsmManager.Current);
+
+                // Only a link made here and not yet numbered (its id below zero) may be turned round: a click on this one
+                // is refused, and the link still runs from (0,0).
+                OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                Assert.True(fsm.Consume("Mouse1Released", click));
+                Assert.Equal("CatchPointState", fsm.CurrentState.Name);
+                application.InteractionManager.Deactivate(controller);
+                Assert.Equal(new Point3D(0, 0, 10), link.GetPointAt(0.0));
             }
         }
     }
