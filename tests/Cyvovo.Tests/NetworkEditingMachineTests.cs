@@ -1011,5 +1011,45 @@ namespace Cyvovo.Tests
                 Assert.Equal(new Point3D(0, 0, 10), link.GetPointAt(0.0));
             }
         }
+
+        [Fact]
+        public void TheLinkEditsPointMachinesPutAPointIntoTheLinksLineAndTakeItOutAgain()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The link edit's context menu starts them on the lines of the link it edits, with the point picked
+                    // or the one chosen; the edit's commit runs what they queue.
+                    QuadriDateTime date = new QuadriDateTime(new DateTime(2024, 1, 1));
+                    OSGParamArgs args = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 250, 10) };
+                    var insert = new Cyvovo.Novapoint.Core.Network.InsertPointCommandFSM.FSM(model, link, date, new Point3D(150, 250, 10));
+                    insert.updatePrimaryEditingLines(link, 0.0, 10.0);
+                    insert.Reset(args);
+                    Assert.Equal("ExitState", insert.CurrentState.Name);
+                    Assert.Equal(new Point3D(150, 250, 10), insert.PrimaryPolylines[0][1].Point);
+                    insert.excuteCommands();
+                    Assert.Equal(Math.Sqrt(150 * 150 + 250 * 250) + Math.Sqrt(2 * 150 * 150), link.Length, 6);
+
+                    var remove = new Cyvovo.Novapoint.Core.Network.RemovePointCommandFSM.FSM(model, link, date, link.GetRefLinkParts().GetItem(0).RefLinkPartNumber, 1);
+                    remove.updatePrimaryEditingLines(link, 0.0, 10.0);
+                    remove.Reset(args);
+                    Assert.Equal("ExitState", remove.CurrentState.Name);
+                    remove.excuteCommands();
+                    Assert.Equal(500.0, link.Length, 6);
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.25, extent.Start, 6);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

@@ -349,6 +349,34 @@ namespace Cyvovo.Novapoint.Core.Network
 			return resultPointIndex.Count > 0;
 		}
 
+		/// <summary>
+		/// Finds the segment nearest (in plan) to searchPoint (a Point3D): its line's index and number, and the index
+		/// of the segment's end point, where a point put on the segment goes. False when no line has a segment.
+		/// </summary>
+		public bool FindLine(ValueType searchPoint, ref int resultLineIndex, ref int resultLineNumber, ref int resultPointIndex)
+		{
+			Point3D point = (Point3D)searchPoint;
+			double nearest = double.MaxValue;
+			for (int i = 0; i < this.Count; i++)
+			{
+				for (int j = 1; null != this[i] && j < this[i].Count; j++)
+				{
+					Point3D a = this[i][j - 1].Point, b = this[i][j].Point;
+					double dx = b.X - a.X, dy = b.Y - a.Y, squared = dx * dx + dy * dy;
+					double t = squared > 0.0 ? System.Math.Max(0.0, System.Math.Min(1.0, ((point.X - a.X) * dx + (point.Y - a.Y) * dy) / squared)) : 0.0;
+					double ex = a.X + t * dx - point.X, ey = a.Y + t * dy - point.Y;
+					if (ex * ex + ey * ey < nearest)
+					{
+						nearest = ex * ex + ey * ey;
+						resultLineIndex = this[i].Index;
+						resultLineNumber = this[i].Number;
+						resultPointIndex = j;
+					}
+				}
+			}
+			return nearest < double.MaxValue;
+		}
+
 		public PolyLineInfo Clone()
 		{
 			PolyLineInfo line = new PolyLineInfo();

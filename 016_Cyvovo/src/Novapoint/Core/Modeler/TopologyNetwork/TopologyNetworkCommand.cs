@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Cyvovo.Core.Interaction;
 
 namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
@@ -80,6 +82,44 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 Model.Undo();
                 m_IsExecuted = false;
             }
+        }
+
+        /// <summary>
+        /// Keeps the ports of the link and what lies on it (features' and parts' extents) where they were along it
+        /// once one stretch of it changed length: the stretch of <paramref name="length"/> starting
+        /// <paramref name="at"/> along the old line, now <paramref name="newLength"/> long, its places spread evenly.
+        /// </summary>
+        protected static void KeepPlaces(nvdb.ProjectData project, nvdb.NetElementData link, double oldLinkLength, double at, double length, double newLength)
+        {
+            double newLinkLength = PlanLength(link.Points);
+            Func<double, double> position = location =>
+            {
+                double along = location * oldLinkLength;
+                along = along <= at ? along : along >= at + length ? along + newLength - length : at + (along - at) * newLength / length;
+                return newLinkLength > 0.0 ? along / newLinkLength : location;
+            };
+            foreach (nvdb.PortData port in link.Ports)
+                port.Location = position(port.Location);
+            foreach (nvdb.FeatureData feature in project.Features.Values)
+                feature.IsDirty |= Place(feature.LocationalAttributes, link.Id, position);
+            foreach (nvdb.NetElementData element in project.NetElements.Values)
+                element.IsDirty |= element.Parts.Aggregate(false, (moved, part) => Place(part.LocationalAttributes, link.Id, position) | moved);
+        }
+
+        private static bool Place(List<nvdb.LocationalAttributeData> extents, int linkId, Func<double, double> position)
+        {
+            bool moved = false;
+            foreach (nvdb.LocationalAttributeData extent in extents)
+            {
+                moved |= Place(extent.Items, linkId, position);
+                if (extent.NetElementId == linkId)
+                {
+                    extent.Start = position(extent.Start);
+                    extent.End = position(extent.End);
+                    moved = true;
+                }
+            }
+            return moved;
         }
 
         /// <summary>

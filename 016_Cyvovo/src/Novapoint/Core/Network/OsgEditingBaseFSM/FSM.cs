@@ -490,6 +490,21 @@ namespace Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM
 		}
 
 		/// <summary>
+		/// Puts the point into the primary polyline of the given number, before its point at pointIndex (after its
+		/// last point for the index past it).
+		/// </summary>
+		public bool insertPointToPrimaryEditingLines(ValueType point, int lineNumber, int pointIndex)
+		{
+			LineInfo line = PrimaryPolylines.GetLineByNumber(lineNumber);
+			if (null == line)
+			{
+				return false;
+			}
+			line.Insert(pointIndex, new Point3DInfo((Point3D)point, true));
+			return true;
+		}
+
+		/// <summary>
 		/// Remove the given grip from the Primary polylines and keep consist the indexed polylines to be render on the model.
 		/// </summary>
 		public bool removePointFromPrimaryEditingLines(int lineNumber, int pointIndex)
