@@ -1051,5 +1051,58 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheConnectDetailedMachinePlacesTheSelectedDetailedLinkOnTheStretchPickedOnTheMainLink()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink main;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewLockedNetwork(out main, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // A detailed link (topology level 1) beside the main link, selected.
+                    QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                    new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                        new LineString3D(new[] { new Point3D(70, 80, 10), new Point3D(250, 320, 10) })).Execute();
+                    QuadriRefLink detailed = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+                    new Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.ApplyTopologyLevelCommand(new Cyvovo.Core.Interaction.Future<QuadriNetElementItem> { Value = detailed }, 1).Execute();
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(detailed, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+
+                    ApplicationBase application = ApplicationBase.Instance;
+                    ConnectDetailedRefLinkToRefLinkInteractionController controller = new ConnectDetailedRefLinkToRefLinkInteractionController { CurrentModel = model, CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.ConnectDetailedRefLinkToRefLinkFSM.FSM>(application.FsmManager.Current);
+                    Assert.Equal("SelectConnectingStartPositionState", fsm.CurrentState.Name);
+
+                    // Its start at a fifth of the main link, its end at four fifths, confirmed.
+                    foreach (Point3D at in new[] { new Point3D(60, 80, 10), new Point3D(240, 320, 10) })
+                    {
+                        OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = at };
+                        click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(main, at, 1));
+                        Assert.True(fsm.Consume("Mouse1Released", click));
+                        Assert.Equal("DrawTempEndPointState", fsm.CurrentState.Name);
+                    }
+                    Assert.True(fsm.Consume("FinishEditing", new OSGParamArgs { MouseWorldCoords = new Point3D(240, 320, 10) }));
+                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)detailed.GetRefLinkParts().GetItem(0).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(main.NetElementId, extent.RefLink.NetElementId);
+                    Assert.Equal(0.2, extent.Start, 6);
+                    Assert.Equal(0.8, extent.End, 6);
+                    binder.EditManager.Undo();
+                    Assert.Equal(0, detailed.GetRefLinkParts().GetItem(0).LocationalAttributes.Count);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

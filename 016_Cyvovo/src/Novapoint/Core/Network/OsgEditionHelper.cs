@@ -394,6 +394,21 @@ namespace Cyvovo.Novapoint.Core.Network
             }
             return found;
         }
+        /// <summary>
+        /// The point hit nearest (in plan) to the given one, within the snap distance of it; the given point when no
+        /// hit is that near.
+        /// </summary>
+        public static Cyvovo.Core.Math.Point3D FindNearestIntersectedPoint(System.Collections.Generic.List<Cyvovo.Novapoint.Core.UI.IntersectionData> intersectedItems, Cyvovo.Core.Math.Point3D point, double snapDistance) {
+            Cyvovo.Core.Math.Point3D nearest = point;
+            double distance = snapDistance;
+            foreach (Cyvovo.Novapoint.Core.UI.IntersectionData data in intersectedItems) {
+                if (data.IntersectionPoint.Distance2D(point) <= distance) {
+                    distance = data.IntersectionPoint.Distance2D(point);
+                    nearest = data.IntersectionPoint;
+                }
+            }
+            return nearest;
+        }
         public static bool IsLocationalGeometry(int geometryID) {
             return (uint)geometryID >= 1000000u;
         }

@@ -61,6 +61,16 @@ namespace Cyvovo.Novapoint.Core.Network
         {
         }
 
+        public LocationalHelper(IObjectItem objectItem, int? referenceFeatureTypeId, QuadriLocationalAttributeType locationalAttributeType)
+            : this(new List<IObjectItem> { objectItem }, referenceFeatureTypeId, locationalAttributeType)
+        {
+        }
+
+        /// <summary>
+        /// The size the locations are drawn at.
+        /// </summary>
+        public int GripSize { get; set; } = 5;
+
         public LocationalHelper(List<IObjectItem> objects, int? referenceFeatureTypeId)
             : this(objects, referenceFeatureTypeId, null)
         {
@@ -92,6 +102,16 @@ namespace Cyvovo.Novapoint.Core.Network
             m_undo.Push(new List<KeyValuePair<int, double>>(m_locations));
             m_redo.Clear();
             m_locations[m_activeGrip] = new KeyValuePair<int, double>(m_locations[m_activeGrip].Key, position);
+        }
+
+        /// <summary>
+        /// Moves the held grip to where the point lies along its net element; the move can be undone.
+        /// </summary>
+        public void moveActiveGrip(System.ValueType point)
+        {
+            QuadriRefLink refLink = isGripActive() ? m_model.Project.GetCompleteNetElementSet().GetItemFromID(getActiveNetElementId()) as QuadriRefLink : null;
+            if (null != refLink)
+                moveActiveGrip(Modeler.TopologyNetwork.Helper.GetRelativePosition(refLink, (Cyvovo.Core.Math.Point3D)point));
         }
 
         /// <summary>
@@ -202,7 +222,7 @@ namespace Cyvovo.Novapoint.Core.Network
                 Cyvovo.Core.Math.Point3D? point = (netElements.GetItemFromID(location.Key) as QuadriRefLink)?.GetPointAt(location.Value);
                 if (null == point)
                     continue;
-                drawingTool.point(args, point.Value, 5.0, System.Drawing.Color.Red, false);
+                drawingTool.point(args, point.Value, GripSize, System.Drawing.Color.Red, false);
                 if (location.Key != stretchLink)
                     stretch.Clear();
                 stretchLink = location.Key;

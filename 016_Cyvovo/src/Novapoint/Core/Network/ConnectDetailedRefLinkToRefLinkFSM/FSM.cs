@@ -465,7 +465,7 @@ namespace Cyvovo.Novapoint.Core.Network.ConnectDetailedRefLinkToRefLinkFSM
                         {
                             uniqueNetElementIds.Add(netElementId);
 
-                            Point3D foundPosition = Helper.GetNearestConnectionPoint(refLink, currentWorldPoint, searchBoxSideLength);
+                            ValueType foundPosition = Helper.GetNearestConnectionPoint(refLink, currentWorldPoint, searchBoxSideLength);
 
                             // The link itself comes first, followed by its connectable objects and
                             // then its locational objects while slots remain.

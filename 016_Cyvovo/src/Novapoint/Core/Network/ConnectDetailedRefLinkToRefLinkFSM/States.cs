@@ -71,6 +71,7 @@ namespace Cyvovo.Novapoint.Core.Network.ConnectDetailedRefLinkToRefLinkFSM
                 // start position.
                 myfsm.DrawingTool.clear();
                 myfsm.enableSelectObjectContextMenu(false);
+                myfsm.createLocationalHelper(myfsm.DetailedRefLinkParts[0], null);
             }
         }
     }
