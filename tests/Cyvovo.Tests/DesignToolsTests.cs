@@ -85,6 +85,48 @@ namespace Cyvovo.Tests
             }
         }
 
+        [Fact]
+        public void TheRoadRailwayAndWaterwayButtonsToolsMakeTheirDesignTasksOnAModel()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Roads.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+            var models = new ModelSet();
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    try
+                    {
+                        foreach (var button in new[] { Tuple.Create("TasksRoadButton", (TaskSerializerBase)new RoadTaskSerializer()),
+                            Tuple.Create("TasksRailwayButton", (TaskSerializerBase)new RailwayTaskSerializer()), Tuple.Create("TasksWaterwayButton", (TaskSerializerBase)new WaterwayTaskSerializer()) })
+                        {
+                            string actionID = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == button.Item1).GetAttribute("ActionID");
+                            var tool = (TaskPerformerComprehensiveTool)application.ToolManager.Get(actionID);
+                            Assert.Equal(button.Item2.Definition.Tag, tool.Tag);
+                            QuadriTaskDefinition task = model.TaskTree.Root.CreateCompositeTaskDefinition(tool.Definition, button.Item1);
+                            Assert.Equal(tool.Tag, task.TaskTypeTag);
+                            Assert.True(tool.CanPerformTask(task), actionID);
+                        }
+                    }
+                    finally
+                    {
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));

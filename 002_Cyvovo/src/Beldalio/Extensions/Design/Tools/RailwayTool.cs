@@ -39,6 +39,8 @@ using RibbonResources = Cyvovo.Novapoint.Extensions.Design.Properties.RibbonReso
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {
+    using Core = Cyvovo.Novapoint.Core;
+
     /// <summary>
     /// Railway design tool.
     /// </summary>

@@ -73,6 +73,8 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
             DesignModel_RoadDesignStandards = 2101,
             DesignModel_RoadDesignDefault = 2102,
             DesignModel_RoadDesignClassifications = 2103,
+            DesignModel_Parameter_Label = 2201,
+            DesignModel_Parameter_SightDistancesAndFoersligt = 2202,
             DesignModel_Data_SurfaceDescription = 3001,
             DesignModel_Data_DitchDepth = 3002,
             DesignModel_Data_RoundingEtc = 3003,

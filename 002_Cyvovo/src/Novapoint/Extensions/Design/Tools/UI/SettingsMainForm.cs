@@ -16,6 +16,14 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools.UI
     /// </summary>
     public class SettingsMainForm : TaskSettingDialogBase
     {
+        /// <summary>
+        /// The medium the dialog opens with when a tool has none of its own: the general mode (0).
+        /// </summary>
+        public enum SettingsDisplayMode
+        {
+            GeneralMode = 0
+        }
+
         #region Fields
 
         private SpatialMetaData m_SpatialMetaDataCtrl;
