@@ -1104,5 +1104,34 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheLinkEditIsRefusedWithoutTheNetworkModulesLicence()
+        {
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(link, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                try
+                {
+                    ApplicationBase application = ApplicationBase.Instance;
+                    EditRefLinkInteractionController controller = new EditRefLinkInteractionController { CurrentModel = model, CurrentRefLink = link, CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRefLinkFSM.FSM>(application.FsmManager.Current);
+
+                    // The edit asks the licence server for the network module's licence before it sets up the selected
+                    // link's lines; the licence server refuses it, and the link stays as it was.
+                    OSGParamArgs view = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), HUD = new Cyvovo.Novapoint.Core.UI.OSG.OsgHudRef() };
+                    Assert.Throws<UnauthorizedAccessException>(() => fsm.Reset(view));
+                    application.InteractionManager.Deactivate(controller);
+                    Assert.Equal(500.0, link.Length, 6);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                }
+            }
+        }
     }
 }

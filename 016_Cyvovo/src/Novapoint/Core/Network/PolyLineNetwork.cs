@@ -473,6 +473,28 @@ namespace Cyvovo.Novapoint.Core.Network
 		{
 		}
 
+		/// <summary>
+		/// The points of each part of the link that may not be edited (in another's lock section), one line a part.
+		/// </summary>
+		public static PolyLineInfo CreateIncompletePolyLine(QuadriRefLink refLink)
+		{
+			PolyLineInfo lines = new PolyLineInfo();
+			QuadriRefLinkPartSet parts = refLink.GetRefLinkParts();
+			for (int i = 0; i < parts.Count; i++)
+			{
+				QuadriRefLinkPart part = parts.GetItem(i);
+				List<Point3DInfo> points = new List<Point3DInfo>();
+				foreach (double[] point in refLink.GetPoints(part.StartPort.Location, part.EndPort.Location))
+				{
+					Point3D at = new Point3D(point[0], point[1], point.Length > 2 ? point[2] : 0.0);
+					if (!Helper.IsAbleToEdit(refLink, at))
+						points.Add(new Point3DInfo(at, point.Length > 2));
+				}
+				lines.Add(new LineInfo(i, part.RefLinkPartNumber, points, part.StartPort.PortNumber, part.EndPort.PortNumber));
+			}
+			return lines;
+		}
+
 	}
 	#endregion
 }

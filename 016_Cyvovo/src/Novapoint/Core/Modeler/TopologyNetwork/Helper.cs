@@ -463,6 +463,24 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         }
 
         /// <summary>
+        /// Whether a node may be snapped onto the target node: with <paramref name="checkConnectedRefLinks"/>, not when a
+        /// ref link joins the two (it would shrink to nothing).
+        /// </summary>
+        public static bool CanSnapNetNodeToNetNode(QuadriNetNode netNode, QuadriNetNode targetNetNode, bool checkConnectedRefLinks)
+        {
+            return !checkConnectedRefLinks || !GetConnectedRefLinks(netNode).Exists(refLink => IsConnected(refLink, targetNetNode));
+        }
+
+        /// <summary>
+        /// Whether a node may be snapped onto the ref link at the point: with <paramref name="checkConnectedRefLinks"/>,
+        /// not onto a link joined to it (the link would fold onto itself).
+        /// </summary>
+        public static bool CanSnapNetNodeToRefLink(QuadriNetNode netNode, QuadriRefLink targetRefLink, ValueType point, bool checkConnectedRefLinks)
+        {
+            return null != point && (!checkConnectedRefLinks || !IsConnected(targetRefLink, netNode));
+        }
+
+        /// <summary>
         /// True when the ref link can be edited at the point: it is editable and does not lie in a section locked for
         /// editing there.
         /// </summary>

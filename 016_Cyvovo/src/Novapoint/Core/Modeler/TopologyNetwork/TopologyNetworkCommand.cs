@@ -123,6 +123,46 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         }
 
         /// <summary>
+        /// The point at the location (0 to 1 along it, in plan) on the points' line.
+        /// </summary>
+        protected static double[] PointAt(double[][] points, double location)
+        {
+            double along = location * PlanLength(points);
+            for (int i = 1; i < points.Length; i++)
+            {
+                double segment = PlanLength(new[] { points[i - 1], points[i] });
+                if (along <= segment || i == points.Length - 1)
+                {
+                    double t = segment > 0.0 ? Math.Max(0.0, Math.Min(1.0, along / segment)) : 0.0;
+                    return points[i - 1].Zip(points[i], (a, b) => a + t * (b - a)).ToArray();
+                }
+                along -= segment;
+            }
+            return points[0];
+        }
+
+        /// <summary>
+        /// Where (0 to 1 along it, in plan) the points' line comes nearest to the point.
+        /// </summary>
+        protected static double LocationOf(double[][] points, double[] point)
+        {
+            double length = PlanLength(points), at = 0.0, best = 0.0, nearest = double.MaxValue;
+            for (int i = 1; i < points.Length; i++)
+            {
+                double dx = points[i][0] - points[i - 1][0], dy = points[i][1] - points[i - 1][1], squared = dx * dx + dy * dy;
+                double t = squared > 0.0 ? Math.Max(0.0, Math.Min(1.0, ((point[0] - points[i - 1][0]) * dx + (point[1] - points[i - 1][1]) * dy) / squared)) : 0.0;
+                double ex = points[i - 1][0] + t * dx - point[0], ey = points[i - 1][1] + t * dy - point[1];
+                if (ex * ex + ey * ey < nearest)
+                {
+                    nearest = ex * ex + ey * ey;
+                    best = at + t * Math.Sqrt(squared);
+                }
+                at += Math.Sqrt(squared);
+            }
+            return length > 0.0 ? best / length : 0.0;
+        }
+
+        /// <summary>
         /// The length in plan of the points' line.
         /// </summary>
         protected static double PlanLength(double[][] points)

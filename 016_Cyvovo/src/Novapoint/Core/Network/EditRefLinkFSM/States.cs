@@ -14,6 +14,7 @@ using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
 using Cyvovo.Core.Application;
 using log4net;
 using Cyvovo.Core.Model;
+using OSG = Cyvovo.Novapoint.Core.UI.OSG;
 
 namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 {
@@ -28,7 +29,7 @@ namespace Cyvovo.Novapoint.Core.Network.EditRefLinkFSM
 		{
 		}
 
-        protected override void ExecuteAction(FSMStateArgs args)
+        protected override unsafe void ExecuteAction(FSMStateArgs args)
         {
 			FSM fsm = FSM as FSM;
             // Runs before anything else so that leftovers from an earlier session never mix with

@@ -53,6 +53,14 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
 			return _referenced;
 		}
 
+		/// <summary>
+		/// True while it holds a HUD.
+		/// </summary>
+		public bool valid()
+		{
+			return null != _referenced;
+		}
+
 		public override int GetHashCode()
 		{
 			// Hash, order and equality use the raw address, so holders are equal only when they
