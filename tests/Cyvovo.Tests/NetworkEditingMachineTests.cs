@@ -1133,5 +1133,59 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheNodeEditMovesTheNodeToTheObjectChosenInItsSnapMenuAndTheLinkEndingThereFollows()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            ApplicationBase application = ApplicationBase.Instance;
+            Cyvovo.Core.Model.ModelSet models = ApplicationBase.DataManager.CurrentModelSet;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            using (var host = new System.Windows.Forms.Form())
+            using (var window = new Cyvovo.Novapoint.Core.UI.OSG.Window3D())
+            {
+                Binder.Current = binder;
+                Cyvovo.Core.Model.ModelSet active = new Cyvovo.Core.Model.ModelSet();
+                active.Models.Add(model);
+                active.ActiveModel = model;
+                ApplicationBase.DataManager.CurrentModelSet = active;
+                // A 3D view, the active window, as the window driver makes it, for the snap menu to show in.
+                application.UI.WindowManager.Windows.Add(window);
+                host.Controls.Add(window);
+                try
+                {
+                    host.Show();
+                    typeof(Cyvovo.Core.UI.UiWindowManager).GetMethod("ActivateWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(application.UI.WindowManager, new object[] { window });
+                    QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(0, 0, 10), 0.001);
+                    EditNetNodeInteractionController controller = new EditNetNodeInteractionController { CurrentModel = model, CurrentNetNode = node, CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditPointFSM.FSM>(application.FsmManager.Current);
+
+                    // A right click on the second link offers its place there; chosen and confirmed, the node goes there
+                    // and the first link, which starts at it, starts there.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(300, 450, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(second, new Point3D(300, 450, 10), 1));
+                    Assert.True(fsm.Consume("Mouse3Released", click));
+                    System.Windows.Forms.ToolStripMenuItem snapTo = fsm.SnapContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Last();
+                    snapTo.DropDownItems[0].PerformClick();
+                    Assert.True(fsm.Consume("FinishEditing", click));
+                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    Assert.Equal(50.0, first.Length, 6);
+                    Assert.Equal(new Point3D(300, 450, 10), first.GetPointAt(0.0));
+                }
+                finally
+                {
+                    application.UI.WindowManager.Windows.Remove(window);
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

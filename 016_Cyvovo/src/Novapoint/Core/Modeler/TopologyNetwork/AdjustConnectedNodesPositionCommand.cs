@@ -38,21 +38,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             nvdb.NetElementData node;
             if (null == port || !project.NetElements.TryGetValue(port.ConnectedNetElementId, out node) || !node.IsNode)
                 return;
-            double[] point = PointAt(link.Points, port.Location);
-            node.Points = new[] { point };
-            node.IsDirty = true;
-            foreach (nvdb.PortData nodePort in node.Ports)
-            {
-                nvdb.NetElementData other;
-                if (nodePort.ConnectedNetElementId == link.Id || !project.NetElements.TryGetValue(nodePort.ConnectedNetElementId, out other))
-                    continue;
-                nvdb.PortData otherPort = other.Ports.Find(p => p.Number == nodePort.ConnectedPortNumber);
-                if (null != otherPort && (otherPort.Location <= 0.0 || otherPort.Location >= 1.0))
-                {
-                    other.Points[otherPort.Location <= 0.0 ? 0 : other.Points.Length - 1] = point;
-                    other.IsDirty = true;
-                }
-            }
+            MoveNetNode(project, node, PointAt(link.Points, port.Location), link.Id);
         }
     }
 }

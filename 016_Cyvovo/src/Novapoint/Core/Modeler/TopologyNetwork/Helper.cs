@@ -481,6 +481,31 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         }
 
         /// <summary>
+        /// True when the node may be edited: it is not read-only, and each ref link joined to it may be edited where
+        /// the node lies.
+        /// </summary>
+        public static bool IsAbleToEdit(QuadriNetNode node)
+        {
+            return null != node && node.IsAlive && !node.IsReadOnly && GetConnectedRefLinks(node).TrueForAll(refLink => IsAbleToEdit(refLink, (Point3D)GetPoint(node)));
+        }
+
+        /// <summary>
+        /// True when moving the part's end at one place along its link (0 to 1) to another would leave the part no
+        /// length: its other end lies at the new place; with <paramref name="includeEnds"/> the part's ends may lie
+        /// either way round.
+        /// </summary>
+        public static bool IsMovingPointMakeRefLinkPartAsZeroLength(QuadriRefLinkPart refLinkPart, double fromLocation, double toLocation, bool includeEnds)
+        {
+            if (null == refLinkPart)
+                return false;
+            double start = refLinkPart.StartPort.Location, end = refLinkPart.EndPort.Location;
+            const double tolerance = 1e-9;
+            if (Math.Abs(start - fromLocation) < tolerance)
+                return Math.Abs(end - toLocation) < tolerance;
+            return includeEnds && Math.Abs(end - fromLocation) < tolerance && Math.Abs(start - toLocation) < tolerance;
+        }
+
+        /// <summary>
         /// True when the ref link can be edited at the point: it is editable and does not lie in a section locked for
         /// editing there.
         /// </summary>

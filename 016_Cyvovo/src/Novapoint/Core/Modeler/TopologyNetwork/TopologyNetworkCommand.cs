@@ -123,6 +123,32 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         }
 
         /// <summary>
+        /// Puts the net node at the point: the ref links ending at it (but the one given) end there with it, and a port
+        /// of a link it lies along goes where that link comes nearest to it.
+        /// </summary>
+        protected static void MoveNetNode(nvdb.ProjectData project, nvdb.NetElementData node, double[] point, int exceptRefLinkId)
+        {
+            node.Points = new[] { point };
+            node.IsDirty = true;
+            foreach (nvdb.PortData nodePort in node.Ports)
+            {
+                nvdb.NetElementData other;
+                if (nodePort.ConnectedNetElementId == exceptRefLinkId || !project.NetElements.TryGetValue(nodePort.ConnectedNetElementId, out other))
+                    continue;
+                nvdb.PortData port = other.Ports.Find(p => p.Number == nodePort.ConnectedPortNumber);
+                if (null == port)
+                    continue;
+                if (port.Location <= 0.0)
+                    other.Points[0] = point;
+                else if (port.Location >= 1.0)
+                    other.Points[other.Points.Length - 1] = point;
+                else
+                    port.Location = LocationOf(other.Points, point);
+                other.IsDirty = true;
+            }
+        }
+
+        /// <summary>
         /// The point at the location (0 to 1 along it, in plan) on the points' line.
         /// </summary>
         protected static double[] PointAt(double[][] points, double location)

@@ -379,7 +379,7 @@ namespace Cyvovo.Novapoint.Core.Network.EditPointFSM
                         // The remaining capacity is passed to the helper so the list stays within
                         // maxObjectCount.
                         int intervalBetweenSnaos = maxObjectCount - SnapObjects.Count;
-                        List<ObjectInfo> NodeConnecableObjects = Helper.getConnectableObjects(existingRefLink, queryPoint, snapDistance, intervalBetweenSnaos);
+                        List<ObjectInfo> NodeConnecableObjects = Helper.getConnectableObjects(existingRefLink, (Point3D)queryPoint, snapDistance, intervalBetweenSnaos);
 
                         if (null != NodeConnecableObjects && NodeConnecableObjects.Count > 0)
                         {
@@ -403,7 +403,7 @@ namespace Cyvovo.Novapoint.Core.Network.EditPointFSM
                         }
 
                         int interval = maxObjectCount - SnapObjects.Count;
-                        List<ObjectInfo> NodeSnapableObjects = Helper.getSnapableLocationalObjects(existingRefLink, queryPoint, snapDistance, interval);
+                        List<ObjectInfo> NodeSnapableObjects = Helper.getSnapableLocationalObjects(existingRefLink, (Point3D)queryPoint, snapDistance, interval);
                         if (null != NodeSnapableObjects && NodeSnapableObjects.Count > 0)
                         {
                             // Stops once the limit is reached or the helper list runs out,
@@ -479,7 +479,7 @@ namespace Cyvovo.Novapoint.Core.Network.EditPointFSM
             m_SnapPoint = null;
             m_LMousePressedFromSQODState = false;
             m_CommittedFromSQODState = false;
-            IApplication app = ApplicationBase.Instance.Environment;
+            EnvironmentBase app = ApplicationBase.Instance.Environment;
             string ConfigFileName = EnvironmentBase.AppPath + "\\Configuration\\FSMs\\EditPointFSM.gv";
             base.LoadFromGv(ConfigFileName);
         }

@@ -11,6 +11,13 @@ namespace Cyvovo.Novapoint.Core.Network.OsgEditingBaseFSM
         }
 
         /// <summary>
+        /// Puts the 3D views' dragger at the point the machine moved its grip to; the renderer stand-in has none.
+        /// </summary>
+        public void moveSelectedDragger(System.ValueType point)
+        {
+        }
+
+        /// <summary>
         /// Shows or hides the decoration (axes) the renderer draws on the dragger; the renderer stand-in draws none.
         /// </summary>
         public void DecorateDragger(bool decorate)
