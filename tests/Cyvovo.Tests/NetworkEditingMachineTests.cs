@@ -453,15 +453,17 @@ namespace Cyvovo.Tests
                     application.InteractionManager.Activate(controller);
                     NetworkContextMenuFSM fsm = Assert.IsType<NetworkContextMenuFSM>(application.FsmManager.Current);
 
-                    // A right click on the link and its node at the start: the link comes first, with the tools given.
+                    // A right click on the link, the marking on it and its node at the start (the marking's id is the node's):
+                    // each is offered once, the link first, with the tools given.
                     OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), ScaleFactor = 0.5 };
                     QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(link, new Point3D(0, 0, 10), 0.001);
                     click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(node, new Point3D(150, 200, 10), 2));
                     click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
                     click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 3));
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(marking, new Point3D(150, 200, 10), 4));
                     Assert.True(fsm.Consume("Mouse3Released", click));
                     Assert.Equal("ShowMenuState", fsm.CurrentState.Name);
-                    Assert.Equal(new[] { link.ToString(), node.ToString() }, fsm.ContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Select(item => item.Text));
+                    Assert.Equal(new[] { link.ToString(), marking.ToString(), node.ToString() }, fsm.ContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Select(item => item.Text));
                     System.Windows.Forms.ToolStripMenuItem linkMenu = (System.Windows.Forms.ToolStripMenuItem)fsm.ContextMenu.Items[0];
                     Assert.Equal(new[] { "Split ref link", "Delete" }, linkMenu.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Select(item => item.Text));
                     // The station of the point along the link, 250 m of 500 m, beside the link's text.

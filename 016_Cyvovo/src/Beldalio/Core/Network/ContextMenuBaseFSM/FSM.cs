@@ -267,7 +267,7 @@ namespace Cyvovo.Novapoint.Core.Network.ContextMenuBaseFSM
                 }
 
                 //sort
-                SortedSet<int> itemIds = new SortedSet<int>(); // filter duplicate objet Ids caused by GetPickTarget that return the same items several times
+                SortedSet<ulong> itemIds = new SortedSet<ulong>(); // filter duplicate objet Ids caused by GetPickTarget that return the same items several times
                 sortedIntersectionData.Clear();
                 foreach (var key in mapKeys)
                 {
@@ -281,7 +281,7 @@ namespace Cyvovo.Novapoint.Core.Network.ContextMenuBaseFSM
                             {
                                 // Only the first node seen for a runtime id is kept; later nodes
                                 // of that same object are dropped.
-                                int itemId = (int)(item.Value.ObjectItem.RuntimeId);
+                                ulong itemId = item.Value.ObjectItem.RuntimeId;
                                 if (!itemIds.Contains(itemId))
                                 {
 
