@@ -65,12 +65,15 @@ namespace Cyvovo.Novapoint.Service.Quadri.WMS
             return image;
         }
 
-        /// <summary>The object set drawn for the data pair: its display set, run when it is not yet.</summary>
+        /// <summary>The object set drawn for the data pair: the objects it was handed (its display set, else its source's), its query run when it holds none.</summary>
         private static IObjectSet ObjectSetOf(SourceDisplayDataPair pair)
         {
-            pair.EnsureDisplayQuery();
-            pair.Display.EnsureData();
-            return pair.Display.ObjectSet;
+            QueryObjectSetPair data = pair.Display ?? pair.Source;
+            if (data.ObjectSet == null)
+            {
+                data.EnsureData();
+            }
+            return data.ObjectSet;
         }
     }
 }
