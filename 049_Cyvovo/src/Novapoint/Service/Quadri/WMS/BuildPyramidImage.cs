@@ -5,9 +5,7 @@ using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.OSG;
-using Cyvovo.Novapoint.Toolkits;
 using log4net;
 
 namespace Cyvovo.Novapoint.Service.Quadri.WMS
@@ -43,8 +41,7 @@ namespace Cyvovo.Novapoint.Service.Quadri.WMS
             using (Graphics graphics = Graphics.FromImage(image))
             using (var renderManager = new RenderManager())
             {
-                DrawingRuleTreeReadArgs readArgs = DrawingRuleToolkit.CreateDrawingRuleTreeReadArgs(DrawingRuleType.GraphicalWindow);
-                readArgs.FactoryRegistry = renderManager.RenderFactoryRegistry;
+                var readArgs = new DrawingRuleTreeReadArgs { FactoryRegistry = renderManager.RenderFactoryRegistry };
                 renderManager.DrawingRuleTree.ReadFromXML(m_drawingRuleFile, readArgs);
 
                 renderManager.PrepareRendering(true);
