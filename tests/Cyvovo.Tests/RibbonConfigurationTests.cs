@@ -134,11 +134,13 @@ namespace Cyvovo.Tests
                 }
             }
 
-            /// <summary>Takes the actions that ask the viewer application whether they may run out of the application.</summary>
+            /// <summary>Takes the actions that ask the viewer application whether they may run (the extension manager's, the
+            /// server actions, the model actions) out of the application.</summary>
             public static void SetViewerActionsAside(ApplicationBase application)
             {
                 application.ActionManager.Remove("Cyvovo.Novapoint.Forms.LoadFormActions.ShowExtensionForm");
-                foreach (var action in application.ActionManager.Actions.Where(action => action.Id != null && (action.Id.StartsWith("Cyvovo.Novapoint.Core.Server.UI.ServerActions.") || action.Id == "Cyvovo.Novapoint.Core.Server.UI.Tools.ShareToServerComprehensiveTool")).ToList())
+                foreach (var action in application.ActionManager.Actions.Where(action => action.Id != null && (action.Id.StartsWith("Cyvovo.Novapoint.Core.Server.UI.ServerActions.") || action.Id == "Cyvovo.Novapoint.Core.Server.UI.Tools.ShareToServerComprehensiveTool"
+                    || action.Id.StartsWith("Cyvovo.Novapoint.QuadriModelActions.") || action.Id.StartsWith("Cyvovo.Novapoint.NewTaskDefinitionAction."))).ToList())
                 {
                     application.ActionManager.Remove(action);
                 }

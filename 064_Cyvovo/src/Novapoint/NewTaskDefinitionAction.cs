@@ -7,10 +7,10 @@ namespace Cyvovo.Novapoint
   public static class NewTaskDefinitionAction
   {
     [ActionMethod("CreateNewTaskDefinition", "Create a new task definition from a task tag", "CanCreateNewTaskDefinition")]
-    public static void CreateNewTaskDefinition(string taskTag)
+    public static void CreateNewTaskDefinition(string target)
     {
       // A null or empty tag is ignored silently rather than raising, so the command does nothing.
-      if (string.IsNullOrEmpty(taskTag))
+      if (string.IsNullOrEmpty(target))
       {
         return;
       }
@@ -26,7 +26,7 @@ namespace Cyvovo.Novapoint
       var performerService = servie as TaskPerformerRegistry;
       if (performerService == null)
         return;
-      var ttd = performerService.FindTaskTypeDefinition(taskTag);
+      var ttd = performerService.FindTaskTypeDefinition(target);
       if (ttd == null)
       {
         return;

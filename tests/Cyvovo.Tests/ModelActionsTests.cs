@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Linq;
+using Cyvovo.Core.Actions;
+using Cyvovo.Core.Application;
+using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The model actions of the viewer's shipped ActionClasses, run by the program's action manager on models of a binder.
+    /// </summary>
+    public class ModelActionsTests
+    {
+        /// <summary>
+        /// Once the viewer's main window is shown: makes a binder of two models and runs the model actions on them.
+        /// </summary>
+        public class ModelActionsJob : MarshalByRefObject
+        {
+            private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ModelActionsTests_" + Guid.NewGuid().ToString("N"));
+
+            public string[] Result { get; private set; }
+
+            public string Error { get; private set; }
+
+            public void RunWhenShown()
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (sender, e) =>
+                {
+                    if (ApplicationBase.Instance?.MainForm == null || !ApplicationBase.Instance.MainForm.Visible)
+                        return;
+                    timer.Stop();
+                    try
+                    {
+                        Run();
+                    }
+                    catch (Exception ex)
+                    {
+                        Error = ex.ToString();
+                    }
+                    finally
+                    {
+                        ApplicationBase.Exit();
+                        try { Directory.Delete(m_Folder, true); } catch (IOException) { }
+                    }
+                };
+                timer.Start();
+            }
+
+            private void Run()
+            {
+                ActionManager actions = ApplicationBase.Instance.ActionManager;
+                Directory.CreateDirectory(m_Folder);
+                string registryFile = Path.Combine(m_Folder, "Roads.xml");
+                File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelActionsTests\">" +
+                    "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+                var args = new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile };
+                using (var binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+                {
+                    QuadriModel roads = QuadriModel.CreateNew(Path.Combine(m_Folder, "Roads" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
+                    QuadriModel bridges = QuadriModel.CreateNew(Path.Combine(m_Folder, "Bridges" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
+                    binder.Models.Add(roads);
+                    binder.Models.Add(bridges);
+                    binder.ActiveModel = roads;
+                    ApplicationBase.DataManager.CurrentModelSet = binder;
+                    try
+                    {
+                        // Set Active: refused on the active model, it makes another model of the binder the active one.
+                        ActionBase setActive = actions.Find("Cyvovo.Novapoint.QuadriModelActions.SetActiveModel");
+                        bool allowedOnActive = setActive.IsAllowedToRun(roads);
+                        bool allowedOnOther = setActive.IsAllowedToRun(bridges);
+                        setActive.Execute(bridges);
+
+                        // A new task definition of the tag given as target, in the task tree of the (new) active model.
+                        var trench = new TaskTypeDefinition("ModelActionsTestTrench", "Trench", "Trench of the test", new TaskPropertyDefinition[0]);
+                        ((TaskPerformerRegistry)Cyvovo.Novapoint.Novapoint.TaskPerformerRegistry).Register(trench);
+                        ActionBase newTask = actions.Find("Cyvovo.Novapoint.NewTaskDefinitionAction.CreateNewTaskDefinition");
+                        newTask.Execute(trench.Tag);
+
+                        Result = new[]
+                        {
+                            allowedOnActive.ToString(), allowedOnOther.ToString(), binder.ActiveModel.Name, newTask.IsAllowedToRun().ToString(),
+                            string.Join(",", bridges.TaskTree.TaskIndex.All.OfType<QuadriTaskDefinition>().Select(t => t.Name)),
+                            string.Join(",", roads.TaskTree.TaskIndex.All.OfType<QuadriTaskDefinition>().Select(t => t.Name)),
+                            (actions.Find("Cyvovo.Novapoint.Tools.ImportProcessActions.SelectConversionFile") != null).ToString(),
+                            (actions.Find("Cyvovo.Novapoint.Tools.ExportProcessActions.SelectConversionFile") != null).ToString()
+                        };
+                    }
+                    finally
+                    {
+                        // The viewer lets go of the binder before it is disposed.
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void TheViewersSetActiveAndNewTaskActionsRunOnTheModelsOfItsBinder()
+        {
+            string program = typeof(NovapointViewer).Assembly.Location;
+            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
+            try
+            {
+                var job = (ModelActionsJob)domain.CreateInstanceAndUnwrap(typeof(ModelActionsJob).Assembly.FullName, typeof(ModelActionsJob).FullName);
+                job.RunWhenShown();
+                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+
+                Assert.True(job.Error == null, job.Error);
+                Assert.Equal(new[] { "False", "True", "Bridges", "True", "Trench", "", "True", "True" }, job.Result);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+    }
+}
