@@ -9,6 +9,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 using Xunit;
@@ -86,7 +87,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheRoadRailwayAndWaterwayButtonsToolsMakeTheirDesignTasksOnAModel()
+        public void TheRoadRailwayWaterwayWaterSewerAndTrenchButtonsToolsMakeTheirDesignTasksOnAModel()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
@@ -105,7 +106,8 @@ namespace Cyvovo.Tests
                     try
                     {
                         foreach (var button in new[] { Tuple.Create("TasksRoadButton", (TaskSerializerBase)new RoadTaskSerializer()),
-                            Tuple.Create("TasksRailwayButton", (TaskSerializerBase)new RailwayTaskSerializer()), Tuple.Create("TasksWaterwayButton", (TaskSerializerBase)new WaterwayTaskSerializer()) })
+                            Tuple.Create("TasksRailwayButton", (TaskSerializerBase)new RailwayTaskSerializer()), Tuple.Create("TasksWaterwayButton", (TaskSerializerBase)new WaterwayTaskSerializer()),
+                            Tuple.Create("TasksWaterSewerButton", (TaskSerializerBase)new WaterSewerTaskSerializer()), Tuple.Create("TasksTrenchButton", (TaskSerializerBase)new TrenchTaskSerializer()) })
                         {
                             string actionID = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == button.Item1).GetAttribute("ActionID");
                             var tool = (TaskPerformerComprehensiveTool)application.ToolManager.Get(actionID);
@@ -119,6 +121,40 @@ namespace Cyvovo.Tests
                     {
                         ApplicationBase.DataManager.CurrentModelSet = null;
                     }
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TheTrenchQuantityReportTakesTheTrenchesOfAWaterAndSewerTaskAndTheirSegmentsFromTheVolumeFile()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Pipes.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Pipes\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\"><FeatureType id=\"1\" name=\"Pipe\" /></TypeRegistry>");
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Pipes" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition waterSewer = model.TaskTree.Root.CreateCompositeTaskDefinition(new WaterSewerTaskSerializer().Definition, "Water and sewer");
+                    QuadriTaskDefinition trench = waterSewer.CreateTaskDefinition(new TrenchTaskSerializer().Definition, "Trench 1");
+                    var helper = new WSQuantityHelper { Model = model };
+                    Assert.Equal(new[] { "Trench 1" }, helper.GetTrenches(waterSewer.GUID.ToString()).Select(t => t.Name));
+
+                    // The water and sewer program names the trench by the Base64 text of its GUID's bytes; a section of no length is dropped.
+                    helper.VolumeFilePath = Path.Combine(folder, "Volumes.xml");
+                    File.WriteAllText(helper.VolumeFilePath, "<PipeVolumeInTrenches><Trenches><Trench TrenchTaskGUID=\"" + Convert.ToBase64String(trench.GUID.ToByteArray()) + "\"><Sections>" +
+                        "<Section SectionName=\"0-50\" Start=\"0\" End=\"50\" Volume=\"12.5\" PctCutInFill=\"40\" PctCutInSoil=\"60\" />" +
+                        "<Section SectionName=\"50\" Start=\"50\" End=\"50.00005\" Volume=\"0\" /></Sections></Trench></Trenches></PipeVolumeInTrenches>");
+                    var segment = Assert.Single(helper.GenerateSegments(trench.GUID.ToString()));
+                    Assert.Equal(new object[] { "0-50", 0.0, 50.0, 12.5, 40.0, 60.0 },
+                        new object[] { segment.SectionName, segment.From, segment.To, segment.Volume, segment.PercentageCutInFill, segment.PercentageCutInSoil });
                 }
             }
             finally

@@ -5,6 +5,8 @@ namespace Cyvovo.Novapoint.Core
     /// </summary>
     public enum QuadriMediumEnumType
     {
+        /// <summary>No medium set (older tasks).</summary>
+        None = 0,
         Underground = 3
     }
 }

@@ -20,6 +20,7 @@ namespace Cyvovo.Beldalio.Extensions.Design
     using Cyvovo.Novapoint.Extensions.Design.Tools;
     using Cyvovo.Novapoint.Core;
     using AppBase = Cyvovo.Core.Application.ApplicationBase;
+    using Beldalio = Cyvovo.Novapoint.Novapoint;
 
     /// <summary>
     /// Class with functions for the Quadri interface against the WaterSewer dotnet DLL-utility

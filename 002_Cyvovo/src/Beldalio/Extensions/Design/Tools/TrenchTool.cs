@@ -19,7 +19,8 @@ using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
-using SW = Cyvovo.Beldalio.Core.Modeler.Quantity.LayerManager;
+using Cyvovo.Novapoint.Core.IO;
+using Medium = Cyvovo.Novapoint.Core.QuadriMediumEnumType;
 
 namespace Cyvovo.Beldalio.Extensions.Design.Tools
 {

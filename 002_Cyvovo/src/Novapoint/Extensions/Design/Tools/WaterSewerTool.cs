@@ -18,24 +18,10 @@ using Cyvovo.Beldalio.Extensions.Design.Tools.UI;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Extensions.Design.Tools;
 using Cyvovo.Beldalio.Extensions.Design;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Extensions.Design.Tools
 {
-    /// <summary>
-    /// Determines the CalcBasisID for selecting objects to copy from.
-    /// </summary>
-    enum CopyFromCalculationBaseId
-    {
-        /// <summary>
-        /// Select Objects included in the Basis calculation
-        /// </summary>
-        Basis,
-        /// <summary>
-        /// Select objects included in the Trench calculation
-        /// </summary>
-        Trench
-    }
-
     /// <summary>
     /// Tool for a water and sewer task: keeps basis and trench query tools, priority settings and
     /// trench task links, and resets the inputs of selected trench or alignment child tasks.

@@ -32,6 +32,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
             AlignmentFeature = null;
             SegmentationList = null;
             PipeVolumes = null;
+            ExternalSegmentValues = null;
             SegmentationStep = 0.0;
             StartStationOfAlign = 0.0;
             AlignmentLength = 0.0;
@@ -50,6 +51,11 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
         public QuadriFeatureItem AlignmentFeature;
         public List<BuildQuanitySegmentData> SegmentationList;
         public List<double> PipeVolumes;
+        /// <summary>
+        /// Values by segment that come from outside the model (a trench's volume and the shares of its cut
+        /// in fill and in soil, from the water and sewer program), by name; each list in segment order.
+        /// </summary>
+        public Dictionary<string, List<double>> ExternalSegmentValues;
         /// <summary>
         /// Step between segment stations. It is 0.0 until set.
         /// </summary>

@@ -63,8 +63,36 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine
             return String.IsNullOrEmpty(name) ? null : Path.Combine(model.GetModelPath(), TaskSerializerBase.GetAttachmentFolderName(task), name);
         }
 
+        /// <summary>
+        /// The tasks right under the task (a composite task's children), in their order.
+        /// </summary>
+        public static List<Task> GetChildTasks(string taskGUID, QuadriModel model)
+        {
+            var tasks = new List<Task>();
+            var folder = Find(taskGUID, model) as ITaskFolder;
+            if (folder == null)
+                return tasks;
+            foreach (ITaskType type in folder.SubTaskTypes)
+            {
+                var task = type as QuadriTaskDefinition;
+                if (task != null)
+                    tasks.Add(new Task { Name = task.Name, GUID = task.GUID.ToString(), TypeTag = task.TaskTypeTag });
+            }
+            return tasks;
+        }
+
+        /// <summary>
+        /// The GUID as Base64 text of its bytes (Guid.ToByteArray order), the way the water and sewer
+        /// program's files name a trench task; an empty GUID for an empty text.
+        /// </summary>
+        public static string EncodeBase64GUID(string taskGUID)
+        {
+            Guid guid = string.IsNullOrEmpty(taskGUID) ? Guid.Empty : new Guid(taskGUID);
+            return Convert.ToBase64String(guid.ToByteArray());
+        }
+
         /// <summary>The task of the model whose GUID is given (in any of its written forms).</summary>
-        static QuadriTaskDefinition Find(string taskGUID, QuadriModel model)
+        internal static QuadriTaskDefinition Find(string taskGUID, QuadriModel model)
         {
             Guid guid = new Guid(taskGUID);
             QuadriTaskDefinition task = Find(model.TaskRoot, guid);

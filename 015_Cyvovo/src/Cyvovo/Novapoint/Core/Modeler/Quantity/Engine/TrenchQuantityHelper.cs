@@ -17,6 +17,8 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine {
 			From = 0;
 			To = 0;
 			Volume = 0;
+			PercentageCutInFill = 0;
+			PercentageCutInSoil = 0;
 		}
 
 		public string SectionName { get; set; }
@@ -26,6 +28,12 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine {
 		public double To { get; set; }
 
 		public double Volume { get; set; }
+
+		/// <summary>The share of the segment's cut that lies in fill, in percent.</summary>
+		public double PercentageCutInFill { get; set; }
+
+		/// <summary>The share of the segment's cut that lies in soil, in percent.</summary>
+		public double PercentageCutInSoil { get; set; }
 	}
 
 	/// <summary>
@@ -139,6 +147,12 @@ namespace Cyvovo.Novapoint.Core.Modeler.Quantity.Engine {
 				}
 				if (double.TryParse(segmentAttrs["End"].Value, out doubleValue)) {
 					segment.To = doubleValue;
+				}
+				if (segmentAttrs["PctCutInFill"] != null && double.TryParse(segmentAttrs["PctCutInFill"].Value, out doubleValue)) {
+					segment.PercentageCutInFill = doubleValue;
+				}
+				if (segmentAttrs["PctCutInSoil"] != null && double.TryParse(segmentAttrs["PctCutInSoil"].Value, out doubleValue)) {
+					segment.PercentageCutInSoil = doubleValue;
 				}
 				// Sections whose length is 0.0001 or less, or reversed, are dropped; for example,
 				// Start 10 and End 10.00005 is skipped.
