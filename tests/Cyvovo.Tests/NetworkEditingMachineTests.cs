@@ -715,6 +715,11 @@ namespace Cyvovo.Tests
                     QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
                     Assert.Equal(0.2, extent.Start, 6);
                     Assert.Equal(0.8, extent.End, 6);
+
+                    // Undo puts the marking back where it lay.
+                    binder.EditManager.Undo();
+                    extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.25, extent.Start, 6);
                 }
                 finally
                 {
@@ -981,6 +986,122 @@ namespace Cyvovo.Tests
                 application.InteractionManager.Deactivate(controller);
                 Assert.Equal(link.NetElementId, picked.RefLink.NetElementId);
                 Assert.Equal(0.5, picked.Position, 6);
+            }
+        }
+
+        [Fact]
+        public void TheReverseMachineLeavesALinkTheModelServerHasNumberedAsItIs()
+        {
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                ApplicationBase application = ApplicationBase.Instance;
+                ReverseRefLinkDirectionCommandInteractionController controller = new ReverseRefLinkDirectionCommandInteractionController { CurrentModel = model, CurrentRefLink = link };
+                application.InteractionManager.Activate(controller);
+                var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM.FSM>(application.FsmManager.Current);
+
+                // Only a link made here and not yet numbered (its id below zero) may be turned round: a click on this one
+                // is refused, and the link still runs from (0,0).
+                OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10) };
+                click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                Assert.True(fsm.Consume("Mouse1Released", click));
+                Assert.Equal("CatchPointState", fsm.CurrentState.Name);
+                application.InteractionManager.Deactivate(controller);
+                Assert.Equal(new Point3D(0, 0, 10), link.GetPointAt(0.0));
+            }
+        }
+
+        [Fact]
+        public void TheLinkEditsPointMachinesPutAPointIntoTheLinksLineAndTakeItOutAgain()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The link edit's context menu starts them on the lines of the link it edits, with the point picked
+                    // or the one chosen; the edit's commit runs what they queue.
+                    QuadriDateTime date = new QuadriDateTime(new DateTime(2024, 1, 1));
+                    OSGParamArgs args = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 250, 10) };
+                    var insert = new Cyvovo.Novapoint.Core.Network.InsertPointCommandFSM.FSM(model, link, date, new Point3D(150, 250, 10));
+                    insert.updatePrimaryEditingLines(link, 0.0, 10.0);
+                    insert.Reset(args);
+                    Assert.Equal("ExitState", insert.CurrentState.Name);
+                    Assert.Equal(new Point3D(150, 250, 10), insert.PrimaryPolylines[0][1].Point);
+                    insert.excuteCommands();
+                    Assert.Equal(Math.Sqrt(150 * 150 + 250 * 250) + Math.Sqrt(2 * 150 * 150), link.Length, 6);
+
+                    var remove = new Cyvovo.Novapoint.Core.Network.RemovePointCommandFSM.FSM(model, link, date, link.GetRefLinkParts().GetItem(0).RefLinkPartNumber, 1);
+                    remove.updatePrimaryEditingLines(link, 0.0, 10.0);
+                    remove.Reset(args);
+                    Assert.Equal("ExitState", remove.CurrentState.Name);
+                    remove.excuteCommands();
+                    Assert.Equal(500.0, link.Length, 6);
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.25, extent.Start, 6);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheConnectDetailedMachinePlacesTheSelectedDetailedLinkOnTheStretchPickedOnTheMainLink()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink main;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewLockedNetwork(out main, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // A detailed link (topology level 1) beside the main link, selected.
+                    QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                    new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                        new LineString3D(new[] { new Point3D(70, 80, 10), new Point3D(250, 320, 10) })).Execute();
+                    QuadriRefLink detailed = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+                    new Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.ApplyTopologyLevelCommand(new Cyvovo.Core.Interaction.Future<QuadriNetElementItem> { Value = detailed }, 1).Execute();
+                    Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(detailed, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+
+                    ApplicationBase application = ApplicationBase.Instance;
+                    ConnectDetailedRefLinkToRefLinkInteractionController controller = new ConnectDetailedRefLinkToRefLinkInteractionController { CurrentModel = model, CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.ConnectDetailedRefLinkToRefLinkFSM.FSM>(application.FsmManager.Current);
+                    Assert.Equal("SelectConnectingStartPositionState", fsm.CurrentState.Name);
+
+                    // Its start at a fifth of the main link, its end at four fifths, confirmed.
+                    foreach (Point3D at in new[] { new Point3D(60, 80, 10), new Point3D(240, 320, 10) })
+                    {
+                        OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = at };
+                        click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(main, at, 1));
+                        Assert.True(fsm.Consume("Mouse1Released", click));
+                        Assert.Equal("DrawTempEndPointState", fsm.CurrentState.Name);
+                    }
+                    Assert.True(fsm.Consume("FinishEditing", new OSGParamArgs { MouseWorldCoords = new Point3D(240, 320, 10) }));
+                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)detailed.GetRefLinkParts().GetItem(0).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(main.NetElementId, extent.RefLink.NetElementId);
+                    Assert.Equal(0.2, extent.Start, 6);
+                    Assert.Equal(0.8, extent.End, 6);
+                    binder.EditManager.Undo();
+                    Assert.Equal(0, detailed.GetRefLinkParts().GetItem(0).LocationalAttributes.Count);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
             }
         }
     }
