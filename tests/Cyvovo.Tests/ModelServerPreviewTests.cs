@@ -8,6 +8,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
 using Cyvovo.Novapoint.Extensions.EDS.Tools;
+using Microsoft.Win32;
 using QuadriBIMClientAPI.Model;
 using QuadriBIMClientAPI.Server;
 using Xunit;
@@ -22,6 +23,21 @@ namespace Cyvovo.Tests
     {
         [Fact]
         public void APreviewTaskDownloadsTheProjectsObjectsIntoAModelOfItsOwn()
+        {
+            Preview(null);
+        }
+
+        /// <summary>A task of server version 2 has the "Quadri API 2.0" program the registry names download them (the stand-in, set on this machine here).</summary>
+        [Fact]
+        public void APreviewTaskOfServerVersion2HasTheQuadriApiProgramDownloadThem()
+        {
+            string program = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ModelServerPreviewTests).Assembly.Location), "..", "..", "..", "..", "..", "stubs", "QuadriAPI20", "bin", "Debug", "net48", "QuadriAPI.exe"));
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Brimeto\Quadri API\2.0"))
+                key.SetValue("ExeFile", program);
+            Preview(new Version(2, 0));
+        }
+
+        private static void Preview(Version serverVersion)
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out _);
             string folder = Path.Combine(Path.GetTempPath(), "ModelServerPreviewTests_" + Guid.NewGuid().ToString("N"));
@@ -60,6 +76,7 @@ namespace Cyvovo.Tests
                         serializer.Initialize(task);
                         serializer.Url = "http://127.0.0.1:" + port + "/qmm/?schema=Road&project=" + project;
                         serializer.CacheId = Guid.NewGuid().ToString();
+                        serializer.QuadriVersion = serverVersion;
                         ServerManagerFactory.Instance().CredentialsRequired += surveyor;
 
                         var registry = (TaskPerformerRegistry)ServiceManager.Instance.GetService(typeof(TaskPerformerRegistry));
