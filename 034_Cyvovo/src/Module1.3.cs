@@ -13,7 +13,8 @@ using Cyvovo.Novapoint.Core.UI.CadStyles;
 /// <summary>
 /// The rest of Module1 (034): the check of a draw visitor's native object, the scale of a native line
 /// style, a line drawn in a line style, and the triangle marker of a line's chainage (as Module1.2.cs,
-/// which stays out as decompiled C++/CLI, holds it).
+/// which stays out as decompiled C++/CLI, holds it); the check of an object against its rule's
+/// spatial attributes.
 /// </summary>
 internal partial class Module1
 {
@@ -148,5 +149,23 @@ internal partial class Module1
             }
         }
         return null;
+    }
+
+    /// <summary>
+    /// Whether an object passes its rule's choice of spatial attributes: a feature passes when the rule
+    /// uses one of its spatial attributes (a rule that names none uses them all); other objects pass.
+    /// </summary>
+    internal static bool PassesRenderFilter(Cyvovo.Core.Model.IObjectItem objectItem, DrawingAttrsBase drawAttrs)
+    {
+        SpatialAttributesToUse spatialAttributesToUse = drawAttrs?.SpatialAttributesToUseInfo;
+        Cyvovo.Novapoint.Core.QuadriFeatureItem feature = objectItem as Cyvovo.Novapoint.Core.QuadriFeatureItem;
+        if (null == spatialAttributesToUse || null == feature)
+            return true;
+        for (int i = 0; i < feature.SpatialAttributes.Count; i++)
+        {
+            if (spatialAttributesToUse.UseSpatialAttribute(feature.SpatialAttributes.GetAttributeAt(i).AttributeTypeId))
+                return true;
+        }
+        return false;
     }
 }

@@ -642,6 +642,58 @@ namespace Cyvovo.Novapoint.Core.UI
         {
             _alignmentRH = ownerRh;
         }
+
+        /// <summary>
+        /// Walks the design curve of a feature's first 3D design curve attribute: its horizontal
+        /// segments, then its profile, each segment handed to the owning handler in measure order.
+        /// The engine keeps a design curve as straight segments, so each is drawn as a line segment.
+        /// </summary>
+        public override void Process(IObjectItem objectItem, RenderArgs args)
+        {
+            QuadriFeatureItem feature = objectItem as QuadriFeatureItem;
+            QuadriDesignCurve designCurve = null;
+            for (int i = 0; null != feature && null == designCurve && i < feature.SpatialAttributes.Count; i++)
+                designCurve = (feature.SpatialAttributes.GetAttributeAt(i) as QuadriDesignCurve3DAttribute)?.DesignCurve;
+            if (null == designCurve || !BeginRenderObject(objectItem, args, TraversalType.Alignment))
+                return;
+            try
+            {
+                if (!_alignmentRH.StartAlignment(designCurve.Get2DLength()))
+                    return;
+                QuadriDesignCurveSegmentSet segments = designCurve.HorizontalSegments;
+                for (int i = 0; i < segments.Count; i++)
+                {
+                    LineString2D line = segments.GetCurveSetAt(i).GetCurveAt(0).GetLineString2D();
+                    Point2D start = line[0], end = line[line.Count - 1];
+                    if (0 == i)
+                        _alignmentRH.BeginHorizontalCurve(start, end);
+                    double startMeasure = segments.GetStartMeasureAt(i), endMeasure = segments.GetEndMeasureAt(i);
+                    _alignmentRH.HorizontalLineSegment(i, start, end, startMeasure, endMeasure, endMeasure - startMeasure, 0,
+                        i + 1 < segments.Count, System.Math.Atan2(end.Y - start.Y, end.X - start.X));
+                }
+                if (0 < segments.Count)
+                    _alignmentRH.EndHorizontalCurve();
+                // A profile point is a measure and a height.
+                segments = designCurve.VerticalSegments;
+                for (int i = 0; i < segments.Count; i++)
+                {
+                    LineString2D line = segments.GetCurveSetAt(i).GetCurveAt(0).GetLineString2D();
+                    Point2D start = line[0], end = line[line.Count - 1];
+                    if (0 == i)
+                        _alignmentRH.BeginVerticalCurve(start.Y);
+                    double startMeasure = segments.GetStartMeasureAt(i), endMeasure = segments.GetEndMeasureAt(i);
+                    _alignmentRH.VerticalLineSegment(i, startMeasure, endMeasure, start.Y, end.Y, endMeasure - startMeasure,
+                        System.Math.Atan2(end.Y - start.Y, endMeasure - startMeasure));
+                }
+                if (0 < segments.Count)
+                    _alignmentRH.EndVerticalCurve();
+                _alignmentRH.EndAlignment();
+            }
+            finally
+            {
+                EndRenderObject(objectItem, TraversalType.Alignment);
+            }
+        }
     }
 
 } // End namespace
