@@ -453,15 +453,17 @@ namespace Cyvovo.Tests
                     application.InteractionManager.Activate(controller);
                     NetworkContextMenuFSM fsm = Assert.IsType<NetworkContextMenuFSM>(application.FsmManager.Current);
 
-                    // A right click on the link and its node at the start: the link comes first, with the tools given.
+                    // A right click on the link, the marking on it and its node at the start (the marking's id is the node's):
+                    // each is offered once, the link first, with the tools given.
                     OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), ScaleFactor = 0.5 };
                     QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(link, new Point3D(0, 0, 10), 0.001);
                     click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(node, new Point3D(150, 200, 10), 2));
                     click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
                     click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 3));
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(marking, new Point3D(150, 200, 10), 4));
                     Assert.True(fsm.Consume("Mouse3Released", click));
                     Assert.Equal("ShowMenuState", fsm.CurrentState.Name);
-                    Assert.Equal(new[] { link.ToString(), node.ToString() }, fsm.ContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Select(item => item.Text));
+                    Assert.Equal(new[] { link.ToString(), marking.ToString(), node.ToString() }, fsm.ContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Select(item => item.Text));
                     System.Windows.Forms.ToolStripMenuItem linkMenu = (System.Windows.Forms.ToolStripMenuItem)fsm.ContextMenu.Items[0];
                     Assert.Equal(new[] { "Split ref link", "Delete" }, linkMenu.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Select(item => item.Text));
                     // The station of the point along the link, 250 m of 500 m, beside the link's text.
@@ -1100,6 +1102,89 @@ namespace Cyvovo.Tests
                 finally
                 {
                     Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheLinkEditIsRefusedWithoutTheNetworkModulesLicence()
+        {
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(link, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                try
+                {
+                    ApplicationBase application = ApplicationBase.Instance;
+                    EditRefLinkInteractionController controller = new EditRefLinkInteractionController { CurrentModel = model, CurrentRefLink = link, CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRefLinkFSM.FSM>(application.FsmManager.Current);
+
+                    // The edit asks the licence server for the network module's licence before it sets up the selected
+                    // link's lines; the licence server refuses it, and the link stays as it was.
+                    OSGParamArgs view = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), HUD = new Cyvovo.Novapoint.Core.UI.OSG.OsgHudRef() };
+                    Assert.Throws<UnauthorizedAccessException>(() => fsm.Reset(view));
+                    application.InteractionManager.Deactivate(controller);
+                    Assert.Equal(500.0, link.Length, 6);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheNodeEditMovesTheNodeToTheObjectChosenInItsSnapMenuAndTheLinkEndingThereFollows()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            ApplicationBase application = ApplicationBase.Instance;
+            Cyvovo.Core.Model.ModelSet models = ApplicationBase.DataManager.CurrentModelSet;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            using (var host = new System.Windows.Forms.Form())
+            using (var window = new Cyvovo.Novapoint.Core.UI.OSG.Window3D())
+            {
+                Binder.Current = binder;
+                Cyvovo.Core.Model.ModelSet active = new Cyvovo.Core.Model.ModelSet();
+                active.Models.Add(model);
+                active.ActiveModel = model;
+                ApplicationBase.DataManager.CurrentModelSet = active;
+                // A 3D view, the active window, as the window driver makes it, for the snap menu to show in.
+                application.UI.WindowManager.Windows.Add(window);
+                host.Controls.Add(window);
+                try
+                {
+                    host.Show();
+                    typeof(Cyvovo.Core.UI.UiWindowManager).GetMethod("ActivateWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(application.UI.WindowManager, new object[] { window });
+                    QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(0, 0, 10), 0.001);
+                    EditNetNodeInteractionController controller = new EditNetNodeInteractionController { CurrentModel = model, CurrentNetNode = node, CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditPointFSM.FSM>(application.FsmManager.Current);
+
+                    // A right click on the second link offers its place there; chosen and confirmed, the node goes there
+                    // and the first link, which starts at it, starts there.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(300, 450, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(second, new Point3D(300, 450, 10), 1));
+                    Assert.True(fsm.Consume("Mouse3Released", click));
+                    System.Windows.Forms.ToolStripMenuItem snapTo = fsm.SnapContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Last();
+                    snapTo.DropDownItems[0].PerformClick();
+                    Assert.True(fsm.Consume("FinishEditing", click));
+                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    Assert.Equal(50.0, first.Length, 6);
+                    Assert.Equal(new Point3D(300, 450, 10), first.GetPointAt(0.0));
+                }
+                finally
+                {
+                    application.UI.WindowManager.Windows.Remove(window);
+                    ApplicationBase.DataManager.CurrentModelSet = models;
                     Binder.Current = current;
                 }
             }

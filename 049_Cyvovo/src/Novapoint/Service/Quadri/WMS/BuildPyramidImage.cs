@@ -5,9 +5,7 @@ using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.OSG;
-using Cyvovo.Novapoint.Toolkits;
 using log4net;
 
 namespace Cyvovo.Novapoint.Service.Quadri.WMS
@@ -43,8 +41,7 @@ namespace Cyvovo.Novapoint.Service.Quadri.WMS
             using (Graphics graphics = Graphics.FromImage(image))
             using (var renderManager = new RenderManager())
             {
-                DrawingRuleTreeReadArgs readArgs = DrawingRuleToolkit.CreateDrawingRuleTreeReadArgs(DrawingRuleType.GraphicalWindow);
-                readArgs.FactoryRegistry = renderManager.RenderFactoryRegistry;
+                var readArgs = new DrawingRuleTreeReadArgs { FactoryRegistry = renderManager.RenderFactoryRegistry };
                 renderManager.DrawingRuleTree.ReadFromXML(m_drawingRuleFile, readArgs);
 
                 renderManager.PrepareRendering(true);
@@ -65,12 +62,15 @@ namespace Cyvovo.Novapoint.Service.Quadri.WMS
             return image;
         }
 
-        /// <summary>The object set drawn for the data pair: its display set, run when it is not yet.</summary>
+        /// <summary>The object set drawn for the data pair: the objects it was handed (its display set, else its source's), its query run when it holds none.</summary>
         private static IObjectSet ObjectSetOf(SourceDisplayDataPair pair)
         {
-            pair.EnsureDisplayQuery();
-            pair.Display.EnsureData();
-            return pair.Display.ObjectSet;
+            QueryObjectSetPair data = pair.Display ?? pair.Source;
+            if (data.ObjectSet == null)
+            {
+                data.EnsureData();
+            }
+            return data.ObjectSet;
         }
     }
 }
