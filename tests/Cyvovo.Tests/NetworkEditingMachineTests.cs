@@ -1189,5 +1189,59 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheSplitRoadObjectMachineSplitsTheLocatedObjectInTwoWhereItsSplitterIsMovedTo()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewLockedNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The road object editor's helper on the marking (250 m to 750 m along the link, locked to 450 m); the split tool's
+                    // controller becomes active and its machine puts the splitter where the mouse is on the marking.
+                    new Cyvovo.Novapoint.Core.Network.LocationalHelper(marking, null, marking.FeatureType.LocationalAttributeTypes[0]);
+                    ApplicationBase application = ApplicationBase.Instance;
+                    SplitLocationalObjectInteractionController controller = new SplitLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = marking };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.SplitRoadObjectFSM.FSM>(application.FsmManager.Current);
+                    OSGParamArgs at = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), ScaleFactor = 1.0 };
+                    fsm.Reset(at);
+                    Assert.Equal("WaitForUserInputState", fsm.CurrentState.Name);
+
+                    // The splitter is taken and dragged to 400 m; confirmed, the marking ends there and a copy goes on.
+                    at.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.Equal("MovePointState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("MouseMove", new OSGParamArgs { MouseWorldCoords = new Point3D(120, 160, 10), ScaleFactor = 1.0 }));
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.True(fsm.Consume("FinishEditing", at));
+                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    QuadriFeatureSet features = model.Project.GetCompleteFeatureSet();
+                    Assert.Equal(3, features.Count);
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)features.GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.25, extent.Start, 6);
+                    Assert.Equal(0.4, extent.End, 6);
+                    QuadriFeatureItem rest = features.GetItem(2);
+                    Assert.Equal(marking.FeatureTypeId, rest.FeatureTypeId);
+                    extent = (QuadriLineExtentAttribute)rest.LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.4, extent.Start, 6);
+                    Assert.Equal(0.75, extent.End, 6);
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(2, model.Project.GetCompleteFeatureSet().Count);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

@@ -36,6 +36,9 @@ namespace Cyvovo.Novapoint.Core.Network
         private readonly Stack<List<KeyValuePair<int, double>>> m_undo = new Stack<List<KeyValuePair<int, double>>>();
         private readonly Stack<List<KeyValuePair<int, double>>> m_redo = new Stack<List<KeyValuePair<int, double>>>();
         private int m_activeGrip = -1;
+        private KeyValuePair<int, double>? m_splitter;
+        private System.ValueType m_modifyDate;
+        private static LocationalHelper s_lastInstance;
 
         /// <summary>
         /// A helper for locations on the net elements of <paramref name="model"/>.
@@ -43,6 +46,87 @@ namespace Cyvovo.Novapoint.Core.Network
         public LocationalHelper(QuadriModel model)
         {
             m_model = model;
+            s_lastInstance = this;
+        }
+
+        /// <summary>
+        /// The helper made last: that of the editor a machine started from it (the split machine) works on.
+        /// </summary>
+        public static LocationalHelper getLastInstance()
+        {
+            return s_lastInstance;
+        }
+
+        /// <summary>
+        /// The date the edits are made at: the part a split cuts off is valid from it.
+        /// </summary>
+        public void setModifyDateTime(System.ValueType modifyDate)
+        {
+            m_modifyDate = modifyDate;
+        }
+
+        /// <summary>
+        /// Places the splitter on the objects' line extents where they pass nearest the point, if that is within
+        /// distance of it; else it stays where it was.
+        /// </summary>
+        public void showSplitter(Cyvovo.Core.Math.Point3D point, double distance)
+        {
+            double nearest = distance;
+            foreach (QuadriLineExtentAttribute extent in GetLineExtents())
+            {
+                QuadriRefLink refLink = extent.RefLink;
+                double position = System.Math.Max(extent.Start, System.Math.Min(extent.End, Modeler.TopologyNetwork.Helper.GetRelativePosition(refLink, point)));
+                Cyvovo.Core.Math.Point3D? at = refLink.GetPointAt(position);
+                if (null != at && at.Value.Distance2D(point) <= nearest)
+                {
+                    nearest = at.Value.Distance2D(point);
+                    m_splitter = new KeyValuePair<int, double>(refLink.NetElementId, position);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Places the splitter at the position (0 to 1) on the net element, where one of the objects' line extents
+        /// lies there.
+        /// </summary>
+        public void showSplitter(int netElementId, double position)
+        {
+            if (GetLineExtents().Any(extent => extent.RefLink.NetElementId == netElementId && extent.Start <= position && position <= extent.End))
+                m_splitter = new KeyValuePair<int, double>(netElementId, position);
+        }
+
+        /// <summary>
+        /// True when the point is within distance of the splitter.
+        /// </summary>
+        public bool hitTestSplitter(Cyvovo.Core.Math.Point3D point, double distance)
+        {
+            Cyvovo.Core.Math.Point3D? at = GetSplitterPoint();
+            return null != at && at.Value.Distance2D(point) <= distance;
+        }
+
+        private Cyvovo.Core.Math.Point3D? GetSplitterPoint()
+        {
+            if (null == m_splitter || null == m_model)
+                return null;
+            return (m_model.Project.GetCompleteNetElementSet().GetItemFromID(m_splitter.Value.Key) as QuadriRefLink)?.GetPointAt(m_splitter.Value.Value);
+        }
+
+        /// <summary>
+        /// The line extents (on ref links) of the objects the helper edits.
+        /// </summary>
+        private List<QuadriLineExtentAttribute> GetLineExtents()
+        {
+            List<QuadriLineExtentAttribute> extents = new List<QuadriLineExtentAttribute>();
+            foreach (QuadriFeatureItem feature in m_objects.OfType<QuadriFeatureItem>())
+            {
+                for (int i = 0; i < feature.LocationalAttributes.Count; i++)
+                {
+                    QuadriLineExtentAttribute extent = feature.LocationalAttributes.GetLocationalAttributeAt(i) as QuadriLineExtentAttribute;
+                    if (null != extent && null != extent.RefLink)
+                        extents.Add(extent);
+                }
+            }
+            return extents;
         }
 
         /// <summary>
@@ -214,6 +298,9 @@ namespace Cyvovo.Novapoint.Core.Network
         {
             if (null == m_model || null == drawingTool)
                 return;
+            Cyvovo.Core.Math.Point3D? splitter = GetSplitterPoint();
+            if (null != splitter)
+                drawingTool.point(args, splitter.Value, GripSize * 2, System.Drawing.Color.Blue, false);
             QuadriNetElementSet netElements = m_model.Project.GetCompleteNetElementSet();
             List<Cyvovo.Core.Math.Point3D> stretch = new List<Cyvovo.Core.Math.Point3D>();
             int stretchLink = 0;
@@ -240,6 +327,8 @@ namespace Cyvovo.Novapoint.Core.Network
         public bool commit()
         {
             List<QuadriFeatureItem> features = m_objects.OfType<QuadriFeatureItem>().ToList();
+            if (null != m_splitter)
+                return split(features);
             if (0 == features.Count || 0 == m_locations.Count)
                 return false;
             List<ICommand> commands = new List<ICommand>();
@@ -259,6 +348,33 @@ namespace Cyvovo.Novapoint.Core.Network
             }
             Binder.Current.EditManager.Execute(new CompositeCommand(commands));
             m_locations.Clear();
+            return true;
+        }
+
+        /// <summary>
+        /// Splits each object whose line extent the splitter lies within in two there, as one undo step; the
+        /// splitter is then taken away. False when it lies within none.
+        /// </summary>
+        private bool split(List<QuadriFeatureItem> features)
+        {
+            KeyValuePair<int, double> splitter = m_splitter.Value;
+            System.DateTime? startDate = m_modifyDate is QuadriDateTime date ? date.DateTime : (System.DateTime?)null;
+            List<ICommand> commands = new List<ICommand>();
+            foreach (QuadriFeatureItem feature in features)
+            {
+                bool across = false;
+                for (int i = 0; i < feature.LocationalAttributes.Count; i++)
+                {
+                    QuadriLineExtentAttribute extent = feature.LocationalAttributes.GetLocationalAttributeAt(i) as QuadriLineExtentAttribute;
+                    across |= null != extent && null != extent.RefLink && extent.RefLink.NetElementId == splitter.Key && extent.Start < splitter.Value && splitter.Value < extent.End;
+                }
+                if (across)
+                    commands.Add(new Modeler.TopologyNetwork.SplitLocationalObjectCommand(feature, splitter.Key, splitter.Value, startDate));
+            }
+            if (0 == commands.Count)
+                return false;
+            Binder.Current.EditManager.Execute(new CompositeCommand(commands));
+            m_splitter = null;
             return true;
         }
 

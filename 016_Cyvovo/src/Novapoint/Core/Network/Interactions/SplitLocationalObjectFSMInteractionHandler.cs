@@ -14,7 +14,7 @@ namespace Cyvovo.Novapoint.Core.Network.Interactions
 		{
 		}
 
-        public override System.Type ControllerType => typeof(SplitLocationalObjectFSMInteractionHandler);
+        public override System.Type ControllerType => typeof(SplitLocationalObjectInteractionController);
 
         protected override Cyvovo.Core.FSM.FiniteStateMachine CreateFSM(Cyvovo.Core.Interaction.InteractionController interactionController)
 		{

@@ -153,6 +153,14 @@ namespace Cyvovo.Novapoint.Core.Network.SplitRoadObjectFSM
             }
         }
 
+        /// <summary>
+        /// The snapable objects collected that lie within distance of the point in plan.
+        /// </summary>
+        public List<ObjectInfo> findSnapableObjectsAtPoint(Point3D point, double distance)
+        {
+            return Helper.findSnapableObjectsAtPoint(m_snapableObjects, point.X, point.Y, distance);
+        }
+
         public void collectMoreSnapableObjects(QuadriRefLink refLink)
         {
             // Overwrites any cached entry for this net element; a null refLink throws here.
