@@ -10,6 +10,7 @@ using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.Modeler.Quantity.Engine;
+using Cyvovo.Novapoint.Extensions.Design.Templates;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
 using Cyvovo.Novapoint.Extensions.Design.Tools.UI;
 using Xunit;
@@ -155,6 +156,52 @@ namespace Cyvovo.Tests
                     var segment = Assert.Single(helper.GenerateSegments(trench.GUID.ToString()));
                     Assert.Equal(new object[] { "0-50", 0.0, 50.0, 12.5, 40.0, 60.0 },
                         new object[] { segment.SectionName, segment.From, segment.To, segment.Volume, segment.PercentageCutInFill, segment.PercentageCutInSoil });
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void AWaterAndSewerProjectTemplateGivesTheToolTheProjectInfoOfTheWaterAndSewerProgram()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Pipes.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Pipes\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\"><FeatureType id=\"1\" name=\"Pipe\" /></TypeRegistry>");
+            string project = Path.Combine(folder, "Pipes.wsp");
+            File.WriteAllText(project, "Pipes");
+            var models = new ModelSet();
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Pipes" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    var tool = (WaterSewerTool)application.ToolManager.Get(typeof(WaterSewerTool).FullName);
+                    QuadriTaskDefinition template = model.TaskTree.Root.CreateCompositeTaskDefinition(tool.Definition, "Template");
+                    try
+                    {
+                        application.ToolManager.Activate(tool, tool.CreateActivationArgs(model));
+                        ((ITaskCreator)tool).TemplateTaskDefinition = template;
+                        new WaterSewerProjectFileApplier().Apply(new DesignProjectFileInfo(project), tool);
+
+                        // The water and sewer program's project info names the project's folder as its source.
+                        Assert.Equal(folder, tool.Options.ExistingWsProjectInfo.DocumentElement.GetAttribute("sourcedirectorypath"));
+                        var serializer = new WaterSewerTaskSerializer();
+                        serializer.Initialize(template);
+                        Assert.Equal(project, serializer.MainProjectFile);
+                    }
+                    finally
+                    {
+                        application.ToolManager.CancelActiveTool();
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
                 }
             }
             finally

@@ -541,11 +541,15 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         {
             get { return "DesignModelStartup"; }
         }
+        /// <summary>
+        /// The design program's full path (RoadExePath): started by a bare file name, Mono does not look
+        /// for it in the working directory.
+        /// </summary>
         public String DesignModelExeFile
         {
             get
             {
-                return DesignModelStartupProcessName + ".exe";
+                return RoadExePath;
             }
         }
 

@@ -64,7 +64,11 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
 
         public string DesignModelStartupProcessName { get { return "DesignModelStartup"; } }
 
-        public string DesignModelExeFile { get { return DesignModelStartupProcessName + ".exe"; } }
+        /// <summary>
+        /// The design program's full path (RoadExePath): started by a bare file name, Mono does not look
+        /// for it in the working directory.
+        /// </summary>
+        public string DesignModelExeFile { get { return RoadExePath; } }
         #endregion
     }
 }
