@@ -13,7 +13,8 @@ namespace Cyvovo.Novapoint.Core
         private QuadriRefLinkPart m_refLinkPart;
 
         /// <summary>
-        /// Places the feature (or reference link part) on the network: a point extent at the location, a line extent
+        /// Places the feature (or reference link part) on the network: a point extent at the location (a node extent
+        /// when the location is a net node), a line extent
         /// from start to end, or a turn from the entry link (from start to the via node) to the exit link (from the
         /// node to end). A feature takes the first locational attribute type of its type of that kind, replacing
         /// the one it has of that type, as one undo step of the model. A command runs at most once.
@@ -43,6 +44,11 @@ namespace Cyvovo.Novapoint.Core
         private void Apply(nvdb.ProjectData project)
         {
             nvdb.ExtentType kind = 1 == m_eExtentType ? nvdb.ExtentType.Point : 2 == m_eExtentType ? nvdb.ExtentType.Line : nvdb.ExtentType.Turn;
+            nvdb.NetElementData at;
+            if (1 == m_eExtentType && project.NetElements.TryGetValue(m_connectingRefLinkIDs[0], out at) && at.IsNode)
+            {
+                kind = nvdb.ExtentType.NetNode;
+            }
             nvdb.LocationalAttributeData extent = new nvdb.LocationalAttributeData();
             extent.ExtentType = kind;
             extent.Direction = (int)QuadriDirection.Forward;

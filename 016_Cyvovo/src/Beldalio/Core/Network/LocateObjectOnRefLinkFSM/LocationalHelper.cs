@@ -37,6 +37,9 @@ namespace Cyvovo.Novapoint.Core.Network
         private readonly Stack<List<KeyValuePair<int, double>>> m_redo = new Stack<List<KeyValuePair<int, double>>>();
         private int m_activeGrip = -1;
         private KeyValuePair<int, double>? m_splitter;
+        private readonly HashSet<int> m_lockedGrips = new HashSet<int>();
+        private int m_highlightedGrip = -1;
+        private int m_selectedLine;
         private System.ValueType m_modifyDate;
         private static LocationalHelper s_lastInstance;
 
@@ -181,7 +184,7 @@ namespace Cyvovo.Novapoint.Core.Network
         /// </summary>
         public void moveActiveGrip(double position)
         {
-            if (!isGripActive())
+            if (!isGripActive() || m_lockedGrips.Contains(m_activeGrip + 1))
                 return;
             m_undo.Push(new List<KeyValuePair<int, double>>(m_locations));
             m_redo.Clear();
@@ -193,9 +196,254 @@ namespace Cyvovo.Novapoint.Core.Network
         /// </summary>
         public void moveActiveGrip(System.ValueType point)
         {
-            QuadriRefLink refLink = isGripActive() ? m_model.Project.GetCompleteNetElementSet().GetItemFromID(getActiveNetElementId()) as QuadriRefLink : null;
-            if (null != refLink)
-                moveActiveGrip(Modeler.TopologyNetwork.Helper.GetRelativePosition(refLink, (Cyvovo.Core.Math.Point3D)point));
+            QuadriNetElementItem netElement = isGripActive() ? m_model.Project.GetCompleteNetElementSet().GetItemFromID(getActiveNetElementId()) : null;
+            if (netElement is QuadriRefLink)
+                moveActiveGrip(Modeler.TopologyNetwork.Helper.GetRelativePosition((QuadriRefLink)netElement, (Cyvovo.Core.Math.Point3D)point));
+            else if (netElement is QuadriNetNode && !m_lockedGrips.Contains(m_activeGrip + 1))
+                moveActiveGripToNode((Cyvovo.Core.Math.Point3D)point);
+        }
+
+        /// <summary>
+        /// Moves the held grip, on a net node, to the net node nearest the point in plan; the move can be undone.
+        /// </summary>
+        private void moveActiveGripToNode(Cyvovo.Core.Math.Point3D point)
+        {
+            QuadriNetElementSet netElements = m_model.Project.GetCompleteNetElementSet();
+            QuadriNetNode nearest = null;
+            double distance = double.MaxValue;
+            for (int i = 0; i < netElements.Count; i++)
+            {
+                QuadriNetNode node = netElements.GetItem(i) as QuadriNetNode;
+                System.ValueType at = null == node ? null : Modeler.TopologyNetwork.Helper.GetPoint(node);
+                if (null != at && ((Cyvovo.Core.Math.Point3D)at).Distance2D(point) < distance)
+                {
+                    distance = ((Cyvovo.Core.Math.Point3D)at).Distance2D(point);
+                    nearest = node;
+                }
+            }
+            if (null == nearest || nearest.NetElementId == getActiveNetElementId())
+                return;
+            m_undo.Push(new List<KeyValuePair<int, double>>(m_locations));
+            m_redo.Clear();
+            m_locations[m_activeGrip] = new KeyValuePair<int, double>(nearest.NetElementId, 0.0);
+        }
+
+        /// <summary>
+        /// Where (0 to 1) along its net element the held grip lies; -1 when none is held.
+        /// </summary>
+        public double getActiveGripRelativePosition()
+        {
+            return isGripActive() ? m_locations[m_activeGrip].Value : -1.0;
+        }
+
+        /// <summary>
+        /// Holds the grip of the id: the location's place in their order, from 1.
+        /// </summary>
+        public void activateGrip(int gripId)
+        {
+            if (gripId >= 1 && gripId <= m_locations.Count)
+                m_activeGrip = gripId - 1;
+        }
+
+        /// <summary>
+        /// The ids of the grips lying where the held grip lies (at one point), to choose one of; all grips when none
+        /// is held.
+        /// </summary>
+        public List<int> getCandidateGripIDs()
+        {
+            Cyvovo.Core.Math.Point3D? held = isGripActive() ? GetLocationPoint(m_locations[m_activeGrip]) : null;
+            List<int> ids = new List<int>();
+            for (int i = 0; i < m_locations.Count; i++)
+            {
+                Cyvovo.Core.Math.Point3D? at = GetLocationPoint(m_locations[i]);
+                if (null == held || (null != at && at.Value.Distance2D(held.Value) <= GripSize))
+                    ids.Add(i + 1);
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// The name a grip is offered under: its id, its net element and where along it it lies.
+        /// </summary>
+        public string getGripName(int gripId)
+        {
+            if (gripId < 1 || gripId > m_locations.Count)
+                return gripId.ToString();
+            KeyValuePair<int, double> location = m_locations[gripId - 1];
+            return string.Format("{0}: {1} @ {2:0.###}", gripId, location.Key, location.Value);
+        }
+
+        /// <summary>
+        /// Draws the held grip highlighted until the highlight is cleared.
+        /// </summary>
+        public void highLightActive()
+        {
+            m_highlightedGrip = m_activeGrip;
+        }
+
+        /// <summary>
+        /// Clears the grip highlighted.
+        /// </summary>
+        public void clearHighLight()
+        {
+            m_highlightedGrip = -1;
+        }
+
+        /// <summary>
+        /// Makes the grip highlighted (the candidate chosen) the one held.
+        /// </summary>
+        public void makeCandidateActive()
+        {
+            if (m_highlightedGrip >= 0 && m_highlightedGrip < m_locations.Count)
+                m_activeGrip = m_highlightedGrip;
+        }
+
+        /// <summary>
+        /// True when the grip of the id is locked: it does not move.
+        /// </summary>
+        public bool GetGripLockState(int gripId)
+        {
+            return m_lockedGrips.Contains(gripId);
+        }
+
+        /// <summary>
+        /// Locks the grip of the id, or unlocks it when it is locked.
+        /// </summary>
+        public void ToggleGripLockUnlock(int gripId)
+        {
+            if (!m_lockedGrips.Remove(gripId))
+                m_lockedGrips.Add(gripId);
+        }
+
+        /// <summary>
+        /// The stretch drawn highlighted: that from the location before the one of the index (from 1) to it; 0 none.
+        /// </summary>
+        public void SetSelectedLine(int line)
+        {
+            m_selectedLine = line;
+        }
+
+        /// <summary>
+        /// True when the extent held is a single point: the locations make points, or a stretch not yet ended.
+        /// </summary>
+        public bool IsActivePointExtent()
+        {
+            return isGripActive() && (Extent.ExtentType.POINT == ExtentType || 1 == m_locations.Count);
+        }
+
+        /// <summary>
+        /// Takes away the extent held, as one step that can be undone: a stretch whole, or the point of the held grip
+        /// (the last one when none is held).
+        /// </summary>
+        public void removeActiveExtent()
+        {
+            if (0 == m_locations.Count)
+                return;
+            m_undo.Push(new List<KeyValuePair<int, double>>(m_locations));
+            m_redo.Clear();
+            if (Extent.ExtentType.LINE == ExtentType)
+                m_locations.Clear();
+            else
+                m_locations.RemoveAt(isGripActive() ? m_activeGrip : m_locations.Count - 1);
+            m_activeGrip = -1;
+            m_highlightedGrip = -1;
+            m_lockedGrips.Clear();
+        }
+
+        /// <summary>
+        /// True when the locations make a stretch each of whose locations the network joins to the next.
+        /// </summary>
+        public bool areAllLineExtentsContinue()
+        {
+            if (Extent.ExtentType.LINE != ExtentType || m_locations.Count < 2 || null == m_model)
+                return false;
+            QuadriNetElementSet netElements = m_model.Project.GetCompleteNetElementSet();
+            for (int i = 1; i < m_locations.Count; i++)
+            {
+                if (null == FindRoute(netElements, m_locations[i - 1], m_locations[i]))
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Moves the grip on the net element at the position (the held one for a position below 0, or the one
+        /// nearest the point the mouse was pressed at) onto the ref link <paramref name="newNetElementId"/>, where it
+        /// passes nearest the point. A stretch the network no longer joins takes it back. False when nothing moved.
+        /// </summary>
+        public bool changeRefLink(int netElementId, double position, System.ValueType mouseDownPosition, int newNetElementId, Cyvovo.Core.Math.Point3D point)
+        {
+            int index = position < 0.0 ? m_activeGrip : m_locations.FindIndex(location => location.Key == netElementId && System.Math.Abs(location.Value - position) < 1e-9);
+            if (index < 0 && mouseDownPosition is Cyvovo.Core.Math.Point3D)
+            {
+                double nearest = double.MaxValue;
+                for (int i = 0; i < m_locations.Count; i++)
+                {
+                    Cyvovo.Core.Math.Point3D? at = GetLocationPoint(m_locations[i]);
+                    if (null != at && at.Value.Distance2D((Cyvovo.Core.Math.Point3D)mouseDownPosition) < nearest)
+                    {
+                        nearest = at.Value.Distance2D((Cyvovo.Core.Math.Point3D)mouseDownPosition);
+                        index = i;
+                    }
+                }
+            }
+            QuadriRefLink target = null == m_model ? null : m_model.Project.GetCompleteNetElementSet().GetItemFromID(newNetElementId) as QuadriRefLink;
+            if (index < 0 || index >= m_locations.Count || null == target || m_lockedGrips.Contains(index + 1))
+                return false;
+            List<KeyValuePair<int, double>> before = new List<KeyValuePair<int, double>>(m_locations);
+            m_locations[index] = new KeyValuePair<int, double>(newNetElementId, Modeler.TopologyNetwork.Helper.GetRelativePosition(target, point));
+            if (Extent.ExtentType.LINE == ExtentType && m_locations.Count > 1 && !areAllLineExtentsContinue())
+            {
+                m_locations.Clear();
+                m_locations.AddRange(before);
+                return false;
+            }
+            m_undo.Push(before);
+            m_redo.Clear();
+            m_activeGrip = index;
+            return true;
+        }
+
+        /// <summary>
+        /// Takes the place of the object edited (the first) from its main locational attribute, that of the helper's
+        /// type or else its first: the node, the point, or the start and end of the stretch; its first grip held and
+        /// highlighted.
+        /// </summary>
+        public void setMainLocInfoOfEditingItemUsingHighLightPointVob()
+        {
+            QuadriFeatureItem feature = m_objects.OfType<QuadriFeatureItem>().FirstOrDefault();
+            QuadriLocationalAttributeSet attributes = null == feature ? null : feature.LocationalAttributes;
+            QuadriBaseLocationalAttribute main = null;
+            for (int i = 0; null != attributes && i < attributes.Count; i++)
+            {
+                QuadriBaseLocationalAttribute attribute = attributes.GetLocationalAttributeAt(i);
+                if (null == main || (null != m_locationalAttributeType && null != attribute.LocationalAttributeType && attribute.LocationalAttributeType.Id == m_locationalAttributeType.Id))
+                    main = attribute;
+            }
+            m_locations.Clear();
+            if (main is QuadriNetNodeExtentAttribute && null != ((QuadriNetNodeExtentAttribute)main).NetNode)
+                m_locations.Add(new KeyValuePair<int, double>(((QuadriNetNodeExtentAttribute)main).NetNode.NetElementId, 0.0));
+            else if (main is QuadriPointExtentAttribute && null != ((QuadriPointExtentAttribute)main).RefLink)
+                m_locations.Add(new KeyValuePair<int, double>(((QuadriPointExtentAttribute)main).RefLink.NetElementId, ((QuadriPointExtentAttribute)main).Location));
+            else if (main is QuadriLineExtentAttribute && null != ((QuadriLineExtentAttribute)main).RefLink)
+            {
+                m_locations.Add(new KeyValuePair<int, double>(((QuadriLineExtentAttribute)main).RefLink.NetElementId, ((QuadriLineExtentAttribute)main).Start));
+                m_locations.Add(new KeyValuePair<int, double>(((QuadriLineExtentAttribute)main).RefLink.NetElementId, ((QuadriLineExtentAttribute)main).End));
+            }
+            m_activeGrip = m_locations.Count > 0 ? 0 : -1;
+            m_highlightedGrip = m_activeGrip;
+        }
+
+        /// <summary>
+        /// The point a location stands at: along its ref link, or that of its net node.
+        /// </summary>
+        private Cyvovo.Core.Math.Point3D? GetLocationPoint(KeyValuePair<int, double> location)
+        {
+            QuadriNetElementItem netElement = null == m_model ? null : m_model.Project.GetCompleteNetElementSet().GetItemFromID(location.Key);
+            if (netElement is QuadriRefLink)
+                return ((QuadriRefLink)netElement).GetPointAt(location.Value);
+            System.ValueType point = netElement is QuadriNetNode ? Modeler.TopologyNetwork.Helper.GetPoint((QuadriNetNode)netElement) : null;
+            return null == point ? (Cyvovo.Core.Math.Point3D?)null : (Cyvovo.Core.Math.Point3D)point;
         }
 
         /// <summary>
@@ -301,15 +549,18 @@ namespace Cyvovo.Novapoint.Core.Network
             Cyvovo.Core.Math.Point3D? splitter = GetSplitterPoint();
             if (null != splitter)
                 drawingTool.point(args, splitter.Value, GripSize * 2, System.Drawing.Color.Blue, false);
-            QuadriNetElementSet netElements = m_model.Project.GetCompleteNetElementSet();
             List<Cyvovo.Core.Math.Point3D> stretch = new List<Cyvovo.Core.Math.Point3D>();
             int stretchLink = 0;
-            foreach (KeyValuePair<int, double> location in m_locations)
+            for (int i = 0; i < m_locations.Count; i++)
             {
-                Cyvovo.Core.Math.Point3D? point = (netElements.GetItemFromID(location.Key) as QuadriRefLink)?.GetPointAt(location.Value);
+                KeyValuePair<int, double> location = m_locations[i];
+                Cyvovo.Core.Math.Point3D? point = GetLocationPoint(location);
                 if (null == point)
                     continue;
-                drawingTool.point(args, point.Value, GripSize, System.Drawing.Color.Red, false);
+                drawingTool.point(args, point.Value, i == m_highlightedGrip ? GripSize * 2 : GripSize, m_lockedGrips.Contains(i + 1) ? System.Drawing.Color.Gray : System.Drawing.Color.Red, false);
+                Cyvovo.Core.Math.Point3D? previous = i > 0 && i == m_selectedLine ? GetLocationPoint(m_locations[i - 1]) : null;
+                if (null != previous)
+                    drawingTool.polyline(args, new List<Cyvovo.Core.Math.Point3D> { previous.Value, point.Value }, System.Drawing.Color.Yellow, false);
                 if (location.Key != stretchLink)
                     stretch.Clear();
                 stretchLink = location.Key;
@@ -384,6 +635,16 @@ namespace Cyvovo.Novapoint.Core.Network
         public void addLocation(int netElementId, double position)
         {
             m_locations.Add(new KeyValuePair<int, double>(netElementId, position));
+        }
+
+        /// <summary>
+        /// Adds the location on the net element at the position given as a number (0 to 1) or, on a ref link, as the
+        /// point where it passes nearest.
+        /// </summary>
+        public void addLocation(int netElementId, System.ValueType position)
+        {
+            QuadriRefLink refLink = position is Cyvovo.Core.Math.Point3D && null != m_model ? m_model.Project.GetCompleteNetElementSet().GetItemFromID(netElementId) as QuadriRefLink : null;
+            addLocation(netElementId, null != refLink ? Modeler.TopologyNetwork.Helper.GetRelativePosition(refLink, (Cyvovo.Core.Math.Point3D)position) : System.Convert.ToDouble(position));
         }
 
         /// <summary>

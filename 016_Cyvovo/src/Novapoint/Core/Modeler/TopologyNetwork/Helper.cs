@@ -523,6 +523,102 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         }
 
         /// <summary>
+        /// True when one of the feature's locational attributes places it on a net node.
+        /// </summary>
+        public static bool HasLocationalAttributeOnNetNode(QuadriFeatureItem feature)
+        {
+            QuadriLocationalAttributeSet locations = feature.LocationalAttributes;
+            for (int i = 0; null != locations && i < locations.Count; i++)
+            {
+                if (locations.GetLocationalAttributeAt(i) is QuadriNetNodeExtentAttribute)
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The natural extent of the road object: that of the type of its first locational attribute; left as it is
+        /// when the object has none.
+        /// </summary>
+        public static void GetExtentType(ref ManagedExtentType extentType, QuadriFeatureItem feature)
+        {
+            GetExtentType(ref extentType, feature.LocationalAttributes);
+        }
+
+        /// <summary>
+        /// The natural extent of the ref link part, as for a road object.
+        /// </summary>
+        public static void GetExtentType(ref ManagedExtentType extentType, QuadriRefLinkPart refLinkPart)
+        {
+            GetExtentType(ref extentType, refLinkPart.LocationalAttributes);
+        }
+
+        private static void GetExtentType(ref ManagedExtentType extentType, QuadriLocationalAttributeSet locations)
+        {
+            QuadriBaseLocationalAttribute first = null != locations && locations.Count > 0 ? locations.GetLocationalAttributeAt(0) : null;
+            if (null != first && null != first.LocationalAttributeType)
+                extentType = GetExtentType(first.LocationalAttributeType);
+        }
+
+        /// <summary>
+        /// Makes the road reference start (its from meter) where the one it is appended to ends: at the other's end
+        /// on the same ref link, else at the node the two links share nearest its start.
+        /// </summary>
+        public static void AdjustRoadRefFromMeter(QuadriFeatureItem roadRef, QuadriFeatureItem appendTo)
+        {
+            QuadriLineExtentAttribute line = null == roadRef ? null : GetFirstLineExtent(roadRef);
+            QuadriLineExtentAttribute other = null == appendTo ? null : GetFirstLineExtent(appendTo);
+            if (null == line || null == other)
+                return;
+            if (line.RefLink.NetElementId == other.RefLink.NetElementId)
+            {
+                if (other.End < line.End)
+                    line.Start = other.End;
+                return;
+            }
+            List<double> atNodes = getConnectedNetNodes(line.RefLink, other.RefLink).Select(node => GetNodeRelativeLength(node, line.RefLink.NetElementId))
+                .Where(at => at < line.End).OrderBy(at => System.Math.Abs(at - line.Start)).ToList();
+            if (atNodes.Count > 0)
+                line.Start = atNodes[0];
+        }
+
+        /// <summary>
+        /// Gives the road reference the line identifier (the whole number and list values: road category, number, ...)
+        /// of the one it is appended to, when both are of one type.
+        /// </summary>
+        public static void CopyRoadRefAttributes(QuadriFeatureItem roadRef, QuadriFeatureItem appendTo)
+        {
+            if (null == roadRef || null == appendTo || roadRef.FeatureTypeId != appendTo.FeatureTypeId)
+                return;
+            QuadriAttributeTypeSet types = roadRef.FeatureType.AttributeTypes;
+            for (int i = 0; i < types.Count; i++)
+            {
+                QuadriAttributeType type = types[i];
+                QuadriBaseAttribute value;
+                if ((type.ValueType == QuadriAttributeValueType.Enum || type.ValueType == QuadriAttributeValueType.Int)
+                    && appendTo.Attributes.TryGetAttribute(type.Id, out value) && null != value.GetValue())
+                {
+                    QuadriBaseAttribute target;
+                    if (!roadRef.Attributes.TryGetAttribute(type.Id, out target))
+                        target = roadRef.Attributes.CreateNewAttribute(type.Id);
+                    target.SetValue(value.GetValue());
+                }
+            }
+        }
+
+        private static QuadriLineExtentAttribute GetFirstLineExtent(QuadriFeatureItem feature)
+        {
+            QuadriLocationalAttributeSet locations = feature.LocationalAttributes;
+            for (int i = 0; null != locations && i < locations.Count; i++)
+            {
+                QuadriLineExtentAttribute line = locations.GetLocationalAttributeAt(i) as QuadriLineExtentAttribute;
+                if (null != line && null != line.RefLink)
+                    return line;
+            }
+            return null;
+        }
+
+        /// <summary>
         /// True when the feature's locations may be changed: it is not read-only and, with a reference feature type
         /// given, each of its locations lies on a net element made from a feature of that type.
         /// </summary>
@@ -630,6 +726,46 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             findLocationalObjects(found, refLink);
             return found.Where(info => info.Position.Distance2D(point) <= snapDistance)
                 .OrderBy(info => info.Position.Distance2D(point)).Take(maxSnapCount).ToList();
+        }
+
+        /// <summary>
+        /// The features placed on the net node (by a node extent), when the node lies within distance of the point, at
+        /// most maxSnapCount: each at the node's point.
+        /// </summary>
+        public static List<ObjectInfo> getSnapableLocationalObjects(QuadriNetNode node, Point3D point, double snapDistance, int maxSnapCount)
+        {
+            List<ObjectInfo> found = new List<ObjectInfo>();
+            ValueType at = GetPoint(node);
+            if (null == at || ((Point3D)at).Distance2D(point) > snapDistance)
+                return found;
+            QuadriFeatureSet features = node.GetAllFeatures();
+            for (int i = 0; null != features && i < features.Count && found.Count < maxSnapCount; i++)
+            {
+                QuadriFeatureItem feature = features.GetItem(i);
+                for (int j = 0; j < feature.LocationalAttributes.Count; j++)
+                {
+                    QuadriNetNodeExtentAttribute onNode = feature.LocationalAttributes.GetLocationalAttributeAt(j) as QuadriNetNodeExtentAttribute;
+                    if (null != onNode && null != onNode.NetNode && onNode.NetNode.NetElementId == node.NetElementId)
+                    {
+                        found.Add(new ObjectInfo(feature, node, (Point3D)at, 0.0, feature.ToString()));
+                        break;
+                    }
+                }
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// The ref links connected at the net node, when the node lies within distance of the point, at most
+        /// maxSnapCount: each at the node's point, with where along the link the node is.
+        /// </summary>
+        public static List<ObjectInfo> getConnectableObjects(QuadriNetNode node, Point3D point, double snapDistance, int maxSnapCount)
+        {
+            ValueType at = GetPoint(node);
+            if (null == at || ((Point3D)at).Distance2D(point) > snapDistance)
+                return new List<ObjectInfo>();
+            return GetConnectedRefLinks(node).Take(maxSnapCount)
+                .Select(link => new ObjectInfo(link, node, (Point3D)at, GetNodeRelativeLength(node, link.NetElementId), link.ToString())).ToList();
         }
 
         /// <summary>

@@ -240,6 +240,16 @@ namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM
         /// so the object's position is not updated when inofrmation from OSG is comming,
         /// so otsid2vob function should be call to force it refresh the data to object;
         /// </summary>
+        /// <summary>
+        /// True when the machine can edit on the model: it holds the object edited, whose locations may be changed.
+        /// </summary>
+        public bool canActive(IModel model)
+        {
+            QuadriFeatureItem feature = EditItem as QuadriFeatureItem;
+            return null != model && null != feature && ReferenceEquals(feature.Model, model)
+                && Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.CanModifyLocationalAttribute(feature, ReferenceFeatureTypeId);
+        }
+
         public void otsid2vobForMainLocInfoOnEditing()
         {
             Lhp.setMainLocInfoOfEditingItemUsingHighLightPointVob();

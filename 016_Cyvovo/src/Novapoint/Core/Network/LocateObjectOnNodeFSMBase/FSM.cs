@@ -163,9 +163,9 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnNodeFSMBase
                 };
                 fquery.SetFeatureInstances(featureReceiver.AddedFeatureIds);
 
-                // The search includes incomplete features, since newly created ones may not yet
-                // satisfy a full query.
-                QuadriFeatureSet fset = m_EditModel.Project.GetFeatures(fquery, searchIncomplete: true);
+                // The search includes incomplete features (the engine's query leaves none out), since
+                // newly created ones may not yet satisfy a full query.
+                QuadriFeatureSet fset = m_EditModel.Project.GetFeatures(fquery);
                 QuadriDateTime modifyDate = (QuadriDateTime)m_ModifyDate;
                 var ret = new List<QuadriFeatureItem>();
                 for (int j = 0; j < fset.Count; j++)
@@ -350,6 +350,57 @@ namespace Cyvovo.Novapoint.Core.Network.LocateObjectOnNodeFSMBase
             filteredIntersections = OsgEditionHelper.FilterNetNodesInLockSection(filteredIntersections, point);
             return filteredIntersections;
         }
+
+        /// <summary>
+        /// The net node under the mouse (outside lock sections) whose point lies nearest the mouse; null when none.
+        /// </summary>
+        public QuadriNetNode getNearestIntersectNode(OSGParamArgs pargs, bool excludeHistorical, bool allowOnlyMainRefLink)
+        {
+            if (null == pargs)
+            {
+                return null;
+            }
+            Point3D mouse = pargs.MouseWorldCoords;
+            return getIntersectNodes(pargs, excludeHistorical, allowOnlyMainRefLink)
+                .OrderBy(node => null == Helper.GetPoint(node) ? double.MaxValue : ((Point3D)Helper.GetPoint(node)).Distance2D(mouse)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Gathers, under the node's id, the objects at it near the point that a location can snap to.
+        /// </summary>
+        public void collectSnapableObjects(QuadriNetNode node, Point3D point, double snapDistance)
+        {
+            SnapableObjects[node.NetElementId] = getSnapableObjects(node, point, snapDistance);
+        }
+
+        /// <summary>
+        /// Offers the objects to snap to in the menu beside the mouse; each item holds its object.
+        /// </summary>
+        public void ShowMenu(ContextMenuStrip contextMenu, OSGParamArgs pargs, Point position, UiWindowBase activeWindow, List<ObjectInfo> snapableObjects, EventHandler clickMenuItem, EventHandler hoverMenuItem, EventHandler leaveMenuItem, EventHandler closedMenu)
+        {
+            contextMenu.Hide();
+            contextMenu.Items.Clear();
+            foreach (ObjectInfo snapableObject in snapableObjects)
+            {
+                ToolStripMenuItem item = new ToolStripMenuItem(Resources.SnapTo + " " + snapableObject.Name) { Tag = snapableObject };
+                item.Click += clickMenuItem;
+                item.MouseEnter += hoverMenuItem;
+                item.MouseLeave += leaveMenuItem;
+                contextMenu.Items.Add(item);
+            }
+            if (null != m_MenuClosed)
+            {
+                contextMenu.Closed -= m_MenuClosed;
+            }
+            m_MenuClosed = null == closedMenu ? null : new ToolStripDropDownClosedEventHandler((sender, e) => closedMenu(sender, e));
+            if (null != m_MenuClosed)
+            {
+                contextMenu.Closed += m_MenuClosed;
+            }
+            contextMenu.Show(activeWindow, position);
+        }
+
+        private ToolStripDropDownClosedEventHandler m_MenuClosed;
 
         protected List<ObjectInfo> getSnapableObjects(QuadriNetNode node, Point3D currentPoint, double snapDistance)
         {
