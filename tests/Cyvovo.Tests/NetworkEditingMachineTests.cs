@@ -69,6 +69,7 @@ namespace Cyvovo.Tests
             "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Qg4\" producer=\"NetworkEditingMachineTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
             "<FeatureType id=\"2\" name=\"Road marking\"><LocationalAttributeType id=\"201\" name=\"Location\" extent=\"Line\" /></FeatureType>" +
+            "<FeatureType id=\"3\" name=\"Signal\"><LocationalAttributeType id=\"301\" name=\"Node\" extent=\"NetNode\" /></FeatureType>" +
             "<NetElementType id=\"1\" name=\"Reference link\" />" +
             "<RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" />" +
             "</TypeRegistry>";
@@ -1239,6 +1240,59 @@ namespace Cyvovo.Tests
                 }
                 finally
                 {
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheRoadObjectOnNodeEditorMovesTheObjectToTheNodeItsGripIsDraggedToOnceConfirmed()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            ApplicationBase application = ApplicationBase.Instance;
+            Cyvovo.Core.Model.ModelSet models = ApplicationBase.DataManager.CurrentModelSet;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                Cyvovo.Core.Model.ModelSet active = new Cyvovo.Core.Model.ModelSet();
+                active.Models.Add(model);
+                active.ActiveModel = model;
+                ApplicationBase.DataManager.CurrentModelSet = active;
+                try
+                {
+                    // A signal on the node at the first link's start; the road object editor's controller on it starts
+                    // the node editor, its grip on that node.
+                    QuadriNetNode start = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(0, 0, 10), 0.001);
+                    QuadriNetNode meeting = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(300, 400, 10), 0.001);
+                    QuadriFeatureItem signal = model.Project.GetEmptyFeatureSet().CreateNewFeature(3);
+                    ((QuadriNetNodeExtentAttribute)signal.LocationalAttributes.CreateNewLocationalAttribute(301)).NetNode = start;
+                    var controller = new EditLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = signal, CanMoveNodeGrid = true };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM.FSM>(application.FsmManager.Current);
+                    Assert.Equal("EditingState", fsm.CurrentState.Name);
+                    OSGParamArgs at = new OSGParamArgs { MouseWorldCoords = new Point3D(0, 0, 10) };
+
+                    // The grip taken and dragged near the node where the links meet, let go and confirmed.
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.True(fsm.Consume("MouseMove", new OSGParamArgs { MouseWorldCoords = new Point3D(290, 390, 10) }));
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.Equal("EditingState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("FinishEditing", at));
+                    Assert.Equal("ExitEditingState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    QuadriNetNodeExtentAttribute onNode = (QuadriNetNodeExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(signal.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(meeting.NetElementId, onNode.NetNode.NetElementId);
+                    binder.EditManager.Undo();
+                    onNode = (QuadriNetNodeExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(signal.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(start.NetElementId, onNode.NetNode.NetElementId);
+                }
+                finally
+                {
+                    ApplicationBase.DataManager.CurrentModelSet = models;
                     Binder.Current = current;
                 }
             }

@@ -177,6 +177,27 @@ namespace Cyvovo.Novapoint.Core.Network.LocatePointsOnNodeFSM
         {
         }
 
+        /// <summary>
+        /// Adds a location on the net node picked (outside lock sections) for the object to be placed on, and draws
+        /// the locations.
+        /// </summary>
+        protected override unsafe void ExecuteAction(FSMStateArgs args)
+        {
+            FSM fsm = FSM as FSM;
+            OSGParamArgs osgArgs = args as OSGParamArgs;
+            if (null == fsm || null == osgArgs || null == fsm.LHP)
+            {
+                return;
+            }
+            int status = 0;
+            Cyvovo.Novapoint.Core.QuadriNetNode node = fsm.getPickedNode(osgArgs, true, &status);
+            if (null != node)
+            {
+                fsm.LHP.addLocation(node.NetElementId, 0.0);
+            }
+            fsm.LHP.draw(fsm.LastValidOsgArgs, fsm.DrawingTool);
+        }
+
         private void LeaveContextMenuItem(object sender, EventArgs e)
         {
             FSM fsm = FSM as FSM;
