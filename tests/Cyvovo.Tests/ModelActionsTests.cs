@@ -86,7 +86,9 @@ namespace Cyvovo.Tests
                             string.Join(",", bridges.TaskTree.TaskIndex.All.OfType<QuadriTaskDefinition>().Select(t => t.Name)),
                             string.Join(",", roads.TaskTree.TaskIndex.All.OfType<QuadriTaskDefinition>().Select(t => t.Name)),
                             (actions.Find("Cyvovo.Novapoint.Tools.ImportProcessActions.SelectConversionFile") != null).ToString(),
-                            (actions.Find("Cyvovo.Novapoint.Tools.ExportProcessActions.SelectConversionFile") != null).ToString()
+                            (actions.Find("Cyvovo.Novapoint.Tools.ExportProcessActions.SelectConversionFile") != null).ToString(),
+                            // The Home tab's Make Backup button (no target) backs up the active model.
+                            actions.Find("Cyvovo.Novapoint.QuadriModelActions.MakeBackup").IsAllowedToRun().ToString()
                         };
                     }
                     finally
@@ -110,7 +112,7 @@ namespace Cyvovo.Tests
                 domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "False", "True", "Bridges", "True", "Trench", "", "True", "True" }, job.Result);
+                Assert.Equal(new[] { "False", "True", "Bridges", "True", "Trench", "", "True", "True", "True" }, job.Result);
             }
             finally
             {

@@ -1,7 +1,11 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
+using Cyvovo.Beldalio.Forms.ObjectSizeWindow;
+using Cyvovo.Core.UI.Collections;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Forms.ObjectSizeWindow;
 using Xunit;
@@ -63,6 +67,43 @@ namespace Cyvovo.Tests
                     Assert.Equal(QuadriItemServerState.Deleted.ToString(), featureItems[1].Status);
                     Assert.True(featureItems.All(item => item.Size.Value > 0));
                     Assert.True(totalSize >= featureItems[0].Size.Value + featureItems[1].Size.Value);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TheRowsOfATaskAndAFeatureAreShownInOneGridSortedBySize()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ObjectSizeWindowTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string registryFile = Path.Combine(folder, "Drainage.xml");
+                File.WriteAllText(registryFile, Registry);
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Drainage" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                using (var form = new Form())
+                {
+                    model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                    model.TaskRoot.CreateTaskDefinition(new TaskTypeDefinition("ObjectSizeTestPipe", "Pipe", "Pipe of the test", new TaskPropertyDefinition[0]), "Pipe 1");
+                    var (_, items) = ObjectSizeUtilities.GetAllItems(model);
+
+                    // Bound as the window binds its rows: each row by the properties of the row interface.
+                    var grid = new DataGridView { AutoGenerateColumns = false, Dock = DockStyle.Fill };
+                    grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "Name" });
+                    grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "Size" });
+                    form.Controls.Add(grid);
+                    grid.DataSource = new SortableBindingList<IObjectSizeItem>(items);
+                    form.Show();
+                    grid.Sort(grid.Columns[1], ListSortDirection.Descending);
+
+                    string[] names = grid.Rows.Cast<DataGridViewRow>().Select(row => Convert.ToString(row.Cells[0].Value)).ToArray();
+                    Assert.Equal(items.OrderByDescending(item => item.Size.Value).Select(item => item.Name), names);
+                    Assert.Contains("Pipe 1", names);
+                    Assert.True(items.Count(item => item.Object is QuadriFeatureItem) == 1);
                 }
             }
             finally

@@ -8,7 +8,7 @@ namespace Cyvovo.Core.UI.Collections
     /// A <see cref="BindingList{T}"/> which can be sorted and filtered.
     /// </summary>
     /// <typeparam name="T">Generic type parameter.</typeparam>
-    public class SortableBindingList<T> : BindingList<T>
+    public class SortableBindingList<T> : BindingList<T>, ITypedList
     {
         #region Internal classes
 
@@ -304,6 +304,23 @@ namespace Cyvovo.Core.UI.Collections
 
             StableSortComparer stablecomparer = new StableSortComparer(comparer, originalOrder);
             list.Sort(stablecomparer);
+        }
+
+        /// <summary>
+        /// The properties of <typeparamref name="T"/>: a grid binds every row by them, also when the
+        /// items are of several classes.
+        /// </summary>
+        public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
+        {
+            return TypeDescriptor.GetProperties(typeof(T));
+        }
+
+        /// <summary>
+        /// The name of <typeparamref name="T"/>.
+        /// </summary>
+        public string GetListName(PropertyDescriptor[] listAccessors)
+        {
+            return typeof(T).Name;
         }
     }
 }
