@@ -4,14 +4,11 @@ using System.Reflection;
 using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using GeoSuite.Core;
-using GeoSuite.Core.Data.DbsEnums;
 using log4net;
 using Cyvovo.Core;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.QuadriModel;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Core.UI.OSG;
 
