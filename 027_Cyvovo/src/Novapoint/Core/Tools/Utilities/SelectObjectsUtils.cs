@@ -106,10 +106,7 @@ namespace Cyvovo.Novapoint.Core.Tools.Utilities
         /// </summary>
         public static QuadriFeatureQuery CreateQueryForSelection(QuadriFeatureSet features)
         {
-            var chosen = new System.Collections.Generic.List<QuadriFeatureItem>();
-            for (int i = 0; i < features.Count; i++)
-                chosen.Add(features.GetItem(i));
-            return QuadriFeatureQuery.CreateInstanceQuery(chosen);
+            return QuadriFeatureQuery.CreateInstanceQuery(features);
         }
 
         /// <summary>
