@@ -50,6 +50,12 @@ namespace Cyvovo.Tests
                 timer.Start();
             }
 
+            private static string CrsDialogText(QuadriModel model)
+            {
+                using (var dialog = new Cyvovo.Novapoint.Tools.CrsSettingForm(model, null, false))
+                    return dialog.Text;
+            }
+
             private void Run()
             {
                 ActionManager actions = ApplicationBase.Instance.ActionManager;
@@ -88,7 +94,9 @@ namespace Cyvovo.Tests
                             (actions.Find("Cyvovo.Novapoint.Tools.ImportProcessActions.SelectConversionFile") != null).ToString(),
                             (actions.Find("Cyvovo.Novapoint.Tools.ExportProcessActions.SelectConversionFile") != null).ToString(),
                             // The Home tab's Make Backup button (no target) backs up the active model.
-                            actions.Find("Cyvovo.Novapoint.QuadriModelActions.MakeBackup").IsAllowedToRun().ToString()
+                            actions.Find("Cyvovo.Novapoint.QuadriModelActions.MakeBackup").IsAllowedToRun().ToString(),
+                            // The dialog of the Coordinate Reference System action, with its geodetic parameters' selector.
+                            CrsDialogText(bridges)
                         };
                     }
                     finally
@@ -112,7 +120,7 @@ namespace Cyvovo.Tests
                 domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "False", "True", "Bridges", "True", "Trench", "", "True", "True", "True" }, job.Result);
+                Assert.Equal(new[] { "False", "True", "Bridges", "True", "Trench", "", "True", "True", "True", "Coordinate Reference System" }, job.Result);
             }
             finally
             {
