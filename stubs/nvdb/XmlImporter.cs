@@ -22,8 +22,30 @@ namespace Cyvovo.Core.IO.Quadri
         /// </summary>
         public static bool ImportProject(IntPtr project, string fileName)
         {
+            Dictionary<int, int> netElementIds = null;
+            Dictionary<int, int> featureIds;
+            try
+            {
+                return ImportProject(project, fileName, ref netElementIds, out featureIds);
+            }
+            catch (XmlImportException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Imports <paramref name="fileName"/> as <see cref="ImportProject(IntPtr, string)"/> does, listing the new
+        /// id of each net element (added to <paramref name="netElementIds"/>, made when null) and each feature of the
+        /// file by its id there; throws <see cref="XmlImportException"/> when the file can't be read.
+        /// </summary>
+        public static bool ImportProject(IntPtr project, string fileName, ref Dictionary<int, int> netElementIds, out Dictionary<int, int> featureIds)
+        {
             ProjectData target = NativeStore.Get<ProjectData>((void*)project);
             ProjectData source;
+            featureIds = new Dictionary<int, int>();
+            if (null == netElementIds)
+                netElementIds = new Dictionary<int, int>();
             try
             {
                 source = ProjectData.Load(fileName, target.TypeRegistry);
@@ -31,7 +53,7 @@ namespace Cyvovo.Core.IO.Quadri
             catch (Exception e) when (e is IOException || e is XmlException || e is FormatException || e is UnauthorizedAccessException)
             {
                 EngineLog.Write("QuadriXML '{0}' not read: {1}", fileName, e.Message);
-                return false;
+                throw new XmlImportException(string.Format("QuadriXML '{0}' not read: {1}", fileName, e.Message), e);
             }
             foreach (FeatureData feature in source.Features.Values)
             {
@@ -42,8 +64,6 @@ namespace Cyvovo.Core.IO.Quadri
                 }
             }
 
-            Dictionary<int, int> featureIds = new Dictionary<int, int>();
-            Dictionary<int, int> netElementIds = new Dictionary<int, int>();
             foreach (NetElementData netElement in source.NetElements.Values)
                 netElementIds[netElement.Id] = target.NextNetElementId++;
             foreach (FeatureData feature in source.Features.Values)

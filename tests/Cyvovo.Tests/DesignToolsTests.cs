@@ -88,7 +88,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheRoadRailwayWaterwayWaterSewerAndTrenchButtonsToolsMakeTheirDesignTasksOnAModel()
+        public void TheAlignmentRoadRailwayWaterwayWaterSewerAndTrenchButtonsToolsMakeTheirDesignTasksOnAModel()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
@@ -106,7 +106,8 @@ namespace Cyvovo.Tests
                     ApplicationBase.DataManager.CurrentModelSet = models;
                     try
                     {
-                        foreach (var button in new[] { Tuple.Create("TasksRoadButton", (TaskSerializerBase)new RoadTaskSerializer()),
+                        foreach (var button in new[] { Tuple.Create("TasksAlignmentButton", (TaskSerializerBase)new AlignmentTaskSerializer()),
+                            Tuple.Create("TasksRoadButton", (TaskSerializerBase)new RoadTaskSerializer()),
                             Tuple.Create("TasksRailwayButton", (TaskSerializerBase)new RailwayTaskSerializer()), Tuple.Create("TasksWaterwayButton", (TaskSerializerBase)new WaterwayTaskSerializer()),
                             Tuple.Create("TasksWaterSewerButton", (TaskSerializerBase)new WaterSewerTaskSerializer()), Tuple.Create("TasksTrenchButton", (TaskSerializerBase)new TrenchTaskSerializer()) })
                         {

@@ -67,6 +67,46 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// True when <paramref name="feature"/> is the line of a reference alignment: it holds a design curve, which a
+        /// reference link is made along.
+        /// </summary>
+        public static bool IsReferenceAlignmentFeature(QuadriFeatureItem feature)
+        {
+            return null != feature && feature.SpatialAttributes.ContainsSpatialType(QuadriSpatialType.DESIGN_CURVE_2D | QuadriSpatialType.DESIGN_CURVE_3D);
+        }
+
+        /// <summary>
+        /// Makes the reference link of <paramref name="feature"/> along its first curve (a link of the type registry's
+        /// first reference link type), or, when one was made from it already, lays that link along the curve again;
+        /// no task is made for it. Returns the alignment, or null when the feature has no curve.
+        /// </summary>
+        public static QuadriAlignment CreateNewOrUpdateRefLinkNoTask(QuadriFeatureItem feature)
+        {
+            double[][] points = null == feature ? null : QuadriNetElementSet.FirstCurve(feature);
+            if (null == points)
+            {
+                return null;
+            }
+            QuadriAlignment alignment = Create(feature);
+            if (null != alignment)
+            {
+                nvdb.NetElementData link = feature.Project.NativeData.NetElements[alignment.RefLink.NetElementId];
+                link.Points = System.Array.ConvertAll(points, p => (double[])p.Clone());
+                link.IsDirty = true;
+                return alignment;
+            }
+            foreach (nvdb.NetElementTypeData netElementType in feature.Project.NativeData.TypeRegistry.NetElementTypes.Values)
+            {
+                if (!netElementType.IsNode)
+                {
+                    return Create((QuadriRefLink)feature.Project.GetEmptyNetElementSet().CreateFromFeature(feature, netElementType.Id, false, 0.0, 0.0));
+                }
+            }
+            m_Log.WarnFormat("No reference link type in the type registry: no reference link made from '{0}'", feature);
+            return null;
+        }
+
+        /// <summary>
         /// The station at the start of the alignment.
         /// </summary>
         public double StartStation

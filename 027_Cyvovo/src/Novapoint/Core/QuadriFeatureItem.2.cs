@@ -377,6 +377,63 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Moves the feature's locational attributes (and the extents of its list extents) that lie on
+        /// <paramref name="oldNetElement"/> onto <paramref name="newNetElement"/>, at the same places; returns how many
+        /// were moved.
+        /// </summary>
+        public int ReplaceNetElementInLocationalAttributes(QuadriNetElementItem oldNetElement, QuadriNetElementItem newNetElement)
+        {
+            EnsureNotDisposed();
+            nvdb.FeatureData feature = NativeFeature;
+            int replaced = ReplaceNetElement(feature.LocationalAttributes, oldNetElement.NetElementId, newNetElement.NetElementId);
+            if (replaced > 0)
+            {
+                LocationalAttributesChanged(feature);
+            }
+            return replaced;
+        }
+
+        private static int ReplaceNetElement(List<nvdb.LocationalAttributeData> locationalAttributes, int oldId, int newId)
+        {
+            int replaced = 0;
+            foreach (nvdb.LocationalAttributeData locationalAttribute in locationalAttributes)
+            {
+                replaced += ReplaceNetElement(locationalAttribute.Items, oldId, newId);
+                if (locationalAttribute.NetElementId == oldId)
+                {
+                    locationalAttribute.NetElementId = newId;
+                    replaced++;
+                }
+                if (locationalAttribute.EntryNetElementId == oldId)
+                {
+                    locationalAttribute.EntryNetElementId = newId;
+                }
+                if (locationalAttribute.ExitNetElementId == oldId)
+                {
+                    locationalAttribute.ExitNetElementId = newId;
+                }
+            }
+            return replaced;
+        }
+
+        /// <summary>
+        /// Checks the feature against its type as <see cref="QuadriFeatureSet.ValidateFeatures(bool, bool, bool, out bool)"/>
+        /// does: the severity of the worst fault found, OK when none.
+        /// </summary>
+        public QuadriSeverity ValidateFeature()
+        {
+            EnsureNotDisposed();
+            List<ValidationResult> results = new List<ValidationResult>();
+            bool foundFatal;
+            QuadriFeatureSet.Create(Model, Project, new nvdb.FeatureData[] { NativeFeature }).ValidateFeatures(false, false, true, results, out foundFatal);
+            if (foundFatal)
+            {
+                return QuadriSeverity.Error;
+            }
+            return 0 == results.Count ? QuadriSeverity.OK : QuadriSeverity.Warning;
+        }
+
+        /// <summary>
         /// Marks <paramref name="feature"/> changed and lets LocationalAttributes read its locations again.
         /// </summary>
         private void LocationalAttributesChanged(nvdb.FeatureData feature)

@@ -235,6 +235,18 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Copies the net element <paramref name="source"/> into this set's project as <see
+        /// cref="CopyFrom(QuadriNetElementSet, QuadriNetElementIdList)"/> does, and returns the copy.
+        /// </summary>
+        public QuadriNetElementItem CopyFrom(QuadriNetElementItem source)
+        {
+            QuadriNetElementIdList netElementIdList = new QuadriNetElementIdList();
+            CopyFrom(Create(source.Model, source.Project, new[] { source.Project.NativeData.NetElements[source.NetElementId] }), netElementIdList);
+            nvdb.NetElementSetData data = NativeData;
+            return GetWrapper(data[data.Count - 1]);
+        }
+
+        /// <summary>
         /// Makes a reference link of <paramref name="netElementTypeId"/> along the first curve of
         /// <paramref name="feature"/> and adds it to the set: a top level link with ports at its start and end and
         /// one part between them (of the type registry's first reference link part type). The engine keeps curves as
@@ -247,16 +259,7 @@ namespace Cyvovo.Novapoint.Core
                 throw new ArgumentNullException("feature");
             }
 
-            double[][] points = null;
-            foreach (object value in feature.Project.NativeData.Features[feature.FeatureId].Attributes.Values)
-            {
-                double[][][] geometry = value as double[][][];
-                if (null != geometry && geometry.Length > 0 && geometry[0].Length >= 2)
-                {
-                    points = geometry[0];
-                    break;
-                }
-            }
+            double[][] points = FirstCurve(feature);
             if (null == points)
             {
                 throw new ArgumentException("The feature has no curve to make a reference link along", "feature");
@@ -289,6 +292,22 @@ namespace Cyvovo.Novapoint.Core
             data.Project.NetElements.Add(link.Id, link);
             data.Add(link);
             return GetWrapper(link);
+        }
+
+        /// <summary>
+        /// The points of the first curve of <paramref name="feature"/> (of two points or more), or null when it has none.
+        /// </summary>
+        internal static double[][] FirstCurve(QuadriFeatureItem feature)
+        {
+            foreach (object value in feature.Project.NativeData.Features[feature.FeatureId].Attributes.Values)
+            {
+                double[][][] geometry = value as double[][][];
+                if (null != geometry && geometry.Length > 0 && geometry[0].Length >= 2)
+                {
+                    return geometry[0];
+                }
+            }
+            return null;
         }
 
         /// <summary>

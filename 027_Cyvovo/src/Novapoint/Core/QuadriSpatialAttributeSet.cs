@@ -155,6 +155,71 @@ namespace Cyvovo.Novapoint.Core
             }
         }
 
+        /// <summary>
+        /// True when the feature holds a spatial attribute of one of the kinds in <paramref name="spatialTypes"/>.
+        /// </summary>
+        public bool ContainsSpatialType(QuadriSpatialType spatialTypes)
+        {
+            EnsureNotDisposed();
+            return 0 != FindAttributeTypeId(NativeData.Types.Values, spatialTypes, true);
+        }
+
+        /// <summary>
+        /// Gives the feature a design curve (of the first design curve type among <paramref name="spatialAttributeTypes"/>
+        /// that its own type has) along the first curve of <paramref name="source"/>; false when the source holds no
+        /// curve or no such type is at hand.
+        /// </summary>
+        public bool CreateDesignCurveFromCurve(QuadriSpatialAttributeSet source, QuadriSpatialAttributeTypeSet spatialAttributeTypes)
+        {
+            EnsureNotDisposed();
+            nvdb.AttributeSetData data = NativeData;
+            nvdb.AttributeSetData from = source.NativeData;
+            int curveTypeId = source.FindAttributeTypeId(from.Types.Values, QuadriSpatialType.Curve | QuadriSpatialType.MULTICURVE_2D | QuadriSpatialType.MULTICURVE_3D, true);
+            List<nvdb.AttributeTypeData> designCurveTypes = new List<nvdb.AttributeTypeData>();
+            for (int i = 0; i < spatialAttributeTypes.Count; i++)
+            {
+                nvdb.AttributeTypeData attributeType;
+                if (data.Types.TryGetValue(spatialAttributeTypes[i].Id, out attributeType))
+                {
+                    designCurveTypes.Add(attributeType);
+                }
+            }
+            int designCurveTypeId = FindAttributeTypeId(designCurveTypes, QuadriSpatialType.DESIGN_CURVE_2D | QuadriSpatialType.DESIGN_CURVE_3D, false);
+            if (0 == curveTypeId || 0 == designCurveTypeId)
+            {
+                return false;
+            }
+            data.Values[designCurveTypeId] = QuadriModel.CopyValue(from.Values[curveTypeId]);
+            QuadriBaseSpatialAttribute attribute;
+            if (m_Attributes.TryGetValue(designCurveTypeId, out attribute))
+            {
+                m_Attributes.Remove(designCurveTypeId);
+                attribute.Dispose();
+            }
+            if (null != data.Feature)
+            {
+                data.Feature.IsDirty = true;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The id of the first of <paramref name="attributeTypes"/> of one of the kinds <paramref name="spatialTypes"/>
+        /// (when <paramref name="held"/>, only of those the feature holds), 0 when none is.
+        /// </summary>
+        private Int32 FindAttributeTypeId(IEnumerable<nvdb.AttributeTypeData> attributeTypes, QuadriSpatialType spatialTypes, bool held)
+        {
+            foreach (nvdb.AttributeTypeData attributeType in attributeTypes)
+            {
+                if (attributeType.IsSpatial && (!held || NativeData.Values.ContainsKey(attributeType.Id)) &&
+                    0 != (spatialTypes & QuadriSpatialTypeHelper.ToManagedType((nvdb.SpatialType)attributeType.SpatialType)))
+                {
+                    return attributeType.Id;
+                }
+            }
+            return 0;
+        }
+
         public override QuadriBaseSpatialAttribute GetAttributeAt(Int32 index)
         {
             EnsureNotDisposed();

@@ -6147,6 +6147,17 @@ namespace Cyvovo.Novapoint.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
+        public int[] RuFeatureTypesAlignmentDesign {
+            get {
+                return ((int[])(this["RuFeatureTypesAlignmentDesign"]));
+            }
+            set {
+                this["RuFeatureTypesAlignmentDesign"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string VersionLastRun {
             get {

@@ -350,7 +350,12 @@ namespace Cyvovo.Novapoint.Core.IO
             TemplateQuadriXml = FeatureTemplate,
             ImportFromQuaidri = FeatureTemplate,
             TemplateUserInput = SelectedFeatureType,
-            ExistingDesignline = SelectedFeatureType
+            ExistingDesignline = SelectedFeatureType,
+            None = Unknown,
+            FromFeatureTemplate = FeatureTemplate,
+            FromSelectedFeatureType = SelectedFeatureType,
+            UserDefined = SelectedFeatureType,
+            ConnectToExistingFeature = ConnectToExisting
         }
 
         public CreationModes CreationMode

@@ -307,7 +307,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools
             // The output type is recorded as recently used on every store, including a zero id.
             AlignmentOptions.AddRecentlyUsedFeatureTypeId(options.OutFeatureTypeID);
             //store conversion-file parameters
-            m_ConversionFileHandler.StoreOptions(serializer);
+            m_ConversionFileHandler.StoreOptions(alignmentTaskSerializer);
             alignmentTaskSerializer.Phase = Options.Phase;
         }
 
@@ -739,7 +739,7 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools
                     {
                         QuadriNetElementQuery query =
                             QuadriNetElementQuery.CreateInstanceQuery(model.ModelId, netElIdMap.Values);
-                        QuadriNetElementSet netElSet = model.Project.GetNetElements(query);
+                        QuadriNetElementSet netElSet = model.Project.GetNetElements(query, false);
                         for (int i = 0; i < netElSet.Count; i++)
                         {
                             QuadriNetElementItem netElement = (QuadriNetElementItem)netElSet.GetItem(i);
