@@ -27,187 +27,103 @@ namespace Cyvovo.Tests
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             var tool = (IntersectionTool)application.ToolManager.Get(typeof(IntersectionTool).FullName);
-            string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string registryFile = Path.Combine(folder, "Roads.xml");
-            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\">" +
-                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
-            var models = new ModelSet();
-            try
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
-                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
-                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                QuadriTaskDefinition task = model.TaskTree.Root.CreateCompositeTaskDefinition(new IntersectionTaskSerializer().Definition, "Crossing");
+                tool.PerformTask(task);
+                Assert.Same(tool, application.ToolManager.ActiveTool);
+                Assert.Equal("Undefined", tool.Options.Phase);
+
+                // The settings page offers the phases; the one chosen is the tool's once saved.
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (sender, e) =>
                 {
-                    models.Models.Add(model);
-                    models.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = models;
-                    try
-                    {
-                        QuadriTaskDefinition task = model.TaskTree.Root.CreateCompositeTaskDefinition(new IntersectionTaskSerializer().Definition, "Crossing");
-                        tool.PerformTask(task);
-                        Assert.Same(tool, application.ToolManager.ActiveTool);
-                        Assert.Equal("Undefined", tool.Options.Phase);
+                    SettingsMainForm form = Application.OpenForms.OfType<SettingsMainForm>().FirstOrDefault();
+                    if (form == null)
+                        return;
+                    timer.Stop();
+                    timer.Dispose();
+                    var phases = Descendants(form).OfType<ComboBox>().Single();
+                    phases.SelectedItem = "Construction";
+                    Descendants(form).OfType<Button>().Single(b => b.Text == "Save to task").PerformClick();
+                };
+                timer.Start();
+                tool.SelectSettings();
+                Assert.Equal("Construction", tool.Options.Phase);
 
-                        // The settings page offers the phases; the one chosen is the tool's once saved.
-                        var timer = new Timer { Interval = 50 };
-                        timer.Tick += (sender, e) =>
-                        {
-                            SettingsMainForm form = Application.OpenForms.OfType<SettingsMainForm>().FirstOrDefault();
-                            if (form == null)
-                                return;
-                            timer.Stop();
-                            timer.Dispose();
-                            var phases = Descendants(form).OfType<ComboBox>().Single();
-                            phases.SelectedItem = "Construction";
-                            Descendants(form).OfType<Button>().Single(b => b.Text == "Save to task").PerformClick();
-                        };
-                        timer.Start();
-                        tool.SelectSettings();
-                        Assert.Equal("Construction", tool.Options.Phase);
-
-                        // What the tool's confirm stores in its task (the confirm's usage report asks the viewer
-                        // application, which a test application is not).
-                        var helper = (TaskPerformerHelper)typeof(TaskPerformerComprehensiveTool).GetProperty("Helper", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool);
-                        typeof(IntersectionTool).GetMethod("StoreOptions", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(DesignTaskSerializerBase) }, null)
-                            .Invoke(tool, new object[] { helper.TaskSerializer });
-                        var serializer = new IntersectionTaskSerializer();
-                        serializer.Initialize(task);
-                        Assert.Equal("Construction", serializer.Phase);
-                    }
-                    finally
-                    {
-                        application.ToolManager.CancelActiveTool();
-                        ApplicationBase.DataManager.CurrentModelSet = null;
-                    }
-                }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+                // What the tool's confirm stores in its task (the confirm's usage report asks the viewer
+                // application, which a test application is not).
+                var helper = (TaskPerformerHelper)typeof(TaskPerformerComprehensiveTool).GetProperty("Helper", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool);
+                typeof(IntersectionTool).GetMethod("StoreOptions", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(DesignTaskSerializerBase) }, null)
+                    .Invoke(tool, new object[] { helper.TaskSerializer });
+                var serializer = new IntersectionTaskSerializer();
+                serializer.Initialize(task);
+                Assert.Equal("Construction", serializer.Phase);
+            });
         }
 
         [Fact]
         public void TheRoadRailwayWaterwayWaterSewerAndTrenchButtonsToolsMakeTheirDesignTasksOnAModel()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string registryFile = Path.Combine(folder, "Roads.xml");
-            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
-            var models = new ModelSet();
-            try
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\" />", (model, folder) =>
             {
-                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
-                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                foreach (var button in new[] { Tuple.Create("TasksRoadButton", (TaskSerializerBase)new RoadTaskSerializer()),
+                    Tuple.Create("TasksRailwayButton", (TaskSerializerBase)new RailwayTaskSerializer()), Tuple.Create("TasksWaterwayButton", (TaskSerializerBase)new WaterwayTaskSerializer()),
+                    Tuple.Create("TasksWaterSewerButton", (TaskSerializerBase)new WaterSewerTaskSerializer()), Tuple.Create("TasksTrenchButton", (TaskSerializerBase)new TrenchTaskSerializer()) })
                 {
-                    models.Models.Add(model);
-                    models.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = models;
-                    try
-                    {
-                        foreach (var button in new[] { Tuple.Create("TasksRoadButton", (TaskSerializerBase)new RoadTaskSerializer()),
-                            Tuple.Create("TasksRailwayButton", (TaskSerializerBase)new RailwayTaskSerializer()), Tuple.Create("TasksWaterwayButton", (TaskSerializerBase)new WaterwayTaskSerializer()),
-                            Tuple.Create("TasksWaterSewerButton", (TaskSerializerBase)new WaterSewerTaskSerializer()), Tuple.Create("TasksTrenchButton", (TaskSerializerBase)new TrenchTaskSerializer()) })
-                        {
-                            string actionID = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == button.Item1).GetAttribute("ActionID");
-                            var tool = (TaskPerformerComprehensiveTool)application.ToolManager.Get(actionID);
-                            Assert.Equal(button.Item2.Definition.Tag, tool.Tag);
-                            QuadriTaskDefinition task = model.TaskTree.Root.CreateCompositeTaskDefinition(tool.Definition, button.Item1);
-                            Assert.Equal(tool.Tag, task.TaskTypeTag);
-                            Assert.True(tool.CanPerformTask(task), actionID);
-                        }
-                    }
-                    finally
-                    {
-                        ApplicationBase.DataManager.CurrentModelSet = null;
-                    }
+                    string actionID = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == button.Item1).GetAttribute("ActionID");
+                    var tool = (TaskPerformerComprehensiveTool)application.ToolManager.Get(actionID);
+                    Assert.Equal(button.Item2.Definition.Tag, tool.Tag);
+                    QuadriTaskDefinition task = model.TaskTree.Root.CreateCompositeTaskDefinition(tool.Definition, button.Item1);
+                    Assert.Equal(tool.Tag, task.TaskTypeTag);
+                    Assert.True(tool.CanPerformTask(task), actionID);
                 }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            });
         }
 
         [Fact]
         public void TheTrenchQuantityReportTakesTheTrenchesOfAWaterAndSewerTaskAndTheirSegmentsFromTheVolumeFile()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string registryFile = Path.Combine(folder, "Pipes.xml");
-            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Pipes\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\"><FeatureType id=\"1\" name=\"Pipe\" /></TypeRegistry>");
-            try
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Pipes", "<FeatureType id=\"1\" name=\"Pipe\" />", (model, folder) =>
             {
-                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
-                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Pipes" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
-                {
-                    Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition waterSewer = model.TaskTree.Root.CreateCompositeTaskDefinition(new WaterSewerTaskSerializer().Definition, "Water and sewer");
-                    QuadriTaskDefinition trench = waterSewer.CreateTaskDefinition(new TrenchTaskSerializer().Definition, "Trench 1");
-                    var helper = new WSQuantityHelper { Model = model };
-                    Assert.Equal(new[] { "Trench 1" }, helper.GetTrenches(waterSewer.GUID.ToString()).Select(t => t.Name));
+                Cyvovo.Beldalio.Core.QuadriCompositeTaskDefinition waterSewer = model.TaskTree.Root.CreateCompositeTaskDefinition(new WaterSewerTaskSerializer().Definition, "Water and sewer");
+                QuadriTaskDefinition trench = waterSewer.CreateTaskDefinition(new TrenchTaskSerializer().Definition, "Trench 1");
+                var helper = new WSQuantityHelper { Model = model };
+                Assert.Equal(new[] { "Trench 1" }, helper.GetTrenches(waterSewer.GUID.ToString()).Select(t => t.Name));
 
-                    // The water and sewer program names the trench by the Base64 text of its GUID's bytes; a section of no length is dropped.
-                    helper.VolumeFilePath = Path.Combine(folder, "Volumes.xml");
-                    File.WriteAllText(helper.VolumeFilePath, "<PipeVolumeInTrenches><Trenches><Trench TrenchTaskGUID=\"" + Convert.ToBase64String(trench.GUID.ToByteArray()) + "\"><Sections>" +
-                        "<Section SectionName=\"0-50\" Start=\"0\" End=\"50\" Volume=\"12.5\" PctCutInFill=\"40\" PctCutInSoil=\"60\" />" +
-                        "<Section SectionName=\"50\" Start=\"50\" End=\"50.00005\" Volume=\"0\" /></Sections></Trench></Trenches></PipeVolumeInTrenches>");
-                    var segment = Assert.Single(helper.GenerateSegments(trench.GUID.ToString()));
-                    Assert.Equal(new object[] { "0-50", 0.0, 50.0, 12.5, 40.0, 60.0 },
-                        new object[] { segment.SectionName, segment.From, segment.To, segment.Volume, segment.PercentageCutInFill, segment.PercentageCutInSoil });
-                }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+                // The water and sewer program names the trench by the Base64 text of its GUID's bytes; a section of no length is dropped.
+                helper.VolumeFilePath = Path.Combine(folder, "Volumes.xml");
+                File.WriteAllText(helper.VolumeFilePath, "<PipeVolumeInTrenches><Trenches><Trench TrenchTaskGUID=\"" + Convert.ToBase64String(trench.GUID.ToByteArray()) + "\"><Sections>" +
+                    "<Section SectionName=\"0-50\" Start=\"0\" End=\"50\" Volume=\"12.5\" PctCutInFill=\"40\" PctCutInSoil=\"60\" />" +
+                    "<Section SectionName=\"50\" Start=\"50\" End=\"50.00005\" Volume=\"0\" /></Sections></Trench></Trenches></PipeVolumeInTrenches>");
+                var segment = Assert.Single(helper.GenerateSegments(trench.GUID.ToString()));
+                Assert.Equal(new object[] { "0-50", 0.0, 50.0, 12.5, 40.0, 60.0 },
+                    new object[] { segment.SectionName, segment.From, segment.To, segment.Volume, segment.PercentageCutInFill, segment.PercentageCutInSoil });
+            });
         }
 
         [Fact]
         public void AWaterAndSewerProjectTemplateGivesTheToolTheProjectInfoOfTheWaterAndSewerProgram()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string registryFile = Path.Combine(folder, "Pipes.xml");
-            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Pipes\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\"><FeatureType id=\"1\" name=\"Pipe\" /></TypeRegistry>");
-            string project = Path.Combine(folder, "Pipes.wsp");
-            File.WriteAllText(project, "Pipes");
-            var models = new ModelSet();
-            try
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Pipes", "<FeatureType id=\"1\" name=\"Pipe\" />", (model, folder) =>
             {
-                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
-                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Pipes" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
-                {
-                    models.Models.Add(model);
-                    models.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = models;
-                    var tool = (WaterSewerTool)application.ToolManager.Get(typeof(WaterSewerTool).FullName);
-                    QuadriTaskDefinition template = model.TaskTree.Root.CreateCompositeTaskDefinition(tool.Definition, "Template");
-                    try
-                    {
-                        application.ToolManager.Activate(tool, tool.CreateActivationArgs(model));
-                        ((ITaskCreator)tool).TemplateTaskDefinition = template;
-                        new WaterSewerProjectFileApplier().Apply(new DesignProjectFileInfo(project), tool);
+                string project = Path.Combine(folder, "Pipes.wsp");
+                File.WriteAllText(project, "Pipes");
+                var tool = (WaterSewerTool)application.ToolManager.Get(typeof(WaterSewerTool).FullName);
+                QuadriTaskDefinition template = model.TaskTree.Root.CreateCompositeTaskDefinition(tool.Definition, "Template");
+                application.ToolManager.Activate(tool, tool.CreateActivationArgs(model));
+                ((ITaskCreator)tool).TemplateTaskDefinition = template;
+                new WaterSewerProjectFileApplier().Apply(new DesignProjectFileInfo(project), tool);
 
-                        // The water and sewer program's project info names the project's folder as its source.
-                        Assert.Equal(folder, tool.Options.ExistingWsProjectInfo.DocumentElement.GetAttribute("sourcedirectorypath"));
-                        var serializer = new WaterSewerTaskSerializer();
-                        serializer.Initialize(template);
-                        Assert.Equal(project, serializer.MainProjectFile);
-                    }
-                    finally
-                    {
-                        application.ToolManager.CancelActiveTool();
-                        ApplicationBase.DataManager.CurrentModelSet = null;
-                    }
-                }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+                // The water and sewer program's project info names the project's folder as its source.
+                Assert.Equal(folder, tool.Options.ExistingWsProjectInfo.DocumentElement.GetAttribute("sourcedirectorypath"));
+                var serializer = new WaterSewerTaskSerializer();
+                serializer.Initialize(template);
+                Assert.Equal(project, serializer.MainProjectFile);
+            });
         }
 
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)

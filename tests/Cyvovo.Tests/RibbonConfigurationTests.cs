@@ -134,6 +134,43 @@ namespace Cyvovo.Tests
                 }
             }
 
+            /// <summary>
+            /// Runs <paramref name="test"/> on a new local model named <paramref name="name"/>, of a type registry of
+            /// <paramref name="featureTypes"/>, made in a folder of its own (handed to the test, deleted after) and the
+            /// active model of the current model set; after it the active tool is cancelled and the set let go.
+            /// </summary>
+            public static void OnActiveModel(ApplicationBase application, string name, string featureTypes, Action<QuadriModel, string> test)
+            {
+                string folder = Path.Combine(Path.GetTempPath(), name + "_" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                string registryFile = Path.Combine(folder, name + ".xml");
+                File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"" + name + "\" standard=\"Test\" owner=\"Qg4\" producer=\"Cyvovo.Tests\">" + featureTypes + "</TypeRegistry>");
+                try
+                {
+                    using (ConfigureModel(application))
+                    using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, name + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                    {
+                        var models = new ModelSet();
+                        models.Models.Add(model);
+                        models.ActiveModel = model;
+                        ApplicationBase.DataManager.CurrentModelSet = models;
+                        try
+                        {
+                            test(model, folder);
+                        }
+                        finally
+                        {
+                            application.ToolManager.CancelActiveTool();
+                            ApplicationBase.DataManager.CurrentModelSet = null;
+                        }
+                    }
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+
             /// <summary>Takes the actions that ask the viewer application whether they may run (the extension manager's, the
             /// server actions, the model actions) out of the application.</summary>
             public static void SetViewerActionsAside(ApplicationBase application)

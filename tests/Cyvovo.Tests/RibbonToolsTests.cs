@@ -91,39 +91,14 @@ namespace Cyvovo.Tests
             // Without an active model the task tool cannot start.
             Assert.False(action.IsAllowedToRun());
 
-            string folder = Path.Combine(Path.GetTempPath(), "RibbonToolsTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string registryFile = Path.Combine(folder, "Roads.xml");
-            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"RibbonToolsTests\">" +
-                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
-            var models = new ModelSet();
-            try
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
-                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
-                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
-                {
-                    models.Models.Add(model);
-                    models.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = models;
-                    try
-                    {
-                        Assert.True(action.IsAllowedToRun());
-                        action.Execute();
-                        Assert.True(tool.IsActive);
-                        Assert.Same(tool, application.ToolManager.ActiveTool);
-                    }
-                    finally
-                    {
-                        application.ToolManager.CancelActiveTool();
-                        ApplicationBase.DataManager.CurrentModelSet = null;
-                    }
-                    Assert.False(tool.IsActive);
-                }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+                Assert.True(action.IsAllowedToRun());
+                action.Execute();
+                Assert.True(tool.IsActive);
+                Assert.Same(tool, application.ToolManager.ActiveTool);
+            });
+            Assert.False(tool.IsActive);
         }
     }
 }
