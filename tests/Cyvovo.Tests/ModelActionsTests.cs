@@ -5,6 +5,7 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Forms;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -86,6 +87,12 @@ namespace Cyvovo.Tests
                         ActionBase newTask = actions.Find("Cyvovo.Novapoint.NewTaskDefinitionAction.CreateNewTaskDefinition");
                         newTask.Execute(trench.Tag);
 
+                        // Search for Id: the search box of the active model finds its feature by id.
+                        int roadId = bridges.Project.GetEmptyFeatureSet().CreateNewFeature(1).FeatureId;
+                        actions.Find("Cyvovo.Novapoint.QuadriModelActions.SearchForId").Execute(bridges);
+                        var found = SimpleSearchDialog.Instance.FindObjectDelegate(roadId.ToString()) as QuadriFeatureItem;
+                        SimpleSearchDialog.Instance.Dispose();
+
                         Result = new[]
                         {
                             allowedOnActive.ToString(), allowedOnOther.ToString(), binder.ActiveModel.Name, newTask.IsAllowedToRun().ToString(),
@@ -93,10 +100,11 @@ namespace Cyvovo.Tests
                             string.Join(",", roads.TaskTree.TaskIndex.All.OfType<QuadriTaskDefinition>().Select(t => t.Name)),
                             (actions.Find("Cyvovo.Novapoint.Tools.ImportProcessActions.SelectConversionFile") != null).ToString(),
                             (actions.Find("Cyvovo.Novapoint.Tools.ExportProcessActions.SelectConversionFile") != null).ToString(),
-                            // The Home tab's Make Backup button (no target) backs up the active model.
+                            // The Home tab's Make Backup button (no target) may back up the active model.
                             actions.Find("Cyvovo.Novapoint.QuadriModelActions.MakeBackup").IsAllowedToRun().ToString(),
                             // The dialog of the Coordinate Reference System action, with its geodetic parameters' selector.
-                            CrsDialogText(bridges)
+                            CrsDialogText(bridges),
+                            (found?.FeatureId == roadId).ToString()
                         };
                     }
                     finally
@@ -109,7 +117,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheViewersSetActiveAndNewTaskActionsRunOnTheModelsOfItsBinder()
+        public void TheViewersModelActionsRunOnTheModelsOfItsBinder()
         {
             string program = typeof(NovapointViewer).Assembly.Location;
             var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
@@ -120,7 +128,7 @@ namespace Cyvovo.Tests
                 domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "False", "True", "Bridges", "True", "Trench", "", "True", "True", "True", "Coordinate Reference System" }, job.Result);
+                Assert.Equal(new[] { "False", "True", "Bridges", "True", "Trench", "", "True", "True", "True", "Coordinate Reference System", "True" }, job.Result);
             }
             finally
             {
