@@ -1297,5 +1297,54 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheNodeLocatingMachinePlacesTheObjectOnTheNodePickedInItsLockSection()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            string file;
+            int nodeId;
+            using (QuadriModel made = NewNetwork(out link, out marking))
+            {
+                Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.TopologyCleaner.createMissingNodes(made.Project.GetCompleteNetElementSet());
+                nodeId = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(link, new Point3D(0, 0, 10), 0.001).NetElementId;
+                made.Save();
+                file = made.FileName;
+            }
+            // The node at the road's start locked for editing, as the model server hands out sections.
+            foreach (string data in Directory.GetFiles(m_Folder, "*", SearchOption.AllDirectories).Where(f => File.ReadAllText(f).Contains("</Project>")))
+                File.WriteAllText(data, File.ReadAllText(data).Replace("</Project>", "<LockSection netElement=\"" + nodeId + "\" start=\"0\" end=\"0\" /></Project>"));
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = QuadriModel.CreateFromExisting(file))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The road object editor's controller on a signal not yet placed starts the node locating machine.
+                    QuadriFeatureItem signal = model.Project.GetEmptyFeatureSet().CreateNewFeature(3);
+                    QuadriNetNode node = (QuadriNetNode)model.Project.GetCompleteNetElementSet().GetItemFromID(nodeId);
+                    var controller = new EditLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = signal };
+                    ApplicationBase.Instance.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.LocatePointsOnNodeFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(0, 0, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(node, new Point3D(0, 0, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("CatchEntyPointState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.True(fsm.Consume("FinishEditing", click));
+                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    ApplicationBase.Instance.InteractionManager.Deactivate(controller);
+
+                    QuadriNetNodeExtentAttribute onNode = (QuadriNetNodeExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(signal.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(nodeId, onNode.NetNode.NetElementId);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }
