@@ -1299,7 +1299,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheNodeLocatingMachinePlacesTheObjectOnTheNodePickedInItsLockSection()
+        public void TheNodeLocatingMachinePlacesANewObjectOnTheNodePickedInItsLockSectionAndOpensTheNodeEditor()
         {
             Binder current = Binder.Current;
             QuadriRefLink link;
@@ -1322,10 +1322,12 @@ namespace Cyvovo.Tests
                 Binder.Current = binder;
                 try
                 {
-                    // The road object editor's controller on a signal not yet placed starts the node locating machine.
-                    QuadriFeatureItem signal = model.Project.GetEmptyFeatureSet().CreateNewFeature(3);
+                    // The create and locate controller for a signal starts the node locating machine.
+                    QuadriFeatureTypeItem type = model.Project.GetCompleteFeatureTypeSet().GetItemFromID(3);
                     QuadriNetNode node = (QuadriNetNode)model.Project.GetCompleteNetElementSet().GetItemFromID(nodeId);
-                    var controller = new EditLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = signal };
+                    Cyvovo.Core.Interaction.InteractionResult result = null;
+                    var controller = new CreateAndLocateObjectOnNetworkInteractionController(placed => result = placed)
+                        { CurrentModel = model, FeatureType = type, LocationalAttributeType = type.LocationalAttributeTypes[0], CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
                     ApplicationBase.Instance.InteractionManager.Activate(controller);
                     var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.LocatePointsOnNodeFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
                     OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(0, 0, 10) };
@@ -1333,12 +1335,14 @@ namespace Cyvovo.Tests
                     Assert.True(fsm.Consume("Mouse1Released", click));
                     Assert.Equal("CatchEntyPointState", fsm.CurrentState.Name);
                     Assert.True(fsm.Consume("Mouse1Released", click));
+                    // Confirmed, the signal is handed back placed on the node and the node editor opens on it.
                     Assert.True(fsm.Consume("FinishEditing", click));
-                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    Assert.Equal("BringUpFSMState", fsm.CurrentState.Name);
+                    Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
                     ApplicationBase.Instance.InteractionManager.Deactivate(controller);
 
-                    QuadriNetNodeExtentAttribute onNode = (QuadriNetNodeExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(signal.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
-                    Assert.Equal(nodeId, onNode.NetNode.NetElementId);
+                    QuadriFeatureItem signal = (QuadriFeatureItem)Assert.Single(((CreateAndLocateObjectOnNetworkInteractionResult)result).Items);
+                    Assert.Equal(nodeId, ((QuadriNetNodeExtentAttribute)signal.LocationalAttributes.GetLocationalAttributeAt(0)).NetNode.NetElementId);
                 }
                 finally
                 {
