@@ -1350,5 +1350,47 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheRoadObjectEditorMovesTheEndOfTheObjectsStretchToWhereItsGripIsDraggedOnceConfirmed()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The road object editor's controller on the marking (250 m to 750 m) starts the editor on its stretch.
+                    var controller = new EditLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = marking };
+                    ApplicationBase.Instance.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+                    Assert.Equal("EditingState", fsm.CurrentState.Name);
+
+                    // The end grip taken and dragged to 450 m, let go and confirmed.
+                    OSGParamArgs at = new OSGParamArgs { MouseWorldCoords = new Point3D(225, 300, 10), ScaleFactor = 1.0 };
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.Equal("MovePointState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("MouseMove", new OSGParamArgs { MouseWorldCoords = new Point3D(270, 360, 10), ScaleFactor = 1.0 }));
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.True(fsm.Consume("FinishEditing", at));
+                    Assert.Equal("ExitEditingState", fsm.CurrentState.Name);
+                    ApplicationBase.Instance.InteractionManager.Deactivate(controller);
+
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.25, extent.Start, 6);
+                    Assert.Equal(0.9, extent.End, 6);
+                    binder.EditManager.Undo();
+                    extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.75, extent.End, 6);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

@@ -237,6 +237,25 @@ namespace Cyvovo.Novapoint.Core.Network
         }
 
         /// <summary>
+        /// The id of the grip nearest the point within distance of it in plan; 0 when none is.
+        /// </summary>
+        public int hitTestGrip(Cyvovo.Core.Math.Point3D point, double distance)
+        {
+            int gripId = 0;
+            double nearest = distance;
+            for (int i = 0; i < m_locations.Count; i++)
+            {
+                Cyvovo.Core.Math.Point3D? at = GetLocationPoint(m_locations[i]);
+                if (null != at && at.Value.Distance2D(point) <= nearest)
+                {
+                    nearest = at.Value.Distance2D(point);
+                    gripId = i + 1;
+                }
+            }
+            return gripId;
+        }
+
+        /// <summary>
         /// Holds the grip of the id: the location's place in their order, from 1.
         /// </summary>
         public void activateGrip(int gripId)

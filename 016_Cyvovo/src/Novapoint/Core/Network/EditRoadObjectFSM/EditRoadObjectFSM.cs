@@ -537,6 +537,31 @@ namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM
   class StartDrawSampleState : FSMStartState
   {
     public StartDrawSampleState() : base("StartDrawSampleState") { }
+
+    /// <summary>
+    /// Makes the locational helper on the items edited (once), by the locational attribute type of the road
+    /// object's place when none is given, with that place as its grips; draws them and waits for the user.
+    /// </summary>
+    protected override void ExecuteAction(FSMStateArgs args)
+    {
+      FSM fsm = FSM as FSM;
+      if(null == fsm || null == fsm.EditItem) { return; }
+      if(null == fsm.Lhp)
+      {
+        QuadriFeatureItem roadObject = fsm.EditItem as QuadriFeatureItem;
+        if(null == fsm.LocationalAttributeType && null != roadObject && roadObject.LocationalAttributes.Count > 0)
+        {
+          fsm.LocationalAttributeType = roadObject.LocationalAttributes.GetLocationalAttributeAt(0).LocationalAttributeType;
+        }
+        fsm.createLocationalHelper();
+        fsm.Lhp.setMainLocInfoOfEditingItemUsingHighLightPointVob();
+        fsm.Lhp.releaseLock();
+      }
+      fsm.enableSelectObjectContextMenu(false);
+      fsm.Lhp.draw(fsm.LastValidOsgArgs, fsm.DrawingTool);
+      fsm.ShowToolTip(Resources.PressEnterToFinish);
+      fsm.Consume("drawn_already", args);
+    }
   }
 
   class PushUndoStackState : FSMRegularState
@@ -763,6 +788,20 @@ namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM
   class MovePointState : FSMRegularState
   {
     public MovePointState() : base("MovePointState") { }
+
+    /// <summary>
+    /// The grip held follows the mouse along its net element.
+    /// </summary>
+    protected override void ExecuteAction(FSMStateArgs args)
+    {
+      FSM fsm = FSM as FSM;
+      OSGParamArgs osgArgs = args as OSGParamArgs;
+      if(null != fsm && null != osgArgs && fsm.Lhp.isGripActive())
+      {
+        fsm.Lhp.moveActiveGrip(osgArgs.MouseWorldCoords);
+        fsm.Lhp.draw(fsm.LastValidOsgArgs, fsm.DrawingTool);
+      }
+    }
   }
 
   class MoveLineState : FSMRegularState
@@ -782,6 +821,24 @@ namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM
   class EditingState : FSMRegularState
   {
     public EditingState() : base("EditingState") { }
+
+    /// <summary>
+    /// A click on a grip takes it (its place kept to go back to) for moving.
+    /// </summary>
+    protected override void ExecuteAction(FSMStateArgs args)
+    {
+      FSM fsm = FSM as FSM;
+      OSGParamArgs osgArgs = args as OSGParamArgs;
+      if(null == fsm || null == osgArgs) { return; }
+      int gripId = fsm.Lhp.hitTestGrip(osgArgs.MouseWorldCoords, OsgEditionHelper.getScaledSnapDistance(osgArgs));
+      if(0 != gripId)
+      {
+        fsm.Lhp.activateGrip(gripId);
+        fsm.OriginActiveNetElementId = fsm.Lhp.getActiveNetElementId();
+        fsm.OriginActiveGripRelPos = fsm.Lhp.getActiveGripRelativePosition();
+        fsm.Consume("MousePressedOnGrip", args);
+      }
+    }
   }
   #endregion States
 }
