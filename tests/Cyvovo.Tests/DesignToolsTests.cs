@@ -131,6 +131,54 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void TheLandUsePlanningButtonsToolMakesItsTaskOnAModelAndKeepsThePlanIdInIt()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string actionID = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksLandUsePlanningButton").GetAttribute("ActionID");
+            var tool = (LandUsePlanningTool)application.ToolManager.Get(actionID);
+            string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Plans.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Plans\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\"><FeatureType id=\"1\" name=\"Area\" /></TypeRegistry>");
+            var models = new ModelSet();
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Plans" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    try
+                    {
+                        QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(tool.Definition, "Zoning plan");
+                        Assert.Equal(LandUsePlanningTaskSerializer.TAG, task.TaskTypeTag);
+                        tool.PerformTask(task);
+                        Assert.Same(tool, application.ToolManager.ActiveTool);
+
+                        // What the tool's confirm stores in its task: the plan id read into its options.
+                        tool.Options.PlanId = "2024001";
+                        var helper = (TaskPerformerHelper)typeof(TaskPerformerComprehensiveTool).GetProperty("Helper", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool);
+                        typeof(LandUsePlanningTool).GetMethod("StoreOptions", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(DesignTaskSerializerBase) }, null)
+                            .Invoke(tool, new object[] { helper.TaskSerializer });
+                        var serializer = new LandUsePlanningTaskSerializer();
+                        serializer.Initialize(task);
+                        Assert.Equal("2024001", serializer.AllInstancesPlanId);
+                    }
+                    finally
+                    {
+                        application.ToolManager.CancelActiveTool();
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void TheTrenchQuantityReportTakesTheTrenchesOfAWaterAndSewerTaskAndTheirSegmentsFromTheVolumeFile()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);

@@ -12,7 +12,7 @@ namespace Cyvovo.Novapoint.Core
     /// The rest of QuadriFeatureSet: a set of features of a project on the engine's feature set, with the features
     /// read by position or id, made, deleted and validated.
     /// </summary>
-    public partial class QuadriFeatureSet
+    public partial class QuadriFeatureSet : IEnumerable<QuadriFeatureItem>
     {
         #region Constructors
 
@@ -117,6 +117,11 @@ namespace Cyvovo.Novapoint.Core
             {
                 yield return GetItemFromIndex(i);
             }
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
 
         /// <summary>

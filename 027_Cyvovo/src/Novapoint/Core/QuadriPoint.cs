@@ -41,5 +41,18 @@ namespace Cyvovo.Novapoint.Core
             double[] point = (double[])nvdb.NativeStore.Get<IList>(m_PointSet.NativeSet)[m_IndexInSet];
             return new Point2D(point[0], point[1]);
         }
+
+        /// <summary>
+        /// The shape attributes kept with the point (capture dates, quality, ...). The engine keeps a point as its
+        /// coordinates alone, so they are all unset.
+        /// </summary>
+        public QuadriShapeAttributeSet ShapeAttributes
+        {
+            get
+            {
+                EnsureNotDisposed();
+                return new QuadriShapeAttributeSet();
+            }
+        }
     }
 }

@@ -234,6 +234,8 @@ namespace Cyvovo.Novapoint.Core
                     return new QuadriMultiSurface3DAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
                 case QuadriSpatialType.SOLID:
                     return new QuadriSolidAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
+                case QuadriSpatialType.ANNOTATION_T:
+                    return new QuadriAnnotationAttribute(Model, Project, spatialAttributeSet, ensureAttributeCurrent);
                 default:
                     throw new NotSupportedException(string.Format("Spatial attributes of type {0} are not supported", spatialType));
             }

@@ -102,8 +102,8 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         private bool HasReadOnlyInCalculationBase()
         {
             // Any read-only feature in the selection blocks the whole confirm.
-            var currentFeatures = CalculationBasisHandler.CalcBasisQueryTool.Options.CurrentFeatures;
-            var features = currentFeatures.Select(itm => itm.ObjectItem as Core.QuadriFeatureItem);
+            var currentFeatures = CalculationBasisHandler.CalcBasisQueryTool.Options.CurrentFeatures ?? CalculationBasisHandler.CalcBasisQueryTool.Options.RunCurrentQuery(true);
+            var features = currentFeatures ?? Enumerable.Empty<Core.QuadriFeatureItem>();
             foreach (var f in features)
             {
                 if (f.ReadOnly)
@@ -117,8 +117,8 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         /// </summary>
         private void GetAttributes()
         {
-            var currentFeatures = CalculationBasisHandler.CalcBasisQueryTool.Options.CurrentFeatures;
-            var features = currentFeatures.Select(itm => itm.ObjectItem as Core.QuadriFeatureItem);
+            var currentFeatures = CalculationBasisHandler.CalcBasisQueryTool.Options.CurrentFeatures ?? CalculationBasisHandler.CalcBasisQueryTool.Options.RunCurrentQuery(true);
+            var features = currentFeatures ?? Enumerable.Empty<Core.QuadriFeatureItem>();
 
             // Every matching feature writes into the same options, so with several features
             // selected the last one read decides the values.
@@ -224,8 +224,8 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         {
             LandUsePlanningToolOptions toolOptions = this.Options;
             string projectSystemCountryCode = Novapoint.Instance.Environment.CountryCode;
-            var currentFeatures = CalculationBasisHandler.CalcBasisQueryTool.Options.CurrentFeatures;
-            var features = currentFeatures.Select(itm => itm.ObjectItem as Core.QuadriFeatureItem);
+            var currentFeatures = CalculationBasisHandler.CalcBasisQueryTool.Options.CurrentFeatures ?? CalculationBasisHandler.CalcBasisQueryTool.Options.RunCurrentQuery(true);
+            var features = currentFeatures ?? Enumerable.Empty<Core.QuadriFeatureItem>();
 
             Core.QuadriModel activeModel = Cyvovo.Core.Application.ApplicationBase.DataManager.ActiveModel as Core.QuadriModel;
             Core.QuadriFeatureSet featureSet = activeModel.Project.GetCompleteFeatureSet();
@@ -329,7 +329,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
                                         Core.QuadriEnumValue enumValue = null;
                                         //Henter ut MetaModelen
                                         Core.QuadriModel activeMetaModel = Cyvovo.Core.Application.ApplicationBase.DataManager.ActiveModel as Core.QuadriModel;
-                                        Core.QuadriMetaModel metaModel = new Core.QuadriMetaModel(activeMetaModel);
+                                        Cyvovo.Beldalio.Core.QuadriMetaModel metaModel = new Cyvovo.Beldalio.Core.QuadriMetaModel(activeMetaModel);
                                         //Henter data om et attribut som skal settes
                                         Core.QuadriAttributeType attributeType = metaModel.AttributeTypes.Find(fylkesnummer);
                                         if (attributeType != null)
@@ -363,7 +363,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
                                         Core.QuadriEnumValue enumValue = null;
 
                                         Core.QuadriModel activeMetaModel = Cyvovo.Core.Application.ApplicationBase.DataManager.ActiveModel as Core.QuadriModel;
-                                        Core.QuadriMetaModel metaModel = new Core.QuadriMetaModel(activeMetaModel);
+                                        Cyvovo.Beldalio.Core.QuadriMetaModel metaModel = new Cyvovo.Beldalio.Core.QuadriMetaModel(activeMetaModel);
                                         Core.QuadriAttributeType attributeType = metaModel.AttributeTypes.Find(kommunenummer);
 
                                         if (attributeType != null)
@@ -447,7 +447,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
                 enumValue = Convert.ToInt32(enumValue).ToString();
 
             Core.QuadriModel activeModel = Cyvovo.Core.Application.ApplicationBase.DataManager.ActiveModel as Core.QuadriModel;
-            Core.QuadriMetaModel metaModel = new Core.QuadriMetaModel(activeModel);
+            Cyvovo.Beldalio.Core.QuadriMetaModel metaModel = new Cyvovo.Beldalio.Core.QuadriMetaModel(activeModel);
             Core.QuadriAttributeType attributeType = metaModel.AttributeTypes.Find(attributeTypePid);
 
             if (attributeType != null)
@@ -651,7 +651,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         protected override void InitializeOptions(Core.TaskSerializerBase taskSerializer)
         {
             LandUsePlanningToolOptions toolOptions = this.Options;
-            Core.IO.LandUsePlanningTaskSerializer planningSerializer = (Core.IO.LandUsePlanningTaskSerializer)taskSerializer;
+            Cyvovo.Beldalio.Core.IO.LandUsePlanningTaskSerializer planningSerializer = (Cyvovo.Beldalio.Core.IO.LandUsePlanningTaskSerializer)taskSerializer;
 
             // Batches the option changes so that listeners are notified once when EndUpdate runs,
             // including after an exception.
@@ -685,7 +685,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         /// <param name="serializer">Task serializer to store options in.</param>
         protected override void StoreOptions(Core.IO.DesignTaskSerializerBase serializer)
         {
-            var planningSerializer = (Core.IO.LandUsePlanningTaskSerializer)serializer;
+            var planningSerializer = (Cyvovo.Beldalio.Core.IO.LandUsePlanningTaskSerializer)serializer;
             LandUsePlanningToolOptions toolOptions = this.Options;
 
             base.StoreOptions(serializer);
@@ -693,8 +693,8 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
             // execution.
             if (this.Mode == Cyvovo.Core.Tools.ToolMode.Read)
             {
-                var currentFeatures = CalculationBasisHandler.CalcBasisQueryTool.Options.CurrentFeatures;
-                var features = currentFeatures.Select(itm => itm.ObjectItem as Core.QuadriFeatureItem);
+                var currentFeatures = CalculationBasisHandler.CalcBasisQueryTool.Options.CurrentFeatures ?? CalculationBasisHandler.CalcBasisQueryTool.Options.RunCurrentQuery(true);
+                var features = currentFeatures ?? Enumerable.Empty<Core.QuadriFeatureItem>();
                 var featureQuery = Core.QuadriFeatureQuery.CreateInstanceQuery(features);
                 Helper.CurrentTaskDefinition.LastExecution.ResultQuery = featureQuery;
             }
@@ -724,7 +724,7 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         /// <returns>A new task serializer for this tool.</returns>
         protected override Core.TaskSerializerBase CreateTaskSerializer()
         {
-            return new Core.IO.LandUsePlanningTaskSerializer();
+            return new Cyvovo.Beldalio.Core.IO.LandUsePlanningTaskSerializer();
         }
 
 
