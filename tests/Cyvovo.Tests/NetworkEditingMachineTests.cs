@@ -1338,8 +1338,10 @@ namespace Cyvovo.Tests
                     // Confirmed, the signal is handed back placed on the node and the node editor opens on it.
                     Assert.True(fsm.Consume("FinishEditing", click));
                     Assert.Equal("BringUpFSMState", fsm.CurrentState.Name);
-                    Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+                    var editor = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
                     ApplicationBase.Instance.InteractionManager.Deactivate(controller);
+                    // The node editor runs on after the controller that opened it: the next test's machines start afresh.
+                    ApplicationBase.Instance.FsmManager.RemoveFSM(editor);
 
                     QuadriFeatureItem signal = (QuadriFeatureItem)Assert.Single(((CreateAndLocateObjectOnNetworkInteractionResult)result).Items);
                     Assert.Equal(nodeId, ((QuadriNetNodeExtentAttribute)signal.LocationalAttributes.GetLocationalAttributeAt(0)).NetNode.NetElementId);
