@@ -1392,5 +1392,57 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheRoadObjectEditorsMenuSplitsTheObjectWhereItWasRightClickedAndTheEditorGoesOnWithTheFirstPart()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            ApplicationBase application = ApplicationBase.Instance;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            using (var host = new System.Windows.Forms.Form())
+            using (var window = new Cyvovo.Novapoint.Core.UI.OSG.Window3D())
+            {
+                Binder.Current = binder;
+                // A 3D view, the active window, for the menu to show in.
+                application.UI.WindowManager.Windows.Add(window);
+                host.Controls.Add(window);
+                try
+                {
+                    host.Show();
+                    typeof(Cyvovo.Core.UI.UiWindowManager).GetMethod("ActivateWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(application.UI.WindowManager, new object[] { window });
+                    var controller = new EditLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = marking };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM.FSM>(application.FsmManager.Current);
+
+                    // Right clicked at 500 m, the menu's split entry puts the splitter there; confirmed, the marking is
+                    // cut there and the editor, confirmed, keeps its first part.
+                    OSGParamArgs at = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), ScaleFactor = 1.0 };
+                    Assert.True(fsm.Consume("Mouse3Released", at));
+                    fsm.ContextMenu.Items.Cast<System.Windows.Forms.ToolStripItem>().Last().PerformClick();
+                    Assert.IsType<Cyvovo.Novapoint.Core.Network.SplitRoadObjectFSM.FSM>(application.FsmManager.Current);
+                    Assert.True(application.FsmManager.Current.Consume("FinishEditing", at));
+                    Assert.Equal("EditingState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("FinishEditing", at));
+                    application.InteractionManager.Deactivate(controller);
+
+                    QuadriFeatureSet features = model.Project.GetCompleteFeatureSet();
+                    Assert.Equal(3, features.Count);
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)features.GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.5, extent.End, 6);
+                    extent = (QuadriLineExtentAttribute)features.GetItem(2).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.5, extent.Start, 6);
+                    Assert.Equal(0.75, extent.End, 6);
+                }
+                finally
+                {
+                    application.UI.WindowManager.Windows.Remove(window);
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }

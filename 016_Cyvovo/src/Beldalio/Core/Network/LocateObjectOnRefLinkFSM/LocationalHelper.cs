@@ -623,7 +623,8 @@ namespace Cyvovo.Novapoint.Core.Network
 
         /// <summary>
         /// Splits each object whose line extent the splitter lies within in two there, as one undo step; the
-        /// splitter is then taken away. False when it lies within none.
+        /// splitter is then taken away and the grips of an editor take the object's new place. False when it lies
+        /// within none.
         /// </summary>
         private bool split(List<QuadriFeatureItem> features)
         {
@@ -645,6 +646,12 @@ namespace Cyvovo.Novapoint.Core.Network
                 return false;
             Binder.Current.EditManager.Execute(new CompositeCommand(commands));
             m_splitter = null;
+            // The editor the split was started from goes on with the object's place as it now is.
+            if (m_locations.Count > 0)
+            {
+                setMainLocInfoOfEditingItemUsingHighLightPointVob();
+                releaseLock();
+            }
             return true;
         }
 

@@ -22,6 +22,42 @@ namespace Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM
 		}
 
         /// <summary>
+        /// Offers, beside the mouse, what can be done with the road object where it was right clicked: the grip hit
+        /// is held (to lock or unlock it), the ref link hit and the place along it are kept (to add a location
+        /// there), and the reference objects it can be appended to are gathered.
+        /// </summary>
+        protected override unsafe void ExecuteAction(FSMStateArgs args)
+        {
+            FSM fsm = this.FSM as FSM;
+            OSGParamArgs osgArgs = args as OSGParamArgs;
+            if (null == fsm || null == osgArgs)
+            {
+                return;
+            }
+            double distance = OsgEditionHelper.getScaledSnapDistance(osgArgs);
+            int activeId = fsm.Lhp.hitTestGrip(osgArgs.MouseWorldCoords, distance);
+            if (0 != activeId)
+            {
+                fsm.Lhp.activateGrip(activeId);
+            }
+            int status = 0;
+            QuadriRefLink refLink = fsm.getPickedRefLink(osgArgs, true, &status);
+            List<ObjectInfo> appendableObjects = null;
+            if (null != refLink)
+            {
+                double position = Helper.GetRelativePosition(refLink, osgArgs.MouseWorldCoords);
+                fsm.PickedRefLinkId = refLink.NetElementId;
+                fsm.RMouseUpPosition = position;
+                if (null != fsm.ReferenceFeatureTypeId)
+                {
+                    appendableObjects = fsm.collectAppendableObjects(refLink, position, distance);
+                }
+            }
+            ShowRightClickMenu(fsm.ContextMenu, new Point(osgArgs.MouseScreenX + 8, osgArgs.MouseScreenY + 8),
+                ApplicationBase.Instance.UI.WindowManager.FindActiveWindow(), appendableObjects, activeId);
+        }
+
+        /// <summary>
         /// Returns the relative position in appendItemTag.RelativePositions closest to
         /// currentPosition. Returns 0 when Positions is null or RelativePositions is empty, and -1
         /// when the tag or the FSM is missing.
