@@ -63,13 +63,12 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheAlignmentRoadRailwayWaterwayWaterSewerAndTrenchButtonsToolsMakeTheirDesignTasksOnAModel()
+        public void TheRoadRailwayWaterwayWaterSewerAndTrenchButtonsToolsMakeTheirDesignTasksOnAModel()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\" />", (model, folder) =>
             {
-                foreach (var button in new[] { Tuple.Create("TasksAlignmentButton", (TaskSerializerBase)new AlignmentTaskSerializer()),
-                    Tuple.Create("TasksRoadButton", (TaskSerializerBase)new RoadTaskSerializer()),
+                foreach (var button in new[] { Tuple.Create("TasksRoadButton", (TaskSerializerBase)new RoadTaskSerializer()),
                     Tuple.Create("TasksRailwayButton", (TaskSerializerBase)new RailwayTaskSerializer()), Tuple.Create("TasksWaterwayButton", (TaskSerializerBase)new WaterwayTaskSerializer()),
                     Tuple.Create("TasksWaterSewerButton", (TaskSerializerBase)new WaterSewerTaskSerializer()), Tuple.Create("TasksTrenchButton", (TaskSerializerBase)new TrenchTaskSerializer()) })
                 {
@@ -129,6 +128,46 @@ namespace Cyvovo.Tests
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void TheAlignmentButtonsToolMakesAnAlignmentTaskWithANewLineOfTheChosenFeatureType()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\" />", (model, folder) =>
+            {
+                string actionID = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksAlignmentButton").GetAttribute("ActionID");
+                var tool = (Cyvovo.Beldalio.Extensions.Design.Tools.AlignmentTool)application.ToolManager.Get(actionID);
+                // A template that lets the user choose the line's feature type; the road type is chosen.
+                QuadriTaskDefinition template = model.TaskTree.Root.CreateCompositeTaskDefinition(tool.Definition, "Template");
+                var stored = new AlignmentTaskSerializer();
+                stored.Initialize(template);
+                stored.CreationMode = AlignmentTaskSerializer.CreationModes.SelectedFeatureType;
+                stored.PossibleFeatureTypeIds = new System.Collections.Generic.List<int> { 1 };
+                stored.OutputFeatureTypeId = 1;
+                template.CreateTaskExecution(stored);
+
+                application.ToolManager.Activate(tool, tool.CreateActivationArgs(model));
+                ((ITaskCreator)tool).TemplateTaskDefinition = template;
+                ((ITaskCreator)tool).ApplyTemplate(folder);
+                ((ITaskCreator)tool).TaskName = "Main line";
+                Assert.True(application.ToolManager.CanConfirmActiveComprehensiveTool());
+                try
+                {
+                    application.ToolManager.ConfirmActiveComprehensiveTool();
+                }
+                catch (NullReferenceException)
+                {
+                    // The confirm's usage report, after the tool's work, asks the viewer application, which a test
+                    // application is not.
+                }
+
+                Assert.Equal("AlignmentDesign", model.TaskTree.GetAllTaskDefinitions().Single(t => t.Name == "Main line").TaskTypeTag);
+                var features = (QuadriFeatureSet)model.RunQuery(new QuadriSelection(model.ModelId) { FeatureQuery = { SelectAll = true } });
+                QuadriFeatureItem line = features.Cast<QuadriFeatureItem>().Single();
+                Assert.Equal("Main line", line.Name);
+                Assert.Equal(1, line.FeatureTypeId);
+            });
         }
 
         [Fact]
