@@ -83,7 +83,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheLandUsePlanningButtonsToolMakesItsTaskOnAModelAndKeepsThePlanIdInIt()
+        public void TheLandUsePlanningButtonsToolMakesItsTaskOnAModelAndKeepsThePlanIdOfItsCalculationBasisInIt()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             string actionID = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksLandUsePlanningButton").GetAttribute("ActionID");
@@ -91,7 +91,7 @@ namespace Cyvovo.Tests
             string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             string registryFile = Path.Combine(folder, "Plans.xml");
-            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Plans\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\"><FeatureType id=\"1\" name=\"Area\" /></TypeRegistry>");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Plans\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\"><FeatureType id=\"2100112\" name=\"Area\"><AttributeType id=\"2100067\" name=\"Plan id\" valueType=\"VALUE_STRING_T\" /></FeatureType></TypeRegistry>");
             var models = new ModelSet();
             try
             {
@@ -105,11 +105,16 @@ namespace Cyvovo.Tests
                     {
                         QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(tool.Definition, "Zoning plan");
                         Assert.Equal(LandUsePlanningTaskSerializer.TAG, task.TaskTypeTag);
+                        model.Project.GetEmptyFeatureSet().CreateNewFeature(2100112).Attributes.CreateNewAttribute(2100067).SetValue("2024001");
                         tool.PerformTask(task);
                         Assert.Same(tool, application.ToolManager.ActiveTool);
 
-                        // What the tool's confirm stores in its task: the plan id read into its options.
-                        tool.Options.PlanId = "2024001";
+                        // All features chosen as the calculation basis: the tool reads their plan id.
+                        var selection = new QuadriSelection(model.ModelId);
+                        selection.FeatureQuery.SelectAll = true;
+                        tool.Tools.OfType<Cyvovo.Novapoint.Core.Tools.FeatureQueryTool>().First().Options.SelectionQuery = selection;
+
+                        // What the tool's confirm stores in its task: the plan id read from its calculation basis.
                         var helper = (TaskPerformerHelper)typeof(TaskPerformerComprehensiveTool).GetProperty("Helper", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool);
                         typeof(LandUsePlanningTool).GetMethod("StoreOptions", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(DesignTaskSerializerBase) }, null)
                             .Invoke(tool, new object[] { helper.TaskSerializer });
