@@ -42,8 +42,8 @@ namespace Cyvovo.Tests
             "<FeatureType id=\"1\" name=\"Manhole\" />" +
             "</TypeRegistry>";
 
-        [Fact]
-        public void AllItemsListTheSavedFeaturesDeletedSinceWithTheirSizes()
+        /// <summary>Runs the test on a new local model of the registry, made in a folder of its own (deleted after).</summary>
+        private static void OnModel(Action<QuadriModel> test)
         {
             string folder = Path.Combine(Path.GetTempPath(), "ObjectSizeWindowTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -52,22 +52,7 @@ namespace Cyvovo.Tests
                 string registryFile = Path.Combine(folder, "Drainage.xml");
                 File.WriteAllText(registryFile, Registry);
                 using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Drainage" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
-                {
-                    QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
-                    int kept = features.CreateNewFeature(1).FeatureId;
-                    int deleted = features.CreateNewFeature(1).FeatureId;
-                    model.Save(false);
-                    int neverSaved = features.CreateNewFeature(1).FeatureId;
-                    model.Project.DeleteFeatureById(deleted);
-                    model.Project.DeleteFeatureById(neverSaved);
-
-                    var (totalSize, items) = ObjectSizeUtilities.GetAllItems(model);
-                    var featureItems = items.Where(item => item.Object is QuadriFeatureItem).ToList();
-                    Assert.Equal(new[] { kept, deleted }, featureItems.Select(item => item.Id.Value).ToArray());
-                    Assert.Equal(QuadriItemServerState.Deleted.ToString(), featureItems[1].Status);
-                    Assert.True(featureItems.All(item => item.Size.Value > 0));
-                    Assert.True(totalSize >= featureItems[0].Size.Value + featureItems[1].Size.Value);
-                }
+                    test(model);
             }
             finally
             {
@@ -76,15 +61,32 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void AllItemsListTheSavedFeaturesDeletedSinceWithTheirSizes()
+        {
+            OnModel(model =>
+            {
+                QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                int kept = features.CreateNewFeature(1).FeatureId;
+                int deleted = features.CreateNewFeature(1).FeatureId;
+                model.Save(false);
+                int neverSaved = features.CreateNewFeature(1).FeatureId;
+                model.Project.DeleteFeatureById(deleted);
+                model.Project.DeleteFeatureById(neverSaved);
+
+                var (totalSize, items) = ObjectSizeUtilities.GetAllItems(model);
+                var featureItems = items.Where(item => item.Object is QuadriFeatureItem).ToList();
+                Assert.Equal(new[] { kept, deleted }, featureItems.Select(item => item.Id.Value).ToArray());
+                Assert.Equal(QuadriItemServerState.Deleted.ToString(), featureItems[1].Status);
+                Assert.True(featureItems.All(item => item.Size.Value > 0));
+                Assert.True(totalSize >= featureItems[0].Size.Value + featureItems[1].Size.Value);
+            });
+        }
+
+        [Fact]
         public void TheRowsOfATaskAndAFeatureAreShownInOneGridSortedBySize()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "ObjectSizeWindowTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            try
+            OnModel(model =>
             {
-                string registryFile = Path.Combine(folder, "Drainage.xml");
-                File.WriteAllText(registryFile, Registry);
-                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Drainage" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
                 using (var form = new Form())
                 {
                     model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
@@ -105,11 +107,7 @@ namespace Cyvovo.Tests
                     Assert.Contains("Pipe 1", names);
                     Assert.True(items.Count(item => item.Object is QuadriFeatureItem) == 1);
                 }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            });
         }
     }
 }
