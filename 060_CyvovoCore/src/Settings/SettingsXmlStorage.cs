@@ -109,6 +109,10 @@ namespace Cyvovo.Core.Settings
             }
             foreach (SettingsPropertyValue value in values)
             {
+                // A setting not changed is as it was loaded: the store keeps it (Mono turns a never-read value into an
+                // empty text once its SerializedValue is read).
+                if (!value.IsDirty)
+                    continue;
                 object serialized = value.SerializedValue;
                 category[value.Name] = serialized as string ?? (serialized is byte[] bytes ? Convert.ToBase64String(bytes) : null);
                 value.IsDirty = false;
