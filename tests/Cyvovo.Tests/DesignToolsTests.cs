@@ -131,6 +131,48 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void TheSurfaceIntersectionLineButtonsToolPerformsItsTaskOnAModel()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string folder = Path.Combine(Path.GetTempPath(), "DesignToolsTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string registryFile = Path.Combine(folder, "Surfaces.xml");
+            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Surfaces\" standard=\"Test\" owner=\"Qg4\" producer=\"DesignToolsTests\"><FeatureType id=\"1\" name=\"Terrain\" /></TypeRegistry>");
+            var models = new ModelSet();
+            try
+            {
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Surfaces" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    try
+                    {
+                        string actionID = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksSurfaceIntersectionLineButton").GetAttribute("ActionID");
+                        var tool = (CalculateSurfaceIntersectionLineTool)application.ToolManager.Get(actionID);
+                        QuadriTaskDefinition task = model.TaskTree.Root.CreateCompositeTaskDefinition(tool.Definition, "Intersection line");
+                        Assert.Equal(new CalculateSurfaceIntersectionLineTaskSerializer().Definition.Tag, task.TaskTypeTag);
+                        tool.PerformTask(task);
+                        Assert.Same(tool, application.ToolManager.ActiveTool);
+                        // Opening the task verified both inputs and set their priority pages.
+                        Assert.NotNull(tool.Options.FirstInputPriorityControl);
+                        Assert.NotNull(tool.Options.SecondInputPriorityControl);
+                    }
+                    finally
+                    {
+                        application.ToolManager.CancelActiveTool();
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void TheTrenchQuantityReportTakesTheTrenchesOfAWaterAndSewerTaskAndTheirSegmentsFromTheVolumeFile()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 using Cyvovo.Novapoint.Core.Tools.Controls;
@@ -99,6 +100,55 @@ namespace Cyvovo.Novapoint.Core.Tools
             foreach (Entry entry in m_InstanceList.Items)
                 instances.Add((QuadriFeatureItem)entry.Item);
             m_Options.UserDefinedOrderForOverlappingInstances = instances;
+        }
+
+        /// <summary>
+        /// Empties the orders shown and disables the page, until they are filled again (see
+        /// <see cref="OrganizeByAccuracy"/>).
+        /// </summary>
+        public void ClearListAndDisableControl()
+        {
+            if (m_TaskList != null)
+                m_TaskList.Items.Clear();
+            m_InstanceList.Items.Clear();
+            Enabled = false;
+        }
+
+        /// <summary>
+        /// Fills the order of the overlapping surfaces from the options, the most accurate first, and enables
+        /// the page. The accuracy taken is that of the quality the model keeps with a feature's curves
+        /// (QuadriQualityAttributes.Accuracy, a smaller value being the more accurate); a feature without one
+        /// comes after those with, and features of the same accuracy keep the order the options give.
+        /// </summary>
+        public void OrganizeByAccuracy()
+        {
+            var features = new List<QuadriFeatureItem>(m_Options.UserDefinedOrderForOverlappingInstances ?? new List<QuadriFeatureItem>());
+            var ordered = features.OrderBy(feature => Accuracy(feature) ?? int.MaxValue);
+            if (m_TaskList != null && m_TaskList.Items.Count == 0)
+            {
+                foreach (TaskDependency dependency in m_Options.UserDefinedOrderForOverlappingTask ?? new List<TaskDependency>())
+                    m_TaskList.Items.Add(new Entry(dependency, dependency.CurrentTask.Name));
+            }
+            foreach (QuadriFeatureItem feature in ordered)
+                m_InstanceList.Items.Add(new Entry(feature, feature.FeatureTypeName + " " + feature.FeatureId));
+            Enabled = true;
+        }
+
+        private static int? Accuracy(QuadriFeatureItem feature)
+        {
+            int? accuracy = null;
+            QuadriSpatialAttributeSet shapes = feature.SpatialAttributes;
+            for (int i = 0; i < shapes.Count; i++)
+            {
+                QuadriCurveSet curves = (shapes.GetAttributeAt(i) as QuadriCurve3DAttribute)?.Curves ?? (shapes.GetAttributeAt(i) as QuadriCurve2DAttribute)?.Curves;
+                for (int c = 0; curves != null && c < curves.Count; c++)
+                {
+                    int? value = curves.GetCurveAt(c).ShapeAttributes.QualityAttributes.Accuracy;
+                    if (value != null && (accuracy == null || value < accuracy))
+                        accuracy = value;
+                }
+            }
+            return accuracy;
         }
 
         private static Control AddTable(TableLayoutPanel layout, CheckBox checkBox, ListBox list)

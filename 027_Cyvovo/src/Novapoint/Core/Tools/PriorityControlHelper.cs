@@ -73,6 +73,37 @@ namespace Cyvovo.Novapoint.Core.Tools
         public void SetPrioritationInput(QuadriSelection selection, PriorityControlOptions options, QuadriModel model, PriorityFilter filter = PriorityFilter.None)
         {
             QuadriFeatureSet features = (selection == null || model == null) ? null : model.Project.GetFeatures(selection, false);
+            SetPrioritationInput(features, options, model);
+        }
+
+        /// <summary>
+        /// Brings the order in <paramref name="options"/> in step with <paramref name="features"/> and the
+        /// model's features of <paramref name="additionalFeatures"/> (their GUIDs), as the overload taking
+        /// the selection does.
+        /// </summary>
+        /// <param name="features">The input features of the task.</param>
+        /// <param name="options">The priority options to update.</param>
+        /// <param name="model">The model the features are in.</param>
+        /// <param name="additionalFeatures">The GUIDs of further features that take part.</param>
+        public void SetPrioritationInput(QuadriFeatureSet features, PriorityControlOptions options, QuadriModel model, List<Guid> additionalFeatures)
+        {
+            if (features != null && model != null && additionalFeatures != null && additionalFeatures.Count > 0)
+            {
+                var all = model.Project.GetEmptyFeatureSet();
+                foreach (QuadriFeatureItem feature in features)
+                    all.AddItem(feature);
+                foreach (QuadriFeatureItem feature in model.Project.GetCompleteFeatureSet())
+                {
+                    if (additionalFeatures.Contains(feature.GUID))
+                        all.AddItem(feature);
+                }
+                features = all;
+            }
+            SetPrioritationInput(features, options, model);
+        }
+
+        private static void SetPrioritationInput(QuadriFeatureSet features, PriorityControlOptions options, QuadriModel model)
+        {
             options.SearchFeatures = features;
 
             var tasks = new List<QuadriTaskDefinition>();

@@ -30,6 +30,9 @@ namespace Cyvovo.Novapoint.Core.Tools
         /// <summary>The features the order is chosen among.</summary>
         public QuadriFeatureSet SearchFeatures { get; set; }
 
+        /// <summary>The input features of the task, as its tool verified them, that the order is set from.</summary>
+        public QuadriFeatureSet InputFeatures { get; set; }
+
         public void Reset()
         {
             RepriotizeFeatureListTask = false;
@@ -38,6 +41,7 @@ namespace Cyvovo.Novapoint.Core.Tools
             UserDefinedOrderForOverlappingTask = new List<TaskDependency>();
             UserDefinedOrderForOverlappingInstances = new List<QuadriFeatureItem>();
             SearchFeatures = null;
+            InputFeatures = null;
         }
     }
 }

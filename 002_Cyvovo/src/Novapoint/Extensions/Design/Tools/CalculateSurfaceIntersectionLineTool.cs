@@ -114,11 +114,11 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
             // and never null.
             List<int> firstUserDefinedOrder = new List<int>();
             if (Options.FirstInputPriorityOptions.UserDefinedOrderForOverlappingInstances != null)
-                firstUserDefinedOrder = Options.FirstInputPriorityOptions.UserDefinedOrderForOverlappingInstances;
+                firstUserDefinedOrder = Options.FirstInputPriorityOptions.UserDefinedOrderForOverlappingInstances.ConvertAll(f => f.FeatureId);
 
             List<int> secondUserDefinedOrder = new List<int>();
             if (Options.SecondInputPriorityOptions.UserDefinedOrderForOverlappingInstances != null)
-                secondUserDefinedOrder = Options.SecondInputPriorityOptions.UserDefinedOrderForOverlappingInstances;
+                secondUserDefinedOrder = Options.SecondInputPriorityOptions.UserDefinedOrderForOverlappingInstances.ConvertAll(f => f.FeatureId);
 
             // The handler instance comes from GetInstance, so the input order set here is the
             // state that the generation call below reads.
@@ -570,20 +570,20 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
             calcSurfIntConfig.ApplyIntersectionGeneralAttributeFile(
                 CreateGenearlAttributeFileWithFileName("IntersectionGeneralAttributes.xml", this.Options.GenericAttributeOptions));
 
-            GuidToFeatureConversions converter = new GuidToFeatureConversions();
+            var converter = new PriorityControlHelper();
             QuadriFeatureSet firstFeatureSet = this.Options.CurrentModel.RunQuery(Options.FirstInputSurfaceSelection) as QuadriFeatureSet;
             // The user-defined order is stored as GUIDs, resolved against the features of the
             // current selection, and is skipped when the order is null.
             if (Options.FirstInputPriorityOptions.UserDefinedOrderForOverlappingInstances != null)
             calcSurfIntConfig.FirstInputUserDefinedOrderForOverlappingSurfaces =
-                converter.FeatureListToGUIDString(Options.FirstInputPriorityOptions.UserDefinedOrderForOverlappingInstances, firstFeatureSet);
+                converter.GetOverlappingSurfaceOrder(Options.FirstInputPriorityOptions.UserDefinedOrderForOverlappingInstances, firstFeatureSet, Options.CurrentModel);
 
             calcSurfIntConfig.FirstInputRepriotizeFeatureList = Options.FirstInputPriorityOptions.RepriotizeFeatureListInstance;
 
             QuadriFeatureSet secondFeatureSet = this.Options.CurrentModel.RunQuery(Options.SecondInputSurfaceSelection) as QuadriFeatureSet;
             if (Options.SecondInputPriorityOptions.UserDefinedOrderForOverlappingInstances != null)
                 calcSurfIntConfig.SecondInputUserDefinedOrderForOverlappingSurfaces =
-                converter.FeatureListToGUIDString(Options.SecondInputPriorityOptions.UserDefinedOrderForOverlappingInstances, secondFeatureSet);
+                converter.GetOverlappingSurfaceOrder(Options.SecondInputPriorityOptions.UserDefinedOrderForOverlappingInstances, secondFeatureSet, Options.CurrentModel);
 
             calcSurfIntConfig.SecondInputRepriotizeFeatureList = Options.SecondInputPriorityOptions.RepriotizeFeatureListInstance;
             
