@@ -1297,5 +1297,100 @@ namespace Cyvovo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheNodeLocatingMachinePlacesANewObjectOnTheNodePickedInItsLockSectionAndOpensTheNodeEditor()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            string file;
+            int nodeId;
+            using (QuadriModel made = NewNetwork(out link, out marking))
+            {
+                Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.TopologyCleaner.createMissingNodes(made.Project.GetCompleteNetElementSet());
+                nodeId = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(link, new Point3D(0, 0, 10), 0.001).NetElementId;
+                made.Save();
+                file = made.FileName;
+            }
+            // The node at the road's start locked for editing, as the model server hands out sections.
+            foreach (string data in Directory.GetFiles(m_Folder, "*", SearchOption.AllDirectories).Where(f => File.ReadAllText(f).Contains("</Project>")))
+                File.WriteAllText(data, File.ReadAllText(data).Replace("</Project>", "<LockSection netElement=\"" + nodeId + "\" start=\"0\" end=\"0\" /></Project>"));
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = QuadriModel.CreateFromExisting(file))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The create and locate controller for a signal starts the node locating machine.
+                    QuadriFeatureTypeItem type = model.Project.GetCompleteFeatureTypeSet().GetItemFromID(3);
+                    QuadriNetNode node = (QuadriNetNode)model.Project.GetCompleteNetElementSet().GetItemFromID(nodeId);
+                    Cyvovo.Core.Interaction.InteractionResult result = null;
+                    var controller = new CreateAndLocateObjectOnNetworkInteractionController(placed => result = placed)
+                        { CurrentModel = model, FeatureType = type, LocationalAttributeType = type.LocationalAttributeTypes[0], CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
+                    ApplicationBase.Instance.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.LocatePointsOnNodeFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(0, 0, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(node, new Point3D(0, 0, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("CatchEntyPointState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    // Confirmed, the signal is handed back placed on the node and the node editor opens on it.
+                    Assert.True(fsm.Consume("FinishEditing", click));
+                    Assert.Equal("BringUpFSMState", fsm.CurrentState.Name);
+                    Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+                    ApplicationBase.Instance.InteractionManager.Deactivate(controller);
+
+                    QuadriFeatureItem signal = (QuadriFeatureItem)Assert.Single(((CreateAndLocateObjectOnNetworkInteractionResult)result).Items);
+                    Assert.Equal(nodeId, ((QuadriNetNodeExtentAttribute)signal.LocationalAttributes.GetLocationalAttributeAt(0)).NetNode.NetElementId);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheRoadObjectEditorMovesTheEndOfTheObjectsStretchToWhereItsGripIsDraggedOnceConfirmed()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The road object editor's controller on the marking (250 m to 750 m) starts the editor on its stretch.
+                    var controller = new EditLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = marking };
+                    ApplicationBase.Instance.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+                    Assert.Equal("EditingState", fsm.CurrentState.Name);
+
+                    // The end grip taken and dragged to 450 m, let go and confirmed.
+                    OSGParamArgs at = new OSGParamArgs { MouseWorldCoords = new Point3D(225, 300, 10), ScaleFactor = 1.0 };
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.Equal("MovePointState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("MouseMove", new OSGParamArgs { MouseWorldCoords = new Point3D(270, 360, 10), ScaleFactor = 1.0 }));
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.True(fsm.Consume("FinishEditing", at));
+                    Assert.Equal("ExitEditingState", fsm.CurrentState.Name);
+                    ApplicationBase.Instance.InteractionManager.Deactivate(controller);
+
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.25, extent.Start, 6);
+                    Assert.Equal(0.9, extent.End, 6);
+                    binder.EditManager.Undo();
+                    extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.75, extent.End, 6);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
     }
 }
