@@ -9,6 +9,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
+using Cyvovo.Core.Tools;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
@@ -128,10 +129,20 @@ namespace Cyvovo.Tests
             {
                 using (ConfigureModel(application))
                 {
+                    RestoreShareToolAction(application);
                     bool loaded = application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml"));
                     SetViewerActionsAside(application);
                     return loaded;
                 }
+            }
+
+            /// <summary>The share tool's panels are bound to its action when the ribbon is read: a tool made by an earlier read
+            /// gets its action again, as the viewer's one read has it.</summary>
+            public static void RestoreShareToolAction(ApplicationBase application)
+            {
+                ToolBase share = application.ToolManager.Get("Cyvovo.Novapoint.Core.Server.UI.Tools.ShareToServerComprehensiveTool");
+                if (share != null && application.ActionManager.Find(share.ToolID) == null)
+                    application.ActionCreator.MakeActionForTool(share);
             }
 
             /// <summary>Takes the actions that ask the viewer application whether they may run (the extension manager's, the

@@ -7,6 +7,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.Tools.Configuration;
+using Cyvovo.Core.UI;
 using Cyvovo.Core;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.Design.Tools;
@@ -58,6 +59,21 @@ namespace Cyvovo.Tests
             ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksReferenceModelButton", typeof(ReferenceModelTool));
         }
 
+        [Fact]
+        public void AToolsOptionsPanelOfTheShippedRibbonIsShownOnlyWhileItsToolIsActive()
+        {
+            ApplicationBase application = ShippedTools(out XmlDocument configuration);
+            Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
+            UiRibbonTab tasks = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
+            // Each read of the configuration registers its panels again: every one of them follows the tool.
+            var panels = tasks.RibbonChunks.Where(c => c.Text == ConfigurationResources.FieldCodeStandardRibbonControl_ChunkText).ToList();
+            Assert.NotEmpty(panels);
+            Assert.All(panels, panel => Assert.False(panel.Visible));
+            ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksFieldCodeSetButton", typeof(FieldCodeSetTool),
+                () => Assert.All(panels, panel => Assert.True(panel.Visible)));
+            Assert.All(panels, panel => Assert.False(panel.Visible));
+        }
+
         /// <summary>
         /// The application with the tools of the shipped Tools section (the rest of the configuration is not read
         /// into the shared test application: its actions would ask the viewer).
@@ -82,7 +98,7 @@ namespace Cyvovo.Tests
             return application;
         }
 
-        private static void ButtonStartsItsToolOnTheActiveModel(ApplicationBase application, XmlDocument configuration, string buttonID, Type toolType)
+        private static void ButtonStartsItsToolOnTheActiveModel(ApplicationBase application, XmlDocument configuration, string buttonID, Type toolType, System.Action whileActive = null)
         {
             XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == buttonID);
             ActionBase action = application.ActionManager.Find(button.GetAttribute("ActionID"));
@@ -111,6 +127,7 @@ namespace Cyvovo.Tests
                         action.Execute();
                         Assert.True(tool.IsActive);
                         Assert.Same(tool, application.ToolManager.ActiveTool);
+                        whileActive?.Invoke();
                     }
                     finally
                     {

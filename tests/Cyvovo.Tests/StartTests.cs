@@ -130,6 +130,8 @@ namespace Cyvovo.Tests
         {
             File.Delete(QuadriForWindowsForm.SessionFilename);
             // Each window reads the viewer's configuration into the application another test made: its tools need the model.
+            if (ApplicationBase.Instance != null)
+                RibbonConfigurationTests.TestApplication.RestoreShareToolAction(ApplicationBase.Instance);
             using (RibbonConfigurationTests.TestApplication.ConfigureModel(ApplicationBase.Instance))
             using (var crashed = new QuadriForWindowsForm())
             {

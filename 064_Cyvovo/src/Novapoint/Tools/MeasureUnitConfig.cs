@@ -103,7 +103,7 @@ namespace Cyvovo.Novapoint.Tools
                 // False when the file was missing or its header had no column that matches the
                 // current country code.
                 return m_measureConfig != null &&
-                       m_measureConfig.ContainsKey(NovapointProfesional.Instance.Environment.CountryCode);
+                       m_measureConfig.ContainsKey(Cyvovo.Core.Application.ApplicationBase.Instance.Environment.CountryCode);
             }
         }
 
@@ -275,7 +275,7 @@ namespace Cyvovo.Novapoint.Tools
             }
 
             Dictionary<QuadriMeasure, List<string>> dic;
-            if (m_measureConfig.TryGetValue(NovapointProfesional.Instance.Environment.CountryCode, out dic))
+            if (m_measureConfig.TryGetValue(Cyvovo.Core.Application.ApplicationBase.Instance.Environment.CountryCode, out dic))
             {
                 if (dic.TryGetValue(measure, out units))
                 {
@@ -307,7 +307,7 @@ namespace Cyvovo.Novapoint.Tools
             }
 
             Dictionary<QuadriMeasure, List<string>> dic;
-            if (m_measureConfig.TryGetValue(NovapointProfesional.Instance.Environment.CountryCode, out dic))
+            if (m_measureConfig.TryGetValue(Cyvovo.Core.Application.ApplicationBase.Instance.Environment.CountryCode, out dic))
             {
                 if (dic.TryGetValue(measure.Type, out units))
                 {

@@ -669,8 +669,8 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
 		{
 			get
 			{
-				// Resolved relative to the entry assembly's folder, not the working directory.
-				return Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + "\\Configuration\\Default\\Templates\\QuantityTakeOff";
+				// Resolved in the installed configuration beside the program, not the working directory.
+				return Path.Combine(NovapointConfiguration.DefaultConfigFolder, "Templates", "QuantityTakeOff");
 			}
 		}
 

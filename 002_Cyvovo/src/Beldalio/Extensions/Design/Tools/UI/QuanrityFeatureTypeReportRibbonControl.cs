@@ -581,10 +581,9 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
 
         private void SetupTemplateFileNameComboBox(UiRibbonSearchableCombo combobox)
         {
-            if (combobox == null) return;
+            if (combobox == null || !Directory.Exists(this.Options.TemplatePath)) return;
 
-            // Lists the files, not subfolders, of TemplatePath; an unset or missing path makes
-            // Directory.GetFiles throw.
+            // Lists the files, not subfolders, of TemplatePath.
             string[] resultFileNames = Directory.GetFiles(this.Options.TemplatePath);
 
             combobox.DropDownItems.Clear();

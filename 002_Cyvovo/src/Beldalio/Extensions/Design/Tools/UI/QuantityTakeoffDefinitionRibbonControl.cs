@@ -111,13 +111,12 @@ namespace Cyvovo.Beldalio.Extensions.Design.Tools.UI
         {
             //: When ribbon tool is activated it will throw a Argument Null exception - Added check to see if null. Quick and dirty fix but works
             //  It might not be the cleanest but it is safer.
-            if (combobox == null)
+            if (combobox == null || !Directory.Exists(Options.TemplatePath))
             {
                 return;
             }
 
             // Every file in the template folder is listed, whatever its extension.
-            // Directory.GetFiles throws if the path is null, empty or does not exist.
             var templateFiles = Directory.GetFiles(Options.TemplatePath);
             foreach (var fileName in templateFiles)
             {
