@@ -69,6 +69,7 @@ namespace Cyvovo.Tests
             "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Qg4\" producer=\"NetworkEditingMachineTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
             "<FeatureType id=\"2\" name=\"Road marking\"><LocationalAttributeType id=\"201\" name=\"Location\" extent=\"Line\" /></FeatureType>" +
+            "<FeatureType id=\"3\" name=\"Signal\"><LocationalAttributeType id=\"301\" name=\"Node\" extent=\"NetNode\" /></FeatureType>" +
             "<NetElementType id=\"1\" name=\"Reference link\" />" +
             "<RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" />" +
             "</TypeRegistry>";
@@ -453,15 +454,17 @@ namespace Cyvovo.Tests
                     application.InteractionManager.Activate(controller);
                     NetworkContextMenuFSM fsm = Assert.IsType<NetworkContextMenuFSM>(application.FsmManager.Current);
 
-                    // A right click on the link and its node at the start: the link comes first, with the tools given.
+                    // A right click on the link, the marking on it and its node at the start (the marking's id is the node's):
+                    // each is offered once, the link first, with the tools given.
                     OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), ScaleFactor = 0.5 };
                     QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(link, new Point3D(0, 0, 10), 0.001);
                     click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(node, new Point3D(150, 200, 10), 2));
                     click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
                     click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 3));
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(marking, new Point3D(150, 200, 10), 4));
                     Assert.True(fsm.Consume("Mouse3Released", click));
                     Assert.Equal("ShowMenuState", fsm.CurrentState.Name);
-                    Assert.Equal(new[] { link.ToString(), node.ToString() }, fsm.ContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Select(item => item.Text));
+                    Assert.Equal(new[] { link.ToString(), marking.ToString(), node.ToString() }, fsm.ContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Select(item => item.Text));
                     System.Windows.Forms.ToolStripMenuItem linkMenu = (System.Windows.Forms.ToolStripMenuItem)fsm.ContextMenu.Items[0];
                     Assert.Equal(new[] { "Split ref link", "Delete" }, linkMenu.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Select(item => item.Text));
                     // The station of the point along the link, 250 m of 500 m, beside the link's text.
@@ -1100,6 +1103,343 @@ namespace Cyvovo.Tests
                 finally
                 {
                     Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheLinkEditIsRefusedWithoutTheNetworkModulesLicence()
+        {
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(link, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                try
+                {
+                    ApplicationBase application = ApplicationBase.Instance;
+                    EditRefLinkInteractionController controller = new EditRefLinkInteractionController { CurrentModel = model, CurrentRefLink = link, CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRefLinkFSM.FSM>(application.FsmManager.Current);
+
+                    // The edit asks the licence server for the network module's licence before it sets up the selected
+                    // link's lines; the licence server refuses it, and the link stays as it was.
+                    OSGParamArgs view = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), HUD = new Cyvovo.Novapoint.Core.UI.OSG.OsgHudRef() };
+                    Assert.Throws<UnauthorizedAccessException>(() => fsm.Reset(view));
+                    application.InteractionManager.Deactivate(controller);
+                    Assert.Equal(500.0, link.Length, 6);
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheNodeEditMovesTheNodeToTheObjectChosenInItsSnapMenuAndTheLinkEndingThereFollows()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            ApplicationBase application = ApplicationBase.Instance;
+            Cyvovo.Core.Model.ModelSet models = ApplicationBase.DataManager.CurrentModelSet;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            using (var host = new System.Windows.Forms.Form())
+            using (var window = new Cyvovo.Novapoint.Core.UI.OSG.Window3D())
+            {
+                Binder.Current = binder;
+                Cyvovo.Core.Model.ModelSet active = new Cyvovo.Core.Model.ModelSet();
+                active.Models.Add(model);
+                active.ActiveModel = model;
+                ApplicationBase.DataManager.CurrentModelSet = active;
+                // A 3D view, the active window, as the window driver makes it, for the snap menu to show in.
+                application.UI.WindowManager.Windows.Add(window);
+                host.Controls.Add(window);
+                try
+                {
+                    host.Show();
+                    typeof(Cyvovo.Core.UI.UiWindowManager).GetMethod("ActivateWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(application.UI.WindowManager, new object[] { window });
+                    QuadriNetNode node = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(0, 0, 10), 0.001);
+                    EditNetNodeInteractionController controller = new EditNetNodeInteractionController { CurrentModel = model, CurrentNetNode = node, CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditPointFSM.FSM>(application.FsmManager.Current);
+
+                    // A right click on the second link offers its place there; chosen and confirmed, the node goes there
+                    // and the first link, which starts at it, starts there.
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(300, 450, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(second, new Point3D(300, 450, 10), 1));
+                    Assert.True(fsm.Consume("Mouse3Released", click));
+                    System.Windows.Forms.ToolStripMenuItem snapTo = fsm.SnapContextMenu.Items.Cast<System.Windows.Forms.ToolStripMenuItem>().Last();
+                    snapTo.DropDownItems[0].PerformClick();
+                    Assert.True(fsm.Consume("FinishEditing", click));
+                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    Assert.Equal(50.0, first.Length, 6);
+                    Assert.Equal(new Point3D(300, 450, 10), first.GetPointAt(0.0));
+                }
+                finally
+                {
+                    application.UI.WindowManager.Windows.Remove(window);
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheSplitRoadObjectMachineSplitsTheLocatedObjectInTwoWhereItsSplitterIsMovedTo()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewLockedNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The road object editor's helper on the marking (250 m to 750 m along the link, locked to 450 m); the split tool's
+                    // controller becomes active and its machine puts the splitter where the mouse is on the marking.
+                    new Cyvovo.Novapoint.Core.Network.LocationalHelper(marking, null, marking.FeatureType.LocationalAttributeTypes[0]);
+                    ApplicationBase application = ApplicationBase.Instance;
+                    SplitLocationalObjectInteractionController controller = new SplitLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = marking };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.SplitRoadObjectFSM.FSM>(application.FsmManager.Current);
+                    OSGParamArgs at = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), ScaleFactor = 1.0 };
+                    fsm.Reset(at);
+                    Assert.Equal("WaitForUserInputState", fsm.CurrentState.Name);
+
+                    // The splitter is taken and dragged to 400 m; confirmed, the marking ends there and a copy goes on.
+                    at.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(link, new Point3D(150, 200, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.Equal("MovePointState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("MouseMove", new OSGParamArgs { MouseWorldCoords = new Point3D(120, 160, 10), ScaleFactor = 1.0 }));
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.True(fsm.Consume("FinishEditing", at));
+                    Assert.Equal("ExitState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    QuadriFeatureSet features = model.Project.GetCompleteFeatureSet();
+                    Assert.Equal(3, features.Count);
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)features.GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.25, extent.Start, 6);
+                    Assert.Equal(0.4, extent.End, 6);
+                    QuadriFeatureItem rest = features.GetItem(2);
+                    Assert.Equal(marking.FeatureTypeId, rest.FeatureTypeId);
+                    extent = (QuadriLineExtentAttribute)rest.LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.4, extent.Start, 6);
+                    Assert.Equal(0.75, extent.End, 6);
+
+                    binder.EditManager.Undo();
+                    Assert.Equal(2, model.Project.GetCompleteFeatureSet().Count);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheRoadObjectOnNodeEditorMovesTheObjectToTheNodeItsGripIsDraggedToOnceConfirmed()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink first, second;
+            QuadriFeatureItem marking;
+            ApplicationBase application = ApplicationBase.Instance;
+            Cyvovo.Core.Model.ModelSet models = ApplicationBase.DataManager.CurrentModelSet;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewTwoLinkNetwork(out first, out second, out marking))
+            {
+                Binder.Current = binder;
+                Cyvovo.Core.Model.ModelSet active = new Cyvovo.Core.Model.ModelSet();
+                active.Models.Add(model);
+                active.ActiveModel = model;
+                ApplicationBase.DataManager.CurrentModelSet = active;
+                try
+                {
+                    // A signal on the node at the first link's start; the road object editor's controller on it starts
+                    // the node editor, its grip on that node.
+                    QuadriNetNode start = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(0, 0, 10), 0.001);
+                    QuadriNetNode meeting = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(first, new Point3D(300, 400, 10), 0.001);
+                    QuadriFeatureItem signal = model.Project.GetEmptyFeatureSet().CreateNewFeature(3);
+                    ((QuadriNetNodeExtentAttribute)signal.LocationalAttributes.CreateNewLocationalAttribute(301)).NetNode = start;
+                    var controller = new EditLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = signal, CanMoveNodeGrid = true };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM.FSM>(application.FsmManager.Current);
+                    Assert.Equal("EditingState", fsm.CurrentState.Name);
+                    OSGParamArgs at = new OSGParamArgs { MouseWorldCoords = new Point3D(0, 0, 10) };
+
+                    // The grip taken and dragged near the node where the links meet, let go and confirmed.
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.True(fsm.Consume("MouseMove", new OSGParamArgs { MouseWorldCoords = new Point3D(290, 390, 10) }));
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.Equal("EditingState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("FinishEditing", at));
+                    Assert.Equal("ExitEditingState", fsm.CurrentState.Name);
+                    application.InteractionManager.Deactivate(controller);
+
+                    QuadriNetNodeExtentAttribute onNode = (QuadriNetNodeExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(signal.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(meeting.NetElementId, onNode.NetNode.NetElementId);
+                    binder.EditManager.Undo();
+                    onNode = (QuadriNetNodeExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(signal.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(start.NetElementId, onNode.NetNode.NetElementId);
+                }
+                finally
+                {
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheNodeLocatingMachinePlacesANewObjectOnTheNodePickedInItsLockSectionAndOpensTheNodeEditor()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            string file;
+            int nodeId;
+            using (QuadriModel made = NewNetwork(out link, out marking))
+            {
+                Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.TopologyCleaner.createMissingNodes(made.Project.GetCompleteNetElementSet());
+                nodeId = Cyvovo.Novapoint.Core.Modeler.TopologyNetwork.Helper.GetConnectedNetNodeAtPoint(link, new Point3D(0, 0, 10), 0.001).NetElementId;
+                made.Save();
+                file = made.FileName;
+            }
+            // The node at the road's start locked for editing, as the model server hands out sections.
+            foreach (string data in Directory.GetFiles(m_Folder, "*", SearchOption.AllDirectories).Where(f => File.ReadAllText(f).Contains("</Project>")))
+                File.WriteAllText(data, File.ReadAllText(data).Replace("</Project>", "<LockSection netElement=\"" + nodeId + "\" start=\"0\" end=\"0\" /></Project>"));
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = QuadriModel.CreateFromExisting(file))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The create and locate controller for a signal starts the node locating machine.
+                    QuadriFeatureTypeItem type = model.Project.GetCompleteFeatureTypeSet().GetItemFromID(3);
+                    QuadriNetNode node = (QuadriNetNode)model.Project.GetCompleteNetElementSet().GetItemFromID(nodeId);
+                    Cyvovo.Core.Interaction.InteractionResult result = null;
+                    var controller = new CreateAndLocateObjectOnNetworkInteractionController(placed => result = placed)
+                        { CurrentModel = model, FeatureType = type, LocationalAttributeType = type.LocationalAttributeTypes[0], CurrentDate = new QuadriDateTime(new DateTime(2024, 1, 1)) };
+                    ApplicationBase.Instance.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.LocatePointsOnNodeFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+                    OSGParamArgs click = new OSGParamArgs { MouseWorldCoords = new Point3D(0, 0, 10) };
+                    click.IntersectionInfo.IntersectedFeatures.Add(new IntersectionData(node, new Point3D(0, 0, 10), 1));
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    Assert.Equal("CatchEntyPointState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("Mouse1Released", click));
+                    // Confirmed, the signal is handed back placed on the node and the node editor opens on it.
+                    Assert.True(fsm.Consume("FinishEditing", click));
+                    Assert.Equal("BringUpFSMState", fsm.CurrentState.Name);
+                    Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectOnNodeFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+                    ApplicationBase.Instance.InteractionManager.Deactivate(controller);
+
+                    QuadriFeatureItem signal = (QuadriFeatureItem)Assert.Single(((CreateAndLocateObjectOnNetworkInteractionResult)result).Items);
+                    Assert.Equal(nodeId, ((QuadriNetNodeExtentAttribute)signal.LocationalAttributes.GetLocationalAttributeAt(0)).NetNode.NetElementId);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheRoadObjectEditorMovesTheEndOfTheObjectsStretchToWhereItsGripIsDraggedOnceConfirmed()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            {
+                Binder.Current = binder;
+                try
+                {
+                    // The road object editor's controller on the marking (250 m to 750 m) starts the editor on its stretch.
+                    var controller = new EditLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = marking };
+                    ApplicationBase.Instance.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+                    Assert.Equal("EditingState", fsm.CurrentState.Name);
+
+                    // The end grip taken and dragged to 450 m, let go and confirmed.
+                    OSGParamArgs at = new OSGParamArgs { MouseWorldCoords = new Point3D(225, 300, 10), ScaleFactor = 1.0 };
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.Equal("MovePointState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("MouseMove", new OSGParamArgs { MouseWorldCoords = new Point3D(270, 360, 10), ScaleFactor = 1.0 }));
+                    Assert.True(fsm.Consume("Mouse1Released", at));
+                    Assert.True(fsm.Consume("FinishEditing", at));
+                    Assert.Equal("ExitEditingState", fsm.CurrentState.Name);
+                    ApplicationBase.Instance.InteractionManager.Deactivate(controller);
+
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.25, extent.Start, 6);
+                    Assert.Equal(0.9, extent.End, 6);
+                    binder.EditManager.Undo();
+                    extent = (QuadriLineExtentAttribute)model.Project.GetCompleteFeatureSet().GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.75, extent.End, 6);
+                }
+                finally
+                {
+                    Binder.Current = current;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheRoadObjectEditorsMenuSplitsTheObjectWhereItWasRightClickedAndTheEditorGoesOnWithTheFirstPart()
+        {
+            Binder current = Binder.Current;
+            QuadriRefLink link;
+            QuadriFeatureItem marking;
+            ApplicationBase application = ApplicationBase.Instance;
+            using (Binder binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+            using (QuadriModel model = NewNetwork(out link, out marking))
+            using (var host = new System.Windows.Forms.Form())
+            using (var window = new Cyvovo.Novapoint.Core.UI.OSG.Window3D())
+            {
+                Binder.Current = binder;
+                // A 3D view, the active window, for the menu to show in.
+                application.UI.WindowManager.Windows.Add(window);
+                host.Controls.Add(window);
+                try
+                {
+                    host.Show();
+                    typeof(Cyvovo.Core.UI.UiWindowManager).GetMethod("ActivateWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(application.UI.WindowManager, new object[] { window });
+                    var controller = new EditLocationalObjectInteractionController(new QuadriDateTime(new DateTime(2024, 1, 1))) { CurrentModel = model, Parent = marking };
+                    application.InteractionManager.Activate(controller);
+                    var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.EditRoadObjectFSM.FSM>(application.FsmManager.Current);
+
+                    // Right clicked at 500 m, the menu's split entry puts the splitter there; confirmed, the marking is
+                    // cut there and the editor, confirmed, keeps its first part.
+                    OSGParamArgs at = new OSGParamArgs { MouseWorldCoords = new Point3D(150, 200, 10), ScaleFactor = 1.0 };
+                    Assert.True(fsm.Consume("Mouse3Released", at));
+                    fsm.ContextMenu.Items.Cast<System.Windows.Forms.ToolStripItem>().Last().PerformClick();
+                    Assert.IsType<Cyvovo.Novapoint.Core.Network.SplitRoadObjectFSM.FSM>(application.FsmManager.Current);
+                    Assert.True(application.FsmManager.Current.Consume("FinishEditing", at));
+                    Assert.Equal("EditingState", fsm.CurrentState.Name);
+                    Assert.True(fsm.Consume("FinishEditing", at));
+                    application.InteractionManager.Deactivate(controller);
+
+                    QuadriFeatureSet features = model.Project.GetCompleteFeatureSet();
+                    Assert.Equal(3, features.Count);
+                    QuadriLineExtentAttribute extent = (QuadriLineExtentAttribute)features.GetItemFromID(marking.FeatureId).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.5, extent.End, 6);
+                    extent = (QuadriLineExtentAttribute)features.GetItem(2).LocationalAttributes.GetLocationalAttributeAt(0);
+                    Assert.Equal(0.5, extent.Start, 6);
+                    Assert.Equal(0.75, extent.End, 6);
+                }
+                finally
+                {
+                    application.UI.WindowManager.Windows.Remove(window);
                     Binder.Current = current;
                 }
             }

@@ -463,6 +463,49 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         }
 
         /// <summary>
+        /// Whether a node may be snapped onto the target node: with <paramref name="checkConnectedRefLinks"/>, not when a
+        /// ref link joins the two (it would shrink to nothing).
+        /// </summary>
+        public static bool CanSnapNetNodeToNetNode(QuadriNetNode netNode, QuadriNetNode targetNetNode, bool checkConnectedRefLinks)
+        {
+            return !checkConnectedRefLinks || !GetConnectedRefLinks(netNode).Exists(refLink => IsConnected(refLink, targetNetNode));
+        }
+
+        /// <summary>
+        /// Whether a node may be snapped onto the ref link at the point: with <paramref name="checkConnectedRefLinks"/>,
+        /// not onto a link joined to it (the link would fold onto itself).
+        /// </summary>
+        public static bool CanSnapNetNodeToRefLink(QuadriNetNode netNode, QuadriRefLink targetRefLink, ValueType point, bool checkConnectedRefLinks)
+        {
+            return null != point && (!checkConnectedRefLinks || !IsConnected(targetRefLink, netNode));
+        }
+
+        /// <summary>
+        /// True when the node may be edited: it is not read-only, and each ref link joined to it may be edited where
+        /// the node lies.
+        /// </summary>
+        public static bool IsAbleToEdit(QuadriNetNode node)
+        {
+            return null != node && node.IsAlive && !node.IsReadOnly && GetConnectedRefLinks(node).TrueForAll(refLink => IsAbleToEdit(refLink, (Point3D)GetPoint(node)));
+        }
+
+        /// <summary>
+        /// True when moving the part's end at one place along its link (0 to 1) to another would leave the part no
+        /// length: its other end lies at the new place; with <paramref name="includeEnds"/> the part's ends may lie
+        /// either way round.
+        /// </summary>
+        public static bool IsMovingPointMakeRefLinkPartAsZeroLength(QuadriRefLinkPart refLinkPart, double fromLocation, double toLocation, bool includeEnds)
+        {
+            if (null == refLinkPart)
+                return false;
+            double start = refLinkPart.StartPort.Location, end = refLinkPart.EndPort.Location;
+            const double tolerance = 1e-9;
+            if (Math.Abs(start - fromLocation) < tolerance)
+                return Math.Abs(end - toLocation) < tolerance;
+            return includeEnds && Math.Abs(end - fromLocation) < tolerance && Math.Abs(start - toLocation) < tolerance;
+        }
+
+        /// <summary>
         /// True when the ref link can be edited at the point: it is editable and does not lie in a section locked for
         /// editing there.
         /// </summary>
@@ -477,6 +520,102 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         public static bool HasLocationalAttributes(QuadriFeatureItem feature)
         {
             return feature.HasLocationalAttributes();
+        }
+
+        /// <summary>
+        /// True when one of the feature's locational attributes places it on a net node.
+        /// </summary>
+        public static bool HasLocationalAttributeOnNetNode(QuadriFeatureItem feature)
+        {
+            QuadriLocationalAttributeSet locations = feature.LocationalAttributes;
+            for (int i = 0; null != locations && i < locations.Count; i++)
+            {
+                if (locations.GetLocationalAttributeAt(i) is QuadriNetNodeExtentAttribute)
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The natural extent of the road object: that of the type of its first locational attribute; left as it is
+        /// when the object has none.
+        /// </summary>
+        public static void GetExtentType(ref ManagedExtentType extentType, QuadriFeatureItem feature)
+        {
+            GetExtentType(ref extentType, feature.LocationalAttributes);
+        }
+
+        /// <summary>
+        /// The natural extent of the ref link part, as for a road object.
+        /// </summary>
+        public static void GetExtentType(ref ManagedExtentType extentType, QuadriRefLinkPart refLinkPart)
+        {
+            GetExtentType(ref extentType, refLinkPart.LocationalAttributes);
+        }
+
+        private static void GetExtentType(ref ManagedExtentType extentType, QuadriLocationalAttributeSet locations)
+        {
+            QuadriBaseLocationalAttribute first = null != locations && locations.Count > 0 ? locations.GetLocationalAttributeAt(0) : null;
+            if (null != first && null != first.LocationalAttributeType)
+                extentType = GetExtentType(first.LocationalAttributeType);
+        }
+
+        /// <summary>
+        /// Makes the road reference start (its from meter) where the one it is appended to ends: at the other's end
+        /// on the same ref link, else at the node the two links share nearest its start.
+        /// </summary>
+        public static void AdjustRoadRefFromMeter(QuadriFeatureItem roadRef, QuadriFeatureItem appendTo)
+        {
+            QuadriLineExtentAttribute line = null == roadRef ? null : GetFirstLineExtent(roadRef);
+            QuadriLineExtentAttribute other = null == appendTo ? null : GetFirstLineExtent(appendTo);
+            if (null == line || null == other)
+                return;
+            if (line.RefLink.NetElementId == other.RefLink.NetElementId)
+            {
+                if (other.End < line.End)
+                    line.Start = other.End;
+                return;
+            }
+            List<double> atNodes = getConnectedNetNodes(line.RefLink, other.RefLink).Select(node => GetNodeRelativeLength(node, line.RefLink.NetElementId))
+                .Where(at => at < line.End).OrderBy(at => System.Math.Abs(at - line.Start)).ToList();
+            if (atNodes.Count > 0)
+                line.Start = atNodes[0];
+        }
+
+        /// <summary>
+        /// Gives the road reference the line identifier (the whole number and list values: road category, number, ...)
+        /// of the one it is appended to, when both are of one type.
+        /// </summary>
+        public static void CopyRoadRefAttributes(QuadriFeatureItem roadRef, QuadriFeatureItem appendTo)
+        {
+            if (null == roadRef || null == appendTo || roadRef.FeatureTypeId != appendTo.FeatureTypeId)
+                return;
+            QuadriAttributeTypeSet types = roadRef.FeatureType.AttributeTypes;
+            for (int i = 0; i < types.Count; i++)
+            {
+                QuadriAttributeType type = types[i];
+                QuadriBaseAttribute value;
+                if ((type.ValueType == QuadriAttributeValueType.Enum || type.ValueType == QuadriAttributeValueType.Int)
+                    && appendTo.Attributes.TryGetAttribute(type.Id, out value) && null != value.GetValue())
+                {
+                    QuadriBaseAttribute target;
+                    if (!roadRef.Attributes.TryGetAttribute(type.Id, out target))
+                        target = roadRef.Attributes.CreateNewAttribute(type.Id);
+                    target.SetValue(value.GetValue());
+                }
+            }
+        }
+
+        private static QuadriLineExtentAttribute GetFirstLineExtent(QuadriFeatureItem feature)
+        {
+            QuadriLocationalAttributeSet locations = feature.LocationalAttributes;
+            for (int i = 0; null != locations && i < locations.Count; i++)
+            {
+                QuadriLineExtentAttribute line = locations.GetLocationalAttributeAt(i) as QuadriLineExtentAttribute;
+                if (null != line && null != line.RefLink)
+                    return line;
+            }
+            return null;
         }
 
         /// <summary>
@@ -587,6 +726,46 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             findLocationalObjects(found, refLink);
             return found.Where(info => info.Position.Distance2D(point) <= snapDistance)
                 .OrderBy(info => info.Position.Distance2D(point)).Take(maxSnapCount).ToList();
+        }
+
+        /// <summary>
+        /// The features placed on the net node (by a node extent), when the node lies within distance of the point, at
+        /// most maxSnapCount: each at the node's point.
+        /// </summary>
+        public static List<ObjectInfo> getSnapableLocationalObjects(QuadriNetNode node, Point3D point, double snapDistance, int maxSnapCount)
+        {
+            List<ObjectInfo> found = new List<ObjectInfo>();
+            ValueType at = GetPoint(node);
+            if (null == at || ((Point3D)at).Distance2D(point) > snapDistance)
+                return found;
+            QuadriFeatureSet features = node.GetAllFeatures();
+            for (int i = 0; null != features && i < features.Count && found.Count < maxSnapCount; i++)
+            {
+                QuadriFeatureItem feature = features.GetItem(i);
+                for (int j = 0; j < feature.LocationalAttributes.Count; j++)
+                {
+                    QuadriNetNodeExtentAttribute onNode = feature.LocationalAttributes.GetLocationalAttributeAt(j) as QuadriNetNodeExtentAttribute;
+                    if (null != onNode && null != onNode.NetNode && onNode.NetNode.NetElementId == node.NetElementId)
+                    {
+                        found.Add(new ObjectInfo(feature, node, (Point3D)at, 0.0, feature.ToString()));
+                        break;
+                    }
+                }
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// The ref links connected at the net node, when the node lies within distance of the point, at most
+        /// maxSnapCount: each at the node's point, with where along the link the node is.
+        /// </summary>
+        public static List<ObjectInfo> getConnectableObjects(QuadriNetNode node, Point3D point, double snapDistance, int maxSnapCount)
+        {
+            ValueType at = GetPoint(node);
+            if (null == at || ((Point3D)at).Distance2D(point) > snapDistance)
+                return new List<ObjectInfo>();
+            return GetConnectedRefLinks(node).Take(maxSnapCount)
+                .Select(link => new ObjectInfo(link, node, (Point3D)at, GetNodeRelativeLength(node, link.NetElementId), link.ToString())).ToList();
         }
 
         /// <summary>
