@@ -30,51 +30,33 @@ namespace Cyvovo.Tests
             ActionBase action = application.ActionManager.Find(button.GetAttribute("ActionID"));
             var tool = (AssignHeightTool)application.ToolManager.Get(typeof(AssignHeightTool).FullName);
 
-            string folder = Path.Combine(Path.GetTempPath(), "AssignHeightToolTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string registryFile = Path.Combine(folder, "Roads.xml");
-            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"AssignHeightToolTests\">" +
-                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
                 "<FeatureType id=\"2\" name=\"Terrain\"><AttributeType id=\"105\" name=\"Surface\" spatialType=\"5\" /></FeatureType>" +
-                "<NetElementType id=\"1\" name=\"Reference link\" /><RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" /></TypeRegistry>");
-            var models = new ModelSet();
-            try
+                "<NetElementType id=\"1\" name=\"Reference link\" /><RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" />", (model, folder) =>
             {
-                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
-                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                // A sloping triangle whose height is its x, and a link over it with no height at its start.
+                QuadriFeatureItem terrain = model.Project.GetEmptyFeatureSet().CreateNewFeature(2);
+                new ApplyPolygonGeometryCommand(terrain, terrain.FeatureType.SpatialAttributeTypes[0], new Polygon3D { new Point3D(0, 0, 0), new Point3D(100, 0, 100), new Point3D(0, 100, 0) }).Execute();
+                QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(30, 10, double.NaN), new Point3D(40, 10, 5) })).Execute();
+                var link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+                try
                 {
-                    // A sloping triangle whose height is its x, and a link over it with no height at its start.
-                    QuadriFeatureItem terrain = model.Project.GetEmptyFeatureSet().CreateNewFeature(2);
-                    new ApplyPolygonGeometryCommand(terrain, terrain.FeatureType.SpatialAttributeTypes[0], new Polygon3D { new Point3D(0, 0, 0), new Point3D(100, 0, 100), new Point3D(0, 100, 0) }).Execute();
-                    QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
-                    new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(30, 10, double.NaN), new Point3D(40, 10, 5) })).Execute();
-                    var link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
-                    models.Models.Add(model);
-                    models.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = models;
-                    try
-                    {
-                        action.Execute();
-                        Assert.True(tool.IsActive);
-                        var surfaceQuery = (FeatureQueryTool)tool.Tools.Single(t => t.ToolID == "SelectFeature");
-                        surfaceQuery.Options.SelectionQuery.FeatureQuery.SelectAll = true;
-                        SelectManager.Instance.ItemChosen(link, ItemCombinationMethod.Replace);
-                        application.ToolManager.ConfirmActiveComprehensiveTool();
-                    }
-                    finally
-                    {
-                        application.ToolManager.CancelActiveTool();
-                        SelectManager.Instance.ClearCurrentSelection();
-                        ApplicationBase.DataManager.CurrentModelSet = null;
-                    }
-                    Assert.Equal(30.0, link.GetPointAt(0.0).Value.Z, 6);
-                    Assert.Equal(5.0, link.GetPointAt(1.0).Value.Z, 6);
+                    action.Execute();
+                    Assert.True(tool.IsActive);
+                    var surfaceQuery = (FeatureQueryTool)tool.Tools.Single(t => t.ToolID == "SelectFeature");
+                    surfaceQuery.Options.SelectionQuery.FeatureQuery.SelectAll = true;
+                    SelectManager.Instance.ItemChosen(link, ItemCombinationMethod.Replace);
+                    application.ToolManager.ConfirmActiveComprehensiveTool();
                 }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+                finally
+                {
+                    application.ToolManager.CancelActiveTool();
+                    SelectManager.Instance.ClearCurrentSelection();
+                }
+                Assert.Equal(30.0, link.GetPointAt(0.0).Value.Z, 6);
+                Assert.Equal(5.0, link.GetPointAt(1.0).Value.Z, 6);
+            });
         }
     }
 }

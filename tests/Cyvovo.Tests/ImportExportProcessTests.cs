@@ -244,55 +244,37 @@ namespace Cyvovo.Tests
         public void AStakeOutExportCopiesTheLocatedStretchWithItsFeaturesCutAtTheStretchEnds()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            string folder = Path.Combine(Path.GetTempPath(), "ImportExportProcessTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string registryFile = Path.Combine(folder, "Network.xml");
-            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"R7\" producer=\"ImportExportProcessTests\">" +
-                "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
                 "<FeatureType id=\"2\" name=\"Kerb\"><AttributeType id=\"204\" name=\"Line\" spatialType=\"3\" /><LocationalAttributeType id=\"201\" name=\"Location\" extent=\"Line\" /></FeatureType>" +
-                "<NetElementType id=\"1\" name=\"Reference link\" /><RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" /></TypeRegistry>");
-            var models = new ModelSet();
-            try
+                "<NetElementType id=\"1\" name=\"Reference link\" /><RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" />", (model, folder) =>
             {
-                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
-                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
-                {
-                    models.Models.Add(model);
-                    models.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = models;
-                    QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
-                    new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(100, 0, 0) })).Execute();
-                    QuadriRefLink link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
-                    QuadriFeatureItem kerb = model.Project.GetEmptyFeatureSet().CreateNewFeature(2);
-                    new ApplyLineGeometryCommand(kerb, kerb.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(0, 5, 0), new Point3D(100, 5, 10) })).Execute();
-                    var location = (QuadriLineExtentAttribute)kerb.LocationalAttributes.CreateNewLocationalAttribute(201);
-                    location.RefLink = link;
-                    location.Start = 0;
-                    location.End = 1;
-                    QuadriFeatureSet selected = model.Project.GetEmptyFeatureSet();
-                    selected.AddItem(kerb);
-                    var stretch = new QuadriSelection();
-                    stretch.NetElementQuery.LocationShapes.Add(new QuadriLocationRefLinkSection { NetElementId = link.NetElementId, StartPosition = 0.25, EndPosition = 0.75 });
-                    var options = new ConvertModelToolOptions { Model = model, SelectedLocation = stretch, SelectedQuadriFeatures = selected };
+                QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(100, 0, 0) })).Execute();
+                QuadriRefLink link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
+                QuadriFeatureItem kerb = model.Project.GetEmptyFeatureSet().CreateNewFeature(2);
+                new ApplyLineGeometryCommand(kerb, kerb.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(0, 5, 0), new Point3D(100, 5, 10) })).Execute();
+                var location = (QuadriLineExtentAttribute)kerb.LocationalAttributes.CreateNewLocationalAttribute(201);
+                location.RefLink = link;
+                location.Start = 0;
+                location.End = 1;
+                QuadriFeatureSet selected = model.Project.GetEmptyFeatureSet();
+                selected.AddItem(kerb);
+                var stretch = new QuadriSelection();
+                stretch.NetElementQuery.LocationShapes.Add(new QuadriLocationRefLinkSection { NetElementId = link.NetElementId, StartPosition = 0.25, EndPosition = 0.75 });
+                var options = new ConvertModelToolOptions { Model = model, SelectedLocation = stretch, SelectedQuadriFeatures = selected };
 
-                    Assert.True(ConvertHelper.GetStakeOutModel(ref options));
+                Assert.True(ConvertHelper.GetStakeOutModel(ref options));
 
-                    QuadriModel stakeout = options.StakeoutModel;
-                    QuadriFeatureItem cut = Assert.Single(ImportFileTaskAndFeatureToolkit.FeatureSetToList(stakeout.Project.GetCompleteFeatureSet()));
-                    Assert.Equal(new[] { new Point3D(25, 5, 2.5), new Point3D(75, 5, 7.5) }, cut.GetCurve3DFromSpatialAttribute(204));
-                    var moved = (QuadriLineExtentAttribute)cut.LocationalAttributes.GetLocationalAttribute(201);
-                    // The kerb lies on the stake-out model's copy of the link.
-                    Assert.Same(stakeout.Project, moved.RefLink.Project);
-                    Assert.Equal(100.0, moved.RefLink.Length, 9);
-                    models.Models.Remove(stakeout);
-                    stakeout.Dispose();
-                }
-            }
-            finally
-            {
-                ApplicationBase.DataManager.CurrentModelSet = null;
-                Directory.Delete(folder, true);
-            }
+                QuadriModel stakeout = options.StakeoutModel;
+                QuadriFeatureItem cut = Assert.Single(ImportFileTaskAndFeatureToolkit.FeatureSetToList(stakeout.Project.GetCompleteFeatureSet()));
+                Assert.Equal(new[] { new Point3D(25, 5, 2.5), new Point3D(75, 5, 7.5) }, cut.GetCurve3DFromSpatialAttribute(204));
+                var moved = (QuadriLineExtentAttribute)cut.LocationalAttributes.GetLocationalAttribute(201);
+                // The kerb lies on the stake-out model's copy of the link.
+                Assert.Same(stakeout.Project, moved.RefLink.Project);
+                Assert.Equal(100.0, moved.RefLink.Length, 9);
+                ApplicationBase.DataManager.CurrentModelSet.Models.Remove(stakeout);
+                stakeout.Dispose();
+            });
         }
     
 
