@@ -63,6 +63,24 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void TheSurfaceIntersectionLineButtonsToolPerformsItsTaskOnAModel()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string actionID = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksSurfaceIntersectionLineButton").GetAttribute("ActionID");
+            var tool = (CalculateSurfaceIntersectionLineTool)application.ToolManager.Get(actionID);
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Surfaces", "<FeatureType id=\"1\" name=\"Terrain\" />", (model, folder) =>
+            {
+                QuadriTaskDefinition task = model.TaskTree.Root.CreateCompositeTaskDefinition(tool.Definition, "Intersection line");
+                Assert.Equal(new CalculateSurfaceIntersectionLineTaskSerializer().Definition.Tag, task.TaskTypeTag);
+                tool.PerformTask(task);
+                Assert.Same(tool, application.ToolManager.ActiveTool);
+                // Opening the task verified both inputs and ordered their priority pages.
+                Assert.NotNull(tool.Options.FirstInputPriorityControl);
+                Assert.NotNull(tool.Options.SecondInputPriorityControl);
+            });
+        }
+
+        [Fact]
         public void TheRoadRailwayWaterwayWaterSewerAndTrenchButtonsToolsMakeTheirDesignTasksOnAModel()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
