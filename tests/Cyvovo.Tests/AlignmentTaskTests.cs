@@ -20,41 +20,23 @@ namespace Cyvovo.Tests
         public void AnAlignmentTaskIsMadeForTheAlignmentFeatureWithTheGivenGuid()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            string folder = Path.Combine(Path.GetTempPath(), "AlignmentTaskTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string registryFile = Path.Combine(folder, "Alignments.xml");
-            File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Alignments\" standard=\"Test\" owner=\"V11\" producer=\"AlignmentTaskTests\">" +
-                "<FeatureType id=\"1002001\" name=\"Alignment\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
-            var models = new ModelSet();
-            try
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Road", "<FeatureType id=\"1002001\" name=\"Alignment\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
-                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
-                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Road" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
-                {
-                    // The alignment task type, as the configuration's task serializer list registers it.
-                    ((TaskPerformerRegistry)QuadriModel.ConfigurationParams.TaskPerformerRegistry).Register(new Cyvovo.Novapoint.Core.IO.AlignmentTaskSerializer().Definition);
-                    models.Models.Add(model);
-                    models.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = models;
-                    QuadriFeatureItem alignment = model.Project.GetEmptyFeatureSet().CreateNewFeature(AlignmentHelper.AlignmentTypeId);
-                    new ApplyLineGeometryCommand(alignment, alignment.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(100, 0, 0) })).Execute();
-                    Guid guid = Guid.NewGuid();
+                // The alignment task type, as the configuration's task serializer list registers it.
+                ((TaskPerformerRegistry)QuadriModel.ConfigurationParams.TaskPerformerRegistry).Register(new Cyvovo.Novapoint.Core.IO.AlignmentTaskSerializer().Definition);
+                QuadriFeatureItem alignment = model.Project.GetEmptyFeatureSet().CreateNewFeature(AlignmentHelper.AlignmentTypeId);
+                new ApplyLineGeometryCommand(alignment, alignment.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(100, 0, 0) })).Execute();
+                Guid guid = Guid.NewGuid();
 
-                    AlignmentHelper.CreateAlignmentTask(model, new AlignmentInfo("Road.xml", "Roads", "Main road"), "Alignments", alignment.FeatureId, guid);
+                AlignmentHelper.CreateAlignmentTask(model, new AlignmentInfo("Road.xml", "Roads", "Main road"), "Alignments", alignment.FeatureId, guid);
 
-                    QuadriTaskDefinition task = model.TaskTree.TaskIndex.FindTaskDefinition(guid);
-                    Assert.NotNull(task);
-                    Assert.Equal("Roads/Main road", task.Name);
-                    Assert.Equal("Alignments", task.ParentFolder.Name);
-                    Assert.Equal(DateTime.Today, task.Date);
-                    Assert.Equal(new[] { alignment.FeatureId }, ((QuadriFeatureQuery)task.LastExecution.ResultQuery).FindListOfFeatureInstancesByType(AlignmentHelper.AlignmentTypeId));
-                }
-            }
-            finally
-            {
-                ApplicationBase.DataManager.CurrentModelSet = null;
-                Directory.Delete(folder, true);
-            }
+                QuadriTaskDefinition task = model.TaskTree.TaskIndex.FindTaskDefinition(guid);
+                Assert.NotNull(task);
+                Assert.Equal("Roads/Main road", task.Name);
+                Assert.Equal("Alignments", task.ParentFolder.Name);
+                Assert.Equal(DateTime.Today, task.Date);
+                Assert.Equal(new[] { alignment.FeatureId }, ((QuadriFeatureQuery)task.LastExecution.ResultQuery).FindListOfFeatureInstancesByType(AlignmentHelper.AlignmentTypeId));
+            });
         }
     }
 }
