@@ -81,11 +81,12 @@ namespace Cyvovo.Tests
                         bool allowedOnOther = setActive.IsAllowedToRun(bridges);
                         setActive.Execute(bridges);
 
-                        // A new task definition of the tag given as target, in the task tree of the (new) active model.
+                        // A new task definition of the tag its configuration gives, in the task tree of the (new) active model.
                         var trench = new TaskTypeDefinition("ModelActionsTestTrench", "Trench", "Trench of the test", new TaskPropertyDefinition[0]);
                         ((TaskPerformerRegistry)Cyvovo.Novapoint.Novapoint.TaskPerformerRegistry).Register(trench);
                         ActionBase newTask = actions.Find("Cyvovo.Novapoint.NewTaskDefinitionAction.CreateNewTaskDefinition");
-                        newTask.Execute(trench.Tag);
+                        ((IParameterizedAction)newTask).SetParameter("taskTag", trench.Tag);
+                        newTask.Execute(null);
 
                         // Search for Id: the search box of the active model finds its feature by id.
                         int roadId = bridges.Project.GetEmptyFeatureSet().CreateNewFeature(1).FeatureId;

@@ -7,10 +7,10 @@ namespace Cyvovo.Novapoint
   public static class NewTaskDefinitionAction
   {
     [ActionMethod("CreateNewTaskDefinition", "Create a new task definition from a task tag", "CanCreateNewTaskDefinition")]
-    public static void CreateNewTaskDefinition(string target)
+    public static void CreateNewTaskDefinition(string taskTag)
     {
       // A null or empty tag is ignored silently rather than raising, so the command does nothing.
-      if (string.IsNullOrEmpty(target))
+      if (string.IsNullOrEmpty(taskTag))
       {
         return;
       }
@@ -26,7 +26,7 @@ namespace Cyvovo.Novapoint
       var performerService = servie as TaskPerformerRegistry;
       if (performerService == null)
         return;
-      var ttd = performerService.FindTaskTypeDefinition(target);
+      var ttd = performerService.FindTaskTypeDefinition(taskTag);
       if (ttd == null)
       {
         return;
