@@ -58,8 +58,11 @@ namespace Cyvovo.Tests
             return ImportFileTaskAndFeatureToolkit.FeatureSetToList((QuadriFeatureSet)reader.Read(options));
         }
 
-        [Fact]
-        public void AnExportTaskOfTheExportButtonsToolWritesTheModelAsKofThatReadsBack()
+        /// <summary>
+        /// Runs <paramref name="test"/> with the shipped tools, the tool of the Tasks tab button named, and the active model (of
+        /// the shipped KOF catalogue) of a temporary folder that holds a small KOF survey file.
+        /// </summary>
+        private static void OnKofSurvey(string buttonId, Action<ApplicationBase, ToolBase, QuadriModel, string, string> test)
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             string folder = Path.Combine(Path.GetTempPath(), "ImportExportProcessTests_" + Guid.NewGuid().ToString("N"));
@@ -69,8 +72,7 @@ namespace Cyvovo.Tests
             {
                 using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
                 {
-                    XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksExportButton");
-                    var tool = (ExportProcessComprehensiveTool)application.ToolManager.Get(button.GetAttribute("ActionID"));
+                    XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == buttonId);
                     string input = Path.Combine(folder, "Survey.kof");
                     File.WriteAllLines(input, new[]
                     {
@@ -86,46 +88,7 @@ namespace Cyvovo.Tests
                         models.Models.Add(model);
                         models.ActiveModel = model;
                         ApplicationBase.DataManager.CurrentModelSet = models;
-                        List<QuadriFeatureItem> read = Read(model, input);
-
-                        QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ExportProcessTaskSerializer().Definition, "Survey as KOF");
-                        var stored = new ExportProcessTaskSerializer();
-                        stored.Initialize(task);
-                        stored.Format = "KOF";
-                        stored.FileName = Path.Combine(folder, "Exported.kof");
-                        stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
-                        task.CreateTaskExecution(stored);
-
-                        try
-                        {
-                            tool.PerformTask(task);
-                            Assert.Same(tool, application.ToolManager.ActiveTool);
-                            // The format list of the save step's options (not shown here) hands the stored format's adapter to the step.
-                            var save = (SaveFileTool)tool.FindToolOfType(typeof(SaveFileTool));
-                            save.Options.SelectedAdapter = (ImExNovapointFormatAdapterBase)ShippedAdapters().FindAdapterWithSupportedFormatName(save.Options.Format);
-                            // The stored file name is written to without the save dialog, as in a console session.
-                            save.Options.AutomaticSaveFileDialog = false;
-                            Assert.True(application.ToolManager.CanConfirmActiveComprehensiveTool());
-                            // The confirm runs on the window thread: its messages are handled while it runs.
-                            System.Threading.Tasks.Task confirm = application.ToolManager.ConfirmActiveComprehensiveToolAsync();
-                            DateTime end = DateTime.Now.AddSeconds(30);
-                            while (!confirm.IsCompleted && DateTime.Now < end)
-                                System.Windows.Forms.Application.DoEvents();
-                            Assert.True(confirm.IsCompleted);
-                        }
-                        finally
-                        {
-                            application.ToolManager.CancelActiveTool();
-                        }
-
-                        using (QuadriModel again = QuadriModel.CreateNew(Path.Combine(folder, "Again" + QuadriModel.FileExtension),
-                            new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
-                        {
-                            List<QuadriFeatureItem> back = Read(again, Path.Combine(folder, "Exported.kof"));
-                            Assert.Equal(new[] { "P1", "L1" }, back.Select(f => f.Name));
-                            Assert.Equal(read[0].GetPoint3DFromSpatialAttribute(102), back[0].GetPoint3DFromSpatialAttribute(102));
-                            Assert.Equal(read[1].GetCurve3DFromSpatialAttribute(202), back[1].GetCurve3DFromSpatialAttribute(202));
-                        }
+                        test(application, application.ToolManager.Get(button.GetAttribute("ActionID")), model, folder, input);
                     }
                 }
             }
@@ -135,70 +98,90 @@ namespace Cyvovo.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void AnExportTaskOfTheExportButtonsToolWritesTheModelAsKofThatReadsBack()
+        {
+            OnKofSurvey("TasksExportButton", (application, toolBase, model, folder, input) =>
+            {
+                var tool = (ExportProcessComprehensiveTool)toolBase;
+                List<QuadriFeatureItem> read = Read(model, input);
+
+                QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ExportProcessTaskSerializer().Definition, "Survey as KOF");
+                var stored = new ExportProcessTaskSerializer();
+                stored.Initialize(task);
+                stored.Format = "KOF";
+                stored.FileName = Path.Combine(folder, "Exported.kof");
+                stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
+                task.CreateTaskExecution(stored);
+
+                try
+                {
+                    tool.PerformTask(task);
+                    Assert.Same(tool, application.ToolManager.ActiveTool);
+                    // The format list of the save step's options (not shown here) hands the stored format's adapter to the step.
+                    var save = (SaveFileTool)tool.FindToolOfType(typeof(SaveFileTool));
+                    save.Options.SelectedAdapter = (ImExNovapointFormatAdapterBase)ShippedAdapters().FindAdapterWithSupportedFormatName(save.Options.Format);
+                    // The stored file name is written to without the save dialog, as in a console session.
+                    save.Options.AutomaticSaveFileDialog = false;
+                    Assert.True(application.ToolManager.CanConfirmActiveComprehensiveTool());
+                    // The confirm runs on the window thread: its messages are handled while it runs.
+                    System.Threading.Tasks.Task confirm = application.ToolManager.ConfirmActiveComprehensiveToolAsync();
+                    DateTime end = DateTime.Now.AddSeconds(30);
+                    while (!confirm.IsCompleted && DateTime.Now < end)
+                        System.Windows.Forms.Application.DoEvents();
+                    Assert.True(confirm.IsCompleted);
+                }
+                finally
+                {
+                    application.ToolManager.CancelActiveTool();
+                }
+
+                using (QuadriModel again = QuadriModel.CreateNew(Path.Combine(folder, "Again" + QuadriModel.FileExtension),
+                    new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
+                {
+                    List<QuadriFeatureItem> back = Read(again, Path.Combine(folder, "Exported.kof"));
+                    Assert.Equal(new[] { "P1", "L1" }, back.Select(f => f.Name));
+                    Assert.Equal(read[0].GetPoint3DFromSpatialAttribute(102), back[0].GetPoint3DFromSpatialAttribute(102));
+                    Assert.Equal(read[1].GetCurve3DFromSpatialAttribute(202), back[1].GetCurve3DFromSpatialAttribute(202));
+                }
+            });
+        }
     
 
         [Fact]
         public void AStoredKofImportTaskOfTheImportButtonsToolCanBeConfirmedWithItsFileFormatAndRules()
         {
-            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            string folder = Path.Combine(Path.GetTempPath(), "ImportExportProcessTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            var models = new ModelSet();
-            try
+            OnKofSurvey("TasksImportButton", (application, toolBase, model, folder, input) =>
             {
-                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                var tool = (ImportProcessComprehensiveTool)toolBase;
+
+                QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Survey");
+                var stored = new ImportProcessTaskSerializer();
+                stored.Initialize(task);
+                // The wizard stores the format and the file dialog filter of the adapter it read with.
+                stored.FileFormat = "KOF";
+                stored.Filter = ShippedAdapters().FindAdapterWithSupportedFormatName("KOF").Filter;
+                stored.FileNames = input;
+                string rules = Path.Combine(folder, "Kof.xml");
+                File.WriteAllText(rules, "<ConversionFile name=\"Kof\"><Feature2FeatureTable>" +
+                    "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
+                    "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry>" +
+                    "</Feature2FeatureTable></ConversionFile>");
+                stored.SelectedConversionFile = rules + "?0;";
+                task.CreateTaskExecution(stored);
+
+                try
                 {
-                    XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksImportButton");
-                    var tool = (ImportProcessComprehensiveTool)application.ToolManager.Get(button.GetAttribute("ActionID"));
-                    string input = Path.Combine(folder, "Survey.kof");
-                    File.WriteAllLines(input, new[]
-                    {
-                        " 05 P1         2000     6649000.125  599000.250   12.500",
-                        " 09_91",
-                        " 05 L1         3100     6649010.000  599010.000   10.000",
-                        " 05 L2         3100     6649020.000  599015.000   11.000",
-                        " 09_99",
-                    });
-                    using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Survey" + QuadriModel.FileExtension),
-                        new QuadriProjectCreateArgs { TypeRegistryFileName = Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
-                    {
-                        models.Models.Add(model);
-                        models.ActiveModel = model;
-                        ApplicationBase.DataManager.CurrentModelSet = models;
-
-                        QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Survey");
-                        var stored = new ImportProcessTaskSerializer();
-                        stored.Initialize(task);
-                        // The wizard stores the format and the file dialog filter of the adapter it read with.
-                        stored.FileFormat = "KOF";
-                        stored.Filter = ShippedAdapters().FindAdapterWithSupportedFormatName("KOF").Filter;
-                        stored.FileNames = input;
-                        string rules = Path.Combine(folder, "Kof.xml");
-                        File.WriteAllText(rules, "<ConversionFile name=\"Kof\"><Feature2FeatureTable>" +
-                            "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
-                            "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry>" +
-                            "</Feature2FeatureTable></ConversionFile>");
-                        stored.SelectedConversionFile = rules + "?0;";
-                        task.CreateTaskExecution(stored);
-
-                        try
-                        {
-                            tool.PerformTask(task);
-                            Assert.Same(tool, application.ToolManager.ActiveTool);
-                            Assert.True(application.ToolManager.CanConfirmActiveComprehensiveTool());
-                        }
-                        finally
-                        {
-                            application.ToolManager.CancelActiveTool();
-                        }
-                    }
+                    tool.PerformTask(task);
+                    Assert.Same(tool, application.ToolManager.ActiveTool);
+                    Assert.True(application.ToolManager.CanConfirmActiveComprehensiveTool());
                 }
-            }
-            finally
-            {
-                ApplicationBase.DataManager.CurrentModelSet = null;
-                Directory.Delete(folder, true);
-            }
+                finally
+                {
+                    application.ToolManager.CancelActiveTool();
+                }
+            });
         }
     
 
