@@ -77,12 +77,12 @@ public unsafe partial class Module1
 
     /// <summary>
     /// The file generated from the road model that the tunnel is laid out on: the road model path
-    /// with the extension .gen ("" without a road model).
+    /// with the extension .GEN, as the file dialogs name it ("" without a road model).
     /// </summary>
     public static string RoadModelGenFilePath(CStructurePaths* paths)
     {
         string roadModel = NativeRecord.Get<string>(paths, "RoadModelPath");
-        return string.IsNullOrEmpty(roadModel) ? "" : Path.ChangeExtension(roadModel, ".gen");
+        return string.IsNullOrEmpty(roadModel) ? "" : Path.ChangeExtension(roadModel, ".GEN");
     }
 
     private static bool FileExists(CStructurePaths* paths, string name)

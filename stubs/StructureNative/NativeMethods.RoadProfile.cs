@@ -52,11 +52,17 @@ namespace structure
 
         /// <summary>
         /// The chainage the cross-section is built at: 0 when the line has a road profile to build
-        /// it on, else BuildNoRoadModel.
+        /// it on, else BuildNoRoadModel. A line without one that names a road model file (or its
+        /// .GEN file) that is there gets the placeholder road profile first: the stand-in reads no
+        /// road model geometry.
         /// </summary>
         public static int CBaseRefLine_BuildInnerTunnelProfile(CBaseRefLine* line, double chainage)
         {
             NativeRecord.Set(line, "ProfileChainage", chainage);
+            string road = NativeRecord.Get<string>(line, "PathToRoadGeom");
+            if (CBaseRefLine_GetRoadProfile(line, chainage) == null && !string.IsNullOrEmpty(road)
+                && (System.IO.File.Exists(road) || System.IO.File.Exists(road + ".GEN")))
+                CBaseRefLine_AddDummyRoadProfile(line);
             return CBaseRefLine_GetRoadProfile(line, chainage) == null ? BuildNoRoadModel : 0;
         }
 

@@ -70,7 +70,9 @@ namespace structure
             {
                 return false;
             }
-            NativeXml.Read(root.Element("Record"), structure);
+            // A new project's geometry file (<TunnelGeometry/>) holds no record: an empty structure.
+            if (root.Element("Record") != null)
+                NativeXml.Read(root.Element("Record"), structure);
             NativeRecord.Set(structure, "GeometryFile", fileName);
             NativeRecord.Set(structure, "FileVersion", (string)root.Attribute("Version") ?? "");
             NativeRecord.Set(structure, "ErrorCodes", MissingReferencedFiles(structure));
