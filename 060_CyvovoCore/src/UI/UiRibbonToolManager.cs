@@ -21,17 +21,17 @@ namespace Cyvovo.Core.UI
         /// <summary>
         /// Confirms the active comprehensive tool (the finish button).
         /// </summary>
-        public static ActionBase FinishComprehensiveAction { get; } = new ComprehensiveToolAction("FinishComprehensiveAction", ComprehensiveToolAction.Command.Finish);
+        public static ActionBase FinishComprehensiveAction { get; } = new ComprehensiveToolAction("FinishComprehensiveAction", Cyvovo.Core.Properties.Resources.FinishButtonText, ComprehensiveToolAction.Command.Finish);
 
         /// <summary>
         /// Confirms the active comprehensive tool without blocking the UI while it finishes.
         /// </summary>
-        public static ActionBase FinishComprehensiveActionAsync { get; } = new ComprehensiveToolAction("FinishComprehensiveActionAsync", ComprehensiveToolAction.Command.FinishAsync);
+        public static ActionBase FinishComprehensiveActionAsync { get; } = new ComprehensiveToolAction("FinishComprehensiveActionAsync", Cyvovo.Core.Properties.Resources.FinishButtonText, ComprehensiveToolAction.Command.FinishAsync);
 
         /// <summary>
         /// Cancels the active comprehensive tool (the cancel button).
         /// </summary>
-        public static ActionBase CancelComprehensiveAction { get; } = new ComprehensiveToolAction("CancelComprehensiveAction", ComprehensiveToolAction.Command.Cancel);
+        public static ActionBase CancelComprehensiveAction { get; } = new ComprehensiveToolAction("CancelComprehensiveAction", Cyvovo.Core.Properties.Resources.FinishChunkCancelText, ComprehensiveToolAction.Command.Cancel);
 
         /// <summary>
         /// Binds a control to the action of its tool; it is shown while that tool is active.
@@ -108,10 +108,19 @@ namespace Cyvovo.Core.UI
             }
         }
 
-        private static bool IsToolActive(RibbonToolOptionsControl control)
+        /// <summary>
+        /// A tool is active while it is on the tool stack; a step of a comprehensive tool (a sub
+        /// tool its parent hands on as it is entered) while its parent is active.
+        /// </summary>
+        private bool IsToolActive(RibbonToolOptionsControl control)
         {
             ToolBase tool = control.ToolAction?.Tool;
-            return tool != null && tool.IsActive;
+            if (tool == null)
+            {
+                return false;
+            }
+            ComprehensiveTool parent = m_ToolManager?.ActiveComprehensiveTool;
+            return tool.IsActive || (tool.IsSubTool && parent != null && parent.Tools.Contains(tool));
         }
 
         /// <summary>
@@ -128,8 +137,11 @@ namespace Cyvovo.Core.UI
 
             private readonly Command m_Command;
 
-            public ComprehensiveToolAction(string id, Command command)
-                : base(typeof(UiRibbonToolManager).FullName + "." + id)
+            /// <summary>
+            /// The text is the finish chunk's button's: a button shows its action's text.
+            /// </summary>
+            public ComprehensiveToolAction(string id, string text, Command command)
+                : base(typeof(UiRibbonToolManager).FullName + "." + id, text, string.Empty, null)
             {
                 m_Command = command;
             }

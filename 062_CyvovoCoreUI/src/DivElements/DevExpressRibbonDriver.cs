@@ -983,6 +983,36 @@ namespace Cyvovo.Core.UI.DivElements
                     OnRibbonChunkItemAdded(item);
                 }
             }
+            if (chunkItem.GetType() == typeof(UiStripLayout) && FindAdapter(chunkItem) == null)
+            {
+                chunkItem.Changed -= StripLayout_Changed;
+                chunkItem.Changed += StripLayout_Changed;
+                CopyStripLayoutVisibility(chunkItem);
+            }
+        }
+
+        /// <summary>
+        /// A strip layout has no widget: its items are shown and hidden with it (a tool's options
+        /// layout while its tool is active).
+        /// </summary>
+        private void StripLayout_Changed(object sender, ActionChangedEventArgs e)
+        {
+            if (e.ChangeType.HasFlag(ActionChangeType.Visible))
+            {
+                CopyStripLayoutVisibility((UiRibbonChunkItem)sender);
+            }
+        }
+
+        private void CopyStripLayoutVisibility(UiRibbonChunkItem layout)
+        {
+            foreach (var item in layout.RibbonChunkItems)
+            {
+                if (FindAdapter(item)?.DevExItem is BarItem barItem)
+                {
+                    barItem.Visibility = DevExRibbonBarItemAdapter.VisibilityOf(item);
+                }
+                CopyStripLayoutVisibility(item);
+            }
         }
 
 

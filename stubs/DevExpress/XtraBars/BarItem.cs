@@ -48,7 +48,14 @@ namespace DevExpress.XtraBars
         public BarItemVisibility Visibility
         {
             get { return m_visibility; }
-            set { m_visibility = value; UpdateShown(); }
+            set
+            {
+                bool changed = m_visibility != value;
+                m_visibility = value;
+                UpdateShown();
+                // A ribbon group shows only the links visible when it was laid out: it is laid out again.
+                if (changed) (Manager as Ribbon.RibbonBarManager)?.Ribbon?.LayoutChanged();
+            }
         }
 
         public BarItemImageOptions ImageOptions { get; private set; }

@@ -35,7 +35,7 @@ namespace Cyvovo.Core.UI.DivElements.Adapters
     {
 
       DevExItem.Enabled = Item.Enabled;
-      DevExItem.Visibility = BarItemVisibility.Always;
+      DevExItem.Visibility = DevExRibbonBarItemAdapter.VisibilityOf(Item);
       // An empty viewport gets a default width of 300, and that size is written back, giving a
       // viewport of 300 x 20.
       if (Item.ViewportSize == System.Drawing.Size.Empty)

@@ -49,7 +49,7 @@ namespace Cyvovo.Core.UI.DivElements.Adapters
 
       if (whatToCopy.HasFlag(ActionChangeType.VisibilityChanged))
       {
-        this.DevExItem.Visibility = Item.Visible ? BarItemVisibility.Always : BarItemVisibility.Never;
+        this.DevExItem.Visibility = VisibilityOf(Item);
       }
 
       // Stays empty unless the debug setting to show item IDs is on.
@@ -90,5 +90,20 @@ namespace Cyvovo.Core.UI.DivElements.Adapters
       }
     }
 
+    /// <summary>
+    /// Strip layouts have no widget of their own: an item in a hidden one (a tool's options
+    /// layout while its tool is not active) is hidden with it.
+    /// </summary>
+    internal static BarItemVisibility VisibilityOf(UiRibbonChunkItem item)
+    {
+      for (UiRibbonChunkItem shown = item; shown == item || shown is UiStripLayout; shown = shown.ParentItem)
+      {
+        if (!shown.Visible)
+        {
+          return BarItemVisibility.Never;
+        }
+      }
+      return BarItemVisibility.Always;
+    }
   }
 }

@@ -66,6 +66,11 @@ namespace Cyvovo.Core.UI.DivElements.Adapters
             {
                 sandItem.Enabled = uiItem.Enabled;
             }
+            // A tool's options chunk is shown only while its tool is active.
+            if (whatToCopy.HasFlag(ActionChangeType.Visible))
+            {
+                sandItem.Visible = uiItem.Visible;
+            }
             // Importance values above 2 pin the group open: it cannot be minimized and is forced
             // to Expanded. Other values allow minimizing, but an earlier forced Expanded state is
             // not reset.

@@ -1,0 +1,63 @@
+using System.Linq;
+using System.Xml;
+using Cyvovo.Core.Actions;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Tools;
+using Cyvovo.Core.UI;
+using Cyvovo.Novapoint.Tools;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The finish chunk of the shipped ribbon's Tasks tab: its Finish and Cancel confirm and cancel the comprehensive
+    /// tool a button started, whose steps' options show while it is active.
+    /// </summary>
+    public class FinishChunkTests
+    {
+        /// <summary>The shipped ribbon's Tasks tab, read into the test application.</summary>
+        internal static UiRibbonTab TasksTab(ApplicationBase application)
+        {
+            Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
+            return application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
+        }
+
+        /// <summary>Runs the action of the finish chunk's Finish or Cancel button, as a click on it does.</summary>
+        internal static void Click(UiRibbonTab tasks, string buttonId)
+        {
+            FinishChunk finish = tasks.RibbonChunks.OfType<FinishChunk>().First();
+            UiRibbonButton button = buttonId == "FinishRibbonButton" ? finish.FinishButton : finish.CancelButton;
+            Assert.Equal(buttonId, button.ID);
+            ActionBase action = ApplicationBase.Instance.ActionManager.Find(button.Action.Id);
+            Assert.True(action.IsAllowedToRun());
+            action.Execute();
+        }
+
+        [Fact]
+        public void TheImportButtonShowsItsOpenFileStepWhileActiveAndTheFinishChunksCancelEndsIt()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            UiRibbonTab tasks = TasksTab(application);
+            // Each read of the configuration registers the step's options again: every one of them follows the tool.
+            var openFile = tasks.RibbonChunks.Single(c => c.ID == "TasksToolsChunk").RibbonChunkItems
+                .Where(item => item.RibbonChunkItems.Any(b => b.ID == "OpenFilesButton")).ToList();
+            Assert.NotEmpty(openFile);
+            Assert.All(openFile, item => Assert.False(item.Visible));
+            XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksImportButton");
+            ToolBase tool = application.ToolManager.Get(typeof(ImportProcessComprehensiveTool).FullName);
+
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
+            {
+                application.ActionManager.Find(button.GetAttribute("ActionID")).Execute();
+                Assert.Same(tool, application.ToolManager.ActiveTool);
+                // The step is not on the tool stack: its parent hands it on.
+                Assert.All(openFile, item => Assert.True(item.Visible));
+
+                Click(tasks, "CancelRibbonButton");
+
+                Assert.Null(application.ToolManager.ActiveTool);
+                Assert.All(openFile, item => Assert.False(item.Visible));
+            });
+        }
+    }
+}
