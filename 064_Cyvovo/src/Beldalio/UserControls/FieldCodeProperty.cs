@@ -18,6 +18,11 @@ namespace Cyvovo.Beldalio.UserControls
         /// <summary>
         /// MeasureUnit column
         /// </summary>
-        MeasureUnit
+        MeasureUnit,
+
+        /// <summary>
+        /// No column
+        /// </summary>
+        NONE
     }
 }

@@ -8,14 +8,13 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Beldalio.Core.IO;
-using Cyvovo.Beldalio.Core.Operations;
 using Cyvovo.Beldalio.Core.PresentAs.ResourceFiles;
-using Cyvovo.Beldalio.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Beldalio.Core.UI;
-using Cyvovo.Beldalio.Core.Utility;
 using Cyvovo.Beldalio.Toolkits;
 using Cyvovo.Beldalio.UserControls;
-using Cyvovo.Beldalio.WindowPlugin;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.PresentAs;
 
 namespace Cyvovo.Beldalio.Core.PresentAs
 {

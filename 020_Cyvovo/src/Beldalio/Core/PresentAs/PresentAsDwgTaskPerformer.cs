@@ -8,12 +8,14 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.ConnectionService;
 using Cyvovo.Core.Log;
 using Cyvovo.Core.Model;
-using Cyvovo.Beldalio.Core.Tools;
-using Cyvovo.Beldalio.Core.Tools.Utilities;
+using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Core.Tools.Utilities;
 using Cyvovo.Beldalio.Properties;
-using Cyvovo.Beldalio.TcConnect.TcService;
+using Cyvovo.Novapoint.TcConnect.TcService;
 using Cyvovo.Beldalio.Toolkits;
 using Cyvovo.Beldalio.Tools;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.PresentAs;
 
 namespace Cyvovo.Beldalio.Core.PresentAs
 {

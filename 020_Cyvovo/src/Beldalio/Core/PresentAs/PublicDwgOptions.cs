@@ -1,4 +1,6 @@
 using Cyvovo.Core.Tools;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.PresentAs;
 
 namespace Cyvovo.Beldalio.Core.PresentAs
 {

@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Application.UI.Ribbon;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.IO.ConnectionService;
 using Cyvovo.Core.Log;
@@ -22,17 +21,15 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
-using Cyvovo.Novapoint.Core.IO.ImExProcessTasks;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 using Cyvovo.Novapoint.Core.PresentAs.ResourceFiles;
 using Cyvovo.Novapoint.Core.Tools;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
-using Cyvovo.Novapoint.Core.UI.HierarchyTree;
 using Cyvovo.Novapoint.Core.UI.ODA;
-using Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.TcConnect.TcService;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Tools;
+using Cyvovo.Beldalio.Core.PresentAs;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {

@@ -1,5 +1,3 @@
-using Novapoint.Core.Configuration;
-using Novapoint.Core.UI.OSGSectionWindows;
 using System;
 using System.Data.Common;
 using System.Windows.Forms;

@@ -1,4 +1,3 @@
-using Novapoint.Core.UI.OSGSectionWindows.OSGOrientationRenderer;
 using System;
 using System.Windows.Forms;
 using Cyvovo.Core.Math;

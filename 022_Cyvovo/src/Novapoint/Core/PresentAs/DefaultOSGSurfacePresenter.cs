@@ -3,7 +3,6 @@ using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using System;
-using Cyvovo.Core.QuadriDataModel;
 using System.Windows.Forms;
 using Cyvovo.Novapoint.Core.PresentAs;
 

@@ -1,4 +1,3 @@
-using Novapoint.Core.UI.BoreholeSymbol;
 using System;
 using System.Data.Common;
 using System.Windows.Forms;

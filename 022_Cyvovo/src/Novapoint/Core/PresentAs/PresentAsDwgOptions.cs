@@ -9,6 +9,8 @@ using System.Drawing;
 using Novapoint;
 using Quadri.Math;
 using Cyvovo.Novapoint.UserControls;
+using Cyvovo.Beldalio.Core;
+using Cyvovo.Beldalio.UserControls;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {
@@ -54,8 +56,6 @@ namespace Cyvovo.Novapoint.Core.PresentAs
 			m_customLayerTable = new CustomLayerTableByFeature();//by default, not edit layer name, layer name will be feature name
             m_sampling = new SamplingParameter();
             m_boundary = null;
-			// Unit has no setter, so it stays UNKNOWN unless the field is set elsewhere in the
-			// class.
 			m_unit = IO.LinearUnits.UNKNOWN;
 			m_doesNotExportUnClassifiedObject = false;
 		}
@@ -204,7 +204,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
 		/// <summary>
 		/// Unit informations
 		/// </summary>
-		public IO.LinearUnits Unit { get { return m_unit; } }
+		public IO.LinearUnits Unit { get { return m_unit; } set { m_unit = value; } }
 
 		public MeasurementSystem MeasurementSys { get; set; }
 

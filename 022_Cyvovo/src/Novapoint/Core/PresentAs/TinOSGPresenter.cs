@@ -1,22 +1,7 @@
-using Novapoint.Core.IO.ObjectCodeIndex;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Core.UI.CommonRender;
-using Novapoint.Core.UI.RenderPlugin;
-using Novapoint.Core.UI.Utils;
 using System;
 using Cyvovo.Core;
-using Cyvovo.Core.IO.ConfigFileForMap;
 using Cyvovo.Core.Math;
-using Cyvovo.Core.UI.AlignmentOSGRender;
-using Cyvovo.Core.UI.ProfileModel;
-using Cyvovo.Core.UI.UIUtilities;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;
-using Cyvovo.Novapoint.Core.IO.WMF;
-using Cyvovo.Novapoint.Core.QuadriModel.Drawing;
-using Cyvovo.Novapoint.Core.QuadriModel.Object;
-using Cyvovo.Novapoint.Core.RenderSystem.OSGCommonRender;
-using Cyvovo.Novapoint.Core.RenderSystem.RSPlugins.OSGDefaultRender;
-using Cyvovo.Novapoint.Core.UI.TinDrawingAttributes;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {

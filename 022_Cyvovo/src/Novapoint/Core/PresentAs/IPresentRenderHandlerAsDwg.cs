@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.UI.ObjectRenderSystem;
+
+namespace Cyvovo.Novapoint.Core.PresentAs
+{
+    /// <summary>
+    /// Presents the objects a render handler of one type draws in a window as entities of the DWG writer
+    /// (<see cref="MapAsDwg"/>), which registers one presenter a handler type.
+    /// </summary>
+    public abstract class IPresentRenderHandlerAsDwg
+    {
+        /// <summary>
+        /// The render handler type (<see cref="RenderHandlerProxy.Type"/>) this presenter presents.
+        /// </summary>
+        public abstract string RenderHandlerClassId { get; }
+
+        /// <summary>
+        /// The writer the presenter draws into.
+        /// </summary>
+        public MapAsDwg MapAsDWGObj { get; set; }
+
+        /// <summary>
+        /// Only features have the geometry presented.
+        /// </summary>
+        public virtual bool CanRender(IObjectItem obj)
+        {
+            return obj is QuadriFeatureItem;
+        }
+
+        /// <summary>
+        /// Draws each feature's point geometry as points and its curves as polylines on the given layer.
+        /// </summary>
+        public virtual void Renders(IEnumerable<IObjectItem> objs, IRenderTarget __unnamed001, DrawingAttributes drawingAttr, string fileName, IntPtr database, IntPtr layerPtr, PresentAsDwgOptions options)
+        {
+            foreach (QuadriFeatureItem feature in objs.OfType<QuadriFeatureItem>())
+            {
+                for (int i = 0; i < feature.SpatialAttributes.Count; i++)
+                {
+                    QuadriBaseSpatialAttribute spatial = feature.SpatialAttributes.GetAttributeAt(i);
+                    var points = spatial as QuadriPoint3DAttribute;
+                    var curves = spatial as QuadriCurve3DAttribute;
+                    if (points != null)
+                    {
+                        for (int p = 0; p < points.Points.Count; p++)
+                            MapAsDWGObj.AddEntity(layerPtr, "POINT", feature, new[] { points.Points.GetPointAt(p).GetPoint3D() });
+                    }
+                    else if (curves != null)
+                    {
+                        for (int c = 0; c < curves.Curves.Count; c++)
+                            MapAsDWGObj.AddEntity(layerPtr, "POLYLINE", feature, curves.Curves.GetCurveAt(c).GetLineString3D().Cast<Point3D>().ToList());
+                    }
+                }
+            }
+        }
+    }
+}
