@@ -10,6 +10,10 @@ using Cyvovo.Core.Configuration;
 using log4net;
 using Cyvovo.Beldalio.ImportExport.GPKG.Properties;
 using Cyvovo.Beldalio.Tools;
+using Cyvovo.Beldalio.ImExBeldalio;
+using Cyvovo.Novapoint.Tools;
+using ImExBeldalioFormatAdapterBase = Cyvovo.Novapoint.ImExNovapoint.ImExNovapointFormatAdapterBase;
+using ImExBeldalioWriterOptions = Cyvovo.Novapoint.ImExNovapoint.ImExNovapointWriterOptions;
 
 namespace Cyvovo.Beldalio.ImportExport.GPKG
 {
@@ -18,7 +22,7 @@ namespace Cyvovo.Beldalio.ImportExport.GPKG
     /// Format adapter for GeoPackage files; it hands out reader and writer options and installs the
     /// feature catalog that an import or export works against.
     /// </summary>
-    public class Adapter : ImExBeldalio.ImExBeldalioFormatAdapterBase
+    public class Adapter : ImExBeldalioFormatAdapterBase, IDynamicFeatureCatalog
     {
         #region Construction
         public Adapter() : base()
@@ -126,7 +130,7 @@ namespace Cyvovo.Beldalio.ImportExport.GPKG
         /// </summary>
         /// <param name="options">Exporter settings.</param>
         /// <returns>True if OK, else False.</returns>
-        public override bool ShowWriterUserInterface(ImExBeldalio.ImExBeldalioWriterOptions options)
+        public override bool ShowWriterUserInterface(ImExBeldalioWriterOptions options)
         {
             // The cast throws if the options were not created by CreateWriterOptions of this
             // adapter.
@@ -170,12 +174,12 @@ namespace Cyvovo.Beldalio.ImportExport.GPKG
             return CreateReaderOptions(string.Empty);
         }
 
-        public override ImExBeldalio.ImExBeldalioWriterOptions CreateWriterOptions()
+        public override ImExBeldalioWriterOptions CreateWriterOptions()
         {
             return CreateWriterOptions(string.Empty);
         }
 
-        public override ImExBeldalio.ImExBeldalioWriterOptions CreateWriterOptions(string serializedAdapterOptions)
+        public override ImExBeldalioWriterOptions CreateWriterOptions(string serializedAdapterOptions)
         {
             // The adapter keeps the last created writer options; InstallOrUpdateFeatureCatalog
             // reads this instance, so creating new options replaces the earlier selection.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cyvovo.Beldalio.Core;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Beldalio.ImportExport.GPKG
 {

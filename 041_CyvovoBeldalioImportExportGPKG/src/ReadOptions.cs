@@ -3,6 +3,7 @@ using System.Linq;
 using System.Xml;
 using Cyvovo.Beldalio.Core.IO.Geopackage;
 using Cyvovo.Beldalio.Tools;
+using Cyvovo.Novapoint.Tools;
 
 namespace Cyvovo.Beldalio.ImportExport.GPKG
 {

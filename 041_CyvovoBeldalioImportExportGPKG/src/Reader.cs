@@ -3,7 +3,8 @@ using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO.Geopackage;
-using Cyvovo.Beldalio.ImExBeldalio;
+using Cyvovo.Novapoint.Core;
+using ImExBeldalioFormatReaderBase = Cyvovo.Novapoint.ImExNovapoint.ImExNovapointFormatReaderBase;
 
 namespace Cyvovo.Beldalio.ImportExport.GPKG
 {

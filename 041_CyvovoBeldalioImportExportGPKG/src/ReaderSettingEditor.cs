@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.ImportExport.GPKG.Properties;
 using Cyvovo.Beldalio.Tools;
+using Cyvovo.Novapoint.Tools;
 
 namespace Cyvovo.Beldalio.ImportExport.GPKG
 {

@@ -3,7 +3,8 @@ using System.Linq;
 using System.Xml;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO.Geopackage;
-using Cyvovo.Beldalio.ImExBeldalio;
+using Cyvovo.Novapoint.Core;
+using ImExBeldalioWriterOptions = Cyvovo.Novapoint.ImExNovapoint.ImExNovapointWriterOptions;
 
 namespace Cyvovo.Beldalio.ImportExport.GPKG
 {

@@ -5,6 +5,7 @@ using Cyvovo.Core.Log;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO.Geopackage;
 using Cyvovo.Beldalio.ImportExport.GPKG.Properties;
+using Cyvovo.Novapoint.Core;
 using log4net;
 
 namespace Cyvovo.Beldalio.ImportExport.GPKG
