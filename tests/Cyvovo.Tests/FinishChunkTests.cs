@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using Cyvovo.Core.Actions;
@@ -20,6 +21,31 @@ namespace Cyvovo.Tests
         {
             Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
             return application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
+        }
+
+        /// <summary>The shown item of the tab with the ID (of the last configuration read where it stands more than once).</summary>
+        internal static UiRibbonChunkItem Item(UiRibbonTab tab, string id)
+        {
+            return tab.RibbonChunks.SelectMany(Items).Last(item => item.ID == id && item.Visible && Parents(item).All(parent => parent.Visible));
+        }
+
+        private static IEnumerable<UiRibbonChunkItem> Items(UiRibbonChunkItem item)
+        {
+            return item.RibbonChunkItems.SelectMany(child => new[] { child }.Concat(Items(child)));
+        }
+
+        private static IEnumerable<UiRibbonChunkItem> Parents(UiRibbonChunkItem item)
+        {
+            for (UiRibbonChunkItem parent = item.ParentItem; parent != null; parent = parent.ParentItem)
+                yield return parent;
+        }
+
+        /// <summary>Runs the action of the tab's button through the action manager, as a click on it does.</summary>
+        internal static void Run(UiRibbonTab tab, string buttonId)
+        {
+            ActionBase action = ApplicationBase.Instance.ActionManager.Find(Item(tab, buttonId).Action.Id);
+            Assert.True(action.IsAllowedToRun());
+            action.Execute();
         }
 
         /// <summary>Runs the action of the finish chunk's Finish or Cancel button, as a click on it does.</summary>

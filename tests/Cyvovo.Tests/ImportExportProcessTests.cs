@@ -2,16 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using BindingFlags = System.Reflection.BindingFlags;
 using System.Xml;
 using Cyvovo.Core;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Tools;
+using Cyvovo.Core.UI;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.DoubletChecker;
 using Cyvovo.Beldalio.DoubletChecker;
 using Cyvovo.Novapoint.ImExNovapoint;
@@ -67,11 +70,14 @@ namespace Cyvovo.Tests
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             string folder = Path.Combine(Path.GetTempPath(), "ImportExportProcessTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            var models = new ModelSet();
             try
             {
                 using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+                // The model opened in a binder, as the viewer opens it.
+                using (var models = new Cyvovo.Novapoint.Core.Binder(Path.Combine(folder, "Project" + Cyvovo.Novapoint.Core.Binder.FileExtension)))
                 {
+                    // The shipped catalogues are installed, as the viewer does at its start: a file is read into a model of its own.
+                    QuadriModel.InstallTypeRegistry(Shipped("Configuration", "Default", "FeatureCatalogs", "KOF.xml"), "Qg4", "Novapoint", false, false);
                     XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == buttonId);
                     string input = Path.Combine(folder, "Survey.kof");
                     File.WriteAllLines(input, new[]
@@ -149,39 +155,64 @@ namespace Cyvovo.Tests
         }
     
 
-        [Fact]
-        public void AStoredKofImportTaskOfTheImportButtonsToolCanBeConfirmedWithItsFileFormatAndRules()
+        /// <summary>The options control a ribbon button of a tool's options belongs to (its click handler's).</summary>
+        internal static T ControlOf<T>(UiRibbonTab tab, string buttonId) where T : RibbonToolOptionsControl
         {
-            OnKofSurvey("TasksImportButton", (application, toolBase, model, folder, input) =>
-            {
-                var tool = (ImportProcessComprehensiveTool)toolBase;
+            var click = typeof(UiToolstripItem).GetField("Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            return ((Delegate)click.GetValue(FinishChunkTests.Item(tab, buttonId))).GetInvocationList().Select(d => d.Target).OfType<T>().First();
+        }
 
-                QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Survey");
-                var stored = new ImportProcessTaskSerializer();
-                stored.Initialize(task);
-                // The wizard stores the format and the file dialog filter of the adapter it read with.
-                stored.FileFormat = "KOF";
-                stored.Filter = ShippedAdapters().FindAdapterWithSupportedFormatName("KOF").Filter;
-                stored.FileNames = input;
-                string rules = Path.Combine(folder, "Kof.xml");
-                File.WriteAllText(rules, "<ConversionFile name=\"Kof\"><Feature2FeatureTable>" +
+        [Fact]
+        public void TheImportButtonReadsAKofFileByItsStepsAndItsRulesIntoTheModelOnFinish()
+        {
+            OnKofSurvey("TasksImportButton", (application, tool, model, folder, input) =>
+            {
+                UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
+                string rules = Path.Combine(NovapointConfiguration.GetUserConversionFolder(), "KofToKof_" + Guid.NewGuid().ToString("N") + ".xml");
+                Directory.CreateDirectory(Path.GetDirectoryName(rules));
+                File.WriteAllText(rules, "<ConversionFile name=\"KOF to KOF\" sourceFormat=\"KOF\" destinationFormat=\"KOF\"><Feature2FeatureTable>" +
                     "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
                     "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry>" +
                     "</Feature2FeatureTable></ConversionFile>");
-                stored.SelectedConversionFile = rules + "?0;";
-                task.CreateTaskExecution(stored);
-
                 try
                 {
-                    tool.PerformTask(task);
+                    FinishChunkTests.Run(tasks, "TasksImportButton");
                     Assert.Same(tool, application.ToolManager.ActiveTool);
-                    Assert.True(application.ToolManager.CanConfirmActiveComprehensiveTool());
+
+                    // Open file: what its button does once its dialog gave the file, of the KOF type chosen there.
+                    var openFile = ControlOf<OpenFileToolOptionsRibbonControl>(tasks, "OpenFilesButton");
+                    var options = (OpenFileToolOptions)((OpenFileTool)openFile.Tool).Options;
+                    options.DestinationModel = model;
+                    options.Adapter = (ImExNovapointFormatAdapterBase)ShippedAdapters().FindAdapterWithSupportedFormatName("KOF");
+                    openFile.EvaluateReadAndPreviewFiles(new System.Collections.ObjectModel.Collection<string> { input }, options.Adapter);
+                    Assert.False(application.ToolManager.CanConfirmActiveComprehensiveTool());
+
+                    // The rules: the rule chooser the conversion step's button opens, its rule moved to the chosen ones, OK.
+                    FinishChunkTests.Item(tasks, "SelectConversionFilesButton").PerformClick();
+                    ConversionFilesForm chooser = System.Windows.Forms.Application.OpenForms.OfType<ConversionFilesForm>().Single();
+                    var lists = Controls(chooser).OfType<System.Windows.Forms.ListBox>().ToList();
+                    lists[0].SelectedItem = lists[0].Items.Cast<ConversionFileInfo>().Single(r => r.FullFilename == rules);
+                    Controls(chooser).OfType<System.Windows.Forms.Button>().Single(b => b.Text == ">").PerformClick();
+                    Controls(chooser).OfType<System.Windows.Forms.Button>().Single(b => b.Text == "OK").PerformClick();
+
+                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
+
+                    Assert.Null(application.ToolManager.ActiveTool);
+                    List<QuadriFeatureItem> imported = ImportFileTaskAndFeatureToolkit.FeatureSetToList(model.Project.GetCompleteFeatureSet());
+                    Assert.Equal(new[] { "P1", "L1" }, imported.Select(f => f.Name));
+                    Assert.Equal(new Point3D(599000.250, 6649000.125, 12.5), imported[0].GetPoint3DFromSpatialAttribute(102));
                 }
                 finally
                 {
                     application.ToolManager.CancelActiveTool();
+                    File.Delete(rules);
                 }
             });
+        }
+
+        private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control control)
+        {
+            return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Controls(child)));
         }
     
 

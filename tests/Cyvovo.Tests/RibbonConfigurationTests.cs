@@ -35,14 +35,6 @@ namespace Cyvovo.Tests
             }
         }
 
-        private class TestCommandLine : CommandLineInterpreter
-        {
-            public override bool InterpretArguments(string type, string arg)
-            {
-                return false;
-            }
-        }
-
         /// <summary>
         /// The smallest application the configuration can be read into.
         /// </summary>
@@ -55,13 +47,19 @@ namespace Cyvovo.Tests
                 Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
             }
 
+            /// <summary>As the viewer's, the application has its configuration (its folders: an import writes its log there).</summary>
+            private readonly ConfigurationBase m_Configuration = new NovapointConfiguration(new[] { new ApplicationVersionDescription("Brimeto", "QuadriViewer", "24.00", "QuadriViewer") });
+
             public override void OnStart(CommandLineInterpreter commandLine)
             {
             }
 
+            /// <summary>As the viewer does: the import asks its command line whether it takes objects with validation errors.</summary>
             public override CommandLineInterpreter OnInterpretArgs(string[] args)
             {
-                return new TestCommandLine();
+                var commandLine = new NovapointCommandLineInterpreter();
+                commandLine.Interpret(args);
+                return commandLine;
             }
 
             public override bool OnInitConfiguration()
@@ -76,7 +74,7 @@ namespace Cyvovo.Tests
 
             public override ConfigurationBase Configuration
             {
-                get { return null; }
+                get { return m_Configuration; }
             }
 
             protected override Form OnCreateMainForm()

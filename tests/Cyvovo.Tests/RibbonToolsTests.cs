@@ -81,7 +81,8 @@ namespace Cyvovo.Tests
         internal static ApplicationBase ShippedTools(out XmlDocument configuration)
         {
             ApplicationBase application = ApplicationBase.Instance;
-            if (application?.UI == null)
+            // An application another test made (without the viewer's configuration and command line) is replaced.
+            if (application?.UI == null || !(application is RibbonConfigurationTests.TestApplication))
             {
                 application = new RibbonConfigurationTests.TestApplication();
                 Assert.True(application.Start(new string[0]));

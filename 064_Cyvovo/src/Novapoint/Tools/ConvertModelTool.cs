@@ -210,6 +210,13 @@ namespace Cyvovo.Novapoint.Tools
                     throw new System.NullReferenceException("Result Model is null! Check that Options.ResultModel is a QuadriModel and has a value.");
                 }
 
+                // The import copies the converted model into its destination only once its
+                // process has succeeded.
+                if (resultModel.MetaData.FindOfType(typeof(ImExProcessMetaData)) is ImExProcessMetaData processMetaData)
+                {
+                    processMetaData.ProcessStatus = Cyvovo.Core.IO.ImExProcessStatus.Success;
+                }
+
                 // UPDATE FILE TASK:S WITH THE REFERENCE TO CONVER
                 if (!Options.Adapter.IsQuadriImport())
                 {

@@ -32,10 +32,10 @@ namespace Cyvovo.Novapoint.Core.Tools
         /// </summary>
         /// <param name="name">The name of the query, which is also the tool id.</param>
         /// <param name="useDynamicQuery">True when the query is run again each time instead of being
-        /// kept in the task as it is.</param>
+        /// kept in the task as it is; it then takes all features until it is changed.</param>
         /// <param name="propertyType">The kind of task property the query is stored as.</param>
         public FeatureQueryTool(string name, bool useDynamicQuery, TaskPropertyType propertyType)
-            : base(true, new FeatureQueryToolOptions())
+            : base(true, new FeatureQueryToolOptions(useDynamicQuery, propertyType))
         {
             m_Name = name;
             UseDynamicQuery = useDynamicQuery;
