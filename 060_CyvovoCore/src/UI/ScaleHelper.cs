@@ -68,7 +68,7 @@ namespace Cyvovo.Core.UI
         /// The dpi of the screen the control is shown on (read from the screen, which Mono's controls
         /// also give).
         /// </summary>
-        private static int DpiOf(Control control)
+        public static int DpiOf(Control control)
         {
             using (var graphics = Graphics.FromHwnd(IntPtr.Zero))
             {

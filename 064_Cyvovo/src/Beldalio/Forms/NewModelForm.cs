@@ -467,7 +467,7 @@ namespace Cyvovo.Beldalio.Forms
                 ListViewItem listViewItem = new ListViewItem(template.Name, listViewGroup) {Tag = template};
                 if (template.Icon != null)
                 {
-                    var thumbnail = ScaleHelper.MakeScaledImage(template.Icon, ApplicationBase.Instance.MainForm.DeviceDpi);
+                    var thumbnail = ScaleHelper.MakeScaledImage(template.Icon, ScaleHelper.DpiOf(ApplicationBase.Instance.MainForm));
                     // Thumbnails are keyed by SourceFile so each item can find its own image by
                     // key.
                     imageListThumbs.Images.Add(template.SourceFile, thumbnail);
@@ -481,7 +481,7 @@ namespace Cyvovo.Beldalio.Forms
 
         private void DisplayTemplateInformation(Template template)
         {
-            var dpi = ApplicationBase.Instance.MainForm.DeviceDpi;
+            var dpi = ScaleHelper.DpiOf(ApplicationBase.Instance.MainForm);
 
             int headerSize = ScaleHelper.ScaleValue(20, dpi);
             int headingSize = ScaleHelper.ScaleValue(12, dpi);
