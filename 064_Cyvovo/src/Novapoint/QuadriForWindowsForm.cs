@@ -6,9 +6,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Ribbon;
 using log4net;
+using Cyvovo.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Toolkits;
 
 namespace Cyvovo.Novapoint
 {
@@ -170,6 +172,21 @@ namespace Cyvovo.Novapoint
             base.OnShown(e);
 
             WriteSessionFile();
+        }
+
+        /// <summary>
+        /// Closes the current binder first, asking to save what changed: a close the user cancels
+        /// keeps the window open.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (!e.Cancel && ApplicationBase.Instance != null && !new FileHandlingPolicies(ServiceManager.Instance).CloseBinder())
+            {
+                m_Log.Info("The current binder was not closed: the main window stays open.");
+                e.Cancel = true;
+            }
+
+            base.OnFormClosing(e);
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)

@@ -145,13 +145,14 @@ namespace Cyvovo.Novapoint.Core
 
         /// <summary>
         /// Gets or sets the currently active <see cref="QuadriModel"/>.
-        /// The active model is any of the models contained in this binder.
+        /// The active model is any of the models contained in this binder; null while it is one
+        /// that could not be loaded (an unloaded proxy).
         /// </summary>
         public QuadriModel ActiveModel
         {
             get
             {
-                return (QuadriModel)base.ActiveModel;
+                return base.ActiveModel as QuadriModel;
             }
 
             set
