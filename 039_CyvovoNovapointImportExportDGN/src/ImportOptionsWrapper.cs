@@ -119,7 +119,7 @@ namespace Cyvovo.Novapoint.ImportExport.DGN
         }
     }
 
-    public class DgnImportOptionsWrapper : IDisposable
+    public partial class DgnImportOptionsWrapper : IDisposable
     {
         public DgnImportOptionsWrapper()
         {
@@ -160,9 +160,10 @@ namespace Cyvovo.Novapoint.ImportExport.DGN
 
         public enum tagReadSurfaceMethod
         {
-            Triangulate,        //Triangulate surface type elements      
-            ExplodeSurface,     //Expode surface
-            TriangulateAndExplode  //Explode and triangulate
+            READ_TRIANGULATE,        //Triangulate surface type elements      
+            READ_EXPLODE,     //Expode surface
+            READ_TRIANGULATE_AND_EXPLODE,  //Explode and triangulate
+            eReadMethodRuleOnly  //Read the surfaces the rule elements give
         }
         unsafe DGNWapper.DgnImportOptions* m_imp;
 
@@ -251,7 +252,7 @@ namespace Cyvovo.Novapoint.ImportExport.DGN
 
     }
 
-    public class DgnImportWrapper : IDisposable
+    public partial class DgnImportWrapper : IDisposable
     {
 
         public DgnImportWrapper()

@@ -5,14 +5,15 @@ using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.UI;
 using Cyvovo.Core.Model;
-using Cyvovo.Beldalio.Core.Geometry;
-using Cyvovo.Core.ObjectSets;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.ImportExport.DGN;
+using ImExBeldalioFormatReaderBase = Cyvovo.Novapoint.ImExNovapoint.ImExNovapointFormatReaderBase;
 using Cyvovo.Core.IO;
 using log4net;
 
 namespace Cyvovo.Beldalio.ImportExport.DGN
 {
-	public class Reader : ImExBeldalio.ImExBeldalioFormatReaderBase
+	public class Reader : ImExBeldalioFormatReaderBase
 	{
 	
 		public override void Dispose()
