@@ -76,6 +76,14 @@ namespace DevExpress.XtraGrid
             Controls.Add(m_grid);
         }
 
+        /// <summary>A control placed on the grid (as by a designer) stands over the rows the grid draws.</summary>
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control != m_grid)
+                e.Control.BringToFront();
+        }
+
         /// <summary>The rows every view shows.</summary>
         public object DataSource
         {
