@@ -910,6 +910,16 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Adds to the list all the line's niche groups (NicheGroup), in the order added; they stay
+		/// the line's.
+		/// </summary>
+		public unsafe void GetAllNicheGroups(ArrayList nicheGroups)
+		{
+			foreach (IntPtr group in NativeMethods.CBaseRefLine_GetElements(m_native, "CNicheGroup"))
+				nicheGroups.Add(new NicheGroup((CNicheGroup*)group));
+		}
+
+		/// <summary>
 		/// The line's niche group with the number; null when there is none.
 		/// </summary>
 		public unsafe NicheGroup GetNicheGroupByID(int id)
@@ -959,6 +969,16 @@ namespace structure
 				if (group.FromChainage <= chainage && chainage <= group.ToChainage)
 					crossConnectionGroups.Add(group);
 			}
+		}
+
+		/// <summary>
+		/// Adds to the list all the line's cross connection groups (CrossConnectionGroup), in the
+		/// order added; they stay the line's.
+		/// </summary>
+		public unsafe void GetAllCrossConnectionGroups(ArrayList crossConnectionGroups)
+		{
+			foreach (IntPtr element in NativeMethods.CBaseRefLine_GetElements(m_native, "CCrossConnectionGroup"))
+				crossConnectionGroups.Add(new CrossConnectionGroup((CCrossConnectionGroup*)element, false));
 		}
 
 		/// <summary>

@@ -26,7 +26,7 @@ using DoubleTextBox = PriveLiaClassLibrary.Controls.DoubleTextBox;
 
 namespace PriveLia.Forms
 {
-    public class TunnelProfileGeometry : Form , PriveLiaClassLibrary.Interfaces.IStructureOwner
+    public class TunnelProfileGeometry : Form , PriveLiaClassLibrary.Interfaces.IStructureOwner, PriveLiaClassLibrary.Interfaces.IFormManagerOwner
     {
         #region Members
 
@@ -2020,6 +2020,16 @@ namespace PriveLia.Forms
 		/// Value are set, so the spinner does not rebuild the profile itself. The rebuild happens
 		/// here, only when the chainage actually changed.
 		/// </summary>
+		/// <summary>
+		/// An element dialog opened from the tunnel tree made or edited the element: the tree lists
+		/// the line's elements again and the cross-section is drawn again at its chainage.
+		/// </summary>
+		public void SetActiveElement(PriveLiaClassLibrary.Interfaces.CManagedStructuredElement element, bool newElement)
+		{
+			MyTreeCtrl.DoFillNodes();
+			m_stationNumberNumericUpDown_ValueChanged("FORCEREDRAW", null);
+		}
+
 		public void SetMaxMinCurrentChainage(object sender, PriveLia.Controls.CTunnelTreeCtrl.ChainageRangeEventArgs args)
 		{
             int eCode = 0;

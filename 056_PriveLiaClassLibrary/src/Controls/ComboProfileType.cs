@@ -20,13 +20,18 @@ namespace PriveLiaClassLibrary.Controls
 
         private string m_freeFormName = "";
 
+        /// <summary>
+        /// Set while the types are listed again: keeping the selected type is no pick of the user's.
+        /// </summary>
+        private bool m_refilling;
+
         public ComboProfileType()
         {
             m_combo.DropDownStyle = ComboBoxStyle.DropDownList;
             m_combo.Dock = DockStyle.Fill;
             m_combo.SelectedIndexChanged += delegate
             {
-                if (OnSelectedProfileTypeChanged != null && m_combo.SelectedItem != null)
+                if (OnSelectedProfileTypeChanged != null && m_combo.SelectedItem != null && !m_refilling)
                     OnSelectedProfileTypeChanged((ProfileTypes_e)m_combo.SelectedItem, m_combo.SelectedItem.ToString());
             };
             Controls.Add(m_combo);
@@ -43,8 +48,10 @@ namespace PriveLiaClassLibrary.Controls
             {
                 m_addFromLibrary = value;
                 object selected = m_combo.SelectedItem;
+                m_refilling = true;
                 FillTypes();
                 m_combo.SelectedItem = selected;
+                m_refilling = false;
             }
         }
 
