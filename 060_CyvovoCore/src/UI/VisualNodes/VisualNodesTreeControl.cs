@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using Divelements.SandGrid;
 
 namespace Cyvovo.Core.UI.VisualNodes
@@ -53,6 +54,18 @@ namespace Cyvovo.Core.UI.VisualNodes
         }
 
         /// <summary>
+        /// Takes the node of the object off the top of the tree and tears it down.
+        /// </summary>
+        public void RemoveRootObject(object obj)
+        {
+            foreach (GridRow row in Rows.Cast<GridRow>().Where(row => GetRowNode(row).HasObject(obj)).ToList())
+            {
+                row.Remove();
+                NodeFactory.TearDown(GetRowNode(row));
+            }
+        }
+
+        /// <summary>
         /// The node a row shows.
         /// </summary>
         public NodeBase GetRowNode(GridRow row)
@@ -64,6 +77,11 @@ namespace Cyvovo.Core.UI.VisualNodes
         {
             var row = new GridRow(new GridCell(node.Text)) { Tag = node };
             row.ContentsUnknown = NodeFactory.HasChildren(node);
+            if (!row.ContentsUnknown)
+            {
+                // A node without children yet follows the children added to it from now on.
+                NodeFactory.BuildChildren(node);
+            }
             rows.Insert(index, row);
             UpdateRow(row);
             if (node.AutoExpand && row.HasRows)

@@ -42,8 +42,9 @@ namespace Cyvovo.Novapoint.Tools
         return false;
       }
 
-      // Only main-category models carry an area of interest here.
-      if (quadriModel.Category != QuadriModelCategory.Main)
+      // Only a local model (the category New Model makes; another version names it Main) carries an
+      // area of interest here.
+      if (quadriModel.Category != QuadriModelCategory.Local)
       {
         return false;
       }

@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Cyvovo.Core.Actions;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.Selection;
+using Cyvovo.Core.UI.Forms;
+using Cyvovo.Core.UI.VisualNodes;
+using Cyvovo.Novapoint.Core.UI.ExplorerView.Builders;
+using Cyvovo.Novapoint.Core.UI.ExplorerView.ChildBuilders;
+using Divelements.SandGrid;
+
+namespace Cyvovo.Novapoint.Core.UI.ExplorerView
+{
+    /// <summary>
+    /// The explorer: the open models and their task trees. The folders, tasks or model chosen in it are the
+    /// current selection (the jobs of the Tasks tab act on a selected task folder or task); the context menu of a
+    /// node offers the actions written for its model, task folder or task.
+    /// </summary>
+    public class ExplorerViewContainer : UiViewBase
+    {
+        /// <summary>
+        /// The actions of a model's context menu: every action of the model actions and the area of interest's.
+        /// An id ending in a dot stands for every action whose id starts with it.
+        /// </summary>
+        private static readonly string[] s_ModelActionIds =
+        {
+            "Cyvovo.Novapoint.QuadriModelActions.",
+            "Cyvovo.Novapoint.Tools.AreaOfInterestTool",
+            "Cyvovo.Novapoint.ShowAreaOfInterestAction",
+        };
+
+        /// <summary>
+        /// The actions of a task folder's context menu: the process template's, and the model actions written
+        /// for a task folder.
+        /// </summary>
+        private static readonly string[] s_FolderActionIds =
+        {
+            "Cyvovo.Novapoint.ProcessTemplateHelper.Insert",
+            "Cyvovo.Novapoint.ProcessTemplateHelper.Save",
+            "Cyvovo.Novapoint.QuadriModelActions.ShowObjectAsJson",
+            "Cyvovo.Novapoint.QuadriModelActions.DebugSaveTaskModel",
+        };
+
+        /// <summary>
+        /// The actions of a task's context menu: the model actions written for a task.
+        /// </summary>
+        private static readonly string[] s_TaskActionIds =
+        {
+            "Cyvovo.Novapoint.QuadriModelActions.ShowObjectAsJson",
+        };
+
+        private readonly VisualNodesTreeControl m_Tree;
+        private bool m_Listening;
+
+        public ExplorerViewContainer()
+        {
+            m_Tree = new VisualNodesTreeControl { Dock = DockStyle.Fill, AllowMultipleSelection = false };
+            m_Tree.NodeFactory.Builders.Add(new QuadriModelBuilder());
+            m_Tree.NodeFactory.Builders.Add(new TaskTypeBuilder());
+            m_Tree.NodeFactory.ChildBuilders.Add(new TaskRootQuadriModelBuilder());
+            m_Tree.NodeFactory.ChildBuilders.Add(new TaskTypesTaskFolderBuilder());
+            m_Tree.SelectionChanged += TreeSelectionChanged;
+            m_Tree.ContextMenuStrip = new ContextMenuStrip();
+            m_Tree.ContextMenuStrip.Opening += ContextMenuOpening;
+            Controls.Add(m_Tree);
+        }
+
+        public ExplorerViewContainer(string text) : this()
+        {
+            Text = text;
+        }
+
+        public ExplorerViewContainer(string text, string id) : this(text)
+        {
+            ID = id;
+        }
+
+        /// <summary>
+        /// The tree of the models, task folders and tasks.
+        /// </summary>
+        public VisualNodesTreeControl Tree
+        {
+            get { return m_Tree; }
+        }
+
+        /// <summary>
+        /// The entries of the node's context menu: one for each action written for its object, enabled where the
+        /// action may run on it; choosing one runs the action on the object.
+        /// </summary>
+        public List<ToolStripMenuItem> GetMenuItems(NodeBase node)
+        {
+            string[] ids = node?.Tag is QuadriModel ? s_ModelActionIds
+                : node?.Tag is ITaskFolder ? s_FolderActionIds
+                : node?.Tag is QuadriTaskDefinition ? s_TaskActionIds
+                : new string[0];
+            ActionManager actionManager = ApplicationBase.Instance.ActionManager;
+            var items = new List<ToolStripMenuItem>();
+            foreach (ActionBase action in ids.SelectMany(id => id.EndsWith(".")
+                ? actionManager.NormalActions.Where(action => action.Id.StartsWith(id))
+                : new[] { actionManager.Find(id) }).Where(action => action != null))
+            {
+                object target = node.Tag;
+                var item = new ToolStripMenuItem(action.Text) { Enabled = action.IsAllowedToRun(target) };
+                item.Click += (sender, e) => action.Execute(target);
+                items.Add(item);
+            }
+            return items;
+        }
+
+        protected override void OnOpen(FormOpenEventArgs e)
+        {
+            base.OnOpen(e);
+            if (m_Listening)
+            {
+                return;
+            }
+            m_Listening = true;
+            foreach (QuadriModel model in ApplicationBase.DataManager.Models.OfType<QuadriModel>())
+            {
+                m_Tree.AddRootObject(model);
+            }
+            ApplicationBase.DataManager.ModelAdded += ModelAdded;
+            ApplicationBase.DataManager.ModelRemoved += ModelRemoved;
+        }
+
+        protected override void OnClose()
+        {
+            if (!m_Listening)
+            {
+                return;
+            }
+            m_Listening = false;
+            ApplicationBase.DataManager.ModelAdded -= ModelAdded;
+            ApplicationBase.DataManager.ModelRemoved -= ModelRemoved;
+            foreach (NodeBase node in m_Tree.Rows.Cast<GridRow>().Select(m_Tree.GetRowNode).ToList())
+            {
+                m_Tree.RemoveRootObject(node.Tag);
+            }
+            base.OnClose();
+        }
+
+        private void ModelAdded(object sender, ModelEventArgs e)
+        {
+            if (e.Model is QuadriModel)
+            {
+                m_Tree.AddRootObject(e.Model);
+            }
+        }
+
+        private void ModelRemoved(object sender, ModelEventArgs e)
+        {
+            m_Tree.RemoveRootObject(e.Model);
+        }
+
+        private void TreeSelectionChanged(object sender, Divelements.SandGrid.SelectionChangedEventArgs e)
+        {
+            IEnumerable<SelectedItemBase> chosen = m_Tree.SelectedElements.OfType<GridRow>()
+                .Select(row => m_Tree.GetRowNode(row)?.Tag as IObjectBase)
+                .Where(item => item != null)
+                .Select(item => new SelectedItemBase(item));
+            SelectManager.Instance.MultipleItemsChosen(chosen.ToList(), ItemCombinationMethod.Replace);
+        }
+
+        private void ContextMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            ContextMenuStrip menu = m_Tree.ContextMenuStrip;
+            menu.Items.Clear();
+            NodeBase node = m_Tree.GetRowNode(m_Tree.SelectedElements.OfType<GridRow>().FirstOrDefault());
+            menu.Items.AddRange(GetMenuItems(node).ToArray<ToolStripItem>());
+            e.Cancel = menu.Items.Count == 0;
+        }
+    }
+}

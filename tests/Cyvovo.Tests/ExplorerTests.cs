@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cyvovo.Core.Actions;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Selection;
+using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI.ExplorerView;
+using Cyvovo.Novapoint.Forms;
+using Divelements.SandGrid;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The explorer view of the viewer (its View tab's button): the models of the binder with their task trees; the
+    /// folder chosen is the selection the Tasks tab's jobs read, and the entries of a node's context menu run the
+    /// actions written for its model or folder.
+    /// </summary>
+    public class ExplorerTests
+    {
+        /// <summary>
+        /// Once the viewer's main window is shown: makes a binder of two models, opens the explorer and uses it.
+        /// </summary>
+        public class ExplorerJob : MarshalByRefObject
+        {
+            private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ExplorerTests_" + Guid.NewGuid().ToString("N"));
+
+            public string[] Result { get; private set; }
+
+            public string Error { get; private set; }
+
+            public void RunWhenShown()
+            {
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (sender, e) =>
+                {
+                    if (ApplicationBase.Instance?.MainForm == null || !ApplicationBase.Instance.MainForm.Visible)
+                        return;
+                    timer.Stop();
+                    try
+                    {
+                        Run();
+                    }
+                    catch (Exception ex)
+                    {
+                        Error = ex.ToString();
+                    }
+                    finally
+                    {
+                        ApplicationBase.Exit();
+                        try { Directory.Delete(m_Folder, true); } catch (IOException) { }
+                    }
+                };
+                timer.Start();
+            }
+
+            /// <summary>Runs the entry of the node's context menu, handing the dialog it opens to <paramref name="inDialog"/>.</summary>
+            private static void Choose<TDialog>(ExplorerViewContainer explorer, GridRow row, string entry, Action<TDialog> inDialog) where TDialog : Form
+            {
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (sender, e) =>
+                {
+                    TDialog dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault(form => form.Visible);
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    inDialog(dialog);
+                };
+                timer.Start();
+                Choose(explorer, row, entry);
+                timer.Stop();
+            }
+
+            private static void Choose(ExplorerViewContainer explorer, GridRow row, string entry)
+            {
+                explorer.Tree.SelectElement(row);
+                explorer.GetMenuItems(explorer.Tree.GetRowNode(row)).Single(item => item.Text == entry).PerformClick();
+                Application.DoEvents();
+            }
+
+            private static void Click(Form form, string button)
+            {
+                ((Button)form.Controls.Find(button, true).Single()).PerformClick();
+            }
+
+            private static IEnumerable<string> Texts(GridRowCollection rows)
+            {
+                return rows.Cast<GridRow>().Select(row => row.Cells[0].Text);
+            }
+
+            private void Run()
+            {
+                ActionManager actions = ApplicationBase.Instance.ActionManager;
+                Directory.CreateDirectory(m_Folder);
+                string registryFile = Path.Combine(m_Folder, "Roads.xml");
+                File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ExplorerTests\">" +
+                    "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+                var args = new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile };
+                string templateName = "Junction " + Guid.NewGuid().ToString("N");
+                using (var binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+                {
+                    QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
+                    QuadriModel target = QuadriModel.CreateNew(Path.Combine(m_Folder, "Target" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
+                    source.TaskRoot.CreateTaskFolder("Design").CreateTaskFolder("Roads").CreateTaskFolder("Ramps");
+                    binder.Models.Add(source);
+                    binder.Models.Add(target);
+                    binder.ActiveModel = source;
+                    ApplicationBase.DataManager.CurrentModelSet = binder;
+                    try
+                    {
+                        actions.Find("Cyvovo.Core.UI.ViewGroupAction:ExplorerViewId").Execute();
+                        var explorer = ApplicationBase.Instance.UI.WindowManager.Views.OfType<ExplorerViewContainer>().Single();
+                        GridRow sourceRow = explorer.Tree.Rows.Cast<GridRow>().Single(row => row.Cells[0].Text == "Source");
+                        GridRow targetRow = explorer.Tree.Rows.Cast<GridRow>().Single(row => row.Cells[0].Text == "Target");
+                        GridRow designRow = sourceRow.NestedRows[0].NestedRows[0];
+
+                        // The folder chosen is the selection: the Tasks tab's Save as Process Template may run on it.
+                        ActionBase save = actions.Find("Cyvovo.Novapoint.ProcessTemplateHelper.Save");
+                        bool saveAllowedBefore = save.IsAllowedToRun();
+                        explorer.Tree.SelectElement(designRow);
+                        object selected = SelectManager.Instance.CurrentSelection.FirstObjectItem;
+
+                        // The folder's menu saves it as a process template; the target model's menu makes it the active one, and
+                        // its root folder's menu inserts the template there.
+                        Choose<SaveProcessTemplate>(explorer, designRow, "Save as Process Template...", dialog =>
+                        {
+                            dialog.Controls.Find("TextBoxName", true).Single().Text = templateName;
+                            Click(dialog, "SaveButton");
+                        });
+                        Choose(explorer, targetRow, "Set Active");
+                        Choose<InsertProcessTemplate>(explorer, targetRow.NestedRows[0], "Insert Process Template...", dialog =>
+                        {
+                            var templates = (ListBox)dialog.Controls.Find("Templates", true).Single();
+                            templates.SelectedIndex = templates.Items.Cast<object>().ToList().FindIndex(item => item.ToString().StartsWith(templateName));
+                            Click(dialog, "InsertButton");
+                        });
+
+                        // The model's menu: the tasks dependency graph is drawn, the search box finds a feature by its id,
+                        // the object sizes window opens.
+                        string graphs = Path.Combine(Path.GetTempPath(), "Contoso", "Graphs");
+                        string graph = Path.Combine(graphs, source.ModelId.ToString("B") + "_ModelTasks.svg");
+                        File.Delete(graph);
+                        Choose(explorer, sourceRow, "Set Active");
+                        Choose(explorer, sourceRow, "Make Tasks Dependency Graph");
+                        int roadId = source.Project.GetEmptyFeatureSet().CreateNewFeature(1).FeatureId;
+                        Choose(explorer, sourceRow, "SearchForId");
+                        var found = SimpleSearchDialog.Instance.FindObjectDelegate(roadId.ToString()) as QuadriFeatureItem;
+                        SimpleSearchDialog.Instance.Dispose();
+                        bool sizesShown = false;
+                        Choose<Cyvovo.Novapoint.Forms.ObjectSizeWindow.ObjectSizeWindow>(explorer, sourceRow, "Show object sizes", window =>
+                        {
+                            sizesShown = true;
+                            window.Close();
+                        });
+
+                        Result = new[]
+                        {
+                            string.Join(",", Texts(sourceRow.NestedRows)), string.Join(",", Texts(sourceRow.NestedRows[0].NestedRows)),
+                            saveAllowedBefore.ToString(), (selected is ITaskFolder folder && folder.Name == "Design").ToString(),
+                            (target.TaskTree.FindTaskFolderByPath("/Design/Roads/Ramps", false) != null).ToString(),
+                            string.Join(",", Texts(targetRow.NestedRows[0].NestedRows)),
+                            File.Exists(graph).ToString(), (found?.FeatureId == roadId).ToString(),
+                            sizesShown.ToString(),
+                            // The area of interest takes the local model New Model makes.
+                            explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Area of Interest").Enabled.ToString(),
+                        };
+                    }
+                    finally
+                    {
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                        foreach (string file in Directory.GetFiles(FilePathHelper.PathProcessTemplatesUserDefined(), templateName + "*"))
+                            File.Delete(file);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void TheExplorerListsTheModelsTasksAndItsMenusRunTheActionsOnTheNodeChosen()
+        {
+            string program = typeof(NovapointViewer).Assembly.Location;
+            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
+            try
+            {
+                var job = (ExplorerJob)domain.CreateInstanceAndUnwrap(typeof(ExplorerJob).Assembly.FullName, typeof(ExplorerJob).FullName);
+                job.RunWhenShown();
+                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+
+                Assert.True(job.Error == null, job.Error);
+                Assert.Equal(new[] { "/", "Design", "False", "True", "True", "Design", "True", "True", "True", "True" }, job.Result);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+    }
+}
