@@ -29,9 +29,10 @@ namespace Cyvovo.Core.Actions
         Other = 8192,
         All = 16383,
         /// <summary>
-        /// Data the action carries for its users (e.g. the documents of a recent-files list).
+        /// Data the action carries for its users (e.g. the documents of a recent-files list): a group's data are its
+        /// sub actions.
         /// </summary>
-        UserData = 16384,
+        UserData = SubActions,
 
         // Files of other versions name some flags by other names: those stand for the same flag.
         AllChanged = All,

@@ -146,6 +146,10 @@ namespace Cyvovo.Core.UI.DivElements
             if (m_Windows.TryGetValue(window, out page))
             {
                 m_Windows.Remove(window);
+                // The focus leaves the page for its tab control first: a form whose focused control goes with the
+                // page selects the next control, and under Mono a tab control left with no pages fails to take it.
+                if (page.ContainsFocus)
+                    m_Documents.Focus();
                 m_Documents.TabPages.Remove(page);
                 page.Dispose();
             }

@@ -400,9 +400,9 @@ namespace Cyvovo.Novapoint.Forms
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
-                components.Dispose();
+                components?.Dispose();
                 if (m_ActionNewModel != null)
                     m_ActionNewModel.Changed -= ActionNewModelChanged;
                 if (m_ActionOpen != null)
