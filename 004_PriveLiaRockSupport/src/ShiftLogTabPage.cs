@@ -112,6 +112,9 @@ namespace PriveLia.RockSupport
         /// </summary>
         public void RefreshDateSelector()
         {
+            // A page never shown has no date selector yet: it fills its grid when it is built.
+            if (m_DateSelector == null)
+                return;
             // -1 stands for "no selection" when nothing was selected before the refresh.
             int row = -1;
             ShiftLogEventArgs currentArgs = this.m_DateSelector.GetSelectedArgs();

@@ -631,9 +631,11 @@ namespace Syncfusion.Windows.Forms.Grid
             }
             else if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Tab)
             {
-                EndEdit(true);
-                Focus();
-                MoveBy(e.KeyCode == Keys.Tab ? GridDirectionType.Right : EnterKeyBehavior);
+                if (EndEdit(true))
+                {
+                    Focus();
+                    MoveBy(e.KeyCode == Keys.Tab ? GridDirectionType.Right : EnterKeyBehavior);
+                }
                 e.Handled = true;
                 e.SuppressKeyPress = true;
             }
@@ -655,27 +657,41 @@ namespace Syncfusion.Windows.Forms.Grid
             Control editor = m_Editor;
             if (editor == null)
                 return true;
-            m_Editor = null;
-            string text = editor.Text;
-            DateTimePicker picker = editor as DateTimePicker;
-            DateTime date = picker != null ? picker.Value.Date : DateTime.MinValue;
-            Controls.Remove(editor);
-            editor.Dispose();
+            if (m_Saving)
+                return false;
             if (save)
             {
+                // A value the SaveCellInfo handlers refuse (they throw) keeps the edit open with the
+                // text as typed, and the edit does not end.
                 GridStyleInfo view = GetViewStyleInfo(m_EditRow, m_EditCol);
-                if (picker != null)
-                    Save(m_EditRow, m_EditCol, view, date, null);
-                else if (text != view.Text)
-                    Save(m_EditRow, m_EditCol, view, null, text);
-                if (CurrentCellEditingComplete != null)
-                    CurrentCellEditingComplete(this, EventArgs.Empty);
+                DateTimePicker picker = editor as DateTimePicker;
+                if (picker != null ? !Save(m_EditRow, m_EditCol, view, picker.Value.Date, null)
+                    : editor.Text != view.Text && !Save(m_EditRow, m_EditCol, view, null, editor.Text))
+                {
+                    editor.Focus();
+                    return false;
+                }
             }
+            m_Editor = null;
+            Controls.Remove(editor);
+            editor.Dispose();
+            if (save && CurrentCellEditingComplete != null)
+                CurrentCellEditingComplete(this, EventArgs.Empty);
             Invalidate();
             return true;
         }
 
-        private void Save(int row, int col, GridStyleInfo view, object value, string text)
+        /// <summary>
+        /// Set while an edit is being saved: the editor losing the focus to the refusal's message does
+        /// not save it again.
+        /// </summary>
+        private bool m_Saving;
+
+        /// <summary>
+        /// Hands the value to SaveCellInfo (or the cell); false, with the handler's reason shown,
+        /// when a handler refuses it by throwing.
+        /// </summary>
+        private bool Save(int row, int col, GridStyleInfo view, object value, string text)
         {
             GridStyleInfo style = new GridStyleInfo();
             if (view.CellValueType != null)
@@ -687,11 +703,26 @@ namespace Syncfusion.Windows.Forms.Grid
             else
                 style.CellValue = value;
             GridSaveCellInfoEventArgs e = new GridSaveCellInfoEventArgs(row, col, style);
-            if (SaveCellInfo != null)
-                SaveCellInfo(this, e);
+            m_Saving = true;
+            try
+            {
+                if (SaveCellInfo != null)
+                    SaveCellInfo(this, e);
+            }
+            catch (Exception refused)
+            {
+                Form form = FindForm();
+                MessageBox.Show(form, refused.Message, form != null ? form.Text : Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
+            }
+            finally
+            {
+                m_Saving = false;
+            }
             if (!e.Handled)
                 m_Model[row, col].CellValue = style.CellValue;
             Invalidate();
+            return true;
         }
 
         private void MoveBy(GridDirectionType direction)
