@@ -1,10 +1,11 @@
 // Stands in for DevExpress: a panel that places its controls in the cells of rows and columns.
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace DevExpress.Utils.Layout
 {
-    public class TablePanel : TableLayoutPanel
+    public class TablePanel : TableLayoutPanel, ISupportInitialize
     {
         public TablePanel()
         {
@@ -15,6 +16,17 @@ namespace DevExpress.Utils.Layout
         public new TablePanelColumnCollection Columns { get; private set; }
 
         public new TablePanelRowCollection Rows { get; private set; }
+
+        /// <summary>The designer's initialisation: the layout waits until <see cref="EndInit"/>.</summary>
+        public void BeginInit()
+        {
+            SuspendLayout();
+        }
+
+        public void EndInit()
+        {
+            ResumeLayout();
+        }
 
         public void SetCell(Control control, int row, int column)
         {
