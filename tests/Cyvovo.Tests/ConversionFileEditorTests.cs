@@ -227,6 +227,13 @@ namespace Cyvovo.Tests
                 Assert.True(grid.Visible);
                 Assert.Equal(new[] { "Source format", "Destination format", "Name" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray());
                 Assert.NotEmpty(list.Controls.Find("cmbSource", true).OfType<ComboBox>().Single().Items);
+                // The list of rule files and its buttons lie whole inside the panels that hold them.
+                foreach (Control shown in new Control[] { grid, list.Controls.Find("btnDelete", true).Single() })
+                {
+                    for (Control c = shown; c.Parent != null; c = c.Parent)
+                        Assert.True(c.Parent.ClientRectangle.Contains(c.Bounds), c.Name + " " + c.Bounds + " outside " + c.Parent.Name);
+                    Assert.True(shown.Height > 20, shown.Name);
+                }
             }
         }
     

@@ -29,6 +29,9 @@ namespace Cyvovo.Tests
             project.SetMostRecentlyUsedStructurePaths(new structure.StructurePaths(geometry, road, "", "", false));
             Assert.True(project.Save());
             structure.ProjectFile.SetMostRecentlyUsedPath(projectFile);
+            // No profile library used before (another test's library file, since deleted, would be offered first).
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Brimeto\Novapoint\0.0\Tunnel", true))
+                key?.DeleteValue("RecentlyUsedProfileLibraries", false);
 
             PriveLiaClassLibrary.Source.GlobalData.GetSingleton().IsDCM = false;
             var messages = new List<string>(); // the captions of the message boxes shown

@@ -24,7 +24,7 @@ namespace Cyvovo.Novapoint.Core.UI
 
             // Uses the main form's DPI rather than this panel's, because the panel may not yet be
             // placed on a form when constructed.
-            int ApplicationDpi = Cyvovo.Core.Application.ApplicationBase.Instance.MainForm.DeviceDpi;
+            int ApplicationDpi = ScaleHelper.DpiOf(Cyvovo.Core.Application.ApplicationBase.Instance.MainForm);
 
             // Layout at 96 DPI: rows 20 px apart starting at 30, with a 40 px gap before the
             // second group at 130. At 144 DPI, y = 30 becomes 45.
