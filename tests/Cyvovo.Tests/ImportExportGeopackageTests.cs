@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.UI;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
@@ -10,6 +13,8 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.DoubletChecker;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Toolkits;
+using Cyvovo.Novapoint.Tools;
+using Cyvovo.Novapoint.Core.IO;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -20,28 +25,34 @@ namespace Cyvovo.Tests
     /// </summary>
     public class ImportExportGeopackageTests : IDisposable
     {
-        private readonly bool m_Configured;
         private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ImportExportGeopackageTests_" + Guid.NewGuid().ToString("N"));
         private readonly List<QuadriModel> m_Models = new List<QuadriModel>();
 
         public ImportExportGeopackageTests()
         {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ImportExportGeopackageTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
             Directory.CreateDirectory(m_Folder);
         }
 
         public void Dispose()
         {
-            m_Models.ForEach(m => m.Dispose());
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
             Directory.Delete(m_Folder, true);
+        }
+
+        /// <summary>Runs <paramref name="test"/> with the model engine configured; the models it made are closed after.</summary>
+        private void Configured(ApplicationBase application, Action test)
+        {
+            using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
+            {
+                try
+                {
+                    test();
+                }
+                finally
+                {
+                    m_Models.ForEach(m => m.Dispose());
+                    m_Models.Clear();
+                }
+            }
         }
 
         private static string Shipped(params string[] path)
@@ -77,6 +88,8 @@ namespace Cyvovo.Tests
         [Fact]
         public void AModelsPointsAndLineWrittenAsGeopackageAreReadBackIntoAModelOfTheCatalogueMadeFromTheFile()
         {
+            Configured(null, () =>
+            {
             string kof = Path.Combine(m_Folder, "Survey.kof");
             File.WriteAllLines(kof, new[]
             {
@@ -117,6 +130,108 @@ namespace Cyvovo.Tests
             int projected = 0, vertical = 0;
             Assert.True(gpkg.CreateReader().PreReadCrs(ref projected, ref vertical, writeOptions.FileInfo.FullName));
             Assert.Equal(25832, projected);
+            });
+        }
+        /// <summary>
+        /// The Export button's tool runs a stored GeoPackage export task of the active model's points and line by an
+        /// installed GeoPackage catalogue, converting by the task's rules; Finish writes the file, and the catalogue the
+        /// adapter makes from it reads the same objects back.
+        /// </summary>
+        [Fact]
+        public void TheExportButtonsFinishWritesAGeopackageOfTheModelsPointsAndLineThatReadsBack()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            // The Tasks tab with the steps' options: the save step's format list hands it the stored format's adapter.
+            FinishChunkTests.TasksTab(application);
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Survey",
+                "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"102\" name=\"Position\" spatialType=\"1\" /></FeatureType>" +
+                "<FeatureType id=\"2\" name=\"Line\"><AttributeType id=\"201\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"202\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
+            {
+                model.Project.CRS.SetEqual(new CrsData(25832, 5941, 0, "EPSG"));
+                // The model open in a binder, as in the window.
+                var binder = new Binder(Path.Combine(folder, "Survey" + Binder.FileExtension));
+                binder.Models.Add(model);
+                binder.ActiveModel = model;
+                ApplicationBase.DataManager.CurrentModelSet = binder;
+                QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                foreach (var point in new[] { Tuple.Create("P1", "2000", new Point3D(599000.25, 6649000.125, 12.5)), Tuple.Create("P2", "2001", new Point3D(599001, 6649001, 13)) })
+                {
+                    QuadriFeatureItem feature = features.CreateNewFeature(1);
+                    feature.Name = point.Item1;
+                    feature.Attributes.CreateNewAttribute(101).SetValue(point.Item2);
+                    new ApplyPointGeometryCommand(feature, feature.FeatureType.SpatialAttributeTypes[0], point.Item3).Execute();
+                }
+                QuadriFeatureItem line = features.CreateNewFeature(2);
+                line.Name = "L1";
+                line.Attributes.CreateNewAttribute(201).SetValue("3100");
+                var centre = new LineString3D(new[] { new Point3D(599010, 6649010, 10), new Point3D(599015, 6649020, 11) });
+                new ApplyLineGeometryCommand(line, line.FeatureType.SpatialAttributeTypes[0], centre).Execute();
+
+                // The GeoPackage catalogue chosen, installed as an earlier import installs one.
+                string catalogue = Path.Combine(folder, "Survey_Gpkg.xml");
+                File.WriteAllText(catalogue, "<TypeRegistry id=\"190001\" name=\"Survey GPKG\" standard=\"GeoPackage\" owner=\"Qg4\" producer=\"GPKG\">" +
+                    "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"1001\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"1002\" name=\"geom\" spatialType=\"1\" /></FeatureType>" +
+                    "<FeatureType id=\"2\" name=\"Line\"><AttributeType id=\"2001\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"2002\" name=\"geom\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+                QuadriModel.InstallTypeRegistry(catalogue, QuadriProjectCreateArgs.DefaultOwner, "GPKG", false, true);
+                string rules = Path.Combine(folder, "SurveyToGpkg.xml");
+                File.WriteAllText(rules, "<ConversionFile name=\"Survey to GPKG\"><Feature2FeatureTable>" +
+                    "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
+                    "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
+                    "<FeatureAttribute2FeatureAttributeTable>" + AttributeRule(1, 101, 1001) + AttributeRule(2, 201, 2001) + "</FeatureAttribute2FeatureAttributeTable>" +
+                    "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 102, 1002) + SpatialRule(2, 202, 2002) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
+
+                XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksExportButton");
+                var tool = (ExportProcessComprehensiveTool)application.ToolManager.Get(button.GetAttribute("ActionID"));
+                QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ExportProcessTaskSerializer().Definition, "Survey as GeoPackage");
+                var stored = new ExportProcessTaskSerializer();
+                stored.Initialize(task);
+                stored.Format = "Geopackage";
+                string file = Path.Combine(folder, "Survey.gpkg");
+                stored.FileName = file;
+                stored.AdapterOptions = "<Gpkg><FeatureCatalog fcId=\"190001\" /></Gpkg>";
+                stored.SelectedConversionFile = rules + ";";
+                stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
+                task.CreateTaskExecution(stored);
+
+                ImportExportProcessTests.ShippedAdapters();
+                tool.PerformTask(task);
+                Assert.Same(tool, application.ToolManager.ActiveTool);
+                // The stored file name is written to without the save dialog, as in a console session.
+                ((SaveFileTool)tool.FindToolOfType(typeof(SaveFileTool))).Options.AutomaticSaveFileDialog = false;
+                // The finish chunk's asynchronous Finish (the export confirms only asynchronously), run on the window thread.
+                Assert.True(UiRibbonToolManager.FinishComprehensiveActionAsync.IsAllowedToRun());
+                UiRibbonToolManager.FinishComprehensiveActionAsync.Execute();
+                DateTime end = DateTime.Now.AddSeconds(30);
+                while (application.ToolManager.ActiveTool != null && DateTime.Now < end)
+                    System.Windows.Forms.Application.DoEvents();
+                Assert.Null(application.ToolManager.ActiveTool);
+
+                ImExNovapointFormatAdapterBase gpkg = Adapter("GPKGConfig.xml", ".gpkg");
+                ImExFormatAdapterOptionsBase readOptions = gpkg.CreateReaderOptions(string.Empty);
+                readOptions.Files = new List<FileInfo> { new FileInfo(file) };
+                gpkg.ReaderOptions = readOptions;
+                ((Cyvovo.Beldalio.ImExBeldalio.IDynamicFeatureCatalog)gpkg).InstallOrUpdateFeatureCatalog();
+                gpkg.ReaderOptions = null;
+                QuadriModel again = NewModel(new QuadriProjectCreateArgs { TypeRegistryId = gpkg.TypeRegistryID, Owner = QuadriProjectCreateArgs.DefaultOwner, Producer = "GPKG" });
+                List<QuadriFeatureItem> back = Read(gpkg, again, gpkg.CreateReaderOptions(string.Empty), file);
+                Assert.Equal(new[] { "P1", "P2", "L1" }, back.Select(f => f.Name));
+                Assert.Equal(new Point3D(599000.25, 6649000.125, 12.5), back[0].GetPoint3DFromSpatialAttribute(back[0].FeatureType.SpatialAttributeTypes[0].Id));
+                Assert.Equal(centre, back[2].GetCurve3DFromSpatialAttribute(back[2].FeatureType.SpatialAttributeTypes[0].Id));
+                Assert.Equal("3100", back[2].Attributes.GetAttribute(Cyvovo.Novapoint.ImportExport.KOF.Reader.FindAttributeType(back[2].FeatureType, "Code").Id).GetValue());
+                m_Models.ForEach(m => m.Dispose());
+            });
+        }
+
+        private static string AttributeRule(int featureType, int source, int destination)
+        {
+            return "<FA2FATableEntry><SourceFeatureTypeId>" + featureType + "</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"" + source + "\" />" +
+                "<DestinationFeatureTypeId>" + featureType + "</DestinationFeatureTypeId><DestinationFeatureAttributeTypeId typeID=\"" + destination + "\" /></FA2FATableEntry>";
+        }
+
+        private static string SpatialRule(int featureType, int source, int destination)
+        {
+            return "<SA2SATableEntry><SourceFeatureTypeId>" + featureType + "</SourceFeatureTypeId><SourceSpatialAttributeTypeId>" + source + "</SourceSpatialAttributeTypeId>" +
+                "<DestinationFeatureTypeId>" + featureType + "</DestinationFeatureTypeId><DestinationSpatialAttributeTypeId>" + destination + "</DestinationSpatialAttributeTypeId></SA2SATableEntry>";
         }
     }
 }

@@ -32,7 +32,8 @@ namespace Cyvovo.Tests
             return Path.Combine(new[] { AppDomain.CurrentDomain.BaseDirectory }.Concat(path).ToArray());
         }
 
-        private static ImExAdapterManager ShippedAdapters()
+        /// <summary>The import/export service's adapters, with those of the shipped configurations (Plugins/ImportExport).</summary>
+        internal static ImExAdapterManager ShippedAdapters()
         {
             var manager = ServiceManager.Instance.GetService(typeof(ImExAdapterManager)) as ImExAdapterManager;
             if (manager == null)
@@ -40,10 +41,13 @@ namespace Cyvovo.Tests
                 manager = new ImExAdapterManager();
                 ServiceManager.Instance.AddService(typeof(ImExAdapterManager), manager);
             }
-            if (manager.FindAdapterWithSupportedFormatName("KOF") == null)
+            foreach (string config in Directory.GetFiles(Shipped("Plugins", "ImportExport"), "*Config.xml"))
             {
-                foreach (object adapter in new ImExSectionHandler().Read(Shipped("Plugins", "ImportExport", "KOFConfig.xml")))
-                    manager.RegisterAdapter(adapter as ImExFormatAdapterBase);
+                foreach (ImExFormatAdapterBase adapter in new ImExSectionHandler().Read(config))
+                {
+                    if (manager.FindAdapterWithSupportedFormatName(adapter.SupportedFormatName) == null)
+                        manager.RegisterAdapter(adapter);
+                }
             }
             return manager;
         }
