@@ -15,6 +15,7 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Tools;
 using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -132,17 +133,19 @@ namespace Cyvovo.Tests
             Assert.Equal(25832, projected);
             });
         }
+
         /// <summary>
         /// The Export button's tool runs a stored GeoPackage export task of the active model's points and line by an
-        /// installed GeoPackage catalogue, converting by the task's rules; Finish writes the file, and the catalogue the
-        /// adapter makes from it reads the same objects back.
+        /// installed GeoPackage catalogue, converting by the task's rules, and Finish writes the file; the Import button's
+        /// tool reads it by a stored import task (the catalogue made from the file, the rules back) into another model,
+        /// and Finish gives that model the same objects.
         /// </summary>
         [Fact]
-        public void TheExportButtonsFinishWritesAGeopackageOfTheModelsPointsAndLineThatReadsBack()
+        public void TheExportAndImportButtonsFinishCarryAModelsPointsAndLineThroughAGeopackageIntoAnotherModel()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             // The Tasks tab with the steps' options: the save step's format list hands it the stored format's adapter.
-            FinishChunkTests.TasksTab(application);
+            UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
             RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Survey",
                 "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"102\" name=\"Position\" spatialType=\"1\" /></FeatureType>" +
                 "<FeatureType id=\"2\" name=\"Line\"><AttributeType id=\"201\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"202\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
@@ -206,18 +209,43 @@ namespace Cyvovo.Tests
                     System.Windows.Forms.Application.DoEvents();
                 Assert.Null(application.ToolManager.ActiveTool);
 
-                ImExNovapointFormatAdapterBase gpkg = Adapter("GPKGConfig.xml", ".gpkg");
-                ImExFormatAdapterOptionsBase readOptions = gpkg.CreateReaderOptions(string.Empty);
-                readOptions.Files = new List<FileInfo> { new FileInfo(file) };
-                gpkg.ReaderOptions = readOptions;
-                ((Cyvovo.Beldalio.ImExBeldalio.IDynamicFeatureCatalog)gpkg).InstallOrUpdateFeatureCatalog();
-                gpkg.ReaderOptions = null;
-                QuadriModel again = NewModel(new QuadriProjectCreateArgs { TypeRegistryId = gpkg.TypeRegistryID, Owner = QuadriProjectCreateArgs.DefaultOwner, Producer = "GPKG" });
-                List<QuadriFeatureItem> back = Read(gpkg, again, gpkg.CreateReaderOptions(string.Empty), file);
-                Assert.Equal(new[] { "P1", "P2", "L1" }, back.Select(f => f.Name));
-                Assert.Equal(new Point3D(599000.25, 6649000.125, 12.5), back[0].GetPoint3DFromSpatialAttribute(back[0].FeatureType.SpatialAttributeTypes[0].Id));
-                Assert.Equal(centre, back[2].GetCurve3DFromSpatialAttribute(back[2].FeatureType.SpatialAttributeTypes[0].Id));
-                Assert.Equal("3100", back[2].Attributes.GetAttribute(Cyvovo.Novapoint.ImportExport.KOF.Reader.FindAttributeType(back[2].FeatureType, "Code").Id).GetValue());
+                // A stored import task of the file and the rules back, run by the Import button's tool into another model, and Finish.
+                QuadriModel again = NewModel(new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(folder, "Survey.xml") });
+                binder.Models.Add(again);
+                binder.ActiveModel = again;
+                string back = Path.Combine(folder, "GpkgToSurvey.xml");
+                File.WriteAllText(back, "<ConversionFile name=\"GPKG to Survey\" sourceFormat=\"Geopackage\" destinationFormat=\"Geopackage\"><Feature2FeatureTable>" +
+                    "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
+                    "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
+                    "<FeatureAttribute2FeatureAttributeTable>" + AttributeRule(1, 1001, 101) + AttributeRule(2, 2001, 201) + "</FeatureAttribute2FeatureAttributeTable>" +
+                    "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 1002, 102) + SpatialRule(2, 2002, 202) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
+                QuadriTaskDefinition import = again.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Survey from GeoPackage");
+                var importTask = new ImportProcessTaskSerializer();
+                importTask.Initialize(import);
+                // As the wizard stores it: the format and file dialog filter of the adapter read with, the file, the rules.
+                importTask.FileFormat = "Geopackage";
+                importTask.Filter = ImportExportProcessTests.ShippedAdapters().FindAdapterWithSupportedFormatName("Geopackage").Filter;
+                importTask.FileNames = file;
+                importTask.SelectedConversionFile = back + "?0;";
+                import.CreateTaskExecution(importTask);
+                try
+                {
+                    var importTool = (ImportProcessComprehensiveTool)application.ToolManager.Get(typeof(ImportProcessComprehensiveTool).FullName);
+                    importTool.PerformTask(import);
+                    Assert.Same(importTool, application.ToolManager.ActiveTool);
+                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
+
+                    Assert.Null(application.ToolManager.ActiveTool);
+                    List<QuadriFeatureItem> imported = ImportFileTaskAndFeatureToolkit.FeatureSetToList(again.Project.GetCompleteFeatureSet());
+                    Assert.Equal(new[] { "P1", "P2", "L1" }, imported.Select(f => f.Name));
+                    Assert.Equal(new Point3D(599000.25, 6649000.125, 12.5), imported[0].GetPoint3DFromSpatialAttribute(102));
+                    Assert.Equal(centre, imported[2].GetCurve3DFromSpatialAttribute(202));
+                    Assert.Equal("3100", imported[2].Attributes.GetAttribute(201).GetValue());
+                }
+                finally
+                {
+                    application.ToolManager.CancelActiveTool();
+                }
                 m_Models.ForEach(m => m.Dispose());
             });
         }

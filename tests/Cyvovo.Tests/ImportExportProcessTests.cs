@@ -214,7 +214,7 @@ namespace Cyvovo.Tests
             });
         }
 
-        private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control control)
+        internal static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control control)
         {
             return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Controls(child)));
         }
