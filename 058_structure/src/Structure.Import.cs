@@ -31,7 +31,8 @@ namespace structure
 
 		/// <summary>
 		/// Reads the task's own structure from the active model (its lines' geometry file being the
-		/// task's structure file). status is 1 when read.
+		/// task's structure file). status is 1 when read, VERSIONUPGRADE_NEEDED when the task was
+		/// written by an older version.
 		/// </summary>
 		public unsafe bool LoadStructure(string taskGuid, ArrayList objarr, ref string message, out int status, DCMLoadProgressCallbackDelegate progress, int mode)
 		{
@@ -44,7 +45,7 @@ namespace structure
 				new RefLine(line).SetPathToGeometryFileName(file);
 			if (progress != null)
 				progress(1, 1);
-			status = 1;
+			status = Module1.TaskWrittenByOlderVersion(taskGuid) ? (int)ErrorConstants.VERSIONUPGRADE_NEEDED : 1;
 			return true;
 		}
 

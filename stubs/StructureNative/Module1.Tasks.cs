@@ -98,6 +98,17 @@ public partial class Module1
         return written.Major > major ? (string)task.Attribute("Name") ?? taskGuid : "";
     }
 
+    /// <summary>
+    /// Whether the task was written by an older version of the library than this one (its
+    /// structure then needs a version upgrade); false for a task without a version.
+    /// </summary>
+    public static bool TaskWrittenByOlderVersion(string taskGuid)
+    {
+        Version written;
+        return Version.TryParse((string)ReadTask(taskGuid)?.Attribute("Version") ?? "", out written)
+            && written < new Version(MajorVersion, MinorVersion);
+    }
+
     /// <summary>The folder a task's files are kept in (its folder in the model, then Files).</summary>
     public static string GetTaskFileFolder(string taskGuid) =>
         string.IsNullOrEmpty(taskGuid) || GetCurrentModelPath() == "" ? "" : Path.Combine(TaskFolder(taskGuid), "Files");
