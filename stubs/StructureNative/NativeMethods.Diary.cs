@@ -246,7 +246,9 @@ namespace structure
             CDiary_ClearFaces(diary);
             foreach (IntPtr item in Children(diary, "DiaryItems").ToArray())
                 CDiaryItem_RemoveMe((CDiaryItem*)item);
-            NativeXml.Read(root.Element("Record"), diary);
+            // A new project's shift log file (<ShiftLog/>, as the settings form writes it) holds no record: an empty diary.
+            if (root.Element("Record") != null)
+                NativeXml.Read(root.Element("Record"), diary);
             foreach (IntPtr item in Children(diary, "DiaryItems"))
                 NativeRecord.Set((void*)item, "Parent", (IntPtr)diary);
             NativeRecord.Set(diary, "File", file);

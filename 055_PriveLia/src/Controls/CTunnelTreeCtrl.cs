@@ -121,6 +121,22 @@ namespace PriveLia.Controls
         }
 
         /// <summary>
+        /// The element dialogs go with the tree (and its window): a dialog left open would report to
+        /// a window that is gone.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                foreach (ElementKind kind in C_KINDS.Concat(new[] { C_REFLINE }))
+                {
+                    CGeometricElementBaseForm dialog = m_formManager.GetForm(kind.ImplementationName);
+                    if (dialog != null && m_formManager.UnRegisterForm(kind.ImplementationName))
+                        dialog.Dispose();
+                }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// The form manager the element dialogs are opened through.
         /// </summary>
         public CFormManager FormManager
