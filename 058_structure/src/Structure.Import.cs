@@ -31,18 +31,23 @@ namespace structure
 
 		/// <summary>
 		/// Reads the task's own structure from the active model (its lines' geometry file being the
-		/// task's structure file). status is 1 when read, VERSIONUPGRADE_NEEDED when the task was
-		/// written by an older version.
+		/// task's structure file; a scanner data task's, its tunnel task's). status is 1 when read,
+		/// VERSIONUPGRADE_NEEDED when the task was written by an older version.
 		/// </summary>
 		public unsafe bool LoadStructure(string taskGuid, ArrayList objarr, ref string message, out int status, DCMLoadProgressCallbackDelegate progress, int mode)
 		{
 			status = 0;
-			string file = Module1.GetTaskStructureFile(taskGuid);
+			// A scanner data task is read as its tunnel task's structure with the task's scanner
+			// data on the first line.
+			CyvoVo.Novapoint.DomainSupport.Structure.CScannedData* scanner = NativeMethods.CScannedData_ReadTaskFeature(taskGuid);
+			string file = Module1.GetTaskStructureFile(scanner == null ? taskGuid : Module1.GetTaskParent(taskGuid));
 			if (file == "" || !File.Exists(file) || !NativeMethods.CStructure_ReadXML(m_native, file, ""))
 				return false;
 			NativeMethods.CStructure_BindToTask(m_native, taskGuid);
 			foreach (System.IntPtr line in Module1.RefLines(m_native).Values)
 				new RefLine(line).SetPathToGeometryFileName(file);
+			if (scanner != null && GetRefLinePtr(1) != null)
+				NativeMethods.CBaseRefLine_AttachElement(GetRefLinePtr(1).GetNative(), "CScannedData", scanner);
 			if (progress != null)
 				progress(1, 1);
 			status = Module1.TaskWrittenByOlderVersion(taskGuid) ? (int)ErrorConstants.VERSIONUPGRADE_NEEDED : 1;

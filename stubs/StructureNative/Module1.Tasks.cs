@@ -242,19 +242,22 @@ public partial class Module1
         return id;
     }
 
+    /// <summary>The task a task was made under (a scanner data task's tunnel task); "" for none.</summary>
+    public static string GetTaskParent(string taskGuid) => (string)ReadTask(taskGuid)?.Attribute("Parent") ?? "";
+
     /// <summary>Structure.GetTaskTypeId: the task's type number; 0 for an unknown task.</summary>
     public static long GetTaskTypeId(string taskGuid) => (long?)ReadTask(taskGuid)?.Attribute("Category") ?? 0;
 
     /// <summary>
     /// Structure.SetTaskDefinitionProperties: gives the task the named values (a name may come more
-    /// than once), in place of those it had.
+    /// than once), in place of those it had under those names; its other values stay.
     /// </summary>
     public static void SetTaskDefinitionProperties(string taskGuid, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> properties)
     {
         XElement task = ReadTask(taskGuid);
         if (task == null)
             return;
-        task.Elements("Property").Remove();
+        task.Elements("Property").Where(old => properties.Exists(property => property.Key == (string)old.Attribute("Name"))).Remove();
         foreach (System.Collections.Generic.KeyValuePair<string, string> property in properties)
             task.Add(new XElement("Property", new XAttribute("Name", property.Key), new XAttribute("Value", property.Value ?? "")));
         task.Save(TaskFile(taskGuid));

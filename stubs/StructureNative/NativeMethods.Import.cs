@@ -157,5 +157,19 @@ namespace structure
             CScannedData_SetTaskGuid(data, taskGuid);
             return true;
         }
+
+        /// <summary>
+        /// The scanner data that is the feature of a scanner data task (read from the task's
+        /// folder, owned by the caller); null for a task with none.
+        /// </summary>
+        public static CScannedData* CScannedData_ReadTaskFeature(string taskGuid)
+        {
+            string file = Module1.IsTaskInActiveModel(taskGuid) != 0 ? "" : Path.Combine(Module1.TaskFolder(taskGuid), "feature.xml");
+            if (file == "" || !File.Exists(file))
+                return null;
+            CScannedData* data = CScannedData_New();
+            NativeXml.Read(XElement.Load(file).Element("Record"), data);
+            return data;
+        }
     }
 }
