@@ -121,22 +121,23 @@ namespace Cyvovo.Tests
                 stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
                 task.CreateTaskExecution(stored);
 
+                UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
                 try
                 {
                     tool.PerformTask(task);
                     Assert.Same(tool, application.ToolManager.ActiveTool);
-                    // The format list of the save step's options (not shown here) hands the stored format's adapter to the step.
+                    // The save step's format list, shown with the tool, hands the stored format's adapter to the step.
                     var save = (SaveFileTool)tool.FindToolOfType(typeof(SaveFileTool));
-                    save.Options.SelectedAdapter = (ImExNovapointFormatAdapterBase)ShippedAdapters().FindAdapterWithSupportedFormatName(save.Options.Format);
+                    Assert.Equal("KOF", save.Options.SelectedAdapter.SupportedFormatName);
                     // The stored file name is written to without the save dialog, as in a console session.
                     save.Options.AutomaticSaveFileDialog = false;
-                    Assert.True(application.ToolManager.CanConfirmActiveComprehensiveTool());
-                    // The confirm runs on the window thread: its messages are handled while it runs.
-                    System.Threading.Tasks.Task confirm = application.ToolManager.ConfirmActiveComprehensiveToolAsync();
+
+                    // The export confirms asynchronously, on the window thread: its messages are handled while it runs.
+                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
                     DateTime end = DateTime.Now.AddSeconds(30);
-                    while (!confirm.IsCompleted && DateTime.Now < end)
+                    while (tool.IsActive && DateTime.Now < end)
                         System.Windows.Forms.Application.DoEvents();
-                    Assert.True(confirm.IsCompleted);
+                    Assert.False(tool.IsActive);
                 }
                 finally
                 {

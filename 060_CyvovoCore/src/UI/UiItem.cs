@@ -208,9 +208,12 @@ namespace Cyvovo.Core.UI
             Changed?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// The item's text: a combo box's driver shows its items, and the one chosen, by it.
+        /// </summary>
         public override string ToString()
         {
-            return GetType().Name + " " + ID;
+            return Text;
         }
 
         private static readonly log4net.ILog m_Log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

@@ -152,7 +152,16 @@ namespace Cyvovo.Core.UI
                 switch (m_Command)
                 {
                     case Command.Finish:
-                        toolManager.ConfirmActiveComprehensiveTool();
+                        // A tool that confirms asynchronously (IsAsyncEnabled) refuses the synchronous
+                        // confirm: its finish runs without blocking the UI.
+                        if (toolManager.ActiveComprehensiveTool?.IsAsyncEnabled == true)
+                        {
+                            FinishAsync(toolManager);
+                        }
+                        else
+                        {
+                            toolManager.ConfirmActiveComprehensiveTool();
+                        }
                         break;
                     case Command.FinishAsync:
                         FinishAsync(toolManager);

@@ -21,10 +21,13 @@ namespace DevExpress.XtraEditors
             get { return (RepositoryItemPopupBase)base.Properties; }
         }
 
+        /// <summary>The popup window while it is open or being closed (a CloseUp handler keeps its size).</summary>
         public Control PopupWindow
         {
-            get { return m_dropDown; }
+            get { return m_dropDown ?? m_closing; }
         }
+
+        private ToolStripDropDown m_closing;
 
         public bool IsPopupOpen
         {
@@ -70,10 +73,12 @@ namespace DevExpress.XtraEditors
         {
             var dropDown = m_dropDown;
             m_dropDown = null;
+            m_closing = dropDown;
             var e = Properties.RaiseCloseUp(this, PopupValue(content), m_closeMode);
+            m_closing = null;
             if (e.AcceptValue) EditValue = e.Value;
+            // Not disposed: Mono's message loop still asks a popup closed by a click in it for its window.
             dropDown.Items.Clear();
-            dropDown.Dispose();
             Properties.RaiseClosed(this, m_closeMode);
             Closed?.Invoke(this, new ClosedEventArgs(m_closeMode));
         }
