@@ -35,7 +35,8 @@ namespace Cyvovo.Tests
             return Path.Combine(new[] { AppDomain.CurrentDomain.BaseDirectory }.Concat(path).ToArray());
         }
 
-        private static ImExAdapterManager ShippedAdapters()
+        /// <summary>The import/export service's adapters, with those of the shipped configurations (Plugins/ImportExport).</summary>
+        internal static ImExAdapterManager ShippedAdapters()
         {
             var manager = ServiceManager.Instance.GetService(typeof(ImExAdapterManager)) as ImExAdapterManager;
             if (manager == null)
@@ -43,10 +44,13 @@ namespace Cyvovo.Tests
                 manager = new ImExAdapterManager();
                 ServiceManager.Instance.AddService(typeof(ImExAdapterManager), manager);
             }
-            if (manager.FindAdapterWithSupportedFormatName("KOF") == null)
+            foreach (string config in Directory.GetFiles(Shipped("Plugins", "ImportExport"), "*Config.xml"))
             {
-                foreach (object adapter in new ImExSectionHandler().Read(Shipped("Plugins", "ImportExport", "KOFConfig.xml")))
-                    manager.RegisterAdapter(adapter as ImExFormatAdapterBase);
+                foreach (ImExFormatAdapterBase adapter in new ImExSectionHandler().Read(config))
+                {
+                    if (manager.FindAdapterWithSupportedFormatName(adapter.SupportedFormatName) == null)
+                        manager.RegisterAdapter(adapter);
+                }
             }
             return manager;
         }
@@ -211,7 +215,7 @@ namespace Cyvovo.Tests
             });
         }
 
-        private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control control)
+        internal static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control control)
         {
             return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Controls(child)));
         }
