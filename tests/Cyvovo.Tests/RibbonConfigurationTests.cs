@@ -64,6 +64,8 @@ namespace Cyvovo.Tests
 
             public override bool OnInitConfiguration()
             {
+                // As the viewer does: the debug settings come from the command line (ribbon items ask them).
+                DebugSettings = new NovapointDebugSettings((NovapointCommandLineInterpreter)CommandLine, new FeatureToggles());
                 return true;
             }
 
