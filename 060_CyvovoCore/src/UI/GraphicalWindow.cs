@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
 using log4net;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO;
+using Cyvovo.Core.Model;
+using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 
@@ -15,13 +18,15 @@ namespace Cyvovo.Core.UI
     /// <summary>
     /// Base of the windows that draw models (plan, 3D and section views): the window shows the
     /// object sets in <see cref="Data"/>, drawn by its render manager with the current drawing
-    /// rule; the view itself (camera, extent) is the derived window's.
+    /// rule; the view itself (camera, extent) is the derived window's. The Edit chunk's Select All selects the
+    /// objects it shows, the Print chunk prints its picture.
     /// </summary>
-    public abstract class GraphicalWindow : DataWindow, IZoom
+    public abstract class GraphicalWindow : DataWindow, IZoom, ISelectAllSupport, IPrintSupport
     {
         private static readonly ILog m_Log = LogManager.GetLogger(typeof(GraphicalWindow));
 
         private readonly RenderManager m_RenderManager = new RenderManager();
+        private PrintDocument m_PrintDocument;
 
         /// <summary>Where a captured image of the window goes.</summary>
         public enum ScreenCaptureTarget
@@ -115,6 +120,101 @@ namespace Cyvovo.Core.UI
                 m_Log.InfoFormat("Window captured to {0}", fileName);
                 return fileName;
             }
+        }
+
+        /// <summary>Selects every object the window shows, as its object sets find them now.</summary>
+        public void SelectAll()
+        {
+            var items = new List<SelectedItemBase>();
+            foreach (SourceDisplayDataPair pair in Data)
+            {
+                pair.EnsureDisplayQuery();
+                pair.Display.ForceUpdate();
+                IObjectSet objectSet = pair.Display.ObjectSet;
+                for (int i = 0; i < objectSet.Count; i++)
+                    items.Add(new SelectedItemBase(objectSet.GetItem(i)));
+            }
+            SelectManager.Instance.MultipleItemsChosen(items, ItemCombinationMethod.Replace);
+        }
+
+        /// <summary>Gets whether the window shows any object sets to select from.</summary>
+        public bool CanSelectAll()
+        {
+            return Data.Count > 0;
+        }
+
+        /// <summary>Prints the window's picture on the printer the print dialog chooses.</summary>
+        public void Print()
+        {
+            using (var dialog = new PrintDialog { Document = PrintDocument, UseEXDialog = true })
+            {
+                if (dialog.ShowDialog(FindForm()) == DialogResult.OK)
+                    PrintDocument.Print();
+            }
+        }
+
+        public bool CanPrint()
+        {
+            return true;
+        }
+
+        /// <summary>Shows the page the window's picture is printed on.</summary>
+        public void ShowPrintPreview()
+        {
+            using (var dialog = new PrintPreviewDialog { Document = PrintDocument })
+                dialog.ShowDialog(FindForm());
+        }
+
+        public bool CanShowPrintPreview()
+        {
+            return true;
+        }
+
+        /// <summary>Lets the user choose the paper, orientation and margins the window is printed with.</summary>
+        public void ShowPageSetup()
+        {
+            using (var dialog = new PageSetupDialog { Document = PrintDocument })
+                dialog.ShowDialog(FindForm());
+        }
+
+        public bool CanShowPageSetup()
+        {
+            return true;
+        }
+
+        /// <summary>The document the window is printed as, kept with its page settings while the window is open.</summary>
+        private PrintDocument PrintDocument
+        {
+            get
+            {
+                if (m_PrintDocument == null)
+                {
+                    m_PrintDocument = new PrintDocument();
+                    m_PrintDocument.PrintPage += PrintDocument_PrintPage;
+                }
+                m_PrintDocument.DocumentName = Text;
+                return m_PrintDocument;
+            }
+        }
+
+        /// <summary>Draws the window's picture within the page's margins, its proportions kept.</summary>
+        private void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
+        {
+            using (var bitmap = new Bitmap(System.Math.Max(1, Width), System.Math.Max(1, Height)))
+            {
+                DrawToBitmap(bitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
+                Rectangle margins = e.MarginBounds;
+                double scale = System.Math.Min((double)margins.Width / bitmap.Width, (double)margins.Height / bitmap.Height);
+                e.Graphics.DrawImage(bitmap, margins.Left, margins.Top, (float)(bitmap.Width * scale), (float)(bitmap.Height * scale));
+            }
+            e.HasMorePages = false;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                m_PrintDocument?.Dispose();
+            base.Dispose(disposing);
         }
 
         private static ImageFormat ToImageFormat(string imageFormat)

@@ -72,6 +72,7 @@ namespace Cyvovo.Novapoint
         internal static readonly string KernelServicesKey = $@"Software\Brimeto\Novapoint\{GetNpAcadVersion()}\NP_Acad\Kernel Services";
         private DivElementsDriver m_Driver = null;
         private Actions.NovapointDeleteSupport m_DeleteSupport;
+        private Actions.NovapointUndoSupport m_UndoSupport;
         private ISelectItemSupport m_SelectItemSupport;
         private Task _initializeNVDBThread;
 
@@ -272,6 +273,8 @@ namespace Cyvovo.Novapoint
                 if (CurrentBinder.ActiveModel != null)
                 {
                     AddModelListeners(CurrentBinder.ActiveModel);
+                    // Its changes (a delete) are recorded for the default undo support's Undo.
+                    CurrentBinder.ActiveModel.ActivateUndo(true);
                 }
             }
 
@@ -975,6 +978,8 @@ namespace Cyvovo.Novapoint
         /// Created lazily on first access and reused after that.
         /// </summary>
         public override IDeleteSupport DefaultDeleteSupport => m_DeleteSupport ?? (m_DeleteSupport = new Actions.NovapointDeleteSupport());
+
+        public override IUndoSupport DefaultUndoSupport => m_UndoSupport ?? (m_UndoSupport = new Actions.NovapointUndoSupport());
 
         public override ISelectItemSupport DefaultSelectItemSupport => m_SelectItemSupport ?? (m_SelectItemSupport = new NovapointSelectItemSupport());
 

@@ -16,6 +16,14 @@ namespace Cyvovo.Novapoint.Core
         #region Properties
 
         /// <summary>
+        /// Is the feature alive: also not while its project no longer holds it (deleted through another set or item).
+        /// </summary>
+        public override bool IsAlive
+        {
+            get { return base.IsAlive && Project.NativeData.Features.ContainsKey(m_FeatureId); }
+        }
+
+        /// <summary>
         /// Id of the feature's type.
         /// </summary>
         public int FeatureTypeId

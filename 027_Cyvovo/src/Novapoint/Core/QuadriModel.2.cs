@@ -609,6 +609,7 @@ namespace Cyvovo.Novapoint.Core
                 if (m_UndoActive)
                 {
                     m_UndoSteps.Push(RecordContent());
+                    m_RedoSteps.Clear();
                 }
             }
         }
@@ -642,14 +643,37 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// Takes back the last undo step: the model's content is put back as it was when the step began.
+        /// Takes back the last undo step: the model's content is put back as it was when the step began (and kept for
+        /// <see cref="Redo"/>).
         /// </summary>
         public void Undo()
         {
             EnsureNotDisposed();
             if (m_UndoSteps.Count > 0)
             {
+                m_RedoSteps.Push(RecordContent());
                 RestoreContent(m_UndoSteps.Pop());
+            }
+        }
+
+        /// <summary>
+        /// True when an undo step was taken back that <see cref="Redo"/> can do again (until a new step is recorded).
+        /// </summary>
+        public bool RedoHasRecordedChanges()
+        {
+            return m_RedoSteps.Count > 0;
+        }
+
+        /// <summary>
+        /// Does the undo step taken back last again: the model's content is put back as it was before that undo.
+        /// </summary>
+        public void Redo()
+        {
+            EnsureNotDisposed();
+            if (m_RedoSteps.Count > 0)
+            {
+                m_UndoSteps.Push(RecordContent());
+                RestoreContent(m_RedoSteps.Pop());
             }
         }
 
@@ -729,6 +753,7 @@ namespace Cyvovo.Novapoint.Core
         private int m_UndoRecordDepth;
         private string m_UndoOperationName;
         private readonly Stack<Tuple<string, bool>> m_UndoSteps = new Stack<Tuple<string, bool>>();
+        private readonly Stack<Tuple<string, bool>> m_RedoSteps = new Stack<Tuple<string, bool>>();
         private int m_RecordDepth;
         private Tuple<string, bool> m_Recorded;
 

@@ -30,11 +30,11 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// The model's default queries, each as its own object set to show.
+        /// The model's default queries selecting all it holds, each as its own object set to show.
         /// </summary>
         public static IEnumerable<SourceDisplayDataPair> MakeQueriesFromModel(IModel model)
         {
-            return model.CreateDefaultQueries().Select(query => new SourceDisplayDataPair(new QueryObjectSetPair(query)));
+            return model.CreateDefaultQueries(true).Select(query => new SourceDisplayDataPair(new QueryObjectSetPair(query)));
         }
 
         /// <summary>Opens a new window showing the model; its caption is the definition's.</summary>

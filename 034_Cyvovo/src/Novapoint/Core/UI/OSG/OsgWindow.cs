@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using log4net;
+using Cyvovo.Core.Application;
 using Cyvovo.Core.Configuration;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
@@ -22,10 +23,14 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
     /// view <see cref="Window3D"/>): the window's render manager reads the window's drawing rule,
     /// visits the objects of its data, matches each to its rules and hands it to their render
     /// handlers, which draw it with the rule's drawing attributes into the window's render target.
-    /// The camera looks at the objects along its direction.
+    /// The camera looks at the objects along its direction. The Edit chunk's Find searches its model for an id, and
+    /// Cut, Copy and Paste take the selected features to the clipboard and copy them into the active model.
     /// </summary>
-    public abstract class OsgWindow : GraphicalWindow
+    public abstract class OsgWindow : GraphicalWindow, IFindSupport, IClipboardSupport
     {
+        /// <summary>The clipboard format of copied features: their model's id and their ids.</summary>
+        private const string FeaturesFormat = "QuadriFeatures";
+
         private static readonly ILog m_Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private static readonly List<OsgWindow> s_OpenWindows = new List<OsgWindow>();
@@ -195,6 +200,81 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             if (rule != null)
                 CurrentDrawingRule = rule;
             RefreshView();
+        }
+
+        /// <summary>Shows the search box on the model the window shows.</summary>
+        public void ShowFindDialog()
+        {
+            QuadriModelActions.SearchForId(Model);
+        }
+
+        /// <summary>Gets whether the window shows the active model, the one the search box searches.</summary>
+        public bool CanShowFindDialog()
+        {
+            return Model != null && QuadriModelActions.CanSearchForId(Model);
+        }
+
+        /// <summary>Copies the selected features to the clipboard, then deletes them.</summary>
+        public void Cut()
+        {
+            Copy();
+            ApplicationBase.Instance.DefaultDeleteSupport.Delete();
+        }
+
+        public bool CanCut()
+        {
+            IDeleteSupport deleteSupport = ApplicationBase.Instance.DefaultDeleteSupport;
+            return CanCopy() && deleteSupport != null && deleteSupport.CanDelete();
+        }
+
+        /// <summary>Puts the selected features on the clipboard, by their model's id and their ids.</summary>
+        public void Copy()
+        {
+            List<QuadriFeatureItem> features = SelectManager.Instance.CurrentSelection.AllObjectItems.OfType<QuadriFeatureItem>().ToList();
+            Clipboard.SetData(FeaturesFormat, features[0].Model.ModelId + "|" + string.Join(",", features.Select(feature => feature.FeatureId)));
+        }
+
+        /// <summary>Gets whether only features are selected.</summary>
+        public bool CanCopy()
+        {
+            ReadOnlySelectionSet selection = SelectManager.Instance.CurrentSelection;
+            return selection.Count > 0 && selection.AllObjectItems.All(item => item is QuadriFeatureItem);
+        }
+
+        /// <summary>Copies the features on the clipboard into the active model.</summary>
+        public void Paste()
+        {
+            string[] copied = ((string)Clipboard.GetData(FeaturesFormat)).Split('|');
+            var source = ApplicationBase.DataManager.FindModel(new Guid(copied[0])) as QuadriModel;
+            var destination = ApplicationBase.DataManager.ActiveModel as QuadriModel;
+            if (source == null || destination == null)
+                return;
+
+            QuadriFeatureSet complete = source.Project.GetCompleteFeatureSet();
+            QuadriFeatureSet features = source.Project.GetEmptyFeatureSet();
+            foreach (string id in copied[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                QuadriFeatureItem feature = complete.GetItemFromID(int.Parse(id, CultureInfo.InvariantCulture));
+                if (feature != null)
+                    features.AddItem(feature);
+            }
+            destination.CopyFeaturesAndTasks(features);
+        }
+
+        /// <summary>Gets whether features are on the clipboard and a model that may be changed is active.</summary>
+        public bool CanPaste()
+        {
+            return Clipboard.ContainsData(FeaturesFormat) && ApplicationBase.DataManager.ActiveModel is QuadriModel && !QuadriModel.ReadOnly;
+        }
+
+        /// <summary>Gets the model of the object sets the window shows; null when it shows none.</summary>
+        private QuadriModel Model
+        {
+            get
+            {
+                SourceDisplayDataPair first = Data.FirstOrDefault();
+                return first == null ? null : ApplicationBase.DataManager.FindModel(first.Source.Query.ModelId) as QuadriModel;
+            }
         }
 
         /// <summary>Gets the distance from which the camera sees a sphere of the radius whole.</summary>

@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Selection;
+using Cyvovo.Core.UI;
+using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.UI.OSG;
+using Cyvovo.Novapoint.Forms;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The plan and 3D windows of a model, opened from the View tab, and the Home tab's edit commands and the View
+    /// tab's capture run in them.
+    /// </summary>
+    public class ModelWindowTests
+    {
+        /// <summary>
+        /// Once the viewer's main window is shown: opens the windows on a model of two roads and clicks the ribbon's
+        /// buttons in the plan window.
+        /// </summary>
+        public class ModelWindowJob : MarshalByRefObject
+        {
+            private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ModelWindowTests_" + Guid.NewGuid().ToString("N"));
+
+            public string[] Result { get; private set; }
+
+            public string Error { get; private set; }
+
+            public void RunWhenShown()
+            {
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (sender, e) =>
+                {
+                    if (ApplicationBase.Instance?.MainForm == null || !ApplicationBase.Instance.MainForm.Visible)
+                        return;
+                    timer.Stop();
+                    try
+                    {
+                        Run();
+                    }
+                    catch (Exception ex)
+                    {
+                        Error = ex.ToString();
+                    }
+                    finally
+                    {
+                        ApplicationBase.Exit();
+                        try { Directory.Delete(m_Folder, true); } catch (IOException) { }
+                    }
+                };
+                timer.Start();
+            }
+
+            private static void Click(string tab, string button)
+            {
+                UiRibbonTab ribbonTab = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab(tab);
+                ribbonTab.RibbonChunks.SelectMany(chunk => chunk.RibbonChunkItems).First(item => item.ID == button).PerformClick();
+                Application.DoEvents();
+            }
+
+            /// <summary>Answers the delete's question with Yes once it is asked.</summary>
+            private static void AnswerYes()
+            {
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (sender, e) =>
+                {
+                    Button yes = Application.OpenForms.Cast<Form>().SelectMany(form => form.Controls.OfType<Button>()).FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                    if (yes == null)
+                        return;
+                    timer.Stop();
+                    yes.PerformClick();
+                };
+                timer.Start();
+            }
+
+            private void Run()
+            {
+                Directory.CreateDirectory(m_Folder);
+                string registryFile = Path.Combine(m_Folder, "Roads.xml");
+                File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelWindowTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+                using (var binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+                {
+                    QuadriModel roads = QuadriModel.CreateNew(Path.Combine(m_Folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+                    QuadriFeatureSet features = roads.Project.GetEmptyFeatureSet();
+                    features.CreateNewFeature(1).Name = "North road";
+                    QuadriFeatureItem south = features.CreateNewFeature(1);
+                    south.Name = "South road";
+                    int southId = south.FeatureId;
+                    binder.Models.Add(roads);
+                    binder.ActiveModel = roads;
+                    ApplicationBase.DataManager.CurrentModelSet = binder;
+                    Func<string> count = () => roads.Project.GetCompleteFeatureSet().Count.ToString();
+                    try
+                    {
+                        UiWindowManager windows = ApplicationBase.Instance.UI.WindowManager;
+                        Click("ViewTab", "ViewNewPlanWindowButton");
+                        Click("ViewTab", "ViewNew3DWindowButton");
+                        Window2D plan = windows.Windows.OfType<Window2D>().Single();
+                        var page = (TabPage)plan.Parent;
+                        ((TabControl)page.Parent).SelectedTab = page;
+                        Application.DoEvents();
+                        string opened = plan.Text + "," + windows.Windows.OfType<Window3D>().Single().Text + "," + (windows.FindActiveWindow() == plan);
+
+                        Click("HomeTab", "HomeSelectAllButton");
+                        string selected = SelectManager.Instance.CurrentSelection.Count.ToString();
+                        AnswerYes();
+                        Click("HomeTab", "HomeDeleteButton");
+                        string deleted = count();
+                        Click("HomeTab", "HomeUndoButton");
+                        string undone = count();
+                        Click("HomeTab", "HomeRedoButton");
+                        string redone = count();
+                        Click("HomeTab", "HomeUndoButton");
+
+                        // Find: the search box on the window's model selects the road of the id typed.
+                        Click("HomeTab", "HomeFindButton");
+                        SimpleSearchDialog search = SimpleSearchDialog.Instance;
+                        search.Controls[0].Controls.OfType<TextBox>().Single().Text = southId.ToString();
+                        search.Search();
+                        var found = SelectManager.Instance.CurrentSelection.AllObjectItems.OfType<QuadriFeatureItem>().Single();
+                        search.Dispose();
+
+                        // Copy and Paste: a copy of the road found.
+                        Click("HomeTab", "HomeCopyButton");
+                        Click("HomeTab", "HomePasteButton");
+                        string pasted = count() + "," + roads.Project.GetCompleteFeatureSet().GetFeaturesIdList().Count(id => id != southId
+                            && roads.Project.GetCompleteFeatureSet().GetItemFromID(id).Name == found.Name);
+
+                        // Capture Window: to the folder its settings name.
+                        Type settingsType = typeof(NovapointViewer).Assembly.GetType("Cyvovo.Novapoint.Properties.Settings");
+                        object settings = settingsType.GetProperty("Default").GetValue(null);
+                        settingsType.GetProperty("CaptureWindow_Clipboard").SetValue(settings, "Folder");
+                        settingsType.GetProperty("CaptureWindow_FolderPath").SetValue(settings, Path.Combine(m_Folder, "Captures"));
+                        Click("ViewTab", "ViewCaptureWindowButton");
+                        string captured = string.Join(",", Directory.GetFiles(Path.Combine(m_Folder, "Captures")).Select(Path.GetFileName));
+
+                        Result = new[] { opened, selected, deleted, undone, redone, found.FeatureId == southId ? "found" : "not found", pasted, captured };
+                    }
+                    finally
+                    {
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void APlanWindowOnAModelSelectsDeletesUndoesFindsCopiesAndCapturesThroughTheRibbon()
+        {
+            string program = typeof(NovapointViewer).Assembly.Location;
+            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
+            try
+            {
+                var job = (ModelWindowJob)domain.CreateInstanceAndUnwrap(typeof(ModelWindowJob).Assembly.FullName, typeof(ModelWindowJob).FullName);
+                job.RunWhenShown();
+                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR", "--detectabnormalshutdown", "off" });
+
+                Assert.True(job.Error == null, job.Error);
+                Assert.Equal(new[] { "Roads,Roads,True", "2", "0", "2", "0", "found", "3,1", "Roads.png" }, job.Result);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+    }
+}
