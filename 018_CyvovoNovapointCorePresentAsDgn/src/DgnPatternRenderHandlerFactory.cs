@@ -1,6 +1,7 @@
 using System;
 using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Beldalio.Core.UI;
 
 namespace Cyvovo.Novapoint.Core.PresentAs.Dgn
 {

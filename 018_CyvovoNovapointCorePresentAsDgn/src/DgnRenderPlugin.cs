@@ -39,7 +39,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.Dgn
             return (DrawingAttributes)null;
         }
 
-        public override void ensureFactoriesInitialized()
+        protected override void ensureFactoriesInitialized()
         {
             // The list is rebuilt only when it is null or empty, so repeated calls keep the same
             // factory instances and add no duplicates.
@@ -67,7 +67,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs.Dgn
         /// <summary>
         /// Sealed so that subclasses extend cleanup through Dispose(bool) instead.
         /// </summary>
-        public sealed override void Dispose()
+        public void Dispose()
         {
             this.Dispose(true);
             GC.SuppressFinalize((object)this);

@@ -590,6 +590,7 @@ namespace Cyvovo.Tests
 
             public Cyvovo.Novapoint.Core.UI.ISectionModel SectionModel { get { return this; } }
             public int CurrentSectionIndex { get; set; }
+            public Cyvovo.Novapoint.Core.UI.BaseLineObjectItem BaseLineItem { get { return null; } }
             public DrawingArea DrawingArea { get; set; }
             public ViewportBase Viewport { get; set; }
             public IDrawingCache DrawingCacheRegister { get { return null; } }

@@ -2019,6 +2019,15 @@ namespace Cyvovo.Novapoint.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Cross and long sections cannot be presented this way.
+        /// </summary>
+        public static string NoCrossSectionSupport {
+            get {
+                return ResourceManager.GetString("NoCrossSectionSupport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Run task as batch.
         /// </summary>
         public static string RunTaskAsBatch {

@@ -9,7 +9,6 @@ using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Core.IO.TaskSerializers;
 using Cyvovo.Novapoint.Core.PresentAs.Dgn;
-using Cyvovo.Novapoint.Novapoint;
 using Cyvovo.Novapoint.TcConnect.TcService;
 using Cyvovo.Novapoint.Tools;
 using Cyvovo.Novapoint.Toolkits;
@@ -42,7 +41,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         public DgnTool() : base(new PresentAsDgnToolOptions())
         {
             // Registers a performer so that stored tasks of this kind can be run again later.
-            TaskPerformerRegistry.Register(new PresentAsDgnTaskPerformer(new PresentAsDgnTaskSerializer()));
+            Novapoint.TaskPerformerRegistry.Register(new PresentAsDgnTaskPerformer(new PresentAsDgnTaskSerializer()));
         }
 
         public override bool CanActivate(ToolActivationArgs args)

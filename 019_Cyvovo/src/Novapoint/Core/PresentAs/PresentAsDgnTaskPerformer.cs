@@ -21,7 +21,9 @@ using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.TcConnect.TcService;
 using Cyvovo.Novapoint.Toolkits;
 using Cyvovo.Novapoint.Tools;
-using Cyvovo.Novapoint.Tools.Toolkits;
+using Cyvovo.Beldalio.Core.PresentAs;
+using Cyvovo.Core.UI.Forms;
+using Cyvovo.Beldalio.Core;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {
@@ -64,7 +66,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         public void PerformTask(QuadriTaskDefinition taskDefinition)
         {
             IUserLog log = ApplicationBase.GetUserLogger(MethodBase.GetCurrentMethod().DeclaringType);
-            log.Info(Resources.RunTaskAsBatch);
+            log.Info(Properties.Resources.RunTaskAsBatch);
 
             // The definition is stored before the null check, so a null call also clears the task
             // from the previous run.
@@ -83,7 +85,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
             // and the last execution time is left unchanged.
             if (!DoCreateOutputFile())
             {
-                log.Error(Resources.UnableToGenerateFileBatchRunNotComplete);
+                log.Error(Properties.Resources.UnableToGenerateFileBatchRunNotComplete);
                 return;
             }
 
@@ -112,7 +114,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
             {
                 objModel.EndUpdate();
             }
-            log.Info(Resources.RunTaskAsBatchCompleted);
+            log.Info(Properties.Resources.RunTaskAsBatchCompleted);
         }
         #region helpers
 
@@ -237,7 +239,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                 else
                 {
                     IUserLog log = ApplicationBase.GetUserLogger(MethodBase.GetCurrentMethod().DeclaringType);
-                    log.Error(Resources.NoSelectionNorWindow);
+                    log.Error(Properties.Resources.NoSelectionNorWindow);
                     return false;
                 }
 
@@ -322,7 +324,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
             // method then returns false.
             if (taskDefinition.IsDeleted)
             {
-                MessageBox.Show(Resources.TaskDeleted);
+                MessageBox.Show(Properties.Resources.TaskDeleted);
                 return res;
             }
             PresentAsDgnOptions options = m_presentToolOptions.Options;
@@ -886,6 +888,15 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                 drawingRuleItem = NovapointConfiguration.FindOrFirstDrawingRule(dtype, taskSerializer.DrawingRuleRelativeName, ProjectRuleTaskHelper.GetProjectRuleFolders(taskDefinition.Model));
             }
             return taskSerializer;
+        }
+
+        /// <summary>
+        /// Creates the serializer of a plan or 3D presentation task and its drawing rule file, as the overload
+        /// below (the rule type follows the task's tag).
+        /// </summary>
+        public static PresentationTaskSerializerBase CreateSerializer(QuadriTaskDefinition taskDefinition, ref string drawingRuleFileName, ref bool isTemporary)
+        {
+            return CreateSerializer(taskDefinition, out drawingRuleFileName, out isTemporary, DrawingRuleType.Plan);
         }
 
         /// <summary>

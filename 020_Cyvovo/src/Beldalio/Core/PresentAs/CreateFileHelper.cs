@@ -15,6 +15,12 @@ using Cyvovo.Beldalio.Toolkits;
 using Cyvovo.Beldalio.UserControls;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.PresentAs;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.Core.IO.TaskSerializers;
+using Cyvovo.Novapoint.Tools;
+using Cyvovo.Novapoint.Toolkits;
+using RibbonResources = Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources;
 
 namespace Cyvovo.Beldalio.Core.PresentAs
 {
@@ -121,7 +127,7 @@ namespace Cyvovo.Beldalio.Core.PresentAs
             if (wrapper != null)
             {
                 ILog logger = ApplicationBase.GetUserLogger(MethodBase.GetCurrentMethod().DeclaringType);
-                logger.Error(Cyvovo.Beldalio.Properties.Resources.NoCrossSectionSupport);
+                logger.Error(Cyvovo.Novapoint.Properties.Resources.NoCrossSectionSupport);
             }
             else
             {

@@ -16,6 +16,11 @@ using Cyvovo.Beldalio.Toolkits;
 using Cyvovo.Beldalio.Tools;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.PresentAs;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.IO.TaskSerializers;
+using Cyvovo.Novapoint.Tools;
+using Cyvovo.Novapoint.Toolkits;
+using Resources = Cyvovo.Novapoint.Properties.Resources;
 
 namespace Cyvovo.Beldalio.Core.PresentAs
 {

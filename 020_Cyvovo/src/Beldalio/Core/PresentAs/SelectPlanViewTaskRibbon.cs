@@ -8,6 +8,11 @@ using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Beldalio.Core.IO;
 using Cyvovo.Beldalio.Core.PresentAs.ResourceFiles;
+using Cyvovo.Core.UI.Forms;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.PresentAs;
+using RibbonResources = Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources;
 
 namespace Cyvovo.Beldalio.Core.PresentAs
 {

@@ -50,7 +50,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
     {
       // Registering here lets the task performer run saved DWG tasks.
       var taskPerformer = new PresentAsDwgTaskPerformer(new PresentAsDwgTaskSerializer());
-      TaskPerformerRegistry.Register(taskPerformer);
+      Novapoint.TaskPerformerRegistry.Register(taskPerformer);
     }
 
     public override bool CanActivate(ToolActivationArgs args)
@@ -337,7 +337,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
       QuadriFeatureQuery query = QuadriFeatureQuery.CreateInstanceQuery(Helper.EnsureCurrentModel().Project.GetCompleteFeatureSet());
       return NovapointCreator.Instance.OpenNewWindow(windef,
                                                      new[] { new SourceDisplayDataPair(new QueryObjectSetPair(query)) },
-                                                     RibbonResources.DWGPreview, "");
+                                                     Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.DWGPreview, "");
 
     }
 
@@ -367,7 +367,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         if (!succeeded)
         {
           IsAsyncConfirmInAction = false;
-          MessageBox.Show(RibbonResources.SaveDWGError);
+          MessageBox.Show(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.SaveDWGError);
           return false;
         }
 
@@ -500,7 +500,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         // logged.
         if (taskDefinition.IsDeleted)
         {
-          UserLogManager.GetLogger("PresentAsDWG").Error(RibbonResources.TaskDeleted);
+          UserLogManager.GetLogger("PresentAsDWG").Error(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.TaskDeleted);
           return false;
         }
       }
@@ -510,7 +510,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
       }
       else
       {
-        ApplicationBase.GetUserLogger(MethodBase.GetCurrentMethod().DeclaringType).Error(RibbonResources.NoSelectionNorWindow);
+        ApplicationBase.GetUserLogger(MethodBase.GetCurrentMethod().DeclaringType).Error(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.NoSelectionNorWindow);
         return false;
       }
       return true;
@@ -675,7 +675,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
       {
         DefaultExt = "dwg",
         Filter = "DWG file|*.dwg|DXF file|*.dxf",
-        Title = RibbonResources.SaveAsDWG,
+        Title = Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.SaveAsDWG,
         FileName = suggestedFilename
       };
     }

@@ -1,4 +1,5 @@
 using Cyvovo.Novapoint.Core.PresentAs;
+using Cyvovo.Beldalio.Core.PresentAs;
 using System.Xml.Serialization;
 using Cyvovo.Core.Tools;
 namespace Cyvovo.Novapoint.Core.PresentAs

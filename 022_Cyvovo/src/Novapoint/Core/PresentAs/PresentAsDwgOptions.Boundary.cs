@@ -22,6 +22,27 @@ namespace Cyvovo.Novapoint.Core.PresentAs
             BoundaryExtent = features != null && features.Count > 0 ? features.BoundingBox : null;
         }
 
+        /// <summary>
+        /// Restores the options a new instance has.
+        /// </summary>
+        public void Reset()
+        {
+            m_drawIn3D = true;
+            m_useGlobalColor = false;
+            m_globalColor = System.Drawing.Color.Empty;
+            m_useByLayerColor = false;
+            m_prefixOption = PrefixOptionEnum.NO_PREFIX;
+            m_useGeometryTypeAsSuffix = true;
+            m_nameSchema = null;
+            m_fieldCode.Clear();
+            m_multifeildcodeseparator = string.Empty;
+            m_customLayerTable.Clear();
+            m_sampling = new SamplingParameter();
+            m_unit = IO.LinearUnits.UNKNOWN;
+            m_doesNotExportUnClassifiedObject = false;
+            BoundaryExtent = null;
+        }
+
         private void ReleaseUnmanagedResources()
         {
         }

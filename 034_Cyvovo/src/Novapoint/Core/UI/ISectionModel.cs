@@ -15,5 +15,8 @@ namespace Cyvovo.Novapoint.Core.UI
 
         /// <summary>An item <paramref name="obj"/> is cut into in a section.</summary>
         ISectionItemWrapper GetSectionItemFor(IObjectItem obj, uint sectionIndex, uint sectionItemIndex);
+
+        /// <summary>The base line the sections are cut across or along.</summary>
+        BaseLineObjectItem BaseLineItem { get; }
     }
 }
