@@ -86,7 +86,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         /// </summary>
         public RuleTreeReadArgsBase CreateRuleTreeReader(RenderManager renderManager)
         {
-            RuleTreeReadArgsBase args = DrawingRuleToolkit.CreateDrawingRuleTreeReadArgs(DrawingRuleType.STANDARD);
+            RuleTreeReadArgsBase args = DrawingRuleToolkit.CreateDrawingRuleTreeReadArgs(DrawingRuleType.Render);
             var readArgs = args as DrawingRuleTreeReadArgs;
             if (null != readArgs)
                 readArgs.FactoryRegistry = renderManager.RenderFactoryRegistry;

@@ -152,7 +152,11 @@ namespace Cyvovo.Core.UI
                 switch (m_Command)
                 {
                     case Command.Finish:
-                        toolManager.ConfirmActiveComprehensiveTool();
+                        // A tool that confirms asynchronously (its ConfirmAsync does the work) is finished so.
+                        if (toolManager.ActiveComprehensiveTool != null && toolManager.ActiveComprehensiveTool.IsAsyncEnabled)
+                            FinishAsync(toolManager);
+                        else
+                            toolManager.ConfirmActiveComprehensiveTool();
                         break;
                     case Command.FinishAsync:
                         FinishAsync(toolManager);

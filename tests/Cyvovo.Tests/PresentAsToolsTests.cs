@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Cyvovo.Beldalio.Core.PresentAs;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Math;
+using Cyvovo.Core.Tools;
+using Cyvovo.Core.UI;
+using Cyvovo.Core.UI.ObjectRenderSystem;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Core.IO.TaskSerializers;
+using Cyvovo.Novapoint.Core.PresentAs;
+using Cyvovo.Novapoint.Core.PresentAs.Dgn;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The present-as tools of the Tasks tab, each started by its button on a plan presentation task of a model made
+    /// here and finished by the finish chunk: the file saved holds the task's features as the tool's writer drew them.
+    /// </summary>
+    public class PresentAsToolsTests
+    {
+        private const string Roads = "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>";
+
+        [Fact]
+        public void TheDwgButtonWritesTheChosenPlanTaskAsItsPresentersDrawItOnFinish()
+        {
+            string[] written = PresentPlanTask("TasksPresentAsDwgButton", typeof(DwgTool), "Roads.dwg",
+                (tool, plan) => ((SelectPlanViewOptionsTool)tool.FindToolOfType(typeof(SelectPlanViewOptionsTool))).Options.TaskTypeID = plan.TaskTypeID);
+
+            Assert.Equal("dwg-text 1", written[0]);
+            Assert.Contains("LAYER Roads", written);
+            // The road's centre line, on the layer of its rule node, as the line presenter draws it.
+            Assert.Single(written, line => line.StartsWith("POLYLINE Roads ") && line.EndsWith(" 2 0,0,0 1000,1000,5"));
+        }
+
+        [Fact]
+        public void TheDgnButtonWritesTheChosenPlanTaskAsItsRenderHandlersDrawItOnFinish()
+        {
+            // The DGN render plugin is registered by the shipped configuration's render manager section.
+            string[] written = PresentPlanTask("TasksPresentAsDgnButton", typeof(DgnTool), "Roads.dgn",
+                (tool, plan) => ((SelectViewOptionsTool)tool.FindToolOfType(typeof(SelectViewOptionsTool))).Options.TaskTypeId = plan.TaskTypeID);
+
+            Assert.Equal("dgn-text 1", written[0]);
+            // A plan task draws a 2D model: the line's height is dropped.
+            Assert.Equal("MODEL 2D", string.Join(" ", written[1].Split(' ').Take(2)));
+            string level = written.Single(line => line.StartsWith("LEVEL ")).Substring(6);
+            Assert.StartsWith("Roads_", level);
+            Assert.Single(written, line => line.StartsWith("LINE " + level + " ") && line.EndsWith(" 0,0,0 1000,1000,0"));
+        }
+
+        /// <summary>
+        /// Starts the tool by its button on a model holding a road and a plan presentation task of a line rule, lets
+        /// <paramref name="choose"/> pick the task in the tool's step, finishes it through the finish chunk, saving as
+        /// <paramref name="fileName"/> in the save dialog, and gives the lines of the file written.
+        /// </summary>
+        private static string[] PresentPlanTask(string buttonId, Type toolType, string fileName, Action<ComprehensiveTool, QuadriTaskDefinition> choose)
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
+            XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == buttonId);
+            var tool = (ComprehensiveTool)application.ToolManager.Get(toolType.FullName);
+            string[] written = null;
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", Roads, (model, folder) =>
+            {
+                QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                    new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(1000, 1000, 5) })).Execute();
+                QuadriTaskDefinition plan = model.TaskTree.Root.CreateTaskDefinition(new PlanPresentationTaskSerializer().Definition, "Plan");
+                QuadriSelection selection = plan.Properties.EnsureSelection("SELECTION");
+                selection.FeatureQuery.SelectAll = true;
+                var planSerializer = new PlanPresentationTaskSerializer();
+                planSerializer.Initialize(plan);
+                planSerializer.SaveWholeDrawingRule = true;
+                planSerializer.DrawingRule = "<RuleTree><RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"Roads\">" +
+                    "<RenderHandler Type=\"Line\" /></RuleNode></RuleTree>";
+
+                application.ActionManager.Find(button.GetAttribute("ActionID")).Execute();
+                Assert.Same(tool, application.ToolManager.ActiveTool);
+                choose(tool, plan);
+
+                string output = Path.Combine(folder, fileName);
+                string shown = null;
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (sender, e) =>
+                {
+                    // The save dialog (a form of Mono's file dialog); any other form (a message) is closed, failing the test.
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    if (dialog.GetType().Name != "DialogForm")
+                    {
+                        shown = dialog.Text + ": " + string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
+                        dialog.Close();
+                        return;
+                    }
+                    Control[] all = dialog.Controls.Cast<Control>().ToArray();
+                    all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = output;
+                    all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                };
+                timer.Start();
+                // The file dialog moves the current folder to the file's: the runner's relative paths need it back.
+                string current = Environment.CurrentDirectory;
+                FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                Environment.CurrentDirectory = current;
+                timer.Dispose();
+                Assert.Null(shown);
+
+                Assert.Null(application.ToolManager.ActiveTool);
+                written = File.ReadAllLines(output);
+            });
+            return written;
+        }
+    }
+}
