@@ -41,7 +41,6 @@ namespace Cyvovo.Tests
         [Fact]
         public void TheDgnButtonWritesTheChosenPlanTaskAsItsRenderHandlersDrawItOnFinish()
         {
-            // The DGN render plugin is registered by the shipped configuration's render manager section.
             string[] written = PresentPlanTask("TasksPresentAsDgnButton", typeof(DgnTool), "Roads.dgn",
                 (tool, plan) => ((SelectViewOptionsTool)tool.FindToolOfType(typeof(SelectViewOptionsTool))).Options.TaskTypeId = plan.TaskTypeID);
 
@@ -61,59 +60,72 @@ namespace Cyvovo.Tests
         private static string[] PresentPlanTask(string buttonId, Type toolType, string fileName, Action<ComprehensiveTool, QuadriTaskDefinition> choose)
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
             XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == buttonId);
             var tool = (ComprehensiveTool)application.ToolManager.Get(toolType.FullName);
             string[] written = null;
-            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", Roads, (model, folder) =>
+            // The render plugins of the shipped configuration's render manager section, in its order: a handler type's
+            // default drawing attributes come from the first plugin of the type.
+            Type[] added = new[] { typeof(Cyvovo.Novapoint.Core.UI.RenderPlugin), typeof(DgnRenderPlugin) }.Where(p => !RenderManager.RenderPluginTypes.Contains(p)).ToArray();
+            RenderManager.RenderPluginTypes.AddRange(added);
+            try
             {
-                QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
-                new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
-                    new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(1000, 1000, 5) })).Execute();
-                QuadriTaskDefinition plan = model.TaskTree.Root.CreateTaskDefinition(new PlanPresentationTaskSerializer().Definition, "Plan");
-                QuadriSelection selection = plan.Properties.EnsureSelection("SELECTION");
-                selection.FeatureQuery.SelectAll = true;
-                var planSerializer = new PlanPresentationTaskSerializer();
-                planSerializer.Initialize(plan);
-                planSerializer.SaveWholeDrawingRule = true;
-                planSerializer.DrawingRule = "<RuleTree><RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"Roads\">" +
-                    "<RenderHandler Type=\"Line\" /></RuleNode></RuleTree>";
-
-                application.ActionManager.Find(button.GetAttribute("ActionID")).Execute();
-                Assert.Same(tool, application.ToolManager.ActiveTool);
-                choose(tool, plan);
-
-                string output = Path.Combine(folder, fileName);
-                string shown = null;
-                var timer = new Timer { Interval = 50 };
-                timer.Tick += (sender, e) =>
+                RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", Roads, (model, folder) =>
                 {
-                    // The save dialog (a form of Mono's file dialog); any other form (a message) is closed, failing the test.
-                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                    if (dialog == null)
-                        return;
-                    timer.Stop();
-                    if (dialog.GetType().Name != "DialogForm")
-                    {
-                        shown = dialog.Text + ": " + string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
-                        dialog.Close();
-                        return;
-                    }
-                    Control[] all = dialog.Controls.Cast<Control>().ToArray();
-                    all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = output;
-                    all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
-                };
-                timer.Start();
-                // The file dialog moves the current folder to the file's: the runner's relative paths need it back.
-                string current = Environment.CurrentDirectory;
-                FinishChunkTests.Click(tasks, "FinishRibbonButton");
-                Environment.CurrentDirectory = current;
-                timer.Dispose();
-                Assert.Null(shown);
+                    QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                    new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                        new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(1000, 1000, 5) })).Execute();
+                    QuadriTaskDefinition plan = model.TaskTree.Root.CreateTaskDefinition(new PlanPresentationTaskSerializer().Definition, "Plan");
+                    QuadriSelection selection = plan.Properties.EnsureSelection("SELECTION");
+                    selection.FeatureQuery.SelectAll = true;
+                    var planSerializer = new PlanPresentationTaskSerializer();
+                    planSerializer.Initialize(plan);
+                    planSerializer.SaveWholeDrawingRule = true;
+                    planSerializer.DrawingRule = "<RuleTree><RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"Roads\">" +
+                        "<RenderHandler Type=\"Line\" /></RuleNode></RuleTree>";
 
-                Assert.Null(application.ToolManager.ActiveTool);
-                written = File.ReadAllLines(output);
-            });
+                    application.ActionManager.Find(button.GetAttribute("ActionID")).Execute();
+                    Assert.Same(tool, application.ToolManager.ActiveTool);
+                    choose(tool, plan);
+
+                    string output = Path.Combine(folder, fileName);
+                    string shown = null;
+                    var timer = new Timer { Interval = 50 };
+                    timer.Tick += (sender, e) =>
+                    {
+                        // The save dialog (a form of Mono's file dialog); any other form (a message) is closed, failing the test.
+                        Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                        if (dialog == null)
+                            return;
+                        timer.Stop();
+                        if (dialog.GetType().Name != "DialogForm")
+                        {
+                            shown = dialog.Text + ": " + string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
+                            dialog.Close();
+                            return;
+                        }
+                        Control[] all = dialog.Controls.Cast<Control>().ToArray();
+                        all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = output;
+                        all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                    };
+                    timer.Start();
+                    // The file dialog moves the current folder to the file's: the runner's relative paths need it back.
+                    string current = Environment.CurrentDirectory;
+                    // The finish chunk's Finish (its button's action).
+                    Assert.True(UiRibbonToolManager.FinishComprehensiveAction.IsAllowedToRun());
+                    UiRibbonToolManager.FinishComprehensiveAction.Execute();
+                    Environment.CurrentDirectory = current;
+                    timer.Dispose();
+                    Assert.Null(shown);
+
+                    Assert.Null(application.ToolManager.ActiveTool);
+                    written = File.ReadAllLines(output);
+                });
+            }
+            finally
+            {
+                foreach (Type plugin in added)
+                    RenderManager.RenderPluginTypes.Remove(plugin);
+            }
             return written;
         }
     }
