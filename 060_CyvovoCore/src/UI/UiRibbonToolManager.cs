@@ -152,11 +152,16 @@ namespace Cyvovo.Core.UI
                 switch (m_Command)
                 {
                     case Command.Finish:
-                        // A tool that confirms asynchronously (its ConfirmAsync does the work) is finished so.
-                        if (toolManager.ActiveComprehensiveTool != null && toolManager.ActiveComprehensiveTool.IsAsyncEnabled)
+                        // A tool that confirms asynchronously (IsAsyncEnabled) refuses the synchronous
+                        // confirm: its finish runs without blocking the UI.
+                        if (toolManager.ActiveComprehensiveTool?.IsAsyncEnabled == true)
+                        {
                             FinishAsync(toolManager);
+                        }
                         else
+                        {
                             toolManager.ConfirmActiveComprehensiveTool();
+                        }
                         break;
                     case Command.FinishAsync:
                         FinishAsync(toolManager);
