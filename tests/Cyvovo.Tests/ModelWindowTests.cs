@@ -14,8 +14,8 @@ using Xunit;
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// The plan and 3D windows of a model, opened from the View tab, and the Home tab's edit commands and the View
-    /// tab's capture run in them.
+    /// The plan and 3D windows of a model, opened from the View tab, and the Home tab's edit and print commands and
+    /// the View tab's capture run in them.
     /// </summary>
     public class ModelWindowTests
     {
@@ -139,7 +139,25 @@ namespace Cyvovo.Tests
                         Click("ViewTab", "ViewCaptureWindowButton");
                         string captured = string.Join(",", Directory.GetFiles(Path.Combine(m_Folder, "Captures")).Select(Path.GetFileName));
 
-                        Result = new[] { opened, selected, deleted, undone, redone, found.FeatureId == southId ? "found" : "not found", pasted, captured };
+                        // Print Preview: the page of the window's picture, on the machine's printer.
+                        string previewed = null;
+                        var timer = new Timer { Interval = 100 };
+                        timer.Tick += (sender, e) =>
+                        {
+                            PrintPreviewDialog preview = Application.OpenForms.OfType<PrintPreviewDialog>().FirstOrDefault();
+                            if (preview == null)
+                                return;
+                            timer.Stop();
+                            var pages = new System.Drawing.Printing.PreviewPrintController();
+                            preview.Document.PrintController = pages;
+                            preview.Document.Print();
+                            previewed = preview.Document.DocumentName + "," + pages.GetPreviewPageInfo().Length;
+                            preview.Close();
+                        };
+                        timer.Start();
+                        Click("HomeTab", "HomePrintPreviewButton");
+
+                        Result = new[] { opened, selected, deleted, undone, redone, found.FeatureId == southId ? "found" : "not found", pasted, captured, previewed };
                     }
                     finally
                     {
@@ -150,7 +168,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void APlanWindowOnAModelSelectsDeletesUndoesFindsCopiesAndCapturesThroughTheRibbon()
+        public void APlanWindowOnAModelSelectsDeletesUndoesFindsCopiesCapturesAndPreviewsThroughTheRibbon()
         {
             string program = typeof(NovapointViewer).Assembly.Location;
             var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
@@ -161,7 +179,7 @@ namespace Cyvovo.Tests
                 domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR", "--detectabnormalshutdown", "off" });
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "Roads,Roads,True", "2", "0", "2", "0", "found", "3,1", "Roads.png" }, job.Result);
+                Assert.Equal(new[] { "Roads,Roads,True", "2", "0", "2", "0", "found", "3,1", "Roads.png", "Roads,1" }, job.Result);
             }
             finally
             {

@@ -37,7 +37,7 @@ namespace Cyvovo.Core.UI
             /// <summary>To a file in the given folder.</summary>
             SaveToFolder,
 
-            /// <summary>To a file named by the time, in the user's pictures folder.</summary>
+            /// <summary>To the clipboard and to a file named by the time, in the given folder (the user's pictures folder when none is given).</summary>
             SaveTimeToLocalFolder,
 
             /// <summary>The whole application window, to the clipboard.</summary>
@@ -100,14 +100,13 @@ namespace Cyvovo.Core.UI
             {
                 captured.DrawToBitmap(bitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
 
-                if (target == ScreenCaptureTarget.Clipboard || target == ScreenCaptureTarget.FullApplicationWindow)
-                {
+                if (target != ScreenCaptureTarget.SaveToFolder)
                     Clipboard.SetImage(bitmap);
+                if (target == ScreenCaptureTarget.Clipboard || target == ScreenCaptureTarget.FullApplicationWindow)
                     return null;
-                }
 
                 ImageFormat format = ToImageFormat(imageFormat);
-                string directory = target == ScreenCaptureTarget.SaveToFolder && !string.IsNullOrWhiteSpace(folder)
+                string directory = !string.IsNullOrWhiteSpace(folder)
                     ? folder
                     : Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
                 string name = target == ScreenCaptureTarget.SaveToFolder ? Text : DateTime.Now.ToString("yyyyMMdd_HHmmss");
