@@ -450,7 +450,7 @@ namespace Cyvovo.Tests
                             var timer = new System.Windows.Forms.Timer { Interval = 50 };
                             timer.Tick += (sender, e) =>
                             {
-                                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Controls.OfType<TextBox>().Any(box => box.Multiline));
+                                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Visible && open.Controls.OfType<TextBox>().Any(box => box.Multiline));
                                 if (form == null)
                                     return;
                                 timer.Stop();
