@@ -51,6 +51,7 @@ namespace Cyvovo.Tests
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             var tool = (KMLTool)application.ToolManager.Get(typeof(KMLTool).FullName);
+            Cyvovo.Core.UI.UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
             string folder = Path.Combine(Path.GetTempPath(), "PresentAsKmlToolTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             string shipped = AppDomain.CurrentDomain.BaseDirectory;
@@ -116,7 +117,11 @@ namespace Cyvovo.Tests
                         timer.Start();
                         // The file dialog moves the current folder to the file's: the runner's relative paths need it back.
                         string current = Environment.CurrentDirectory;
-                        application.ToolManager.ConfirmActiveComprehensiveToolAsync().GetAwaiter().GetResult();
+                        // The finish chunk's Finish: the tool confirms asynchronously, on the window thread.
+                        FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                        DateTime end = DateTime.Now.AddSeconds(30);
+                        while (tool.IsActive && DateTime.Now < end)
+                            Application.DoEvents();
                         Environment.CurrentDirectory = current;
                         timer.Dispose();
                         Assert.Null(shown);
