@@ -215,6 +215,29 @@ namespace Cyvovo.Tests
             });
         }
 
+        [Fact]
+        public void TheFinishChunksCancelOfAnImportWithItsFileReadLeavesTheModelAsItWas()
+        {
+            OnKofSurvey("TasksImportButton", (application, tool, model, folder, input) =>
+            {
+                UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
+                FinishChunkTests.Run(tasks, "TasksImportButton");
+                var openFile = ControlOf<OpenFileToolOptionsRibbonControl>(tasks, "OpenFilesButton");
+                var options = (OpenFileToolOptions)((OpenFileTool)openFile.Tool).Options;
+                options.DestinationModel = model;
+                options.Adapter = (ImExNovapointFormatAdapterBase)ShippedAdapters().FindAdapterWithSupportedFormatName("KOF");
+                openFile.EvaluateReadAndPreviewFiles(new System.Collections.ObjectModel.Collection<string> { input }, options.Adapter);
+                Assert.Equal(2, ((QuadriModel)options.Model).Project.GetFeatureCount());
+
+                FinishChunkTests.Click(tasks, "CancelRibbonButton");
+
+                Assert.False(tool.IsActive);
+                Assert.Equal(0, model.Project.GetFeatureCount());
+                // The model the file was read into is let go.
+                Assert.Same(model, Assert.Single(ApplicationBase.DataManager.CurrentModelSet.Models));
+            });
+        }
+
         internal static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control control)
         {
             return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Controls(child)));
