@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cyvovo.Beldalio.Forms;
+using Cyvovo.Core.Application;
+using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core;
+using Xunit;
+using Viewer = Cyvovo.Novapoint.Novapoint;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// A model from the window: made by Home > New Model in the folder typed into its form, given a feature, saved and
+    /// closed by Home > Save and Close, opened again from File > Open's recent binders with its feature; a binder whose
+    /// model file is gone opens without an active model.
+    /// </summary>
+    public class ModelFileTests
+    {
+        /// <summary>
+        /// Runs in the viewer's own application domain: once its main window is shown, runs the ribbon entries' actions
+        /// as their buttons do, fills the new model form as a user would, notes what the binders opened hold and exits.
+        /// Any other dialog that shows is noted and closed.
+        /// </summary>
+        private class ViewerProbe : MarshalByRefObject
+        {
+            public string ModelFile { get; private set; }
+
+            public string ReopenedModel { get; private set; }
+
+            public int ReopenedFeatures { get; private set; } = -1;
+
+            public bool GhostOpenedWithoutActiveModel { get; private set; }
+
+            public string Failure { get; private set; }
+
+            public void RunWhenShown(string folder)
+            {
+                File.Delete(QuadriForWindowsForm.SessionFilename);
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (sender, e) =>
+                {
+                    var mainForm = ApplicationBase.Instance?.MainForm;
+                    if (mainForm == null || !mainForm.Visible)
+                        return;
+                    timer.Stop();
+                    var dialogs = new Timer { Interval = 200 };
+                    dialogs.Tick += (s, a) => AnswerDialog(mainForm, folder);
+                    dialogs.Start();
+                    try
+                    {
+                        Run(folder);
+                    }
+                    catch (Exception ex)
+                    {
+                        Failure = ex.ToString();
+                    }
+                    dialogs.Stop();
+                    ApplicationBase.Exit();
+                };
+                timer.Start();
+            }
+
+            private void AnswerDialog(Form mainForm, string folder)
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != mainForm && f.Visible && f.Modal);
+                if (dialog is NewModelForm form)
+                {
+                    T Find<T>(string name) => form.Controls.Find(name, true).OfType<T>().Single();
+                    Find<ComboBox>("m_LocationComboBox").Text = folder;
+                    Find<TextBox>("m_NameTextBox").Text = "Roads";
+                    Find<TextBox>("m_BinderNameTextBox").Text = "Project";
+                    Find<CheckBox>("m_CreateBinderCheckBox").Checked = true;
+                    Find<Button>("m_OkButton").PerformClick();
+                }
+                else if (dialog != null)
+                {
+                    Failure = (Failure ?? "") + "Dialog shown: " + dialog.GetType().Name + " " + dialog.Text + Environment.NewLine;
+                    dialog.Close();
+                }
+            }
+
+            private void Run(string folder)
+            {
+                var actions = ApplicationBase.Instance.ActionManager;
+                actions.Find("Cyvovo.Novapoint.BinderActions.NewModel").Execute();
+                QuadriModel model = Viewer.CurrentBinder.ActiveModel;
+                ModelFile = model.FileName;
+                model.Project.GetEmptyFeatureSet().CreateNewFeature(1).Attributes.CreateNewAttribute(101).SetValue("E6");
+                string binderFile = Viewer.CurrentBinder.Filename;
+                actions.Find("Cyvovo.Novapoint.BinderActions.Save").Execute();
+                actions.Find("Cyvovo.Novapoint.BinderActions.CloseBinder").Execute();
+                Assert.False(Viewer.HasCurrentBinder);
+
+                // File > Open lists the recent binders of its menu's recent documents action; a click loads one.
+                var recent = (IRecentDocuments)actions.Find("Cyvovo.Novapoint.Actions.RecentlyUsedBindersGroupAction");
+                Assert.Equal(binderFile, recent.First().Path);
+                recent.Load(binderFile);
+                QuadriModel reopened = Viewer.CurrentBinder.ActiveModel;
+                ReopenedModel = reopened.FileName;
+                ReopenedFeatures = reopened.Project.GetCompleteFeatureSet().Count;
+                actions.Find("Cyvovo.Novapoint.BinderActions.CloseBinder").Execute();
+
+                // A binder whose active model's file is gone, opened as the start page's recent item opens it.
+                string ghost = Path.Combine(folder, "Ghost" + Binder.FileExtension);
+                File.WriteAllText(ghost, File.ReadAllText(binderFile).Replace("Roads" + QuadriModel.FileExtension, "Gone" + QuadriModel.FileExtension));
+                Assert.True(BinderActions.OpenBinder(ghost));
+                GhostOpenedWithoutActiveModel = Viewer.CurrentBinder.ActiveModel == null;
+                actions.Find("Cyvovo.Novapoint.BinderActions.CloseBinder").Execute();
+            }
+        }
+
+        [Fact]
+        public void ANewModelSavedAndClosedOpensAgainFromTheRecentBindersWithItsFeature()
+        {
+            string program = typeof(NovapointViewer).Assembly.Location;
+            string folder = Path.Combine(Path.GetTempPath(), "ModelFileTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
+            try
+            {
+                var probe = (ViewerProbe)domain.CreateInstanceAndUnwrap(typeof(ViewerProbe).Assembly.FullName, typeof(ViewerProbe).FullName);
+                probe.RunWhenShown(folder);
+                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+
+                Assert.Null(probe.Failure);
+                Assert.Equal(Path.Combine(folder, "Project", "Roads" + QuadriModel.FileExtension), probe.ModelFile);
+                Assert.Equal(probe.ModelFile, probe.ReopenedModel);
+                Assert.Equal(1, probe.ReopenedFeatures);
+                Assert.True(probe.GhostOpenedWithoutActiveModel);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
