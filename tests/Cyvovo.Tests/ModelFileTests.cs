@@ -21,7 +21,7 @@ namespace Cyvovo.Tests
         /// <summary>
         /// Runs in the viewer's own application domain: once its main window is shown, runs the ribbon entries' actions
         /// as their buttons do, fills the new model form as a user would, notes what the binders opened hold and exits.
-        /// Any other dialog that shows is noted and closed.
+        /// Any other dialog that shows (but the progress of an open or save) is noted and closed.
         /// </summary>
         private class ViewerProbe : MarshalByRefObject
         {
@@ -74,7 +74,7 @@ namespace Cyvovo.Tests
                     Find<CheckBox>("m_CreateBinderCheckBox").Checked = true;
                     Find<Button>("m_OkButton").PerformClick();
                 }
-                else if (dialog != null)
+                else if (dialog != null && dialog.GetType().Namespace != "Cyvovo.Core.UI.Progress")
                 {
                     Failure = (Failure ?? "") + "Dialog shown: " + dialog.GetType().Name + " " + dialog.Text + Environment.NewLine;
                     dialog.Close();
