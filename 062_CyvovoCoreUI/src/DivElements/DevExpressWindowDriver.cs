@@ -146,10 +146,11 @@ namespace Cyvovo.Core.UI.DivElements
             if (m_Windows.TryGetValue(window, out page))
             {
                 m_Windows.Remove(window);
-                // The focus leaves the page for its tab control first: a form whose focused control goes with the
-                // page selects the next control, and under Mono a tab control left with no pages fails to take it.
-                if (page.ContainsFocus)
-                    m_Documents.Focus();
+                // The active control leaves the page for its tab control first: a form whose active control goes with
+                // the page selects the next control, and under Mono a tab control left with no pages fails to take it.
+                var container = m_Documents.GetContainerControl() as ContainerControl;
+                if (container != null && container.ActiveControl != null && page.Contains(container.ActiveControl))
+                    container.ActiveControl = m_Documents;
                 m_Documents.TabPages.Remove(page);
                 page.Dispose();
             }
