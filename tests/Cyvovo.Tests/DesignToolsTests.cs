@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Cyvovo.Beldalio.Core.IO;
+using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Novapoint.Core;
@@ -77,6 +78,23 @@ namespace Cyvovo.Tests
                 // Opening the task verified both inputs and ordered their priority pages.
                 Assert.NotNull(tool.Options.FirstInputPriorityControl);
                 Assert.NotNull(tool.Options.SecondInputPriorityControl);
+            });
+        }
+
+        [Fact]
+        public void TheVolumeSurfaceButtonsToolIsEnteredAndLeftOnAModel()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            ActionBase action = application.ActionManager.Find(configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksVolumeSurfaceButton").GetAttribute("ActionID"));
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Surfaces", "<FeatureType id=\"1\" name=\"Terrain\" />", (model, folder) =>
+            {
+                // Entering sets the boundaries' model, whose change verifies the boundaries on the tool's model;
+                // leaving resets the boundaries' query, which verifies them again.
+                action.Execute();
+                var tool = (VolumeSurfaceTool)application.ToolManager.ActiveTool;
+                Assert.Same(model, tool.Options.CurrentModel);
+                application.ToolManager.CancelActiveTool();
+                Assert.False(tool.IsActive);
             });
         }
 

@@ -110,6 +110,25 @@ namespace Cyvovo.Tests
                         Assert.True(action.IsAllowedToRun());
                         using (var dialog = new ConvertAlignmentsToNonAlignmentsDialog())
                             Assert.Equal("Convert alignments to non-alignments", dialog.Text);
+
+                        // With no alignment task and no non-alignment task template installed the dialog
+                        // opens with no line type to convert to.
+                        bool shown = false;
+                        var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                        timer.Tick += (sender, e) =>
+                        {
+                            var dialog = System.Windows.Forms.Application.OpenForms.OfType<ConvertAlignmentsToNonAlignmentsDialog>().FirstOrDefault();
+                            if (dialog == null)
+                                return;
+                            timer.Stop();
+                            timer.Dispose();
+                            var types = (System.Windows.Forms.ComboBox)dialog.Controls.Find("m_ComboBoxFeatureTypes", true).Single();
+                            shown = types.Items.Count == 0;
+                            dialog.Close();
+                        };
+                        timer.Start();
+                        action.Execute();
+                        Assert.True(shown);
                     }
                     finally
                     {

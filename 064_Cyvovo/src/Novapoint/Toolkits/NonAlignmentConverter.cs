@@ -98,9 +98,9 @@ namespace Cyvovo.Novapoint.Toolkits
         public static List<int> GetConvertibleFeatureTypeIds(QuadriModel model)
         {
             // The first template whose relative name contains RelativeName is used; if none
-            // matches, First() throws an InvalidOperationException.
+            // matches, no feature type is offered (the empty list below).
             IEnumerable<TemplateItemInfoBase> nonAlignmentTemplateInfo = GetNonAlignmentTaskTemplateInfo();
-            var info = nonAlignmentTemplateInfo.First();
+            var info = nonAlignmentTemplateInfo.FirstOrDefault();
             var models = model.Project.FeatureCatalogue.AllStandards;
             var category = TemplateManager.CreateCategoryFromInfo(nonAlignmentTemplateInfo, models);
             var template = category.Templates.FirstOrDefault();

@@ -289,12 +289,13 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
 			}
 
 			// All sub-tools and the options share one current model so their queries run against
-			// the same data.
+			// the same data. The tool's own model is set first: the outer boundaries' change handler
+			// runs its query on it.
 			var currentModel = Helper.EnsureCurrentModel();
+			this.Options.CurrentModel = currentModel;
 			m_ComparisonSurfaceQueryTool.Options.CurrentModel = currentModel;
 			m_BaseSurfaceQueryTool.Options.CurrentModel = currentModel;
 			m_OuterBoundariesFeatureQueryTool.Options.CurrentModel = currentModel;
-			this.Options.CurrentModel = currentModel;
 		}
 
 		protected override void SetupSubTools(IList<ToolBase> subTools)
