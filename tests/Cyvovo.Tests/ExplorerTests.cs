@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
+using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
@@ -157,6 +158,20 @@ namespace Cyvovo.Tests
                             window.Close();
                         });
 
+                        // Project Document on the document root chosen: the document's task is made in that root (a composite
+                        // task that takes documents).
+                        QuadriCompositeTaskDefinition documents = source.EnsureDocumentRoot();
+                        GridRow documentsRow = sourceRow.NestedRows[0].NestedRows.Cast<GridRow>().Single(row => explorer.Tree.GetRowNode(row).Tag == documents);
+                        explorer.Tree.SelectElement(documentsRow);
+                        string report = Path.Combine(m_Folder, "report.txt");
+                        File.WriteAllText(report, "Site report");
+                        actions.Find("Cyvovo.Novapoint.Tools.ProjectDocumentTool").Execute();
+                        Application.DoEvents();
+                        var documentTool = (Cyvovo.Novapoint.Tools.ProjectDocumentTool)ApplicationBase.Instance.ToolManager.ActiveTool;
+                        documentTool.Options.FileName = report;
+                        ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                        Application.DoEvents();
+
                         Result = new[]
                         {
                             string.Join(",", Texts(sourceRow.NestedRows)), string.Join(",", Texts(sourceRow.NestedRows[0].NestedRows)),
@@ -167,10 +182,12 @@ namespace Cyvovo.Tests
                             sizesShown.ToString(),
                             // The area of interest takes the local model New Model makes.
                             explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Area of Interest").Enabled.ToString(),
+                            string.Join(",", documents.SubTaskTypes.Select(task => task.Name)),
                         };
                     }
                     finally
                     {
+                        ApplicationBase.Instance.ToolManager.CancelActiveTool();
                         ApplicationBase.DataManager.CurrentModelSet = null;
                         foreach (string file in Directory.GetFiles(FilePathHelper.PathProcessTemplatesUserDefined(), templateName + "*"))
                             File.Delete(file);
@@ -191,7 +208,7 @@ namespace Cyvovo.Tests
                 domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "/", "Design", "False", "True", "True", "Design", "True", "True", "True", "True" }, job.Result);
+                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "True", "report.txt" }, job.Result);
             }
             finally
             {

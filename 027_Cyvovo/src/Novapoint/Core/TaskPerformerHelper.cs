@@ -406,7 +406,8 @@ namespace Cyvovo.Novapoint.Core
 		private void CreateTaskDefinition()
 		{
 			ITaskFolder folder = EnsureCurrentModel().TaskTree.FindTaskFolderByPath(m_ParentTaskFolder, true);
-			if (folder.IsRestricted && !m_AllowMakingTasksWithRestrictedParents)
+			// A restricted folder (a composite task) takes the new task where its task type allows a new child of the tag.
+			if (folder.IsRestricted && !m_AllowMakingTasksWithRestrictedParents && !folder.IsChildAllowTo(Definition.Tag, ChildPermission.AdoptNew))
 			{
 				throw new InvalidOperationException(string.Format("Tasks can not be made in the folder '{0}'", folder.Name));
 			}
