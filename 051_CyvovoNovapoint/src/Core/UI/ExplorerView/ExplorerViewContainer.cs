@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Novapoint.Core.UI.ExplorerView.Builders;
@@ -22,11 +21,13 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
     public class ExplorerViewContainer : UiViewBase
     {
         /// <summary>
-        /// The actions of a model's context menu: every action of the model actions and the area of interest's.
-        /// An id ending in a dot stands for every action whose id starts with it.
+        /// The actions of a model's context menu: the windows that show it, every action of the model actions and the
+        /// area of interest's. An id ending in a dot stands for every action whose id starts with it, one ending in a
+        /// colon for the sub actions of that group action.
         /// </summary>
         private static readonly string[] s_ModelActionIds =
         {
+            "Cyvovo.Novapoint.Core.UI.CreateWindowGroupAction:",
             "Cyvovo.Novapoint.QuadriModelActions.",
             "Cyvovo.Novapoint.Tools.AreaOfInterestTool",
             "Cyvovo.Novapoint.ShowAreaOfInterestAction",
@@ -45,10 +46,12 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
         };
 
         /// <summary>
-        /// The actions of a task's context menu: the model actions written for a task.
+        /// The actions of a task's context menu: the windows that show its last result, and the model actions written
+        /// for a task.
         /// </summary>
         private static readonly string[] s_TaskActionIds =
         {
+            "Cyvovo.Novapoint.Core.UI.CreateWindowGroupAction:",
             "Cyvovo.Novapoint.QuadriModelActions.ShowObjectAsJson",
         };
 
@@ -98,8 +101,8 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
                 : new string[0];
             ActionManager actionManager = ApplicationBase.Instance.ActionManager;
             var items = new List<ToolStripMenuItem>();
-            foreach (ActionBase action in ids.SelectMany(id => id.EndsWith(".")
-                ? actionManager.NormalActions.Where(action => action.Id.StartsWith(id))
+            foreach (ActionBase action in ids.SelectMany(id => id.EndsWith(".") ? actionManager.NormalActions.Where(action => action.Id.StartsWith(id))
+                : id.EndsWith(":") ? (actionManager.Find(id.TrimEnd(':')) as GroupAction)?.SubActions ?? Enumerable.Empty<ActionBase>()
                 : new[] { actionManager.Find(id) }).Where(action => action != null))
             {
                 object target = node.Tag;
@@ -155,13 +158,17 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
             m_Tree.RemoveRootObject(e.Model);
         }
 
+        /// <summary>
+        /// The object of the node chosen becomes the current selection, through the edit actions' select item action.
+        /// </summary>
         private void TreeSelectionChanged(object sender, Divelements.SandGrid.SelectionChangedEventArgs e)
         {
-            IEnumerable<SelectedItemBase> chosen = m_Tree.SelectedElements.OfType<GridRow>()
-                .Select(row => m_Tree.GetRowNode(row)?.Tag as IObjectBase)
-                .Where(item => item != null)
-                .Select(item => new SelectedItemBase(item));
-            SelectManager.Instance.MultipleItemsChosen(chosen.ToList(), ItemCombinationMethod.Replace);
+            object chosen = m_Tree.GetRowNode(m_Tree.SelectedElements.OfType<GridRow>().FirstOrDefault())?.Tag;
+            ActionBase selectItem = ApplicationBase.Instance.ActionManager.Find("Cyvovo.Core.UI.EditActions.SelectItem");
+            if (chosen != null && selectItem != null && selectItem.IsAllowedToRun(chosen))
+            {
+                selectItem.Execute(chosen);
+            }
         }
 
         private void ContextMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
