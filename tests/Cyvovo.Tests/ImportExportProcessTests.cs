@@ -35,7 +35,8 @@ namespace Cyvovo.Tests
             return Path.Combine(new[] { AppDomain.CurrentDomain.BaseDirectory }.Concat(path).ToArray());
         }
 
-        private static ImExAdapterManager ShippedAdapters()
+        /// <summary>The import/export service's adapters, with those of the shipped configurations (Plugins/ImportExport).</summary>
+        internal static ImExAdapterManager ShippedAdapters()
         {
             var manager = ServiceManager.Instance.GetService(typeof(ImExAdapterManager)) as ImExAdapterManager;
             if (manager == null)
@@ -43,10 +44,13 @@ namespace Cyvovo.Tests
                 manager = new ImExAdapterManager();
                 ServiceManager.Instance.AddService(typeof(ImExAdapterManager), manager);
             }
-            if (manager.FindAdapterWithSupportedFormatName("KOF") == null)
+            foreach (string config in Directory.GetFiles(Shipped("Plugins", "ImportExport"), "*Config.xml"))
             {
-                foreach (object adapter in new ImExSectionHandler().Read(Shipped("Plugins", "ImportExport", "KOFConfig.xml")))
-                    manager.RegisterAdapter(adapter as ImExFormatAdapterBase);
+                foreach (ImExFormatAdapterBase adapter in new ImExSectionHandler().Read(config))
+                {
+                    if (manager.FindAdapterWithSupportedFormatName(adapter.SupportedFormatName) == null)
+                        manager.RegisterAdapter(adapter);
+                }
             }
             return manager;
         }
@@ -121,22 +125,23 @@ namespace Cyvovo.Tests
                 stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
                 task.CreateTaskExecution(stored);
 
+                UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
                 try
                 {
                     tool.PerformTask(task);
                     Assert.Same(tool, application.ToolManager.ActiveTool);
-                    // The format list of the save step's options (not shown here) hands the stored format's adapter to the step.
+                    // The save step's format list, shown with the tool, hands the stored format's adapter to the step.
                     var save = (SaveFileTool)tool.FindToolOfType(typeof(SaveFileTool));
-                    save.Options.SelectedAdapter = (ImExNovapointFormatAdapterBase)ShippedAdapters().FindAdapterWithSupportedFormatName(save.Options.Format);
+                    Assert.Equal("KOF", save.Options.SelectedAdapter.SupportedFormatName);
                     // The stored file name is written to without the save dialog, as in a console session.
                     save.Options.AutomaticSaveFileDialog = false;
-                    Assert.True(application.ToolManager.CanConfirmActiveComprehensiveTool());
-                    // The confirm runs on the window thread: its messages are handled while it runs.
-                    System.Threading.Tasks.Task confirm = application.ToolManager.ConfirmActiveComprehensiveToolAsync();
+
+                    // The export confirms asynchronously, on the window thread: its messages are handled while it runs.
+                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
                     DateTime end = DateTime.Now.AddSeconds(30);
-                    while (!confirm.IsCompleted && DateTime.Now < end)
+                    while (tool.IsActive && DateTime.Now < end)
                         System.Windows.Forms.Application.DoEvents();
-                    Assert.True(confirm.IsCompleted);
+                    Assert.False(tool.IsActive);
                 }
                 finally
                 {
@@ -210,7 +215,7 @@ namespace Cyvovo.Tests
             });
         }
 
-        private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control control)
+        internal static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control control)
         {
             return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Controls(child)));
         }
