@@ -146,6 +146,8 @@ namespace Cyvovo.Tests
                         string graph = Path.Combine(graphs, source.ModelId.ToString("B") + "_ModelTasks.svg");
                         File.Delete(graph);
                         Choose(explorer, sourceRow, "Set Active");
+                        Choose(explorer, sourceRow, "Plan");
+                        string window = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Cyvovo.Novapoint.Core.UI.OSG.Window2D>().Single().Text;
                         Choose(explorer, sourceRow, "Make Tasks Dependency Graph");
                         int roadId = source.Project.GetEmptyFeatureSet().CreateNewFeature(1).FeatureId;
                         Choose(explorer, sourceRow, "SearchForId");
@@ -182,7 +184,7 @@ namespace Cyvovo.Tests
                             sizesShown.ToString(),
                             // The area of interest takes the local model New Model makes.
                             explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Area of Interest").Enabled.ToString(),
-                            string.Join(",", documents.SubTaskTypes.Select(task => task.Name)),
+                            string.Join(",", documents.SubTaskTypes.Select(task => task.Name)), window,
                         };
                     }
                     finally
@@ -208,7 +210,7 @@ namespace Cyvovo.Tests
                 domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "True", "report.txt" }, job.Result);
+                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "True", "report.txt", "Source" }, job.Result);
             }
             finally
             {
