@@ -174,6 +174,13 @@ namespace Cyvovo.Tests
                         ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
                         Application.DoEvents();
 
+                        // Area of Interest on the local model: the corners drawn (handed to its polygon interaction as a view
+                        // does) become the model's area of interest, which it may then show.
+                        Choose(explorer, sourceRow, "Area of Interest");
+                        var draw = (Cyvovo.Core.Interaction.Geometry.CreatePolygonController)ApplicationBase.Instance.InteractionManager.ActiveController;
+                        draw.Polygon3D.AddRange(new[] { new Cyvovo.Core.Math.Point3D(0, 0, 0), new Cyvovo.Core.Math.Point3D(50, 0, 0), new Cyvovo.Core.Math.Point3D(50, 50, 0) });
+                        draw.SendResult(draw.CreateInteractionResult());
+
                         Result = new[]
                         {
                             string.Join(",", Texts(sourceRow.NestedRows)), string.Join(",", Texts(sourceRow.NestedRows[0].NestedRows)),
@@ -182,8 +189,8 @@ namespace Cyvovo.Tests
                             string.Join(",", Texts(targetRow.NestedRows[0].NestedRows)),
                             File.Exists(graph).ToString(), (found?.FeatureId == roadId).ToString(),
                             sizesShown.ToString(),
-                            // The area of interest takes the local model New Model makes.
-                            explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Area of Interest").Enabled.ToString(),
+                            source.Information.AreaOfInterest.Count.ToString(),
+                            explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Show Area of Interest").Enabled.ToString(),
                             string.Join(",", documents.SubTaskTypes.Select(task => task.Name)), window,
                         };
                     }
@@ -210,7 +217,7 @@ namespace Cyvovo.Tests
                 domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "True", "report.txt", "Source" }, job.Result);
+                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "report.txt", "Source" }, job.Result);
             }
             finally
             {
