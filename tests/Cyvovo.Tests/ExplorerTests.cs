@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
+using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
@@ -145,6 +146,8 @@ namespace Cyvovo.Tests
                         string graph = Path.Combine(graphs, source.ModelId.ToString("B") + "_ModelTasks.svg");
                         File.Delete(graph);
                         Choose(explorer, sourceRow, "Set Active");
+                        Choose(explorer, sourceRow, "Plan");
+                        string window = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Cyvovo.Novapoint.Core.UI.OSG.Window2D>().Single().Text;
                         Choose(explorer, sourceRow, "Make Tasks Dependency Graph");
                         int roadId = source.Project.GetEmptyFeatureSet().CreateNewFeature(1).FeatureId;
                         Choose(explorer, sourceRow, "SearchForId");
@@ -157,6 +160,27 @@ namespace Cyvovo.Tests
                             window.Close();
                         });
 
+                        // Project Document on the document root chosen: the document's task is made in that root (a composite
+                        // task that takes documents).
+                        QuadriCompositeTaskDefinition documents = source.EnsureDocumentRoot();
+                        GridRow documentsRow = sourceRow.NestedRows[0].NestedRows.Cast<GridRow>().Single(row => explorer.Tree.GetRowNode(row).Tag == documents);
+                        explorer.Tree.SelectElement(documentsRow);
+                        string report = Path.Combine(m_Folder, "report.txt");
+                        File.WriteAllText(report, "Site report");
+                        actions.Find("Cyvovo.Novapoint.Tools.ProjectDocumentTool").Execute();
+                        Application.DoEvents();
+                        var documentTool = (Cyvovo.Novapoint.Tools.ProjectDocumentTool)ApplicationBase.Instance.ToolManager.ActiveTool;
+                        documentTool.Options.FileName = report;
+                        ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                        Application.DoEvents();
+
+                        // Area of Interest on the local model: the corners drawn (handed to its polygon interaction as a view
+                        // does) become the model's area of interest, which it may then show.
+                        Choose(explorer, sourceRow, "Area of Interest");
+                        var draw = (Cyvovo.Core.Interaction.Geometry.CreatePolygonController)ApplicationBase.Instance.InteractionManager.ActiveController;
+                        draw.Polygon3D.AddRange(new[] { new Cyvovo.Core.Math.Point3D(0, 0, 0), new Cyvovo.Core.Math.Point3D(50, 0, 0), new Cyvovo.Core.Math.Point3D(50, 50, 0) });
+                        draw.SendResult(draw.CreateInteractionResult());
+
                         Result = new[]
                         {
                             string.Join(",", Texts(sourceRow.NestedRows)), string.Join(",", Texts(sourceRow.NestedRows[0].NestedRows)),
@@ -165,12 +189,14 @@ namespace Cyvovo.Tests
                             string.Join(",", Texts(targetRow.NestedRows[0].NestedRows)),
                             File.Exists(graph).ToString(), (found?.FeatureId == roadId).ToString(),
                             sizesShown.ToString(),
-                            // The area of interest takes the local model New Model makes.
-                            explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Area of Interest").Enabled.ToString(),
+                            source.Information.AreaOfInterest.Count.ToString(),
+                            explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Show Area of Interest").Enabled.ToString(),
+                            string.Join(",", documents.SubTaskTypes.Select(task => task.Name)), window,
                         };
                     }
                     finally
                     {
+                        ApplicationBase.Instance.ToolManager.CancelActiveTool();
                         ApplicationBase.DataManager.CurrentModelSet = null;
                         foreach (string file in Directory.GetFiles(FilePathHelper.PathProcessTemplatesUserDefined(), templateName + "*"))
                             File.Delete(file);
@@ -191,7 +217,7 @@ namespace Cyvovo.Tests
                 domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "/", "Design", "False", "True", "True", "Design", "True", "True", "True", "True" }, job.Result);
+                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "report.txt", "Source" }, job.Result);
             }
             finally
             {
