@@ -54,9 +54,11 @@ namespace Cyvovo.Tests
                     // The user types "abc" as the first row's from chainage and ends the edit, then
                     // cancels the dialog; the refusal's message is closed (a timer of its own, as
                     // the first waits in the edit's end meanwhile).
+                    // Windows that earlier tests left shown are not the refusal's message.
+                    List<Form> shownBefore = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
                     closer.Tick += delegate
                     {
-                        foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != mainForm && !(f is RockSupportForm)).ToList())
+                        foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != mainForm && !(f is RockSupportForm) && !shownBefore.Contains(f)).ToList())
                         {
                             messages.Add(form.Text);
                             form.Close();
