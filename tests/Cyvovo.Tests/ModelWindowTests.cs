@@ -184,6 +184,9 @@ namespace Cyvovo.Tests
             finally
             {
                 AppDomain.Unload(domain);
+                // The viewer's domain owned the clipboard (its Copy); once unloaded it answers no request for it,
+                // and a later test's paste check would wait for ever: this domain takes the clipboard back.
+                Clipboard.Clear();
             }
         }
     }
