@@ -6,10 +6,8 @@ using System.IO;
 using System.Windows.Forms;
 using System.Globalization;
 using Cyvovo.Core.Application;
-using Novapoint.ImportExport.IFC.ImportForm;
+using Cyvovo.Beldalio.ImportExport.IFC;
 
-using m = Cyvovo.Novapoint.Core.Messages;
-using Cyvovo.Core.Attributes;
 using log4net;
 
 namespace Cyvovo.Novapoint.ImportExport.IFC
@@ -161,7 +159,7 @@ namespace Cyvovo.Novapoint.ImportExport.IFC
 			return res;
 		}
 
-		protected override Tools.ImExSettingsEditor GetImportExportSettingsEditor(Novapoint.ImExNovapoint.ImExNovapointWriterOptions options)
+		protected override Tools.ImExSettingsEditor GetImportExportSettingsEditor(Cyvovo.Novapoint.ImExNovapoint.ImExNovapointWriterOptions options)
 		{
 			return new IFCWriterSettingsEditor((WriteOptions)options);
 		}

@@ -4,17 +4,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
-using Cyvovo.Core.Classes;
-using Cyvovo.Core.COMM;
 using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Tools;
-using Cyvovo.Core.Scheduler;
-using Cyvovo.Core.DataModel.IO.Import;
-using Cyvovo.Core.Utility.COM;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.ImportExport.IFC.Interaction;
-using Cyvovo.Core.DataModel.Styles;
 using VecMath = Cyvovo.Core.Math;
 
 namespace Cyvovo.Novapoint.ImportExport.IFC

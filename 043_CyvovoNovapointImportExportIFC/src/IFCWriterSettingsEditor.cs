@@ -8,6 +8,8 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.ImportExport.IFC.Properties;
 using Cyvovo.Novapoint.Tools;
 using Cyvovo.Novapoint.UserControls;
+using Cyvovo.Beldalio.Core;
+using FieldCodeFormatControl = Cyvovo.Beldalio.UserControls.DevExFieldCodeFormatControl;
 
 namespace Cyvovo.Novapoint.ImportExport.IFC
 {

@@ -1,5 +1,4 @@
 using Cyvovo.Core.IO;
-using Cyvovo.Core.Extensibility;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.ImportExport.IFC.Properties;
 using Cyvovo.Novapoint.Tools;

@@ -7,8 +7,7 @@ using Cyvovo.Core.Application;
 using Cyvovo.Novapoint.ImportExport.IFC.Properties;
 using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.ImportExport.IFC.Import;
-using Cyvovo.Novapoint.Core.Schema;
+using Cyvovo.Beldalio.ImportExport.IFC;
 using Cyvovo.Novapoint.Tools;
 
 

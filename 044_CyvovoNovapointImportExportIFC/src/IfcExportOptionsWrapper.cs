@@ -9,7 +9,7 @@ namespace Cyvovo.Novapoint.ImportExport.IFC
     /// <summary>
     /// Managed wrapper around the unmanaged IfcExportOptions class
     /// </summary>
-    public class IfcExportOptionsWrapper : IDisposable
+    public partial class IfcExportOptionsWrapper : IDisposable
     {
         // Pointer to the unmanaged C++ class
         unsafe protected IfcExportOptions* m_options;
@@ -65,6 +65,10 @@ namespace Cyvovo.Novapoint.ImportExport.IFC
             {
                 return NativeModule.GetProjectName(m_options);
             }
+            set
+            {
+                NativeModule.SetText(m_options, "ProjectName", value);
+            }
         }
 
         /// <summary>
@@ -82,7 +86,11 @@ namespace Cyvovo.Novapoint.ImportExport.IFC
             UpRight,
             UpLeft,
             Center,
-            UseRefLocation
+            UseRefLocation,
+            /// <summary>
+            /// The insertion point the user gives (InsX, InsY, InsZ): the writer's reset sets it with a zero point.
+            /// </summary>
+            ipt_userdefine
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Cyvovo.Novapoint.ImportExport.IFC
     /// <summary>
     /// Definition of the IfcExportWrapping class
     /// </summary>
-    public class IfcExporterWrapper : IDisposable
+    public partial class IfcExporterWrapper : IDisposable
     {
         private static log4net.ILog m_Log = log4net.LogManager.GetLogger(typeof(QuadriTaskTree));
 

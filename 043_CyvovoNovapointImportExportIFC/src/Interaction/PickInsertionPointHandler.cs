@@ -2,6 +2,7 @@ using System;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Interaction;
+using ImportIFCPickInsertionPointFSM = Cyvovo.Novapoint.ImportExport.SKP.ImportSKPPickInsertionPointFSM;
 
 
 namespace Cyvovo.Novapoint.ImportExport.IFC.Interaction

@@ -2,8 +2,6 @@ using Cyvovo.Core.Application;
 
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
-using Cyvovo.Novapoint.Core.UI.OSGEditing;
-using Cyvovo.Novapoint.Core.UI.OSGWindows;
 
 using System.Collections.Generic;
 using System.Drawing;

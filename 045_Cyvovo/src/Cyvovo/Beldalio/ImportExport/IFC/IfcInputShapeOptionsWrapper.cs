@@ -1,7 +1,7 @@
 using System;
 
 namespace Cyvovo.Beldalio.ImportExport.IFC {
-	public class IfcInputShapeOptionsWrapper : IDisposable {
+	public partial class IfcInputShapeOptionsWrapper : IDisposable {
 		protected unsafe IfcInputShapeOptions* m_shapeOptions;
 		
 		/// <summary>

@@ -7,6 +7,11 @@ namespace Cyvovo.Beldalio.ImportExport.IFC
         /// </summary>
         RDF = 0,
 
-        Tekla = 1
+        Tekla = 1,
+
+        /// <summary>
+        /// The importer the IFC reader uses by default.
+        /// </summary>
+        ReifiedIfcImporter = 2
     }
 }

@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.UI;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Cyvovo.Novapoint.Toolkits;
+using Cyvovo.Novapoint.Tools;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The IFC format: offered by the shipped import/export configuration, its export writes through the native IFC
+    /// exporter and its import reads through the native IFC importer (stand-ins that write and read the features as
+    /// building element proxies, without shape).
+    /// </summary>
+    public class ImportExportIfcTests
+    {
+        [Fact]
+        public void TheExportAndImportButtonsFinishCarryAModelsFeaturesThroughAnIfcFileIntoAnotherModel()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
+            const string catalogue = "<FeatureType id=\"1\" name=\"Building\"><AttributeType id=\"101\" name=\"Kind\" valueType=\"VALUE_STRING_T\" /></FeatureType>";
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Site", catalogue, (model, folder) =>
+            {
+                var binder = new Binder(Path.Combine(folder, "Site" + Binder.FileExtension));
+                binder.Models.Add(model);
+                binder.ActiveModel = model;
+                ApplicationBase.DataManager.CurrentModelSet = binder;
+                QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
+                foreach (var building in new[] { Tuple.Create("Hall", "Office"), Tuple.Create("Depot 'B'", "Storage") })
+                {
+                    QuadriFeatureItem feature = features.CreateNewFeature(1);
+                    feature.Name = building.Item1;
+                    feature.Attributes.CreateNewAttribute(101).SetValue(building.Item2);
+                }
+
+                // The shipped IFC catalogue installed, as the viewer does at its start: the export converts into it and the import reads into it.
+                QuadriModel.InstallTypeRegistry(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "IFC.xml"), "Qg4", "Novapoint", false, false);
+                string rules = Path.Combine(folder, "SiteToIfc.xml");
+                File.WriteAllText(rules, Rules("Site to IFC", ""));
+                var export = (ExportProcessComprehensiveTool)application.ToolManager.Get(configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>()
+                    .Single(b => b.GetAttribute("ID") == "TasksExportButton").GetAttribute("ActionID"));
+                QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ExportProcessTaskSerializer().Definition, "Site as IFC");
+                var stored = new ExportProcessTaskSerializer();
+                stored.Initialize(task);
+                stored.Format = "IFC";
+                string file = Path.Combine(folder, "Site.ifc");
+                stored.FileName = file;
+                stored.SelectedConversionFile = rules + ";";
+                stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
+                task.CreateTaskExecution(stored);
+                ImportExportProcessTests.ShippedAdapters();
+                export.PerformTask(task);
+                ((SaveFileTool)export.FindToolOfType(typeof(SaveFileTool))).Options.AutomaticSaveFileDialog = false;
+                UiRibbonToolManager.FinishComprehensiveActionAsync.Execute();
+                DateTime end = DateTime.Now.AddSeconds(30);
+                while (application.ToolManager.ActiveTool != null && DateTime.Now < end)
+                    System.Windows.Forms.Application.DoEvents();
+                Assert.Null(application.ToolManager.ActiveTool);
+                Assert.Contains("FILE_SCHEMA(('IFC2X3'));", File.ReadAllLines(file));
+
+                QuadriModel again = QuadriModel.CreateNew(Path.Combine(folder, "Again" + QuadriModel.FileExtension),
+                    new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(folder, "Site.xml") }, QuadriModelCategory.Local);
+                binder.Models.Add(again);
+                binder.ActiveModel = again;
+                string back = Path.Combine(folder, "IfcToSite.xml");
+                File.WriteAllText(back, Rules("IFC to site", " sourceFormat=\"IFC\" destinationFormat=\"IFC\""));
+                QuadriTaskDefinition import = again.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Site from IFC");
+                var importTask = new ImportProcessTaskSerializer();
+                importTask.Initialize(import);
+                importTask.FileFormat = "IFC";
+                importTask.Filter = ImportExportProcessTests.ShippedAdapters().FindAdapterWithSupportedFormatName("IFC").Filter;
+                importTask.FileNames = file;
+                importTask.SelectedConversionFile = back + "?0;";
+                import.CreateTaskExecution(importTask);
+                try
+                {
+                    var importTool = (ImportProcessComprehensiveTool)application.ToolManager.Get(typeof(ImportProcessComprehensiveTool).FullName);
+                    importTool.PerformTask(import);
+                    Assert.Same(importTool, application.ToolManager.ActiveTool);
+                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
+
+                    Assert.Null(application.ToolManager.ActiveTool);
+                    var imported = ImportFileTaskAndFeatureToolkit.FeatureSetToList(again.Project.GetCompleteFeatureSet());
+                    Assert.Equal(new[] { "Hall", "Depot 'B'" }, imported.Select(f => f.Name));
+                    Assert.Equal("Storage", imported[1].Attributes.GetAttribute(101).GetValue());
+                }
+                finally
+                {
+                    application.ToolManager.CancelActiveTool();
+                    again.Dispose();
+                }
+            });
+        }
+
+        /// <summary>Conversion rules of the buildings and their kind between the test catalogue and the IFC catalogue (the same ids).</summary>
+        private static string Rules(string name, string formats)
+        {
+            return "<ConversionFile name=\"" + name + "\"" + formats + "><Feature2FeatureTable>" +
+                "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
+                "<FeatureAttribute2FeatureAttributeTable><FA2FATableEntry><SourceFeatureTypeId>1</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"101\" />" +
+                "<DestinationFeatureTypeId>1</DestinationFeatureTypeId><DestinationFeatureAttributeTypeId typeID=\"101\" /></FA2FATableEntry></FeatureAttribute2FeatureAttributeTable></ConversionFile>";
+        }
+    }
+}
