@@ -1,7 +1,4 @@
 using log4net;
-using Novapoint.Core.Math;
-using Novapoint.Core.QuadriModel;
-using Novapoint.Math;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,14 +12,7 @@ using Cyvovo.Core.UI;
 using Cyvovo.Core.UI.Progress;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
-using Cyvovo.Novapoint.Core.QuadriModel.DataTraversal;
-using Cyvovo.Novapoint.Core.QuadriModel.File;
-using Cyvovo.Novapoint.Core.QuadriModel.LocalIdentifier;
-using Cyvovo.Novapoint.Core.QuadriModel.Workspace;
-using Cyvovo.Novapoint.Core.Resources;
-using Cyvovo.Novapoint.ExceptionManeger;
 using Novapoint.ImportExport.DwgImport;
-using Novapoint.ImportExport.UI.DWG;
 using System.Data;
 
 namespace Cyvovo.Novapoint.ImportExport.DWG
@@ -55,7 +45,7 @@ namespace Cyvovo.Novapoint.ImportExport.DWG
         /// This method reads DWG files and processes them to return a Quadri Feature Set.
         /// </summary>
         /// <returns>The iObject set</returns>
-        public override IObjectSet OnRead(ImExFormatAdapterOptionsBase imExOptions)
+        protected override IObjectSet OnRead(ImExFormatAdapterOptionsBase imExOptions)
         {
             Cyvovo.Novapoint.Core.QuadriFeatureSet importedObjects = null;
             ReadOptions options = null;
@@ -89,7 +79,7 @@ namespace Cyvovo.Novapoint.ImportExport.DWG
         /// Gets a value indicating whether the reader can create local ids identifiers from attributes
         /// </summary>
         /// <returns>Whether the reader can create local ids identifiers from attributes</returns>
-		public override bool CreateLocalIdFromAttribute()
+		protected override bool CreateLocalIdFromAttribute()
         {
 			// This reader always reports support and does not check the file or the feature.
 			return true;
@@ -100,7 +90,7 @@ namespace Cyvovo.Novapoint.ImportExport.DWG
         /// </summary>
         /// <param name="feature">The feature</param>
         /// <param name="localIdentifier">A string representating the local identifier</param>
-		public override void CreateLocalIdentifierAsNameValue(Cyvovo.Novapoint.Core.QuadriFeatureItem feature, string localIdentifier)
+		protected override void CreateLocalIdentifierAsNameValue(Cyvovo.Novapoint.Core.QuadriFeatureItem feature, string localIdentifier)
         {
             // Get the logger to report Exceptions
             ILog logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
@@ -146,7 +136,7 @@ namespace Cyvovo.Novapoint.ImportExport.DWG
         /// </summary>
         /// <param name="feature">The feature to extract the local identifier from</param>
         /// <returns>The local identifier value or an empty string if none.</returns>
-        public override string GetLocalIdentifierFromAttribute(Cyvovo.Novapoint.Core.QuadriFeatureItem feature)
+        protected override string GetLocalIdentifierFromAttribute(Cyvovo.Novapoint.Core.QuadriFeatureItem feature)
         {
 			QuadriStructAttribute structAttribute = null;
 			QuadriStringAttribute identifierStringAttribute = null;
