@@ -29,19 +29,21 @@ namespace Cyvovo.Tests
         [Fact]
         public void TheDwgButtonWritesTheChosenPlanTaskAsItsPresentersDrawItOnFinish()
         {
-            string[] written = PresentPlanTask("TasksPresentAsDwgButton", typeof(DwgTool), "Roads.dwg",
+            string[] written = PresentPlanTask("TasksPresentAsDwgButton", typeof(DwgTool), "Roads.dwg", "<RenderHandler Type=\"Point\" /><RenderHandler Type=\"Line\" />",
                 (tool, plan) => ((SelectPlanViewOptionsTool)tool.FindToolOfType(typeof(SelectPlanViewOptionsTool))).Options.TaskTypeID = plan.TaskTypeID);
 
             Assert.Equal("dwg-text 1", written[0]);
             Assert.Contains("LAYER Roads", written);
-            // The road's centre line, on the layer of its rule node, as the line presenter draws it.
+            // The road's centre line, on the layer of its rule node, as the line presenter draws it (the point presenter
+            // draws no curve).
             Assert.Single(written, line => line.StartsWith("POLYLINE Roads ") && line.EndsWith(" 2 0,0,0 1000,1000,5"));
+            Assert.DoesNotContain(written, line => line.StartsWith("POINT "));
         }
 
         [Fact]
         public void TheDgnButtonWritesTheChosenPlanTaskAsItsRenderHandlersDrawItOnFinish()
         {
-            string[] written = PresentPlanTask("TasksPresentAsDgnButton", typeof(DgnTool), "Roads.dgn",
+            string[] written = PresentPlanTask("TasksPresentAsDgnButton", typeof(DgnTool), "Roads.dgn", "<RenderHandler Type=\"Line\" />",
                 (tool, plan) => ((SelectViewOptionsTool)tool.FindToolOfType(typeof(SelectViewOptionsTool))).Options.TaskTypeId = plan.TaskTypeID);
 
             Assert.Equal("dgn-text 1", written[0]);
@@ -55,9 +57,10 @@ namespace Cyvovo.Tests
         /// <summary>
         /// Starts the tool by its button on a model holding a road and a plan presentation task of a line rule, lets
         /// <paramref name="choose"/> pick the task in the tool's step, finishes it through the finish chunk, saving as
-        /// <paramref name="fileName"/> in the save dialog, and gives the lines of the file written.
+        /// <paramref name="fileName"/> in the save dialog, and gives the lines of the file written. The rule's node draws
+        /// with the <paramref name="handlers"/>.
         /// </summary>
-        private static string[] PresentPlanTask(string buttonId, Type toolType, string fileName, Action<ComprehensiveTool, QuadriTaskDefinition> choose)
+        private static string[] PresentPlanTask(string buttonId, Type toolType, string fileName, string handlers, Action<ComprehensiveTool, QuadriTaskDefinition> choose)
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == buttonId);
@@ -81,7 +84,7 @@ namespace Cyvovo.Tests
                     planSerializer.Initialize(plan);
                     planSerializer.SaveWholeDrawingRule = true;
                     planSerializer.DrawingRule = "<RuleTree><RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"Roads\">" +
-                        "<RenderHandler Type=\"Line\" /></RuleNode></RuleTree>";
+                        handlers + "</RuleNode></RuleTree>";
 
                     application.ActionManager.Find(button.GetAttribute("ActionID")).Execute();
                     Assert.Same(tool, application.ToolManager.ActiveTool);

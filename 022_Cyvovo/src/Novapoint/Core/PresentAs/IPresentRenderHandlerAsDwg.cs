@@ -32,7 +32,15 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         }
 
         /// <summary>
-        /// Draws each feature's point geometry as points and its curves as polylines on the given layer.
+        /// The handler types that draw a feature's points (as a point or a symbol), and those that draw its surfaces:
+        /// the other handlers draw its curves.
+        /// </summary>
+        private static readonly string[] s_PointHandlers = { "Point", "Text", "TextSymbol", "VectorSymbol", "BoreholeSymbol" };
+        private static readonly string[] s_SurfaceHandlers = { "Surface", "Solid", "TIN", "PatternStyle" };
+
+        /// <summary>
+        /// Draws on the given layer what the presenter's handler type draws of each feature: its point geometry as
+        /// points (point and symbol handlers) or its curves as polylines (line handlers).
         /// </summary>
         public virtual void Renders(IEnumerable<IObjectItem> objs, IRenderTarget __unnamed001, DrawingAttributes drawingAttr, string fileName, IntPtr database, IntPtr layerPtr, PresentAsDwgOptions options)
         {
@@ -41,8 +49,9 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                 for (int i = 0; i < feature.SpatialAttributes.Count; i++)
                 {
                     QuadriBaseSpatialAttribute spatial = feature.SpatialAttributes.GetAttributeAt(i);
-                    var points = spatial as QuadriPoint3DAttribute;
-                    var curves = spatial as QuadriCurve3DAttribute;
+                    bool drawsPoints = s_PointHandlers.Contains(RenderHandlerClassId);
+                    var points = drawsPoints ? spatial as QuadriPoint3DAttribute : null;
+                    var curves = drawsPoints || s_SurfaceHandlers.Contains(RenderHandlerClassId) ? null : spatial as QuadriCurve3DAttribute;
                     if (points != null)
                     {
                         for (int p = 0; p < points.Points.Count; p++)

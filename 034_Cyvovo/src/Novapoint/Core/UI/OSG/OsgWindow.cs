@@ -319,12 +319,14 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         }
 
         /// <summary>
-        /// Brings the scene up to date: reads the drawing rule when another one was set, and when the
-        /// rule or the data changed, visits the objects of each object set shown again and renders
-        /// them into the render target.
+        /// Brings the scene up to date: reads the drawing rule when another one was set (the first of the view's kind
+        /// when none was), and when the rule or the data changed, visits the objects of each object set shown again
+        /// and renders them into the render target.
         /// </summary>
         private void DrawScene()
         {
+            if (CurrentDrawingRule == null)
+                CurrentDrawingRule = NovapointConfiguration.FindOrFirstDrawingRule(this is Window3D ? DrawingRuleType.Window3D : DrawingRuleType.Window2D, null);
             if (CurrentDrawingRule != null && CurrentDrawingRule != m_ReadDrawingRule)
             {
                 m_ReadDrawingRule = CurrentDrawingRule;
