@@ -111,12 +111,12 @@ namespace Cyvovo.Novapoint.Tools {
     /// </summary>
     void DpiScale() {
       // Above 100 DPI the designer layout is kept as is.
-      if( DeviceDpi > 100 ) {
+      if( Cyvovo.Core.UI.ScaleHelper.DpiOf(this) > 100 ) {
         return;
       }
       int markerPadding = 30;
       panel1.Location = new Point(markerPadding, 18);
-      panel1.Size = new Size(50944, 25);
+      panel1.Size = new Size(840, 25);
       m_LabelReImportOptions.Location = new Point(8, 3);
       m_ReadAllFilesRadioButton.Location = new Point(37, 44);
       m_ReadUpdatedAndNewRadioButton.Location = new Point(37, 67);
@@ -127,11 +127,11 @@ namespace Cyvovo.Novapoint.Tools {
       m_deleteExistingAttributes_radioButton.Location = new Point(3, 24);
       m_keepExistingAttributes_radioButton.Location = new Point(3, 1);
       panel3.Location = new Point(30, 209);
-      panel3.Size = new Size(6368, 25);
+      panel3.Size = new Size(840, 25);
       m_MergeMethod_Description.Location = new Point(8, 3);
       m_InsertSelectedTasksIntoFolder_CheckBox.Location = new Point(37, 175);
       panel4.Location = new Point(30, 141);
-      panel4.Size = new Size(6368, 25);
+      panel4.Size = new Size(840, 25);
       m_ImportHierarkiOrSingleTask_Text.Location = new Point(8, 3);
       // The compact layout may not fit, so scrolling is turned on.
       AutoScroll = true;
@@ -249,7 +249,7 @@ namespace Cyvovo.Novapoint.Tools {
       panel1.Location = new System.Drawing.Point(30, 16);
       panel1.Margin = new System.Windows.Forms.Padding(6, 3, 6, 3);
       panel1.Name = "panel1";
-      panel1.Size = new System.Drawing.Size(50944, 50);
+      panel1.Size = new System.Drawing.Size(840, 50);
       panel1.TabIndex = 59;
       // 
       // m_LabelReImportOptions
@@ -368,7 +368,7 @@ namespace Cyvovo.Novapoint.Tools {
       panel3.Location = new System.Drawing.Point(30, 418);
       panel3.Margin = new System.Windows.Forms.Padding(6, 3, 6, 3);
       panel3.Name = "panel3";
-      panel3.Size = new System.Drawing.Size(6368, 50);
+      panel3.Size = new System.Drawing.Size(840, 50);
       panel3.TabIndex = 75;
       // 
       // m_MergeMethod_Description
@@ -404,7 +404,7 @@ namespace Cyvovo.Novapoint.Tools {
       panel4.Location = new System.Drawing.Point(30, 282);
       panel4.Margin = new System.Windows.Forms.Padding(6, 3, 6, 3);
       panel4.Name = "panel4";
-      panel4.Size = new System.Drawing.Size(6368, 50);
+      panel4.Size = new System.Drawing.Size(840, 50);
       panel4.TabIndex = 77;
       // 
       // m_ImportHierarkiOrSingleTask_Text
