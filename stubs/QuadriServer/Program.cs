@@ -1,8 +1,9 @@
 // Stand-in for the model server program. It runs the model server stand-in (QuadriServer) on this machine
 // at the port and web application a model's servers XML file names, until Enter is pressed.
-//   QuadriServer.exe <name.Server.xml> [schema=model name@EPSG ...] [schema/project name ...]
+//   QuadriServer.exe <name.Server.xml> [schema=model name@EPSG ...] [schema:feature catalogue file ...] [schema/project name ...]
 // Each "schema=model name@EPSG" adds a model schema (its model kept in that coordinate system), each
-// "schema/project name" a project of that schema.
+// "schema:file" gives the schema the feature catalogue (type registry) of that file, each "schema/project name" a
+// project of that schema.
 using System;
 using System.Globalization;
 using System.Xml;
@@ -37,7 +38,18 @@ namespace QuadriServer
                             int.Parse(args[i].Substring(epsgStart + 1), CultureInfo.InvariantCulture), "");
                         continue;
                     }
+                    int catalogueStart = args[i].IndexOf(':');
                     int projectStart = args[i].IndexOf('/');
+                    if (catalogueStart > 0 && (projectStart < 0 || catalogueStart < projectStart))
+                    {
+                        var catalogue = new XmlDocument();
+                        catalogue.Load(args[i].Substring(catalogueStart + 1));
+                        XmlElement registry = catalogue.DocumentElement;
+                        quadriServer.SetFeatureCatalogue(args[i].Substring(0, catalogueStart), int.Parse(registry.GetAttribute("id"), CultureInfo.InvariantCulture),
+                            registry.GetAttribute("name"), registry.GetAttribute("standard"), registry.GetAttribute("version"),
+                            DateTime.Parse(registry.GetAttribute("date"), CultureInfo.InvariantCulture));
+                        continue;
+                    }
                     if (projectStart > 0)
                     {
                         quadriServer.AddProject(args[i].Substring(0, projectStart), args[i].Substring(projectStart + 1), "");

@@ -26,7 +26,7 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The model server client: it logs on to the model server stand-in through a server connection file and lists
-    /// the server's models and their projects (and joins one); a workset reserves and releases its tasks there, shares
+    /// the server's models and their projects; a workset reserves and releases its tasks there, shares
     /// them and receives what is shared to its project; a transaction with the server leaves a file beside the model while it
     /// runs, so that an interrupted share can be recovered at the next start.
     /// </summary>
@@ -105,44 +105,6 @@ namespace Cyvovo.Tests
                     Assert.False(serverModel.IsLoggedOn);
                     Assert.Empty(serverModel.ServerProjects);
                     Assert.True(serverModel.HasBeenLoggedOnSuccessfullyInThisSession);
-                }
-                finally
-                {
-                    manager.ClearServers();
-                    File.Delete(connectionFile);
-                }
-            }
-        }
-
-        [Fact]
-        public void AProjectJoinedFromTheJoinFormHasTheUserLoggedOnAmongItsUsers()
-        {
-            string connectionFile;
-            using (StartedServer(out connectionFile))
-            {
-                ServerModelManager manager = ServerModelManager.Instance;
-                try
-                {
-                    manager.UpdateServersFromLocalCache();
-                    ServerModel serverModel = manager.FindModelFromFileName(new Utilities.FileProperties(connectionFile));
-                    Assert.True(serverModel.LogOn("surveyor", "secret"));
-                    manager.ExpandServer(serverModel);
-
-                    using (var form = new JoinProjectForm())
-                    {
-                        form.Show();
-                        ListBox projects = form.Controls.OfType<ListBox>().Single();
-                        Button join = form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(button => button.Text == "Join");
-                        Assert.False(join.Enabled);
-                        projects.SelectedItem = projects.Items.Cast<ServerProjectModel>().Single(project => project.TaskType.Name == "Project A");
-                        Assert.True(join.Enabled);
-                        join.PerformClick();
-                        Assert.Equal(DialogResult.OK, form.DialogResult);
-                    }
-
-                    var joined = (ServerProject)ServerManagerFactory.Instance().taskTypeGet(2);
-                    Assert.Equal(new[] { "surveyor" }, joined.UserList.Select(user => user.Id).ToArray());
-                    serverModel.LogOff(true);
                 }
                 finally
                 {

@@ -8,17 +8,20 @@ using System.Windows.Forms;
 using Cyvovo.Beldalio.Core.UI.ServerExplorerView;
 using Cyvovo.Core.Application;
 using Cyvovo.Novapoint;
+using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Server.UI;
 using Divelements.SandGrid;
+using QuadriBIMClientAPI.Model;
 using QuadriBIMClientAPI.Server;
 using Xunit;
+using Utilities = Cyvovo.Novapoint.Core.Server.UI.Utilities;
 
 namespace Cyvovo.Tests
 {
     /// <summary>
     /// The server explorer of the viewer (its View tab's button): the model server connections, each logging on when
-    /// first expanded and listing the server's models and their projects; a node's context menu runs the server
-    /// actions written for it.
+    /// first expanded and listing the server's models and their projects; a project's context menu joins it (a workset
+    /// of it is downloaded and opened).
     /// </summary>
     public class ServerExplorerTests
     {
@@ -108,8 +111,16 @@ namespace Cyvovo.Tests
                 using (var server = new QuadriServer(port, "qmm"))
                 {
                     server.AddSchema("Road", "Road model", 25832, "");
-                    server.AddProject("Road", "Project A", "");
+                    int projectId = server.AddProject("Road", "Project A", "");
                     server.Start();
+                    string source = Path.Combine(Path.GetTempPath(), name + QuadriModel.FileExtension);
+                    using (QuadriModel objects = QuadriModel.CreateNew(source, new QuadriProjectCreateArgs(), QuadriModelCategory.Local))
+                    {
+                        objects.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                        objects.Save();
+                    }
+                    server.SetProjectObjects(projectId, File.ReadAllText(Path.ChangeExtension(source, QuadriModel.GddFileExtension)));
+                    string worksetFolder = null;
                     try
                     {
                         ApplicationBase.Instance.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:ServerExplorerViewId").Execute();
@@ -121,19 +132,40 @@ namespace Cyvovo.Tests
                         Answering<NovapointLoginForm>(form => LogOnAs(form, "surveyor"), () => connection.Expanded = true);
                         GridRow model = connection.NestedRows.Cast<GridRow>().Single();
                         model.Expanded = true;
-                        Result = new[] { string.Join(",", Texts(connection.NestedRows)), string.Join(",", Texts(model.NestedRows)) };
+                        GridRow project = model.NestedRows.Cast<GridRow>().Single();
+
+                        // The project's menu joins it: the user becomes one of its users, and a workset of it is downloaded
+                        // (with the project's objects) and opened.
+                        explorer.Tree.SelectElement(project);
+                        Answering<JoinProjectForm>(form =>
+                        {
+                            form.Controls.OfType<ListBox>().Single().SelectedIndex = 0;
+                            form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(button => button.Text == "Join").PerformClick();
+                        }, () => explorer.GetMenuItems(explorer.Tree.GetRowNode(project)).Single(item => item.Text == "Join Project...").PerformClick());
+                        var workset = (QuadriModel)ApplicationBase.DataManager.ActiveModel;
+                        worksetFolder = Path.GetDirectoryName(workset.FileName);
+                        Result = new[]
+                        {
+                            string.Join(",", Texts(connection.NestedRows)), string.Join(",", Texts(model.NestedRows)),
+                            string.Join(",", ((ServerProject)ServerManagerFactory.Instance().taskTypeGet(projectId)).UserList.Select(user => user.Id)),
+                            workset.Name, workset.IsFromServer().ToString(), workset.Project.GetCompleteFeatureSet().Count.ToString(),
+                        };
                     }
                     finally
                     {
+                        ApplicationBase.DataManager.CurrentModelSet = null;
                         ServerModelManager.Instance.EnsureAllEntitiesAreLoggedOff();
                         File.Delete(connectionFile);
+                        File.Delete(source);
+                        if (worksetFolder != null)
+                            Directory.Delete(worksetFolder, true);
                     }
                 }
             }
         }
 
         [Fact]
-        public void AConnectionLogsOnWhenExpandedAndListsItsModelsAndProjects()
+        public void AConnectionLogsOnWhenExpandedAndAProjectJoinedFromItsMenuOpensAWorksetOfIt()
         {
             string program = typeof(NovapointViewer).Assembly.Location;
             var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
@@ -144,7 +176,7 @@ namespace Cyvovo.Tests
                 domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "Road model", "Project A" }, job.Result);
+                Assert.Equal(new[] { "Road model", "Project A", "surveyor", "Project A_1", "True", "1" }, job.Result);
             }
             finally
             {

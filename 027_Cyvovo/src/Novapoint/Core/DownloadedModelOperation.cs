@@ -3,6 +3,7 @@ using System.IO;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO.Quadri;
 using log4net;
+using QuadriBIMClientAPI.Model;
 
 namespace Cyvovo.Novapoint.Core
 {
@@ -41,7 +42,11 @@ namespace Cyvovo.Novapoint.Core
                 using (QuadriModel.Info modelInfo = QuadriModel.Info.CreateNew(attributes.ModelFileName, QuadriModelCategory.Workset, ApplicationBase.ApplicationVersion, QuadriModel.CurrentModelVersion))
                 {
                     modelInfo.InternalStreamVersion = QuadriModel.Info.GetCompiledInternalStreamVersion();
-                    modelInfo.Save();
+                    // A new workset is made with the feature catalogue of the server's model schema (the configured one
+                    // where the server names none).
+                    TypeRegistryInfoWrapper catalogue = ServerManagerFactory.Instance().getTypeRegistryInfo();
+                    QuadriModel.CreateNew(attributes.ModelFileName, new QuadriProjectCreateArgs { TypeRegistryId = catalogue == null ? 0 : catalogue.Id },
+                        QuadriModelCategory.Server, modelInfo).Dispose();
                 }
             }
             if (!File.Exists(attributes.DownloadFileName))

@@ -2944,6 +2944,8 @@ namespace Cyvovo.Novapoint.Core
             // Sub-models are loaded after the model exists because they are given the model
             // itself.
             project.LoadSubModels(model);
+            // A workset knows its server from the server file beside it.
+            model.LoadServerSource();
 
             Stopwatch stopWatch = Stopwatch.StartNew();
             // Server models recompute HasDataToShare from the database on every open, so unshared

@@ -22,7 +22,7 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
     {
         /// <summary>
         /// The actions of a model's context menu: the windows that show it, every action of the model actions and the
-        /// area of interest's. An id ending in a dot stands for every action whose id starts with it, one ending in a
+        /// area of interest's, and for a workset the server's receive, reservation status and delete. An id ending in a dot stands for every action whose id starts with it, one ending in a
         /// colon for the sub actions of that group action.
         /// </summary>
         private static readonly string[] s_ModelActionIds =
@@ -31,11 +31,14 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
             "Cyvovo.Novapoint.QuadriModelActions.",
             "Cyvovo.Novapoint.Tools.AreaOfInterestTool",
             "Cyvovo.Novapoint.ShowAreaOfInterestAction",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.QuadriDCMReceiveActionWithPreview",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.RefreshLockedBy",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.DeleteWorkset",
         };
 
         /// <summary>
-        /// The actions of a task folder's context menu: the process template's, and the model actions written
-        /// for a task folder.
+        /// The actions of a task folder's context menu: the process template's, the model actions written
+        /// for a task folder, and a workset's reserve, release and share of it.
         /// </summary>
         private static readonly string[] s_FolderActionIds =
         {
@@ -43,16 +46,26 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
             "Cyvovo.Novapoint.ProcessTemplateHelper.Save",
             "Cyvovo.Novapoint.QuadriModelActions.ShowObjectAsJson",
             "Cyvovo.Novapoint.QuadriModelActions.DebugSaveTaskModel",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.ReserveAction",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.ReleaseAction",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.ReserveSelectedItemsOnlyAction",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.ReleaseSelectedItemsOnlyAction",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.ShareSelectedAction",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.ShareAndReleaseSelectedAction",
         };
 
         /// <summary>
-        /// The actions of a task's context menu: the windows that show its last result, and the model actions written
-        /// for a task.
+        /// The actions of a task's context menu: the windows that show its last result, the model actions written
+        /// for a task, and a workset's reserve, release and share of it.
         /// </summary>
         private static readonly string[] s_TaskActionIds =
         {
             "Cyvovo.Novapoint.Core.UI.CreateWindowGroupAction:",
             "Cyvovo.Novapoint.QuadriModelActions.ShowObjectAsJson",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.ReserveAction",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.ReleaseAction",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.ShareSelectedAction",
+            "Cyvovo.Novapoint.Core.Server.UI.ServerActions.ShareAndReleaseSelectedAction",
         };
 
         private readonly VisualNodesTreeControl m_Tree;
