@@ -341,10 +341,10 @@ namespace Cyvovo.Novapoint.Tools
         /// <returns>Translation in current locale</returns>
         public static string GetName(QuadriMeasure quadriMeasure)
         {
-            // Resources are keyed by the MEASURE_XXX string constant with "_T": the enum name without
-            // its two-character suffix.
+            // Resources are keyed by the MEASURE_XXX string constant with "_T", in capitals: the enum name
+            // without its suffix ("_D", "_I" or "_G"; Sloping has none).
             string s = typeof(QuadriMeasure).GetEnumName(quadriMeasure);
-            return GetName("MEASURE_" + s.Substring(0, s.Length - 2));
+            return GetName("MEASURE_" + (s[s.Length - 2] == '_' ? s.Substring(0, s.Length - 2) : s).ToUpperInvariant());
         }
 
         public List<Measure> AvailableMeasures
