@@ -2768,7 +2768,7 @@ public class GeologyEditingForm : Form
 	/// <summary>
 	/// Probes a candidate backup directory. It creates the directory if needed, writes and deletes
 	/// a test file when sFileName is given, and removes the directory again if it created it. The
-	/// root must be a drive letter and the drive must have at least 1,000,000,000 bytes free.
+	/// root must be a drive letter (under Mono the file system's root) and the drive must have at least 1,000,000,000 bytes free.
 	/// </summary>
 	public int MEBL_CheckDirectoryCandidate(string sDirName, string sFileName, out string sMessage)
 	{
@@ -2996,15 +2996,17 @@ public class GeologyEditingForm : Form
 				return num;
 			}
 		}
-		// Requires a root of the form "X:\". A UNC path or a relative path gives -360.
+		// Requires a root of the form "X:\" (under Mono the file system's root "/", the drive a
+		// rooted path lies on). A UNC path or a relative path gives -360.
 		string pathRoot = Path.GetPathRoot(sDirName);
-		if (pathRoot.Length != 3 || ((pathRoot[0] < 'a' || pathRoot[0] > 'z') && (pathRoot[0] < 'A' || pathRoot[0] > 'Z') || pathRoot.Substring(1) != ":\\"))
+		bool fileSystemRoot = pathRoot == Path.DirectorySeparatorChar.ToString() && Path.DirectorySeparatorChar == '/';
+		if (!fileSystemRoot && (pathRoot.Length != 3 || ((pathRoot[0] < 'a' || pathRoot[0] > 'z') && (pathRoot[0] < 'A' || pathRoot[0] > 'Z') || pathRoot.Substring(1) != ":\\")))
 		{
 			num = -360;
 			sMessage = Resource.MEBL_BackupPathSyntax;
 			return num;
 		}
-		driveInfo = new DriveInfo(pathRoot.Substring(0, 1));
+		driveInfo = new DriveInfo(fileSystemRoot ? pathRoot : pathRoot.Substring(0, 1));
 		// This check runs last, so -361 is returned after all other checks passed. The message
 		// shows megabytes: 2,500,000,000 free bytes become "2500" against the 1000 limit.
 		if (driveInfo.AvailableFreeSpace < 1000000000)

@@ -584,6 +584,15 @@ namespace structure
 		}
 
 		/// <summary>
+		/// Lays the line on the road model (its sections become the line's road profiles, its
+		/// chainages theirs); false when the road model file holds no section.
+		/// </summary>
+		public unsafe bool ReadRoadModel(string roadModel)
+		{
+			return NativeMethods.CBaseRefLine_ReadRoadModel(m_native, roadModel);
+		}
+
+		/// <summary>
 		/// Adds to the list the numbers of the road surface points (as doubles, ascending) that every
 		/// road profile governing the chainage range has: the profiles within the range and the last
 		/// one before it.

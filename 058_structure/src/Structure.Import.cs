@@ -58,10 +58,12 @@ namespace structure
 		/// Reads the task's structure back from the model as stored and adds to problems, one a
 		/// feature, the geology registrations with a point lacking its chainage or angle and the rock
 		/// support elements lacking a chainage (as "kind: chainage"); one problem when it cannot be
-		/// read back.
+		/// read back. A run on files (no task) has stored nothing in the model: nothing to read back.
 		/// </summary>
 		public void VerifyLoadStructure(string taskGuid, List<string> problems)
 		{
+			if (string.IsNullOrEmpty(taskGuid))
+				return;
 			using (Structure stored = new Structure())
 			{
 				string message = "";

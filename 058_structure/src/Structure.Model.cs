@@ -147,8 +147,9 @@ namespace structure
 		/// <summary>
 		/// Lays reference line 1 on the road model when the structure has none; true when the
 		/// structure then has line 1, false when no road model is named or its file (or its
-		/// generated .GEN file) is missing. The stand-in reads no road model geometry: the new line
-		/// gets the placeholder road profile (RefLine.AddDummyRoadProfile).
+		/// generated .GEN file) is missing. The line takes the road model's sections and chainages
+		/// (RefLine.ReadRoadModel), or the placeholder road profile (RefLine.AddDummyRoadProfile)
+		/// when the file holds none.
 		/// </summary>
 		public bool CreateRefLinesFromRoadModel(string roadModel)
 		{
@@ -158,7 +159,8 @@ namespace structure
 				return false;
 			RefLine line = new RefLine(1);
 			line.SetPathToRoadGeom(roadModel);
-			line.AddDummyRoadProfile();
+			if (!line.ReadRoadModel(roadModel))
+				line.AddDummyRoadProfile();
 			AddRefLine(line, 1);
 			return true;
 		}

@@ -53,17 +53,59 @@ namespace structure
         /// <summary>
         /// The chainage the cross-section is built at: 0 when the line has a road profile to build
         /// it on, else BuildNoRoadModel. A line without one that names a road model file (or its
-        /// .GEN file) that is there gets the placeholder road profile first: the stand-in reads no
-        /// road model geometry.
+        /// .GEN file) that is there reads it first (CBaseRefLine_ReadRoadModel), or gets the
+        /// placeholder road profile when the file holds no section.
         /// </summary>
         public static int CBaseRefLine_BuildInnerTunnelProfile(CBaseRefLine* line, double chainage)
         {
             NativeRecord.Set(line, "ProfileChainage", chainage);
             string road = NativeRecord.Get<string>(line, "PathToRoadGeom");
             if (CBaseRefLine_GetRoadProfile(line, chainage) == null && !string.IsNullOrEmpty(road)
-                && (System.IO.File.Exists(road) || System.IO.File.Exists(road + ".GEN")))
+                && (System.IO.File.Exists(road) || System.IO.File.Exists(road + ".GEN"))
+                && !CBaseRefLine_ReadRoadModel(line, road))
                 CBaseRefLine_AddDummyRoadProfile(line);
             return CBaseRefLine_GetRoadProfile(line, chainage) == null ? BuildNoRoadModel : 0;
+        }
+
+        /// <summary>
+        /// Lays the line on its road model: the road model's sections become the line's road
+        /// profiles, and the line runs from the first section's chainage to the last one's. The
+        /// road model file (the road model's .GEN file, else the file named) is read as plain
+        /// text, a road surface point a line: the section's chainage, the point's number (0 on the
+        /// reference line, negative to its left), its offset from the line and its height,
+        /// separated by blanks; a line that is not four numbers (e.g. a # comment) is no point.
+        /// False, and the line left as it was, when the file holds no point.
+        /// </summary>
+        public static bool CBaseRefLine_ReadRoadModel(CBaseRefLine* line, string roadModel)
+        {
+            string file = System.IO.File.Exists(roadModel + ".GEN") ? roadModel + ".GEN" : roadModel;
+            SortedDictionary<double, List<IntPtr>> sections = new SortedDictionary<double, List<IntPtr>>();
+            foreach (string text in System.IO.File.ReadAllLines(file))
+            {
+                string[] words = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                double[] values = new double[4];
+                if (words.Length != 4 || !Enumerable.Range(0, 4).All(i => double.TryParse(words[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out values[i])))
+                    continue;
+                CBaseSectPoint* point = NativeRecord.New<CBaseSectPoint>();
+                global::Module1.kru(point, values[1]);
+                global::Module1.krn(point, values[2]);
+                global::Module1.krl(point, values[3]);
+                if (!sections.ContainsKey(values[0]))
+                    sections[values[0]] = new List<IntPtr>();
+                sections[values[0]].Add((IntPtr)point);
+            }
+            if (sections.Count == 0)
+                return false;
+            foreach (KeyValuePair<double, List<IntPtr>> section in sections)
+            {
+                byte* profile = NativeRecord.New<byte>();
+                NativeRecord.Set(profile, "Chainage", section.Key);
+                NativeRecord.Set(profile, "RoadSurface", section.Value);
+                CBaseRefLine_AttachElement(line, "CBaseRoadProfile", profile);
+            }
+            CBaseRefLine_SetFromChainage(line, sections.Keys.First());
+            CBaseRefLine_SetToChainage(line, sections.Keys.Last());
+            return true;
         }
 
         /// <summary>The error code of a cross-section asked for on a line without a road model.</summary>

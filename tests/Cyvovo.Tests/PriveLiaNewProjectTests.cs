@@ -12,7 +12,8 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// A new tunnel project from the designer's Project > Open project: the settings dialog the menu
-    /// opens, a new (empty) geometry file on a road model, and the profile library on it.
+    /// opens, a new (empty) geometry file on a road model (the line laid on its sections), and the
+    /// profile library on it.
     /// </summary>
     public class PriveLiaNewProjectTests
     {
@@ -24,7 +25,7 @@ namespace Cyvovo.Tests
             string geometry = Path.Combine(folder, "geometry.xml"), projectFile = Path.Combine(folder, "E6.xml"), road = Path.Combine(folder, "E6");
             // As the settings dialog's New buttons write them: an empty geometry file; the road model picked.
             File.WriteAllText(geometry, "<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"yes\"?>\n<TunnelGeometry />");
-            File.WriteAllText(road + ".GEN", "road model");
+            File.WriteAllText(road + ".GEN", "# chainage, point, offset, height\n1000 -1 -4.5 0.1\n1000 0 0 0\n1000 1 4.5 0.1\n1250 -1 -4.5 0.1\n1250 0 0 0\n1250 1 4.5 0.1\n");
             structure.ProjectFile project = structure.ProjectFile.CreateNew(projectFile);
             project.SetMostRecentlyUsedStructurePaths(new structure.StructurePaths(geometry, road, "", "", false));
             Assert.True(project.Save());
@@ -41,8 +42,8 @@ namespace Cyvovo.Tests
             {
                 using (var timer = new Timer { Interval = 50 })
                 {
-                    // The user confirms the project the dialog offers, answers Yes to a question (the
-                    // line's chainages) and closes the library; any other message box is noted and closed.
+                    // The user confirms the project the dialog offers, answers Yes to a question and
+                    // closes the library; any other message box is noted and closed.
                     timer.Tick += delegate
                     {
                         foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != mainForm).ToList())
@@ -76,6 +77,7 @@ namespace Cyvovo.Tests
                     MenuEntry(mainForm, "openProjectDialog").PerformClick();
                     Assert.True(settingsShown);
                     Assert.Equal(1, mainForm.Structure.GetRefLinePtr(1).GetRefLineNo());
+                    Assert.Equal((1000.0, 1250.0), (mainForm.Structure.GetRefLinePtr(1).GetFromChainage(), mainForm.Structure.GetRefLinePtr(1).GetToChainage()));
 
                     messages.Clear();
                     MenuEntry(mainForm, "OpenProfileLibrary").PerformClick();

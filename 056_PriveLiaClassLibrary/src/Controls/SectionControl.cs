@@ -58,19 +58,30 @@ namespace PriveLiaClassLibrary.Controls
         public double FromChainage
         {
             get { return m_txtFromChainage.DoubleValue; }
-            set { m_txtFromChainage.DoubleValue = value; }
+            set { SetValue(m_txtFromChainage, value); }
         }
 
         public double ToChainage
         {
             get { return m_txtToChainage.DoubleValue; }
-            set { m_txtToChainage.DoubleValue = value; }
+            set { SetValue(m_txtToChainage, value); }
         }
 
         public double Interval
         {
             get { return m_txtInterval.DoubleValue; }
-            set { m_txtInterval.DoubleValue = value; }
+            set { SetValue(m_txtInterval, value); }
+        }
+
+        /// <summary>
+        /// Writes a value the dialog sets into a field, but not into the one the user is typing in:
+        /// the dialog writes all fields again after each edit it is told of, which would put the
+        /// caret back to the field's start (and drop a decimal point just typed).
+        /// </summary>
+        private static void SetValue(CNumberTextBox box, double value)
+        {
+            if (!box.Focused)
+                box.DoubleValue = value;
         }
 
         /// <summary>
