@@ -55,7 +55,7 @@ namespace Cyvovo.Tests
             return manager;
         }
 
-        private static List<QuadriFeatureItem> Read(QuadriModel model, string file)
+        internal static List<QuadriFeatureItem> Read(QuadriModel model, string file)
         {
             ImExFormatAdapterBase adapter = ShippedAdapters().FindAdapterWithSupportedFormatName("KOF");
             ImExFormatReaderBase reader = adapter.CreateReader();
@@ -69,7 +69,7 @@ namespace Cyvovo.Tests
         /// Runs <paramref name="test"/> with the shipped tools, the tool of the Tasks tab button named, and the active model (of
         /// the shipped KOF catalogue) of a temporary folder that holds a small KOF survey file.
         /// </summary>
-        private static void OnKofSurvey(string buttonId, Action<ApplicationBase, ToolBase, QuadriModel, string, string> test)
+        internal static void OnKofSurvey(string buttonId, Action<ApplicationBase, ToolBase, QuadriModel, string, string> test)
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             string folder = Path.Combine(Path.GetTempPath(), "ImportExportProcessTests_" + Guid.NewGuid().ToString("N"));

@@ -16,9 +16,10 @@ namespace Cyvovo.Novapoint.Core.Tools
         public FeatureQueryForm()
         {
             m_QueryControl = new FeatureQueryControl { Dock = DockStyle.Fill };
-            Controls.Add(m_QueryControl);
-            Size = m_QueryControl.Size;
             FormBorderStyle = FormBorderStyle.SizableToolWindow;
+            // The form is as large as the control is laid out (its resources' size), not the default form size.
+            ClientSize = m_QueryControl.Size;
+            Controls.Add(m_QueryControl);
             ShowInTaskbar = false;
             AcceptButton = m_QueryControl.buttonClose;
             CancelButton = m_QueryControl.buttonClose;

@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cyvovo.Core.UI;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Tools;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The features an export writes, chosen in its features selector step as the window does: the step's button
+    /// opens the query dialog, whose query the export takes.
+    /// </summary>
+    public class ExportSelectionTests
+    {
+        /// <summary>
+        /// Clicks the ribbon button, answering the query dialog it opens by <paramref name="answer"/> and closing it.
+        /// </summary>
+        internal static void ChooseFeatures(UiRibbonTab tasks, Action<Control> answer)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                FeatureQueryForm dialog = Application.OpenForms.OfType<FeatureQueryForm>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                answer(dialog);
+                ImportExportProcessTests.Controls(dialog).OfType<Button>().Single(b => b.Name == "buttonClose").PerformClick();
+            };
+            timer.Start();
+            try
+            {
+                FinishChunkTests.Item(tasks, "FeaturesSelectorButton").PerformClick();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TheFeaturesChosenInTheExportsSelectorAreWhatItsFinishWrites()
+        {
+            ImportExportProcessTests.OnKofSurvey("TasksExportButton", (application, toolBase, model, folder, input) =>
+            {
+                var tool = (ExportProcessComprehensiveTool)toolBase;
+                ImportExportProcessTests.Read(model, input);
+                UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
+                FinishChunkTests.Run(tasks, "TasksExportButton");
+
+                var formats = (UiRibbonComboBox)FinishChunkTests.Item(tasks, "FormatList");
+                formats.SelectedItem = formats.RibbonChunkItems.Single(item => item.Text == "KOF");
+                UiRibbonChunkItem selector = FinishChunkTests.Item(tasks, "FeaturesSelectorButton");
+                Assert.Equal("Features selector (0)", selector.Text);
+
+                ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true);
+                Assert.Equal("Features selector (2)", selector.Text);
+
+                // The file the save dialog would give.
+                var save = (SaveFileTool)tool.FindToolOfType(typeof(SaveFileTool));
+                string output = Path.Combine(folder, "Chosen.kof");
+                save.Options.AutomaticSaveFileDialog = false;
+                save.Options.SaveFileName.Add(output);
+                FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                DateTime end = DateTime.Now.AddSeconds(30);
+                while (tool.IsActive && DateTime.Now < end)
+                    Application.DoEvents();
+                Assert.False(tool.IsActive);
+
+                Assert.Equal(new[] { "P1", "L1" }, ImportExportProcessTests.Read(model, output).Select(f => f.Name));
+            });
+        }
+    }
+}
