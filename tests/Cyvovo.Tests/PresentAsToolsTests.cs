@@ -54,6 +54,18 @@ namespace Cyvovo.Tests
             Assert.Single(written, line => line.StartsWith("LINE " + level + " ") && line.EndsWith(" 0,0,0 1000,1000,0"));
         }
 
+        [Fact]
+        public void EveryToolOptionsPanelThatTheShippedRibbonPutsOnATabIsAChunkOfItsOwn()
+        {
+            // The ribbon's reader puts a panel on a tab only as a chunk: a strip of items (the DWG tool's task chooser)
+            // shows only inside a chunk, and on a tab would never be seen.
+            RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            XmlElement[] panels = configuration.GetElementsByTagName("RibbonToolOptionsControl").OfType<XmlElement>().Where(p => p.ParentNode.Name == "RibbonTab").ToArray();
+            Assert.NotEmpty(panels);
+            Assert.All(panels, panel => Assert.IsAssignableFrom<UiRibbonChunk>(
+                ((RibbonToolOptionsControl)Activator.CreateInstance(Type.GetType(panel.GetAttribute("ClassID"), true), true)).RibbonChunkItem));
+        }
+
         /// <summary>
         /// Starts the tool by its button on a model holding a road and a plan presentation task of a line rule, lets
         /// <paramref name="choose"/> pick the task in the tool's step, finishes it through the finish chunk, saving as
