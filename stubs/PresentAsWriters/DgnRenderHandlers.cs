@@ -53,6 +53,13 @@ namespace Cyvovo.Novapoint.Core.PresentAs.Dgn
     {
         private DgnRenderTarget m_target;
         public override SurfaceRenderHandlerBase.DrawMode Mode { get { return SurfaceRenderHandlerBase.DrawMode.DrawBoundariesOnly; } }
+        /// <summary>The surfaces' polygons reach the handler through the polygon visitor (the base sets no filter).</summary>
+        public DgnSurfaceRenderHandler()
+        {
+            var filter = new QuadriToDrawPrimitiveFilter(this);
+            filter.registerDrawVisitor("QuadriDrawPolygonNVDBVisitor", new QuadriDrawPolygonNVDBVisitor());
+            setFilter(filter);
+        }
         public override void BeginRendering(IRenderTarget renderTarget) { m_target = renderTarget as DgnRenderTarget; }
         public override void EndRendering() { }
         public override bool CanRender(IObjectItem objectItem) { return objectItem is IModelBasedObject; }

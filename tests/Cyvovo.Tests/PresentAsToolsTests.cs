@@ -24,34 +24,39 @@ namespace Cyvovo.Tests
     /// </summary>
     public class PresentAsToolsTests
     {
-        private const string Roads = "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>";
+        private const string Roads = "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
+            "<FeatureType id=\"2\" name=\"Area\"><AttributeType id=\"204\" name=\"Outline\" spatialType=\"5\" /></FeatureType>";
 
         [Fact]
         public void TheDwgButtonWritesTheChosenPlanTaskAsItsPresentersDrawItOnFinish()
         {
-            string[] written = PresentPlanTask("TasksPresentAsDwgButton", typeof(DwgTool), "Roads.dwg", "<RenderHandler Type=\"Point\" /><RenderHandler Type=\"Line\" />",
+            string[] written = PresentPlanTask("TasksPresentAsDwgButton", typeof(DwgTool), "Roads.dwg", "<RenderHandler Type=\"Point\" /><RenderHandler Type=\"Line\" /><RenderHandler Type=\"Surface\" />",
                 (tool, plan) => ((SelectPlanViewOptionsTool)tool.FindToolOfType(typeof(SelectPlanViewOptionsTool))).Options.TaskTypeID = plan.TaskTypeID);
 
             Assert.Equal("dwg-text 1", written[0]);
             Assert.Contains("LAYER Roads", written);
-            // The road's centre line, on the layer of its rule node, as the line presenter draws it (the point presenter
-            // draws no curve).
+            // The road's centre line, on the layer of its rule node, as the line presenter draws it, and the area's
+            // outline as the surface presenter draws it (the point presenter draws neither).
             Assert.Single(written, line => line.StartsWith("POLYLINE Roads ") && line.EndsWith(" 2 0,0,0 1000,1000,5"));
+            Assert.Single(written, line => line.StartsWith("POLYGON Roads ") && line.Contains(" 0,0,0 100,0,0 0,100,0"));
             Assert.DoesNotContain(written, line => line.StartsWith("POINT "));
         }
 
         [Fact]
         public void TheDgnButtonWritesTheChosenPlanTaskAsItsRenderHandlersDrawItOnFinish()
         {
-            string[] written = PresentPlanTask("TasksPresentAsDgnButton", typeof(DgnTool), "Roads.dgn", "<RenderHandler Type=\"Line\" />",
+            string[] written = PresentPlanTask("TasksPresentAsDgnButton", typeof(DgnTool), "Roads.dgn", "<RenderHandler Type=\"Line\" /><RenderHandler Type=\"Surface\" />",
                 (tool, plan) => ((SelectViewOptionsTool)tool.FindToolOfType(typeof(SelectViewOptionsTool))).Options.TaskTypeId = plan.TaskTypeID);
 
             Assert.Equal("dgn-text 1", written[0]);
             // A plan task draws a 2D model: the line's height is dropped.
             Assert.Equal("MODEL 2D", string.Join(" ", written[1].Split(' ').Take(2)));
-            string level = written.Single(line => line.StartsWith("LEVEL ")).Substring(6);
-            Assert.StartsWith("Roads_", level);
-            Assert.Single(written, line => line.StartsWith("LINE " + level + " ") && line.EndsWith(" 0,0,0 1000,1000,0"));
+            string[] levels = written.Where(line => line.StartsWith("LEVEL ")).Select(line => line.Substring(6)).ToArray();
+            Assert.Equal(2, levels.Length);
+            Assert.All(levels, level => Assert.StartsWith("Roads_", level));
+            Assert.Single(written, line => line.StartsWith("LINE " + levels[0] + " ") && line.EndsWith(" 0,0,0 1000,1000,0"));
+            // The area's outline, on the surface handler's level (its polygon reaches the handler through the polygon visitor).
+            Assert.Single(written, line => line.StartsWith("SHAPE " + levels[1] + " ") && line.Contains(" 0,0,0 100,0,0 0,100,0"));
         }
 
         [Fact]
@@ -89,6 +94,9 @@ namespace Cyvovo.Tests
                     QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
                     new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
                         new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(1000, 1000, 5) })).Execute();
+                    QuadriFeatureItem area = model.Project.GetEmptyFeatureSet().CreateNewFeature(2);
+                    new ApplyPolygonGeometryCommand(area, area.FeatureType.SpatialAttributeTypes[0],
+                        new Polygon3D { new Point3D(0, 0, 0), new Point3D(100, 0, 0), new Point3D(0, 100, 0) }).Execute();
                     QuadriTaskDefinition plan = model.TaskTree.Root.CreateTaskDefinition(new PlanPresentationTaskSerializer().Definition, "Plan");
                     QuadriSelection selection = plan.Properties.EnsureSelection("SELECTION");
                     selection.FeatureQuery.SelectAll = true;

@@ -40,7 +40,8 @@ namespace Cyvovo.Novapoint.Core.PresentAs
 
         /// <summary>
         /// Draws on the given layer what the presenter's handler type draws of each feature: its point geometry as
-        /// points (point and symbol handlers) or its curves as polylines (line handlers).
+        /// points (point and symbol handlers), its surfaces' outlines as polygons (surface handlers) or its curves as
+        /// polylines (line handlers).
         /// </summary>
         public virtual void Renders(IEnumerable<IObjectItem> objs, IRenderTarget __unnamed001, DrawingAttributes drawingAttr, string fileName, IntPtr database, IntPtr layerPtr, PresentAsDwgOptions options)
         {
@@ -61,6 +62,12 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                     {
                         for (int c = 0; c < curves.Curves.Count; c++)
                             MapAsDWGObj.AddEntity(layerPtr, "POLYLINE", feature, curves.Curves.GetCurveAt(c).GetLineString3D().Cast<Point3D>().ToList());
+                    }
+                    else if (s_SurfaceHandlers.Contains(RenderHandlerClassId))
+                    {
+                        QuadriSurfaceSet surfaces = (spatial as QuadriSurface3DAttribute)?.Surfaces ?? (spatial as QuadriSurface2DAttribute)?.Surfaces;
+                        for (int s = 0; surfaces != null && s < surfaces.Count; s++)
+                            MapAsDWGObj.AddEntity(layerPtr, "POLYGON", feature, surfaces.GetSurfaceAt(s).GetPolygonAsLineString3D().Cast<Point3D>().ToList());
                     }
                 }
             }
