@@ -10,12 +10,12 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// Home > New Model: the ribbon entry's action opens the new model form, laid out from its resources, with the
-    /// installed templates; an empty name is refused.
+    /// installed templates; an empty or blank name is refused.
     /// </summary>
     public class NewModelFormTests
     {
         [Fact]
-        public void TheNewModelButtonOpensTheNewModelFormWhichRefusesAnEmptyName()
+        public void TheNewModelButtonOpensTheNewModelFormWhichRefusesAnEmptyOrBlankName()
         {
             ApplicationBase application = ApplicationBase.Instance;
             if (application?.UI == null)
@@ -33,7 +33,7 @@ namespace Cyvovo.Tests
 
             string folder = Path.Combine(Path.GetTempPath(), "NewModelFormTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            bool? okWithEmptyName = null, okWithName = null;
+            bool? okWithEmptyName = null, okWithBlankName = null, okWithName = null;
             string[] templates = null;
             EventHandler fillIn = null;
             fillIn = (s, e) =>
@@ -47,6 +47,9 @@ namespace Cyvovo.Tests
                 Find<ComboBox>("m_LocationComboBox").Text = folder;
                 Find<TextBox>("m_NameTextBox").Text = "";
                 okWithEmptyName = Find<Button>("m_OkButton").Enabled;
+                Find<TextBox>("m_NameTextBox").Text = "   ";
+                okWithBlankName = Find<Button>("m_OkButton").Enabled;
+                Find<TextBox>("m_NameTextBox").Text = "";
                 // Typed as the user does, a letter at a time: the binder name follows the model name.
                 foreach (char letter in "Roads")
                     Find<TextBox>("m_NameTextBox").Text += letter;
@@ -61,6 +64,7 @@ namespace Cyvovo.Tests
                     action.Execute();
                     Assert.Contains("Empty model", templates);
                     Assert.Equal(false, okWithEmptyName);
+                    Assert.Equal(false, okWithBlankName);
                     Assert.Equal(true, okWithName);
                     Assert.Empty(Directory.GetFiles(folder, "*", SearchOption.AllDirectories));
                 }

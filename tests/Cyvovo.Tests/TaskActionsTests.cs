@@ -123,7 +123,14 @@ namespace Cyvovo.Tests
                             timer.Stop();
                             timer.Dispose();
                             var types = (System.Windows.Forms.ComboBox)dialog.Controls.Find("m_ComboBoxFeatureTypes", true).Single();
-                            shown = types.Items.Count == 0;
+                            // Laid out whole: OK and Close side by side within the dialog, below the task lists.
+                            System.Drawing.Rectangle Of(string name)
+                            {
+                                var control = dialog.Controls.Find(name, true).Single();
+                                return dialog.RectangleToClient(control.RectangleToScreen(control.ClientRectangle));
+                            }
+                            shown = types.Items.Count == 0 && dialog.ClientRectangle.Contains(Of("buttonOK")) && dialog.ClientRectangle.Contains(Of("buttonClose"))
+                                && !Of("buttonOK").IntersectsWith(Of("buttonClose")) && Of("buttonOK").Top >= Of("taskGrid").Bottom;
                             dialog.Close();
                         };
                         timer.Start();

@@ -435,7 +435,7 @@ namespace Cyvovo.Beldalio.Forms
         private void UpdateOkButtonForModel()
         {
             // Location is not required here; an empty location is rejected when OK is clicked.
-            if ((m_NameTextBox.Text.Length > 0) && (m_BinderNameTextBox.Text.Length > 0) && (m_SelectedTemplate != null))
+            if ((m_NameTextBox.Text.Trim().Length > 0) && (m_BinderNameTextBox.Text.Trim().Length > 0) && (m_SelectedTemplate != null))
                 m_OkButton.Enabled = true;
             else
                 m_OkButton.Enabled = false;
