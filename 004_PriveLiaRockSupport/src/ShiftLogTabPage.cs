@@ -18,6 +18,8 @@ namespace PriveLia.RockSupport
         ShiftLogDateSelector    m_DateSelector;
         private bool            m_ReadOnly;
         private List<DiaryItem> m_ObjectList;
+        // The diary set before the date selector is built, handed to it when it is.
+        private Diary           m_Diary;
         
         #endregion
         #region Properties
@@ -58,13 +60,16 @@ namespace PriveLia.RockSupport
         {
         }
         /// <summary>
-        /// Requires the selector, so set this only after the page has been created.
+        /// The selector shows it; a page not yet created (under Mono a page is created when first
+        /// shown) keeps it for the selector it then builds.
         /// </summary>
         public Diary Diary
         {
             set
             {
-                m_DateSelector.Diary = value;
+                m_Diary = value;
+                if (m_DateSelector != null)
+                    m_DateSelector.Diary = value;
             }
         }
         public void ClearControls()
@@ -157,7 +162,7 @@ namespace PriveLia.RockSupport
         /// <summary>
         /// The date selector is built here rather than in the constructor, so it exists only once
         /// the page's handle is created. Its read-only state and caption are copied from whatever
-        /// ReadOnly was set to before that point.
+        /// ReadOnly was set to before that point, and it shows the diary set before it.
         /// </summary>
         protected override void OnCreateControl()
         {
@@ -170,6 +175,8 @@ namespace PriveLia.RockSupport
             m_DateSelector.Dock = DockStyle.Fill;
             m_DateSelector.LogPageButtonIsEnabled = !this.ReadOnly;
             m_DateSelector.ReadOnly = this.ReadOnly;
+            if (m_Diary != null)
+                m_DateSelector.Diary = m_Diary;
             SetResources();
             Controls.Add(m_DateSelector);
             

@@ -526,6 +526,10 @@ namespace Syncfusion.Windows.Forms.Grid
         {
             if (rowIndex < 0 || colIndex < 0 || rowIndex > GetRowCount() || colIndex > GetColCount())
                 return false;
+            // A move to the cell that is current already moves nothing and tells no handler (one
+            // that moves the current cell to where it is would be told again without end).
+            if (rowIndex == CurrentCell.RowIndex && colIndex == CurrentCell.ColIndex)
+                return true;
             if (notify && CurrentCellMoving != null)
             {
                 GridCurrentCellMovingEventArgs moving = new GridCurrentCellMovingEventArgs(rowIndex, colIndex, options);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -6,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using PriveLia.Forms;
 using PriveLia.RockSupport;
+using Syncfusion.Windows.Forms.Grid;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -13,12 +15,50 @@ namespace Cyvovo.Tests
     /// <summary>
     /// The geology editor of the designer's Tools > Register geology, on a line with a perimeter:
     /// it takes the emergency backup folder named at its first start, and its Close saves (a
-    /// backup made there) and closes it, though its shift log page was never shown.
+    /// backup made there) and closes it, though its shift log page was never shown; on a project
+    /// with a shift log, a day added in the shift log page's grid is written to the shift log file.
     /// </summary>
     public class PriveLiaRegisterGeologyTests
     {
         [Fact]
         public void RegisterGeologyOpensTheEditorWhoseCloseSavesAndClosesIt()
+        {
+            RegisterGeology("", (folder, editor) => { }, folder =>
+                Assert.NotEmpty(Directory.GetFiles(Path.Combine(folder, "backup"), "Backup.xml", SearchOption.AllDirectories)));
+        }
+
+        [Fact]
+        public void ADayAddedInTheShiftLogPageIsWrittenToTheProjectsShiftLog()
+        {
+            RegisterGeology("shiftlog.xml", (folder, editor) =>
+            {
+                // The user opens the shift log page and picks a date in its new row, then moves on.
+                TabControl tabs = (TabControl)typeof(GeologyEditingForm).GetField("m_TabCtrl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.GetType().Name == "ShiftLogTabPage");
+                for (int i = 0; i < 10; i++)
+                    Application.DoEvents();
+                GridControl grid = Descendants(tabs.SelectedTab).OfType<GridControl>().Single();
+                grid.CurrentCell.MoveTo(1, 1);
+                grid.CurrentCell.Activate(1, 1);
+                grid.Controls.OfType<DateTimePicker>().Single().Value = new DateTime(2026, 12, 1);
+                Assert.True(grid.CurrentCell.EndEdit());
+                grid.CurrentCell.MoveTo(1, 2);
+            }, folder =>
+            {
+                var diary = new structure.Diary();
+                Assert.True(diary.Load(Path.Combine(folder, "shiftlog.xml"), null));
+                ArrayList days = new ArrayList();
+                diary.GetDiaryItems(days);
+                Assert.Equal(new DateTime(2026, 12, 1), ((structure.DiaryItem)Assert.Single(days.ToArray())).GetDateTime());
+            });
+        }
+
+        /// <summary>
+        /// Opens Register geology on a new project (with the shift log file named, made empty as the
+        /// project settings make it), names the backup folder asked for, lets the user work in the
+        /// editor and closes it by its Close button, then checks what was written.
+        /// </summary>
+        private static void RegisterGeology(string shiftLog, Action<string, GeologyEditingForm> work, Action<string> check)
         {
             const string key = @"Software\Brimeto\Novapoint\0.0\Tunnel";
             string folder = Path.Combine(Path.GetTempPath(), "tunnel-" + Guid.NewGuid().ToString("N"));
@@ -34,8 +74,10 @@ namespace Cyvovo.Tests
                 tunnel.AddRefLine(line, 1);
                 Assert.True(tunnel.WriteXML(geometry));
             }
+            if (shiftLog != "")
+                File.WriteAllText(shiftLog = Path.Combine(folder, shiftLog), "<ShiftLog />");
             structure.ProjectFile project = structure.ProjectFile.CreateNew(projectFile);
-            project.SetMostRecentlyUsedStructurePaths(new structure.StructurePaths(geometry, "", "", "", false));
+            project.SetMostRecentlyUsedStructurePaths(new structure.StructurePaths(geometry, "", "", shiftLog, false));
             Assert.True(project.Save());
             structure.ProjectFile.SetMostRecentlyUsedPath(projectFile);
             // No emergency backup folder chosen yet: the editor asks for one at its start.
@@ -55,7 +97,8 @@ namespace Cyvovo.Tests
                         Application.DoEvents();
                     List<Form> shownBefore = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
                     // The user names a folder of this machine for the backups, then (once that dialog is
-                    // gone) closes the editor by its Close button; any message box is noted and closed.
+                    // gone) works in the editor and closes it by its Close button; any message box is
+                    // noted and closed.
                     bool closing = false;
                     timer.Tick += delegate
                     {
@@ -75,7 +118,10 @@ namespace Cyvovo.Tests
                         GeologyEditingForm editor = forms.OfType<GeologyEditingForm>().FirstOrDefault();
                         if (editor != null && !closing)
                         {
-                            shown = closing = true;
+                            closing = true;
+                            if (!shown)
+                                work(folder, editor);
+                            shown = true;
                             ((Button)typeof(GeologyEditingForm).GetField("m_CloseButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor)).PerformClick();
                             closing = false;
                         }
@@ -87,7 +133,7 @@ namespace Cyvovo.Tests
                     Assert.True(shown);
                     Assert.Empty(messages);
                     Assert.Empty(Application.OpenForms.OfType<GeologyEditingForm>());
-                    Assert.NotEmpty(Directory.GetFiles(Path.Combine(folder, "backup"), "Backup.xml", SearchOption.AllDirectories));
+                    check(folder);
                     mainForm.Hide();
                 }
             }
@@ -98,5 +144,8 @@ namespace Cyvovo.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        private static IEnumerable<Control> Descendants(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
     }
 }
