@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Selection;
@@ -185,9 +186,23 @@ namespace Cyvovo.Tests
             {
                 AppDomain.Unload(domain);
                 // The viewer's domain owned the clipboard (its Copy); once unloaded it answers no request for it,
-                // and a later test's paste check would wait for ever: this domain takes the clipboard back.
-                Clipboard.Clear();
+                // and each paste check of a later test's viewer waits for its answer: the clipboard is let go.
+                IntPtr display = XOpenDisplay(IntPtr.Zero);
+                XSetSelectionOwner(display, XInternAtom(display, "CLIPBOARD", false), IntPtr.Zero, IntPtr.Zero);
+                XCloseDisplay(display);
             }
         }
+
+        [DllImport("libX11")]
+        private static extern IntPtr XOpenDisplay(IntPtr name);
+
+        [DllImport("libX11")]
+        private static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+
+        [DllImport("libX11")]
+        private static extern int XSetSelectionOwner(IntPtr display, IntPtr selection, IntPtr owner, IntPtr time);
+
+        [DllImport("libX11")]
+        private static extern int XCloseDisplay(IntPtr display);
     }
 }
