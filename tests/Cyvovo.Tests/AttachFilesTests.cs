@@ -58,6 +58,18 @@ namespace Cyvovo.Tests
             });
         }
 
+        [Fact]
+        public void TheLinkListIsNoColumnOfTheFeatureEditor()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", Roads, (model, folder) =>
+            {
+                QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                // A list attribute, which the feature editor shows no column of (it would find no attribute group for it).
+                Assert.False(Cyvovo.Novapoint.Core.UI.SegmentEditor.FeatureEditor.FeatureEditorSettings.IsAtypeIncludedByValueType(road.FeatureType.AttributeTypes[0]));
+            });
+        }
+
         private static System.Collections.Generic.IEnumerable<UiRibbonChunkItem> Items(UiRibbonTab tab)
         {
             return tab.RibbonChunks.SelectMany(Items);

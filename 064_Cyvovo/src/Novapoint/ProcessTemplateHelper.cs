@@ -52,11 +52,11 @@ namespace Cyvovo.Novapoint
             if (IsRoot)
             {
                 m_Log.Debug("Folder parent is null");
-                CopyTaskFolder(TaskFolder.SubTaskTypes, taskTree.Root, includeTasks);
+                CopyTaskFolder(TaskFolder.SubTaskTypes, taskTree.Root, includeTasks, templatePath);
             }
             else
             {
-                CopyTaskFolder(new[] { TaskFolder }, taskTree.Root, includeTasks);
+                CopyTaskFolder(new[] { TaskFolder }, taskTree.Root, includeTasks, templatePath);
             }
             taskTree.Save();
         }
@@ -158,14 +158,16 @@ namespace Cyvovo.Novapoint
         /// Copies the taskfolders from the source to the destination folder.
         /// Continues with the "tree"
         /// </summary>
-        private static void CopyTaskFolder(IEnumerable<ITaskType> sourceTasks, ITaskFolder dest, bool includeTasks = false)
+        /// <param name="attachmentDirectory">Where the copied tasks' attachments go when the destination has no model (a
+        /// template's folder); null when it has one.</param>
+        private static void CopyTaskFolder(IEnumerable<ITaskType> sourceTasks, ITaskFolder dest, bool includeTasks = false, string attachmentDirectory = null)
         {
             if (sourceTasks == null) { throw new ArgumentNullException("sourceTasks"); }
             if (dest == null) { throw new ArgumentNullException("dest"); }
 
             foreach (var srcTaskType in sourceTasks)
             {
-                ITaskType createdTaskType = MakeTaskTypeCopy(srcTaskType, dest, includeTasks);
+                ITaskType createdTaskType = MakeTaskTypeCopy(srcTaskType, dest, includeTasks, attachmentDirectory);
 
                 // Only folders are recursed into. MakeTaskTypeCopy returns null for skipped task
                 // definitions, and the "is" test also handles that null.
@@ -173,7 +175,7 @@ namespace Cyvovo.Novapoint
                 {
                     // The cast holds because only a QuadriTaskFolder source produces a folder
                     // copy.
-                    CopyTaskFolder(((ITaskFolder)srcTaskType).SubTaskTypes, destinationFolder, includeTasks);
+                    CopyTaskFolder(((ITaskFolder)srcTaskType).SubTaskTypes, destinationFolder, includeTasks, attachmentDirectory);
                 }
             }
         }
@@ -182,7 +184,7 @@ namespace Cyvovo.Novapoint
         /// Make a copy of the supplied taskType and appends it to the destinationFolder
         /// </summary>
         /// <returns>A copy of the supplied taskType.</returns>
-        private static ITaskType MakeTaskTypeCopy(ITaskType srcTaskType, ITaskFolder destinationFolder, bool includeTask)
+        private static ITaskType MakeTaskTypeCopy(ITaskType srcTaskType, ITaskFolder destinationFolder, bool includeTask, string attachmentDirectory)
         {
             if (srcTaskType == null) { throw new ArgumentNullException("srcTaskType"); }
             if (destinationFolder == null) { throw new ArgumentNullException("destinationFolder"); }
@@ -225,7 +227,7 @@ namespace Cyvovo.Novapoint
                 // The properties are copied after the new definition has been added to the
                 // destination folder. If the copy throws, the definition stays in the folder with
                 // only part of its properties set.
-                CopyTaskDefinitionProperties(sourceTaskDef, (QuadriTaskDefinition)createdTaskType, ttd);
+                CopyTaskDefinitionProperties(sourceTaskDef, (QuadriTaskDefinition)createdTaskType, ttd, attachmentDirectory);
             }
             else
             {
@@ -240,7 +242,7 @@ namespace Cyvovo.Novapoint
         /// <summary>
         /// Copies the non-geometry property values from one task definition to another.
         /// </summary>
-        private static void CopyTaskDefinitionProperties(QuadriTaskDefinition srcTaskDefinition, QuadriTaskDefinition dstTaskDefinition, TaskTypeDefinition taskTypeDefinition)
+        private static void CopyTaskDefinitionProperties(QuadriTaskDefinition srcTaskDefinition, QuadriTaskDefinition dstTaskDefinition, TaskTypeDefinition taskTypeDefinition, string attachmentDirectory)
         {
             if (srcTaskDefinition == null) { throw new ArgumentNullException("srcTaskDefinition"); }
             if (dstTaskDefinition == null) { throw new ArgumentNullException("dstTaskDefinition"); }
@@ -249,7 +251,8 @@ namespace Cyvovo.Novapoint
             GenericTaskSerializer srcTaskSerializer = new GenericTaskSerializer(taskTypeDefinition);
             srcTaskSerializer.Initialize(srcTaskDefinition);
 
-            GenericTaskSerializer dstTaskSerializer = new GenericTaskSerializer(taskTypeDefinition);
+            // A template's tasks have no model: their attachments are copied beside the template.
+            GenericTaskSerializer dstTaskSerializer = new GenericTaskSerializer(taskTypeDefinition, attachmentDirectory);
             dstTaskSerializer.Initialize(dstTaskDefinition);
 
             // Geometry properties are not copied, so a template carries only the non-spatial

@@ -93,11 +93,12 @@ namespace Cyvovo.Novapoint.Core
         Type_List,
         UTF8String,
         VNAttributeValueTypeText,
-        attrCompoundType,
-        attrListType,
         attrLocationalType,
         qCITY_OBJECT,
         qLIST,
-        qSTRUCT
+        qSTRUCT,
+        // Other versions' names of the struct and list types the model gives (qSTRUCT, qLIST).
+        attrCompoundType = qSTRUCT,
+        attrListType = qLIST
     }
 }

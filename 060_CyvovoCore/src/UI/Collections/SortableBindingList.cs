@@ -137,10 +137,12 @@ namespace Cyvovo.Core.UI.Collections
             items1.Clear();
             items1.AddRange(items);
 
-            // Replacing the items keeps the current sort. Filter is not reapplied here, and no
-            // ListChanged event is raised unless sorting runs.
+            // Replacing the items keeps the current sort. Filter is not reapplied here. A bound
+            // list is told of the new items by the sort's reset, or by a reset of its own.
             if (m_IsSorted)
                 ApplySortCore(m_PropertyDescriptor, m_ListSortDirection);
+            else
+                OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
         }
 
         /// <summary>
