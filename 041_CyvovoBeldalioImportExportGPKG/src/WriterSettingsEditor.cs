@@ -21,6 +21,9 @@ namespace Cyvovo.Beldalio.ImportExport.GPKG
             // Same pattern as the reader dialog: the schema page is appended at the index equal to
             // the current button count.
             int index = TaskSettingButtons.Count;
+            // The size of the import/export settings dialogs (this one has no resources that give it one).
+            ClientSize = new Size(820, 560);
+            splitContainer1.SplitterDistance = 180;
             //create all components
             m_schemaEditor = new WriteSchemaEditorControl(writeMethodOptions);
             m_schemaEditor.Location = new Point(0, 0);

@@ -35,8 +35,6 @@ namespace Cyvovo.Core.UI
             Controls.Add(m_buttonCancel);
             CancelButton = m_buttonCancel;
             StartPosition = FormStartPosition.CenterParent;
-            // The size of the settings dialogs (a dialog that lays out its own, from its resources, keeps that).
-            ClientSize = new Size(820, 560);
 
             TaskSettingButtons = new TaskSettingButtonCollection(ButtonPanel);
             TaskSettingPages = new List<Control>();
