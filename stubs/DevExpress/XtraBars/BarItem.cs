@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 
@@ -55,6 +56,9 @@ namespace DevExpress.XtraBars
                 UpdateShown();
                 // A ribbon group shows only the links visible when it was laid out: it is laid out again.
                 if (changed) (Manager as Ribbon.RibbonBarManager)?.Ribbon?.LayoutChanged();
+                // An item added to a group has no manager: the groups showing it are laid out again.
+                if (changed)
+                    foreach (var link in Links.ToArray()) link.Changed?.Invoke();
             }
         }
 

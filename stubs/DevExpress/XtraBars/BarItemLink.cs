@@ -1,4 +1,6 @@
 // Stands in for DevExpress: one showing of a bar item in a bar, menu or ribbon group.
+using System;
+
 namespace DevExpress.XtraBars
 {
     public class BarItemLink
@@ -28,5 +30,8 @@ namespace DevExpress.XtraBars
         }
 
         public BarItemPaintStyle PaintStyle { get; set; }
+
+        /// <summary>Tells the bar, menu or ribbon group showing the link that it is to be shown again.</summary>
+        internal Action Changed { get; set; }
     }
 }

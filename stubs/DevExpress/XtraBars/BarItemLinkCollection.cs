@@ -54,7 +54,11 @@ namespace DevExpress.XtraBars
         protected override void InsertItem(int index, BarItemLink item)
         {
             base.InsertItem(index, item);
-            if (m_changed != null) item.Item.Links.Add(item);
+            if (m_changed != null)
+            {
+                item.Item.Links.Add(item);
+                item.Changed = m_changed;
+            }
             m_changed?.Invoke();
         }
 
