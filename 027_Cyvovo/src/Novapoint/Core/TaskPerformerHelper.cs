@@ -359,13 +359,13 @@ namespace Cyvovo.Novapoint.Core
 
 		/// <summary>
 		/// Opens a temporary task: a temporary execution of the current task, or a new hidden task of the tool's task
-		/// name when there is none; its execution.
+		/// name (or its task type's name, as a new task gets) when there is none; its execution.
 		/// </summary>
 		public QuadriTaskExecution CreateTemporaryTask()
 		{
 			m_TemporaryTask = null != m_CurrentTaskDefinition
 				? TemporaryTaskHelper.StartEdit(m_CurrentTaskDefinition, m_TaskSerializer)
-				: TemporaryTaskHelper.StartNew(EnsureCurrentModel(), m_TaskSerializer, m_UseCompositeTaskDefinitions, m_TaskName);
+				: TemporaryTaskHelper.StartNew(EnsureCurrentModel(), m_TaskSerializer, m_UseCompositeTaskDefinitions, string.IsNullOrEmpty(m_TaskName) ? Definition.Name : m_TaskName);
 			return m_TemporaryTask.TemporaryTaskExecution;
 		}
 

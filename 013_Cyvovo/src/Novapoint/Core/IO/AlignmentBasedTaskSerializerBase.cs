@@ -14,7 +14,7 @@ namespace Cyvovo.Novapoint.Core.IO
     public abstract class AlignmentBasedTaskSerializerBase : AttachedProjectAndConversionFileTaskSerializerBase,  IPrioritationBasisTask, IGenericAttribute, IPhase
     {
         private static readonly TaskPropertyDefinition m_DesignCurvesPropDef = new TaskPropertyDefinition("DESIGNCURVES", Resources.DESIGNCURVES_PROPERTY_CAPTION, Resources.DESIGNCURVES_PROPERTY_DESCRIPTION, TaskPropertyType.NormalInputQuery, true);
-        private static readonly TaskPropertyDefinition m_ReferenceAlignmentPropDef = new TaskPropertyDefinition("REFERENCEALIGNMENT", Resources.REFERENCEALIGNMENT_PROPERTY_CAPTION, Resources.REFERENCEALIGNMENT_PROPERTY_DESCRIPTION, TaskPropertyType.Integer, true);
+        private static readonly TaskPropertyDefinition m_ReferenceAlignmentPropDef = new TaskPropertyDefinition("REFERENCEALIGNMENT", Resources.REFERENCEALIGNMENT_PROPERTY_CAPTION, Resources.REFERENCEALIGNMENT_PROPERTY_DESCRIPTION, TaskPropertyType.TaskRelationStrongSingle, true);
         private static readonly TaskPropertyDefinition m_Phase = new TaskPropertyDefinition("PHASE", Resources.PHASE_PROPERTY_CAPTION, Resources.PHASE_PROPERTY_DESCRIPTION, TaskPropertyType.String, true);
         private static readonly TaskPropertyDefinition m_GenericProperties = new TaskPropertyDefinition("GenericProperties", Resources.GENERIC_PROPERTY_CAPTION, Resources.GENERIC_PROPERTY_DESCRIPTION, TaskPropertyType.String);
         private static readonly TaskPropertyDefinition m_UserDefinedOrderForOverlappingTaskBasis = new TaskPropertyDefinition("USERDEFINEDORDERFOROVERLAPPINGTASKSBASIS", Resources.OverlappingSurfacesOrder_PROPERTY_CAPTION, Resources.OverlappingSurfacesOrder_PROPERTY_DESCRIPTION, TaskPropertyType.String, false);
