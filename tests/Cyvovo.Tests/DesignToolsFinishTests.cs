@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -14,16 +16,21 @@ namespace Cyvovo.Tests
     /// </summary>
     public class DesignToolsFinishTests
     {
-        /// <summary>Starts the button's tool on a new model, finishes it and hands back the tasks of the model's tree.</summary>
-        private static string[] TasksAfterFinish(string buttonId)
+        /// <summary>
+        /// Starts the button's tool on a new model of a road, runs <paramref name="whileActive"/> on the Tasks tab, finishes
+        /// the tool and hands the model to <paramref name="afterFinish"/>; gives back the tasks of the model's tree.
+        /// </summary>
+        private static string[] TasksAfterFinish(string buttonId, Action<UiRibbonTab> whileActive = null, Action<QuadriModel> afterFinish = null)
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
             string[] result = null;
             RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
+                model.Project.GetEmptyFeatureSet().CreateNewFeature(1).Name = "Main road";
                 FinishChunkTests.Run(tasks, buttonId);
                 Assert.NotNull(application.ToolManager.ActiveComprehensiveTool);
+                whileActive?.Invoke(tasks);
                 try
                 {
                     FinishChunkTests.Click(tasks, "FinishRibbonButton");
@@ -34,6 +41,7 @@ namespace Cyvovo.Tests
                     // application is not): the task is made and stored before.
                 }
                 result = model.TaskTree.GetAllTaskDefinitions().Select(t => t.Name + ":" + t.TaskTypeTag).ToArray();
+                afterFinish?.Invoke(model);
             });
             return result;
         }
@@ -45,11 +53,24 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheNoiseButtonsToolAddsItsDesignTaskOnFinish()
+        public void TheNoiseButtonsToolAddsItsDesignTaskWithTheCalculationBasisChosenInItsFeaturesSelectorOnFinish()
         {
             // The path of the tools with a calculation basis and a design project file (district heating, landscape,
             // markings, road sign, intersection).
-            Assert.Equal(new[] { "Noise:Noise" }, TasksAfterFinish("TasksNoiseButton"));
+            QuadriSelection calculationBasis = null;
+            Assert.Equal(new[] { "Noise:Noise" }, TasksAfterFinish("TasksNoiseButton", tasks =>
+            {
+                UiRibbonChunkItem selector = FinishChunkTests.Item(tasks, "FeaturesSelectorButton");
+                Assert.Equal("Features selector (0)", selector.Text);
+                ExportSelectionTests.ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true);
+                Assert.Equal("Features selector (1)", selector.Text);
+            }, model =>
+            {
+                var serializer = new NoiseTaskSerializer();
+                serializer.Initialize(model.TaskTree.GetAllTaskDefinitions().Single());
+                calculationBasis = serializer.CalculationBasisSelection;
+            }));
+            Assert.True(calculationBasis.FeatureQuery.SelectAll);
         }
 
         [Fact]
