@@ -143,6 +143,10 @@ namespace PriveLia.RockSupport
             float A4Y = 278;
 
             RectangleF rcl = e.PageSettings.PrintableArea;
+            // Mono tells no printable area (an empty one would scale the sheet to nothing and
+            // its text fonts to size 0): the page's bounds stand for it.
+            if (rcl.IsEmpty)
+                rcl = e.PageBounds;
 
             // The smaller of the two ratios keeps the aspect ratio, so the sheet fits the
             // printable area in both directions. For example, a 760 x 1112 area gives scale 4 on

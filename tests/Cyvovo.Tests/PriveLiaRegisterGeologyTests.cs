@@ -16,7 +16,8 @@ namespace Cyvovo.Tests
     /// The geology editor of the designer's Tools > Register geology, on a line with a perimeter:
     /// it takes the emergency backup folder named at its first start, and its Close saves (a
     /// backup made there) and closes it, though its shift log page was never shown; on a project
-    /// with a shift log, a day added in the shift log page's grid is written to the shift log file.
+    /// with a shift log, a day added in the shift log page's grid is written to the shift log file;
+    /// Print geology prints the registration schema of the faces given.
     /// </summary>
     public class PriveLiaRegisterGeologyTests
     {
@@ -53,12 +54,51 @@ namespace Cyvovo.Tests
             });
         }
 
+        [Fact]
+        public void PrintGeologyPrintsTheRegistrationSchemaOfTheFacesGiven()
+        {
+            // The sheet is printed on the printer chosen (CUPS's Preview on this machine); a page that
+            // cannot be drawn is only written to the debug output.
+            var output = new System.IO.StringWriter();
+            var listener = new System.Diagnostics.TextWriterTraceListener(output);
+            System.Diagnostics.Trace.Listeners.Add(listener);
+            bool asked = false;
+            try
+            {
+                RegisterGeology("", (folder, editor) =>
+                    ((Button)typeof(GeologyEditingForm).GetField("m_PrintGeologyButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor)).PerformClick(),
+                    folder => { }, form =>
+                    {
+                        if (form is PrintRegSchemaForm schema && !asked)
+                        {
+                            // The user gives the first face's chainage, leaves the field and prints.
+                            asked = true;
+                            ((TextBox)typeof(PrintRegSchemaForm).GetField("ebFace1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(schema)).Text = "1010";
+                            typeof(PrintRegSchemaForm).GetMethod("ebFace1_Leave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schema, new object[] { schema, EventArgs.Empty });
+                            ((Button)typeof(PrintRegSchemaForm).GetField("btnPrint", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(schema)).PerformClick();
+                            return true;
+                        }
+                        Button ok = form.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c))).OfType<Button>().FirstOrDefault(b => b.Text == "OK");
+                        if (form is PrintRegSchemaForm || ok == null)
+                            return form is PrintRegSchemaForm;
+                        ok.PerformClick(); // the printer dialog
+                        return true;
+                    }, backupChosenBefore: true);
+            }
+            finally
+            {
+                System.Diagnostics.Trace.Listeners.Remove(listener);
+            }
+            Assert.True(asked);
+            Assert.DoesNotContain("Error ==", output.ToString());
+        }
+
         /// <summary>
         /// Opens Register geology on a new project (with the shift log file named, made empty as the
         /// project settings make it), names the backup folder asked for, lets the user work in the
         /// editor and closes it by its Close button, then checks what was written.
         /// </summary>
-        private static void RegisterGeology(string shiftLog, Action<string, GeologyEditingForm> work, Action<string> check)
+        private static void RegisterGeology(string shiftLog, Action<string, GeologyEditingForm> work, Action<string> check, Func<Form, bool> answer = null, bool backupChosenBefore = false)
         {
             const string key = @"Software\Brimeto\Novapoint\0.0\Tunnel";
             string folder = Path.Combine(Path.GetTempPath(), "tunnel-" + Guid.NewGuid().ToString("N"));
@@ -80,9 +120,12 @@ namespace Cyvovo.Tests
             project.SetMostRecentlyUsedStructurePaths(new structure.StructurePaths(geometry, "", "", shiftLog, false));
             Assert.True(project.Save());
             structure.ProjectFile.SetMostRecentlyUsedPath(projectFile);
-            // No emergency backup folder chosen yet: the editor asks for one at its start.
+            // Unless chosen before, no emergency backup folder: the editor asks for one at its start.
             using (Microsoft.Win32.RegistryKey settings = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
-                settings.DeleteValue("SafetyBackupDirectory", false);
+                if (backupChosenBefore)
+                    settings.SetValue("SafetyBackupDirectory", Path.Combine(folder, "backup"));
+                else
+                    settings.DeleteValue("SafetyBackupDirectory", false);
 
             PriveLiaClassLibrary.Source.GlobalData.GetSingleton().IsDCM = false;
             var messages = new List<string>(); // the captions of the message boxes shown
@@ -99,7 +142,8 @@ namespace Cyvovo.Tests
                     // The user names a folder of this machine for the backups, then (once that dialog is
                     // gone) works in the editor and closes it by its Close button; any message box is
                     // noted and closed.
-                    bool closing = false;
+                    bool closing = false, worked = false;
+                    Exception failure = null;
                     timer.Tick += delegate
                     {
                         List<Form> forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !shownBefore.Contains(f)).ToList();
@@ -110,26 +154,41 @@ namespace Cyvovo.Tests
                             location.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
                             return;
                         }
-                        foreach (Form form in forms.Where(f => !(f is GeologyEditingForm)))
+                        foreach (Form form in forms.Where(f => !(f is GeologyEditingForm) && (answer == null || !answer(f))))
                         {
                             messages.Add(form.Text);
                             form.Close();
                         }
+                        // The editor is ready once it has finished setting up (on a timer of its own
+                        // after it is shown): its object type tree keeps the project's settings.
                         GeologyEditingForm editor = forms.OfType<GeologyEditingForm>().FirstOrDefault();
-                        if (editor != null && !closing)
+                        if (editor != null && !closing && ((ObjectTypeSelector)typeof(GeologyEditingForm).GetField("m_ObjectTypeSelector", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor)).MyUserProjectPersistence != null)
                         {
-                            closing = true;
                             if (!shown)
-                                work(folder, editor);
-                            shown = true;
-                            ((Button)typeof(GeologyEditingForm).GetField("m_CloseButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor)).PerformClick();
-                            closing = false;
+                            {
+                                // The user's work runs from the editor's message queue, so that this
+                                // timer goes on answering the dialogs it opens.
+                                shown = true;
+                                editor.BeginInvoke((Action)delegate
+                                {
+                                    try { work(folder, editor); }
+                                    catch (Exception e) { failure = e; }
+                                    worked = true;
+                                });
+                            }
+                            else if (worked)
+                            {
+                                closing = true;
+                                ((Button)typeof(GeologyEditingForm).GetField("m_CloseButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor)).PerformClick();
+                                closing = false;
+                            }
                         }
                     };
                     timer.Start();
                     ((MenuItem)typeof(TunnelProfileGeometry).GetField("menuItem5", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mainForm)).PerformClick();
                     timer.Stop();
 
+                    Assert.Null(failure);
                     Assert.True(shown);
                     Assert.Empty(messages);
                     Assert.Empty(Application.OpenForms.OfType<GeologyEditingForm>());
