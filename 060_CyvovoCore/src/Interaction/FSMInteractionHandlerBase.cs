@@ -39,6 +39,7 @@ namespace Cyvovo.Core.Interaction
                 return;
 
             m_Fsm.ResultReady += Fsm_ResultReady;
+            m_Fsm.FSMFinished += Fsm_FSMFinished;
             FsmManager.AddFSM(m_Fsm);
         }
 
@@ -52,9 +53,18 @@ namespace Cyvovo.Core.Interaction
                 return;
 
             fsm.ResultReady -= Fsm_ResultReady;
+            fsm.FSMFinished -= Fsm_FSMFinished;
             FsmManager.RemoveFSM(fsm);
             fsm.Abort();
             fsm.Dispose();
+        }
+
+        /// <summary>
+        /// A machine that reached its end finishes the interaction of its controller.
+        /// </summary>
+        private void Fsm_FSMFinished(object sender, FiniteStateMachine.StateExecutedEventArgs e)
+        {
+            ActiveController?.Finish();
         }
 
         private void Fsm_ResultReady(object sender, InteractionResultEventArgs e)

@@ -31,8 +31,10 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             public double minimumAngleBetweenRefLinkGeometry;
             public double maximumObjectHeightDeviation;
             /// <summary>The shortest a ref link may be (in plan): a shorter one gets no topology.</summary>
+            public bool hasMinimumRefLinkGeometricLength;
             public double minimumRefLinkGeometricLength;
             public bool testIfRefLinkZIsMissing;
+            public bool hasMinimumRefLinkGeometricLengthBetweenCoordinates;
             public double minimumRefLinkGeometricLengthBetweenCoordinates;
             public bool testForRefLinkGeometryPlaneGap;
             public bool testForRefLinkGeometryHeightGap;
@@ -49,10 +51,14 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             public bool validateGeometryAgainstAreaOfInterestPolygon;
             public double duplicatedGeometryMeanDistanceThreshold;
             public double duplicatedGeometryStandardDeviationThreshold;
+            public bool hasBufferZoneAroundEndNodes;
             public double bufferZoneAroundEndNodes;
             /// <summary>How far (in plan) a link end may lie from a node, or from another link, and still be connected to it.</summary>
             public double maxSnapDistance;
+            public bool hasMinimumDistanceBetweenObjects;
             public double minimumDistanceBetweenObjects;
+            public bool testDuplicateNodes;
+            public double duplicateNodesBufferZone;
             public double portSearchFactor;
             public bool autoMerge;
             public bool connectNetworkLevels;
@@ -116,6 +122,88 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         /// following points (exact for triangles and convex patches); the first one a point lies in gives its height.
         /// A point under no surface keeps its height.
         /// </summary>
+        /// <summary>
+        /// Checks the topology of the ref links: with <see cref="Options.checkEndNode"/> each end must be connected to
+        /// a node; every port must lead to a net element that is there; with <see cref="Options.testDuplicateNodes"/>
+        /// no two nodes may lie within the buffer zone of each other. Each fault is told in the user log.
+        /// </summary>
+        /// <returns>Whether no fault was found.</returns>
+        public static bool ValidateTopology(QuadriNetElementSet netElements, Options options)
+        {
+            if (null == netElements || 0 == netElements.Count)
+                return true;
+            nvdb.ProjectData project = netElements.GetItem(0).Project.NativeData;
+            bool valid = true;
+            for (int i = 0; i < netElements.Count; i++)
+            {
+                nvdb.NetElementData netElement = project.NetElements[netElements.GetItem(i).NetElementId];
+                foreach (nvdb.PortData port in netElement.Ports.Where(p => 0 != p.ConnectedNetElementId && !project.NetElements.ContainsKey(p.ConnectedNetElementId)))
+                    valid = Fault("Net element {0}: port {1} is connected to net element {2}, which is not there", netElement.Id, port.Number, port.ConnectedNetElementId);
+                if (netElement.IsNode)
+                    continue;
+                if (options.checkEndNode && !netElement.Ports.Any(p => p.Location <= 0.0 && 0 != p.ConnectedNetElementId))
+                    valid = Fault("Reference link {0}: its start is connected to no node", netElement.Id);
+                if (options.checkEndNode && !netElement.Ports.Any(p => p.Location >= 1.0 && 0 != p.ConnectedNetElementId))
+                    valid = Fault("Reference link {0}: its end is connected to no node", netElement.Id);
+            }
+            if (options.testDuplicateNodes)
+            {
+                List<nvdb.NetElementData> nodes = project.NetElements.Values.Where(n => n.IsNode && n.Points.Length > 0).ToList();
+                for (int i = 0; i < nodes.Count; i++)
+                    for (int j = i + 1; j < nodes.Count; j++)
+                        if (Distance(nodes[i].Points[0], nodes[j].Points[0]) <= options.duplicateNodesBufferZone)
+                            valid = Fault("Nodes {0} and {1} lie within {2} m of each other", nodes[i].Id, nodes[j].Id, options.duplicateNodesBufferZone);
+            }
+            return valid;
+        }
+
+        /// <summary>
+        /// Checks the geometry of the ref links: each has a line of two points or more; with the options' checks on,
+        /// it is no shorter than the shortest length, its following points lie no nearer than the shortest distance,
+        /// and every point has a height. Each fault is told in the user log.
+        /// </summary>
+        /// <returns>Whether no fault was found.</returns>
+        public static bool ValidateGeometry(QuadriNetElementSet netElements, Options options)
+        {
+            if (null == netElements || 0 == netElements.Count)
+                return true;
+            nvdb.ProjectData project = netElements.GetItem(0).Project.NativeData;
+            bool valid = true;
+            for (int i = 0; i < netElements.Count; i++)
+            {
+                nvdb.NetElementData link = project.NetElements[netElements.GetItem(i).NetElementId];
+                if (link.IsNode)
+                    continue;
+                if (link.Points.Length < 2)
+                {
+                    valid = Fault("Reference link {0} has no line", link.Id);
+                    continue;
+                }
+                if (options.hasMinimumRefLinkGeometricLength && Length(link.Points) < options.minimumRefLinkGeometricLength)
+                    valid = Fault("Reference link {0} is shorter than {1} m", link.Id, options.minimumRefLinkGeometricLength);
+                for (int p = 1; options.hasMinimumRefLinkGeometricLengthBetweenCoordinates && p < link.Points.Length; p++)
+                    if (Distance(link.Points[p - 1], link.Points[p]) < options.minimumRefLinkGeometricLengthBetweenCoordinates)
+                        valid = Fault("Reference link {0}: its points {1} and {2} lie nearer than {3} m", link.Id, p, p + 1, options.minimumRefLinkGeometricLengthBetweenCoordinates);
+                if (options.testIfRefLinkZIsMissing && link.Points.Any(point => point.Length < 3 || double.IsNaN(point[2])))
+                    valid = Fault("Reference link {0} has points without a height", link.Id);
+            }
+            return valid;
+        }
+
+        /// <summary>
+        /// Ends the editing of the lines that show, while a link is edited, where it connects: no such lines are
+        /// kept here, so there is nothing to take away.
+        /// </summary>
+        public static void EndEditConnectionLines()
+        {
+        }
+
+        private static bool Fault(string format, params object[] args)
+        {
+            Cyvovo.Core.Application.ApplicationBase.GetUserLogger(typeof(TopologyNetworkManager)).Error(string.Format(format, args));
+            return false;
+        }
+
         public static void SetElevation(QuadriFeatureQuery sourceQuery, QuadriModel sourceModel, QuadriNetElementSet netElements, bool setElevationToAllPoints)
         {
             if (null == sourceModel || null == netElements || 0 == netElements.Count)

@@ -26,7 +26,7 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
     /// The camera looks at the objects along its direction. The Edit chunk's Find searches its model for an id, and
     /// Cut, Copy and Paste take the selected features to the clipboard and copy them into the active model.
     /// </summary>
-    public abstract class OsgWindow : GraphicalWindow, IFindSupport, IClipboardSupport
+    public abstract partial class OsgWindow : GraphicalWindow, IFindSupport, IClipboardSupport
     {
         /// <summary>The clipboard format of copied features: their model's id and their ids.</summary>
         private const string FeaturesFormat = "QuadriFeatures";
@@ -307,6 +307,7 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         {
             base.OnPaint(e);
             DrawScene();
+            DrawShapes(e.Graphics);
         }
 
         protected override void Dispose(bool disposing)

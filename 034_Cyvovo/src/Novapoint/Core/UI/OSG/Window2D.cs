@@ -33,6 +33,31 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             SetCamera(viewPoint, direction, up);
         }
 
+        protected override double WorldPerPixel
+        {
+            get { return m_ViewToWorldScale; }
+        }
+
+        /// <summary>
+        /// The camera looks down on the plan: the middle of the view shows the point below it, the view's up the
+        /// camera's up, each pixel the scale's units of the world.
+        /// </summary>
+        protected override bool TryViewToWorld(System.Drawing.Point viewPoint, out Point3D world)
+        {
+            Vec3D up = CameraUpVector;
+            double dx = (viewPoint.X - ClientSize.Width / 2.0) * m_ViewToWorldScale, dy = (ClientSize.Height / 2.0 - viewPoint.Y) * m_ViewToWorldScale;
+            world = new Point3D(CameraPosition.X + dx * up.Y + dy * up.X, CameraPosition.Y - dx * up.X + dy * up.Y, 0.0);
+            return true;
+        }
+
+        protected override System.Drawing.PointF WorldToView(double x, double y)
+        {
+            Vec3D up = CameraUpVector;
+            double wx = x - CameraPosition.X, wy = y - CameraPosition.Y;
+            double dx = (wx * up.Y - wy * up.X) / m_ViewToWorldScale, dy = (wx * up.X + wy * up.Y) / m_ViewToWorldScale;
+            return new System.Drawing.PointF((float)(ClientSize.Width / 2.0 + dx), (float)(ClientSize.Height / 2.0 - dy));
+        }
+
         protected override double DistanceToSee(double radius)
         {
             // The orthogonal camera sees the same at any distance: the scale makes the sphere fit the view.

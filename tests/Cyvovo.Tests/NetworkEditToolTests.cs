@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Binder = Cyvovo.Novapoint.Core.Binder;
+using System.Windows.Forms;
+using System.Xml;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.Interaction.Configuration;
+using Cyvovo.Core.Selection;
+using Cyvovo.Core.UI;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
+using Cyvovo.Novapoint.Core.NetworkTools;
+using Cyvovo.Novapoint.Core.UI.OSG;
+using Cyvovo.Novapoint.Extensions.RoadNetworkEditor;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The Tasks tab's Edit Network: in a plan window of a model of the shipped feature catalogue, ref links drawn with
+    /// the options panel's ref link type and edited through the network context menu the right button opens.
+    /// </summary>
+    public class NetworkEditToolTests
+    {
+        /// <summary>Runs the test with the Edit Network button's tool active on a new model of the shipped catalogue,
+        /// shown in a plan window, one metre a pixel.</summary>
+        private static void InPlanWindow(Action<NetworkEditTool, Window2D, QuadriModel, Binder> test)
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
+            new InteractionHandlersSectionHandler().Read(configuration.GetElementsByTagName("InteractionHandlers")[0], path);
+            if (application.UI.WindowManager.FindWindowDefinitionByType(typeof(Window2D).FullName) == null)
+                Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
+            XmlDocument catalogue = new XmlDocument();
+            catalogue.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "Default.xml"));
+
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", catalogue.DocumentElement.InnerXml, (model, folder) =>
+            {
+                Binder current = Binder.Current;
+                var window = (Window2D)NovapointCreator.Instance.OpenNewWindow(application.UI.WindowManager.FindWindowDefinitionByType(typeof(Window2D).FullName), model, "Roads");
+                using (var binder = new Binder(Path.Combine(folder, "Project" + Binder.FileExtension)))
+                using (var host = new Form { ClientSize = new System.Drawing.Size(400, 300) })
+                {
+                    Binder.Current = binder;
+                    window.Dock = DockStyle.Fill;
+                    host.Controls.Add(window);
+                    host.Show();
+                    var button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksNetworkEditButton");
+                    application.ActionManager.Find(button.GetAttribute("ActionID")).Execute();
+                    var tool = (NetworkEditTool)application.ToolManager.ActiveTool;
+                    try
+                    {
+                        test(tool, window, model, binder);
+                    }
+                    finally
+                    {
+                        // Finished, as the finish chunk does (a cancel would ask whether to take the edits back).
+                        application.ToolManager.ConfirmActiveComprehensiveTool();
+                        SelectManager.Instance.ClearCurrentSelection();
+                        application.UI.WindowManager.Windows.Remove(window);
+                        window.Dispose();
+                        Binder.Current = current;
+                    }
+                }
+            });
+        }
+
+        /// <summary>The mouse x pixels right of and y above the point (200, 150) of the plan window (a metre a pixel): moved there, then the button released.</summary>
+        private static void Click(Window2D window, double x, double y, MouseButtons button = MouseButtons.Left)
+        {
+            var at = new MouseEventArgs(MouseButtons.None, 0, 200 + (int)x, 150 - (int)y, 0);
+            typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { at });
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { new MouseEventArgs(button, 1, at.X, at.Y, 0) });
+        }
+
+        private static void Key(Window2D window, Keys key)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { new KeyEventArgs(key) });
+        }
+
+        /// <summary>Chooses the tool of the object in the network context menu the right button opened.</summary>
+        private static void Choose(object item, string tool)
+        {
+            var menu = ((Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM.FSM)ApplicationBase.Instance.FsmManager.Current).ContextMenu;
+            ToolStripMenuItem objectItem = menu.Items.OfType<ToolStripMenuItem>()
+                .Single(i => i.Tag is System.Collections.Generic.KeyValuePair<Cyvovo.Core.Model.SelectedItemBase, int> entry && entry.Key.ObjectItem.Equals(item));
+            objectItem.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == tool).PerformClick();
+        }
+
+        private static System.Collections.Generic.List<QuadriRefLink> Links(QuadriModel model)
+        {
+            QuadriNetElementSet netElements = model.Project.GetCompleteNetElementSet();
+            return Enumerable.Range(0, netElements.Count).Select(netElements.GetItem).OfType<QuadriRefLink>().ToList();
+        }
+
+        [Fact]
+        public void ALinkDrawnInThePlanWindowIsSplitFromTheContextMenu()
+        {
+            InPlanWindow((tool, window, model, binder) =>
+            {
+                // The options panel offers the shipped ref link type: its button starts drawing.
+                var panel = new NetworkRefLinkTypeRibbonControl();
+                typeof(RibbonToolOptionsControl).GetProperty("Options").GetSetMethod(true).Invoke(panel, new object[] { tool.Options });
+                panel.OnToolActivated();
+                var type = (UiRibbonButton)panel.RibbonChunkItem.RibbonChunkItems.Single();
+                Assert.Equal("Reference link", type.Text);
+                type.PerformClick();
+
+                Click(window, -100, 0);
+                Click(window, 100, 0);
+                Key(window, Keys.Enter);
+                QuadriRefLink link = Assert.Single(Links(model));
+                Assert.Equal(200.0, link.Length, 6);
+
+                // The right button on the link offers its tools; the split tool splits it where the link is clicked.
+                Click(window, 0, 0, MouseButtons.Right);
+                Choose(link, "Split ref link");
+                Click(window, 50, 0);
+                Key(window, Keys.Enter);
+                Assert.Equal(2, Links(model).Count);
+                // The split tool takes the next split until Escape ends it: the right button opens the menu again.
+                Key(window, Keys.Escape);
+                Assert.IsType<Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+                QuadriRefLink west = Links(model).Single(l => l.GetPointAt(0.0).Value.X < 0);
+                Assert.Equal(150.0, west.Length, 6);
+            });
+        }
+    }
+}
