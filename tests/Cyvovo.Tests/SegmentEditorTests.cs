@@ -307,7 +307,7 @@ namespace Cyvovo.Tests
         {
             string[] tools = RunInViewer<NumberingFormJob>();
 
-            Assert.Equal(new[] { "Numbering delstrekning", "Numbering sekvens", "Numbering delstrekning", "True" }, tools);
+            Assert.Equal(new[] { "Number the sub sections", "Number the sequence", "Number the sub sections", "True" }, tools);
         }
 
         public class EditAttributeJob : ViewerJob
