@@ -558,6 +558,10 @@ namespace Cyvovo.Novapoint.Core.UI
 
         private void radioButtons_CheckedChanged(object sender, EventArgs e)
         {
+            if (((RadioButton)sender).Checked)
+            {
+                m_CheckedByPress = Control.MouseButtons != MouseButtons.None ? (RadioButton)sender : null;
+            }
             if (radioButtonTasks.Checked)
             {
                 ActivePage = TabPages.Tasks;
@@ -857,6 +861,14 @@ namespace Cyvovo.Novapoint.Core.UI
         private void radioButtons_MouseDown(object sender, MouseEventArgs e)
         {
             RadioButton rb = (RadioButton)sender;
+            // Under Mono a radio button checks itself as the press gives it the focus, before this
+            // handler: it was not checked before the press, so the press is no uncheck.
+            if (rb == m_CheckedByPress)
+            {
+                m_CheckedByPress = null;
+                radioButtonTasks.Tag = radioButtonFeatureTypes.Tag = radioButtonLocation.Tag = null;
+                return;
+            }
             PrepareUncheckTabButtons(rb);
         }
 
@@ -1488,6 +1500,11 @@ namespace Cyvovo.Novapoint.Core.UI
         /// from CheckedChanged events.
         /// </summary>
         private bool m_PageUpdating = false;
+
+        /// <summary>
+        /// The tab button checked while a mouse button was down (Mono checks it as it takes the focus).
+        /// </summary>
+        private RadioButton m_CheckedByPress;
 
         internal QueryGridSetupBase m_TaskGridSetup = null;
         internal LocationGridSetup m_LocationGridSetup = null;
