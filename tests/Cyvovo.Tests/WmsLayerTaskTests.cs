@@ -55,7 +55,10 @@ namespace Cyvovo.Tests
                         byte[] bytes;
                         Query(context.Request.Url.Query).TryGetValue("REQUEST", out string request);
                         if (request == "GetCapabilities" || (request == null && !context.Request.Url.AbsolutePath.EndsWith(".png")))
+                        {
                             bytes = Encoding.UTF8.GetBytes(capabilities);
+                            context.Response.ContentType = "text/xml";
+                        }
                         else
                             using (var picture = new Bitmap(256, 256))
                             using (Graphics graphics = Graphics.FromImage(picture))

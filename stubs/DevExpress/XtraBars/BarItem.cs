@@ -55,6 +55,8 @@ namespace DevExpress.XtraBars
                 UpdateShown();
                 // A ribbon group shows only the links visible when it was laid out: it is laid out again.
                 if (changed) (Manager as Ribbon.RibbonBarManager)?.Ribbon?.LayoutChanged();
+                // An item no manager holds is laid out again where its links show.
+                if (changed && Manager == null) foreach (var link in Links) link.OwnerChanged?.Invoke();
             }
         }
 

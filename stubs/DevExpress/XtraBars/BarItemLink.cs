@@ -12,6 +12,9 @@ namespace DevExpress.XtraBars
 
         public BarItem Item { get; private set; }
 
+        /// <summary>Lays out again the bar, menu or ribbon group the link shows in.</summary>
+        internal System.Action OwnerChanged { get; set; }
+
         public bool BeginGroup { get; set; }
 
         public bool ActAsButtonGroup { get; set; }

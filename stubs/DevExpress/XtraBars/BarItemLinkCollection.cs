@@ -54,7 +54,11 @@ namespace DevExpress.XtraBars
         protected override void InsertItem(int index, BarItemLink item)
         {
             base.InsertItem(index, item);
-            if (m_changed != null) item.Item.Links.Add(item);
+            if (m_changed != null)
+            {
+                item.OwnerChanged = m_changed;
+                item.Item.Links.Add(item);
+            }
             m_changed?.Invoke();
         }
 

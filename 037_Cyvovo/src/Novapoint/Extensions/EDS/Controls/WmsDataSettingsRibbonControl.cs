@@ -57,6 +57,30 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Controls
         };
         #endregion
 
+        #region Constructor
+        /// <summary>
+        /// Builds the panel: the coordinate system the map is asked in (of those the service offers), the model's own
+        /// beside it, and the button that fetches the map again.
+        /// </summary>
+        public WmsDataSettingsRibbonControl()
+        {
+            RibbonChunkItem = new UiStripLayout { LayoutDirection = UiLayoutDirection.Vertical, ItemSpacing = 4 };
+            m_CrsCombobox = new UiRibbonComboBox("WmsCrs") { Caption = Resources.WmsTaskCrsPropertyCaption, DisplaySize = new System.Drawing.Size(260, 22) };
+            m_CrsCombobox.SelectedItemChanged += m_CrsCombobox_SelectedItemChanged;
+            m_CrsQuadriValueLabel = new UiRibbonLabel(" ");
+            m_RefreshDataButton = new UiRibbonButton(Resources.WmsDataSettingsRibbonControl_RefreshDataButton_Title);
+            m_RefreshDataButton.Clicked += m_RefreshDataButton_Clicked;
+            RibbonChunkItem.RibbonChunkItems.Add(m_CrsCombobox);
+            RibbonChunkItem.RibbonChunkItems.Add(m_CrsQuadriValueLabel);
+            RibbonChunkItem.RibbonChunkItems.Add(m_RefreshDataButton);
+        }
+
+        public override Type ToolOptionsType
+        {
+            get { return typeof(WmsToolOptions); }
+        }
+        #endregion
+
         #region RibbonToolOptionsControl
         /// <summary>
         /// Is used to initialize the ribbon control when the tool is activated

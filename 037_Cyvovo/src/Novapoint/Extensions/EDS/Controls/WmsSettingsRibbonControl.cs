@@ -41,7 +41,37 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Controls
 
         #endregion
 
+        #region Constructor
+
+        /// <summary>
+        /// Builds the panel: the service URL (typed), the Layers button that opens the layer selection of the service,
+        /// and the layers chosen.
+        /// </summary>
+        public WmsSettingsRibbonControl()
+        {
+            RibbonChunkItem = new UiStripLayout { LayoutDirection = UiLayoutDirection.Vertical, ItemSpacing = 4 };
+            m_UrlCombobox = new UiRibbonComboBox("WmsUrl") { Editable = true, Caption = Resources.WmsTaskUrlPropertyCaption, DisplaySize = new Size(260, 22) };
+            m_UrlCombobox.TextChanged += m_UrlCombobox_TextChanged;
+            m_LayersButton = new UiRibbonButton(Resources.WmsTaskLayersPropertyCaption) { Image = Resources.Layers_16 };
+            m_LayersButton.Clicked += m_LayersButton_Clicked;
+            m_LayersLabel = new UiRibbonLabel(Resources.WmsTaskLayersPropertyCaption + ":");
+            m_LayersLabelDynamic = new UiRibbonLabel(Resources.WmsSettingsLayersLabelNoLayersSelected);
+            var layers = new UiStripLayout { LayoutDirection = UiLayoutDirection.Horizontal, ItemSpacing = 6 };
+            layers.RibbonChunkItems.Add(m_LayersButton);
+            layers.RibbonChunkItems.Add(m_LayersLabel);
+            layers.RibbonChunkItems.Add(m_LayersLabelDynamic);
+            RibbonChunkItem.RibbonChunkItems.Add(m_UrlCombobox);
+            RibbonChunkItem.RibbonChunkItems.Add(layers);
+        }
+
+        #endregion
+
         #region Functions
+
+        public override Type ToolOptionsType
+        {
+            get { return typeof(WmsToolOptions); }
+        }
 
         public override void OnToolActivated()
         {
