@@ -24,8 +24,9 @@ namespace Cyvovo.Tests
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
+            // (each read of the configuration registers its panels again: those of the last read are used)
             UiRibbonChunk chunk = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab")
-                .RibbonChunks.First(c => c.ID == "TasksExternalDataChunk");
+                .RibbonChunks.Last(c => c.ID == "TasksExternalDataChunk");
             using (var server = new WmsLayerTaskTests.MapServer("<?xml version=\"1.0\"?><WMT_MS_Capabilities version=\"1.1.1\"><Capability><Layer><Title>Base</Title>" +
                 "<SRS>EPSG:25832</SRS><Layer><Name>roads</Name><Title>Roads</Title></Layer></Layer></Capability></WMT_MS_Capabilities>"))
                 RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\" />", (model, folder) =>
@@ -33,7 +34,7 @@ namespace Cyvovo.Tests
                     model.Information.AreaOfInterest = new Polygon2D(new[] { new Point2D(1000, 2000), new Point2D(1100, 2000), new Point2D(1100, 2050), new Point2D(1000, 2050) });
                     application.ActionManager.Find("Cyvovo.Novapoint.Extensions.EDS.Tools.WmsTool").Execute();
                     var items = chunk.RibbonChunkItems.SelectMany(item => new[] { item }.Concat(item.RibbonChunkItems).Concat(item.RibbonChunkItems.SelectMany(i => i.RibbonChunkItems))).ToList();
-                    items.OfType<UiRibbonComboBox>().Single(box => box.Caption == "WMS URL" && box.Visible).Text = server.Url;
+                    items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "WMS URL" && box.Visible).Text = server.Url;
                     ServerExplorerTests.ServerExplorerJob.Answering<WmsLayerSelectionForm>(form =>
                     {
                         var layers = (SandGrid)form.Controls.Find("sandGridLayers", true).Single();
@@ -45,8 +46,8 @@ namespace Cyvovo.Tests
                         }
                         layers.Rows.Cast<GridRow>().SelectMany(row => row.NestedRows.Cast<GridRow>()).Single(row => row.Cells.Cast<GridCell>().Any(cell => cell.Text == "roads")).Checked = true;
                         ((Button)form.Controls.Find("buttonOK", true).Single()).PerformClick();
-                    }, () => items.OfType<UiRibbonButton>().Single(button => button.Text == "Layers" && button.Visible).PerformClick());
-                    UiRibbonComboBox crs = items.OfType<UiRibbonComboBox>().Single(box => box.Caption == "Coordinate system" && box.Visible);
+                    }, () => items.OfType<UiRibbonButton>().Last(button => button.Text == "Layers" && button.Visible).PerformClick());
+                    UiRibbonComboBox crs = items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "Coordinate system" && box.Visible);
                     crs.SelectedItem = crs.RibbonChunkItems.Single(item => "EPSG:25832".Equals(item.Tag));
                     UiRibbonToolManager.FinishComprehensiveAction.Execute();
 
