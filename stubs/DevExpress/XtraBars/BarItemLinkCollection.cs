@@ -56,8 +56,8 @@ namespace DevExpress.XtraBars
             base.InsertItem(index, item);
             if (m_changed != null)
             {
-                item.OwnerChanged = m_changed;
                 item.Item.Links.Add(item);
+                item.Changed = m_changed;
             }
             m_changed?.Invoke();
         }
