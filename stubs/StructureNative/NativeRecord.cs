@@ -137,10 +137,13 @@ namespace CyvoVo.Novapoint.DomainSupport.Structure
         }
 
         /// <summary>
-        /// Gives the target the values of the source, its parts' values and its cells.
+        /// Gives the target the values of the source, its parts' values and its cells (a record
+        /// given itself keeps them).
         /// </summary>
         public static void CopyValues(void* source, void* target)
         {
+            if (source == target)
+                return;
             NativeRecord from = NativeHeap.Get<NativeRecord>(source), to = NativeHeap.Get<NativeRecord>(target);
             to.m_values.Clear();
             foreach (KeyValuePair<string, object> value in from.m_values)
