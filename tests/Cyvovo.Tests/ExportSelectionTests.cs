@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Tools;
+using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Tools;
 using Xunit;
 
@@ -57,8 +58,17 @@ namespace Cyvovo.Tests
                 UiRibbonChunkItem selector = FinishChunkTests.Item(tasks, "FeaturesSelectorButton");
                 Assert.Equal("Features selector (0)", selector.Text);
 
-                ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true);
-                Assert.Equal("Features selector (2)", selector.Text);
+                // The dialog's feature type page: the type rows are chosen by their check boxes.
+                bool checkBoxes = false;
+                ChooseFeatures(tasks, dialog =>
+                {
+                    ImportExportProcessTests.Controls(dialog).OfType<FeatureQueryControl>().Single().ActivePage = QueryControlBase.TabPages.FeatureTypes;
+                    var grid = ImportExportProcessTests.Controls(dialog).OfType<Divelements.SandGrid.SandGrid>().Single(g => g.Name == "gridSelection");
+                    checkBoxes = grid.CheckBoxes;
+                    grid.Rows.Cast<Divelements.SandGrid.GridRow>().Single(r => (r.GetType().GetProperty("FeatureType")?.GetValue(r) as QuadriFeatureTypeItem)?.Name == "Point").Checked = true;
+                });
+                Assert.True(checkBoxes);
+                Assert.Equal("Features selector (1)", selector.Text);
 
                 // The file the save dialog would give.
                 var save = (SaveFileTool)tool.FindToolOfType(typeof(SaveFileTool));
@@ -71,7 +81,7 @@ namespace Cyvovo.Tests
                     Application.DoEvents();
                 Assert.False(tool.IsActive);
 
-                Assert.Equal(new[] { "P1", "L1" }, ImportExportProcessTests.Read(model, output).Select(f => f.Name));
+                Assert.Equal(new[] { "P1" }, ImportExportProcessTests.Read(model, output).Select(f => f.Name));
             });
         }
     }

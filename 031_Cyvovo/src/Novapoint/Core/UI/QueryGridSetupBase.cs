@@ -211,9 +211,11 @@ namespace Cyvovo.Novapoint.Core.UI
             GetDefaultSort(out m_SortColumn, out m_SortDirection);
         }
 
-        /// <summary>Sets the grid up for the setup's rows (check boxes, edit modes) each time it is shown.</summary>
+        /// <summary>Sets the grid up for the setup's rows (check boxes, edit modes) each time it is shown: rows are chosen by
+        /// their check boxes unless a setup says otherwise.</summary>
         protected virtual void InitializeGrid(QueryGrid queryGrid)
         {
+            queryGrid.CheckBoxes = true;
         }
 
         protected abstract void InitializeColumns(List<GridColumn> columns);
