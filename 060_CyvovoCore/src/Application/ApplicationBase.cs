@@ -215,6 +215,12 @@ namespace Cyvovo.Core.Application
 
         private void ApplicationIdle(object sender, EventArgs e)
         {
+            // Mono raises Idle from every thread's message loop (a progress dialog's own thread too), where
+            // .NET raises it on the thread that subscribed: action state is the main thread's.
+            if (!m_MainThreadDispatcher.CheckAccess())
+            {
+                return;
+            }
             PerformActionUpdate();
         }
 
