@@ -10,11 +10,14 @@ using Cyvovo.Core.Log;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
+using Cyvovo.Core.Templates;
 using Cyvovo.Core.Tools;
+using Cyvovo.Core.UI.Wizards;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Properties;
+using Cyvovo.Novapoint.Tasks;
 using Cyvovo.Novapoint.Tools.FillClasses;
 
 namespace Cyvovo.Novapoint.Tools
@@ -43,6 +46,33 @@ namespace Cyvovo.Novapoint.Tools
       get
       {
         return (FieldCodeSetToolOptions) base.Options;
+      }
+    }
+
+    /// <inheritdoc />
+    protected override void Enter()
+    {
+      base.Enter();
+
+      // A new set takes its standard from the task template of its type: the default one (the
+      // installed default, or the one the user chose last).
+      if (((ITaskCreator) this).CreatorIsActive())
+      {
+        new TaskTemplateHelper(this, ShowWizard).SelectDefaultTemplate();
+      }
+    }
+
+    /// <summary>
+    /// Shows the wizard of a template (e.g. reading a field code file into the set); false when it
+    /// is cancelled.
+    /// </summary>
+    private static bool ShowWizard(Template filledTemplate)
+    {
+      var wizard = new Cyvovo.Core.UI.Wizards.Wizard(filledTemplate.WizardName);
+      wizard.SetupPages(filledTemplate.WizardPageClassIDs);
+      using (var wizardForm = new WizardForm { Wizard = wizard, DataContainers = filledTemplate.DataContainers })
+      {
+        return wizardForm.ShowDialog() == DialogResult.OK;
       }
     }
 
