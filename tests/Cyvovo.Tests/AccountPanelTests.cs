@@ -20,55 +20,30 @@ namespace Cyvovo.Tests
         /// Watches the viewer started in its own application domain: once its main window is shown,
         /// opens the backstage, notes the account page's sign-in button and leaves by Exit.
         /// </summary>
-        private class BackstageProbe : MarshalByRefObject
+        private class BackstageProbe : ViewerJob
         {
             public string SignInText { get; private set; }
 
-            public void OpenBackstageWhenShown()
+            protected override void Run()
             {
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (sender, e) =>
-                {
-                    Form mainForm = ApplicationBase.Instance?.MainForm;
-                    if (mainForm == null || !mainForm.Visible)
-                        return;
-                    timer.Stop();
-                    try
-                    {
-                        DevExpressRibbonDriver.OpenBackstage();
-                        AccountPanel panel = ApplicationBase.Instance.UI.Driver.RibbonDriver.Backstage.ActiveTabControls.OfType<AccountPanel>().SingleOrDefault();
-                        Button signIn = panel?.Controls.Find("m_signInButton", true).OfType<Button>().SingleOrDefault();
-                        SignInText = signIn != null && signIn.Visible ? signIn.Text : null;
-                    }
-                    catch (Exception ex)
-                    {
-                        SignInText = ex.ToString();
-                    }
-                    finally
-                    {
-                        ApplicationBase.Exit();
-                    }
-                };
-                timer.Start();
+                DevExpressRibbonDriver.OpenBackstage();
+                AccountPanel panel = ApplicationBase.Instance.UI.Driver.RibbonDriver.Backstage.ActiveTabControls.OfType<AccountPanel>().SingleOrDefault();
+                Button signIn = panel?.Controls.Find("m_signInButton", true).OfType<Button>().SingleOrDefault();
+                SignInText = signIn != null && signIn.Visible ? signIn.Text : null;
             }
         }
 
         [Fact]
         public void TheBackstageOfAViewerWithoutLicenceShowsTheAccountPageWithItsSignIn()
         {
-            string program = typeof(NovapointViewer).Assembly.Location;
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
-            try
+            using (var viewer = new ViewerDomain())
             {
-                var probe = (BackstageProbe)domain.CreateInstanceAndUnwrap(typeof(BackstageProbe).Assembly.FullName, typeof(BackstageProbe).FullName);
-                probe.OpenBackstageWhenShown();
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+                var probe = viewer.Create<BackstageProbe>();
+                probe.RunWhenShown();
+                viewer.Run();
 
+                Assert.True(probe.Error == null, probe.Error);
                 Assert.Equal("Sign In", probe.SignInText);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
             }
         }
     }

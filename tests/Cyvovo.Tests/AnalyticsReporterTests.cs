@@ -113,21 +113,15 @@ namespace Cyvovo.Tests
         [Fact]
         public void TheStartedViewerReportsAnActionRunToTheAnalyticsServiceWithTheAppValues()
         {
-            string program = typeof(NovapointViewer).Assembly.Location;
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
-            try
+            using (var viewer = new ViewerDomain())
             {
-                var probe = (ActionReportProbe)domain.CreateInstanceAndUnwrap(typeof(ActionReportProbe).Assembly.FullName, typeof(ActionReportProbe).FullName);
+                var probe = viewer.Create<ActionReportProbe>();
                 probe.ExitWhenShown();
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+                viewer.Run();
 
                 Assert.True(probe.Error == null, probe.Error);
                 Assert.Equal("Exit", probe.Reported[0]);
                 Assert.Equal(probe.Product, probe.Reported[1] + " " + probe.Reported[2]);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
             }
         }
     }

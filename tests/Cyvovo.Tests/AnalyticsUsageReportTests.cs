@@ -24,37 +24,16 @@ namespace Cyvovo.Tests
         /// Watches the viewer started in its own application domain: once its main window is shown, runs
         /// the report the delayed report runs when its wait is over, notes the product and leaves by Exit.
         /// </summary>
-        private class ReportProbe : MarshalByRefObject
+        private class ReportProbe : ViewerJob
         {
             public string Product { get; private set; }
             public string LicenseMode { get; private set; }
-            public string Error { get; private set; }
 
-            public void ReportWhenShown()
+            protected override void Run()
             {
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (sender, e) =>
-                {
-                    Form mainForm = ApplicationBase.Instance?.MainForm;
-                    if (mainForm == null || !mainForm.Visible)
-                        return;
-                    timer.Stop();
-                    try
-                    {
-                        AccessReportManager.Create().GetReportService().StartReport();
-                        Product = Application.ProductName + " " + Application.ProductVersion;
-                        LicenseMode = AccessReportHelper.GetLicenseMode(Cyvovo.Novapoint.Novapoint.Instance.NovapointLicense.LicenseMode);
-                    }
-                    catch (Exception ex)
-                    {
-                        Error = ex.ToString();
-                    }
-                    finally
-                    {
-                        ApplicationBase.Exit();
-                    }
-                };
-                timer.Start();
+                AccessReportManager.Create().GetReportService().StartReport();
+                Product = Application.ProductName + " " + Application.ProductVersion;
+                LicenseMode = AccessReportHelper.GetLicenseMode(Cyvovo.Novapoint.Novapoint.Instance.NovapointLicense.LicenseMode);
             }
         }
 
@@ -91,7 +70,6 @@ namespace Cyvovo.Tests
             var listener = new HttpListener();
             listener.Prefixes.Add("http://localhost:" + port + "/smartflow/");
             listener.Start();
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
             try
             {
                 Task<string[]> received = Task.Run(() =>
@@ -102,21 +80,23 @@ namespace Cyvovo.Tests
                     context.Response.Close();
                     return new[] { context.Request.Headers["Authorization"], body };
                 });
-                var probe = (ReportProbe)domain.CreateInstanceAndUnwrap(typeof(ReportProbe).Assembly.FullName, typeof(ReportProbe).FullName);
-                probe.ReportWhenShown();
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR", "--environment:QA" });
+                using (var viewer = new ViewerDomain())
+                {
+                    var probe = viewer.Create<ReportProbe>();
+                    probe.RunWhenShown();
+                    viewer.Run("--environment:QA");
 
-                Assert.True(probe.Error == null, probe.Error);
-                Assert.True(received.Wait(10000));
-                Assert.Equal("Basic " + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("report-user:report-secret")), received.Result[0]);
-                JObject report = JObject.Parse(received.Result[1]);
-                Assert.Equal(probe.Product, report["ProductName"] + " " + report["ProductVersion"]);
-                Assert.Equal("0", (string)report["Fields"]["EventType"]);
-                Assert.Equal(probe.LicenseMode, (string)report["Fields"]["LicenseType"]);
+                    Assert.True(probe.Error == null, probe.Error);
+                    Assert.True(received.Wait(10000));
+                    Assert.Equal("Basic " + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("report-user:report-secret")), received.Result[0]);
+                    JObject report = JObject.Parse(received.Result[1]);
+                    Assert.Equal(probe.Product, report["ProductName"] + " " + report["ProductVersion"]);
+                    Assert.Equal("0", (string)report["Fields"]["EventType"]);
+                    Assert.Equal(probe.LicenseMode, (string)report["Fields"]["LicenseType"]);
+                }
             }
             finally
             {
-                AppDomain.Unload(domain);
                 listener.Close();
                 File.Delete(environmentFile);
                 File.Delete(credentialsFile);

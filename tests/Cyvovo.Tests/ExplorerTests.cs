@@ -26,39 +26,8 @@ namespace Cyvovo.Tests
         /// <summary>
         /// Once the viewer's main window is shown: makes a binder of two models, opens the explorer and uses it.
         /// </summary>
-        public class ExplorerJob : MarshalByRefObject
+        public class ExplorerJob : ViewerJob
         {
-            private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ExplorerTests_" + Guid.NewGuid().ToString("N"));
-
-            public string[] Result { get; private set; }
-
-            public string Error { get; private set; }
-
-            public void RunWhenShown()
-            {
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (sender, e) =>
-                {
-                    if (ApplicationBase.Instance?.MainForm == null || !ApplicationBase.Instance.MainForm.Visible)
-                        return;
-                    timer.Stop();
-                    try
-                    {
-                        Run();
-                    }
-                    catch (Exception ex)
-                    {
-                        Error = ex.ToString();
-                    }
-                    finally
-                    {
-                        ApplicationBase.Exit();
-                        try { Directory.Delete(m_Folder, true); } catch (IOException) { }
-                    }
-                };
-                timer.Start();
-            }
-
             /// <summary>Runs the entry of the node's context menu, handing the dialog it opens to <paramref name="inDialog"/>.</summary>
             private static void Choose<TDialog>(ExplorerViewContainer explorer, GridRow row, string entry, Action<TDialog> inDialog) where TDialog : Form
             {
@@ -93,19 +62,19 @@ namespace Cyvovo.Tests
                 return rows.Cast<GridRow>().Select(row => row.Cells[0].Text);
             }
 
-            private void Run()
+            protected override void Run()
             {
                 ActionManager actions = ApplicationBase.Instance.ActionManager;
-                Directory.CreateDirectory(m_Folder);
-                string registryFile = Path.Combine(m_Folder, "Roads.xml");
+                Directory.CreateDirectory(Folder);
+                string registryFile = Path.Combine(Folder, "Roads.xml");
                 File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ExplorerTests\">" +
                     "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
                 var args = new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile };
                 string templateName = "Junction " + Guid.NewGuid().ToString("N");
-                using (var binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
                 {
-                    QuadriModel source = QuadriModel.CreateNew(Path.Combine(m_Folder, "Source" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
-                    QuadriModel target = QuadriModel.CreateNew(Path.Combine(m_Folder, "Target" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
+                    QuadriModel source = QuadriModel.CreateNew(Path.Combine(Folder, "Source" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
+                    QuadriModel target = QuadriModel.CreateNew(Path.Combine(Folder, "Target" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
                     source.TaskRoot.CreateTaskFolder("Design").CreateTaskFolder("Roads").CreateTaskFolder("Ramps");
                     binder.Models.Add(source);
                     binder.Models.Add(target);
@@ -165,7 +134,7 @@ namespace Cyvovo.Tests
                         QuadriCompositeTaskDefinition documents = source.EnsureDocumentRoot();
                         GridRow documentsRow = sourceRow.NestedRows[0].NestedRows.Cast<GridRow>().Single(row => explorer.Tree.GetRowNode(row).Tag == documents);
                         explorer.Tree.SelectElement(documentsRow);
-                        string report = Path.Combine(m_Folder, "report.txt");
+                        string report = Path.Combine(Folder, "report.txt");
                         File.WriteAllText(report, "Site report");
                         actions.Find("Cyvovo.Novapoint.Tools.ProjectDocumentTool").Execute();
                         Application.DoEvents();
@@ -208,20 +177,14 @@ namespace Cyvovo.Tests
         [Fact]
         public void TheExplorerListsTheModelsTasksAndItsMenusRunTheActionsOnTheNodeChosen()
         {
-            string program = typeof(NovapointViewer).Assembly.Location;
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
-            try
+            using (var viewer = new ViewerDomain())
             {
-                var job = (ExplorerJob)domain.CreateInstanceAndUnwrap(typeof(ExplorerJob).Assembly.FullName, typeof(ExplorerJob).FullName);
+                var job = viewer.Create<ExplorerJob>();
                 job.RunWhenShown();
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+                viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
                 Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "report.txt", "Source" }, job.Result);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
             }
         }
     }

@@ -18,57 +18,26 @@ namespace Cyvovo.Tests
         /// <summary>
         /// Once the viewer's main window is shown: makes a binder of two models and runs the model actions on them.
         /// </summary>
-        public class ModelActionsJob : MarshalByRefObject
+        public class ModelActionsJob : ViewerJob
         {
-            private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ModelActionsTests_" + Guid.NewGuid().ToString("N"));
-
-            public string[] Result { get; private set; }
-
-            public string Error { get; private set; }
-
-            public void RunWhenShown()
-            {
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (sender, e) =>
-                {
-                    if (ApplicationBase.Instance?.MainForm == null || !ApplicationBase.Instance.MainForm.Visible)
-                        return;
-                    timer.Stop();
-                    try
-                    {
-                        Run();
-                    }
-                    catch (Exception ex)
-                    {
-                        Error = ex.ToString();
-                    }
-                    finally
-                    {
-                        ApplicationBase.Exit();
-                        try { Directory.Delete(m_Folder, true); } catch (IOException) { }
-                    }
-                };
-                timer.Start();
-            }
-
             private static string CrsDialogText(QuadriModel model)
             {
                 using (var dialog = new Cyvovo.Novapoint.Tools.CrsSettingForm(model, null, false))
                     return dialog.Text;
             }
 
-            private void Run()
+            protected override void Run()
             {
                 ActionManager actions = ApplicationBase.Instance.ActionManager;
-                Directory.CreateDirectory(m_Folder);
-                string registryFile = Path.Combine(m_Folder, "Roads.xml");
+                Directory.CreateDirectory(Folder);
+                string registryFile = Path.Combine(Folder, "Roads.xml");
                 File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelActionsTests\">" +
                     "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
                 var args = new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile };
-                using (var binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
                 {
-                    QuadriModel roads = QuadriModel.CreateNew(Path.Combine(m_Folder, "Roads" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
-                    QuadriModel bridges = QuadriModel.CreateNew(Path.Combine(m_Folder, "Bridges" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
+                    QuadriModel roads = QuadriModel.CreateNew(Path.Combine(Folder, "Roads" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
+                    QuadriModel bridges = QuadriModel.CreateNew(Path.Combine(Folder, "Bridges" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
                     binder.Models.Add(roads);
                     binder.Models.Add(bridges);
                     binder.ActiveModel = roads;
@@ -120,20 +89,14 @@ namespace Cyvovo.Tests
         [Fact]
         public void TheViewersModelActionsRunOnTheModelsOfItsBinder()
         {
-            string program = typeof(NovapointViewer).Assembly.Location;
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
-            try
+            using (var viewer = new ViewerDomain())
             {
-                var job = (ModelActionsJob)domain.CreateInstanceAndUnwrap(typeof(ModelActionsJob).Assembly.FullName, typeof(ModelActionsJob).FullName);
+                var job = viewer.Create<ModelActionsJob>();
                 job.RunWhenShown();
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+                viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
                 Assert.Equal(new[] { "False", "True", "Bridges", "True", "Trench", "", "True", "True", "True", "Coordinate Reference System", "True" }, job.Result);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
             }
         }
     }

@@ -114,25 +114,25 @@ namespace Cyvovo.Tests
         [Fact]
         public void ANewModelSavedAndClosedOpensAgainFromTheRecentBindersWithItsFeature()
         {
-            string program = typeof(NovapointViewer).Assembly.Location;
             string folder = Path.Combine(Path.GetTempPath(), "ModelFileTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
             try
             {
-                var probe = (ViewerProbe)domain.CreateInstanceAndUnwrap(typeof(ViewerProbe).Assembly.FullName, typeof(ViewerProbe).FullName);
-                probe.RunWhenShown(folder);
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+                using (var viewer = new ViewerDomain())
+                {
+                    var probe = viewer.Create<ViewerProbe>();
+                    probe.RunWhenShown(folder);
+                    viewer.Run();
 
-                Assert.Null(probe.Failure);
-                Assert.Equal(Path.Combine(folder, "Project", "Roads" + QuadriModel.FileExtension), probe.ModelFile);
-                Assert.Equal(probe.ModelFile, probe.ReopenedModel);
-                Assert.Equal(1, probe.ReopenedFeatures);
-                Assert.True(probe.GhostOpenedWithoutActiveModel);
+                    Assert.Null(probe.Failure);
+                    Assert.Equal(Path.Combine(folder, "Project", "Roads" + QuadriModel.FileExtension), probe.ModelFile);
+                    Assert.Equal(probe.ModelFile, probe.ReopenedModel);
+                    Assert.Equal(1, probe.ReopenedFeatures);
+                    Assert.True(probe.GhostOpenedWithoutActiveModel);
+                }
             }
             finally
             {
-                AppDomain.Unload(domain);
                 Directory.Delete(folder, true);
             }
         }

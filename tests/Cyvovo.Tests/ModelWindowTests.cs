@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Selection;
@@ -24,39 +23,8 @@ namespace Cyvovo.Tests
         /// Once the viewer's main window is shown: opens the windows on a model of two roads and clicks the ribbon's
         /// buttons in the plan window.
         /// </summary>
-        public class ModelWindowJob : MarshalByRefObject
+        public class ModelWindowJob : ViewerJob
         {
-            private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ModelWindowTests_" + Guid.NewGuid().ToString("N"));
-
-            public string[] Result { get; private set; }
-
-            public string Error { get; private set; }
-
-            public void RunWhenShown()
-            {
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (sender, e) =>
-                {
-                    if (ApplicationBase.Instance?.MainForm == null || !ApplicationBase.Instance.MainForm.Visible)
-                        return;
-                    timer.Stop();
-                    try
-                    {
-                        Run();
-                    }
-                    catch (Exception ex)
-                    {
-                        Error = ex.ToString();
-                    }
-                    finally
-                    {
-                        ApplicationBase.Exit();
-                        try { Directory.Delete(m_Folder, true); } catch (IOException) { }
-                    }
-                };
-                timer.Start();
-            }
-
             private static void Click(string tab, string button)
             {
                 UiRibbonTab ribbonTab = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab(tab);
@@ -79,14 +47,14 @@ namespace Cyvovo.Tests
                 timer.Start();
             }
 
-            private void Run()
+            protected override void Run()
             {
-                Directory.CreateDirectory(m_Folder);
-                string registryFile = Path.Combine(m_Folder, "Roads.xml");
+                Directory.CreateDirectory(Folder);
+                string registryFile = Path.Combine(Folder, "Roads.xml");
                 File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelWindowTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
-                using (var binder = new Binder(Path.Combine(m_Folder, "Project" + Binder.FileExtension)))
+                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
                 {
-                    QuadriModel roads = QuadriModel.CreateNew(Path.Combine(m_Folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+                    QuadriModel roads = QuadriModel.CreateNew(Path.Combine(Folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
                     QuadriFeatureSet features = roads.Project.GetEmptyFeatureSet();
                     features.CreateNewFeature(1).Name = "North road";
                     QuadriFeatureItem south = features.CreateNewFeature(1);
@@ -136,9 +104,9 @@ namespace Cyvovo.Tests
                         Type settingsType = typeof(NovapointViewer).Assembly.GetType("Cyvovo.Novapoint.Properties.Settings");
                         object settings = settingsType.GetProperty("Default").GetValue(null);
                         settingsType.GetProperty("CaptureWindow_Clipboard").SetValue(settings, "Folder");
-                        settingsType.GetProperty("CaptureWindow_FolderPath").SetValue(settings, Path.Combine(m_Folder, "Captures"));
+                        settingsType.GetProperty("CaptureWindow_FolderPath").SetValue(settings, Path.Combine(Folder, "Captures"));
                         Click("ViewTab", "ViewCaptureWindowButton");
-                        string captured = string.Join(",", Directory.GetFiles(Path.Combine(m_Folder, "Captures")).Select(Path.GetFileName));
+                        string captured = string.Join(",", Directory.GetFiles(Path.Combine(Folder, "Captures")).Select(Path.GetFileName));
 
                         // Print Preview: the page of the window's picture, on the machine's printer.
                         string previewed = null;
@@ -171,38 +139,15 @@ namespace Cyvovo.Tests
         [Fact]
         public void APlanWindowOnAModelSelectsDeletesUndoesFindsCopiesCapturesAndPreviewsThroughTheRibbon()
         {
-            string program = typeof(NovapointViewer).Assembly.Location;
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
-            try
+            using (var viewer = new ViewerDomain())
             {
-                var job = (ModelWindowJob)domain.CreateInstanceAndUnwrap(typeof(ModelWindowJob).Assembly.FullName, typeof(ModelWindowJob).FullName);
+                var job = viewer.Create<ModelWindowJob>();
                 job.RunWhenShown();
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR", "--detectabnormalshutdown", "off" });
+                viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
                 Assert.Equal(new[] { "Roads,Roads,True", "2", "0", "2", "0", "found", "3,1", "Roads.png", "Roads,1" }, job.Result);
             }
-            finally
-            {
-                AppDomain.Unload(domain);
-                // The viewer's domain owned the clipboard (its Copy); once unloaded it answers no request for it,
-                // and each paste check of a later test's viewer waits for its answer: the clipboard is let go.
-                IntPtr display = XOpenDisplay(IntPtr.Zero);
-                XSetSelectionOwner(display, XInternAtom(display, "CLIPBOARD", false), IntPtr.Zero, IntPtr.Zero);
-                XCloseDisplay(display);
-            }
         }
-
-        [DllImport("libX11")]
-        private static extern IntPtr XOpenDisplay(IntPtr name);
-
-        [DllImport("libX11")]
-        private static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
-
-        [DllImport("libX11")]
-        private static extern int XSetSelectionOwner(IntPtr display, IntPtr selection, IntPtr owner, IntPtr time);
-
-        [DllImport("libX11")]
-        private static extern int XCloseDisplay(IntPtr display);
     }
 }

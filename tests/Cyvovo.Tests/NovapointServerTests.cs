@@ -124,71 +124,52 @@ namespace Cyvovo.Tests
         /// strategy works in), for WMS maps of a plan presentation task of its current binder's model, once its
         /// main window is shown; each answer comes back as text.
         /// </summary>
-        public class MapJob : MarshalByRefObject
+        public class MapJob : ViewerJob
         {
-            public string[] Result { get; private set; }
-
-            public string Error { get; private set; }
-
-            public void RunWhenShown()
+            protected override void Run()
             {
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (sender, e) =>
+                string rule = Path.Combine(Cyvovo.Novapoint.Core.NovapointConfiguration.UserConfigurationFolder, "DrawingRules", "GraphicalWindow", "NovapointServerTests_Plan.xml");
+                try
                 {
-                    if (ApplicationBase.Instance?.MainForm == null || !ApplicationBase.Instance.MainForm.Visible)
-                        return;
-                    timer.Stop();
-                    string folder = Path.Combine(Path.GetTempPath(), "NovapointServerTests_" + Guid.NewGuid().ToString("N"));
-                    string rule = Path.Combine(Cyvovo.Novapoint.Core.NovapointConfiguration.UserConfigurationFolder, "DrawingRules", "GraphicalWindow", "NovapointServerTests_Plan.xml");
-                    try
+                    Directory.CreateDirectory(Folder);
+                    Directory.CreateDirectory(Path.GetDirectoryName(rule));
+                    File.WriteAllText(rule, "<RuleTree />");
+                    string registryFile = Path.Combine(Folder, "Catalogue.xml");
+                    File.WriteAllText(registryFile, "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"NovapointServerTests\"><FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+                    using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
                     {
-                        Directory.CreateDirectory(folder);
-                        Directory.CreateDirectory(Path.GetDirectoryName(rule));
-                        File.WriteAllText(rule, "<RuleTree />");
-                        string registryFile = Path.Combine(folder, "Catalogue.xml");
-                        File.WriteAllText(registryFile, "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"NovapointServerTests\"><FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
-                        using (var binder = new Binder(Path.Combine(folder, "Project" + Binder.FileExtension)))
-                        {
-                            QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
-                            QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
-                            new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
-                                new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(1000, 1000, 0) })).Execute();
-                            QuadriTaskDefinition plan = model.TaskTree.Root.CreateTaskDefinition(new PlanPresentationTaskSerializer().Definition, "Plan");
-                            QuadriSelection selection = plan.Properties.EnsureSelection("SELECTION");
-                            selection.FeatureQuery.SelectAll = true;
-                            selection.FeatureQuery.SelectAllLocations = true;
-                            plan.Properties.set_StringProperties("Input.DrawingRuleFile.GraphicalWindow", "NovapointServerTests_Plan.xml");
-                            plan.CreateNewExecution("Plan");
-                            binder.Models.Add(model);
-                            binder.ActiveModel = model;
-                            ModelSet previous = ApplicationBase.DataManager.CurrentModelSet;
-                            ApplicationBase.DataManager.CurrentModelSet = binder;
+                        QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+                        QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                        new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0],
+                            new LineString3D(new[] { new Point3D(0, 0, 0), new Point3D(1000, 1000, 0) })).Execute();
+                        QuadriTaskDefinition plan = model.TaskTree.Root.CreateTaskDefinition(new PlanPresentationTaskSerializer().Definition, "Plan");
+                        QuadriSelection selection = plan.Properties.EnsureSelection("SELECTION");
+                        selection.FeatureQuery.SelectAll = true;
+                        selection.FeatureQuery.SelectAllLocations = true;
+                        plan.Properties.set_StringProperties("Input.DrawingRuleFile.GraphicalWindow", "NovapointServerTests_Plan.xml");
+                        plan.CreateNewExecution("Plan");
+                        binder.Models.Add(model);
+                        binder.ActiveModel = model;
+                        ModelSet previous = ApplicationBase.DataManager.CurrentModelSet;
+                        ApplicationBase.DataManager.CurrentModelSet = binder;
 
-                            int crs = model.Project.CRS.ProjectedCrsId;
-                            Result = new[]
-                            {
-                                // an area beside the features: the background
-                                Map(new GetMapCommand { TaskName = "Plan", CrsId = crs, MinX = 2000, MinY = 2000, MaxX = 2100, MaxY = 2100, ImgWidth = 4, ImgHeight = 3, BgColor = Color.Red }),
-                                // a small area within them, drawn through the task's rule by the plan renderer (a stand-in: it draws nothing)
-                                Map(new GetMapCommand { TaskName = "Plan", CrsId = crs, MinX = 10, MinY = 10, MaxX = 10.5, MaxY = 10.5, ImgWidth = 4, ImgHeight = 3, BgColor = Color.Red, Transparent = true }),
-                                Map(new GetMapCommand { TaskName = "Plan", CrsId = crs + 1, ImgWidth = 4, ImgHeight = 3 }),
-                                Map(new GetMapCommand { TaskName = "Other", CrsId = crs, ImgWidth = 4, ImgHeight = 3 }),
-                            };
-                            ApplicationBase.DataManager.CurrentModelSet = previous;
-                        }
+                        int crs = model.Project.CRS.ProjectedCrsId;
+                        Result = new[]
+                        {
+                            // an area beside the features: the background
+                            Map(new GetMapCommand { TaskName = "Plan", CrsId = crs, MinX = 2000, MinY = 2000, MaxX = 2100, MaxY = 2100, ImgWidth = 4, ImgHeight = 3, BgColor = Color.Red }),
+                            // a small area within them, drawn through the task's rule by the plan renderer (a stand-in: it draws nothing)
+                            Map(new GetMapCommand { TaskName = "Plan", CrsId = crs, MinX = 10, MinY = 10, MaxX = 10.5, MaxY = 10.5, ImgWidth = 4, ImgHeight = 3, BgColor = Color.Red, Transparent = true }),
+                            Map(new GetMapCommand { TaskName = "Plan", CrsId = crs + 1, ImgWidth = 4, ImgHeight = 3 }),
+                            Map(new GetMapCommand { TaskName = "Other", CrsId = crs, ImgWidth = 4, ImgHeight = 3 }),
+                        };
+                        ApplicationBase.DataManager.CurrentModelSet = previous;
                     }
-                    catch (Exception ex)
-                    {
-                        Error = ex.ToString();
-                    }
-                    finally
-                    {
-                        ApplicationBase.Exit();
-                        File.Delete(rule);
-                        try { Directory.Delete(folder, true); } catch (IOException) { }
-                    }
-                };
-                timer.Start();
+                }
+                finally
+                {
+                    File.Delete(rule);
+                }
             }
 
             private static string Map(GetMapCommand command)
@@ -204,19 +185,14 @@ namespace Cyvovo.Tests
         [Fact]
         public void MapOfAPlanPresentationTaskIsItsBackgroundBesideItsFeaturesAndDrawnByThePlanRendererWithin()
         {
-            string program = typeof(Cyvovo.Novapoint.NovapointViewer).Assembly.Location;
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
-            try
+            using (var viewer = new ViewerDomain())
             {
-                var job = (MapJob)domain.CreateInstanceAndUnwrap(typeof(MapJob).Assembly.FullName, typeof(MapJob).FullName);
+                var job = viewer.Create<MapJob>();
                 job.RunWhenShown();
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+                viewer.Run();
+
                 Assert.True(job.Error == null, job.Error);
                 Assert.Equal(new[] { "0 4x3 ffff0000", "0 4x3 00000000", "-5", "-6" }, job.Result);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
             }
         }
 

@@ -16,25 +16,8 @@ namespace Cyvovo.Tests
         [Fact]
         public void TheNicheTypesEntryOpensTheNicheTypeDialogOnTheTunnelAndATypeAddedThereStaysInIt()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "tunnel-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string geometry = Path.Combine(folder, "tunnel.xml"), projectFile = Path.Combine(folder, "E6.tunnelproject");
-            using (var tunnel = new structure.Structure())
-            {
-                var line = new structure.RefLine(1);
-                line.SetFromChainage(1000);
-                line.SetToChainage(1250);
-                line.AddDummyRoadProfile();
-                tunnel.AddRefLine(line, 1);
-                tunnel.GetNicheTypeCollection().AddNicheType(1, "Lay-by");
-                Assert.True(tunnel.WriteXML(geometry));
-            }
-            structure.ProjectFile project = structure.ProjectFile.CreateNew(projectFile);
-            project.SetMostRecentlyUsedStructurePaths(new structure.StructurePaths(geometry, "", "", "", false));
-            Assert.True(project.Save());
-            structure.ProjectFile.SetMostRecentlyUsedPath(projectFile);
+            string folder = PriveLiaProject.MakeMostRecentlyUsed((tunnel, line) => tunnel.GetNicheTypeCollection().AddNicheType(1, "Lay-by"));
 
-            PriveLiaClassLibrary.Source.GlobalData.GetSingleton().IsDCM = false;
             string[] listed = null;
             try
             {

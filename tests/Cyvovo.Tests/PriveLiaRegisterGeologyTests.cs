@@ -101,25 +101,8 @@ namespace Cyvovo.Tests
         private static void RegisterGeology(string shiftLog, Action<string, GeologyEditingForm> work, Action<string> check, Func<Form, bool> answer = null, bool backupChosenBefore = false)
         {
             const string key = @"Software\Brimeto\Novapoint\0.0\Tunnel";
-            string folder = Path.Combine(Path.GetTempPath(), "tunnel-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string geometry = Path.Combine(folder, "tunnel.xml"), projectFile = Path.Combine(folder, "E6.tunnelproject");
-            using (var tunnel = new structure.Structure())
-            {
-                var line = new structure.RefLine(1);
-                line.SetFromChainage(1000);
-                line.SetToChainage(1250);
-                line.AddDummyRoadProfile();
-                line.AddPerimeter(structure.CStructureElementFactoryWrapper.GetInstance().CreatePerimeter("P1", 1000, 1250), true);
-                tunnel.AddRefLine(line, 1);
-                Assert.True(tunnel.WriteXML(geometry));
-            }
-            if (shiftLog != "")
-                File.WriteAllText(shiftLog = Path.Combine(folder, shiftLog), "<ShiftLog />");
-            structure.ProjectFile project = structure.ProjectFile.CreateNew(projectFile);
-            project.SetMostRecentlyUsedStructurePaths(new structure.StructurePaths(geometry, "", "", shiftLog, false));
-            Assert.True(project.Save());
-            structure.ProjectFile.SetMostRecentlyUsedPath(projectFile);
+            string folder = PriveLiaProject.MakeMostRecentlyUsed((tunnel, line) =>
+                line.AddPerimeter(structure.CStructureElementFactoryWrapper.GetInstance().CreatePerimeter("P1", 1000, 1250), true), shiftLog);
             // Unless chosen before, no emergency backup folder: the editor asks for one at its start.
             using (Microsoft.Win32.RegistryKey settings = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
                 if (backupChosenBefore)
@@ -127,7 +110,6 @@ namespace Cyvovo.Tests
                 else
                     settings.DeleteValue("SafetyBackupDirectory", false);
 
-            PriveLiaClassLibrary.Source.GlobalData.GetSingleton().IsDCM = false;
             var messages = new List<string>(); // the captions of the message boxes shown
             bool shown = false;
             try

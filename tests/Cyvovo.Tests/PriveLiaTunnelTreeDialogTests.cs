@@ -19,26 +19,8 @@ namespace Cyvovo.Tests
         [Fact]
         public void AKindsNewOpensItsDialogWhoseElementIsListedAndEditedFromTheTree()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "tunnel-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string geometry = Path.Combine(folder, "tunnel.xml"), projectFile = Path.Combine(folder, "E6.tunnelproject");
-            using (var tunnel = new structure.Structure())
-            {
-                var line = new structure.RefLine(1);
-                line.SetFromChainage(1000);
-                line.SetToChainage(1250);
-                line.AddDummyRoadProfile();
-                var profile = new structure.BaseInnerTunnelProfile { FromChainage = 1000, ToChainage = 1250 };
-                line.AddInnerTunnelProfile(profile);
-                tunnel.AddRefLine(line, 1);
-                Assert.True(tunnel.WriteXML(geometry));
-            }
-            structure.ProjectFile project = structure.ProjectFile.CreateNew(projectFile);
-            project.SetMostRecentlyUsedStructurePaths(new structure.StructurePaths(geometry, "", "", "", false));
-            Assert.True(project.Save());
-            structure.ProjectFile.SetMostRecentlyUsedPath(projectFile);
+            string folder = PriveLiaProject.MakeMostRecentlyUsed((tunnel, line) => line.AddInnerTunnelProfile(new structure.BaseInnerTunnelProfile { FromChainage = 1000, ToChainage = 1250 }));
 
-            PriveLiaClassLibrary.Source.GlobalData.GetSingleton().IsDCM = false;
             try
             {
                 using (var mainForm = new TunnelProfileGeometry())

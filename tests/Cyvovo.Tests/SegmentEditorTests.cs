@@ -129,47 +129,18 @@ namespace Cyvovo.Tests
         /// assembly, under whose name the segment editor keeps its settings): once the main window is shown, it
         /// makes the model, runs the job on it and leaves by Exit. What the job reads comes back as text.
         /// </summary>
-        public abstract class ViewerJob : MarshalByRefObject
+        public abstract class EditorJob : ViewerJob
         {
-            private readonly string m_JobFolder = Path.Combine(Path.GetTempPath(), "SegmentEditorJob_" + Guid.NewGuid().ToString("N"));
-
-            public string[] Result { get; protected set; }
-
-            public string Error { get; private set; }
-
-            public void RunWhenShown()
+            protected override void Run()
             {
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (sender, e) =>
+                QuadriRefLink link;
+                QuadriFeatureItem marking;
+                using (QuadriModel model = NewModel(Folder, out link, out marking))
+                using (var form = new Form())
                 {
-                    Form mainForm = ApplicationBase.Instance?.MainForm;
-                    if (mainForm == null || !mainForm.Visible)
-                        return;
-                    timer.Stop();
-                    QuadriModel model = null;
-                    try
-                    {
-                        QuadriRefLink link;
-                        QuadriFeatureItem marking;
-                        model = NewModel(m_JobFolder, out link, out marking);
-                        using (var form = new Form())
-                        {
-                            form.Show();
-                            Run(form, link, marking);
-                        }
-                    }
-                    catch (Exception ex)
-                    {
-                        Error = ex.ToString();
-                    }
-                    finally
-                    {
-                        model?.Dispose();
-                        ApplicationBase.Exit();
-                        try { Directory.Delete(m_JobFolder, true); } catch (IOException) { }
-                    }
-                };
-                timer.Start();
+                    form.Show();
+                    Run(form, link, marking);
+                }
             }
 
             /// <summary>The job, on a form shown to host its editor.</summary>
@@ -204,25 +175,25 @@ namespace Cyvovo.Tests
         private const string UserSettings =
             "<SegmentEditor><Settings currentSetting=\"All features\"><Setting name=\"All features\" /></Settings></SegmentEditor>";
 
-        private static string[] RunInViewer<T>() where T : ViewerJob
+        private static string[] RunInViewer<T>() where T : EditorJob
         {
-            string program = typeof(NovapointViewer).Assembly.Location;
             string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Cyvovo.Novapoint", "SegmentEditor", "Configuration.xml");
             string saved = File.Exists(settings) ? File.ReadAllText(settings) : null;
             Directory.CreateDirectory(Path.GetDirectoryName(settings));
             File.WriteAllText(settings, UserSettings);
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
             try
             {
-                var job = (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
-                job.RunWhenShown();
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
-                Assert.True(job.Error == null, job.Error);
-                return job.Result;
+                using (var viewer = new ViewerDomain())
+                {
+                    var job = viewer.Create<T>();
+                    job.RunWhenShown();
+                    viewer.Run();
+                    Assert.True(job.Error == null, job.Error);
+                    return job.Result;
+                }
             }
             finally
             {
-                AppDomain.Unload(domain);
                 if (saved == null)
                     File.Delete(settings);
                 else
@@ -230,7 +201,7 @@ namespace Cyvovo.Tests
             }
         }
 
-        public class ListSegmentsJob : ViewerJob
+        public class ListSegmentsJob : EditorJob
         {
             protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
             {
@@ -246,7 +217,7 @@ namespace Cyvovo.Tests
 
             Assert.Equal(new[] { "0-0.25", "0.25-0.75 Road marking", "0.75-1" }, segments);
         }
-        public class SplitAndMergeJob : ViewerJob
+        public class SplitAndMergeJob : EditorJob
         {
             protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
             {
@@ -283,7 +254,7 @@ namespace Cyvovo.Tests
             }, result);
         }
 
-        public class NumberingFormJob : ViewerJob
+        public class NumberingFormJob : EditorJob
         {
             protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
             {
@@ -310,7 +281,7 @@ namespace Cyvovo.Tests
             Assert.Equal(new[] { "Number the sub sections", "Number the sequence", "Number the sub sections", "True" }, tools);
         }
 
-        public class EditAttributeJob : ViewerJob
+        public class EditAttributeJob : EditorJob
         {
             protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
             {
@@ -340,7 +311,7 @@ namespace Cyvovo.Tests
         /// The Tasks tab's Segment Editor button of the shipped configuration, run on a model: it starts the
         /// property tool on the segment editor view the configuration's Views section made, which turns to its feature editor.
         /// </summary>
-        public class SegmentEditorButtonJob : ViewerJob
+        public class SegmentEditorButtonJob : EditorJob
         {
             protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
             {

@@ -105,23 +105,17 @@ namespace Cyvovo.Tests
         public void TheViewerStartsWithItsMainWindowAndRibbonAndExitsFromIt()
         {
             // The program runs as its own executable, beside its configuration.
-            string program = typeof(NovapointViewer).Assembly.Location;
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
-            try
+            using (var viewer = new ViewerDomain())
             {
-                var probe = (MainWindowProbe)domain.CreateInstanceAndUnwrap(typeof(MainWindowProbe).Assembly.FullName, typeof(MainWindowProbe).FullName);
+                var probe = viewer.Create<MainWindowProbe>();
                 probe.ExitWhenShown();
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+                viewer.Run();
 
                 Assert.Contains("HOME", probe.Tabs);
                 Assert.Contains("VIEW", probe.Tabs);
                 Assert.Contains("StartPage", probe.Windows);
                 Assert.True(probe.MainWindowClosed);
                 Assert.False(File.Exists(QuadriForWindowsForm.SessionFilename));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
             }
         }
 
