@@ -12,27 +12,8 @@ namespace Cyvovo.Tests
     /// Conditions run on a model's features: an attribute condition picks features by the value of the first of its
     /// attributes a feature holds with the condition's data type, also when the features were saved and opened again.
     /// </summary>
-    public class AttributeConditionTests : IDisposable
+    public class AttributeConditionTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
-        public AttributeConditionTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "AttributeConditionTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"8\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"AttributeConditionTests\">" +
             "<FeatureType id=\"1\" name=\"Road\">" +

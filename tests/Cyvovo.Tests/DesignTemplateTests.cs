@@ -15,30 +15,8 @@ namespace Cyvovo.Tests
     /// project file, with the files beside it of the same name and a required or optional extension as its other
     /// project files, and the task is named after it; a task type no design module opens is refused.
     /// </summary>
-    public class DesignTemplateTests : IDisposable
+    public class DesignTemplateTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "DesignTemplateTests_" + Guid.NewGuid().ToString("N"));
-
-        public DesignTemplateTests()
-        {
-            Directory.CreateDirectory(m_Folder);
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "DesignTemplateTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
-        }
-
         private string Write(string name)
         {
             string file = Path.Combine(m_Folder, name);

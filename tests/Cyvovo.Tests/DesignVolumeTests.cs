@@ -16,30 +16,17 @@ namespace Cyvovo.Tests
     /// the one above the other, made in a new model (and dumped as DXF when asked); the outer boundaries it
     /// verifies and keeps limit the part it is made over.
     /// </summary>
-    public class DesignVolumeTests : IDisposable
+    public class DesignVolumeTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "DesignVolumeTests_" + Guid.NewGuid().ToString("N"));
-
         public DesignVolumeTests()
         {
-            Directory.CreateDirectory(m_Folder);
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "DesignVolumeTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
             VolumeManager.GetInstance().Clear();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             VolumeManager.GetInstance().Clear();
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
+            base.Dispose();
         }
 
         /// <summary>Runs the action on a new model of a terrain catalogue (surfaces, boundary lines) installed as the program does.</summary>

@@ -12,10 +12,8 @@ namespace Cyvovo.Tests
     /// <summary>
     /// The doublet check: a chain of feature rules narrows the stored features to those an imported feature doubles.
     /// </summary>
-    public class DoubletCheckTests : IDisposable
+    public class DoubletCheckTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "DoubletCheckTests_" + Guid.NewGuid().ToString("N"));
         private readonly QuadriModel m_Model;
 
         private const string Registry =
@@ -25,25 +23,15 @@ namespace Cyvovo.Tests
 
         public DoubletCheckTests()
         {
-            Directory.CreateDirectory(m_Folder);
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "DoubletCheckTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
             string registryFile = Path.Combine(m_Folder, "Plans.xml");
             File.WriteAllText(registryFile, Registry);
             m_Model = QuadriModel.CreateNew(Path.Combine(m_Folder, "Plans" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             m_Model.Dispose();
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
+            base.Dispose();
         }
 
         private QuadriFeatureItem Plan(QuadriFeatureSet features, string name, string code)

@@ -11,30 +11,8 @@ namespace Cyvovo.Tests
     /// External data sources: a reference model task keeps the file read into the reference model as its attachment,
     /// with the model's name and the file's coordinate systems, and gives them back when read again.
     /// </summary>
-    public class ExternalDataReferenceModelTests : IDisposable
+    public class ExternalDataReferenceModelTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ExternalDataReferenceModelTests_" + Guid.NewGuid().ToString("N"));
-
-        public ExternalDataReferenceModelTests()
-        {
-            Directory.CreateDirectory(m_Folder);
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ExternalDataReferenceModelTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
-        }
-
         [Fact]
         public void AReferenceModelTaskKeepsItsFileNameAndCoordinateSystems()
         {

@@ -13,32 +13,8 @@ namespace Cyvovo.Tests
     /// The segment editor's index of external properties: a shown feature gets the features of the external types
     /// that lie with it on a stretch and a lane of the link sequence.
     /// </summary>
-    public class ExternalPropertiesIndexTests : IDisposable
+    public class ExternalPropertiesIndexTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ExternalPropertiesIndexTests_" + Guid.NewGuid().ToString("N"));
-
-        public ExternalPropertiesIndexTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ExternalPropertiesIndexTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            if (Directory.Exists(m_Folder))
-            {
-                Directory.Delete(m_Folder, true);
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Q6\" producer=\"ExternalPropertiesIndexTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +

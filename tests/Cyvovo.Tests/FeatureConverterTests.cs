@@ -11,30 +11,8 @@ namespace Cyvovo.Tests
     /// Conversion rules: the rule files a conversion finds by its formats, and a model's features converted into
     /// another model by a rule file.
     /// </summary>
-    public class FeatureConverterTests : IDisposable
+    public class FeatureConverterTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "FeatureConverterTests_" + Guid.NewGuid().ToString("N"));
-
-        public FeatureConverterTests()
-        {
-            Directory.CreateDirectory(m_Folder);
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "FeatureConverterTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"FeatureConverterTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"101\" name=\"Number\" valueType=\"VALUE_STRING_T\" /></FeatureType>" +

@@ -10,27 +10,8 @@ namespace Cyvovo.Tests
     /// Deleting a feature: a read-only feature whose association points at it prevents the delete, a writable one
     /// does not.
     /// </summary>
-    public class FeatureDeleteTests : IDisposable
+    public class FeatureDeleteTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
-        public FeatureDeleteTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "FeatureDeleteTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"8\" name=\"Drainage\" standard=\"Test\" owner=\"Qg4\" producer=\"FeatureDeleteTests\">" +
             "<FeatureType id=\"1\" name=\"Manhole\" />" +

@@ -22,30 +22,14 @@ namespace Cyvovo.Tests
     /// The KOF format: its adapter registered from the shipped import/export configuration, a KOF file read into a
     /// model of the shipped KOF feature catalogue, written back and read again.
     /// </summary>
-    public class ImportExportKofTests : IDisposable
+    public class ImportExportKofTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ImportExportKofTests_" + Guid.NewGuid().ToString("N"));
         private readonly List<QuadriModel> m_Models = new List<QuadriModel>();
 
-        public ImportExportKofTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ImportExportKofTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-            Directory.CreateDirectory(m_Folder);
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             m_Models.ForEach(m => m.Dispose());
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
+            base.Dispose();
         }
 
         private static string Shipped(params string[] path)

@@ -12,30 +12,8 @@ namespace Cyvovo.Tests
     /// Features placed on the reference link network by their geometry: a sign at a point of a road, a marking along
     /// two roads joined end to end (a list of line extents over the route), and a located feature kept unless asked.
     /// </summary>
-    public class LocationalAttributeProducerTests : IDisposable
+    public class LocationalAttributeProducerTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "LocationalAttributeProducerTests_" + Guid.NewGuid().ToString("N"));
-
-        public LocationalAttributeProducerTests()
-        {
-            Directory.CreateDirectory(m_Folder);
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "LocationalAttributeProducerTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Qg4\" producer=\"LocationalAttributeProducerTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +

@@ -11,27 +11,8 @@ namespace Cyvovo.Tests
     /// A feature's parents in its associations (as the doublet check reads them): those its association attributes
     /// point at, of the affiliation the feature catalogue declares for them.
     /// </summary>
-    public class ModelCoreAssociationTests : IDisposable
+    public class ModelCoreAssociationTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
-        public ModelCoreAssociationTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ModelCoreAssociationTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"8\" name=\"Drainage\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelCoreAssociationTests\">" +
             "<FeatureType id=\"1\" name=\"Manhole\" />" +

@@ -10,27 +10,8 @@ namespace Cyvovo.Tests
     /// A file attached to a feature (a blob attribute) is kept with the model: saved and opened again, it gives back
     /// the file's name and content.
     /// </summary>
-    public class ModelCoreBlobTests : IDisposable
+    public class ModelCoreBlobTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
-        public ModelCoreBlobTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ModelCoreBlobTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"6\" name=\"Documents\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelCoreBlobTests\">" +
             "<FeatureType id=\"1\" name=\"Bridge\"><AttributeType id=\"101\" name=\"Drawing\" valueType=\"VALUE_BLOB_T\" /></FeatureType>" +

@@ -10,27 +10,8 @@ namespace Cyvovo.Tests
     /// Recording a model's changes, as the editing tools do: a cancelled edit takes its changes back, a kept one
     /// stays; an undo step takes back what was done inside it.
     /// </summary>
-    public class ModelCoreChangeRecordingTests : IDisposable
+    public class ModelCoreChangeRecordingTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
-        public ModelCoreChangeRecordingTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ModelCoreChangeRecordingTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"9\" name=\"Signs\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelCoreChangeRecordingTests\">" +
             "<FeatureType id=\"1\" name=\"Sign\"><AttributeType id=\"101\" name=\"Text\" valueType=\"VALUE_STRING_T\" /></FeatureType>" +

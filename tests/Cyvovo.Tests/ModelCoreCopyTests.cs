@@ -11,27 +11,8 @@ namespace Cyvovo.Tests
     /// Copying one model into another: the reference links come with their ports and parts, the features located on
     /// them with their locational attributes on the copies, and each link still knows the feature it was made from.
     /// </summary>
-    public class ModelCoreCopyTests : IDisposable
+    public class ModelCoreCopyTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
-        public ModelCoreCopyTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ModelCoreCopyTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelCoreCopyTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +

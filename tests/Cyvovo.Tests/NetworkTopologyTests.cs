@@ -14,30 +14,8 @@ namespace Cyvovo.Tests
     /// The road network's topology built from made-up links: link ends meeting at a point share a node, an end on
     /// another link gets a node on it, a link shorter than allowed gets none.
     /// </summary>
-    public class NetworkTopologyTests : IDisposable
+    public class NetworkTopologyTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "NetworkTopologyTests_" + Guid.NewGuid().ToString("N"));
-
-        public NetworkTopologyTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "NetworkTopologyTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-            Directory.CreateDirectory(m_Folder);
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
-        }
-
         private static QuadriRefLink NewLink(QuadriModel model, params Point3D[] points)
         {
             QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);

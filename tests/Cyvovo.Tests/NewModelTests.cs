@@ -15,31 +15,8 @@ namespace Cyvovo.Tests
     /// <summary>
     /// The new model action: a model made from a template in a binder folder of its own, and the checks of the new model form's input.
     /// </summary>
-    public class NewModelTests : IDisposable
+    public class NewModelTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "NewModelTests_" + Guid.NewGuid().ToString("N"));
-
-        public NewModelTests()
-        {
-            Directory.CreateDirectory(m_Folder);
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "NewModelTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-
-            Directory.Delete(m_Folder, true);
-        }
-
         [Fact]
         public void ANewModelIsMadeFromItsTemplateInItsBinderFolderAndCannotBeMadeTwice()
         {

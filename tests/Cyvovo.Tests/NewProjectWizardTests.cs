@@ -13,27 +13,8 @@ namespace Cyvovo.Tests
     /// A new project made through the wizard: the template's CRS, area of interest and features sections, read by their
     /// data containers, are applied to the creation settings and to the model made from them, and are in the model saved.
     /// </summary>
-    public class NewProjectWizardTests : IDisposable
+    public class NewProjectWizardTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
-        public NewProjectWizardTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "NewProjectWizardTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-        }
-
         private const string Template =
             "<Template Name=\"Road\"><Containers>" +
             "<Container ClassID=\"Cyvovo.Novapoint.Wizard.CrsContainer, Cyvovo.Novapoint\"><World coordSys=\"25832\" compoundCRS=\"0\" verticalCRS=\"5776\" library=\"EPSG\" /></Container>" +

@@ -16,27 +16,8 @@ namespace Cyvovo.Tests
     /// The object size window's list of a model: its features and the features deleted since it was saved, each with
     /// the size it takes in the model's file; a feature deleted before it was ever saved is not listed.
     /// </summary>
-    public class ObjectSizeWindowTests : IDisposable
+    public class ObjectSizeWindowTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
-        public ObjectSizeWindowTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ObjectSizeWindowTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"8\" name=\"Drainage\" standard=\"Test\" owner=\"Qg4\" producer=\"ObjectSizeWindowTests\">" +
             "<FeatureType id=\"1\" name=\"Manhole\" />" +

@@ -21,30 +21,14 @@ namespace Cyvovo.Tests
     /// Present as KML: the objects of a model drawn by the KML render plug-in's handlers into a
     /// KML file, in geographic coordinates, each with the style of its drawing rule's colour.
     /// </summary>
-    public class PresentAsKmlTests : IDisposable
+    public class PresentAsKmlTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "PresentAsKmlTests_" + Guid.NewGuid().ToString("N"));
         private readonly List<QuadriModel> m_Models = new List<QuadriModel>();
 
-        public PresentAsKmlTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "PresentAsKmlTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-            Directory.CreateDirectory(m_Folder);
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             m_Models.ForEach(m => m.Dispose());
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
+            base.Dispose();
         }
 
         private static string Shipped(params string[] path)

@@ -13,33 +13,15 @@ namespace Cyvovo.Tests
     /// Process templates: a task folder saved as a process template is offered by the insert dialog,
     /// and inserting it gives another model's folder the same folders.
     /// </summary>
-    public class ProcessTemplateTests : IDisposable
+    public class ProcessTemplateTests : ModelTestBase
     {
         private const string Registry =
             "<TypeRegistry id=\"8\" name=\"Roads\" standard=\"Test\" owner=\"Pt5\" producer=\"ProcessTemplateTests\">" +
             "<FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>";
 
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "ProcessTemplateTests_" + Guid.NewGuid().ToString("N"));
-
         public ProcessTemplateTests()
         {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ProcessTemplateTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-            Directory.CreateDirectory(m_Folder);
             File.WriteAllText(Path.Combine(m_Folder, "Roads.xml"), Registry);
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
         }
 
         private QuadriModel NewModel(string name)

@@ -13,27 +13,8 @@ namespace Cyvovo.Tests
     /// Project rules stored on a model's project rule task: the task gives its rule folder, and a rule file saved
     /// there is listed on the task and its folder is among the model's project rule folders.
     /// </summary>
-    public class ProjectRuleTaskHelperTests : IDisposable
+    public class ProjectRuleTaskHelperTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
-        public ProjectRuleTaskHelperTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ProjectRuleTaskHelperTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-        }
-
         [Fact]
         public void AProjectRuleTaskGivesItsRuleFolderAndListsARuleFileSavedToIt()
         {

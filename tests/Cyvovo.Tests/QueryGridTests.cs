@@ -16,35 +16,13 @@ namespace Cyvovo.Tests
     /// The query grids: the task grid lists the live tasks of a model on its task page, and the
     /// text typed in its search box hides the tasks it does not find.
     /// </summary>
-    public class QueryGridTests : IDisposable
+    public class QueryGridTests : ModelTestBase
     {
         private static readonly TaskTypeDefinition Trench = new TaskTypeDefinition("QueryGridTestTrench", "Trench", "Trench of the test", new TaskPropertyDefinition[0]);
 
         private const string Registry =
             "<TypeRegistry id=\"8\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"QueryGridTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>";
-
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "QueryGridTests_" + Guid.NewGuid().ToString("N"));
-
-        public QueryGridTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "QueryGridTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-            Directory.CreateDirectory(m_Folder);
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            Directory.Delete(m_Folder, true);
-        }
 
         [Fact]
         public void TheTaskGridListsTheLiveTasksOfAModelAndItsSearchTextHidesTheOthers()

@@ -11,27 +11,8 @@ namespace Cyvovo.Tests
     /// A road's reference link made from its centre line: the link's part and ports, and a road marking located along
     /// it, are in the model it saves and come back when it is opened again; deleting the link takes the marking off it.
     /// </summary>
-    public class RefLinkTests : IDisposable
+    public class RefLinkTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
-        public RefLinkTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "RefLinkTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Qg4\" producer=\"RefLinkTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +

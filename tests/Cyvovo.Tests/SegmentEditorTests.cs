@@ -18,32 +18,8 @@ namespace Cyvovo.Tests
     /// The segment editor's segments of a road's reference link: splitting a segment cuts the located features in two
     /// at the split.
     /// </summary>
-    public class SegmentEditorTests : IDisposable
+    public class SegmentEditorTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "SegmentEditorTests_" + Guid.NewGuid().ToString("N"));
-
-        public SegmentEditorTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "SegmentEditorTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            if (Directory.Exists(m_Folder))
-            {
-                Directory.Delete(m_Folder, true);
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Q2\" producer=\"SegmentEditorTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +

@@ -13,32 +13,8 @@ namespace Cyvovo.Tests
     /// The route the segment editor loads between two positions on the network: the sections of the ref links along
     /// the way, over the nodes joining them.
     /// </summary>
-    public class SegmentRouteTests : IDisposable
+    public class SegmentRouteTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-        private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "SegmentRouteTests_" + Guid.NewGuid().ToString("N"));
-
-        public SegmentRouteTests()
-        {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "SegmentRouteTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
-            if (Directory.Exists(m_Folder))
-            {
-                Directory.Delete(m_Folder, true);
-            }
-        }
-
         private const string Registry =
             "<TypeRegistry id=\"7\" name=\"Network\" standard=\"Test\" owner=\"Q6\" producer=\"SegmentRouteTests\">" +
             "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +

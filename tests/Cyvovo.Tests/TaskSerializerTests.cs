@@ -20,17 +20,10 @@ namespace Cyvovo.Tests
     /// section, read by the program's section handler), written to a model's task file keeps the properties its
     /// serializer set.
     /// </summary>
-    public class TaskSerializerTests : IDisposable
+    public class TaskSerializerTests : ModelTestBase
     {
-        private readonly bool m_Configured;
-
         public TaskSerializerTests()
         {
-            if (!QuadriModel.IsConfigured)
-            {
-                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "TaskSerializerTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
-                m_Configured = true;
-            }
             ApplicationBase application = ApplicationBase.Instance;
             if (application?.UI == null)
             {
@@ -45,14 +38,6 @@ namespace Cyvovo.Tests
             XmlDocument configuration = new XmlDocument();
             configuration.Load(path);
             new TaskSerializerSectionHandler().Read(configuration.GetElementsByTagName("TaskSerializers")[0], path);
-        }
-
-        public void Dispose()
-        {
-            if (m_Configured)
-            {
-                QuadriModel.Unconfigure();
-            }
         }
 
         private static T ReadBack<T>(Func<T> create, Action<T> set) where T : TaskSerializerBase
