@@ -8,6 +8,7 @@ using System.Xml;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Interaction.Configuration;
 using Cyvovo.Core.Selection;
+using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Modeler.TopologyNetwork;
@@ -44,6 +45,8 @@ namespace Cyvovo.Tests
                 using (var host = new Form { ClientSize = new System.Drawing.Size(400, 300) })
                 {
                     Binder.Current = binder;
+                    binder.Models.Add(model);
+                    binder.ActiveModel = model;
                     window.Dock = DockStyle.Fill;
                     host.Controls.Add(window);
                     host.Show();
@@ -125,6 +128,67 @@ namespace Cyvovo.Tests
                 Assert.IsType<Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
                 QuadriRefLink west = Links(model).Single(l => l.GetPointAt(0.0).Value.X < 0);
                 Assert.Equal(150.0, west.Length, 6);
+            });
+        }
+
+        [Fact]
+        public void NetworkTopologyConnectsTheEndsOfTheLinksSelectedInThePlanWindowToNodes()
+        {
+            InPlanWindow((tool, window, model, binder) =>
+            {
+                // Two links drawn to meet at a point, without nodes; then the edit is finished.
+                foreach (var line in new[] { new[] { -100, 0, 0, 0 }, new[] { 0, 0, 0, 100 } })
+                {
+                    ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
+                    Click(window, line[0], line[1]);
+                    Click(window, line[2], line[3]);
+                    Key(window, Keys.Enter);
+                }
+                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                Assert.Equal(2, Links(model).Count);
+                Assert.Equal(2, model.Project.GetCompleteNetElementSet().Count);
+
+                // Network Topology on the links selected (Select All): Finish gives their ends nodes, one shared.
+                ((Cyvovo.Core.UI.ISelectAllSupport)window).SelectAll();
+                var topology = ApplicationBase.Instance.ActionManager.Find(typeof(Cyvovo.Novapoint.Core.NetworkTools.Topology.NetworkTopologyTool).FullName);
+                topology.Execute();
+                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                Assert.Null(ApplicationBase.Instance.ToolManager.ActiveTool);
+                Assert.Equal(5, model.Project.GetCompleteNetElementSet().Count);
+                Assert.Single(Helper.getConnectedNetNodes(Links(model)[0], Links(model)[1]));
+            });
+        }
+
+        [Fact]
+        public void NetworkCleanUpRunsItsMethodsOnTheLinksSelectedEachTimeItIsStarted()
+        {
+            InPlanWindow((tool, window, model, binder) =>
+            {
+                foreach (var line in new[] { new[] { -100, 0, 0, 0 }, new[] { 0, 0, 0, 100 } })
+                {
+                    ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
+                    Click(window, line[0], line[1]);
+                    Click(window, line[2], line[3]);
+                    Key(window, Keys.Enter);
+                }
+                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                var cleanup = ApplicationBase.Instance.ActionManager.Find(typeof(Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkCleanupTool).FullName);
+                var options = (Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkCleanupToolOptions)ApplicationBase.Instance.ToolManager.Get(typeof(Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkCleanupTool).FullName).Options;
+
+                // Run with the method that makes the missing nodes, on the first link selected, then on both.
+                foreach (int links in new[] { 1, 2 })
+                {
+                    SelectManager.Instance.ItemChosen(Links(model)[0], ItemCombinationMethod.Replace);
+                    if (links == 2)
+                        SelectManager.Instance.ItemChosen(Links(model)[1], ItemCombinationMethod.Add);
+                    cleanup.Execute();
+                    // The methods chosen in the panel's method list.
+                    options.MethodExecuters = Cyvovo.Novapoint.Core.NetworkTools.CleanUp.MethodExecuterFactory.LoadFromXml("<CleanupMethods><Method classId=\"" +
+                        "Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters.CreateMissingNodesMethodExecuter, Cyvovo.Novapoint\" /></CleanupMethods>");
+                    ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                    Assert.Null(ApplicationBase.Instance.ToolManager.ActiveTool);
+                }
+                Assert.Equal(5, model.Project.GetCompleteNetElementSet().Count);
             });
         }
     }

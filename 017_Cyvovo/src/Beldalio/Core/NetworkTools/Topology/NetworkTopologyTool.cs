@@ -52,7 +52,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.Topology
             m_QueryTool.Options.SelectionQuery.FeatureQuery.SelectAllLocations = false;
             m_QueryTool.Options.SelectionQuery.NetElementQuery.SelectAll = false;
             m_QueryTool.Options.SelectionQuery.IsNetElementQuery = true;
-
+            m_QueryTool.Options.Changed += SelectionChanged;
 
             subTools.Add(m_QueryTool);
         }
@@ -164,6 +164,27 @@ namespace Cyvovo.Novapoint.Core.NetworkTools.Topology
         {
         }
 
+
+        /// <summary>
+        /// The topology is built on the current model, of the net elements its query takes.
+        /// </summary>
+        protected override void Enter()
+        {
+            base.Enter();
+            Options.CurrentModel = Helper.EnsureCurrentModel();
+        }
+
+        /// <summary>
+        /// Finish keeps the task (its selection and settings) and builds the topology of the net elements chosen.
+        /// </summary>
+        protected override void Confirm(ref bool bConfirm)
+        {
+            Helper.EnsureTaskExecution(true);
+            SaveTask(Helper.TaskSerializer as NetworkTopologyTaskSerializer);
+            if (AreNetElementsSelected())
+                ApplyChange();
+            bConfirm = true;
+        }
 
         /// <summary>
         /// The result of AreNetElementsSelected is not used here; confirmation depends only on the

@@ -149,12 +149,13 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         }
 
         /// <summary>
-        /// The lines (or points) of the objects the view shows: net elements and the lines and points of features, each
+        /// The lines (or points) of the objects the view shows: net elements (a link with its nodes) and the lines and points of features, each
         /// object with its points in the world (x, y, z). The object sets are run again when <paramref name="update"/>
         /// (the mouse moving takes them as they were last drawn).
         /// </summary>
         private IEnumerable<KeyValuePair<IObjectItem, double[][]>> Shapes(bool update)
         {
+            var shown = new HashSet<int>();
             foreach (SourceDisplayDataPair pair in Data.ToList())
             {
                 pair.EnsureDisplayQuery();
@@ -168,7 +169,16 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
                     IObjectBase item = objectSet.GetItem(i);
                     if (item is QuadriNetElementItem netElement && netElement.Project.NativeData.NetElements.TryGetValue(netElement.NetElementId, out nvdb.NetElementData data))
                     {
-                        yield return new KeyValuePair<IObjectItem, double[][]>(netElement, data.Points);
+                        if (shown.Add(netElement.NetElementId))
+                            yield return new KeyValuePair<IObjectItem, double[][]>(netElement, data.Points);
+                        // The nodes a link is connected to are drawn with it (a model's query shows its links).
+                        QuadriPortSet ports = netElement is QuadriRefLink ? netElement.Ports : null;
+                        for (int p = 0; ports != null && p < ports.Count; p++)
+                        {
+                            if (ports.GetItem(p).ConnectedPort?.NetElement is QuadriNetNode node && shown.Add(node.NetElementId)
+                                && node.Project.NativeData.NetElements.TryGetValue(node.NetElementId, out nvdb.NetElementData nodeData))
+                                yield return new KeyValuePair<IObjectItem, double[][]>(node, nodeData.Points);
+                        }
                     }
                     else if (item is QuadriFeatureItem feature && feature.Project.NativeData.Features.TryGetValue(feature.FeatureId, out nvdb.FeatureData featureData))
                     {
