@@ -191,5 +191,52 @@ namespace Cyvovo.Tests
                 Assert.Equal(5, model.Project.GetCompleteNetElementSet().Count);
             });
         }
+
+        [Fact]
+        public void TheContextMenuMovesANodeDisconnectsALinkAndSewsTwoLinks()
+        {
+            InPlanWindow((tool, window, model, binder) =>
+            {
+                // Three links meeting at (0,0), given their nodes by Network Topology.
+                foreach (var line in new[] { new[] { -100, 0, 0, 0 }, new[] { 0, 0, 0, 100 }, new[] { 0, 0, 100, 0 } })
+                {
+                    ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
+                    Click(window, line[0], line[1]);
+                    Click(window, line[2], line[3]);
+                    Key(window, Keys.Enter);
+                }
+                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                ((Cyvovo.Core.UI.ISelectAllSupport)window).SelectAll();
+                ApplicationBase.Instance.ActionManager.Find(typeof(Cyvovo.Novapoint.Core.NetworkTools.Topology.NetworkTopologyTool).FullName).Execute();
+                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                ApplicationBase.Instance.ActionManager.Find(typeof(NetworkEditTool).FullName).Execute();
+                QuadriRefLink west = Links(model)[0], north = Links(model)[1], east = Links(model)[2];
+                QuadriNetNode start = Helper.GetConnectedNetNodeAtPoint(west, west.GetPointAt(0.0).Value, 0.01);
+
+                // The west link's start node moved 20 m along it: the link ends there.
+                Click(window, -100, 0, MouseButtons.Right);
+                Choose(start, "Move");
+                typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { new MouseEventArgs(MouseButtons.None, 0, 200 - 80, 150, 0) });
+                Key(window, Keys.Enter);
+                Key(window, Keys.Escape);
+                Assert.Equal(80.0, west.Length, 6);
+
+                // With nothing else selected, the east link (its menu opened on it alone) disconnected at the node all
+                // three share, picked there.
+                SelectManager.Instance.ClearCurrentSelection();
+                Click(window, 50, 0, MouseButtons.Right);
+                Choose(east, "Disconnect");
+                Click(window, 0, 0);
+                Assert.Empty(Helper.getConnectedNetNodes(west, east));
+                Assert.Single(Helper.getConnectedNetNodes(west, north));
+
+                // The west link selected, the north one sewn to it from its menu: one link of both.
+                SelectManager.Instance.ItemChosen(west, ItemCombinationMethod.Replace);
+                Click(window, 0, 50, MouseButtons.Right);
+                Choose(north, "Sew ref links");
+                Assert.Equal(2, Links(model).Count);
+                Assert.Equal(180.0, west.Length, 6);
+            });
+        }
     }
 }
