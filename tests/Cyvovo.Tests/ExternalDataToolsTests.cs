@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -14,27 +16,50 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The External Data chunk's tools, used through their buttons and option panels in the shipped ribbon: a WMS
-    /// layer task of the map server typed in, its layer chosen in the layer selection and its coordinate system from
-    /// those the server offers, made by the finish chunk's Finish, whose map of the area of interest is fetched.
+    /// or WMTS layer task of the map server typed in, its layer chosen (in the WMS layer selection, the WMTS layer list)
+    /// and its coordinate system from those the server offers, made by the finish chunk's Finish, whose map of the area
+    /// of interest is fetched.
     /// </summary>
     public class ExternalDataToolsTests
     {
-        [Fact]
-        public void AWmsLayerTaskIsMadeFromTheServerLayerAndCoordinateSystemChosenInItsPanels()
+        /// <summary>
+        /// Runs the check on a model with an area of interest, the shipped ribbon read, the tool of the button of the
+        /// action id started, with the items of the External Data chunk (each read of the configuration registers its
+        /// panels again: those of the last read are used).
+        /// </summary>
+        private static void WithTool(string toolActionId, Action<List<UiRibbonChunkItem>> check)
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
-            // (each read of the configuration registers its panels again: those of the last read are used)
             UiRibbonChunk chunk = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab")
                 .RibbonChunks.Last(c => c.ID == "TasksExternalDataChunk");
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\" />", (model, folder) =>
+            {
+                model.Information.AreaOfInterest = new Polygon2D(new[] { new Point2D(1000, 2000), new Point2D(1100, 2000), new Point2D(1100, 2050), new Point2D(1000, 2050) });
+                application.ActionManager.Find(toolActionId).Execute();
+                var items = chunk.RibbonChunkItems.Where(item => item.Visible).SelectMany(item => new[] { item }.Concat(item.RibbonChunkItems).Concat(item.RibbonChunkItems.SelectMany(i => i.RibbonChunkItems))).ToList();
+                try
+                {
+                    check(items);
+                }
+                finally
+                {
+                    // the layer task's model goes with its task (the model set's clearing would wait for the window)
+                    application.ToolManager.CancelActiveTool();
+                    foreach (QuadriTaskDefinition task in model.TaskTree.Root.SubTaskTypes.OfType<QuadriTaskDefinition>().ToList())
+                        task.Delete();
+                }
+            });
+        }
+
+        [Fact]
+        public void AWmsLayerTaskIsMadeFromTheServerLayerAndCoordinateSystemChosenInItsPanels()
+        {
             using (var server = new WmsLayerTaskTests.MapServer("<?xml version=\"1.0\"?><WMT_MS_Capabilities version=\"1.1.1\"><Capability><Layer><Title>Base</Title>" +
                 "<SRS>EPSG:25832</SRS><Layer><Name>roads</Name><Title>Roads</Title></Layer></Layer></Capability></WMT_MS_Capabilities>"))
-                RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\" />", (model, folder) =>
+                WithTool("Cyvovo.Novapoint.Extensions.EDS.Tools.WmsTool", items =>
                 {
-                    model.Information.AreaOfInterest = new Polygon2D(new[] { new Point2D(1000, 2000), new Point2D(1100, 2000), new Point2D(1100, 2050), new Point2D(1000, 2050) });
-                    application.ActionManager.Find("Cyvovo.Novapoint.Extensions.EDS.Tools.WmsTool").Execute();
-                    var items = chunk.RibbonChunkItems.SelectMany(item => new[] { item }.Concat(item.RibbonChunkItems).Concat(item.RibbonChunkItems.SelectMany(i => i.RibbonChunkItems))).ToList();
-                    items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "WMS URL" && box.Visible).Text = server.Url;
+                    items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "WMS URL").Text = server.Url;
                     ServerExplorerTests.ServerExplorerJob.Answering<WmsLayerSelectionForm>(form =>
                     {
                         var layers = (SandGrid)form.Controls.Find("sandGridLayers", true).Single();
@@ -46,23 +71,47 @@ namespace Cyvovo.Tests
                         }
                         layers.Rows.Cast<GridRow>().SelectMany(row => row.NestedRows.Cast<GridRow>()).Single(row => row.Cells.Cast<GridCell>().Any(cell => cell.Text == "roads")).Checked = true;
                         ((Button)form.Controls.Find("buttonOK", true).Single()).PerformClick();
-                    }, () => items.OfType<UiRibbonButton>().Last(button => button.Text == "Layers" && button.Visible).PerformClick());
-                    UiRibbonComboBox crs = items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "Coordinate system" && box.Visible);
+                    }, () => items.OfType<UiRibbonButton>().Last(button => button.Text == "Layers").PerformClick());
+                    UiRibbonComboBox crs = items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "Coordinate system");
                     crs.SelectedItem = crs.RibbonChunkItems.Single(item => "EPSG:25832".Equals(item.Tag));
                     UiRibbonToolManager.FinishComprehensiveAction.Execute();
 
-                    QuadriTaskDefinition task = model.TaskTree.Root.SubTaskTypes.OfType<QuadriTaskDefinition>().Single();
-                    try
+                    QuadriTaskDefinition task = ((QuadriModel)ApplicationBase.DataManager.ActiveModel).TaskTree.Root.SubTaskTypes.OfType<QuadriTaskDefinition>().Single();
+                    var serializer = new WmsTaskSerializer();
+                    serializer.Initialize(task);
+                    Assert.Equal(new[] { "roads", "EPSG:25832" }, new[] { serializer.WmsLayers, serializer.Crs });
+                    Assert.Contains(server.Requests.ToList(), request => request.Query.Contains("REQUEST=GetMap") && request.Query.Contains("LAYERS=roads"));
+                });
+        }
+        [Fact]
+        public void AWmtsLayerTaskIsMadeFromTheServerLayerAndCoordinateSystemChosenInItsPanels()
+        {
+            string matrix = "<TileMatrix><ows:Identifier>{0}</ows:Identifier><ScaleDenominator>{1}</ScaleDenominator><TopLeftCorner>0 3000</TopLeftCorner>" +
+                "<TileWidth>256</TileWidth><TileHeight>256</TileHeight><MatrixWidth>1000</MatrixWidth><MatrixHeight>1000</MatrixHeight></TileMatrix>";
+            using (var server = new WmsLayerTaskTests.MapServer("<?xml version=\"1.0\"?><Capabilities xmlns=\"http://www.opengis.net/wmts/1.0\" xmlns:ows=\"http://www.opengis.net/ows/1.1\" version=\"1.0.0\"><Contents>" +
+                "<Layer><ows:Title>Roads</ows:Title><ows:Identifier>roads</ows:Identifier><Style isDefault=\"true\"><ows:Identifier>default</ows:Identifier></Style>" +
+                "<Format>image/png</Format><TileMatrixSetLink><TileMatrixSet>utm</TileMatrixSet></TileMatrixSetLink></Layer>" +
+                "<TileMatrixSet><ows:Identifier>utm</ows:Identifier><ows:SupportedCRS>EPSG:25832</ows:SupportedCRS>" +
+                string.Format(matrix, "fine", "357.142857142857") + "</TileMatrixSet></Contents></Capabilities>"))
+                WithTool("Cyvovo.Novapoint.Extensions.EDS.Tools.WmtsTool", items =>
+                {
+                    // the address typed is read once typing pauses
+                    items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "WMTS URL").Text = server.Url;
+                    UiRibbonComboBox layer = items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "Layer");
+                    for (int wait = 0; wait < 60 && !layer.RibbonChunkItems.Any(item => "roads".Equals(item.Tag)); wait++)
                     {
-                        var serializer = new WmsTaskSerializer();
-                        serializer.Initialize(task);
-                        Assert.Equal(new[] { "roads", "EPSG:25832" }, new[] { serializer.WmsLayers, serializer.Crs });
-                        Assert.Contains(server.Requests.ToList(), request => request.Query.Contains("REQUEST=GetMap") && request.Query.Contains("LAYERS=roads"));
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
                     }
-                    finally
-                    {
-                        task.Delete();
-                    }
+                    layer.SelectedItem = layer.RibbonChunkItems.Single(item => "roads".Equals(item.Tag));
+                    UiRibbonComboBox crs = items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "Coordinate system");
+                    crs.SelectedItem = crs.RibbonChunkItems.Single(item => "EPSG:25832".Equals(item.Tag));
+                    UiRibbonToolManager.FinishComprehensiveAction.Execute();
+
+                    QuadriTaskDefinition task = ((QuadriModel)ApplicationBase.DataManager.ActiveModel).TaskTree.Root.SubTaskTypes.OfType<QuadriTaskDefinition>().Single();
+                    var serializer = new WmtsTaskSerializer();
+                    serializer.Initialize(task);
+                    Assert.Equal(new[] { "roads", "default", "image/png", "EPSG:25832" }, new[] { serializer.Layer, serializer.Style, serializer.Format, serializer.Crs });
                 });
         }
     }

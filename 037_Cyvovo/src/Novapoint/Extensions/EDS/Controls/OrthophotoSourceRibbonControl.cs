@@ -33,6 +33,28 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Controls
         // Keeps track of last path selected
         private string m_lastPath;
         
+        /// <summary>
+        /// Builds the panel: the folders the orthophotos are read from (each marked whether it is there), the button
+        /// that adds a folder and the one that removes folders.
+        /// </summary>
+        public OrthophotoSourceRibbonControl()
+        {
+            RibbonChunkItem = new UiStripLayout { LayoutDirection = UiLayoutDirection.Horizontal, ItemSpacing = 4 };
+            m_SourcePathGallery = new UiRibbonGallery(Resources.OrthophotoPathsPropertyCaption);
+            m_BrowseButton = new UiRibbonButton("Add folder...");
+            m_BrowseButton.Clicked += m_BrowseButton_Clicked;
+            m_RemoveButton = new UiRibbonButton("Remove folders...");
+            m_RemoveButton.Clicked += m_RemoveButton_Clicked;
+            RibbonChunkItem.RibbonChunkItems.Add(m_SourcePathGallery);
+            RibbonChunkItem.RibbonChunkItems.Add(m_BrowseButton);
+            RibbonChunkItem.RibbonChunkItems.Add(m_RemoveButton);
+        }
+
+        public override Type ToolOptionsType
+        {
+            get { return typeof(OrthophotoToolOptions); }
+        }
+
         private void UpdateGallery()
         {
             // Only labels are removed, so any non-label gallery items stay in place.

@@ -33,6 +33,28 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Controls
         /// </summary>
         private bool m_WritingToOptions = false;
 
+        /// <summary>
+        /// Builds the panel: the coordinate system of those the chosen layer's tile sets are in, the model's own
+        /// beside it, and the button that fetches the map again.
+        /// </summary>
+        public WmtsCRSSettingsRibbonControl()
+        {
+            RibbonChunkItem = new UiStripLayout { LayoutDirection = UiLayoutDirection.Vertical, ItemSpacing = 4 };
+            m_CrsCombobox = new UiRibbonComboBox("WmtsCrs") { Caption = Resources.WmsTaskCrsPropertyCaption, DisplaySize = new System.Drawing.Size(260, 22) };
+            m_CrsCombobox.SelectedItemChanged += m_CrsCombobox_SelectedItemChanged;
+            m_CrsQuadriValueLabel = new UiRibbonLabel(" ");
+            m_RefreshDataButton = new UiRibbonButton(Resources.WmsDataSettingsRibbonControl_RefreshDataButton_Title);
+            m_RefreshDataButton.Clicked += m_RefreshDataButton_Clicked;
+            RibbonChunkItem.RibbonChunkItems.Add(m_CrsCombobox);
+            RibbonChunkItem.RibbonChunkItems.Add(m_CrsQuadriValueLabel);
+            RibbonChunkItem.RibbonChunkItems.Add(m_RefreshDataButton);
+        }
+
+        public override Type ToolOptionsType
+        {
+            get { return typeof(WmtsToolOptions); }
+        }
+
         public override void OnToolActivated()
         {
             base.OnToolActivated();

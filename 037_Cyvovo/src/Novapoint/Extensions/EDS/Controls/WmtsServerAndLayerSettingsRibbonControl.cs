@@ -22,6 +22,29 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Controls
         private readonly UiRibbonComboBox m_Layer;
         private System.Windows.Forms.Timer m_Timer;
 
+        /// <summary>
+        /// Builds the panel: the service address (typed; read once typing pauses) and the layer of those the
+        /// service offers.
+        /// </summary>
+        public WmtsServerAndLayerSettingsRibbonControl()
+        {
+            RibbonChunkItem = new UiStripLayout { LayoutDirection = UiLayoutDirection.Vertical, ItemSpacing = 4 };
+            m_WmtsServerUrl = new UiRibbonComboBox("WmtsUrl") { Editable = true, Caption = Resources.WmtsTaskUrlPropertyCaption, DisplaySize = new System.Drawing.Size(260, 22) };
+            m_WmtsServerUrl.TextChanged += m_WmtsServerUrl_Changed;
+            m_LayerLabel = new UiRibbonLabel(Resources.WmtsTaskLayerPropertyCaption);
+            m_Layer = new UiRibbonComboBox("WmtsLayer") { Caption = Resources.WmtsTaskLayerPropertyCaption, DisplaySize = new System.Drawing.Size(260, 22) };
+            m_Layer.SelectedItemChanged += m_WmtsLayer_ItemChanged;
+            m_Timer = new System.Windows.Forms.Timer { Interval = 500 };
+            m_Timer.Tick += OnTick;
+            RibbonChunkItem.RibbonChunkItems.Add(m_WmtsServerUrl);
+            RibbonChunkItem.RibbonChunkItems.Add(m_Layer);
+        }
+
+        public override Type ToolOptionsType
+        {
+            get { return typeof(WmtsToolOptions); }
+        }
+
         private void OnTick(Object sender, EventArgs e)
         {
             // Fires once per pause in typing. Only text that forms a valid URI is stored as the

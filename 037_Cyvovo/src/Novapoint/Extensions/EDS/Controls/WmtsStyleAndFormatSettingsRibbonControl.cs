@@ -30,6 +30,25 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Controls
         UiRibbonComboBox m_Format;
         private string m_CurrentLayer;
 
+        /// <summary>
+        /// Builds the panel: the style and the picture format of those the chosen layer offers.
+        /// </summary>
+        public WmtsStyleAndFormatSettingsRibbonControl()
+        {
+            RibbonChunkItem = new UiStripLayout { LayoutDirection = UiLayoutDirection.Vertical, ItemSpacing = 4 };
+            m_WmtsStyle = new UiRibbonComboBox("WmtsStyle") { Caption = Resources.WmtsSettingsLayerStylePropertyCaption, DisplaySize = new System.Drawing.Size(180, 22) };
+            m_WmtsStyle.SelectedItemChanged += m_WmtsStyle_Changed;
+            m_Format = new UiRibbonComboBox("WmtsFormat") { Caption = Resources.WmtsTaskFormatPropertyCaption, DisplaySize = new System.Drawing.Size(180, 22) };
+            m_Format.SelectedItemChanged += m_Format_Changed;
+            RibbonChunkItem.RibbonChunkItems.Add(m_WmtsStyle);
+            RibbonChunkItem.RibbonChunkItems.Add(m_Format);
+        }
+
+        public override Type ToolOptionsType
+        {
+            get { return typeof(WmtsToolOptions); }
+        }
+
         void m_WmtsStyle_Changed(object sender, EventArgs e)
         {
             WriteValuesToOptions();
