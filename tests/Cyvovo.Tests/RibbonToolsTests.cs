@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Cyvovo.Core.Actions;
+using Cyvovo.Core.Actions.Configuration;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Tools;
@@ -94,6 +95,8 @@ namespace Cyvovo.Tests
             {
                 using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
                     new ToolsSectionHandler().Read(configuration.GetElementsByTagName("Tools")[0], path);
+                // As the viewer's read: the tools' actions take their texts and tooltips from the Actions section.
+                new ActionsSectionHandler().Read(configuration.GetElementsByTagName("Actions")[0], path);
                 RibbonConfigurationTests.TestApplication.SetViewerActionsAside(application);
             }
             return application;
