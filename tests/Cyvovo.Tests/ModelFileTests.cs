@@ -13,7 +13,8 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// A model from the window: made by Home > New Model in the folder typed into its form, given a feature, saved and
-    /// closed by Home > Save and Close, opened again from File > Open's recent binders with its feature; a binder whose
+    /// closed by Home > Save and Close, opened again from File > Open's recent binders with its feature, shown and selected
+    /// in a plan window that its Close closes; a binder whose
     /// model file is gone opens without an active model.
     /// </summary>
     public class ModelFileTests
@@ -32,6 +33,9 @@ namespace Cyvovo.Tests
             public int ReopenedFeatures { get; private set; } = -1;
 
             public bool GhostOpenedWithoutActiveModel { get; private set; }
+
+            /// <summary>The data windows open on the reopened model: after View > Plan and Select All, and after Close.</summary>
+            public string PlanWindows { get; private set; }
 
             public string Failure { get; private set; }
 
@@ -81,6 +85,13 @@ namespace Cyvovo.Tests
                 }
             }
 
+            private static void Click(string tab, string button)
+            {
+                Cyvovo.Core.UI.UiRibbonTab ribbonTab = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab(tab);
+                ribbonTab.RibbonChunks.SelectMany(chunk => chunk.RibbonChunkItems).First(item => item.ID == button).PerformClick();
+                Application.DoEvents();
+            }
+
             private void Run(string folder)
             {
                 var actions = ApplicationBase.Instance.ActionManager;
@@ -100,7 +111,12 @@ namespace Cyvovo.Tests
                 QuadriModel reopened = Viewer.CurrentBinder.ActiveModel;
                 ReopenedModel = reopened.FileName;
                 ReopenedFeatures = reopened.Project.GetCompleteFeatureSet().Count;
+                Click("ViewTab", "ViewNewPlanWindowButton");
+                Click("HomeTab", "HomeSelectAllButton");
+                Func<int> windows = () => ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Cyvovo.Core.UI.DataWindow>().Count();
+                PlanWindows = windows() + "," + Cyvovo.Core.Selection.SelectManager.Instance.CurrentSelection.Count;
                 actions.Find("Cyvovo.Novapoint.BinderActions.CloseBinder").Execute();
+                PlanWindows += "," + windows();
 
                 // A binder whose active model's file is gone, opened as the start page's recent item opens it.
                 string ghost = Path.Combine(folder, "Ghost" + Binder.FileExtension);
@@ -128,6 +144,7 @@ namespace Cyvovo.Tests
                 Assert.Equal(Path.Combine(folder, "Project", "Roads" + QuadriModel.FileExtension), probe.ModelFile);
                 Assert.Equal(probe.ModelFile, probe.ReopenedModel);
                 Assert.Equal(1, probe.ReopenedFeatures);
+                Assert.Equal("1,1,0", probe.PlanWindows);
                 Assert.True(probe.GhostOpenedWithoutActiveModel);
             }
             finally
