@@ -99,6 +99,8 @@ namespace Cyvovo.Tests
                         Click("HomeTab", "HomePasteButton");
                         string pasted = count() + "," + roads.Project.GetCompleteFeatureSet().GetFeaturesIdList().Count(id => id != southId
                             && roads.Project.GetCompleteFeatureSet().GetItemFromID(id).Name == found.Name);
+                        Click("HomeTab", "HomeUndoButton");
+                        pasted += "," + count();
 
                         // Capture Window: to the folder its settings name.
                         Type settingsType = typeof(NovapointViewer).Assembly.GetType("Cyvovo.Novapoint.Properties.Settings");
@@ -146,7 +148,7 @@ namespace Cyvovo.Tests
                 viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "Roads,Roads,True", "2", "0", "2", "0", "found", "3,1", "Roads.png", "Roads,1" }, job.Result);
+                Assert.Equal(new[] { "Roads,Roads,True", "2", "0", "2", "0", "found", "3,1,2", "Roads.png", "Roads,1" }, job.Result);
             }
         }
     }

@@ -241,7 +241,7 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             return selection.Count > 0 && selection.AllObjectItems.All(item => item is QuadriFeatureItem);
         }
 
-        /// <summary>Copies the features on the clipboard into the active model.</summary>
+        /// <summary>Copies the features on the clipboard into the active model, as one undo step.</summary>
         public void Paste()
         {
             string[] copied = ((string)Clipboard.GetData(FeaturesFormat)).Split('|');
@@ -258,7 +258,19 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
                 if (feature != null)
                     features.AddItem(feature);
             }
-            destination.CopyFeaturesAndTasks(features);
+            // The copy is one undo step, as a delete is.
+            bool undo = destination.IsUndoActive();
+            if (undo)
+                destination.UndoBeginRecordChanges("Paste");
+            try
+            {
+                destination.CopyFeaturesAndTasks(features);
+            }
+            finally
+            {
+                if (undo)
+                    destination.UndoEndRecordChanges();
+            }
         }
 
         /// <summary>Gets whether features are on the clipboard and a model that may be changed is active.</summary>
