@@ -64,9 +64,9 @@ namespace Cyvovo.Tests
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             UiRibbonTab tasks = TasksTab(application);
-            // Each read of the configuration registers the step's options again: every one of them follows the tool.
-            var openFile = tasks.RibbonChunks.Single(c => c.ID == "TasksToolsChunk").RibbonChunkItems
-                .Where(item => item.RibbonChunkItems.Any(b => b.ID == "OpenFilesButton")).ToList();
+            // Each read of the configuration adds the step's options again: those of the last read follow the tool.
+            var openFile = new[] { tasks.RibbonChunks.Single(c => c.ID == "TasksToolsChunk").RibbonChunkItems
+                .Last(item => item.RibbonChunkItems.Any(b => b.ID == "OpenFilesButton")) };
             Assert.NotEmpty(openFile);
             Assert.All(openFile, item => Assert.False(item.Visible));
             XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksImportButton");

@@ -130,6 +130,10 @@ namespace Cyvovo.Tests
                 using (ConfigureModel(application))
                 {
                     RestoreShareToolAction(application);
+                    // The viewer reads its ribbon once: the tool panels an earlier read registered are let go, so that a
+                    // tool's options show in one panel each (two panels of one tool answer each other's changes for ever).
+                    ((System.Collections.IList)typeof(UiRibbonToolManager).GetField("m_Controls", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .GetValue(application.UI.RibbonToolManager)).Clear();
                     bool loaded = application.LoadConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml"));
                     SetViewerActionsAside(application);
                     return loaded;

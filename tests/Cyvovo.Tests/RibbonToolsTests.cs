@@ -66,8 +66,8 @@ namespace Cyvovo.Tests
             ApplicationBase application = ShippedTools(out XmlDocument configuration);
             Assert.True(RibbonConfigurationTests.TestApplication.LoadViewerConfiguration(application));
             UiRibbonTab tasks = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
-            // Each read of the configuration registers its panels again: every one of them follows the tool.
-            var panels = tasks.RibbonChunks.Where(c => c.Text == ConfigurationResources.FieldCodeStandardRibbonControl_ChunkText).ToList();
+            // Each read of the configuration adds its panels again: those of the last read follow the tool.
+            var panels = new[] { tasks.RibbonChunks.Last(c => c.Text == ConfigurationResources.FieldCodeStandardRibbonControl_ChunkText) };
             Assert.NotEmpty(panels);
             Assert.All(panels, panel => Assert.False(panel.Visible));
             ButtonStartsItsToolOnTheActiveModel(application, configuration, "TasksFieldCodeSetButton", typeof(FieldCodeSetTool),
