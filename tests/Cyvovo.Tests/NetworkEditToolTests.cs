@@ -238,5 +238,31 @@ namespace Cyvovo.Tests
                 Assert.Equal(180.0, west.Length, 6);
             });
         }
+
+        [Fact]
+        public void TheTopologySettingsButtonEditsTheNetworkTopologyToolsSettingsWhenSaved()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            var button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksNetworkTopologySettingsButton");
+            var tool = (Cyvovo.Novapoint.Core.NetworkTools.Topology.NetworkTopologyTool)application.ToolManager.Get(typeof(Cyvovo.Novapoint.Core.NetworkTools.Topology.NetworkTopologyTool).FullName);
+            Assert.False(tool.Options.Topology.SewNewLinks);
+
+            // The dialog shown: "Sew new links" ticked, then saved to the task.
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var editor = Application.OpenForms.OfType<Cyvovo.Novapoint.Core.NetworkTools.Topology.Options.NetworkTopologyOptionsEditor>().FirstOrDefault();
+                if (editor == null)
+                    return;
+                timer.Stop();
+                ((CheckBox)editor.Controls.Find("m_chkEnableSewNewLinks", true).Single()).Checked = true;
+                editor.SavetoTask();
+            };
+            timer.Start();
+            application.ActionManager.Find(button.GetAttribute("ActionID")).Execute();
+            timer.Dispose();
+            Assert.True(tool.Options.Topology.SewNewLinks);
+            tool.Options.Reset();
+        }
     }
 }
