@@ -264,5 +264,31 @@ namespace Cyvovo.Tests
             Assert.True(tool.Options.Topology.SewNewLinks);
             tool.Options.Reset();
         }
+
+        [Fact]
+        public void TheNetworkSettingsButtonEditsTheNetworkEditToolsSettingsWhenSaved()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            var button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksNetworkSettingsButton");
+            var tool = (NetworkEditTool)application.ToolManager.Get(typeof(NetworkEditTool).FullName);
+            Assert.False(tool.Options.NetworkSettings.TopologyOption.SewNewLinks);
+
+            // The dialog shown: its topology page's "Sew new links" ticked, then saved.
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var editor = Application.OpenForms.OfType<FrmNetworkSettingsEditor>().FirstOrDefault();
+                if (editor == null)
+                    return;
+                timer.Stop();
+                ((CheckBox)editor.Controls.Find("m_chkEnableSewNewLinks", true).Single()).Checked = true;
+                editor.SavetoTask();
+            };
+            timer.Start();
+            application.ActionManager.Find(button.GetAttribute("ActionID")).Execute();
+            timer.Dispose();
+            Assert.True(tool.Options.NetworkSettings.TopologyOption.SewNewLinks);
+            tool.Options.NetworkSettings.TopologyOption.SewNewLinks = false;
+        }
     }
 }

@@ -662,7 +662,7 @@ namespace Cyvovo.Novapoint.Core.NetworkTools
             // the values over only on OK.
             NetworkSettingOptions copyOption = new NetworkSettingOptions(Options.NetworkSettings);
 
-            var frm = new FrmNetworkSettingsEditor(copyOption, enableTopologySetting: true, enableGeometrySetting: true, enableMergeSetting: true, enableNewRoadobjectSetting: false, enableCompletionSetting: false, enableQualityCodesSetting: true, enableFeatureControlSettings: false);
+            var frm = new FrmNetworkSettingsEditor(copyOption, enableTopologySetting: true, enableGeometrySetting: true, enableMergeSetting: true, enableNewRoadobjectSetting: false, enableCompletionSetting: false, enableQualityCodesSetting: false, enableFeatureControlSettings: false);
             var ret = frm.ShowDialog();
             // Any result other than OK or Cancel is treated as rejected input. An error is logged
             // and the same form, still holding the user's values, is shown again until the user
