@@ -44,7 +44,8 @@ namespace Cyvovo.Core.UI
 
         private void DataManager_ModelRemoved(object sender, ModelEventArgs e)
         {
-            if (e.Model != null && m_Data.Any(pair => pair.Source?.Query != null && pair.Source.Query.ModelId == e.Model.ModelId))
+            // A model replaced by one of its id (reloaded) is still shown.
+            if (e.Model != null && m_DataManager.FindModel(e.Model.ModelId) == null && m_Data.Any(pair => pair.Source?.Query != null && pair.Source.Query.ModelId == e.Model.ModelId))
             {
                 Close();
             }
