@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Cyvovo.Core.Application;
+using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
@@ -25,7 +26,7 @@ namespace Cyvovo.Tests
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
             string[] result = null;
-            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, buttonId, "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
                 model.Project.GetEmptyFeatureSet().CreateNewFeature(1).Name = "Main road";
                 FinishChunkTests.Run(tasks, buttonId);
@@ -42,6 +43,8 @@ namespace Cyvovo.Tests
                 }
                 result = model.TaskTree.GetAllTaskDefinitions().Select(t => t.Name + ":" + t.TaskTypeTag).ToArray();
                 afterFinish?.Invoke(model);
+                // The model is let go: the features a tool selected in it (Volume selects its calculation basis) too.
+                SelectManager.Instance.ClearCurrentSelection();
             });
             return result;
         }
@@ -78,6 +81,26 @@ namespace Cyvovo.Tests
         {
             // The path of the tools with a calculation basis only (slope surface).
             Assert.Equal(new[] { "Terrain definition:TerrainDefinitionDesign" }, TasksAfterFinish("TasksTerrainDefinitionButton"));
+        }
+        [Fact]
+        public void TheVolumeButtonsToolOffersTheShippedVolumeDefinitionFileAndAddsItsTaskOnFinish()
+        {
+            // Finish is enabled once a definition file is chosen and the calculation basis holds features.
+            Assert.Equal(new[] { "Volume:VolumeCalculation" }, TasksAfterFinish("TasksVolumeButton", tasks =>
+            {
+                Assert.False(ApplicationBase.Instance.ToolManager.CanConfirmActiveComprehensiveTool());
+                // The definition file combo of the tool's panel offers the file shipped in the default configuration.
+                var definitionFiles = tasks.RibbonChunks.SelectMany(Items).OfType<UiRibbonSearchableCombo>().Where(combo => combo.Visible && combo.ParentItem.Visible)
+                    .Last(combo => combo.DropDownItems.Any(item => item.Text == "Fill and cut"));
+                definitionFiles.SelectedItem = definitionFiles.DropDownItems.Single(item => item.Text == "Fill and cut");
+                ExportSelectionTests.ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true);
+                Assert.True(ApplicationBase.Instance.ToolManager.CanConfirmActiveComprehensiveTool());
+            }));
+        }
+
+        private static System.Collections.Generic.IEnumerable<UiRibbonChunkItem> Items(UiRibbonChunkItem item)
+        {
+            return item.RibbonChunkItems.SelectMany(child => new[] { child }.Concat(Items(child)));
         }
     }
 }

@@ -62,20 +62,25 @@ namespace Cyvovo.Novapoint.Core.IO
             /// </summary>
             public static VolumeDefinitionFiles ScanVolumeDefinitionFiles()
             {
-                var folders = new Dictionary<string, VolumeDefinitionFileType>();
-                folders[NovapointConfiguration.DefaultConfigFolder] = VolumeDefinitionFileType.Default;
-                folders[NovapointConfiguration.CurrentConfigFolder] = VolumeDefinitionFileType.Current;
-                folders[NovapointConfiguration.GetUserVdfFolder()] = VolumeDefinitionFileType.UserDefined;
-                return ScanVolumeDefinitionFiles(folders);
+                return ScanVolumeDefinitionFiles(new Dictionary<string, VolumeDefinitionFileType>());
             }
 
             /// <summary>
-            /// Reads the head of every definition file in the folders (a missing folder is skipped, a
-            /// file that is no definition file too). A file without a number for its id gets the next
-            /// free one after the numbered files of its group.
+            /// Reads the head of every definition file in the folders and in those of the program's
+            /// default configuration, of the configuration in use and of the user (a missing folder is
+            /// skipped, a file that is no definition file too). A file without a number for its id gets
+            /// the next free one after the numbered files of its group.
             /// </summary>
             public static VolumeDefinitionFiles ScanVolumeDefinitionFiles(Dictionary<string, VolumeDefinitionFileType> folders)
             {
+                folders = new Dictionary<string, VolumeDefinitionFileType>(folders);
+                foreach (var standard in new[] { new KeyValuePair<string, VolumeDefinitionFileType>(NovapointConfiguration.DefaultConfigFolder, VolumeDefinitionFileType.Default),
+                    new KeyValuePair<string, VolumeDefinitionFileType>(NovapointConfiguration.CurrentConfigFolder, VolumeDefinitionFileType.Current),
+                    new KeyValuePair<string, VolumeDefinitionFileType>(NovapointConfiguration.GetUserVdfFolder(), VolumeDefinitionFileType.UserDefined) })
+                {
+                    if (!folders.ContainsKey(standard.Key))
+                        folders[standard.Key] = standard.Value;
+                }
                 var result = new VolumeDefinitionFiles();
                 var unnumbered = new List<KeyValuePair<string, VolumeDefinitionFileInfo>>();
                 foreach (KeyValuePair<string, VolumeDefinitionFileType> folder in folders)
