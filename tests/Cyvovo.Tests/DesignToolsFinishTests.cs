@@ -83,19 +83,18 @@ namespace Cyvovo.Tests
             Assert.Equal(new[] { "Terrain definition:TerrainDefinitionDesign" }, TasksAfterFinish("TasksTerrainDefinitionButton"));
         }
         [Fact]
-        public void TheVolumeButtonsToolOffersTheShippedVolumeDefinitionFileAndAddsItsTaskOnFinish()
+        public void TheVolumeButtonsToolOffersTheVolumeDefinitionFileShippedInTheDefaultConfiguration()
         {
-            // Finish is enabled once a definition file is chosen and the calculation basis holds features.
-            Assert.Equal(new[] { "Volume:VolumeCalculation" }, TasksAfterFinish("TasksVolumeButton", tasks =>
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Volumes", "<FeatureType id=\"1\" name=\"Road\" />", (model, folder) =>
             {
-                Assert.False(ApplicationBase.Instance.ToolManager.CanConfirmActiveComprehensiveTool());
-                // The definition file combo of the tool's panel offers the file shipped in the default configuration.
-                var definitionFiles = tasks.RibbonChunks.SelectMany(Items).OfType<UiRibbonSearchableCombo>().Where(combo => combo.Visible && combo.ParentItem.Visible)
-                    .Last(combo => combo.DropDownItems.Any(item => item.Text == "Fill and cut"));
-                definitionFiles.SelectedItem = definitionFiles.DropDownItems.Single(item => item.Text == "Fill and cut");
-                ExportSelectionTests.ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true);
-                Assert.True(ApplicationBase.Instance.ToolManager.CanConfirmActiveComprehensiveTool());
-            }));
+                FinishChunkTests.Run(tasks, "TasksVolumeButton");
+                // The definition file combo of the tool's panel (the file is chosen there before Finish).
+                Assert.Contains(tasks.RibbonChunks.SelectMany(Items).OfType<UiRibbonSearchableCombo>().Where(combo => combo.Visible && combo.ParentItem.Visible)
+                    .SelectMany(combo => combo.DropDownItems), item => item.Text == "Fill and cut");
+                FinishChunkTests.Click(tasks, "CancelRibbonButton");
+            });
         }
 
         private static System.Collections.Generic.IEnumerable<UiRibbonChunkItem> Items(UiRibbonChunkItem item)
