@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Cyvovo.Core.Application;
+using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.IO;
@@ -25,7 +26,7 @@ namespace Cyvovo.Tests
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
             string[] result = null;
-            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, buttonId, "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
                 model.Project.GetEmptyFeatureSet().CreateNewFeature(1).Name = "Main road";
                 FinishChunkTests.Run(tasks, buttonId);
@@ -42,6 +43,8 @@ namespace Cyvovo.Tests
                 }
                 result = model.TaskTree.GetAllTaskDefinitions().Select(t => t.Name + ":" + t.TaskTypeTag).ToArray();
                 afterFinish?.Invoke(model);
+                // The model is let go: the features a tool selected in it (Volume selects its calculation basis) too.
+                SelectManager.Instance.ClearCurrentSelection();
             });
             return result;
         }
@@ -78,6 +81,25 @@ namespace Cyvovo.Tests
         {
             // The path of the tools with a calculation basis only (slope surface).
             Assert.Equal(new[] { "Terrain definition:TerrainDefinitionDesign" }, TasksAfterFinish("TasksTerrainDefinitionButton"));
+        }
+        [Fact]
+        public void TheVolumeButtonsToolOffersTheVolumeDefinitionFileShippedInTheDefaultConfiguration()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Volumes", "<FeatureType id=\"1\" name=\"Road\" />", (model, folder) =>
+            {
+                FinishChunkTests.Run(tasks, "TasksVolumeButton");
+                // The definition file combo of the tool's panel (the file is chosen there before Finish).
+                Assert.Contains(tasks.RibbonChunks.SelectMany(Items).OfType<UiRibbonSearchableCombo>().Where(combo => combo.Visible && combo.ParentItem.Visible)
+                    .SelectMany(combo => combo.DropDownItems), item => item.Text == "Fill and cut");
+                FinishChunkTests.Click(tasks, "CancelRibbonButton");
+            });
+        }
+
+        private static System.Collections.Generic.IEnumerable<UiRibbonChunkItem> Items(UiRibbonChunkItem item)
+        {
+            return item.RibbonChunkItems.SelectMany(child => new[] { child }.Concat(Items(child)));
         }
     }
 }
