@@ -185,14 +185,15 @@ namespace DevExpress.XtraBars.Ribbon
             LayoutChanged();
         }
 
-        /// <summary>Shows the pages, groups and links again (once, after the current change).</summary>
+        /// <summary>Shows the pages, groups and links again (once, after the current change), unless the ribbon
+        /// is disposed by then (a change made while its window closes: a tool cancelled at exit).</summary>
         internal void LayoutChanged()
         {
             if (m_initCount > 0 || m_layoutPending) return;
             if (IsHandleCreated)
             {
                 m_layoutPending = true;
-                BeginInvoke((Action)(() => { m_layoutPending = false; ShowLayout(); }));
+                BeginInvoke((Action)(() => { m_layoutPending = false; if (!IsDisposed) ShowLayout(); }));
             }
         }
 
