@@ -73,23 +73,23 @@ namespace Cyvovo.Tests
         [Fact]
         public void ExitWithImportActiveCancelsItAndEndsTheViewerWithoutAnError()
         {
-            string program = typeof(NovapointViewer).Assembly.Location;
             string folder = Path.Combine(Path.GetTempPath(), "ExitWithActiveToolTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
             try
             {
-                var probe = (ViewerProbe)domain.CreateInstanceAndUnwrap(typeof(ViewerProbe).Assembly.FullName, typeof(ViewerProbe).FullName);
-                probe.RunWhenShown(folder);
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+                using (var viewer = new ViewerDomain())
+                {
+                    var probe = viewer.Create<ViewerProbe>();
+                    probe.RunWhenShown(folder);
+                    viewer.Run();
 
-                Assert.True(probe.ImportActive);
-                Assert.True(probe.MainWindowClosed);
-                Assert.Equal("", probe.Dialogs);
+                    Assert.True(probe.ImportActive);
+                    Assert.True(probe.MainWindowClosed);
+                    Assert.Equal("", probe.Dialogs);
+                }
             }
             finally
             {
-                AppDomain.Unload(domain);
                 Directory.Delete(folder, true);
             }
         }

@@ -29,36 +29,8 @@ namespace Cyvovo.Tests
         /// Once the viewer's main window is shown: starts a model server stand-in with a connection to it, opens the
         /// server explorer and uses it.
         /// </summary>
-        public class ServerExplorerJob : MarshalByRefObject
+        public class ServerExplorerJob : ViewerJob
         {
-            public string[] Result { get; private set; }
-
-            public string Error { get; private set; }
-
-            public void RunWhenShown()
-            {
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (sender, e) =>
-                {
-                    if (ApplicationBase.Instance?.MainForm == null || !ApplicationBase.Instance.MainForm.Visible)
-                        return;
-                    timer.Stop();
-                    try
-                    {
-                        Run();
-                    }
-                    catch (Exception ex)
-                    {
-                        Error = ex.ToString();
-                    }
-                    finally
-                    {
-                        ApplicationBase.Exit();
-                    }
-                };
-                timer.Start();
-            }
-
             /// <summary>Answers the first dialog of type <typeparamref name="TDialog"/> shown while <paramref name="act"/> runs.</summary>
             internal static void Answering<TDialog>(Action<TDialog> inDialog, Action act) where TDialog : Form
             {
@@ -97,7 +69,7 @@ namespace Cyvovo.Tests
                 return rows.Cast<GridRow>().Select(row => row.Cells[0].Text);
             }
 
-            private void Run()
+            protected override void Run()
             {
                 var listener = new TcpListener(IPAddress.Loopback, 0);
                 listener.Start();
@@ -167,20 +139,14 @@ namespace Cyvovo.Tests
         [Fact]
         public void AConnectionLogsOnWhenExpandedAndAProjectJoinedFromItsMenuOpensAWorksetOfIt()
         {
-            string program = typeof(NovapointViewer).Assembly.Location;
-            var domain = AppDomain.CreateDomain("Viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(program), ConfigurationFile = program + ".config" });
-            try
+            using (var viewer = new ViewerDomain())
             {
-                var job = (ServerExplorerJob)domain.CreateInstanceAndUnwrap(typeof(ServerExplorerJob).Assembly.FullName, typeof(ServerExplorerJob).FullName);
+                var job = viewer.Create<ServerExplorerJob>();
                 job.RunWhenShown();
-                domain.ExecuteAssembly(program, new[] { "--language", "ENU", "--config", "NOR" });
+                viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
                 Assert.Equal(new[] { "Road model", "Project A", "surveyor", "Project A_1", "True", "1" }, job.Result);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
             }
         }
     }
