@@ -17,7 +17,7 @@ namespace Cyvovo.Tests
     /// <summary>
     /// The conversion-file editor: testing a value expression against sample values.
     /// </summary>
-    public class ConversionFileEditorTests : ModelTestBase
+    public class ConversionFileEditorTests
     {
         private static ListView Results(Control control)
         {
@@ -80,6 +80,12 @@ namespace Cyvovo.Tests
         [Fact]
         public void TheEditorsFeatureCatalogListsTheTypesOfARegistryWithTheLegalValuesOfItsEnumeratedAttributes()
         {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ConversionFileEditorTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
+
             string registry = Path.Combine(Path.GetTempPath(), "ConversionFileEditorTests_" + Guid.NewGuid().ToString("N") + ".xml");
             File.WriteAllText(registry,
                 "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ConversionFileEditorTests\">" +
@@ -105,6 +111,10 @@ namespace Cyvovo.Tests
             finally
             {
                 File.Delete(registry);
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
             }
         }
 
@@ -135,6 +145,11 @@ namespace Cyvovo.Tests
         [Fact]
         public void AnAttributeTypeOffersInEachFeatureTypeOnlyTheLegalValuesItHasThere()
         {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ConversionFileEditorTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
             string registry = Path.Combine(Path.GetTempPath(), "ConversionFileEditorTests_" + Guid.NewGuid().ToString("N") + ".xml");
             File.WriteAllText(registry,
                 "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ConversionFileEditorTests\">" +
@@ -153,6 +168,10 @@ namespace Cyvovo.Tests
             finally
             {
                 File.Delete(registry);
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
             }
         }
 
@@ -222,6 +241,11 @@ namespace Cyvovo.Tests
         [Fact]
         public void TheEditorsAttributeRulesMapTheLegalValuesOfTheSourceToThoseOfTheDestinationAndSaveTheMapping()
         {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ConversionFileEditorTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
             string folder = Path.Combine(Path.GetTempPath(), "ConversionFileEditorTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             string registry = Path.Combine(folder, "Registry.xml");
@@ -289,6 +313,10 @@ namespace Cyvovo.Tests
                 Application.Idle -= mapInDialog;
                 model.Dispose();
                 Directory.Delete(folder, true);
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
             }
         }
     
@@ -296,6 +324,11 @@ namespace Cyvovo.Tests
         [Fact]
         public void ARuleColumnsFilterOffersTheTypesCheckedAndThoseOfTheGroupsChecked()
         {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ConversionFileEditorTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
             string registry = Path.Combine(Path.GetTempPath(), "ConversionFileEditorTests_" + Guid.NewGuid().ToString("N") + ".xml");
             File.WriteAllText(registry,
                 "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ConversionFileEditorTests\">" +
@@ -338,6 +371,10 @@ namespace Cyvovo.Tests
             finally
             {
                 File.Delete(registry);
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
             }
         }
     }

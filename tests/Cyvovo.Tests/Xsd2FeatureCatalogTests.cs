@@ -18,7 +18,7 @@ namespace Cyvovo.Tests
     /// A feature catalogue built from an XSD: its feature types with their plain, enumerated and spatial attribute
     /// types, saved, installed and read back as the conversion editor reads a catalogue.
     /// </summary>
-    public class Xsd2FeatureCatalogTests : ModelTestBase
+    public class Xsd2FeatureCatalogTests
     {
         private const string Schema =
             "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" xmlns:r=\"urn:test:roads\" targetNamespace=\"urn:test:roads\" elementFormDefault=\"qualified\">" +
@@ -72,6 +72,11 @@ namespace Cyvovo.Tests
         [Fact]
         public void AFeatureCatalogBuiltFromAnXsdHoldsItsFeatureTypesWithTheirAttributes()
         {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "Xsd2FeatureCatalogTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
             string schemaFile = Path.Combine(Path.GetTempPath(), "Xsd2FeatureCatalogTests_" + Guid.NewGuid().ToString("N") + ".xsd");
             File.WriteAllText(schemaFile, Schema);
             GeographicXMLFormatSchemaProcessor.FCPidAndPath installed = null;
@@ -104,6 +109,10 @@ namespace Cyvovo.Tests
                     File.Delete(installed.Path);
                     File.Delete(installed.Path + ".hash");
                 }
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
+                }
             }
         }
     
@@ -111,6 +120,11 @@ namespace Cyvovo.Tests
         [Fact]
         public void ASchemaImportedFromTheWebIsFetchedFromTheSchemaServerOfTheSettingAndCached()
         {
+            bool configured = !QuadriModel.IsConfigured;
+            if (configured)
+            {
+                QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "Xsd2FeatureCatalogTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry() });
+            }
             string remote = "http://schemas.example.org/roads/" + Guid.NewGuid().ToString("N") + "/base.xsd";
             // The base types of the schema, imported from the web address; the roads themselves in a file here.
             string baseSchema = Schema.Replace("<xs:element name=\"Road\" type=\"r:RoadType\" /><xs:element name=\"Sign\" type=\"r:SignType\" />", string.Empty);
@@ -159,6 +173,10 @@ namespace Cyvovo.Tests
                 {
                     File.Delete(installed.Path);
                     File.Delete(installed.Path + ".hash");
+                }
+                if (configured)
+                {
+                    QuadriModel.Unconfigure();
                 }
             }
         }
