@@ -76,6 +76,10 @@ namespace Cyvovo.Tests
                     QuadriModel source = QuadriModel.CreateNew(Path.Combine(Folder, "Source" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
                     QuadriModel target = QuadriModel.CreateNew(Path.Combine(Folder, "Target" + QuadriModel.FileExtension), args, QuadriModelCategory.Local);
                     source.TaskRoot.CreateTaskFolder("Design").CreateTaskFolder("Roads").CreateTaskFolder("Ramps");
+                    // The project documents root comes with the installed model template that holds it, applied as New Model
+                    // applies its template.
+                    string documentsTemplate = Path.Combine(NovapointConfiguration.DefaultConfigFolder, BinderActions.ProjectTemplatesFolderTag, "Project documents.xml");
+                    new Cyvovo.Core.Templates.TemplateManager().ReadTemplate(documentsTemplate).Apply(source);
                     binder.Models.Add(source);
                     binder.Models.Add(target);
                     binder.ActiveModel = source;
@@ -129,9 +133,8 @@ namespace Cyvovo.Tests
                             window.Close();
                         });
 
-                        // Project Document on the document root chosen: the document's task is made in that root (a composite
-                        // task that takes documents).
-                        QuadriCompositeTaskDefinition documents = source.EnsureDocumentRoot();
+                        // Project Document on the document root chosen: the document's task is made in that root.
+                        var documents = (QuadriCompositeTaskDefinition)source.TaskRoot.FindSubTaskType("Project documents root");
                         GridRow documentsRow = sourceRow.NestedRows[0].NestedRows.Cast<GridRow>().Single(row => explorer.Tree.GetRowNode(row).Tag == documents);
                         explorer.Tree.SelectElement(documentsRow);
                         string report = Path.Combine(Folder, "report.txt");
