@@ -55,7 +55,7 @@ namespace Cyvovo.Core.UI.Progress
             Flags = flags;
 
             m_ProgressItem = progressItem;
-            // Handlers are attached before RunWorkerAsync below, so no progress or completion
+            // Handlers are attached before the job starts (OnLoad), so no progress or completion
             // event is missed.
             m_ProgressItem.ProgressChanged += m_ProgressItem_ProgressChanged;
             m_ProgressItem.RunWorkerCompleted += m_ProgressItem_RunWorkerCompleted;
@@ -74,9 +74,6 @@ namespace Cyvovo.Core.UI.Progress
                 ProgressBar.Style = ProgressBarStyle.Marquee;
                 m_Log.Debug("ProgressBarStyle set to Marquee");
             }
-
-            // The job starts last, after flags, handlers and the bar style are set.
-            m_ProgressItem.RunWorkerAsync();
         }
 
 
@@ -338,6 +335,9 @@ namespace Cyvovo.Core.UI.Progress
             buttonCancel.Visible = Flags.HasFlag(ProgressFlags.CancelButton);
             buttonCancel.Enabled = Flags.HasFlag(ProgressFlags.CancelButton);
             m_Log.Debug(String.Format("ProgressFormThread loaded.. (flags {0})", Flags));
+            // The job starts once the dialog is shown: its progress, its completion and what it
+            // invokes on the owner window then find their window handles made.
+            m_ProgressItem.RunWorkerAsync();
         }
 
         private void buttonCancel_Click(object sender, EventArgs e)
