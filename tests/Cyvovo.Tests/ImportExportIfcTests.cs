@@ -1,7 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
+using Cyvovo.Beldalio.ImportExport.IFC;
+using Cyvovo.Core.FSM;
+using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.ImportExport.IFC;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
@@ -94,6 +100,42 @@ namespace Cyvovo.Tests
                 {
                     application.ToolManager.CancelActiveTool();
                     again.Dispose();
+                }
+            });
+        }
+
+        [Fact]
+        public void TheGlobalCoordinatesPagesPickInThePlanWindowTakesThePointAndNorthOfTwoClicks()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Site", "", (model, folder) =>
+            {
+                string file = Path.Combine(folder, "Hall.ifc");
+                File.WriteAllText(file, "DATA;\n#1=IFCBUILDINGELEMENTPROXY('0a1b',$,'Hall',$,'Office',$,$,$,$);\nENDSEC;\n");
+                var import = (ImportProcessComprehensiveTool)application.ToolManager.Get(typeof(ImportProcessComprehensiveTool).FullName);
+                application.ToolManager.Activate(import);
+                // The reader settings of an IFC file, as its first read opens them; the pick moves the file to the picked point.
+                using (var editor = (Form)Activator.CreateInstance(typeof(ReadOptions).Assembly.GetType("Cyvovo.Novapoint.ImportExport.IFC.IFCReaderSettingsEditor"),
+                    new ReadOptions(), ImportFactory.GetFileInfo(file, ImporterType.RDF), null))
+                {
+                    editor.Show();
+                    T Find<T>(string name) where T : Control => (T)editor.Controls.Find(name, true).Single();
+                    Find<RadioButton>("m_radMoveTo").Checked = true;
+                    // The page's button clicked (not on the page shown first, so PerformClick would not click it).
+                    typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Find<Button>("m_btnSelectInPlanWinndow"), new object[] { EventArgs.Empty });
+                    Assert.False(editor.Visible);
+
+                    // The insertion point at the first click, north towards the second (north-east: 45 degrees); a third click takes them.
+                    FiniteStateMachine pick = application.FsmManager.Current;
+                    Assert.True(pick.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(100, 200, 5) }));
+                    Assert.True(pick.Consume("MouseMove", new OSGParamArgs { MouseWorldCoords = new Point3D(110, 210, 5) }));
+                    Assert.True(pick.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(110, 210, 5) }));
+                    Assert.True(pick.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(110, 210, 5) }));
+
+                    Assert.Same(import, application.ToolManager.ActiveTool);
+                    Assert.True(editor.Visible);
+                    Assert.Equal(new[] { "100", "200", "0", "45" }, new[] { "m_txtDx", "m_txtDy", "m_txtDz", "m_txtTrueNorth" }.Select(box => Find<TextBox>(box).Text));
+                    editor.Close();
                 }
             });
         }

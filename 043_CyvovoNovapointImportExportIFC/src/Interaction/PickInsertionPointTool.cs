@@ -24,6 +24,14 @@ namespace Cyvovo.Novapoint.ImportExport.IFC.Interaction
             {
                 CurrentModel = model;
             }
+            // The pick ends when its machine reaches its end: the tool is left, which deactivates the pick handler (whose
+            // DeactivatedEvent brings the settings dialog back).
+            InteractionController.FinishedDelegate = controller =>
+            {
+                var toolManager = Cyvovo.Core.Application.ApplicationBase.Instance.ToolManager;
+                if (toolManager.ActiveTool == this)
+                    toolManager.CancelActiveTool();
+            };
         }
         #endregion
 
