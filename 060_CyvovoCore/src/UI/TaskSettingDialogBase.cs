@@ -33,6 +33,9 @@ namespace Cyvovo.Core.UI
             Controls.Add(splitContainer1);
             Controls.Add(m_buttonSavetoTask);
             Controls.Add(m_buttonCancel);
+            // The page list is as wide as in the dialogs whose resources set it (180), so that a
+            // dialog whose resources leave it out shows its pages' names too.
+            splitContainer1.SplitterDistance = 180;
             CancelButton = m_buttonCancel;
             StartPosition = FormStartPosition.CenterParent;
 
