@@ -120,7 +120,8 @@ namespace Cyvovo.Tests
                         File.Delete(graph);
                         Choose(explorer, sourceRow, "Set Active");
                         Choose(explorer, sourceRow, "Plan");
-                        string window = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Cyvovo.Novapoint.Core.UI.OSG.Window2D>().Single().Text;
+                        var plan = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Cyvovo.Novapoint.Core.UI.OSG.Window2D>().Single();
+                        string window = plan.Text;
                         Choose(explorer, sourceRow, "Make Tasks Dependency Graph");
                         int roadId = source.Project.GetEmptyFeatureSet().CreateNewFeature(1).FeatureId;
                         Choose(explorer, sourceRow, "SearchForId");
@@ -146,12 +147,13 @@ namespace Cyvovo.Tests
                         ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
                         Application.DoEvents();
 
-                        // Area of Interest on the local model: the corners drawn (handed to its polygon interaction as a view
-                        // does) become the model's area of interest, which it may then show.
+                        // Area of Interest on the local model: the corners clicked in its plan window (Enter ends the polygon)
+                        // become the model's area of interest, which it then shows (its menu entry checked).
                         Choose(explorer, sourceRow, "Area of Interest");
-                        var draw = (Cyvovo.Core.Interaction.Geometry.CreatePolygonController)ApplicationBase.Instance.InteractionManager.ActiveController;
-                        draw.Polygon3D.AddRange(new[] { new Cyvovo.Core.Math.Point3D(0, 0, 0), new Cyvovo.Core.Math.Point3D(50, 0, 0), new Cyvovo.Core.Math.Point3D(50, 50, 0) });
-                        draw.SendResult(draw.CreateInteractionResult());
+                        foreach (var corner in new[] { new System.Drawing.Point(10, 10), new System.Drawing.Point(60, 10), new System.Drawing.Point(60, 60) })
+                            typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(plan, new object[] { new MouseEventArgs(MouseButtons.Left, 1, corner.X, corner.Y, 0) });
+                        typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(plan, new object[] { new KeyEventArgs(Keys.Enter) });
+                        Choose(explorer, sourceRow, "Show Area of Interest");
 
                         Result = new[]
                         {
@@ -162,7 +164,7 @@ namespace Cyvovo.Tests
                             File.Exists(graph).ToString(), (found?.FeatureId == roadId).ToString(),
                             sizesShown.ToString(),
                             source.Information.AreaOfInterest.Count.ToString(),
-                            explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Show Area of Interest").Enabled.ToString(),
+                            explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Show Area of Interest").Checked.ToString(),
                             string.Join(",", documents.SubTaskTypes.Select(task => task.Name)), window,
                         };
                     }

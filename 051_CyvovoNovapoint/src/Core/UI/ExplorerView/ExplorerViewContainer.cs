@@ -104,7 +104,7 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
 
         /// <summary>
         /// The entries of the node's context menu: one for each action written for its object, enabled where the
-        /// action may run on it; choosing one runs the action on the object.
+        /// action may run on it and checked where it says so; choosing one runs the action on the object.
         /// </summary>
         public List<ToolStripMenuItem> GetMenuItems(NodeBase node)
         {
@@ -120,6 +120,7 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
             {
                 object target = node.Tag;
                 var item = new ToolStripMenuItem(action.Text) { Enabled = action.IsAllowedToRun(target) };
+                item.Checked = action.Checked;
                 item.Click += (sender, e) => action.Execute(target);
                 items.Add(item);
             }

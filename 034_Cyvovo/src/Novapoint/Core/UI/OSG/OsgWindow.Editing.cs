@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
+using Cyvovo.Core.Interaction.Geometry;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
@@ -17,8 +18,9 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
     /// the keys to the running state machine (<see cref="FsmManager.Current"/>) as <see cref="OSGParamArgs"/> (mouse
     /// moved, left or right button released; Enter finishes the editing, Escape leaves it), with the point in the world
     /// and the objects under the mouse, picked from the lines and points of the objects the view shows; and it draws
-    /// those lines and points, the selected ones highlighted. Only a view that can tell the world point under the mouse
-    /// (the plan view) does so.
+    /// those lines and points, the selected ones highlighted, and the outlines shown with the models. A polygon drawn in
+    /// the view (<see cref="CreatePolygonController"/>) takes the points clicked as its corners. Only a view that can
+    /// tell the world point under the mouse (the plan view) does so.
     /// </summary>
     public abstract partial class OsgWindow
     {
@@ -51,17 +53,28 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         {
             base.OnHandleCreated(e);
             SelectManager.Instance.CurrentSelectionChanged += SelectionChanged;
+            ApplicationBase.DataManager.ObjectsAdded += ObjectsChanged;
+            ApplicationBase.DataManager.ObjectsRemoved += ObjectsChanged;
         }
 
         protected override void OnHandleDestroyed(System.EventArgs e)
         {
             SelectManager.Instance.CurrentSelectionChanged -= SelectionChanged;
+            ApplicationBase.DataManager.ObjectsAdded -= ObjectsChanged;
+            ApplicationBase.DataManager.ObjectsRemoved -= ObjectsChanged;
             base.OnHandleDestroyed(e);
         }
 
         private void SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             Invalidate();
+        }
+
+        /// <summary>An object added or removed (e.g. an outline shown or hidden) is drawn or goes at once.</summary>
+        private void ObjectsChanged(object sender, ObjectModelEventArgs e)
+        {
+            if (IsHandleCreated)
+                BeginInvoke(new System.Action(Invalidate));
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -74,6 +87,8 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         {
             base.OnMouseUp(e);
             Focus();
+            if (e.Button == MouseButtons.Left && AddPolygonCorner(e.Location))
+                return;
             if (e.Button == MouseButtons.Left)
                 SendToStateMachine("Mouse1Released", e.Location);
             else if (e.Button == MouseButtons.Right)
@@ -84,10 +99,42 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         {
             base.OnKeyDown(e);
             System.Drawing.Point mouse = PointToClient(Cursor.Position);
+            if (e.KeyCode == Keys.Enter && SendPolygon())
+                return;
             if (e.KeyCode == Keys.Enter)
                 SendToStateMachine("FinishEditing", mouse);
             else if (e.KeyCode == Keys.Escape && !SendToStateMachine("Escape", mouse))
                 SendToStateMachine("abort", mouse);
+        }
+
+        /// <summary>
+        /// The polygon being drawn in the view (<see cref="CreatePolygonController"/>, e.g. the area of interest's): a
+        /// left click adds the world point under the mouse as a corner, Enter sends the polygon.
+        /// </summary>
+        private static CreatePolygonController DrawnPolygon
+        {
+            get { return ApplicationBase.Instance.InteractionManager.ActiveController as CreatePolygonController; }
+        }
+
+        private bool AddPolygonCorner(System.Drawing.Point viewPoint)
+        {
+            CreatePolygonController polygon = DrawnPolygon;
+            Point3D world;
+            if (polygon == null || !TryViewToWorld(viewPoint, out world))
+                return false;
+            polygon.Polygon3D.Add(world);
+            Invalidate();
+            return true;
+        }
+
+        private bool SendPolygon()
+        {
+            CreatePolygonController polygon = DrawnPolygon;
+            if (polygon == null)
+                return false;
+            polygon.SendResult(polygon.CreateInteractionResult());
+            Invalidate();
+            return true;
         }
 
         /// <summary>
@@ -140,6 +187,22 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
                     using (Pen pen = new Pen(isSelected ? Color.Red : ForeColorOf(BackColor), isSelected ? 3 : 2))
                         graphics.DrawLines(pen, points);
                 }
+            }
+            // The outlines shown with the models (e.g. an area of interest shown): their temporary boundary objects.
+            foreach (QuadriModel model in Data.Where(pair => pair.Source?.Query != null).Select(pair => ApplicationBase.DataManager.FindModel(pair.Source.Query.ModelId)).OfType<QuadriModel>().Distinct())
+            {
+                TemporaryBaseObjectSet temporary = model.TemporaryObjects.RunTemporaryModelQuery(new TemporaryModelQuery());
+                foreach (TempBoundaryObject boundary in Enumerable.Range(0, temporary.Count).Select(temporary.GetItem).OfType<TempBoundaryObject>().Where(item => item.Boundary?.Count > 1))
+                {
+                    using (Pen pen = new Pen(Color.Green, 2))
+                        graphics.DrawLines(pen, boundary.Boundary.Select(point => WorldToView(point.X, point.Y)).ToArray());
+                }
+            }
+            CreatePolygonController drawn = DrawnPolygon;
+            if (drawn != null && drawn.Polygon3D.Count > 1)
+            {
+                using (Pen pen = new Pen(Color.Blue, 2))
+                    graphics.DrawLines(pen, drawn.Polygon3D.Select(point => WorldToView(point.X, point.Y)).ToArray());
             }
         }
 
