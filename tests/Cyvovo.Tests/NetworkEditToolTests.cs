@@ -230,8 +230,9 @@ namespace Cyvovo.Tests
                 Assert.Empty(Helper.getConnectedNetNodes(west, east));
                 Assert.Single(Helper.getConnectedNetNodes(west, north));
 
-                // The west link selected, the north one sewn to it from its menu: one link of both.
-                SelectManager.Instance.ItemChosen(west, ItemCombinationMethod.Replace);
+                // The west link selected by a left click on it, the north one sewn to it from its menu: one link of both.
+                Click(window, -50, 0);
+                Assert.Equal(west, SelectManager.Instance.CurrentSelection.AllObjectItems.Single());
                 Click(window, 0, 50, MouseButtons.Right);
                 Choose(north, "Sew ref links");
                 Assert.Equal(2, Links(model).Count);

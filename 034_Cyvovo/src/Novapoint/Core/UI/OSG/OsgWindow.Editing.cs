@@ -91,14 +91,17 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         }
 
         /// <summary>
-        /// Hands the event to the running state machine, with the mouse at the view's point; then draws again.
+        /// Hands the event to the running state machine, with the mouse at the view's point; then draws again. A left
+        /// click that no machine takes, or that leaves the machine at its start (it begins no edit), or that the select
+        /// manager waits for, selects what lies under the mouse, as the view does.
         /// </summary>
         /// <returns>Whether the machine took the event.</returns>
         private bool SendToStateMachine(string fsmEvent, System.Drawing.Point viewPoint)
         {
             FiniteStateMachine fsm = ApplicationBase.Instance.FsmManager.Current;
+            bool click = fsmEvent == "Mouse1Released";
             Point3D world;
-            if (fsm == null || !TryViewToWorld(viewPoint, out world))
+            if ((fsm == null && !click) || !TryViewToWorld(viewPoint, out world))
                 return false;
 
             var args = new OSGParamArgs { MouseScreenX = viewPoint.X, MouseScreenY = viewPoint.Y, MouseWorldCoords = world, ScaleFactor = WorldPerPixel, HUD = m_OsgRenderTarget.HUD };
@@ -112,10 +115,27 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
                     hits.Add(new KeyValuePair<double, IntersectionData>(distance, new IntersectionData(shape.Key, nearest, IdOf(shape.Key))));
             }
             args.IntersectionInfo.IntersectedFeatures.AddRange(hits.OrderBy(hit => hit.Key).Select(hit => hit.Value));
-            bool consumed = fsm.Consume(fsmEvent, args);
+            bool consumed = fsm != null && fsm.Consume(fsmEvent, args);
+            if (click && (!consumed || fsm.CurrentState is FSMStartState || SelectManager.Instance.IsInItemSelectMode()))
+                SelectAt(args.IntersectionInfo.IntersectedFeatures);
             if (fsmEvent != "MouseMove")
                 Invalidate();
             return consumed;
+        }
+
+        /// <summary>
+        /// The nearest object picked that may be selected becomes the selection (with Ctrl it is added, or taken out
+        /// when selected); a click on nothing empties the selection.
+        /// </summary>
+        private static void SelectAt(List<IntersectionData> hits)
+        {
+            SelectManager manager = SelectManager.Instance;
+            IntersectionData hit = hits.FirstOrDefault(h => manager.IsItemSelectable(h.ObjectItem));
+            bool add = (ModifierKeys & Keys.Control) == Keys.Control;
+            if (hit != null)
+                manager.ItemChosen(new SelectedItemBase(hit.ObjectItem), add ? ItemCombinationMethod.DeselectIfSelected : ItemCombinationMethod.Replace);
+            else if (!add)
+                manager.ClearCurrentSelection();
         }
 
         /// <summary>Draws the lines and points of the objects the view shows, the selected ones in the selection colour.</summary>
