@@ -25,31 +25,15 @@ namespace Cyvovo.Tests
             RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Plan",
                 "<FeatureType id=\"1\" name=\"Line\"><AttributeType id=\"102\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
-                var binder = new Binder(Path.Combine(folder, "Plan" + Binder.FileExtension));
-                binder.Models.Add(model);
-                binder.ActiveModel = model;
-                ApplicationBase.DataManager.CurrentModelSet = binder;
+                ImportTasks.InBinder(model, folder, "Plan");
                 // The shipped catalogues are installed, as the viewer does at its start: a file is read into a model of its own.
                 QuadriModel.InstallTypeRegistry(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "DGN.xml"), "Qg4", "Novapoint", false, false);
                 string file = Path.Combine(folder, "Plan.dgn");
                 File.WriteAllBytes(file, new byte[] { 8, 9, 0xFE, 2 });
                 string rules = Path.Combine(folder, "DgnToPlan.xml");
                 File.WriteAllText(rules, "<ConversionFile name=\"DGN to plan\"><Feature2FeatureTable><F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable></ConversionFile>");
-                QuadriTaskDefinition import = model.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Plan from DGN");
-                var stored = new ImportProcessTaskSerializer();
-                stored.Initialize(import);
-                stored.FileFormat = "DGN";
-                stored.Filter = ImportExportProcessTests.ShippedAdapters().FindAdapterWithSupportedFormatName("DGN").Filter;
-                stored.FileNames = file;
-                stored.SelectedConversionFile = rules + "?0;";
-                import.CreateTaskExecution(stored);
-                var tool = (ImportProcessComprehensiveTool)application.ToolManager.Get(typeof(ImportProcessComprehensiveTool).FullName);
+                ImportTasks.RunStored(application, tasks, model, "DGN", file, rules);
 
-                tool.PerformTask(import);
-                Assert.Same(tool, application.ToolManager.ActiveTool);
-                FinishChunkTests.Click(tasks, "FinishRibbonButton");
-
-                Assert.Null(application.ToolManager.ActiveTool);
                 Assert.Equal(0, model.Project.GetCompleteFeatureSet().Count);
             });
         }

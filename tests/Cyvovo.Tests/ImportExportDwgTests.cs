@@ -28,10 +28,7 @@ namespace Cyvovo.Tests
                 "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"100\" name=\"Layer\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"101\" name=\"Position\" spatialType=\"1\" /></FeatureType>" +
                 "<FeatureType id=\"2\" name=\"Line\"><AttributeType id=\"100\" name=\"Layer\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"201\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
-                var binder = new Binder(Path.Combine(folder, "Plan" + Binder.FileExtension));
-                binder.Models.Add(model);
-                binder.ActiveModel = model;
-                ApplicationBase.DataManager.CurrentModelSet = binder;
+                ImportTasks.InBinder(model, folder, "Plan");
                 QuadriModel.InstallTypeRegistry(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "DWG.xml"), "Qg4", "Novapoint", false, false);
                 string file = Path.Combine(folder, "Plan.dxf");
                 File.WriteAllLines(file, new[]
@@ -45,34 +42,15 @@ namespace Cyvovo.Tests
                 File.WriteAllText(rules, "<ConversionFile name=\"DWG to plan\"><Feature2FeatureTable>" +
                     "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
                     "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
-                    "<FeatureAttribute2FeatureAttributeTable>" + AttributeRule(1, 100, 100) + AttributeRule(2, 100, 100) + "</FeatureAttribute2FeatureAttributeTable></ConversionFile>");
-                QuadriTaskDefinition import = model.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Plan from DWG");
-                var stored = new ImportProcessTaskSerializer();
-                stored.Initialize(import);
-                stored.FileFormat = "DWG";
-                stored.Filter = ImportExportProcessTests.ShippedAdapters().FindAdapterWithSupportedFormatName("DWG").Filter;
-                stored.FileNames = file;
-                stored.SelectedConversionFile = rules + "?0;";
-                import.CreateTaskExecution(stored);
-                var tool = (ImportProcessComprehensiveTool)application.ToolManager.Get(typeof(ImportProcessComprehensiveTool).FullName);
+                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 100, 100) + ImportTasks.AttributeRule(2, 100, 100) + "</FeatureAttribute2FeatureAttributeTable></ConversionFile>");
+                ImportTasks.RunStored(application, tasks, model, "DWG", file, rules);
 
-                tool.PerformTask(import);
-                Assert.Same(tool, application.ToolManager.ActiveTool);
-                FinishChunkTests.Click(tasks, "FinishRibbonButton");
-
-                Assert.Null(application.ToolManager.ActiveTool);
                 var imported = ImportFileTaskAndFeatureToolkit.FeatureSetToList(model.Project.GetCompleteFeatureSet());
                 Assert.Equal(new[] { "Survey", "Kerb" }, imported.Select(f => f.Attributes.GetAttribute(100).GetValue()));
                 Assert.Equal(new Point3D(599000.5, 6649000.25, 12.5), imported[0].GetPoint3DFromSpatialAttribute(101));
                 Assert.Equal(new LineString3D(new[] { new Point3D(599010, 6649010, 10), new Point3D(599015, 6649020, 10), new Point3D(599020, 6649021, 10) }),
                     imported[1].GetCurve3DFromSpatialAttribute(201));
             });
-        }
-
-        private static string AttributeRule(int featureType, int source, int destination)
-        {
-            return "<FA2FATableEntry><SourceFeatureTypeId>" + featureType + "</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"" + source + "\" />" +
-                "<DestinationFeatureTypeId>" + featureType + "</DestinationFeatureTypeId><DestinationFeatureAttributeTypeId typeID=\"" + destination + "\" /></FA2FATableEntry>";
         }
     }
 }

@@ -151,11 +151,7 @@ namespace Cyvovo.Tests
                 "<FeatureType id=\"2\" name=\"Line\"><AttributeType id=\"201\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"202\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
                 model.Project.CRS.SetEqual(new CrsData(25832, 5941, 0, "EPSG"));
-                // The model open in a binder, as in the window.
-                var binder = new Binder(Path.Combine(folder, "Survey" + Binder.FileExtension));
-                binder.Models.Add(model);
-                binder.ActiveModel = model;
-                ApplicationBase.DataManager.CurrentModelSet = binder;
+                Binder binder = ImportTasks.InBinder(model, folder, "Survey");
                 QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
                 foreach (var point in new[] { Tuple.Create("P1", "2000", new Point3D(599000.25, 6649000.125, 12.5)), Tuple.Create("P2", "2001", new Point3D(599001, 6649001, 13)) })
                 {
@@ -180,7 +176,7 @@ namespace Cyvovo.Tests
                 File.WriteAllText(rules, "<ConversionFile name=\"Survey to GPKG\"><Feature2FeatureTable>" +
                     "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
                     "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
-                    "<FeatureAttribute2FeatureAttributeTable>" + AttributeRule(1, 101, 1001) + AttributeRule(2, 201, 2001) + "</FeatureAttribute2FeatureAttributeTable>" +
+                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 101, 1001) + ImportTasks.AttributeRule(2, 201, 2001) + "</FeatureAttribute2FeatureAttributeTable>" +
                     "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 102, 1002) + SpatialRule(2, 202, 2002) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
 
                 XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksExportButton");
@@ -217,25 +213,11 @@ namespace Cyvovo.Tests
                 File.WriteAllText(back, "<ConversionFile name=\"GPKG to Survey\" sourceFormat=\"Geopackage\" destinationFormat=\"Geopackage\"><Feature2FeatureTable>" +
                     "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
                     "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
-                    "<FeatureAttribute2FeatureAttributeTable>" + AttributeRule(1, 1001, 101) + AttributeRule(2, 2001, 201) + "</FeatureAttribute2FeatureAttributeTable>" +
+                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 1001, 101) + ImportTasks.AttributeRule(2, 2001, 201) + "</FeatureAttribute2FeatureAttributeTable>" +
                     "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 1002, 102) + SpatialRule(2, 2002, 202) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
-                QuadriTaskDefinition import = again.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Survey from GeoPackage");
-                var importTask = new ImportProcessTaskSerializer();
-                importTask.Initialize(import);
-                // As the wizard stores it: the format and file dialog filter of the adapter read with, the file, the rules.
-                importTask.FileFormat = "Geopackage";
-                importTask.Filter = ImportExportProcessTests.ShippedAdapters().FindAdapterWithSupportedFormatName("Geopackage").Filter;
-                importTask.FileNames = file;
-                importTask.SelectedConversionFile = back + "?0;";
-                import.CreateTaskExecution(importTask);
                 try
                 {
-                    var importTool = (ImportProcessComprehensiveTool)application.ToolManager.Get(typeof(ImportProcessComprehensiveTool).FullName);
-                    importTool.PerformTask(import);
-                    Assert.Same(importTool, application.ToolManager.ActiveTool);
-                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
-
-                    Assert.Null(application.ToolManager.ActiveTool);
+                    ImportTasks.RunStored(application, tasks, again, "Geopackage", file, back);
                     List<QuadriFeatureItem> imported = ImportFileTaskAndFeatureToolkit.FeatureSetToList(again.Project.GetCompleteFeatureSet());
                     Assert.Equal(new[] { "P1", "P2", "L1" }, imported.Select(f => f.Name));
                     Assert.Equal(new Point3D(599000.25, 6649000.125, 12.5), imported[0].GetPoint3DFromSpatialAttribute(102));
@@ -248,12 +230,6 @@ namespace Cyvovo.Tests
                 }
                 m_Models.ForEach(m => m.Dispose());
             });
-        }
-
-        private static string AttributeRule(int featureType, int source, int destination)
-        {
-            return "<FA2FATableEntry><SourceFeatureTypeId>" + featureType + "</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"" + source + "\" />" +
-                "<DestinationFeatureTypeId>" + featureType + "</DestinationFeatureTypeId><DestinationFeatureAttributeTypeId typeID=\"" + destination + "\" /></FA2FATableEntry>";
         }
 
         private static string SpatialRule(int featureType, int source, int destination)

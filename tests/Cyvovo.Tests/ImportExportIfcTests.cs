@@ -33,10 +33,7 @@ namespace Cyvovo.Tests
             const string catalogue = "<FeatureType id=\"1\" name=\"Building\"><AttributeType id=\"101\" name=\"Kind\" valueType=\"VALUE_STRING_T\" /></FeatureType>";
             RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Site", catalogue, (model, folder) =>
             {
-                var binder = new Binder(Path.Combine(folder, "Site" + Binder.FileExtension));
-                binder.Models.Add(model);
-                binder.ActiveModel = model;
-                ApplicationBase.DataManager.CurrentModelSet = binder;
+                Binder binder = ImportTasks.InBinder(model, folder, "Site");
                 QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
                 foreach (var building in new[] { Tuple.Create("Hall", "Office"), Tuple.Create("Depot 'B'", "Storage") })
                 {
@@ -76,22 +73,9 @@ namespace Cyvovo.Tests
                 binder.ActiveModel = again;
                 string back = Path.Combine(folder, "IfcToSite.xml");
                 File.WriteAllText(back, Rules("IFC to site", " sourceFormat=\"IFC\" destinationFormat=\"IFC\""));
-                QuadriTaskDefinition import = again.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Site from IFC");
-                var importTask = new ImportProcessTaskSerializer();
-                importTask.Initialize(import);
-                importTask.FileFormat = "IFC";
-                importTask.Filter = ImportExportProcessTests.ShippedAdapters().FindAdapterWithSupportedFormatName("IFC").Filter;
-                importTask.FileNames = file;
-                importTask.SelectedConversionFile = back + "?0;";
-                import.CreateTaskExecution(importTask);
                 try
                 {
-                    var importTool = (ImportProcessComprehensiveTool)application.ToolManager.Get(typeof(ImportProcessComprehensiveTool).FullName);
-                    importTool.PerformTask(import);
-                    Assert.Same(importTool, application.ToolManager.ActiveTool);
-                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
-
-                    Assert.Null(application.ToolManager.ActiveTool);
+                    ImportTasks.RunStored(application, tasks, again, "IFC", file, back);
                     var imported = ImportFileTaskAndFeatureToolkit.FeatureSetToList(again.Project.GetCompleteFeatureSet());
                     Assert.Equal(new[] { "Hall", "Depot 'B'" }, imported.Select(f => f.Name));
                     Assert.Equal("Storage", imported[1].Attributes.GetAttribute(101).GetValue());
@@ -145,8 +129,7 @@ namespace Cyvovo.Tests
         {
             return "<ConversionFile name=\"" + name + "\"" + formats + "><Feature2FeatureTable>" +
                 "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
-                "<FeatureAttribute2FeatureAttributeTable><FA2FATableEntry><SourceFeatureTypeId>1</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"101\" />" +
-                "<DestinationFeatureTypeId>1</DestinationFeatureTypeId><DestinationFeatureAttributeTypeId typeID=\"101\" /></FA2FATableEntry></FeatureAttribute2FeatureAttributeTable></ConversionFile>";
+                "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 101, 101) + "</FeatureAttribute2FeatureAttributeTable></ConversionFile>";
         }
     }
 }
