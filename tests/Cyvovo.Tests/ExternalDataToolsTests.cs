@@ -1,15 +1,21 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using System.Xml;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UI;
+using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.EDS.Controls;
 using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
+using Cyvovo.Novapoint.Extensions.EDS.Tools;
 using Divelements.SandGrid;
+using QuadriBIMClientAPI.Server;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -112,6 +118,49 @@ namespace Cyvovo.Tests
                     var serializer = new WmtsTaskSerializer();
                     serializer.Initialize(task);
                     Assert.Equal(new[] { "roads", "default", "image/png", "EPSG:25832" }, new[] { serializer.Layer, serializer.Style, serializer.Format, serializer.Crs });
+                });
+        }
+
+        /// <summary>
+        /// The model server preview's panel takes the address of a project typed in; Finish logs on to its server (the
+        /// user's name and password asked) and downloads the project's objects into a model of the task's own.
+        /// </summary>
+        [Fact]
+        public void AModelServerPreviewTaskDownloadsTheObjectsOfTheProjectWhoseAddressIsTyped()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (var server = new QuadriServer(port, "qmm"))
+                WithTool("Cyvovo.Novapoint.Extensions.EDS.Tools.QuadriDcmPreviewTool", items =>
+                {
+                    var model = (QuadriModel)ApplicationBase.DataManager.ActiveModel;
+                    model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                    model.Save();
+                    server.AddSchema("Road", "Road model", 25832, "");
+                    int project = server.AddProject("Road", "Ring road", "");
+                    server.SetProjectObjects(project, File.ReadAllText(Path.ChangeExtension(model.FileName, QuadriModel.GddFileExtension)));
+                    server.Start();
+
+                    items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "URL").Text = "http://127.0.0.1:" + port + "/qmm/?schema=Road&project=" + project;
+                    ServerExplorerTests.ServerExplorerJob.Answering<NovapointLoginForm>(form => ServerExplorerTests.ServerExplorerJob.LogOnAs(form, "surveyor"),
+                        () => UiRibbonToolManager.FinishComprehensiveAction.Execute());
+
+                    var serializer = new QuadriDcmPreviewTaskSerializer();
+                    serializer.Initialize(model.TaskTree.Root.SubTaskTypes.OfType<QuadriTaskDefinition>().Single().LastExecution);
+                    // the preview's model database, opened with the server's feature catalogue installed here, as a machine
+                    // working with the server has it
+                    QuadriModel.InstallTypeRegistry(Path.Combine(Path.GetDirectoryName(model.FileName), "Roads.xml"), "Qg4", "Cyvovo.Tests", false, false);
+                    try
+                    {
+                        using (QuadriModel preview = QuadriModel.CreateFromExistingGDD(QuadriDcmPreviewToolOptions.CreateFromSerializer(serializer, model).CacheFileName))
+                            Assert.Equal(1, preview.Project.GetCompleteFeatureSet().Count);
+                    }
+                    finally
+                    {
+                        QuadriModel.UninstallTypeRegistry(7, "Qg4", "Cyvovo.Tests");
+                    }
                 });
         }
     }

@@ -123,6 +123,52 @@ namespace Cyvovo.Tests
             }
         }
 
+        /// <summary>Once the viewer's main window is shown: opens the topics panel on a model of no online project.</summary>
+        public class TopicsPanelJob : ViewerJob
+        {
+            protected override void Run()
+            {
+                Directory.CreateDirectory(Folder);
+                string registryFile = Path.Combine(Folder, "Roads.xml");
+                File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"TopicsTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
+                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Roads" + QuadriModel.FileExtension),
+                    new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                {
+                    var models = new ModelSet();
+                    models.Models.Add(model);
+                    models.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    var action = (ActivateViewAction)ApplicationBase.Instance.ActionManager.Find("Cyvovo.Core.UI.ViewGroupAction:BcfTopicsViewId");
+                    try
+                    {
+                        action.Execute();
+                        System.Windows.Forms.Application.DoEvents();
+                        Result = action.View.Controls.OfType<System.Windows.Forms.Label>().Where(label => label.Visible).Select(label => label.Text).ToArray();
+                    }
+                    finally
+                    {
+                        action.View.Hide();
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+        }
+
+        /// <summary>The panel opened shows the topics page or says why it cannot: here nobody is signed in.</summary>
+        [Fact]
+        public void TheTopicsPanelOpenedSaysWhyItShowsNoTopics()
+        {
+            using (var viewer = new ViewerDomain())
+            {
+                var job = viewer.Create<TopicsPanelJob>();
+                job.RunWhenShown();
+                viewer.Run();
+
+                Assert.True(job.Error == null, job.Error);
+                Assert.Equal(new[] { "You are not signed in." }, job.Result);
+            }
+        }
+
         [Fact]
         public void ATopicsSavedViewOpensInTheActive3DView()
         {

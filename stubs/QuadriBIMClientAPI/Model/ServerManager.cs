@@ -255,7 +255,10 @@ namespace QuadriBIMClientAPI.Model
 
             if (!isConnected(serverProperties))
             {
-                // Each listener is asked in turn until one gives a user name.
+                // The server logged on to is the selected one while the listeners are asked (they name it to the user);
+                // each listener is asked in turn until one gives a user name.
+                ServerProperties selected = m_serverProperties;
+                m_serverProperties = serverProperties;
                 string userName = null, password = null;
                 foreach (CredentialsRequiredDelegate listener in CredentialsRequired?.GetInvocationList() ?? new Delegate[0])
                 {
@@ -268,10 +271,12 @@ namespace QuadriBIMClientAPI.Model
                 }
                 if (userName == null)
                 {
+                    m_serverProperties = selected;
                     return null;
                 }
                 if (!connect(userName, password, serverProperties))
                 {
+                    m_serverProperties = selected;
                     throw new ServerAccessException(NvdbExceptionType.LoginFailed, "The server " + serverProperties.Address + " refused the user " + userName);
                 }
             }

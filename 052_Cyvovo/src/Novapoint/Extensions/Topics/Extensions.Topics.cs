@@ -388,31 +388,36 @@ namespace Cyvovo.Novapoint.Extensions.Topics
         }
 
         /// <summary>
-        /// Every refresh trigger re-enters UpdateUI through the dispatcher captured in Initialize,
-        /// so the WinForms controls are touched only on the UI thread.
+        /// Every refresh trigger re-enters UpdateUI on the thread of the view (through its message loop when called from
+        /// another), so the WinForms controls are touched only on the UI thread. Mono's WPF dispatcher implements no
+        /// InvokeAsync, and no dispatcher loop runs under Windows Forms there.
         /// </summary>
         private async void TryAgainButtonClicked(object sender, EventArgs e)
         {
-            await UiDispatcher.InvokeAsync(async () =>
-           {
-               await UpdateUI();
-           });
+            await UpdateUIOnViewThread();
         }
 
         private async void BoundContextOnClicked(TopicsBoundContext topicsBoundContext, EventArgs eventArgs)
         {
-            await UiDispatcher.InvokeAsync(async () =>
-            {
-                await UpdateUI();
-            });
+            await UpdateUIOnViewThread();
         }
 
         private async void Browser_IsBrowserInitializedChanged(object sender, EventArgs e)
         {
-            await UiDispatcher.InvokeAsync(async () =>
+            await UpdateUIOnViewThread();
+        }
+
+        private Task UpdateUIOnViewThread()
+        {
+            if (!_view.InvokeRequired)
+                return UpdateUI();
+            var updated = new TaskCompletionSource<bool>();
+            _view.BeginInvoke(new Action(async () =>
             {
                 await UpdateUI();
-            });
+                updated.SetResult(true);
+            }));
+            return updated.Task;
         }
 
         private void devToolsButton_Click(object sender, EventArgs e)

@@ -63,7 +63,10 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 
             //We update the preview query with the location query.
             if (!UpdateLocationQueryOnSelection(Options))
+            {
+                doConfirm = false;
                 return;
+            }
 
             //We download the model
             doConfirm = m_ModelManager.DownloadModel(Options);
