@@ -1,7 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
+using Cyvovo.Beldalio.ImportExport.IFC;
+using Cyvovo.Core.FSM;
+using Cyvovo.Core.Math;
+using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.ImportExport.IFC;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
@@ -27,10 +33,7 @@ namespace Cyvovo.Tests
             const string catalogue = "<FeatureType id=\"1\" name=\"Building\"><AttributeType id=\"101\" name=\"Kind\" valueType=\"VALUE_STRING_T\" /></FeatureType>";
             RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Site", catalogue, (model, folder) =>
             {
-                var binder = new Binder(Path.Combine(folder, "Site" + Binder.FileExtension));
-                binder.Models.Add(model);
-                binder.ActiveModel = model;
-                ApplicationBase.DataManager.CurrentModelSet = binder;
+                Binder binder = ImportTasks.InBinder(model, folder, "Site");
                 QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
                 foreach (var building in new[] { Tuple.Create("Hall", "Office"), Tuple.Create("Depot 'B'", "Storage") })
                 {
@@ -70,22 +73,9 @@ namespace Cyvovo.Tests
                 binder.ActiveModel = again;
                 string back = Path.Combine(folder, "IfcToSite.xml");
                 File.WriteAllText(back, Rules("IFC to site", " sourceFormat=\"IFC\" destinationFormat=\"IFC\""));
-                QuadriTaskDefinition import = again.TaskTree.Root.CreateTaskDefinition(new ImportProcessTaskSerializer().Definition, "Site from IFC");
-                var importTask = new ImportProcessTaskSerializer();
-                importTask.Initialize(import);
-                importTask.FileFormat = "IFC";
-                importTask.Filter = ImportExportProcessTests.ShippedAdapters().FindAdapterWithSupportedFormatName("IFC").Filter;
-                importTask.FileNames = file;
-                importTask.SelectedConversionFile = back + "?0;";
-                import.CreateTaskExecution(importTask);
                 try
                 {
-                    var importTool = (ImportProcessComprehensiveTool)application.ToolManager.Get(typeof(ImportProcessComprehensiveTool).FullName);
-                    importTool.PerformTask(import);
-                    Assert.Same(importTool, application.ToolManager.ActiveTool);
-                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
-
-                    Assert.Null(application.ToolManager.ActiveTool);
+                    ImportTasks.RunStored(application, tasks, again, "IFC", file, back);
                     var imported = ImportFileTaskAndFeatureToolkit.FeatureSetToList(again.Project.GetCompleteFeatureSet());
                     Assert.Equal(new[] { "Hall", "Depot 'B'" }, imported.Select(f => f.Name));
                     Assert.Equal("Storage", imported[1].Attributes.GetAttribute(101).GetValue());
@@ -98,13 +88,48 @@ namespace Cyvovo.Tests
             });
         }
 
+        [Fact]
+        public void TheGlobalCoordinatesPagesPickInThePlanWindowTakesThePointAndNorthOfTwoClicks()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
+            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Site", "", (model, folder) =>
+            {
+                string file = Path.Combine(folder, "Hall.ifc");
+                File.WriteAllText(file, "DATA;\n#1=IFCBUILDINGELEMENTPROXY('0a1b',$,'Hall',$,'Office',$,$,$,$);\nENDSEC;\n");
+                var import = (ImportProcessComprehensiveTool)application.ToolManager.Get(typeof(ImportProcessComprehensiveTool).FullName);
+                application.ToolManager.Activate(import);
+                // The reader settings of an IFC file, as its first read opens them; the pick moves the file to the picked point.
+                using (var editor = (Form)Activator.CreateInstance(typeof(ReadOptions).Assembly.GetType("Cyvovo.Novapoint.ImportExport.IFC.IFCReaderSettingsEditor"),
+                    new ReadOptions(), ImportFactory.GetFileInfo(file, ImporterType.RDF), null))
+                {
+                    editor.Show();
+                    T Find<T>(string name) where T : Control => (T)editor.Controls.Find(name, true).Single();
+                    Find<RadioButton>("m_radMoveTo").Checked = true;
+                    // The page's button clicked (not on the page shown first, so PerformClick would not click it).
+                    typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Find<Button>("m_btnSelectInPlanWinndow"), new object[] { EventArgs.Empty });
+                    Assert.False(editor.Visible);
+
+                    // The insertion point at the first click, north towards the second (north-east: 45 degrees); a third click takes them.
+                    FiniteStateMachine pick = application.FsmManager.Current;
+                    Assert.True(pick.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(100, 200, 5) }));
+                    Assert.True(pick.Consume("MouseMove", new OSGParamArgs { MouseWorldCoords = new Point3D(110, 210, 5) }));
+                    Assert.True(pick.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(110, 210, 5) }));
+                    Assert.True(pick.Consume("Mouse1Released", new OSGParamArgs { MouseWorldCoords = new Point3D(110, 210, 5) }));
+
+                    Assert.Same(import, application.ToolManager.ActiveTool);
+                    Assert.True(editor.Visible);
+                    Assert.Equal(new[] { "100", "200", "0", "45" }, new[] { "m_txtDx", "m_txtDy", "m_txtDz", "m_txtTrueNorth" }.Select(box => Find<TextBox>(box).Text));
+                    editor.Close();
+                }
+            });
+        }
+
         /// <summary>Conversion rules of the buildings and their kind between the test catalogue and the IFC catalogue (the same ids).</summary>
         private static string Rules(string name, string formats)
         {
             return "<ConversionFile name=\"" + name + "\"" + formats + "><Feature2FeatureTable>" +
                 "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
-                "<FeatureAttribute2FeatureAttributeTable><FA2FATableEntry><SourceFeatureTypeId>1</SourceFeatureTypeId><SourceFeatureAttributeTypeId typeID=\"101\" />" +
-                "<DestinationFeatureTypeId>1</DestinationFeatureTypeId><DestinationFeatureAttributeTypeId typeID=\"101\" /></FA2FATableEntry></FeatureAttribute2FeatureAttributeTable></ConversionFile>";
+                "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 101, 101) + "</FeatureAttribute2FeatureAttributeTable></ConversionFile>";
         }
     }
 }
