@@ -124,7 +124,7 @@ namespace Cyvovo.Tests
                         string window = plan.Text;
                         Choose(explorer, sourceRow, "Make Tasks Dependency Graph");
                         int roadId = source.Project.GetEmptyFeatureSet().CreateNewFeature(1).FeatureId;
-                        Choose(explorer, sourceRow, "SearchForId");
+                        Choose(explorer, sourceRow, "Search for Id");
                         var found = SimpleSearchDialog.Instance.FindObjectDelegate(roadId.ToString()) as QuadriFeatureItem;
                         SimpleSearchDialog.Instance.Dispose();
                         bool sizesShown = false;
