@@ -133,6 +133,19 @@ namespace Cyvovo.Tests
                 return editor.Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Tag).OfType<SegmentInfor>().Select(Describe).ToArray();
             }
 
+            /// <summary>The action of the shipped configuration's ribbon button <paramref name="id"/>, with <paramref name="model"/> the active model.</summary>
+            protected static Cyvovo.Core.Actions.ActionBase ShippedButtonAction(QuadriModel model, string id)
+            {
+                var configuration = new System.Xml.XmlDocument();
+                configuration.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml"));
+                System.Xml.XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<System.Xml.XmlElement>().Single(b => b.GetAttribute("ID") == id);
+                var models = new ModelSet();
+                models.Models.Add(model);
+                models.ActiveModel = model;
+                ApplicationBase.DataManager.CurrentModelSet = models;
+                return ApplicationBase.Instance.ActionManager.Find(button.GetAttribute("ActionID"));
+            }
+
             /// <summary>The segment editor's view, its link sequence editor loaded with <paramref name="link"/>.</summary>
             protected static SegmentEditorControl OpenEditor(Form host, QuadriRefLink link)
             {
@@ -292,14 +305,7 @@ namespace Cyvovo.Tests
             protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
             {
                 ApplicationBase application = ApplicationBase.Instance;
-                var configuration = new System.Xml.XmlDocument();
-                configuration.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml"));
-                System.Xml.XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<System.Xml.XmlElement>().Single(b => b.GetAttribute("ID") == "TasksSegmentEditorButton");
-                Cyvovo.Core.Actions.ActionBase action = application.ActionManager.Find(button.GetAttribute("ActionID"));
-                var models = new ModelSet();
-                models.Models.Add(link.Model);
-                models.ActiveModel = link.Model;
-                ApplicationBase.DataManager.CurrentModelSet = models;
+                Cyvovo.Core.Actions.ActionBase action = ShippedButtonAction(link.Model, "TasksSegmentEditorButton");
                 var view = (SegmentEditorView)application.UI.WindowManager.FindViewByType(typeof(SegmentEditorView));
                 Control editor = null;
                 try
@@ -320,6 +326,39 @@ namespace Cyvovo.Tests
                         editor.Dispose();
                 }
             }
+        }
+
+        /// <summary>
+        /// The View tab's Segment Editor button of the shipped configuration, the road's link selected: the view
+        /// opens on its link sequence editor, which lists the link's segments.
+        /// </summary>
+        public class SegmentEditorViewButtonJob : EditorJob
+        {
+            protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
+            {
+                Cyvovo.Core.Actions.ActionBase action = ShippedButtonAction(link.Model, "Cyvovo.Core.UI.ViewGroupAction_SegmentEditorViewId");
+                var view = (SegmentEditorView)ApplicationBase.Instance.UI.WindowManager.FindViewByType(typeof(SegmentEditorView));
+                Cyvovo.Core.Selection.SelectManager.Instance.ItemChosen(link, Cyvovo.Core.Selection.ItemCombinationMethod.Replace);
+                try
+                {
+                    action.Execute();
+                    Control editor = view.GetActiveEditor();
+                    Result = editor.Controls.Find("SegmentEditorControl", true).OfType<SegmentEditorControl>().Select(Segments).DefaultIfEmpty(new[] { editor.GetType().Name }).Single();
+                }
+                finally
+                {
+                    Cyvovo.Core.Selection.SelectManager.Instance.ClearCurrentSelection();
+                    ApplicationBase.DataManager.CurrentModelSet = null;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheViewTabsSegmentEditorButtonListsTheSegmentsOfTheSelectedLink()
+        {
+            string[] segments = RunInViewer<SegmentEditorViewButtonJob>();
+
+            Assert.Equal(new[] { "0-0.25", "0.25-0.75 Road marking", "0.75-1" }, segments);
         }
 
         [Fact]
