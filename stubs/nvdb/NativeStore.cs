@@ -46,6 +46,24 @@ namespace nvdb
             }
         }
 
+        /// <summary>The values of type <typeparamref name="T"/> the engine holds, oldest first.</summary>
+        public static List<T> All<T>() where T : class
+        {
+            lock (s_Lock)
+            {
+                List<int> handles = new List<int>(s_Values.Keys);
+                handles.Sort();
+                List<T> values = new List<T>();
+                foreach (int handle in handles)
+                {
+                    T typed = s_Values[handle] as T;
+                    if (typed != null)
+                        values.Add(typed);
+                }
+                return values;
+            }
+        }
+
         /// <summary>Replaces the value the native object at <paramref name="native"/> stands for.</summary>
         public static void Set(void* native, object value)
         {

@@ -199,8 +199,12 @@ namespace Cyvovo.Tests
             }
         }
 
+        /// <summary>
+        /// Two worksets of one project: the objects one shares (all of its workset, from the model's menu) another receives
+        /// once, as added, updated and deleted, into its model.
+        /// </summary>
         [Fact]
-        public void AChangeSetSharedToTheProjectIsReceivedByTheWorksetOnce()
+        public void TheObjectsOneWorksetSharesAnotherReceivesOnceAsAddedUpdatedAndDeleted()
         {
             if (ApplicationBase.Instance == null)
             {
@@ -214,6 +218,10 @@ namespace Cyvovo.Tests
                 QuadriModel.Configure(new QuadriConfigurationParams { ApplicationVersion = new Version(1, 0), ApplicationName = "ModelServerClientTests", MainThread = Thread.CurrentThread, TaskPerformerRegistry = new TaskPerformerRegistry(), DataManager = dataManager, UserLoggerProvider = new EmptyUserLogProvider() });
                 configured = true;
             }
+            // a share reads the program's command line (whether to save first, to stop on validation errors)
+            PropertyInfo commandLine = typeof(ApplicationBase).GetProperty("CommandLine");
+            object testCommandLine = commandLine.GetValue(ApplicationBase.Instance);
+            commandLine.SetValue(ApplicationBase.Instance, new NovapointCommandLineInterpreter());
             string folder = Path.Combine(Path.GetTempPath(), "ModelServerClientTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             string connectionFile;
@@ -221,6 +229,7 @@ namespace Cyvovo.Tests
             {
                 using (QuadriServer quadriServer = StartedServer(out connectionFile))
                 {
+                    quadriServer.SetFeatureCatalogue("Road", 9, "Roads", "Test", "1.0", new DateTime(2026, 1, 1));
                     ServerProperties server = Utilities.ReadServerPropertiesFromFile(connectionFile);
                     server.ModelSchemaName = "Road";
                     server.ProjectId = 2;
@@ -228,25 +237,40 @@ namespace Cyvovo.Tests
                     server.ModelGuid = ServerManagerFactory.Instance().getArchive().GUID;
                     string registryFile = Path.Combine(folder, "Catalogue.xml");
                     File.WriteAllText(registryFile, "<TypeRegistry id=\"9\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"ModelServerClientTests\"><FeatureType id=\"1\" name=\"Road\" /></TypeRegistry>");
-                    using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local))
+                    var args = new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile };
+                    using (QuadriModel designer = QuadriModel.CreateNew(Path.Combine(folder, "Roads" + QuadriModel.FileExtension), args, QuadriModelCategory.Local))
+                    using (QuadriModel observer = QuadriModel.CreateNew(Path.Combine(folder, "Observer" + QuadriModel.FileExtension), args, QuadriModelCategory.Local))
                     {
-                        Utilities.SaveWorksetServerPropertiesToFile(Utilities.GetQuadriModelNameFromQuadriModel(model) + QuadriModel.ServerFileExtension, server);
-                        quadriServer.Share(2, "designer", "New trench", new[] { "Trench 1\tAdd", "feature\tRoad\t7\tAdd", "feature\tRoad\t3\tDelete" });
-
-                        using (var receive = new QuadriDCMReceiveDialog(model))
+                        foreach (QuadriModel workset in new[] { designer, observer })
                         {
-                            Assert.True(receive.RunReceiveWithoutPreview());
-                            Transaction changeSet = Assert.Single(receive.CurrentServerUpdates.TransactionList);
-                            Assert.Equal("designer", changeSet.UserName);
-                            Assert.Equal("New trench", changeSet.TaskDescription);
-                            Assert.Equal("Trench 1", Assert.Single(changeSet.TaskTypeList).Name);
-                            FeatureTypeChange roads = Assert.Single(changeSet.FeatureTypeList);
-                            Assert.Equal(new[] { ChangeTypeEnum.Add, ChangeTypeEnum.Delete }, roads.FeatureList.Select(feature => feature.ChangeType).ToArray());
+                            // each a workset of its own on the server, as the joins that downloaded them numbered them
+                            server.WorksetId++;
+                            workset.Save();
+                            Utilities.SaveWorksetServerPropertiesToFile(Utilities.GetQuadriModelNameFromQuadriModel(workset) + QuadriModel.ServerFileExtension, server);
                         }
-                        using (var again = new QuadriDCMReceiveDialog(model))
+                        Func<string[]> received = () =>
                         {
-                            Assert.True(again.RunReceiveWithoutPreview());
-                            Assert.True(again.CurrentServerUpdates.IsEmpty());
+                            ServerActions.QuadriDCMReceiveActionWithoutPreview(observer);
+                            return observer.Project.GetCompleteFeatureSet().Cast<QuadriFeatureItem>().Select(feature => feature.Name).ToArray();
+                        };
+
+                        QuadriFeatureItem road = designer.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                        road.Name = "Ring road";
+                        ServerActions.ShareSelectedSilentlyAction(designer);
+                        Assert.Equal(new[] { "Ring road" }, received());
+                        Assert.Equal(new[] { "Ring road" }, received());
+                        road.Name = "Ring road west";
+                        ServerActions.ShareSelectedSilentlyAction(designer);
+                        Assert.Equal(new[] { "Ring road west" }, received());
+                        road.Delete();
+                        ServerActions.ShareSelectedSilentlyAction(designer);
+                        Assert.Empty(received());
+
+                        using (var receive = new QuadriDCMReceiveDialog(designer))
+                        {
+                            // the designer's own change sets are no news to it
+                            Assert.True(receive.RunReceiveWithoutPreview());
+                            Assert.True(receive.CurrentServerUpdates.IsEmpty());
                         }
                     }
                     ServerManagerFactory.Instance().logout();
@@ -255,6 +279,7 @@ namespace Cyvovo.Tests
             }
             finally
             {
+                commandLine.SetValue(ApplicationBase.Instance, testCommandLine);
                 if (configured)
                 {
                     QuadriModel.Unconfigure();

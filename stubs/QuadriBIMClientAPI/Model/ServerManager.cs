@@ -127,6 +127,15 @@ namespace QuadriBIMClientAPI.Model
                 return ServerOperationStatusCodeEnum.FAILED;
             }
 
+            // The objects changed go into the workset's model as the engine holds it open, the feature types named as
+            // its feature catalogue names them.
+            nvdb.ProjectData workset = OpenWorkset(quadriModelName);
+            Func<string, string> typeName = typeId =>
+            {
+                nvdb.FeatureTypeData type = null;
+                return workset != null && workset.TypeRegistry != null && workset.TypeRegistry.FeatureTypes.TryGetValue(int.Parse(typeId, CultureInfo.InvariantCulture), out type) ? type.Name : typeId;
+            };
+            var changedObjects = new List<Guid>();
             string[] blocks = answer.Split(new[] { "\n--\n" }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string block in blocks)
             {
@@ -141,11 +150,15 @@ namespace QuadriBIMClientAPI.Model
                     }
                     else if (change[0] == "feature")
                     {
-                        FeatureTypeChange featureType = transaction.FeatureTypeList.FirstOrDefault(type => type.Name == change[1]);
+                        FeatureTypeChange featureType = transaction.FeatureTypeList.FirstOrDefault(type => type.Name == typeName(change[1]));
                         if (featureType == null)
                         {
-                            featureType = new FeatureTypeChange(change[1]);
+                            featureType = new FeatureTypeChange(typeName(change[1]));
                             transaction.FeatureTypeList.Add(featureType);
+                        }
+                        if (change.Length > 4)
+                        {
+                            changedObjects.Add(new Guid(change[4]));
                         }
                         featureType.FeatureList.Add(new Feature(int.Parse(change[2], CultureInfo.InvariantCulture), (ChangeTypeEnum)Enum.Parse(typeof(ChangeTypeEnum), change[3])));
                     }
@@ -162,6 +175,24 @@ namespace QuadriBIMClientAPI.Model
                 }
                 serverUpdates.TransactionList.Add(transaction);
                 ReportProgress(100.0 * serverUpdates.TransactionList.Count / blocks.Length);
+            }
+            if (workset != null && changedObjects.Count > 0)
+            {
+                string objects;
+                if (Send(m_serverProperties, m_session, "objects", "project=" + worksetProperties.ProjectId.ToString(CultureInfo.InvariantCulture), "", out objects) != HttpStatusCode.OK)
+                {
+                    return ServerOperationStatusCodeEnum.FAILED;
+                }
+                string objectsFile = Path.GetTempFileName();
+                try
+                {
+                    File.WriteAllText(objectsFile, objects, Encoding.UTF8);
+                    TakeObjects(workset, nvdb.ProjectData.Load(objectsFile, workset.TypeRegistry), changedObjects);
+                }
+                finally
+                {
+                    File.Delete(objectsFile);
+                }
             }
             return ServerOperationStatusCodeEnum.SUCCESS;
         }
@@ -479,6 +510,20 @@ namespace QuadriBIMClientAPI.Model
                 m_logFiles.Add(logFile);
                 File.AppendAllLines(logFile, lines);
             }
+            nvdb.ProjectData workset = OpenWorkset(quadriModelName);
+            if (workset != null)
+            {
+                // The objects go with their tasks: every one of the workset's, or those of the tasks shared (their results
+                // and the features the tasks made), in the model database's XML form; the deleted ones by their GUID.
+                Func<nvdb.FeatureData, bool> isShared = feature => itemsToShare == null || itemsToShare.FeatureIDs.Contains(feature.Id) || feature.TaskIds.Overlaps(itemsToShare.TaskTypeIDs);
+                var objects = new nvdb.ProjectData();
+                foreach (nvdb.FeatureData feature in workset.Features.Values.Where(isShared))
+                {
+                    objects.Features.Add(feature.Id, feature);
+                }
+                lines.Add("objects\t" + Convert.ToBase64String(Encoding.UTF8.GetBytes(objects.Record())));
+                lines.AddRange(workset.DeletedFeatures.Values.Where(isShared).Select(feature => "deleted\t" + feature.Guid));
+            }
 
             string answer;
             HttpStatusCode status = Send(m_serverProperties, m_session, "share", "project=" + worksetProperties.ProjectId.ToString(CultureInfo.InvariantCulture)
@@ -486,6 +531,61 @@ namespace QuadriBIMClientAPI.Model
             if (status != HttpStatusCode.OK)
             {
                 throw new ServerAccessException(NvdbExceptionType.Unknown, "The server refused the share: " + answer);
+            }
+        }
+
+        /// <summary>
+        /// The database of the workset's model as the engine holds it open (the model database file beside the model, by
+        /// the model's name without its extension, written with either separator); null when the engine holds none.
+        /// </summary>
+        private static nvdb.ProjectData OpenWorkset(string quadriModelName)
+        {
+            Func<string, string> full = name => Path.GetFullPath(name.Replace('\\', Path.DirectorySeparatorChar));
+            string fileName = full(quadriModelName + ".GDD");
+            return nvdb.NativeStore.All<nvdb.ProjectData>().LastOrDefault(project => project.FileName != null
+                && string.Equals(full(project.FileName), fileName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Takes the objects of the given GUIDs as the project holds them into the workset: a feature new to it is added,
+        /// one it holds gets the project's name, dates, phase and values, and one the project no longer holds is deleted.
+        /// </summary>
+        private static void TakeObjects(nvdb.ProjectData workset, nvdb.ProjectData project, IEnumerable<Guid> guids)
+        {
+            foreach (Guid guid in guids.Distinct())
+            {
+                nvdb.FeatureData local = workset.Features.Values.FirstOrDefault(feature => feature.Guid == guid);
+                nvdb.FeatureData shared = project.Features.Values.FirstOrDefault(feature => feature.Guid == guid);
+                if (shared == null)
+                {
+                    if (local != null)
+                    {
+                        workset.Features.Remove(local.Id);
+                        workset.DeletedFeatureIds.Add(local.Id);
+                        workset.DeletedFeatures[local.Id] = local;
+                    }
+                    continue;
+                }
+                if (local == null)
+                {
+                    local = workset.CreateFeature(shared.FeatureTypeId);
+                    local.Guid = guid;
+                }
+                local.Name = shared.Name;
+                local.Phase = shared.Phase;
+                local.VersionStartDate = shared.VersionStartDate;
+                local.VersionEndDate = shared.VersionEndDate;
+                local.Attributes.Clear();
+                foreach (KeyValuePair<int, object> value in shared.Attributes)
+                {
+                    local.Attributes[value.Key] = value.Value;
+                }
+                local.GenericProperties.Clear();
+                foreach (KeyValuePair<string, KeyValuePair<string, string>> property in shared.GenericProperties)
+                {
+                    local.GenericProperties[property.Key] = property.Value;
+                }
+                local.IsDirty = true;
             }
         }
 

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Xml;
 
 namespace QuadriBIMClientAPI.Server
 {
@@ -131,6 +132,55 @@ namespace QuadriBIMClientAPI.Server
             }
         }
 
+        /// <summary>
+        /// Takes the objects a workset shares into the project's: a feature new to the project is added (numbered by the
+        /// server), one that changed replaces the project's, and one deleted is removed; each makes a change line
+        /// ("feature" TAB type TAB id TAB change TAB GUID).
+        /// </summary>
+        private static void TakeObjects(Project project, XmlDocument shared, List<string> deleted, List<string> changes)
+        {
+            if (shared == null && deleted.Count == 0)
+                return;
+            var objects = new XmlDocument();
+            objects.LoadXml(project.Objects ?? "<Project nextFeatureId=\"1\" nextNetElementId=\"1\" />");
+            XmlElement root = objects.DocumentElement;
+            int nextId = int.Parse(root.GetAttribute("nextFeatureId").Length > 0 ? root.GetAttribute("nextFeatureId") : "1", CultureInfo.InvariantCulture);
+            foreach (XmlElement feature in shared == null ? new XmlElement[0] : shared.DocumentElement.SelectNodes("Feature").Cast<XmlElement>())
+            {
+                string guid = feature.GetAttribute("guid");
+                var known = (XmlElement)root.SelectSingleNode("Feature[@guid='" + guid + "']");
+                var taken = (XmlElement)objects.ImportNode(feature, true);
+                foreach (string local in new[] { "tasks", "dirty", "saved" })
+                    taken.RemoveAttribute(local);
+                taken.SetAttribute("id", known != null ? known.GetAttribute("id") : (nextId++).ToString(CultureInfo.InvariantCulture));
+                if (known != null && Content(known) == Content(taken))
+                    continue;
+                if (known != null)
+                    root.ReplaceChild(taken, known);
+                else
+                    root.AppendChild(taken);
+                changes.Add("feature\t" + taken.GetAttribute("type") + "\t" + taken.GetAttribute("id") + "\t" + (known != null ? "Update" : "Add") + "\t" + guid);
+            }
+            foreach (string guid in deleted)
+            {
+                var known = (XmlElement)root.SelectSingleNode("Feature[@guid='" + guid + "']");
+                if (known == null)
+                    continue;
+                root.RemoveChild(known);
+                changes.Add("feature\t" + known.GetAttribute("type") + "\t" + known.GetAttribute("id") + "\tDelete\t" + guid);
+            }
+            root.SetAttribute("nextFeatureId", nextId.ToString(CultureInfo.InvariantCulture));
+            project.Objects = objects.OuterXml;
+        }
+
+        /// <summary>A feature as it compares: without the tasks that made it in a workset.</summary>
+        private static string Content(XmlElement feature)
+        {
+            var copy = (XmlElement)feature.CloneNode(true);
+            copy.RemoveAttribute("tasks");
+            return copy.OuterXml;
+        }
+
         private void Serve()
         {
             while (m_listener.IsListening)
@@ -243,8 +293,9 @@ namespace QuadriBIMClientAPI.Server
                         target.Users.AddRange(body.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
                         return "";
                     case "download":
-                        // a new workset of the project: its id, then the project's objects
-                        return (++m_lastWorksetId).ToString(CultureInfo.InvariantCulture) + "\n" + (target.Objects ?? "");
+                        // a new workset of the project: its id, then the project's objects (as every change set so far left them)
+                        m_received[target.Id + "/" + (++m_lastWorksetId).ToString(CultureInfo.InvariantCulture)] = target.ChangeSets.Count;
+                        return m_lastWorksetId.ToString(CultureInfo.InvariantCulture) + "\n" + (target.Objects ?? "");
                     case "objects":
                         // the project's objects, without a workset
                         return target.Objects ?? "";
@@ -293,23 +344,40 @@ namespace QuadriBIMClientAPI.Server
                         return "";
                     case "share":
                         // first line: description; then one line a change: of a task (name TAB change) or of an object
-                        // ("feature" or "netelement" TAB type TAB id TAB change)
                         // ("feature" or "netelement" TAB type TAB id TAB change); a workset sends each task it shares as
                         // "task" TAB GUID TAB state TAB name, taken as added when new to the project, as updated when its
-                        // state changed, and left out when the project holds it as it is
+                        // state changed, and left out when the project holds it as it is; the objects it shares as
+                        // "objects" TAB the model database's XML form (base64), those it deleted as "deleted" TAB GUID
                         string[] lines = body.Split('\n');
                         var changes = new List<string>();
+                        XmlDocument sharedObjects = null;
+                        var deletedObjects = new List<string>();
                         foreach (string[] change in lines.Skip(1).Where(line => line.Length > 0).Select(line => line.Split('\t')))
                         {
                             string known;
-                            if (change[0] != "task")
+                            if (change[0] == "objects")
+                            {
+                                sharedObjects = new XmlDocument();
+                                sharedObjects.LoadXml(Encoding.UTF8.GetString(Convert.FromBase64String(change[1])));
+                            }
+                            else if (change[0] == "deleted")
+                                deletedObjects.Add(change[1]);
+                            else if (change[0] != "task")
                                 changes.Add(string.Join("\t", change));
                             else if (!target.Tasks.TryGetValue(change[1], out known) || known != change[2])
                                 changes.Add(change[3] + "\t" + (known == null ? "Add" : "Update"));
                             if (change[0] == "task")
                                 target.Tasks[change[1]] = change[2];
                         }
-                        return Share(target.Id, user, lines[0], changes).ToString(CultureInfo.InvariantCulture);
+                        TakeObjects(target, sharedObjects, deletedObjects, changes);
+                        // a workset that had received every change set before has its own as well
+                        string sharing = target.Id + "/" + request.QueryString["workset"];
+                        int seen;
+                        m_received.TryGetValue(sharing, out seen);
+                        int count = Share(target.Id, user, lines[0], changes);
+                        if (seen == count - 1)
+                            m_received[sharing] = count;
+                        return count.ToString(CultureInfo.InvariantCulture);
                     case "receive":
                         // the change sets this workset has not received yet: one a block, blocks split by a line "--"
                         string workset = target.Id + "/" + request.QueryString["workset"];
