@@ -18,9 +18,10 @@ namespace Cyvovo.Tests
     public class ExportSelectionTests
     {
         /// <summary>
-        /// Clicks the ribbon button, answering the query dialog it opens by <paramref name="answer"/> and closing it.
+        /// Clicks the ribbon button (the last shown, or the first with <paramref name="first"/>: a tool with two queries),
+        /// answering the query dialog it opens by <paramref name="answer"/> and closing it.
         /// </summary>
-        internal static void ChooseFeatures(UiRibbonTab tasks, Action<Control> answer)
+        internal static void ChooseFeatures(UiRibbonTab tasks, Action<Control> answer, bool first = false)
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
@@ -35,7 +36,7 @@ namespace Cyvovo.Tests
             timer.Start();
             try
             {
-                FinishChunkTests.Item(tasks, "FeaturesSelectorButton").PerformClick();
+                (first ? FinishChunkTests.Items(tasks, "FeaturesSelectorButton").First() : FinishChunkTests.Item(tasks, "FeaturesSelectorButton")).PerformClick();
             }
             finally
             {

@@ -26,7 +26,13 @@ namespace Cyvovo.Tests
         /// <summary>The shown item of the tab with the ID (of the last configuration read where it stands more than once).</summary>
         internal static UiRibbonChunkItem Item(UiRibbonTab tab, string id)
         {
-            return tab.RibbonChunks.SelectMany(Items).Last(item => item.ID == id && item.Visible && Parents(item).All(parent => parent.Visible));
+            return Items(tab, id).Last();
+        }
+
+        /// <summary>The shown items of the tab with the ID, in their order.</summary>
+        internal static IEnumerable<UiRibbonChunkItem> Items(UiRibbonTab tab, string id)
+        {
+            return tab.RibbonChunks.SelectMany(Items).Where(item => item.ID == id && item.Visible && Parents(item).All(parent => parent.Visible));
         }
 
         private static IEnumerable<UiRibbonChunkItem> Items(UiRibbonChunkItem item)

@@ -45,11 +45,12 @@ namespace Cyvovo.Novapoint.Core
 		}
 
 		/// <summary>
-		/// The task definition the tool works on, or null until it is set or made.
+		/// The task definition the tool works on (while a new task is tried, its temporary task), or null until it is
+		/// set or made.
 		/// </summary>
 		public QuadriTaskDefinition CurrentTaskDefinition
 		{
-			get { return m_CurrentTaskDefinition; }
+			get { return m_CurrentTaskDefinition ?? (IsTemporaryTaskPresent ? m_TemporaryTask.TemporaryTaskDefinition : null); }
 		}
 
 		/// <summary>
@@ -175,6 +176,8 @@ namespace Cyvovo.Novapoint.Core
 			m_TaskSerializer.Uninitialize();
 			m_CurrentTaskDefinition = null;
 			m_ParentTaskFolder = null;
+			// A temporary task not kept is the tool's to take back (the road tools' transaction takes back all they made).
+			m_TemporaryTask = null;
 		}
 
 		/// <summary>
@@ -279,6 +282,10 @@ namespace Cyvovo.Novapoint.Core
 		/// </summary>
 		public QuadriTaskExecution EnsureTaskExecution(bool createTaskDefinition)
 		{
+			if (IsTemporaryTaskPresent)
+			{
+				ApplyTemporaryTask();
+			}
 			if (null == m_CurrentTaskDefinition)
 			{
 				if (!createTaskDefinition)
@@ -402,6 +409,21 @@ namespace Cyvovo.Novapoint.Core
 		#endregion
 
 		#region Private
+
+		/// <summary>
+		/// Keeps the temporary task: an edit's values go to the current task, a new task is named and placed as set and
+		/// becomes the current task.
+		/// </summary>
+		private void ApplyTemporaryTask()
+		{
+			QuadriTaskDefinition newTask = m_TemporaryTask.TemporaryTaskDefinition;
+			m_TemporaryTask.Apply(m_TaskName, null == newTask ? null : EnsureCurrentModel().TaskTree.FindTaskFolderByPath(m_ParentTaskFolder, true));
+			m_TemporaryTask = null;
+			if (null != newTask)
+			{
+				SetCurrentTaskDefinition(newTask);
+			}
+		}
 
 		private void CreateTaskDefinition()
 		{

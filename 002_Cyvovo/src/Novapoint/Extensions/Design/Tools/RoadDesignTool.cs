@@ -608,6 +608,11 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
         {
             base.Enter();
 
+            // A new task is made by the current version of its type (a stored task's version is read
+            // in InitializeOptions, as the temporary task of an edit is stamped with it).
+            if (Helper.CurrentTaskDefinition == null)
+                Options.TaskVersion = Definition.CurrentVersion;
+
             // The standards list is loaded once per session. GetRoadDesignClassificationsFromFile
             // sets the flag after a full load.
             if (!Options.RoadDesignStandardsReadFromFile)

@@ -1,0 +1,74 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cyvovo.Core.Application;
+using Cyvovo.Core.UI;
+using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
+using Xunit;
+
+namespace Cyvovo.Tests
+{
+    /// <summary>
+    /// The Design chunk's Road button in the viewer (the road tool reads the configuration code and starts the design
+    /// program stand-in): a new road task on a calculation basis chosen in its features selector is confirmed with
+    /// Finish.
+    /// </summary>
+    public class RoadDesignToolTests
+    {
+        /// <summary>
+        /// Once the viewer's main window is shown: makes a model of a road, starts Road from its button, chooses the
+        /// road as calculation basis and finishes; notes the model's tasks and the version the new task holds.
+        /// </summary>
+        public class RoadJob : ViewerJob
+        {
+            protected override void Run()
+            {
+                Directory.CreateDirectory(Folder);
+                string registryFile = Path.Combine(Folder, "Roads.xml");
+                File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"RoadDesignToolTests\">" +
+                    "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
+                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
+                {
+                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
+                    binder.Models.Add(model);
+                    binder.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = binder;
+                    try
+                    {
+                        model.Project.GetEmptyFeatureSet().CreateNewFeature(1).Name = "Main road";
+                        UiRibbonTab tasks = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
+                        FinishChunkTests.Run(tasks, "TasksRoadButton");
+                        ExportSelectionTests.ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true, first: true);
+                        FinishChunkTests.Click(tasks, "FinishRibbonButton");
+
+                        QuadriTaskDefinition[] made = model.TaskTree.GetAllTaskDefinitions().ToArray();
+                        var serializer = new RoadTaskSerializer();
+                        serializer.Initialize(made.Last());
+                        Result = made.Select(t => t.Name + ":" + t.TaskTypeTag + (t.Invisible ? " (hidden)" : "")).Concat(new[] { serializer.Version.ToString() }).ToArray();
+                    }
+                    finally
+                    {
+                        ApplicationBase.Instance.ToolManager.CancelActiveTool();
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void TheRoadButtonsToolMakesANewRoadTaskOfTheCurrentVersionOnFinish()
+        {
+            using (var viewer = new ViewerDomain())
+            {
+                var job = viewer.Create<RoadJob>();
+                job.RunWhenShown();
+                viewer.Run();
+
+                Assert.True(job.Error == null, job.Error);
+                // One task: the temporary task the design program built in is the one kept.
+                Assert.Equal(new[] { "Road:" + RoadTaskSerializer.TAG, "2.1" }, job.Result);
+            }
+        }
+    }
+}
