@@ -12,12 +12,10 @@ using Cyvovo.Novapoint.ImExNovapoint;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Tools;
 using Cyvovo.Core.UI;
-using Cyvovo.Core.UI.Logging;
 using System.Reflection;
 using log4net.Config;
 using System.Xml;
-using Novapoint.Core.IO.Xsd2FeatureCatalog;
-using Cyvovo.Core.DataSource.QuadriProject;
+using Beldalio.Core.IO.Xsd2FeatureCatalog;
 using System.Xml.Linq;
 using System.Collections;
 using System.Diagnostics;
@@ -200,7 +198,7 @@ namespace Cyvovo.Novapoint.ImportExport.GML
             catch (Exception e)
             {
                 ex = e;
-                Cyvovo.Core.Application.ApplicationBase.GetUserLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType).Error(Cyvovo.Novapoint.ImportExport.GML.Properties.Resources.NotValidGMLFormat);
+                Cyvovo.Core.Application.ApplicationBase.GetUserLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType).Error(Resources.NotValidGMLFormat);
                 Cyvovo.Core.Application.ApplicationBase.GetUserLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType).Error(ex.Message);
             }
             return false;
@@ -367,7 +365,7 @@ namespace Cyvovo.Novapoint.ImportExport.GML
         /// </summary>
         public virtual void InstallOrUpdateFeatureCatalog()
         {
-            global::Novapoint.Core.IO.Xsd2FeatureCatalog.GeographicXMLFormatSchemaProcessor.FCPidAndPath fcIdAndPath;
+            global::Beldalio.Core.IO.Xsd2FeatureCatalog.GeographicXMLFormatSchemaProcessor.FCPidAndPath fcIdAndPath;
             System.Collections.Generic.IEnumerator<FileInfo> enumerator = null;
             GMLSchemaProcessor schemaProcessor = null;
             XmlDocument doc;
@@ -406,7 +404,7 @@ namespace Cyvovo.Novapoint.ImportExport.GML
                     catch (Exception e)
                     {
                         schemaException = e;
-                        m_Log.ErrorFormat(Cyvovo.Novapoint.ImportExport.GML.Properties.Resources.InvalidSchemaURI + ": " + thisSchema + " exception:" + schemaException);
+                        m_Log.ErrorFormat(Resources.InvalidSchemaURI + ": " + thisSchema + " exception:" + schemaException);
                     }
                 }
             }
@@ -436,7 +434,7 @@ namespace Cyvovo.Novapoint.ImportExport.GML
                         catch (XmlException x)
                         {
                             xmlException = x;
-                            m_Log.ErrorFormat(String.Format(Cyvovo.Novapoint.ImportExport.GML.Properties.Resources.MaybeCorruptedFile, gmlFile.FullName) + ": " + xmlException.Message);
+                            m_Log.ErrorFormat(String.Format(Resources.MaybeCorruptedFile, gmlFile.FullName) + ": " + xmlException.Message);
                             continue;
                         }
                     }
@@ -472,7 +470,7 @@ namespace Cyvovo.Novapoint.ImportExport.GML
 
         #region ISetting_Editor_Handler initiate
 
-        public override Cyvovo.Novapoint.Tools.ImExSettingsEditor GetImportExportSettingsEditor(Cyvovo.Novapoint.ImExNovapoint.ImExNovapointWriterOptions options)
+        protected override Cyvovo.Novapoint.Tools.ImExSettingsEditor GetImportExportSettingsEditor(Cyvovo.Novapoint.ImExNovapoint.ImExNovapointWriterOptions options)
         {
             GMLWriterSettingsEditor optionsEditor;
             ShapeAttributeValueLists lists;

@@ -1,7 +1,7 @@
 using System;
 using System.Xml;
-using Novapoint.Core.IO.Xsd2FeatureCatalog;
-using Novapoint.Core.IO.Xsd2FeatureCatalog.Schema;
+using Beldalio.Core.IO.Xsd2FeatureCatalog;
+using Beldalio.Core.IO.Xsd2FeatureCatalog.Schema;
 using System.Collections.Generic;
 using System.Xml.Schema;
 using System.Linq;
@@ -51,15 +51,6 @@ namespace Cyvovo.Novapoint.ImportExport.GML
             }
         }
 
-        public unsafe bool IsElementOfType(XmlElement elem, std.ElementTypeHandle* elementType)
-        {
-            // Converts the native type handle to a managed string and defers to the string
-            // overload, so both overloads share one rule.
-            bool r = this.IsElementOfType(elem, global::Module1.ToManagedString(elementType));
-
-            return r;
-        }
-
         public bool IsElementOfType(XmlElement elem, string elementType)
         {
             IUserLog log = null;
@@ -107,7 +98,7 @@ namespace Cyvovo.Novapoint.ImportExport.GML
 
         public override Uri Location
         {
-            set
+            protected set
             {
                 // Any location containing the GML namespace text is ignored, keeping the previous
                 // m_Location; all other values replace it.

@@ -15,7 +15,7 @@ namespace Cyvovo.Novapoint.ImportExport.GML
     /// Reads a GML file into the current QuadriModel and reads its srsName to resolve the projected
     /// and vertical CRS ids.
     /// </summary>
-    public class Reader : Novapoint.ImExNovapoint.ImExNovapointFormatReaderBase, IDisposable
+    public partial class Reader : Cyvovo.Novapoint.ImExNovapoint.ImExNovapointFormatReaderBase, IDisposable
 
 
     {
@@ -48,7 +48,7 @@ namespace Cyvovo.Novapoint.ImportExport.GML
         }
         #endregion
 
-        public override IObjectSet OnRead(ImExFormatAdapterOptionsBase options)
+        protected override IObjectSet OnRead(ImExFormatAdapterOptionsBase options)
         {
             ReadOptionsBase readOptionsBase = null;
             QuadriFeatureSet qfs = null;
@@ -90,7 +90,7 @@ namespace Cyvovo.Novapoint.ImportExport.GML
         }
 
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-		public override bool OnPreReadCrs(ref int projectedId, ref int verticalId, string file)
+		protected override bool OnPreReadCrs(ref int projectedId, ref int verticalId, string file)
 		{
             XmlDocument doc = null;
 

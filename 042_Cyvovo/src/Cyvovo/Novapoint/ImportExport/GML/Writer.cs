@@ -8,7 +8,7 @@ namespace Cyvovo.Novapoint.ImportExport.GML
     /// <summary>
     /// Implements the GML format writer.
     /// </summary>
-    public class Writer : Cyvovo.Core.IO.ImExFormatWriterBase, IDisposable
+    public partial class Writer : Cyvovo.Core.IO.ImExFormatWriterBase, IDisposable
     {
         #region Dispose
         /// <summary>
