@@ -8,6 +8,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Xml;
 using log4net;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
@@ -56,7 +57,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
         /// </summary>
         public bool DoConvert(GraphicalWindow dataWnd, string dwgFileName, PresentAsDwgOptions options)
         {
-            return DoConvert(dataWnd.RenderManager, dwgFileName, options ?? new PresentAsDwgOptions());
+            return DoConvert(dataWnd.RenderManager, dataWnd.CurrentDrawingRule?.FileName.FullName, dwgFileName, options ?? new PresentAsDwgOptions());
         }
 
         /// <summary>
@@ -78,7 +79,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                 renderManager.BuildDrawing(dataSet, true);
             if (netSet != null)
                 renderManager.BuildDrawing(netSet, true);
-            return DoConvert(renderManager, dwgFilename, options);
+            return DoConvert(renderManager, drawingRuleFile, dwgFilename, options);
         }
 
         /// <summary>
@@ -93,9 +94,19 @@ namespace Cyvovo.Novapoint.Core.PresentAs
             return args;
         }
 
-        private bool DoConvert(RenderManager renderManager, string dwgFileName, PresentAsDwgOptions options)
+        private bool DoConvert(RenderManager renderManager, string drawingRuleFile, string dwgFileName, PresentAsDwgOptions options)
         {
             m_options = options;
+            // The layer names of the name schema chosen, as the drawing rule's layer table names its handlers' layers.
+            var names = new Dictionary<RenderHandlerProxy, string>();
+            if (!string.IsNullOrWhiteSpace(options.NameSchema) && !string.IsNullOrEmpty(drawingRuleFile))
+            {
+                var layerTable = new PresentAsLayerTable();
+                BuildDrawingRulePresentAsInfo(renderManager.DrawingRuleTree.Root, drawingRuleFile, options.PrefixOption, options.UseGeometryTypeAsSuffix,
+                    ApplicationBase.DataManager.ActiveModel as QuadriModel, layerTable);
+                foreach (PresentAsLayer layer in layerTable.Layers.Where(l => l.RenderHandler != null && !string.IsNullOrEmpty(l.GetName(options.NameSchema))))
+                    names[layer.RenderHandler] = layer.GetName(options.NameSchema);
+            }
             m_layers.Clear();
             m_entities.Clear();
             foreach (KeyValuePair<RenderHandlerProxy, DrawingObjects> handler in renderManager.DrawingList)
@@ -106,7 +117,8 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                 IObjectItem[] objects = handler.Value.ObjectsClone.Where(o => presenter.CanRender(o) && InsideBoundary(o, options)).ToArray();
                 if (objects.Length == 0)
                     continue;
-                IntPtr layer = CreateLayer(handler.Key.DrawingRuleNode != null ? handler.Key.DrawingRuleNode.Text : handler.Key.Name);
+                string name;
+                IntPtr layer = CreateLayer(names.TryGetValue(handler.Key, out name) ? name : handler.Key.DrawingRuleNode != null ? handler.Key.DrawingRuleNode.Text : handler.Key.Name);
                 presenter.Renders(objects, null, handler.Key.DrawingAttributes, dwgFileName, IntPtr.Zero, layer, options);
             }
             var text = new StringBuilder("dwg-text 1\n");
@@ -117,6 +129,133 @@ namespace Cyvovo.Novapoint.Core.PresentAs
                 text.Append(entity).Append('\n');
             File.WriteAllText(dwgFileName, text.ToString(), Encoding.UTF8);
             return true;
+        }
+
+        /// <summary>
+        /// Fills the layer table of the drawing rule: its layer name schemas and a layer for each of its render
+        /// handlers (in the rule's order; none for a model group's own), named by default by the feature types of the
+        /// rule nodes above it (as the prefix option asks), its rule node's text and, when asked, the handler's name,
+        /// with the names each schema gives it and the id it keeps, as the rule's layer table file holds them (layers
+        /// paired with the file's by their order). The file is written back, so a layer new to it keeps its new id.
+        /// </summary>
+        public bool BuildDrawingRulePresentAsInfo(IRuleNode drawingRule, string drawingRuleFile, PrefixOptionEnum prefixOpt, bool useRenderHandlerAsSuffix, QuadriModel model, PresentAsLayerTable layerTable)
+        {
+            string configFile = GetConfigFile(drawingRuleFile);
+            var document = new XmlDocument();
+            if (File.Exists(configFile))
+            {
+                try
+                {
+                    document.Load(configFile);
+                }
+                catch (Exception e)
+                {
+                    m_log.Error("Load layer table error", e);
+                    document = new XmlDocument();
+                }
+            }
+            XmlElement root = document.DocumentElement ?? (XmlElement)document.AppendChild(document.CreateElement("PresentAsDwg"));
+            foreach (XmlElement schema in root.SelectNodes("NameSchemas/NameSchema"))
+            {
+                if (!string.IsNullOrEmpty(schema.InnerText))
+                    layerTable.AddNameSchema(schema.InnerText);
+            }
+            XmlElement[] stored = root.SelectNodes("Layer").OfType<XmlElement>().ToArray();
+            int next = 0;
+            using (var config = new Configruation())
+                AddLayers(drawingRule, string.Empty, prefixOpt, useRenderHandlerAsSuffix, model, config, layerTable, stored, ref next);
+            return SaveDrawingRulePresentAsInfo(drawingRuleFile, layerTable);
+        }
+
+        /// <summary>
+        /// Writes the layer table into the drawing rule's layer table file: its name schemas, then each layer with its
+        /// id, default name and its name under each schema.
+        /// </summary>
+        public bool SaveDrawingRulePresentAsInfo(string drawingRuleFile, PresentAsLayerTable layerTable)
+        {
+            var document = new XmlDocument();
+            XmlElement root = (XmlElement)document.AppendChild(document.CreateElement("PresentAsDwg"));
+            XmlElement schemas = (XmlElement)root.AppendChild(document.CreateElement("NameSchemas"));
+            foreach (string schema in layerTable.NameSchemas)
+                schemas.AppendChild(document.CreateElement("NameSchema")).InnerText = schema;
+            foreach (PresentAsLayer layer in layerTable.Layers)
+            {
+                XmlElement layerNode = (XmlElement)root.AppendChild(document.CreateElement("Layer"));
+                layerNode.SetAttribute("id", layer.Id);
+                layerNode.SetAttribute("defaultName", layer.DefaultName);
+                foreach (KeyValuePair<string, string> name in layer.Schema2Name.Where(n => layerTable.NameSchemas.Contains(n.Key)))
+                {
+                    XmlElement nameNode = (XmlElement)layerNode.AppendChild(document.CreateElement("NameSchema"));
+                    nameNode.SetAttribute("schemaName", name.Key);
+                    nameNode.SetAttribute("layerName", name.Value);
+                }
+            }
+            try
+            {
+                document.Save(GetConfigFile(drawingRuleFile));
+                return true;
+            }
+            catch (Exception e)
+            {
+                m_log.Error("Save layer table error", e);
+                return false;
+            }
+        }
+
+        private static void AddLayers(IRuleNode node, string prefix, PrefixOptionEnum prefixOpt, bool useRenderHandlerAsSuffix, QuadriModel model, Configruation config, PresentAsLayerTable layerTable, XmlElement[] stored, ref int next)
+        {
+            ICondition condition = (node as ConditionRuleNode)?.Condition;
+            var featureTypes = condition as Cyvovo.Beldalio.Core.QuadriFeatureTypeCondition;
+            if (featureTypes != null && (prefixOpt & PrefixOptionEnum.OBJECT_TYPE_NAME) != 0 && model != null)
+            {
+                string names = string.Join("-", featureTypes.FeatureTypeIds.Where(id => model.Project.FeatureTypes.ContainsKey(id)).Select(id => model.Project.FeatureTypes[id].Name));
+                prefix += names.Length > 0 ? names + "." : string.Empty;
+            }
+            var treeNode = node as DrawingRuleTreeNode;
+            bool modelGroup = (condition as ModelTypeCondition)?.ModelType == typeof(QuadriModel);
+            if (treeNode != null && !modelGroup)
+            {
+                foreach (RenderHandlerProxy handler in treeNode.RenderHandlers)
+                {
+                    Type type = handler.GetType();
+                    if (config.IsIgnoreRenderHandler(type.FullName + ", " + type.Assembly.GetName().Name))
+                        continue;
+                    XmlElement layerNode = next < stored.Length ? stored[next] : null;
+                    next++;
+                    var layer = new PresentAsLayer(handler) { Id = layerNode?.GetAttribute("id") };
+                    if (string.IsNullOrEmpty(layer.Id))
+                        layer.Id = Guid.NewGuid().ToString();
+                    layer.DefaultName = prefix + node.Text + (useRenderHandlerAsSuffix ? config.GetNameByClassId(handler.Type, null, model) : string.Empty);
+                    if (layerNode != null)
+                    {
+                        foreach (XmlElement name in layerNode.SelectNodes("NameSchema"))
+                        {
+                            if (!string.IsNullOrWhiteSpace(name.GetAttribute("schemaName")))
+                                layer.Schema2Name[name.GetAttribute("schemaName")] = name.GetAttribute("layerName");
+                        }
+                    }
+                    layerTable.AddLayer(layer);
+                }
+            }
+            foreach (IRuleNode child in node.Children)
+                AddLayers(child, prefix, prefixOpt, useRenderHandlerAsSuffix, model, config, layerTable, stored, ref next);
+        }
+
+        /// <summary>
+        /// The layer table file of the drawing rule, in the user's own present-as folder: the rule's file name, its
+        /// "DrawingRuleTree.xml" or "DrawingRuleTheme.xml" ending made "LayerMapping.xml" or "LayerMappingTheme.xml".
+        /// </summary>
+        private static string GetConfigFile(string drawingRuleFile)
+        {
+            string filename = Path.GetFileName(drawingRuleFile);
+            int index = filename.LastIndexOf("DrawingRuleTree.xml", StringComparison.OrdinalIgnoreCase);
+            if (index > 0)
+                filename = filename.Substring(0, index) + "LayerMapping.xml";
+            else if ((index = filename.LastIndexOf("DrawingRuleTheme.xml", StringComparison.OrdinalIgnoreCase)) > 0)
+                filename = filename.Substring(0, index) + "LayerMappingTheme.xml";
+            string path = Path.Combine(FilePathHelper.PathPresentAsUserDefined(), "DWG");
+            Directory.CreateDirectory(path);
+            return Path.Combine(path, filename);
         }
 
         private static bool InsideBoundary(IObjectItem item, PresentAsDwgOptions options)

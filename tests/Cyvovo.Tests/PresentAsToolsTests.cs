@@ -43,6 +43,71 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void TheDwgToolsLayerStandardNamesTheLayersAsTheSchemaMadeInItsMappingEditorOnFinish()
+        {
+            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument _);
+            UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
+            // The plan task names no rule: the user's own plan rule draws it, whose layer table the settings keep in the
+            // user's present-as folder.
+            string rule = Path.Combine(NovapointConfiguration.UserConfigurationFolder, "DrawingRules", "Plan", "Roads.xml");
+            string table = Path.Combine(FilePathHelper.PathPresentAsUserDefined(), "DWG", "Roads.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(rule));
+            File.WriteAllText(rule, "<RuleTree><RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"Roads\">" +
+                "<RenderHandler Type=\"Line\" /><RenderHandler Type=\"Surface\" /></RuleNode></RuleTree>");
+            try
+            {
+                string[] layers = null;
+                string shown = null;
+                string[] written = PresentPlanTask("TasksPresentAsDwgButton", typeof(DwgTool), "Mapped.dwg", null, (tool, plan) =>
+                {
+                    ((SelectPlanViewOptionsTool)tool.FindToolOfType(typeof(SelectPlanViewOptionsTool))).Options.TaskTypeID = plan.TaskTypeID;
+
+                    // The settings' layer standard button opens the mapping editor over the rule's layers: a new name
+                    // schema names the line layer, OK saves it (any other form, a message, is closed, failing the test).
+                    var timer = new Timer { Interval = 50 };
+                    timer.Tick += (sender, e) =>
+                    {
+                        Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                        if (dialog == null)
+                            return;
+                        timer.Stop();
+                        Control[] controls = ImportExportProcessTests.Controls(dialog).ToArray();
+                        if (!(dialog is LayerMappingEditor))
+                        {
+                            shown = string.Join(" ", controls.Select(c => c.Text));
+                            dialog.Close();
+                            return;
+                        }
+                        controls.OfType<Button>().Single(b => b.Text == "New Name Schema").PerformClick();
+                        var rows = controls.OfType<Divelements.SandGrid.SandGrid>().Single().Rows.Cast<Divelements.SandGrid.GridRow>().ToArray();
+                        layers = rows.Select(r => r.Cells[0].Text).ToArray();
+                        rows.Single(r => r.Cells[0].Text == "Roads_Line").Cells[1].Text = "C-ROAD";
+                        controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    };
+                    timer.Start();
+                    FinishChunkTests.Item(tasks, "LayerMapping").PerformClick();
+                    timer.Dispose();
+
+                    // The schema is chosen in the settings' Select box.
+                    var schemas = (UiRibbonComboBox)FinishChunkTests.Item(tasks, "LayerNameSchema");
+                    schemas.SelectedItem = schemas.RibbonChunkItems.Single(item => item.Text == "NewNameScheme 1");
+                });
+
+                Assert.Null(shown);
+                Assert.Equal(new[] { "Roads_Line", "Roads_Surface" }, layers);
+                // The line is on its layer of the schema; the area's outline, which the schema names not, on its rule node's.
+                Assert.Contains("LAYER C-ROAD", written);
+                Assert.Single(written, line => line.StartsWith("POLYLINE C-ROAD ") && line.EndsWith(" 2 0,0,0 1000,1000,5"));
+                Assert.Single(written, line => line.StartsWith("POLYGON Roads ") && line.Contains(" 0,0,0 100,0,0 0,100,0"));
+            }
+            finally
+            {
+                File.Delete(rule);
+                File.Delete(table);
+            }
+        }
+
+        [Fact]
         public void TheDgnButtonWritesTheChosenPlanTaskAsItsRenderHandlersDrawItOnFinish()
         {
             string[] written = PresentPlanTask("TasksPresentAsDgnButton", typeof(DgnTool), "Roads.dgn", "<RenderHandler Type=\"Line\" /><RenderHandler Type=\"Surface\" />",
@@ -75,7 +140,7 @@ namespace Cyvovo.Tests
         /// Starts the tool by its button on a model holding a road and a plan presentation task of a line rule, lets
         /// <paramref name="choose"/> pick the task in the tool's step, finishes it through the finish chunk, saving as
         /// <paramref name="fileName"/> in the save dialog, and gives the lines of the file written. The rule's node draws
-        /// with the <paramref name="handlers"/>.
+        /// with the <paramref name="handlers"/> (with none, the task names no rule: the first shipped plan rule draws it).
         /// </summary>
         private static string[] PresentPlanTask(string buttonId, Type toolType, string fileName, string handlers, Action<ComprehensiveTool, QuadriTaskDefinition> choose)
         {
@@ -97,14 +162,17 @@ namespace Cyvovo.Tests
                     QuadriFeatureItem area = model.Project.GetEmptyFeatureSet().CreateNewFeature(2);
                     new ApplyPolygonGeometryCommand(area, area.FeatureType.SpatialAttributeTypes[0],
                         new Polygon3D { new Point3D(0, 0, 0), new Point3D(100, 0, 0), new Point3D(0, 100, 0) }).Execute();
+                    // Its type registered as the viewer's task serializers section does (the DWG settings read it by its type).
+                    QuadriModel.ConfigurationParams.TaskPerformerRegistry.Register(new PlanPresentationTaskSerializer().Definition);
                     QuadriTaskDefinition plan = model.TaskTree.Root.CreateTaskDefinition(new PlanPresentationTaskSerializer().Definition, "Plan");
                     QuadriSelection selection = plan.Properties.EnsureSelection("SELECTION");
                     selection.FeatureQuery.SelectAll = true;
                     var planSerializer = new PlanPresentationTaskSerializer();
                     planSerializer.Initialize(plan);
-                    planSerializer.SaveWholeDrawingRule = true;
-                    planSerializer.DrawingRule = "<RuleTree><RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"Roads\">" +
-                        handlers + "</RuleNode></RuleTree>";
+                    planSerializer.SaveWholeDrawingRule = handlers != null;
+                    if (handlers != null)
+                        planSerializer.DrawingRule = "<RuleTree><RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"Roads\">" +
+                            handlers + "</RuleNode></RuleTree>";
 
                     application.ActionManager.Find(button.GetAttribute("ActionID")).Execute();
                     Assert.Same(tool, application.ToolManager.ActiveTool);

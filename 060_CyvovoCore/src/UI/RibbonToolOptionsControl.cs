@@ -70,7 +70,8 @@ namespace Cyvovo.Core.UI
         }
 
         /// <summary>
-        /// Called when the tool's options are taken from the control, after it is hidden.
+        /// Called when the tool's options are taken from the control, after it is hidden (they are still its options
+        /// while this runs).
         /// </summary>
         protected virtual void OnOptionsRemoved(ToolOptions options)
         {
@@ -150,8 +151,8 @@ namespace Cyvovo.Core.UI
             if (options != null)
             {
                 options.Changed -= Options_Changed;
-                m_Options = null;
                 OnOptionsRemoved(options);
+                m_Options = null;
             }
         }
     }

@@ -54,7 +54,7 @@ namespace Divelements.SandGrid
 
         public ColumnAutoSortType AutoSortType { get; set; } = ColumnAutoSortType.Alphabetically;
 
-        public bool AllowEditing { get; set; }
+        public bool AllowEditing { get; set; } = true;
 
         public bool AllowReorder { get; set; } = true;
 

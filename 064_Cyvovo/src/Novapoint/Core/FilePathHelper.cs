@@ -12,5 +12,10 @@ namespace Cyvovo.Novapoint.Core
         /// (beside its worksets and binders).</summary>
         public static string PathProcessTemplatesUserDefined() =>
             System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), NovapointConfiguration.ConfigurationBaseFolder, "ProcessTemplates");
+
+        /// <summary>The user's own present-as settings (the DWG layer tables of the drawing rules), in the program's
+        /// folder of the user's documents.</summary>
+        public static string PathPresentAsUserDefined() =>
+            System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), NovapointConfiguration.ConfigurationBaseFolder, "PresentAs");
     }
 }

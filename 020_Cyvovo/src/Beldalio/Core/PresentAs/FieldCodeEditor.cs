@@ -8,6 +8,10 @@ using Cyvovo.Core.UI;
 using Cyvovo.Beldalio.Core.PresentAs.ResourceFiles;
 using Cyvovo.Beldalio.UserControls;
 using Cyvovo.Beldalio.WindowPlugin;
+using FieldCodeComposite = Cyvovo.Novapoint.UserControls.FieldCodeComposite;
+using FieldCodeFormatControl = Cyvovo.Beldalio.UserControls.DevExFieldCodeFormatControl;
+using PresentAsDwgOptions = Cyvovo.Novapoint.Core.PresentAs.PresentAsDwgOptions;
+using QuadriModel = Cyvovo.Novapoint.Core.QuadriModel;
 
 namespace Cyvovo.Beldalio.Core.PresentAs
 {

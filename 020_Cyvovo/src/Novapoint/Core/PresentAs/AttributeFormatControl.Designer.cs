@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using QuadriMetaModel = Cyvovo.Beldalio.Core.QuadriMetaModel;
 
 namespace Cyvovo.Novapoint.Core.PresentAs
 {

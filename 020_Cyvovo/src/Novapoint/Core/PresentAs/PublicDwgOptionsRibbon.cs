@@ -14,8 +14,11 @@ using Cyvovo.Core.UI.ObjectRenderSystem;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.PresentAs.ResourceFiles;
 using Cyvovo.Novapoint.Core.Tools.Utilities;
+using FieldCodeEditor = Cyvovo.Beldalio.Core.PresentAs.FieldCodeEditor;
+using PublicDwgOptions = Cyvovo.Beldalio.Core.PresentAs.PublicDwgOptions;
 
 namespace Cyvovo.Novapoint.Core.PresentAs {
+  using GenericTaskSerializer = Cyvovo.Beldalio.Core.GenericTaskSerializer;
   public class PublicDwgOptionsRibbon : RibbonToolOptionsControl {
     bool m_isUpdating;
 
@@ -40,7 +43,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs {
       m_isUpdating = true;
       m_layerTable = null;
 
-      RibbonChunkItem = new UiRibbonChunk(RibbonResources.Settings_Label) {
+      RibbonChunkItem = new UiRibbonChunk(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.Settings_Label) {
         ItemsLayout = UiItemsLayout.Triple
       };
 
@@ -49,35 +52,35 @@ namespace Cyvovo.Novapoint.Core.PresentAs {
 
       UiStripLayout specialColumn = new UiStripLayout { LayoutDirection = UiLayoutDirection.Vertical, ItemJustification = UiItemJustification.JustifyTop, ItemSpacing = 2 };
       headerStack.RibbonChunkItems.Add(specialColumn);
-      m_cbkDrawIn3D = new UiRibbonCheckbox(RibbonResources.DrawIn3D, "DrawIn3D");
-      m_cbkDrawIn3D.Text = RibbonResources.DrawIn3D;
+      m_cbkDrawIn3D = new UiRibbonCheckbox(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.DrawIn3D, "DrawIn3D");
+      m_cbkDrawIn3D.Text = Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.DrawIn3D;
       m_cbkDrawIn3D.Changed += OnDrawingIn3DChanged;
       specialColumn.RibbonChunkItems.Add(m_cbkDrawIn3D);
 
       m_cbColorSchema = new UiRibbonComboBox("ColorSchema");
       m_cbColorSchema.SelectedItemChanged += OnColorSchemaChanged;
       m_cbColorSchema.DropDownSize = new Size(150, 100);
-      m_btnUseByLayerColor = new UiRibbonGalleryButton(RibbonResources.UseByLayerColor, "UseByLayerColor");
+      m_btnUseByLayerColor = new UiRibbonGalleryButton(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.UseByLayerColor, "UseByLayerColor");
       m_btnUseByLayerColor.Stretch = true;
       m_cbColorSchema.RibbonChunkItems.Add(m_btnUseByLayerColor);
-      m_btnUseGlobalColor = new UiRibbonGalleryButton(RibbonResources.UseGlobalColor, "UseGlobalColor");
+      m_btnUseGlobalColor = new UiRibbonGalleryButton(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.UseGlobalColor, "UseGlobalColor");
       m_btnUseGlobalColor.Stretch = true;
       m_cbColorSchema.RibbonChunkItems.Add(m_btnUseGlobalColor);
-      m_btnUseObjectColor = new UiRibbonGalleryButton(RibbonResources.UseObjectColor, "UseObjectColor");
+      m_btnUseObjectColor = new UiRibbonGalleryButton(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.UseObjectColor, "UseObjectColor");
       m_btnUseObjectColor.Stretch = true;
       m_cbColorSchema.RibbonChunkItems.Add(m_btnUseObjectColor);
       specialColumn.RibbonChunkItems.Add(m_cbColorSchema);
 
-      m_btnGlobalColor = new UiRibbonButton(RibbonResources.SetOverrideColor, "GlobalColor");
-      m_btnGlobalColor.Text = RibbonResources.SetOverrideColor;
+      m_btnGlobalColor = new UiRibbonButton(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.SetOverrideColor, "GlobalColor");
+      m_btnGlobalColor.Text = Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.SetOverrideColor;
       m_btnGlobalColor.SuperToolTip =
-        new SuperToolTip(RibbonResources.SetOverrideColor, RibbonResources.SetOverrideColorDesc);
+        new SuperToolTip(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.SetOverrideColor, Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.SetOverrideColorDesc);
       m_btnGlobalColor.Clicked += OnSelectGlobalColor;
       m_btnGlobalColor.Padding = new Padding(10, 4, 0, 4);
       m_btnGlobalColor.SuperToolTip =
-        new SuperToolTip(RibbonResources.SetOverrideColor, RibbonResources.SetOverrideColorDesc);
-      m_btnGlobalColor.SvgImage = RibbonResources.DWGSetOverrideColor_svg;
-      m_btnGlobalColor.SvgDisabledImage = RibbonResources.DWGSetOverrideColor_inactive_svg;
+        new SuperToolTip(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.SetOverrideColor, Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.SetOverrideColorDesc);
+      m_btnGlobalColor.SvgImage = Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.DWGSetOverrideColor_svg;
+      m_btnGlobalColor.SvgDisabledImage = Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.DWGSetOverrideColor_inactive_svg;
       specialColumn.RibbonChunkItems.Add(m_btnGlobalColor);
 
       var nameSchemaColumn = new UiStripLayout { LayoutDirection = UiLayoutDirection.Vertical, ItemJustification = UiItemJustification.JustifyTop, ItemSpacing = 2 };
@@ -85,9 +88,9 @@ namespace Cyvovo.Novapoint.Core.PresentAs {
       headerStack.RibbonChunkItems.Add(nameSchemaColumn);
       headerStack.RibbonChunkItems.Add(labelColumn);
 
-      var titleLabel = new UiRibbonLabel(RibbonResources.LayerStandardMapping);
+      var titleLabel = new UiRibbonLabel(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.LayerStandardMapping);
       titleLabel.SuperToolTip =
-        new SuperToolTip(RibbonResources.LayerStandardMappingTooltip, RibbonResources.LayerStandardMappingDesc);
+        new SuperToolTip(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.LayerStandardMappingTooltip, Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.LayerStandardMappingDesc);
       titleLabel.LabelAlignment = UiLabelAlignment.Far;
 
       nameSchemaColumn.RibbonChunkItems.Add(titleLabel);
@@ -96,16 +99,16 @@ namespace Cyvovo.Novapoint.Core.PresentAs {
       m_btnLayerMapping.SvgImage = ConfigurationResources.Settings_svg;
 
       m_btnLayerMapping.SuperToolTip =
-        new SuperToolTip(RibbonResources.LayerStandardSettingsTooltip, RibbonResources.LayerStandardMappingSettingsDesc);
+        new SuperToolTip(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.LayerStandardSettingsTooltip, Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.LayerStandardMappingSettingsDesc);
       m_btnLayerMapping.Clicked += OnEditLayerMapping;
       m_btnLayerMapping.SuperToolTip =
-        new SuperToolTip(RibbonResources.LayerStandardSettingsTooltip, RibbonResources.LayerStandardMappingSettingsDesc);
+        new SuperToolTip(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.LayerStandardSettingsTooltip, Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.LayerStandardMappingSettingsDesc);
       m_btnLayerMapping.ItemSpacing = 2;
       labelColumn.RibbonChunkItems.Add(m_btnLayerMapping);
 
-      UiRibbonLabel selectLabel = new UiRibbonLabel(RibbonResources.Select);
+      UiRibbonLabel selectLabel = new UiRibbonLabel(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.Select);
       selectLabel.SuperToolTip =
-        new SuperToolTip(RibbonResources.LayerStandardMappingTooltip, RibbonResources.LayerStandardMappingDesc);
+        new SuperToolTip(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.LayerStandardMappingTooltip, Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.LayerStandardMappingDesc);
       nameSchemaColumn.RibbonChunkItems.Add(selectLabel);
 
       m_cbLayerNameSchema = new UiRibbonComboBox("LayerNameSchema");
@@ -113,11 +116,11 @@ namespace Cyvovo.Novapoint.Core.PresentAs {
       m_cbLayerNameSchema.SelectedItemChanged += this.OnSelectSchema;
       labelColumn.RibbonChunkItems.Add(m_cbLayerNameSchema);
 
-      m_btnDefaultSchemaName = new UiRibbonGalleryButton(RibbonResources.DefaultSchema, string.Empty);
+      m_btnDefaultSchemaName = new UiRibbonGalleryButton(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.DefaultSchema, string.Empty);
       m_btnDefaultSchemaName.Stretch = true;
-      m_btnFieldCodeSchemaName = new UiRibbonGalleryButton(RibbonResources.FieldCodeSchema, string.Empty);
+      m_btnFieldCodeSchemaName = new UiRibbonGalleryButton(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.FieldCodeSchema, string.Empty);
       m_btnFieldCodeSchemaName.Stretch = true;
-      m_btnAttributeSchemaName = new UiRibbonGalleryButton(RibbonResources.AttributeSchemaName, string.Empty);
+      m_btnAttributeSchemaName = new UiRibbonGalleryButton(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.AttributeSchemaName, string.Empty);
       m_btnAttributeSchemaName.Stretch = true;
 
       nameSchemaColumn.RibbonChunkItems.Add(new UiRibbonLabel());
@@ -283,7 +286,7 @@ namespace Cyvovo.Novapoint.Core.PresentAs {
         }
       } else { 
         if(m_layerTable == null) {
-          MessageBox.Show(RibbonResources.NoMappingTableFount);
+          MessageBox.Show(Cyvovo.Beldalio.Core.PresentAs.ResourceFiles.RibbonResources.NoMappingTableFount);
           return;
         }
 

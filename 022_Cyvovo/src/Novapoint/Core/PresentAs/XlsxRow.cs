@@ -2,12 +2,12 @@ namespace Cyvovo.Novapoint.Core.PresentAs
 {
 	using log4net;
     using Microsoft.Win32;
-    using Novapoint.Core.IO.TaskSerializers;
+    using Cyvovo.Novapoint.Core.IO.TaskSerializers;
     using System.Collections.Generic;
     using System.Timers;
     using System.Windows.Forms;
     using Cyvovo.Core.Application;
-    using Cyvovo.Core.IO.ConfigFileForMap;
+    using Cyvovo.Core.IO;
     using Cyvovo.Core.Math;
     using Cyvovo.Core.UI;
     using Cyvovo.Core.UI.Progress;
