@@ -34,8 +34,14 @@ namespace nvdb
         /// <summary>The features and net elements deleted since the project was opened, as they were when deleted.</summary>
         public readonly SortedDictionary<int, FeatureData> DeletedFeatures = new SortedDictionary<int, FeatureData>();
         public readonly SortedDictionary<int, NetElementData> DeletedNetElements = new SortedDictionary<int, NetElementData>();
-        public readonly SortedDictionary<int, NetElementData> NetElements = new SortedDictionary<int, NetElementData>();
-        public int NextNetElementId = 1;
+        /// <summary>The net elements, in the order they were numbered (new ones, below zero, from -2 down).</summary>
+        public readonly SortedDictionary<int, NetElementData> NetElements = new SortedDictionary<int, NetElementData>(
+            Comparer<int>.Create((a, b) => Math.Abs(a) == Math.Abs(b) ? a.CompareTo(b) : Math.Abs(a).CompareTo(Math.Abs(b))));
+        /// <summary>
+        /// The id the next new net element gets: new ones are numbered from -2 down, as the engine gives a net element not
+        /// yet stored on the model server an id below zero (-1 and 0 stand for no element).
+        /// </summary>
+        public int NextNetElementId = -2;
         public readonly List<LockSectionData> LockSections = new List<LockSectionData>();
 
         /// <summary>Adds a new feature of <paramref name="featureTypeId"/>.</summary>
@@ -205,7 +211,7 @@ namespace nvdb
                 ReadLocationalAttributes(featureElement, feature.LocationalAttributes);
                 project.Features.Add(feature.Id, feature);
             }
-            project.NextNetElementId = Math.Max(1, Int(root.GetAttribute("nextNetElementId")));
+            project.NextNetElementId = Math.Min(-2, Int(root.GetAttribute("nextNetElementId")));
             foreach (XmlElement netElementElement in root.SelectNodes("NetElement"))
             {
                 NetElementData netElement = new NetElementData();

@@ -65,7 +65,7 @@ namespace Cyvovo.Core.IO.Quadri
             }
 
             foreach (NetElementData netElement in source.NetElements.Values)
-                netElementIds[netElement.Id] = target.NextNetElementId++;
+                netElementIds[netElement.Id] = target.NextNetElementId--;
             foreach (FeatureData feature in source.Features.Values)
             {
                 FeatureData imported = target.CreateFeature(feature.FeatureTypeId);

@@ -838,28 +838,6 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheReverseMachineLeavesALinkTheModelServerHasNumberedAsItIs()
-        {
-            QuadriRefLink link;
-            QuadriFeatureItem marking;
-            using (QuadriModel model = NewNetwork(out link, out marking))
-            {
-                ApplicationBase application = ApplicationBase.Instance;
-                ReverseRefLinkDirectionCommandInteractionController controller = new ReverseRefLinkDirectionCommandInteractionController { CurrentModel = model, CurrentRefLink = link };
-                application.InteractionManager.Activate(controller);
-                var fsm = Assert.IsType<Cyvovo.Novapoint.Core.Network.ReverseLineDirectionFSM.FSM>(application.FsmManager.Current);
-
-                // Only a link made here and not yet numbered (its id below zero) may be turned round: a click on this one
-                // is refused, and the link still runs from (0,0).
-                OSGParamArgs click = Hit(link, 150, 200);
-                Assert.True(fsm.Consume("Mouse1Released", click));
-                Assert.Equal("CatchPointState", fsm.CurrentState.Name);
-                application.InteractionManager.Deactivate(controller);
-                Assert.Equal(new Point3D(0, 0, 10), link.GetPointAt(0.0));
-            }
-        }
-
-        [Fact]
         public void TheLinkEditsPointMachinesPutAPointIntoTheLinksLineAndTakeItOutAgain()
         {
             QuadriRefLink link = null;

@@ -185,7 +185,7 @@ namespace Cyvovo.Novapoint.Core
             foreach (nvdb.NetElementData from in source.NativeData)
             {
                 nvdb.NetElementData copy = new nvdb.NetElementData();
-                copy.Id = data.Project.NextNetElementId++;
+                copy.Id = data.Project.NextNetElementId--;
                 copy.NetElementTypeId = from.NetElementTypeId;
                 copy.IsNode = from.IsNode;
                 copy.FeatureId = from.FeatureId;
@@ -267,7 +267,7 @@ namespace Cyvovo.Novapoint.Core
 
             nvdb.NetElementSetData data = NativeData;
             nvdb.NetElementData link = new nvdb.NetElementData();
-            link.Id = data.Project.NextNetElementId++;
+            link.Id = data.Project.NextNetElementId--;
             link.NetElementTypeId = netElementTypeId;
             link.FeatureId = feature.FeatureId;
             link.Points = Array.ConvertAll(points, p => (double[])p.Clone());

@@ -730,18 +730,19 @@ namespace Cyvovo.Novapoint.Core.Network
             }
             HashSet<int> done = new HashSet<int>();
             double best = double.MaxValue;
-            int bestNode = -1;
+            int? bestNode = null;
             double bestPosition = 0.0;
             while (true)
             {
-                int current = -1;
+                int? next = null;
                 foreach (KeyValuePair<int, double> entry in distance)
                 {
-                    if (!done.Contains(entry.Key) && (current < 0 || entry.Value < distance[current]))
-                        current = entry.Key;
+                    if (!done.Contains(entry.Key) && (null == next || entry.Value < distance[next.Value]))
+                        next = entry.Key;
                 }
-                if (current < 0 || distance[current] >= best)
+                if (null == next || distance[next.Value] >= best)
                     break;
+                int current = next.Value;
                 done.Add(current);
                 foreach (QuadriRefLink link in Modeler.TopologyNetwork.Helper.GetConnectedRefLinks(nodes[current]))
                 {
@@ -770,12 +771,12 @@ namespace Cyvovo.Novapoint.Core.Network
                     }
                 }
             }
-            if (bestNode < 0)
+            if (null == bestNode)
                 return null;
 
             List<QuadriLocationRefLinkSection> route = new List<QuadriLocationRefLinkSection>();
             route.Add(CreateSection(toLink, bestPosition, to.Value));
-            for (int node = bestNode; ; node = previousNode[node])
+            for (int node = bestNode.Value; ; node = previousNode[node])
             {
                 KeyValuePair<QuadriNetElementItem, double> entry = enteredFrom[node];
                 route.Insert(0, CreateSection(entry.Key, entry.Value, Modeler.TopologyNetwork.Helper.GetNodeRelativeLength(nodes[node], entry.Key.NetElementId)));

@@ -21,7 +21,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         protected override void Apply(nvdb.ProjectData project)
         {
             nvdb.NetElementTypeData type = project.TypeRegistry.NetElementTypes[m_NetElementType.NetElementTypeId];
-            nvdb.NetElementData netElement = new nvdb.NetElementData { Id = project.NextNetElementId++, NetElementTypeId = type.Id, IsNode = type.IsNode, IsDirty = true };
+            nvdb.NetElementData netElement = new nvdb.NetElementData { Id = project.NextNetElementId--, NetElementTypeId = type.Id, IsNode = type.IsNode, IsDirty = true };
             project.NetElements.Add(netElement.Id, netElement);
             m_NetElement.Value = ((QuadriProjectBase)Model.Project).GetCompleteNetElementSet().GetItemFromID(netElement.Id);
         }

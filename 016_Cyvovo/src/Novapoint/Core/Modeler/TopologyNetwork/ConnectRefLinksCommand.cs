@@ -37,7 +37,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             }
             if (null == node)
             {
-                node = new nvdb.NetElementData { Id = project.NextNetElementId++, NetElementTypeId = project.NetElements[m_RefLinkIds[0]].NetElementTypeId, IsNode = true, IsDirty = true, Points = new[] { new[] { m_Point.X, m_Point.Y, m_Point.Z } } };
+                node = new nvdb.NetElementData { Id = project.NextNetElementId--, NetElementTypeId = project.NetElements[m_RefLinkIds[0]].NetElementTypeId, IsNode = true, IsDirty = true, Points = new[] { new[] { m_Point.X, m_Point.Y, m_Point.Z } } };
                 project.NetElements.Add(node.Id, node);
             }
             foreach (int id in m_RefLinkIds)

@@ -33,7 +33,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 double end = link.Ports.Find(p => p.Number == part.EndPort).Location;
                 nvdb.NetElementData newLink = new nvdb.NetElementData
                 {
-                    Id = project.NextNetElementId++, NetElementTypeId = link.NetElementTypeId, TopologyLevel = link.TopologyLevel,
+                    Id = project.NextNetElementId--, NetElementTypeId = link.NetElementTypeId, TopologyLevel = link.TopologyLevel,
                     StartDate = link.StartDate, EndDate = link.EndDate, IsDirty = true, Points = Stretch(link.Points, start * length, end * length)
                 };
                 project.NetElements.Add(newLink.Id, newLink);
@@ -65,7 +65,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 }
                 else
                 {
-                    node = new nvdb.NetElementData { Id = project.NextNetElementId++, NetElementTypeId = link.NetElementTypeId, IsNode = true, IsDirty = true, Points = new[] { portNumber == 1 ? newLink.Points[0] : newLink.Points[newLink.Points.Length - 1] } };
+                    node = new nvdb.NetElementData { Id = project.NextNetElementId--, NetElementTypeId = link.NetElementTypeId, IsNode = true, IsDirty = true, Points = new[] { portNumber == 1 ? newLink.Points[0] : newLink.Points[newLink.Points.Length - 1] } };
                     project.NetElements.Add(node.Id, node);
                 }
                 nodes[location] = node;

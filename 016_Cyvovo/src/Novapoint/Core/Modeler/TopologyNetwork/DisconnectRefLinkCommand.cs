@@ -37,7 +37,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 {
                     nvdb.NetElementData end = new nvdb.NetElementData
                     {
-                        Id = project.NextNetElementId++, NetElementTypeId = node.NetElementTypeId, IsNode = true,
+                        Id = project.NextNetElementId--, NetElementTypeId = node.NetElementTypeId, IsNode = true,
                         Points = node.Points.Select(p => (double[])p.Clone()).ToArray(), StartDate = node.StartDate, IsDirty = true
                     };
                     end.Ports.Add(new nvdb.PortData { Number = 1, ConnectedNetElementId = link.Id, ConnectedPortNumber = port.Number });

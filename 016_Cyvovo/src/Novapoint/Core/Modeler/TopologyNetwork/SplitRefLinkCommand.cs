@@ -59,10 +59,10 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
                 throw new InvalidOperationException("The split point is at an end of the reference link");
             }
 
-            nvdb.NetElementData node = new nvdb.NetElementData { Id = project.NextNetElementId++, NetElementTypeId = link.NetElementTypeId, IsNode = true, Points = new[] { point }, IsDirty = true };
+            nvdb.NetElementData node = new nvdb.NetElementData { Id = project.NextNetElementId--, NetElementTypeId = link.NetElementTypeId, IsNode = true, Points = new[] { point }, IsDirty = true };
             nvdb.NetElementData rest = new nvdb.NetElementData
             {
-                Id = project.NextNetElementId++, NetElementTypeId = link.NetElementTypeId, TopologyLevel = link.TopologyLevel,
+                Id = project.NextNetElementId--, NetElementTypeId = link.NetElementTypeId, TopologyLevel = link.TopologyLevel,
                 StartDate = link.StartDate, EndDate = link.EndDate, IsDirty = true,
                 Points = new[] { point }.Concat(link.Points.Skip(vertex + 1)).ToArray()
             };

@@ -420,7 +420,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
         private static nvdb.NetElementData AddNode(nvdb.ProjectData project, int netElementTypeId, double[] point)
         {
             nvdb.NetElementData node = new nvdb.NetElementData();
-            node.Id = project.NextNetElementId++;
+            node.Id = project.NextNetElementId--;
             node.NetElementTypeId = netElementTypeId;
             node.IsNode = true;
             node.Points = new[] { (double[])point.Clone() };

@@ -310,7 +310,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             nvdb.NetElementTypeData nodeType = project.TypeRegistry.NetElementTypes.Values.FirstOrDefault(type => type.IsNode);
             nvdb.NetElementData node = new nvdb.NetElementData
             {
-                Id = project.NextNetElementId++, NetElementTypeId = null == nodeType ? netElementTypeId : nodeType.Id, IsNode = true,
+                Id = project.NextNetElementId--, NetElementTypeId = null == nodeType ? netElementTypeId : nodeType.Id, IsNode = true,
                 Points = new[] { (double[])point.Clone() }, IsDirty = true
             };
             if (date.DateTime != DateTime.MinValue)
