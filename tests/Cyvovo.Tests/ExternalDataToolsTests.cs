@@ -50,10 +50,8 @@ namespace Cyvovo.Tests
                 }
                 finally
                 {
-                    // the layer task's model goes with its task (the model set's clearing would wait for the window)
+                    // the layer task's model goes with the model holding the task, as the model set is cleared
                     application.ToolManager.CancelActiveTool();
-                    foreach (QuadriTaskDefinition task in model.TaskTree.Root.SubTaskTypes.OfType<QuadriTaskDefinition>().ToList())
-                        task.Delete();
                 }
             });
         }

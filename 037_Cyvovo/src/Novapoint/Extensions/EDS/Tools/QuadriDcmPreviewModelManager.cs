@@ -281,9 +281,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
             }
 
             if (deathList.Count > 0) {
-                var result = ApplicationBase.Instance.MainForm.BeginInvoke(new Action<List<ModelItem>>(ExecuteDeathList),
-                    new object[] {deathList});
-                ApplicationBase.Instance.MainForm.EndInvoke(result);
+                ApplicationBase.Instance.MainForm.Invoke(new Action<List<ModelItem>>(ExecuteDeathList), deathList);
             }
             m_Log.DebugFormat("/DataManagerOnModelRemoved (Model:{0})", modelEventArgs.Model.ModelId);
         }

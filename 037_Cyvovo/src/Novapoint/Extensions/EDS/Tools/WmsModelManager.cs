@@ -117,9 +117,9 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
 
             if (deathList.Count > 0)
             {
-                // Removal runs on the UI thread, and EndInvoke blocks until it has finished.
-                IAsyncResult result = ApplicationBase.Instance.MainForm.BeginInvoke(new Action<List<ModelItem>>(ExecuteDeathList), new object[] { deathList });
-                ApplicationBase.Instance.MainForm.EndInvoke(result);
+                // Removal runs on the UI thread, and Invoke blocks until it has finished (at once on the UI thread itself: an
+                // EndInvoke there waits for ever under Mono).
+                ApplicationBase.Instance.MainForm.Invoke(new Action<List<ModelItem>>(ExecuteDeathList), deathList);
             }
             m_Log.DebugFormat("/DataManagerOnModelRemoved (Model:{0})", modelEventArgs.Model.ModelId);
         }

@@ -124,8 +124,7 @@ namespace Cyvovo.Novapoint.Extensions.EDS.Tools
             if (deathList.Count > 0)
             {
                 // forcefully execute remove on UI thread
-                IAsyncResult ar = ApplicationBase.Instance.MainForm.BeginInvoke(new Action<List<ModelItem>>(ExecuteDeathList), new object[] { deathList });
-                ApplicationBase.Instance.MainForm.EndInvoke(ar);
+                ApplicationBase.Instance.MainForm.Invoke(new Action<List<ModelItem>>(ExecuteDeathList), deathList);
             }
             m_Log.DebugFormat("/DataManagerOnModelRemoved (Model:{0})", modelEventArgs.Model.ModelId);
         }
