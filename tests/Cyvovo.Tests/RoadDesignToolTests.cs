@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -12,7 +13,7 @@ namespace Cyvovo.Tests
     /// <summary>
     /// The Design chunk's Road button in the viewer (the road tool reads the configuration code and starts the design
     /// program stand-in): a new road task on a calculation basis chosen in its features selector is confirmed with
-    /// Finish.
+    /// Finish; Bridge and Tunnel are made on it.
     /// </summary>
     public class RoadDesignToolTests
     {
@@ -41,11 +42,24 @@ namespace Cyvovo.Tests
                         FinishChunkTests.Run(tasks, "TasksRoadButton");
                         ExportSelectionTests.ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true, first: true);
                         FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                        QuadriTaskDefinition road = model.TaskTree.GetAllTaskDefinitions().Last();
+                        var serializer = new RoadTaskSerializer();
+                        serializer.Initialize(road);
+                        string version = serializer.Version.ToString();
+
+                        // Bridge and Tunnel on the road task chosen in their Road reference list.
+                        foreach (string button in new[] { "TasksBridgeButton", "TasksTunnelButton" })
+                        {
+                            FinishChunkTests.Run(tasks, button);
+                            // The tool's panel stands in the Design chunk and in a Road reference chunk of its own.
+                            UiRibbonSearchableCombo roads = tasks.RibbonChunks.SelectMany(Items).OfType<UiRibbonSearchableCombo>()
+                                .First(combo => combo.Visible && combo.ParentItem.Visible && combo.DropDownItems.Count > 0);
+                            roads.SelectedItem = roads.DropDownItems.Single(item => item.Text == road.Name);
+                            FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                        }
 
                         QuadriTaskDefinition[] made = model.TaskTree.GetAllTaskDefinitions().ToArray();
-                        var serializer = new RoadTaskSerializer();
-                        serializer.Initialize(made.Last());
-                        Result = made.Select(t => t.Name + ":" + t.TaskTypeTag + (t.Invisible ? " (hidden)" : "")).Concat(new[] { serializer.Version.ToString() }).ToArray();
+                        Result = made.Select(t => t.Name + ":" + t.TaskTypeTag + (t.Invisible ? " (hidden)" : "")).Concat(new[] { version }).ToArray();
                     }
                     finally
                     {
@@ -56,8 +70,13 @@ namespace Cyvovo.Tests
             }
         }
 
+        private static IEnumerable<UiRibbonChunkItem> Items(UiRibbonChunkItem item)
+        {
+            return item.RibbonChunkItems.SelectMany(child => new[] { child }.Concat(Items(child)));
+        }
+
         [Fact]
-        public void TheRoadButtonsToolMakesANewRoadTaskOfTheCurrentVersionOnFinish()
+        public void TheRoadButtonsToolMakesANewRoadTaskOfTheCurrentVersionOnFinishOnWhichBridgeAndTunnelAreMade()
         {
             using (var viewer = new ViewerDomain())
             {
@@ -67,7 +86,7 @@ namespace Cyvovo.Tests
 
                 Assert.True(job.Error == null, job.Error);
                 // One task: the temporary task the design program built in is the one kept.
-                Assert.Equal(new[] { "Road:" + RoadTaskSerializer.TAG, "2.1" }, job.Result);
+                Assert.Equal(new[] { "Road:" + RoadTaskSerializer.TAG, "Bridge:" + new BridgeTaskSerializer().Definition.Tag, "Tunnel:" + new TunnelTaskSerializer().Definition.Tag, "2.1" }, job.Result);
             }
         }
     }
