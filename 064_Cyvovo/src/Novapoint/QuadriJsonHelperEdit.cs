@@ -89,7 +89,15 @@ namespace Cyvovo.Novapoint
         /// </summary>
         public void OpenJsonFile()
         {
-            Process.Start(new ProcessStartInfo(JsonFile) { UseShellExecute = true });
+            try
+            {
+                Process.Start(new ProcessStartInfo(JsonFile) { UseShellExecute = true });
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                // No program on this machine opens .json files: the dialog that follows names the file to edit.
+                m_Log.Warn("No program opens " + JsonFile, ex);
+            }
         }
 
         /// <summary>
