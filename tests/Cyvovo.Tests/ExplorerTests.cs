@@ -148,11 +148,23 @@ namespace Cyvovo.Tests
                         Application.DoEvents();
 
                         // Area of Interest on the local model: the corners clicked in its plan window (Enter ends the polygon)
-                        // become the model's area of interest, which it then shows (its menu entry checked).
+                        // become the model's area of interest (the model to be saved); Edit Area of Interest moves the corner
+                        // nearest a click there; the model then shows it (its menu entry checked).
+                        Action<int, int> click = (x, y) => typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Invoke(plan, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                        System.Action enter = () => typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Invoke(plan, new object[] { new KeyEventArgs(Keys.Enter) });
+                        source.Save(false);
                         Choose(explorer, sourceRow, "Area of Interest");
-                        foreach (var corner in new[] { new System.Drawing.Point(10, 10), new System.Drawing.Point(60, 10), new System.Drawing.Point(60, 60) })
-                            typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(plan, new object[] { new MouseEventArgs(MouseButtons.Left, 1, corner.X, corner.Y, 0) });
-                        typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(plan, new object[] { new KeyEventArgs(Keys.Enter) });
+                        click(10, 10);
+                        click(60, 10);
+                        click(60, 60);
+                        enter();
+                        string drawn = string.Join(" ", source.Information.AreaOfInterest);
+                        Choose(explorer, sourceRow, "Edit Area of Interest");
+                        click(70, 80);
+                        enter();
+                        string edited = string.Join(" ", source.Information.AreaOfInterest);
                         Choose(explorer, sourceRow, "Show Area of Interest");
 
                         Result = new[]
@@ -163,7 +175,7 @@ namespace Cyvovo.Tests
                             string.Join(",", Texts(targetRow.NestedRows[0].NestedRows)),
                             File.Exists(graph).ToString(), (found?.FeatureId == roadId).ToString(),
                             sizesShown.ToString(),
-                            source.Information.AreaOfInterest.Count.ToString(),
+                            source.Information.AreaOfInterest.Count.ToString(), (drawn != edited && drawn.Split(' ')[0] == edited.Split(' ')[0] && source.Modified).ToString(),
                             explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Show Area of Interest").Checked.ToString(),
                             string.Join(",", documents.SubTaskTypes.Select(task => task.Name)), window,
                         };
@@ -189,7 +201,7 @@ namespace Cyvovo.Tests
                 viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "report.txt", "Source" }, job.Result);
+                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "True", "report.txt", "Source" }, job.Result);
             }
         }
     }

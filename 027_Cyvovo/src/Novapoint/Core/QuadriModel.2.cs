@@ -42,6 +42,7 @@ namespace Cyvovo.Novapoint.Core
             m_TemporaryObjectManager = new TemporaryObjectManager(this);
             m_IdsOfModifiedTaskTypes = new HashSet<int>();
 
+            info.SetModel(this);
             project.SetModel(this);
             taskTree.SetModel(this);
         }

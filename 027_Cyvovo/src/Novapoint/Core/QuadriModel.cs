@@ -2150,6 +2150,7 @@ namespace Cyvovo.Novapoint.Core
             SafeRollBack(fileName, lockedFileCallback);
 
             m_Info = QuadriModel.Info.CreateFromFile(fileName, fileAccess);
+            m_Info.SetModel(this);
             // The catalogue is taken from the in-memory project, as in InternalOpen, not from the
             // restored info file.
             FeatureCatalogueInfo fc = m_QuadriProject.FeatureCatalogue;

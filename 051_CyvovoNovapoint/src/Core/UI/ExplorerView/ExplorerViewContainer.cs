@@ -30,6 +30,7 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
             "Cyvovo.Novapoint.Core.UI.CreateWindowGroupAction:",
             "Cyvovo.Novapoint.QuadriModelActions.",
             "Cyvovo.Novapoint.Tools.AreaOfInterestTool",
+            "Cyvovo.Novapoint.Tools.AreaOfInterestTool:Edit",
             "Cyvovo.Novapoint.ShowAreaOfInterestAction",
             "Cyvovo.Novapoint.Core.Server.UI.ServerActions.QuadriDCMReceiveActionWithPreview",
             "Cyvovo.Novapoint.Core.Server.UI.ServerActions.RefreshLockedBy",

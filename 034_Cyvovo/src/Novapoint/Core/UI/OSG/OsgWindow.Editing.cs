@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.FSM;
+using Cyvovo.Core.Interaction;
 using Cyvovo.Core.Interaction.Geometry;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Math;
@@ -18,9 +19,9 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
     /// the keys to the running state machine (<see cref="FsmManager.Current"/>) as <see cref="OSGParamArgs"/> (mouse
     /// moved, left or right button released; Enter finishes the editing, Escape leaves it), with the point in the world
     /// and the objects under the mouse, picked from the lines and points of the objects the view shows; and it draws
-    /// those lines and points, the selected ones highlighted, and the outlines shown with the models. A polygon drawn in
-    /// the view (<see cref="CreatePolygonController"/>) takes the points clicked as its corners. Only a view that can
-    /// tell the world point under the mouse (the plan view) does so.
+    /// those lines and points, the selected ones highlighted, and the outlines shown with the models. A polygon drawn or
+    /// edited in the view (<see cref="CreatePolygonController"/>, <see cref="EditPolygonController"/>) takes the points
+    /// clicked as its corners. Only a view that can tell the world point under the mouse (the plan view) does so.
     /// </summary>
     public abstract partial class OsgWindow
     {
@@ -55,6 +56,7 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             SelectManager.Instance.CurrentSelectionChanged += SelectionChanged;
             ApplicationBase.DataManager.ObjectsAdded += ObjectsChanged;
             ApplicationBase.DataManager.ObjectsRemoved += ObjectsChanged;
+            ApplicationBase.Instance.InteractionManager.ActiveControllerChanged += ActiveControllerChanged;
         }
 
         protected override void OnHandleDestroyed(System.EventArgs e)
@@ -62,6 +64,7 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
             SelectManager.Instance.CurrentSelectionChanged -= SelectionChanged;
             ApplicationBase.DataManager.ObjectsAdded -= ObjectsChanged;
             ApplicationBase.DataManager.ObjectsRemoved -= ObjectsChanged;
+            ApplicationBase.Instance.InteractionManager.ActiveControllerChanged -= ActiveControllerChanged;
             base.OnHandleDestroyed(e);
         }
 
@@ -77,6 +80,12 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
                 BeginInvoke(new System.Action(Invalidate));
         }
 
+        /// <summary>A polygon whose editing begins or ends is drawn or goes at once.</summary>
+        private void ActiveControllerChanged(object sender, ActiveControllerChangedEventArgs e)
+        {
+            Invalidate();
+        }
+
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
@@ -87,7 +96,7 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         {
             base.OnMouseUp(e);
             Focus();
-            if (e.Button == MouseButtons.Left && AddPolygonCorner(e.Location))
+            if (e.Button == MouseButtons.Left && TakePolygonPoint(e.Location))
                 return;
             if (e.Button == MouseButtons.Left)
                 SendToStateMachine("Mouse1Released", e.Location);
@@ -108,31 +117,56 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         }
 
         /// <summary>
-        /// The polygon being drawn in the view (<see cref="CreatePolygonController"/>, e.g. the area of interest's): a
-        /// left click adds the world point under the mouse as a corner, Enter sends the polygon.
+        /// The interaction of a polygon being drawn (<see cref="CreatePolygonController"/>) or edited
+        /// (<see cref="EditPolygonController"/>) in the view, e.g. the area of interest's: a left click adds the world
+        /// point under the mouse as a corner of a new polygon, or moves the nearest corner of an edited one there; Enter
+        /// sends the polygon.
         /// </summary>
-        private static CreatePolygonController DrawnPolygon
+        private static InteractionController PolygonController
         {
-            get { return ApplicationBase.Instance.InteractionManager.ActiveController as CreatePolygonController; }
+            get
+            {
+                InteractionController controller = ApplicationBase.Instance.InteractionManager.ActiveController;
+                return controller is CreatePolygonController || controller is EditPolygonController ? controller : null;
+            }
         }
 
-        private bool AddPolygonCorner(System.Drawing.Point viewPoint)
+        private static Polygon3D PolygonOf(InteractionController controller)
         {
-            CreatePolygonController polygon = DrawnPolygon;
+            return (controller as CreatePolygonController)?.Polygon3D ?? (controller as EditPolygonController)?.Polygon3D;
+        }
+
+        private bool TakePolygonPoint(System.Drawing.Point viewPoint)
+        {
+            InteractionController controller = PolygonController;
             Point3D world;
-            if (polygon == null || !TryViewToWorld(viewPoint, out world))
+            if (controller == null || !TryViewToWorld(viewPoint, out world))
                 return false;
-            polygon.Polygon3D.Add(world);
+            Polygon3D polygon = PolygonOf(controller);
+            if (controller is CreatePolygonController)
+            {
+                polygon.Add(world);
+            }
+            else if (polygon?.Count > 0)
+            {
+                // Both ends of a closed polygon are one corner: they move together.
+                Point3D nearest = polygon.OrderBy(corner => (corner.X - world.X) * (corner.X - world.X) + (corner.Y - world.Y) * (corner.Y - world.Y)).First();
+                for (int i = 0; i < polygon.Count; i++)
+                {
+                    if (polygon[i] == nearest)
+                        polygon[i] = world;
+                }
+            }
             Invalidate();
             return true;
         }
 
         private bool SendPolygon()
         {
-            CreatePolygonController polygon = DrawnPolygon;
-            if (polygon == null)
+            InteractionController controller = PolygonController;
+            if (controller == null)
                 return false;
-            polygon.SendResult(polygon.CreateInteractionResult());
+            controller.SendResult(controller.CreateInteractionResult());
             Invalidate();
             return true;
         }
@@ -218,11 +252,11 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
                         graphics.DrawLines(pen, boundary.Boundary.Select(point => WorldToView(point.X, point.Y)).ToArray());
                 }
             }
-            CreatePolygonController drawn = DrawnPolygon;
-            if (drawn != null && drawn.Polygon3D.Count > 1)
+            Polygon3D drawn = PolygonOf(PolygonController);
+            if (drawn?.Count > 1)
             {
                 using (Pen pen = new Pen(Color.Blue, 2))
-                    graphics.DrawLines(pen, drawn.Polygon3D.Select(point => WorldToView(point.X, point.Y)).ToArray());
+                    graphics.DrawLines(pen, drawn.Select(point => WorldToView(point.X, point.Y)).ToArray());
             }
         }
 
