@@ -25,7 +25,7 @@ namespace Cyvovo.Tests
         /// </summary>
         public class ModelWindowJob : ViewerJob
         {
-            private static void Click(string tab, string button)
+            internal static void Click(string tab, string button)
             {
                 UiRibbonTab ribbonTab = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab(tab);
                 ribbonTab.RibbonChunks.SelectMany(chunk => chunk.RibbonChunkItems).First(item => item.ID == button).PerformClick();

@@ -7,11 +7,12 @@ using Cyvovo.Core.Application;
 using Cyvovo.Core.CoordinateOperations;
 using Cyvovo.Core.IO;
 using Cyvovo.Core.Model;
-using Cyvovo.Core.UI.ObjectRenderSystem;
-using Cyvovo.Novapoint.Core.PresentAs.KMLRenderPlugin;
-using Cyvovo.Novapoint.ImExNovapoint;
+using Cyvovo.Core.Tools;
+using Cyvovo.Core.UI;
+using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.PresentAs;
+using Cyvovo.Novapoint.Core.UI.OSG;
 using Xunit;
 
 namespace Cyvovo.Tests
@@ -46,55 +47,42 @@ namespace Cyvovo.Tests
             });
         }
 
-        [Fact]
-        public void TheConfirmRendersTheChosenRuleIntoTheFileSavedAndKeepsItInTheTask()
+        /// <summary>
+        /// Once the viewer's main window is shown: a model of a KOF line, its plan window opened from the View tab, Present
+        /// as KML started from its Tasks button and finished by the finish chunk's Finish, its save dialog answered.
+        /// </summary>
+        public class PresentAsKmlJob : ViewerJob
         {
-            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            var tool = (KMLTool)application.ToolManager.Get(typeof(KMLTool).FullName);
-            Cyvovo.Core.UI.UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
-            string folder = Path.Combine(Path.GetTempPath(), "PresentAsKmlToolTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string shipped = AppDomain.CurrentDomain.BaseDirectory;
-            bool plugin = !RenderManager.RenderPluginTypes.Contains(typeof(KMLPlugin));
-            if (plugin)
-                RenderManager.RenderPluginTypes.Add(typeof(KMLPlugin));
-            var models = new ModelSet();
-            try
+            protected override void Run()
             {
-                using (RibbonConfigurationTests.TestApplication.ConfigureModel(application))
-                using (QuadriModel model = QuadriModel.CreateNew(Path.Combine(folder, "Points" + QuadriModel.FileExtension),
-                    new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(shipped, "Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local))
+                Directory.CreateDirectory(Folder);
+                string shipped = AppDomain.CurrentDomain.BaseDirectory;
+                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
                 {
-                    models.Models.Add(model);
-                    models.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = models;
+                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Points" + QuadriModel.FileExtension),
+                        new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(shipped, "Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local);
                     model.Project.CRS.SetEqual(new CrsData(25832, 5941, 0, "EPSG"));
-                    string kof = Path.Combine(folder, "points.kof");
-                    File.WriteAllLines(kof, new[] { " 05 P1         2000     6650000.000  600000.000   123.400" });
-                    var manager = new ImExAdapterManager();
-                    foreach (object adapter in new ImExSectionHandler().Read(Path.Combine(shipped, "Plugins", "ImportExport", "KOFConfig.xml")))
-                        manager.RegisterAdapter(adapter as ImExFormatAdapterBase);
-                    ImExFormatAdapterBase kofAdapter = manager.FindAdaptersForExtension(".kof").Single();
+                    string kof = Path.Combine(Folder, "points.kof");
+                    File.WriteAllLines(kof, new[] { " 09_91", " 05 L1         3100     6650000.000  600000.000   123.400", " 05 L2         3100     6650100.000  600100.000   124.400", " 09_99" });
+                    ImExFormatAdapterBase kofAdapter = ((ImExAdapterManager)ApplicationBase.Instance.GetService(typeof(ImExAdapterManager))).FindAdaptersForExtension(".kof").Single();
                     ImExFormatReaderBase reader = kofAdapter.CreateReader();
                     reader.Model = model;
                     ImExFormatAdapterOptionsBase readOptions = kofAdapter.CreateReaderOptions();
                     readOptions.FileInfo = new FileInfo(kof);
-                    var points = (QuadriFeatureSet)reader.Read(readOptions);
-                    string rule = Path.Combine(folder, "Points.xml");
-                    File.WriteAllText(rule, "<RuleTree><RuleNode ClassID=\"Cyvovo.Core.UI.ObjectRenderSystem.DrawingRuleTreeNode, Cyvovo.Novapoint\" Text=\"Points\">" +
-                        "<RenderHandler Type=\"Point\"><Color A=\"255\" R=\"10\" G=\"20\" B=\"30\" /></RenderHandler></RuleNode></RuleTree>");
+                    reader.Read(readOptions);
+                    binder.Models.Add(model);
+                    binder.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = binder;
                     try
                     {
-                        QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new KMLTaskSerializer().Definition, "Points as KML");
-                        var stored = new KMLTaskSerializer();
-                        stored.Initialize(task);
-                        stored.PlanView = "Plan 1";
-                        tool.PerformTask(task);
-                        // What the plan view and rule chosen in the tool's options give.
-                        tool.Options.XMLFileDrawingRulePath = rule;
-                        tool.Options.PresentationTaskFeatures = points;
+                        // The plan view: View > Plan, its tab chosen.
+                        ModelWindowTests.ModelWindowJob.Click("ViewTab", "ViewNewPlanWindowButton");
+                        Window2D plan = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Window2D>().Single();
+                        var page = (TabPage)plan.Parent;
+                        ((TabControl)page.Parent).SelectedTab = page;
+                        Application.DoEvents();
 
-                        string output = Path.Combine(folder, "Points.kml");
+                        string output = Path.Combine(Folder, "Points.kml");
                         string shown = null;
                         var timer = new Timer { Interval = 50 };
                         timer.Tick += (sender, e) =>
@@ -115,46 +103,51 @@ namespace Cyvovo.Tests
                             all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
                         };
                         timer.Start();
-                        // The file dialog moves the current folder to the file's: the runner's relative paths need it back.
-                        string current = Environment.CurrentDirectory;
+                        ModelWindowTests.ModelWindowJob.Click("TasksTab", "TasksPresentAsKmlButton");
+                        ToolBase tool = ApplicationBase.Instance.ToolManager.ActiveTool;
                         // The finish chunk's Finish: the tool confirms asynchronously, on the window thread.
-                        FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                        ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab")
+                            .RibbonChunks.OfType<FinishChunk>().First().FinishButton.PerformClick();
                         DateTime end = DateTime.Now.AddSeconds(30);
                         while (tool.IsActive && DateTime.Now < end)
                             Application.DoEvents();
-                        Environment.CurrentDirectory = current;
                         timer.Dispose();
-                        Assert.Null(shown);
 
-                        Assert.NotSame(tool, application.ToolManager.ActiveTool);
                         var saved = new KMLTaskSerializer();
-                        saved.Initialize(task);
-                        Assert.Equal(output, saved.OutputKmlFile);
+                        saved.Initialize(model.TaskTree.TaskIndex.All.OfType<QuadriTaskDefinition>().Single());
                         var document = new XmlDocument();
                         document.Load(output);
                         var kml = new XmlNamespaceManager(document.NameTable);
                         kml.AddNamespace("k", "http://www.opengis.net/kml/2.2");
-                        // The file of the rule's render target, in the plan view the task keeps.
-                        Assert.NotNull(document.SelectSingleNode("/k:kml/k:Document/k:Folder", kml));
-                        // The point read is drawn as a placemark at its place in longitude, latitude and height.
-                        string[] coordinates = document.SelectSingleNode("//k:Placemark/k:Point/k:coordinates", kml).InnerText.Trim().Split(',');
-                        Assert.Equal(3, coordinates.Length);
-                        Assert.InRange(double.Parse(coordinates[0], System.Globalization.CultureInfo.InvariantCulture), 10.7, 10.9);
-                        Assert.InRange(double.Parse(coordinates[1], System.Globalization.CultureInfo.InvariantCulture), 59.9, 60.1);
-                        Assert.Equal("Plan 1", saved.PlanView);
+                        Result = new[] { tool.GetType().Name, shown, tool.IsActive.ToString(), saved.OutputKmlFile == output ? "kept" : saved.OutputKmlFile, saved.PlanView,
+                            document.SelectSingleNode("//k:Placemark/k:LineString/k:coordinates", kml).InnerText.Trim() };
                     }
                     finally
                     {
-                        application.ToolManager.CancelActiveTool();
                         ApplicationBase.DataManager.CurrentModelSet = null;
                     }
                 }
             }
-            finally
+        }
+
+        [Fact]
+        public void ThePresentAsKmlButtonWritesTheActivePlanWindowIntoTheFileSavedOnFinish()
+        {
+            using (var viewer = new ViewerDomain())
             {
-                if (plugin)
-                    RenderManager.RenderPluginTypes.Remove(typeof(KMLPlugin));
-                Directory.Delete(folder, true);
+                var job = viewer.Create<PresentAsKmlJob>();
+                job.RunWhenShown();
+                viewer.Run();
+
+                Assert.True(job.Error == null, job.Error);
+                Assert.Equal(new[] { "KMLTool", null, "False", "kept", "Active view" }, job.Result.Take(5));
+                // The line read, drawn as a placemark along its points in longitude, latitude and height.
+                double[][] coordinates = job.Result[5].Split(new[] { ' ', '\n', '\r', '\t' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(',').Select(c => double.Parse(c, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).ToArray();
+                Assert.Equal(2, coordinates.Length);
+                Assert.All(coordinates, c => Assert.Equal(3, c.Length));
+                Assert.InRange(coordinates[0][0], 10.7, 10.9);
+                Assert.InRange(coordinates[0][1], 59.9, 60.1);
+                Assert.True(coordinates[1][1] > coordinates[0][1]);
             }
         }
     }

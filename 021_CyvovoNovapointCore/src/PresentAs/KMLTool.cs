@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 
 using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.Core.UI.OSG;
 using Cyvovo.Novapoint.Core.PresentAs.RibbonUI;
 using Cyvovo.Core.Tools;
 using Cyvovo.Core.IO;
@@ -503,6 +504,21 @@ namespace Cyvovo.Novapoint.Core.PresentAs
 
 
     #region Subtool handling
+    protected override void Enter()
+    {
+      base.Enter();
+      // No stored plan view (a new task, or one stored as "Active view"): the active plan window
+      // is presented, its features through its drawing rule; with none, the confirm asks for one.
+      if (string.IsNullOrEmpty(Options.SelectedPlanView) && ApplicationBase.Instance.UI?.WindowManager?.FindActiveWindow() is Window2D planWindow)
+      {
+        m_activeWnd = planWindow;
+        Options.CurrentModel = Helper.EnsureCurrentModel();
+        Options.SelectedPlanView = "Active view";
+        Options.XMLFileDrawingRulePath = planWindow.CurrentDrawingRule?.FileName.FullName;
+        Options.PresentationTaskFeatures = Options.CurrentModel.RunQueryInMemory(GetDisplayFeatureQueryFromActiveWindow()) as QuadriFeatureSet;
+      }
+    }
+
     protected override void SetupSubTools(IList<ToolBase> subTools)
     {
 
