@@ -119,8 +119,11 @@ namespace Cyvovo.Novapoint.Tools
 
 		internal bool RunDialog()
 		{
-			// The return value is true whatever the user chose.
-			ShowDialog(ApplicationBase.Instance.MainForm);
+			// The return value is true whatever the user chose; OK gives the model the system chosen.
+			if (ShowDialog(ApplicationBase.Instance.MainForm) == DialogResult.OK)
+			{
+				InteractWithModel(DataDirection.SaveSettingsInModel);
+			}
 
 			return true;
 		}
