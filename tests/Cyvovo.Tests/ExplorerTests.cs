@@ -167,6 +167,12 @@ namespace Cyvovo.Tests
                         string edited = string.Join(" ", source.Information.AreaOfInterest);
                         Choose(explorer, sourceRow, "Show Area of Interest");
 
+                        // The target's menu compares it with the active model as JSON: the differences are written (and named
+                        // in the user log where no program opens them).
+                        string diff = Path.Combine(Path.GetTempPath(), "QuadriModel" + target.ModelId + ".diff.txt");
+                        File.Delete(diff);
+                        Choose(explorer, targetRow, " Debug: Diff Two Models as JSON");
+
                         Result = new[]
                         {
                             string.Join(",", Texts(sourceRow.NestedRows)), string.Join(",", Texts(sourceRow.NestedRows[0].NestedRows)),
@@ -177,7 +183,7 @@ namespace Cyvovo.Tests
                             sizesShown.ToString(),
                             source.Information.AreaOfInterest.Count.ToString(), (drawn != edited && drawn.Split(' ')[0] == edited.Split(' ')[0] && source.Modified).ToString(),
                             explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Show Area of Interest").Checked.ToString(),
-                            string.Join(",", documents.SubTaskTypes.Select(task => task.Name)), window,
+                            string.Join(",", documents.SubTaskTypes.Select(task => task.Name)), window, File.Exists(diff).ToString(),
                         };
                     }
                     finally
@@ -201,7 +207,7 @@ namespace Cyvovo.Tests
                 viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "True", "report.txt", "Source" }, job.Result);
+                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "True", "report.txt", "Source", "True" }, job.Result);
             }
         }
     }

@@ -99,7 +99,7 @@ namespace Cyvovo.Novapoint
 
         /// <summary>
         /// Shows the lines that differ between the two files, as the system's diff program gives them,
-        /// in the program the system opens text files with.
+        /// in the program the system opens text files with (where there is none, the user log names the file).
         /// </summary>
         public void Diff()
         {
@@ -119,7 +119,16 @@ namespace Cyvovo.Novapoint
 
             string file = Path.ChangeExtension(m_Files[0], ".diff.txt");
             File.WriteAllText(file, differences.Length == 0 ? "The models are the same as JSON." : differences);
-            Process.Start(new ProcessStartInfo(file) { UseShellExecute = true });
+            try
+            {
+                Process.Start(new ProcessStartInfo(file) { UseShellExecute = true });
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                // No program on this machine opens text files: the user log names the file of the differences.
+                m_Log.Warn("No program opens " + file, ex);
+                ApplicationBase.GetUserLogger(MethodBase.GetCurrentMethod().DeclaringType).Warn(string.Format("The differences are in '{0}'.", file));
+            }
         }
     }
 }
