@@ -161,5 +161,19 @@ namespace Cyvovo.Tests
                     }
                 });
         }
+
+        /// <summary>A model with neither an area of interest nor objects gives the preview no area to download: Finish is refused.</summary>
+        [Fact]
+        public void AModelServerPreviewOfAModelWithNoAreaIsRefused()
+        {
+            WithTool("Cyvovo.Novapoint.Extensions.EDS.Tools.QuadriDcmPreviewTool", items =>
+            {
+                var model = (QuadriModel)ApplicationBase.DataManager.ActiveModel;
+                model.Information.AreaOfInterest = null;
+                items.OfType<UiRibbonComboBox>().Last(box => box.Caption == "URL").Text = "http://127.0.0.1:1/qmm/?schema=Road&project=1";
+                UiRibbonToolManager.FinishComprehensiveAction.Execute();
+                Assert.Empty(model.TaskTree.Root.SubTaskTypes);
+            });
+        }
     }
 }
