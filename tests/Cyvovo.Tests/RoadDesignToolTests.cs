@@ -13,7 +13,7 @@ namespace Cyvovo.Tests
     /// <summary>
     /// The Design chunk's Road button in the viewer (the road tool reads the configuration code and starts the design
     /// program stand-in): a new road task on a calculation basis chosen in its features selector is confirmed with
-    /// Finish; Bridge and Tunnel are made on it.
+    /// Finish; Bridge and Tunnel are made on it, Railway and Waterway (the same design program) beside it.
     /// </summary>
     public class RoadDesignToolTests
     {
@@ -58,6 +58,14 @@ namespace Cyvovo.Tests
                             FinishChunkTests.Click(tasks, "FinishRibbonButton");
                         }
 
+                        // Railway and Waterway, on the road chosen as their calculation basis, build in a temporary task too.
+                        foreach (string button in new[] { "TasksRailwayButton", "TasksWaterwayButton" })
+                        {
+                            FinishChunkTests.Run(tasks, button);
+                            ExportSelectionTests.ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true, first: true);
+                            FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                        }
+
                         QuadriTaskDefinition[] made = model.TaskTree.GetAllTaskDefinitions().ToArray();
                         Result = made.Select(t => t.Name + ":" + t.TaskTypeTag + (t.Invisible ? " (hidden)" : "")).Concat(new[] { version }).ToArray();
                     }
@@ -76,7 +84,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void TheRoadButtonsToolMakesANewRoadTaskOfTheCurrentVersionOnFinishOnWhichBridgeAndTunnelAreMade()
+        public void TheRoadButtonsToolMakesANewRoadTaskOfTheCurrentVersionOnFinishOnWhichBridgeAndTunnelAreMadeAndRailwayAndWaterwayToo()
         {
             using (var viewer = new ViewerDomain())
             {
@@ -86,7 +94,8 @@ namespace Cyvovo.Tests
 
                 Assert.True(job.Error == null, job.Error);
                 // One task: the temporary task the design program built in is the one kept.
-                Assert.Equal(new[] { "Road:" + RoadTaskSerializer.TAG, "Bridge:" + new BridgeTaskSerializer().Definition.Tag, "Tunnel:" + new TunnelTaskSerializer().Definition.Tag, "2.1" }, job.Result);
+                Assert.Equal(new[] { "Road:" + RoadTaskSerializer.TAG, "Bridge:" + new BridgeTaskSerializer().Definition.Tag, "Tunnel:" + new TunnelTaskSerializer().Definition.Tag,
+                    "Railway:" + new RailwayTaskSerializer().Definition.Tag, "Waterway:" + new WaterwayTaskSerializer().Definition.Tag, "2.1" }, job.Result);
             }
         }
     }
