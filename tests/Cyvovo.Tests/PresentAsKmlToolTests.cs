@@ -48,7 +48,7 @@ namespace Cyvovo.Tests
         }
 
         /// <summary>
-        /// Once the viewer's main window is shown: a model of a KOF line, its plan window opened from the View tab, Present
+        /// Once the viewer's main window is shown: a model of a KOF point and line, its plan window opened from the View tab, Present
         /// as KML started from its Tasks button and finished by the finish chunk's Finish, its save dialog answered.
         /// </summary>
         public class PresentAsKmlJob : ViewerJob
@@ -63,7 +63,7 @@ namespace Cyvovo.Tests
                         new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(shipped, "Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local);
                     model.Project.CRS.SetEqual(new CrsData(25832, 5941, 0, "EPSG"));
                     string kof = Path.Combine(Folder, "points.kof");
-                    File.WriteAllLines(kof, new[] { " 09_91", " 05 L1         3100     6650000.000  600000.000   123.400", " 05 L2         3100     6650100.000  600100.000   124.400", " 09_99" });
+                    File.WriteAllLines(kof, new[] { " 05 P1         2000     6650050.000  600050.000   123.000", " 09_91", " 05 L1         3100     6650000.000  600000.000   123.400", " 05 L2         3100     6650100.000  600100.000   124.400", " 09_99" });
                     ImExFormatAdapterBase kofAdapter = ((ImExAdapterManager)ApplicationBase.Instance.GetService(typeof(ImExAdapterManager))).FindAdaptersForExtension(".kof").Single();
                     ImExFormatReaderBase reader = kofAdapter.CreateReader();
                     reader.Model = model;
@@ -120,7 +120,8 @@ namespace Cyvovo.Tests
                         var kml = new XmlNamespaceManager(document.NameTable);
                         kml.AddNamespace("k", "http://www.opengis.net/kml/2.2");
                         Result = new[] { tool.GetType().Name, shown, tool.IsActive.ToString(), saved.OutputKmlFile == output ? "kept" : saved.OutputKmlFile, saved.PlanView,
-                            document.SelectSingleNode("//k:Placemark/k:LineString/k:coordinates", kml).InnerText.Trim() };
+                            document.SelectSingleNode("//k:Placemark/k:LineString/k:coordinates", kml).InnerText.Trim(),
+                            document.SelectSingleNode("//k:Placemark[k:name='P1']/k:Point/k:coordinates", kml)?.InnerText.Trim() };
                     }
                     finally
                     {
@@ -148,6 +149,10 @@ namespace Cyvovo.Tests
                 Assert.InRange(coordinates[0][0], 10.7, 10.9);
                 Assert.InRange(coordinates[0][1], 59.9, 60.1);
                 Assert.True(coordinates[1][1] > coordinates[0][1]);
+                // The point, drawn by the rule's point handler (the line handler, drawn first, leaves it): a placemark at its place.
+                double[] point = job.Result[6].Split(',').Select(c => double.Parse(c, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                Assert.Equal(3, point.Length);
+                Assert.InRange(point[1], coordinates[0][1], coordinates[1][1]);
             }
         }
     }

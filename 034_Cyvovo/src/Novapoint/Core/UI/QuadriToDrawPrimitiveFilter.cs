@@ -40,6 +40,10 @@ namespace Cyvovo.Novapoint.Core.UI
             QuadriFeatureItem feature = objectItem as QuadriFeatureItem;
             if (null == feature)
                 return;
+            // A feature the visitors draw nothing of (a point for a line handler) is not offered: the handler is
+            // made for another kind of geometry.
+            if (m_Visitors.Count > 0 && !DrawsAnything(feature))
+                return;
             // Each handler draws only the traversal types it is made for: the feature is offered under
             // each in turn and drawn under the first the chain takes.
             TraversalType traversalType = TraversalType.FEATURE_TRAVERSAL;
@@ -65,6 +69,39 @@ namespace Cyvovo.Novapoint.Core.UI
             finally
             {
                 EndRenderObject(objectItem, traversalType);
+            }
+        }
+
+        /// <summary>
+        /// Whether any visitor draws a part of the feature's geometry.
+        /// </summary>
+        private unsafe bool DrawsAnything(QuadriFeatureItem feature)
+        {
+            var probe = new DrawnProbe();
+            nvdb.FeatureSet* featureSet = (nvdb.FeatureSet*)feature.GetFeatureSetPtr();
+            foreach (KeyValuePair<string, QuadriDrawNVDBVisitorBase> entry in m_Visitors)
+            {
+                QuadriDrawNVDBVisitorBase visitor = entry.Value;
+                nvdb.util.DrawNVDBVisitorBase.Visit(visitor.GetNativeDrawNVDBVisitor(), featureSet, feature.FeatureId,
+                    (spatialType, parts) => visitor.DrawGeometry((QuadriSpatialType)(1 << spatialType), parts, probe));
+            }
+            return probe.Drawn;
+        }
+
+        /// <summary>
+        /// Takes the primitives of a visit only to tell whether one is drawn.
+        /// </summary>
+        private sealed class DrawnProbe : RenderFilter
+        {
+            public bool Drawn { get; private set; }
+
+            public override void Process(IObjectItem objectItem, RenderArgs args)
+            {
+            }
+
+            public override void beginDrawPrimitive(DrawPrimitiveType primitiveType)
+            {
+                Drawn = true;
             }
         }
     }
