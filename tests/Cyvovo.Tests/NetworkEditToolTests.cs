@@ -8,6 +8,7 @@ using System.Xml;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Interaction.Configuration;
 using Cyvovo.Core.Selection;
+using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
@@ -128,6 +129,38 @@ namespace Cyvovo.Tests
                 Assert.IsType<Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
                 QuadriRefLink west = Links(model).Single(l => l.GetPointAt(0.0).Value.X < 0);
                 Assert.Equal(150.0, west.Length, 6);
+            });
+        }
+
+        [Fact]
+        public void ALinkDrawnInThePlanWindowIsTurnedRoundFromTheContextMenu()
+        {
+            InPlanWindow((tool, window, model, binder) =>
+            {
+                ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
+                Click(window, -100, 0);
+                Click(window, 100, 0);
+                Key(window, Keys.Enter);
+                QuadriRefLink link = Assert.Single(Links(model));
+
+                Point3D start = link.GetPointAt(0.0).Value, end = link.GetPointAt(1.0).Value;
+                // A link drawn here (not yet numbered by the model server) turned round from its menu, as the mouse
+                // moves on in the window: it runs from its east end, and the menu takes the mouse again.
+                Click(window, 0, 0, MouseButtons.Right);
+                Choose(link, "Direction reversed");
+                Click(window, 50, 0);
+                Assert.Equal(end, link.GetPointAt(0.0).Value);
+                Assert.Equal(start, link.GetPointAt(1.0).Value);
+                Assert.IsType<Cyvovo.Novapoint.Core.Network.NetworkContextMenuFSM.FSM>(ApplicationBase.Instance.FsmManager.Current);
+
+                // The edits left the model modified (a binder's save saves only such a model): saved, its file holds
+                // the link from its east end.
+                Assert.True(model.Modified);
+                model.Save();
+                var file = new XmlDocument();
+                file.Load(Path.ChangeExtension(model.FileName, ".GDD"));
+                XmlNode saved = file.SelectSingleNode("/Project/NetElement/P");
+                Assert.Equal(end.X, double.Parse(saved.InnerText.Split(' ')[0], System.Globalization.CultureInfo.InvariantCulture), 6);
             });
         }
 

@@ -729,6 +729,14 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
+        /// Marks the model changed for good (saved on the next save), as an edit made on its database directly does.
+        /// </summary>
+        internal void SetContentModified()
+        {
+            SetModified(true);
+        }
+
+        /// <summary>
         /// The model's content and whether it was modified, to be put back by <see cref="RestoreContent"/>.
         /// </summary>
         private Tuple<string, bool> RecordContent()

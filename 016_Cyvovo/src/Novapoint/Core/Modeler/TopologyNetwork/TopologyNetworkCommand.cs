@@ -58,6 +58,7 @@ namespace Cyvovo.Novapoint.Core.Modeler.TopologyNetwork
             try
             {
                 Apply(((QuadriProjectBase)model.Project).NativeData);
+                model.SetContentModified();
             }
             catch
             {

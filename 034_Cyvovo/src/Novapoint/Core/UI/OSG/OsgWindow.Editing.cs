@@ -162,6 +162,14 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
                     hits.Add(new KeyValuePair<double, IntersectionData>(distance, new IntersectionData(shape.Key, nearest, IdOf(shape.Key))));
             }
             args.IntersectionInfo.IntersectedFeatures.AddRange(hits.OrderBy(hit => hit.Key).Select(hit => hit.Value));
+            // A machine a tool started has run its start state without the view (its arguments null): it starts again
+            // with them, and takes the event only if it still waits at its start.
+            if (fsm != null && fsm.CurrentArgs == null && fsm.CurrentState is FSMStartState)
+            {
+                fsm.Reset(args);
+                if (!(fsm.CurrentState is FSMStartState) || fsm != ApplicationBase.Instance.FsmManager.Current)
+                    return true;
+            }
             bool consumed = fsm != null && fsm.Consume(fsmEvent, args);
             if (click && (!consumed || fsm.CurrentState is FSMStartState || SelectManager.Instance.IsInItemSelectMode()))
                 SelectAt(args.IntersectionInfo.IntersectedFeatures);
