@@ -147,7 +147,7 @@ namespace Cyvovo.Tests
             // The Tasks tab with the steps' options: the save step's format list hands it the stored format's adapter.
             UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
             RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Survey",
-                "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"102\" name=\"Position\" spatialType=\"1\" /></FeatureType>" +
+                "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"103\" name=\"Number\" valueType=\"VALUE_INT_T\" /><AttributeType id=\"102\" name=\"Position\" spatialType=\"1\" /></FeatureType>" +
                 "<FeatureType id=\"2\" name=\"Line\"><AttributeType id=\"201\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"202\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
                 model.Project.CRS.SetEqual(new CrsData(25832, 5941, 0, "EPSG"));
@@ -158,6 +158,7 @@ namespace Cyvovo.Tests
                     QuadriFeatureItem feature = features.CreateNewFeature(1);
                     feature.Name = point.Item1;
                     feature.Attributes.CreateNewAttribute(101).SetValue(point.Item2);
+                    feature.Attributes.CreateNewAttribute(103).SetValue(point.Item1 == "P1" ? 7 : 8);
                     new ApplyPointGeometryCommand(feature, feature.FeatureType.SpatialAttributeTypes[0], point.Item3).Execute();
                 }
                 QuadriFeatureItem line = features.CreateNewFeature(2);
@@ -169,15 +170,15 @@ namespace Cyvovo.Tests
                 // The GeoPackage catalogue chosen, installed as an earlier import installs one.
                 string catalogue = Path.Combine(folder, "Survey_Gpkg.xml");
                 File.WriteAllText(catalogue, "<TypeRegistry id=\"190001\" name=\"Survey GPKG\" standard=\"GeoPackage\" owner=\"Qg4\" producer=\"GPKG\">" +
-                    "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"1001\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"1002\" name=\"geom\" spatialType=\"1\" /></FeatureType>" +
+                    "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"1001\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"1002\" name=\"Number\" valueType=\"VALUE_INT_T\" /><AttributeType id=\"1003\" name=\"geom\" spatialType=\"1\" /></FeatureType>" +
                     "<FeatureType id=\"2\" name=\"Line\"><AttributeType id=\"2001\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"2002\" name=\"geom\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
                 QuadriModel.InstallTypeRegistry(catalogue, QuadriProjectCreateArgs.DefaultOwner, "GPKG", false, true);
                 string rules = Path.Combine(folder, "SurveyToGpkg.xml");
                 File.WriteAllText(rules, "<ConversionFile name=\"Survey to GPKG\"><Feature2FeatureTable>" +
                     "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
                     "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
-                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 101, 1001) + ImportTasks.AttributeRule(2, 201, 2001) + "</FeatureAttribute2FeatureAttributeTable>" +
-                    "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 102, 1002) + SpatialRule(2, 202, 2002) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
+                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 101, 1001) + ImportTasks.AttributeRule(1, 103, 1002) + ImportTasks.AttributeRule(2, 201, 2001) + "</FeatureAttribute2FeatureAttributeTable>" +
+                    "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 102, 1003) + SpatialRule(2, 202, 2002) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
 
                 XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksExportButton");
                 var tool = (ExportProcessComprehensiveTool)application.ToolManager.Get(button.GetAttribute("ActionID"));
@@ -213,8 +214,8 @@ namespace Cyvovo.Tests
                 File.WriteAllText(back, "<ConversionFile name=\"GPKG to Survey\" sourceFormat=\"Geopackage\" destinationFormat=\"Geopackage\"><Feature2FeatureTable>" +
                     "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
                     "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
-                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 1001, 101) + ImportTasks.AttributeRule(2, 2001, 201) + "</FeatureAttribute2FeatureAttributeTable>" +
-                    "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 1002, 102) + SpatialRule(2, 2002, 202) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
+                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 1001, 101) + ImportTasks.AttributeRule(1, 1002, 103) + ImportTasks.AttributeRule(2, 2001, 201) + "</FeatureAttribute2FeatureAttributeTable>" +
+                    "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 1003, 102) + SpatialRule(2, 2002, 202) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
                 try
                 {
                     ImportTasks.RunStored(application, tasks, again, "Geopackage", file, back);
@@ -223,6 +224,15 @@ namespace Cyvovo.Tests
                     Assert.Equal(new Point3D(599000.25, 6649000.125, 12.5), imported[0].GetPoint3DFromSpatialAttribute(102));
                     Assert.Equal(centre, imported[2].GetCurve3DFromSpatialAttribute(202));
                     Assert.Equal("3100", imported[2].Attributes.GetAttribute(201).GetValue());
+                    // An integer attribute is an integer column of the file and an integer value again.
+                    Assert.Equal(7, imported[0].Attributes.GetAttribute(103).GetValue());
+                    using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + file + ";Mode=ReadOnly;Pooling=False"))
+                    {
+                        connection.Open();
+                        var column = connection.CreateCommand();
+                        column.CommandText = "SELECT type FROM pragma_table_info('Point') WHERE name = 'Number'";
+                        Assert.Equal("INTEGER", column.ExecuteScalar());
+                    }
                 }
                 finally
                 {

@@ -108,11 +108,11 @@ namespace Cyvovo.Novapoint.ImportExport.GML
         {
             switch (valueType)
             {
-                case QuadriAttributeValueType.vInt:
+                case QuadriAttributeValueType.INTEGER:
                     return Convert.ToInt32(text, CultureInfo.InvariantCulture);
-                case QuadriAttributeValueType.vBool:
+                case QuadriAttributeValueType.BOOLEAN:
                     return text == "true" || text == "1" ? 1 : 0;
-                case QuadriAttributeValueType.vFloat:
+                case QuadriAttributeValueType.DOUBLE:
                     return Convert.ToDouble(text, CultureInfo.InvariantCulture);
                 default:
                     return text;
