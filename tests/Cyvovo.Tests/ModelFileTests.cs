@@ -95,6 +95,7 @@ namespace Cyvovo.Tests
             private void Run(string folder)
             {
                 var actions = ApplicationBase.Instance.ActionManager;
+                Assert.False(actions.Find("Cyvovo.Novapoint.BinderActions.Save").IsAllowedToRun()); // no binder yet
                 actions.Find("Cyvovo.Novapoint.BinderActions.NewModel").Execute();
                 QuadriModel model = Viewer.CurrentBinder.ActiveModel;
                 ModelFile = model.FileName;
