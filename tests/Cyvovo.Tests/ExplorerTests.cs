@@ -28,13 +28,14 @@ namespace Cyvovo.Tests
         /// </summary>
         public class ExplorerJob : ViewerJob
         {
-            /// <summary>Runs the entry of the node's context menu, handing the dialog it opens to <paramref name="inDialog"/>.</summary>
-            private static void Choose<TDialog>(ExplorerViewContainer explorer, GridRow row, string entry, Action<TDialog> inDialog) where TDialog : Form
+            /// <summary>Runs the entry of the node's context menu, handing the dialog it opens (of that caption where one is given)
+            /// to <paramref name="inDialog"/>.</summary>
+            private static void Choose<TDialog>(ExplorerViewContainer explorer, GridRow row, string entry, Action<TDialog> inDialog, string caption = null) where TDialog : Form
             {
                 var timer = new Timer { Interval = 100 };
                 timer.Tick += (sender, e) =>
                 {
-                    TDialog dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault(form => form.Visible);
+                    TDialog dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault(form => form.Visible && (caption == null || form.Text == caption));
                     if (dialog == null)
                         return;
                     timer.Stop();
@@ -167,11 +168,14 @@ namespace Cyvovo.Tests
                         string edited = string.Join(" ", source.Information.AreaOfInterest);
                         Choose(explorer, sourceRow, "Show Area of Interest");
 
-                        // The target's menu compares it with the active model as JSON: the differences are written (and named
-                        // in the user log where no program opens them).
+                        // The target's menu compares it with the active model as JSON: the differences are written, and named in
+                        // a message where no program opens them; with its support flag, a folder's menu shows the folder as JSON.
                         string diff = Path.Combine(Path.GetTempPath(), "QuadriModel" + target.ModelId + ".diff.txt");
                         File.Delete(diff);
-                        Choose(explorer, targetRow, " Debug: Diff Two Models as JSON");
+                        var named = new List<string>();
+                        Choose<Form>(explorer, targetRow, " Debug: Diff Two Models as JSON", message => { named.Add(message.Text); message.Close(); }, "Diff as JSON");
+                        Cyvovo.Novapoint.Novapoint.Instance.SupportFlags = Cyvovo.Beldalio.Forms.BeldalioSupportFlags.SHOW_AS_JSON;
+                        Choose<Form>(explorer, designRow, "Show as JSON", message => { named.Add(message.Text); message.Close(); }, "Show as JSON");
 
                         Result = new[]
                         {
@@ -183,7 +187,7 @@ namespace Cyvovo.Tests
                             sizesShown.ToString(),
                             source.Information.AreaOfInterest.Count.ToString(), (drawn != edited && drawn.Split(' ')[0] == edited.Split(' ')[0] && source.Modified).ToString(),
                             explorer.GetMenuItems(explorer.Tree.GetRowNode(sourceRow)).Single(item => item.Text == "Show Area of Interest").Checked.ToString(),
-                            string.Join(",", documents.SubTaskTypes.Select(task => task.Name)), window, File.Exists(diff).ToString(),
+                            string.Join(",", documents.SubTaskTypes.Select(task => task.Name)), window, File.Exists(diff).ToString(), string.Join(",", named),
                         };
                     }
                     finally
@@ -207,7 +211,7 @@ namespace Cyvovo.Tests
                 viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "True", "report.txt", "Source", "True" }, job.Result);
+                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "True", "report.txt", "Source", "True", "Diff as JSON,Show as JSON" }, job.Result);
             }
         }
     }

@@ -99,7 +99,7 @@ namespace Cyvovo.Novapoint
 
         /// <summary>
         /// Shows the lines that differ between the two files, as the system's diff program gives them,
-        /// in the program the system opens text files with (where there is none, the user log names the file).
+        /// in the program the system opens text files with (where there is none, a message names the file).
         /// </summary>
         public void Diff()
         {
@@ -125,9 +125,9 @@ namespace Cyvovo.Novapoint
             }
             catch (System.ComponentModel.Win32Exception ex)
             {
-                // No program on this machine opens text files: the user log names the file of the differences.
+                // No program on this machine opens text files: the message names the file of the differences.
                 m_Log.Warn("No program opens " + file, ex);
-                ApplicationBase.GetUserLogger(MethodBase.GetCurrentMethod().DeclaringType).Warn(string.Format("The differences are in '{0}'.", file));
+                VnMessageBox.Show(ApplicationBase.Instance.MainForm, string.Format("The differences are in '{0}'.", file), "Diff as JSON", MessageBoxButtons.OK);
             }
         }
     }

@@ -1237,14 +1237,23 @@ namespace Cyvovo.Novapoint
             }
 
             // A unique temporary file name is used, so every call writes a new file. The file is
-            // opened with the program associated with .json.
+            // opened with the program associated with .json (where there is none, a message names it).
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
             File.WriteAllText(file, json);
             ProcessStartInfo psi = new ProcessStartInfo(file)
             {
                 UseShellExecute = true
             };
-            Process.Start(psi);
+            try
+            {
+                Process.Start(psi);
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                // No program on this machine opens .json files: the message names the file.
+                m_Log.Warn("No program opens " + file, ex);
+                VnMessageBox.Show(Novapoint.Instance.MainForm, $"The JSON of '{target}' is in '{file}'.", "Show as JSON", MessageBoxButtons.OK);
+            }
         }
         /// <summary>
         /// Determines whether it is possible to Show an object as a json string (JavaScript).
