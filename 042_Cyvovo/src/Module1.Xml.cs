@@ -1,5 +1,5 @@
-// The managed XML helper of 042's Module1 (Module1.2.cs, left out: decompiled C++/CLI), which the GML reader and
-// pre-import call: built here on its own.
+// The managed XML helper of 042's Module1, moved out of Module1.2.cs (left out: decompiled C++/CLI), which the GML
+// reader and pre-import call: built here on its own.
 using System;
 using System.Collections;
 using System.Xml;
