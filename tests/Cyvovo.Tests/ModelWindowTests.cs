@@ -33,7 +33,7 @@ namespace Cyvovo.Tests
             }
 
             /// <summary>Answers the delete's question with Yes once it is asked.</summary>
-            private static void AnswerYes()
+            internal static void AnswerYes()
             {
                 var timer = new Timer { Interval = 100 };
                 timer.Tick += (sender, e) =>

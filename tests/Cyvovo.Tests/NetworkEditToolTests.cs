@@ -165,6 +165,29 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void ALinkDeletedLeavesTheModelToBeSaved()
+        {
+            InPlanWindow((tool, window, model, binder) =>
+            {
+                ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
+                Click(window, -100, 0);
+                Click(window, 100, 0);
+                Key(window, Keys.Enter);
+                QuadriRefLink link = Assert.Single(Links(model));
+                model.Save();
+
+                // Picked and deleted by the viewer's delete (its default delete support, which Home > Delete and the
+                // menu's Delete run), answered Yes: the model is modified, for a save to write.
+                Click(window, 0, 0);
+                ModelWindowTests.ModelWindowJob.AnswerYes();
+                var delete = (IDeleteSupport)Activator.CreateInstance(typeof(QuadriModel).Assembly.GetType("Cyvovo.Novapoint.Actions.NovapointDeleteSupport"), true);
+                delete.Delete();
+                Assert.Empty(Links(model));
+                Assert.True(model.Modified);
+            });
+        }
+
+        [Fact]
         public void NetworkTopologyConnectsTheEndsOfTheLinksSelectedInThePlanWindowToNodes()
         {
             InPlanWindow((tool, window, model, binder) =>

@@ -315,6 +315,10 @@ namespace Cyvovo.Novapoint.Core
             Project.NativeData.NetElements.Remove(netElement.Id);
             Project.NativeData.DeletedNetElements[netElement.Id] = netElement;
             m_IsDeleted = true;
+            if (null != Model)
+            {
+                Model.NotifyObjectRemoved(this, false);
+            }
         }
 
         /// <summary>
