@@ -22,7 +22,7 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The GeoPackage format: its adapter registered from the shipped import/export configuration, a model's points
-    /// and line written as a GeoPackage and read back into a model of the catalogue the adapter makes from the file.
+    /// and line written as a GeoPackage (and a polygon added to it) and read back into a model of the catalogue the adapter makes from the file.
     /// </summary>
     public class ImportExportGeopackageTests : IDisposable
     {
@@ -112,6 +112,19 @@ namespace Cyvovo.Tests
             ImExNovapointWriterOptions writeOptions = gpkg.CreateWriterOptions();
             writeOptions.FileInfo = new FileInfo(Path.Combine(m_Folder, "Survey.gpkg"));
             Assert.True(writer.Write(writeOptions));
+            // An area table as another program writes one: a 3D polygon.
+            var ring = new[] { new Point3D(599000, 6649000, 10), new Point3D(599010, 6649000, 11), new Point3D(599010, 6649010, 12), new Point3D(599000, 6649000, 10) };
+            var area = new NetTopologySuite.Geometries.GeometryFactory().CreatePolygon(ring.Select(p => new NetTopologySuite.Geometries.CoordinateZ(p.X, p.Y, p.Z)).ToArray());
+            using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + writeOptions.FileInfo.FullName + ";Pooling=False"))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "CREATE TABLE Area (fid INTEGER PRIMARY KEY AUTOINCREMENT, geom BLOB, name TEXT); INSERT INTO Area (geom, name) VALUES (@geom, 'A1');" +
+                    "INSERT INTO gpkg_contents (table_name, data_type, identifier, srs_id) SELECT 'Area', 'features', 'Area', srs_id FROM gpkg_contents LIMIT 1;" +
+                    "INSERT INTO gpkg_geometry_columns SELECT 'Area', 'geom', 'POLYGON', srs_id, 1, 0 FROM gpkg_contents LIMIT 1";
+                command.Parameters.AddWithValue("@geom", new NetTopologySuite.IO.GeoPackageGeoWriter { HandleOrdinates = NetTopologySuite.Geometries.Ordinates.XYZ }.Write(area));
+                command.ExecuteNonQuery();
+            }
 
             // As the import makes its model: the adapter installs the catalogue of the files read.
             ImExFormatAdapterOptionsBase readOptions = gpkg.CreateReaderOptions(string.Empty);
@@ -123,8 +136,10 @@ namespace Cyvovo.Tests
             QuadriModel again = NewModel(new QuadriProjectCreateArgs { TypeRegistryId = gpkg.TypeRegistryID, Owner = QuadriProjectCreateArgs.DefaultOwner, Producer = "GPKG" });
             List<QuadriFeatureItem> back = Read(gpkg, again, gpkg.CreateReaderOptions(string.Empty), writeOptions.FileInfo.FullName);
 
-            Assert.Equal(new[] { "P1", "P2", "L1" }, back.Select(f => f.Name));
-            Assert.Equal(new[] { "Point", "Point", "Line" }, back.Select(f => f.FeatureType.Name));
+            Assert.Equal(new[] { "P1", "P2", "L1", "A1" }, back.Select(f => f.Name));
+            Assert.Equal(new[] { "Point", "Point", "Line", "Area" }, back.Select(f => f.FeatureType.Name));
+            var surface = (QuadriSurface3DAttribute)back[3].SpatialAttributes.GetAttributeAt(0);
+            Assert.Equal(ring, surface.Surfaces.GetSurfaceAt(0).GetPolygonAsLineString3D());
             Assert.Equal(written[0].GetPoint3DFromSpatialAttribute(102), back[0].GetPoint3DFromSpatialAttribute(back[0].FeatureType.SpatialAttributeTypes[0].Id));
             Assert.Equal(written[2].GetCurve3DFromSpatialAttribute(202), back[2].GetCurve3DFromSpatialAttribute(back[2].FeatureType.SpatialAttributeTypes[0].Id));
             Assert.Equal("2001", back[1].Attributes.GetAttribute(Cyvovo.Novapoint.ImportExport.KOF.Reader.FindAttributeType(back[1].FeatureType, "Code").Id).GetValue());
