@@ -195,31 +195,8 @@ namespace Cyvovo.Tests
                     "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 101, 1001) + ImportTasks.AttributeRule(1, 103, 1002) + ImportTasks.AttributeRule(2, 201, 2001) + "</FeatureAttribute2FeatureAttributeTable>" +
                     "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 102, 1003) + SpatialRule(2, 202, 2002) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
 
-                XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksExportButton");
-                var tool = (ExportProcessComprehensiveTool)application.ToolManager.Get(button.GetAttribute("ActionID"));
-                QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ExportProcessTaskSerializer().Definition, "Survey as GeoPackage");
-                var stored = new ExportProcessTaskSerializer();
-                stored.Initialize(task);
-                stored.Format = "Geopackage";
                 string file = Path.Combine(folder, "Survey.gpkg");
-                stored.FileName = file;
-                stored.AdapterOptions = "<Gpkg><FeatureCatalog fcId=\"190001\" /></Gpkg>";
-                stored.SelectedConversionFile = rules + ";";
-                stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
-                task.CreateTaskExecution(stored);
-
-                ImportExportProcessTests.ShippedAdapters();
-                tool.PerformTask(task);
-                Assert.Same(tool, application.ToolManager.ActiveTool);
-                // The stored file name is written to without the save dialog, as in a console session.
-                ((SaveFileTool)tool.FindToolOfType(typeof(SaveFileTool))).Options.AutomaticSaveFileDialog = false;
-                // The finish chunk's asynchronous Finish (the export confirms only asynchronously), run on the window thread.
-                Assert.True(UiRibbonToolManager.FinishComprehensiveActionAsync.IsAllowedToRun());
-                UiRibbonToolManager.FinishComprehensiveActionAsync.Execute();
-                DateTime end = DateTime.Now.AddSeconds(30);
-                while (application.ToolManager.ActiveTool != null && DateTime.Now < end)
-                    System.Windows.Forms.Application.DoEvents();
-                Assert.Null(application.ToolManager.ActiveTool);
+                ImportTasks.RunStoredExport(application, configuration, model, "Geopackage", file, rules, "<Gpkg><FeatureCatalog fcId=\"190001\" /></Gpkg>");
 
                 // A stored import task of the file and the rules back, run by the Import button's tool into another model, and Finish.
                 QuadriModel again = NewModel(new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(folder, "Survey.xml") });

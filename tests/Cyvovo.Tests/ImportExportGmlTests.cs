@@ -87,26 +87,8 @@ namespace Cyvovo.Tests
                     string rules = Path.Combine(folder, "SurveyToGml.xml");
                     File.WriteAllText(rules, Rules("Survey to GML", "", new[] { 1, 101, 102, 2, 201, 202 }, ids));
 
-                    var export = (ExportProcessComprehensiveTool)application.ToolManager.Get(configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>()
-                        .Single(b => b.GetAttribute("ID") == "TasksExportButton").GetAttribute("ActionID"));
-                    QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ExportProcessTaskSerializer().Definition, "Survey as GML");
-                    var stored = new ExportProcessTaskSerializer();
-                    stored.Initialize(task);
-                    stored.Format = "GML";
                     string file = Path.Combine(folder, "Survey.gml");
-                    stored.FileName = file;
-                    stored.AdapterOptions = "<GmlWriterOptions><Schema>" + new Uri(schema) + "</Schema></GmlWriterOptions>";
-                    stored.SelectedConversionFile = rules + ";";
-                    stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
-                    task.CreateTaskExecution(stored);
-                    ImportExportProcessTests.ShippedAdapters();
-                    export.PerformTask(task);
-                    ((SaveFileTool)export.FindToolOfType(typeof(SaveFileTool))).Options.AutomaticSaveFileDialog = false;
-                    UiRibbonToolManager.FinishComprehensiveActionAsync.Execute();
-                    DateTime end = DateTime.Now.AddSeconds(30);
-                    while (application.ToolManager.ActiveTool != null && DateTime.Now < end)
-                        System.Windows.Forms.Application.DoEvents();
-                    Assert.Null(application.ToolManager.ActiveTool);
+                    ImportTasks.RunStoredExport(application, configuration, model, "GML", file, rules, "<GmlWriterOptions><Schema>" + new Uri(schema) + "</Schema></GmlWriterOptions>");
                     XmlDocument written = new XmlDocument();
                     written.Load(file);
                     Assert.Equal(new[] { "Marker", "Kerb" }, written.DocumentElement.SelectNodes("//*[namespace-uri()='urn:test:survey' and (local-name()='Marker' or local-name()='Kerb')]").OfType<XmlElement>().Select(e => e.LocalName));

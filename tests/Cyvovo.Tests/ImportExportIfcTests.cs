@@ -46,25 +46,8 @@ namespace Cyvovo.Tests
                 QuadriModel.InstallTypeRegistry(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "IFC.xml"), "Qg4", "Novapoint", false, false);
                 string rules = Path.Combine(folder, "SiteToIfc.xml");
                 File.WriteAllText(rules, Rules("Site to IFC", ""));
-                var export = (ExportProcessComprehensiveTool)application.ToolManager.Get(configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>()
-                    .Single(b => b.GetAttribute("ID") == "TasksExportButton").GetAttribute("ActionID"));
-                QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ExportProcessTaskSerializer().Definition, "Site as IFC");
-                var stored = new ExportProcessTaskSerializer();
-                stored.Initialize(task);
-                stored.Format = "IFC";
                 string file = Path.Combine(folder, "Site.ifc");
-                stored.FileName = file;
-                stored.SelectedConversionFile = rules + ";";
-                stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
-                task.CreateTaskExecution(stored);
-                ImportExportProcessTests.ShippedAdapters();
-                export.PerformTask(task);
-                ((SaveFileTool)export.FindToolOfType(typeof(SaveFileTool))).Options.AutomaticSaveFileDialog = false;
-                UiRibbonToolManager.FinishComprehensiveActionAsync.Execute();
-                DateTime end = DateTime.Now.AddSeconds(30);
-                while (application.ToolManager.ActiveTool != null && DateTime.Now < end)
-                    System.Windows.Forms.Application.DoEvents();
-                Assert.Null(application.ToolManager.ActiveTool);
+                ImportTasks.RunStoredExport(application, configuration, model, "IFC", file, rules, null);
                 Assert.Contains("FILE_SCHEMA(('IFC2X3'));", File.ReadAllLines(file));
 
                 QuadriModel again = QuadriModel.CreateNew(Path.Combine(folder, "Again" + QuadriModel.FileExtension),

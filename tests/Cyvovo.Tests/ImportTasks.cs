@@ -1,7 +1,11 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Xml;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
+using Cyvovo.Novapoint.Core.IO;
 using Cyvovo.Novapoint.Tools;
 using Xunit;
 
@@ -10,7 +14,7 @@ namespace Cyvovo.Tests
     /// <summary>
     /// The import tests' shared steps: the model open in a binder, as in the window, and a stored import task of a file
     /// (its format, the format's file dialog filter, the file, the conversion rules, as the wizard stores them) run by the
-    /// Import button's tool and Finish.
+    /// Import button's tool and Finish; likewise a stored export task run by the Export button's tool.
     /// </summary>
     internal static class ImportTasks
     {
@@ -40,6 +44,36 @@ namespace Cyvovo.Tests
             tool.PerformTask(import);
             Assert.Same(tool, application.ToolManager.ActiveTool);
             FinishChunkTests.Click(tasks, "FinishRibbonButton");
+            Assert.Null(application.ToolManager.ActiveTool);
+        }
+
+        /// <summary>
+        /// Stores an export task of all the model's objects to the file in the format by the rules (with the adapter's
+        /// options) and runs it by the Export button's tool and the finish chunk's asynchronous Finish (the export confirms
+        /// only asynchronously), the stored file name written to without the save dialog, as in a console session.
+        /// </summary>
+        public static void RunStoredExport(ApplicationBase application, XmlDocument configuration, QuadriModel model, string format, string file, string rules, string adapterOptions)
+        {
+            var export = (ExportProcessComprehensiveTool)application.ToolManager.Get(configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>()
+                .Single(b => b.GetAttribute("ID") == "TasksExportButton").GetAttribute("ActionID"));
+            QuadriTaskDefinition task = model.TaskTree.Root.CreateTaskDefinition(new ExportProcessTaskSerializer().Definition, Path.GetFileName(file));
+            var stored = new ExportProcessTaskSerializer();
+            stored.Initialize(task);
+            stored.Format = format;
+            stored.FileName = file;
+            stored.AdapterOptions = adapterOptions;
+            stored.SelectedConversionFile = rules + ";";
+            stored.SelectionQuery = new QuadriSelection { FeatureQuery = new QuadriFeatureQuery { SelectAll = true } };
+            task.CreateTaskExecution(stored);
+            ImportExportProcessTests.ShippedAdapters();
+            export.PerformTask(task);
+            Assert.Same(export, application.ToolManager.ActiveTool);
+            ((SaveFileTool)export.FindToolOfType(typeof(SaveFileTool))).Options.AutomaticSaveFileDialog = false;
+            Assert.True(UiRibbonToolManager.FinishComprehensiveActionAsync.IsAllowedToRun());
+            UiRibbonToolManager.FinishComprehensiveActionAsync.Execute();
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (application.ToolManager.ActiveTool != null && DateTime.Now < end)
+                System.Windows.Forms.Application.DoEvents();
             Assert.Null(application.ToolManager.ActiveTool);
         }
 
