@@ -539,7 +539,10 @@ namespace Cyvovo.Core.UI.DivElements
                 adapter = new DevExGalleryButtonAdapter((UiRibbonGalleryButton)item, this);
             }
             else if (item is UiRibbonButton) {
-                adapter = new DevExRibbonButtonAdapter((UiRibbonButton)item, this);
+                // A button in a gallery is one of its items, as a label or check box there is.
+                adapter = ParentIsGallery((UiRibbonButton)item)
+                    ? new DevExGalleryButtonAdapter((UiRibbonButton)item, this)
+                    : (DevExRibbonItemAdapterBase)new DevExRibbonButtonAdapter((UiRibbonButton)item, this);
             }
             else if (item is UiRibbonPopupHeading) {
                 adapter = CreateAdapterForPopupHeading((UiRibbonPopupHeading)item);

@@ -44,6 +44,7 @@ using Cyvovo.Novapoint.Core.Toolkits;
 using Cyvovo.Novapoint.Core.UI;
 using Cyvovo.Novapoint.Forms;
 using Cyvovo.Novapoint.Forms.ErrorReport;
+using Cyvovo.Beldalio.Extensions.BrimetoConnect;
 using Cyvovo.Beldalio.Forms.ErrorReport;
 using Cyvovo.Novapoint.Properties;
 using Cyvovo.Novapoint.Service.Server;
@@ -696,6 +697,10 @@ namespace Cyvovo.Novapoint
             }
             
             InitializeServices();
+
+            // The Brimeto Connect client the file tools offer under Connections, signed in through the access manager,
+            // its data from the environment's Connect address.
+            DataManager.ConnectionServiceClients.Add(new BrimetoConnectServiceClient(new BrimetoIdentityAuthenticationService(), new BrimetoDataService()));
 
             // An unknown or missing loading method falls back to snapshot on create and dispose on
             // reference change. The parse ignores case.
