@@ -22,7 +22,7 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The GeoPackage format: its adapter registered from the shipped import/export configuration, a model's points
-    /// and line written as a GeoPackage and read back into a model of the catalogue the adapter makes from the file.
+    /// and line written as a GeoPackage (and a polygon added to it) and read back into a model of the catalogue the adapter makes from the file.
     /// </summary>
     public class ImportExportGeopackageTests : IDisposable
     {
@@ -112,6 +112,19 @@ namespace Cyvovo.Tests
             ImExNovapointWriterOptions writeOptions = gpkg.CreateWriterOptions();
             writeOptions.FileInfo = new FileInfo(Path.Combine(m_Folder, "Survey.gpkg"));
             Assert.True(writer.Write(writeOptions));
+            // An area table as another program writes one: a 3D polygon.
+            var ring = new[] { new Point3D(599000, 6649000, 10), new Point3D(599010, 6649000, 11), new Point3D(599010, 6649010, 12), new Point3D(599000, 6649000, 10) };
+            var area = new NetTopologySuite.Geometries.GeometryFactory().CreatePolygon(ring.Select(p => new NetTopologySuite.Geometries.CoordinateZ(p.X, p.Y, p.Z)).ToArray());
+            using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + writeOptions.FileInfo.FullName + ";Pooling=False"))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "CREATE TABLE Area (fid INTEGER PRIMARY KEY AUTOINCREMENT, geom BLOB, name TEXT); INSERT INTO Area (geom, name) VALUES (@geom, 'A1');" +
+                    "INSERT INTO gpkg_contents (table_name, data_type, identifier, srs_id) SELECT 'Area', 'features', 'Area', srs_id FROM gpkg_contents LIMIT 1;" +
+                    "INSERT INTO gpkg_geometry_columns SELECT 'Area', 'geom', 'POLYGON', srs_id, 1, 0 FROM gpkg_contents LIMIT 1";
+                command.Parameters.AddWithValue("@geom", new NetTopologySuite.IO.GeoPackageGeoWriter { HandleOrdinates = NetTopologySuite.Geometries.Ordinates.XYZ }.Write(area));
+                command.ExecuteNonQuery();
+            }
 
             // As the import makes its model: the adapter installs the catalogue of the files read.
             ImExFormatAdapterOptionsBase readOptions = gpkg.CreateReaderOptions(string.Empty);
@@ -123,8 +136,10 @@ namespace Cyvovo.Tests
             QuadriModel again = NewModel(new QuadriProjectCreateArgs { TypeRegistryId = gpkg.TypeRegistryID, Owner = QuadriProjectCreateArgs.DefaultOwner, Producer = "GPKG" });
             List<QuadriFeatureItem> back = Read(gpkg, again, gpkg.CreateReaderOptions(string.Empty), writeOptions.FileInfo.FullName);
 
-            Assert.Equal(new[] { "P1", "P2", "L1" }, back.Select(f => f.Name));
-            Assert.Equal(new[] { "Point", "Point", "Line" }, back.Select(f => f.FeatureType.Name));
+            Assert.Equal(new[] { "P1", "P2", "L1", "A1" }, back.Select(f => f.Name));
+            Assert.Equal(new[] { "Point", "Point", "Line", "Area" }, back.Select(f => f.FeatureType.Name));
+            var surface = (QuadriSurface3DAttribute)back[3].SpatialAttributes.GetAttributeAt(0);
+            Assert.Equal(ring, surface.Surfaces.GetSurfaceAt(0).GetPolygonAsLineString3D());
             Assert.Equal(written[0].GetPoint3DFromSpatialAttribute(102), back[0].GetPoint3DFromSpatialAttribute(back[0].FeatureType.SpatialAttributeTypes[0].Id));
             Assert.Equal(written[2].GetCurve3DFromSpatialAttribute(202), back[2].GetCurve3DFromSpatialAttribute(back[2].FeatureType.SpatialAttributeTypes[0].Id));
             Assert.Equal("2001", back[1].Attributes.GetAttribute(Cyvovo.Novapoint.ImportExport.KOF.Reader.FindAttributeType(back[1].FeatureType, "Code").Id).GetValue());
@@ -147,7 +162,7 @@ namespace Cyvovo.Tests
             // The Tasks tab with the steps' options: the save step's format list hands it the stored format's adapter.
             UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
             RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Survey",
-                "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"102\" name=\"Position\" spatialType=\"1\" /></FeatureType>" +
+                "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"101\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"103\" name=\"Number\" valueType=\"VALUE_INT_T\" /><AttributeType id=\"102\" name=\"Position\" spatialType=\"1\" /></FeatureType>" +
                 "<FeatureType id=\"2\" name=\"Line\"><AttributeType id=\"201\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"202\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>", (model, folder) =>
             {
                 model.Project.CRS.SetEqual(new CrsData(25832, 5941, 0, "EPSG"));
@@ -158,6 +173,7 @@ namespace Cyvovo.Tests
                     QuadriFeatureItem feature = features.CreateNewFeature(1);
                     feature.Name = point.Item1;
                     feature.Attributes.CreateNewAttribute(101).SetValue(point.Item2);
+                    feature.Attributes.CreateNewAttribute(103).SetValue(point.Item1 == "P1" ? 7 : 8);
                     new ApplyPointGeometryCommand(feature, feature.FeatureType.SpatialAttributeTypes[0], point.Item3).Execute();
                 }
                 QuadriFeatureItem line = features.CreateNewFeature(2);
@@ -169,15 +185,15 @@ namespace Cyvovo.Tests
                 // The GeoPackage catalogue chosen, installed as an earlier import installs one.
                 string catalogue = Path.Combine(folder, "Survey_Gpkg.xml");
                 File.WriteAllText(catalogue, "<TypeRegistry id=\"190001\" name=\"Survey GPKG\" standard=\"GeoPackage\" owner=\"Qg4\" producer=\"GPKG\">" +
-                    "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"1001\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"1002\" name=\"geom\" spatialType=\"1\" /></FeatureType>" +
+                    "<FeatureType id=\"1\" name=\"Point\"><AttributeType id=\"1001\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"1002\" name=\"Number\" valueType=\"VALUE_INT_T\" /><AttributeType id=\"1003\" name=\"geom\" spatialType=\"1\" /></FeatureType>" +
                     "<FeatureType id=\"2\" name=\"Line\"><AttributeType id=\"2001\" name=\"Code\" valueType=\"VALUE_STRING_T\" /><AttributeType id=\"2002\" name=\"geom\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
                 QuadriModel.InstallTypeRegistry(catalogue, QuadriProjectCreateArgs.DefaultOwner, "GPKG", false, true);
                 string rules = Path.Combine(folder, "SurveyToGpkg.xml");
                 File.WriteAllText(rules, "<ConversionFile name=\"Survey to GPKG\"><Feature2FeatureTable>" +
                     "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
                     "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
-                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 101, 1001) + ImportTasks.AttributeRule(2, 201, 2001) + "</FeatureAttribute2FeatureAttributeTable>" +
-                    "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 102, 1002) + SpatialRule(2, 202, 2002) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
+                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 101, 1001) + ImportTasks.AttributeRule(1, 103, 1002) + ImportTasks.AttributeRule(2, 201, 2001) + "</FeatureAttribute2FeatureAttributeTable>" +
+                    "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 102, 1003) + SpatialRule(2, 202, 2002) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
 
                 XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksExportButton");
                 var tool = (ExportProcessComprehensiveTool)application.ToolManager.Get(button.GetAttribute("ActionID"));
@@ -213,8 +229,8 @@ namespace Cyvovo.Tests
                 File.WriteAllText(back, "<ConversionFile name=\"GPKG to Survey\" sourceFormat=\"Geopackage\" destinationFormat=\"Geopackage\"><Feature2FeatureTable>" +
                     "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
                     "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
-                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 1001, 101) + ImportTasks.AttributeRule(2, 2001, 201) + "</FeatureAttribute2FeatureAttributeTable>" +
-                    "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 1002, 102) + SpatialRule(2, 2002, 202) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
+                    "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 1001, 101) + ImportTasks.AttributeRule(1, 1002, 103) + ImportTasks.AttributeRule(2, 2001, 201) + "</FeatureAttribute2FeatureAttributeTable>" +
+                    "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 1003, 102) + SpatialRule(2, 2002, 202) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
                 try
                 {
                     ImportTasks.RunStored(application, tasks, again, "Geopackage", file, back);
@@ -223,6 +239,15 @@ namespace Cyvovo.Tests
                     Assert.Equal(new Point3D(599000.25, 6649000.125, 12.5), imported[0].GetPoint3DFromSpatialAttribute(102));
                     Assert.Equal(centre, imported[2].GetCurve3DFromSpatialAttribute(202));
                     Assert.Equal("3100", imported[2].Attributes.GetAttribute(201).GetValue());
+                    // An integer attribute is an integer column of the file and an integer value again.
+                    Assert.Equal(7, imported[0].Attributes.GetAttribute(103).GetValue());
+                    using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + file + ";Mode=ReadOnly;Pooling=False"))
+                    {
+                        connection.Open();
+                        var column = connection.CreateCommand();
+                        column.CommandText = "SELECT type FROM pragma_table_info('Point') WHERE name = 'Number'";
+                        Assert.Equal("INTEGER", column.ExecuteScalar());
+                    }
                 }
                 finally
                 {
