@@ -176,6 +176,7 @@ namespace Cyvovo.Tests
                         Choose<Form>(explorer, targetRow, " Debug: Diff Two Models as JSON", message => { named.Add(message.Text); message.Close(); }, "Diff as JSON");
                         Cyvovo.Novapoint.Novapoint.Instance.SupportFlags = Cyvovo.Beldalio.Forms.BeldalioSupportFlags.SHOW_AS_JSON;
                         Choose<Form>(explorer, designRow, "Show as JSON", message => { named.Add(message.Text); message.Close(); }, "Show as JSON");
+                        Choose<Form>(explorer, sourceRow, " Debug: Write all tasks to a file", message => { named.Add(message.Text); message.Close(); }, "Write all tasks to a file");
 
                         Result = new[]
                         {
@@ -211,7 +212,7 @@ namespace Cyvovo.Tests
                 viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "True", "report.txt", "Source", "True", "Diff as JSON,Show as JSON" }, job.Result);
+                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "True", "report.txt", "Source", "True", "Diff as JSON,Show as JSON,Write all tasks to a file" }, job.Result);
             }
         }
     }

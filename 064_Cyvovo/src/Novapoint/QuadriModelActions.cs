@@ -1431,8 +1431,16 @@ namespace Cyvovo.Novapoint
             var fileName = Path.Combine(qm.GetModelPath(), qm.Name + ".All Tasks.tsv");
             File.WriteAllText(fileName, sb.ToString());
 
-            // Explorer opens with the written file selected.
-            Process.Start("explorer.exe", $"/select,\"{fileName}\"");
+            // Explorer opens with the written file selected (where there is none, a message names the file).
+            try
+            {
+                Process.Start("explorer.exe", $"/select,\"{fileName}\"");
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                m_Log.Warn("No explorer shows " + fileName, ex);
+                VnMessageBox.Show(Novapoint.Instance.MainForm, $"The tasks are written to '{fileName}'.", "Write all tasks to a file", MessageBoxButtons.OK);
+            }
         }
 
         /// <summary>
