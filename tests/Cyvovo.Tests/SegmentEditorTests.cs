@@ -220,6 +220,9 @@ namespace Cyvovo.Tests
                 // The two pieces of the marking, selected in its column, merged by the grid's menu.
                 DataGridView grid = editor.Grid;
                 int colour = grid.Rows[1].Cells.Cast<DataGridViewCell>().First(c => "Colour".Equals(c.Value)).ColumnIndex;
+                // A click in the grid begins with its mouse-down, which the editor's grid handles first (it threw under Mono).
+                typeof(DataGridView).GetMethod("OnCellMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(colour, 3, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
                 grid.ClearSelection();
                 grid[colour, 3].Selected = true;
                 grid[colour, 4].Selected = true;

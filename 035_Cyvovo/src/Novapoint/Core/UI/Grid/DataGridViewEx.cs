@@ -128,7 +128,8 @@ namespace Cyvovo.Novapoint.Core.UI.Grid
 
         private void SetPtMouseDownCell(int colIndex, int rowIndex)
         {
-        	m_ptMouseDownCellField.SetValue(this,new Point(colIndex,rowIndex));
+        	// Mono's grid has no such field (it keeps the mouse-down cell its own way): nothing to write there.
+        	m_ptMouseDownCellField?.SetValue(this,new Point(colIndex,rowIndex));
         }
 
         Point ConvertCellToGridCoord(int columnIndex,int rowIndex,int x,int y)
