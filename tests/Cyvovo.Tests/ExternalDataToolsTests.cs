@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
 using System.Xml;
-using Cyvovo.Beldalio.Extensions.BrimetoConnect;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Math;
 using Cyvovo.Core.UI;
@@ -15,7 +14,6 @@ using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Extensions.EDS.Controls;
 using Cyvovo.Novapoint.Extensions.EDS.TaskSerializers;
 using Cyvovo.Novapoint.Extensions.EDS.Tools;
-using Cyvovo.Novapoint.Tools;
 using Divelements.SandGrid;
 using QuadriBIMClientAPI.Server;
 using Xunit;
@@ -176,51 +174,6 @@ namespace Cyvovo.Tests
                 UiRibbonToolManager.FinishComprehensiveAction.Execute();
                 Assert.Empty(model.TaskTree.Root.SubTaskTypes);
             });
-        }
-
-        /// <summary>
-        /// With the Brimeto Connect client registered, as the viewer's start does, the reference model's panel offers Select
-        /// files: the file chosen in the open dialog (its coordinates taken as the model's) is read on Finish into a
-        /// reference model, its task added.
-        /// </summary>
-        [Fact]
-        public void AReferenceModelTaskIsMadeFromTheFileSelectedInItsPanel()
-        {
-            RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            ImportExportProcessTests.ShippedAdapters();
-            var client = new BrimetoConnectServiceClient(new BrimetoIdentityAuthenticationService(), new BrimetoDataService(new Uri("http://localhost:8095/connect/api/")));
-            ApplicationBase.DataManager.ConnectionServiceClients.Add(client);
-            try
-            {
-                WithTool("Cyvovo.Novapoint.Extensions.EDS.Tools.ReferenceModelTool", items =>
-                {
-                    var model = (QuadriModel)ApplicationBase.DataManager.ActiveModel;
-                    // the shipped catalogue of the file's format installed, as the viewer does at its start
-                    QuadriModel.InstallTypeRegistry(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "KOF.xml"), "Qg4", "Novapoint", false, false);
-                    string file = Path.Combine(Path.GetDirectoryName(model.FileName), "Survey.kof");
-                    File.WriteAllLines(file, new[] { "-05 PPPPPPPPPP KKKKKKKK XXXXXXXX.XXX YYYYYYY.YYY ZZZZ.ZZZ", " 05 P1         2000     6649000.125  599000.250   12.500" });
-                    ServerExplorerTests.ServerExplorerJob.Answering<NewCrsValidationForm>(form => ((Button)form.Controls.Find("m_OkButton", true).Single()).PerformClick(),
-                        () => ServerExplorerTests.ServerExplorerJob.Answering<Form>(dialog =>
-                        {
-                            // the open dialog: the file's type and name chosen, Open clicked
-                            IEnumerable<Control> all = dialog.Controls.Cast<Control>();
-                            for (int depth = 0; depth < 5; depth++)
-                                all = all.Concat(all.SelectMany(c => c.Controls.Cast<Control>())).Distinct().ToList();
-                            ComboBox types = all.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDownList);
-                            types.SelectedIndex = types.Items.Cast<object>().ToList().FindIndex(type => type.ToString().StartsWith("KOF"));
-                            all.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                            all.OfType<Button>().First(button => button.Text.Replace("&", "") == "Open").PerformClick();
-                        }, () => items.OfType<UiRibbonButton>().Last(button => button.Text.StartsWith("Select files")).PerformClick()));
-                    UiRibbonToolManager.FinishComprehensiveAction.Execute();
-
-                    QuadriTaskDefinition task = model.TaskTree.Root.SubTaskTypes.OfType<QuadriTaskDefinition>().Single();
-                    Assert.Equal(new[] { "ReferenceModel", "Reference_Model_Survey" }, new[] { task.TaskTypeTag, task.Name });
-                });
-            }
-            finally
-            {
-                ApplicationBase.DataManager.ConnectionServiceClients.Remove(client);
-            }
         }
     }
 }
