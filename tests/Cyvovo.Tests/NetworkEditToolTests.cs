@@ -84,6 +84,15 @@ namespace Cyvovo.Tests
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { new KeyEventArgs(key) });
         }
 
+        /// <summary>A reference link drawn from (x1, y1) to (x2, y2) by the edit tool's first link type, ended by Enter.</summary>
+        private static void Draw(NetworkEditTool tool, Window2D window, double x1, double y1, double x2, double y2)
+        {
+            ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
+            Click(window, x1, y1);
+            Click(window, x2, y2);
+            Key(window, Keys.Enter);
+        }
+
         /// <summary>Chooses the tool of the object in the network context menu the right button opened.</summary>
         private static void Choose(object item, string tool)
         {
@@ -137,10 +146,7 @@ namespace Cyvovo.Tests
         {
             InPlanWindow((tool, window, model, binder) =>
             {
-                ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
-                Click(window, -100, 0);
-                Click(window, 100, 0);
-                Key(window, Keys.Enter);
+                Draw(tool, window, -100, 0, 100, 0);
                 QuadriRefLink link = Assert.Single(Links(model));
 
                 Point3D start = link.GetPointAt(0.0).Value, end = link.GetPointAt(1.0).Value;
@@ -169,10 +175,7 @@ namespace Cyvovo.Tests
         {
             InPlanWindow((tool, window, model, binder) =>
             {
-                ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
-                Click(window, -100, 0);
-                Click(window, 100, 0);
-                Key(window, Keys.Enter);
+                Draw(tool, window, -100, 0, 100, 0);
                 QuadriRefLink link = Assert.Single(Links(model));
                 model.Save();
 
@@ -194,12 +197,7 @@ namespace Cyvovo.Tests
             {
                 // Two links drawn to meet at a point, without nodes; then the edit is finished.
                 foreach (var line in new[] { new[] { -100, 0, 0, 0 }, new[] { 0, 0, 0, 100 } })
-                {
-                    ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
-                    Click(window, line[0], line[1]);
-                    Click(window, line[2], line[3]);
-                    Key(window, Keys.Enter);
-                }
+                    Draw(tool, window, line[0], line[1], line[2], line[3]);
                 ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
                 Assert.Equal(2, Links(model).Count);
                 Assert.Equal(2, model.Project.GetCompleteNetElementSet().Count);
@@ -221,12 +219,7 @@ namespace Cyvovo.Tests
             InPlanWindow((tool, window, model, binder) =>
             {
                 foreach (var line in new[] { new[] { -100, 0, 0, 0 }, new[] { 0, 0, 0, 100 } })
-                {
-                    ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
-                    Click(window, line[0], line[1]);
-                    Click(window, line[2], line[3]);
-                    Key(window, Keys.Enter);
-                }
+                    Draw(tool, window, line[0], line[1], line[2], line[3]);
                 ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
                 var cleanup = ApplicationBase.Instance.ActionManager.Find(typeof(Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkCleanupTool).FullName);
                 var options = (Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkCleanupToolOptions)ApplicationBase.Instance.ToolManager.Get(typeof(Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkCleanupTool).FullName).Options;
@@ -255,12 +248,7 @@ namespace Cyvovo.Tests
             {
                 // Three links meeting at (0,0), given their nodes by Network Topology.
                 foreach (var line in new[] { new[] { -100, 0, 0, 0 }, new[] { 0, 0, 0, 100 }, new[] { 0, 0, 100, 0 } })
-                {
-                    ApplicationBase.Instance.ToolManager.Activate(tool.Options.RefLinkTypeTools[0]);
-                    Click(window, line[0], line[1]);
-                    Click(window, line[2], line[3]);
-                    Key(window, Keys.Enter);
-                }
+                    Draw(tool, window, line[0], line[1], line[2], line[3]);
                 ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
                 ((Cyvovo.Core.UI.ISelectAllSupport)window).SelectAll();
                 ApplicationBase.Instance.ActionManager.Find(typeof(Cyvovo.Novapoint.Core.NetworkTools.Topology.NetworkTopologyTool).FullName).Execute();
