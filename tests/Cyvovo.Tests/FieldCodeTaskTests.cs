@@ -13,8 +13,8 @@ using Xunit;
 namespace Cyvovo.Tests
 {
     /// <summary>
-    /// The Field Code button's tool on a field code set chosen: the code, description and measure typed and picked in
-    /// its panels make, on Finish, a field code task below the set, named by its code and description.
+    /// The Field Code button's tool on a field code set chosen: its measure panel offers every measure by its name; the
+    /// code, description and measure typed and picked in its panels make, on Finish, a field code task below the set, named by its code and description.
     /// </summary>
     public class FieldCodeTaskTests
     {
@@ -44,6 +44,11 @@ namespace Cyvovo.Tests
                     code[0].Text = "1000";
                     code[1].Text = "Earthworks";
                     UiRibbonComboBox measure = Boxes(tasks, ConfigurationResources.FieldCodeMeasureRibbonControl_Chunk_Text).First();
+                    // every measure offered by its name
+                    List<string> measures = measure.RibbonChunkItems.Select(item => item.Text).ToList();
+                    Assert.Equal(new[] { "Not defined", "Projected area", "Length" }, measures.Take(3));
+                    Assert.Contains("Sloping", measures);
+                    Assert.DoesNotContain(measures, string.IsNullOrEmpty);
                     measure.SelectedItem = measure.RibbonChunkItems.Single(item => item.Text == "Length");
 
                     FinishChunkTests.Click(tasks, "FinishRibbonButton");
