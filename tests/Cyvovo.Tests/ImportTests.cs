@@ -157,6 +157,9 @@ namespace Cyvovo.Tests
         [Fact]
         public void ReaderSettingsReadAnUnsetReImportMethodAsAPartialUpdateAndKeepAStoredOne()
         {
+            // Unset, as on a first start: the settings a run before saved may hold this test's own values.
+            Cyvovo.Novapoint.Properties.Settings.Default.ReaderSettings_DWG_ReImportFileFeaturesMethod = "";
+            Cyvovo.Novapoint.Properties.Settings.Default.ReaderSettings_DWG_ReImportExistingAttributeMergeMethod = "";
             var options = new ReadOptionsBase();
             options.GetLastReaderSettings("DWG");
             Assert.Equal(ImportProcessTaskSerializer.ReImportReadMethod.ReadUpdatedAndNewFiles, options.ReImportOption.ReImportMethod);
