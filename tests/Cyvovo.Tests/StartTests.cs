@@ -133,7 +133,9 @@ namespace Cyvovo.Tests
                 Assert.False(crashed.PreviousSessionEndedAbnormally);
                 Assert.True(File.Exists(QuadriForWindowsForm.SessionFilename));
 
-                // The first window is never closed, as when its program is killed.
+                // The first window is never closed, as when its program is killed. Each window reads the configuration once,
+                // as the viewer's one window does: its tools register their task result providers in a registry of its own.
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(ApplicationBase.Instance))
                 using (var next = new QuadriForWindowsForm())
                 {
                     ShowAndPump(next);
@@ -142,6 +144,7 @@ namespace Cyvovo.Tests
                 }
                 Assert.False(File.Exists(QuadriForWindowsForm.SessionFilename));
 
+                using (RibbonConfigurationTests.TestApplication.ConfigureModel(ApplicationBase.Instance))
                 using (var clean = new QuadriForWindowsForm())
                 {
                     ShowAndPump(clean);
