@@ -46,7 +46,7 @@ namespace Cyvovo.Tests
                 timer.Stop();
             }
 
-            private static void Choose(ExplorerViewContainer explorer, GridRow row, string entry)
+            internal static void Choose(ExplorerViewContainer explorer, GridRow row, string entry)
             {
                 explorer.Tree.SelectElement(row);
                 explorer.GetMenuItems(explorer.Tree.GetRowNode(row)).Single(item => item.Text == entry).PerformClick();

@@ -21,7 +21,7 @@ namespace Cyvovo.Tests
             "<RefLinkPartType id=\"5\" name=\"Main part\" kind=\"1\" />" +
             "</TypeRegistry>";
 
-        private static string NewModel(string folder, out QuadriModel model)
+        internal static string NewModel(string folder, out QuadriModel model)
         {
             Directory.CreateDirectory(folder);
             string registryFile = Path.Combine(folder, "Network.xml");
@@ -34,7 +34,7 @@ namespace Cyvovo.Tests
         }
 
         /// <summary>A road 500 m long along (0,0)-(300,400), its reference link, and a marking from 25 % to 75 % of it.</summary>
-        private static QuadriRefLink AddRoadAndMarking(QuadriModel model, out QuadriFeatureItem marking)
+        internal static QuadriRefLink AddRoadAndMarking(QuadriModel model, out QuadriFeatureItem marking)
         {
             QuadriFeatureSet features = model.Project.GetEmptyFeatureSet();
             QuadriFeatureItem road = features.CreateNewFeature(1);

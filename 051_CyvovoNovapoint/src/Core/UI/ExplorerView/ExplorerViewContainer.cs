@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Model;
+using Cyvovo.Core.Selection;
 using Cyvovo.Core.UI.Forms;
 using Cyvovo.Core.UI.VisualNodes;
 using Cyvovo.Novapoint.Core.UI.ExplorerView.Builders;
@@ -14,9 +15,10 @@ using Divelements.SandGrid;
 namespace Cyvovo.Novapoint.Core.UI.ExplorerView
 {
     /// <summary>
-    /// The explorer: the open models and their task trees. The folders, tasks or model chosen in it are the
-    /// current selection (the jobs of the Tasks tab act on a selected task folder or task); the context menu of a
-    /// node offers the actions written for its model, task folder or task.
+    /// The explorer: the open models and their task trees. The folders or tasks chosen in it are the current
+    /// selection (the jobs of the Tasks tab act on a selected task folder or task); a model chosen leaves the selection
+    /// as it is (e.g. a ref link selected in the model's plan window). The context menu of a node offers the actions
+    /// written for its model, task folder or task, and on a model those written for its one object selected.
     /// </summary>
     public class ExplorerViewContainer : UiViewBase
     {
@@ -120,12 +122,29 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
                 : new[] { actionManager.Find(id) }).Where(action => action != null))
             {
                 object target = node.Tag;
+                // An action of the model's menu written for one of its objects (Select Connected Features on a ref link,
+                // Disconnect Features on a feature) takes the object selected in the model, e.g. in its plan window.
+                object selected = SelectedObjectOf(node.Tag as QuadriModel);
+                if (selected != null && !action.IsAllowedToRun(target) && action.IsAllowedToRun(selected))
+                {
+                    target = selected;
+                }
                 var item = new ToolStripMenuItem(action.Text) { Enabled = action.IsAllowedToRun(target) };
                 item.Checked = action.Checked;
                 item.Click += (sender, e) => action.Execute(target);
                 items.Add(item);
             }
             return items;
+        }
+
+        /// <summary>
+        /// The one object selected, where it is an object of the model; else null.
+        /// </summary>
+        private static object SelectedObjectOf(QuadriModel model)
+        {
+            ReadOnlySelectionSet selection = SelectManager.Instance.CurrentSelection;
+            QuadriBase selected = selection.Count == 1 ? selection.FirstObjectItem as QuadriBase : null;
+            return model != null && selected != null && ReferenceEquals(selected.Model, model) ? selected : null;
         }
 
         protected override void OnOpen(FormOpenEventArgs e)
@@ -174,13 +193,13 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView
         }
 
         /// <summary>
-        /// The object of the node chosen becomes the current selection, through the edit actions' select item action.
+        /// The folder or task of the node chosen becomes the current selection, through the edit actions' select item action.
         /// </summary>
         private void TreeSelectionChanged(object sender, Divelements.SandGrid.SelectionChangedEventArgs e)
         {
             object chosen = m_Tree.GetRowNode(m_Tree.SelectedElements.OfType<GridRow>().FirstOrDefault())?.Tag;
             ActionBase selectItem = ApplicationBase.Instance.ActionManager.Find("Cyvovo.Core.UI.EditActions.SelectItem");
-            if (chosen != null && selectItem != null && selectItem.IsAllowedToRun(chosen))
+            if (chosen != null && !(chosen is QuadriModel) && selectItem != null && selectItem.IsAllowedToRun(chosen))
             {
                 selectItem.Execute(chosen);
             }
