@@ -24,7 +24,7 @@ namespace Cyvovo.Tests
         /// as their buttons do, fills the new model form as a user would, notes what the binders opened hold and exits.
         /// Any other dialog that shows (but the progress of an open or save) is noted and closed.
         /// </summary>
-        private class ViewerProbe : MarshalByRefObject
+        internal class ViewerProbe : MarshalByRefObject
         {
             public string ModelFile { get; private set; }
 
@@ -61,7 +61,8 @@ namespace Cyvovo.Tests
                         Failure = ex.ToString();
                     }
                     dialogs.Stop();
-                    ApplicationBase.Exit();
+                    if (!mainForm.IsDisposed)
+                        ApplicationBase.Exit();
                 };
                 timer.Start();
             }
@@ -92,7 +93,7 @@ namespace Cyvovo.Tests
                 Application.DoEvents();
             }
 
-            private void Run(string folder)
+            protected virtual void Run(string folder)
             {
                 var actions = ApplicationBase.Instance.ActionManager;
                 Assert.False(actions.Find("Cyvovo.Novapoint.BinderActions.Save").IsAllowedToRun()); // no binder yet
