@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
 using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
@@ -8,6 +9,7 @@ using Cyvovo.Core.Math;
 using Cyvovo.Core.Model;
 using Cyvovo.Core.Selection;
 using Cyvovo.Core.Tools;
+using Cyvovo.Core.UI;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.NetworkTools.AssignHeight;
@@ -18,7 +20,7 @@ namespace Cyvovo.Tests
 {
     /// <summary>
     /// The Tasks tab's Assign Height button: the selected ref link's points without a height get the height of the
-    /// surface under them.
+    /// surface under them, the surfaces chosen in its Features selector.
     /// </summary>
     public class AssignHeightToolTests
     {
@@ -26,9 +28,7 @@ namespace Cyvovo.Tests
         public void TheSelectedLinksPointsWithoutAHeightGetTheHeightOfTheSurfaceUnderThem()
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            XmlElement button = configuration.GetElementsByTagName("RibbonButton").OfType<XmlElement>().Single(b => b.GetAttribute("ID") == "TasksAssignHeightButton");
-            ActionBase action = application.ActionManager.Find(button.GetAttribute("ActionID"));
-            var tool = (AssignHeightTool)application.ToolManager.Get(typeof(AssignHeightTool).FullName);
+            UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
 
             RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType>" +
                 "<FeatureType id=\"2\" name=\"Terrain\"><AttributeType id=\"105\" name=\"Surface\" spatialType=\"5\" /></FeatureType>" +
@@ -42,12 +42,13 @@ namespace Cyvovo.Tests
                 var link = (QuadriRefLink)model.Project.GetEmptyNetElementSet().CreateFromFeature(road, 1);
                 try
                 {
-                    action.Execute();
-                    Assert.True(tool.IsActive);
-                    var surfaceQuery = (FeatureQueryTool)tool.Tools.Single(t => t.ToolID == "SelectFeature");
-                    surfaceQuery.Options.SelectionQuery.FeatureQuery.SelectAll = true;
+                    // The button starts the tool; its surface step's Features selector chooses the surfaces (all
+                    // features here), the link is selected, and Finish.
+                    FinishChunkTests.Run(tasks, "TasksAssignHeightButton");
+                    Assert.True(application.ToolManager.ActiveComprehensiveTool is AssignHeightTool);
+                    ExportSelectionTests.ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true);
                     SelectManager.Instance.ItemChosen(link, ItemCombinationMethod.Replace);
-                    application.ToolManager.ConfirmActiveComprehensiveTool();
+                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
                 }
                 finally
                 {
