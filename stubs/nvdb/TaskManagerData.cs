@@ -93,6 +93,72 @@ namespace nvdb
             return new TaskManagerData().ReadTaskType(element, null);
         }
 
+        /// <summary>
+        /// <paramref name="taskType"/> as the task file holds it, without the task types below it (what a model server keeps
+        /// of a task shared to it).
+        /// </summary>
+        public static string Record(TaskTypeData taskType)
+        {
+            StringWriter text = new StringWriter(CultureInfo.InvariantCulture);
+            using (XmlWriter writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+                WriteTaskType(writer, taskType, false);
+            return text.ToString();
+        }
+
+        /// <summary>
+        /// Takes a task type written by <see cref="Record"/> (another model's, received from a model server) into the tree:
+        /// the one of its GUID gets its name, description, date, properties, predecessors, successors and executions; one
+        /// the tree does not hold is added, read-only (this model has not reserved it), to the folder of the GUID
+        /// <paramref name="parent"/> (the root folder when the tree holds none). Executions get ids of the tree.
+        /// </summary>
+        public void Take(string record, Guid parent)
+        {
+            XmlDocument document = new XmlDocument();
+            document.LoadXml(record);
+            TaskTypeData received = ReadTaskType(document.DocumentElement);
+            TaskTypeData local = Find(Root, received.Guid);
+            if (local == null)
+            {
+                local = CreateTaskType(received.Kind, received.Name);
+                local.Guid = received.Guid;
+                local.ReadOnly = true;
+                local.Parent = Find(Root, parent) ?? Root;
+                local.Parent.Children.Add(local);
+            }
+            local.Name = received.Name;
+            local.Description = received.Description;
+            local.Date = received.Date;
+            local.IsUpdated = true;
+            local.Predecessors.Clear();
+            local.Predecessors.AddRange(received.Predecessors);
+            local.Successors.Clear();
+            local.Successors.AddRange(received.Successors);
+            local.Properties.Values.Clear();
+            foreach (var property in received.Properties.Values)
+                local.Properties.Set(property.Key, property.Value.Kind, property.Value.Value).AttachmentType = property.Value.AttachmentType;
+            local.Tasks.Clear();
+            foreach (TaskData task in received.Tasks)
+            {
+                TaskData copy = CreateTask(local);
+                copy.Time = task.Time;
+                foreach (var property in task.Properties.Values)
+                    copy.Properties.Set(property.Key, property.Value.Kind, property.Value.Value).AttachmentType = property.Value.AttachmentType;
+            }
+        }
+
+        private static TaskTypeData Find(TaskTypeData folder, Guid guid)
+        {
+            if (folder.Guid == guid)
+                return folder;
+            foreach (TaskTypeData child in folder.Children)
+            {
+                TaskTypeData found = Find(child, guid);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
         /// <summary>The bytes <paramref name="taskType"/> takes in the task file, without the task types below it.</summary>
         public static ulong GetStreamSize(TaskTypeData taskType)
         {

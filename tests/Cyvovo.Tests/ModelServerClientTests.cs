@@ -265,6 +265,15 @@ namespace Cyvovo.Tests
                         road.Delete();
                         ServerActions.ShareSelectedSilentlyAction(designer);
                         Assert.Empty(received());
+                        // a task shared is made in the workset that receives it, with its executions, changed as it changes
+                        QuadriTaskDefinition trench = designer.TaskTree.Root.CreateTaskDefinition(new TaskTypeDefinition("ReceiveTestTrench", "Trench", "Trench of the test", new TaskPropertyDefinition[0]), "Trench 1");
+                        trench.CreateNewExecution("First");
+                        ServerActions.ShareSelectedSilentlyAction(designer);
+                        trench.Name = "Trench 1 widened";
+                        ServerActions.ShareSelectedSilentlyAction(designer);
+                        received();
+                        QuadriTaskDefinition receivedTrench = observer.TaskTree.Root.SubTaskTypes.OfType<QuadriTaskDefinition>().Single(task => task.GUID == trench.GUID);
+                        Assert.Equal(new object[] { "Trench 1 widened", "ReceiveTestTrench", 1 }, new object[] { receivedTrench.Name, receivedTrench.TaskTypeTag, receivedTrench.Executions.Count });
 
                         using (var receive = new QuadriDCMReceiveDialog(designer))
                         {

@@ -136,6 +136,7 @@ namespace QuadriBIMClientAPI.Model
                 return workset != null && workset.TypeRegistry != null && workset.TypeRegistry.FeatureTypes.TryGetValue(int.Parse(typeId, CultureInfo.InvariantCulture), out type) ? type.Name : typeId;
             };
             var changedObjects = new List<Guid>();
+            var changedTasks = new List<string[]>();
             string[] blocks = answer.Split(new[] { "\n--\n" }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string block in blocks)
             {
@@ -143,10 +144,15 @@ namespace QuadriBIMClientAPI.Model
                 var transaction = new Transaction(lines[0], lines[1], lines.Length > 2 ? lines[2] : "");
                 foreach (string[] change in lines.Skip(3).Select(line => line.Split('\t')))
                 {
-                    // a task: name TAB change; an object: "feature" or "netelement" TAB type TAB id TAB change
-                    if (change.Length == 2)
+                    // a task: name TAB change (TAB its folder's GUID TAB the task as the task file holds it, base64); an
+                    // object: "feature" or "netelement" TAB type TAB id TAB change
+                    if (change.Length == 2 || change.Length == 4 && change[0] != "feature" && change[0] != "netelement")
                     {
                         transaction.TaskTypeList.Add(new TaskTypeChange(change[0], (ChangeTypeEnum)Enum.Parse(typeof(ChangeTypeEnum), change[1])));
+                        if (change.Length == 4)
+                        {
+                            changedTasks.Add(change);
+                        }
                     }
                     else if (change[0] == "feature")
                     {
@@ -175,6 +181,16 @@ namespace QuadriBIMClientAPI.Model
                 }
                 serverUpdates.TransactionList.Add(transaction);
                 ReportProgress(100.0 * serverUpdates.TransactionList.Count / blocks.Length);
+            }
+            // The tasks changed go into the workset's task tree as the engine holds it open, which is saved to its task file.
+            nvdb.TaskManagerData tasks = OpenTaskTree(quadriModelName);
+            if (tasks != null && changedTasks.Count > 0)
+            {
+                foreach (string[] change in changedTasks)
+                {
+                    tasks.Take(Encoding.UTF8.GetString(Convert.FromBase64String(change[3])), new Guid(change[2]));
+                }
+                tasks.Save(tasks.FileName);
             }
             if (workset != null && changedObjects.Count > 0)
             {
@@ -501,7 +517,8 @@ namespace QuadriBIMClientAPI.Model
                 {
                     string state = string.Join("|", taskType.Name, taskType.Description, taskType.Tasks.Count.ToString(CultureInfo.InvariantCulture),
                         taskType.Tasks.Select(task => task.Time.Ticks).DefaultIfEmpty().Max().ToString(CultureInfo.InvariantCulture));
-                    lines.Add("task\t" + taskType.Guid + "\t" + state + "\t" + taskType.Name);
+                    lines.Add("task\t" + taskType.Guid + "\t" + state + "\t" + taskType.Name + "\t" + taskType.Parent.Guid + "\t"
+                        + Convert.ToBase64String(Encoding.UTF8.GetBytes(nvdb.TaskManagerData.Record(taskType))));
                 }
             }
             if (logInstances)
@@ -544,6 +561,15 @@ namespace QuadriBIMClientAPI.Model
             string fileName = full(quadriModelName + ".GDD");
             return nvdb.NativeStore.All<nvdb.ProjectData>().LastOrDefault(project => project.FileName != null
                 && string.Equals(full(project.FileName), fileName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>The task tree of the workset's model as the engine holds it open (its task file beside the model); null when the engine holds none.</summary>
+        private static nvdb.TaskManagerData OpenTaskTree(string quadriModelName)
+        {
+            Func<string, string> full = name => Path.GetFullPath(name.Replace('\\', Path.DirectorySeparatorChar));
+            string fileName = full(quadriModelName + ".GDTasks");
+            return nvdb.NativeStore.All<nvdb.TaskManagerData>().LastOrDefault(tree => tree.FileName != null
+                && string.Equals(full(tree.FileName), fileName, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>

@@ -345,8 +345,9 @@ namespace QuadriBIMClientAPI.Server
                     case "share":
                         // first line: description; then one line a change: of a task (name TAB change) or of an object
                         // ("feature" or "netelement" TAB type TAB id TAB change); a workset sends each task it shares as
-                        // "task" TAB GUID TAB state TAB name, taken as added when new to the project, as updated when its
-                        // state changed, and left out when the project holds it as it is; the objects it shares as
+                        // "task" TAB GUID TAB state TAB name (TAB its folder's GUID TAB the task as the task file holds it,
+                        // handed on to the worksets that receive it), taken as added when new to the project, as updated
+                        // when its state changed, and left out when the project holds it as it is; the objects it shares as
                         // "objects" TAB the model database's XML form (base64), those it deleted as "deleted" TAB GUID
                         string[] lines = body.Split('\n');
                         var changes = new List<string>();
@@ -365,7 +366,7 @@ namespace QuadriBIMClientAPI.Server
                             else if (change[0] != "task")
                                 changes.Add(string.Join("\t", change));
                             else if (!target.Tasks.TryGetValue(change[1], out known) || known != change[2])
-                                changes.Add(change[3] + "\t" + (known == null ? "Add" : "Update"));
+                                changes.Add(change[3] + "\t" + (known == null ? "Add" : "Update") + (change.Length > 5 ? "\t" + change[4] + "\t" + change[5] : ""));
                             if (change[0] == "task")
                                 target.Tasks[change[1]] = change[2];
                         }

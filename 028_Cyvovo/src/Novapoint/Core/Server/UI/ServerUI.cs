@@ -632,6 +632,7 @@ namespace Cyvovo.Novapoint.Core.Server.UI
                 var serverUpdates = GetServerUpdates(qm);
                 if (serverUpdates != null)
                 {
+                    ReloadReceivedTasks(qm, serverUpdates);
                     // Fixed one-second wait before the result dialog is shown.
                     System.Threading.Thread.Sleep(1000);
 
@@ -654,8 +655,20 @@ namespace Cyvovo.Novapoint.Core.Server.UI
                 // success.
                 if (newWindow.RunReceiveWithoutPreview())
                 {
+                    ReloadReceivedTasks(qm, newWindow.CurrentServerUpdates);
                     SendTransactionLogToUserLog(qm, newWindow.CurrentServerUpdates);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The tasks a receive takes into the workset stand in its task file: the model reads its task tree again.
+        /// </summary>
+        private static void ReloadReceivedTasks(QuadriModel qm, ServerUpdates serverUpdates)
+        {
+            if (serverUpdates.TransactionList.Any(transaction => transaction.TaskTypeList.Count > 0))
+            {
+                qm.ReloadTaskModel();
             }
         }
 

@@ -5,7 +5,8 @@ using Cyvovo.Core.UI.VisualNodes;
 namespace Cyvovo.Novapoint.Core.UI.ExplorerView.ChildBuilders
 {
     /// <summary>
-    /// Child builder for a model's child: the root folder of its task tree
+    /// Child builder for a model's child: the root folder of its task tree, built again when the model reads its task
+    /// tree again
     /// </summary>
     public class TaskRootQuadriModelBuilder : NodeChildBuilderBase
     {
@@ -37,6 +38,36 @@ namespace Cyvovo.Novapoint.Core.UI.ExplorerView.ChildBuilders
         public override bool HasChildren(object parent, NodeFactory factory)
         {
             return (parent as QuadriModel)?.TaskRoot != null;
+        }
+
+        protected override void RegisterParentEventHandlers(object parent)
+        {
+            base.RegisterParentEventHandlers(parent);
+            if (parent is QuadriModel model)
+            {
+                model.TaskModelReloading += TaskModelReloading;
+                model.TaskModelReloaded += TaskModelReloaded;
+            }
+        }
+
+        protected override void UnregisterParentEventHandlers(object parent)
+        {
+            base.UnregisterParentEventHandlers(parent);
+            if (parent is QuadriModel model)
+            {
+                model.TaskModelReloading -= TaskModelReloading;
+                model.TaskModelReloaded -= TaskModelReloaded;
+            }
+        }
+
+        private void TaskModelReloading(object sender, EventArgs e)
+        {
+            Factory.TearDownAndRemoveChild(sender, ((QuadriModel)sender).TaskRoot);
+        }
+
+        private void TaskModelReloaded(object sender, EventArgs e)
+        {
+            Factory.BuildAndAddChild(sender, ((QuadriModel)sender).TaskRoot);
         }
     }
 }
