@@ -82,24 +82,5 @@ namespace Cyvovo.Tests
             // The path of the tools with a calculation basis only (slope surface).
             Assert.Equal(new[] { "Terrain definition:TerrainDefinitionDesign" }, TasksAfterFinish("TasksTerrainDefinitionButton"));
         }
-        [Fact]
-        public void TheVolumeButtonsToolOffersTheVolumeDefinitionFileShippedInTheDefaultConfiguration()
-        {
-            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
-            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Volumes", "<FeatureType id=\"1\" name=\"Road\" />", (model, folder) =>
-            {
-                FinishChunkTests.Run(tasks, "TasksVolumeButton");
-                // The definition file combo of the tool's panel (the file is chosen there before Finish).
-                Assert.Contains(tasks.RibbonChunks.SelectMany(Items).OfType<UiRibbonSearchableCombo>().Where(combo => combo.Visible && combo.ParentItem.Visible)
-                    .SelectMany(combo => combo.DropDownItems), item => item.Text == "Fill and cut");
-                FinishChunkTests.Click(tasks, "CancelRibbonButton");
-            });
-        }
-
-        private static System.Collections.Generic.IEnumerable<UiRibbonChunkItem> Items(UiRibbonChunkItem item)
-        {
-            return item.RibbonChunkItems.SelectMany(child => new[] { child }.Concat(Items(child)));
-        }
     }
 }

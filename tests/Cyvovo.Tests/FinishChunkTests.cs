@@ -35,7 +35,8 @@ namespace Cyvovo.Tests
             return tab.RibbonChunks.SelectMany(Items).Where(item => item.ID == id && item.Visible && Parents(item).All(parent => parent.Visible));
         }
 
-        private static IEnumerable<UiRibbonChunkItem> Items(UiRibbonChunkItem item)
+        /// <summary>The item's items and theirs.</summary>
+        internal static IEnumerable<UiRibbonChunkItem> Items(UiRibbonChunkItem item)
         {
             return item.RibbonChunkItems.SelectMany(child => new[] { child }.Concat(Items(child)));
         }

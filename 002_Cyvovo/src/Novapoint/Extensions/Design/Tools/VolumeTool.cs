@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -477,9 +477,16 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
                 if (success)
                 {
                     // Opens the CSV report with the application that Windows associates with the
-                    // file type.
-                    Process.Start(filename);
-                    
+                    // file type (where none opens it, a message names the report).
+                    try
+                    {
+                        Process.Start(filename);
+                    }
+                    catch (System.ComponentModel.Win32Exception ex)
+                    {
+                        Log.Warn("No program opens the volume report " + filename, ex);
+                        VnMessageBox.Show($"The volume report is written to '{filename}'.", "Volume", MessageBoxButtons.OK);
+                    }
                 }
 
                 return success;
