@@ -24,6 +24,7 @@ namespace Cyvovo.Tests
                 RefLinkTests.NewModel(Folder, out model);
                 QuadriFeatureItem marking;
                 QuadriRefLink link = RefLinkTests.AddRoadAndMarking(model, out marking);
+                model.Save(false);
                 using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
                 {
                     binder.Models.Add(model);
@@ -43,9 +44,9 @@ namespace Cyvovo.Tests
                         ExplorerTests.ExplorerJob.Choose(explorer, modelRow, "Select Connected Features");
                         string selected = string.Join(",", SelectManager.Instance.CurrentSelection.AllObjectItems.OfType<QuadriFeatureItem>().Select(feature => feature.FeatureType.Name));
 
-                        // The marking selected: it is taken off the link.
+                        // The marking selected: it is taken off the link, the model to be saved.
                         ExplorerTests.ExplorerJob.Choose(explorer, modelRow, " Debug: Disconnect Features from NetElement");
-                        Result = new[] { allowedWithNothingSelected.ToString(), selected, marking.LocationalAttributes.Count.ToString(), link.GetAllFeatures().Count.ToString() };
+                        Result = new[] { allowedWithNothingSelected.ToString(), selected, marking.LocationalAttributes.Count.ToString(), link.GetAllFeatures().Count.ToString(), model.Modified.ToString() };
                     }
                     finally
                     {
@@ -66,7 +67,7 @@ namespace Cyvovo.Tests
                 viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "False", "Road marking", "0", "0" }, job.Result);
+                Assert.Equal(new[] { "False", "Road marking", "0", "0", "True" }, job.Result);
             }
         }
     }

@@ -371,7 +371,7 @@ namespace Cyvovo.Novapoint.Core
         }
 
         /// <summary>
-        /// Removes all the feature's locational attributes.
+        /// Removes all the feature's locational attributes: a change for good, which leaves the model modified.
         /// </summary>
         public void RemoveAllLocationalAttributes()
         {
@@ -381,6 +381,7 @@ namespace Cyvovo.Novapoint.Core
             {
                 feature.LocationalAttributes.Clear();
                 LocationalAttributesChanged(feature);
+                Model?.SetContentModified();
             }
         }
 
