@@ -20,11 +20,12 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionModel
         private static IEnumerable<ImExFormatAdapterBase> AdaptersOf(string formatName) =>
             Adapters.Where(a => string.Equals(a.SupportedFormatName, formatName, StringComparison.OrdinalIgnoreCase));
 
-        /// <summary>The formats of the registered adapters, each once.</summary>
+        /// <summary>The formats of the registered adapters, each once, less the model formats listed before them
+        /// (<see cref="ConversionFileInfo.GetDefaultModelFormats"/>: the model file format has an adapter too).</summary>
         public static List<string> GetAvailableFormats()
         {
             return Adapters.Select(a => a.SupportedFormatName).Where(f => !string.IsNullOrEmpty(f))
-                .Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+                .Except(ConversionFileInfo.GetDefaultModelFormats(), StringComparer.OrdinalIgnoreCase).ToList();
         }
 
         /// <summary>True when a reader of the format takes versions.</summary>
