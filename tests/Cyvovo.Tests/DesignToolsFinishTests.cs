@@ -77,6 +77,24 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void TheWaterSewerGeneralDesignAndAlignmentButtonsToolsTakeTheirDefaultTaskTemplatesAndAddTheirTasksOnFinish()
+        {
+            // The default task templates shipped in the configuration's TaskTemplates: the water and sewer project file
+            // (its project info from the design program), the general design's external system, the alignment's mode
+            // and feature type (a new line of the road type).
+            string projectFile = null;
+            Assert.Equal(new[] { "Water and sewer:WaterSewerDesign" }, TasksAfterFinish("TasksWaterSewerButton", afterFinish: model =>
+            {
+                var serializer = new Cyvovo.Beldalio.Core.IO.WaterSewerTaskSerializer();
+                serializer.Initialize(model.TaskTree.GetAllTaskDefinitions().Single());
+                projectFile = System.IO.Path.GetFileName(serializer.MainProjectFile);
+            }));
+            Assert.Equal("Water and sewer.wsp", projectFile);
+            Assert.Equal(new[] { "General design:GeneralDesign" }, TasksAfterFinish("TasksGeneralDesignButton"));
+            Assert.Equal(new[] { "Alignment:AlignmentDesign" }, TasksAfterFinish("TasksAlignmentButton"));
+        }
+
+        [Fact]
         public void TheTerrainDefinitionButtonsToolAddsItsTaskOnFinish()
         {
             // The path of the tools with a calculation basis only (slope surface).

@@ -46,6 +46,17 @@ namespace Cyvovo.Novapoint.Extensions.Design.Tools
 
         public override TaskPerformerVerb Verb { get { return TaskPerformerVerb.Design; } }
 
+        /// <summary>
+        /// A new task takes the default task template of its type (the installed default, or the one
+        /// the user chose last), as a new field code set does; a template with a wizard is not applied.
+        /// </summary>
+        protected override void Enter()
+        {
+            base.Enter();
+            if (((ITaskCreator)this).CreatorIsActive())
+                new Cyvovo.Novapoint.Tasks.TaskTemplateHelper(this, template => false).SelectDefaultTemplate();
+        }
+
         public override bool CanActivate(ToolActivationArgs args)
         {
             if (!base.CanActivate(args)) return false;
