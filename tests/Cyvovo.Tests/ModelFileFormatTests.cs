@@ -47,6 +47,12 @@ namespace Cyvovo.Tests
                 {
                     Assert.Equal(new[] { "Hall", "Depot" }, Names(written));
                 }
+                // An existing model file chosen is added to.
+                ImportTasks.RunStoredExport(application, configuration, model, "QuadriModel", file, "", null);
+                using (QuadriModel written = QuadriModel.CreateFromExisting(file))
+                {
+                    Assert.Equal(new[] { "Hall", "Depot", "Hall", "Depot" }, Names(written));
+                }
 
                 QuadriModel again = QuadriModel.CreateNew(Path.Combine(folder, "Again" + QuadriModel.FileExtension),
                     new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(folder, "Site.xml") }, QuadriModelCategory.Local);
@@ -65,7 +71,7 @@ namespace Cyvovo.Tests
                     FinishChunkTests.Click(tasks, "FinishRibbonButton");
 
                     Assert.Null(application.ToolManager.ActiveTool);
-                    Assert.Equal(new[] { "Hall", "Depot" }, Names(again));
+                    Assert.Equal(new[] { "Hall", "Depot", "Hall", "Depot" }, Names(again));
                     Assert.Equal("Depot kind", ImportFileTaskAndFeatureToolkit.FeatureSetToList(again.Project.GetCompleteFeatureSet())[1].Attributes.GetAttribute(101).GetValue());
                 }
                 finally
