@@ -128,9 +128,10 @@ namespace Cyvovo.Novapoint.ImportExport.IFC
 
 			// Hide the dialog
 			editor.Visible = false;
-			// With the dialog hidden, the main window is enabled and focused so the point can be
-			// picked in a plan view.
-			app.MainForm.Enabled = true;
+			// With the dialog hidden, the main window and its plan views are enabled and the main window
+			// focused so the point can be picked in a plan view (Mono's modal dialog disables every other
+			// open form, the plan views too, and enables them again only when it closes, not when hidden).
+			foreach (Form form in Application.OpenForms) form.Enabled = true;
 			app.MainForm.Activate();
 
 			app.ToolManager.Activate(tool);//Activate tool. 

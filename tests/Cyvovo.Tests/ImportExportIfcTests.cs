@@ -7,6 +7,7 @@ using Cyvovo.Beldalio.ImportExport.IFC;
 using Cyvovo.Core.FSM;
 using Cyvovo.Core.Math;
 using Cyvovo.Novapoint.Core.UI;
+using Cyvovo.Novapoint.Core.UI.OSG;
 using Cyvovo.Novapoint.ImportExport.IFC;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.UI;
@@ -105,6 +106,85 @@ namespace Cyvovo.Tests
                     editor.Close();
                 }
             });
+        }
+
+        /// <summary>
+        /// In the viewer: a plan window, Export with IFC chosen in its Save format list, its Settings' insertion point page's
+        /// Pick; three clicks in the plan window (the point, north towards the north-east, take them), OK on the settings
+        /// shown again. Notes whether the plan window takes input while the pick runs, and the point and north kept.
+        /// </summary>
+        public class ExportPickJob : ViewerJob
+        {
+            protected override void Run()
+            {
+                Directory.CreateDirectory(Folder);
+                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
+                {
+                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Site" + QuadriModel.FileExtension), new QuadriProjectCreateArgs
+                        { TypeRegistryFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local);
+                    binder.Models.Add(model);
+                    binder.ActiveModel = model;
+                    ApplicationBase.DataManager.CurrentModelSet = binder;
+                    try
+                    {
+                        ModelWindowTests.ModelWindowJob.Click("ViewTab", "ViewNewPlanWindowButton");
+                        Window2D plan = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Window2D>().Single();
+                        ModelWindowTests.ModelWindowJob.Click("TasksTab", "TasksExportButton");
+                        UiRibbonTab tasks = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
+                        var formats = (UiRibbonComboBox)FinishChunkTests.Item(tasks, "FormatList");
+                        formats.SelectedItem = formats.RibbonChunkItems.Single(item => item.Text == "IFC");
+
+                        // The settings, once shown: the insertion point page's Pick (not on the page shown first); shown again: OK.
+                        int shown = 0;
+                        var timer = new Timer { Interval = 100 };
+                        timer.Tick += (sender, e) =>
+                        {
+                            Form editor = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                            if (editor == null || ++shown > 2)
+                                return;
+                            if (shown == 1)
+                            {
+                                // The point and north of an earlier run's stored settings cleared first.
+                                foreach (string box in new[] { "m_txtGX", "m_txtTrueNorth" })
+                                    editor.Controls.Find(box, true).Single().Text = "0";
+                                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(editor.Controls.Find("btSelectInPlanWindow", true).Single(), new object[] { EventArgs.Empty });
+                            }
+                            else
+                                ((Button)typeof(ImExSettingsEditor).GetField("m_buttonSavetoTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editor)).PerformClick();
+                        };
+                        timer.Start();
+                        FinishChunkTests.Item(tasks, "ExportSettingsButton").PerformClick();
+                        bool takesInput = plan.Enabled;
+                        foreach (var at in new[] { new System.Drawing.Point(100, 150), new System.Drawing.Point(200, 50), new System.Drawing.Point(200, 50) })
+                        {
+                            typeof(Control).GetMethod("OnMouseMove", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(plan, new object[] { new MouseEventArgs(MouseButtons.None, 0, at.X, at.Y, 0) });
+                            typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(plan, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+                        }
+                        timer.Dispose();
+                        var export = (ExportProcessComprehensiveTool)ApplicationBase.Instance.ToolManager.ActiveComprehensiveTool;
+                        var options = (WriteOptions)((SaveFileTool)export.FindToolOfType(typeof(SaveFileTool))).Options.WriterOptions;
+                        Result = new[] { takesInput.ToString(), shown.ToString(), options.IfcExportOptions.RefLocX == 0 ? "no point" : "point", options.IfcExportOptions.TrueNorth.ToString("F1") };
+                        ApplicationBase.Instance.ToolManager.CancelActiveTool();
+                    }
+                    finally
+                    {
+                        ApplicationBase.DataManager.CurrentModelSet = null;
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void TheExportSettingsInsertionPointPickTakesThePointAndNorthOfClicksInThePlanWindow()
+        {
+            using (var viewer = new ViewerDomain())
+            {
+                var job = viewer.Create<ExportPickJob>();
+                job.RunWhenShown();
+                viewer.Run();
+                Assert.Null(job.Error);
+                Assert.Equal(new[] { "True", "2", "point", "45.0" }, job.Result);
+            }
         }
 
         /// <summary>Conversion rules of the buildings and their kind between the test catalogue and the IFC catalogue (the same ids).</summary>
