@@ -171,6 +171,26 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void ASurfaceIsShownInThePlanWindowWhereAClickOnItsBoundarySelectsIt()
+        {
+            InPlanWindow((tool, window, model, binder) =>
+            {
+                // A link drawn, then a building's outline (a surface, as Assign Height takes its heights from) around
+                // the window's point (0, 0) below it (the link's start tells where that point lies in the world).
+                Draw(tool, window, -100, 80, 100, 80);
+                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                Point3D start = Assert.Single(Links(model)).GetPointAt(0.0).Value;
+                double x = start.X + 100, y = start.Y - 80;
+                QuadriFeatureItem building = model.Project.GetEmptyFeatureSet().CreateNewFeature(2);
+                new ApplyPolygonGeometryCommand(building, building.FeatureType.SpatialAttributeTypes[0], new Polygon3D { new Point3D(x - 50, y - 50, 10), new Point3D(x + 50, y - 50, 10), new Point3D(x + 50, y + 50, 10), new Point3D(x - 50, y + 50, 10) }).Execute();
+                Click(window, 50, 0);
+                Assert.Equal(building, Assert.Single(SelectManager.Instance.CurrentSelection.AllObjectItems));
+                Click(window, 0, 80);
+                Assert.IsType<QuadriRefLink>(Assert.Single(SelectManager.Instance.CurrentSelection.AllObjectItems));
+            });
+        }
+
+        [Fact]
         public void ALinkDeletedLeavesTheModelToBeSaved()
         {
             InPlanWindow((tool, window, model, binder) =>
@@ -337,3 +357,4 @@ namespace Cyvovo.Tests
         }
     }
 }
+

@@ -313,6 +313,12 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
                                 yield return new KeyValuePair<IObjectItem, double[][]>(feature, line);
                             else if (value is double[] point && point.Length >= 2)
                                 yield return new KeyValuePair<IObjectItem, double[][]>(feature, new[] { point });
+                            else if (value is double[][][] parts)
+                            {
+                                // The model keeps a feature's geometry as its parts (a point, a line, a surface's boundary).
+                                foreach (double[][] part in parts.Where(part => part.Length > 0))
+                                    yield return new KeyValuePair<IObjectItem, double[][]>(feature, part);
+                            }
                         }
                     }
                 }
