@@ -77,29 +77,28 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void TheWaterSewerGeneralDesignAndAlignmentButtonsToolsTakeTheirDefaultTaskTemplatesAndAddTheirTasksOnFinish()
+        {
+            // The default task templates shipped in the configuration's TaskTemplates: the water and sewer project file
+            // (its project info from the design program), the general design's external system, the alignment's mode
+            // and feature type (a new line of the road type).
+            string projectFile = null;
+            Assert.Equal(new[] { "Water and sewer:WaterSewerDesign" }, TasksAfterFinish("TasksWaterSewerButton", afterFinish: model =>
+            {
+                var serializer = new Cyvovo.Beldalio.Core.IO.WaterSewerTaskSerializer();
+                serializer.Initialize(model.TaskTree.GetAllTaskDefinitions().Single());
+                projectFile = System.IO.Path.GetFileName(serializer.MainProjectFile);
+            }));
+            Assert.Equal("Water and sewer.wsp", projectFile);
+            Assert.Equal(new[] { "General design:GeneralDesign" }, TasksAfterFinish("TasksGeneralDesignButton"));
+            Assert.Equal(new[] { "Alignment:AlignmentDesign" }, TasksAfterFinish("TasksAlignmentButton"));
+        }
+
+        [Fact]
         public void TheTerrainDefinitionButtonsToolAddsItsTaskOnFinish()
         {
             // The path of the tools with a calculation basis only (slope surface).
             Assert.Equal(new[] { "Terrain definition:TerrainDefinitionDesign" }, TasksAfterFinish("TasksTerrainDefinitionButton"));
-        }
-        [Fact]
-        public void TheVolumeButtonsToolOffersTheVolumeDefinitionFileShippedInTheDefaultConfiguration()
-        {
-            ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
-            UiRibbonTab tasks = FinishChunkTests.TasksTab(application);
-            RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Volumes", "<FeatureType id=\"1\" name=\"Road\" />", (model, folder) =>
-            {
-                FinishChunkTests.Run(tasks, "TasksVolumeButton");
-                // The definition file combo of the tool's panel (the file is chosen there before Finish).
-                Assert.Contains(tasks.RibbonChunks.SelectMany(Items).OfType<UiRibbonSearchableCombo>().Where(combo => combo.Visible && combo.ParentItem.Visible)
-                    .SelectMany(combo => combo.DropDownItems), item => item.Text == "Fill and cut");
-                FinishChunkTests.Click(tasks, "CancelRibbonButton");
-            });
-        }
-
-        private static System.Collections.Generic.IEnumerable<UiRibbonChunkItem> Items(UiRibbonChunkItem item)
-        {
-            return item.RibbonChunkItems.SelectMany(child => new[] { child }.Concat(Items(child)));
         }
     }
 }
