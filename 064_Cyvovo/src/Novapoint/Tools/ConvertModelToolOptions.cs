@@ -504,7 +504,7 @@ namespace Cyvovo.Novapoint.Tools
             }
         }
 
-        public ICrsData ToCrs { get; set; }
+        public ICrsData ToCrs { get; set; } = new CrsData();
 
         public bool CreateConvertedModelInToCrs
         {
