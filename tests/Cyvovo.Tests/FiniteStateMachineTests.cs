@@ -25,7 +25,7 @@ namespace Cyvovo.Tests
             /// feature toggles on every idle update.</summary>
             public TestApplication()
             {
-                Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+                Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "Norway");
             }
 
             public override void OnStart(CommandLineInterpreter commandLine)

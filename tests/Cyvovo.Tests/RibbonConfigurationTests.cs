@@ -44,7 +44,7 @@ namespace Cyvovo.Tests
             /// feature toggles on every idle update.</summary>
             public TestApplication()
             {
-                Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+                Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "Norway");
             }
 
             /// <summary>As the viewer's, the application has its configuration (its folders: an import writes its log there).</summary>
@@ -92,7 +92,7 @@ namespace Cyvovo.Tests
             public static IDisposable ConfigureModel(ApplicationBase application)
             {
                 if (application != null && application.Environment == null)
-                    application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+                    application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "Norway");
                 // Each configuration read gets a registry of its own, as the viewer's one read at start does: tools
                 // that register their task result providers when made register them once per registry.
                 var registry = new TaskPerformerRegistry();

@@ -32,7 +32,7 @@ namespace Cyvovo.Tests
             }
             if (application.Environment == null)
             {
-                application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "NOR");
+                application.Environment = new NovapointEnvironment(NovapointLicenseModeEnum.ViewerOnly, "0.0", "ENU", "Norway");
             }
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
             XmlDocument configuration = new XmlDocument();

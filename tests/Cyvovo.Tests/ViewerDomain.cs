@@ -34,7 +34,7 @@ namespace Cyvovo.Tests
         /// </summary>
         public void Run(params string[] arguments)
         {
-            var commandLine = new[] { "--language", "ENU", "--config", "NOR", "--detectabnormalshutdown", "off" };
+            var commandLine = new[] { "--language:ENU", "--config:Norway", "--detectabnormalshutdown" };
             m_Domain.ExecuteAssembly(m_Program, commandLine.Concat(arguments).ToArray());
         }
 

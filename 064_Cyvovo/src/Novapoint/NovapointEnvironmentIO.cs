@@ -6,7 +6,7 @@ namespace Cyvovo.Novapoint
     /// <summary>
     /// The language and configuration the program was started with (from the registry or the
     /// command line): the language code (e.g. "ENU", "NOR") gives the user interface culture, and
-    /// the configuration (e.g. "NOR", "US") is the country code.
+    /// the configuration (e.g. "Norway", "US") is the country code.
     /// </summary>
     public class NovapointEnvironmentIO : IEnvironmentIO
     {

@@ -20,7 +20,7 @@ namespace Cyvovo.Novapoint.Core
     /// that the configuration holds (proxy, download folders, clean-up limits).
     /// The installed configuration lies in the Configuration folder beside the program: its Default
     /// folder holds the files every configuration uses, a folder named after the current
-    /// configuration (the country code, e.g. "NOR") the files that differ. The user's copies live
+    /// configuration (the country code, e.g. "Norway") the files that differ. The user's copies live
     /// under the user data folder, in the folder named by the program's version description.
     /// </summary>
     public class NovapointConfiguration : ConfigurationBase, IConfigurationFileManager, IService
@@ -63,7 +63,7 @@ namespace Cyvovo.Novapoint.Core
         public static string DefaultConfigFolder => Path.Combine(AppConfigurationDirectory.FullName, "Default");
 
         /// <summary>
-        /// The installed files of the current configuration (e.g. Configuration\NOR); the default
+        /// The installed files of the current configuration (e.g. Configuration\Norway); the default
         /// folder when the program runs without one or none is installed for it.
         /// </summary>
         public static string CurrentConfigFolder
