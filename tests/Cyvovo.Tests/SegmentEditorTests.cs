@@ -146,13 +146,13 @@ namespace Cyvovo.Tests
                 return ApplicationBase.Instance.ActionManager.Find(button.GetAttribute("ActionID"));
             }
 
-            /// <summary>The segment editor's view, its link sequence editor loaded with <paramref name="link"/>.</summary>
-            protected static SegmentEditorControl OpenEditor(Form host, QuadriRefLink link)
+            /// <summary>The segment editor's view, its link sequence editor loaded with <paramref name="links"/>.</summary>
+            protected static SegmentEditorControl OpenEditor(Form host, params QuadriRefLink[] links)
             {
                 var view = new SegmentEditorView { Dock = DockStyle.Fill };
                 host.Controls.Add(view);
                 var linkSequence = (Cyvovo.Beldalio.Core.UI.SegmentEditor.LinkSequenceControl)view.GetActiveEditor();
-                linkSequence.LoadFrom(new IObjectBase[] { link }, false);
+                linkSequence.LoadFrom(links, false);
                 return linkSequence.Controls.Find("SegmentEditorControl", true).OfType<SegmentEditorControl>().Single();
             }
         }
@@ -164,7 +164,7 @@ namespace Cyvovo.Tests
         private const string UserSettings =
             "<SegmentEditor><Settings currentSetting=\"All features\"><Setting name=\"All features\" /></Settings></SegmentEditor>";
 
-        private static string[] RunInViewer<T>() where T : EditorJob
+        internal static string[] RunInViewer<T>() where T : EditorJob
         {
             string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Cyvovo.Novapoint", "SegmentEditor", "Configuration.xml");
             string saved = File.Exists(settings) ? File.ReadAllText(settings) : null;

@@ -9,6 +9,8 @@ namespace DevExpress.XtraBars.Docking
     {
         private DockingStyle m_dock = DockingStyle.Left;
         private Form m_floatForm;
+        private ResizeEdge m_splitter;
+        private bool m_shown = true;
 
         public DockPanel()
         {
@@ -62,12 +64,86 @@ namespace DevExpress.XtraBars.Docking
                 : style == DockingStyle.Right ? DockStyle.Right : style == DockingStyle.Fill ? DockStyle.Fill : DockStyle.Left;
             var form = DockManager?.Form;
             if (form != null && Parent == null) form.Controls.Add(this);
+            PlaceSplitter();
+        }
+
+        /// <summary>A panel at a side of the form is resized by dragging the strip at its inner edge.</summary>
+        private void PlaceSplitter()
+        {
+            if (base.Dock == DockStyle.Fill || Parent == null || Parent != DockManager?.Form)
+            {
+                m_splitter?.Parent?.Controls.Remove(m_splitter);
+                return;
+            }
+            if (m_splitter == null) m_splitter = new ResizeEdge(this) { Width = 4, Height = 4, Visible = m_shown };
+            m_splitter.Dock = base.Dock;
+            m_splitter.Cursor = base.Dock == DockStyle.Left || base.Dock == DockStyle.Right ? Cursors.VSplit : Cursors.HSplit;
+            if (m_splitter.Parent != Parent) Parent.Controls.Add(m_splitter);
+            // Just in front of the panel, so that it docks after it, at its inner edge.
+            if (Parent.Controls.GetChildIndex(m_splitter) > Parent.Controls.GetChildIndex(this))
+                Parent.Controls.SetChildIndex(m_splitter, Parent.Controls.GetChildIndex(this));
+        }
+
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            PlaceSplitter();
+        }
+
+        /// <summary>The strip shows with the panel as set (Visible reads false while the form is not shown).</summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            base.SetVisibleCore(value);
+            m_shown = value;
+            if (m_splitter != null) m_splitter.Visible = value;
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
             if (e.Button == MouseButtons.Right) DockManager?.ShowPanelMenu(this, e.Location);
+        }
+
+        /// <summary>The strip at a side panel's inner edge: dragging it makes the panel wider or narrower.</summary>
+        private sealed class ResizeEdge : Control
+        {
+            private readonly DockPanel m_panel;
+            private Point m_start;
+            private Size m_startSize;
+            private bool m_dragging;
+
+            public ResizeEdge(DockPanel panel)
+            {
+                m_panel = panel;
+            }
+
+            protected override void OnMouseDown(MouseEventArgs e)
+            {
+                base.OnMouseDown(e);
+                m_dragging = e.Button == MouseButtons.Left;
+                m_start = MousePosition;
+                m_startSize = m_panel.Size;
+            }
+
+            protected override void OnMouseMove(MouseEventArgs e)
+            {
+                base.OnMouseMove(e);
+                if (!m_dragging) return;
+                int dx = MousePosition.X - m_start.X, dy = MousePosition.Y - m_start.Y;
+                switch (Dock)
+                {
+                    case DockStyle.Right: m_panel.Width = Math.Max(Width, m_startSize.Width - dx); break;
+                    case DockStyle.Left: m_panel.Width = Math.Max(Width, m_startSize.Width + dx); break;
+                    case DockStyle.Bottom: m_panel.Height = Math.Max(Height, m_startSize.Height - dy); break;
+                    default: m_panel.Height = Math.Max(Height, m_startSize.Height + dy); break;
+                }
+            }
+
+            protected override void OnMouseUp(MouseEventArgs e)
+            {
+                base.OnMouseUp(e);
+                m_dragging = false;
+            }
         }
     }
 }

@@ -319,6 +319,10 @@ namespace Cyvovo.Novapoint.Core.UI.Grid
         }
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            // A right click opens the grid's menu on the cells selected: Windows Forms' grid leaves the
+            // selection as it is, Mono's would select the cell clicked.
+            if (e.Button == MouseButtons.Right)
+                return;
             m_mousePosInDown = e.Location;
             m_isMouseDown = true;
              if (this.AllowDrop)
