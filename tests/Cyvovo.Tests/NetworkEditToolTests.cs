@@ -28,7 +28,7 @@ namespace Cyvovo.Tests
     {
         /// <summary>Runs the test with the Edit Network button's tool active on a new model of the shipped catalogue,
         /// shown in a plan window, one metre a pixel.</summary>
-        private static void InPlanWindow(Action<NetworkEditTool, Window2D, QuadriModel, Binder> test)
+        private static void InPlanWindow(Action<NetworkEditTool, Window2D, QuadriModel, Binder> test, Action<QuadriModel> before = null)
         {
             ApplicationBase application = RibbonToolsTests.ShippedTools(out XmlDocument configuration);
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "Application.xml");
@@ -41,6 +41,7 @@ namespace Cyvovo.Tests
             RibbonConfigurationTests.TestApplication.OnActiveModel(application, "Roads", catalogue.DocumentElement.InnerXml, (model, folder) =>
             {
                 Binder current = Binder.Current;
+                before?.Invoke(model);
                 var window = (Window2D)NovapointCreator.Instance.OpenNewWindow(application.UI.WindowManager.FindWindowDefinitionByType(typeof(Window2D).FullName), model, "Roads");
                 using (var binder = new Binder(Path.Combine(folder, "Project" + Binder.FileExtension)))
                 using (var host = new Form { ClientSize = new System.Drawing.Size(400, 300) })
@@ -187,6 +188,27 @@ namespace Cyvovo.Tests
                 Assert.Equal(building, Assert.Single(SelectManager.Instance.CurrentSelection.AllObjectItems));
                 Click(window, 0, 80);
                 Assert.IsType<QuadriRefLink>(Assert.Single(SelectManager.Instance.CurrentSelection.AllObjectItems));
+            });
+        }
+
+        [Fact]
+        public void APlanWindowOpenedOnAModelFirstShowsAllItsObjects()
+        {
+            QuadriFeatureItem road = null;
+            InPlanWindow((tool, window, model, binder) =>
+            {
+                // Opened and drawn, the window looks at the road far from the world's origin: a click in its middle picks it.
+                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                window.Show();
+                using (var picture = new System.Drawing.Bitmap(window.ClientSize.Width, window.ClientSize.Height))
+                using (var graphics = System.Drawing.Graphics.FromImage(picture))
+                    typeof(Control).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { new PaintEventArgs(graphics, window.ClientRectangle) });
+                Click(window, window.ClientSize.Width / 2 - 200, 150 - window.ClientSize.Height / 2);
+                Assert.Equal(road, Assert.Single(SelectManager.Instance.CurrentSelection.AllObjectItems));
+            }, model =>
+            {
+                road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
+                new ApplyLineGeometryCommand(road, road.FeatureType.SpatialAttributeTypes[0], new LineString3D(new[] { new Point3D(599000, 6649000, 10), new Point3D(599100, 6649000, 12) })).Execute();
             });
         }
 

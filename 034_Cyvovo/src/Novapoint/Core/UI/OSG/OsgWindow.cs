@@ -44,6 +44,8 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         private Vec3D m_Direction = new Vec3D(0.0, 0.0, -1.0);
         private Vec3D m_Up = new Vec3D(0.0, 1.0, 0.0);
         private double m_Distance = 1.0;
+        private bool m_Opened;
+        private bool m_ZoomToExtentWhenDrawn;
 
         /// <param name="renderTarget">The target the window's objects are drawn into.</param>
         protected OsgWindow(OsgRenderTargetBase renderTarget)
@@ -307,6 +309,9 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         {
             base.OnOpen(e);
             DrawScene();
+            if (!m_Opened)
+                m_ZoomToExtentWhenDrawn = Data.Select(ObjectSetOf).Any(set => set?.BoundingBox != null && set.BoundingBox.IsValid);
+            m_Opened = true;
         }
 
         protected override void OnResize(EventArgs e)
@@ -319,6 +324,12 @@ namespace Cyvovo.Novapoint.Core.UI.OSG
         {
             base.OnPaint(e);
             DrawScene();
+            // As the renderer does with the scene it is opened on: drawn first, the camera looks at all its objects.
+            if (m_ZoomToExtentWhenDrawn)
+            {
+                m_ZoomToExtentWhenDrawn = false;
+                ZoomToExtent();
+            }
             DrawShapes(e.Graphics);
         }
 
