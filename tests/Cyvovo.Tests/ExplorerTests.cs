@@ -114,8 +114,8 @@ namespace Cyvovo.Tests
                             Click(dialog, "InsertButton");
                         });
 
-                        // The model's menu: the tasks dependency graph is drawn, the search box finds a feature by its id,
-                        // the object sizes window opens.
+                        // The model's menu: the tasks dependency graph is drawn (named in a message where no program opens it), the
+                        // search box finds a feature by its id, the object sizes window opens.
                         string graphs = Path.Combine(Path.GetTempPath(), "Contoso", "Graphs");
                         string graph = Path.Combine(graphs, source.ModelId.ToString("B") + "_ModelTasks.svg");
                         File.Delete(graph);
@@ -123,7 +123,8 @@ namespace Cyvovo.Tests
                         Choose(explorer, sourceRow, "Plan");
                         var plan = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Cyvovo.Novapoint.Core.UI.OSG.Window2D>().Single();
                         string window = plan.Text;
-                        Choose(explorer, sourceRow, "Make Tasks Dependency Graph");
+                        var named = new List<string>();
+                        Choose<Form>(explorer, sourceRow, "Make Tasks Dependency Graph", message => { named.Add(message.Text); message.Close(); }, "Graph");
                         int roadId = source.Project.GetEmptyFeatureSet().CreateNewFeature(1).FeatureId;
                         Choose(explorer, sourceRow, "Search for Id");
                         var found = SimpleSearchDialog.Instance.FindObjectDelegate(roadId.ToString()) as QuadriFeatureItem;
@@ -172,7 +173,6 @@ namespace Cyvovo.Tests
                         // a message where no program opens them; with its support flag, a folder's menu shows the folder as JSON.
                         string diff = Path.Combine(Path.GetTempPath(), "QuadriModel" + target.ModelId + ".diff.txt");
                         File.Delete(diff);
-                        var named = new List<string>();
                         Choose<Form>(explorer, targetRow, " Debug: Diff Two Models as JSON", message => { named.Add(message.Text); message.Close(); }, "Diff as JSON");
                         Cyvovo.Novapoint.Novapoint.Instance.SupportFlags = Cyvovo.Beldalio.Forms.BeldalioSupportFlags.SHOW_AS_JSON;
                         Choose<Form>(explorer, designRow, "Show as JSON", message => { named.Add(message.Text); message.Close(); }, "Show as JSON");
@@ -212,7 +212,7 @@ namespace Cyvovo.Tests
                 viewer.Run();
 
                 Assert.True(job.Error == null, job.Error);
-                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "True", "report.txt", "Source", "True", "Diff as JSON,Show as JSON,Write all tasks to a file" }, job.Result);
+                Assert.Equal(new[] { "/", "Design,Project documents root", "False", "True", "True", "Design", "True", "True", "True", "4", "True", "True", "report.txt", "Source", "True", "Graph,Diff as JSON,Show as JSON,Write all tasks to a file" }, job.Result);
             }
         }
     }
