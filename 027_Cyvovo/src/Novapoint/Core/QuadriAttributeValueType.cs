@@ -70,7 +70,6 @@ namespace Cyvovo.Novapoint.Core
         INT_TYPE,
         Int,
         Int32,
-        Integer,
         IntegerType,
         LegalValue,
         Link,
@@ -97,8 +96,9 @@ namespace Cyvovo.Novapoint.Core
         qCITY_OBJECT,
         qLIST,
         qSTRUCT,
-        // Other versions' names of the struct and list types the model gives (qSTRUCT, qLIST).
+        // Other versions' names of the struct, list and integer types the model gives (qSTRUCT, qLIST, INTEGER).
         attrCompoundType = qSTRUCT,
-        attrListType = qLIST
+        attrListType = qLIST,
+        Integer = INTEGER
     }
 }

@@ -332,7 +332,7 @@ namespace Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool
             m_integrators.Add("Cyvovo.Novapoint.Core.UI.SegmentEditor.Tool.PropertyTool", bridge);
 
             bridge = new PropertyEditor.Tool.AddPropertyToolBridge();
-            m_integrators.Add("Cyvovo.Novapoint.Core.UI.PropertyEditor.Tool.AddPropertyTool", bridge);
+            m_integrators.Add("Cyvovo.Beldalio.Core.UI.PropertyEditor.Tool.AddPropertyTool", bridge);
         }
 
         /// <summary>
