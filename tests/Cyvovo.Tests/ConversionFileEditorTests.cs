@@ -202,8 +202,7 @@ namespace Cyvovo.Tests
                 File.Delete(path);
             }
         }
-        [Fact]
-        public void TheConversionRulesButtonHasItsActionAndTheListOfRuleFilesOpensWithItsFilters()
+        private static Cyvovo.Core.Actions.ActionBase ConversionRulesAction()
         {
             Cyvovo.Core.Application.ApplicationBase application = Cyvovo.Core.Application.ApplicationBase.Instance;
             if (application?.UI == null)
@@ -218,7 +217,72 @@ namespace Cyvovo.Tests
                 ribbon = application.UI.RibbonManager.FindRibbon("QuadriViewerRibbon");
             }
             var conversion = ribbon.FindRibbonTab("TasksTab").RibbonChunks.First(c => c.ID == "TasksConversionChunk");
-            Assert.NotNull(conversion.RibbonChunkItems.First(i => i.ID == "TasksConversionRulesButton").Action);
+            return conversion.RibbonChunkItems.First(i => i.ID == "TasksConversionRulesButton").Action;
+        }
+
+        [Fact]
+        public void ANewRuleToTheDefaultCatalogueIsMadeOnOkAndIsOneImportOffers()
+        {
+            Cyvovo.Core.Actions.ActionBase action = ConversionRulesAction();
+            string folder = Cyvovo.Novapoint.Core.NovapointConfiguration.GetUserConversionFolder();
+            Directory.CreateDirectory(folder);
+            string[] before = Directory.GetFiles(folder);
+            Exception failed = null;
+            bool newClicked = false;
+            EventHandler fill = null;
+            fill = (s, e) =>
+            {
+                ConversionFileInfoForm info = Application.OpenForms.OfType<ConversionFileInfoForm>().FirstOrDefault(f => f.Visible);
+                ConversionFiles list = Application.OpenForms.OfType<ConversionFiles>().FirstOrDefault(f => f.Visible);
+                if (info != null)
+                {
+                    try
+                    {
+                        // The DWG catalogue as the source and the default one as the destination, as the user does; OK.
+                        info.Controls.Find("cmbFCSource", true).OfType<ComboBox>().Single().SelectedValue = 9005;
+                        info.Controls.Find("cmbFCDest", true).OfType<ComboBox>().Single().SelectedValue = 1;
+                        info.Controls.Find("btnOK", true).OfType<Button>().Single().PerformClick();
+                    }
+                    catch (Exception exc)
+                    {
+                        failed = exc;
+                        info.DialogResult = DialogResult.Cancel;
+                    }
+                }
+                else if (list != null && !newClicked)
+                {
+                    newClicked = true;
+                    list.Controls.Find("btnNew", true).OfType<Button>().Single().PerformClick();
+                    Application.Idle -= fill;
+                    list.Close();
+                }
+            };
+            Application.Idle += fill;
+            string[] made = new string[0];
+            try
+            {
+                action.Execute();
+                made = Directory.GetFiles(folder).Except(before).ToArray();
+
+                Assert.Null(failed);
+                var rule = new Cyvovo.Novapoint.Core.IO.ConversionFileInfo(made.Single());
+                Assert.Equal(Cyvovo.Novapoint.Core.IO.ConversionFileInfo.CompatibilityEnum.Write, rule.SourceCompatibility);
+                // With no format filter chosen a new rule reads Dwg; Import's rule step asks for rules to the
+                // standard of the model's catalogue.
+                Assert.True(new ConversionFileFilter("Dwg", "Default", null, null).Matches(rule), rule.SourceFormat + " to " + rule.DestinationFormat);
+            }
+            finally
+            {
+                Application.Idle -= fill;
+                foreach (string file in made)
+                    File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void TheConversionRulesButtonHasItsActionAndTheListOfRuleFilesOpensWithItsFilters()
+        {
+            Assert.NotNull(ConversionRulesAction());
 
             using (var list = new ConversionFiles())
             {

@@ -267,7 +267,11 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI
                     new ComboItem(Properties.Resources.ConversionFileInfoForm_UpdateValues_Exact,
                                   ConversionFileInfo.CompatibilityEnum.Exact),
                     new ComboItem(Properties.Resources.ConversionFileInfoForm_UpdateValues_Both,
-                                  ConversionFileInfo.CompatibilityEnum.Both)
+                                  ConversionFileInfo.CompatibilityEnum.Both),
+                    new ComboItem(Properties.Resources.ConversionFileInfoForm_UpdateValues_Read,
+                                  ConversionFileInfo.CompatibilityEnum.Read),
+                    new ComboItem(Properties.Resources.ConversionFileInfoForm_UpdateValues_Write,
+                                  ConversionFileInfo.CompatibilityEnum.Write)
                 };
                 // Display and value members are set before DataSource. They override the
                 // designer's "Filename"/"TypeRegistryId", so SelectedValue holds the enum.

@@ -29,7 +29,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionModel
 
         public string Producer { get; private set; }
 
-        /// <summary>The file format the catalogue describes, when its file names one; else null.</summary>
+        /// <summary>The standard the catalogue's file names: the format of the files and models it describes; else null.</summary>
         public string Format { get; private set; }
 
         /// <summary>The catalogue's file.</summary>
@@ -77,7 +77,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionModel
                         Version = reader.GetAttribute("version"),
                         Owner = reader.GetAttribute("owner"),
                         Producer = reader.GetAttribute("producer"),
-                        Format = reader.GetAttribute("format"),
+                        Format = reader.GetAttribute("standard"),
                         Filename = file
                     };
                 }
@@ -89,10 +89,13 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionModel
             }
         }
 
-        /// <summary>True when the catalogue serves <paramref name="format"/>: it names no format, or that one.</summary>
+        /// <summary>
+        /// True when the catalogue serves <paramref name="format"/>: it names no format, or that one; every
+        /// catalogue serves "QuadriModel", the model whose catalogue gives the format.
+        /// </summary>
         public bool IsFor(string format)
         {
-            return string.IsNullOrEmpty(Format) || string.IsNullOrEmpty(format) || string.Equals(Format, format, StringComparison.OrdinalIgnoreCase);
+            return string.IsNullOrEmpty(Format) || string.IsNullOrEmpty(format) || format == "QuadriModel" || string.Equals(Format, format, StringComparison.OrdinalIgnoreCase);
         }
 
         public override string ToString()

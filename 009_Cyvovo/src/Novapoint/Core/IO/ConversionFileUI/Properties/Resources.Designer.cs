@@ -210,6 +210,24 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileUI.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Read.
+        /// </summary>
+        internal static string ConversionFileInfoForm_UpdateValues_Read {
+            get {
+                return ResourceManager.GetString("ConversionFileInfoForm_UpdateValues_Read", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Write.
+        /// </summary>
+        internal static string ConversionFileInfoForm_UpdateValues_Write {
+            get {
+                return ResourceManager.GetString("ConversionFileInfoForm_UpdateValues_Write", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Error in rename file.
         /// </summary>
         internal static string ConversionFileInfoForm_UpdateValues_Error_in_rename_file {
