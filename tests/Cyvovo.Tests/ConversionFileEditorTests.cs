@@ -176,7 +176,7 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
-        public void AListReadAsNameValuePairsIsKnownByItsTypeAndGivesItsValueAttribute()
+        public void AListReadAsNameValuePairsIsKnownByItsTypeAndGivesItsValueAttributeAndARuleAddedTheNextNumber()
         {
             string path = Path.GetTempFileName();
             try
@@ -196,6 +196,11 @@ namespace Cyvovo.Tests
                 Assert.Equal(1900004, ConversionSetAdapter.GetAttributeValue(1900006));
                 Assert.False(ConversionSetAdapter.IsAttributeNameValueList(1900004));
                 Assert.Equal(1900004, ConversionSetAdapter.GetAttributeValue(1900004));
+
+                // A rule the editor's grid adds (its number left empty) gets the number after those read.
+                System.Data.DataRow added = set.FA2FAs.NewRow();
+                set.FA2FAs.Rows.Add(added);
+                Assert.Equal(1, added["Fa2faId"]);
             }
             finally
             {

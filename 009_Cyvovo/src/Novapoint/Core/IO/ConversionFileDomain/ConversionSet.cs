@@ -312,7 +312,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             internal F2FDataTable()
                 : base("F2F")
             {
-                Columns.Add("F2FId", typeof(int));
+                Columns.Add("F2FId", typeof(int)).AutoIncrement = true;
                 Columns.Add("SourceFeatureTypeId", typeof(int));
                 Columns.Add("DestinationFeatureTypeId", typeof(int));
                 Columns.Add("Active", typeof(bool)).DefaultValue = true;
@@ -545,7 +545,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             internal F2FSourceDataTable()
                 : base("F2FSource")
             {
-                Columns.Add("F2FSourceId", typeof(int));
+                Columns.Add("F2FSourceId", typeof(int)).AutoIncrement = true;
                 Columns.Add("F2FId", typeof(int));
                 Columns.Add("AttributeTypeId", typeof(int));
                 Columns.Add("AttributeType2Id", typeof(int));
@@ -679,7 +679,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             internal F2FDestinationDataTable()
                 : base("F2FDestination")
             {
-                Columns.Add("F2FDestinationId", typeof(int));
+                Columns.Add("F2FDestinationId", typeof(int)).AutoIncrement = true;
                 Columns.Add("F2FId", typeof(int));
                 Columns.Add("DestinationFeatureTypeId", typeof(int));
                 PrimaryKey = new[] { Columns["F2FDestinationId"] };
@@ -747,7 +747,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             internal FA2FAsDataTable()
                 : base("FA2FAs")
             {
-                Columns.Add("Fa2faId", typeof(int));
+                Columns.Add("Fa2faId", typeof(int)).AutoIncrement = true;
                 Columns.Add("SourceFeatureTypeId", typeof(int));
                 Columns.Add("SourceAttributeTypeId", typeof(int));
                 Columns.Add("SourceAttributeType2Id", typeof(int));
@@ -1064,7 +1064,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             internal SA2SAsDataTable()
                 : base("SA2SAs")
             {
-                Columns.Add("Sa2saId", typeof(int));
+                Columns.Add("Sa2saId", typeof(int)).AutoIncrement = true;
                 Columns.Add("SourceFeatureTypeId", typeof(int));
                 Columns.Add("SourceSpatialAttributeTypeId", typeof(int));
                 Columns.Add("DestinationFeatureTypeId", typeof(int));
@@ -1165,7 +1165,7 @@ namespace Cyvovo.Novapoint.Core.IO.ConversionFileDomain
             internal SAShapeAttributeDataTable()
                 : base("SAShapeAttribute")
             {
-                Columns.Add("SAShapeAttributeId", typeof(int));
+                Columns.Add("SAShapeAttributeId", typeof(int)).AutoIncrement = true;
                 Columns.Add("Sa2saId", typeof(int));
                 Columns.Add("ShapeType", typeof(int));
                 Columns.Add("DestinationAttributeTypeId", typeof(int));
