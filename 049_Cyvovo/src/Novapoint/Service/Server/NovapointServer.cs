@@ -250,9 +250,9 @@ namespace Cyvovo.Novapoint.Service.Server
                     }
                 }
             }
-            catch (Exception ex) when (ex is IOException || ex is System.Runtime.Serialization.SerializationException || ex is ObjectDisposedException || ex is InvalidCastException)
+            catch (Exception ex) when (ex is IOException || ex is System.Runtime.Serialization.SerializationException || ex is ObjectDisposedException || ex is InvalidCastException || ex is ArgumentException)
             {
-                // the client left or sent something that is not a command
+                // the client left (its stream closed: not readable) or sent something that is not a command
                 m_log.Debug("Client connection ended", ex);
             }
             finally
