@@ -19,27 +19,13 @@ namespace Cyvovo.Tests
         {
             protected override void Run()
             {
-                Directory.CreateDirectory(Folder);
-                string catalogue = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "Default.xml");
-                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
+                OnDefaultCatalogueModel("Plan", model =>
                 {
-                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Plan" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = catalogue }, QuadriModelCategory.Local);
-                    binder.Models.Add(model);
-                    binder.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = binder;
-                    try
-                    {
-                        UiRibbonTab tasks = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
-                        FinishChunkTests.Run(tasks, "TasksLandUsePlanningButton");
-                        FinishChunkTests.Click(tasks, "FinishRibbonButton");
-                        Result = new[] { ApplicationBase.Instance.Environment.CountryCode }.Concat(model.TaskTree.GetAllTaskDefinitions().Select(t => t.TaskTypeTag)).ToArray();
-                    }
-                    finally
-                    {
-                        ApplicationBase.Instance.ToolManager.CancelActiveTool();
-                        ApplicationBase.DataManager.CurrentModelSet = null;
-                    }
-                }
+                    UiRibbonTab tasks = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
+                    FinishChunkTests.Run(tasks, "TasksLandUsePlanningButton");
+                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                    Result = new[] { ApplicationBase.Instance.Environment.CountryCode }.Concat(model.TaskTree.GetAllTaskDefinitions().Select(t => t.TaskTypeTag)).ToArray();
+                });
             }
         }
 

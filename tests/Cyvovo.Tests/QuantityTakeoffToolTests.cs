@@ -26,16 +26,10 @@ namespace Cyvovo.Tests
         {
             protected override void Run()
             {
-                Directory.CreateDirectory(Folder);
-                string catalogue = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "Default.xml");
                 string report = Path.Combine(Path.GetTempPath(), "_Quantity-report.xlsx");
                 File.Delete(report);
-                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
+                OnDefaultCatalogueModel("Roads", model =>
                 {
-                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = catalogue }, QuadriModelCategory.Local);
-                    binder.Models.Add(model);
-                    binder.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = binder;
                     try
                     {
                         QuadriFeatureItem road = model.Project.GetEmptyFeatureSet().CreateNewFeature(1);
@@ -55,10 +49,8 @@ namespace Cyvovo.Tests
                     finally
                     {
                         File.Delete(report);
-                        ApplicationBase.Instance.ToolManager.CancelActiveTool();
-                        ApplicationBase.DataManager.CurrentModelSet = null;
                     }
-                }
+                });
             }
         }
 

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Application;
+using Cyvovo.Novapoint.Core;
 
 namespace Cyvovo.Tests
 {
@@ -46,6 +48,32 @@ namespace Cyvovo.Tests
                 }
             };
             timer.Start();
+        }
+
+        /// <summary>
+        /// Runs a part of the job on a new local model of the shipped default catalogue, named <paramref name="name"/>, active
+        /// in a binder of the job's folder; then cancels the active tool and lets go of the binder.
+        /// </summary>
+        protected void OnDefaultCatalogueModel(string name, Action<QuadriModel> run)
+        {
+            Directory.CreateDirectory(Folder);
+            string catalogue = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "Default.xml");
+            using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
+            {
+                QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, name + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = catalogue }, QuadriModelCategory.Local);
+                binder.Models.Add(model);
+                binder.ActiveModel = model;
+                ApplicationBase.DataManager.CurrentModelSet = binder;
+                try
+                {
+                    run(model);
+                }
+                finally
+                {
+                    ApplicationBase.Instance.ToolManager.CancelActiveTool();
+                    ApplicationBase.DataManager.CurrentModelSet = null;
+                }
+            }
         }
 
         /// <summary>The job, in the viewer's main window.</summary>

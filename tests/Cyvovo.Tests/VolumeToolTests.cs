@@ -26,14 +26,8 @@ namespace Cyvovo.Tests
         {
             protected override void Run()
             {
-                Directory.CreateDirectory(Folder);
-                string catalogue = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "Default.xml");
-                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
+                OnDefaultCatalogueModel("Terrain", model =>
                 {
-                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Terrain" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = catalogue }, QuadriModelCategory.Local);
-                    binder.Models.Add(model);
-                    binder.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = binder;
                     var timer = new Timer { Interval = 50 };
                     try
                     {
@@ -74,10 +68,8 @@ namespace Cyvovo.Tests
                     finally
                     {
                         timer.Dispose();
-                        ApplicationBase.Instance.ToolManager.CancelActiveTool();
-                        ApplicationBase.DataManager.CurrentModelSet = null;
                     }
-                }
+                });
             }
         }
 
