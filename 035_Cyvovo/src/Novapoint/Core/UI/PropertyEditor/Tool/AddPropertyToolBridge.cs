@@ -7,7 +7,8 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.Tool
 {
     /// <summary>
     /// How the segment editor works with the add property tool: the tool's object tool is found by its class name,
-    /// its features are edited in the feature editor, on today's date.
+    /// its features edited on today's date. The tool has its own view (the property editor), so the segment editor
+    /// keeps the editor it shows: in its link sequence editor features are added on the segments of the links.
     /// </summary>
     public class AddPropertyToolBridge : NetworkToolBridgeBase
     {
@@ -16,14 +17,6 @@ namespace Cyvovo.Novapoint.Core.UI.PropertyEditor.Tool
             get
             {
                 return "AddPropertyTool";
-            }
-        }
-
-        public override ActivateControl RequireEditor
-        {
-            get
-            {
-                return ActivateControl.FeatureControl;
             }
         }
 
