@@ -190,8 +190,6 @@ namespace Cyvovo.Tests
             ImportExportProcessTests.ShippedAdapters();
             var client = new BrimetoConnectServiceClient(new BrimetoIdentityAuthenticationService(), new BrimetoDataService(new Uri("http://localhost:8095/connect/api/")));
             ApplicationBase.DataManager.ConnectionServiceClients.Add(client);
-            // The file dialog moves the current folder to the file's, which the test deletes: the runner's relative paths need it back.
-            string current = Environment.CurrentDirectory;
             try
             {
                 WithTool("Cyvovo.Novapoint.Extensions.EDS.Tools.ReferenceModelTool", items =>
@@ -201,38 +199,10 @@ namespace Cyvovo.Tests
                     QuadriModel.InstallTypeRegistry(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "KOF.xml"), "Qg4", "Novapoint", false, false);
                     string file = Path.Combine(Path.GetDirectoryName(model.FileName), "Survey.kof");
                     File.WriteAllLines(file, new[] { "-05 PPPPPPPPPP KKKKKKKK XXXXXXXX.XXX YYYYYYY.YYY ZZZZ.ZZZ", " 05 P1         2000     6649000.125  599000.250   12.500" });
+                    // The open dialog: the file's type and name chosen, Open clicked; the coordinate system check after it confirmed.
                     string shown = null;
-                    bool opened = false;
-                    var timer = new Timer { Interval = 50 };
-                    timer.Tick += (sender, e) =>
-                    {
-                        // The open dialog (a form of Mono's file dialog): the file's type and name chosen, Open clicked; the
-                        // coordinate system check after it confirmed; any other form (a message) is closed, failing the test.
-                        Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                        if (dialog is NewCrsValidationForm)
-                        {
-                            timer.Stop();
-                            ((Button)dialog.Controls.Find("m_OkButton", true).Single()).PerformClick();
-                        }
-                        else if (dialog != null && dialog.GetType().Name != "DialogForm")
-                        {
-                            timer.Stop();
-                            shown = dialog.Text + ": " + string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
-                            dialog.Close();
-                        }
-                        else if (dialog != null && !opened)
-                        {
-                            opened = true;
-                            Control[] all = dialog.Controls.Cast<Control>().ToArray();
-                            ComboBox types = all.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDownList);
-                            types.SelectedIndex = types.Items.Cast<object>().ToList().FindIndex(type => type.ToString().StartsWith("KOF"));
-                            all.OfType<ComboBox>().First(box => box.GetType() == typeof(ComboBox) && box.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
-                            all.OfType<Button>().First(button => button.Text.Replace("&", "") == "Open").PerformClick();
-                        }
-                    };
-                    timer.Start();
-                    items.OfType<UiRibbonButton>().Last(button => button.Text.StartsWith("Select files")).PerformClick();
-                    timer.Dispose();
+                    ServerExplorerTests.ServerExplorerJob.Answering<NewCrsValidationForm>(crs => ((Button)crs.Controls.Find("m_OkButton", true).Single()).PerformClick(),
+                        () => shown = ViewerJob.AnsweringFileDialog(file, "Open", () => items.OfType<UiRibbonButton>().Last(button => button.Text.StartsWith("Select files")).PerformClick(), "KOF"));
                     Assert.Null(shown);
                     UiRibbonToolManager.FinishComprehensiveAction.Execute();
 
@@ -242,7 +212,6 @@ namespace Cyvovo.Tests
             }
             finally
             {
-                Environment.CurrentDirectory = current;
                 ApplicationBase.DataManager.ConnectionServiceClients.Remove(client);
             }
         }

@@ -199,16 +199,13 @@ namespace Cyvovo.Tests
                 ImportTasks.RunStoredExport(application, configuration, model, "Geopackage", file, rules, "<Gpkg><FeatureCatalog fcId=\"190001\" /></Gpkg>");
 
                 // A stored import task of the file and the rules back, run by the Import button's tool into another model, and Finish.
-                QuadriModel again = NewModel(new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(folder, "Survey.xml") });
-                binder.Models.Add(again);
-                binder.ActiveModel = again;
                 string back = Path.Combine(folder, "GpkgToSurvey.xml");
                 File.WriteAllText(back, "<ConversionFile name=\"GPKG to Survey\" sourceFormat=\"Geopackage\" destinationFormat=\"Geopackage\"><Feature2FeatureTable>" +
                     "<F2FTableEntry desFeatureTypeId=\"1\"><SourceFeatureTypeId>1</SourceFeatureTypeId></F2FTableEntry>" +
                     "<F2FTableEntry desFeatureTypeId=\"2\"><SourceFeatureTypeId>2</SourceFeatureTypeId></F2FTableEntry></Feature2FeatureTable>" +
                     "<FeatureAttribute2FeatureAttributeTable>" + ImportTasks.AttributeRule(1, 1001, 101) + ImportTasks.AttributeRule(1, 1002, 103) + ImportTasks.AttributeRule(2, 2001, 201) + "</FeatureAttribute2FeatureAttributeTable>" +
                     "<SpatialAttribute2SpatialAttributeTable>" + SpatialRule(1, 1003, 102) + SpatialRule(2, 2002, 202) + "</SpatialAttribute2SpatialAttributeTable></ConversionFile>");
-                try
+                ImportTasks.InAnotherModel(application, binder, Path.Combine(folder, "Survey.xml"), again =>
                 {
                     ImportTasks.RunStored(application, tasks, again, "Geopackage", file, back);
                     List<QuadriFeatureItem> imported = ImportFileTaskAndFeatureToolkit.FeatureSetToList(again.Project.GetCompleteFeatureSet());
@@ -225,12 +222,7 @@ namespace Cyvovo.Tests
                         column.CommandText = "SELECT type FROM pragma_table_info('Point') WHERE name = 'Number'";
                         Assert.Equal("INTEGER", column.ExecuteScalar());
                     }
-                }
-                finally
-                {
-                    application.ToolManager.CancelActiveTool();
-                }
-                m_Models.ForEach(m => m.Dispose());
+                });
             });
         }
 

@@ -93,13 +93,9 @@ namespace Cyvovo.Tests
                     written.Load(file);
                     Assert.Equal(new[] { "Marker", "Kerb" }, written.DocumentElement.SelectNodes("//*[namespace-uri()='urn:test:survey' and (local-name()='Marker' or local-name()='Kerb')]").OfType<XmlElement>().Select(e => e.LocalName));
 
-                    QuadriModel again = QuadriModel.CreateNew(Path.Combine(folder, "Again" + QuadriModel.FileExtension),
-                        new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(folder, "Survey.xml") }, QuadriModelCategory.Local);
-                    binder.Models.Add(again);
-                    binder.ActiveModel = again;
                     string back = Path.Combine(folder, "GmlToSurvey.xml");
                     File.WriteAllText(back, Rules("GML to survey", " sourceFormat=\"GML\" destinationFormat=\"GML\"", ids, new[] { 1, 101, 102, 2, 201, 202 }));
-                    try
+                    ImportTasks.InAnotherModel(application, binder, Path.Combine(folder, "Survey.xml"), again =>
                     {
                         ImportTasks.RunStored(application, tasks, again, "GML", file, back);
                         List<QuadriFeatureItem> imported = ImportFileTaskAndFeatureToolkit.FeatureSetToList(again.Project.GetCompleteFeatureSet());
@@ -107,12 +103,7 @@ namespace Cyvovo.Tests
                         Assert.Equal("2000", imported[0].Attributes.GetAttribute(101).GetValue());
                         Assert.Equal(new Point3D(599000.25, 6649000.125, 12.5), imported[0].GetPoint3DFromSpatialAttribute(102));
                         Assert.Equal(centre, imported[1].GetCurve3DFromSpatialAttribute(202));
-                    }
-                    finally
-                    {
-                        application.ToolManager.CancelActiveTool();
-                        again.Dispose();
-                    }
+                    });
                 }
                 finally
                 {

@@ -51,24 +51,15 @@ namespace Cyvovo.Tests
                 ImportTasks.RunStoredExport(application, configuration, model, "IFC", file, rules, null);
                 Assert.Contains("FILE_SCHEMA(('IFC2X3'));", File.ReadAllLines(file));
 
-                QuadriModel again = QuadriModel.CreateNew(Path.Combine(folder, "Again" + QuadriModel.FileExtension),
-                    new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(folder, "Site.xml") }, QuadriModelCategory.Local);
-                binder.Models.Add(again);
-                binder.ActiveModel = again;
                 string back = Path.Combine(folder, "IfcToSite.xml");
                 File.WriteAllText(back, Rules("IFC to site", " sourceFormat=\"IFC\" destinationFormat=\"IFC\""));
-                try
+                ImportTasks.InAnotherModel(application, binder, Path.Combine(folder, "Site.xml"), again =>
                 {
                     ImportTasks.RunStored(application, tasks, again, "IFC", file, back);
                     var imported = ImportFileTaskAndFeatureToolkit.FeatureSetToList(again.Project.GetCompleteFeatureSet());
                     Assert.Equal(new[] { "Hall", "Depot 'B'" }, imported.Select(f => f.Name));
                     Assert.Equal("Storage", imported[1].Attributes.GetAttribute(101).GetValue());
-                }
-                finally
-                {
-                    application.ToolManager.CancelActiveTool();
-                    again.Dispose();
-                }
+                });
             });
         }
 

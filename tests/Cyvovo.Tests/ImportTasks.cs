@@ -28,6 +28,27 @@ namespace Cyvovo.Tests
             return binder;
         }
 
+        /// <summary>
+        /// Runs <paramref name="import"/> on another model of the <paramref name="catalogue"/>, added to the binder and made its
+        /// active model (an import into another model of the project); then cancels the active tool and disposes the model.
+        /// </summary>
+        public static void InAnotherModel(ApplicationBase application, Binder binder, string catalogue, Action<QuadriModel> import)
+        {
+            QuadriModel again = QuadriModel.CreateNew(Path.Combine(Path.GetDirectoryName(catalogue), "Again" + QuadriModel.FileExtension),
+                new QuadriProjectCreateArgs { TypeRegistryFileName = catalogue }, QuadriModelCategory.Local);
+            binder.Models.Add(again);
+            binder.ActiveModel = again;
+            try
+            {
+                import(again);
+            }
+            finally
+            {
+                application.ToolManager.CancelActiveTool();
+                again.Dispose();
+            }
+        }
+
         /// <summary>Stores an import task of the file in the format by the rules in the model's task tree and runs it by the Import button's tool and the Tasks tab's Finish.</summary>
         public static void RunStored(ApplicationBase application, UiRibbonTab tasks, QuadriModel model, string format, string file, string rules)
         {

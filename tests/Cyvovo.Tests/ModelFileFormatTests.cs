@@ -54,11 +54,7 @@ namespace Cyvovo.Tests
                     Assert.Equal(new[] { "Hall", "Depot", "Hall", "Depot" }, Names(written));
                 }
 
-                QuadriModel again = QuadriModel.CreateNew(Path.Combine(folder, "Again" + QuadriModel.FileExtension),
-                    new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(folder, "Site.xml") }, QuadriModelCategory.Local);
-                binder.Models.Add(again);
-                binder.ActiveModel = again;
-                try
+                ImportTasks.InAnotherModel(application, binder, Path.Combine(folder, "Site.xml"), again =>
                 {
                     FinishChunkTests.Run(tasks, "TasksImportButton");
                     // Open file: what its button does once its dialog gave the model file, of the model file type chosen there.
@@ -73,12 +69,7 @@ namespace Cyvovo.Tests
                     Assert.Null(application.ToolManager.ActiveTool);
                     Assert.Equal(new[] { "Hall", "Depot", "Hall", "Depot" }, Names(again));
                     Assert.Equal("Depot kind", ImportFileTaskAndFeatureToolkit.FeatureSetToList(again.Project.GetCompleteFeatureSet())[1].Attributes.GetAttribute(101).GetValue());
-                }
-                finally
-                {
-                    application.ToolManager.CancelActiveTool();
-                    again.Dispose();
-                }
+                });
             });
         }
     }

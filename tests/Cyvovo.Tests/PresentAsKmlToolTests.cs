@@ -83,35 +83,18 @@ namespace Cyvovo.Tests
                         Application.DoEvents();
 
                         string output = Path.Combine(Folder, "Points.kml");
-                        string shown = null;
-                        var timer = new Timer { Interval = 50 };
-                        timer.Tick += (sender, e) =>
+                        ToolBase tool = null;
+                        string shown = ViewerJob.AnsweringFileDialog(output, "Save", () =>
                         {
-                            // The save dialog (a form of Mono's file dialog); any other form (a message) is closed, failing the test.
-                            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                            if (dialog == null)
-                                return;
-                            timer.Stop();
-                            if (dialog.GetType().Name != "DialogForm")
-                            {
-                                shown = dialog.Text + ": " + string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
-                                dialog.Close();
-                                return;
-                            }
-                            Control[] all = dialog.Controls.Cast<Control>().ToArray();
-                            all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = output;
-                            all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
-                        };
-                        timer.Start();
-                        ModelWindowTests.ModelWindowJob.Click("TasksTab", "TasksPresentAsKmlButton");
-                        ToolBase tool = ApplicationBase.Instance.ToolManager.ActiveTool;
-                        // The finish chunk's Finish: the tool confirms asynchronously, on the window thread.
-                        ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab")
-                            .RibbonChunks.OfType<FinishChunk>().First().FinishButton.PerformClick();
-                        DateTime end = DateTime.Now.AddSeconds(30);
-                        while (tool.IsActive && DateTime.Now < end)
-                            Application.DoEvents();
-                        timer.Dispose();
+                            ModelWindowTests.ModelWindowJob.Click("TasksTab", "TasksPresentAsKmlButton");
+                            tool = ApplicationBase.Instance.ToolManager.ActiveTool;
+                            // The finish chunk's Finish: the tool confirms asynchronously, on the window thread.
+                            ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab")
+                                .RibbonChunks.OfType<FinishChunk>().First().FinishButton.PerformClick();
+                            DateTime end = DateTime.Now.AddSeconds(30);
+                            while (tool.IsActive && DateTime.Now < end)
+                                Application.DoEvents();
+                        });
 
                         var saved = new KMLTaskSerializer();
                         saved.Initialize(model.TaskTree.TaskIndex.All.OfType<QuadriTaskDefinition>().Single());

@@ -179,33 +179,9 @@ namespace Cyvovo.Tests
                     choose(tool, plan);
 
                     string output = Path.Combine(folder, fileName);
-                    string shown = null;
-                    var timer = new Timer { Interval = 50 };
-                    timer.Tick += (sender, e) =>
-                    {
-                        // The save dialog (a form of Mono's file dialog); any other form (a message) is closed, failing the test.
-                        Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                        if (dialog == null)
-                            return;
-                        timer.Stop();
-                        if (dialog.GetType().Name != "DialogForm")
-                        {
-                            shown = dialog.Text + ": " + string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
-                            dialog.Close();
-                            return;
-                        }
-                        Control[] all = dialog.Controls.Cast<Control>().ToArray();
-                        all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = output;
-                        all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
-                    };
-                    timer.Start();
-                    // The file dialog moves the current folder to the file's: the runner's relative paths need it back.
-                    string current = Environment.CurrentDirectory;
                     // The finish chunk's Finish (its button's action).
                     Assert.True(UiRibbonToolManager.FinishComprehensiveAction.IsAllowedToRun());
-                    UiRibbonToolManager.FinishComprehensiveAction.Execute();
-                    Environment.CurrentDirectory = current;
-                    timer.Dispose();
+                    string shown = ViewerJob.AnsweringFileDialog(output, "Save", () => UiRibbonToolManager.FinishComprehensiveAction.Execute());
                     Assert.Null(shown);
 
                     Assert.Null(application.ToolManager.ActiveTool);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Application;
@@ -74,6 +75,52 @@ namespace Cyvovo.Tests
                     ApplicationBase.DataManager.CurrentModelSet = null;
                 }
             }
+        }
+
+        /// <summary>
+        /// Runs <paramref name="act"/>, answering the first modal form it shows: Mono's file dialog is given the
+        /// <paramref name="file"/> (of the file type whose name starts with <paramref name="type"/>, where one is given)
+        /// and its <paramref name="button"/> clicked; any other form (a message) is closed. The file dialog moves the
+        /// current folder to the file's: it is put back (the test runner's relative paths need it). Gives back what the
+        /// other form showed, or null.
+        /// </summary>
+        internal static string AnsweringFileDialog(string file, string button, Action act, string type = null)
+        {
+            string shown = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                if (dialog.GetType().Name != "DialogForm")
+                {
+                    shown = dialog.Text + ": " + string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
+                    dialog.Close();
+                    return;
+                }
+                Control[] all = dialog.Controls.Cast<Control>().ToArray();
+                if (type != null)
+                {
+                    ComboBox types = all.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDownList);
+                    types.SelectedIndex = types.Items.Cast<object>().ToList().FindIndex(item => item.ToString().StartsWith(type));
+                }
+                all.OfType<ComboBox>().First(box => box.GetType() == typeof(ComboBox) && box.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
+                all.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+            };
+            string current = Environment.CurrentDirectory;
+            timer.Start();
+            try
+            {
+                act();
+            }
+            finally
+            {
+                timer.Dispose();
+                Environment.CurrentDirectory = current;
+            }
+            return shown;
         }
 
         /// <summary>The job, in the viewer's main window.</summary>
