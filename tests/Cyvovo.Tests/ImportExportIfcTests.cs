@@ -108,60 +108,46 @@ namespace Cyvovo.Tests
         {
             protected override void Run()
             {
-                Directory.CreateDirectory(Folder);
-                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
+                OnModel(ShippedCatalogue("KOF"), "Site", model =>
                 {
-                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Site" + QuadriModel.FileExtension), new QuadriProjectCreateArgs
-                        { TypeRegistryFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local);
-                    binder.Models.Add(model);
-                    binder.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = binder;
-                    try
-                    {
-                        ModelWindowTests.ModelWindowJob.Click("ViewTab", "ViewNewPlanWindowButton");
-                        Window2D plan = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Window2D>().Single();
-                        ModelWindowTests.ModelWindowJob.Click("TasksTab", "TasksExportButton");
-                        UiRibbonTab tasks = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
-                        var formats = (UiRibbonComboBox)FinishChunkTests.Item(tasks, "FormatList");
-                        formats.SelectedItem = formats.RibbonChunkItems.Single(item => item.Text == "IFC");
+                    ModelWindowTests.ModelWindowJob.Click("ViewTab", "ViewNewPlanWindowButton");
+                    Window2D plan = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Window2D>().Single();
+                    ModelWindowTests.ModelWindowJob.Click("TasksTab", "TasksExportButton");
+                    UiRibbonTab tasks = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
+                    var formats = (UiRibbonComboBox)FinishChunkTests.Item(tasks, "FormatList");
+                    formats.SelectedItem = formats.RibbonChunkItems.Single(item => item.Text == "IFC");
 
-                        // The settings, once shown: the insertion point page's Pick (not on the page shown first); shown again: OK.
-                        int shown = 0;
-                        var timer = new Timer { Interval = 100 };
-                        timer.Tick += (sender, e) =>
-                        {
-                            Form editor = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
-                            if (editor == null || ++shown > 2)
-                                return;
-                            if (shown == 1)
-                            {
-                                // The point and north of an earlier run's stored settings cleared first.
-                                foreach (string box in new[] { "m_txtGX", "m_txtTrueNorth" })
-                                    editor.Controls.Find(box, true).Single().Text = "0";
-                                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(editor.Controls.Find("btSelectInPlanWindow", true).Single(), new object[] { EventArgs.Empty });
-                            }
-                            else
-                                ((Button)typeof(ImExSettingsEditor).GetField("m_buttonSavetoTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editor)).PerformClick();
-                        };
-                        timer.Start();
-                        FinishChunkTests.Item(tasks, "ExportSettingsButton").PerformClick();
-                        bool takesInput = plan.Enabled;
-                        foreach (var at in new[] { new System.Drawing.Point(100, 150), new System.Drawing.Point(200, 50), new System.Drawing.Point(200, 50) })
-                        {
-                            typeof(Control).GetMethod("OnMouseMove", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(plan, new object[] { new MouseEventArgs(MouseButtons.None, 0, at.X, at.Y, 0) });
-                            typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(plan, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
-                        }
-                        timer.Dispose();
-                        var export = (ExportProcessComprehensiveTool)ApplicationBase.Instance.ToolManager.ActiveComprehensiveTool;
-                        var options = (WriteOptions)((SaveFileTool)export.FindToolOfType(typeof(SaveFileTool))).Options.WriterOptions;
-                        Result = new[] { takesInput.ToString(), shown.ToString(), options.IfcExportOptions.RefLocX == 0 ? "no point" : "point", options.IfcExportOptions.TrueNorth.ToString("F1") };
-                        ApplicationBase.Instance.ToolManager.CancelActiveTool();
-                    }
-                    finally
+                    // The settings, once shown: the insertion point page's Pick (not on the page shown first); shown again: OK.
+                    int shown = 0;
+                    var timer = new Timer { Interval = 100 };
+                    timer.Tick += (sender, e) =>
                     {
-                        ApplicationBase.DataManager.CurrentModelSet = null;
+                        Form editor = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                        if (editor == null || ++shown > 2)
+                            return;
+                        if (shown == 1)
+                        {
+                            // The point and north of an earlier run's stored settings cleared first.
+                            foreach (string box in new[] { "m_txtGX", "m_txtTrueNorth" })
+                                editor.Controls.Find(box, true).Single().Text = "0";
+                            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(editor.Controls.Find("btSelectInPlanWindow", true).Single(), new object[] { EventArgs.Empty });
+                        }
+                        else
+                            ((Button)typeof(ImExSettingsEditor).GetField("m_buttonSavetoTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(editor)).PerformClick();
+                    };
+                    timer.Start();
+                    FinishChunkTests.Item(tasks, "ExportSettingsButton").PerformClick();
+                    bool takesInput = plan.Enabled;
+                    foreach (var at in new[] { new System.Drawing.Point(100, 150), new System.Drawing.Point(200, 50), new System.Drawing.Point(200, 50) })
+                    {
+                        typeof(Control).GetMethod("OnMouseMove", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(plan, new object[] { new MouseEventArgs(MouseButtons.None, 0, at.X, at.Y, 0) });
+                        typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(plan, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
                     }
-                }
+                    timer.Dispose();
+                    var export = (ExportProcessComprehensiveTool)ApplicationBase.Instance.ToolManager.ActiveComprehensiveTool;
+                    var options = (WriteOptions)((SaveFileTool)export.FindToolOfType(typeof(SaveFileTool))).Options.WriterOptions;
+                    Result = new[] { takesInput.ToString(), shown.ToString(), options.IfcExportOptions.RefLocX == 0 ? "no point" : "point", options.IfcExportOptions.TrueNorth.ToString("F1") };
+                });
             }
         }
 

@@ -55,12 +55,8 @@ namespace Cyvovo.Tests
         {
             protected override void Run()
             {
-                Directory.CreateDirectory(Folder);
-                string shipped = AppDomain.CurrentDomain.BaseDirectory;
-                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
+                OnModel(ShippedCatalogue("KOF"), "Points", model =>
                 {
-                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Points" + QuadriModel.FileExtension),
-                        new QuadriProjectCreateArgs { TypeRegistryFileName = Path.Combine(shipped, "Configuration", "Default", "FeatureCatalogs", "KOF.xml") }, QuadriModelCategory.Local);
                     model.Project.CRS.SetEqual(new CrsData(25832, 5941, 0, "EPSG"));
                     string kof = Path.Combine(Folder, "points.kof");
                     File.WriteAllLines(kof, new[] { " 05 P1         2000     6650050.000  600050.000   123.000", " 09_91", " 05 L1         3100     6650000.000  600000.000   123.400", " 05 L2         3100     6650100.000  600100.000   124.400", " 09_99" });
@@ -70,47 +66,38 @@ namespace Cyvovo.Tests
                     ImExFormatAdapterOptionsBase readOptions = kofAdapter.CreateReaderOptions();
                     readOptions.FileInfo = new FileInfo(kof);
                     reader.Read(readOptions);
-                    binder.Models.Add(model);
-                    binder.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = binder;
-                    try
-                    {
-                        // The plan view: View > Plan, its tab chosen.
-                        ModelWindowTests.ModelWindowJob.Click("ViewTab", "ViewNewPlanWindowButton");
-                        Window2D plan = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Window2D>().Single();
-                        var page = (TabPage)plan.Parent;
-                        ((TabControl)page.Parent).SelectedTab = page;
-                        Application.DoEvents();
 
-                        string output = Path.Combine(Folder, "Points.kml");
-                        ToolBase tool = null;
-                        string shown = ViewerJob.AnsweringFileDialog(output, "Save", () =>
-                        {
-                            ModelWindowTests.ModelWindowJob.Click("TasksTab", "TasksPresentAsKmlButton");
-                            tool = ApplicationBase.Instance.ToolManager.ActiveTool;
-                            // The finish chunk's Finish: the tool confirms asynchronously, on the window thread.
-                            ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab")
-                                .RibbonChunks.OfType<FinishChunk>().First().FinishButton.PerformClick();
-                            DateTime end = DateTime.Now.AddSeconds(30);
-                            while (tool.IsActive && DateTime.Now < end)
-                                Application.DoEvents();
-                        });
+                    // The plan view: View > Plan, its tab chosen.
+                    ModelWindowTests.ModelWindowJob.Click("ViewTab", "ViewNewPlanWindowButton");
+                    Window2D plan = ApplicationBase.Instance.UI.WindowManager.Windows.OfType<Window2D>().Single();
+                    var page = (TabPage)plan.Parent;
+                    ((TabControl)page.Parent).SelectedTab = page;
+                    Application.DoEvents();
 
-                        var saved = new KMLTaskSerializer();
-                        saved.Initialize(model.TaskTree.TaskIndex.All.OfType<QuadriTaskDefinition>().Single());
-                        var document = new XmlDocument();
-                        document.Load(output);
-                        var kml = new XmlNamespaceManager(document.NameTable);
-                        kml.AddNamespace("k", "http://www.opengis.net/kml/2.2");
-                        Result = new[] { tool.GetType().Name, shown, tool.IsActive.ToString(), saved.OutputKmlFile == output ? "kept" : saved.OutputKmlFile, saved.PlanView,
-                            document.SelectSingleNode("//k:Placemark/k:LineString/k:coordinates", kml).InnerText.Trim(),
-                            document.SelectSingleNode("//k:Placemark[k:name='P1']/k:Point/k:coordinates", kml)?.InnerText.Trim() };
-                    }
-                    finally
+                    string output = Path.Combine(Folder, "Points.kml");
+                    ToolBase tool = null;
+                    string shown = AnsweringFileDialog(output, "Save", () =>
                     {
-                        ApplicationBase.DataManager.CurrentModelSet = null;
-                    }
-                }
+                        ModelWindowTests.ModelWindowJob.Click("TasksTab", "TasksPresentAsKmlButton");
+                        tool = ApplicationBase.Instance.ToolManager.ActiveTool;
+                        // The finish chunk's Finish: the tool confirms asynchronously, on the window thread.
+                        ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab")
+                            .RibbonChunks.OfType<FinishChunk>().First().FinishButton.PerformClick();
+                        DateTime end = DateTime.Now.AddSeconds(30);
+                        while (tool.IsActive && DateTime.Now < end)
+                            Application.DoEvents();
+                    });
+
+                    var saved = new KMLTaskSerializer();
+                    saved.Initialize(model.TaskTree.TaskIndex.All.OfType<QuadriTaskDefinition>().Single());
+                    var document = new XmlDocument();
+                    document.Load(output);
+                    var kml = new XmlNamespaceManager(document.NameTable);
+                    kml.AddNamespace("k", "http://www.opengis.net/kml/2.2");
+                    Result = new[] { tool.GetType().Name, shown, tool.IsActive.ToString(), saved.OutputKmlFile == output ? "kept" : saved.OutputKmlFile, saved.PlanView,
+                        document.SelectSingleNode("//k:Placemark/k:LineString/k:coordinates", kml).InnerText.Trim(),
+                        document.SelectSingleNode("//k:Placemark[k:name='P1']/k:Point/k:coordinates", kml)?.InnerText.Trim() };
+                });
             }
         }
 

@@ -29,52 +29,40 @@ namespace Cyvovo.Tests
                 string registryFile = Path.Combine(Folder, "Roads.xml");
                 File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Roads\" standard=\"Test\" owner=\"Qg4\" producer=\"RoadDesignToolTests\">" +
                     "<FeatureType id=\"1\" name=\"Road\"><AttributeType id=\"104\" name=\"Centre line\" spatialType=\"3\" /></FeatureType></TypeRegistry>");
-                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
+                OnModel(registryFile, "Roads", model =>
                 {
-                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Roads" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
-                    binder.Models.Add(model);
-                    binder.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = binder;
-                    try
+                    model.Project.GetEmptyFeatureSet().CreateNewFeature(1).Name = "Main road";
+                    UiRibbonTab tasks = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
+                    FinishChunkTests.Run(tasks, "TasksRoadButton");
+                    ExportSelectionTests.ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true, first: true);
+                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                    QuadriTaskDefinition road = model.TaskTree.GetAllTaskDefinitions().Last();
+                    var serializer = new RoadTaskSerializer();
+                    serializer.Initialize(road);
+                    string version = serializer.Version.ToString();
+
+                    // Bridge and Tunnel on the road task chosen in their Road reference list.
+                    foreach (string button in new[] { "TasksBridgeButton", "TasksTunnelButton" })
                     {
-                        model.Project.GetEmptyFeatureSet().CreateNewFeature(1).Name = "Main road";
-                        UiRibbonTab tasks = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
-                        FinishChunkTests.Run(tasks, "TasksRoadButton");
+                        FinishChunkTests.Run(tasks, button);
+                        // The tool's panel stands in the Design chunk and in a Road reference chunk of its own.
+                        UiRibbonSearchableCombo roads = tasks.RibbonChunks.SelectMany(Items).OfType<UiRibbonSearchableCombo>()
+                            .First(combo => combo.Visible && combo.ParentItem.Visible && combo.DropDownItems.Count > 0);
+                        roads.SelectedItem = roads.DropDownItems.Single(item => item.Text == road.Name);
+                        FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                    }
+
+                    // Railway and Waterway, on the road chosen as their calculation basis, build in a temporary task too.
+                    foreach (string button in new[] { "TasksRailwayButton", "TasksWaterwayButton" })
+                    {
+                        FinishChunkTests.Run(tasks, button);
                         ExportSelectionTests.ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true, first: true);
                         FinishChunkTests.Click(tasks, "FinishRibbonButton");
-                        QuadriTaskDefinition road = model.TaskTree.GetAllTaskDefinitions().Last();
-                        var serializer = new RoadTaskSerializer();
-                        serializer.Initialize(road);
-                        string version = serializer.Version.ToString();
-
-                        // Bridge and Tunnel on the road task chosen in their Road reference list.
-                        foreach (string button in new[] { "TasksBridgeButton", "TasksTunnelButton" })
-                        {
-                            FinishChunkTests.Run(tasks, button);
-                            // The tool's panel stands in the Design chunk and in a Road reference chunk of its own.
-                            UiRibbonSearchableCombo roads = tasks.RibbonChunks.SelectMany(Items).OfType<UiRibbonSearchableCombo>()
-                                .First(combo => combo.Visible && combo.ParentItem.Visible && combo.DropDownItems.Count > 0);
-                            roads.SelectedItem = roads.DropDownItems.Single(item => item.Text == road.Name);
-                            FinishChunkTests.Click(tasks, "FinishRibbonButton");
-                        }
-
-                        // Railway and Waterway, on the road chosen as their calculation basis, build in a temporary task too.
-                        foreach (string button in new[] { "TasksRailwayButton", "TasksWaterwayButton" })
-                        {
-                            FinishChunkTests.Run(tasks, button);
-                            ExportSelectionTests.ChooseFeatures(tasks, dialog => ImportExportProcessTests.Controls(dialog).OfType<CheckBox>().Single(c => c.Name == "checkBoxSelectAll").Checked = true, first: true);
-                            FinishChunkTests.Click(tasks, "FinishRibbonButton");
-                        }
-
-                        QuadriTaskDefinition[] made = model.TaskTree.GetAllTaskDefinitions().ToArray();
-                        Result = made.Select(t => t.Name + ":" + t.TaskTypeTag + (t.Invisible ? " (hidden)" : "")).Concat(new[] { version }).ToArray();
                     }
-                    finally
-                    {
-                        ApplicationBase.Instance.ToolManager.CancelActiveTool();
-                        ApplicationBase.DataManager.CurrentModelSet = null;
-                    }
-                }
+
+                    QuadriTaskDefinition[] made = model.TaskTree.GetAllTaskDefinitions().ToArray();
+                    Result = made.Select(t => t.Name + ":" + t.TaskTypeTag + (t.Invisible ? " (hidden)" : "")).Concat(new[] { version }).ToArray();
+                });
             }
         }
 

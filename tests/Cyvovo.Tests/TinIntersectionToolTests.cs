@@ -41,44 +41,32 @@ namespace Cyvovo.Tests
             {
                 Directory.CreateDirectory(Folder);
                 var catalogue = new XmlDocument();
-                catalogue.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "Default.xml"));
+                catalogue.Load(ShippedCatalogue("Default"));
                 string registryFile = Path.Combine(Folder, "Terrain.xml");
                 File.WriteAllText(registryFile, "<TypeRegistry id=\"7\" name=\"Terrain\" standard=\"Test\" owner=\"Qg4\" producer=\"TinIntersectionToolTests\">" +
                     catalogue.GetElementsByTagName("FeatureType").OfType<XmlElement>().Single(type => type.GetAttribute("id") == "1111001").OuterXml +
                     "<FeatureType id=\"1\" name=\"Design\"><AttributeType id=\"101\" name=\"Surface\" spatialType=\"5\" /></FeatureType>" +
                     "<FeatureType id=\"2\" name=\"Terrain\"><AttributeType id=\"201\" name=\"Surface\" spatialType=\"5\" /></FeatureType></TypeRegistry>");
-                using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
+                OnModel(registryFile, "Terrain", model =>
                 {
-                    QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, "Terrain" + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = registryFile }, QuadriModelCategory.Local);
-                    binder.Models.Add(model);
-                    binder.ActiveModel = model;
-                    ApplicationBase.DataManager.CurrentModelSet = binder;
-                    try
+                    foreach (var surface in new[] { Tuple.Create(1, 12.0), Tuple.Create(2, 10.0) })
                     {
-                        foreach (var surface in new[] { Tuple.Create(1, 12.0), Tuple.Create(2, 10.0) })
-                        {
-                            QuadriFeatureItem feature = model.Project.GetEmptyFeatureSet().CreateNewFeature(surface.Item1);
-                            var polygon = new Polygon3D();
-                            double z = surface.Item2;
-                            polygon.AddRange(new[] { new Point3D(0, 0, z), new Point3D(10, 0, z), new Point3D(10, 10, z), new Point3D(0, 10, z), new Point3D(0, 0, z) });
-                            new ApplyPolygonGeometryCommand(feature, feature.FeatureType.SpatialAttributeTypes[0], polygon).Execute();
-                        }
-                        UiRibbonTab tasks = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
-                        FinishChunkTests.Run(tasks, "TasksTinIntersectionButton");
-                        ChooseType(tasks, "Design", first: true);
-                        ChooseType(tasks, "Terrain", first: false);
-                        FinishChunkTests.Click(tasks, "FinishRibbonButton");
+                        QuadriFeatureItem feature = model.Project.GetEmptyFeatureSet().CreateNewFeature(surface.Item1);
+                        var polygon = new Polygon3D();
+                        double z = surface.Item2;
+                        polygon.AddRange(new[] { new Point3D(0, 0, z), new Point3D(10, 0, z), new Point3D(10, 10, z), new Point3D(0, 10, z), new Point3D(0, 0, z) });
+                        new ApplyPolygonGeometryCommand(feature, feature.FeatureType.SpatialAttributeTypes[0], polygon).Execute();
+                    }
+                    UiRibbonTab tasks = ApplicationBase.Instance.UI.RibbonManager.FindRibbon("QuadriViewerRibbon").FindRibbonTab("TasksTab");
+                    FinishChunkTests.Run(tasks, "TasksTinIntersectionButton");
+                    ChooseType(tasks, "Design", first: true);
+                    ChooseType(tasks, "Terrain", first: false);
+                    FinishChunkTests.Click(tasks, "FinishRibbonButton");
 
-                        QuadriFeatureSet features = model.Project.GetCompleteFeatureSet();
-                        Result = model.TaskTree.GetAllTaskDefinitions().Select(t => t.TaskTypeTag)
-                            .Concat(Enumerable.Range(0, features.Count).Select(i => features.GetItem(i).FeatureType.Name)).ToArray();
-                    }
-                    finally
-                    {
-                        ApplicationBase.Instance.ToolManager.CancelActiveTool();
-                        ApplicationBase.DataManager.CurrentModelSet = null;
-                    }
-                }
+                    QuadriFeatureSet features = model.Project.GetCompleteFeatureSet();
+                    Result = model.TaskTree.GetAllTaskDefinitions().Select(t => t.TaskTypeTag)
+                        .Concat(Enumerable.Range(0, features.Count).Select(i => features.GetItem(i).FeatureType.Name)).ToArray();
+                });
             }
         }
 

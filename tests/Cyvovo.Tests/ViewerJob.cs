@@ -51,14 +51,25 @@ namespace Cyvovo.Tests
             timer.Start();
         }
 
-        /// <summary>
-        /// Runs a part of the job on a new local model of the shipped default catalogue, named <paramref name="name"/>, active
-        /// in a binder of the job's folder; then cancels the active tool and lets go of the binder.
-        /// </summary>
+        /// <summary>The file of the shipped feature catalogue <paramref name="name"/> (Default, KOF, ...).</summary>
+        protected static string ShippedCatalogue(string name)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", name + ".xml");
+        }
+
+        /// <summary>Runs a part of the job on a new local model of the shipped default catalogue, as <see cref="OnModel"/>.</summary>
         protected void OnDefaultCatalogueModel(string name, Action<QuadriModel> run)
         {
+            OnModel(ShippedCatalogue("Default"), name, run);
+        }
+
+        /// <summary>
+        /// Runs a part of the job on a new local model of the <paramref name="catalogue"/> file, named <paramref name="name"/>,
+        /// active in a binder of the job's folder; then cancels the active tool and lets go of the binder.
+        /// </summary>
+        protected void OnModel(string catalogue, string name, Action<QuadriModel> run)
+        {
             Directory.CreateDirectory(Folder);
-            string catalogue = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "Default", "FeatureCatalogs", "Default.xml");
             using (var binder = new Binder(Path.Combine(Folder, "Project" + Binder.FileExtension)))
             {
                 QuadriModel model = QuadriModel.CreateNew(Path.Combine(Folder, name + QuadriModel.FileExtension), new QuadriProjectCreateArgs { TypeRegistryFileName = catalogue }, QuadriModelCategory.Local);
