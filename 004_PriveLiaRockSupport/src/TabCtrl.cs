@@ -184,6 +184,17 @@ namespace PriveLia.RockSupport
 
             this.ResumeLayout( false );
 
+            // A page makes its caption and grid when its control is created, which Mono does only
+            // for a page shown: each is created here, with the tab control, as the pages expect
+            // (TabPage.Visible does nothing; Control.Visible shows the page for its creation).
+            foreach (System.Windows.Forms.TabPage page in TabPages)
+                if (!page.Created)
+                {
+                    ((Control)page).Visible = true;
+                    page.CreateControl();
+                    ((Control)page).Visible = false;
+                }
+
             SelectedIndex = 1;
         }
 

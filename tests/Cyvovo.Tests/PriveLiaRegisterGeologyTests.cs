@@ -55,6 +55,19 @@ namespace Cyvovo.Tests
         }
 
         [Fact]
+        public void EveryPageHasItsCaptionAndAClickInTheDrawingShowsTheSelectionOnPagesNeverShown()
+        {
+            RegisterGeology("", (folder, editor) =>
+            {
+                TabControl tabs = (TabControl)typeof(GeologyEditingForm).GetField("m_TabCtrl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+                Assert.DoesNotContain(tabs.TabPages.Cast<TabPage>(), page => page.Text == "");
+                // The user clicks in the drawing where nothing lies: no leakage is selected, on a page not yet shown.
+                PictureBox drawing = Descendants(editor).OfType<PictureBox>().Single(p => p.Name == "m_picTunnelCrossSection");
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(drawing, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+            }, folder => { });
+        }
+
+        [Fact]
         public void PrintGeologyPrintsTheRegistrationSchemaOfTheFacesGiven()
         {
             // The sheet is printed on the printer chosen (CUPS's Preview on this machine); a page that

@@ -29,6 +29,8 @@ namespace PriveLiaClassLibrary.Controls
         {
             m_combo.DropDownStyle = ComboBoxStyle.DropDownList;
             m_combo.Dock = DockStyle.Fill;
+            m_combo.FormattingEnabled = true;
+            m_combo.Format += delegate(object sender, ListControlConvertEventArgs e) { e.Value = PlainName((ProfileTypes_e)e.ListItem); };
             m_combo.SelectedIndexChanged += delegate
             {
                 if (OnSelectedProfileTypeChanged != null && m_combo.SelectedItem != null && !m_refilling)
@@ -52,6 +54,28 @@ namespace PriveLiaClassLibrary.Controls
                 FillTypes();
                 m_combo.SelectedItem = selected;
                 m_refilling = false;
+            }
+        }
+
+        /// <summary>
+        /// The type's name as the user reads it.
+        /// </summary>
+        internal static string PlainName(ProfileTypes_e type)
+        {
+            switch (type)
+            {
+                case ProfileTypes_e.TYPE_PROFILE_INVALID_VALUE: return "No type";
+                case ProfileTypes_e.TYPE_PROFILE_T4: return "T4";
+                case ProfileTypes_e.TYPE_PROFILE_T8: return "T8";
+                case ProfileTypes_e.TYPE_PROFILE_T9: return "T9";
+                case ProfileTypes_e.TYPE_PROFILE_T10: return "T10";
+                case ProfileTypes_e.TYPE_PROFILE_RAILWAY: return "Railway";
+                case ProfileTypes_e.TYPE_PROFILE_PARAMETRIC: return "Parametric";
+                case ProfileTypes_e.TYPE_PROFILE_FROMLIBRARY: return "From library";
+                case ProfileTypes_e.TYPE_PROFILE_ASYMMETRIC: return "Asymmetric";
+                case ProfileTypes_e.TYPE_PROFILE_LEFTRIGHT: return "Curved walls, left and right";
+                case ProfileTypes_e.TYPE_PROFILE_FREEFORM: return "Free form";
+                default: return type.ToString();
             }
         }
 

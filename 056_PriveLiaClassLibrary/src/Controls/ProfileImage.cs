@@ -20,13 +20,13 @@ namespace PriveLiaClassLibrary.Controls
 
         public void SetTunnelProfileImage(ProfileTypes_e type)
         {
-            m_caption = type.ToString();
+            m_caption = ComboProfileType.PlainName(type);
             Invalidate();
         }
 
         public void SetParametricProfileImage(structure.IAbstractProfileWrapper profile)
         {
-            m_caption = profile == null ? "" : profile.ProfileType + " " + profile.Name;
+            m_caption = profile == null ? "" : ComboProfileType.PlainName(profile.ProfileType) + " " + profile.Name;
             Invalidate();
         }
 
