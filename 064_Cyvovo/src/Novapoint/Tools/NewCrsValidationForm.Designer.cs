@@ -30,6 +30,7 @@ namespace Cyvovo.Novapoint.Tools
             this.m_Option1Panel = new System.Windows.Forms.Panel();
             this.panel1 = new System.Windows.Forms.Panel();
             this.m_OkButton = new System.Windows.Forms.Button();
+            this.m_ReadMoreButton = new System.Windows.Forms.Button();
             this.label2 = new System.Windows.Forms.Label();
             this.m_HeadingLabel = new System.Windows.Forms.Label();
             this.m_DescriptionTextBox = new System.Windows.Forms.TextBox();
@@ -133,6 +134,7 @@ namespace Cyvovo.Novapoint.Tools
             resources.ApplyResources(this.panel1, "panel1");
             this.panel1.BackColor = System.Drawing.SystemColors.InactiveBorder;
             this.panel1.Controls.Add(this.m_OkButton);
+            this.panel1.Controls.Add(this.m_ReadMoreButton);
             this.panel1.Controls.Add(this.label2);
             this.panel1.Name = "panel1";
             // 
@@ -142,6 +144,13 @@ namespace Cyvovo.Novapoint.Tools
             this.m_OkButton.Name = "m_OkButton";
             this.m_OkButton.UseVisualStyleBackColor = true;
             this.m_OkButton.Click += new System.EventHandler(this.m_OkButton_Click);
+            // 
+            // m_ReadMoreButton
+            // 
+            resources.ApplyResources(this.m_ReadMoreButton, "m_ReadMoreButton");
+            this.m_ReadMoreButton.Name = "m_ReadMoreButton";
+            this.m_ReadMoreButton.UseVisualStyleBackColor = true;
+            this.m_ReadMoreButton.Click += new System.EventHandler(this.m_ReadMoreButton_Click);
             // 
             // label2
             // 
@@ -201,5 +210,6 @@ namespace Cyvovo.Novapoint.Tools
         private System.Windows.Forms.TextBox m_SourceVerticalCrs;
         private System.Windows.Forms.TextBox m_SourceHorizontalCrs;
         private System.Windows.Forms.Button m_OkButton;
+        private System.Windows.Forms.Button m_ReadMoreButton;
     }
 }
