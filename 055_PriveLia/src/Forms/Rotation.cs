@@ -217,7 +217,7 @@ namespace PriveLia.Forms
             // comboBoxLeftWallRightP2
             // 
             resources.ApplyResources(this.comboBoxLeftWallRightP2, "comboBoxLeftWallRightP2");
-            this.comboBoxLeftWallRightP2.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.comboBoxLeftWallRightP2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.comboBoxLeftWallRightP2.Enabled = false;
             this.comboBoxLeftWallRightP2.Location = new System.Drawing.Point(152, 61);
             this.comboBoxLeftWallRightP2.Name = "comboBoxLeftWallRightP2";
@@ -229,7 +229,7 @@ namespace PriveLia.Forms
             // comboBoxLeftWallLeftP1
             // 
             resources.ApplyResources(this.comboBoxLeftWallLeftP1, "comboBoxLeftWallLeftP1");
-            this.comboBoxLeftWallLeftP1.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.comboBoxLeftWallLeftP1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.comboBoxLeftWallLeftP1.Enabled = false;
             this.comboBoxLeftWallLeftP1.Location = new System.Drawing.Point(152, 37);
             this.comboBoxLeftWallLeftP1.Name = "comboBoxLeftWallLeftP1";
@@ -241,7 +241,7 @@ namespace PriveLia.Forms
             // comboBoxRightWallLeftP1
             // 
             resources.ApplyResources(this.comboBoxRightWallLeftP1, "comboBoxRightWallLeftP1");
-            this.comboBoxRightWallLeftP1.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.comboBoxRightWallLeftP1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.comboBoxRightWallLeftP1.Enabled = false;
             this.comboBoxRightWallLeftP1.Location = new System.Drawing.Point(152, 37);
             this.comboBoxRightWallLeftP1.Name = "comboBoxRightWallLeftP1";
@@ -253,7 +253,7 @@ namespace PriveLia.Forms
             // comboBoxRightWallRightP2
             // 
             resources.ApplyResources(this.comboBoxRightWallRightP2, "comboBoxRightWallRightP2");
-            this.comboBoxRightWallRightP2.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.comboBoxRightWallRightP2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.comboBoxRightWallRightP2.Enabled = false;
             this.comboBoxRightWallRightP2.Location = new System.Drawing.Point(152, 61);
             this.comboBoxRightWallRightP2.Name = "comboBoxRightWallRightP2";

@@ -33,6 +33,14 @@ namespace DevExpress.Utils
                 m_toolTip.SetToolTip(control, e.ToolTip);
         }
 
+        /// <summary>The text a shown item's tooltip gets: its own, or none where a BeforeShow handler cancels it.</summary>
+        internal string TextToShow(SuperToolTip superTip, string toolTip)
+        {
+            var e = new ToolTipControllerShowEventArgs { SuperTip = superTip, ToolTip = toolTip };
+            BeforeShow?.Invoke(this, e);
+            return e.Show ? e.ToolTip : string.Empty;
+        }
+
         /// <summary>Shows the text at a point of the screen, over the active window, unless a BeforeShow handler cancels it.</summary>
         public void ShowHint(string toolTip, System.Drawing.Point screenLocation)
         {

@@ -293,6 +293,8 @@ namespace DevExpress.XtraBars.Ribbon
         private ToolStripItem ShowLink(BarItemLink link, bool inHeader)
         {
             var item = link.Item.Show(link);
+            // Its tooltip shows as the ribbon's tooltip controller lets it.
+            item.MouseEnter += (s, e) => item.ToolTipText = Manager.GetToolTipController().TextToShow(link.Item.SuperTip, item.ToolTipText);
             if (link.Item.RibbonStyle == RibbonItemStyles.Large && !inHeader)
             {
                 item.TextImageRelation = TextImageRelation.ImageAboveText;
