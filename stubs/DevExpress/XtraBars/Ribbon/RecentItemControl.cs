@@ -16,11 +16,13 @@ namespace DevExpress.XtraBars.Ribbon
         private RecentStackPanel m_defaultContentPanel;
         private RecentStackPanel m_shownContent;
         private string m_titleText;
+        private int m_splitterPosition = -1;
 
         public RecentItemControl()
         {
             Controls.Add(m_split);
             Controls.Add(m_title);
+            m_split.SizeChanged += (s, e) => PlaceSplitter();
         }
 
         public string Title
@@ -37,10 +39,18 @@ namespace DevExpress.XtraBars.Ribbon
 
         public bool ShowSplitter { get; set; } = true;
 
+        /// <summary>The width of the main panel (0: none shown; unset: the split's own); kept as the control is laid out.</summary>
         public int SplitterPosition
         {
-            get { return m_split.SplitterDistance; }
-            set { if (value > 0 && value < Math.Max(m_split.Width, value + 1)) m_split.SplitterDistance = Math.Min(value, Math.Max(1, m_split.Width - 1)); }
+            get { return m_splitterPosition; }
+            set { m_splitterPosition = value; PlaceSplitter(); }
+        }
+
+        private void PlaceSplitter()
+        {
+            m_split.Panel1Collapsed = m_splitterPosition == 0;
+            if (m_splitterPosition > 0 && m_split.Width > m_splitterPosition + m_split.SplitterWidth)
+                m_split.SplitterDistance = m_splitterPosition;
         }
 
         public BorderStyles BorderStyle { get; set; }
