@@ -43,7 +43,8 @@ namespace DevExpress.XtraTreeList
             Appearance = new TreeListAppearanceCollection();
             m_view.BeforeExpand += (s, e) => { if (!m_showing && e.Node.Tag is TreeListNode n) e.Cancel = !ExpandNode(n); };
             m_view.BeforeCollapse += (s, e) => { if (!m_showing && e.Node.Tag is TreeListNode n) e.Cancel = !CollapseNode(n); };
-            m_view.AfterCheck += (s, e) => { if (!m_showing && e.Node.Tag is TreeListNode n) n.CheckState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; };
+            // Only a check the user makes raises AfterCheckNode; a check state the code sets does not.
+            m_view.AfterCheck += (s, e) => { if (!m_showing && e.Node.Tag is TreeListNode n) { n.CheckState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } };
             m_view.BeforeSelect += (s, e) => { if (!m_showing && e.Node.Tag is TreeListNode n) e.Cancel = !CanFocus(n); };
             m_view.AfterSelect += (s, e) => { if (!m_showing) FocusedNode = e.Node.Tag as TreeListNode; };
             m_view.NodeMouseClick += OnNodeMouseClick;
@@ -473,7 +474,6 @@ namespace DevExpress.XtraTreeList
                 try { shown.Checked = node.Checked; }
                 finally { m_showing = false; }
             }
-            AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
         }
 
         private bool CanFocus(TreeListNode node)
@@ -494,7 +494,7 @@ namespace DevExpress.XtraTreeList
             {
                 m_shown.Clear();
                 m_view.Nodes.Clear();
-                m_view.CheckBoxes = OptionsView.ShowCheckBoxes;
+                m_view.CheckBoxes = OptionsView.ShowCheckBoxes || OptionsView.CheckBoxStyle == DefaultNodeCheckBoxStyle.Check;
                 m_view.ShowLines = OptionsView.ShowTreeLines != DefaultBoolean.False;
                 m_view.ShowRootLines = OptionsView.ShowRoot;
                 m_view.ShowPlusMinus = OptionsView.ShowButtons;
