@@ -43,13 +43,8 @@ namespace DevExpress.XtraTreeList
             Appearance = new TreeListAppearanceCollection();
             m_view.BeforeExpand += (s, e) => { if (!m_showing && e.Node.Tag is TreeListNode n) e.Cancel = !ExpandNode(n); };
             m_view.BeforeCollapse += (s, e) => { if (!m_showing && e.Node.Tag is TreeListNode n) e.Cancel = !CollapseNode(n); };
-            // A check the user makes raises AfterCheckNode; one set in code (a node appended checked, a parent's state) does not.
-            m_view.AfterCheck += (s, e) =>
-            {
-                if (m_showing || !(e.Node.Tag is TreeListNode n)) return;
-                n.CheckState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked;
-                AfterCheckNode?.Invoke(this, new NodeEventArgs(n));
-            };
+            // Only a check the user makes raises AfterCheckNode; a check state the code sets does not.
+            m_view.AfterCheck += (s, e) => { if (!m_showing && e.Node.Tag is TreeListNode n) { n.CheckState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } };
             m_view.BeforeSelect += (s, e) => { if (!m_showing && e.Node.Tag is TreeListNode n) e.Cancel = !CanFocus(n); };
             m_view.AfterSelect += (s, e) => { if (!m_showing) FocusedNode = e.Node.Tag as TreeListNode; };
             m_view.NodeMouseClick += OnNodeMouseClick;
@@ -499,7 +494,6 @@ namespace DevExpress.XtraTreeList
             {
                 m_shown.Clear();
                 m_view.Nodes.Clear();
-                // A check box style of Check shows the check boxes too (the newer form of ShowCheckBoxes).
                 m_view.CheckBoxes = OptionsView.ShowCheckBoxes || OptionsView.CheckBoxStyle == DefaultNodeCheckBoxStyle.Check;
                 m_view.ShowLines = OptionsView.ShowTreeLines != DefaultBoolean.False;
                 m_view.ShowRootLines = OptionsView.ShowRoot;
