@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Core.Application;
+using Cyvovo.Core.Selection;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Xunit;
@@ -15,10 +16,10 @@ namespace Cyvovo.Tests
     public class AutomaticOrderNumberTests
     {
         /// <summary>
-        /// Runs <paramref name="run"/> on the Property Editor button's tool's feature editor, hosted on
-        /// <paramref name="host"/>, listing three survey points (Number 5, 2 and none) of a new local model.
+        /// Runs <paramref name="run"/> on the feature editor of the property editor that the Property Editor button shows,
+        /// listing the three survey points (Number 5, 2 and none) of a new local model chosen in it.
         /// </summary>
-        internal static void OnSurveyPoints(string folder, Form host, System.Action<Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor.FeatureEditorControl, DevExpress.XtraGrid.Views.Grid.GridView> run)
+        internal static void OnSurveyPoints(string folder, System.Action<Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor.FeatureEditorControl, DevExpress.XtraGrid.Views.Grid.GridView> run)
         {
             string registry = Path.Combine(folder, "Survey.xml");
             File.WriteAllText(registry, "<TypeRegistry id=\"9\" name=\"Survey\" standard=\"Test\" owner=\"Q9\" producer=\"AutomaticOrderNumberTests\">" +
@@ -44,21 +45,23 @@ namespace Cyvovo.Tests
                     Binder.Current = binder;
                     ApplicationBase.DataManager.CurrentModelSet = binder;
                     propertyEditor.Execute();
-                    var view = new Cyvovo.Beldalio.Core.UI.PropertyEditor.PropertyEditorView { Dock = DockStyle.Fill };
+                    // The points chosen, as clicks on them in a plan window (Ctrl held for the others) choose them: the
+                    // property editor the button shows lists them.
+                    for (int i = 0; i < points.Count; i++)
+                        SelectManager.Instance.ItemChosen(points.GetItem(i), i == 0 ? ItemCombinationMethod.Replace : ItemCombinationMethod.Add);
                     try
                     {
-                        host.Controls.Add(view);
+                        var view = (Cyvovo.Beldalio.Core.UI.PropertyEditor.PropertyEditorView)ApplicationBase.Instance.UI.WindowManager
+                            .FindViewByType(typeof(Cyvovo.Beldalio.Core.UI.PropertyEditor.PropertyEditorView));
                         var editor = (Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor.FeatureEditorControl)view.Editor;
-                        editor.Features = points;
-                        editor.UpdateUI();
                         run(editor, (DevExpress.XtraGrid.Views.Grid.GridView)editor.FeatureTable.MainView);
                     }
                     finally
                     {
                         ApplicationBase.Instance.ToolManager.CancelActiveTool();
+                        SelectManager.Instance.ClearCurrentSelection();
                         ApplicationBase.DataManager.CurrentModelSet = null;
                         Binder.Current = current;
-                        view.Dispose();
                     }
                 }
             }
@@ -103,7 +106,7 @@ namespace Cyvovo.Tests
 
             protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
             {
-                OnSurveyPoints(Folder, host, (editor, grid) =>
+                OnSurveyPoints(Folder, (editor, grid) =>
                 {
                     DevExpress.XtraGrid.Columns.GridColumn number = grid.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Single(c => c.Caption == "Number");
                     grid.ClearSelection();
@@ -128,7 +131,7 @@ namespace Cyvovo.Tests
         {
             protected override void Run(Form host, QuadriRefLink link, QuadriFeatureItem marking)
             {
-                OnSurveyPoints(Folder, host, (editor, grid) =>
+                OnSurveyPoints(Folder, (editor, grid) =>
                 {
                     DevExpress.XtraGrid.Columns.GridColumn[] columns = grid.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().ToArray();
                     DevExpress.XtraGrid.Columns.GridColumn number = columns.Single(c => c.Caption == "Number");

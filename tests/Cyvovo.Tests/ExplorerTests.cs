@@ -7,6 +7,7 @@ using Cyvovo.Core.Actions;
 using Cyvovo.Core.Application;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Selection;
+using Cyvovo.Core.UI;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.ExplorerView;
@@ -146,7 +147,7 @@ namespace Cyvovo.Tests
                         Application.DoEvents();
                         var documentTool = (Cyvovo.Novapoint.Tools.ProjectDocumentTool)ApplicationBase.Instance.ToolManager.ActiveTool;
                         documentTool.Options.FileName = report;
-                        ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                        UiRibbonToolManager.FinishComprehensiveAction.Execute();
                         Application.DoEvents();
 
                         // Area of Interest on the local model: the corners clicked in its plan window (Enter ends the polygon)

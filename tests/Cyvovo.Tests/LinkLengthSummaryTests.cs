@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using Cyvovo.Core.Math;
+using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
 using Xunit;
@@ -71,7 +72,7 @@ namespace Cyvovo.Tests
                     }
                     finally
                     {
-                        Cyvovo.Core.Application.ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                        UiRibbonToolManager.FinishComprehensiveAction.Execute();
                         Cyvovo.Core.Application.ApplicationBase.DataManager.CurrentModelSet = null;
                         Binder.Current = current;
                     }

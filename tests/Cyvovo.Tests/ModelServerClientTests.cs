@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Cyvovo.Beldalio.Core;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.IO;
+using Cyvovo.Core.UI;
 using Cyvovo.Novapoint;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.Server.UI;
@@ -455,7 +456,7 @@ namespace Cyvovo.Tests
                                 form.Controls.OfType<Button>().Single(button => button.Text == "OK").PerformClick();
                             };
                             timer.Start();
-                            application.ToolManager.ConfirmActiveComprehensiveTool();
+                            UiRibbonToolManager.FinishComprehensiveAction.Execute();
                             Assert.False(tool.IsActive);
                         }
                         finally

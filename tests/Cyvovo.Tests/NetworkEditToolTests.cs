@@ -62,7 +62,7 @@ namespace Cyvovo.Tests
                     finally
                     {
                         // Finished, as the finish chunk does (a cancel would ask whether to take the edits back).
-                        application.ToolManager.ConfirmActiveComprehensiveTool();
+                        UiRibbonToolManager.FinishComprehensiveAction.Execute();
                         SelectManager.Instance.ClearCurrentSelection();
                         application.UI.WindowManager.Windows.Remove(window);
                         window.Dispose();
@@ -179,7 +179,7 @@ namespace Cyvovo.Tests
                 // A link drawn, then a building's outline (a surface, as Assign Height takes its heights from) around
                 // the window's point (0, 0) below it (the link's start tells where that point lies in the world).
                 Draw(tool, window, -100, 80, 100, 80);
-                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                UiRibbonToolManager.FinishComprehensiveAction.Execute();
                 Point3D start = Assert.Single(Links(model)).GetPointAt(0.0).Value;
                 double x = start.X + 100, y = start.Y - 80;
                 QuadriFeatureItem building = model.Project.GetEmptyFeatureSet().CreateNewFeature(2);
@@ -198,7 +198,7 @@ namespace Cyvovo.Tests
             InPlanWindow((tool, window, model, binder) =>
             {
                 // Opened and drawn, the window looks at the road far from the world's origin: a click in its middle picks it.
-                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                UiRibbonToolManager.FinishComprehensiveAction.Execute();
                 window.Show();
                 using (var picture = new System.Drawing.Bitmap(window.ClientSize.Width, window.ClientSize.Height))
                 using (var graphics = System.Drawing.Graphics.FromImage(picture))
@@ -240,7 +240,7 @@ namespace Cyvovo.Tests
                 // Two links drawn to meet at a point, without nodes; then the edit is finished.
                 foreach (var line in new[] { new[] { -100, 0, 0, 0 }, new[] { 0, 0, 0, 100 } })
                     Draw(tool, window, line[0], line[1], line[2], line[3]);
-                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                UiRibbonToolManager.FinishComprehensiveAction.Execute();
                 Assert.Equal(2, Links(model).Count);
                 Assert.Equal(2, model.Project.GetCompleteNetElementSet().Count);
 
@@ -248,7 +248,7 @@ namespace Cyvovo.Tests
                 ((Cyvovo.Core.UI.ISelectAllSupport)window).SelectAll();
                 var topology = ApplicationBase.Instance.ActionManager.Find(typeof(Cyvovo.Novapoint.Core.NetworkTools.Topology.NetworkTopologyTool).FullName);
                 topology.Execute();
-                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                UiRibbonToolManager.FinishComprehensiveAction.Execute();
                 Assert.Null(ApplicationBase.Instance.ToolManager.ActiveTool);
                 Assert.Equal(5, model.Project.GetCompleteNetElementSet().Count);
                 Assert.Single(Helper.getConnectedNetNodes(Links(model)[0], Links(model)[1]));
@@ -262,7 +262,7 @@ namespace Cyvovo.Tests
             {
                 foreach (var line in new[] { new[] { -100, 0, 0, 0 }, new[] { 0, 0, 0, 100 } })
                     Draw(tool, window, line[0], line[1], line[2], line[3]);
-                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                UiRibbonToolManager.FinishComprehensiveAction.Execute();
                 var cleanup = ApplicationBase.Instance.ActionManager.Find(typeof(Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkCleanupTool).FullName);
                 var options = (Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkCleanupToolOptions)ApplicationBase.Instance.ToolManager.Get(typeof(Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkCleanupTool).FullName).Options;
 
@@ -276,7 +276,7 @@ namespace Cyvovo.Tests
                     // The methods chosen in the panel's method list.
                     options.MethodExecuters = Cyvovo.Novapoint.Core.NetworkTools.CleanUp.MethodExecuterFactory.LoadFromXml("<CleanupMethods><Method classId=\"" +
                         "Cyvovo.Novapoint.Core.NetworkTools.CleanUp.NetworkMethodExecuters.CreateMissingNodesMethodExecuter, Cyvovo.Novapoint\" /></CleanupMethods>");
-                    ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                    UiRibbonToolManager.FinishComprehensiveAction.Execute();
                     Assert.Null(ApplicationBase.Instance.ToolManager.ActiveTool);
                 }
                 Assert.Equal(5, model.Project.GetCompleteNetElementSet().Count);
@@ -291,10 +291,10 @@ namespace Cyvovo.Tests
                 // Three links meeting at (0,0), given their nodes by Network Topology.
                 foreach (var line in new[] { new[] { -100, 0, 0, 0 }, new[] { 0, 0, 0, 100 }, new[] { 0, 0, 100, 0 } })
                     Draw(tool, window, line[0], line[1], line[2], line[3]);
-                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                UiRibbonToolManager.FinishComprehensiveAction.Execute();
                 ((Cyvovo.Core.UI.ISelectAllSupport)window).SelectAll();
                 ApplicationBase.Instance.ActionManager.Find(typeof(Cyvovo.Novapoint.Core.NetworkTools.Topology.NetworkTopologyTool).FullName).Execute();
-                ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                UiRibbonToolManager.FinishComprehensiveAction.Execute();
                 ApplicationBase.Instance.ActionManager.Find(typeof(NetworkEditTool).FullName).Execute();
                 QuadriRefLink west = Links(model)[0], north = Links(model)[1], east = Links(model)[2];
                 QuadriNetNode start = Helper.GetConnectedNetNodeAtPoint(west, west.GetPointAt(0.0).Value, 0.01);

@@ -6,6 +6,7 @@ using Cyvovo.Beldalio.Core.UI.PropertyEditor;
 using Cyvovo.Beldalio.Core.UI.SegmentEditor;
 using Cyvovo.Core.Application;
 using Cyvovo.Core.Selection;
+using Cyvovo.Core.UI;
 using Cyvovo.Novapoint.Core;
 using Cyvovo.Novapoint.Core.UI.PropertyEditor.FeatureEditor;
 using Cyvovo.Novapoint.Core.UI.SegmentEditor;
@@ -68,7 +69,7 @@ namespace Cyvovo.Tests
                     finally
                     {
                         // Finished, as the finish chunk does; the property editor lets go of the features before their model goes.
-                        ApplicationBase.Instance.ToolManager.ConfirmActiveComprehensiveTool();
+                        UiRibbonToolManager.FinishComprehensiveAction.Execute();
                         SelectManager.Instance.ClearCurrentSelection();
                         ApplicationBase.DataManager.CurrentModelSet = null;
                         Binder.Current = current;
